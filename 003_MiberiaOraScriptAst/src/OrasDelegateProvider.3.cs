@@ -1,0 +1,592 @@
+using Zenletia.Common.Tools.DelegateProviderBase;
+
+namespace Miberia.Ora.Script.Ast
+{
+    
+    public abstract partial class OrasDelegateProvider<TContext> : Miberia.Ora.Sql.Ast.OraDelegateProvider<TContext>
+    {
+        /// <summary>
+        /// The Change command hooks forward to the script top-level command handlers, like the
+        /// other whole commands here. An override that skips the base call hides the node from any
+        /// analysis written against ScriptTopLevelCommand.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasChange), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenChange(OrasChange node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Enter and Exit are distinct steps from Before and After. Each is forwarded to the
+        /// matching general handler, so the step is never swapped or merged on the way up.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasChange), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeChange(OrasChange node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Exit forwards to the Exit handler of the general kind. It never forwards to After,
+        /// because the two are separate hooks with separate attribute registrations.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasChange), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeChange(OrasChange node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Each hook is bound to its node type and walk step by the DelegateRequest attribute. The
+        /// method name plays no part in that binding, so renaming a hook leaves the binding intact,
+        /// but changing the type or the VisitorRequest value in the attribute re-targets it.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClear), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitClear(OrasClear node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Before runs on the same node as the later After, and both forward to the matching
+        /// top-level command handler. State pushed into ctx in one override should be popped in the
+        /// paired override, or it leaks into sibling commands.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClear), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenClear(OrasClear node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClear), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenClear(OrasClear node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClear), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeClear(OrasClear node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClear), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeClear(OrasClear node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Clause nodes such as this one forward to the compound handlers and not to the top-level
+        /// command handlers. A counter of script commands kept in ScriptTopLevelCommand overrides
+        /// therefore does not count clear clauses.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClearClause), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitClearClause(OrasClearClause node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClearClause), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenClearClause(OrasClearClause node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClearClause), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenClearClause(OrasClearClause node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClearClause), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeClearClause(OrasClearClause node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasClearClause), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeClearClause(OrasClearClause node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// Column is a whole script command and shares the top-level command fallback with Clear,
+        /// Compute, Define, Host, Prompt, Remark, Set and Show. Overriding ScriptTopLevelCommand
+        /// once covers all of them unless a per-type hook is overridden without a base call.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasColumn), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitColumn(OrasColumn node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasColumn), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenColumn(OrasColumn node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasColumn), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenColumn(OrasColumn node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasColumn), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeColumn(OrasColumn node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasColumn), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeColumn(OrasColumn node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Compute takes the same top-level command route as Column. Override this hook only when
+        /// compute commands need handling that differs from the shared top-level command path.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasCompute), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitCompute(OrasCompute node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasCompute), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenCompute(OrasCompute node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasCompute), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenCompute(OrasCompute node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasCompute), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeCompute(OrasCompute node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasCompute), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeCompute(OrasCompute node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// A continue clause is a part of a command and uses the compound handlers. It must not be
+        /// treated as a command in its own right when results are grouped per script command.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasContinueClause), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitContinueClause(OrasContinueClause node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasContinueClause), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenContinueClause(OrasContinueClause node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasContinueClause), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenContinueClause(OrasContinueClause node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasContinueClause), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeContinueClause(OrasContinueClause node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasContinueClause), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeContinueClause(OrasContinueClause node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// Define uses the top-level command route. Any per-define logic added in an override
+        /// should still call the base hook if the general command handlers are expected to see the
+        /// node too.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasDefine), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitDefine(OrasDefine node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasDefine), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenDefine(OrasDefine node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasDefine), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenDefine(OrasDefine node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasDefine), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeDefine(OrasDefine node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasDefine), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeDefine(OrasDefine node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Although named as a clause, an exit clause falls back to the script top-level command
+        /// handlers rather than the compound ones. A handler for ScriptTopLevelCommand therefore
+        /// also sees exit clauses, and one for Compound does not. Keep this routing in mind before
+        /// moving exit-clause logic between the two handler families.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClause), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitExitClause(OrasExitClause node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClause), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenExitClause(OrasExitClause node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClause), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenExitClause(OrasExitClause node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClause), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeExitClause(OrasExitClause node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClause), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeExitClause(OrasExitClause node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// The exit clause argument, unlike its parent exit clause, forwards to the compound
+        /// handlers. A walk over an exit command can therefore reach both handler families, the
+        /// top-level one for the clause and the compound one for its argument.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClauseArgument), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitExitClauseArgument(OrasExitClauseArgument node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClauseArgument), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenExitClauseArgument(OrasExitClauseArgument node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClauseArgument), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenExitClauseArgument(OrasExitClauseArgument node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClauseArgument), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeExitClauseArgument(OrasExitClauseArgument node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasExitClauseArgument), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeExitClauseArgument(OrasExitClauseArgument node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// A format clause goes to the compound handlers. It shares them with like, on/off, print
+        /// spec format option, literal expression and set argument nodes, so an override of
+        /// VisitCompound affects all of these nodes at once.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasFormatClause), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitFormatClause(OrasFormatClause node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasFormatClause), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenFormatClause(OrasFormatClause node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasFormatClause), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenFormatClause(OrasFormatClause node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasFormatClause), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeFormatClause(OrasFormatClause node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasFormatClause), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeFormatClause(OrasFormatClause node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// Host uses the top-level command fallback like the other whole commands.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasHost), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitHost(OrasHost node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasHost), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenHost(OrasHost node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasHost), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenHost(OrasHost node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasHost), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeHost(OrasHost node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasHost), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeHost(OrasHost node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Like clauses forward to the compound handlers. They are unrelated to the top-level
+        /// command handlers despite sitting inside column commands.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLikeClause), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitLikeClause(OrasLikeClause node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLikeClause), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenLikeClause(OrasLikeClause node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLikeClause), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenLikeClause(OrasLikeClause node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLikeClause), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeLikeClause(OrasLikeClause node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLikeClause), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeLikeClause(OrasLikeClause node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// Literal expressions are handled as compound nodes here. They do not fall back to any
+        /// expression handler of the inherited SQL provider, because each hook reaches only the
+        /// handler it calls.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLiteralExpr), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitLiteralExpr(OrasLiteralExpr node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLiteralExpr), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenLiteralExpr(OrasLiteralExpr node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLiteralExpr), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenLiteralExpr(OrasLiteralExpr node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLiteralExpr), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeLiteralExpr(OrasLiteralExpr node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasLiteralExpr), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeLiteralExpr(OrasLiteralExpr node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// On/off clauses use the compound route. A setting's value node is therefore never seen by
+        /// the top-level command handlers.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasOnOffClause), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitOnOffClause(OrasOnOffClause node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasOnOffClause), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenOnOffClause(OrasOnOffClause node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasOnOffClause), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenOnOffClause(OrasOnOffClause node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasOnOffClause), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeOnOffClause(OrasOnOffClause node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasOnOffClause), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeOnOffClause(OrasOnOffClause node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// The print spec format option forwards to the compound handlers, as the other
+        /// clause-level nodes do.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrintSpecFormatOption), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitPrintSpecFormatOption(OrasPrintSpecFormatOption node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrintSpecFormatOption), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenPrintSpecFormatOption(OrasPrintSpecFormatOption node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrintSpecFormatOption), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenPrintSpecFormatOption(OrasPrintSpecFormatOption node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrintSpecFormatOption), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodePrintSpecFormatOption(OrasPrintSpecFormatOption node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrintSpecFormatOption), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodePrintSpecFormatOption(OrasPrintSpecFormatOption node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// Prompt uses the top-level command route.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrompt), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitPrompt(OrasPrompt node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrompt), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenPrompt(OrasPrompt node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrompt), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenPrompt(OrasPrompt node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrompt), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodePrompt(OrasPrompt node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasPrompt), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodePrompt(OrasPrompt node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Remark is routed as a full command, so top-level command handlers see remarks as well as
+        /// executable commands. Filter by node type in the general handler if remarks should not
+        /// count.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasRemark), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitRemark(OrasRemark node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasRemark), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenRemark(OrasRemark node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasRemark), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenRemark(OrasRemark node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasRemark), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeRemark(OrasRemark node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasRemark), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeRemark(OrasRemark node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// Set is a top-level command, while its argument below goes to the compound handlers.
+        /// Handling of a whole SET line and of its argument therefore lives in different handler
+        /// families.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSet), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitSet(OrasSet node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSet), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenSet(OrasSet node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSet), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenSet(OrasSet node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSet), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeSet(OrasSet node, TContext ctx)
+		{
+		    this.EnterNodeScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSet), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeSet(OrasSet node, TContext ctx)
+		{
+		    this.ExitNodeScriptTopLevelCommand(node, ctx);
+		}
+        /// <summary>
+        /// A set argument forwards to the compound handlers, so it is not counted as a command of
+        /// its own.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSetArgument), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitSetArgument(OrasSetArgument node, TContext ctx)
+		{
+		    this.VisitCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSetArgument), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenSetArgument(OrasSetArgument node, TContext ctx)
+		{
+		    this.BeforeChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSetArgument), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenSetArgument(OrasSetArgument node, TContext ctx)
+		{
+		    this.AfterChildrenCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSetArgument), Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        protected virtual void EnterNodeSetArgument(OrasSetArgument node, TContext ctx)
+		{
+		    this.EnterNodeCompound(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasSetArgument), Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        protected virtual void ExitNodeSetArgument(OrasSetArgument node, TContext ctx)
+		{
+		    this.ExitNodeCompound(node, ctx);
+		}
+        /// <summary>
+        /// Show uses the top-level command route. Its hooks cover the visit, before and after
+        /// steps.
+        /// </summary>
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasShow), Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        protected virtual void VisitShow(OrasShow node, TContext ctx)
+		{
+		    this.VisitScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasShow), Zenletia.Common.Visitor.VisitorRequest.Before)]
+        protected virtual void BeforeChildrenShow(OrasShow node, TContext ctx)
+		{
+		    this.BeforeChildrenScriptTopLevelCommand(node, ctx);
+		}
+        [DelegateRequest(typeof(Zenletia.Common.Visitor.Visitor), typeof(OrasShow), Zenletia.Common.Visitor.VisitorRequest.After)]
+        protected virtual void AfterChildrenShow(OrasShow node, TContext ctx)
+		{
+		    this.AfterChildrenScriptTopLevelCommand(node, ctx);
+		}
+    }
+}

@@ -1,0 +1,12 @@
+namespace Snowflake.SnowConvert.SparkCommon.Utils.Enums;
+
+/// <summary>
+/// Byte-backed, so values must stay within 0 to 255. Unknown is 0 and is the default.
+/// </summary>
+public enum Origin : byte
+{
+    Unknown,
+    BuiltIn,
+    UserDefined,
+    ThirdPartyLib
+}

@@ -1,0 +1,15 @@
+namespace Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting;
+
+/// <summary>
+/// Replatform status of an ETL item.
+/// </summary>
+public enum EtlReplatformStatus
+{
+    /// <summary>
+    /// Outcome of replatforming one ETL item; NotApplicable marks items this status does not cover.
+    /// </summary>
+    Success,
+    NotSupported,
+    Partial,
+    NotApplicable,
+}

@@ -1,0 +1,47 @@
+using Zenletia.Common.AST;
+using Miberia.Assessment.AssessmentMode.Interfaces;
+
+namespace Miberia.Snow.Assessment;
+
+public interface ISqlCodeUnitInformationBuilder : ISqlCodeUnitInformation
+{
+    /// <summary>
+    /// Add an <code>IssueName</code> object to track the issue.
+    /// </summary>
+    void AddEwi(Issues.IssueName issue);
+
+    /// <summary>
+    /// Add / track UDFs used in the code unit.
+    /// </summary>
+    void AddUdf(string udf);
+}
+
+public interface ICodeUnitInformationResolver
+{
+    /// <summary>
+    /// Defines the category for the node
+    /// </summary>
+    string GetCodeUnitCategory(ICompound node, IDecorable itemInstance);
+
+    /// <summary>
+    /// Gets the type of the node: VIEW, FUNCTION, FUNCTION SIGNATURE...
+    /// </summary>
+    string GetCodeUnitType(ICompound node, ISnowReportContext ctx);
+
+    /// <summary>
+    /// Gets the name of the current node
+    /// </summary>
+    string GetCodeUnitName(ICompound node, ISnowReportContext ctx);
+
+    /// <summary>
+    /// Gets the top level type (grandparent) of the current node
+    /// </summary>
+    TopLevelType GetTopLevelObjectType(ICompound node, ISnowReportContext ctx);
+
+    /// <summary>
+    /// Gets the order in which the current code unit should be deployed
+    /// </summary>
+    /// <param name="node">The node evaluated</param>
+    /// <param name="itemInstance">The top level (grandparent) node</param>
+    string GetDeploymentOrder(ICompound node, IDecorable itemInstance);
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel.Composition;
+using Miberia.Common.Utils;
+
+namespace Miberia.Snow.Assessment;
+
+/// <inheritdoc/>
+[Export(typeof(Miberia.Common.Utils.CsvUtils.ITableRecordConverter<EtlReplatformReportItem>))]
+public class EtlReplatformReportItemConverter : SnowTableRecordConverter<EtlReplatformReportItem>
+{
+	
+}

@@ -1,0 +1,11 @@
+using Fingerprint = Miberia.Fingerprint.Fingerprint;
+using Miberia.Common.Contracts.CodeProcessor;
+namespace Miberia.Common.Controller.Interfaces;
+
+/// <summary>
+/// Builds a fingerprint of the input path from its code descriptor.
+/// </summary>
+public interface IFingerprintManager
+{
+    Fingerprint CreateFingerprintFromCodeDescriptor(string inputPath, CodeDescriptor codeDescriptor);
+}

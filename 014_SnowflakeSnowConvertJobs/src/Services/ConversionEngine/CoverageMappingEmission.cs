@@ -1,0 +1,2 @@
+using System.Collections.Generic;using Snowflake.SnowConvert.Databases.Abstractions;
+namespace Snowflake.SnowConvert.Jobs.Services.ConversionEngine;public static class CoverageMappingEmission{public const string EnabledValue="true";public static void Apply(IDictionary<string,string>engineParameters,SourceDialect dialect){if(DatabaseCapabilities.CoverageDialects.Contains(dialect)){engineParameters["EmitTranslationMapping"]=EnabledValue;}}}

@@ -1,0 +1,2 @@
+using System.Collections.Generic;using Snowflake.SnowConvert.Results;
+namespace Snowflake.SnowConvert.Jobs.Services.ConversionEngine;public static class EngineEtlArrangeResultsParser{private static readonly string[]Keys=["EngineEtlArrangeInfPcSkippedCount","EngineEtlArrangeInfPcSkipped"];public static Result<EngineEtlArrangeSummary>Parse(IReadOnlyDictionary<string,string>details){return EngineResultJsonBuilder.Parse<EngineEtlArrangeSummary>(details,Keys,EngineEtlArrangeSummary.Empty);}}

@@ -1,0 +1,2 @@
+using System.Collections.Generic;using System.Text.Json.Serialization;
+namespace Snowflake.SnowConvert.Jobs.Services.ConversionEngine;public sealed record EngineEtlArrangeSummary{public static EngineEtlArrangeSummary Empty{get;}=new();public EngineEtlArrangeSummary(){InfPcSkipped=[];}[JsonPropertyName("EngineEtlArrangeInfPcSkippedCount")]public int InfPcSkippedCount{get;init;}[JsonPropertyName("EngineEtlArrangeInfPcSkipped")]public IReadOnlyList<InfPcArrangeSkipEntry>InfPcSkipped{get;init;}[JsonIgnore]public bool HasInfPcSkips=>InfPcSkippedCount>0;}

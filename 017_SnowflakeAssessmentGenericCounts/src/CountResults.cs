@@ -1,0 +1,31 @@
+namespace Snowflake.Assessment.GenericCounts;
+
+/// <summary>
+/// Per-file result: classification, technology, content type, line tallies, and keyword counts.
+/// </summary>
+public class CountResults
+{
+	public BinaryClassification BinaryClassification { get; private set; }
+	public string Technology { get; private set; }
+	public string ContentType { get; private set; }
+	public LineCounts LineCounts { get; private set; }
+	/// <summary>
+	/// May be a deferred query over shared keyword state, so enumerate it before processing the
+	/// next file with the same configuration.
+	/// </summary>
+	public IEnumerable<ElementCount> KeywordCounts { get; private set; }
+
+	public CountResults(
+	 BinaryClassification binaryClassification,
+	 string technology,
+	 string contentType,
+	 LineCounts lineCounts,
+	 IEnumerable<ElementCount> keywordCounts)
+	{
+		BinaryClassification = binaryClassification;
+		Technology = technology;
+		ContentType = contentType;
+		LineCounts = lineCounts;
+		KeywordCounts = keywordCounts;
+	}
+}

@@ -1,0 +1,27 @@
+namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis.Instrumentation;
+
+/// <summary>
+/// Shared SSIS XML snippets for the SnowConvert orchestration (logging) package.
+/// Keep canonical text here so the generated logging .dtsx stays consistent with .dproj injection.
+/// </summary>
+public static class ProjectFileSnippets
+{
+    /// <summary>
+    /// Both snippets name the same logging package file and the same SSIS namespace. The .dproj
+    /// entry and the metadata block must keep that file name identical, or the injected project
+    /// entry will point at a package the metadata does not describe. The metadata text is
+    /// indent-aligned with LogConfig output and uses "\n" line breaks, so edits must keep that
+    /// indentation and line-ending style or the generated block will misalign with its neighbours.
+    /// GUIDs and parameter values here are fixed literals copied as-is into every generated
+    /// project. Changing one changes the identity the generated logging package reports, so change
+    /// them only together with every consumer of this text. Parameter names such as
+    /// CurrentExecutable, SnowConvertLogsDirectory and SourcePackageName form the logging package's
+    /// parameter surface.
+    /// </summary>
+    public const string PackageEntry = "<SSIS:Package SSIS:Name=\"SnowConvertLoggingPackage.dtsx\" SSIS:EntryPoint=\"1\" xmlns:SSIS=\"www.microsoft.com/SqlServer/SSIS\" />";
+
+    /// <summary>
+    /// Full PackageMetaData block (indent-aligned with LogConfig output).
+    /// </summary>
+    public const string PackageMetadata = "<SSIS:PackageMetaData SSIS:Name=\"SnowConvertLoggingPackage.dtsx\" xmlns:SSIS=\"www.microsoft.com/SqlServer/SSIS\">\n  <SSIS:Properties>\n    <SSIS:Property SSIS:Name=\"ID\">{B4939A46-284E-42A5-A4A4-6AD1B12EAE6E}</SSIS:Property>\n    <SSIS:Property SSIS:Name=\"Name\">SnowConvertLoggingPackage</SSIS:Property>\n    <SSIS:Property SSIS:Name=\"VersionMajor\">1</SSIS:Property>\n    <SSIS:Property SSIS:Name=\"VersionMinor\">0</SSIS:Property>\n    <SSIS:Property SSIS:Name=\"VersionBuild\">48</SSIS:Property>\n    <SSIS:Property SSIS:Name=\"VersionComments\">\n    </SSIS:Property>\n    <SSIS:Property SSIS:Name=\"VersionGUID\">{42B62C4F-49C9-4254-BEA6-266A49410B0E}</SSIS:Property>\n    <SSIS:Property SSIS:Name=\"PackageFormatVersion\">8</SSIS:Property>\n    <SSIS:Property SSIS:Name=\"Description\">\n    </SSIS:Property>\n    <SSIS:Property SSIS:Name=\"ProtectionLevel\">1</SSIS:Property>\n  </SSIS:Properties>\n  <SSIS:Parameters>\n    <SSIS:Parameter SSIS:Name=\"CurrentExecutable\">\n      <SSIS:Properties>\n        <SSIS:Property SSIS:Name=\"ID\">{FAF09A6D-28B4-4CCE-B2D7-53F95A655FA8}</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"CreationName\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Description\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"IncludeInDebugDump\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Required\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Sensitive\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Value\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"DataType\">18</SSIS:Property>\n      </SSIS:Properties>\n    </SSIS:Parameter>\n    <SSIS:Parameter SSIS:Name=\"CurrentExecutableId\">\n      <SSIS:Properties>\n        <SSIS:Property SSIS:Name=\"ID\">{CEE0E015-D591-4525-B21B-85BAB714F13E}</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"CreationName\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Description\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"IncludeInDebugDump\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Required\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Sensitive\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Value\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"DataType\">18</SSIS:Property>\n      </SSIS:Properties>\n    </SSIS:Parameter>\n    <SSIS:Parameter SSIS:Name=\"SnowConvertLogsDirectory\">\n      <SSIS:Properties>\n        <SSIS:Property SSIS:Name=\"ID\">{F80873BC-980C-4656-A7B4-860E73616A03}</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"CreationName\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Description\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"IncludeInDebugDump\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Required\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Sensitive\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Value\">c:\\temp\\logs</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"DataType\">18</SSIS:Property>\n      </SSIS:Properties>\n    </SSIS:Parameter>\n    <SSIS:Parameter SSIS:Name=\"SourcePackageName\">\n      <SSIS:Properties>\n        <SSIS:Property SSIS:Name=\"ID\">{AD97DB85-BA30-48A7-9AC4-EDF3D0ED6593}</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"CreationName\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Description\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"IncludeInDebugDump\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Required\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Sensitive\">0</SSIS:Property>\n        <SSIS:Property SSIS:Name=\"Value\">\n        </SSIS:Property>\n        <SSIS:Property SSIS:Name=\"DataType\">18</SSIS:Property>\n      </SSIS:Properties>\n    </SSIS:Parameter>\n  </SSIS:Parameters>\n</SSIS:PackageMetaData>";
+}

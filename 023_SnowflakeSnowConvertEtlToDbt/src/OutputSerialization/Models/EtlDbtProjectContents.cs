@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Snowflake.SnowConvert.EtlToDbt.Dbt;
+
+namespace Snowflake.SnowConvert.EtlToDbt.OutputSerialization.Models;
+
+/// <summary>
+/// ProjectHeaderComment defaults to empty; a null MartsOnSchemaChange leaves the setting
+/// unspecified.
+/// </summary>
+public record EtlDbtProjectContents(IEnumerable<IDbtArtifact> DbtArtifacts, string ProjectHeaderComment = "", string? MartsOnSchemaChange = null);

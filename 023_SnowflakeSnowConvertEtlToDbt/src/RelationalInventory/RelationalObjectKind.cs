@@ -1,0 +1,10 @@
+namespace Snowflake.SnowConvert.EtlToDbt.RelationalInventory;
+
+/// <summary>
+/// A relational object is either a table or a query.
+/// </summary>
+public enum RelationalObjectKind
+{
+    Table,
+    Query
+}

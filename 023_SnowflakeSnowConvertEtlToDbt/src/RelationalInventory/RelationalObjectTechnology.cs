@@ -1,0 +1,10 @@
+namespace Snowflake.SnowConvert.EtlToDbt.RelationalInventory;
+
+/// <summary>
+/// Source ETL technology that referenced the relational object.
+/// </summary>
+public enum RelationalObjectTechnology
+{
+    Ssis,
+    InformaticaPowerCenter
+}

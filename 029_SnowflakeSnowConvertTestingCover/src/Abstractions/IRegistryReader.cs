@@ -1,0 +1,14 @@
+using Snowflake.SnowConvert.Testing.Coverage.Models;
+
+namespace Snowflake.SnowConvert.Testing.Coverage.Abstractions;
+
+/// <summary>
+/// Reads the registry entries of a project, returning the entries and their read status together.
+/// </summary>
+internal interface IRegistryReader
+{
+    /// <summary>
+    /// Takes the project root that entry paths are resolved against.
+    /// </summary>
+    RegistryReadResult ReadEntries(string projectRoot);
+}

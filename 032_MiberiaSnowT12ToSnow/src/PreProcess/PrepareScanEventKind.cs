@@ -1,0 +1,25 @@
+using Zenletia.Common.AST;
+using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.AST.Visitor;
+using Miberia.Common.Collections;
+using Miberia.Snow.AnsiToSnow;
+using Miberia.T12Data.Sql.Ast;
+using Snowflake.Sql.Constants;
+
+namespace Miberia.Snow.T12ToSnow.PreProcess
+{
+  /// <summary>
+  /// Which kind of PREPARE/EXECUTE scan event was produced.
+  /// </summary>
+  public enum PrepareScanEventKind
+  {
+    /// <summary>
+    /// A PREPARE, EXECUTE, OPEN or cursor use that the tracker matches by statement or cursor name.
+    /// </summary>
+    UsedName, Prepare, Execute, Open, CursorUse,
+    /// <summary>A CHARACTER/CHAR/VARCHAR shell param.</summary>
+    CharacterVariable,
+    /// <summary>An INTEGER/INT/DECIMAL shell param.</summary>
+    OtherVariable
+  }
+}

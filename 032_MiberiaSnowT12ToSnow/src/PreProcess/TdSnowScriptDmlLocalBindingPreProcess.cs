@@ -1,0 +1,165 @@
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using AnsiSql = Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
+
+namespace Miberia.Snow.T12ToSnow.PreProcess
+{
+    [Export("PreProcessContract", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+    public class TdSnowScriptDmlLocalBindingPreProcess
+        : BaseSearchAstDelegate<AnsiSql.SqlCreateProcedure, T12PreProcessContext>
+    {
+        /// <summary>
+        /// Names are gathered across the whole procedure first, so a variable is found in DML even
+        /// when it is declared in a nested block or after the DML.
+        /// </summary>
+        protected override void BeforeChildren(AnsiSql.SqlCreateProcedure node, T12PreProcessContext ctx)
+        {
+            // All three sets ignore case, and one set is shared by every scope, so equal names in
+            // different blocks merge into one entry.
+            var bindingNames = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
+            var parameterNames = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
+            var characterNames = new HashSet<string>(System.StringComparer.OrdinalIgnoreCase);
+            CollectBindingNames(node, bindingNames, parameterNames, characterNames);
+            MarkDmlLocalBindings(node, bindingNames, parameterNames, characterNames, ctx.ItemInstance);
+        }
+
+        private static void CollectBindingNames(
+            Compound node,
+            HashSet<string> bindingNames,
+            HashSet<string> parameterNames,
+            HashSet<string> characterNames)
+        {
+            if (node is AnsiSql.SqlLocalVariableDeclare declare)
+            {
+                // A DECLARE with no data type adds its names as bindings but never as character
+                // names.
+                var isCharacter = declare.DataType.HasValue && IsCharacterType(declare.DataType.Value);
+                foreach (AnsiSql.SqlName name in declare.VariablesNames.Names)
+                {
+                    var normalizedName = name.GetName(AnsiSql.NameFormat.FullName);
+                    bindingNames.Add(normalizedName);
+                    if (isCharacter)
+                    {
+                        characterNames.Add(normalizedName);
+                    }
+                }
+            }
+            else if (node is AnsiSql.SqlParameterDeclaration parameter)
+            {
+                var normalizedName = parameter.GetParameterName();
+                bindingNames.Add(normalizedName);
+                parameterNames.Add(normalizedName);
+                if (IsCharacterType(parameter.GetParameterType()))
+                {
+                    characterNames.Add(normalizedName);
+                }
+            }
+
+            foreach (var child in node.Children())
+            {
+                CollectBindingNames(child, bindingNames, parameterNames, characterNames);
+            }
+        }
+
+        private static void MarkDmlLocalBindings(
+            Compound node,
+            HashSet<string> bindingNames,
+            HashSet<string> parameterNames,
+            HashSet<string> characterNames,
+            IDecorable instance,
+            bool insideColumnsCatalogDml = false,
+            bool insideInsert = false)
+        {
+            // Once a DML statement touches a DBC columns-catalog object, every name beneath it
+            // inherits that context, and any known local or parameter there is marked.
+            var containsColumnsCatalogDml = insideColumnsCatalogDml ||
+                (node is AnsiSql.ISqlDml && ContainsColumnsCatalogObject(node));
+            // Outside catalog DML, only parameters get marked, and only inside an INSERT.
+            var isInsertScope = insideInsert || node is AnsiSql.SqlInsertStatement;
+
+            if (node is AnsiSql.SqlSingleNameExpr singleName)
+            {
+                var normalizedName = singleName.GetName(AnsiSql.NameFormat.FullName);
+                var isDmlBinding = containsColumnsCatalogDml && bindingNames.Contains(normalizedName);
+                var isParameterBinding = isInsertScope && parameterNames.Contains(normalizedName);
+                if (isDmlBinding || isParameterBinding)
+                {
+                    TdDecorations.SetSnowScriptDmlLocalBinding(singleName, instance);
+                    // The character-local mark is added only on top of a binding mark.
+                    if (characterNames.Contains(normalizedName))
+                    {
+                        TdDecorations.SetSnowScriptCharacterLocal(singleName, instance);
+                    }
+                }
+            }
+
+            foreach (var child in node.Children())
+            {
+                MarkDmlLocalBindings(
+                    child,
+                    bindingNames,
+                    parameterNames,
+                    characterNames,
+                    instance,
+                    containsColumnsCatalogDml,
+                    isInsertScope);
+            }
+        }
+
+        /// <summary>
+        /// Two overloads because declarations and parameters expose their types through different
+        /// node kinds; both must list the same character types.
+        /// </summary>
+        private static bool IsCharacterType(AnsiSql.SqlTypeAttribute typeAttribute)
+        {
+            return typeAttribute is AnsiSql.SqlDataTypeAttribute dataType &&
+                dataType.DataType.Value is AnsiSql.SqlType.CHAR
+                or AnsiSql.SqlType.CHARACTER
+                or AnsiSql.SqlType.CLOB
+                or AnsiSql.SqlType.VARCHAR
+                or AnsiSql.SqlType.TEXT
+                or AnsiSql.SqlType.NCHAR
+                or AnsiSql.SqlType.NVARCHAR;
+        }
+
+        private static bool IsCharacterType(AnsiSql.ISqlDataType dataType)
+        {
+            return dataType is AnsiSql.SqlDataType columnDataType &&
+                columnDataType.Value is AnsiSql.SqlType.CHAR
+                or AnsiSql.SqlType.CHARACTER
+                or AnsiSql.SqlType.CLOB
+                or AnsiSql.SqlType.VARCHAR
+                or AnsiSql.SqlType.TEXT
+                or AnsiSql.SqlType.NCHAR
+                or AnsiSql.SqlType.NVARCHAR;
+        }
+
+        private static bool ContainsColumnsCatalogObject(Compound node)
+        {
+            if (node is AnsiSql.ISqlName name)
+            {
+                // Matches only two-part names whose first part is DBC in any case. For example,
+                // DBC.X matches when X is a catalog object, but a three-part name does not.
+                var parts = name.GetName(AnsiSql.NameFormat.FullName).Split('.');
+                if (parts.Length == 2 &&
+                    parts[0].Equals("DBC", System.StringComparison.OrdinalIgnoreCase) &&
+                    TdColumnsCatalogFieldMapping.IsColumnsCatalogObject(parts[1]))
+                {
+                    return true;
+                }
+            }
+
+            foreach (var child in node.Children())
+            {
+                if (ContainsColumnsCatalogObject(child))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+    }
+}

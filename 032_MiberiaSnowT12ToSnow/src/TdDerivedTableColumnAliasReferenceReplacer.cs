@@ -1,0 +1,21 @@
+using Zenletia.Common.Tools.Composition;
+
+using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
+
+namespace Miberia.Snow.T12ToSnow;
+
+[Export(Constants.T12ExportName, typeof(IExtensibleAstDelegate))]
+public class TdDerivedTableColumnAliasReferenceReplacer
+	: TdSingleReplaceAstDelegate<SqlSingleNameExpr, SqlExprName> {
+	/// <summary>
+	/// Rewrites references to a canonicalized alias with the same canonicalizer, so each reference
+	/// matches the renamed alias definition.
+	/// </summary>
+	protected override bool IsApplicable(SqlSingleNameExpr node, T12ToSnowReplacerContext context)
+		=> TdDerivedTableColumnAliasCanonicalizer.NeedsCanonicalization(node.Name?.Text)
+			&& TdDecorations.ShouldCanonicalizeDerivedTableColumnAlias(node, context.ItemInstance);
+
+	protected override SqlExprName NewNode(SqlSingleNameExpr node, T12ToSnowReplacerContext ctx)
+		=> Sql.SingleNameExpr(Sql.Ident(TdDerivedTableColumnAliasCanonicalizer.Canonicalize(node.Name!.Text)));
+}

@@ -1,0 +1,31 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Composition;
+using Zenletia.Common.Tools.Transform;
+using Zenletia.JavaScript.AST;
+using Miberia.AnsiSql.AST;
+using Miberia.Python.Sql;
+using Miberia.Snow.Common;
+using Miberia.T12Data.Sql.Ast;
+using Miberia.T12Data.Sql;
+using Miberia.SnowScript.Script.Ast;
+using Miberia.SnowScript.Script.KeyComparer;
+using Miberia.T12Data.Script.Inspectior;
+using Miberia.Snow.T12ToSnow.Utils;
+
+namespace Miberia.Snow.T12ToSnow
+{
+    /// <summary>
+    /// A MERGE is converted as one SQL statement and wrapped as a JavaScript statement; nothing is
+    /// rebuilt in JavaScript.
+    /// </summary>
+    [Export("T12->Javascript", typeof(IExtensibleAstDelegate))]
+    public class TdMergeStatementTransformer : TdBaseTransformAstDelegate<TdMergeStatement, T12ToJsTransformerContext>
+    {
+        public override PriorityLevel SCPriority => PriorityLevel.MERGE_STAT;
+        protected override void Transform(TdMergeStatement node, IBuilderSlot target, T12ToJsTransformerContext ctx)
+        {
+            node.TransformNodeToSnowAndAddJSStat(target, ctx);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.T12Data.Sql.Ast;
+using static Miberia.AnsiSql.AST.SqlEmit;
+using Miberia.Snow.Common;
+using Miberia.AnsiSql.SymbolTable;
+
+namespace Miberia.Snow.T12ToSnow
+{
+    [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
+    public class TdReturnsClauseReplacer : TdSingleReplaceAstDelegate<SqlReturnsClause, SqlReturnsClause, T12ToSnowReplacerContext>
+    {
+        /// <summary>
+        /// Only procedures get their return type converted; for anything else the clause is
+        /// returned unchanged.
+        /// </summary>
+        protected override SqlReturnsClause NewNode(SqlReturnsClause node, T12ToSnowReplacerContext ctx)
+        {
+            var result = node;
+            var returnType = node.ReturnsType as SqlReturnsDataType;
+            if (ctx.IsProcedure)
+            {
+                // ReturnsType is cast with "as", so a return type that is not a data type gives
+                // null here.
+                var transformExistingType = TdToSnowTransformationUtilities.TransformType(returnType.DataType);
+                result = node.Copy(Sql.ReturnsDataType(transformExistingType));
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Miberia.Assessment.AssessmentMode;
+using Miberia.Snow.Assessment.Teradata;
+using Miberia.T12Data.Script.Ast;
+using Zenletia.Common.Tools.Composition;
+
+namespace Miberia.Snow.T12ToSnow;
+
+/// <summary>
+/// Handles a GOTO that carries no target name.
+/// </summary>
+[Export("Script->Snow", typeof(IExtensibleAstDelegate))]
+public class TdsToSSNamelessGotoTransformer : TdsToSSBaseNamelessDotCommandTransformer<TdsGoto>
+{
+    /// <summary>
+    /// This shares its priority with the named GOTO and LABEL handlers; the null-name check keeps
+    /// the two from both applying.
+    /// </summary>
+    public override PriorityLevel SCPriority => PriorityLevel.LowFewStatements;
+
+    /// <summary>
+    /// Applies only when NameOf yields null, the exact opposite of the named handler's condition.
+    /// </summary>
+    protected override bool IsApplicable(TdsGoto delegator, T12ScriptsToSnowTransformerContext context)
+        => context.IsSupportedScriptToSnow && TdsDotCommandSection.NameOf(delegator) is null;
+}

@@ -1,0 +1,78 @@
+using Zenletia.Common.Tools.Composition;
+using Snowflake.SnowConvert.Scala.AST;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using System.Collections.Immutable;
+
+namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Contains;
+
+/// <summary>
+/// Rewrites a simple expression whose tail calls Column.contains, such as an interpolated column,
+/// into functions.contains.
+/// </summary>
+[Export("Scala->Snow", typeof(IExtensibleAstDelegate))]
+public class SclSimpleExprContainsReplacer : SclReplacer<SclSimpleExpr, SclSimpleExpr>
+{
+    public override int Priority => 10;
+
+    protected override bool ShouldTransform(SclSimpleExpr node, PySclReplacerContext context)
+    {
+        bool containsFullName = false;
+        foreach (SclTailExpr tailExpr in node.TailExpr)
+        {
+            var symbol = context.SclSymbolResolver.GetSymbolWithParent(tailExpr, node);
+            if (symbol is not null)
+            {
+                // Substring match, so any full name that contains the Column.contains signature
+                // also qualifies.
+                containsFullName = symbol.FullName.Contains("org.apache.spark.sql.Column.contains(scala.Any)");
+                if (containsFullName)
+                {
+                    return containsFullName;
+                }
+            }
+        }
+        return containsFullName;
+    }
+
+    protected override bool Transform(SclSimpleExpr node, PySclReplacerContext context, SclSimpleExpr originalNode, out SclSimpleExpr result)
+    {
+        // Assumes the first tail is the contains call; the check accepts a match on any tail.
+        SclTailCallFunction containsNode = node.TailExpr.FirstOrDefault() as SclTailCallFunction;
+        // The first interpolation found in the receiver becomes the first argument, e.g.
+        // $"a".contains(x) becomes contains($"a", x).
+        SclExpr firstArgument = GetInterporlationAsExpr(node);
+        SclExpr secondArgument = SclContainsReplacerUtils.GetContainsCurrentArgumentAsColumnType(containsNode, context);
+        SclTailExpr[] newContainsArgument = GetNewContainsArgument(containsNode, firstArgument, secondArgument);
+
+        SclSingleExprPath newContainsId = GetNewContainsId();
+
+        // Replaces both the head and all tails, so tails other than contains are dropped.
+        SclSimpleExpr newNode = node.Copy(newContainsId, newContainsArgument);
+        result = newNode;
+
+        return true;
+    }
+
+    /// <summary>
+    /// If no interpolation is present, FirstOrDefault gives null and that null is passed on to the
+    /// helpers.
+    /// </summary>
+    private SclExpr GetInterporlationAsExpr(SclSimpleExpr node)
+    {
+        return SclReplacerUtils.ToExpr(SclReplacerUtils.CreateSimpleExpr(node.SingleExpr.DescendentCompounds().OfType<SclInterpolation>().FirstOrDefault()));
+    }
+
+    private SclTailExpr[] GetNewContainsArgument(SclTailCallFunction containsNode, SclExpr firstArgument, SclExpr secondArgument)
+    {
+        SclParArgumentExprs parArgumentExprs = SclContainsReplacerUtils.GenerateNewContainsArgument(containsNode, firstArgument, secondArgument);
+        return new[] { Scl.TailExprArgumentExprs(parArgumentExprs) };
+    }
+
+    private SclSingleExprPath GetNewContainsId()
+    {
+        // A single-segment path holding the qualified name, matching the id used by the
+        // call-function replacer.
+        SclPath1[] path = new[] { Scl.Path1Id("com.snowflake.snowpark.functions.contains") };
+        return Scl.SingleExprPath(Scl.Path(path));
+    }
+}

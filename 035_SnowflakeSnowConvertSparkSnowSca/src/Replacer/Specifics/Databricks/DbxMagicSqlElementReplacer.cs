@@ -1,0 +1,27 @@
+using Zenletia.Common.Tools.Composition;
+using Snowflake.SnowConvert.Databricks.AST;
+using Snowflake.SnowConvert.Jupyter.AST;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
+namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Databricks;
+
+/// <summary>
+/// Wraps a SQL magic cell's unit in a Jupyter SQL magic command with the SQL keyword.
+/// </summary>
+[Export("Scala->Snow", typeof(IExtensibleAstDelegate))]
+public class DbxMagicSqlElementReplacer : JsonReplacerBase<DbxMagicSqlElement, JupyterMagicStringSqlElement>
+{
+    protected override bool Transform(
+        DbxMagicSqlElement node,
+        IPySclReplacerContext ctx,
+        DbxMagicSqlElement originalNode,
+        out JupyterMagicStringSqlElement result)
+    {
+        // The SQL unit is kept as parsed; only the cell kind changes.
+        var command = Jupyter.MagicSqlCommand(Jupyter.SqlKeyword(), node.Command.Unit);
+
+        result = Jupyter.MagicStringSqlElement(command);
+
+        return true;
+    }
+}

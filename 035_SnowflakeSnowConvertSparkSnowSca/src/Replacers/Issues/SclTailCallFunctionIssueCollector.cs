@@ -1,0 +1,13 @@
+using System.ComponentModel.Composition;
+using Snowflake.SnowConvert.Scala.AST;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
+namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Issues;
+
+/// <summary>
+/// Replacer that collects issues within an SclTailCallFunction.
+/// </summary>
+[Export("Scala->Snow", typeof(IExtensibleAstDelegate))]
+public class SclTailCallFunctionIssueCollector : SclIssueReplacer<SclTailCallFunction>
+{
+}

@@ -1,0 +1,14 @@
+using System.ComponentModel.Composition;
+using Snowflake.SnowConvert.Scala.AST;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
+namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Issues
+{
+    /// <summary>
+    /// Replacer that collects issues within an SclUnaryExpr.
+    /// </summary>
+    [Export("Scala->Snow", typeof(IExtensibleAstDelegate))]
+    public class SclUnaryExprIssueCollector : SclIssueReplacer<SclPrefixOperatorExpr>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System.ComponentModel.Composition;
+using Snowflake.SnowConvert.Scala.AST;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
+namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Scopes;
+
+/// <summary>
+/// Replacer for template definitions that create a new scope.
+/// </summary>
+[Export("Scala->Snow", typeof(IExtensibleAstDelegate))]
+public class SclTmplDefReplacer : SclReplacerScope<SclTmplDef>
+{
+}

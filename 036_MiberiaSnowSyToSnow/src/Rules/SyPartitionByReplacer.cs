@@ -1,0 +1,16 @@
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Miberia.Snow.Common;
+using Miberia.Sybase.Sql.Ast;
+using System.ComponentModel.Composition;
+
+namespace Miberia.Snow.SyToSnow.Rules
+{
+    /// <summary>
+    /// Drops PARTITION BY clauses from the output tree.
+    /// </summary>
+    [Export("Sy->Snow", typeof(IExtensibleAstDelegate))]
+    public class SyPartitionByReplacer : BaseRemoveNodeReplacer<SyPartitionBy, SyToSnowContext>
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Design;
+using Miberia.AnsiSql.SymbolTable.Enums;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
+using Miberia.AnsiSql.SymbolTable.Symbols;
+using Miberia.Common.SymbolTable.Symbols;
+using Miberia.Snow.Assessment;
+using Miberia.Snow.TSqlToSnow;
+using Miberia.Sybase.SymbolTable.Symbols;
+
+namespace Miberia.Snow.SyToSnow
+{
+    /// <summary>
+    /// Exported under both the interface and its own type, because SyAssessmentConfig imports the
+    /// concrete type.
+    /// </summary>
+    [Export(typeof(ILanguageAssessmentSetup))]
+    [Export(typeof(SyAssessmentSetup))]
+
+    public class SyAssessmentSetup : TSqlAssessmentSetup
+    {
+        /// <summary>
+        /// Same "Sybase" name that keys this plug-in's exports.
+        /// </summary>
+        public override string SourceLanguage => "Sybase";
+
+        protected override IList<(string Language, Type AssemblyTypeRef)> CustomLanguages { get; }
+    }
+}

@@ -1,0 +1,26 @@
+using Miberia.Common.SymbolTable.Symbols;
+using Miberia.Snow.Assessment;
+using System.Collections.Generic;
+using OfferingDefinition = Zenletia.Snowflake.Symbols.OfferingDefinition;
+using System.ComponentModel.Composition;
+using Miberia.AnsiSql.SymbolTable.Symbols;
+using Miberia.AnsiSql.SymbolTable.Enums;
+using Miberia.Sybase.SymbolTable.Symbols;
+using Miberia.Sybase.SymbolTable.Symbols.Definitions;
+
+namespace Miberia.Snow.SyToSnow
+{
+    /// <summary>
+    /// Exported under "Sybase" to satisfy the named import in SyCodeUnitValidator.
+    /// </summary>
+    [Export("Sybase", typeof(IObjectDefinition))]
+    public class SyObjectDefinition : TSqlObjectDefinition
+    {
+        public override string SourceLanguage => "Sybase";
+        /// <summary>
+        /// A new set is built on each read, so a caller's changes to it are never seen by later
+        /// reads.
+        /// </summary>
+        public override HashSet<string> RootType => new HashSet<string> { "SysUnit" };
+    }
+}

@@ -1,0 +1,12 @@
+namespace Snowflake.SnowConvert.Dtsx.Tools;
+
+
+
+public static class SsisEtlDecorations
+{
+    /// <summary>
+    /// This is a fixed key. Anything stored under it is found only through this exact value, so
+    /// changing it orphans decorations already recorded.
+    /// </summary>
+    public const long ConnectionManagerDatabaseNameKey = 639040974284104370L;
+}

@@ -1,0 +1,99 @@
+#pragma warning disable CS1591,CS1572,CS1573
+
+using System;
+using Zenletia.Common;
+using Zenletia.Common.AST;
+using Miberia.AnsiSql.AST;
+using System.ComponentModel.Composition;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
+
+namespace Miberia.BQ.Sql.Ast
+{
+    /// <summary>
+    /// TypeAliasKeyword Atom
+    /// </summary>
+    public class BQTypeAliasKeyword : SqlTypeAliasKeywordBase
+    {
+        /// <summary>
+        /// Identifies this node type in saved trees; it must stay unique and unchanged for saved
+        /// trees to reload.
+        /// </summary>
+        private const long uniqueKey = 639276723730239653L;
+        #region Constructors
+        protected BQTypeAliasKeyword()
+        {
+        }
+
+        /// <summary>
+        /// Passes the BQTypeAlias kind straight to the shared type alias base, with no cast to
+        /// Keyword as the other keyword nodes use.
+        /// </summary>
+        internal BQTypeAliasKeyword(BQTypeAlias kind, ref EmitMetadata md)
+           : base(kind, ref md)
+        {
+        }
+        /// <summary>
+        /// Takes the text as given, so it may differ from the default text for the kind.
+        /// </summary>
+        internal BQTypeAliasKeyword(string text, BQTypeAlias kind, ref AtomMetadata md)
+            : base(text, kind, ref md)
+        {
+        }
+        /// <summary>
+        /// Convert a predefined value to a BQTypeAliasKeyword.
+        /// </summary>
+        /// <param name="keyword">The keyword.</param>
+        /// <returns>The instance constructed.</returns>
+        public static implicit operator BQTypeAliasKeyword(BQTypeAlias kind)
+        {
+            // Implicit, so a BQTypeAlias value can be passed wherever this keyword node is
+            // expected.
+            return BQEmit.Instance.TypeAliasKeyword(kind);
+      
+        }
+
+        #endregion
+        #region Funtions and Properties
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int AstType
+        {
+            get { return BQConstants.TypeAliasKeyword; }
+        }
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int NodeIndex
+        {
+            get { return nodeIndex; }
+        }
+ 
+        /// <summary>
+        /// Each node type takes its own index once, at type initialization.
+        /// </summary>
+        private static readonly int nodeIndex = Atom.GetNodeIndex();
+        #endregion
+    
+#region Serializer
+
+        /// <summary>
+        /// Exported through MEF so the serializer registry discovers it without explicit
+        /// registration.
+        /// </summary>
+        [Export(typeof(ISerializerDelegate))]
+        protected class Serializer : Atom.Serializer<BQTypeAliasKeyword>
+        {
+
+            protected override BQTypeAliasKeyword CreateObject(SerializerContext ctx)
+            {
+                return new BQTypeAliasKeyword();
+            }
+
+            public override long Key
+            {
+                get { return uniqueKey; }
+            }
+        }
+#endregion
+
+    }
+}

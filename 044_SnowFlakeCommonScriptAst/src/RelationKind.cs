@@ -1,0 +1,46 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace SnowFlake.Common.Script.Ast;
+
+/// <summary>
+/// Suppression keeps member names like OpenRowset and LoadData as written. Members carry implicit
+/// ordinal values, so inserting in the middle renumbers everything after it.
+/// </summary>
+[SuppressMessage("ReSharper", "InconsistentNaming")]
+public enum RelationKind
+{
+    Alter,
+    Call,
+    Clone,
+    Copy,
+    Delete,
+    Drop,
+    Execute,
+    ForeignKey,
+    Grant,
+    Index,
+    Insert,
+    Like,
+    Lock,
+    LoadData,
+    Merge,
+    OpenRowset,
+    Rename,
+    Revoke,
+    Run ,
+    SelectColumn,
+    SelectFrom,
+    SelectGroupBy,
+    SelectHaving,
+    SelectJoin,
+    SelectOrderBy,
+    SelectWhere,
+    SqlCommand,
+    SqlStatement,
+    Snapshot,
+    Synonym,
+    TableColumn,
+    Truncate,
+    Unknown,
+    Update
+}

@@ -1,0 +1,20 @@
+using SyntaxTree=Zenletia.Parsers.Coco;
+using static Zenletia.Parsers.Coco.SqlBaseExtTokenType;
+using static Zenletia.Parsers.Coco.SqlExtTokenType;
+using Zenletia.Matchine.Runtime.Collections;
+
+namespace Miberia.T12Data.Sql.Parser
+{
+    static class Ext {
+        /// <summary>
+        /// Returns null instead of throwing when index is past the tokens the fragment holds.
+        /// </summary>
+        public static SyntaxTree::Token Get(this in Fragment<SyntaxTree::Token> s, int index) {
+            // The count is asked for only up to index+1.
+            if(index >= s.GetCount(index+1)) {
+                return null;
+            }
+            return s[index];
+        }
+    }
+}

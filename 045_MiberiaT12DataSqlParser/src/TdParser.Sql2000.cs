@@ -1,0 +1,361 @@
+using System.Collections.Generic;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Miberia.AnsiSql.Parser;
+using Miberia.AnsiSql.AST;
+using Miberia.T12Data.Sql.Ast;
+
+using System.Collections.Immutable;
+using Zenletia.Common.AST;
+using static Zenletia.Common.AST.OptionExt;
+using Keyword = Miberia.T12Data.Sql.Ast.Keyword;
+using Operator = Miberia.T12Data.Sql.Ast.Operator;
+using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
+using AnsiOperator = Miberia.AnsiSql.AST.Operator;
+
+namespace Miberia.T12Data.Sql.Parser
+{
+    public partial class TdParser : SqlParser
+    {
+        /// <summary>
+        /// Any of the tokens may be null when its keyword is absent from the source; ToAtom turns
+        /// each null into a null child. The purpose may also be null, including when
+        /// CreateIsolatedPurposeValue met an unexpected kind.
+        /// </summary>
+        private TdOption CreateIsolatedLoading(Token with, Token no, Token concurrent, Token isolated, Token loading, TdIsolatedLoadingPurpose isolatedLoadingPurpose)
+        {
+            return new TdTableIsolatedLoadingOption(
+                ToAtom(with, AnsiKeyword.WITH),
+                ToAtom(no, AnsiKeyword.NO),
+                ToAtom(concurrent, Keyword.CONCURRENT),
+                ToAtom(isolated, Keyword.ISOLATED),
+                ToAtom(loading, Keyword.LOADING),
+                isolatedLoadingPurpose);
+        }
+
+        /// <summary>
+        /// Returns null when the value token is none of ALL, INSERT or NONE, so callers must allow
+        /// a missing purpose. The FOR atom is built before the kind is checked, but it is dropped
+        /// in that case.
+        /// </summary>
+        private TdIsolatedLoadingPurpose CreateIsolatedPurposeValue(Token f, Token value)
+        {
+            // A null FOR token gives a null atom here rather than an exception.
+            var _for = ToAtom(f, AnsiKeyword.FOR);
+            // Kinds are compared against the ANSI token table, not the dialect one, so these three
+            // keywords must keep their ANSI token kinds.
+            var kind = value.kind;
+            if (kind == Miberia.AnsiSql.Parser.Tokens._ALL) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingAll(ToAtom(value, AnsiKeyword.ALL)));
+            if (kind == Miberia.AnsiSql.Parser.Tokens._INSERT) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingInsert(ToAtom(value, AnsiKeyword.INSERT)));
+            if (kind == Miberia.AnsiSql.Parser.Tokens._NONE) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingNone(ToAtom(value, AnsiKeyword.NONE)));
+            return null;
+        }
+
+        /// <summary>
+        /// Expressions and their separating commas are passed separately and joined by ToCommaSeq,
+        /// so the commas keep their own source positions.
+        /// </summary>
+        protected virtual TdSelectBody CreateSelectBody(IList<ISqlSelectBodyStartOption> selectBodyStart, IList<SqlExpr> expr0, IList<Token> commas0, IList<SqlSelectBodyClause> selectBodyClauses)
+        {
+            return new TdSelectBody(
+                selectBodyStart.ToSeq(),
+                ToCommaSeq(expr0, commas0),
+                selectBodyClauses.ToSeq()
+      );
+        }
+
+        /// <summary>
+        /// A null token gives a null atom, which is how an optional keyword left out of the source
+        /// reaches the tree. The metadata is filled into a local and passed by reference, and the
+        /// returned reference is used by the constructor in the same expression, so it never
+        /// outlives that local. Every overload below follows the same pattern and differs only in
+        /// the keyword enum and node type.
+        /// </summary>
+        private TdKeyword ToAtom(Token tk, Keyword kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        private TdOperator ToAtom(Token tk, Operator kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdOperator(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        /// <summary>
+        /// These overloads are virtual so a derived parser can swap the node built for a given
+        /// keyword family without changing the grammar actions.
+        /// </summary>
+        protected virtual TdBlockCompressionValueKeyword ToAtom(Token tk, BlockCompressionValue kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdBlockCompressionValueKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdCollationValueKeyword ToAtom(Token tk, CollationValues kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdCollationValueKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdSessionDebugTypeKeyword ToAtom(Token tk, SessionDebugType kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdSessionDebugTypeKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdCalendarValueKeyword ToAtom(Token tk, CalendarValues kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdCalendarValueKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdBinaryJsonKeyword ToAtom(Token tk, BinaryJson kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdBinaryJsonKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdXmlOrXmlTypeKeyword ToAtom(Token tk, XmlOrXmlType kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdXmlOrXmlTypeKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdDateformKeyword ToAtom(Token tk, DateformValues kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdDateformKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdNotationValueKeyword ToAtom(Token tk, NotationValues kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdNotationValueKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdFunctionActionsKeyword ToAtom(Token tk, FunctionActions kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdFunctionActionsKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdFunctionValuesKeyword ToAtom(Token tk, FunctionValues kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdFunctionValuesKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdSingleOrMultipleKeyword ToAtom(Token tk, SingleOrMultipleKeyword kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdSingleOrMultipleKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdLoggingOptionKeyword ToAtom(Token tk, LoggingOptionKeyword kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdLoggingOptionKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdIOUnitsKeyword ToAtom(Token tk, IOUnitsKeyword kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdIOUnitsKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdAfterJournalValuesKeyword ToAtom(Token tk, AfterJournalValues kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdAfterJournalValuesKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdFlushOptionsKeyword ToAtom(Token tk, FlushOptions kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdFlushOptionsKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdSetRoleValuesKeyword ToAtom(Token tk, SetRoleValues kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdSetRoleValuesKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdTriggerExecutionStatusKeyword ToAtom(Token tk, TriggerExecutionStatusKeyword kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdTriggerExecutionStatusKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdAsOrToKeyword ToAtom(Token tk, AsOrToKeywordEnum kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdAsOrToKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdTimeZoneKeywordEnum ToAtom(Token tk, TimeZoneKeyword kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdTimeZoneKeywordEnum(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        protected virtual TdCharacterSetKeyword ToAtom(Token tk, CharacterSetKeyword kind)
+        {
+            if (tk == null) return null;
+            AtomMetadata metadata = default;
+            return new TdCharacterSetKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        /// <summary>
+        /// The NO and DEFAULT modifiers share one base type, so the merge block ratio option can
+        /// hold either one, or null when neither keyword appears.
+        /// </summary>
+        private TdTableOptionMergeBlockRatioModifier CreateNoTableOptionModifier(Token tk) =>
+    new TdTableOptionNoModifier(ToAtom(tk, AnsiKeyword.NO));
+
+        private TdTableOptionMergeBlockRatioModifier CreateDefaultTableOptionModifier(Token tk) =>
+        new TdTableOptionDefaultModifier(ToAtom(tk, AnsiKeyword.DEFAULT));
+
+        /// <summary>
+        /// A missing percent value becomes Option.Empty instead of a null expression. The other
+        /// tokens may be null and then give null atoms.
+        /// </summary>
+        private TdTableOption TableMergeBlockRatioOption(TdTableOptionMergeBlockRatioModifier tableOptionMergeBlockRatioModifier, Token mergeBlockRatio, Token equal, Token percentValue, Token percent) =>
+        new TdTableMergeBlockRatioOption(
+            tableOptionMergeBlockRatioModifier,
+            ToAtom(mergeBlockRatio, Keyword.MERGEBLOCKRATIO),
+            ToAtom(equal, AnsiOperator.ASSIGN),
+            percentValue == null ? Option.Empty : CreateLiteralExpression(ToAtom(percentValue, ToLiteral(percentValue))),
+            ToAtom(percent, AnsiKeyword.PERCENT));
+
+        private TdTableDataBlockSizeOption CreateTableDataBlockSizeOption(Token db, Token eq, Token intgr, TdDataBlockSizeMeasure msr) =>
+            new TdTableDataBlockSizeOption(
+            ToAtom(db, Keyword.DATABLOCKSIZE),
+            ToAtom(eq, AnsiOperator.EQUAL),
+            CreateLiteralExpression(ToAtom(intgr, ToLiteral(intgr))),
+            msr
+            );
+
+        /// <summary>
+        /// The token must not be null, because its kind is read directly. Any kind other than
+        /// MAXIMUM or MINIMUM is treated as DEFAULT, so an unexpected token is silently recorded as
+        /// a DEFAULT limit.
+        /// </summary>
+        private TdTableDataBlockSizeLimitOption CreateTableDataBlockSizeLimitOption(Token token, Token datablocksize)
+        {
+            // The DATABLOCKSIZE atom is built once and shared by all three branches. It is null
+            // when that keyword is absent.
+            var dbs = ToAtom(datablocksize, Keyword.DATABLOCKSIZE);
+            if (token.kind == Tokens._MAXIMUM) return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitMaximum(ToAtom(token, Keyword.MAXIMUM)), dbs);
+            if (token.kind == Tokens._MINIMUM) return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitMinimum(ToAtom(token, Keyword.MINIMUM)), dbs);
+            return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitDefault(ToAtom(token, AnsiKeyword.DEFAULT)), dbs);
+        }
+
+        private TdTableFreeSpaceOption CreateTableFreeSpaceOption(Token fs, Token eq, Token intgr, Token prcnt) =>
+            new TdTableFreeSpaceOption(
+            ToAtom(fs, Keyword.FREESPACE),
+            ToAtom(eq, AnsiOperator.EQUAL),
+            CreateLiteralExpression(ToAtom(intgr, ToLiteral(intgr))),
+            ToAtom(prcnt, AnsiKeyword.PERCENT));
+
+        /// <summary>
+        /// The first non-null token wins, checked in the order bytes, KBYTES, kilobytes, so the
+        /// grammar is expected to pass at most one. When all three are null the result is null,
+        /// which means no unit was written.
+        /// </summary>
+        private TdDataBlockSizeMeasure CreateDataBlockSizeMeasure(Token b, Token kb, Token kilob)
+        {
+            if (b is not null) return new TdDataBlockSizeBytes(ToAtom(b, Keyword.BYTES));
+            if (kb is not null) return new TdDataBlockSizeKBytes(ToAtom(kb, Keyword.KBYTES));
+            if (kilob is not null) return new TdDataBlockSizeKilobytes(ToAtom(kilob, Keyword.BYTES));
+            return null;
+        }
+
+        /// <summary>
+        /// The token must not be null, because its kind is read before anything else. Only a '*'
+        /// precision is handled here, as an undefined integer precision. Every other token gives
+        /// null, leaving numeric precisions to other code or to overrides.
+        /// </summary>
+        protected virtual SqlDataTypeSizeArgument ConvertFromTokenToTdPrecision(Token tk, Token minusToken = null)
+        {
+            if (tk.kind == Miberia.AnsiSql.Parser.Tokens._TIMES)
+            {
+                var nl = ToAtom(tk, AnsiOperator.MULTIPLY);
+                return new TdPrecisionIntegerUndefined(nl);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Used when a precision argument is an expression rather than a number. The expression is
+        /// wrapped as given.
+        /// </summary>
+        protected virtual SqlDataTypeSizeArgument CreatePrecisionNonNumericLiteral(SqlExpr value)
+        {
+            return new TdPrecisionNonNumericLiteral(value);
+        }
+
+        /// <summary>
+        /// The dialect alias table is tried first. When the mapper returns the default value, the
+        /// token is not a dialect alias and the ANSI base handles it, so dialect aliases take
+        /// precedence over ANSI ones that share a token.
+        /// </summary>
+        protected override SqlTypeAliasKeywordBase ToSqlTypeAlias(Token tk)
+        {
+            var keyword = mapper.GetKeyword<TdTypeAlias>(tk, nameof(TdTypeAlias));
+            if (keyword == default) return base.ToSqlTypeAlias(tk);
+            AtomMetadata metadata = default;
+            return new TdTypeAliasKeyword(tk.val, keyword, ref CreateAtomMetadata(tk, ref metadata, false));
+        }
+
+        /// <summary>
+        /// Each locking factory wraps its keyword token with a fixed keyword kind. A null token
+        /// gives a null atom, so optional words such as OVERRIDE or COMMITTED may be absent.
+        /// </summary>
+        private TdLockingRowConfig CreateTdLockingRowConfig(Token rw) => new(ToAtom(rw, AnsiKeyword.ROW));
+        private TdLockingDbConfig CreateTdLockingDbConfig(Token db, SqlName dbname) => new(ToAtom(db, AnsiKeyword.DATABASE), dbname);
+        /// <summary>
+        /// The simple form has no object keyword, only the name.
+        /// </summary>
+        private TdLockingSimpleConfig CreateTdLockingSimpleConfig(SqlName name) => new(name);
+        private TdLockingTableConfig CreateTdLockingTableConfig(Token tb, SqlName tn) => new(ToAtom(tb, AnsiKeyword.TABLE), tn);
+        private TdLockingViewConfig CreateTdLockingViewConfig(Token view, SqlName identifier) => new(ToAtom(view, AnsiKeyword.VIEW), identifier);
+        private TdLockingForPreposition CreateLockingForPreposition(Token t) => new(ToAtom(t, AnsiKeyword.FOR));
+        private TdLockingInPreposition CreateLockingInPreposition(Token t) => new(ToAtom(t, AnsiKeyword.IN));
+        private TdLockingAccessType CreateTdLockingAccessType(Token token) => new(ToAtom(token, AnsiKeyword.ACCESS));
+        private TdLockingExclusiveType CreateTdLockingExclusiveType(Token token) => new(ToAtom(token, Keyword.EXCLUSIVE));
+        private TdLockingExclType CreateTdLockingExclType(Token token) => new(ToAtom(token, Keyword.EXCL));
+        private TdLockingShareType CreateTdLockingShareType(Token token) => new(ToAtom(token, Keyword.SHARE));
+        private TdLockingReadType CreateTdLockingReadType(Token read, Token overrideToken) => new(ToAtom(read, Keyword.READ), ToAtom(overrideToken, Keyword.OVERRIDE));
+        private TdLockingWriteType CreateTdLockingWriteType(Token token) => new(ToAtom(token, Keyword.WRITE));
+        private TdLockingLoadCommittedType CreateTdLockingLoadCommittedType(Token load, Token committed) => new(ToAtom(load, Keyword.LOAD), ToAtom(committed, AnsiKeyword.COMMITTED));
+        /// <summary>
+        /// The locking clauses keep the order in which they were parsed, and they are attached to
+        /// the single statement they precede.
+        /// </summary>
+        private TdLockingTransaction CreateLockingTransaction(IList<TdLocking> lk, ISqlStatement st) => new(lk.ToSeq(), st);
+    }
+}

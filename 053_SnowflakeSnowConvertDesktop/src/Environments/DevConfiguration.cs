@@ -1,0 +1,25 @@
+using System.Diagnostics.CodeAnalysis;
+using Snowflake.SnowConvertDesktop.Utils;
+
+namespace Snowflake.SnowConvertDesktop.Environments;
+
+/// <summary>
+/// Settings for the dev environment. The braced values are placeholders meant to be replaced before
+/// the app runs.
+/// </summary>
+[ExcludeFromCodeCoverage]
+public class DevConfiguration : Configuration {
+    public DevConfiguration() {
+        LicensingApiUrl = "{sf_base_uri_licensing}";
+        AssessmentApiUrl = "{sf_base_uri_assessment}";
+        TelemetryApiUrl = "{sf_base_uri_telemetry}";
+        PythonLicensingName = "SnowConvertPython";
+        // Reuses the Python licensing name.
+        ScalaLicensingName = "SnowConvertPython";
+        IsOnlineValidation = false;
+        Environment = EnvironmentNames.Dev;
+        SerializedRsaPublicKey = "{serialized_rsa_public_key}";
+        Base64AesKey = "{base_64_aes_key}";
+        PipeName = "{pipe_name}";
+    }
+}

@@ -1,0 +1,21 @@
+using System.Diagnostics.CodeAnalysis;
+using Snowflake.SnowConvertDesktop.Utils;
+
+namespace Snowflake.SnowConvertDesktop.Environments;
+
+[ExcludeFromCodeCoverage]
+public class ProdConfiguration : Configuration {
+    public ProdConfiguration() {
+        LicensingApiUrl = "https://licenses.example";
+        AssessmentApiUrl = "https://assessments.example";
+        TelemetryApiUrl = "https://usage-data.example";
+        PythonLicensingName = "SnowConvertPython";
+        // Reuses the Python licensing name.
+        ScalaLicensingName = "SnowConvertPython";
+        IsOnlineValidation = false;
+        Environment = EnvironmentNames.Prod;
+        SerializedRsaPublicKey = "{serialized_rsa_public_key}";
+        Base64AesKey = "{base_64_aes_key}";
+        PipeName = "spk";
+    }
+}

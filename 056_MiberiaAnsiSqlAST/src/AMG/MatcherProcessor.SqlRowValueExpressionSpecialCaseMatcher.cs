@@ -1,0 +1,20 @@
+namespace Miberia.AnsiSql.AST.AMG;
+using Lazy;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Matching;
+using Cursor = Zenletia.Common.DataType.Cursor;
+
+public partial class MatcherProcessor {
+    public partial class SqlRowValueExpressionSpecialCaseMatcher : BaseTypeMatcher {
+        /// <summary>
+        /// Sub-pattern for the special-case part of a row value; stored here and used by other
+        /// parts of this partial class.
+        /// </summary>
+        private IMatcher RowValueSpecialCasePropMatcher;
+
+        public SqlRowValueExpressionSpecialCaseMatcher(IMatcher RowValueSpecialCasePropMatcher) {
+            this.RowValueSpecialCasePropMatcher = RowValueSpecialCasePropMatcher;
+        }
+
+    }
+}

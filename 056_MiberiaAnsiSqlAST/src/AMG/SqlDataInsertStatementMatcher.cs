@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Matching;
+using MCAST = Miberia.AnsiSql.AST;
+using System.Text;
+using Miberia.AnsiSql.AST.AMG;
+using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+using static System.String;
+using Snowflake.Common.Script.Ast;
+
+namespace Miberia.AnsiSql.AST.AMG
+{
+    public abstract partial class MatcherProcessor
+    {
+        /// <summary>
+        /// Matches a SqlDataInsertStatement only through its single Insert compound.
+        /// </summary>
+        public class SqlDataInsertStatementMatcher : BaseTypeMatcher
+        {
+            IMatcher InsertPropMatcher;
+            public SqlDataInsertStatementMatcher(IMatcher InsertPropMatcher)
+            {
+                this.InsertPropMatcher = InsertPropMatcher;
+            }
+            public override IMatchResult Match(ICompound compound)
+            {
+                if (compound is SqlDataInsertStatement node)
+                {
+                    var matchResult = new MatchResult(true);
+                    IMatchResult partialMatchResult;
+                    // The cast requires Insert to be an ICompound. Any other type throws instead
+                    // of failing.
+                    partialMatchResult = InsertPropMatcher.MatchCompound((ICompound)node.Insert);
+                    if (!partialMatchResult.Success)
+                    {
+                        return partialMatchResult;
+                    }
+                    // Combining with an empty success keeps the same result shape as the matchers
+                    // with more parts.
+                    matchResult = matchResult.Combine(partialMatchResult);
+                    return matchResult;
+                }
+                else
+                {
+                    return MatchResult.Fail;
+                }
+            }
+            /// <summary>
+            /// Passes through every Insert alternative. A node of another type yields nothing.
+            /// </summary>
+            public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
+            {
+                IMatchResult currMatchResults = currBs;
+                if (compound is SqlDataInsertStatement node)
+                {
+                    IEnumerable<IMatchResult> partialMatchResult;
+                    partialMatchResult = InsertPropMatcher.MultiMatchCompound((ICompound)node.Insert, currMatchResults, ctxt);
+                    foreach (var r1 in partialMatchResult)
+                    {
+                        currMatchResults = r1;
+                        yield return currMatchResults;
+                    }
+                }
+            }
+            /// <summary>
+            /// Emits a single Insert group with no "&amp;".
+            /// </summary>
+            public override void GenerateMatchinePattern(StringBuilder builder)
+            {
+                builder.Append("(");
+                builder.Append("SqlDataInsertStatement _");
+                builder.Append(": (");
+                builder.Append("(");
+                builder.Append("@`_.Insert` :");
+                InsertPropMatcher.GenerateMatchinePattern(builder);
+                builder.Append(")");
+                builder.Append(")");
+                builder.Append(")");
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+#pragma warning disable 0162
+#pragma warning disable 1591
+
+
+namespace Miberia.AnsiSql.AST {
+/// <summary>
+/// A higher value binds tighter: UNION (3) binds above INTERSECT (2). Min (1) is the starting
+/// level.
+/// </summary>
+public enum PrecedenceSetOp : byte { UnionOperator = 3, IntersectOperator = 2, Min = 1 }
+} // namespace Miberia.AnsiSql.AST

@@ -1,0 +1,76 @@
+namespace Miberia.AnsiSql.AST
+{
+    /// <summary>
+    /// Atom for the declare-or-exception keyword group; it can be made from source text or from a
+    /// kind.
+    /// </summary>
+    public class SqlDeclareOrExceptionKeyword : SqlKeyword, global::Zenletia.Common.AST.IUnfixedAtom
+    { 
+        private const long uniqueKey = 639276723486644124L;
+
+        #region ctor
+        
+        /// <summary>
+        /// Parameterless instance used by the serializer before the base fills in its state.
+        /// </summary>
+        protected SqlDeclareOrExceptionKeyword() { }
+
+        internal SqlDeclareOrExceptionKeyword(DeclareOrExceptionKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        {
+        }
+
+        internal SqlDeclareOrExceptionKeyword(string text, DeclareOrExceptionKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        {
+        }
+        #endregion
+
+        #region Implicit Operator
+        /// <summary>
+        /// Converts a kind into an atom with empty comments through SqlEmit.
+        /// </summary>
+        public static implicit operator SqlDeclareOrExceptionKeyword(DeclareOrExceptionKeyword kind)
+        {
+            return SqlEmit.Instance.DeclareOrExceptionKeyword(kind,
+                new global::Zenletia.Common.AST.Comments());
+        }
+        #endregion
+
+        #region AstType
+        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int AstType { get { return SqlConstants.DeclareOrExceptionKeyword; } }
+        #endregion
+
+        #region NodeIndex
+
+        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int NodeIndex { get { return nodeIndex; } }
+        /// <summary>
+        /// Computed once per type when the type is initialized.
+        /// </summary>
+        private static readonly int nodeIndex = GetNodeIndex();
+        #endregion
+
+        #region Serializer
+        
+        /// <summary>
+        /// Exported through MEF so the serialization system can discover it.
+        /// </summary>
+        [global::System.ComponentModel.Composition.Export(typeof(global::Zenletia.Common.Serialization.ISerializerDelegate))]
+        protected class Serializer : global::Zenletia.Common.AST.Atom.Serializer<SqlDeclareOrExceptionKeyword>
+        {
+            
+            protected override SqlDeclareOrExceptionKeyword CreateObject(global::Zenletia.Common.Serialization.SerializerContext ctx)
+            {
+                return new SqlDeclareOrExceptionKeyword();
+            }
+
+            
+            /// <summary>
+            /// Must stay fixed so that stored data still resolves to this type.
+            /// </summary>
+            public override long Key { get { return SqlDeclareOrExceptionKeyword.uniqueKey; } }
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,79 @@
+namespace Miberia.AnsiSql.AST
+{
+    /// <summary>
+    /// Atom for the deferred/immediate keyword group; it can be made from source text or from a
+    /// kind.
+    /// </summary>
+    public class SqlDeferredImmediateKeyword : SqlKeyword, global::Zenletia.Common.AST.IUnfixedAtom
+    { 
+        private const long uniqueKey = 639276723486644227L;
+
+        #region ctor
+        /// <summary>
+        /// Parameterless instance that the serializer fills in after construction.
+        /// </summary>
+        protected SqlDeferredImmediateKeyword() { }
+
+        internal SqlDeferredImmediateKeyword(DeferredImmediateKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        {
+        }
+
+        internal SqlDeferredImmediateKeyword(string text, DeferredImmediateKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        {
+        }
+
+        #endregion
+
+        #region Implicit Operator
+
+        /// <summary>
+        /// Converts a kind into an atom with empty comments through SqlEmit.
+        /// </summary>
+        public static implicit operator SqlDeferredImmediateKeyword(DeferredImmediateKeyword kind)
+        {
+            return SqlEmit.Instance.DeferredImmediateKeyword(
+                kind,
+                new global::Zenletia.Common.AST.Comments()
+            );
+        }
+        #endregion
+
+        #region AstType
+        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int AstType { get { return SqlConstants.DeferredImmediateKeyword; } }
+        #endregion
+
+        #region NodeIndex
+
+        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int NodeIndex { get { return nodeIndex; } }
+        /// <summary>
+        /// Computed once per type when the type is initialized.
+        /// </summary>
+        private static readonly int nodeIndex = GetNodeIndex();
+        #endregion
+
+        #region Serializer
+        
+        /// <summary>
+        /// Exported through MEF so the serialization system can discover it.
+        /// </summary>
+        [global::System.ComponentModel.Composition.Export(typeof(global::Zenletia.Common.Serialization.ISerializerDelegate))]
+        protected class Serializer : global::Zenletia.Common.AST.Atom.Serializer<SqlDeferredImmediateKeyword>
+        {
+            
+            protected override SqlDeferredImmediateKeyword CreateObject(global::Zenletia.Common.Serialization.SerializerContext ctx)
+            {
+                return new SqlDeferredImmediateKeyword();
+            }
+
+            
+            /// <summary>
+            /// Must stay fixed so that stored data still resolves to this type.
+            /// </summary>
+            public override long Key { get { return SqlDeferredImmediateKeyword.uniqueKey; } }
+        }
+        #endregion
+
+    }
+}

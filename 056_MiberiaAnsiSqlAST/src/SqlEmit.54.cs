@@ -1,0 +1,5 @@
+namespace Miberia.AnsiSql.AST;
+
+partial class SqlEmit
+{
+}

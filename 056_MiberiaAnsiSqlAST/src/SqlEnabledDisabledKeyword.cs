@@ -1,0 +1,78 @@
+namespace Miberia.AnsiSql.AST
+{
+    /// <summary>
+    /// Atom for the EnabledDisabled kinds; this is a separate type from SqlEnableDisableKeyword,
+    /// with its own kind enum and serializer key.
+    /// </summary>
+    public class SqlEnabledDisabledKeyword : SqlKeyword, global::Zenletia.Common.AST.IUnfixedAtom
+    { 
+        private const long uniqueKey = 639276723486644687L;
+
+        #region ctor
+        
+        /// <summary>
+        /// Parameterless instance that the serializer fills in after construction.
+        /// </summary>
+        protected SqlEnabledDisabledKeyword() { }
+
+        internal SqlEnabledDisabledKeyword(string text, EnabledDisabled kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        {
+        }
+
+        internal SqlEnabledDisabledKeyword(EnabledDisabled kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        {
+        }
+        #endregion
+
+        #region Implicit Operator
+
+        /// <summary>
+        /// Converts a kind into an atom with empty comments through SqlEmit.
+        /// </summary>
+        public static implicit operator SqlEnabledDisabledKeyword(EnabledDisabled kind)
+        {      
+            return SqlEmit.Instance.EnabledDisabledKeyword(kind,
+                new global::Zenletia.Common.AST.Comments()
+            );
+        }
+        #endregion
+
+        #region AstType
+        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int AstType { get { return SqlConstants.EnabledDisabledKeyword; } }
+        #endregion
+
+        #region NodeIndex
+
+        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int NodeIndex { get { return nodeIndex; } }
+        /// <summary>
+        /// Computed once per type when the type is initialized.
+        /// </summary>
+        private static readonly int nodeIndex = GetNodeIndex();
+        #endregion
+
+        #region Serializer
+        
+        /// <summary>
+        /// Exported through MEF so the serialization system can discover it.
+        /// </summary>
+        [global::System.ComponentModel.Composition.Export(typeof(global::Zenletia.Common.Serialization.ISerializerDelegate))]
+        protected class Serializer : global::Zenletia.Common.AST.Atom.Serializer<SqlEnabledDisabledKeyword>
+        {
+            
+            protected override SqlEnabledDisabledKeyword CreateObject(global::Zenletia.Common.Serialization.SerializerContext ctx)
+            {
+                return new SqlEnabledDisabledKeyword();
+            }
+
+            
+            /// <summary>
+            /// Must stay fixed so that stored data still resolves to this type.
+            /// </summary>
+            public override long Key { get { return SqlEnabledDisabledKeyword.uniqueKey; } }
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,15 @@
+#pragma warning disable CS0109
+namespace Miberia.AnsiSql.AST
+{
+    using System.Diagnostics.CodeAnalysis;
+    using Antlr4.Runtime;
+    using Antlr4.Runtime.Misc;
+    using Zenletia.Common.Visitor;
+    using Zenletia.Common.AST;
+    using Zenletia.Common.Tools;
+    using Zenletia.Common.Serialization;
+    
+    public partial class SqlListaggOverflowClause : SqlCompound, ISqlPostArgument, IAst, IVisitable<IAst>, ILocatable
+    {
+    }
+}

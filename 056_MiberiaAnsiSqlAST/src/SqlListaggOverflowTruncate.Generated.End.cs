@@ -1,0 +1,19 @@
+using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common.AST;
+using System.ComponentModel.Composition;
+using Zenletia.Common.Serialization;
+using Antlr4.Runtime;
+
+namespace Miberia.AnsiSql.AST
+{
+    public partial class SqlListaggOverflowTruncate
+    {
+        #region Handcoded extensions
+
+        #endregion Handcoded extensions
+    
+        #region GENERATED codespec.yaml
+
+        #endregion GENERATED codespec.yaml
+    }
+}

@@ -1,0 +1,20 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Serialization.PlainSerializers;
+using System.ComponentModel.Composition;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Miberia.AnsiSql.AST {
+  public partial class SqlTimestamptzType : SqlDateTime {
+
+        public const string NodeName = "TimestamptzType";
+
+        public override SqlDataTypeSize GetSize()
+        {
+            // Precision is optional, so this reads Value even when no precision was given in the
+            // source.
+            return this.Precision.Value;
+        }
+
+  }
+}

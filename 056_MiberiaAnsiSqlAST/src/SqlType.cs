@@ -1,0 +1,30 @@
+#pragma warning disable 0162
+#pragma warning disable 1591
+
+using System;
+
+namespace Miberia.AnsiSql.AST {
+/// <summary>
+/// Values are Keyword ordinals of the type's spelling, e.g. Bigint = 40 and Varchar = 617. AnyType
+/// = 15 is the ordinal of Keyword.Any. A member whose number is not the ordinal of its own name
+/// casts to a different Keyword. Last (310) is not the largest value here and cannot bound a loop
+/// over SqlType.
+/// </summary>
+public enum SqlType {
+	AnyType = 15, AproxNumeric = 17, Array = 20, Bigint = 40, Binary = 41, 
+	BinaryLargeObject = 42, BinaryVarying = 43, Bit = 44, Blob = 45, Bool = 46, 
+	Boolean = 47, Byteint = 54, Char = 67, CharVarying = 74, Character = 70, 
+	CharacterLargeObject = 71, CharacterVarying = 73, Clob = 77, Date = 138, 
+	Datetime = 139, Day = 140, Dec = 143, DecFloat = 144, Decimal = 145, DefaultType = 149, 
+	Double = 172, DoublePrecision = 173, ExactNumeric = 192, Float = 213, Float4 = 214, 
+	Float8 = 215, Geography = 229, Geometry = 230, Hour = 245, Int = 269, Int8 = 275, 
+	Integer = 270, Interval = 273, Minute = 333, Month = 340, NChar = 353, 
+	NCharVarying = 355, NClob = 356, NVarchar = 381, NationalCharacter = 349, 
+	NationalCharacterLargeObject = 350, NationalCharacterVarying = 351, NcharLargeObject = 354, 
+	Number = 379, Numeric = 380, Quarter = 442, Real = 451, Second = 496, Smallint = 516, 
+	String = 536, Struct = 537, Table = 548, Time = 559, Timestamp = 560, 
+	Timestamptz = 562, Timestampntz = 561, Timestamp_LTZ = 563, Timestamp_NTZ = 564, 
+	Timetz = 565, Tinyint = 568, UserDefined = 609, Varbinary = 615, Varbyte = 616, 
+	Varchar = 617, Week = 624, Year = 641, Json = 281, Long = 309, Last = 310
+}
+} // namespace Miberia.AnsiSql.AST

@@ -1,0 +1,20 @@
+#pragma warning disable 0162
+#pragma warning disable 1591
+
+using System;
+
+namespace Miberia.AnsiSql.AST {
+/// <summary>
+/// Values are Keyword ordinals and match the same-named SqlType members. LAST (231) is lower than
+/// many aliases, so it cannot bound a range over SqlTypeAlias.
+/// </summary>
+public enum SqlTypeAlias {
+	Numeric = 380, Number = 379, Decimal = 145, Dec = 143, Decfloat = 144, Double = 172, 
+	Float = 213, Integer = 270, Int = 269, Smallint = 516, Bigint = 40, Tinyint = 568, 
+	Real = 451, Float4 = 214, Float8 = 215, Int8 = 275, Bit = 44, Byteint = 54, 
+	Char = 67, Character = 70, Clob = 77, NChar = 353, NClob = 356, NVarchar = 381, 
+	Varchar = 617, Boolean = 47, Bool = 46, Time = 559, Date = 138, Timestamp = 560, 
+	Timetz = 565, Binary = 41, Blob = 45, Varbinary = 615, Varbyte = 616, Geography = 229, 
+	Geometry = 230, LAST = 231
+}
+} // namespace Miberia.AnsiSql.AST

@@ -1,0 +1,18 @@
+namespace Miberia.AnsiSql.AST {
+    using System;
+    using Zenletia.Common.AST;
+    using Zenletia.Common.Tools;
+    using Zenletia.Common.Serialization;
+    
+    public abstract class SqlTypeAliasKeywordBase : SqlKeyword, IUnfixedAtom {
+        protected SqlTypeAliasKeywordBase() { }
+        protected SqlTypeAliasKeywordBase(Keyword kind, ref EmitMetadata md) : base(kind, ref md) { }
+        protected SqlTypeAliasKeywordBase(string text, Keyword kind, ref AtomMetadata md) : base(text, kind, ref md) { }
+        /// <summary>
+        /// The type name is the keyword's text in upper case using the current culture, so the same
+        /// text can differ across cultures.
+        /// </summary>
+        public virtual string GetTypeName() { return base.Text.ToUpper(); }
+    }
+    
+}

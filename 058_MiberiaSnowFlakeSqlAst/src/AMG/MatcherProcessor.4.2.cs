@@ -1,0 +1,52 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Text;
+using System.Collections.Generic;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Matching;
+
+#nullable disable
+
+namespace Miberia.SnowFlake.Sql.Ast.AMG
+{
+    public abstract partial class MatcherProcessor : BaseMatcherProcessor
+    {
+        /// <summary>
+        /// Matches any SfExternalOption node by type alone; it has no property matchers.
+        /// </summary>
+        public class SfExternalOptionMatcher : BaseTypeMatcher
+        {
+            public override IMatchResult Match(ICompound compound)
+            {
+                if (compound is SfExternalOption theSfExternalOption)
+                {
+                    var result = new MatchResult(true);
+                    return result;
+                }
+                else
+                {
+                    return MatchResult.Fail;
+                }
+            }
+            /// <summary>
+            /// Yields the incoming result once for the right type and nothing otherwise.
+            /// </summary>
+            public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
+            {
+                var mr = currBs;
+                if (compound is SfExternalOption theSfExternalOption)
+                {
+                    yield return mr;
+                }
+            }
+            /// <summary>
+            /// The pattern carries no property clauses because nothing beyond the type is checked.
+            /// </summary>
+            public override void GenerateMatchinePattern(StringBuilder builder)
+            {
+                builder.Append("(");
+                builder.Append("SfExternalOption _");
+                builder.Append(")");
+            }
+        }
+    }
+}

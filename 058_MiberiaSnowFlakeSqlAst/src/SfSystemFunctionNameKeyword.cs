@@ -1,0 +1,53 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Linq.Expressions;
+using System.Xml.Serialization;
+using Zenletia.Common.AST;
+using Zenletia.Common.AST.Interfaces;
+using Zenletia.Common.Serialization;
+using Miberia.AnsiSql.AST;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Visitor;
+
+namespace Miberia.SnowFlake.Sql.Ast
+{
+  /// <summary>
+  /// Keyword node whose kind is a SystemFunctionName.
+  /// </summary>
+  public  class SfSystemFunctionNameKeyword : SfKeyword
+  {
+    protected SfSystemFunctionNameKeyword() { }
+      internal SfSystemFunctionNameKeyword(SystemFunctionName kind, ref EmitMetadata md)
+      : base(kind, ref md)
+      {
+      }
+
+      internal SfSystemFunctionNameKeyword(string text, SystemFunctionName kind, ref AtomMetadata md)
+      : base(text, kind, ref md)
+      {
+      }
+
+    /// <summary>
+    /// Implicit conversion from the enum; the node is built through SfEmit.Instance.
+    /// </summary>
+    public static implicit operator SfSystemFunctionNameKeyword(SystemFunctionName kind)
+    => SfEmit.Instance.SystemFunctionNameKeyword(kind);
+
+      #region Ast members
+      [ExcludeFromCodeCoverage] protected override int AstType => SfConstants.SystemFunctionNameKeyword;
+      [ExcludeFromCodeCoverage] protected override int NodeIndex => nodeIndex;
+    private static readonly int nodeIndex = GetNodeIndex();
+      /// <summary>
+      /// MEF-exported serializer; keep Key stable so stored trees remain readable.
+      /// </summary>
+      [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))] protected class Serializer : Atom.Serializer<SfSystemFunctionNameKeyword>
+      {
+        protected override SfSystemFunctionNameKeyword CreateObject(SerializerContext ctx)
+        {
+          return new SfSystemFunctionNameKeyword();
+        }
+        public override long Key { get { return uniqueKey; } }
+      }
+      #endregion
+    private const long uniqueKey = 639276724023096267;
+  }
+}

@@ -1,0 +1,3 @@
+namespace Miberia.Pg.Sql.Ast;
+
+public enum PgRangeOrListOrHashKeywords { Range = 447, List = 738, Hash = 241 }

@@ -1,0 +1,3 @@
+namespace Miberia.Pg.Sql.Ast;
+
+public enum PgReferenceKeywords { Backward = 663, Forward = 712 }

@@ -1,0 +1,3 @@
+namespace Miberia.Pg.Sql.Ast;
+
+public enum PgRowTypeOrTypeKeywords { Rowtype = 819, Type = 589 }

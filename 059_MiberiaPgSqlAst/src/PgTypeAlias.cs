@@ -1,0 +1,52 @@
+namespace Miberia.Pg.Sql.Ast;
+
+/// <summary>
+/// Holds the same codes as PgType for types spelled by an alias. FIRST and LAST are markers, and
+/// several members lie outside them; for example Serial is 823, above LAST at 620.
+/// </summary>
+public enum PgTypeAlias
+{
+    FIRST = 232,
+    BigSerial = 665,
+    Bpchar = 668,
+    Serial = 823,
+    Serial2 = 824,
+    Serial4 = 825,
+    Serial8 = 826,
+    SmallSerial = 834,
+    Box = 667,
+    Circle = 672,
+    Line = 736,
+    Lseg = 743,
+    Path = 422,
+    Point = 788,
+    Polygon = 789,
+    Json = 281,
+    Jsonb = 732,
+    Bytea = 670,
+    Pg_lsn = 782,
+    Cidr = 671,
+    Inet = 721,
+    Macaddr = 744,
+    Macaddr8 = 745,
+    Pg_snapshot = 783,
+    Txid_snapshot = 853,
+    Text = 556,
+    Tsquery = 849,
+    Tsvector = 852,
+    Xml = 637,
+    Money = 754,
+    Uuid = 857,
+    Refcursor = 799,
+    Int4range = 728,
+    Int8range = 729,
+    Numrange = 771,
+    Tsrange = 850,
+    Tstzrange = 851,
+    Daterange = 685,
+    Int2 = 726,
+    Int4 = 727,
+    Name = 346,
+    Varying = 619,
+    LAST = 620,
+}

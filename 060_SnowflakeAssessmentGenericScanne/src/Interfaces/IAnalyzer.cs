@@ -1,0 +1,27 @@
+using Snowflake.SnowConvert.Utils.FileSystemUtils.Interfaces;
+using Snowflake.SnowConvert.Utils.LoggerUtils;
+using Snowflake.SnowConvert.Utils.Progress;
+using System.Collections.Generic;
+
+namespace Snowflake.Assessment.GenericScanner.Common.Interfaces
+{
+  public interface IAnalyzer
+  {
+    /// <summary>
+    /// Name identifying this analyser.
+    /// </summary>
+    string AnalyzerName { get; }
+
+    IFileSystem FileSystem { get; }
+
+    IProgressDescriptor ProgressDescriptor { get; }
+
+    /// <summary>
+    /// totalFiles is passed separately because inputFiles may be a lazy sequence whose count is not
+    /// known up front.
+    /// </summary>
+    void ExecuteAnalysis(int totalFiles,
+      WorkingDirectoriesInfo directories,
+      IEnumerable<FileDescriptor> inputFiles, ILogger logger);
+  }
+}

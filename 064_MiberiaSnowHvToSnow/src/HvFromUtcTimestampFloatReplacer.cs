@@ -1,0 +1,42 @@
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
+using System.ComponentModel.Composition;
+
+namespace Miberia.Snow.HvToSnow
+{
+    /// <summary>
+    /// Handles FROM_UTC_TIMESTAMP with FLOAT argument
+    /// </summary>
+    [Export("Spark->Snow", typeof(IExtensibleAstDelegate))]
+    [Export("Hv->Snow", typeof(IExtensibleAstDelegate))]
+    [Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
+    public class HvFromUtcTimestampFloatReplacer : HvFromUtcTimestampBaseReplacer
+    {
+        /// <summary>
+        /// Fractional number types only; exact integers are left to the integer replacer.
+        /// </summary>
+        protected override bool IsApplicable(SqlFunctionExpr node, HvToSnowContext context)
+        {
+            if (node.ArgumentList.Arguments.Count != 2)
+                return false;
+
+            var timestampExpr = FunctionArgumentUtils.GetExpression(FunctionArgumentUtils.GetArgumentAt(node, 0));
+            var tsKnd = context.TypeSolver.GetType(timestampExpr, key => context.SymbolResolver.GetSymbol(key));
+            // An unresolved type returns false so the default replacer handles it.
+            return tsKnd is not null && context.TypeSolver.IsRationalNumberType(tsKnd.Value);
+        }
+
+        protected override SqlExpr NewNode(SqlFunctionExpr node, HvToSnowContext ctx)
+        {
+            SqlArgumentBase timestampArg = FunctionArgumentUtils.GetArgumentAt(node, 0);
+            SqlArgumentBase timezoneArg = FunctionArgumentUtils.GetArgumentAt(node, 1);
+
+            // Convert FLOAT (seconds) to TIMESTAMP_NTZ
+            SqlExpr toTimestampNtzExpr = BuildToTimestampNtz(FunctionArgumentUtils.GetExpression(timestampArg), useMilliseconds: false);
+
+            return BuildConvertTimezone(toTimestampNtzExpr, FunctionArgumentUtils.GetExpression(timezoneArg), ctx);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Miberia.AnsiSql.SymbolTable;
+using Miberia.Hv.Sql.Ast;
+using Zenletia.Common.AST;
+using System.ComponentModel.Composition;
+using Miberia.Snow.Common;
+using Zenletia.Common.Tools.Composition;
+using Zenletia.Common.Tools.Transform;
+
+namespace Miberia.Snow.HvToSnow
+{
+    /// <summary>
+    /// Exported for Hv-&gt;Snow only, unlike the function replacers, which are also exported for
+    /// Spark and Dbx.
+    /// </summary>
+    [Export("Hv->Snow", typeof(IExtensibleAstDelegate))]
+    public class HvInsertIntoBodyReplacer : SingleReplaceAstDelegate<HvInsertIntoBody, HvInsertIntoBody, HvToSnowContext>
+    {
+        /// <summary>
+        /// Only partitionSpec is given an explicit empty Option; the other arguments are passed as
+        /// null, false or default.
+        /// </summary>
+        protected override HvInsertIntoBody NewNode(HvInsertIntoBody node, HvToSnowContext ctx)
+        {
+            return node.Copy<HvInsertIntoBody>(
+                overwriteInto: default(HvOverwriteIntoKeyword),
+                into: false,
+                table: null,
+                partitionSpec: Option<HvPartitionClause>.Empty,
+                rest: null,
+                context: ctx
+            );
+        }
+    }
+}

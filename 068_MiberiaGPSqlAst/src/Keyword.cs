@@ -1,0 +1,55 @@
+namespace Miberia.GP.Sql.Ast;
+
+/// <summary>
+/// Values 867..890 are new keywords for this dialect, numbered after the PostgreSQL set. LAST = 891
+/// is one past the highest of them. The remaining members reuse the parent keyword values. Any
+/// value here must match the same member in the group enums below.
+/// </summary>
+public enum Keyword
+    {
+        Coordinator = 867,
+        Distributed = 868,
+        Errors = 869,
+        Exchange = 870,
+        Fill = 871,
+        Host = 872,
+        Inclusive = 873,
+        Initplan = 874,
+        Missing = 875,
+        Newline = 876,
+        Persistently = 877,
+        Protocol = 878,
+        Randomly = 879,
+        Readable = 880,
+        Reject = 881,
+        Replicated = 882,
+        Rootpartition = 883,
+        Segment = 884,
+        Segments = 885,
+        Split = 886,
+        Subpartition = 887,
+        Validation = 888,
+        Web = 889,
+        Writable = 890,
+        LAST = 891,
+        Any = 15,
+        Delimiter = 687,
+        End = 187,
+        Fields = 738,
+        Escape = 190,
+        Encoding = 693,
+        Group = 237,
+        Header = 716,
+        List = 738,
+        Master = 315,
+        Null = 376,
+        Partition = 418,
+        Percent = 423,
+        Queue = 444,
+        Quote = 794,
+        Range = 447,
+        Rows = 487,
+        Start = 529,
+        With = 631,
+        Without = 633,
+    }

@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+
+namespace Snowflake.DataSource.interfaces;
+
+public interface ICredentials
+{
+    /// <summary>
+    /// Serialized name for JSON through Newtonsoft.Json.
+    /// </summary>
+    [JsonProperty("databaseType")]
+    string? DatabaseType { get; set; }
+}

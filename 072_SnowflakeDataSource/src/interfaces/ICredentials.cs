@@ -1,0 +1,10 @@
+namespace Snowflake.DataSource.interfaces
+{
+    /// <summary>
+    /// Only the auth type is shared; the builders cast to Credentials for the rest.
+    /// </summary>
+    public interface ICredentials
+    {
+        string? AuthenticationType { get; set; }
+    }
+}

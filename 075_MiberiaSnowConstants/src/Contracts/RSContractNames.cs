@@ -1,0 +1,6 @@
+namespace Miberia.Snow.Constants.Contracts;
+
+public static class RSContractNames
+{
+    public const string RSToSnow = "RS->Snow";
+}

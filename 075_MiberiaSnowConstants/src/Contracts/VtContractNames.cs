@@ -1,0 +1,6 @@
+namespace Miberia.Snow.Constants.Contracts;
+
+public static class VtContractNames
+{
+    public const string VtToSnow = "Vt->Snow";
+}

@@ -1,0 +1,16 @@
+namespace Miberia.Snow.Constants;
+
+/// <summary>
+/// Specifies how hybrid tables are generated in the Snowflake output.
+/// </summary>
+public enum HybridTableConversionMode
+{
+    /// <summary>
+    /// Standard, Hybrid, Selective and Auto describe how broadly hybrid tables are applied; the
+    /// order fixes their numeric values.
+    /// </summary>
+    Standard,
+    Hybrid,
+    Selective,
+    Auto
+}

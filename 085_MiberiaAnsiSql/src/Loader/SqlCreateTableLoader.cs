@@ -1,0 +1,15 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.Tools.Composition;
+
+namespace Miberia.AnsiSql.Loader;
+
+[Export("PartialSemanticAnalysis", typeof(IExtensibleAstDelegate))]
+public class SqlCreateTableLoader : CreateTableLoader
+{
+    public override int Priority => 1;
+
+    protected override bool ShouldAddTable(AST.SqlCreateTable node, SqlSymbolLoaderContext ctx)
+    {
+        return !ctx.IsEmbeddedInProcedure && !IsConvertedCopyOfASourceTable(node, ctx);
+    }
+}

@@ -1,0 +1,53 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.DB2.Sql.Ast;
+using Miberia.SnowFlake.Sql.Ast;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using static Miberia.Snow.Common.BaseReplaceAstDelegate<Miberia.DB2.Sql.Ast.Db2ProcedureBody, Miberia.SnowFlake.Sql.Ast.SfRoutineBody, Miberia.Snow.Db2ToSnow.Db2ToSnowContext>;
+
+namespace Miberia.Snow.Db2ToSnow
+{
+    [Export("Db2->Snow", typeof(IExtensibleAstDelegate))]
+    public class Db2CreateProcedureBodyReplacer : SingleReplaceAstDelegate<
+        Db2ProcedureBody,
+        SfRoutineBody,
+        Db2ToSnowContext>
+    {
+        protected override void BeforeChildren(Db2ProcedureBody node, Db2ToSnowContext ctx)
+        {
+            ISqlStatement statement = node.Stat;
+            //the id of the last declare statement is saved in this list to be used later
+            int id = 0;
+            if (statement is SqlCompoundStat compoundStat)
+            {
+                foreach (var stats in compoundStat.Statements)
+                {
+                    if (stats is Db2Stat db2Stat && db2Stat.Stat is SqlDeclareStatement)
+                    {
+                        id = stats.GetHashCode();
+                    }
+                }
+            }
+            // A hash code can be zero or negative. Such an id is never recorded, exactly like the
+            // no-DECLARE case.
+            if (id > 0)
+            {
+                ctx.LastDeclareStatementId.Add(id);
+            }
+        }
+        protected override SfRoutineBody NewNode(Db2ProcedureBody node, Db2ToSnowContext ctx)
+        {
+            // Only compound bodies are rebuilt. A single statement is wrapped as it is in the
+            // $$-delimited body.
+            ISqlStatement processedContent = node.Stat is SqlCompoundStat sqlCompound ? Db2CompoundStatUtils.CreateSfCompoundStat(sqlCompound) : node.Stat;
+            
+            List<ISqlStatement> container = new List<ISqlStatement>() { processedContent };
+            
+            SfDoubleDollarSignBody ddsb = Sf.DoubleDollarSignBody(container);
+            return Sf.RoutineBody(ddsb);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.ComponentModel.Composition;
+
+using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
+using Miberia.Snow.Issues;
+
+using Zenletia.Common.Tools.Composition;
+
+namespace Miberia.Snow.Db2ToSnow {
+    /// <summary>
+    /// Cursor CURRENT OF references are commented out with a warning.
+    /// </summary>
+    [Export("Db2->Snow", typeof(IExtensibleAstDelegate))]
+    public class Db2CurrentOfReplacer : BaseCommentOutEwiReplacer<SqlCurrentOf, Db2ToSnowContext > {
+
+
+        protected override IssueName IssueToApply(SqlCurrentOf node, Db2ToSnowContext ctx) {
+            return IssueName.CursorFactorNotSupported;
+        }
+    }
+}

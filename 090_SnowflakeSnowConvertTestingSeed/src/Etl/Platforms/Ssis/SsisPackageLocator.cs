@@ -1,0 +1,22 @@
+namespace Snowflake.SnowConvert.Testing.Seed.Etl.Platforms.Ssis;
+
+/// <summary>
+/// Result kind of one package lookup.
+/// </summary>
+internal enum SsisLookupOutcome
+{
+    Determined,
+    NotDeployed,
+    Unresolved,
+    ObjectNotFound,
+    Unknown,
+}
+
+/// <summary>
+/// Result of one package lookup: its outcome and, when known, where the package lives.
+/// </summary>
+internal sealed record SsisPackageLookup(SsisLookupOutcome Outcome, SsisPackageLocation? Location)
+{
+    internal static readonly SsisPackageLookup NotDeployed = new(SsisLookupOutcome.NotDeployed, null);
+    internal static readonly SsisPackageLookup Unknown = new(SsisLookupOutcome.Unknown, null);
+}

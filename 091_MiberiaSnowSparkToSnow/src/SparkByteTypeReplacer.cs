@@ -1,0 +1,32 @@
+ using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Hv.Sql.Ast;
+using Miberia.Snow.Common;
+using Miberia.Spark.Sql.Ast;
+using Miberia.Snow.Assessment;
+using Miberia.Snow.Issues;
+namespace Miberia.Snow.SparkToSnow;
+
+[Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Spark->Snow", typeof(IExtensibleAstDelegate))]
+public class SparkByteTypeReplacer : SingleReplaceAstDelegate<SqlSimpleDataType, SqlSimpleDataType, ToSnowContext>
+{
+    /// <summary>
+    /// Compared case-sensitively with Equals, so only the exact upper-case name matches.
+    /// </summary>
+    private const string Byte = "BYTE";
+
+    protected override bool IsApplicable(SqlSimpleDataType node, ToSnowContext context)
+    {
+        return node.GetTypeName().Equals(Byte);
+    }
+    protected override SqlSimpleDataType NewNode(SqlSimpleDataType node, ToSnowContext ctx)
+    {
+        // BYTE becomes NUMBER with no precision or scale argument.
+        return Sql.SimpleDataType(
+                    Sql.TypeAliasKeyword(SqlTypeAlias.NUMBER),
+                    null);
+    }
+}

@@ -1,0 +1,13 @@
+using Miberia.AnsiSql.Loader;
+using Miberia.Ora.SymbolTable;
+
+namespace Miberia.Ora.Loader
+{
+  /// <summary>
+  /// Oracle symbol table loader that exposes the Oracle-specific scope loader.
+  /// </summary>
+  public interface IOraSymbolTableLoader : ISymbolTableLoader
+  {
+    IOraScopeLoader SymbolTableLoader { get; set; }
+  }
+}

@@ -1,0 +1,11 @@
+namespace Snowflake.RalleRen.Jupyter.AST;
+
+using Zenletia.Common.AST;
+
+/// <summary>
+/// A compound node may answer to more than one name.
+/// </summary>
+public interface IJupyterCompound : ICompound, IJupyter
+{
+    string[] GetNames();
+}

@@ -1,0 +1,11 @@
+namespace Snowflake.RalleRen.Jupyter.AST;
+
+using Zenletia.Common.AST;
+
+/// <summary>
+/// A statement that opens a named scope, resolved by locator.
+/// </summary>
+public interface IJupyterScopeStatement : IJupyter
+{
+    string GetScopeName(AstLocatorToken locator);
+}

@@ -1,0 +1,13 @@
+namespace Snowflake.RalleRen.Jupyter.AST;
+
+/// <summary>
+/// Language a magic command switches to; None marks no magic command.
+/// </summary>
+public enum MagicCommandType
+{
+    Python,
+    Scala,
+    Sql,
+    Other,
+    None
+}

@@ -1,0 +1,13 @@
+namespace Snowflake.RalleRen.Jupyter.AST;
+
+/// <summary>
+/// Punctuation leaves of the notebook tree.
+/// </summary>
+public enum Punctuator
+{
+    Quote,
+    LBracket,
+    RBracket,
+    Percentage,
+    DoublePercentage
+}

@@ -1,0 +1,17 @@
+using System.Diagnostics.CodeAnalysis;
+using Snowflake.RalleRen.Jupyter.AST;
+using Zenletia.Common.Tools.PrettyPrinter;
+using System.ComponentModel.Composition;
+
+namespace Snowflake.RalleRen.Jupyter.Tools.PrettyPrinter;
+
+/// <summary>
+/// Gives pretty-printer delegates the Jupyter node dispatch, bound to PrettyPrinterContext.
+/// </summary>
+public class JupyterPrettyPrinterDelegateProvider : JupyterDelegateProvider<PrettyPrinterContext>
+{
+    [ExcludeFromCodeCoverage]
+    public JupyterPrettyPrinterDelegateProvider() : base()
+    {
+    }
+}

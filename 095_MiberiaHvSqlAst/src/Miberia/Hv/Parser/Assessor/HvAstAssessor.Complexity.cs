@@ -1,0 +1,7 @@
+using Zenletia.Common.AST;
+
+using Miberia.Hv.Sql.Ast;
+
+namespace Miberia.Hv.Parser.Assessor
+{
+}

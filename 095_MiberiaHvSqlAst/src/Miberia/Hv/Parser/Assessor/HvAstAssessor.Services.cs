@@ -1,0 +1,5 @@
+using Miberia.Assessment.Model.Ast;
+
+namespace Miberia.Hv.Parser.Assessor
+{
+}

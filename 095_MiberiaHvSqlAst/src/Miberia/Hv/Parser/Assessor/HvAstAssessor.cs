@@ -1,0 +1,7 @@
+using Miberia.Assessment.Model.Ast;
+using Miberia.Hv.Sql.Ast;
+using Zenletia.Common.AST;
+
+namespace Miberia.Hv.Parser.Assessor
+{
+}

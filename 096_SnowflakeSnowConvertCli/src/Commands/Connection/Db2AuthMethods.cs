@@ -1,0 +1,9 @@
+namespace Snowflake.SnowConvert.Cli.Commands.Connection;
+
+public static class Db2AuthMethods
+{
+    /// <summary>
+    /// Only one auth method is defined for this dialect.
+    /// </summary>
+    public const string Standard = "standard";
+}

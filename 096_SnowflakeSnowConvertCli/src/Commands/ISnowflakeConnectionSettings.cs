@@ -1,0 +1,10 @@
+namespace Snowflake.SnowConvert.Cli.Commands
+{
+    public interface ISnowflakeConnectionSettings
+    {
+        /// <summary>
+        /// Null when no connection was given.
+        /// </summary>
+        string? Connection { get; set; }
+    }
+}

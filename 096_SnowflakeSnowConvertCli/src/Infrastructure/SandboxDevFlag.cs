@@ -1,0 +1,49 @@
+using Microsoft.Extensions.Configuration;
+using Snowflake.SnowConvert.Core;
+
+namespace Snowflake.SnowConvert.Cli.Infrastructure;
+
+public static class SandboxDevFlag
+{
+    private const string EnabledValue = "on";
+
+    /// <summary>
+    /// Requires both "on", ignoring case and whitespace, and the dev channel. A non-blank
+    /// channelEnv overrides the built-in channel even when it fails to parse, which then disables
+    /// the flag.
+    /// </summary>
+    public static bool IsEnabled(string? envValue, string? channelEnv, Channel? builtInChannel)
+    {
+        if (!string.Equals(envValue?.Trim(), EnabledValue, StringComparison.OrdinalIgnoreCase))
+        {
+            return false;
+        }
+
+        if (!string.IsNullOrWhiteSpace(channelEnv))
+        {
+            return Enum.TryParse<Channel>(channelEnv, ignoreCase: true, out var channel)
+                && channel == Channel.Dev;
+        }
+
+        return builtInChannel == Channel.Dev;
+    }
+
+    public static bool IsEnabled(string? envValue, Channel? builtInChannel) =>
+        IsEnabled(envValue, channelEnv: null, builtInChannel);
+
+    public static bool IsEnabled(IConfiguration appConfiguration)
+    {
+        var envValue = Environment.GetEnvironmentVariable("SCAI_SANDBOX_DEV");
+        var channelEnv = Environment.GetEnvironmentVariable("SCAI_CHANNEL");
+        // An unrecognized appsettings channel is treated as no built-in channel, matching
+        // BuiltInChannel.
+        var channelConfig = appConfiguration["channel"];
+        Channel? builtInChannel = null;
+        if (!string.IsNullOrWhiteSpace(channelConfig)
+            && Enum.TryParse<Channel>(channelConfig, ignoreCase: true, out var parsed))
+        {
+            builtInChannel = parsed;
+        }
+        return IsEnabled(envValue, channelEnv, builtInChannel);
+    }
+}

@@ -1,0 +1,9 @@
+using Spectre.Console.Cli;
+
+namespace Snowflake.RalleRen.Cli.Commands.Assessment.PowerBi
+{
+    /// <summary>
+    /// Settings for extracting Power BI assessment inputs.
+    /// </summary>
+    public sealed class PowerBiExtractSettings : CommandSettings;
+}

@@ -1,0 +1,92 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.Store;
+using Zenletia.Common.Tools.Transform;
+using Miberia.Assessment.AssessmentMode.Decorations;
+using Miberia.Assessment.AssessmentMode.Interfaces;
+using System.Linq;
+
+namespace Miberia.Assessment.AssessmentMode;
+
+public static class NotificationExtensions
+{
+    /// <summary>
+    /// Records a notification with no file or position. Null arguments become empty strings.
+    /// </summary>
+    public static void RegisterNotification(this IAssessmentContext context, string code, params object[] messageArgs)
+    {
+        string[] messageArgsArray = messageArgs.ToList().ConvertAll(x => x?.ToString() ?? string.Empty).ToArray();
+        if (context != null)
+        {
+            context.CodeModelWriter?.AddNotification(code, messageArgsArray);
+        }
+    }
+
+    public static void RegisterNotification(this IAssessmentContext context, IAst node, string code, string? projectId = null, params object[] messageArgs)
+    {
+        context.RegisterNotification(node, code, 0, projectId, messageArgs);
+    }
+
+    /// <summary>
+    /// Appends the node type and parent file to the message arguments, and shifts the reported line
+    /// by offset. The node is also flagged with a warning decoration even when no writer is set.
+    /// </summary>
+    public static void RegisterNotification(this IAssessmentContext context, IAst node, string code, int offset, string? projectId = null, params object[] messageArgs)
+    {
+        var messageArgsList = messageArgs.ToList();
+        var fileId = context?.CurrentItem.SourceInstance.Origin.GetItemName();
+        var fileIdString = $"ParentFile: {fileId}";
+        var nodeType = $"NodeType: {node?.GetType()}";
+        messageArgsList.Add(nodeType);
+        messageArgsList.Add(fileIdString);
+
+        // The location is computed before the context null check, and GetLocation reads
+        // context.CurrentItem, so a null context fails here.
+        var loc = GetLocation(node, context);
+        var messageArgsArray = messageArgsList.ConvertAll(x => x?.ToString() ?? string.Empty).ToArray();
+
+        if (context != null)
+        {
+            context.CodeModelWriter?.AddNotification(code, messageArgsArray, projectId, fileId, loc.Line + offset, loc.Column);
+        }
+
+        WarningDecoration.RegisterWarning(node, context!);
+    }
+
+    /// <summary>
+    /// Replays a stored notification, adding the same NodeType and ParentFile arguments as the
+    /// node-based overload.
+    /// </summary>
+    public static void RegisterNotification(this IAssessmentContext context, INotificationItem notificationItem)
+    {
+        if (notificationItem != null)
+        {
+            var messageArgsList = notificationItem.MessageArgs.ToList();
+            var fileIdString = $"ParentFile: {notificationItem.FileId}";
+            messageArgsList.Add($"NodeType: {notificationItem.NodeType}");
+            messageArgsList.Add(fileIdString);
+
+            var messageArgsArray = messageArgsList.ConvertAll(x => x?.ToString() ?? string.Empty).ToArray();
+
+            if (context != null)
+            {
+                context.CodeModelWriter?.AddNotification(notificationItem.Code, messageArgsArray, notificationItem.ProjectId, notificationItem.FileId, notificationItem.Line, notificationItem.Column);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Returns an empty location when there is no source builder or origin. The node must be
+    /// ILocatable, or the cast throws.
+    /// </summary>
+    internal static Location GetLocation(this IAst node, IContextItem context)
+    {
+        if (context.CurrentItem.SourceBuilder != null && context.CurrentItem.SourceBuilder.Origin != null)
+        {
+            Location location = new Location();
+            ((ILocatable)node).GetLocation(context.CurrentItem.SourceBuilder.Origin.GetLocatorToken(), ref location);
+            return location;
+        }
+
+        return new Location();
+    }
+}

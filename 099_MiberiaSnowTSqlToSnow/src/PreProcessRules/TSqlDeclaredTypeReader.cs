@@ -1,0 +1,42 @@
+#nullable enable
+
+using System.ComponentModel.Composition;
+using System.Threading;
+using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.Parser;
+using Miberia.AnsiSql.SymbolTable;
+using Miberia.Transact.SymbolTable;
+
+namespace Miberia.Snow.TSqlToSnow.PreProcessRules;
+
+[Export(typeof(ITSqlDeclaredTypeReader))]
+public class TSqlDeclaredTypeReader : TSqlTypeAnalyzer, ITSqlDeclaredTypeReader
+{
+    /// <summary>
+    /// The parser is shared per instance, so calls are serialised by the lock.
+    /// </summary>
+    private readonly Miberia.Transact.Parser.TSqlParser parser =
+        new((ISqlParsingErrorMessageCustomizer?)null, false);
+    private readonly Lock parserLock = new();
+
+    [ImportingConstructor]
+    public TSqlDeclaredTypeReader()
+    {
+    }
+
+    /// <inheritdoc />
+    public SqlSymbolType? Read(string typeName)
+    {
+        SqlDataType? dataType;
+        using (parserLock.EnterScope())
+        {
+            dataType = parser.ParseDataType(typeName);
+        }
+
+        // Unparseable type names return null instead of throwing.
+        return dataType is null ? null : Read(dataType);
+    }
+
+    /// <inheritdoc />
+    public SqlSymbolType? Read(SqlDataType dataType) => CreateType(dataType);
+}

@@ -1,0 +1,781 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
+using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
+using Miberia.Common.SymbolTable.Interfaces;
+using Miberia.Snow.Common;
+using Miberia.Snow.TSqlToSnow.Utilities;
+using Miberia.Transact.Sql.Ast;
+using Miberia.Transact.SymbolTable;
+using System.Collections.Frozen;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
+
+namespace Miberia.Snow.TSqlToSnow.Utils;
+
+/// <summary>
+/// Proves that a predicate operand takes its value from SQL Server's integer rules.
+/// </summary>
+public static class TSqlIntegerCastOperandProvenance
+{
+    /// <summary>
+    /// Cap on distinct definitions followed by one walk, and on filled tables traced per fill
+    /// check; past it the answer is false or "reads a set operation", never a partial proof.
+    /// </summary>
+    private const int MaxDefinitions = 64;
+    private const string SystemVariablePrefix = "@@";
+    private const char VariablePrefix = '@';
+
+    /// <summary>
+    /// True only when every value source is provably compatible with TSQL
+    /// integer arithmetic; any uncertainty makes the compound comparison invalid.
+    /// </summary>
+    /// <param name="source">Operand expression.</param>
+    /// <param name="ctx">Conversion context.</param>
+    /// <param name="siteGetSymbol">Site-local symbol reader.</param>
+    /// <returns>True only when every value source is proven SQL Server integer compatible.</returns>
+    public static bool ComputesAsSqlServer(SqlExpr source, TSqlToSnowContext ctx,
+        Func<ISymbolKey, ISymbol> siteGetSymbol)
+        => new ProvenanceWalker(ctx, siteGetSymbol).Run(source);
+
+    /// <summary>
+    /// Result types that are not SQL Server integers; a function whose solved type lands here, and
+    /// is not in the name list, ends the proof.
+    /// </summary>
+    private static readonly HashSet<SqlType> ApproximateTypes = new()
+    {
+        SqlType.Float,
+        SqlType.Real,
+        SqlType.SmallMoney,
+        SqlType.Money,
+        SqlType.Decimal
+    };
+
+    /// <summary>
+    /// Functions listed by name pass without a type check, because their arguments are still walked
+    /// and decide the result; the lookup ignores case.
+    /// </summary>
+    private static readonly FrozenSet<string> SameFloatResultFunctions =
+        FrozenSet.ToFrozenSet(
+        [
+            "SUM", "AVG", "MIN", "MAX", "ABS", "SIGN", "FLOOR", "CEILING",
+            "SQRT", "SQUARE", "ISNULL", "COALESCE", "NULLIF", "CONVERT", "TRY_CONVERT"
+        ], StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>
+    /// A function passes when it is named in the list, or when its solved type is known and not
+    /// approximate; an unsolved type fails both tests.
+    /// </summary>
+    private static bool IsSameResultFunction(SqlFunctionExpr function, Func<ISymbolKey, ISymbol> getSymbol) =>
+        SameFloatResultFunctions.Contains(function.GetFunctionName()) ||
+        TSqlTypeSolver.Instance.GetType(function, getSymbol) is { } type && !ApproximateTypes.Contains(type.Value);
+
+    /// <summary>
+    /// Profiles are cached per code unit and dropped with it; the Lazy wrapper keeps the collection
+    /// to one run even when several threads ask for the same unit.
+    /// </summary>
+    private static readonly ConditionalWeakTable<Compound, Lazy<CodeUnitWriteProfile>> WriteProfilesByCodeUnit = new();
+
+    private static ISymbolKey CreateNameKey(string name) =>
+        TSqlSymbolKeyFactory.Instance.CreateKey(name);
+
+    private static CodeUnitWriteProfile GetWriteProfile(Compound codeUnit) =>
+        WriteProfilesByCodeUnit.GetValue(codeUnit, unit => new Lazy<CodeUnitWriteProfile>(
+            () => CodeUnitWriteProfile.Collect(unit))).Value;
+
+    /// <summary>
+    /// An alias, when present, is the only name a qualifier may match; without one, either the
+    /// normalized or the simple table name matches.
+    /// </summary>
+    private static bool NamesTable(ISymbolKey qualifier, SqlTableOrQueryFactor factor)
+    {
+        TSqlSymbolKeyFactory keyFactory = TSqlSymbolKeyFactory.Instance;
+
+        return (factor.GetOption<SqlAsCorrelationName>()?.CorrelationName.Value?
+                .GetName(NameFormat.Normalized) is { } alias
+                ? qualifier.Equals(keyFactory.CreateKey(alias))
+                : qualifier.Equals(keyFactory.CreateKey(factor.TableOrQuery.GetName(NameFormat.Normalized))) ||
+                  qualifier.Equals(keyFactory.CreateKey(factor.TableOrQuery.GetName(NameFormat.Simple))));
+    }
+
+    /// <summary>Source location of a value.</summary>
+    private enum ValueSite
+    {
+        /// <summary>Original predicate operand.</summary>
+        Operand,
+
+        /// <summary>Column definition.</summary>
+        Definition,
+
+        /// <summary>Variable written inside a code unit.</summary>
+        VariableWrite,
+
+        /// <summary>Value of an output column generated by a SELECT, which may be broader than source storage.</summary>
+        StoredRowWrite
+    }
+
+    /// <summary>
+    /// UnresolvedIsStored is the answer for a name no row symbol resolves; it is true only when the
+    /// query reads a table missing from the catalog.
+    /// </summary>
+    private sealed record PendingValue(IAst Value, Func<ISymbolKey, ISymbol> GetSymbol, ValueSite Site,
+        bool UnresolvedIsStored = false);
+
+    /// <summary>Variable and table writes found in a code unit.</summary>
+    private sealed class CodeUnitWriteProfile
+    {
+        /// <summary>
+        /// Variables and parameters declared in the unit; a variable outside this set is never
+        /// followed.
+        /// </summary>
+        public HashSet<ISymbolKey> Declared { get; } = [];
+        public HashSet<ISymbolKey> Unfollowable { get; } = [];
+        public HashSet<ISymbolKey> CteNames { get; } = [];
+        /// <summary>
+        /// Every value assigned to each variable, with the enclosing SELECT when the assignment
+        /// sits in one, so its FROM can be resolved later.
+        /// </summary>
+        public Dictionary<ISymbolKey, List<(SqlExpr Value, SqlSelect? Query)>> Values { get; } = [];
+        /// <summary>
+        /// Queries that filled each table by SELECT INTO; a null entry means a set operation or a
+        /// WITH statement filled it and its columns cannot be followed.
+        /// </summary>
+        public Dictionary<ISymbolKey, List<SqlSelect?>> FilledTables { get; } = [];
+
+        /// <summary>
+        /// Walks the whole unit once, depth first, without recursion, so deep trees do not overflow
+        /// the call stack; order of writes is not recorded, only their set.
+        /// </summary>
+        public static CodeUnitWriteProfile Collect(Compound codeUnit)
+        {
+            CodeUnitWriteProfile constructing = new();
+            Stack<(Compound Node, SqlSelect? Query, bool UnsupportedBoundary)> pending = [];
+            pending.Push((codeUnit, null, false));
+
+            while (pending.Count > 0)
+            {
+                (Compound node, SqlSelect? query, bool unsupported) = pending.Pop();
+                switch (node)
+                {
+                    case SqlParameterDeclaration parameter:
+                        constructing.Declared.Add(CreateNameKey(parameter.GetParameterName()));
+                        break;
+                    case ISqlVariableAssignment assignment:
+                        constructing.AddAssignment(assignment, node is SqlLocalVariableDeclare);
+                        break;
+                    case TSqlLocalVariableAssignExpression { Variable: ISqlName name } assignment:
+                        constructing.AddValue(CreateNameKey(name.GetName(NameFormat.Normalized)),
+                            assignment.Expression, query);
+                        break;
+                    // Any variable mentioned below FETCH or EXEC may be written there, so it is
+                    // marked untraceable.
+                    case TSqlAtNameExpr atName when unsupported:
+                        constructing.Unfollowable.Add(CreateNameKey(atName.GetName(NameFormat.Normalized)));
+                        break;
+                    case TSqlUpdateSetExprElement { Name: { } name }
+                        when name.GetName(NameFormat.Normalized).StartsWith('@'):
+                        constructing.Unfollowable.Add(CreateNameKey(name.GetName(NameFormat.Normalized)));
+                        break;
+                    case SqlCommonTableExpression cte:
+                        constructing.CteNames.Add(CreateNameKey(cte.QueryName.GetName(NameFormat.Normalized)));
+                        break;
+                    // Set operations and WITH statements record null queries so that later reads
+                    // of the filled table refuse rather than resolve.
+                    case SqlSetOperation setOperation when setOperation.TryGetIntoClause(out SqlInto into):
+                        constructing.AddFilledTables(into, null);
+                        break;
+                    case SqlWithCte withCte when withCte.TryGetIntoClause(out SqlInto into):
+                        constructing.AddFilledTables(into, null);
+                        break;
+                    case SqlSelect select when select.TryGetIntoClause(out SqlInto into):
+                        constructing.AddFilledTables(into, select);
+                        break;
+                }
+
+                // Children inherit the nearest SELECT, so an assignment like SELECT @v = col keeps
+                // the FROM it reads from.
+                SqlSelect? childQuery = node as SqlSelect ?? query;
+                // Remaining unsupported forms hide writes whose order is unknown.
+                bool childUnsupported = unsupported || node is SqlFetchStatement or SqlExecute;
+                foreach (Compound child in node.Children())
+                {
+                    // Nested code units have their own variable scope and are left out of this
+                    // profile.
+                    if (!TSqlScopedVariableDeclarations.IsVariableCodeUnit(child))
+                        pending.Push((child, childQuery, childUnsupported));
+                }
+            }
+
+            return constructing;
+        }
+
+        private void AddAssignment(ISqlVariableAssignment assignment, bool isDeclaration)
+        {
+            List<ISymbolKey> keys = [.. assignment.GetAssignedVariableNames()
+                .Select(name => CreateNameKey(name.GetName(NameFormat.Normalized)))];
+            List<SqlExpr> values = [.. assignment.GetAssignedValues()];
+            // A declaration without an initial value only declares; one with a value counts as an
+            // assignment as well.
+            if (isDeclaration)
+            {
+                Declared.UnionWith(keys);
+                if (values.Count == 0) return;
+            }
+            // Only a one-to-one pairing of name and value can be traced; any other shape makes
+            // every named variable unfollowable.
+            if (keys.Count != 1 || values.Count != 1)
+            {
+                Unfollowable.UnionWith(keys);
+                return;
+            }
+            AddValue(keys[0], values[0], null);
+        }
+
+        private void AddFilledTables(SqlInto into, SqlSelect? query)
+        {
+            foreach (SqlArgumentBase argument in into.Arguments)
+            {
+                // Only plain names become filled-table keys; other INTO arguments are skipped.
+                if (argument is SqlArgument { Expr: ISqlName name })
+                {
+                    ISymbolKey tableKey = TSqlSymbolKeyFactory.Instance.CreateKey(name.GetName(NameFormat.Normalized));
+                    if (!FilledTables.TryGetValue(tableKey, out List<SqlSelect?>? queries))
+                    {
+                        queries = [];
+                        FilledTables[tableKey] = queries;
+                    }
+                    queries.Add(query);
+                }
+            }
+        }
+
+        private void AddValue(ISymbolKey variable, SqlExpr value, SqlSelect? query)
+        {
+            if (!Values.TryGetValue(variable, out List<(SqlExpr, SqlSelect?)>? values))
+            {
+                values = [];
+                Values[variable] = values;
+            }
+            values.Add((value, query));
+        }
+    }
+
+    /// <summary>
+    /// One-shot breadth-first walk over every value source of an operand; any single source that
+    /// cannot be proven stops the walk with false.
+    /// </summary>
+    private sealed class ProvenanceWalker
+    {
+        private readonly TSqlToSnowContext ctx;
+        private readonly Func<ISymbolKey, ISymbol> siteGetSymbol;
+        private readonly Queue<PendingValue> pending = [];
+        /// <summary>
+        /// Definitions are compared by reference, so each AST node is queued once even when reached
+        /// along several paths; cycles end here.
+        /// </summary>
+        private readonly HashSet<object> followed = new(ReferenceEqualityComparer.Instance);
+        private readonly Func<ISymbolKey, ISymbol> siteRawSymbol;
+        private readonly Func<ISymbolKey, ISymbol?> variableSymbol;
+        private readonly Func<SqlTableOrQueryFactor, bool> readsFilledTable;
+        private readonly Func<ITableSymbol, bool> readsFilledTableSymbol;
+        private readonly Dictionary<ISymbolKey, bool> filledFromSetOperation = [];
+        private Dictionary<ISymbolKey, List<SqlSelect?>>? fillsByTable;
+        private CodeUnitWriteProfile? writes;
+        private bool writesRead;
+        private List<SqlTableFactor>? siteFactors;
+        private HashSet<SqlTableFactor>? lateralFactors;
+        private List<SqlCommonTableExpression>? siteCtes;
+
+        public ProvenanceWalker(TSqlToSnowContext ctx, Func<ISymbolKey, ISymbol> siteGetSymbol)
+        {
+            this.ctx = ctx;
+            this.siteGetSymbol = siteGetSymbol;
+            // Reads the context's resolver directly, without the site-local reader, which is kept
+            // for typing the original operand.
+            siteRawSymbol = key => ctx.SymbolResolver.GetSymbol(key);
+            variableSymbol = key => ResolveVariable(key);
+            readsFilledTable = table => ReadsFilledTable(table);
+            readsFilledTableSymbol = table => ReadsFilledTable(table.Key, table);
+        }
+
+        private List<SqlCommonTableExpression> SiteCtes =>
+            siteCtes ??= TSqlSetOperationColumnLocator.GetStatementCtes(ctx.GetParents());
+
+        public bool Run(SqlExpr source)
+        {
+            // Names in the statement's own CTE list resolve before the catalog,
+            // so a site-local symbol lookup cannot shadow one. Refuse rather
+            // than reading a base table or procedure with the same name.
+            if (SiteCtes.Exists(HasObjectName)) return false;
+            // The operand starts with the raw resolver; the site-local reader is used only for its
+            // type checks in Read.
+            pending.Enqueue(new PendingValue(source, siteRawSymbol, ValueSite.Operand));
+            while (pending.TryDequeue(out PendingValue? value))
+            {
+                if (!Read(value)) return false;
+            }
+            return true;
+        }
+
+        private bool HasObjectName(SqlCommonTableExpression cte)
+        {
+            ISymbol? symbol = siteRawSymbol(CreateNameKey(cte.QueryName.GetName(NameFormat.Normalized)));
+            return symbol is not null and not ICommonTableExpressionSymbol;
+        }
+
+        private bool Follow(object definition, PendingValue value)
+        {
+            // A definition already queued counts as proven here; its own read decides the result.
+            if (!followed.Add(definition)) return true;
+            if (followed.Count > MaxDefinitions) return false;
+            pending.Enqueue(value);
+            return true;
+        }
+
+        private bool Read(PendingValue value)
+        {
+            Stack<(IAst Node, PendingValue Owner)> stack = [];
+            stack.Push((value.Value, value));
+            while (stack.Count > 0)
+            {
+                (IAst node, PendingValue owner) = stack.Pop();
+                // Only the original operand is typed through the site-local reader; every other
+                // value is typed in the scope where it was written.
+                Func<ISymbolKey, ISymbol> typeSymbol = owner.Site == ValueSite.Operand ? siteGetSymbol : owner.GetSymbol;
+                switch (node)
+                {
+                    // Type names inside casts and conversions carry no value source.
+                    case ISqlDataType:
+                        break;
+                    case TSqlAtNameExpr atName:
+                        if (!FollowVariable(atName.GetName(NameFormat.Normalized))) return false;
+                        break;
+                    case SqlFunctionExpr function:
+                        if (!IsSameResultFunction(function, typeSymbol)) return false;
+                        foreach (Compound child in function.Children())
+                        {
+                            // The function's name node would otherwise be read as a column or
+                            // variable reference.
+                            if (!ReferenceEquals(child, function.Name))
+                            {
+                                stack.Push((child, owner));
+                            }
+                        }
+                        break;
+                    case SqlSelect query:
+                    {
+                        PendingValue? queryOwner = GetQueryOwner(query, owner);
+                        if (queryOwner is null) return false;
+                        foreach (SqlExpr column in query.SelectBody.Columns)
+                        {
+                            // SELECT * hides which column supplies the value, so nothing can be
+                            // proven.
+                            if (column is ISqlSelectAllColumns { HasAsterisk: true }) return false;
+                            stack.Push((TSqlGroupedCteQuery.GetProjectedExpression(column), queryOwner));
+                        }
+                        break;
+                    }
+                    case ISqlName name:
+                        if (!ReadName(name, owner, typeSymbol)) return false;
+                        break;
+                    case ICompound compound:
+                        foreach (Compound child in compound.Children())
+                            stack.Push((child, owner));
+                        break;
+                }
+            }
+            return true;
+        }
+
+        private PendingValue? GetQueryOwner(SqlSelect select, PendingValue owner)
+        {
+            // A SELECT without FROM reads only what its owner can already resolve, so the owner is
+            // kept.
+            if (select.SelectBody.FromClause is null)
+                return owner;
+            CodeUnitWriteProfile? unit = GetCodeUnitWriteProfile();
+            if (unit is null || GetStoredRowSymbol(select, unit, out _) is not { } rowSymbol)
+                return null;
+            return new PendingValue(select, rowSymbol, ValueSite.StoredRowWrite);
+        }
+
+        private bool ReadName(ISqlName name, PendingValue value, Func<ISymbolKey, ISymbol> typeSymbol)
+        {
+            if (value.Site == ValueSite.StoredRowWrite)
+            {
+                ISymbol? stored = value.GetSymbol(ctx.SymbolResolver.KeyFactory.CreateKey(name.GetName(NameFormat.Normalized)));
+                // A name missing from every read table is accepted only when some read table was
+                // itself missing from the catalog.
+                return stored is not null ? FollowSymbol(stored, name) : value.UnresolvedIsStored;
+            }
+
+            if (value.Site == ValueSite.VariableWrite)
+            {
+                ISymbol? variable = value.GetSymbol(ctx.SymbolResolver.KeyFactory.CreateKey(name.GetName(NameFormat.Normalized)));
+                // In a variable's value, a name that resolves to nothing is accepted as a
+                // literal-like name rather than a source.
+                return variable is null || FollowSymbol(variable, name);
+            }
+
+            if (value.Site == ValueSite.Operand && !FollowSetOperationColumn(name))
+                return false;
+
+            if (FollowColumn(name, value, typeSymbol))
+                return true;
+
+            return false;
+        }
+
+        private bool FollowSetOperationColumn(ISqlName name)
+        {
+            List<SqlTableFactor> factors = GetSiteFactors(out HashSet<SqlTableFactor> lateral);
+            if (factors.Count == 0) return true;
+
+            IReadOnlyList<SqlTableFactor> candidates = TSqlSetOperationColumnLocator.GetCandidateFactors(name, factors, lateral, out bool unqualified);
+            // An unqualified column could come from any visible factor, so every factor must avoid
+            // set operations.
+            if (unqualified)
+                return !factors.Any(ReadsSetOperation);
+
+            string columnName = name.GetName(NameFormat.Simple);
+            foreach (SqlTableFactor factor in candidates)
+            {
+                // A column of a set operation is proven only when every branch's projected item is
+                // proven.
+                if (TSqlSetOperationColumnLocator.TryGetBranchItems(factor, SiteCtes, columnName, out List<(SqlExpr Value, SqlSelect? Query)>? items))
+                {
+                    // Without the projected columns those names cannot resolve.
+                    if (items is not null && FollowBranches(items)) continue;
+                    return false;
+                }
+
+                if (ReadsSetOperation(factor)) return false;
+            }
+
+            return true;
+        }
+
+        private bool ReadsSetOperation(SqlTableFactor factor) =>
+            TSqlSetOperationColumnLocator.ReadsSetOperation(factor, SiteCtes, siteRawSymbol, readsFilledTable, readsFilledTableSymbol);
+
+        private bool FollowBranches(List<(SqlExpr Value, SqlSelect? Query)> items)
+        {
+            CodeUnitWriteProfile? unit = GetCodeUnitWriteProfile();
+            foreach ((SqlExpr item, SqlSelect? query) in items)
+            {
+                if (!TryCreateWrittenValue(item, query, unit, ValueSite.Definition, out PendingValue? value) ||
+                    !Follow(item, value))
+                    return false;
+            }
+            return true;
+        }
+
+        private List<SqlTableFactor> GetSiteFactors(out HashSet<SqlTableFactor> lateral)
+        {
+            // Both caches fill together; checking both keeps them from going out of step.
+            if (siteFactors is null || lateralFactors is null)
+            {
+                siteFactors = TSqlSetOperationColumnLocator.GetVisibleFactors(ctx.GetParents(), out HashSet<SqlTableFactor> liveLateral);
+                lateralFactors = liveLateral;
+            }
+
+            lateral = lateralFactors;
+            return siteFactors;
+        }
+
+        private bool FollowColumn(ISqlName name, PendingValue value, Func<ISymbolKey, ISymbol> typeSymbol)
+        {
+            ISymbolKey key = ctx.SymbolResolver.KeyFactory.CreateKey(name.GetName(NameFormat.Normalized));
+            ISymbol? symbol = value.GetSymbol(key);
+
+            if (symbol is null)
+            {
+                if (value.Site == ValueSite.Operand &&
+                    TSqlDerivedColumnSymbolResolver.TryGetDefinition(ctx, key, out SqlExpr? writtenValue, out Func<ISymbolKey, ISymbol> writtenValueSymbol))
+                {
+                    return Follow(writtenValue!, new PendingValue(writtenValue!, writtenValueSymbol, ValueSite.Definition));
+                }
+
+                // An operand name with no symbol is accepted only when it has no solvable type
+                // either; a typed but unresolved name fails.
+                return value.Site == ValueSite.Operand &&
+                    (name is not SqlExpr expr || TSqlTypeSolver.Instance.GetType(expr, typeSymbol) is null);
+            }
+
+            return FollowSymbol(symbol, name);
+        }
+
+        private bool FollowSymbol(ISymbol symbol, ISqlName name)
+        {
+            // The check runs before and after unwrapping a lazy column name, since either symbol
+            // may belong to a table this routine filled.
+            if (ReadsFilledTable(symbol)) return false;
+
+            if (symbol is ILazyColumnNameSymbol columnName)
+            {
+                symbol = columnName.GetReferencedColumn();
+                if (ReadsFilledTable(symbol)) return false;
+            }
+
+            switch (symbol)
+            {
+                case ILazyColumnExpressionSymbol lazyExpression:
+                    if (lazyExpression.NodeReference is SqlExpr expression && lazyExpression.Parent is IScope scope)
+                        return Follow(expression, new PendingValue(expression,
+                            scopeKey => scope.GetSymbol(scopeKey), ValueSite.Definition));
+                    return false;
+                // A lazy column without a reachable defining expression cannot be typed further.
+                case ILazyColumn:
+                    return false;
+                // A stored catalog column is taken as the bound of integer provenance.
+                case IColumnSymbol:
+                    return true;
+                case ILocalVariableSymbol or IParameterSymbol:
+                    return FollowVariable(name.GetName(NameFormat.Normalized));
+                case IFunctionSymbol:
+                    return true;
+            }
+
+            return false;
+        }
+
+        private bool FollowVariable(string variable)
+        {
+            // System variables are accepted without tracing.
+            if (variable.StartsWith(SystemVariablePrefix, StringComparison.Ordinal)) return true;
+            ISymbolKey key = CreateNameKey(variable);
+            CodeUnitWriteProfile? unit = GetCodeUnitWriteProfile();
+            if (unit is null || !unit.Declared.Contains(key) || unit.Unfollowable.Contains(key))
+                return false;
+
+            // A declared variable never assigned here keeps its declared type, so nothing more
+            // needs following.
+            if (!unit.Values.TryGetValue(key, out List<(SqlExpr Value, SqlSelect? Query)>? values))
+                return true;
+            foreach ((SqlExpr value, SqlSelect? query) in values)
+            {
+                if (!TryCreateWrittenValue(value, query, unit, ValueSite.VariableWrite, out PendingValue? written) ||
+                    !Follow(value, written))
+                    return false;
+            }
+            return true;
+        }
+
+        private CodeUnitWriteProfile? GetCodeUnitWriteProfile()
+        {
+            if (!writesRead)
+            {
+                writesRead = true;
+                if (TSqlScopedVariableDeclarations.FindCodeUnit(ctx.GetParents()) is { } unit)
+                    writes = GetWriteProfile(unit);
+            }
+            return writes;
+        }
+
+        /// <summary>
+        /// Only unqualified names beginning with @ resolve as variables; anything else yields null.
+        /// </summary>
+        private ISymbol? ResolveVariable(ISymbolKey key) =>
+            key is not IQualifiedSymbolKey && key.Key.StartsWith(VariablePrefix)
+                ? siteRawSymbol(key) : null;
+
+        private bool TryCreateWrittenValue(SqlExpr item, SqlSelect? query, CodeUnitWriteProfile? unit, ValueSite withoutFrom,
+            [NotNullWhen(true)] out PendingValue? value)
+        {
+            value = new PendingValue(item, variableSymbol, withoutFrom);
+            // Without FROM, names in the written value are resolved as variables only.
+            if (query?.SelectBody.FromClause is null) return true;
+            if (unit is null || GetStoredRowSymbol(query, unit, out bool readsUndeclared) is not { } rowSymbol)
+                return false;
+            value = new PendingValue(item, rowSymbol, ValueSite.StoredRowWrite, readsUndeclared);
+            return true;
+        }
+
+        /// <summary>
+        /// Returns a resolver over the tables read by a query's FROM, or null when any factor is a
+        /// derived table, a filled table read through a set operation, a CTE, a view, or another
+        /// non-table object.
+        /// </summary>
+        private Func<ISymbolKey, ISymbol?>? GetStoredRowSymbol(SqlSelect query, CodeUnitWriteProfile unit,
+            out bool readsUndeclared)
+        {
+            readsUndeclared = false;
+            SqlFromClause? fromClause = query.SelectBody.FromClause;
+            if (fromClause is null) return null;
+
+            List<SqlTableFactor> factors = [];
+            foreach (SqlFromElement element in fromClause.Tables)
+                TSqlDerivedColumnSymbolResolver.CollectFactors(element, factors);
+
+            List<(SqlTableOrQueryFactor Factor, IScope Scope)> tables = [];
+            foreach (SqlTableFactor factor in factors)
+            {
+                // Derived tables and other non-table factors compute their own columns, so they
+                // stop the proof.
+                if (factor is not SqlTableOrQueryFactor tableFactor ||
+                    ReadsFilledTable(tableFactor))
+                    return null;
+
+                string tableName = tableFactor.TableOrQuery.GetName(NameFormat.Normalized);
+                // Unit CTE names take precedence over catalog tables and are refused for the same
+                // reason as views.
+                if (unit.CteNames.Contains(CreateNameKey(tableName))) return null;
+                if (siteRawSymbol(ctx.SymbolResolver.KeyFactory.CreateKey(tableName)) is not { } symbol)
+                {
+                    // A catalog miss can be a table filled by this routine.
+                    readsUndeclared = true;
+                    continue;
+                }
+
+                // A CTE/view computes its own output columns, so its type can be wider than its base table row.
+                if (symbol is not ITableSymbol scope) return null;
+                tables.Add((tableFactor, scope));
+            }
+
+            return key => ResolveInTables(key, tables);
+        }
+
+        private ISymbol? ResolveInTables(ISymbolKey key,
+            List<(SqlTableOrQueryFactor Factor, IScope Scope)> tables)
+        {
+            // Variables win over columns, as in SQL Server name resolution inside a query.
+            if (ResolveVariable(key) is { } variable) return variable;
+            ISymbolKey member = key;
+            ISymbolKey? qualifier = null;
+            if (key is IQualifiedSymbolKey qualified)
+            {
+                member = qualified.ChildKey;
+                qualifier = qualified.PruneChild();
+            }
+            foreach ((SqlTableOrQueryFactor factor, IScope scope) in tables)
+            {
+                // An unqualified member is searched in every read table in FROM order; the first
+                // hit wins.
+                if (qualifier is null || NamesTable(qualifier, factor))
+                {
+                    if (scope.GetSymbol(member, null) is { } symbol) return symbol;
+                }
+            }
+
+            return null;
+        }
+
+        private bool ReadsFilledTable(SqlTableOrQueryFactor factor) =>
+            TryNamedFilledTable(factor, out ISymbolKey? table, out ITableSymbol? tableSymbol) &&
+            ReadsFilledTable(table, tableSymbol);
+
+        private bool ReadsFilledTable(ISymbol symbol) =>
+            symbol is ILazyColumn { Parent: ITableSymbol parentTable } &&
+            ReadsFilledTable(parentTable.Key, parentTable);
+
+        /// <summary>
+        /// A table read counts as unprovable when it may have been filled outside this unit, or
+        /// when any fill here traces back to a set operation; the latter is cached per key.
+        /// </summary>
+        private bool ReadsFilledTable(ISymbolKey key, ITableSymbol? table)
+        {
+            bool filledByCodeUnit = GetFills().ContainsKey(key);
+            if (MayHoldUnseenFill(table, filledByCodeUnit)) return true;
+            if (!filledByCodeUnit) return false;
+            if (!filledFromSetOperation.TryGetValue(key, out bool filled))
+            {
+                filled = FillsFromSetOperation(key);
+                filledFromSetOperation[key] = filled;
+            }
+            return filled;
+        }
+
+        /// <summary>
+        /// Follows fills through chains of tables, for example t1 filled from t2 filled from a
+        /// UNION, and reports true as soon as one link reads a set operation.
+        /// </summary>
+        private bool FillsFromSetOperation(ISymbolKey table)
+        {
+            Dictionary<ISymbolKey, List<SqlSelect?>> fills = GetFills();
+            Stack<ISymbolKey> pending = [];
+            pending.Push(table);
+            HashSet<ISymbolKey> followed = [];
+
+            bool ReachTable(ISymbolKey key, ITableSymbol? symbol)
+            {
+                bool filledByCodeUnit = fills.ContainsKey(key);
+                if (filledByCodeUnit) pending.Push(key);
+                return MayHoldUnseenFill(symbol, filledByCodeUnit);
+            }
+
+            bool ReadsFill(SqlTableOrQueryFactor factor) =>
+                TryNamedFilledTable(factor, out ISymbolKey? key, out ITableSymbol? symbol) && ReachTable(key, symbol);
+
+            bool ReadsFillSymbol(ITableSymbol symbol) => ReachTable(symbol.Key, symbol);
+
+            while (pending.TryPop(out ISymbolKey? key))
+            {
+                if (!followed.Add(key)) continue;
+                // Too long a chain is treated as reading a set operation.
+                if (followed.Count > MaxDefinitions) return true;
+                foreach (SqlSelect? query in fills[key])
+                {
+                    if (query is null ||
+                        TSqlSetOperationColumnLocator.ReadsSetOperation(query, [], siteRawSymbol, ReadsFill, ReadsFillSymbol))
+                        return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// A table with no declared type columns may hold rows from fills not seen here, unless
+        /// this unit filled it and its columns were never altered.
+        /// </summary>
+        private static bool MayHoldUnseenFill(ITableSymbol? table, bool filledByCodeUnit) =>
+            table is { TypeElementNameList.Count: 0 } &&
+            (!filledByCodeUnit || table.HasAlteredColumns);
+
+        private bool TryNamedFilledTable(SqlTableOrQueryFactor factor, [NotNullWhen(true)] out ISymbolKey? key, out ITableSymbol? table)
+        {
+            // Table variables are never treated as filled tables.
+            if (factor.TableOrQuery.GetName(NameFormat.Normalized).StartsWith(VariablePrefix))
+            {
+                key = null;
+                table = null;
+                return false;
+            }
+            key = GetTableKey(factor, out table);
+            return true;
+        }
+
+        private ISymbolKey GetTableKey(SqlTableOrQueryFactor factor, out ITableSymbol? table)
+        {
+            ISymbolKey catalogKey = TSqlSymbolKeyFactory.Instance.CreateKey(factor.TableOrQuery.GetName(NameFormat.Normalized));
+            table = siteRawSymbol(catalogKey) as ITableSymbol;
+            // If the catalog lacks this name, this UDF/script may have defined it.
+            return table?.Key ?? catalogKey;
+        }
+
+        private Dictionary<ISymbolKey, List<SqlSelect?>> GetFills()
+        {
+            if (fillsByTable is not null) return fillsByTable;
+
+            fillsByTable = [];
+            CodeUnitWriteProfile? unit = GetCodeUnitWriteProfile();
+            if (unit is null) return fillsByTable;
+
+            // Keys from INTO names are mapped to the catalog's key when the table exists there, so
+            // both spellings merge into one list.
+            foreach ((ISymbolKey key, List<SqlSelect?> queries) in unit.FilledTables)
+            {
+                ISymbolKey filledKey = key;
+                if (siteRawSymbol(key) is ITableSymbol symbol) filledKey = symbol.Key;
+                if (!fillsByTable.TryGetValue(filledKey, out List<SqlSelect?>? filledQueries))
+                {
+                    filledQueries = [];
+                    fillsByTable[filledKey] = filledQueries;
+                }
+                filledQueries.AddRange(queries);
+            }
+            return fillsByTable;
+        }
+    }
+}

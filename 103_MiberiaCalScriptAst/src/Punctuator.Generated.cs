@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Immutable;
+using System.ComponentModel.Composition;
+using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
+using Zenletia.Common.AST;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Store;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.PrettyPrinter;
+using Zenletia.Common.Visitor;
+
+namespace Miberia.Cal.Script.Ast
+{
+/// <summary>
+/// Each value is the character code of its symbol. For example, Comma is 44 and Lpar is 40. The
+/// values are not consecutive, so they can't be used as an index into an array.
+/// </summary>
+public enum Punctuator
+{
+    Comma = (int) ',',
+    Lpar = (int) '(',
+    Rpar = (int) ')',
+    Semicolon = (int) ';',
+    Slash = (int) '/',
+    Dollar = (int) '$',
+    Lbrack = (int) '[',
+    Rbrack = (int) ']',
+    Apostrophe = (int) '\''
+}
+public static class PunctuatorExt
+{
+    /// <summary>
+    /// Maps each punctuator to its one-character text. Any value not listed throws instead of
+    /// returning empty text.
+    /// </summary>
+    public static string ToText(this Punctuator punctuator)
+    {
+        switch (punctuator)
+        {
+            case Punctuator.Comma: return ",";
+            case Punctuator.Lpar: return "(";
+            case Punctuator.Rpar: return ")";
+            case Punctuator.Semicolon: return ";";
+            case Punctuator.Slash: return "/";
+            case Punctuator.Dollar: return "$";
+            case Punctuator.Lbrack: return "[";
+            case Punctuator.Rbrack: return "]";
+            case Punctuator.Apostrophe: return "'";
+
+            default: throw new InvalidOperationException("Missing case for " + punctuator.ToString() + ".");
+        }
+    }
+}
+}

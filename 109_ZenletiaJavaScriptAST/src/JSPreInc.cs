@@ -1,0 +1,233 @@
+using System;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Zenletia.JavaScript.AST
+{
+    /// <summary>
+    /// Represents a JavaScript pre-increment expression that modifies the value of a variable before it is used, such as "++y" in "var x = ++y;".
+    /// </summary>
+    public class JSPreInc : JSOperatorUnaryExpr
+    {
+        /// <summary>
+        /// Name under which this node kind is identified. It hides the base constant, so look it up
+        /// through this type to get "PreInc".
+        /// </summary>
+        public new const string NodeName = "PreInc";
+
+        /// <summary>
+        /// Created on first read of Factory and reused after that.
+        /// </summary>
+        private static NodeFactory factory;
+
+        /// <summary>
+        /// This method is used to know the inc operator.
+        /// </summary>
+        /// <returns> JSOperator. </returns>
+        /// <example> In the expression "++a" the operator is "++". </example>
+        public JSOperator Inc { get { return Operator; } } 
+
+        /// <summary>
+        /// Validated entry point. MemberValidation runs inside the argument list, so a null member
+        /// throws before any base constructor runs. The null branch of the conditional is never
+        /// taken, because the check throws instead of returning false.
+        /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal JSPreInc(JSOperator @operator, JSExpr expr)
+            : this(
+                MemberValidation(@operator, expr)
+                    ? @operator
+                    : null,
+                expr, default) { }
+
+        /// <summary>
+        /// Reports the first null member, checking the operator before the expression. Returns true
+        /// only so that it can sit inside a constructor initializer.
+        /// </summary>
+        [ExcludeFromCodeCoverage]
+        private static bool MemberValidation(JSOperator @operator, JSExpr expr)
+        {
+            string nullArg = @operator == null ? "Operator" : expr == null ? JSExpr.NodeName : null;
+            if(nullArg != null)
+                throw new ArgumentNullException(nullArg, "JSPreInc must not contain null members." );
+            return true;
+        }
+
+        /// <summary>
+        /// The unused int only separates this overload from the validated one with the same two
+        /// members. It skips validation and is what the serializer calls.
+        /// </summary>
+        [ExcludeFromCodeCoverage]
+        protected JSPreInc(JSOperator @operator, JSExpr expr, int __filler)
+            : base(@operator, expr, default) { }
+
+        /// <summary>
+        /// Same check as the two-argument constructor, but it keeps the source location.
+        /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal JSPreInc(JSOperator @operator, JSExpr expr, ref LocationInfo locationInfo)
+            : this(ref locationInfo,
+                MemberValidation(@operator, expr) 
+                    ? @operator 
+                    : null,
+                expr) { }
+
+        [ExcludeFromCodeCoverage]
+        protected JSPreInc(ref LocationInfo locationInfo, JSOperator @operator, JSExpr expr)
+            : base(ref locationInfo, @operator, expr) { }
+
+        [ExcludeFromCodeCoverage]
+        protected JSPreInc(ref LocationInfo locationInfo, bool isError)
+            : base(ref locationInfo, isError) { }
+
+        [ExcludeFromCodeCoverage]
+        protected internal JSPreInc(Sequence<PlainAtom> text)
+            : base(text) { }
+
+        /// <summary>
+        /// Builds a node that only marks an error at this location, with no members.
+        /// </summary>
+        [ExcludeFromCodeCoverage]
+        protected internal JSPreInc(ref LocationInfo locationInfo)
+            : base(ref locationInfo, isError: true) { }
+
+        [ExcludeFromCodeCoverage]
+        protected JSPreInc(PlainAtom node) : base(node) { }
+
+        [ExcludeFromCodeCoverage]
+        protected sealed override int AstType { get { return JSConstants.PreInc; } }
+
+        /// <summary>
+        /// Slot 0 is the operator and slot 1 is the operand. Keep this order in step with SlotCount
+        /// and with the order in WriteChildren.
+        /// </summary>
+        [ExcludeFromCodeCoverage]
+        protected sealed override int GetSlot(int index, ref Slot slot)
+        {
+            if(index == 0)
+                return slot.Fill(Operator);
+            else if(index == 1)
+                return slot.Fill(Expr);
+            else throw new ArgumentException("Index out of bounds");
+        }
+
+        [ExcludeFromCodeCoverage]
+        protected sealed override int SlotCount { get { return 2; } }
+
+        [ExcludeFromCodeCoverage]
+        public static new Factory<JSPreInc, Builder> Factory
+        {
+            get { return factory ?? ( factory = new NodeFactory() ); }
+        }
+        [ExcludeFromCodeCoverage]
+        protected sealed override JSOperatorUnaryExpr CopyOperatorUnaryExpr(JSExpr expr, ICopyTrackerTokenSource trackerTokenSource)
+            => Copy(expr, trackerTokenSource);
+
+        /// <summary>
+        /// A null expr keeps the current operand. The operator is always carried over unchanged.
+        /// </summary>
+        [ExcludeFromCodeCoverage]
+        public JSPreInc Copy(JSExpr expr = null, ICopyTrackerTokenSource trackerTokenSource = null)
+        {
+            var copy = JSEmit.Instance.CreatePreInc(Operator, expr ?? Expr);
+            TrackCopy(copy, trackerTokenSource);
+            return copy;
+        }
+        
+        [ExcludeFromCodeCoverage]
+        protected sealed override Compound Replace(ReplacerContext ctx)
+            => JSEmit.Instance.CreatePreInc(ctx.Apply(Operator), ctx.Apply(Expr));
+
+        [ExcludeFromCodeCoverage]
+        private class NodeFactory : Factory<JSPreInc, Builder>
+        {
+            protected sealed override JSPreInc CreateErrorNode(ref LocationInfo location)
+                => new JSPreInc(ref location);
+            protected sealed override JSPreInc CreateErrorNode(Sequence<PlainAtom> text)
+                => new JSPreInc(text);
+            public sealed override JSPreInc.Builder CreateBuilder(JSPreInc node)
+                => new Builder(node);
+        }
+
+        /// <summary>
+        /// Found through MEF by its ISerializerDelegate export. Its Key tells this node kind apart
+        /// from the others, which use different constants.
+        /// </summary>
+        [ExcludeFromCodeCoverage]
+        [System.ComponentModel.Composition.Export(typeof(Common.Serialization.ISerializerDelegate))]
+        internal class Serializer : Compound.CompoundSerializer<JSPreInc>
+        {
+            public sealed override long Key { get { return uniqueKey; } }
+
+            protected sealed override void WriteChildren(JSPreInc node, Common.Serialization.SerializerContext ctx)
+            {
+                ctx.Write<JSOperator>(node.Operator);
+
+                ctx.Write<JSExpr>(node.Expr);
+            }
+
+            protected sealed override JSPreInc CreateObject(Common.Serialization.SerializerContext ctx)
+            {
+                // C# evaluates arguments left to right, so the operator is read before the
+                // operand. This matches the write order in WriteChildren. The filler overload
+                // rebuilds the node without revalidating its members.
+                var res = new JSPreInc((JSOperator)ctx.Read() , (JSExpr)ctx.Read(), default);
+
+                return res;
+            }
+        }
+        private const long uniqueKey = 635931956091196494L;
+
+        [ExcludeFromCodeCoverage]
+        public new class Builder : CompoundBuilder<JSPreInc>
+        {
+            /// <summary>
+            /// Only the operand is held by the builder. The operator comes from the origin when
+            /// copying, or from JSEmit otherwise.
+            /// </summary>
+            public Builder(JSPreInc origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    expr.Value = origin.Expr;
+                }
+            }
+
+            public override int TypeId { get { return JSConstants.PreInc; } }
+
+            Member<JSExpr> expr = new Member<JSExpr>("Expr");
+            public JSExpr Expr
+            {
+                get { return expr.Value; }
+                // Rejects null at assignment, so an unset operand only shows up when the node is
+                // built.
+                set { expr.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Expr value can't be null."), this); }
+            }
+            public TBuilder GetExprBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
+                    where TNode : JSExpr
+                    where TBuilder : BaseBuilder, IAstBuilder<TNode>
+                => ((BaseBuilder.IBaseBuilder)this).GetBuilder<JSExpr, TNode, TBuilder>(factory, ref expr);
+            public void SetExprBuilder<TNode>(IAstBuilder<TNode> builder) where TNode: JSExpr => expr.SetBuilder(builder, this);
+            public MemberProxy<JSExpr> GetExprSlot()
+                => CreateMemberProxy(this, s => ref s.expr);
+
+            /// <summary>
+            /// With an origin, the node is copied and the copy is tracked. Without one, JSEmit
+            /// supplies the operator and a null operand surfaces as a missing-member error rather
+            /// than as ArgumentNullException.
+            /// </summary>
+            protected sealed override JSPreInc BuildImpl()
+            {
+                if (Origin != null)
+                    return Origin.Copy(expr.GetValue(), CopyTrackerToken);
+                else
+                {
+                    try
+                    { return JSEmit.Instance.PreInc(expr.GetValue(), Comments); }
+                    catch (ArgumentNullException ane) { throw GetMissingMemberException(ane); }
+                }
+            }
+        }
+    }
+}

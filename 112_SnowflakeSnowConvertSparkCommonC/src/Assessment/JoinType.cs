@@ -1,0 +1,15 @@
+namespace Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
+
+/// <summary>
+/// Inner is the default value of an unset JoinType field.
+/// </summary>
+public enum JoinType
+{
+    Inner,
+    Outer,
+    Left,
+    Right,
+    Cross,
+    Anti,
+    Semi
+}

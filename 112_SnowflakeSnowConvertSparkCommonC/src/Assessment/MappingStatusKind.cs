@@ -1,0 +1,20 @@
+namespace Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
+
+/// <summary>
+/// Invalid is the default value, so an unset status never reads as a valid mapping.
+/// </summary>
+public enum MappingStatusKind
+{
+    Invalid,
+    Direct,
+    Partial,
+    Helper,
+    DirectHelper,
+    RenameHelper,
+    NotDefined,
+    NotSupported,
+    Rename,
+    Transformation,
+    WorkAround,
+    Pending
+}

@@ -1,0 +1,10 @@
+namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
+
+/// <summary>
+/// Error is the default value, so an unset result reads as a failure.
+/// </summary>
+public enum ParseResult
+{
+    Error,
+    Success
+}

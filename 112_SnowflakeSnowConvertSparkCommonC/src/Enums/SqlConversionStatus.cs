@@ -1,0 +1,16 @@
+namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
+
+/// <summary>
+/// None is the default value and is distinct from Pending, so an unset status can be told apart
+/// from one awaiting conversion.
+/// </summary>
+public enum SqlConversionStatus
+{
+    None,
+    Pending,
+    Direct,
+    Transformation,
+    NotSupported,
+    Partial,
+    WorkAround,
+}

@@ -1,0 +1,12 @@
+namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums
+{
+    /// <summary>
+    /// Databricks is the default value of an unset SqlFlavor field.
+    /// </summary>
+    public enum SqlFlavor
+    {
+        Databricks,
+        SparkSql,
+        HiveSql,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
+
+/// <summary>
+/// Success is the default value, so an unset field reads as a successful parse.
+/// </summary>
+public enum SqlParsingStatus
+{
+    Success,
+    Failed,
+    Partial
+}

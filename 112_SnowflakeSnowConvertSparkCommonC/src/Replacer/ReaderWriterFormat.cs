@@ -1,0 +1,24 @@
+namespace Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
+
+/// <summary>
+/// Csv through Avro are the formats SparkCommon handles; Xml, Jdbc and Hive fall outside it.
+/// </summary>
+public enum ReaderWriterFormat
+{
+    // Base enums for SparkCommon
+    Csv,
+    Json,
+    Orc,
+    Parquet,
+    Text,
+    TextFile,
+    Avro,
+    // Enums that does not apply for SparkCommon
+    Xml,
+    Jdbc,
+    Hive,
+    /// <summary>
+    /// Marks a format that could not be identified.
+    /// </summary>
+    Undefined
+}

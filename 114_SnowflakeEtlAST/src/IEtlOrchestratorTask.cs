@@ -1,0 +1,6 @@
+namespace Snowflake.Etl.AST;
+
+public interface IEtlOrchestratorTask : IEtlNamedComponent
+{
+	string GetPlatformTaskType();
+}

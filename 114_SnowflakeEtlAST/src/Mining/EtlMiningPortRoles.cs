@@ -1,0 +1,14 @@
+namespace Snowflake.Etl.AST.Mining;
+
+/// <summary>
+/// Roles combine, for example Input | Output is 3.
+/// </summary>
+[Flags]
+public enum EtlMiningPortRoles
+{
+	None                = 0,
+	Input               = 1 << 0,
+	Output              = 1 << 1,
+	Reference           = 1 << 2,
+	Return              = 1 << 3
+}

@@ -1,0 +1,10 @@
+namespace Snowflake.Etl.AST.Mining;
+
+/// <summary>
+/// ByName matches columns by name only; PositionThenName tries position first, then name.
+/// </summary>
+public enum EtlMiningSqlBinding
+{
+	ByName,
+	PositionThenName
+}

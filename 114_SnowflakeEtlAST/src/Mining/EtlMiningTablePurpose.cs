@@ -1,0 +1,9 @@
+namespace Snowflake.Etl.AST.Mining;
+
+/// <summary>
+/// Why a table name is being asked for.
+/// </summary>
+public enum EtlMiningTablePurpose
+{
+	BranchOperand
+}

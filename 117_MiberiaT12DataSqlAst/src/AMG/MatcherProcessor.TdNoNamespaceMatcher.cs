@@ -1,0 +1,67 @@
+namespace Miberia.T12Data.Sql.Ast.AMG;
+
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Matching;
+using Miberia.AnsiSql.AST;
+using Semantic = Zenletia.Common.RootSemantic;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
+
+[ExcludeFromCodeCoverage]
+public abstract partial class MatcherProcessor
+{
+/// <summary>
+/// Matches a TdNoNamespace node, which has no properties, so the node type is the only check.
+/// </summary>
+public class TdNoNamespaceMatcher : BaseTypeMatcher
+{
+    public TdNoNamespaceMatcher()
+    {
+    }
+
+    public override IMatchResult Match(ICompound compound)
+    {
+      if (compound is TdNoNamespace)
+      {
+        var TdNoNamespace = (TdNoNamespace) compound;
+
+        var result = new MatchResult(true);
+
+        return result;
+      }
+      else
+      {
+        return MatchResult.Fail;
+      }
+    }
+
+    /// <summary>
+    /// Yields currBs once for a TdNoNamespace node and nothing otherwise; the node type adds no
+    /// bindings.
+    /// </summary>
+    public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
+    {
+      var accuBs = currBs;
+
+      if (compound is TdNoNamespace)
+      {
+        var TdNoNamespace = (TdNoNamespace) compound;
+               
+        yield return accuBs;
+      }
+       yield break;
+    }
+
+    /// <summary>
+    /// With no properties, the pattern is just "(TdNoNamespace _)".
+    /// </summary>
+    public override void GenerateMatchinePattern(System.Text.StringBuilder builder)
+    {
+      builder.Append("(");
+
+      builder.Append("TdNoNamespace _");
+
+      builder.Append(")");
+    }
+  }
+}

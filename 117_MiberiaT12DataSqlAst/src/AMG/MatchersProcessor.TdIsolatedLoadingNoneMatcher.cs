@@ -1,0 +1,49 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Matching;
+using System.Collections.Generic;
+using System.Text;
+
+namespace Miberia.T12Data.Sql.Ast.AMG;
+
+public abstract partial class MatcherProcessor : BaseMatcherProcessor
+{
+    public class TdIsolatedLoadingNoneMatcher : BaseTypeMatcher
+    {
+        /// <summary>
+        /// Succeeds for any TdIsolatedLoadingNone node, since this node has no parts to check; any
+        /// other node kind fails.
+        /// </summary>
+        public override IMatchResult Match(ICompound compound)
+        {
+            if (compound is TdIsolatedLoadingNone)
+            {
+                var l = (TdIsolatedLoadingNone)compound;
+                return new MatchResult(true);
+            }
+            else
+            {
+                return MatchResult.Fail;
+            }
+        }
+        public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
+        {
+            IMatchResult ResultBs = currBs;
+            if (compound is TdIsolatedLoadingNone)
+            {
+                var l = (TdIsolatedLoadingNone)compound;
+                // Passes the incoming bindings through unchanged exactly once; a node of another
+                // kind yields an empty sequence.
+                yield return ResultBs;
+            }
+        }
+        /// <summary>
+        /// Writes "(TdIsolatedLoadingNone _)", the bare type test.
+        /// </summary>
+        public override void GenerateMatchinePattern(StringBuilder builder)
+        {
+            builder.Append("(");
+            builder.Append("TdIsolatedLoadingNone _");
+            builder.Append(")");
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.ComponentModel.Composition;
+using Snowflake.RalleRen.Python.AST;
+
+namespace Snowflake.RalleRen.Python.SymbolTable
+{
+    /// <summary>
+    /// Plain "import a.b" has no from part, and relative prefixes never apply to it.
+    /// </summary>
+    [Export("SymbolLoader", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+    public class PyImportNameLoader : PyImportFromBaseLoader<PyImportName>
+    {
+        protected override string GetFromName(PyImportName node, IPyLoaderContext ctx)
+        {
+            return null;
+        }
+
+        protected override string[] GetTargetNames(PyImportName node, IPyLoaderContext ctx)
+        {
+            return node.GetNames();
+        }
+
+        protected override string GetRelativePrefixNames(PyImportName node, IPyLoaderContext ctx)
+        {
+            return null;
+        }
+    }
+}

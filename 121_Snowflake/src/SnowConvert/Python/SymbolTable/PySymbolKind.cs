@@ -1,0 +1,17 @@
+namespace Snowflake.SnowConvert.Python.SymbolTable;
+
+/// <summary>
+/// Stored as a byte. Imported covers symbols such as the aliases made by global statements.
+/// </summary>
+public enum PySymbolKind : byte
+{
+    Type,
+    Variable,
+    Parameter,
+    Function,
+    Module,
+    Class,
+    Imported,
+    Statement,
+    TypeParameter
+}

@@ -1,0 +1,19 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.PatternMatching;
+
+using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.Patterns;
+using Miberia.Assessment.AssessmentMode.Attributes;
+
+namespace Miberia.Transact.Sql.Ast
+{
+    [CategoryAttribute("DDL")]
+    [GrammarElementAttribute("CREATE STATISTICS")]
+    public partial class TSqlCreateStatisticsStatement : ISqlStatisticsStat
+    {
+        /// <summary>
+        /// Reports this statement's kind of statistics operation as the fixed text CREATE.
+        /// </summary>
+        public string StatisticsOperation => "CREATE"; 
+    }
+}

@@ -1,0 +1,81 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.SnowFlake.Sql.Ast;
+
+namespace Miberia.Snow.Common
+{
+    [Export("Ansi->Snow",       typeof(IExtensibleAstDelegate))]
+    [Export("BQ->Snow",         typeof(IExtensibleAstDelegate))]
+    [Export("Db2->Snow",        typeof(IExtensibleAstDelegate))]
+    [Export("Dbx->Snow",        typeof(IExtensibleAstDelegate))]
+    [Export("Dr->Snow",         typeof(IExtensibleAstDelegate))]
+    [Export("GP->Snow",         typeof(IExtensibleAstDelegate))]
+    [Export("Hv->Snow",         typeof(IExtensibleAstDelegate))]
+    [Export("Nz->Snow",         typeof(IExtensibleAstDelegate))]
+    [Export("Ora->Snow",        typeof(IExtensibleAstDelegate))]
+    [Export("Pg->Snow",         typeof(IExtensibleAstDelegate))]
+    [Export("RS->Snow",         typeof(IExtensibleAstDelegate))]
+    [Export("Spark->Snow",      typeof(IExtensibleAstDelegate))]
+    [Export("Sy->Snow",         typeof(IExtensibleAstDelegate))]
+    [Export("T12->SqlSnow",     typeof(IExtensibleAstDelegate))]
+    [Export("Vt->Snow",         typeof(IExtensibleAstDelegate))]
+    public class DefaultTransformationReplacer : SingleReplaceAstDelegate<Compound, Compound, ToSnowContext> 
+    {
+        protected readonly MissingDependenciesHelper MissingDependenciesHelper;
+        protected readonly DefaultTransformationHelper DefaultTransformationHelper;
+
+        public override PriorityLevel SCPriority => PriorityLevel.Lowest;
+
+        public override bool AutoPreserveComments => false;
+
+        [ImportingConstructor]
+        public DefaultTransformationReplacer(
+            [Import(AllowDefault = true)] MissingDependenciesHelper missingDependenciesHelper,
+            [Import(AllowDefault = true)] DefaultTransformationHelper defaultTransformationHelper)
+        {
+            MissingDependenciesHelper = missingDependenciesHelper;
+            DefaultTransformationHelper = defaultTransformationHelper;
+        }
+
+        protected override bool IsApplicable(Compound node, ToSnowContext context)
+        {
+            // Nodes already in the target dialect are left alone; only source-dialect compounds
+            // get the default transformation.
+            return node is not ISfCompound;
+        }
+
+        protected override void EnterNode(Compound node, ToSnowContext ctx)
+        {
+            // The helper must see the node before the base traversal runs, so its per-node state
+            // is in place when NewNode is called.
+            DefaultTransformationHelper.EnterNode(node, ctx);
+            base.EnterNode(node, ctx);
+        }
+
+        protected override Compound NewNode(Compound node, ToSnowContext ctx)
+        {
+            if (node is ISqlReferencingElement)
+            {
+                // The helper is imported with AllowDefault, so it can be null and the dependency
+                // check is then skipped.
+                MissingDependenciesHelper?.CheckForMissingDependencies(node, ctx);
+            }
+            return DefaultTransformationHelper.ReplaceNode(node, ctx);
+        }
+
+        protected override void BeforeChildren(Compound node, ToSnowContext ctx)
+        {
+            // Children are visited only when the node is a functional equivalent in the source
+            // language; otherwise the replacement stands as a whole and its subtree is not walked.
+            if (DefaultTransformationHelper.NodeIsFunctionalEquivalent(node, ctx.SourceLanguage))
+            {
+                return;
+            }
+
+            ctx.Visitor.SkipChildren();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Miberia.Snow.Common;
+
+/// <summary>
+/// Controls how EWI comments are placed on embedded items.
+/// </summary>
+public enum EmbeddedCommentsBehavior
+{
+    /// <summary>
+    /// Maintains item as is and adds comments at the start for each EWI.
+    /// </summary>
+    Starting,
+
+    /// <summary>
+    /// Maintains item as is and adds adds inline comment for each EWI along with message comment for each.
+    /// </summary>
+    All,
+
+    /// <summary>
+    /// Remaps an item that can be potentially commented at root level as unmanaged code which is then
+    /// shown as usual when any embedded statement is enclosed by it.
+    /// </summary>
+    Unmanaged
+}

@@ -1,0 +1,37 @@
+using System;
+
+namespace Miberia.Snow.Common
+{
+    /// <summary>
+    /// Flag values can be combined, for example Call | Select gives 0x0005.
+    /// </summary>
+    [Flags]
+    public enum ContainingHelpers
+    {
+        None = 0x0000,
+        Call = 0x0001,
+        Exec = 0x0002,
+        Select = 0x0004
+    }
+
+    /// <summary>
+    /// Flag values can be combined; for example Loop | FetchVariable is 0x0005.
+    /// </summary>
+    [Flags]
+    public enum CursorUsages
+    {
+        None = 0x0000,
+        Loop = 0x0001,
+        FetchRecord = 0x0002,
+        FetchVariable = 0x0004,
+        FetchBulkCollect = 0x0008,
+
+        /// <summary>
+        /// The named combinations equal the OR of their parts, so checks compare against them
+        /// directly.
+        /// </summary>
+        LoopFetchRecord = Loop | FetchRecord,
+        LoopFetchVariable = Loop | FetchVariable,
+        FetchRecordFetchVariable = FetchRecord | FetchVariable,
+    }
+}

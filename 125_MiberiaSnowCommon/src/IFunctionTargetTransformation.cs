@@ -1,0 +1,31 @@
+namespace Miberia.Snow.Common
+{
+	/// <summary>
+	/// Inline patterns recognised in a function body; None means no pattern applies.
+	/// </summary>
+	public enum FunctionInLinePattern
+	{
+		None,
+		CursorForReturn,
+		IsCursorForReturnWithVariables,
+		IsCursorOpenedIntoIfStatement
+	}
+
+	/// <summary>
+	/// Numbering starts at 1, and Undefined is -1, so default(FunctionTargetTransformation) is 0,
+	/// which matches no named member.
+	/// </summary>
+	public enum FunctionTargetTransformation
+	{
+		Undefined = -1,
+		ToSqlFunction = 1,
+		ToSsProcedure = 2,
+		ToJsFunction = 3,
+		ToSqlInlineFunction = 4,
+		ToJsProcedure = 5,
+		ToSsFunction = 6,
+		ToPyFunction = 7,
+		ToSqlTableFunction = 8,
+		ToSsFunctionWithoutSchema = 9,
+	}
+}

@@ -1,0 +1,13 @@
+namespace Miberia.Snow.Common.PreConversionAssessment;
+
+/// <summary>
+/// Categories of statements found inside stored procedures, functions, triggers, etc.
+/// </summary>
+public enum NestedStatementCategories
+{
+    /// <summary>
+    /// Statement categories counted inside procedural bodies during assessment.
+    /// </summary>
+    DML,
+    DDL
+}

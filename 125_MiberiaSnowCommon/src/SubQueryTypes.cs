@@ -1,0 +1,17 @@
+using System;
+
+namespace Miberia.Snow.Common;
+
+/// <summary>
+/// Marked as flags, but CorrelatedNonScalar = 3 equals CorrelatedScalar|UncorrelatedScalar, so
+/// compare values with equality, not bitwise tests.
+/// </summary>
+[Flags]
+public enum SubQueryTypes
+{
+    None = 0,
+    CorrelatedScalar = 1,
+    UncorrelatedScalar = 2,
+    CorrelatedNonScalar = 3,
+    UncorrelatedNonScalar = 4,
+}

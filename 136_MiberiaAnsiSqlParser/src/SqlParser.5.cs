@@ -1,0 +1,9 @@
+using Zenletia.Common.Tools.Parser;
+using AnsiSqlScanner = Miberia.AnsiSql.Scanner.AnsiSqlScanner;
+
+namespace Miberia.AnsiSql.Parser;
+
+/// <summary>
+/// Concrete ANSI SQL parser.
+/// </summary>
+public partial class SqlParser : BaseParser<AST.SqlSource>, ISqlParser;

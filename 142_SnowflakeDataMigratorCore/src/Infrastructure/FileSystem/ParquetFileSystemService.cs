@@ -1,0 +1,33 @@
+using System.Diagnostics.CodeAnalysis;
+using Parquet.Schema;
+using Parquet;
+using Parquet.Serialization;
+
+namespace Snowflake.DataMigrator.Core.Infrastructure.FileSystem;
+
+[ExcludeFromCodeCoverage]
+public class ParquetFileSystemService : FileSystemService, IParquetFileSystemService
+{
+    public async Task WriteParquetFile(string path, ParquetSchema parquetSchema,
+        List<Dictionary<string, object?>> tableRows)
+    {
+        // OpenWrite does not truncate, so writing a shorter file over a longer one leaves old
+        // bytes at the end.
+        var outputFileStream = File.OpenWrite(path);
+
+        try
+        {
+            await ParquetSerializer.SerializeAsync(parquetSchema, tableRows, outputFileStream);
+            // The explicit Close is repeated by the dispose in finally; disposing twice is
+            // harmless.
+            outputFileStream.Close();
+        }
+        finally
+        {
+            if (outputFileStream != null)
+            {
+                await outputFileStream.DisposeAsync();
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.Base;
+using Zenletia.Common.CoreAST;
+using Zenletia.Common.M2MKDM;
+using Miberia.AnsiSql.Ast.AMG;
+
+namespace Miberia.DB2.Sql.Ast.AMG
+{
+    public partial class MatcherProcessor
+    {
+
+		public partial class Db2AlterNicknameLocalNameClauseMatcher : Zenletia.Common.Tools.Matching.BaseTypeMatcher {
+
+			/// <summary>
+			/// Only the constructor is shown here; the matching members live in other parts of this
+			/// partial class.
+			/// </summary>
+			private Zenletia.Common.Tools.Matching.IMatcher AlterNicknameNamePropMatcher;
+
+			public Db2AlterNicknameLocalNameClauseMatcher(Zenletia.Common.Tools.Matching.IMatcher AlterNicknameNamePropMatcher) {
+				this.AlterNicknameNamePropMatcher = AlterNicknameNamePropMatcher;
+			}
+		}
+	}
+}

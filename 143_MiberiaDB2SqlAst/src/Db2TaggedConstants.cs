@@ -1,0 +1,606 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace Miberia.DB2.Sql.Ast;
+
+/// <summary>
+/// Maps each base node-kind code from Db2Constants to a tagged code by setting one extra bit. A
+/// tagged value keeps its base code in the low bits, so a later stage can either compare against
+/// the tagged value or clear the bit to get the base kind back. The class holds no state of its
+/// own. Every member is a static readonly int, computed once when the type is first initialized.
+/// </summary>
+[ExcludeFromCodeCoverage]
+public class Db2TaggedConstants
+{
+    /// <summary>
+    /// The single marker bit, bit 16, with the value 65536. It is OR-ed onto every base code below.
+    /// The tag is only recoverable if no base code already has this bit set. A base code of 65536
+    /// or more that includes the bit would give the same value tagged and untagged, and two base
+    /// codes differing only in this bit would collide once tagged. For example, base 5 becomes
+    /// 0x00010005 (65541), and 65541 &amp; ~ExtentMask gives 5 back. This is a const, so it is
+    /// fixed at compile time and is already set before any of the static fields below are
+    /// initialized.
+    /// </summary>
+    private const int ExtentMask = 0x00010000;
+    /// <summary>
+    /// Every field follows the same rule: tagged = ExtentMask | base. OR-ing is idempotent, so
+    /// tagging a value that is already tagged leaves it unchanged. These fields are static readonly
+    /// rather than const, so they cannot be used as case labels in a switch; compare them with ==
+    /// or in switch guards instead. Their values are fixed the first time the class is touched and
+    /// cannot change after that. Each field must keep the exact name of its Db2Constants
+    /// counterpart, because callers pair the two by name.
+    /// </summary>
+    public static readonly int ColumnAlterationCompress = ExtentMask | Db2Constants.ColumnAlterationCompress;
+    public static readonly int ColumnAlterationDropColumnSecurity = ExtentMask | Db2Constants.ColumnAlterationDropColumnSecurity;
+    public static readonly int ColumnAlterationDropGenerated = ExtentMask | Db2Constants.ColumnAlterationDropGenerated;
+    public static readonly int ColumnAlterationSecured = ExtentMask | Db2Constants.ColumnAlterationSecured;
+    public static readonly int ColumnAlterationSetDataType = ExtentMask | Db2Constants.ColumnAlterationSetDataType;
+    public static readonly int ColumnAlterationSetExpression = ExtentMask | Db2Constants.ColumnAlterationSetExpression;
+    public static readonly int ColumnAlterationSetGeneratedClause = ExtentMask | Db2Constants.ColumnAlterationSetGeneratedClause;
+    public static readonly int ColumnAlterationSetHidden = ExtentMask | Db2Constants.ColumnAlterationSetHidden;
+    public static readonly int ColumnAlterationSetInline = ExtentMask | Db2Constants.ColumnAlterationSetInline;
+    public static readonly int CompressOff = ExtentMask | Db2Constants.CompressOff;
+    /// <summary>
+    /// The ALTER TABLE action kinds start here. Their tagged values differ from their base values
+    /// only in bit 16, so sorting by tagged value keeps the base order within the tagged set.
+    /// </summary>
+    public static readonly int AlterTableAccessControl = ExtentMask | Db2Constants.AlterTableAccessControl;
+    public static readonly int AlterTableActivateNotLogged = ExtentMask | Db2Constants.AlterTableActivateNotLogged;
+    public static readonly int AlterTableAddDistributionClause = ExtentMask | Db2Constants.AlterTableAddDistributionClause;
+    public static readonly int AlterTableAddMaterialized = ExtentMask | Db2Constants.AlterTableAddMaterialized;
+    public static readonly int AlterTableAddPartition = ExtentMask | Db2Constants.AlterTableAddPartition;
+    public static readonly int AlterTableAddPeriod = ExtentMask | Db2Constants.AlterTableAddPeriod;
+    public static readonly int AlterTableAddRestrict = ExtentMask | Db2Constants.AlterTableAddRestrict;
+    public static readonly int AlterTableAddSecurityPolicy = ExtentMask | Db2Constants.AlterTableAddSecurityPolicy;
+    public static readonly int AlterTableAddVersioning = ExtentMask | Db2Constants.AlterTableAddVersioning;
+    public static readonly int AlterTableAlterCheck = ExtentMask | Db2Constants.AlterTableAlterCheck;
+    public static readonly int AlterTableAlterConstraint = ExtentMask | Db2Constants.AlterTableAlterConstraint;
+    public static readonly int AlterTableAlterForeignKey = ExtentMask | Db2Constants.AlterTableAlterForeignKey;
+    public static readonly int AlterTableAppend = ExtentMask | Db2Constants.AlterTableAppend;
+    public static readonly int AlterTableAttachPartition = ExtentMask | Db2Constants.AlterTableAttachPartition;
+    public static readonly int AlterTableCompress = ExtentMask | Db2Constants.AlterTableCompress;
+    public static readonly int AlterTableDataCapture = ExtentMask | Db2Constants.AlterTableDataCapture;
+    public static readonly int AlterTableDetachPartition = ExtentMask | Db2Constants.AlterTableDetachPartition;
+    public static readonly int AlterTableDropConstraintName = ExtentMask | Db2Constants.AlterTableDropConstraintName;
+    public static readonly int AlterTableDropDistribution = ExtentMask | Db2Constants.AlterTableDropDistribution;
+    public static readonly int AlterTableDropForeignKey = ExtentMask | Db2Constants.AlterTableDropForeignKey;
+    public static readonly int AlterTableDropPeriod = ExtentMask | Db2Constants.AlterTableDropPeriod;
+    public static readonly int AlterTableDropPrimaryKey = ExtentMask | Db2Constants.AlterTableDropPrimaryKey;
+    public static readonly int AlterTableDropQuery = ExtentMask | Db2Constants.AlterTableDropQuery;
+    public static readonly int AlterTableDropRestrict = ExtentMask | Db2Constants.AlterTableDropRestrict;
+    public static readonly int AlterTableDropSecurityPolicy = ExtentMask | Db2Constants.AlterTableDropSecurityPolicy;
+    public static readonly int AlterTableDropVersioning = ExtentMask | Db2Constants.AlterTableDropVersioning;
+    public static readonly int AlterTableLocksize = ExtentMask | Db2Constants.AlterTableLocksize;
+    public static readonly int AlterTableLogIndex = ExtentMask | Db2Constants.AlterTableLogIndex;
+    public static readonly int AlterTablePctfree = ExtentMask | Db2Constants.AlterTablePctfree;
+    public static readonly int AlterTableValueCompression = ExtentMask | Db2Constants.AlterTableValueCompression;
+    public static readonly int AlterTableVolatile = ExtentMask | Db2Constants.AlterTableVolatile;
+    public static readonly int AttachOption = ExtentMask | Db2Constants.AttachOption;
+    /// <summary>
+    /// AlterNickNameAlterConstraint below spells its name with a capital N, unlike its neighbours.
+    /// It mirrors the base member's name exactly, and it must stay that way for the field reference
+    /// to compile.
+    /// </summary>
+    public static readonly int AlterNicknameLocalNameClause = ExtentMask | Db2Constants.AlterNicknameLocalNameClause;
+    public static readonly int AlterNicknameLocalTypeClause = ExtentMask | Db2Constants.AlterNicknameLocalTypeClause;
+    public static readonly int AlterNicknameAddConstraint = ExtentMask | Db2Constants.AlterNicknameAddConstraint;
+    public static readonly int AlterNicknameAllowDisallowCaching = ExtentMask | Db2Constants.AlterNicknameAllowDisallowCaching;
+    public static readonly int AlterNicknameAlterColumn = ExtentMask | Db2Constants.AlterNicknameAlterColumn;
+    public static readonly int AlterNickNameAlterConstraint = ExtentMask | Db2Constants.AlterNickNameAlterConstraint;
+    public static readonly int AlterNicknameDrop = ExtentMask | Db2Constants.AlterNicknameDrop;
+    public static readonly int AlterNicknameStatement = ExtentMask | Db2Constants.AlterNicknameStatement;
+    public static readonly int CheckOrConstraintClause = ExtentMask | Db2Constants.CheckOrConstraintClause;
+    public static readonly int ForeignKeyClause = ExtentMask | Db2Constants.ForeignKeyClause;
+    public static readonly int AlterNicknameOption = ExtentMask | Db2Constants.AlterNicknameOption;
+    public static readonly int AlterNicknameOptionClause = ExtentMask | Db2Constants.AlterNicknameOptionClause;
+    public static readonly int CloseYesNo = ExtentMask | Db2Constants.CloseYesNo;
+    public static readonly int Cluster = ExtentMask | Db2Constants.Cluster;
+    public static readonly int CollectStatistics = ExtentMask | Db2Constants.CollectStatistics;
+    public static readonly int CopyYesNo = ExtentMask | Db2Constants.CopyYesNo;
+    public static readonly int DeferYesNo = ExtentMask | Db2Constants.DeferYesNo;
+    public static readonly int Define = ExtentMask | Db2Constants.Define;
+    public static readonly int Detailed = ExtentMask | Db2Constants.Detailed;
+    public static readonly int EraseYesNo = ExtentMask | Db2Constants.EraseYesNo;
+    public static readonly int ExtendUsing = ExtentMask | Db2Constants.ExtendUsing;
+    public static readonly int FreePage = ExtentMask | Db2Constants.FreePage;
+    public static readonly int Gbpcache = ExtentMask | Db2Constants.Gbpcache;
+    public static readonly int IndexOptionPctfree = ExtentMask | Db2Constants.IndexOptionPctfree;
+    public static readonly int InTablespace = ExtentMask | Db2Constants.InTablespace;
+    public static readonly int Minpctused = ExtentMask | Db2Constants.Minpctused;
+    public static readonly int NoneIndexOption = ExtentMask | Db2Constants.NoneIndexOption;
+    public static readonly int NullKeys = ExtentMask | Db2Constants.NullKeys;
+    public static readonly int Padded = ExtentMask | Db2Constants.Padded;
+    public static readonly int PageSplit = ExtentMask | Db2Constants.PageSplit;
+    public static readonly int PartitionByIndexElement = ExtentMask | Db2Constants.PartitionByIndexElement;
+    public static readonly int PartitionByIndexOption = ExtentMask | Db2Constants.PartitionByIndexOption;
+    public static readonly int Partitioned = ExtentMask | Db2Constants.Partitioned;
+    public static readonly int PiecesizeInteger = ExtentMask | Db2Constants.PiecesizeInteger;
+    public static readonly int Priqty = ExtentMask | Db2Constants.Priqty;
+    public static readonly int RandomOption = ExtentMask | Db2Constants.RandomOption;
+    public static readonly int ReverseScans = ExtentMask | Db2Constants.ReverseScans;
+    public static readonly int Secqty = ExtentMask | Db2Constants.Secqty;
+    public static readonly int SpecificationOnly = ExtentMask | Db2Constants.SpecificationOnly;
+    public static readonly int UsingSpecification = ExtentMask | Db2Constants.UsingSpecification;
+    public static readonly int UsingStogroup = ExtentMask | Db2Constants.UsingStogroup;
+    public static readonly int VcatCatalogName = ExtentMask | Db2Constants.VcatCatalogName;
+    public static readonly int AsGeneratedExpressionClause = ExtentMask | Db2Constants.AsGeneratedExpressionClause;
+    public static readonly int AsRowChangeTimestampClause = ExtentMask | Db2Constants.AsRowChangeTimestampClause;
+    public static readonly int AsRowTransactionStartIdClause = ExtentMask | Db2Constants.AsRowTransactionStartIdClause;
+    public static readonly int ColumnOptionCompressSystem = ExtentMask | Db2Constants.ColumnOptionCompressSystem;
+    public static readonly int ColumnOptionHidden = ExtentMask | Db2Constants.ColumnOptionHidden;
+    public static readonly int ColumnOptionInlineLength = ExtentMask | Db2Constants.ColumnOptionInlineLength;
+    public static readonly int ColumnOptionScope = ExtentMask | Db2Constants.ColumnOptionScope;
+    public static readonly int ColumnOptionSecuredWith = ExtentMask | Db2Constants.ColumnOptionSecuredWith;
+    public static readonly int DefaultOption = ExtentMask | Db2Constants.DefaultOption;
+    public static readonly int EnableDisableQueryOptimization = ExtentMask | Db2Constants.EnableDisableQueryOptimization;
+    public static readonly int EnforcedTrusted = ExtentMask | Db2Constants.EnforcedTrusted;
+    public static readonly int LobOption = ExtentMask | Db2Constants.LobOption;
+    public static readonly int TrustedKeyword = ExtentMask | Db2Constants.TrustedKeyword;
+    public static readonly int ColumnAttributes = ExtentMask | Db2Constants.ColumnAttributes;
+    public static readonly int LikeClauseColumnDefaultOption = ExtentMask | Db2Constants.LikeClauseColumnDefaultOption;
+    public static readonly int LikeClauseIdentityOption = ExtentMask | Db2Constants.LikeClauseIdentityOption;
+    public static readonly int AppendOption = ExtentMask | Db2Constants.AppendOption;
+    public static readonly int BoundarySpec = ExtentMask | Db2Constants.BoundarySpec;
+    public static readonly int CcsidAsciiUnicode = ExtentMask | Db2Constants.CcsidAsciiUnicode;
+    public static readonly int CompressClause = ExtentMask | Db2Constants.CompressClause;
+    public static readonly int CreateTableOptionsClause = ExtentMask | Db2Constants.CreateTableOptionsClause;
+    public static readonly int CreateTableOptionsElement = ExtentMask | Db2Constants.CreateTableOptionsElement;
+    public static readonly int CurrentSpecialRegister = ExtentMask | Db2Constants.CurrentSpecialRegister;
+    public static readonly int DataCapture = ExtentMask | Db2Constants.DataCapture;
+    public static readonly int DateTimeSpecialRegister = ExtentMask | Db2Constants.DateTimeSpecialRegister;
+    public static readonly int DimensionsClause = ExtentMask | Db2Constants.DimensionsClause;
+    public static readonly int DimensionsClauseElement = ExtentMask | Db2Constants.DimensionsClauseElement;
+    public static readonly int DistributeByOn = ExtentMask | Db2Constants.DistributeByOn;
+    public static readonly int DistributionClause = ExtentMask | Db2Constants.DistributionClause;
+    public static readonly int DistributionClauseColumnName = ExtentMask | Db2Constants.DistributionClauseColumnName;
+    public static readonly int DistributionClauseKeyword = ExtentMask | Db2Constants.DistributionClauseKeyword;
+    public static readonly int EndingAt = ExtentMask | Db2Constants.EndingAt;
+    public static readonly int NotLoggedInitially = ExtentMask | Db2Constants.NotLoggedInitially;
+    public static readonly int OnRollback = ExtentMask | Db2Constants.OnRollback;
+    public static readonly int OrganizeBy = ExtentMask | Db2Constants.OrganizeBy;
+    public static readonly int OrganizeByDimensionsClause = ExtentMask | Db2Constants.OrganizeByDimensionsClause;
+    public static readonly int OrganizeByInsertTime = ExtentMask | Db2Constants.OrganizeByInsertTime;
+    public static readonly int OrganizeByKeySequence = ExtentMask | Db2Constants.OrganizeByKeySequence;
+    public static readonly int OrganizeByRowColumn = ExtentMask | Db2Constants.OrganizeByRowColumn;
+    public static readonly int PartitionBySize = ExtentMask | Db2Constants.PartitionBySize;
+    public static readonly int PartitionElement = ExtentMask | Db2Constants.PartitionElement;
+    public static readonly int PartitionHashSpace = ExtentMask | Db2Constants.PartitionHashSpace;
+    public static readonly int PartitioningClause = ExtentMask | Db2Constants.PartitioningClause;
+    public static readonly int PartitioningKey = ExtentMask | Db2Constants.PartitioningKey;
+    public static readonly int PartitionRangeWidth = ExtentMask | Db2Constants.PartitionRangeWidth;
+    public static readonly int PartitionTablespace = ExtentMask | Db2Constants.PartitionTablespace;
+    public static readonly int Pctfree = ExtentMask | Db2Constants.Pctfree;
+    public static readonly int RangePartitionSpec = ExtentMask | Db2Constants.RangePartitionSpec;
+    public static readonly int Replicated = ExtentMask | Db2Constants.Replicated;
+    public static readonly int SecurityPolicy = ExtentMask | Db2Constants.SecurityPolicy;
+    public static readonly int SequenceGeneratorElement = ExtentMask | Db2Constants.SequenceGeneratorElement;
+    public static readonly int SequenceKeySpec = ExtentMask | Db2Constants.SequenceKeySpec;
+    public static readonly int SequenceKeySpecElement = ExtentMask | Db2Constants.SequenceKeySpecElement;
+    public static readonly int StartingClause = ExtentMask | Db2Constants.StartingClause;
+    public static readonly int StartingEndingClauseElement = ExtentMask | Db2Constants.StartingEndingClauseElement;
+    public static readonly int StartingEndingOptions = ExtentMask | Db2Constants.StartingEndingOptions;
+    public static readonly int TablespaceClause = ExtentMask | Db2Constants.TablespaceClause;
+    public static readonly int TablespaceDatabaseOption = ExtentMask | Db2Constants.TablespaceDatabaseOption;
+    public static readonly int TablespaceDefinition = ExtentMask | Db2Constants.TablespaceDefinition;
+    public static readonly int ValueCompression = ExtentMask | Db2Constants.ValueCompression;
+    public static readonly int Values = ExtentMask | Db2Constants.Values;
+    public static readonly int VolatileOption = ExtentMask | Db2Constants.VolatileOption;
+    public static readonly int WithRestrictOnDrop = ExtentMask | Db2Constants.WithRestrictOnDrop;
+    public static readonly int AsResultTable = ExtentMask | Db2Constants.AsResultTable;
+    public static readonly int BusinessTimeWithoutOverlaps = ExtentMask | Db2Constants.BusinessTimeWithoutOverlaps;
+    public static readonly int CcsiClause = ExtentMask | Db2Constants.CcsiClause;
+    public static readonly int CheckConstraintDefinition = ExtentMask | Db2Constants.CheckConstraintDefinition;
+    public static readonly int DataInitiallyDeferred = ExtentMask | Db2Constants.DataInitiallyDeferred;
+    public static readonly int DefinitionOnly = ExtentMask | Db2Constants.DefinitionOnly;
+    public static readonly int ForStringSubtypeData = ExtentMask | Db2Constants.ForStringSubtypeData;
+    public static readonly int Hierarchy = ExtentMask | Db2Constants.Hierarchy;
+    public static readonly int MaintainedBy = ExtentMask | Db2Constants.MaintainedBy;
+    public static readonly int MaterializedQueryDefinition = ExtentMask | Db2Constants.MaterializedQueryDefinition;
+    public static readonly int OfTypeName = ExtentMask | Db2Constants.OfTypeName;
+    public static readonly int OIDColumnDefinition = ExtentMask | Db2Constants.OIDColumnDefinition;
+    public static readonly int PeriodDefinition = ExtentMask | Db2Constants.PeriodDefinition;
+    public static readonly int RefreshableTable = ExtentMask | Db2Constants.RefreshableTable;
+    public static readonly int RefreshableTableMaintainedBy = ExtentMask | Db2Constants.RefreshableTableMaintainedBy;
+    public static readonly int RefreshableTableOptimization = ExtentMask | Db2Constants.RefreshableTableOptimization;
+    public static readonly int RefreshDeferredImmediate = ExtentMask | Db2Constants.RefreshDeferredImmediate;
+    public static readonly int StagingTableDefinition = ExtentMask | Db2Constants.StagingTableDefinition;
+    public static readonly int Summary = ExtentMask | Db2Constants.Summary;
+    public static readonly int TypedElementConstraint = ExtentMask | Db2Constants.TypedElementConstraint;
+    public static readonly int UnderClause = ExtentMask | Db2Constants.UnderClause;
+    public static readonly int WithOptions = ExtentMask | Db2Constants.WithOptions;
+    public static readonly int WithReplace = ExtentMask | Db2Constants.WithReplace;
+    /// <summary>
+    /// Each tagged value depends only on its own base code, never on the order of the fields in
+    /// this class. Adding, removing or reordering fields here changes no existing value.
+    /// </summary>
+    public static readonly int CreateDistinctTypeStart = ExtentMask | Db2Constants.CreateDistinctTypeStart;
+    public static readonly int WithComparisonsOption = ExtentMask | Db2Constants.WithComparisonsOption;
+    public static readonly int ColumnOptionReadOnly = ExtentMask | Db2Constants.ColumnOptionReadOnly;
+    public static readonly int OfTypeViewDefinition = ExtentMask | Db2Constants.OfTypeViewDefinition;
+    public static readonly int RootViewDefinition = ExtentMask | Db2Constants.RootViewDefinition;
+    public static readonly int SubViewDefinition = ExtentMask | Db2Constants.SubViewDefinition;
+    public static readonly int WithRowMovement = ExtentMask | Db2Constants.WithRowMovement;
+    public static readonly int AnchoredDataType = ExtentMask | Db2Constants.AnchoredDataType;
+    public static readonly int ArrayDataType = ExtentMask | Db2Constants.ArrayDataType;
+    public static readonly int DistinctDataType = ExtentMask | Db2Constants.DistinctDataType;
+    public static readonly int GraphicType = ExtentMask | Db2Constants.GraphicType;
+    public static readonly int LengthUnit = ExtentMask | Db2Constants.LengthUnit;
+    public static readonly int LongDataType = ExtentMask | Db2Constants.LongDataType;
+    public static readonly int ParenthesizedTypedColumnList = ExtentMask | Db2Constants.ParenthesizedTypedColumnList;
+    public static readonly int RefType = ExtentMask | Db2Constants.RefType;
+    public static readonly int RowDataType = ExtentMask | Db2Constants.RowDataType;
+    public static readonly int SecurityLabelType = ExtentMask | Db2Constants.SecurityLabelType;
+    public static readonly int TableTypeAnchored = ExtentMask | Db2Constants.TableTypeAnchored;
+    public static readonly int TableTypeElementOf = ExtentMask | Db2Constants.TableTypeElementOf;
+    public static readonly int TableTypeName = ExtentMask | Db2Constants.TableTypeName;
+    public static readonly int TypeDeclaration = ExtentMask | Db2Constants.TypeDeclaration;
+    public static readonly int AllArgument = ExtentMask | Db2Constants.AllArgument;
+    public static readonly int AnalyzeTableFactor = ExtentMask | Db2Constants.AnalyzeTableFactor;
+    public static readonly int AsCorrelationName = ExtentMask | Db2Constants.AsCorrelationName;
+    public static readonly int AtomicOption = ExtentMask | Db2Constants.AtomicOption;
+    public static readonly int BoolStyleOption = ExtentMask | Db2Constants.BoolStyleOption;
+    public static readonly int BuildMissingIndexes = ExtentMask | Db2Constants.BuildMissingIndexes;
+    public static readonly int ByRef = ExtentMask | Db2Constants.ByRef;
+    public static readonly int CardinalityClause = ExtentMask | Db2Constants.CardinalityClause;
+    public static readonly int CardinalityOption = ExtentMask | Db2Constants.CardinalityOption;
+    public static readonly int Column = ExtentMask | Db2Constants.Column;
+    public static readonly int ColumnDelimiterOption = ExtentMask | Db2Constants.ColumnDelimiterOption;
+    public static readonly int ColumnList = ExtentMask | Db2Constants.ColumnList;
+    public static readonly int CompoundStat = ExtentMask | Db2Constants.CompoundStat;
+    public static readonly int CompressOption = ExtentMask | Db2Constants.CompressOption;
+    public static readonly int ConditionInformation = ExtentMask | Db2Constants.ConditionInformation;
+    public static readonly int ConditionInformationItem = ExtentMask | Db2Constants.ConditionInformationItem;
+    public static readonly int ContainerOption = ExtentMask | Db2Constants.ContainerOption;
+    public static readonly int ContinueHandler = ExtentMask | Db2Constants.ContinueHandler;
+    public static readonly int CrInStringOption = ExtentMask | Db2Constants.CrInStringOption;
+    public static readonly int CtrlCharsOption = ExtentMask | Db2Constants.CtrlCharsOption;
+    public static readonly int DataInsertStatement = ExtentMask | Db2Constants.DataInsertStatement;
+    public static readonly int DataObjectOption = ExtentMask | Db2Constants.DataObjectOption;
+    public static readonly int DateDelimOption = ExtentMask | Db2Constants.DateDelimOption;
+    public static readonly int DateFormatOption = ExtentMask | Db2Constants.DateFormatOption;
+    public static readonly int DateStyleOption = ExtentMask | Db2Constants.DateStyleOption;
+    public static readonly int DateTimeDelimOption = ExtentMask | Db2Constants.DateTimeDelimOption;
+    public static readonly int DateTimeExpression = ExtentMask | Db2Constants.DateTimeExpression;
+    public static readonly int DecimalCharacterOption = ExtentMask | Db2Constants.DecimalCharacterOption;
+    public static readonly int DecimalDelimOption = ExtentMask | Db2Constants.DecimalDelimOption;
+    public static readonly int DecPlusBlankOption = ExtentMask | Db2Constants.DecPlusBlankOption;
+    public static readonly int DeleteStatement = ExtentMask | Db2Constants.DeleteStatement;
+    public static readonly int DelimiterOption = ExtentMask | Db2Constants.DelimiterOption;
+    public static readonly int ElementOf = ExtentMask | Db2Constants.ElementOf;
+    public static readonly int ElseIgnore = ExtentMask | Db2Constants.ElseIgnore;
+    public static readonly int EncodingOption = ExtentMask | Db2Constants.EncodingOption;
+    public static readonly int ExecuteBodyForClause = ExtentMask | Db2Constants.ExecuteBodyForClause;
+    public static readonly int ExternalTableReference = ExtentMask | Db2Constants.ExternalTableReference;
+    public static readonly int FileNameOption = ExtentMask | Db2Constants.FileNameOption;
+    public static readonly int FillRecordOption = ExtentMask | Db2Constants.FillRecordOption;
+    public static readonly int FormatFileFormatOption = ExtentMask | Db2Constants.FormatFileFormatOption;
+    public static readonly int ForPeriodClause = ExtentMask | Db2Constants.ForPeriodClause;
+    public static readonly int FunctionalDependency = ExtentMask | Db2Constants.FunctionalDependency;
+    public static readonly int IgnoreZeroTrimNullsOption = ExtentMask | Db2Constants.IgnoreZeroTrimNullsOption;
+    public static readonly int ImportingOptionWithSeparator = ExtentMask | Db2Constants.ImportingOptionWithSeparator;
+    public static readonly int IncludeColumns = ExtentMask | Db2Constants.IncludeColumns;
+    public static readonly int IncludeHeaderColumnNamesOption = ExtentMask | Db2Constants.IncludeHeaderColumnNamesOption;
+    public static readonly int IncludeHiddenOption = ExtentMask | Db2Constants.IncludeHiddenOption;
+    public static readonly int IncludeLongVarColumns = ExtentMask | Db2Constants.IncludeLongVarColumns;
+    public static readonly int InputSequence = ExtentMask | Db2Constants.InputSequence;
+    public static readonly int LateralTableFactor = ExtentMask | Db2Constants.LateralTableFactor;
+    public static readonly int LfInStringOption = ExtentMask | Db2Constants.LfInStringOption;
+    public static readonly int LockRequestClause = ExtentMask | Db2Constants.LockRequestClause;
+    public static readonly int MaxErrorsOption = ExtentMask | Db2Constants.MaxErrorsOption;
+    public static readonly int MaxRowsOption = ExtentMask | Db2Constants.MaxRowsOption;
+    public static readonly int MergeDeleteSpecification = ExtentMask | Db2Constants.MergeDeleteSpecification;
+    public static readonly int MergeSignalStatement = ExtentMask | Db2Constants.MergeSignalStatement;
+    public static readonly int MergeStatement = ExtentMask | Db2Constants.MergeStatement;
+    public static readonly int MergeUpdateSpecification = ExtentMask | Db2Constants.MergeUpdateSpecification;
+    public static readonly int MeridianDelimOption = ExtentMask | Db2Constants.MeridianDelimOption;
+    public static readonly int NestedTableExpression = ExtentMask | Db2Constants.NestedTableExpression;
+    public static readonly int NoLogOption = ExtentMask | Db2Constants.NoLogOption;
+    public static readonly int NoWait = ExtentMask | Db2Constants.NoWait;
+    public static readonly int NToNArgument = ExtentMask | Db2Constants.NToNArgument;
+    public static readonly int NullValueOption = ExtentMask | Db2Constants.NullValueOption;
+    public static readonly int OrderOfTableDesignator = ExtentMask | Db2Constants.OrderOfTableDesignator;
+    public static readonly int ParameterDeclarationValue = ExtentMask | Db2Constants.ParameterDeclarationValue;
+    public static readonly int PartitionList = ExtentMask | Db2Constants.PartitionList;
+    public static readonly int PartitionOption = ExtentMask | Db2Constants.PartitionOption;
+    public static readonly int ProcedureBody = ExtentMask | Db2Constants.ProcedureBody;
+    public static readonly int ProcedureDeclaration = ExtentMask | Db2Constants.ProcedureDeclaration;
+    public static readonly int QuotedNullOption = ExtentMask | Db2Constants.QuotedNullOption;
+    public static readonly int QuotedValueStringDelimiterOption = ExtentMask | Db2Constants.QuotedValueStringDelimiterOption;
+    public static readonly int RecordDelimOption = ExtentMask | Db2Constants.RecordDelimOption;
+    public static readonly int RemoteSourceOption = ExtentMask | Db2Constants.RemoteSourceOption;
+    public static readonly int RequiredQuotesOption = ExtentMask | Db2Constants.RequiredQuotesOption;
+    public static readonly int RequireMatchingIndexes = ExtentMask | Db2Constants.RequireMatchingIndexes;
+    public static readonly int SecuredWithSecurity = ExtentMask | Db2Constants.SecuredWithSecurity;
+    public static readonly int SkipLocked = ExtentMask | Db2Constants.SkipLocked;
+    public static readonly int SkipRowsOption = ExtentMask | Db2Constants.SkipRowsOption;
+    public static readonly int SocketBufSizeOption = ExtentMask | Db2Constants.SocketBufSizeOption;
+    public static readonly int SpecificContinueValue = ExtentMask | Db2Constants.SpecificContinueValue;
+    public static readonly int Stat = ExtentMask | Db2Constants.Stat;
+    public static readonly int StatementInformation = ExtentMask | Db2Constants.StatementInformation;
+    public static readonly int StrictNumericOption = ExtentMask | Db2Constants.StrictNumericOption;
+    public static readonly int TableFunctionExpr = ExtentMask | Db2Constants.TableFunctionExpr;
+    public static readonly int TableFunctionReference = ExtentMask | Db2Constants.TableFunctionReference;
+    public static readonly int TimeDelimOption = ExtentMask | Db2Constants.TimeDelimOption;
+    public static readonly int TimeFormatOption = ExtentMask | Db2Constants.TimeFormatOption;
+    public static readonly int TimeRoundNanosOrTimeExtraZerosOption = ExtentMask | Db2Constants.TimeRoundNanosOrTimeExtraZerosOption;
+    public static readonly int TimestampFormatOption = ExtentMask | Db2Constants.TimestampFormatOption;
+    public static readonly int TrimBlanksOption = ExtentMask | Db2Constants.TrimBlanksOption;
+    public static readonly int TruncStringTrucateStringOption = ExtentMask | Db2Constants.TruncStringTrucateStringOption;
+    public static readonly int TypedTableOption = ExtentMask | Db2Constants.TypedTableOption;
+    public static readonly int WaitForOutcome = ExtentMask | Db2Constants.WaitForOutcome;
+    public static readonly int WaitTimeSec = ExtentMask | Db2Constants.WaitTimeSec;
+    public static readonly int WithEmptyTable = ExtentMask | Db2Constants.WithEmptyTable;
+    public static readonly int WithIsolationLevel = ExtentMask | Db2Constants.WithIsolationLevel;
+    public static readonly int WithReturn = ExtentMask | Db2Constants.WithReturn;
+    public static readonly int XmlPassingClauseExpr = ExtentMask | Db2Constants.XmlPassingClauseExpr;
+    public static readonly int XmlRegularColumnDefinition = ExtentMask | Db2Constants.XmlRegularColumnDefinition;
+    public static readonly int AccordingToClause = ExtentMask | Db2Constants.AccordingToClause;
+    public static readonly int ArrayFullSelect = ExtentMask | Db2Constants.ArrayFullSelect;
+    public static readonly int AttributeAccess = ExtentMask | Db2Constants.AttributeAccess;
+    public static readonly int BooleanPredicate = ExtentMask | Db2Constants.BooleanPredicate;
+    public static readonly int ConcatExpr = ExtentMask | Db2Constants.ConcatExpr;
+    public static readonly int CurrentServerExpr = ExtentMask | Db2Constants.CurrentServerExpr;
+    public static readonly int CursorPredicate = ExtentMask | Db2Constants.CursorPredicate;
+    public static readonly int FormatJsonBson = ExtentMask | Db2Constants.FormatJsonBson;
+    public static readonly int FunctionCastExpr = ExtentMask | Db2Constants.FunctionCastExpr;
+    public static readonly int HostParameterName = ExtentMask | Db2Constants.HostParameterName;
+    public static readonly int IndicatorParameter = ExtentMask | Db2Constants.IndicatorParameter;
+    public static readonly int IsValidatedPredicate = ExtentMask | Db2Constants.IsValidatedPredicate;
+    public static readonly int JsonExistsFunction = ExtentMask | Db2Constants.JsonExistsFunction;
+    public static readonly int OfDynamicType = ExtentMask | Db2Constants.OfDynamicType;
+    public static readonly int OnErrorClause = ExtentMask | Db2Constants.OnErrorClause;
+    public static readonly int PreviousValueExpr = ExtentMask | Db2Constants.PreviousValueExpr;
+    public static readonly int RowChangeExpression = ExtentMask | Db2Constants.RowChangeExpression;
+    public static readonly int Selectivity = ExtentMask | Db2Constants.Selectivity;
+    public static readonly int TypeStringConstantExpr = ExtentMask | Db2Constants.TypeStringConstantExpr;
+    public static readonly int VariableAttribute = ExtentMask | Db2Constants.VariableAttribute;
+    public static readonly int XmlExistsFunction = ExtentMask | Db2Constants.XmlExistsFunction;
+    public static readonly int XmlExistsPassing = ExtentMask | Db2Constants.XmlExistsPassing;
+    public static readonly int XmlSchemaIdName = ExtentMask | Db2Constants.XmlSchemaIdName;
+    public static readonly int XmlSchemaNoNamespace = ExtentMask | Db2Constants.XmlSchemaNoNamespace;
+    public static readonly int XmlSchemaUriLocationValue = ExtentMask | Db2Constants.XmlSchemaUriLocationValue;
+    public static readonly int XmlSchemaUriNoNamespaceLocation = ExtentMask | Db2Constants.XmlSchemaUriNoNamespaceLocation;
+    public static readonly int XQueryArgument = ExtentMask | Db2Constants.XQueryArgument;
+    /// <summary>
+    /// The special-register kinds follow. Like every other field, each tagged value equals 65536
+    /// plus its base code whenever the base code is below 65536.
+    /// </summary>
+    public static readonly int ClientKeyword = ExtentMask | Db2Constants.ClientKeyword;
+    public static readonly int CurrentClientKeyword = ExtentMask | Db2Constants.CurrentClientKeyword;
+    public static readonly int CurrentDbpartitionnum = ExtentMask | Db2Constants.CurrentDbpartitionnum;
+    public static readonly int CurrentDecfloatRoundingMode = ExtentMask | Db2Constants.CurrentDecfloatRoundingMode;
+    public static readonly int CurrentDefaultTransformGroup = ExtentMask | Db2Constants.CurrentDefaultTransformGroup;
+    public static readonly int CurrentDegree = ExtentMask | Db2Constants.CurrentDegree;
+    public static readonly int CurrentExplainMode = ExtentMask | Db2Constants.CurrentExplainMode;
+    public static readonly int CurrentExplainSnapshot = ExtentMask | Db2Constants.CurrentExplainSnapshot;
+    public static readonly int CurrentFederatedAsynchrony = ExtentMask | Db2Constants.CurrentFederatedAsynchrony;
+    public static readonly int CurrentImplicitXmlparseOption = ExtentMask | Db2Constants.CurrentImplicitXmlparseOption;
+    public static readonly int CurrentIsolation = ExtentMask | Db2Constants.CurrentIsolation;
+    public static readonly int CurrentLocaleLcKeyword = ExtentMask | Db2Constants.CurrentLocaleLcKeyword;
+    public static readonly int CurrentLockTimeout = ExtentMask | Db2Constants.CurrentLockTimeout;
+    public static readonly int CurrentMaintainedTable = ExtentMask | Db2Constants.CurrentMaintainedTable;
+    public static readonly int CurrentMdcRolloutMode = ExtentMask | Db2Constants.CurrentMdcRolloutMode;
+    public static readonly int CurrentOptimizationProfile = ExtentMask | Db2Constants.CurrentOptimizationProfile;
+    public static readonly int CurrentPackagePath = ExtentMask | Db2Constants.CurrentPackagePath;
+    public static readonly int CurrentPath = ExtentMask | Db2Constants.CurrentPath;
+    public static readonly int CurrentQueryOptimization = ExtentMask | Db2Constants.CurrentQueryOptimization;
+    public static readonly int CurrentRefreshAge = ExtentMask | Db2Constants.CurrentRefreshAge;
+    public static readonly int CurrentSqlCcflags = ExtentMask | Db2Constants.CurrentSqlCcflags;
+    public static readonly int CurrentTemporalBusinessTime = ExtentMask | Db2Constants.CurrentTemporalBusinessTime;
+    public static readonly int CurrentTemporalSystemTime = ExtentMask | Db2Constants.CurrentTemporalSystemTime;
+    public static readonly int CurrentTimezone = ExtentMask | Db2Constants.CurrentTimezone;
+    public static readonly int CurrentUnderscoreServer = ExtentMask | Db2Constants.CurrentUnderscoreServer;
+    public static readonly int CurrentUnderscoreTimezone = ExtentMask | Db2Constants.CurrentUnderscoreTimezone;
+    public static readonly int ControlAction = ExtentMask | Db2Constants.ControlAction;
+    public static readonly int RoleName = ExtentMask | Db2Constants.RoleName;
+    public static readonly int ErrorStateWithEscapeCondition = ExtentMask | Db2Constants.ErrorStateWithEscapeCondition;
+    public static readonly int ErrorStateWithParenthesizedCondition = ExtentMask | Db2Constants.ErrorStateWithParenthesizedCondition;
+    public static readonly int SpecificConditionName = ExtentMask | Db2Constants.SpecificConditionName;
+    public static readonly int SpecificConditionSqlState = ExtentMask | Db2Constants.SpecificConditionSqlState;
+    public static readonly int InsertIntoValues = ExtentMask | Db2Constants.InsertIntoValues;
+    public static readonly int InsertionQueryTarget = ExtentMask | Db2Constants.InsertionQueryTarget;
+    public static readonly int InsertStatement = ExtentMask | Db2Constants.InsertStatement;
+    /// <summary>
+    /// DiffB, GtEqB, GtEqC, LtEqB and LtEqC are used exactly as named in Db2Constants. The tag does
+    /// not alter how they relate to one another; only bit 16 is added.
+    /// </summary>
+    public static readonly int DiffB = ExtentMask | Db2Constants.DiffB;
+    public static readonly int GtEqB = ExtentMask | Db2Constants.GtEqB;
+    public static readonly int GtEqC = ExtentMask | Db2Constants.GtEqC;
+    public static readonly int LtEqB = ExtentMask | Db2Constants.LtEqB;
+    public static readonly int LtEqC = ExtentMask | Db2Constants.LtEqC;
+    public static readonly int PrepareInputClause = ExtentMask | Db2Constants.PrepareInputClause;
+    public static readonly int PrepareOutputClause = ExtentMask | Db2Constants.PrepareOutputClause;
+    public static readonly int PrepareStatement = ExtentMask | Db2Constants.PrepareStatement;
+    public static readonly int Autonomus = ExtentMask | Db2Constants.Autonomus;
+    public static readonly int CommitOnReturn = ExtentMask | Db2Constants.CommitOnReturn;
+    public static readonly int DataFilter = ExtentMask | Db2Constants.DataFilter;
+    public static readonly int DispatchClause = ExtentMask | Db2Constants.DispatchClause;
+    public static readonly int ExploitationRule = ExtentMask | Db2Constants.ExploitationRule;
+    public static readonly int ExpressionAs = ExtentMask | Db2Constants.ExpressionAs;
+    public static readonly int ExternalAction = ExtentMask | Db2Constants.ExternalAction;
+    public static readonly int IndexExploitation = ExtentMask | Db2Constants.IndexExploitation;
+    public static readonly int InheritIsolation = ExtentMask | Db2Constants.InheritIsolation;
+    public static readonly int InheritSpecial = ExtentMask | Db2Constants.InheritSpecial;
+    public static readonly int NullCall = ExtentMask | Db2Constants.NullCall;
+    public static readonly int ParallelClause = ExtentMask | Db2Constants.ParallelClause;
+    public static readonly int ParameterCcsid = ExtentMask | Db2Constants.ParameterCcsid;
+    public static readonly int PredicateSpecification = ExtentMask | Db2Constants.PredicateSpecification;
+    public static readonly int SecuredClause = ExtentMask | Db2Constants.SecuredClause;
+    public static readonly int IsolationClause = ExtentMask | Db2Constants.IsolationClause;
+    public static readonly int OptimizeClause = ExtentMask | Db2Constants.OptimizeClause;
+    public static readonly int ReadOnlyClause = ExtentMask | Db2Constants.ReadOnlyClause;
+    public static readonly int Select = ExtentMask | Db2Constants.Select;
+    public static readonly int UpdateClause = ExtentMask | Db2Constants.UpdateClause;
+    public static readonly int ValuesClause = ExtentMask | Db2Constants.ValuesClause;
+    public static readonly int ValuesRow = ExtentMask | Db2Constants.ValuesRow;
+    public static readonly int SetVariable = ExtentMask | Db2Constants.SetVariable;
+    public static readonly int SetVariableElement = ExtentMask | Db2Constants.SetVariableElement;
+    public static readonly int Autoresize = ExtentMask | Db2Constants.Autoresize;
+    public static readonly int BufferPool = ExtentMask | Db2Constants.BufferPool;
+    public static readonly int ContainerClause = ExtentMask | Db2Constants.ContainerClause;
+    public static readonly int ContainerItem = ExtentMask | Db2Constants.ContainerItem;
+    public static readonly int CreateTablespace = ExtentMask | Db2Constants.CreateTablespace;
+    public static readonly int DatabaseContainer = ExtentMask | Db2Constants.DatabaseContainer;
+    public static readonly int DataTag = ExtentMask | Db2Constants.DataTag;
+    public static readonly int DroppedTableRecovery = ExtentMask | Db2Constants.DroppedTableRecovery;
+    public static readonly int ExtentSize = ExtentMask | Db2Constants.ExtentSize;
+    public static readonly int FileSystemCaching = ExtentMask | Db2Constants.FileSystemCaching;
+    public static readonly int FromNToM = ExtentMask | Db2Constants.FromNToM;
+    public static readonly int IncreaseSize = ExtentMask | Db2Constants.IncreaseSize;
+    public static readonly int InDatabasePartitionGroup = ExtentMask | Db2Constants.InDatabasePartitionGroup;
+    public static readonly int InitialSize = ExtentMask | Db2Constants.InitialSize;
+    public static readonly int LargeOrRegularMode = ExtentMask | Db2Constants.LargeOrRegularMode;
+    public static readonly int ManagedByAutomaticStorage = ExtentMask | Db2Constants.ManagedByAutomaticStorage;
+    public static readonly int ManagedByDatabase = ExtentMask | Db2Constants.ManagedByDatabase;
+    public static readonly int ManagedBySystem = ExtentMask | Db2Constants.ManagedBySystem;
+    public static readonly int Maxsize = ExtentMask | Db2Constants.Maxsize;
+    public static readonly int OnDBPartitionsClause = ExtentMask | Db2Constants.OnDBPartitionsClause;
+    public static readonly int Overhead = ExtentMask | Db2Constants.Overhead;
+    public static readonly int PageSizeClause = ExtentMask | Db2Constants.PageSizeClause;
+    public static readonly int PrefetchSize = ExtentMask | Db2Constants.PrefetchSize;
+    public static readonly int SizeAttributes = ExtentMask | Db2Constants.SizeAttributes;
+    public static readonly int StorageGroup = ExtentMask | Db2Constants.StorageGroup;
+    public static readonly int SystemContainer = ExtentMask | Db2Constants.SystemContainer;
+    public static readonly int SystemUserTemporary = ExtentMask | Db2Constants.SystemUserTemporary;
+    public static readonly int Transferrate = ExtentMask | Db2Constants.Transferrate;
+    public static readonly int UpdateQueryTargetName = ExtentMask | Db2Constants.UpdateQueryTargetName;
+    public static readonly int UpdateStatement = ExtentMask | Db2Constants.UpdateStatement;
+    public static readonly int UpdateTargetName = ExtentMask | Db2Constants.UpdateTargetName;
+    public static readonly int UpdateTargetOnly = ExtentMask | Db2Constants.UpdateTargetOnly;
+    public static readonly int UpdateFetchOption = ExtentMask | Db2Constants.UpdateFetchOption;
+    public static readonly int UpdateNoWaitOption = ExtentMask | Db2Constants.UpdateNoWaitOption;
+    public static readonly int UpdateOffsetOption = ExtentMask | Db2Constants.UpdateOffsetOption;
+    public static readonly int UpdateOrderByOption = ExtentMask | Db2Constants.UpdateOrderByOption;
+    public static readonly int UpdateSkipLockedOption = ExtentMask | Db2Constants.UpdateSkipLockedOption;
+    public static readonly int UpdateWaitForOption = ExtentMask | Db2Constants.UpdateWaitForOption;
+    public static readonly int UpdateWaitTimeSecOption = ExtentMask | Db2Constants.UpdateWaitTimeSecOption;
+    public static readonly int UpdateWithOption = ExtentMask | Db2Constants.UpdateWithOption;
+    public static readonly int AssignConstant = ExtentMask | Db2Constants.AssignConstant;
+    public static readonly int ConditionDeclaration = ExtentMask | Db2Constants.ConditionDeclaration;
+    public static readonly int CursorParameterContainer = ExtentMask | Db2Constants.CursorParameterContainer;
+    public static readonly int CursorParameterDeclaration = ExtentMask | Db2Constants.CursorParameterDeclaration;
+    public static readonly int CursorValueConstructor = ExtentMask | Db2Constants.CursorValueConstructor;
+    public static readonly int ReturnCodesDeclaration = ExtentMask | Db2Constants.ReturnCodesDeclaration;
+    public static readonly int VariableDeclarationResultSet = ExtentMask | Db2Constants.VariableDeclarationResultSet;
+    /// <summary>
+    /// The keyword-group kinds start here. Keyword, Operator and Punctuator are tagged the same way
+    /// as every other field, so a check against the untagged base code will not match these values
+    /// unless the marker bit is cleared first.
+    /// </summary>
+    public static readonly int ActivateDeactivateKeyword = ExtentMask | Db2Constants.ActivateDeactivateKeyword;
+    public static readonly int AddSetDropKeyword = ExtentMask | Db2Constants.AddSetDropKeyword;
+    public static readonly int AllowDisallowKeyword = ExtentMask | Db2Constants.AllowDisallowKeyword;
+    public static readonly int AscDescRandomKeyword = ExtentMask | Db2Constants.AscDescRandomKeyword;
+    public static readonly int BeginEndKeyword = ExtentMask | Db2Constants.BeginEndKeyword;
+    public static readonly int BoolStyleKeyword = ExtentMask | Db2Constants.BoolStyleKeyword;
+    public static readonly int ByOnKeyword = ExtentMask | Db2Constants.ByOnKeyword;
+    public static readonly int CallerClientKeyword = ExtentMask | Db2Constants.CallerClientKeyword;
+    public static readonly int CcsiClauseKeywordValue = ExtentMask | Db2Constants.CcsiClauseKeywordValue;
+    public static readonly int ChangedAllKeyword = ExtentMask | Db2Constants.ChangedAllKeyword;
+    public static readonly int CharCharacterIntIntegerKeyword = ExtentMask | Db2Constants.CharCharacterIntIntegerKeyword;
+    public static readonly int CheckConstraintKeyword = ExtentMask | Db2Constants.CheckConstraintKeyword;
+    public static readonly int ClientKeywordValue = ExtentMask | Db2Constants.ClientKeywordValue;
+    public static readonly int CodeunitsKeyword = ExtentMask | Db2Constants.CodeunitsKeyword;
+    public static readonly int ComparisonOperator = ExtentMask | Db2Constants.ComparisonOperator;
+    public static readonly int CompressOptionKeyword = ExtentMask | Db2Constants.CompressOptionKeyword;
+    public static readonly int ConditionInformationKeyword = ExtentMask | Db2Constants.ConditionInformationKeyword;
+    public static readonly int CurrentClientKeywordValue = ExtentMask | Db2Constants.CurrentClientKeywordValue;
+    public static readonly int DateTimeSpecialRegisterKeyword = ExtentMask | Db2Constants.DateTimeSpecialRegisterKeyword;
+    public static readonly int DefaultConstantKeyword = ExtentMask | Db2Constants.DefaultConstantKeyword;
+    public static readonly int DeferredImmediateKeyword = ExtentMask | Db2Constants.DeferredImmediateKeyword;
+    public static readonly int DropElementKeywordValue = ExtentMask | Db2Constants.DropElementKeywordValue;
+    public static readonly int DurationLabel = ExtentMask | Db2Constants.DurationLabel;
+    public static readonly int EncodingValueKeyword = ExtentMask | Db2Constants.EncodingValueKeyword;
+    public static readonly int FileDeviceKeyword = ExtentMask | Db2Constants.FileDeviceKeyword;
+    public static readonly int FormatFileFormatKeyword = ExtentMask | Db2Constants.FormatFileFormatKeyword;
+    public static readonly int FoundOpenKeyword = ExtentMask | Db2Constants.FoundOpenKeyword;
+    public static readonly int IgnoreZeroTrimNullsKeyword = ExtentMask | Db2Constants.IgnoreZeroTrimNullsKeyword;
+    public static readonly int ImplicitlyNotKeyword = ExtentMask | Db2Constants.ImplicitlyNotKeyword;
+    public static readonly int IncludeHeaderColumnNamesKeyword = ExtentMask | Db2Constants.IncludeHeaderColumnNamesKeyword;
+    public static readonly int InclusiveExclusiveKeyword = ExtentMask | Db2Constants.InclusiveExclusiveKeyword;
+    public static readonly int IndexLongKeyword = ExtentMask | Db2Constants.IndexLongKeyword;
+    public static readonly int InheritNoneKeyword = ExtentMask | Db2Constants.InheritNoneKeyword;
+    public static readonly int IsolationLevelKeyword = ExtentMask | Db2Constants.IsolationLevelKeyword;
+    public static readonly int JsonBsonKeyword = ExtentMask | Db2Constants.JsonBsonKeyword;
+    public static readonly int Keyword = ExtentMask | Db2Constants.Keyword;
+    public static readonly int KeywordOnError = ExtentMask | Db2Constants.KeywordOnError;
+    public static readonly int LargeRegularKeyword = ExtentMask | Db2Constants.LargeRegularKeyword;
+    public static readonly int LcKeyword = ExtentMask | Db2Constants.LcKeyword;
+    public static readonly int LeadingTrailingBothNoneKeyword = ExtentMask | Db2Constants.LeadingTrailingBothNoneKeyword;
+    public static readonly int LocalYesGZipLZ4Keyword = ExtentMask | Db2Constants.LocalYesGZipLZ4Keyword;
+    public static readonly int LockTypeKeyword = ExtentMask | Db2Constants.LockTypeKeyword;
+    public static readonly int LoggedCompactKeyword = ExtentMask | Db2Constants.LoggedCompactKeyword;
+    public static readonly int MaintainedByKeyword = ExtentMask | Db2Constants.MaintainedByKeyword;
+    public static readonly int MaxErrorsKeyword = ExtentMask | Db2Constants.MaxErrorsKeyword;
+    public static readonly int MaxRowsKeyword = ExtentMask | Db2Constants.MaxRowsKeyword;
+    public static readonly int MinValueMaxValueKeyword = ExtentMask | Db2Constants.MinValueMaxValueKeyword;
+    public static readonly int NoneChangesKeyword = ExtentMask | Db2Constants.NoneChangesKeyword;
+    public static readonly int NonePlusBlankKeyword = ExtentMask | Db2Constants.NonePlusBlankKeyword;
+    public static readonly int NullValueKeyword = ExtentMask | Db2Constants.NullValueKeyword;
+    public static readonly int OnOffModeKeyword = ExtentMask | Db2Constants.OnOffModeKeyword;
+    public static readonly int OnOffTrueFalseKeepKeyword = ExtentMask | Db2Constants.OnOffTrueFalseKeepKeyword;
+    public static readonly int Operator = ExtentMask | Db2Constants.Operator;
+    public static readonly int PartitionKeyword = ExtentMask | Db2Constants.PartitionKeyword;
+    public static readonly int PartitionNumKeyword = ExtentMask | Db2Constants.PartitionNumKeyword;
+    public static readonly int Punctuator = ExtentMask | Db2Constants.Punctuator;
+    public static readonly int QuotedValueStringDelimiterKeyword = ExtentMask | Db2Constants.QuotedValueStringDelimiterKeyword;
+    public static readonly int ReadFetchKeyword = ExtentMask | Db2Constants.ReadFetchKeyword;
+    public static readonly int RecordDelimKeyword = ExtentMask | Db2Constants.RecordDelimKeyword;
+    public static readonly int ReplicationRandomKeyword = ExtentMask | Db2Constants.ReplicationRandomKeyword;
+    public static readonly int RowColumnKeyword = ExtentMask | Db2Constants.RowColumnKeyword;
+    public static readonly int RowTableBlockinsertKeyword = ExtentMask | Db2Constants.RowTableBlockinsertKeyword;
+    public static readonly int SampledUnsampledKeyword = ExtentMask | Db2Constants.SampledUnsampledKeyword;
+    public static readonly int SingleYesDoubleNoKeyword = ExtentMask | Db2Constants.SingleYesDoubleNoKeyword;
+    public static readonly int SizeKindKeyword = ExtentMask | Db2Constants.SizeKindKeyword;
+    public static readonly int SkipRowsKeyword = ExtentMask | Db2Constants.SkipRowsKeyword;
+    public static readonly int SqlstateSqlcodeKeyword = ExtentMask | Db2Constants.SqlstateSqlcodeKeyword;
+    public static readonly int StatementInformationKeyword = ExtentMask | Db2Constants.StatementInformationKeyword;
+    public static readonly int StaticAdaptiveKeyword = ExtentMask | Db2Constants.StaticAdaptiveKeyword;
+    public static readonly int StringSubtypeKeyword = ExtentMask | Db2Constants.StringSubtypeKeyword;
+    public static readonly int SymmetricHighLowKeyword = ExtentMask | Db2Constants.SymmetricHighLowKeyword;
+    public static readonly int SystemUserKeyword = ExtentMask | Db2Constants.SystemUserKeyword;
+    public static readonly int TextInternalBinaryFixedKeyword = ExtentMask | Db2Constants.TextInternalBinaryFixedKeyword;
+    public static readonly int TimeRoundNanosTimeExtraZerosKeyword = ExtentMask | Db2Constants.TimeRoundNanosTimeExtraZerosKeyword;
+    public static readonly int TimestampTokenKeyword = ExtentMask | Db2Constants.TimestampTokenKeyword;
+    public static readonly int TreatXmlcastKeyword = ExtentMask | Db2Constants.TreatXmlcastKeyword;
+    public static readonly int TruncStringKeyword = ExtentMask | Db2Constants.TruncStringKeyword;
+    public static readonly int TypeAliasKeyword = ExtentMask | Db2Constants.TypeAliasKeyword;
+    public static readonly int TypeStringConstant = ExtentMask | Db2Constants.TypeStringConstant;
+    public static readonly int UriLocationKeyword = ExtentMask | Db2Constants.UriLocationKeyword;
+    public static readonly int UserGroupRoleKeyword = ExtentMask | Db2Constants.UserGroupRoleKeyword;
+    public static readonly int UserSchemaMemberKeyword = ExtentMask | Db2Constants.UserSchemaMemberKeyword;
+    public static readonly int YesNoKeyword = ExtentMask | Db2Constants.YesNoKeyword;
+    public static readonly int AlterTableAlterKeyword = ExtentMask | Db2Constants.AlterTableAlterKeyword;
+    public static readonly int AlterNicknameColumnActions = ExtentMask | Db2Constants.AlterNicknameColumnActions;
+    public static readonly int AlterNicknameRequiredStatements = ExtentMask | Db2Constants.AlterNicknameRequiredStatements;
+    public static readonly int CreateIndexOption = ExtentMask | Db2Constants.CreateIndexOption;
+    public static readonly int UsingSpecificationValue = ExtentMask | Db2Constants.UsingSpecificationValue;
+    public static readonly int UsingStogroupElement = ExtentMask | Db2Constants.UsingStogroupElement;
+    public static readonly int Distribution = ExtentMask | Db2Constants.Distribution;
+    public static readonly int DistributionClauseOption = ExtentMask | Db2Constants.DistributionClauseOption;
+    public static readonly int DistributionClauseValue = ExtentMask | Db2Constants.DistributionClauseValue;
+    public static readonly int EndingClause = ExtentMask | Db2Constants.EndingClause;
+    public static readonly int OrganizeByRowUsing = ExtentMask | Db2Constants.OrganizeByRowUsing;
+    public static readonly int OrganizeByValue = ExtentMask | Db2Constants.OrganizeByValue;
+    public static readonly int PartitionProperty = ExtentMask | Db2Constants.PartitionProperty;
+    public static readonly int RefreshableTableOption = ExtentMask | Db2Constants.RefreshableTableOption;
+    public static readonly int TypedElement = ExtentMask | Db2Constants.TypedElement;
+    public static readonly int TypedTableHierarchy = ExtentMask | Db2Constants.TypedTableHierarchy;
+    public static readonly int ViewDefinition = ExtentMask | Db2Constants.ViewDefinition;
+    public static readonly int Compound = ExtentMask | Db2Constants.Compound;
+    public static readonly int ImportingOption = ExtentMask | Db2Constants.ImportingOption;
+    public static readonly int PartitionArgument = ExtentMask | Db2Constants.PartitionArgument;
+    public static readonly int SubqueryTableDefinition = ExtentMask | Db2Constants.SubqueryTableDefinition;
+    public static readonly int XmlSchemaElement = ExtentMask | Db2Constants.XmlSchemaElement;
+    public static readonly int BinaryOperation = ExtentMask | Db2Constants.BinaryOperation;
+    public static readonly int CalculationOperation = ExtentMask | Db2Constants.CalculationOperation;
+    public static readonly int EvaluationOperation = ExtentMask | Db2Constants.EvaluationOperation;
+    public static readonly int DataFilterOptions = ExtentMask | Db2Constants.DataFilterOptions;
+    public static readonly int CreateTablespaceMode = ExtentMask | Db2Constants.CreateTablespaceMode;
+    public static readonly int ManagedBy = ExtentMask | Db2Constants.ManagedBy;
+    /// <summary>
+    /// Adding a new kind takes one line in the same form, ExtentMask | Db2Constants.Name. Give it a
+    /// base code that does not already use bit 16.
+    /// </summary>
+    public static readonly int TablespaceBodyOption = ExtentMask | Db2Constants.TablespaceBodyOption;
+}

@@ -1,0 +1,94 @@
+namespace Miberia.DB2.Sql.Ast
+{
+    using System;
+    using Zenletia.Common.AST;
+    using Zenletia.Common.Visitor;
+    using System.Diagnostics.CodeAnalysis;
+    using Zenletia.Common.Tools;
+    using Zenletia.Common.Serialization;
+    using System.ComponentModel.Composition;
+
+#if !SILVERLIGHT
+    [Serializable]
+#endif
+    public class Db2TruncStringKeyword : Db2Keyword
+    {
+        //---------------------------
+        #region Constructor(s)
+
+        /// <summary>
+        /// Prevent creation of unvalid instances while using serialization. 
+        /// 
+        /// NOTE: Generated when atom is NOT abstract.
+        /// </summary>
+        protected Db2TruncStringKeyword()
+        {
+        }
+
+        /// <summary>
+        /// Constructor to create a Db2TruncStringKeyword atom along with its atom metadata information.
+        /// </summary>
+        internal Db2TruncStringKeyword(string text, TruncStringTruncate_String kind, ref AtomMetadata md)
+            : base(text, (Keyword)kind, ref md)
+        {
+        }
+
+        /// <summary>
+        /// Constructor to create a Db2TruncStringKeyword atom along with its emition metadata information.
+        /// </summary>
+        internal Db2TruncStringKeyword(TruncStringTruncate_String kind, ref EmitMetadata md)
+            : base((Keyword)kind, ref md)
+        {
+        }
+
+        #endregion
+
+        #region Implicit operators
+
+        /// <summary>
+        /// Call factory method to get a new instace of this class.
+        /// </summary>
+        public static implicit operator Db2TruncStringKeyword(TruncStringTruncate_String kind)
+        {
+            return Db2Emit.Instance.TruncStringKeyword(kind);
+        }
+
+        #endregion
+
+        #region Interface DbKeyword
+
+        [SuppressMessage("Microsoft.Performance", "CA1822:MarkMembersAsStatic"), ExcludeFromCodeCoverage]
+        protected override int AstType { get { return Db2Constants.TruncStringKeyword; } }
+
+        [SuppressMessage("Microsoft.Performance", "CA1822:MarkMembersAsStatic"), ExcludeFromCodeCoverage]
+        protected override int NodeIndex
+        {
+            get { return nodeIndex; }
+        }
+
+        private static readonly int nodeIndex = GetNodeIndex();
+        #endregion
+
+        /// <summary>
+        /// Db2TruncStringKeyword serializer.
+        /// </summary>
+        #region Class Serializer
+
+        [Export(typeof(ISerializerDelegate))]
+        protected class Serializer : Atom.Serializer<Db2TruncStringKeyword>
+        {
+            protected override Db2TruncStringKeyword CreateObject(SerializerContext ctx)
+            {
+                return new Db2TruncStringKeyword();
+            }
+
+            public override long Key
+            {
+                get { return uniqueKey; }
+            }
+        }
+        #endregion
+
+        private const Int64 uniqueKey = 639276723740925588L;
+    }
+}

@@ -1,0 +1,296 @@
+using System;
+using System.Collections.Generic;
+using Zenletia.Common.AST;
+using Zenletia.Parsers.Coco;
+using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.Parser;
+using Miberia.Ora.Sql.Ast;
+using Miberia.Oracle.Sql.Parser;
+using Keyword = Miberia.Ora.Sql.Ast.Keyword;
+using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
+
+namespace Miberia.Ora.Parser
+{
+    public partial class OraParser : SqlParser
+    {
+        #region Construction
+
+        protected virtual OraReferencePartitioningDesc CreateReferencePartitioningDesc(Token partition, SqlName name, 
+            OraTablePartitionDescription tablePartitionDescription)
+        {
+            return new OraReferencePartitioningDesc(ToAtom(partition, Keyword.PARTITION), name, tablePartitionDescription);
+        }
+
+        protected virtual OraExternalDataProps CreateExternalDataProps(OraDefaultDirectory defaultDirectory,
+            OraAccessParameters accessParameters, OraDirectoryLocation directoryLocation)
+        {
+            return new OraExternalDataProps(defaultDirectory, accessParameters, directoryLocation);
+        }
+
+        protected virtual OraRejectLimitValue CreateRejectLimit(Token rj, Token lm, Token intc, Token un)
+        {
+            // Exactly one of the integer literal or UNLIMITED is expected; when intc is null the
+            // limit falls back to the UNLIMITED token, so a missing integer and a missing
+            // UNLIMITED together still produce an atom built from a null token.
+            return new OraRejectLimitValue(ToAtom(rj, Keyword.REJECT), ToAtom(lm, AnsiKeyword.LIMIT), intc != null ? CreateLiteral(intc) : ToAtom(un, Keyword.UNLIMITED));
+        }
+
+        protected virtual OraDefaultDirectory CreateDefaultDirectory(Token def, Token dir, SqlName dirName)
+        {
+            return new OraDefaultDirectory(ToAtom(def, AnsiKeyword.DEFAULT), ToAtom(dir, Keyword.DIRECTORY), dirName);
+        }
+
+        protected virtual OraDirectoryLocation CreateDirectoryLocation(Token loc, Token lpar, IList<OraDirectoryLocationSpecifier> dirLocSpec,
+            IList<Token> commas, Token rpar)
+        {
+
+            // ToCommaSeq pairs each location specifier with the comma that follows it, so the
+            // comma list is expected to hold one fewer entry than the specifier list.
+            return new OraDirectoryLocation(ToAtom(loc, AnsiKeyword.LOCATION), ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(dirLocSpec, commas), ToAtom(rpar, Punctuator.RPAR));
+        }
+
+        protected virtual OraUsingClob CreateUsingClob(Token us, Token clb, SqlSubQuery subq)
+        {
+            return new OraUsingClob(ToAtom(us, AnsiKeyword.USING), ToAtom(clb, AnsiKeyword.CLOB), subq);
+        }
+
+        protected virtual OraParenthesizedName CreateParenthesizedName(Token lpar, SqlName name, Token rpar)
+        {
+            return new OraParenthesizedName(ToAtom(lpar, Punctuator.LPAR), name, ToAtom(rpar, Punctuator.RPAR));
+        }
+
+        protected virtual OraAccessParameters CreateAccessParameter(Token accs, Token prms, IList<IOraAccessParametersOption> opt)
+        {
+            // Unlike the cluster clause, opt is converted without a null check, so the caller must
+            // pass a list, even an empty one.
+            return new OraAccessParameters(ToAtom(accs, AnsiKeyword.ACCESS), ToAtom(prms, AnsiKeyword.PARAMETERS), opt.ToSeq());
+        }
+
+        protected virtual OraModifiedExternalAccessParameters CreateModifiedExternalAccessParameters(Token accs, Token prms, Token opt, SqlLiteralExpr exp) {
+            return new OraModifiedExternalAccessParameters(ToAtom(accs, AnsiKeyword.ACCESS), ToAtom(prms, AnsiKeyword.PARAMETERS), ToBadDiscardLogfileKeyword(opt), exp);
+        }
+
+        protected virtual OraDirectoryLocationSpecifier CreateDirectoryLocationSpecifier(SqlExpr directoryName, 
+            Token colon, Token locationSpecifier)
+        {
+            return new OraDirectoryLocationSpecifier(directoryName, ToAtom(colon, Punctuator.COLON), CreateLiteral(locationSpecifier));
+        }
+
+        protected virtual OraSysdateFunction CreateSysdateFunction(Token sd)
+        {
+            return new OraSysdateFunction(ToAtom(sd, Keyword.SYSDATE));
+        }
+
+        protected virtual OraUidFunction CreateUidFunction(Token uid)
+        {
+            return new OraUidFunction(ToAtom(uid, Keyword.UID));
+        }
+
+        protected virtual OraTruncFunction CreateTruncFunction(Token tc, SqlArgumentList al)
+        {
+            return new OraTruncFunction(ToAtom(tc, Keyword.TRUNC), al);
+        }
+
+        protected virtual OraUniqueBitmapMultivalueKeyword ToUniqueBitmapMultivalueKeyword(Token token)
+        {
+            // A null token yields a null keyword so optional grammar slots, such as an absent
+            // UNIQUE, BITMAP or MULTIVALUE before INDEX, map straight to an absent child node.
+            if (token != null)
+            {
+               // The enum's type name is handed to the mapper, which uses it to look up the token
+               // among that enum's members.
+               var name = typeof(UnirqueOrBitmapOrMultivalue).Name;
+               return new OraUniqueBitmapMultivalueKeyword(token.val, mapper.GetKeyword<UnirqueOrBitmapOrMultivalue>(token, name), CreateAtomMetadata(token));
+            }
+
+            return null;
+        }
+
+        protected virtual OraUsableUnusableKeyword ToUsableUnusableKeyword(Token token)
+        {
+            if (token != null)
+            {
+                var name = typeof(UsableUnusable).Name;
+                // Same null-in, null-out rule as the other keyword mappers; the enum is fully
+                // qualified here but names the same type used for the lookup name.
+                return new OraUsableUnusableKeyword(token.val, mapper.GetKeyword<Miberia.Ora.Sql.Ast.UsableUnusable>(token, name), CreateAtomMetadata(token));
+            }
+
+            return null;
+        }
+
+
+        protected virtual SqlCreateIndex CreateCreateIndexStatement(Token create, SqlCreateIndexProperties properties, 
+            Token index, SqlName name, OraIlmClause ilm, Token on, SqlIndexDefinition indexDefinition,  
+            IList<ISqlCreateIndexOption> indexOption)
+        {
+            // The ILM clause sits between the index name and ON to keep the children in source
+            // order; ilm and properties may be null when those parts are absent.
+            return new OraCreateIndexStatement(ToAtom(create, AnsiKeyword.CREATE), properties, ToAtom(index, AnsiKeyword.INDEX), name, ilm, ToAtom(on, AnsiKeyword.ON), 
+                indexDefinition, indexOption.ToSeq());
+        }
+
+        protected virtual OraClusterIndexClause CreateClusterIndexClause(Token cluster, SqlName clustername, IList<SqlClause> attributes)
+        {
+            // A missing attribute list becomes an empty list, so the cluster clause never holds a
+            // null collection.
+            return new OraClusterIndexClause(ToAtom(cluster, AnsiKeyword.CLUSTER), clustername, 
+                attributes != null ? attributes.ToSeq() : new List<SqlClause>());
+        }
+
+        protected virtual OraTableIndexClause CreateTableIndexClause(SqlName table, SqlAsCorrelationName aas, 
+            Token lpar, IList<SqlIndexElement> items, IList<Token> commas, Token rpar, OraIndexProperties properties)
+        {
+            return new OraTableIndexClause(table, aas, ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RPAR), properties);
+        }
+
+        protected virtual SqlCreateIndexProperties CreateCreateIndexProperties(Token indexOption)
+        {
+            // A null option token gives properties wrapping a null keyword, not null properties.
+            return new OraCreateIndexProperties(ToUniqueBitmapMultivalueKeyword(indexOption));
+        }
+
+        protected virtual OraDeferredImmediateInvalidation CreateDeferredInmediateInvalidation(Token tk, Token inv)
+        {
+            // The IMMEDIATE or DEFERRED keyword comes from a mapper rather than ToAtom because
+            // either word may appear in that position.
+            return new OraDeferredImmediateInvalidation(ToInmediateOrDeferredKeyword(tk), ToAtom(inv, Keyword.INVALIDATION));
+        }
+
+        protected virtual OraInmemoryAttributesOptions CreateInmemoryAttributesOptions(OraInmemoryPriority inmemoryPriority,
+           OraInmemoryMemcompress inmemoryMemcompress, OraInmemoryDistribute inmemoryDistribute,
+           OraInmemoryDuplicate inmemoryDuplicate)
+        {
+            return new OraInmemoryAttributesOptions(inmemoryPriority, inmemoryMemcompress, inmemoryDistribute, inmemoryDuplicate);
+        }
+
+        protected virtual OraShardsClause CreateShardsClause(Token cn, Token lpar, SqlName nm, Token rpar, IList<ISqlTableFactorOption> options)
+        {
+            return new OraShardsClause(ToAtom(cn, Keyword.SHARDS), ToAtom(lpar, Punctuator.LPAR), nm, ToAtom(rpar, Punctuator.RPAR), options.ToSeq());
+        }
+
+        protected virtual OraContainersClause CreateContainersClause(Token cn, Token lpar, SqlName nm, Token rpar, IList<ISqlTableFactorOption> options)
+        {
+            return new OraContainersClause(ToAtom(cn, Keyword.CONTAINERS), ToAtom(lpar, Punctuator.LPAR), nm, ToAtom(rpar, Punctuator.RPAR), options.ToSeq());
+        }
+
+        protected virtual OraXMLNamespacesClause CreateXMLNamespacesClause(Token xt, Token lpar, 
+            IList<SqlXmlNamespacesValue> items, IList<Token> commas, Token rpar)
+        {
+            return new OraXMLNamespacesClause(ToAtom(xt, AnsiKeyword.XMLNAMESPACES), ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RPAR));
+        }
+
+        protected virtual OraXMLPassingClause CreateXMLPassingClause(Token passing, Token by, Token value, 
+            IList<OraExprAsIdentifier> exprAsIdentifiers, IList<Token> commas)
+        {
+            // BY and VALUE are optional after PASSING, so either token may be null while the
+            // expression list is still built.
+            return new OraXMLPassingClause(ToAtom(passing, AnsiKeyword.PASSING), ToAtom(by, AnsiKeyword.BY), ToAtom(value, AnsiKeyword.VALUE), ToCommaSeq(exprAsIdentifiers, commas));
+        }
+
+        protected virtual OraExprAsIdentifier CreateExprAsIdentifier(SqlExpr expr, Token asClause, SqlName name)
+        {
+            // The AS token and name are folded into one AS clause attached to the expression.
+            return new OraExprAsIdentifier(expr, CreateAsClause(asClause, name));
+        }
+
+        protected virtual OraReturningSequenceByRef CreateReturningSequenceByRef(Token returning, Token lpar, Token sequence, 
+            Token rpar, Token by, Token refToken)
+        {
+            return new OraReturningSequenceByRef(ToAtom(returning, AnsiKeyword.RETURNING), ToAtom(lpar, Punctuator.LPAR), ToAtom(sequence, AnsiKeyword.SEQUENCE), 
+                ToAtom(rpar, Punctuator.RPAR), ToAtom(by, AnsiKeyword.BY), ToAtom(refToken, AnsiKeyword.REF));
+        }
+
+        protected virtual OraToTimestampKeyword ToToTimestampKeyword(Token token)
+        {
+            if (token != null)
+            {
+                var name = typeof(ToTimestamp).Name;
+                // Resolves to the TO_TIMESTAMP or TO_TIMESTAMP_TZ member matching the token read.
+                return new OraToTimestampKeyword(token.val, mapper.GetKeyword<ToTimestamp>(token, name), CreateAtomMetadata(token));
+            }
+
+            return null;
+        }
+
+        protected virtual SqlExpr CreateToNumberDateTimestampFunction(Token toNumber, Token lpar, SqlExpr expr,
+            OraToFunctionDefault toFunctionDefault, OraToFunctionFormatNLSParam toFunctionFormatNlsParam,
+            Token rpar)
+        {
+            SqlExpr result = null;
+            // The token kind alone selects the node type, so callers pass any of the TO_NUMBER,
+            // TO_DATE, TO_TIMESTAMP or TO_TIMESTAMP_TZ tokens through the same parameter despite
+            // its name.
+            if (toNumber.kind == Tokens._TO_NUMBER)
+            {
+                result = new OraToNumberFunction(
+            ToAtom(toNumber, Keyword.TO_NUMBER), ToAtom(lpar, Punctuator.LPAR), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.RPAR));
+            }
+            else if (toNumber.kind == Tokens._TO_DATE)
+            {
+                result = new OraToDateFunction(
+              ToAtom(toNumber, Keyword.TO_DATE), ToAtom(lpar, Punctuator.LPAR), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.RPAR));
+            }
+            else if (toNumber.kind == Tokens._TO_TIMESTAMP_TZ || toNumber.kind == Tokens._TO_TIMESTAMP)
+            {
+                // Both timestamp variants share one node; the keyword is resolved by mapping
+                // rather than a fixed ToAtom, so the node records which of the two spellings was
+                // read.
+                result = new OraToTimestampFunction(
+                    ToToTimestampKeyword(toNumber), ToAtom(lpar, Punctuator.LPAR), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.RPAR));
+            }
+            else
+            {
+                // Any other token kind is a grammar mismatch, not bad input SQL, so it fails
+                // loudly instead of returning a null expression the caller would have to check.
+                throw new InvalidOperationException("Invalid Token " + toNumber.val);
+            }
+
+            return result;
+
+        }
+
+        protected virtual OraToFunctionDefault CreateToNumberDefault(Token dt, SqlLiteral rv, Token ot, Token ct, Token et)
+        {
+            // Builds the DEFAULT value ON CONVERSION ERROR part shared by all the TO_ conversion
+            // functions, not only TO_NUMBER.
+            return new OraToFunctionDefault(ToAtom(dt, AnsiKeyword.DEFAULT), rv, ToAtom(ot, AnsiKeyword.ON), ToAtom(ct, Keyword.CONVERSION), ToAtom(et, AnsiKeyword.ERROR));
+        }
+
+        protected virtual OraToFunctionFormatNLSParam CreateToFunctionFormatNLSParam(Token comma, SqlExpr format, Token comma2, SqlExpr nlsParam)
+        {
+            // The second comma and the NLS parameter are optional, so comma2 and nlsParam may be
+            // null when only a format is given.
+            return new OraToFunctionFormatNLSParam(ToAtom(comma, Punctuator.COMMA), format, ToAtom(comma2, Punctuator.COMMA), nlsParam);
+        }
+
+        protected virtual OraExtractAbbrRegionFieldKeyword CreateExtractAbbrRegionFieldKeyword(Token tz)
+        {
+            return new OraExtractAbbrRegionFieldKeyword(ToTimezoneAbbrRegionKeyword(tz));
+        }
+
+        /// <summary>
+        /// Private, unlike the other keyword mappers, so subclasses change this behaviour only
+        /// through CreateExtractAbbrRegionFieldKeyword.
+        /// </summary>
+        private OraTimezoneAbbrRegionKeyword ToTimezoneAbbrRegionKeyword(Token token)
+        {
+            if (token != null)
+            {
+                var name = typeof(TimezoneAbbrOrRegion).Name;
+                return new OraTimezoneAbbrRegionKeyword(token.val, mapper.GetKeyword<TimezoneAbbrOrRegion>(token, name), CreateAtomMetadata(token));
+            }
+
+            return null;
+        }
+
+        protected virtual OraInmemoryPriority CreateInmemoryPriority(Token prior, Token keyw)
+        {
+            // The level keyword is resolved by a mapper because several words are accepted after
+            // PRIORITY.
+            return new OraInmemoryPriority(ToAtom(prior, Keyword.PRIORITY), ToCriticalHighLowMediumNoneKeyword(keyw));
+        }
+
+        #endregion
+    }
+}

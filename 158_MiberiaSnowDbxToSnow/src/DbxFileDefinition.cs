@@ -1,0 +1,11 @@
+using Miberia.Snow.SparkToSnow;
+
+namespace Miberia.Snow.DbxToSnow
+{
+    /// <summary>
+    /// Inherits all Spark file handling unchanged.
+    /// </summary>
+    public class DbxFileDefinition : SparkFileDefinition
+    {
+    }
+}

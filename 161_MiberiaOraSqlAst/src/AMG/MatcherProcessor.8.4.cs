@@ -1,0 +1,20 @@
+namespace Miberia.Ora.Sql.Ast.AMG;
+
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Matching;
+
+using ASTNodes = Miberia.Ora.Sql.Ast;
+
+[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+public abstract partial class MatcherProcessor
+{
+    public partial class OraCheckOptionMatcher : BaseTypeMatcher
+	{
+    	/// <summary>
+    	/// The matching members of this class are declared in another part of the partial class.
+    	/// </summary>
+    	public OraCheckOptionMatcher()
+		{
+		}
+	} 
+}

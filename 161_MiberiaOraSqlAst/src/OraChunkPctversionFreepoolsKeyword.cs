@@ -1,0 +1,99 @@
+using System.ComponentModel.Composition;
+using System.Resources;
+using Zenletia.Common;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Visitor;
+using Zenletia.Common.AST;
+
+namespace Miberia.Ora.Sql.Ast
+{
+	/*<summary>
+	Terminal node: OraChunkPctversionFreepoolsKeyword
+	</summary>*/
+    [System.Diagnostics.DebuggerDisplay("{Text}")]
+    public partial class OraChunkPctversionFreepoolsKeyword: OraKeyword
+	{
+        /// <summary>
+        /// Parameterless constructor for the nested Serializer, which makes an empty node and lets
+        /// the base serializer restore its state.
+        /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected OraChunkPctversionFreepoolsKeyword(): base()
+		{
+		}
+
+		/// <summary>
+		/// The parameter type is ChunckPctversionFreepools as it stands. Its value is cast to the
+		/// Keyword kind the base class stores.
+		/// </summary>
+		internal OraChunkPctversionFreepoolsKeyword(ChunckPctversionFreepools kind, ref EmitMetadata md)
+		: base((Keyword)kind, ref md)
+		{
+		}
+		internal OraChunkPctversionFreepoolsKeyword(string text, ChunckPctversionFreepools kind, ref AtomMetadata md)
+		: base(text, (Keyword)kind, ref md)
+		{
+		}
+		/// <summary>
+		/// Converting a bare kind goes through the shared OraEmit factory and attaches no comments.
+		/// </summary>
+		public static implicit operator OraChunkPctversionFreepoolsKeyword(ChunckPctversionFreepools kind)
+		{
+			return OraEmit.Instance.ChunkPctversionFreepoolsKeyword(kind, default(Comments));
+		}
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int AstType
+		{
+			get
+			{
+				return OraConstants.ChunkPctversionFreepoolsKeyword;
+			}
+		}
+
+		static readonly int nodeIndex;
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int NodeIndex
+		{
+			get
+			{
+				return nodeIndex;
+			}
+		}
+		
+		static readonly Nil InitToken;
+		/// <summary>
+		/// Runs once per type. Reading OraLanguageServices.InitToken makes that class initialize
+		/// first. Every instance then shares the single node index taken here.
+		/// </summary>
+		static OraChunkPctversionFreepoolsKeyword()
+		{
+			InitToken = OraLanguageServices.InitToken;
+			nodeIndex = Zenletia.Common.AST.Atom.GetNodeIndex();
+		}
+
+		/// <summary>
+		/// MEF discovers this class through the ISerializerDelegate export.
+		/// </summary>
+		[Export(typeof(ISerializerDelegate))]
+        protected class Serializer : Zenletia.Common.AST.Atom.Serializer<OraChunkPctversionFreepoolsKeyword>, ISerializerDelegate
+		{
+			protected override OraChunkPctversionFreepoolsKeyword CreateObject(SerializerContext ctx)
+			{
+				OraChunkPctversionFreepoolsKeyword obj = new OraChunkPctversionFreepoolsKeyword();
+				return obj;
+			}
+
+            /// <summary>
+            /// Identifies this serializer among the exported delegates, so it must differ from
+            /// every other key.
+            /// </summary>
+            private const long uniqueKey = 639276723781010046;
+
+            public override long Key
+			{
+				get { return uniqueKey;}
+			}
+		}
+	}
+}

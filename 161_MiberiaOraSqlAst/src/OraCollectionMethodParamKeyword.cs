@@ -1,0 +1,99 @@
+using System.ComponentModel.Composition;
+using System.Resources;
+using Zenletia.Common;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Visitor;
+using Zenletia.Common.AST;
+
+namespace Miberia.Ora.Sql.Ast
+{
+	/*<summary>
+	Terminal node: OraCollectionMethodParamKeyword
+	</summary>*/
+    [System.Diagnostics.DebuggerDisplay("{Text}")]
+    public partial class OraCollectionMethodParamKeyword: OraKeyword
+	{
+        /// <summary>
+        /// Parameterless constructor for the nested Serializer, which makes an empty node and lets
+        /// the base serializer restore its state.
+        /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected OraCollectionMethodParamKeyword(): base()
+		{
+		}
+
+		internal OraCollectionMethodParamKeyword(CollectionMethodParam kind, ref EmitMetadata md)
+		: base((Keyword)kind, ref md)
+		{
+		}
+		/// <summary>
+		/// Keeps the given source text alongside the kind; the other constructor takes only the
+		/// kind.
+		/// </summary>
+		internal OraCollectionMethodParamKeyword(string text, CollectionMethodParam kind, ref AtomMetadata md)
+		: base(text, (Keyword)kind, ref md)
+		{
+		}
+		/// <summary>
+		/// Converting a bare kind goes through the shared OraEmit factory and attaches no comments.
+		/// </summary>
+		public static implicit operator OraCollectionMethodParamKeyword(CollectionMethodParam kind)
+		{
+			return OraEmit.Instance.CollectionMethodParamKeyword(kind, default(Comments));
+		}
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int AstType
+		{
+			get
+			{
+				return OraConstants.CollectionMethodParamKeyword;
+			}
+		}
+
+		static readonly int nodeIndex;
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override int NodeIndex
+		{
+			get
+			{
+				return nodeIndex;
+			}
+		}
+		
+		static readonly Nil InitToken;
+		/// <summary>
+		/// Runs once per type. Reading OraLanguageServices.InitToken makes that class initialize
+		/// first. Every instance then shares the single node index taken here.
+		/// </summary>
+		static OraCollectionMethodParamKeyword()
+		{
+			InitToken = OraLanguageServices.InitToken;
+			nodeIndex = Zenletia.Common.AST.Atom.GetNodeIndex();
+		}
+
+		/// <summary>
+		/// MEF discovers this class through the ISerializerDelegate export.
+		/// </summary>
+		[Export(typeof(ISerializerDelegate))]
+        protected class Serializer : Zenletia.Common.AST.Atom.Serializer<OraCollectionMethodParamKeyword>, ISerializerDelegate
+		{
+			protected override OraCollectionMethodParamKeyword CreateObject(SerializerContext ctx)
+			{
+				OraCollectionMethodParamKeyword obj = new OraCollectionMethodParamKeyword();
+				return obj;
+			}
+
+            /// <summary>
+            /// Identifies this serializer among the exported delegates, so it must differ from
+            /// every other key.
+            /// </summary>
+            private const long uniqueKey = 639276723781010429;
+
+            public override long Key
+			{
+				get { return uniqueKey;}
+			}
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using Miberia.AnsiSql.AST;
+
+namespace Miberia.Ora.Sql.Ast
+{
+    public partial class OraColumnClausesActionSequenceItem : SqlCompound { }
+}

@@ -1,0 +1,8 @@
+using Miberia.AnsiSql.AST;
+
+namespace Miberia.Ora.Sql.Ast
+{
+    public partial class OraConstraint : SqlCompound
+    {
+    }
+}

@@ -1,0 +1,783 @@
+namespace Miberia.Ora.Sql.Ast;
+
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.DelegateProviderBase;
+using Zenletia.Common.Visitor;
+using Miberia.AnsiSql.AST;
+
+public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+{
+	/// <summary>
+	/// Base delegate for OraGeneratedAsIdentity nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 299, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx)
+		=> this.BeforeChildrenGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraGeneratedAsIdentity nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 299, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx)
+		=> this.AfterChildrenGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraGeneratedAsIdentity nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 299, VisitorRequest.Enter)]
+	protected virtual void EnterNodeGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx)
+		=> this.EnterNodeGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraGeneratedAsIdentity nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 299, VisitorRequest.Leave)]
+	protected virtual void ExitNodeGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx)
+		=> this.ExitNodeGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 300, VisitorRequest.VisitNode)]
+	protected virtual void VisitIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 300, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 300, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 300, VisitorRequest.Enter)]
+	protected virtual void EnterNodeIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 300, VisitorRequest.Leave)]
+	protected virtual void ExitNodeIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentitySequenceOptions nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 301, VisitorRequest.VisitNode)]
+	protected virtual void VisitIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentitySequenceOptions nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 301, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentitySequenceOptions nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 301, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentitySequenceOptions nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 301, VisitorRequest.Enter)]
+	protected virtual void EnterNodeIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentitySequenceOptions nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 301, VisitorRequest.Leave)]
+	protected virtual void ExitNodeIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityStartWithOption nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 302, VisitorRequest.VisitNode)]
+	protected virtual void VisitIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
+		=> this.VisitBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityStartWithOption nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 302, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
+		=> this.BeforeChildrenBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityStartWithOption nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 302, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
+		=> this.AfterChildrenBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityStartWithOption nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 302, VisitorRequest.Enter)]
+	protected virtual void EnterNodeIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
+		=> this.EnterNodeBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraIdentityStartWithOption nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 302, VisitorRequest.Leave)]
+	protected virtual void ExitNodeIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
+		=> this.ExitNodeBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraLogicalReplication nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 303, VisitorRequest.VisitNode)]
+	protected virtual void VisitLogicalReplication(OraLogicalReplication node, TContext ctx)
+		=> this.VisitClause(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraLogicalReplication nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 303, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenLogicalReplication(OraLogicalReplication node, TContext ctx)
+		=> this.BeforeChildrenClause(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraLogicalReplication nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 303, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenLogicalReplication(OraLogicalReplication node, TContext ctx)
+		=> this.AfterChildrenClause(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraLogicalReplication nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 303, VisitorRequest.Enter)]
+	protected virtual void EnterNodeLogicalReplication(OraLogicalReplication node, TContext ctx)
+		=> this.EnterNodeClause(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraLogicalReplication nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 303, VisitorRequest.Leave)]
+	protected virtual void ExitNodeLogicalReplication(OraLogicalReplication node, TContext ctx)
+		=> this.ExitNodeClause(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableColProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 304, VisitorRequest.VisitNode)]
+	protected virtual void VisitNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
+		=> this.VisitColumnProperty(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableColProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 304, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
+		=> this.BeforeChildrenColumnProperty(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableColProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 304, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
+		=> this.AfterChildrenColumnProperty(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableColProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 304, VisitorRequest.Enter)]
+	protected virtual void EnterNodeNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
+		=> this.EnterNodeColumnProperty(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableColProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 304, VisitorRequest.Leave)]
+	protected virtual void ExitNodeNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
+		=> this.ExitNodeColumnProperty(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 305, VisitorRequest.VisitNode)]
+	protected virtual void VisitNestedTableProperties(OraNestedTableProperties node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 305, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenNestedTableProperties(OraNestedTableProperties node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 305, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenNestedTableProperties(OraNestedTableProperties node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 305, VisitorRequest.Enter)]
+	protected virtual void EnterNodeNestedTableProperties(OraNestedTableProperties node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraNestedTableProperties nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 305, VisitorRequest.Leave)]
+	protected virtual void ExitNodeNestedTableProperties(OraNestedTableProperties node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectRelational nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 306, VisitorRequest.VisitNode)]
+	protected virtual void VisitObjectRelational(OraObjectRelational node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectRelational nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 306, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenObjectRelational(OraObjectRelational node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectRelational nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 306, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenObjectRelational(OraObjectRelational node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectRelational nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 306, VisitorRequest.Enter)]
+	protected virtual void EnterNodeObjectRelational(OraObjectRelational node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectRelational nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 306, VisitorRequest.Leave)]
+	protected virtual void ExitNodeObjectRelational(OraObjectRelational node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 307, VisitorRequest.VisitNode)]
+	protected virtual void VisitObjectTable(OraObjectTable node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 307, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenObjectTable(OraObjectTable node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 307, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenObjectTable(OraObjectTable node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 307, VisitorRequest.Enter)]
+	protected virtual void EnterNodeObjectTable(OraObjectTable node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraObjectTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 307, VisitorRequest.Leave)]
+	protected virtual void ExitNodeObjectTable(OraObjectTable node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraOutOfLineConstraintProperty nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 308, VisitorRequest.VisitNode)]
+	protected virtual void VisitOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
+		=> this.VisitTableElement((SqlTableElement)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraOutOfLineConstraintProperty nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 308, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
+		=> this.BeforeChildrenTableElement((SqlTableElement)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraOutOfLineConstraintProperty nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 308, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
+		=> this.AfterChildrenTableElement((SqlTableElement)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraOutOfLineConstraintProperty nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 308, VisitorRequest.Enter)]
+	protected virtual void EnterNodeOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
+		=> this.EnterNodeTableElement((SqlTableElement)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraOutOfLineConstraintProperty nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 308, VisitorRequest.Leave)]
+	protected virtual void ExitNodeOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
+		=> this.ExitNodeTableElement((SqlTableElement)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraPrivateTableScope nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 309, VisitorRequest.VisitNode)]
+	protected virtual void VisitPrivateTableScope(OraPrivateTableScope node, TContext ctx)
+		=> this.VisitTableScope((SqlTableScope)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraPrivateTableScope nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 309, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenPrivateTableScope(OraPrivateTableScope node, TContext ctx)
+		=> this.BeforeChildrenTableScope((SqlTableScope)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraPrivateTableScope nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 309, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenPrivateTableScope(OraPrivateTableScope node, TContext ctx)
+		=> this.AfterChildrenTableScope((SqlTableScope)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraPrivateTableScope nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 309, VisitorRequest.Enter)]
+	protected virtual void EnterNodePrivateTableScope(OraPrivateTableScope node, TContext ctx)
+		=> this.EnterNodeTableScope((SqlTableScope)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraPrivateTableScope nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 309, VisitorRequest.Leave)]
+	protected virtual void ExitNodePrivateTableScope(OraPrivateTableScope node, TContext ctx)
+		=> this.ExitNodeTableScope((SqlTableScope)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimit nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 310, VisitorRequest.VisitNode)]
+	protected virtual void VisitRejectLimit(OraRejectLimit node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimit nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 310, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenRejectLimit(OraRejectLimit node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimit nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 310, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenRejectLimit(OraRejectLimit node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimit nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 310, VisitorRequest.Enter)]
+	protected virtual void EnterNodeRejectLimit(OraRejectLimit node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimit nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 310, VisitorRequest.Leave)]
+	protected virtual void ExitNodeRejectLimit(OraRejectLimit node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 311, VisitorRequest.VisitNode)]
+	protected virtual void VisitRejectLimitValue(OraRejectLimitValue node, TContext ctx)
+		=> this.VisitRejectLimit(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 311, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenRejectLimitValue(OraRejectLimitValue node, TContext ctx)
+		=> this.BeforeChildrenRejectLimit(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 311, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenRejectLimitValue(OraRejectLimitValue node, TContext ctx)
+		=> this.AfterChildrenRejectLimit(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 311, VisitorRequest.Enter)]
+	protected virtual void EnterNodeRejectLimitValue(OraRejectLimitValue node, TContext ctx)
+		=> this.EnterNodeRejectLimit(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRejectLimitValue nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 311, VisitorRequest.Leave)]
+	protected virtual void ExitNodeRejectLimitValue(OraRejectLimitValue node, TContext ctx)
+		=> this.ExitNodeRejectLimit(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 312, VisitorRequest.VisitNode)]
+	protected virtual void VisitRelationalTable(OraRelationalTable node, TContext ctx)
+		=> this.VisitTableElementList((SqlTableElementList)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 312, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenRelationalTable(OraRelationalTable node, TContext ctx)
+		=> this.BeforeChildrenTableElementList((SqlTableElementList)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 312, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenRelationalTable(OraRelationalTable node, TContext ctx)
+		=> this.AfterChildrenTableElementList((SqlTableElementList)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 312, VisitorRequest.Enter)]
+	protected virtual void EnterNodeRelationalTable(OraRelationalTable node, TContext ctx)
+		=> this.EnterNodeTableElementList((SqlTableElementList)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTable nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 312, VisitorRequest.Leave)]
+	protected virtual void ExitNodeRelationalTable(OraRelationalTable node, TContext ctx)
+		=> this.ExitNodeTableElementList((SqlTableElementList)node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTableDefaultCollation nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 313, VisitorRequest.VisitNode)]
+	protected virtual void VisitRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTableDefaultCollation nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 313, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTableDefaultCollation nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 313, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTableDefaultCollation nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 313, VisitorRequest.Enter)]
+	protected virtual void EnterNodeRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraRelationalTableDefaultCollation nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 313, VisitorRequest.Leave)]
+	protected virtual void ExitNodeRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraReturnAs nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 314, VisitorRequest.VisitNode)]
+	protected virtual void VisitReturnAs(OraReturnAs node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraReturnAs nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 314, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenReturnAs(OraReturnAs node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraReturnAs nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 314, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenReturnAs(OraReturnAs node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraReturnAs nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 314, VisitorRequest.Enter)]
+	protected virtual void EnterNodeReturnAs(OraReturnAs node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraReturnAs nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 314, VisitorRequest.Leave)]
+	protected virtual void ExitNodeReturnAs(OraReturnAs node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraSaltNoSalt nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 315, VisitorRequest.VisitNode)]
+	protected virtual void VisitSaltNoSalt(OraSaltNoSalt node, TContext ctx)
+		=> this.VisitCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraSaltNoSalt nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 315, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenSaltNoSalt(OraSaltNoSalt node, TContext ctx)
+		=> this.BeforeChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraSaltNoSalt nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 315, VisitorRequest.Exit)]
+	protected virtual void AfterChildrenSaltNoSalt(OraSaltNoSalt node, TContext ctx)
+		=> this.AfterChildrenCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraSaltNoSalt nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 315, VisitorRequest.Enter)]
+	protected virtual void EnterNodeSaltNoSalt(OraSaltNoSalt node, TContext ctx)
+		=> this.EnterNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraSaltNoSalt nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 315, VisitorRequest.Leave)]
+	protected virtual void ExitNodeSaltNoSalt(OraSaltNoSalt node, TContext ctx)
+		=> this.ExitNodeCompound(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraSharingExtendedData nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 316, VisitorRequest.VisitNode)]
+	protected virtual void VisitSharingExtendedData(OraSharingExtendedData node, TContext ctx)
+		=> this.VisitSharingOption(node, ctx);
+
+	/// <summary>
+	/// Base delegate for OraSharingExtendedData nodes.
+	/// </summary>
+	/// <param name="node">The node to process.</param>
+	/// <param name="ctx">The context. </param>
+	[DelegateRequestAttribute(1, 316, VisitorRequest.Init)]
+	protected virtual void BeforeChildrenSharingExtendedData(OraSharingExtendedData node, TContext ctx)
+		=> this.BeforeChildrenSharingOption(node, ctx);
+}

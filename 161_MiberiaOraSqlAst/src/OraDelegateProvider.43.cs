@@ -1,0 +1,10 @@
+using Miberia.AnsiSql.AST;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Miberia.Ora.Sql.Ast;
+
+
+[ExcludeFromCodeCoverage]
+public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+{
+}

@@ -1,0 +1,594 @@
+using System.ComponentModel.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Ora.Sql.Ast;
+using Zenletia.Common.Visitor;
+using Zenletia.Common.CoreAST;
+using Zenletia.Common.Tools.DelegateProviderBase;
+
+namespace Miberia.Ora.Sql.Ast
+{
+    // Clase base para abstraer la implementación    
+    public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    {
+        /// <summary>
+        /// The DelegateRequest attribute pairs the node type with a traversal phase. The method
+        /// name alone does not select the hook, so keep the attribute in step with the parameter
+        /// type when editing.
+        /// </summary>
+        [DelegateRequest(typeof(OraPhysicalPropertyOrganizationBody), VisitorRequest.Exit)]
+        protected virtual void ExitNodePhysicalPropertyOrganizationBody(OraPhysicalPropertyOrganizationBody node, TContext ctx)
+        {
+            // Routed through this, so any subclass override of ExitNodeCompound also sees this
+            // fragment.
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// This fragment is routed through the clause hooks, not the compound ones. Keep all five
+        /// of its phases on the same family so Enter and Exit stay paired.
+        /// </summary>
+        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.Visit)]
+        protected virtual void VisitStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
+        {
+            // Uses this rather than base, so a subclass override of VisitClause also applies here.
+            this.VisitClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
+        {
+            this.BeforeChildrenClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.After)]
+        protected virtual void AfterChildrenStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
+        {
+            this.AfterChildrenClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.Enter)]
+        protected virtual void EnterNodeStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
+        {
+            this.EnterNodeClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.Exit)]
+        protected virtual void ExitNodeStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
+        {
+            this.ExitNodeClause(node, ctx);
+        }
+
+        /// <summary>
+        /// Each fragment has five hooks, one per VisitorRequest phase. Every one defaults to the
+        /// matching compound hook, so overriding a single phase leaves the others on the generic
+        /// path.
+        /// </summary>
+        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.Visit)]
+        protected virtual void VisitPrefixCompression(OraPrefixCompression node, TContext ctx)
+        {
+            // Uses this rather than base, so overrides of VisitCompound in derived providers still
+            // apply.
+            this.VisitCompound(node, ctx);
+        }
+         
+        /// <summary>
+        /// The Before and After phases bracket the children. Work that must wrap child output
+        /// belongs here, not in Visit.
+        /// </summary>
+        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenPrefixCompression(OraPrefixCompression node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.After)]
+        protected virtual void AfterChildrenPrefixCompression(OraPrefixCompression node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        /// <summary>
+        /// Enter and Exit are paired phases. Anything pushed onto ctx in an Enter override needs
+        /// the matching pop in the Exit override of the same fragment.
+        /// </summary>
+        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.Enter)]
+        protected virtual void EnterNodePrefixCompression(OraPrefixCompression node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        /// <summary>
+        /// This is the counterpart of the Enter hook above and uses the same compound routing.
+        /// </summary>
+        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.Exit)]
+        protected virtual void ExitNodePrefixCompression(OraPrefixCompression node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.Visit)]
+        protected virtual void VisitTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.After)]
+        protected virtual void AfterChildrenTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.Enter)]
+        protected virtual void EnterNodeTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.Exit)]
+        protected virtual void ExitNodeTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Like the starting physical property, this fragment goes through the clause hooks. Moving
+        /// it to the compound hooks would change which overrides see it.
+        /// </summary>
+        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.Visit)]
+        protected virtual void VisitTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
+        {
+            // Uses this, so subclass overrides of VisitClause apply to this fragment.
+            this.VisitClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
+        {
+            this.BeforeChildrenClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.After)]
+        protected virtual void AfterChildrenTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
+        {
+            this.AfterChildrenClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.Enter)]
+        protected virtual void EnterNodeTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
+        {
+            this.EnterNodeClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.Exit)]
+        protected virtual void ExitNodeTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
+        {
+            this.ExitNodeClause(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.Visit)]
+        protected virtual void VisitTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.After)]
+        protected virtual void AfterChildrenTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.Enter)]
+        protected virtual void EnterNodeTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.Exit)]
+        protected virtual void ExitNodeTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.Visit)]
+        protected virtual void VisitHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.After)]
+        protected virtual void AfterChildrenHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.Enter)]
+        protected virtual void EnterNodeHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.Exit)]
+        protected virtual void ExitNodeHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.Visit)]
+        protected virtual void VisitSubpartsSequence(OraSubpartsSequence node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenSubpartsSequence(OraSubpartsSequence node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.After)]
+        protected virtual void AfterChildrenSubpartsSequence(OraSubpartsSequence node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.Enter)]
+        protected virtual void EnterNodeSubpartsSequence(OraSubpartsSequence node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.Exit)]
+        protected virtual void ExitNodeSubpartsSequence(OraSubpartsSequence node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.Visit)]
+        protected virtual void VisitCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
+        {
+            // Unlike the other fragments, this hook calls base.VisitCompound directly, so it skips
+            // this class's OraCompound hooks and any subclass override of them. Use
+            // this.VisitCompound if that handling should run for this node too.
+            base.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
+        {
+            // Calls base directly, so overrides of BeforeChildrenCompound in this class or derived
+            // classes are not reached for this node.
+            base.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.After)]
+        protected virtual void AfterChildrenCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
+        {
+            // Calls base directly, so overrides of AfterChildrenCompound are not reached for this
+            // node.
+            base.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.Enter)]
+        protected virtual void EnterNodeCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
+        {
+            // Calls base directly, so overrides of EnterNodeCompound are not reached for this
+            // node.
+            base.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.Exit)]
+        protected virtual void ExitNodeCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
+        {
+            // Calls base directly, so overrides of ExitNodeCompound are not reached for this node.
+            base.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.Visit)]
+        protected virtual void VisitOnMismatchValue(OraOnMismatchValue node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenOnMismatchValue(OraOnMismatchValue node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.After)]
+        protected virtual void AfterChildrenOnMismatchValue(OraOnMismatchValue node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.Enter)]
+        protected virtual void EnterNodeOnMismatchValue(OraOnMismatchValue node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.Exit)]
+        protected virtual void ExitNodeOnMismatchValue(OraOnMismatchValue node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.Visit)]
+        protected virtual void VisitPartitionedTable(OraPartitionedTable node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenPartitionedTable(OraPartitionedTable node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.After)]
+        protected virtual void AfterChildrenPartitionedTable(OraPartitionedTable node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.Enter)]
+        protected virtual void EnterNodePartitionedTable(OraPartitionedTable node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.Exit)]
+        protected virtual void ExitNodePartitionedTable(OraPartitionedTable node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.Visit)]
+        protected virtual void VisitXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.After)]
+        protected virtual void AfterChildrenXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.Enter)]
+        protected virtual void EnterNodeXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.Exit)]
+        protected virtual void ExitNodeXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// This is the shared funnel for clause-like fragments. Subclasses that override it change
+        /// the default for every fragment routed through VisitClause.
+        /// </summary>
+        [DelegateRequest(typeof(OraClause), VisitorRequest.Visit)]
+        protected virtual void VisitClause(OraClause node, TContext ctx)
+        {
+            // This must stay base. With an OraClause argument, this.VisitClause resolves to this
+            // method again and recurses without end.
+            base.VisitClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraClause), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenClause(OraClause node, TContext ctx)
+        {
+            // Must stay base. this.BeforeChildrenClause would call this overload again and never
+            // return.
+            base.BeforeChildrenClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraClause), VisitorRequest.After)]
+        protected virtual void AfterChildrenClause(OraClause node, TContext ctx)
+        {
+            // Must stay base. this.AfterChildrenClause would recurse into this same overload.
+            base.AfterChildrenClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraClause), VisitorRequest.Enter)]
+        protected virtual void EnterNodeClause(OraClause node, TContext ctx)
+        {
+            // Must stay base. this.EnterNodeClause would recurse into this same overload.
+            base.EnterNodeClause(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraClause), VisitorRequest.Exit)]
+        protected virtual void ExitNodeClause(OraClause node, TContext ctx)
+        {
+            // Must stay base. this.ExitNodeClause would recurse into this same overload.
+            base.ExitNodeClause(node, ctx);
+        }
+
+        /// <summary>
+        /// This is the shared funnel for compound fragments. Subclasses that override it change the
+        /// default for every fragment routed through VisitCompound.
+        /// </summary>
+        [DelegateRequest(typeof(OraCompound), VisitorRequest.Visit)]
+        protected virtual void VisitCompound(OraCompound node, TContext ctx)
+        {
+            // This must stay base. With an OraCompound argument, this.VisitCompound resolves to
+            // this method again and recurses without end.
+            base.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraCompound), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenCompound(OraCompound node, TContext ctx)
+        {
+            // Must stay base. this.BeforeChildrenCompound would recurse into this same overload.
+            base.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraCompound), VisitorRequest.After)]
+        protected virtual void AfterChildrenCompound(OraCompound node, TContext ctx)
+        {
+            // Must stay base. this.AfterChildrenCompound would recurse into this same overload.
+            base.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraCompound), VisitorRequest.Enter)]
+        protected virtual void EnterNodeCompound(OraCompound node, TContext ctx)
+        {
+            // Must stay base. this.EnterNodeCompound would recurse into this same overload.
+            base.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraCompound), VisitorRequest.Exit)]
+        protected virtual void ExitNodeCompound(OraCompound node, TContext ctx)
+        {
+            // Must stay base. this.ExitNodeCompound would recurse into this same overload.
+            base.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.Visit)]
+        protected virtual void VisitPrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenPrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.After)]
+        protected virtual void AfterChildrenPrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.Enter)]
+        protected virtual void EnterNodePrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.Exit)]
+        protected virtual void ExitNodePrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.Visit)]
+        protected virtual void VisitLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.After)]
+        protected virtual void AfterChildrenLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.Enter)]
+        protected virtual void EnterNodeLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.Exit)]
+        protected virtual void ExitNodeLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.Visit)]
+        protected virtual void VisitPlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenPlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.After)]
+        protected virtual void AfterChildrenPlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.Enter)]
+        protected virtual void EnterNodePlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.Exit)]
+        protected virtual void ExitNodePlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
+        {
+            this.ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// This fragment follows the same compound routing as the others, so overrides of the
+        /// OraCompound hooks also reach it.
+        /// </summary>
+        [DelegateRequest(typeof(OraHierNavigationExpression), VisitorRequest.Visit)]
+        protected virtual void VisitHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
+        {
+            this.VisitCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraHierNavigationExpression), VisitorRequest.Before)]
+        protected virtual void BeforeChildrenHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
+        {
+            this.BeforeChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraHierNavigationExpression), VisitorRequest.After)]
+        protected virtual void AfterChildrenHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
+        {
+            this.AfterChildrenCompound(node, ctx);
+        }
+         
+        [DelegateRequest(typeof(OraHierNavigationExpression), VisitorRequest.Enter)]
+        protected virtual void EnterNodeHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
+        {
+            this.EnterNodeCompound(node, ctx);
+        }
+         
+    }
+}

@@ -1,0 +1,599 @@
+using System;
+
+using System.Collections.Immutable;
+using Zenletia.Common.Visitor;
+namespace Miberia.Ora.Sql.Ast
+{
+    /// <summary>
+    /// Default visitor hooks for Oracle nodes. Each hook hands its node to the hook of the same
+    /// phase for a general SQL base kind, so a subclass overrides only the Oracle nodes it cares
+    /// about and everything else falls through to the shared SQL handling. Every hook has a
+    /// DelegateRequest whose middle number is the same for all phases of one node kind and whose
+    /// last value goes with the phase in the method name: 2 Visit, 1 BeforeChildren, 4
+    /// AfterChildren, 8 EnterNode, 16 ExitNode. A new or renamed hook must keep that pairing, or it
+    /// gets registered under the wrong phase.
+    /// </summary>
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot((Int32)1, (Int32)1328)]
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    public abstract class OraDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
+    {
+        /// <summary>
+        /// Only the exit phase is declared here for hierarchical navigation expressions. On exit
+        /// the node gets the compound handling.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1381, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodeHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Member expressions default to compound handling in every phase. To handle them
+        /// differently, override the phase that is needed. The others keep forwarding to the
+        /// compound hooks.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitMemberExpression(OraMemberExpression node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenMemberExpression(OraMemberExpression node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenMemberExpression(OraMemberExpression node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodeMemberExpression(OraMemberExpression node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodeMemberExpression(OraMemberExpression node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Share clause references get compound handling for all five phases.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitShareClauseRef(OraShareClauseRef node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenShareClauseRef(OraShareClauseRef node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenShareClauseRef(OraShareClauseRef node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodeShareClauseRef(OraShareClauseRef node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodeShareClauseRef(OraShareClauseRef node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Multi-table insert values are handled as insert statement bodies, not as compounds. The
+        /// explicit cast to SqlInsertStatementBody picks the base overload that takes that type,
+        /// whatever other overloads could also accept the node.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
+        {
+            VisitInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
+        {
+            BeforeChildrenInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
+        {
+            AfterChildrenInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodeMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
+        {
+            EnterNodeInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodeMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
+        {
+            ExitNodeInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
+        }
+
+        /// <summary>
+        /// Assignment targets get compound handling by default. Overriding one phase leaves the
+        /// other four forwarding to the compound hooks.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Bounds clauses get compound handling for all five phases.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlBoundsClause(OraPlBoundsClause node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlBoundsClause(OraPlBoundsClause node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlBoundsClause(OraPlBoundsClause node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlBoundsClause(OraPlBoundsClause node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlBoundsClause(OraPlBoundsClause node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Call specifications pass through the procedural source body hooks, not straight to the
+        /// routine body ones. Overriding a PlProceduralSourceBody hook therefore changes call
+        /// specifications too, unless the matching PlCallSpecification hook is overridden as well.
+        /// The chain runs call specification, then procedural source body, then routine body.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlCallSpecification(OraPlCallSpecification node, TContext ctx)
+        {
+            VisitPlProceduralSourceBody(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlCallSpecification(OraPlCallSpecification node, TContext ctx)
+        {
+            BeforeChildrenPlProceduralSourceBody(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlCallSpecification(OraPlCallSpecification node, TContext ctx)
+        {
+            AfterChildrenPlProceduralSourceBody(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlCallSpecification(OraPlCallSpecification node, TContext ctx)
+        {
+            EnterNodePlProceduralSourceBody(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlCallSpecification(OraPlCallSpecification node, TContext ctx)
+        {
+            ExitNodePlProceduralSourceBody(node, ctx);
+        }
+
+        /// <summary>
+        /// This goes to the statement handlers, not the compound ones, so a collection method call
+        /// is treated as a statement by default. The receiver is cast to the SQL base provider and
+        /// the node to SqlStat, which fixes the overload that gets called. Each phase below does
+        /// the same.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+        }
+
+        /// <summary>
+        /// Cursor attributes are handled as plain expressions. The cast to SqlExpr picks the
+        /// expression overload, so expression handling in the base provider also runs for these
+        /// nodes unless this hook is overridden.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
+        {
+            VisitExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
+        {
+            BeforeChildrenExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
+        {
+            AfterChildrenExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
+        {
+            EnterNodeExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
+        {
+            ExitNodeExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
+        }
+
+        /// <summary>
+        /// Procedural source bodies fall back to the routine body handlers. These hooks are also
+        /// where PlCallSpecification nodes land by default, so code here should not assume the node
+        /// is a plain procedural source body.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
+        {
+            VisitRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
+        {
+            BeforeChildrenRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
+        {
+            AfterChildrenRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
+        {
+            EnterNodeRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
+        {
+            ExitNodeRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
+        }
+
+        /// <summary>
+        /// Property clauses fall back to the clause handlers, not the compound ones. Each phase of
+        /// this node keeps to that same target.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlPropertyClause(OraPlPropertyClause node, TContext ctx)
+        {
+            VisitClause(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlPropertyClause(OraPlPropertyClause node, TContext ctx)
+        {
+            BeforeChildrenClause(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlPropertyClause(OraPlPropertyClause node, TContext ctx)
+        {
+            AfterChildrenClause(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlPropertyClause(OraPlPropertyClause node, TContext ctx)
+        {
+            EnterNodeClause(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlPropertyClause(OraPlPropertyClause node, TContext ctx)
+        {
+            ExitNodeClause(node, ctx);
+        }
+
+        /// <summary>
+        /// INTO clauses get compound handling for all five phases.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlIntoClause(OraPlIntoClause node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlIntoClause(OraPlIntoClause node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlIntoClause(OraPlIntoClause node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlIntoClause(OraPlIntoClause node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlIntoClause(OraPlIntoClause node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Declarations get compound handling for all five phases.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Iteration controls, and the two iteration value kinds after them, each have their own
+        /// hooks. All default to compound handling, so they can be told apart only by overriding
+        /// the hook for that kind.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlIterationControl(OraPlIterationControl node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlIterationControl(OraPlIterationControl node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlIterationControl(OraPlIterationControl node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlIterationControl(OraPlIterationControl node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlIterationControl(OraPlIterationControl node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlIterationValue(OraPlIterationValue node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlIterationValue(OraPlIterationValue node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlIterationValue(OraPlIterationValue node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlIterationValue(OraPlIterationValue node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlIterationValue(OraPlIterationValue node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Partition arguments by value get compound handling for all five phases.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
+        {
+            VisitCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
+        {
+            BeforeChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
+        {
+            AfterChildrenCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
+        {
+            EnterNodeCompound(node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        protected virtual void ExitNodePlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
+        {
+            ExitNodeCompound(node, ctx);
+        }
+
+        /// <summary>
+        /// Type definitions go to the compound handlers through explicit casts of both the receiver
+        /// and the node. The casts fix the SqlCompound overload on the base provider. The result is
+        /// the same default as the other compound-backed hooks.
+        /// </summary>
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1398, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        protected virtual void VisitPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1398, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        protected virtual void BeforeChildrenPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1398, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        protected virtual void AfterChildrenPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        }
+
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1398, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        protected virtual void EnterNodePlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
+        {
+            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+        }
+    }
+}

@@ -1,0 +1,972 @@
+namespace Miberia.Ora.Sql.Ast
+{
+    using System;
+    using Zenletia.Common.Tools;
+    using Zenletia.Common.Visitor;
+    using Miberia.AnsiSql.AST;
+
+    /// <summary>
+    /// Representation of a DelegateProvider for the AdvancedSql.
+    /// </summary>
+    /// <typeparam name="TContext">Context Type.</typeparam>
+    public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    {
+
+        /// <summary>
+        /// Pre execution of code for <c>OraXMLSchemaSpec_Element_Item</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec element item node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenXMLSchemaSpecElementItem(
+            OraXMLSchemaSpecElementItem node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraXMLSchemaSpec_Element_Item</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec element item node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenXMLSchemaSpecElementItem(
+            OraXMLSchemaSpecElementItem node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraXMLSchemaSpec_Element_Item</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec element item node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeXMLSchemaSpecElementItem(
+            OraXMLSchemaSpecElementItem node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraXMLSchemaSpec_Element_Item</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec element item node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeXMLSchemaSpecElementItem(
+            OraXMLSchemaSpecElementItem node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraXMLSchemaSpec_Id</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec Id node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitXMLSchemaSpecId(
+            OraXMLSchemaSpecId node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraXMLSchemaSpec_Id</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec Id node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenXMLSchemaSpecId(
+            OraXMLSchemaSpecId node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraXMLSchemaSpec_Id</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec Id node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenXMLSchemaSpecId(
+            OraXMLSchemaSpecId node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraXMLSchemaSpec_Id</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec Id node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeXMLSchemaSpecId(
+            OraXMLSchemaSpecId node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraXMLSchemaSpec_Id</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec Id node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeXMLSchemaSpecId(
+            OraXMLSchemaSpecId node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraXml_Schema_URL_Numeral_Element</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitXmlSchemaURLNumeralElement(
+            OraXmlSchemaURLNumeralElement node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraXml_Schema_URL_Numeral_Element</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenXmlSchemaURLNumeralElement(
+            OraXmlSchemaURLNumeralElement node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraXml_Schema_URL_Numeral_Element</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenXmlSchemaURLNumeralElement(
+            OraXmlSchemaURLNumeralElement node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraXml_Schema_URL_Numeral_Element</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeXmlSchemaURLNumeralElement(
+            OraXmlSchemaURLNumeralElement node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraXml_Schema_URL_Numeral_Element</c> nodes.
+        /// </summary>
+        /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeXmlSchemaURLNumeralElement(
+            OraXmlSchemaURLNumeralElement node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAdministerDatabaseTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer database trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAdministerDatabaseTriggerGrant(
+            OraAdministerDatabaseTriggerGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAdministerDatabaseTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer database trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAdministerDatabaseTriggerGrant(
+            OraAdministerDatabaseTriggerGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAdministerDatabaseTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer database trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAdministerDatabaseTriggerGrant(
+            OraAdministerDatabaseTriggerGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAdministerDatabaseTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer database trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAdministerDatabaseTriggerGrant(
+            OraAdministerDatabaseTriggerGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAdministerDatabaseTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer database trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAdministerDatabaseTriggerGrant(
+            OraAdministerDatabaseTriggerGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAdministerKeyManagementGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer key management grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAdministerKeyManagementGrant(
+            OraAdministerKeyManagementGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAdministerKeyManagementGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer key management grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAdministerKeyManagementGrant(
+            OraAdministerKeyManagementGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAdministerKeyManagementGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer key management grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAdministerKeyManagementGrant(
+            OraAdministerKeyManagementGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAdministerKeyManagementGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer key management grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAdministerKeyManagementGrant(
+            OraAdministerKeyManagementGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAdministerKeyManagementGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer key management grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAdministerKeyManagementGrant(
+            OraAdministerKeyManagementGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAdministerSqlManagementObjectGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql management object grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAdministerSqlManagementObjectGrant(
+            OraAdministerSqlManagementObjectGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAdministerSqlManagementObjectGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql management object grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAdministerSqlManagementObjectGrant(
+            OraAdministerSqlManagementObjectGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAdministerSqlManagementObjectGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql management object grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAdministerSqlManagementObjectGrant(
+            OraAdministerSqlManagementObjectGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAdministerSqlManagementObjectGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql management object grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAdministerSqlManagementObjectGrant(
+            OraAdministerSqlManagementObjectGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAdministerSqlManagementObjectGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql management object grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAdministerSqlManagementObjectGrant(
+            OraAdministerSqlManagementObjectGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAdministerSqlTuningSetGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql tuning set grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAdministerSqlTuningSetGrant(
+            OraAdministerSqlTuningSetGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAdministerSqlTuningSetGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql tuning set grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAdministerSqlTuningSetGrant(
+            OraAdministerSqlTuningSetGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAdministerSqlTuningSetGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql tuning set grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAdministerSqlTuningSetGrant(
+            OraAdministerSqlTuningSetGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAdministerSqlTuningSetGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql tuning set grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAdministerSqlTuningSetGrant(
+            OraAdministerSqlTuningSetGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAdministerSqlTuningSetGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">administer sql tuning set grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAdministerSqlTuningSetGrant(
+            OraAdministerSqlTuningSetGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterAnalyticViewGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter analytic view grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterAnalyticViewGrant(
+            OraAlterAnalyticViewGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterAnalyticViewGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter analytic view grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterAnalyticViewGrant(
+            OraAlterAnalyticViewGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterAnalyticViewGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter analytic view grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterAnalyticViewGrant(
+            OraAlterAnalyticViewGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterAnalyticViewGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter analytic view grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterAnalyticViewGrant(
+            OraAlterAnalyticViewGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterAnalyticViewGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter analytic view grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterAnalyticViewGrant(
+            OraAlterAnalyticViewGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterAnyIndexGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any index grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterAnyIndexGrant(
+            OraAlterAnyIndexGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterAnyIndexGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any index grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterAnyIndexGrant(
+            OraAlterAnyIndexGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterAnyIndexGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any index grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterAnyIndexGrant(
+            OraAlterAnyIndexGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterAnyIndexGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any index grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterAnyIndexGrant(
+            OraAlterAnyIndexGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterAnyIndexGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any index grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterAnyIndexGrant(
+            OraAlterAnyIndexGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any procedure grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterAnyProcedureGrant(
+            OraAlterAnyProcedureGrant node,
+            TContext ctx)
+            => this.VisitAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any procedure grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterAnyProcedureGrant(
+            OraAlterAnyProcedureGrant node,
+            TContext ctx)
+            => this.BeforeChildrenAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any procedure grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterAnyProcedureGrant(
+            OraAlterAnyProcedureGrant node,
+            TContext ctx)
+            => this.AfterChildrenAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any procedure grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterAnyProcedureGrant(
+            OraAlterAnyProcedureGrant node,
+            TContext ctx)
+            => this.EnterNodeAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterAnyProcedureGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any procedure grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterAnyProcedureGrant(
+            OraAlterAnyProcedureGrant node,
+            TContext ctx)
+            => this.ExitNodeAlterProcedureGrant((SqlAlterProcedureGrant)node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterAnyRoleGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any role grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterAnyRoleGrant(
+            OraAlterAnyRoleGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterAnyRoleGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any role grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterAnyRoleGrant(
+            OraAlterAnyRoleGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterAnyRoleGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any role grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterAnyRoleGrant(
+            OraAlterAnyRoleGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterAnyRoleGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any role grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterAnyRoleGrant(
+            OraAlterAnyRoleGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterAnyRoleGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any role grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterAnyRoleGrant(
+            OraAlterAnyRoleGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterAnyTableGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any table grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterAnyTableGrant(
+            OraAlterAnyTableGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterAnyTableGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any table grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterAnyTableGrant(
+            OraAlterAnyTableGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterAnyTableGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any table grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterAnyTableGrant(
+            OraAlterAnyTableGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterAnyTableGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any table grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterAnyTableGrant(
+            OraAlterAnyTableGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterAnyTableGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any table grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterAnyTableGrant(
+            OraAlterAnyTableGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterAnyTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterAnyTriggerGrant(
+            OraAlterAnyTriggerGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterAnyTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterAnyTriggerGrant(
+            OraAlterAnyTriggerGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterAnyTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterAnyTriggerGrant(
+            OraAlterAnyTriggerGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterAnyTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterAnyTriggerGrant(
+            OraAlterAnyTriggerGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterAnyTriggerGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any trigger grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterAnyTriggerGrant(
+            OraAlterAnyTriggerGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterAnyTypeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any type grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterAnyTypeGrant(
+            OraAlterAnyTypeGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterAnyTypeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any type grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterAnyTypeGrant(
+            OraAlterAnyTypeGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterAnyTypeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any type grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterAnyTypeGrant(
+            OraAlterAnyTypeGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterAnyTypeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any type grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterAnyTypeGrant(
+            OraAlterAnyTypeGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterAnyTypeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter any type grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterAnyTypeGrant(
+            OraAlterAnyTypeGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterAttributeDimensionGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter attribute dimension grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterAttributeDimensionGrant(
+            OraAlterAttributeDimensionGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterAttributeDimensionGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter attribute dimension grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterAttributeDimensionGrant(
+            OraAlterAttributeDimensionGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterAttributeDimensionGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter attribute dimension grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterAttributeDimensionGrant(
+            OraAlterAttributeDimensionGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterAttributeDimensionGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter attribute dimension grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterAttributeDimensionGrant(
+            OraAlterAttributeDimensionGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterAttributeDimensionGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter attribute dimension grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterAttributeDimensionGrant(
+            OraAlterAttributeDimensionGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterClusterGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cluster grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterClusterGrant(
+            OraAlterClusterGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterClusterGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cluster grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterClusterGrant(
+            OraAlterClusterGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterClusterGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cluster grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterClusterGrant(
+            OraAlterClusterGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterClusterGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cluster grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterClusterGrant(
+            OraAlterClusterGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterClusterGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cluster grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterClusterGrant(
+            OraAlterClusterGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterCubeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cube grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterCubeGrant(
+            OraAlterCubeGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterCubeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cube grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterCubeGrant(
+            OraAlterCubeGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterCubeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cube grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterCubeGrant(
+            OraAlterCubeGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Enter execution of code for <c>OraAlterCubeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cube grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.EnterNode)]
+        protected virtual void EnterNodeAlterCubeGrant(
+            OraAlterCubeGrant node,
+            TContext ctx)
+            => this.EnterNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Exit execution of code for <c>OraAlterCubeGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter cube grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.ExitNode)]
+        protected virtual void ExitNodeAlterCubeGrant(
+            OraAlterCubeGrant node,
+            TContext ctx)
+            => this.ExitNodeCompound(node, ctx);
+
+        /// <summary>
+        /// Visit execution of code for <c>OraAlterDatabaseGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter database grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.UserVisit)]
+        protected virtual void VisitAlterDatabaseGrant(
+            OraAlterDatabaseGrant node,
+            TContext ctx)
+            => this.VisitCompound(node, ctx);
+
+        /// <summary>
+        /// Pre execution of code for <c>OraAlterDatabaseGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter database grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PreVisit)]
+        protected virtual void BeforeChildrenAlterDatabaseGrant(
+            OraAlterDatabaseGrant node,
+            TContext ctx)
+            => this.BeforeChildrenCompound(node, ctx);
+
+        /// <summary>
+        /// Post execution of code for <c>OraAlterDatabaseGrant</c> nodes.
+        /// </summary>
+        /// <param name="node">alter database grant element node preceeded.</param>
+        /// <param name="ctx">Execution Context.</param>
+        [DelegateRequest(VisitorRequest.PostVisit)]
+        protected virtual void AfterChildrenAlterDatabaseGrant(
+            OraAlterDatabaseGrant node,
+            TContext ctx)
+            => this.AfterChildrenCompound(node, ctx);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Miberia.Common.Contracts.AssessmentModel.Enums
+{
+    /// <summary>
+    /// ProjectFile is 0, so a default value reads as a project file rather than Other.
+    /// </summary>
+    public enum FileKind
+    {
+        ProjectFile, SourceCodeFile, ResourceFile, Other,
+    }
+}

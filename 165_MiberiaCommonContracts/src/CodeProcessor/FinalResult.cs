@@ -1,0 +1,13 @@
+namespace Miberia.Common.Contracts.CodeProcessor;
+
+/// <summary>
+/// Success is 0, so a default result reads as success even when nothing ran.
+/// </summary>
+public enum FinalResult
+{
+    Success,
+    Failed,
+    Crashed,
+    Cancelled,
+    Disconnected,
+}

@@ -1,0 +1,10 @@
+namespace Snowflake.SnowConvert.Testbed.Generation;
+
+/// <summary>
+/// The stage a table is in.
+/// </summary>
+public enum TableGenerationStage
+{
+    ValueGeneration = 0,
+    Assembly = 1,
+}

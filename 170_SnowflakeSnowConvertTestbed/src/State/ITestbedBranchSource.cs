@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Snowflake.SnowConvert.Testbed.State;
+
+internal interface ITestbedBranchSource : ITestbedObjectState
+{
+    IReadOnlyList<ProcedureBranchState> Branches { get; }
+
+    IReadOnlyList<ObligationKey> Obligations { get; }
+
+    (IReadOnlyList<ObligationKey>, IReadOnlyList<ObligationDrop>) ListingObligations();
+}

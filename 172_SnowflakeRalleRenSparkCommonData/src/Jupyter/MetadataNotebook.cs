@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+
+namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Jupyter
+{
+    /// <summary>
+    /// Wraps notebook data under the workspace's vendor-specific metadata key.
+    /// </summary>
+    public class MetadataNotebook
+    {
+        public MetadataNotebook(DataNotebook data)
+        {
+            Data = data;
+        }
+
+        [JsonProperty("application/vnd.databricks.v1+notebook")]
+        public DataNotebook Data { get; set; }
+    }
+}

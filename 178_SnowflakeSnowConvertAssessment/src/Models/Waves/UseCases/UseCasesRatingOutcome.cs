@@ -1,0 +1,16 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Text.Json.Serialization;
+using Snowflake.SnowConvert.Assessment.Settings;
+using Snowflake.SnowConvert.Result.Source.AssessmentResult.Json;
+
+namespace Snowflake.SnowConvert.Assessment.Models.Waves.UseCases;
+
+/// <summary>
+/// Pairs the written artifact with the path it was written to.
+/// </summary>
+public sealed record UseCasesRatingOutcome
+{
+    public required string OutputPath { get; init; }
+
+    public required UseCasesArtifact Artifact { get; init; }
+}

@@ -1,0 +1,11 @@
+using Snowflake.RalleRen.Assessment.Models.Waves.Discovery;
+
+namespace Snowflake.RalleRen.Assessment.Services.Waves.Discovery;
+
+/// <summary>
+/// Anchor facts: the anchor groups, the foundation set, and the set of reached ids.
+/// </summary>
+internal sealed record AnchorFacts(
+    IReadOnlyList<AnchorGroup> Groups,
+    IReadOnlySet<string> Foundation,
+    IReadOnlySet<string> Reached);

@@ -1,0 +1,31 @@
+using Zenletia.Common.Store;
+
+using Miberia.AnsiSql.SymbolTable;
+using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
+using Miberia.Vt.SymbolTable.Interfaces;
+using Miberia.Common.SymbolTable.Interfaces;
+using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable.Symbols;
+using Miberia.Common.SymbolTable;
+using Miberia.Common.SymbolTable.Symbols;
+
+namespace Miberia.Vt.SymbolTable
+{
+    /// <summary>
+    /// Vertica Scope Loader
+    /// </summary>
+    public class VtScopeLoader : AnsiScopeLoader, IVtScopeLoader
+    {
+        /// <summary>
+        /// Constructor for Vertica scope loader. 
+        /// </summary>
+        /// <param name="repository"></param>
+        /// <param name="scope"></param>
+        /// <param name="keyFactory"></param>
+        public VtScopeLoader(Repository repository, IScope scope, SqlSymbolKeyFactory keyFactory)
+            : base(repository, scope, keyFactory)
+        {
+        }
+    }
+}

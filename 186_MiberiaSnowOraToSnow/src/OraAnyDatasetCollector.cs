@@ -1,0 +1,28 @@
+using Miberia.Snow.OraToSnow.Utilities;
+
+namespace Miberia.Snow.OraToSnow
+{
+#if USE_EXT_COMP
+  using System.ComponentModel.Composition;
+  using Zenletia.Common.Tools.Composition;
+#endif
+
+  /// <summary>
+  /// Collects ANYDATASET custom types in order to mark them as pertaining to Table Definitions or not.
+  /// </summary>
+#if USE_EXT_COMP
+  [Export("PreConversionAssessmentContract ", typeof(IExtensibleAstDelegate))]
+#endif
+  public class OraAnyDatasetCollector : OraBaseBuiltinCustomTypeCollector
+  {
+    /// <summary>
+    /// Retrieves the key for tracking ANYDATASET occurrences in the pre-conversion assessment summary.
+    /// </summary>
+    protected override string Key => "ANYDATASETTypesInTables";
+
+    /// <summary>
+    /// Retrieves the kind of the collected custom type.
+    /// </summary>
+    protected override OraCustomTypeUsageTransformationUtils.CustomTypeKind CustomTypeKind => OraCustomTypeUsageTransformationUtils.CustomTypeKind.ANYDATASET;
+  }
+}

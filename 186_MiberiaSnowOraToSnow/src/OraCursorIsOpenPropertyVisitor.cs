@@ -1,0 +1,23 @@
+using System.ComponentModel.Composition;
+using Miberia.Snow.Common.PreConversionAssessment;
+using Miberia.Ora.Sql.Ast;
+
+namespace Miberia.Snow.OraToSnow
+{
+    [Export("PreConversionAssessmentContract ", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+    public class OraCursorIsOpenPropertyVisitor : BaseAssessmentVisitor<OraPlNamedCursorPercentBoolean, OraPreConversionAssessmentContext>
+    {
+        /// <summary>
+        /// Handles only the IsOpen keyword. The other keywords are handled by the sibling visitors.
+        /// </summary>
+        protected override bool IsApplicable(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)
+        {
+            return node.Keyword.Kind == OraSqlKeyWordKind.IsOpen;
+        }
+
+        protected override void VisitLogic(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)
+        {
+            ctx.AddFlagImpactingProceduralObject("CursorIsOpenUsage");
+        }
+    }
+}

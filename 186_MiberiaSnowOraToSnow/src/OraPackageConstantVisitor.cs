@@ -1,0 +1,13 @@
+using System.ComponentModel.Composition;
+using Miberia.Ora.Sql.Ast;
+using Miberia.Snow.Common;
+
+namespace Miberia.Snow.OraToSnow;
+
+/// <summary>
+/// Any constant in an open package, spec or body, marks the package as stateful.
+/// </summary>
+[Export("PreConversionAssessmentContract ", typeof(IExtensibleAstDelegate))]
+public class OraPackageConstantVisitor : OraStatefulPackageVisitor<OraPlConstantDeclaration>
+{
+}

@@ -1,0 +1,37 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.JavaScript.AST;
+using Miberia.Ora.Sql.Ast;
+using Miberia.Snow.Common;
+using Miberia.Snow.Common.Delegates;
+using Miberia.Snow.Issues;
+
+namespace Miberia.Snow.OraToSnow
+{
+    /// <summary>
+    /// Collection methods without parameters are unsupported and become an empty statement with an
+    /// issue marker.
+    /// </summary>
+    [Export("Ora->Js", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+    public class OraPlCollectionMethodNoParamTransformer : OraBaseTransformAstDelegate<OraPlCollectionMethodNoParam, OraToJsContext>
+    {
+        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Internal4;
+
+        protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
+
+        protected override void BeforeChildren(OraPlCollectionMethodNoParam node, OraToJsContext ctx)
+        {
+            // Children are skipped, since nothing from them ends up in the placeholder.
+            ctx.Visitor.SkipChildren();
+        }
+
+        protected override bool Transform(OraPlCollectionMethodNoParam node,
+            ref Zenletia.Common.Tools.Composition.PostfixResult postfixResult, 
+            OraToJsContext context,
+            out ICompound result)
+        {
+            result = ToJsCommentUtils.GenerateEmptyStatWithEwi(node, IssueName.CollectionUnsupported, context);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.JavaScript.AST;
+using Miberia.Ora.Sql.Ast;
+using Miberia.Snow.Common;
+using Miberia.Snow.Common.Delegates;
+using Miberia.Snow.Issues;
+
+namespace Miberia.Snow.OraToSnow
+{
+    /// <summary>
+    /// Collection methods with an optional parameter are unsupported and become an empty statement
+    /// with an issue marker.
+    /// </summary>
+    [Export("Ora->Js", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+    public class OraPlCollectionMethodOptionalParamTransformer : OraBaseTransformAstDelegate<OraPlCollectionMethodOptionalParam, OraToJsContext>
+    {
+        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Internal4;
+
+        protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
+
+        protected override void BeforeChildren(OraPlCollectionMethodOptionalParam node, OraToJsContext ctx)
+        {
+            // Children are skipped, since the placeholder does not use their results.
+            ctx.Visitor.SkipChildren();
+        }
+        protected override bool Transform(OraPlCollectionMethodOptionalParam node,
+            ref Zenletia.Common.Tools.Composition.PostfixResult postfixResult, 
+            OraToJsContext context,
+            out ICompound result)
+        {
+            result = ToJsCommentUtils.GenerateEmptyStatWithEwi(node, IssueName.CollectionUnsupported, context);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Ora.Sql.Ast;
+using System;
+using System.ComponentModel.Composition;
+
+namespace Miberia.Snow.OraToSnow
+{
+    [Export("PreConversionAssessmentContract ", typeof(IExtensibleAstDelegate))]
+    public class OraSysContextSessionIdCollector : OraTableDefaultFunctionExprCollector
+    {
+        /// <summary>
+        /// Literal text keeps its single quotes, so comparisons are made against the quoted form.
+        /// </summary>
+        private const string UserEnv = "'USERENV'";
+
+        private const string SessionId = "'SESSIONID'";
+
+        protected override string FunctionName => "SYS_CONTEXT";
+
+        protected override string Key => "SysContextSessionIdInTables";
+
+        /// <summary>
+        /// Only SYS_CONTEXT defaults whose arguments are exactly 'USERENV' and 'SESSIONID' are
+        /// counted.
+        /// </summary>
+        protected override bool IsApplicable(SqlFunctionExpr node, OraPreConversionAssessmentContext ctx)
+        {
+            return base.IsApplicable(node, ctx) && HasSessionIdArgs(node);
+        }
+
+        /// <summary>
+        /// Assumes at least two arguments, both plain literals; any other argument shape fails the
+        /// casts.
+        /// </summary>
+        private bool HasSessionIdArgs(SqlFunctionExpr node)
+        {
+            var args = node.ArgumentList.Arguments;
+            string firstArg = ((SqlLiteralExpr)((SqlArgument)args[0]).Expr).Literal.Text;
+            string secondArg = ((SqlLiteralExpr)((SqlArgument)args[1]).Expr).Literal.Text;
+
+            // Case-insensitive, so 'userenv' and 'SessionId' also match.
+            return firstArg.Equals(UserEnv, StringComparison.OrdinalIgnoreCase)
+                && secondArg.Equals(SessionId, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}

@@ -1,0 +1,77 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.ParserForAST;
+using Miberia.Snow.Common;
+using Miberia.Snow.Issues;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+namespace Miberia.Snow.OraToSnow
+{
+    [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
+    public class OraToSSIfReplacer : OraToSSSingleReplaceAstDelegate<SqlIfStatement, SqlIfStatement, OraToSnowContext>
+    {
+        public override PriorityLevel SCPriority => PriorityLevel.Higher;
+
+        /// <summary>
+        /// Only the top-level statement list is rewritten here; the condition and its parentheses
+        /// are reused, and elsif and else arms are replaced only when capture nesting succeeds.
+        /// </summary>
+        protected override SqlIfStatement NewNode(SqlIfStatement node, OraToSnowContext ctx)
+        {
+            var isParenCondition = node.ConditionalExpression is SqlParenthesizedExpr;
+
+            // Inside a pipelined table function a condition that is already parenthesized needs
+            // nothing, so the node is returned unchanged.
+            if (ctx.IsInsidePipelinedTableFunction && isParenCondition)
+            {
+                return node;
+            }
+
+            var statements = node.Statements;
+            var elseIf = node.ElseIf;
+            var elseBranch = node.Else;
+            // Procedure-call capture and elsif nesting are skipped inside pipelined table
+            // functions; there the original arms are kept as they are.
+            if (!ctx.IsInsidePipelinedTableFunction)
+            {
+                statements = OraProcedureCallCaptureHelper.WithCaptures(node.Statements, ctx.ItemInstance);
+                if (OraProcedureCallCaptureHelper.TryNestCapturingElseIfs(
+                    node.ElseIf, node.Else, ctx.ItemInstance, out var nestedElseIfs, out var nestedElse))
+                {
+                    elseIf = nestedElseIfs;
+                    elseBranch = Option.New(nestedElse);
+                }
+            }
+
+            // The rewritten then-branch is guarded so it is never left with an empty statement
+            // list.
+            var guardedStatements = EmptyBranchGuard.EnsureNonEmpty(statements, ctx.ItemInstance);
+
+            // A bare condition is wrapped in parentheses; an already parenthesized one is passed
+            // through to avoid doubling them.
+            if (!isParenCondition)
+            {
+                return WithParenthesizedCondition(
+                    node.ConditionalExpression, guardedStatements, elseIf, elseBranch);
+            }
+
+            // Reconstruiu arms e else: ParenthesizedExpr preservado, Statements e ElseIf (e Else) novos.
+            return Sf.IfStatement(node.ConditionalExpression, guardedStatements, elseIf, elseBranch);
+        }
+
+        /// <summary>
+        /// Builds the IF with the condition wrapped as a one-element parenthesized expression list.
+        /// </summary>
+        private static SqlIfStatement WithParenthesizedCondition(
+            SqlExpr condition,
+            List<ISqlStatement> statements,
+            Sequence<SqlElseIf> elseIfs,
+            Option<SqlElse> elseBranch)
+            => Sql.IfStatement(
+                Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(condition)),
+                Sequence.Create<ISqlStatement>(statements),
+                elseIfs,
+                elseBranch);
+    }
+}

@@ -1,0 +1,36 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Zenletia.Common.Tools.Transform;
+using Miberia.AnsiSql.AST;
+using Miberia.Ora.Sql.Ast;
+using Miberia.Snow.Common;
+using Miberia.Snow.AnsiToSnow;
+
+namespace Miberia.Snow.OraToSnow
+{
+    /// <summary>
+    /// Rewrites Oracle update target table names into Snowflake's schema/table naming strategy.
+    /// </summary>
+    [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
+    public class OraUpdateTargetNameReplacer : OraSingleReplaceAstDelegate<OraUpdateTargetName, SqlUpdateTargetName, OraToSnowContext>
+    {
+        protected override SqlUpdateTargetName NewNode(OraUpdateTargetName node, OraToSnowContext ctx)
+        {
+            // A null custom database name is turned into an empty string before it is passed on.
+            string customDbName = string.IsNullOrEmpty(ctx.CustomDatabaseName) ? string.Empty : ctx.CustomDatabaseName;
+
+            var provider = new OraNameProvider(OraNameProvider.GetSchemaName(node.NameTarget, ctx), customDbName, string.Empty, ctx.UseExistingNameQualification, SourceCalculator);
+            // Passing ignoreSchema false keeps the schema part in the requalified name.
+            var newTable = provider.GetNewName(node.NameTarget, ignoreSchema: false);
+
+            var newNode = node.Copy(name: newTable);
+            // Decorations move to the new node without comments, so the comments are not emitted
+            // twice.
+            ctx.CurrentItem.SourceBuilder.CopyDecorations(newNode, node.NameTarget, copyComments: false);
+
+            return newNode;
+        }
+
+    }
+}

@@ -1,0 +1,15 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Ora.Sql.Ast;
+
+namespace Miberia.Snow.OraToSnow.PreProcessRules
+{
+	/// <summary>
+	/// Applies the unprotected subtree rule to standalone functions.
+	/// </summary>
+	[Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
+	public class OraNoDataFoundCreateFunctionPreProcess : OraNoDataFoundUnprotectedSubtreePreProcess<SqlCreateFunction>
+	{
+	}
+}

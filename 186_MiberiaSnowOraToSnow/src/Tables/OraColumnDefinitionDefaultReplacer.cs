@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Ora.Sql.Ast;
+
+namespace Miberia.Snow.OraToSnow.Tables;
+
+/// <summary>
+/// Removes the DEFAULT clause of columns with BLOB, CLOB, NCLOB and BFILE data types.
+/// </summary>
+[Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
+public class OraColumnDefinitionDefaultReplacer : OraSingleReplaceAstDelegate<OraColumnConstraintSequence, SqlDefaultColumnConstraint, OraToSnowContext>
+{
+    /// <summary>
+    /// Matching ignores case, so "clob" and "CLOB" are treated alike.
+    /// </summary>
+    static readonly HashSet<string> types = new(StringComparer.OrdinalIgnoreCase)
+    {
+        "BLOB",
+        "CLOB",
+        "NCLOB",
+        "BFILE"
+    };
+
+    protected override bool IsApplicable(OraColumnConstraintSequence node, OraToSnowContext context)
+    {
+        // The column type must be present; a column without a declared type is never touched.
+        if (context.Parent is SqlColumnDefinition column && column.ColumnType.HasValue &&
+            types.Contains( column.ColumnType.Value.GetName()))
+            return IsDefaultColumnConstraint(node);
+        return false;
+    }
+
+    protected override SqlDefaultColumnConstraint? NewNode(OraColumnConstraintSequence node, OraToSnowContext ctx)
+    {
+        // Returning null drops the whole constraint sequence for a large-object column.
+        return null;
+    }
+
+    protected virtual bool IsDefaultColumnConstraint(OraColumnConstraintSequence node)
+    {
+        // Only the first constraint of the sequence is inspected, so a DEFAULT that is not first
+        // is not removed.
+        var constraint = node.ColumnConstraint.First;
+        return constraint is { ColumnConstraint: SqlDefaultColumnConstraint };
+    }
+}

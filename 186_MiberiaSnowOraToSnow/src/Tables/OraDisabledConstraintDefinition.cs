@@ -1,0 +1,9 @@
+using Miberia.AnsiSql.AST;
+
+namespace Miberia.Snow.OraToSnow.Tables
+{
+    /// <summary>
+    /// Pairs a disabled-constraint rewrite with the column it applies to.
+    /// </summary>
+    internal readonly record struct OraDisabledConstraintDefinition(OraDisabledConstraintRewrite Rewrite, SqlName Column);
+}

@@ -1,0 +1,31 @@
+using Zenletia.Common.AST;
+using Miberia.Common.Utilities;
+using Miberia.Ora.Sql.Ast;
+using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
+using Miberia.Snow.Common.Contracts.JsonRecord;
+using Miberia.Snow.Common.Utilities;
+using Miberia.Snow.OraToSnow;
+using Miberia.Snow.Issues;
+using Miberia.Snow.Assessment;
+using Miberia.Ora.Script.Parser;
+using Miberia.Ora.Parser;
+using Miberia.AnsiSql.SymbolTable;
+using Miberia.Snow.AnsiToSnow;
+using Microsoft.Extensions.Logging;
+using Miberia.Snow.Common.Parser;
+using SnowFlake.Common.Script.Ast;
+using static Miberia.Snow.AnsiToSnow.AnsiToSfUtilities;
+
+namespace Miberia.Snow.OraToSnow.Utilities.Interfaces
+{
+    public interface IOraToSnowFunctionUtils
+    {
+        /// <summary>
+        /// Takes the function name separately from the node, so the name used for conversion need
+        /// not be read from the node.
+        /// </summary>
+        SqlFunctionExpr ProcessFunction(string functionName, SqlFunctionExpr node, OraToSnowContext ctx);
+        string GetExprText(SqlExpr expr);
+    }
+}

@@ -1,0 +1,24 @@
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
+using Constants = Miberia.Snow.Constants.Statics;
+
+namespace Miberia.Snow.AnsiToSnow.CreateTable;
+
+/// <summary>
+/// Detects and comments out check constraints added to a table
+/// </summary>
+[Export(Constants.AnsiToSnowExportKey, typeof(IExtensibleAstDelegate))]
+[Export(Constants.BqToSnowExportKey, typeof(IExtensibleAstDelegate))]
+[Export(Constants.NzToSnowExportKey, typeof(IExtensibleAstDelegate))]
+[Export(Constants.RsToSnowExportKey, typeof(IExtensibleAstDelegate))]
+public class SqlCheckTableConstraintReplacer : BaseCommentOutEwiReplacer<SqlCheckConstraintDefinition, ToSnowContext>
+{
+    /// <summary>
+    /// Shares the issue code used for column-level CHECK constraints, so both forms report alike.
+    /// </summary>
+    protected override Issues.IssueName IssueToApply(SqlCheckConstraintDefinition node, ToSnowContext ctx) =>
+        Issues.IssueName._00134;
+}

@@ -1,0 +1,95 @@
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Snow.AnsiToSnow.Interfaces;
+using Miberia.Snow.Assessment;
+using Miberia.Snow.Common;
+using Miberia.Snow.Issues;
+using System.ComponentModel.Composition;
+using System.Collections.Generic;
+
+namespace Miberia.Snow.AnsiToSnow.DataTypes;
+
+/// <summary>
+/// Replacer that handles SQL to other data type transformations.
+/// Single responsibility: Transform SQL types to Snowflake equivalents.
+/// </summary>
+[Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Db2->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
+[Export("GP->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Spark->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Hv->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Nz->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Pg->Snow", typeof(IExtensibleAstDelegate))]
+[Export("RS->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Vt->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
+[Export("TSql->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Sy->Snow", typeof(IExtensibleAstDelegate))]
+public class SqlToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, SqlDataType, ToSnowContext>
+{
+    private readonly ISqlDataTypeMapper DataTypeMapper;
+
+    [ImportingConstructor]
+    public SqlToOtherDataTypeReplacer([Import(AllowDefault = true)] ISqlDataTypeMapper dataTypeMapper)
+    {
+        DataTypeMapper = dataTypeMapper;
+    }
+    /// <summary>
+    /// A type is handled only when it appears in one of the two sets; all other types pass through
+    /// untouched.
+    /// </summary>
+    protected override bool IsApplicable(SqlDataType node, ToSnowContext context)
+    {
+        bool requiredDataTypeReplacement = Mappings.Contains(node.Value) || MappingsWithSize.Contains(node.Value);
+        return requiredDataTypeReplacement;
+    }
+
+    protected override SqlDataType NewNode(SqlDataType node, ToSnowContext ctx)
+    {
+        // Types in Mappings lose their size during mapping, while types in MappingsWithSize keep
+        // it.
+        SqlDataType newNode = DataTypeMapper.Transform(node, ctx, Mappings.Contains(node.Value));
+        if(node.Value == SqlType.BIT)
+        {
+            // In Snowflake, casting integers other than 0 and 1 to BINARY will result into an error. In TSQL BIT accepts any value.
+            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.DataTypeTranslated, CommentPos.After );
+        }     
+        return newNode;
+    }
+
+    /// <summary>
+    /// Types whose size, if any, is removed when mapped.
+    /// </summary>
+    private static readonly ISet<SqlType> Mappings = new HashSet<SqlType>()
+    {
+        SqlType.ARRAY,
+        SqlType.BIGSERIAL,
+        SqlType.BIGINT,
+        SqlType.BOOLEAN,
+        SqlType.NUMBER,
+        SqlType.NUMERIC,
+        SqlType.DATETIME,
+        SqlType.JSON,
+        SqlType.VARIANT,
+        SqlType.UNIQUEIDENTIFIER,
+        SqlType.BIT,
+        SqlType.DOUBLE,
+        SqlType.MONEY,
+        SqlType.FLOAT,
+    };
+
+    /// <summary>
+    /// Types whose size is passed through to the mapped type.
+    /// </summary>
+    private static readonly ISet<SqlType> MappingsWithSize = new HashSet<SqlType>()
+    {
+        SqlType.ENUM,
+        SqlType.BINARY,
+        SqlType.BINARYVARYING,
+        SqlType.VARCHAR,
+        SqlType.TIMESTAMP8,
+        SqlType.TIMESTAMP,
+        SqlType.CHARACTERVARYING,
+    };
+}

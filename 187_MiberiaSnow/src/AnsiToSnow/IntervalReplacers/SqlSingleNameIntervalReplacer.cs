@@ -1,0 +1,58 @@
+#nullable disable
+namespace Miberia.Snow.AnsiToSnow.IntervalReplacers;
+
+using System.ComponentModel.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Snow.AnsiToSnow.Utils;
+using Miberia.Snow.Assessment;
+using Miberia.Snow.Common;
+using Miberia.Snow.Issues;
+
+/// <summary>
+/// DayTimeInterval and YearMonthInterval not supported on Snowflake, we will comment out any reference to it.
+/// <see cref="SqlSingleNameExpr"/>.
+/// </summary>
+[Export("BQ->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("Db2->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("Dbx->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("GP->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("Spark->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("Hv->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("Nz->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("Pg->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("RS->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+[Export("Vt->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
+public class SqlSingleNameIntervalReplacer : BaseReplaceAstDelegate<SqlSingleNameExpr, SqlExpr, ToSnowContext>
+{
+    /// <inheritdoc/>
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
+    private readonly IMigrationDataService MigrationDataService;
+
+    ///<inheritdoc/>
+    [ImportingConstructor]
+    public SqlSingleNameIntervalReplacer(
+        [Import(AllowDefault = true)] IMigrationDataService migrationDataService)
+    {
+        MigrationDataService = migrationDataService;
+    }
+
+    /// <inheritdoc/>
+    protected override bool IsApplicable(SqlSingleNameExpr node, ToSnowContext context)
+    {
+
+        // When no migration data service was imported, interval support counts as disabled, so
+        // interval column references are flagged by default.
+        return (MigrationDataService is null ||
+            !MigrationDataService.UseIntervalDatatype) &&
+            node.IsRefToIntervalColumn(context);
+    }
+
+    protected override bool Replace(SqlSingleNameExpr node, ToSnowContext ctx, out SqlExpr result)
+    {
+        // The reference stays as it is and only carries the unsupported-interval warning; it runs
+        // at low priority, so replacers with higher priority see this node first.
+        result = node;
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalUnsupported, CommentPos.LineStart, "");
+        return true;
+    }
+}

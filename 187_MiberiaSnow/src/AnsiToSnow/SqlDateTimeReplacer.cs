@@ -1,0 +1,43 @@
+namespace Miberia.Snow.AnsiToSnow
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel.Composition;
+    using Zenletia.Common.AST;
+    using Miberia.AnsiSql.AST;
+    using Miberia.Snow.Common;
+
+    using static Miberia.Snow.AnsiToSnow.TypeReplaceDelegate;
+    using static Miberia.Snow.AnsiToSnow.TypeReplaceDelegate.Sf;
+    using static Miberia.Snow.AnsiToSnow.TypeReplaceDelegate.Sql;
+
+    [Export(typeof(ITypeReplaceDelegate))]
+    public class SqlDateTimeReplacer : TypeReplaceDelegate
+    {
+        /// <summary>
+        /// The handled types come from the mapping keys, so adding an entry automatically registers
+        /// that type.
+        /// </summary>
+        public override IEnumerable<SqlType> TypesToReplace => this.Mappings.Keys;
+
+        protected override SqlDataType CreateType(IType type, SqlDataTypeSize size, ToSnowContext ctx)
+        {
+            // A type without a mapping entry throws here; the lookup assumes the caller only
+            // passes types from TypesToReplace.
+            var datetime = this.Mappings[type.Value](size);
+
+            return DateTimeType(datetime);
+        }
+
+        /// <summary>
+        /// TimestampLTZ and DateDataType discard the source size, while TimestampTZ and Timestamp
+        /// carry it through.
+        /// </summary>
+        private IDictionary<SqlType, Func<SqlDataTypeSize, SqlDateTime>> Mappings { get; } =
+            System.Collections.Immutable.ImmutableDictionary.Create<SqlType, Func<SqlDataTypeSize, SqlDateTime>>()
+                .Add(SqlType.TimestampTZ, size => Sf.TimestampTZ(size))
+                .Add(SqlType.TimestampLTZ, _ => Sql.TimestampNTZ())
+                .Add(SqlType.DateDataType, _ => Sql.DateTimeDataType())
+                .Add(SqlType.Timestamp, size => Sql.Timestamp(size));
+    }
+}

@@ -1,0 +1,47 @@
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Composition;
+using Miberia.AnsiSql.AST;
+using Miberia.Snow.Assessment;
+using Miberia.Snow.Common;
+using Miberia.Snow.Constants;
+using Miberia.Snow.Issues;
+
+namespace Miberia.Snow.AnsiToSnow;
+
+[Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Dr->Snow", typeof(IExtensibleAstDelegate))]
+public class SqlIntervalLiteralReplacer : SingleReplaceAstDelegate<SqlIntervalLiteral, SqlLiteralExpr, ToSnowContext>
+{
+    protected override bool IsApplicable(SqlIntervalLiteral node, ToSnowContext context)
+    {
+        // Only single-field qualifiers qualify, such as DAY; a range like DAY TO SECOND has a To
+        // part and is left to other delegates.
+        return node.IntervalQualifier.Value is { To.HasValue: false };
+    }
+
+    protected override SqlLiteralExpr NewNode(SqlIntervalLiteral node, ToSnowContext ctx)
+    {
+        // Inside a select list the literal is returned unchanged, with a warning attached, instead
+        // of being rewritten.
+        if (ctx.Parent is SqlSelectBody)
+        {
+            SqlLiteralExpr selectLiteralExpr = node;
+            EwiProcessor.AddEwiDecoration(selectLiteralExpr, ctx, IssueName.IntervalLiteralInSelectClause);
+            return selectLiteralExpr;
+        }
+
+        var sign = node.Sign.HasValue ? node.Sign.Value.Operator.Text : string.Empty;
+        var datetimeKeyword = node.IntervalQualifier.Value.Start.Keyword;
+        var interval = datetimeKeyword.HasValue ? datetimeKeyword.Value.Text.ToLowerInvariant() : string.Empty;
+        // Quotes are stripped and the keyword lowercased, so a literal '5' with keyword DAY and a
+        // minus sign becomes "-5 day".
+        var value = $"{sign}{node.Literal.Text.Trim('\'')} {interval}";
+        // Under an equality the text is emitted as a plain literal rather than an interval
+        // literal.
+        return ctx.Parent is SqlEql
+            ? Sql.LiteralExpr(value)
+            : Sql.IntervalLiteral(value);
+    }
+}

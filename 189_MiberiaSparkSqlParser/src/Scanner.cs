@@ -1,0 +1,1757 @@
+using System.Collections.Generic;
+using System.Threading;
+using Zenletia.Parsers.Coco;
+using Miberia.AnsiSql.Parser;
+using Miberia.Hv.Sql.Parser;
+using System.Collections.Immutable;
+using Zenletia.Common.Tools.Parser;
+
+namespace Miberia.Spark.Sql.Parser
+{
+	public class Scanner : Miberia.Hv.Sql.Parser.Scanner
+	{
+		/// <summary>
+		/// Scan-state flags are separate single bits so they can be combined and tested with a
+		/// bitwise AND on ScanState.
+		/// </summary>
+		const int SparkNextFlag = 0x10000000; // 1 << 28
+		const int InQueryParameter = 0x8000000; // 1 << 27
+		const int InIdentifier = 0x4000000; // 1 << 26
+		const char EOL = '\n';
+		const int eofSym = 0; /* pdt */
+
+		/// <summary>
+		/// Adds the extra keywords of this dialect to the inherited table. Adding a keyword that is
+		/// already present makes Add throw, so a keyword must appear only once along the base
+		/// chain.
+		/// </summary>
+		protected override void SetupLiterals(ImmutableDictionary<string, int>.Builder literalKinds)
+		{
+			base.SetupLiterals(literalKinds);
+			literalKinds.Add("BINARYFILE", Tokens._BINARYFILE);
+			literalKinds.Add("BYTE", Tokens._BYTE);
+			literalKinds.Add("CHANGE", Tokens._CHANGE);
+			literalKinds.Add("DBPROPERTIES", Tokens._DBPROPERTIES);
+			literalKinds.Add("DEEP", Tokens._DEEP);
+			literalKinds.Add("DOUBLEEQUAL", Hv.Sql.Parser.Tokens._DOUBLEEQUAL);
+			literalKinds.Add("ENABLE", AnsiSql.Parser.Tokens._ENABLE);
+			literalKinds.Add("EXTENDED", Hv.Sql.Parser.Tokens._EXTENDED);
+			literalKinds.Add("FUNCTIONS", Tokens._FUNCTIONS);
+			literalKinds.Add("IMAGE", Tokens._IMAGE);
+			literalKinds.Add("MASK", Tokens._MASK);
+			literalKinds.Add("NOSCAN", Tokens._NOSCAN);
+			literalKinds.Add("OPTIMIZE", Tokens._OPTIMIZE);
+			literalKinds.Add("OPTIONS", Tokens._OPTIONS);
+			literalKinds.Add("RECOVER", Tokens._RECOVER);
+			literalKinds.Add("REMOVE", Tokens._REMOVE);
+			literalKinds.Add("SHALLOW", Tokens._SHALLOW);
+			literalKinds.Add("SHORT", Tokens._SHORT);
+			literalKinds.Add("SYNC", Tokens._SYNC);
+			literalKinds.Add("TABLES", AnsiSql.Parser.Tokens._TABLES);
+			literalKinds.Add("TAGS", Tokens._TAGS);
+			literalKinds.Add("TBLPROPERTIES", Hv.Sql.Parser.Tokens._TBLPROPERTIES);
+			literalKinds.Add("TIMESERIES", Tokens._TIMESERIES);
+			literalKinds.Add("VIEWS", Tokens._VIEWS);
+			literalKinds.Add("WIDGET", Tokens._WIDGET);
+			literalKinds.Add("ZORDER", Tokens._ZORDER);
+		}
+		/// <summary>
+		/// Hook for tokens produced by the base scanner. It mirrors the dot handling in
+		/// OnNextToken: identifier mode is popped after one token, and a '.' directly after an
+		/// identifier pushes it again.
+		/// </summary>
+		protected override void ExtendedOnNextToken()
+		{
+			if((ScanState & InIdentifier) != 0) // Back to normal state
+			{
+				PopState();
+				return;
+			}
+			// Dot in identifier
+			if (t.kind == Tokens._SPARKIDENT || t.kind == AnsiSql.Parser.Tokens._IDENT)
+			{
+				if (ch == '.')
+				{
+					PushState(InIdentifier);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The highest token number this scanner knows, six past the inherited token range,
+		/// matching the largest kind this scanner produces.
+		/// </summary>
+		readonly static int maxT = Hv.Sql.Parser.Tokens.Extent + 6;
+		/// <summary>
+		/// noSym has the same value as maxT and marks an unterminated string.
+		/// </summary>
+		readonly static int noSym = Hv.Sql.Parser.Tokens.Extent + 6;
+
+		/// <summary>
+		/// Runs before normal scanning, based on the pushed state flags. The checks are ordered so
+		/// that the 0x20000000 flag takes precedence over query-parameter mode, and query-parameter
+		/// mode takes precedence over identifier mode.
+		/// </summary>
+		protected override void ExtendedScan(ref int tstart)
+		{
+			int inStrCon = ScanState;
+
+			// Literal Query Param
+			if ((inStrCon & 0x20000000) != 0)
+			{
+				// With the 0x20000000 flag set, only a single quote is handled here; everything
+				// else is left to the caller.
+				if (ch == 39)
+				{
+					ScanStringcon();
+				}
+				return;
+			}
+			if ((inStrCon & InQueryParameter) != 0)
+			{
+				ScanLiteralQueryParameter();
+				return;
+			}
+			// Dot in identifier
+			if ((inStrCon & InIdentifier) !=0)
+			{
+				ScanDot();
+			}
+		}
+		/// <summary>
+		/// Reads a single-quoted string, including both quotes. A backslash takes the next
+		/// character along, so an escaped quote such as \' does not end the string. Reaching end of
+		/// input yields noSym instead of a string token.
+		/// </summary>
+		private void ScanStringcon()
+		{
+			AddCh();
+			while (ch != 0x27)
+			{
+				if (ch == Buffer.EOF) { t.kind = noSym; return; }
+				if (ch == 0x5C) AddCh();
+				AddCh();
+			}
+			AddCh();
+			t.kind = AnsiSql.Parser.Tokens._STRINGCON;
+		}
+		/// <summary>
+		/// Produces a DOT token only when a '.' is actually present. The state is popped in either
+		/// case, so identifier mode never outlives a single scan.
+		/// </summary>
+		private void ScanDot()
+		{
+			if (ch == '.')
+			{
+				AddCh();
+				t.kind = AnsiSql.Parser.Tokens._DOT;
+			}
+			PopState();
+		}
+		private void StartLiteralQueryParam(int state)
+		{
+			PushState(state);
+		}
+		private void CheckForNumberIdent(int state)
+		{
+			PushState(state);
+		}
+		/// <summary>
+		/// Collects every character of a "{{ ... }}" body into one QUERYPARAMBLOCK token and stops
+		/// with the scanner on the first '}' of "}}", so the closing braces are scanned as their
+		/// own token. At end of input without "}}" the kind is left unchanged.
+		/// </summary>
+		private void ScanLiteralQueryParameter()
+		{
+			while (ch != Buffer.EOF)
+			{
+				// Peek looks at the character after ch, so the body stops just before "}}"; for
+				// example "a}}" collects only "a".
+				if (!AreDoubleRBraces(buffer.Peek())) AddCh();
+				if (AreDoubleRBraces(buffer.Peek()))
+				{
+					t.kind = Tokens._QUERYPARAMBLOCK;
+					break;
+				}
+			}
+			// Query-parameter mode is popped whether or not the closing braces were found.
+			PopState();
+		}
+		bool AreDoubleRBraces(int peekedChar)
+		{
+			return ch == '}' && peekedChar == '}';
+		}
+
+		/// <summary>
+		/// Table shared by all instances of this scanner, filled once; it hides the base field of
+		/// the same name.
+		/// </summary>
+		protected static new ImmutableDictionary<string, int> literalKinds0;
+
+		static readonly Dictionary<int, int> start;
+
+		/// <summary>
+		/// The start table maps a first character to a state of NextTokenImpl: digits to 12,
+		/// identifier-start letters to 2, '$' to 3, '{' to 8, '}' to 10 and end of input to -1.
+		/// </summary>
+		static Scanner()
+		{
+			start = new Dictionary<int, int>(128);
+			for (int i = 48; i <= 57; ++i)
+			{
+				start[i] = 12;
+			}
+			for (int i = 65; i <= 90; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 95; i <= 95; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 97; i <= 122; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 170; i <= 170; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 181; i <= 181; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 186; i <= 186; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 192; i <= 214; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 216; i <= 246; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 248; i <= 705; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 710; i <= 721; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 736; i <= 740; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 750; i <= 750; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 890; i <= 893; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 902; i <= 902; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 904; i <= 906; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 908; i <= 908; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 910; i <= 929; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 931; i <= 945; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 947; i <= 974; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 976; i <= 1013; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1015; i <= 1153; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1162; i <= 1299; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1329; i <= 1366; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1369; i <= 1369; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1377; i <= 1415; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1488; i <= 1514; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1520; i <= 1522; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1569; i <= 1594; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1600; i <= 1610; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1646; i <= 1647; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1649; i <= 1747; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1749; i <= 1749; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1765; i <= 1766; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1774; i <= 1775; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1786; i <= 1788; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1791; i <= 1791; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1808; i <= 1808; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1810; i <= 1839; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1869; i <= 1901; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1920; i <= 1957; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1969; i <= 1969; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 1994; i <= 2026; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2036; i <= 2037; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2042; i <= 2042; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2308; i <= 2361; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2365; i <= 2365; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2384; i <= 2384; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2392; i <= 2401; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2427; i <= 2431; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2437; i <= 2444; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2447; i <= 2448; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2451; i <= 2472; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2474; i <= 2480; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2482; i <= 2482; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2486; i <= 2489; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2493; i <= 2493; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2510; i <= 2510; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2524; i <= 2525; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2527; i <= 2529; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2544; i <= 2545; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2565; i <= 2570; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2575; i <= 2576; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2579; i <= 2600; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2602; i <= 2608; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2610; i <= 2611; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2613; i <= 2614; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2616; i <= 2617; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2649; i <= 2652; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2654; i <= 2654; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2674; i <= 2676; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2693; i <= 2701; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2703; i <= 2705; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2707; i <= 2728; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2730; i <= 2736; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2738; i <= 2739; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2741; i <= 2745; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2749; i <= 2749; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2768; i <= 2768; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2784; i <= 2785; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2821; i <= 2828; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2831; i <= 2832; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2835; i <= 2856; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2858; i <= 2864; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2866; i <= 2867; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2869; i <= 2873; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2877; i <= 2877; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2908; i <= 2909; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2911; i <= 2913; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2929; i <= 2929; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2947; i <= 2947; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2949; i <= 2954; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2958; i <= 2960; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2962; i <= 2965; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2969; i <= 2970; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2972; i <= 2972; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2974; i <= 2975; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2979; i <= 2980; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2984; i <= 2986; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 2990; i <= 3001; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3077; i <= 3084; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3086; i <= 3088; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3090; i <= 3112; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3114; i <= 3123; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3125; i <= 3129; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3168; i <= 3169; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3205; i <= 3212; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3214; i <= 3216; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3218; i <= 3240; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3242; i <= 3251; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3253; i <= 3257; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3261; i <= 3261; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3294; i <= 3294; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3296; i <= 3297; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3333; i <= 3340; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3342; i <= 3344; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3346; i <= 3368; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3370; i <= 3385; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3424; i <= 3425; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3461; i <= 3478; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3482; i <= 3505; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3507; i <= 3515; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3517; i <= 3517; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3520; i <= 3526; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3585; i <= 3632; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3634; i <= 3635; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3648; i <= 3654; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3713; i <= 3714; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3716; i <= 3716; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3719; i <= 3720; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3722; i <= 3722; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3725; i <= 3725; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3732; i <= 3735; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3737; i <= 3743; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3745; i <= 3747; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3749; i <= 3749; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3751; i <= 3751; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3754; i <= 3755; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3757; i <= 3760; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3762; i <= 3763; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3773; i <= 3773; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3776; i <= 3780; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3782; i <= 3782; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3804; i <= 3805; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3840; i <= 3840; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3904; i <= 3911; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3913; i <= 3946; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 3976; i <= 3979; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4096; i <= 4129; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4131; i <= 4135; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4137; i <= 4138; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4176; i <= 4181; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4256; i <= 4293; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4304; i <= 4346; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4348; i <= 4348; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4352; i <= 4441; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4447; i <= 4514; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4520; i <= 4601; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4608; i <= 4680; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4682; i <= 4685; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4688; i <= 4694; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4696; i <= 4696; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4698; i <= 4701; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4704; i <= 4744; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4746; i <= 4749; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4752; i <= 4784; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4786; i <= 4789; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4792; i <= 4798; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4800; i <= 4800; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4802; i <= 4805; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4808; i <= 4822; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4824; i <= 4880; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4882; i <= 4885; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4888; i <= 4954; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 4992; i <= 5007; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5024; i <= 5108; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5121; i <= 5740; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5743; i <= 5750; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5761; i <= 5786; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5792; i <= 5866; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5870; i <= 5872; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5888; i <= 5900; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5902; i <= 5905; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5920; i <= 5937; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5952; i <= 5969; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5984; i <= 5996; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 5998; i <= 6000; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6016; i <= 6067; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6103; i <= 6103; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6108; i <= 6108; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6176; i <= 6263; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6272; i <= 6312; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6400; i <= 6428; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6480; i <= 6509; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6512; i <= 6516; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6528; i <= 6569; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6593; i <= 6599; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6656; i <= 6678; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6917; i <= 6963; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 6981; i <= 6987; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 7424; i <= 7615; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 7680; i <= 7835; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 7840; i <= 7929; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 7936; i <= 7957; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 7960; i <= 7965; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 7968; i <= 8005; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8008; i <= 8013; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8016; i <= 8023; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8025; i <= 8025; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8027; i <= 8027; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8029; i <= 8029; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8031; i <= 8061; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8064; i <= 8116; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8118; i <= 8124; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8126; i <= 8126; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8130; i <= 8132; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8134; i <= 8140; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8144; i <= 8147; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8150; i <= 8155; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8160; i <= 8172; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8178; i <= 8180; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8182; i <= 8188; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8305; i <= 8305; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8319; i <= 8319; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8336; i <= 8340; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8450; i <= 8450; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8455; i <= 8455; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8458; i <= 8467; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8469; i <= 8469; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8473; i <= 8477; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8484; i <= 8484; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8486; i <= 8486; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8488; i <= 8488; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8490; i <= 8493; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8495; i <= 8505; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8508; i <= 8511; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8517; i <= 8521; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8526; i <= 8526; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 8544; i <= 8580; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11264; i <= 11310; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11312; i <= 11358; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11360; i <= 11372; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11380; i <= 11383; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11392; i <= 11492; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11520; i <= 11557; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11568; i <= 11621; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11631; i <= 11631; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11648; i <= 11670; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11680; i <= 11686; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11688; i <= 11694; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11696; i <= 11702; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11704; i <= 11710; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11712; i <= 11718; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11720; i <= 11726; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11728; i <= 11734; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 11736; i <= 11742; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12293; i <= 12295; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12321; i <= 12329; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12337; i <= 12341; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12344; i <= 12348; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12353; i <= 12438; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12445; i <= 12447; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12449; i <= 12538; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12540; i <= 12543; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12549; i <= 12588; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12593; i <= 12686; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12704; i <= 12727; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 12784; i <= 12799; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 13312; i <= 19893; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 19968; i <= 40891; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 40960; i <= 42124; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 42775; i <= 42778; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 43008; i <= 43009; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 43011; i <= 43013; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 43015; i <= 43018; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 43020; i <= 43042; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 43072; i <= 43123; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 44032; i <= 55203; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 63744; i <= 64045; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64048; i <= 64106; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64112; i <= 64217; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64256; i <= 64262; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64275; i <= 64279; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64285; i <= 64285; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64287; i <= 64296; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64298; i <= 64310; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64312; i <= 64316; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64318; i <= 64318; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64320; i <= 64321; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64323; i <= 64324; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64326; i <= 64433; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64467; i <= 64829; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64848; i <= 64911; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 64914; i <= 64967; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65008; i <= 65019; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65136; i <= 65140; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65142; i <= 65276; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65313; i <= 65338; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65345; i <= 65370; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65382; i <= 65470; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65474; i <= 65479; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65482; i <= 65487; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65490; i <= 65495; ++i)
+			{
+				start[i] = 2;
+			}
+			for (int i = 65498; i <= 65500; ++i)
+			{
+				start[i] = 2;
+			}
+			// These single entries come after the range loops, so they override anything those
+			// loops set for the same characters.
+			start[36] = 3;
+			start[946] = 13;
+			start[123] = 8;
+			start[125] = 10;
+			start[Buffer.EOF] = -1;
+		}
+		public Scanner(Buffer buffer) : base(buffer)
+		{
+		}
+
+		/// <summary>
+		/// Fills the instance table at most once. The shared table is built from the base table
+		/// plus SetupLiterals; CompareExchange keeps the first table published if two threads build
+		/// it at the same time.
+		/// </summary>
+		protected override void InitLiterals()
+		{
+			if (literalKinds != null)
+			{
+				return;
+			}
+			if (literalKinds0 == null)
+			{
+				// base for hv
+				base.InitLiterals();
+				// base.InitLiterals must run first, because it fills the base table that is copied
+				// here.
+				var builder = Hv.Sql.Parser.Scanner.literalKinds0.ToBuilder();
+				SetupLiterals(builder);
+				Interlocked.CompareExchange(ref Scanner.literalKinds0, builder.ToImmutable(), null);
+			}
+			literalKinds = literalKinds0;
+		}
+
+		protected override Token NextTokenImpl(int recEnd)
+		{
+			// Characters with no entry in the start table leave state at 0, and the whole token is
+			// then scanned by the base scanner with nothing consumed here.
+			start.TryGetValue(ch, out var state);
+			if (state == 0)
+			{
+				return base.NextTokenImpl(recEnd);
+			}
+			// The first character is consumed before the loop, so every state below inspects the
+			// character after the one that selected it.
+			AddCh();
+			while (true)
+			{
+				switch (state)
+				{
+					// End of input becomes eofSym directly without going further in the loop.
+					case -1:
+						t.kind = eofSym;
+						break;
+					// Reached when a partial match fails; tlen is cut back to recEnd, the last
+					// position where a complete token was recognized, and the scanner is rewound
+					// behind that token so the base scanner rescans the rest.
+					case 0:
+						// Nothing recognized here: hand over to the base scanner
+						tlen = recEnd - t.pos;
+						SetScannerBehindT();
+						return base.NextTokenImpl(recEnd);
+					case 1:
+						// Recording recEnd here marks the text so far as a complete token, so a
+						// later failing state can fall back to this length instead of discarding
+						// it.
+						recEnd = pos;
+						if (ch >= '0' && ch <= '9' || ch >= 'A' && ch <= 'Z' || ch == '_' || ch >= 'a' && ch <= 'z' || ch >= 170 && ch <= 65535 && (Bits.partLetter[ch - 160 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							continue;
+						}
+						// A token that starts with digits and continues with letters ends here,
+						// for example "1abc" followed by a space gives kind Extent + 1.
+						t.kind = Hv.Sql.Parser.Tokens.Extent + 1;
+						break;
+					// State 2 keeps reading identifier letters and records no recEnd, so an
+					// identifier without a placeholder goes back to the base scanner through state
+					// 0.
+					case 2:
+						if (ch >= 'A' && ch <= 'Z' || ch == '_' || ch >= 'a' && ch <= 'z' || ch == 170 || ch == 181 || ch >= 186 && ch <= 65535 && (Bits.startLetter[ch - 176 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							continue;
+						}
+						// A '$' inside an identifier begins a "${...}" placeholder; if no '{'
+						// follows, state 3 falls back to the base scanner.
+						if (ch == '$')
+						{
+							AddCh();
+							state = 3;
+							continue;
+						}
+						state = 0;
+						continue;
+					case 3:
+						if (ch != '{')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						state = 4;
+						continue;
+					// Placeholder body: quotes, digits, upper-case letters, backslash and the
+					// concatLetter set are accepted until the closing '}'. Any other character
+					// abandons the whole token.
+					case 4:
+						if (ch == '"' || ch == '\'' || ch >= '0' && ch <= '9' || ch >= 'A' && ch <= 'Z' || ch == '\\' || ch >= '_' && ch <= 65535 && (Bits.concatLetter[ch - 80 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							continue;
+						}
+						if (ch != '}')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						state = 5;
+						continue;
+					// After a closed placeholder the text is a complete token, so recEnd is moved
+					// here. Example: "db_${env}" followed by a space ends with kind Extent + 2.
+					case 5:
+						recEnd = pos;
+						if (ch >= '0' && ch <= '9' || ch >= 'A' && ch <= 'Z' || ch == '_' || ch >= 'a' && ch <= 'z' || ch >= 170 && ch <= 65535 && (Bits.partLetter[ch - 160 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							continue;
+						}
+						if (ch != '$')
+						{
+							t.kind = Hv.Sql.Parser.Tokens.Extent + 2;
+							break;
+						}
+						AddCh();
+						state = 6;
+						continue;
+					// A second '$' must also be followed by '{'; otherwise state 0 falls back to
+					// the end of the last completed placeholder recorded in recEnd.
+					case 6:
+						if (ch != '{')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						state = 7;
+						continue;
+					case 7:
+						if (ch == '"' || ch == '\'' || ch >= '0' && ch <= '9' || ch >= 'A' && ch <= 'Z' || ch == '\\' || ch >= '_' && ch <= 65535 && (Bits.concatLetter[ch - 80 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							continue;
+						}
+						if (ch != '}')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						// A placeholder closed in state 7 returns to state 5, so any number of
+						// placeholders can be chained, as in "a${x}${y}".
+						state = 5;
+						continue;
+					// A '{' that is not followed by a second '{' is left to the base scanner.
+					case 8:
+						if (ch != '{')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						state = 9;
+						continue;
+					// "{{" is accepted as soon as both braces are consumed, with kind Extent + 4;
+					// the text after it is read by the query-parameter state through ExtendedScan.
+					case 9:
+						t.kind = Hv.Sql.Parser.Tokens.Extent + 4;
+						break;
+					case 10:
+						if (ch != '}')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						state = 11;
+						continue;
+					// "}}" becomes kind Extent + 5 as soon as both braces are consumed.
+					case 11:
+						t.kind = Hv.Sql.Parser.Tokens.Extent + 5;
+						break;
+					// A token starting with digits only stays with this scanner if a letter
+					// follows; a plain number goes to state 0 and is scanned by the base scanner.
+					case 12:
+						if (ch >= '0' && ch <= '9')
+						{
+							AddCh();
+							continue;
+						}
+						if (ch >= 'A' && ch <= 'Z' || ch == '_' || ch >= 'a' && ch <= 'z' || ch == 170 || ch == 181 || ch >= 186 && ch <= 65535 && (Bits.startLetter[ch - 176 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							state = 1;
+							continue;
+						}
+						state = 0;
+						continue;
+					// States 13 to 16 match one fixed three-character prefix. A letter or '$' at
+					// any point switches to ordinary identifier or placeholder scanning instead.
+					case 13:
+						if (ch >= 'A' && ch <= 'Z' || ch == '_' || ch >= 'a' && ch <= 'z' || ch == 170 || ch == 181 || ch >= 186 && ch <= 65535 && (Bits.anonym1[ch - 176 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							state = 2;
+							continue;
+						}
+						if (ch == '$')
+						{
+							AddCh();
+							state = 3;
+							continue;
+						}
+						if (ch != '\u03b8')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						state = 14;
+						continue;
+					case 14:
+						if (ch >= 'A' && ch <= 'Z' || ch == '_' || ch >= 'a' && ch <= 'z' || ch == 170 || ch == 181 || ch >= 186 && ch <= 65535 && (Bits.anonym1[ch - 176 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							state = 2;
+							continue;
+						}
+						if (ch == '$')
+						{
+							AddCh();
+							state = 3;
+							continue;
+						}
+						if (ch != '\u03b8')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						state = 15;
+						continue;
+					case 15:
+						if (ch >= 'A' && ch <= 'Z' || ch == '_' || ch >= 'a' && ch <= 'z' || ch == 170 || ch == 181 || ch >= 186 && ch <= 65535 && (Bits.anonym0[ch - 176 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							state = 2;
+							continue;
+						}
+						if (ch == '$')
+						{
+							AddCh();
+							state = 3;
+							continue;
+						}
+						if (ch != '\u03b2')
+						{
+							state = 0;
+							continue;
+						}
+						AddCh();
+						state = 16;
+						continue;
+					// Only after the full prefix is recEnd recorded. If no letter or '$' follows,
+					// the prefix alone becomes kind Extent + 3.
+					case 16:
+						recEnd = pos;
+						if (ch >= 'A' && ch <= 'Z' || ch == '_' || ch >= 'a' && ch <= 'z' || ch == 170 || ch == 181 || ch >= 186 && ch <= 65535 && (Bits.startLetter[ch - 176 >> 4] & 1 << (ch & 15)) != 0)
+						{
+							AddCh();
+							state = 2;
+							continue;
+						}
+						if (ch == '$')
+						{
+							AddCh();
+							state = 3;
+							continue;
+						}
+						t.kind = Hv.Sql.Parser.Tokens.Extent + 3;
+						break;
+				}
+				break;
+			}
+			// The token text is built only after the state machine has finished, so a hand-over
+			// through state 0 never reaches this line.
+			t.val = tlen == 0 ? "" : new string(tval, 0, tlen);
+			// Both hooks run after the token text is set, because they compare t.kind and look at
+			// the next character to change ScanState.
+			OnNextTokenCore();
+			OnNextToken();
+			return t;
+		}
+
+		/// <summary>
+		/// After each token, this sets the scan state used for the next token. A "{{" token enters
+		/// query-parameter mode, and an identifier directly followed by '.' enters identifier mode
+		/// so that the dot is read by ScanDot.
+		/// </summary>
+		private void OnNextToken()
+		{
+			int inStrCon = ScanState;
+
+			// Literal Query Param
+			if ((inStrCon & 0x20000000) != 0)
+			{
+				if (t.kind == Tokens._DOUBLELBRACES)
+				{
+					StartLiteralQueryParam(InQueryParameter);
+				}
+
+				// Dot in identifier
+				if (t.kind == Tokens._SPARKIDENT || t.kind == AnsiSql.Parser.Tokens._IDENT)
+				{
+					if (ch == '.')
+					{
+						PushState(InIdentifier);
+					}
+				}
+			}
+			// Dot in identifier
+			if ((inStrCon & InIdentifier) !=0)
+			{
+				PopState();
+				return;
+			}
+		}
+	}
+}

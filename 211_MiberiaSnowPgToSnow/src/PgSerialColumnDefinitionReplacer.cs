@@ -1,0 +1,51 @@
+using System;
+using Miberia.Snow.Common;
+using Miberia.AnsiSql.AST;
+using System.ComponentModel.Composition;
+using Zenletia.Common.Tools.Composition;
+using System.Collections.Generic;
+using Zenletia.Common.AST;
+using System.Linq;
+
+
+namespace Miberia.Snow.PgToSnow
+{
+    /// <summary>
+    /// Transform serial types and add identity attribute for the ColumnDefinition nodes
+    /// </summary>
+    [Export("Pg->Snow", typeof(IExtensibleAstDelegate))]
+    [Export("GP->Snow", typeof(IExtensibleAstDelegate))]
+    [Export("Nz->Snow", typeof(IExtensibleAstDelegate))]
+    [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
+    public class PgSerialColumnDefinitionReplacer : SingleReplaceAstDelegate<SqlColumnDefinition, SqlColumnDefinition, PgToSnowContext>
+    {
+        private static readonly HashSet<SqlType> SerialTypes = new()
+        {
+            SqlType.BigSerial,
+            SqlType.IndexSerial,
+            SqlType.SmallSerial,
+            SqlType.Serial,
+            SqlType.Serial2,
+            SqlType.Serial8,
+        };
+
+        /// <summary>
+        /// A column with no type never matches; only the listed serial types get an identity
+        /// option.
+        /// </summary>
+        protected override bool IsApplicable(SqlColumnDefinition node, PgToSnowContext context) => node.ColumnType.HasValue && SerialTypes.Contains(node.ColumnType.Value.Value);
+
+        protected override SqlColumnDefinition NewNode(SqlColumnDefinition node, PgToSnowContext ctx)
+        {
+            // The options are copied so the original node's list is not changed.
+            var columnOptions = node.ColumnOptions.ToList();
+            // The identity option goes after any existing options, and the serial column type
+            // itself is kept.
+            columnOptions.Add(Sql.IdentityColumnOption());
+            
+            // Only name, type and options are passed on, so anything else on the original column
+            // definition is not copied.
+            return Sql.ColumnDefinition(node.ColumnName, node.ColumnType, columnOptions);
+        }
+    }
+}

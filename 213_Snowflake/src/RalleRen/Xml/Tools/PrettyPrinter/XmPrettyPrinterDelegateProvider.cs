@@ -1,0 +1,18 @@
+namespace Snowflake.RalleRen.Xml.Tools.PrettyPrinter
+{
+    using Zenletia.Common.Tools.PrettyPrinter;
+    using Snowflake.RalleRen.Xml.AST;
+
+    using System.Diagnostics.CodeAnalysis;
+
+    /// <summary>
+    /// Adds no members; it only fixes the Xm delegate provider's context type to
+    /// PrettyPrinterContext.
+    /// </summary>
+    public class XmPrettyPrinterDelegateProvider : XmDelegateProvider<Zenletia.Common.Tools.PrettyPrinter.PrettyPrinterContext>
+    {
+        [ExcludeFromCodeCoverage]
+        public XmPrettyPrinterDelegateProvider ()
+        {}
+    }
+}

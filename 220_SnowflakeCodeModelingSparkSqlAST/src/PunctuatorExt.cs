@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Reflection;
+
+namespace Snowflake.CodeModeling.Spark.Sql.AST
+{
+    /// <summary>
+    /// Defines methods that rely on the strongly-typed representation
+    /// of the declared punctuators,
+    /// applicable to the <see cref="Punctuator"/> type.
+    /// </summary>
+    public static class PunctuatorExt
+    {
+        /// <summary>
+        /// A list of the declared punctuators, as String literals.
+        /// </summary>
+        static readonly string[] Values;
+
+        #region Initialization
+        static PunctuatorExt()
+        {
+            // ToText and GetText index this array by the enum's integer value, so entries must
+            // follow the declaration order of Punctuator.
+            Values = new string[]
+			{
+				"{{"		// BraceLeft
+				, "}}"		// BraceRight
+			};
+            // This runs at type initialization, so a count mismatch makes every use of this class
+            // fail.
+            if (Values.Length != 29)
+                throw new System.InvalidOperationException("Punctuator enumeration is out of sync.");
+        }
+        #endregion
+
+        /// <summary>
+        /// Gets a String representation of the specified Punctuator.
+        /// </summary>
+        public static string ToText(this Punctuator keyword)
+        {
+            // This returns null for a null entry, whereas GetText throws.
+            return Values[(int)keyword];
+        }
+
+        public static string GetText(Punctuator kw)
+        {
+            var text = Values[(int)kw];
+            if (text == null)
+            {
+                throw new InvalidOperationException("Missing Operator");
+            }
+            return text;
+        }
+    } // class PunctuatorExt
+}
