@@ -1,4 +1,3 @@
-using Miberia.Assessment.AssessmentMode.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

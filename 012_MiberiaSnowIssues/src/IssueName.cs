@@ -1458,4 +1458,8 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
 	/// every existing number stays the same.
 	/// </summary>
 	InformaticaPcLocalReadBeforeAssignmentNotTranslated, // <%mapplet_or_session%>, <%transformation%>, <%variable%>, <%expression%>
+    /// <summary>
+    /// Default kind of <see cref="EwiInfo.Builder"/> (an issue built without a kind).
+    /// </summary>
+    ExecutionNotSupported,
 }

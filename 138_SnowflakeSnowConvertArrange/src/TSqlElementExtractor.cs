@@ -46,7 +46,7 @@ public sealed class TSqlElementExtractor
                 context = new TSqlDatabaseContext(
                     useStatement.DatabaseName.Value,
                     TSqlTokenPrinter.Print(useStatement),
-                    isSynthetic: false);
+                    IsSynthetic: false);
                 continue;
             }
             // SET-option statements never become elements of their own; they are dropped.

@@ -80,7 +80,7 @@ public sealed class TSqlRuleTable
       Covers CREATE, ALTER and CREATE OR ALTER PROCEDURE alike.
   */
     TSqlTypeRule.For<ProcedureStatementBody>("procedure", "procedure", s => TSqlObjectNames.From(s.ProcedureReference.Name),
-      header: TSqlHeaderRewrite.AlterProcedure),
+      headerRewrite: TSqlHeaderRewrite.AlterProcedure),
 
     /*Functions*/
     TSqlTypeRule.For<FunctionStatementBody>("function", "function", s => TSqlObjectNames.From(s.Name)),

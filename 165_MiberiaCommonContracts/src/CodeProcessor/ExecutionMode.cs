@@ -6,8 +6,21 @@ namespace Miberia.Common.Contracts.CodeProcessor
     /// </summary>
     public enum ExecutionMode
     {
+        Unset = 0,
+
         Conversion = 1,
 
-        Assessment = 2
+        Assessment = 2,
+
+        // Later modes, used by the licensing and the controller.
+        Native = 3,
+
+        Online = 4,
+
+        Offline = 5,
+
+        Client = 6,
+
+        Trial = 7,
     }
 }

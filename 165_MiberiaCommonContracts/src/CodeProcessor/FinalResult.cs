@@ -10,4 +10,10 @@ public enum FinalResult
     Crashed,
     Cancelled,
     Disconnected,
+    // Later results, appended so the values above keep their numbers in stored tool executions.
+    Unknown,
+    Fatal,
+    Error,
+    WithIssues,
+    Terminated,
 }

@@ -23,6 +23,19 @@ namespace Miberia.Common.Contracts.Controller
         LicenseDoesNotExist,
         InvalidParameters,
         InvalidCodeDescriptor,
-        UnexpectedSerialNumberOutput
+        UnexpectedSerialNumberOutput,
+        // Licensing errors named after their error classes; appended so the values above keep
+        // their numbers.
+        ActiveLicenseNotFound,
+        EarlyLicenseUsageError,
+        ExecutionModeNotSupportedError,
+        ExpiredLicenseError,
+        FeatureNotSupportedError,
+        FingerprintVerificationFailed,
+        InconsistentDatesLicensingError,
+        MaxDownloadsReachedError,
+        MaxLicenseUnitsExceededError,
+        RemoteCommunicationError,
+        RequestCannotReachLicensingServer,
     }
 }

@@ -5,6 +5,8 @@ namespace Miberia.Common.Contracts.AssessmentModel.Enums
     /// </summary>
     public enum FileBinaryKind
     {
-        Binary, NotBinary, Unknown
+        Binary, NotBinary, Unknown,
+        // The later name of NotBinary.
+        Text = NotBinary,
     }
 }
