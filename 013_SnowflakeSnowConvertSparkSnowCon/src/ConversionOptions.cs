@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using CommandLine;
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
+using Miberia.Common.Contracts.CodeProcessor;
 
 
 namespace Snowflake.SnowConvert.SparkSnow.Configuration
@@ -117,7 +117,7 @@ namespace Snowflake.SnowConvert.SparkSnow.Configuration
         public static ProductExecutionParameters
             ExecutionParametersFromArgs(
             string[] args,
-            ExecutionMode executionMode = ExecutionMode.Automatic,
+            ExecutionMode executionMode = ExecutionMode.Unset,
             Dictionary<string, string> additionalParameters = null)
         {
             var parser = new Parser(parserSettings =>

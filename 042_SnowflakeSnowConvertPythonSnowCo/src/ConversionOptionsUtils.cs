@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.PythonSnow.Configuration
             }
 
             var executionMode = commandLine.IsAssessmentMode ?
-                   ExecutionMode.Assestment : ExecutionMode.Convert;
+                   ExecutionMode.Assessment : ExecutionMode.Conversion;
 
             SetAdditionalParameter(additionalParameters, CustomMapDirectoryKey, commandLine.CustomMapDirectory);
 

@@ -14,6 +14,10 @@ namespace Snowflake.Assessment.GenericScanner.Common
     /// <summary>
     /// Files with extension unknown
     /// </summary>
-    AssumedBySize
+    AssumedBySize,
+    // The names the analyzer (065) uses: binary and text content, and a file over the size limit.
+    BINARY = TRUE,
+    TEXT = FALSE,
+    TOO_BIG_TO_BE_ANALYZED = 4,
   }
 }

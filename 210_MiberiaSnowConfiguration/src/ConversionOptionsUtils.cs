@@ -28,7 +28,7 @@ public static class ConversionOptionsUtils
     /// and (false, null) when parsing failed. Otherwise it is (false, parameters).
     /// </summary>
     public static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters)
-        ExecutionParametersFromArgs(string[] args, ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionParametersFromArgs(string[] args, ExecutionMode executionMode = ExecutionMode.Conversion)
     {
         // This parser writes help and error text to Console.Error. A failed parse therefore
         // reaches the user even though the callers only see a null result.
@@ -53,7 +53,7 @@ public static class ConversionOptionsUtils
     private static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ParseTeradataArguments(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionMode executionMode = ExecutionMode.Conversion)
     {
         var (helpAsked, cmd) = parser.ParsedAndValidateArguments<ConversionOptionsCmdT12>(args);
         // A null cmd with helpAsked false means a parse error, whose text has already gone to
@@ -89,7 +89,7 @@ public static class ConversionOptionsUtils
     private static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ParseHvArguments(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionMode executionMode = ExecutionMode.Conversion)
     {
         var (helpAsked, cmd) = parser.ParsedAndValidateArguments<ConversionOptionsCmdHv>(args);
         if (cmd == null || helpAsked)
@@ -107,7 +107,7 @@ public static class ConversionOptionsUtils
     private static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ParseOracleArguments(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionMode executionMode = ExecutionMode.Conversion)
     {
         var (helpAsked, cmd) = parser.ParsedAndValidateArguments<ConversionOptionsCmdOra>(args);
         if (cmd == null || helpAsked)
@@ -137,7 +137,7 @@ public static class ConversionOptionsUtils
     private static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ParseTransactArguments(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionMode executionMode = ExecutionMode.Conversion)
     {
         var (helpAsked, cmd) = parser.ParsedAndValidateArguments<ConversionOptionsCmdTSql>(args);
         if (cmd == null || helpAsked)
@@ -155,7 +155,7 @@ public static class ConversionOptionsUtils
     private static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ParseNetezzaArguments(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionMode executionMode = ExecutionMode.Conversion)
     {
         var (helpAsked, cmd) = parser.ParsedAndValidateArguments<ConversionOptionsCmdNz>(args);
         if (cmd == null || helpAsked)
@@ -177,12 +177,12 @@ public static class ConversionOptionsUtils
     private delegate (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ArgsParser(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert);
+        ExecutionMode executionMode = ExecutionMode.Conversion);
 
     private static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ParseDruidArguments(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionMode executionMode = ExecutionMode.Conversion)
     {
         var (helpAsked, cmd) = parser.ParsedAndValidateArguments<ConversionOptionsCmdDr>(args);
         if (cmd == null || helpAsked)
@@ -314,7 +314,7 @@ public static class ConversionOptionsUtils
     private static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ParseCommonArguments(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert) => ParseArguments<ConversionOptionsCmd>(args, parser, executionMode);
+        ExecutionMode executionMode = ExecutionMode.Conversion) => ParseArguments<ConversionOptionsCmd>(args, parser, executionMode);
 
     /// <summary>
     /// Generic path for option classes that need no extra keys beyond the common ones.
@@ -322,7 +322,7 @@ public static class ConversionOptionsUtils
     private static (bool HelpAsked, ProductExecutionParameters? ExecutionParameters) ParseArguments<T>(
         string[] args,
         Parser parser,
-        ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionMode executionMode = ExecutionMode.Conversion)
         where T : ConversionOptionsCmd
     {
         var (helpAsked, options) = parser.ParsedAndValidateArguments<T>(args);
@@ -340,7 +340,7 @@ public static class ConversionOptionsUtils
     /// </summary>
     private static ProductExecutionParameters CreateExecutionParameters(
         ConversionOptionsCmd options,
-        ExecutionMode executionMode = ExecutionMode.Convert)
+        ExecutionMode executionMode = ExecutionMode.Conversion)
     {
         var executionParameters = new ProductExecutionParameters(
             options.Input,

@@ -48,19 +48,6 @@ public enum JinjaTokenKind
 }
 
 /// <summary>
-/// Kind of a whole scanned block; RawBody holds text that is kept verbatim, with no inner template
-/// syntax read.
-/// </summary>
-public enum JinjaBlockKind
-{
-    Text,
-    Expression,
-    Statement,
-    Comment,
-    RawBody,
-}
-
-/// <summary>
 /// Classifies every Jinja construct the scanner can process.
 /// </summary>
 public enum JinjaConstructKind

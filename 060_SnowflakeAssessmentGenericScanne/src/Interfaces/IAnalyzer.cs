@@ -1,6 +1,6 @@
-using Snowflake.SnowConvert.Utils.FileSystemUtils.Interfaces;
-using Snowflake.SnowConvert.Utils.LoggerUtils;
-using Snowflake.SnowConvert.Utils.Progress;
+using Miberia.Common.Utils.FileSystemUtils.Interfaces;
+using Miberia.Common.Utils.LoggerUtils;
+using Miberia.Common.Utils.Progress;
 using System.Collections.Generic;
 
 namespace Snowflake.Assessment.GenericScanner.Common.Interfaces

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Snowflake.SnowConvert.Utils.FileSystemUtils.Interfaces;
-using Snowflake.SnowConvert.Utils.LoggerUtils;
+using Miberia.Common.Utils.FileSystemUtils.Interfaces;
+using Miberia.Common.Utils.LoggerUtils;
 
 namespace Snowflake.Assessment.GenericScanner.Common.Utils
 {

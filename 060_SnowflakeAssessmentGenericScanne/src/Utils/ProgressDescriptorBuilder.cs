@@ -1,4 +1,4 @@
-using Snowflake.SnowConvert.Utils.Progress;
+using Miberia.Common.Utils.Progress;
 
 namespace Snowflake.Assessment.GenericScanner.Common.Utils
 {

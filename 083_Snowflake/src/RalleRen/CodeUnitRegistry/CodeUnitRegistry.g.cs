@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.Marshalling;
 using System.Runtime.CompilerServices;
 
-namespace Snowflake.RalleRen.CodeUnitRegistry
+namespace Snowflake.SnowConvert.CodeUnitRegistry
 {
     public static partial class Interop
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Text.Json;
 
-namespace Snowflake.RalleRen.CodeUnitRegistry;
+namespace Snowflake.SnowConvert.CodeUnitRegistry;
 
 /// <summary>
 /// Each of the three top-level sections is optional, and an absent one leaves its collection empty

@@ -1,6 +1,6 @@
 using System;
 
-namespace Snowflake.RalleRen.CodeUnitRegistry;
+namespace Snowflake.SnowConvert.CodeUnitRegistry;
 
 public class ScaiException : Exception
 {

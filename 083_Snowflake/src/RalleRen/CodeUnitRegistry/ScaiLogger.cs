@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.Json;
 
-namespace Snowflake.RalleRen.CodeUnitRegistry;
+namespace Snowflake.SnowConvert.CodeUnitRegistry;
 
 /// <summary>
 /// Structured logger backed by <c>ScaiLoggerService</c>. Each <see cref="ScaiLogger"/> owns its

@@ -9,6 +9,18 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
         Source,
         Converted,
         Snapshot,
-        All
+        All,
+        // Names the callers use for the same modes: Skip/Off/Metadata write no checksum, SourceOnly and
+        // ConvertedOnly one file's, Embed/Force/Hash/Recompute/Refresh recompute them all.
+        Skip = None,
+        Off = None,
+        Metadata = None,
+        SourceOnly = Source,
+        ConvertedOnly = Converted,
+        Embed = All,
+        Force = All,
+        Hash = All,
+        Recompute = All,
+        Refresh = All,
     }
 }

@@ -31,7 +31,7 @@ public sealed class AdapterState
 /// JsonOptions.Default.
 /// </summary>
 [JsonUnmappedMemberHandling(JsonUnmappedMemberHandling.Disallow)]
-public sealed class ScriptIoPath
+public sealed partial class ScriptIoPath
 {
     [JsonPropertyName("template")]
     public string? Template { get; set; }

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.CodeUnitRegistry.FFI;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 

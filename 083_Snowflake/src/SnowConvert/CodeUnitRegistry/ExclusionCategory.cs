@@ -24,5 +24,14 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
 
         [System.Runtime.Serialization.EnumMember(Value = @"version_conflict")]
         Version_conflict = 4,
+        // Members below are used by the callers and missing from this enum; a spelling variant of a member is an alias of it.
+        TempStaging = Temp_staging,
+        DeprecatedLegacy = Deprecated_legacy,
+        [System.Runtime.Serialization.EnumMember(Value = @"duplicateGroup")]
+        DuplicateGroup = 5,
+        [System.Runtime.Serialization.EnumMember(Value = @"multipleVersions")]
+        MultipleVersions = 6,
+        [System.Runtime.Serialization.EnumMember(Value = @"versionGroup")]
+        VersionGroup = 7,
     }
 }

@@ -21,5 +21,8 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
 
         [System.Runtime.Serialization.EnumMember(Value = @"critical")]
         Critical = 3,
+        // Members below are used by the callers and missing from this enum; a spelling variant of a member is an alias of it.
+        [System.Runtime.Serialization.EnumMember(Value = @"info")]
+        Info = 4,
     }
 }

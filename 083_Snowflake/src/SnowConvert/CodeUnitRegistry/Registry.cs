@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Text.Json;
-using Snowflake.SnowConvert.CodeUnitRegistry.FFI;
 
 namespace Snowflake.SnowConvert.CodeUnitRegistry;
 

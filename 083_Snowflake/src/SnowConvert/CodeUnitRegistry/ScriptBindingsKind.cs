@@ -25,5 +25,10 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
 
         [System.Runtime.Serialization.EnumMember(Value = @"table")]
         Table = 4,
+        // Members below are used by the callers and missing from this enum; a spelling variant of a member is an alias of it.
+        [System.Runtime.Serialization.EnumMember(Value = @"boolean")]
+        Boolean = 5,
+        [System.Runtime.Serialization.EnumMember(Value = @"object")]
+        Object = 6,
     }
 }

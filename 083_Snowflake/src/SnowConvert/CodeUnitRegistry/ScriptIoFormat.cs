@@ -24,5 +24,10 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
 
         [System.Runtime.Serialization.EnumMember(Value = @"opaque")]
         Opaque = 4,
+        // Members below are used by the callers and missing from this enum; a spelling variant of a member is an alias of it.
+        [System.Runtime.Serialization.EnumMember(Value = @"fastLoad")]
+        FastLoad = 5,
+        [System.Runtime.Serialization.EnumMember(Value = @"output")]
+        Output = 6,
     }
 }

@@ -3,25 +3,6 @@ using System.Text.Json;
 
 namespace Snowflake.SnowConvert.CodeUnitRegistry;
 
-public sealed record SourceCodeChanges(FileChange[] Changes)
-{
-    /// <summary>
-    /// Expects a root JSON array whose items each carry path, file_type and change_type. A missing
-    /// key throws KeyNotFoundException.
-    /// </summary>
-    public static SourceCodeChanges FromJson(string json)
-    {
-        using var doc = JsonDocument.Parse(json);
-        var arr = doc.RootElement.EnumerateArray()
-            .Select(el => new FileChange(
-                el.GetProperty("path").GetString()!,
-                el.GetProperty("file_type").GetString()!,
-                el.GetProperty("change_type").GetString()!))
-            .ToArray();
-        return new SourceCodeChanges(arr);
-    }
-}
-
 public record FileChange(
     string Path,
     string FileType,

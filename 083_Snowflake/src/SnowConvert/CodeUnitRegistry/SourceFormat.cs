@@ -45,5 +45,10 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
 
         [System.Runtime.Serialization.EnumMember(Value = @"xml")]
         Xml = 11,
+        // Members below are used by the callers and missing from this enum; a spelling variant of a member is an alias of it.
+        FLOAD = Fload,
+        MLOAD = Mload,
+        [System.Runtime.Serialization.EnumMember(Value = @"tpumpscript")]
+        TPUMPSCRIPT = 12,
     }
 }

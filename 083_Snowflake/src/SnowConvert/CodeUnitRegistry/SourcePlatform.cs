@@ -78,5 +78,29 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
 
         [System.Runtime.Serialization.EnumMember(Value = @"vertica")]
         Vertica = 22,
+        // Members below are used by the callers and missing from this enum; a spelling variant of a member is an alias of it.
+        SSIS = Ssis,
+        SybaseIQ = SybaseIq,
+        [System.Runtime.Serialization.EnumMember(Value = @"dbt")]
+        Dbt = 23,
+        [System.Runtime.Serialization.EnumMember(Value = @"etl")]
+        ETL = 24,
+        [System.Runtime.Serialization.EnumMember(Value = @"etL_SSIS")]
+        ETL_SSIS = 25,
+        [System.Runtime.Serialization.EnumMember(Value = @"iics")]
+        IICS = 26,
+        [System.Runtime.Serialization.EnumMember(Value = @"informaticaPowerCenter")]
+        InformaticaPowerCenter = 27,
+        INFORMATICA_POWERCENTER = InformaticaPowerCenter,
+        [System.Runtime.Serialization.EnumMember(Value = @"odi")]
+        ODI = 28,
+        [System.Runtime.Serialization.EnumMember(Value = @"t12Data")]
+        T12Data = 29,
+        [System.Runtime.Serialization.EnumMember(Value = @"fabric")]
+        Fabric = 30,
+        [System.Runtime.Serialization.EnumMember(Value = @"powerQuery")]
+        PowerQuery = 31,
+        [System.Runtime.Serialization.EnumMember(Value = @"sqlServerSsis")]
+        SqlServerSsis = 32,
     }
 }
