@@ -1,0 +1,17 @@
+// Replaces part of the AWSSDK.Redshift package (not served by any registry): client settings.
+namespace Amazon.Redshift;
+
+public class AmazonRedshiftConfig
+{
+    /// <summary>Region whose endpoint is called and whose name signs the requests.</summary>
+    public RegionEndpoint? RegionEndpoint { get; set; }
+
+    /// <summary>
+    /// Endpoint to call instead of the regional one (for example a local test server). When
+    /// unset, the environment variables AWS_ENDPOINT_URL_REDSHIFT and then AWS_ENDPOINT_URL are used.
+    /// </summary>
+    public string? ServiceURL { get; set; }
+
+    /// <summary>Time allowed for each HTTP request; 100 seconds when unset.</summary>
+    public TimeSpan? Timeout { get; set; }
+}
