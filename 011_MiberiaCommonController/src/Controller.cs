@@ -26,7 +26,7 @@ using Miberia.Product.Licensing.Manager.DTOs;
 using Newtonsoft.Json.Linq;
 
 using Snowflake.SnowConvert.Contracts.Telemetry;
-using Snowflake.SnowConvert.TelemetryMonitor.Utils;
+using Miberia.Common.TelemetryMonitor.Utils;
 
 namespace Miberia.Common.Controller;
 
@@ -157,7 +157,7 @@ public class Controller : IController, IDisposable, IAssessmentModelHolder
         TelemetryEventDescriptor = new TelemetryEventDescriptor();
         this.dependencies =
             new ControllerDependenciesInitializer(this, this.settings, loggerManager)
-                .SetupDependencies(dependencies: dependencies, isDemoMode: false, telemetryEventDescriptor: TelemetryEventDescriptor);
+                .SetupDependencies(dependencies: dependencies, alwaysUseLicenseManager: false, telemetryEventDescriptor: TelemetryEventDescriptor);
 
         if (this.dependencies.ControllerLogger != null)
         {
@@ -231,11 +231,11 @@ public class Controller : IController, IDisposable, IAssessmentModelHolder
         List<IScopeValidationResult> scopeValidationResults = [];
         foreach (ICodeProcessorWorker codeProcessorWorker in executableCodeProcessorWorkers.Where(worker => worker.MustValidateScope))
         {
-            WorkerExecutionParameters workerExecutionParameters = ExecutionParametersManager.CreateCodeProcessorWorkerExecutionParameters(workerToExecute: codeProcessorWorker, productExecutionParameters: productExecutionParameters,
-                                                                                                                                         mode: productExecutionParameters.ExecutionMode,
-                                                                                                                                         executionMetadata: new ExecutionMetadata(executionId: licenseModel?.GUID ?? string.Empty,
+            WorkerExecutionParameters workerExecutionParameters = ExecutionParametersManager.CreateCodeProcessorWorkerExecutionParameters(codeProcessorWorker: codeProcessorWorker, productExecutionParameters: productExecutionParameters,
+                                                                                                                                         executionMode: productExecutionParameters.ExecutionMode,
+                                                                                                                                         executionMetadata: new ExecutionMetadata(licenseId: licenseModel?.GUID ?? string.Empty,
                                                                                                                                                                                   sessionId: SessionId.ToString(),
-                                                                                                                                                                                  executionDate: DateTime.Now.ToString(CultureInfo.InvariantCulture)));
+                                                                                                                                                                                  executionStartTimestamp: DateTime.Now.ToString(CultureInfo.InvariantCulture)));
             scopeValidationResults.Add(codeProcessorWorker.ValidateScope(workerExecutionParameters));
         }
         return scopeValidationResults;
@@ -456,7 +456,7 @@ public class Controller : IController, IDisposable, IAssessmentModelHolder
     /// </summary>
     private Status ActivateOrInstallLicense(string licenseData, string loggedLicenseData, ILicenseManager licenseManager, string processStartMessage, string errorMessagePrefix,
                                             Func<ILicenseManager, string, (bool Successful, IError Error)> licenseActivatorFunction,
-                                            Action<IControllerMonitor, string, bool, string> reportLicenseActivationEvent)
+                                            Action<Interfaces.IControllerMonitor, string, bool, string> reportLicenseActivationEvent)
     {
         try
         {

@@ -21,7 +21,7 @@ namespace Miberia.Common.Controller
 
         public ControllerDependencies(ILogger controllerLogger = null,
             IFileSystemValidator fileSystemValidator = null, ILicenseManager licenseManager = null,
-            IControllerMonitor controllerMonitor = null, AssessmentModelManager assessmentModelManager = null,
+            Interfaces.IControllerMonitor controllerMonitor = null, AssessmentModelManager assessmentModelManager = null,
             IUploader uploader = null, IFingerprintManager fingerprintManager = null,
             ITrialModeManager trialModeManager = null, IProfileManager profileManager = null,
             ICollection<IInitializationTask> initializationTasks = null, InitializationManager initializationManager = null)
@@ -69,7 +69,7 @@ namespace Miberia.Common.Controller
         }
         public IFileSystemValidator FileSystemValidator { get; set; }
         public ILicenseManager LicenseManager { get; set; }
-        public IControllerMonitor ControllerMonitor { get; set; }
+        public Interfaces.IControllerMonitor ControllerMonitor { get; set; }
         public AssessmentModelManager AssessmentModelManager { get; set; }
         public IUploader Uploader { get; set; }
         public IFingerprintManager FingerprintManager { get; set; }

@@ -138,17 +138,17 @@ namespace Miberia.Common.Controller
             return new Uploader(settings.AssessmentApiUri, logger, settings.HasPermissionToUploadAssessmentData);
         }
 
-        private IControllerMonitor CreateControllerMonitor(ExecutionDataEnvironment executionDataEnvironment,
+        private Interfaces.IControllerMonitor CreateControllerMonitor(ExecutionDataEnvironment executionDataEnvironment,
             ITelemetryEventDescriptor telemetryEventDescriptor,
             ILogger controllerLogger)
         {
             return new ControllerMonitor(
                 instrumentationKey: settings.InstrumentationKey,
-                telemetryApiUri: settings.TelemetryApiUri,
-                executionEnvironment: executionDataEnvironment,
+                telemetryApiUrl: settings.TelemetryApiUri,
+                environmentData: executionDataEnvironment,
                 settings.CodeProcessorProduct.GetDescriptor(),
-                hasPermissionToUploadTelemetryData: settings.HasPermissionToUploadTelemetryData,
-                controllerLogger: controllerLogger,
+                isTelemetryEnabled: settings.HasPermissionToUploadTelemetryData,
+                logger: controllerLogger,
                 telemetryEventDescriptor: telemetryEventDescriptor,
                 telemetryUploader: settings.TelemetryUploader);
         }

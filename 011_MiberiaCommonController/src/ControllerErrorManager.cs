@@ -12,13 +12,13 @@ namespace Miberia.Common.Controller
     /// </summary>
     public class ControllerErrorManager
     {
-        private readonly IControllerMonitor controllerMonitor;
+        private readonly Interfaces.IControllerMonitor controllerMonitor;
         private readonly IAssessmentModelWriter assessmentModelWriter;
 
         private readonly object lockObject;
         private int errorCount;
 
-        public ControllerErrorManager(IControllerMonitor controllerMonitor, IAssessmentModelWriter assessmentModelWriter)
+        public ControllerErrorManager(Interfaces.IControllerMonitor controllerMonitor, IAssessmentModelWriter assessmentModelWriter)
         {
             this.controllerMonitor = controllerMonitor;
             this.assessmentModelWriter = assessmentModelWriter;

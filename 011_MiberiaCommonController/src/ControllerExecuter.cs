@@ -218,7 +218,7 @@ namespace Miberia.Common.Controller
             TryUsingControllerMonitor(monitor => monitor.ReportErrorEvent(ex, details));
         }
 
-        private void TryUsingControllerMonitor(Action<IControllerMonitor> action)
+        private void TryUsingControllerMonitor(Action<Interfaces.IControllerMonitor> action)
         {
             try
             {
@@ -539,7 +539,7 @@ namespace Miberia.Common.Controller
 
         private void ExecuteWorkloadApplication(long workloadToApply, string licenseKey)
         {
-            if (dependencies.LicenseManager.TryApplyWorkloadForOnlineLicense(workloadToApply, licenseKey, reject: true, out var error))
+            if (dependencies.LicenseManager.TryApplyWorkloadForOnlineLicense(workloadToApply, licenseKey, discount: true, out var error))
             {
                 // Recorded only on success. This value is what NeedsToRestoreLinesOfCodeToLicense
                 // checks before refunding.
@@ -612,7 +612,7 @@ namespace Miberia.Common.Controller
                 // Because usedLinesOfCode is never reset, each failing worker triggers its own
                 // refund attempt of the full amount.
                 if (NeedsToRestoreLinesOfCodeToLicense(executionStatus) &&
-                    !dependencies.LicenseManager.TryApplyWorkloadForOnlineLicense(usedLinesOfCode, "LicenseKey", reject: false, out var error))
+                    !dependencies.LicenseManager.TryApplyWorkloadForOnlineLicense(usedLinesOfCode, "LicenseKey", discount: false, out var error))
                 {
                     ReportError(new Exception($"Workload restoration ({usedLinesOfCode} LOC) failed."), error.Message);
                 }

@@ -5,6 +5,7 @@ using Miberia.Common.Controller.Utilities;
 using Miberia.Common.TelemetryMonitor.Interfaces;
 using Miberia.Product.Licensing.Manager.DTOs;
 using Miberia.Product.Licensing.Manager.Interfaces.Cryptography;
+using Miberia.Product.Licensing.Manager.Utils;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -2,13 +2,9 @@ using Miberia.Common.Contracts;
 using Miberia.Common.Contracts.CodeProcessor;
 using Miberia.Common.Contracts.Controller;
 using Miberia.Common.Contracts.Fingerprint;
-using Miberia.Common.Utils.ExtensionMethods;
-using Miberia.Common.TelemetryMonitor.Utils;
-using Miberia.Common.Utils.Monitoring;
 using Miberia.Common.Controller.ErrorHandling;
 using Miberia.Common.Controller.Extensions;
 using Miberia.Common.Controller.Utilities;
-using LicenseStatus = Miberia.Common.Contracts.Licensing.LicenseStatus;
 
 namespace Miberia.Common.Controller;
 

@@ -166,7 +166,7 @@ namespace Miberia.Common.Controller
             {
                 // The pipe is not awaited during disconnect. The result reflects only this
                 // disconnect, while the workers below are disposed anyway.
-                var activeIsolatedCodeProcessorDisconnected = await this.activeIsolatedCodeProcessor.Disconnect(waitForMessagingPipe: false);
+                var activeIsolatedCodeProcessorDisconnected = await this.activeIsolatedCodeProcessor.Disconnect(isCancelling: false);
 
                 // This list also holds the active processor, so it may be disposed here right
                 // after disconnecting when it is async-disposable.

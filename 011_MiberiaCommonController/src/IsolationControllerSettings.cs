@@ -5,8 +5,7 @@ namespace Miberia.Common.Controller
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using Contracts.CodeProcessor;
-    using Controller;
-    using Controller.Configuration;
+    using Configuration;
     using Product.Licensing.Manager.Interfaces.Cryptography;
     using Utilities;
 

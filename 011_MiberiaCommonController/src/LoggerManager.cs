@@ -6,7 +6,6 @@ namespace Miberia.Common.Controller
     using System.Security;
     using Contracts.CodeProcessor;
     using Extensions;
-    using TelemetryMonitor.Utils;
     using Utils.LoggerUtils;
 
     /// <summary>

@@ -67,7 +67,7 @@ namespace Miberia.Common.Controller
 
                 reason = $"Request returned with status code {response.StatusCode}.";
                 // Any non-success status, not only 400, maps to BadRequest.
-                return response.IsSuccessStatusCode ? UploaderResult.Ok : UploaderResult.BadRequest;
+                return response.IsSuccessStatusCode ? UploaderResult.Successful : UploaderResult.Failed;
             }
             catch (Exception e)
             {

@@ -136,7 +136,7 @@ namespace Miberia.Common.ElectronCGIAdapter
                 SubscribeScopeValidationProgress();
                 IProgressDescriptor progressDescriptor = controller.ScopeValidationProgressDescriptor;
                 ExecutionConnection.Send("scopeValidationProgress", progressDescriptor);
-                List<IScopeValidationResult> resultList = controller.ValidateScope(productExecutionParameters);
+                List<IScopeValidationResult> resultList = controller.ValidateScope(productExecutionParameters).ToList();
                 // Each result is re-parsed from its own JSON so the response is a list of plain
                 // JSON objects.
                 return resultList.Select(result => JObject.Parse(result.GetScopeValidationResultsAsJson())).ToList();
@@ -213,7 +213,7 @@ namespace Miberia.Common.ElectronCGIAdapter
             return executionResult
                 .CodeProcessorExecutionsResult
                 .All((CodeProcessorExecutionResult codeProcessorResult) =>
-                    codeProcessorResult.ExecutionStatus.FinalResult != ExecutionResult.Success
+                    codeProcessorResult.ExecutionStatus.FinalResult != FinalResult.Success
                 );
         }
 

@@ -15,7 +15,6 @@ using System.Runtime.InteropServices;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
-using static Snowflake.SnowConvertDesktop.Common.SupportedCodeModels.CodeModelConstants;
 
 namespace CodeProcessorHost
 {

@@ -16,7 +16,7 @@ public class InvalidCodeDescriptorError : IError
     public InvalidCodeDescriptorError(string message)
     {
         Kind = ErrorKind.InvalidCodeDescriptor;
-        Severity = ErrorSeverity.Failure;
+        Severity = ErrorSeverity.Error;
         Message = message;
     }
 

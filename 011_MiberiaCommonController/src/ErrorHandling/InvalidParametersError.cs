@@ -17,7 +17,7 @@ namespace Miberia.Common.Controller.ErrorHandling
         {
             Message = message;
             Kind = ErrorKind.InvalidParameters;
-            Severity = ErrorSeverity.Failure;
+            Severity = ErrorSeverity.Error;
         }
 
         public ErrorKind Kind { get; }

@@ -1,4 +1,3 @@
-using Fingerprint = Miberia.Fingerprint.Fingerprint;
 using Miberia.Common.Contracts.CodeProcessor;
 namespace Miberia.Common.Controller.Interfaces;
 
@@ -7,5 +6,5 @@ namespace Miberia.Common.Controller.Interfaces;
 /// </summary>
 public interface IFingerprintManager
 {
-    Fingerprint CreateFingerprintFromCodeDescriptor(string inputPath, CodeDescriptor codeDescriptor);
+    Miberia.Fingerprint.Fingerprint CreateFingerprintFromCodeDescriptor(string inputPath, CodeDescriptor codeDescriptor);
 }

@@ -1,5 +1,6 @@
 using Miberia.Common.Controller.Interfaces;
 using Miberia.Common.Controller.Utilities;
+using Miberia.Product.Licensing.Manager.Utils;
 using System.IO.Abstractions;
 
 namespace Miberia.Common.Controller.Services;

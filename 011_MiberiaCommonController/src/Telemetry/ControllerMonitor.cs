@@ -11,7 +11,6 @@ using Miberia.Common.TelemetryMonitor.Interfaces;
 using Miberia.Common.Utils.LoggerUtils;
 using Snowflake.SnowConvert.Contracts.Telemetry;
 using Miberia.Product.Licensing.LicenseModel;
-using Miberia.Product.Licensing.Manager.Service;
 using Environment = System.Environment;
 
 namespace Miberia.Common.Controller.Telemetry;
@@ -20,7 +19,7 @@ namespace Miberia.Common.Controller.Telemetry;
 /// Wraps one telemetry session: every public Report method records the same event name and
 /// properties both on the event descriptor and on the telemetry service, descriptor first.
 /// </summary>
-public class ControllerMonitor : IControllerMonitor, IDisposable
+public class ControllerMonitor : Interfaces.IControllerMonitor, IDisposable
 {
     private readonly ITelemetryService telemetryService;
     private readonly ExecutionDataEnvironment environmentData;
@@ -459,7 +458,7 @@ public class ControllerMonitor : IControllerMonitor, IDisposable
     /// Any failure yields a MemoryMetrics with all values at zero, so session data collection never
     /// throws from here.
     /// </summary>
-    private static Controller.Model.MemoryMetrics GetMemoryMetrics()
+    private static Model.MemoryMetrics GetMemoryMetrics()
     {
         var memoryMetricsClient = new MemoryMetricClient();
         try
@@ -469,7 +468,7 @@ public class ControllerMonitor : IControllerMonitor, IDisposable
         catch
         {
             // Return empty metrics if memory collection fails
-            return new Controller.Model.MemoryMetrics();
+            return new Model.MemoryMetrics();
         }
     }
     #endregion TryGetMemoryMetrics

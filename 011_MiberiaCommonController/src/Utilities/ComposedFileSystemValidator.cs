@@ -46,32 +46,32 @@ namespace Miberia.Common.Controller.Utilities
             errorMessage = string.Empty;
             switch (inputPathValidationStatus)
             {
-                case FileSystemValidationStatus.Ok:
+                case FileSystemValidationStatus.OK:
                     return true;
-                case FileSystemValidationStatus.InvalidCharacters:
+                case FileSystemValidationStatus.HAS_INVALID_CHARACTERS:
                     errorMessage = "The provided input has invalid characters.";
                     break;
-                case FileSystemValidationStatus.InvalidPathSyntax:
+                case FileSystemValidationStatus.INCORRECT_SYNTAX:
                     errorMessage = "The provided input path has incorrect syntax.";
                     break;
-                case FileSystemValidationStatus.TooLongPath:
+                case FileSystemValidationStatus.PATH_TOO_LONG:
                     errorMessage = "The provided input path is too long.";
                     break;
-                case FileSystemValidationStatus.NoReadingPermissions:
+                case FileSystemValidationStatus.NO_READ_PERMISSION:
                     errorMessage = "The process does not have reading permissions in the input path.";
                     break;
                 // Input statuses not listed here, such as DirectoryDoesntExist, fall through with
                 // an empty message and still count as failure.
-                case FileSystemValidationStatus.PathDoesntExist:
+                case FileSystemValidationStatus.DOES_NOT_EXIST:
                     errorMessage = "The provided input path does not exists.";
                     break;
-                case FileSystemValidationStatus.EmptyDirectory:
+                case FileSystemValidationStatus.EMPTY_DIRECTORY:
                     errorMessage = "The provided input path is an empty directory.";
                     break;
-                case FileSystemValidationStatus.NetworkPath:
+                case FileSystemValidationStatus.NETWORK_PATH:
                     errorMessage = "The provided input path is a network path.";
                     break;
-                case FileSystemValidationStatus.NotSupportedFileType:
+                case FileSystemValidationStatus.INVALID_EXTENSION:
                     errorMessage = "The input directory does not have a valid file type.";
                     break;
             }
@@ -85,30 +85,30 @@ namespace Miberia.Common.Controller.Utilities
             errorMessage = null;
             switch (outputPathValidationStatus)
             {
-                case FileSystemValidationStatus.Ok:
+                case FileSystemValidationStatus.OK:
                 // A missing output directory is accepted because the run folders are created
                 // later.
-                case FileSystemValidationStatus.DirectoryDoesntExist:
+                case FileSystemValidationStatus.DOES_NOT_EXIST:
                     return true;
-                case FileSystemValidationStatus.InvalidCharacters:
+                case FileSystemValidationStatus.HAS_INVALID_CHARACTERS:
                     errorMessage = "The provided output has invalid characters.";
                     break;
-                case FileSystemValidationStatus.InvalidPathSyntax:
+                case FileSystemValidationStatus.INCORRECT_SYNTAX:
                     errorMessage = "The provided output path has incorrect syntax.";
                     break;
-                case FileSystemValidationStatus.TooLongPath:
+                case FileSystemValidationStatus.PATH_TOO_LONG:
                     errorMessage = "The provided output path is too long.";
                     break;
-                case FileSystemValidationStatus.NoReadingPermissions:
+                case FileSystemValidationStatus.NO_READ_PERMISSION:
                     errorMessage = "The process does not have reading permissions in the output directory.";
                     break;
-                case FileSystemValidationStatus.NoWritingPermissions:
+                case FileSystemValidationStatus.NO_WRITE_PERMISSION:
                     errorMessage = "The process does not have writing permissions in the output directory.";
                     break;
-                case FileSystemValidationStatus.NetworkPath:
+                case FileSystemValidationStatus.NETWORK_PATH:
                     errorMessage = "The provided output path is a network path.";
                     break;
-                case FileSystemValidationStatus.OutputMustBeAFolder:
+                case FileSystemValidationStatus.PATH_IS_NOT_DIRECTORY:
                     errorMessage = "The output must be a folder.";
                     // Unlisted statuses fail with a null message.
                     break;

@@ -55,7 +55,7 @@ internal class FileCsvConverter : ITableRecordConverter<FileInfoEntry>
 
 
         // Determined by previously included entries where processed
-        return ProcessedStatus.Yes;
+        return ProcessedStatus.Success;
     }
 
     public bool UseHeader { get; set; } = true;

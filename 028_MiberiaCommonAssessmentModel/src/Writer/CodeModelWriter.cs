@@ -106,7 +106,7 @@ namespace Miberia.Common.AssessmentModel.Writer
         }
 
         public void AddFile(string filePath, string technology, FileKind fileKind, FileBinaryKind binaryKind, int bytes,
-            SupportedStatus supportedStatus = SupportedStatus.NotSpecified, ProcessedStatus processed = ProcessedStatus.NotSpecified)
+            SupportedStatus supportedStatus = SupportedStatus.DoesNotApply, ProcessedStatus processed = ProcessedStatus.DoesNotApply)
         {
             _fileInfoWriter.WriteRow(new FileInfoEntry(filePath, technology, fileKind, binaryKind, bytes, supportedStatus, processed));
         }

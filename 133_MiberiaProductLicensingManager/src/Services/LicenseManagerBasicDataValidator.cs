@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Common.Contracts.CodeProcessor;
+using Miberia.Common.Contracts.Controller;
 using Miberia.Common.Contracts.Fingerprint;
 using Miberia.Common.Contracts.Licensing;
 using Miberia.Fingerprint;

@@ -55,6 +55,20 @@ public class FileSystem : IFileSystem
         }
     }
 
+    public IEnumerable<string> EnumerateFiles(string path) => EnumerateFiles(path, (Action<string, Exception>)null);
+
+    public IEnumerable<string> EnumerateFiles(string path, string extension)
+    {
+        var wanted = string.IsNullOrEmpty(extension) || extension.StartsWith('.') ? extension : "." + extension;
+        return EnumerateFiles(path).Where(file => string.Equals(GetExtension(file), wanted, StringComparison.OrdinalIgnoreCase));
+    }
+
+    public bool DirectoryExists(string path) => Directory.Exists(path);
+
+    public void CreateDirectory(string path) => Directory.CreateDirectory(path);
+
+    public void DeleteDirectory(string path, bool recursive) => Directory.Delete(path, recursive);
+
     public string GetExtension(string path) => Path.GetExtension(path) ?? string.Empty;
 
     public bool ArePathsEqual(string firstPath, string secondPath)

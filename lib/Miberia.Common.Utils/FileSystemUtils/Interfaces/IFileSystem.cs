@@ -13,6 +13,24 @@ public interface IFileSystem
     IEnumerable<string> EnumerateFiles(string path, Action<string, Exception> onError);
 
     /// <summary>
+    /// Every file under <paramref name="path"/>, recursively; a folder that cannot be listed is
+    /// skipped.
+    /// </summary>
+    IEnumerable<string> EnumerateFiles(string path);
+
+    /// <summary>
+    /// Every file under <paramref name="path"/>, recursively, whose extension is
+    /// <paramref name="extension"/> (given with or without the dot, any case).
+    /// </summary>
+    IEnumerable<string> EnumerateFiles(string path, string extension);
+
+    bool DirectoryExists(string path);
+
+    void CreateDirectory(string path);
+
+    void DeleteDirectory(string path, bool recursive);
+
+    /// <summary>
     /// The extension of the file, dot included, or empty when it has none.
     /// </summary>
     string GetExtension(string path);

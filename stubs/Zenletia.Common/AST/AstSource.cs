@@ -1,0 +1,165 @@
+// Replaces Zenletia.Common.AST.AstSource, AstSourceMetadata and AstSourceBuilder of the maker's framework
+// (not in the first commit): a parsed source unit (a file) as a repository item: its name and root
+// node; each language derives its XSource class, with a serializer, and its XSourceInstance builder.
+using System.Text;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Store;
+using Zenletia.Common.Tools.Parser;
+
+namespace Zenletia.Common.AST;
+
+/// <summary>What a parser knows of a source unit when it creates it.</summary>
+public readonly struct AstSourceMetadata
+{
+    public AstSourceMetadata(string name, Compound root, IReadOnlyList<ParseError> errors = null)
+    {
+        Name = name;
+        Root = root;
+        Errors = errors;
+    }
+
+    public string Name { get; }
+
+    public Compound Root { get; }
+
+    /// <summary>The syntax errors found while parsing (null: none).</summary>
+    public IReadOnlyList<ParseError> Errors { get; }
+}
+
+/// <summary>A parsed source unit, as the parts that read sources see it.</summary>
+public interface IAstSource : IRepositoryItem
+{
+    Compound Root { get; }
+    IReadOnlyList<ParseError> Errors { get; }
+    string Language { get; }
+    LanguageServices Services { get; }
+    AstLocatorToken GetLocatorToken();
+}
+
+/// <summary>A parsed source unit.</summary>
+public abstract class AstSource : RepositoryItem, IAstSource
+{
+    protected AstSource()
+    {
+    }
+
+    protected AstSource(in AstSourceMetadata md)
+        : base(md.Name)
+    {
+        Root = md.Root;
+        if (md.Errors != null)
+            errors.AddRange(md.Errors);
+    }
+
+    private readonly List<ParseError> errors = new();
+
+    /// <summary>A source made by a builder: the builder's name and root.</summary>
+    protected AstSource(AstSourceBuilder builder)
+        : base(builder.Name)
+    {
+        Root = builder.Root;
+    }
+
+    /// <summary>The root node of the parsed source.</summary>
+    public Compound Root { get; protected set; }
+
+    /// <summary>The syntax errors found while parsing.</summary>
+    public IReadOnlyList<ParseError> Errors => errors;
+
+    /// <summary>The token that names this source for node locations.</summary>
+    public AstLocatorToken GetLocatorToken() => new AstLocatorToken(Name);
+
+    /// <summary>Counts the source's nodes, characters and lines by the categories <paramref name="categorizer"/> gives them.</summary>
+    public Summary ComputeSummary(INodeCategorizer categorizer) => new SummaryBuilder(categorizer).Build(Root);
+
+    /// <summary>The source language's name.</summary>
+    public abstract string Language { get; }
+
+    public abstract LanguageServices Services { get; }
+
+    /// <summary>
+    /// Serializer base of sources: writes the name and the root node, then what the language adds
+    /// (<see cref="SerializeSourceImpl"/>); reads them back in the same order.
+    /// </summary>
+    public abstract class Serializer<T> : ISerializerDelegate where T : AstSource
+    {
+        public abstract long Key { get; }
+
+        public Type Type => typeof(T);
+
+        /// <summary>The type the delegate handles (as a well-known delegate).</summary>
+        public Type Delegator => typeof(T);
+
+        protected abstract T CreateObject(SerializerContext ctx);
+
+        protected abstract void SerializeSourceImpl(T node, SerializerContext ctx);
+
+        protected abstract void DeserializeSourceImpl(T node, SerializerContext ctx);
+
+        public void Write(object value, SerializerContext ctx)
+        {
+            var source = (T)value;
+            ctx.Writer.Write(source.Name ?? string.Empty);
+            ctx.Write<Compound>(source.Root);
+            ctx.Writer.Write(source.errors.Count);
+            foreach (var e in source.errors)
+            {
+                ctx.Writer.Write(e.Text);
+                ctx.Writer.Write(e.Line);
+                ctx.Writer.Write(e.Column);
+            }
+            SerializeSourceImpl(source, ctx);
+        }
+
+        public object Read(SerializerContext ctx)
+        {
+            var source = CreateObject(ctx);
+            var name = ctx.Reader.ReadString();
+            source.Name = name.Length == 0 ? null : name;
+            source.Root = (Compound)ctx.Read();
+            int n = ctx.Reader.ReadInt32();
+            for (int i = 0; i < n; i++)
+                source.errors.Add(new ParseError(ctx.Reader.ReadString(), ctx.Reader.ReadInt32(), ctx.Reader.ReadInt32()));
+            DeserializeSourceImpl(source, ctx);
+            return source;
+        }
+    }
+}
+
+/// <summary>The builder of a source: its name, encoding, root node and the decorations of its nodes.</summary>
+public abstract class AstSourceBuilder : RepositoryItemBuilder, IDecorable
+{
+    private readonly DecorationTable decorations = new();
+
+    /// <summary>The decoration named <paramref name="key"/> of the source's nodes (created on first use).</summary>
+    public WritableDecoration<T> GetDecoration<T>(long key) => decorations.Get<T>(key);
+
+    protected AstSourceBuilder(AstSource origin)
+        : base(origin)
+    {
+        Root = origin?.Root;
+    }
+
+    protected AstSourceBuilder(string name, Encoding encoding)
+        : base(name)
+    {
+        Encoding = encoding;
+    }
+
+    /// <summary>The source the builder started from, or null.</summary>
+    public new AstSource Origin => (AstSource)base.Origin;
+
+    /// <summary>The encoding of the source text.</summary>
+    public Encoding Encoding { get; }
+
+    /// <summary>The root node of the source.</summary>
+    public Compound Root { get; set; }
+
+    /// <summary>Makes the language's source class from this builder.</summary>
+    protected abstract AstSource CreateSource();
+
+    /// <summary>Makes the source.</summary>
+    public AstSource ToSource() => CreateSource();
+
+    public override RepositoryItem Build() => CreateSource();
+}

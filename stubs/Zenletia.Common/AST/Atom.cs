@@ -1,0 +1,181 @@
+// Replaces Zenletia.Common.AST.Atom of the maker's framework (not in the first commit): the base of
+// every token node (keywords, identifiers, literals, punctuators ...). Written from its callers.
+using System.Diagnostics;
+using Zenletia.Common.Serialization;
+
+namespace Zenletia.Common.AST;
+
+/// <summary>
+/// A token. Its text is given, or looked up from its kind: constructors taking a kind call
+/// <see cref="SetKind"/>, which stores the kind in the subclass and returns the kind's text.
+/// </summary>
+[DebuggerDisplay("{DebuggerDisplay,nq}")]
+public abstract class Atom : IAtom
+{
+    /// <summary>Token properties.</summary>
+    [Flags]
+    public enum Flag
+    {
+        None = 0,
+        /// <summary>The text is not fixed by the kind (identifiers, literals).</summary>
+        Unfixed = 1,
+    }
+
+    private static int nodeIndexCounter;
+
+    private string text;
+    private LocationInfo location;
+    private Comments comments;
+    private LanguageServices services;
+
+    protected Atom()
+    {
+    }
+
+    protected Atom(string text, ref EmitMetadata md)
+    {
+        this.text = text;
+        comments = md.Comments;
+        services = md.Services;
+    }
+
+    protected Atom(string text, ref AtomMetadata md)
+    {
+        this.text = text;
+        comments = md.Comments;
+        location = md.Location;
+    }
+
+    protected Atom(int kind, ref EmitMetadata md)
+    {
+        comments = md.Comments;
+        services = md.Services;
+        text = SetKind(kind, true);
+    }
+
+    protected Atom(int kind, ref AtomMetadata md)
+    {
+        comments = md.Comments;
+        location = md.Location;
+        text = SetKind(kind, true);
+    }
+
+    protected Atom(string text, int kind, ref EmitMetadata md)
+    {
+        comments = md.Comments;
+        services = md.Services;
+        SetKind(kind, false);
+        this.text = text;
+    }
+
+    protected Atom(string text, int kind, ref AtomMetadata md)
+    {
+        comments = md.Comments;
+        location = md.Location;
+        SetKind(kind, false);
+        this.text = text;
+    }
+
+    /// <summary>The token text as it is printed.</summary>
+    public string Text => text;
+
+    /// <summary>The node kind within its language.</summary>
+    protected abstract int AstType { get; }
+
+    /// <summary>An index unique to the token class, from <see cref="GetNodeIndex"/>.</summary>
+    protected abstract int NodeIndex { get; }
+
+    /// <summary>The token's kind value (its enum value); 0 for tokens without kinds.</summary>
+    protected virtual int IntKind => 0;
+
+    /// <summary>Stores a kind; returns its text when <paramref name="getText"/> is set.</summary>
+    protected virtual string SetKind(int value, bool getText) => null;
+
+    protected virtual Flag Flags => Flag.None;
+
+    protected virtual string DebuggerDisplay => GetType().Name + ": " + text;
+
+    public int TypeId => AstType;
+
+    /// <summary>The language of the token: the one of its emitter, else the one of its class.</summary>
+    public virtual LanguageServices Services => services ?? LanguageServices.ForType(GetType());
+
+    public bool IsError => false;
+
+    public bool IsCompound() => false;
+
+    /// <summary>The comments attached to the token (never null).</summary>
+    public Comments Comments => comments ??= new Comments();
+
+    /// <summary>True when the token carries at least one comment.</summary>
+    public bool HasComments => comments != null && !comments.IsEmpty;
+
+    /// <summary>Where the token stood in its source.</summary>
+    public LocationInfo Location => location;
+
+    /// <summary>Fills <paramref name="location"/> with where the node starts (its source location).</summary>
+    public void GetLocation(AstLocatorToken locator, ref Location location)
+    {
+        location ??= new Location();
+        location.Set(Location);
+    }
+
+    /// <summary>The extent of the node in its source.</summary>
+    public FullLocation GetFullLocation() => new FullLocation(Location);
+
+    /// <summary>Gives each token class its own index; call once per class from a static field initialiser.</summary>
+    public static int GetNodeIndex() => Interlocked.Increment(ref nodeIndexCounter);
+
+    /// <summary>Same class, kind and text.</summary>
+    public virtual bool SEquals(IAst other)
+        => other is Atom a && a.GetType() == GetType() && a.IntKind == IntKind && a.Text == Text;
+
+    /// <summary>A shallow copy of the token that keeps text, kind and comments.</summary>
+    internal Atom CloneAtom() => (Atom)MemberwiseClone();
+
+    internal void SetComments(Comments value) => comments = value;
+
+    internal void SetLocation(in LocationInfo value) => location = value;
+
+    public override string ToString() => text;
+
+    /// <summary>
+    /// Serializer base for token classes: writes text, kind, location and comments; the subclass
+    /// creates the empty token (<see cref="CreateObject"/>) and names its <see cref="Key"/>.
+    /// </summary>
+    public abstract class Serializer<T> : ISerializerDelegate where T : Atom
+    {
+        public abstract long Key { get; }
+
+        public Type Type => typeof(T);
+
+        /// <summary>The type the delegate handles (as a well-known delegate).</summary>
+        public Type Delegator => typeof(T);
+
+        protected abstract T CreateObject(SerializerContext ctx);
+
+        public void Write(object value, SerializerContext ctx)
+        {
+            var atom = (T)value;
+            var w = ctx.Writer;
+            w.Write(atom.text != null);
+            if (atom.text != null) w.Write(atom.text);
+            w.Write(atom.IntKind);
+            ctx.WriteLocation(atom.location);
+            ctx.WriteComments(atom.comments);
+        }
+
+        public object Read(SerializerContext ctx)
+        {
+            var atom = CreateObject(ctx);
+            var r = ctx.Reader;
+            var text = r.ReadBoolean() ? r.ReadString() : null;
+            var kind = r.ReadInt32();
+            atom.SetKind(kind, false);
+            atom.text = text;
+            atom.location = ctx.ReadLocation();
+            atom.comments = ctx.ReadComments();
+            return atom;
+        }
+    }
+}

@@ -1,0 +1,335 @@
+// Replaces the builder types of the maker's framework Zenletia.Common.AST (not in the first commit):
+// BaseBuilder (with its nested Member<T>, IBaseBuilder and MemberAccessor<T,TOwner>), BaseBuilder<T>,
+// CompoundBuilder<T>, IBuilder<T>, IAstBuilder<T>, MemberProxy<T>, IBuilderSlot(<T>),
+// IBuilderFactory<TNode,TBuilder> and Factory<TNode,TBuilder>. A builder is the mutable form of a
+// node: it starts empty or from an origin node, members are set (as values or as nested builders),
+// and Build() makes the node. The name Zenletia.Common.AST.BaseBuilder is a type, not a namespace
+// (see README.md, "Decisions").
+using Zenletia.Common.Tools;
+
+namespace Zenletia.Common.AST;
+
+/// <summary>Something that builds a <typeparamref name="T"/>.</summary>
+public interface IBuilder<out T>
+{
+    T Build();
+}
+
+/// <summary>A builder of a node.</summary>
+public interface IAstBuilder<out T> : IBuilder<T>
+{
+}
+
+/// <summary>Makes builders for nodes of one type (the node's static <c>Factory</c>).</summary>
+public interface IBuilderFactory<in TNode, out TBuilder>
+{
+    /// <summary>A builder that starts from <paramref name="node"/> (a new, empty one for null).</summary>
+    TBuilder CreateBuilder(TNode node);
+}
+
+/// <summary>The place a builder can put a node: a member of another builder, or an item of a sequence builder.</summary>
+public interface IBuilderSlot
+{
+}
+
+/// <summary>A member of a builder holding a <typeparamref name="T"/>.</summary>
+public interface IBuilderSlot<T> : IBuilderSlot
+{
+    T Value { get; set; }
+
+    void SetBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : T;
+
+    TBuilder GetBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
+        where TNode : T
+        where TBuilder : BaseBuilder, IAstBuilder<TNode>;
+}
+
+/// <summary>The base of all builders.</summary>
+public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
+{
+    private bool modified;
+    private Comments comments;
+
+    /// <summary>The members every builder has: nested-builder creation for a member.</summary>
+    public interface IBaseBuilder
+    {
+        TBuilder GetBuilder<TSlot, TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory, ref Member<TSlot> member)
+            where TNode : TSlot
+            where TBuilder : BaseBuilder, IAstBuilder<TNode>;
+
+        Exception GetMissingMemberException(ArgumentNullException ex);
+    }
+
+    /// <summary>Returns the member a builder field holds (used to make a <see cref="MemberProxy{T}"/>).</summary>
+    public delegate ref Member<T> MemberAccessor<T, TOwner>(TOwner owner);
+
+    /// <summary>Same as <see cref="MemberAccessor{T,TOwner}"/>, for accessors that take the owner by reference.</summary>
+    public delegate ref Member<T> RefMemberAccessor<T, TOwner>(ref TOwner owner);
+
+    /// <summary>
+    /// A member of a builder: a node value, or a nested builder that makes it. Setting either through
+    /// <see cref="SetValue"/>/<see cref="SetBuilder"/> marks the owner modified; assigning
+    /// <see cref="Value"/> directly (as constructors do when loading an origin) does not.
+    /// </summary>
+    public struct Member<T>
+    {
+        private T value;
+        private object builder;
+        private bool hasValue;
+
+        /// <summary>The stored value (not the nested builder's result).</summary>
+        public T Value
+        {
+            readonly get => value;
+            set
+            {
+                this.value = value;
+                hasValue = value != null;
+                builder = null;
+            }
+        }
+
+        /// <summary>True when a value or a builder is held.</summary>
+        public readonly bool HasValue => hasValue || builder != null;
+
+        /// <summary>The nested builder, or null.</summary>
+        public readonly IAstBuilder<T> Builder => builder as IAstBuilder<T>;
+
+        /// <summary>The value: built by the nested builder when there is one, else the stored value.</summary>
+        public readonly T GetValue() => builder is IAstBuilder<T> b ? b.Build() : value;
+
+        /// <summary>Same as <see cref="GetValue"/>; default when nothing is held.</summary>
+        public readonly T GetValueOrDefault() => GetValue();
+
+        /// <summary>Stores a value, drops any nested builder and marks the owner modified.</summary>
+        public void SetValue(T value, BaseBuilder owner)
+        {
+            Value = value;
+            owner?.SetModified();
+        }
+
+        /// <summary>Stores a nested builder (null clears it) and marks the owner modified.</summary>
+        public void SetBuilder<TNode>(IAstBuilder<TNode> builder, BaseBuilder owner) where TNode : T
+        {
+            this.builder = builder;
+            owner?.SetModified();
+        }
+
+        /// <summary>
+        /// The nested builder of type <typeparamref name="TBuilder"/>: the one held, or a new one made by
+        /// <paramref name="factory"/> from the current value (empty when the value is not a
+        /// <typeparamref name="TNode"/>). The owner is marked modified, as the caller may change it.
+        /// </summary>
+        public TBuilder GetBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory, BaseBuilder owner)
+            where TNode : T
+            where TBuilder : BaseBuilder, IAstBuilder<TNode>
+        {
+            owner?.SetModified();
+            if (builder is TBuilder existing)
+                return existing;
+            var current = builder is IAstBuilder<T> b ? b.Build() : value;
+            var created = factory.CreateBuilder(current is TNode node ? node : default);
+            builder = created;
+            return created;
+        }
+    }
+
+    protected BaseBuilder()
+    {
+    }
+
+    /// <summary>True once a member was changed.</summary>
+    public bool IsModified => modified;
+
+    /// <summary>Marks the builder changed, so Build makes a new node.</summary>
+    public void SetModified() => modified = true;
+
+    /// <summary>Comments put on the built node's first token (when it is built from scratch).</summary>
+    public Comments Comments
+    {
+        get => comments;
+        set
+        {
+            comments = value;
+            SetModified();
+        }
+    }
+
+    /// <summary>Told of every copy the builder makes of its origin.</summary>
+    public ICopyTrackerTokenSource CopyTrackerToken { get; set; }
+
+    /// <summary>
+    /// Turns the null-argument error of an emitter (a required member never set) into the error callers
+    /// of Build see: which member of which builder is missing.
+    /// </summary>
+    public Exception GetMissingMemberException(ArgumentNullException ex)
+        => new InvalidOperationException($"{GetType().FullName}: the member '{ex.ParamName}' was never set.", ex);
+
+    /// <summary>The nested builder of a member (see <see cref="Member{T}.GetBuilder{TNode,TBuilder}"/>).</summary>
+    protected TBuilder GetBuilder<TSlot, TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory, ref Member<TSlot> member)
+        where TNode : TSlot
+        where TBuilder : BaseBuilder, IAstBuilder<TNode>
+        => member.GetBuilder(factory, this);
+
+    TBuilder IBaseBuilder.GetBuilder<TSlot, TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory, ref Member<TSlot> member)
+        => member.GetBuilder(factory, this);
+
+    /// <summary>The nested builder of a member of <paramref name="owner"/>.</summary>
+    public static TBuilder GetBuilder<TSlot, TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory, ref Member<TSlot> member, BaseBuilder owner)
+        where TNode : TSlot
+        where TBuilder : BaseBuilder, IAstBuilder<TNode>
+        => member.GetBuilder(factory, owner);
+
+    /// <summary>A handle on one member of <paramref name="owner"/>.</summary>
+    public static MemberProxy<T> CreateMemberProxy<TOwner, T>(TOwner owner, MemberAccessor<T, TOwner> accessor)
+        where TOwner : BaseBuilder
+        => new MemberProxy<T>.Of<TOwner>(owner, accessor);
+
+    /// <summary>A handle on one member of <paramref name="owner"/>.</summary>
+    public static MemberProxy<T> CreateMemberProxy<TOwner, T>(TOwner owner, RefMemberAccessor<T, TOwner> accessor)
+        where TOwner : BaseBuilder
+    {
+        var box = new System.Runtime.CompilerServices.StrongBox<TOwner>(owner);
+        return new MemberProxy<T>.Of<TOwner>(owner, (TOwner _) => ref accessor(ref box.Value));
+    }
+
+    /// <summary>A builder for a sequence member, starting with its items.</summary>
+    protected SequenceBuilder<T> CreateSequenceBuilder<T>(Sequence<T> sequence)
+    {
+        SetModified();
+        return new SequenceBuilder<T>(sequence);
+    }
+
+    /// <summary>A builder for a separated sequence member, starting with its items.</summary>
+    protected SequenceBuilder<T, TSeparator> CreateSequenceBuilder<T, TSeparator>(Sequence<T, TSeparator> sequence)
+    {
+        SetModified();
+        return new SequenceBuilder<T, TSeparator>(sequence);
+    }
+
+    /// <summary>A builder for a choice member, starting with its value.</summary>
+    protected ChoiceBuilder<T1, T2> CreateChoiceBuilder<T1, T2>(Choice<T1, T2> choice)
+    {
+        SetModified();
+        return new ChoiceBuilder<T1, T2>(choice);
+    }
+
+    /// <summary>A builder for a three-way choice member, starting with its value.</summary>
+    protected ChoiceBuilder<T1, T2, T3> CreateChoiceBuilder<T1, T2, T3>(Choice<T1, T2, T3> choice)
+    {
+        SetModified();
+        return new ChoiceBuilder<T1, T2, T3>(choice);
+    }
+}
+
+/// <summary>A builder of <typeparamref name="T"/>.</summary>
+public abstract class BaseBuilder<T> : BaseBuilder, IBuilder<T>
+{
+    /// <summary>Makes the value.</summary>
+    public abstract T Build();
+}
+
+/// <summary>
+/// The builder of a compound: <see cref="Build"/> returns the origin itself while nothing changed,
+/// else the node made by <see cref="BuildImpl"/> (a tracked copy of the origin, or a new node).
+/// </summary>
+public abstract class CompoundBuilder<T> : BaseBuilder<T>, IAstBuilder<T> where T : class
+{
+    protected CompoundBuilder(T origin)
+    {
+        Origin = origin;
+    }
+
+    /// <summary>The node the builder started from, or null.</summary>
+    public T Origin { get; }
+
+    /// <summary>The node kind the builder makes.</summary>
+    public abstract int TypeId { get; }
+
+    /// <summary>Makes the node from the members.</summary>
+    protected abstract T BuildImpl();
+
+    public override T Build()
+    {
+        if (Origin != null && !IsModified)
+            return Origin;
+        return BuildImpl();
+    }
+}
+
+/// <summary>A handle on one member of a builder, to read, set or build it from outside.</summary>
+public abstract class MemberProxy<T> : IBuilderSlot<T>
+{
+    private protected MemberProxy()
+    {
+    }
+
+    public abstract T Value { get; set; }
+
+    public abstract void SetBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : T;
+
+    public abstract TBuilder GetBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
+        where TNode : T
+        where TBuilder : BaseBuilder, IAstBuilder<TNode>;
+
+    internal sealed class Of<TOwner> : MemberProxy<T> where TOwner : BaseBuilder
+    {
+        private readonly TOwner owner;
+        private readonly BaseBuilder.MemberAccessor<T, TOwner> accessor;
+
+        public Of(TOwner owner, BaseBuilder.MemberAccessor<T, TOwner> accessor)
+        {
+            this.owner = owner;
+            this.accessor = accessor;
+        }
+
+        public override T Value
+        {
+            get => accessor(owner).GetValue();
+            set => accessor(owner).SetValue(value, owner);
+        }
+
+        public override void SetBuilder<TNode>(IAstBuilder<TNode> builder) => accessor(owner).SetBuilder(builder, owner);
+
+        public override TBuilder GetBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
+            => accessor(owner).GetBuilder(factory, owner);
+    }
+}
+
+/// <summary>
+/// The factory of a node type (its static <c>Factory</c> property): makes builders, and error nodes for
+/// text that did not parse.
+/// </summary>
+public abstract class Factory<TNode, TBuilder> : Factory<TNode>, IBuilderFactory<TNode, TBuilder>
+{
+    /// <summary>A builder that starts from <paramref name="node"/> (empty for null).</summary>
+    public abstract TBuilder CreateBuilder(TNode node);
+
+    /// <summary>A new, empty builder.</summary>
+    public TBuilder CreateBuilder() => CreateBuilder(default);
+
+    /// <summary>An error node at a source location.</summary>
+    protected internal abstract TNode CreateErrorNode(ref LocationInfo location);
+
+    /// <summary>An error node holding the raw tokens that did not parse.</summary>
+    protected internal abstract TNode CreateErrorNode(Sequence<PlainAtom> text);
+
+    /// <summary>An error node at a source location.</summary>
+    public override TNode NewErrorNode(ref LocationInfo location) => CreateErrorNode(ref location);
+
+    /// <summary>An error node holding the raw tokens that did not parse.</summary>
+    public override TNode NewErrorNode(Sequence<PlainAtom> text) => CreateErrorNode(text);
+}
+
+/// <summary>
+/// The factory of a node type as the parser runtime sees it (TryRecover, Seq): it makes the error node
+/// for text that did not parse. (Added for the parser runtime, stubs/Zenletia.Common.Tools.Parser.)
+/// </summary>
+public abstract class Factory<TNode>
+{
+    /// <summary>An error node at a source location.</summary>
+    public abstract TNode NewErrorNode(ref LocationInfo location);
+
+    /// <summary>An error node holding the raw tokens that did not parse.</summary>
+    public abstract TNode NewErrorNode(Sequence<PlainAtom> text);
+}

@@ -1,0 +1,141 @@
+// Replaces the comment types of the maker's framework Zenletia.Common.AST (not in the first commit):
+// IComment, LineComment, BlockComment, CommentPos and Comments (the comments an emitter attaches to a
+// generated token). Written from their callers.
+namespace Zenletia.Common.AST;
+
+/// <summary>Where a comment stands relative to the token that owns it.</summary>
+public enum CommentPos
+{
+    /// <summary>On its own line(s) above the token.</summary>
+    Above,
+    /// <summary>On the token's line, before it.</summary>
+    Left,
+    /// <summary>On the token's line, after it.</summary>
+    Right,
+    /// <summary>On its own line(s) below the token.</summary>
+    Below,
+}
+
+/// <summary>A source comment.</summary>
+public interface IComment
+{
+    /// <summary>The comment as written, markers included.</summary>
+    string Text { get; }
+
+    /// <summary>Where it stood in the source.</summary>
+    LocationInfo Location { get; }
+}
+
+/// <summary>A comment that runs to the end of its line ("-- ...").</summary>
+public class LineComment : IComment
+{
+    public LineComment(string text, LocationInfo location = default)
+    {
+        Text = text;
+        Location = location;
+    }
+
+    public string Text { get; }
+    public LocationInfo Location { get; }
+    public override string ToString() => Text;
+}
+
+/// <summary>A delimited comment ("/* ... */"), possibly over several lines.</summary>
+public class BlockComment : IComment
+{
+    public BlockComment(string text, LocationInfo location = default)
+    {
+        Text = text;
+        Location = location;
+    }
+
+    public string Text { get; }
+    public LocationInfo Location { get; }
+    public override string ToString() => Text;
+}
+
+/// <summary>
+/// The comments attached to one token, by position. Emitters take a <see cref="Comments"/> (null = none)
+/// and put it on the first token they create.
+/// </summary>
+public class Comments
+{
+    private static readonly IReadOnlyList<IComment> none = Array.Empty<IComment>();
+    private List<IComment> above, left, right, below;
+
+    public Comments()
+    {
+    }
+
+    public Comments(List<IComment> above, List<IComment> left, List<IComment> right, List<IComment> below)
+    {
+        this.above = above;
+        this.left = left;
+        this.right = right;
+        this.below = below;
+    }
+
+    /// <summary>A new empty set of comments.</summary>
+    public static Comments Empty() => new Comments();
+
+    public IReadOnlyList<IComment> Above => above ?? none;
+    public IReadOnlyList<IComment> Left => left ?? none;
+    public IReadOnlyList<IComment> Right => right ?? none;
+    public IReadOnlyList<IComment> Below => below ?? none;
+
+    /// <summary>True when no comment is held.</summary>
+    public bool IsEmpty => Above.Count == 0 && Left.Count == 0 && Right.Count == 0 && Below.Count == 0;
+
+    /// <summary>The comments at one position.</summary>
+    public IReadOnlyList<IComment> this[CommentPos pos] => pos switch
+    {
+        CommentPos.Above => Above,
+        CommentPos.Left => Left,
+        CommentPos.Right => Right,
+        _ => Below,
+    };
+
+    /// <summary>Adds a comment at a position (Above by default) and returns this.</summary>
+    public Comments Add(IComment comment, CommentPos pos = CommentPos.Above)
+    {
+        List(pos).Add(comment);
+        return this;
+    }
+
+    /// <summary>Adds a comment text above; a text without comment markers is wrapped as a block comment.</summary>
+    public Comments Add(string text) => Add(AsComment(text), CommentPos.Above);
+
+    /// <summary>Adds comments at the four positions.</summary>
+    public Comments Add(IEnumerable<IComment> above, IEnumerable<IComment> left, IEnumerable<IComment> right, IEnumerable<IComment> below)
+    {
+        if (above != null) List(CommentPos.Above).AddRange(above);
+        if (left != null) List(CommentPos.Left).AddRange(left);
+        if (right != null) List(CommentPos.Right).AddRange(right);
+        if (below != null) List(CommentPos.Below).AddRange(below);
+        return this;
+    }
+
+    /// <summary>All comments in print order (above, left, right, below).</summary>
+    public IEnumerable<IComment> All() => Above.Concat(Left).Concat(Right).Concat(Below);
+
+    private List<IComment> List(CommentPos pos) => pos switch
+    {
+        CommentPos.Above => above ??= new List<IComment>(),
+        CommentPos.Left => left ??= new List<IComment>(),
+        CommentPos.Right => right ??= new List<IComment>(),
+        _ => below ??= new List<IComment>(),
+    };
+
+    internal static IComment AsComment(string text)
+    {
+        var t = text ?? string.Empty;
+        if (t.StartsWith("--", StringComparison.Ordinal) || t.StartsWith("//", StringComparison.Ordinal))
+            return new LineComment(t);
+        if (t.StartsWith("/*", StringComparison.Ordinal))
+            return new BlockComment(t);
+        return new BlockComment("/* " + t + " */");
+    }
+
+    internal Comments Clone()
+        => new Comments(above?.ToList(), left?.ToList(), right?.ToList(), below?.ToList());
+}

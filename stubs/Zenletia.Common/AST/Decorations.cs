@@ -1,0 +1,76 @@
+// Replaces IDecorable, Decoration<T> and WritableDecoration<T> of the maker's framework
+// Zenletia.Common.AST (not in the first commit): values attached to the nodes of a source while it is
+// processed (assessment status, warnings ...), one table per decoration key.
+namespace Zenletia.Common.AST;
+
+/// <summary>Something that holds decorations (a source builder).</summary>
+public interface IDecorable
+{
+    /// <summary>The decoration of values of type <typeparamref name="T"/> named <paramref name="key"/> (created on first use).</summary>
+    WritableDecoration<T> GetDecoration<T>(long key);
+}
+
+/// <summary>A table of values attached to nodes (by node identity).</summary>
+public class Decoration<T>
+{
+    private protected readonly Dictionary<ICompound, T> values = new(ReferenceEqualityComparer.Instance);
+
+    public Decoration(long key)
+    {
+        Key = key;
+    }
+
+    /// <summary>The key that names the decoration.</summary>
+    public long Key { get; }
+
+    /// <summary>The value attached to <paramref name="node"/>, if any.</summary>
+    public bool TryGetValue(ICompound node, out T value)
+    {
+        if (node != null && values.TryGetValue(node, out value))
+            return true;
+        value = default;
+        return false;
+    }
+
+    /// <summary>The number of decorated nodes.</summary>
+    public int Count => values.Count;
+}
+
+/// <summary>A decoration that can be written.</summary>
+public class WritableDecoration<T> : Decoration<T>
+{
+    public WritableDecoration(long key)
+        : base(key)
+    {
+    }
+
+    /// <summary>Attaches <paramref name="value"/> to <paramref name="node"/> (replacing any earlier value).</summary>
+    public void Save(ICompound node, T value)
+    {
+        if (node == null)
+            throw new ArgumentNullException(nameof(node));
+        values[node] = value;
+    }
+
+    /// <summary>Removes the value attached to <paramref name="node"/>.</summary>
+    public bool Remove(ICompound node) => node != null && values.Remove(node);
+}
+
+/// <summary>The decorations of one decorable object, by key.</summary>
+internal sealed class DecorationTable
+{
+    private readonly Dictionary<long, object> decorations = new();
+
+    public WritableDecoration<T> Get<T>(long key)
+    {
+        lock (decorations)
+        {
+            if (decorations.TryGetValue(key, out var d))
+                return d as WritableDecoration<T>
+                    ?? throw new InvalidOperationException($"Decoration {key} holds values of another type than {typeof(T).Name}.");
+            var created = new WritableDecoration<T>(key);
+            decorations[key] = created;
+            return created;
+        }
+    }
+}

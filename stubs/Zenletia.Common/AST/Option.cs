@@ -1,0 +1,111 @@
+// Replaces Zenletia.Common.AST.Option<T> / Option of the maker's framework (not in the first commit):
+// an optional child member of a node. A value type: "Option<X>?" in Copy signatures means "not given".
+using Zenletia.Common.Serialization;
+
+namespace Zenletia.Common.AST;
+
+/// <summary>A member that may hold a node (<see cref="HasValue"/>) or be empty.</summary>
+public readonly struct Option<T> : IEquatable<Option<T>>
+{
+    private readonly T value;
+    private readonly bool hasValue;
+
+    public Option(T value)
+    {
+        this.value = value;
+        hasValue = value != null;
+    }
+
+    /// <summary>The empty option.</summary>
+    public static Option<T> Empty => default;
+
+    public bool HasValue => hasValue;
+
+    /// <summary>The node; throws when the option is empty.</summary>
+    public T Value => hasValue ? value : throw new InvalidOperationException("The option has no value.");
+
+    /// <summary>The node, or default when empty.</summary>
+    public T GetValueOrDefault() => value;
+
+    /// <summary>Runs <paramref name="action"/> on the node when there is one.</summary>
+    public void IfSome(Action<T> action)
+    {
+        if (hasValue) action(value);
+    }
+
+    /// <summary>Hands the node (or nothing) to a compound's slot.</summary>
+    public int Fill(ref Slot slot) => hasValue ? slot.Fill(value) : slot.Clear();
+
+    /// <summary>Writes the option: a presence flag, then the node.</summary>
+    public void Serialize(SerializerContext ctx)
+    {
+        ctx.Writer.Write(hasValue);
+        if (hasValue) ctx.Write<T>(value);
+    }
+
+    /// <summary>Reads an option written by <see cref="Serialize"/>.</summary>
+    public static Option<T> Read(SerializerContext ctx)
+        => ctx.Reader.ReadBoolean() ? new Option<T>((T)ctx.Read()) : default;
+
+    public static implicit operator Option<T>(T value) => new Option<T>(value);
+
+    public static implicit operator Option<T>(OptionEmpty _) => default;
+
+    /// <summary>
+    /// A token kind (a value of a language's keyword/punctuator enum) as an option of its token node:
+    /// the node comes from the conversion operator the node class <typeparamref name="T"/> declares
+    /// from that enum (e.g. <c>(Option&lt;SqlKeyword&gt;)Keyword.Recursive</c>).
+    /// </summary>
+    public static implicit operator Option<T>(Enum kind)
+        => kind is null ? default : new Option<T>(EnumConversions<T>.Convert(kind));
+
+    public bool Equals(Option<T> other)
+        => hasValue == other.hasValue && EqualityComparer<T>.Default.Equals(value, other.value);
+
+    public override bool Equals(object obj) => obj is Option<T> o && Equals(o);
+
+    public override int GetHashCode() => hasValue ? value.GetHashCode() : 0;
+
+    public static bool operator ==(Option<T> a, Option<T> b) => a.Equals(b);
+
+    public static bool operator !=(Option<T> a, Option<T> b) => !a.Equals(b);
+
+    public override string ToString() => hasValue ? value.ToString() : "(none)";
+}
+
+/// <summary>The empty option of any type (<see cref="Option.Empty"/>); converts to every <see cref="Option{T}"/>.</summary>
+public readonly struct OptionEmpty
+{
+}
+
+/// <summary>Creates options.</summary>
+public static class Option
+{
+    /// <summary>An empty option, for any member type.</summary>
+    public static OptionEmpty Empty => default;
+
+    /// <summary>An option holding <paramref name="value"/> (empty for null).</summary>
+    public static Option<T> New<T>(T value) => new Option<T>(value);
+}
+
+/// <summary>Finds and caches the conversion operators of a token class from its kind enums.</summary>
+internal static class EnumConversions<T>
+{
+    private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, Func<Enum, T>> Converters = new();
+
+    public static T Convert(Enum kind) => Converters.GetOrAdd(kind.GetType(), Find)(kind);
+
+    private static Func<Enum, T> Find(Type enumType)
+    {
+        for (var t = typeof(T); t != null; t = t.BaseType)
+        {
+            var op = t.GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.DeclaredOnly)
+                .FirstOrDefault(m => (m.Name == "op_Implicit" || m.Name == "op_Explicit")
+                    && typeof(T).IsAssignableFrom(m.ReturnType)
+                    && m.GetParameters() is { Length: 1 } ps && ps[0].ParameterType == enumType);
+            if (op != null)
+                return e => (T)op.Invoke(null, new object[] { e });
+        }
+        return e => throw new InvalidCastException($"{typeof(T).FullName} declares no conversion from {enumType.FullName}.");
+    }
+}

@@ -1,0 +1,237 @@
+// Replaces Zenletia.Common.AST.Sequence<T>, Sequence<T,TSeparator>, Sequence (static), SequenceExt,
+// ISequence<T> and SeparatorFactory<T> of the maker's framework (not in the first commit): list members
+// of nodes, with or without separator tokens between the items. The name
+// Zenletia.Common.AST.Sequence is a type (the static class), not a namespace (see README.md, "Decisions").
+using System.Collections;
+using Zenletia.Common.Serialization;
+
+namespace Zenletia.Common.AST;
+
+/// <summary>A read-only list of nodes.</summary>
+public interface ISequence<out T> : IEnumerable<T>
+{
+    int Count { get; }
+    T this[int index] { get; }
+    bool IsEmpty { get; }
+}
+
+/// <summary>An immutable list member of a node.</summary>
+public class Sequence<T> : ISequence<T>, IReadOnlyList<T>
+{
+    private static readonly T[] none = Array.Empty<T>();
+    private protected readonly List<T> items;
+
+    public Sequence()
+    {
+        items = new List<T>();
+    }
+
+    public Sequence(IEnumerable<T> items)
+    {
+        this.items = items == null ? new List<T>() : new List<T>(items);
+    }
+
+    public Sequence(params T[] items)
+        : this((IEnumerable<T>)items)
+    {
+    }
+
+    /// <summary>An empty sequence.</summary>
+    public static Sequence<T> Empty => new Sequence<T>();
+
+    public int Count => items.Count;
+
+    public T this[int index] => items[index];
+
+    public bool IsEmpty => items.Count == 0;
+
+    /// <summary>Appends an item; only for collection initialisers of a new sequence.</summary>
+    public void Add(T item) => items.Add(item);
+
+    public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
+
+    IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+
+    /// <summary>The nodes of the sequence in document order (items, and separators where there are).</summary>
+    public virtual IReadOnlyList<IAst> Nodes() => items.OfType<IAst>().ToList();
+
+    /// <summary>Hands the nodes to a compound's slot.</summary>
+    public int Fill(ref Slot slot) => slot.FillMany(Nodes());
+
+    /// <summary>Writes the count and the items.</summary>
+    public virtual void Serialize(SerializerContext ctx)
+    {
+        ctx.Writer.Write(items.Count);
+        foreach (var item in items)
+            ctx.Write<T>(item);
+    }
+
+    /// <summary>Reads a sequence written by <see cref="Serialize"/>.</summary>
+    public static Sequence<T> Read(SerializerContext ctx)
+    {
+        int n = ctx.Reader.ReadInt32();
+        var list = new List<T>(n);
+        for (int i = 0; i < n; i++)
+            list.Add((T)ctx.Read());
+        return new Sequence<T>(list);
+    }
+
+    /// <summary>A builder that starts with the items of this sequence.</summary>
+    public SequenceBuilder<T> ToBuilder() => new SequenceBuilder<T>(this);
+
+    public static explicit operator Sequence<T>(List<T> list) => new Sequence<T>(list);
+
+    public static explicit operator Sequence<T>(T[] array) => new Sequence<T>(array);
+
+    public override string ToString() => string.Join(" ", items);
+}
+
+/// <summary>A list member whose items are separated by separator tokens (commas ...).</summary>
+public class Sequence<T, TSeparator> : Sequence<T>
+{
+    private readonly List<TSeparator> separators;
+
+    public Sequence()
+    {
+        separators = new List<TSeparator>();
+    }
+
+    /// <summary>Items separated by new separators from <see cref="SeparatorFactory{T}"/>.</summary>
+    public Sequence(IEnumerable<T> items)
+        : base(items)
+    {
+        separators = new List<TSeparator>();
+        for (int i = 1; i < this.items.Count; i++)
+            separators.Add(SeparatorFactory<TSeparator>.Create());
+    }
+
+    public Sequence(params T[] items)
+        : this((IEnumerable<T>)items)
+    {
+    }
+
+    /// <summary>Items and the separators between them (one fewer than the items, or as many when the last closes the list).</summary>
+    public Sequence(IEnumerable<T> items, IEnumerable<TSeparator> separators)
+        : base(items)
+    {
+        this.separators = separators == null ? new List<TSeparator>() : new List<TSeparator>(separators);
+        while (this.separators.Count < this.items.Count - 1)
+            this.separators.Add(SeparatorFactory<TSeparator>.Create());
+    }
+
+    /// <summary>Items with new separators; the comments go on the first and the last separator.</summary>
+    public Sequence(IEnumerable<T> items, Comments firstSeparatorComments, Comments lastSeparatorComments)
+        : this(items)
+    {
+        if (separators.Count > 0)
+        {
+            if (firstSeparatorComments != null && separators[0] is Atom first)
+                first.SetComments(firstSeparatorComments);
+            if (lastSeparatorComments != null && separators[separators.Count - 1] is Atom last)
+                last.SetComments(lastSeparatorComments);
+        }
+    }
+
+    /// <summary>An empty sequence.</summary>
+    public static new Sequence<T, TSeparator> Empty => new Sequence<T, TSeparator>();
+
+    /// <summary>The separator tokens, in order.</summary>
+    public IReadOnlyList<TSeparator> Separators => separators;
+
+    /// <summary>True when a separator follows the last item.</summary>
+    public bool HasClosingSeparator => separators.Count > 0 && separators.Count >= items.Count;
+
+    /// <summary>Appends an item (with a new separator before it when needed); only for collection initialisers.</summary>
+    public new void Add(T item)
+    {
+        if (items.Count > 0 && separators.Count < items.Count)
+            separators.Add(SeparatorFactory<TSeparator>.Create());
+        items.Add(item);
+    }
+
+    public override IReadOnlyList<IAst> Nodes()
+    {
+        var result = new List<IAst>(items.Count + separators.Count);
+        for (int i = 0; i < items.Count; i++)
+        {
+            if (items[i] is IAst a) result.Add(a);
+            if (i < separators.Count && separators[i] is IAst s) result.Add(s);
+        }
+        for (int i = items.Count; i < separators.Count; i++)
+            if (separators[i] is IAst s) result.Add(s);
+        return result;
+    }
+
+    /// <summary>Writes the items, then the separators.</summary>
+    public override void Serialize(SerializerContext ctx)
+    {
+        base.Serialize(ctx);
+        ctx.Writer.Write(separators.Count);
+        foreach (var s in separators)
+            ctx.Write<TSeparator>(s);
+    }
+
+    /// <summary>Reads a sequence written by <see cref="Serialize"/>.</summary>
+    public static new Sequence<T, TSeparator> Read(SerializerContext ctx)
+    {
+        int n = ctx.Reader.ReadInt32();
+        var list = new List<T>(n);
+        for (int i = 0; i < n; i++)
+            list.Add((T)ctx.Read());
+        int m = ctx.Reader.ReadInt32();
+        var seps = new List<TSeparator>(m);
+        for (int i = 0; i < m; i++)
+            seps.Add((TSeparator)ctx.Read());
+        return new Sequence<T, TSeparator>(list, seps);
+    }
+
+    /// <summary>A builder that starts with the items and separators of this sequence.</summary>
+    public new SequenceBuilder<T, TSeparator> ToBuilder() => new SequenceBuilder<T, TSeparator>(this);
+
+    public static explicit operator Sequence<T, TSeparator>(List<T> list) => new Sequence<T, TSeparator>(list);
+
+    public static explicit operator Sequence<T, TSeparator>(T[] array) => new Sequence<T, TSeparator>(array);
+
+    public override string ToString() => string.Join(" ", Nodes());
+}
+
+/// <summary>
+/// Where separated sequences get new separator tokens: an emitter sets <see cref="NewSeparator"/> for
+/// its separator types (e.g. a comma factory) once.
+/// </summary>
+public static class SeparatorFactory<T>
+{
+    public static Func<T> NewSeparator { get; set; }
+
+    internal static T Create()
+        => NewSeparator != null
+            ? NewSeparator()
+            : throw new InvalidOperationException($"No separator factory is registered for {typeof(T).Name}.");
+}
+
+/// <summary>Creates sequences.</summary>
+public static class Sequence
+{
+    public static Sequence<T> Create<T>(IEnumerable<T> items) => new Sequence<T>(items);
+
+    public static Sequence<T> Create<T>(params T[] items) => new Sequence<T>(items);
+
+    public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items) => new Sequence<T, TSeparator>(items);
+
+    public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items, Comments comments)
+        => new Sequence<T, TSeparator>(items, comments, null);
+}
+
+/// <summary>Helpers on sequences.</summary>
+public static class SequenceExt
+{
+    /// <summary>Writes a separated sequence (items and separators).</summary>
+    public static void Serialize<T, TSeparator>(this Sequence<T, TSeparator> sequence, SerializerContext ctx)
+        => sequence.Serialize(ctx);
+
+    /// <summary>Hands the nodes of a separated sequence to a compound's slot.</summary>
+    public static int Fill<T, TSeparator>(Sequence<T, TSeparator> sequence, ref Slot slot) => sequence.Fill(ref slot);
+
+    /// <summary>A sequence of the items.</summary>
+    public static Sequence<T> ToSeq<T>(this IEnumerable<T> items) => new Sequence<T>(items);
+}

@@ -1,0 +1,314 @@
+// Replaces Zenletia.Common.Tools.PrettyPrinter (PrettyPrinter, IPrettyPrinter, PrettyPrinterContext,
+// PrettyPrinterOptions, PrintOp, AstTemplate, Template, SingleLanguageTemplate, TemplateReader) of the
+// maker's framework (not in the first commit): writes a tree back as source text. The per-language
+// layout templates (*.pp resources) are not in the first commit either; without a template, a node is
+// printed token by token: comments around their tokens as the language's comment templates say, and
+// tokens separated by one space except where punctuation hugs its neighbour.
+using Zenletia.Common.AST;
+
+namespace Zenletia.Common.Tools.PrettyPrinter;
+
+/// <summary>Layout operations between printed items.</summary>
+public enum PrintOp
+{
+    /// <summary>A space, unless the neighbours need none.</summary>
+    OptSpace,
+    /// <summary>A line end, unless one was just written.</summary>
+    OptNewLine,
+    NewLine,
+    IncIndent,
+    DecIndent,
+    DisableNewLines,
+    EnableNewLines,
+}
+
+/// <summary>
+/// The layout of a list slot (e.g. the comments above a token): operations before the list, before
+/// each item, after each item, between items, before the last item, after the list, and when the list
+/// is empty.
+/// </summary>
+public class AstTemplate
+{
+    internal PrintOp[] Before, BeforeItem, AfterItem, Between, BeforeLast, After, IfEmpty;
+}
+
+/// <summary>Creates templates.</summary>
+public static class Template
+{
+    public static AstTemplate NewSlot(PrintOp[] before, PrintOp[] beforeItem, PrintOp[] afterItem, PrintOp[] between,
+        PrintOp[] beforeLast, PrintOp[] after, PrintOp[] ifEmpty)
+        => new AstTemplate
+        {
+            Before = before,
+            BeforeItem = beforeItem,
+            AfterItem = afterItem,
+            Between = between,
+            BeforeLast = beforeLast,
+            After = after,
+            IfEmpty = ifEmpty,
+        };
+}
+
+/// <summary>A language's printing templates, as read by its <see cref="TemplateReader"/>.</summary>
+public class SingleLanguageTemplate
+{
+    public SingleLanguageTemplate(string text, IReadOnlyDictionary<string, int[]> groups)
+    {
+        Text = text;
+        Groups = groups;
+    }
+
+    public string Text { get; }
+
+    /// <summary>The node kinds of each group name the templates refer to.</summary>
+    public IReadOnlyDictionary<string, int[]> Groups { get; }
+}
+
+/// <summary>Reads a language's templates; a language names its node-kind groups in <see cref="Setup"/>.</summary>
+public class TemplateReader
+{
+    /// <summary>The node kinds of each group name.</summary>
+    protected virtual Dictionary<string, int[]> Setup() => new Dictionary<string, int[]>();
+
+    public SingleLanguageTemplate Read(string text, LanguageServices language) => new SingleLanguageTemplate(text, Setup());
+}
+
+/// <summary>How to print.</summary>
+public class PrettyPrinterOptions
+{
+    public int IndentSize { get; private set; } = 4;
+    public int ContinuationIndentSize { get; private set; } = 4;
+    public bool UseTabs { get; private set; }
+    public bool ForcePrettying { get; private set; }
+    public int MaxLineLength { get; private set; } = -1;
+
+    /// <summary>Indents with spaces.</summary>
+    public static PrettyPrinterOptions Spaced(int numIndentSpaces = 4, int numContinuationIndentSpaces = 4, object eol = null,
+        bool forcePrettying = false, object unused = null, int maxLineLength = -1, object unused2 = null, object unused3 = null)
+        => new PrettyPrinterOptions
+        {
+            IndentSize = numIndentSpaces,
+            ContinuationIndentSize = numContinuationIndentSpaces,
+            ForcePrettying = forcePrettying,
+            MaxLineLength = maxLineLength,
+        };
+
+    /// <summary>Indents with tabs.</summary>
+    public static PrettyPrinterOptions Tabbed(int tabSize = 4, object eol = null, bool forcePrettying = false)
+        => new PrettyPrinterOptions { IndentSize = tabSize, UseTabs = true, ForcePrettying = forcePrettying };
+}
+
+/// <summary>The state of one printing: the writer and the comment templates.</summary>
+public class PrettyPrinterContext
+{
+    private readonly TextWriter writer;
+    private bool atLineStart = true;
+    private bool pendingSpace;
+    private bool pendingNewLine;
+    private string last = string.Empty;
+
+    public PrettyPrinterContext(TextWriter writer, PrettyPrinterOptions options)
+    {
+        this.writer = writer;
+        Options = options ?? PrettyPrinterOptions.Spaced();
+    }
+
+    public PrettyPrinterOptions Options { get; }
+
+    public AstTemplate AboveCommentsTemplate { get; set; }
+    public AstTemplate LeftCommentsTemplate { get; set; }
+    public AstTemplate RightCommentsTemplate { get; set; }
+    public AstTemplate BelowCommentsTemplate { get; set; }
+
+    internal void Apply(PrintOp[] ops)
+    {
+        if (ops == null) return;
+        foreach (var op in ops)
+        {
+            switch (op)
+            {
+                case PrintOp.OptSpace: pendingSpace = true; break;
+                case PrintOp.OptNewLine: if (!atLineStart) pendingNewLine = true; break;
+                case PrintOp.NewLine: pendingNewLine = true; break;
+            }
+        }
+    }
+
+    /// <summary>Writes a token, with a space before it unless it or the previous token hugs.</summary>
+    internal void WriteToken(string text)
+    {
+        if (string.IsNullOrEmpty(text)) return;
+        if (pendingNewLine)
+        {
+            writer.WriteLine();
+            atLineStart = true;
+        }
+        else if (!atLineStart && (pendingSpace || NeedsSpace(last, text)))
+        {
+            writer.Write(' ');
+        }
+        pendingSpace = pendingNewLine = false;
+        writer.Write(text);
+        atLineStart = false;
+        last = text;
+    }
+
+    /// <summary>Writes a comment: on its own line for line comments.</summary>
+    internal void WriteComment(IComment comment)
+    {
+        WriteToken(comment.Text);
+        if (comment is LineComment)
+            pendingNewLine = true;
+    }
+
+    private static bool NeedsSpace(string previous, string next)
+    {
+        if (previous.Length == 0) return false;
+        char p = previous[previous.Length - 1], n = next[0];
+        if (p == '(' || p == '.' || p == '[') return false;
+        if (n == ',' || n == ';' || n == ')' || n == '.' || n == ']') return false;
+        if (n == '(' && (char.IsLetterOrDigit(p) || p == '_' || p == '"' || p == ']')) return false;
+        return true;
+    }
+}
+
+/// <summary>A printer of trees.</summary>
+public interface IPrettyPrinter
+{
+    void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null);
+}
+
+/// <summary>The base of a language's printer: sets up the comment templates and prints.</summary>
+public abstract class PrettyPrinter : IPrettyPrinter
+{
+    private bool setupDone;
+    private readonly object setupLock = new();
+    private AstTemplate above, left, right, below;
+
+    /// <summary>The printer for languages that have none of their own.</summary>
+    public static IPrettyPrinter Default { get; } = new DefaultPrettyPrinter();
+
+    /// <param name="template">The language's template (null: print token by token).</param>
+    protected PrettyPrinter(SingleLanguageTemplate template)
+    {
+        LanguageTemplate = template;
+    }
+
+    protected PrettyPrinter()
+        : this(null)
+    {
+    }
+
+    /// <summary>The language's template, or null.</summary>
+    public SingleLanguageTemplate LanguageTemplate { get; }
+
+    public abstract string Language { get; }
+
+    /// <summary>Sets the comment templates of a new context.</summary>
+    protected abstract void SetupContext(PrettyPrinterContext ctx);
+
+    /// <summary>Forgets the setup, so the next printing sets it up again.</summary>
+    protected void ResetSetup()
+    {
+        lock (setupLock)
+            setupDone = false;
+    }
+
+    /// <summary>Prints <paramref name="node"/> to <paramref name="writer"/>.</summary>
+    public void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null)
+    {
+        var ctx = new PrettyPrinterContext(writer, options);
+        lock (setupLock)
+        {
+            if (!setupDone)
+            {
+                var probe = new PrettyPrinterContext(TextWriter.Null, options);
+                SetupContext(probe);
+                above = probe.AboveCommentsTemplate;
+                left = probe.LeftCommentsTemplate;
+                right = probe.RightCommentsTemplate;
+                below = probe.BelowCommentsTemplate;
+                setupDone = true;
+            }
+        }
+        ctx.AboveCommentsTemplate = above;
+        ctx.LeftCommentsTemplate = left;
+        ctx.RightCommentsTemplate = right;
+        ctx.BelowCommentsTemplate = below;
+        PrintNode(node, ctx);
+        writer.Flush();
+    }
+
+    /// <summary>Prints <paramref name="node"/> to a string.</summary>
+    public string Print(IAst node, PrettyPrinterOptions options = null)
+    {
+        using var w = new StringWriter();
+        Print(node, w, options);
+        return w.ToString();
+    }
+
+    private static void PrintNode(IAst node, PrettyPrinterContext ctx)
+    {
+        switch (node)
+        {
+            case Atom atom:
+                PrintAtom(atom, ctx);
+                break;
+            case Compound compound:
+                foreach (var child in compound.ChildNodes())
+                    PrintNode(child, ctx);
+                break;
+        }
+    }
+
+    private static void PrintAtom(Atom atom, PrettyPrinterContext ctx)
+    {
+        var comments = atom.HasComments ? atom.Comments : null;
+        if (comments != null)
+        {
+            PrintComments(comments.Above, ctx.AboveCommentsTemplate, ctx);
+            PrintComments(comments.Left, ctx.LeftCommentsTemplate, ctx);
+        }
+        ctx.WriteToken(atom.Text);
+        if (comments != null)
+        {
+            PrintComments(comments.Right, ctx.RightCommentsTemplate, ctx);
+            PrintComments(comments.Below, ctx.BelowCommentsTemplate, ctx);
+        }
+    }
+
+    private static void PrintComments(IReadOnlyList<IComment> comments, AstTemplate template, PrettyPrinterContext ctx)
+    {
+        if (comments.Count == 0)
+        {
+            ctx.Apply(template?.IfEmpty);
+            return;
+        }
+        ctx.Apply(template?.Before);
+        for (int i = 0; i < comments.Count; i++)
+        {
+            if (i > 0) ctx.Apply(template?.Between);
+            if (i == comments.Count - 1 && i > 0) ctx.Apply(template?.BeforeLast);
+            ctx.Apply(template?.BeforeItem);
+            ctx.WriteComment(comments[i]);
+            ctx.Apply(template?.AfterItem);
+        }
+        ctx.Apply(template?.After);
+    }
+
+    private sealed class DefaultPrettyPrinter : PrettyPrinter
+    {
+        private static readonly PrintOp[] space = { PrintOp.OptSpace };
+        private static readonly PrintOp[] newLine = { PrintOp.OptNewLine };
+
+        public override string Language => string.Empty;
+
+        protected override void SetupContext(PrettyPrinterContext ctx)
+        {
+            ctx.AboveCommentsTemplate = Template.NewSlot(null, null, newLine, null, null, newLine, null);
+            ctx.LeftCommentsTemplate = Template.NewSlot(null, null, space, null, null, space, null);
+            ctx.RightCommentsTemplate = Template.NewSlot(null, space, null, null, null, space, null);
+            ctx.BelowCommentsTemplate = Template.NewSlot(null, newLine, null, null, null, newLine, null);
+        }
+    }
+}
