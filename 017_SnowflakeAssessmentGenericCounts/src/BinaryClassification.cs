@@ -4,7 +4,10 @@ namespace Snowflake.Assessment.GenericCounts
     {
         Binary,
         Source,
-        Unkown
+        Unkown,
+        // The names the analyzer (065) uses.
+        BINARY = Binary,
+        TEXT = Source,
     }
 
     /// <summary>

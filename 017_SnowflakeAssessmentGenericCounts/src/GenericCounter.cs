@@ -2,8 +2,8 @@ using System.Reflection;
 using Newtonsoft.Json;
 using Snowflake.Assessment.GenericScanner.Common;
 using Snowflake.Assessment.GenericScanner.Common.Utils;
-using Snowflake.SnowConvert.Utils.FileSystemUtils;
-using Snowflake.SnowConvert.Utils.FileSystemUtils.Interfaces;
+using Miberia.Common.Utils.FileSystemUtils;
+using Miberia.Common.Utils.FileSystemUtils.Interfaces;
 
 namespace Snowflake.Assessment.GenericCounts;
 
@@ -48,8 +48,8 @@ public class GenericCounter
 	/// without a destination.
 	/// </summary>
 	public GenericCounter(string configurationFilesPath)
-		: this(Snowflake.SnowConvert.Utils.FileSystemUtils.FileSystem.CreateInstance(),
-			   GetConfigurationFilesFromPath(Snowflake.SnowConvert.Utils.FileSystemUtils.FileSystem.CreateInstance(), configurationFilesPath),
+		: this(Miberia.Common.Utils.FileSystemUtils.FileSystem.CreateInstance(),
+			   GetConfigurationFilesFromPath(Miberia.Common.Utils.FileSystemUtils.FileSystem.CreateInstance(), configurationFilesPath),
 			   new ProgressDescriptorBuilder(null))
 	{ }
 

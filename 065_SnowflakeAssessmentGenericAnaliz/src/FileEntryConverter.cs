@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Snowflake.Assessment.GenericScanner.Common;
-using Snowflake.SnowConvert.Utils.CsvUtils;
+using Miberia.Common.Utils.CsvUtils;
 
 namespace Snowflake.Assessment.GenericAnalizer;
 

@@ -6,17 +6,19 @@ using Snowflake.Assessment.GenericScanner.Common;
 using Snowflake.Assessment.GenericScanner.Common.Interfaces;
 using Snowflake.Assessment.GenericScanner.Common.Utils;
 using Snowflake.Assessment.KeywordCounter;
-using Snowflake.SnowConvert.Utils;
-using Snowflake.SnowConvert.Utils.CsvUtils;
-using Snowflake.SnowConvert.Utils.FileSystemUtils.Interfaces;
-using Snowflake.SnowConvert.Utils.LoggerUtils;
-using Snowflake.SnowConvert.Utils.Progress;
+using Miberia.Common.Utils;
+using Miberia.Common.Utils.CsvUtils;
+using Miberia.Common.Utils.FileSystemUtils.Interfaces;
+using Miberia.Common.Utils.LoggerUtils;
+using Miberia.Common.Utils.Progress;
 using System.Linq;
 using System.Reflection;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Enums;
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Models;
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
+using Miberia.Common.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel.Enums;
+using Miberia.Common.Contracts.AssessmentModel.Models;
+using Miberia.Common.Contracts.CodeProcessor;
+using FileDescriptor = Snowflake.Assessment.GenericScanner.Common.FileDescriptor;
+using LineKind = Miberia.Common.Contracts.AssessmentModel.Enums.LineKind;
 
 namespace Snowflake.Assessment.GenericAnalizer;
 
@@ -58,7 +60,7 @@ public class GenericAnalizer : IAnalyzer
         this.Logger = logger;
         // Opened for this run only and disposed in the finally block, so it is released even when
         // the analysis throws.
-        CodeModelWriterForOutput = new Snowflake.SnowConvert.AssessmentModel.Writer.CodeModelWriter(CreateToolExecution(), directories.OutputPath, false);
+        CodeModelWriterForOutput = new Miberia.Common.AssessmentModel.Writer.CodeModelWriter(CreateToolExecution(), directories.OutputPath, false);
         try {
             ExecuteAnalysisUsingCodeModelWriter(totalFiles, directories, inputFiles);
         } finally {
@@ -118,7 +120,7 @@ public class GenericAnalizer : IAnalyzer
             Version = Assembly.GetAssembly(GetType())?.GetName().Version.ToString() ?? string.Empty,
             AssemblyName = Assembly.GetAssembly(GetType())?.GetName().ToString() ?? string.Empty
         };
-        return new ToolExecution(processorDescriptor);
+        return new ToolExecution(processorDescriptor, Guid.NewGuid());
     }
     
     private void WriteToCodeModel(FileEntry fileEntry)
@@ -130,20 +132,20 @@ public class GenericAnalizer : IAnalyzer
         switch (fileEntry.ContentType)
         {
             case "Code":
-                fileKind = FileKind.Sourcecode;
-                lineKind = LineKind.Sourcecode;
+                fileKind = FileKind.SourceCodeFile;
+                lineKind = LineKind.Code;
                 break;
             case "Design":
-                fileKind = FileKind.Sourcecode;
-                lineKind = LineKind.Ddl;
+                fileKind = FileKind.SourceCodeFile;
+                lineKind = LineKind.Design;
                 break;
             case "Project":
-                fileKind = FileKind.Project;
-                lineKind = LineKind.ProjectFile;
+                fileKind = FileKind.ProjectFile;
+                lineKind = LineKind.Project;
                 break;
             case "Data":
-                fileKind = FileKind.Data;
-                lineKind = LineKind.DataFile;
+                fileKind = FileKind.ResourceFile;
+                lineKind = LineKind.Data;
                 break;
             default:
                 fileKind = FileKind.Other;
@@ -287,9 +289,9 @@ public class GenericAnalizer : IAnalyzer
     private void AddFileInBothCodeModelWriters(string filePath, string technology, FileKind fileKind, FileBinaryKind binaryKind, int bytes)
     {
         CodeModelWriter?.AddFile(filePath, technology, fileKind, binaryKind, (int)bytes, SupportedStatus.NotSupported,
-            ProcessedStatus.Processed);
+            ProcessedStatus.Success);
         CodeModelWriterForOutput.AddFile(filePath, technology, fileKind, binaryKind, (int)bytes,  SupportedStatus.NotSupported,
-            ProcessedStatus.Processed);
+            ProcessedStatus.Success);
     }
 
     private void AddLineCountInBothCodeModelWriters(string fileId, LineKind lineKind, int count)

@@ -246,7 +246,7 @@ namespace Snowflake.Chatbot
                 [new StoredProcedureParam { DbType = DbType.String, ParameterName = "1", Value = executionId }]
                 );
 
-            if (result.Status.Equals(DataSourceConnectionStatus.Failed.ToString()))
+            if (result.Status.Equals(DataSourceConnectionStatus.Error.ToString()))
             {
                 return result;
             }
@@ -282,7 +282,7 @@ namespace Snowflake.Chatbot
 
                 var detailedReportResult = DatabaseHelper.InsertDocxTextIntoDetailedReportsTable(Path.Combine(directoryPath, "Reports"), executionId, transaction, connectionId);
 
-                if (detailedReportResult.Status.Equals(DataSourceConnectionStatus.Failed.ToString()))
+                if (detailedReportResult.Status.Equals(DataSourceConnectionStatus.Error.ToString()))
                 {
                     if (transaction is not null)
                     {
@@ -295,7 +295,7 @@ namespace Snowflake.Chatbot
                 // Runs only after the report insert has succeeded.
                 var jsonInsertResult = DatabaseHelper.InsertJsonFilesInTables(Path.Combine(directoryPath), transaction, executionId, connectionId, stageName);
 
-                if (jsonInsertResult.Status.Equals(DataSourceConnectionStatus.Failed.ToString()))
+                if (jsonInsertResult.Status.Equals(DataSourceConnectionStatus.Error.ToString()))
                 {
                     if (transaction is not null)
                     {
@@ -335,13 +335,13 @@ namespace Snowflake.Chatbot
 
                 var getCurrentRegionDetailsResponse = await dataSource.ExecuteStoredProcedure("select current_region()", connectionId);
 
-                if (getCurrentRegionDetailsResponse.Status.Equals(DataSourceConnectionStatus.Failed.ToString()))
+                if (getCurrentRegionDetailsResponse.Status.Equals(DataSourceConnectionStatus.Error.ToString()))
                 {
                     return getCurrentRegionDetailsResponse;
                 }
 
                 var getCortexEnabledCrossRegionResponse = await dataSource.ExecuteStoredProcedure("SHOW PARAMETERS LIKE 'CORTEX_ENABLED_CROSS_REGION' IN ACCOUNT", connectionId);
-                if (getCortexEnabledCrossRegionResponse.Status.Equals(DataSourceConnectionStatus.Failed.ToString()))
+                if (getCortexEnabledCrossRegionResponse.Status.Equals(DataSourceConnectionStatus.Error.ToString()))
                 {
                     return getCortexEnabledCrossRegionResponse;
                 }

@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 
 namespace Snowflake.DataSource.interfaces;
 
-public interface ICredentials
+public partial interface ICredentials
 {
     /// <summary>
     /// Serialized name for JSON through Newtonsoft.Json.

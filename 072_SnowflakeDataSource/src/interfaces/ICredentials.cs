@@ -3,7 +3,7 @@ namespace Snowflake.DataSource.interfaces
     /// <summary>
     /// Only the auth type is shared; the builders cast to Credentials for the rest.
     /// </summary>
-    public interface ICredentials
+    public partial interface ICredentials
     {
         string? AuthenticationType { get; set; }
     }

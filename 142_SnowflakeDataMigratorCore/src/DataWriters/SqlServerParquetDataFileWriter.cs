@@ -39,9 +39,9 @@ public sealed class SqlServerParquetDataFileWriter : DataFileWriter<IParquetFile
         var parquetSchema = CreateParquetSchema(tableMetadata);
 
         await FileSystemService.WriteParquetFile(
-            filePath: filePath,
+            path: filePath,
             parquetSchema: parquetSchema,
-            rows: tableRows);
+            tableRows: tableRows);
     }
 
     private ParquetSchema CreateParquetSchema(TableMetadata tableMetadata)

@@ -16,7 +16,7 @@ public static class SqlServerMigrationHelper
     /// This method sanitizes the schema and table name, replacing any characters other than alphanumeric
     /// and underscores, and constructs a unique folder path using the current UTC timestamp.
     /// </remarks>
-    public static string GenerateStageFolderName(TableMetadata tableMetadata)
+    public static string GenerateStageFolderName(this TableMetadata tableMetadata)
     {
         // Every character other than ASCII letters, digits and underscore becomes "_", so "dbo.My
         // Table" becomes "dbo_My_Table".

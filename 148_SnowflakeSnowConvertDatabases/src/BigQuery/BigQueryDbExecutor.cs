@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Google.Api.Gax;
 using Google.Cloud.BigQuery.V2;
 using Microsoft.Extensions.Logging;
 using Snowflake.DataMigrator.Core.DbExecutors;

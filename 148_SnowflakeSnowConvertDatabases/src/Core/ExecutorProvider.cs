@@ -138,6 +138,17 @@ public class ExecutorProvider : IExecutorProvider, IDisposable
     }
 
     /// <summary>
+    /// No connection is kept per connection string (see GetOrCreateExecutorAsync), so there is
+    /// none to close; the caller disposes what it opened.
+    /// </summary>
+    public Task CloseConnectionAsync(string connectionString) => Task.CompletedTask;
+
+    /// <summary>
+    /// Same as CloseConnectionAsync: nothing is kept, so nothing is closed.
+    /// </summary>
+    public Task CloseAllConnectionsAsync() => Task.CompletedTask;
+
+    /// <summary>
     /// Nothing is held that needs disposing; connectors and executors belong to the caller.
     /// </summary>
     public void Dispose()

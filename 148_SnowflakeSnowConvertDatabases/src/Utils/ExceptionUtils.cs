@@ -11,13 +11,13 @@ public static class ExceptionUtils
     private const int Win32WaitTimeout = 258;
     private const int SqlClientTimeoutNumber = -2;
 
-    public static Snowflake.Data.Client.SnowflakeDbException? GetInnermostSnowflakeDbException(Exception ex)
+    public static global::Snowflake.Data.Client.SnowflakeDbException? GetInnermostSnowflakeDbException(this Exception ex)
     {
-        Snowflake.Data.Client.SnowflakeDbException? innerMost = null;
+        global::Snowflake.Data.Client.SnowflakeDbException? innerMost = null;
         Exception? current = ex;
         while (current != null)
         {
-            if (current is Snowflake.Data.Client.SnowflakeDbException sfEx)
+            if (current is global::Snowflake.Data.Client.SnowflakeDbException sfEx)
             {
                 innerMost = sfEx;
             }
@@ -26,7 +26,7 @@ public static class ExceptionUtils
         return innerMost;
     }
 
-    public static string GetInnermostExceptionMessage(Exception ex)
+    public static string GetInnermostExceptionMessage(this Exception ex)
     {
         ArgumentNullException.ThrowIfNull(ex, nameof(ex));
 

@@ -5,6 +5,7 @@ using Snowflake.Chatbot.enums;
 using Snowflake.SmaDataSource;
 using Snowflake.SmaDataSource.enums;
 using Snowflake.SmaDataSource.models;
+using ResponseStatus = Snowflake.Chatbot.enums.ResponseStatus;
 
 namespace Snowflake.Chatbot.helpers;
 
@@ -91,7 +92,7 @@ public class DatabaseHelper
         foreach(var statement in StoredProcedureStatements.CommandSequenceStatements)
         {
             // Execute query
-            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Ok.ToString()))
+            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
             {
                 // RollbackTransaction is async void, so this call does not wait for the rollback
                 // before returning false.
@@ -134,7 +135,7 @@ public class DatabaseHelper
         foreach(var statement in FileFormatStatements.FileFormats)
         {
             // Execute query
-            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement.Value, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Ok.ToString()))
+            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement.Value, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
             {
                 RollbackTransaction(transaction, connectionId);
                 
@@ -175,7 +176,7 @@ public class DatabaseHelper
         foreach(var statement in TableDocumentationMetadataInsertStatements.Inserts)
         {
             // Execute query
-            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement.Value, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Ok.ToString()))
+            if (!((DataSourceOperationResult)snowflakeDataSource.ExecuteQuery(statement.Value, connectionId).Result).Status.Equals(DataSourceConnectionStatus.Connected.ToString()))
             {
                 RollbackTransaction(transaction, connectionId);
                 

@@ -68,7 +68,7 @@ public class RedshiftDefaultExtraction : RedshiftBaseExtraction
         try
         {
             // Row count in the result comes from table metadata, not from what UNLOAD reports.
-            await _dbExecutor.ExecuteNonQueryAsync(sqlQuery, timeoutSeconds: _timeoutConfiguration.RedshiftUnloadTimeoutSeconds);
+            await _dbExecutor.ExecuteNonQueryAsync(sqlQuery, parameters: null, timeoutSeconds: _timeoutConfiguration.RedshiftUnloadTimeoutSeconds);
             var endTime = DateTime.UtcNow;
             return new ExtractionResult(tableMetadata, tablePath, ExtractionStatus.Success,
                 TimeSpan.FromSeconds((endTime - startTime).TotalSeconds), redshiftTableMetadata.TotalRows, Name);

@@ -2,6 +2,7 @@ using Microsoft.Extensions.Logging;
 using Snowflake.DataMigrator.Core.Analyzers;
 using Snowflake.DataMigrator.Core.Infrastructure;
 using Snowflake.DataMigrator.Core.Infrastructure.Dtos;
+using Snowflake.DataMigrator.Core.Infrastructure.Enums;
 using Snowflake.DataMigrator.Core.Infrastructure.Extensions;
 using Snowflake.DataMigrator.Core.Infrastructure.Telemetry;
 using System.Runtime.CompilerServices;

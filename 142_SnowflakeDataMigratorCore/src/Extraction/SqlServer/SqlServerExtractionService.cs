@@ -1,6 +1,7 @@
 using System.Threading.Channels;
 using Microsoft.Extensions.Logging;
 using Snowflake.DataMigrator.Core.Analyzers;
+using Snowflake.DataMigrator.Core.Infrastructure;
 using Snowflake.DataMigrator.Core.Infrastructure.Dtos;
 using Snowflake.DataMigrator.Core.Infrastructure.Telemetry;
 

@@ -100,7 +100,7 @@ public class SqlServerSingleQueryExtraction : SqlServerBaseExtraction
         // The retry helper supplies the timeout for each attempt. The cancellation token reaches
         // only the helper and is not passed to the query.
         return await ExecuteWithRetryAsync(timeoutSeconds =>
-            _dbExecutor.ExecuteQueryAsync(query, timeoutSeconds: timeoutSeconds), (attempt, timeoutSeconds) =>
+            _dbExecutor.ExecuteQueryAsync(query, parameters: null, timeoutSeconds: timeoutSeconds), (attempt, timeoutSeconds) =>
                 $"Full extraction failed for table {tableMetadata} after {attempt} attempts with timeout {timeoutSeconds}s.", (ex, attempt, timeoutSeconds) =>
             {
                 _logger.LogError(ex, $"Retrying full extraction for table {tableMetadata}. Attempt: {attempt}. Timeout: {timeoutSeconds}s Error: {ex.Message}");

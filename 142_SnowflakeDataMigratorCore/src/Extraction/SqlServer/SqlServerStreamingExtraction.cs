@@ -110,7 +110,7 @@ public class SqlServerStreamingExtraction : SqlServerBaseExtraction
             // Capacity is preallocated to the full chunk size, e.g. 10,000,000 slots under the
             // fallback.
             var rowBuffer = new List<Dictionary<string, object?>>((int)rowsChunkSize);
-            await foreach (var row in _dbExecutor.ExecuteQueryStream(sqlQuery, timeoutSeconds: _timeoutConfiguration.SqlServerStreamingTimeoutSeconds, cancellationToken: cancellationToken))
+            await foreach (var row in _dbExecutor.ExecuteQueryStream(sqlQuery, parameters: null, timeoutSeconds: _timeoutConfiguration.SqlServerStreamingTimeoutSeconds, cancellationToken: cancellationToken))
             {
                 rowBuffer.Add(row);
                 if (rowBuffer.Count >= rowsChunkSize)

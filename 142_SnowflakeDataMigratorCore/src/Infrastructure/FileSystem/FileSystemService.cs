@@ -32,7 +32,7 @@ public class FileSystemService : IFileSystemService
         }
     }
     
-    public string JoinPaths(string[] paths)
+    public string JoinPaths(params string[] paths)
     {
         // An empty array would give an empty path, so it is rejected.
         if (paths == null || !paths.Any())

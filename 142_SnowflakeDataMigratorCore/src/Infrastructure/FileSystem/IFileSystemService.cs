@@ -12,7 +12,7 @@ public interface IFileSystemService
 
     void CreateDirectory(string path);
 
-    string JoinPaths(string[] paths);
+    string JoinPaths(params string[] paths);
 
     string GetParentDirectory(string path);
 

@@ -17,7 +17,7 @@ public class ParquetFileSystemService : FileSystemService, IParquetFileSystemSer
 
         try
         {
-            await ParquetSerializer.SerializeAsync(parquetSchema, tableRows, outputFileStream);
+            await ParquetSerializer.SerializeUntypedAsync(tableRows, parquetSchema, outputFileStream);
             // The explicit Close is repeated by the dispose in finally; disposing twice is
             // harmless.
             outputFileStream.Close();

@@ -1,5 +1,3 @@
-using Miberia.Common.TelemetryMonitor.Interfaces;
-
 namespace Snowflake.DataMigrator.Core.Infrastructure.Telemetry;
 
 /// <summary>

@@ -12,7 +12,7 @@ public interface IDatabaseOperations : IOperationsContext
     /// Success with the database name if the connection succeeds;
     /// Error with a message if the connection fails.
     /// </returns>
-    Task<Snowflake.SnowConvertDesktop.Common.Utils.MaybeError<string>> TestConnectionAsync(
+    Task<global::Snowflake.SnowConvertDesktop.Common.Utils.MaybeError<string>> TestConnectionAsync(
         CancellationToken ct = default);
 
     /// <summary>

@@ -62,7 +62,7 @@ public class AzureSynapseObjectDefinitionOperations : DefaultObjectDefinitionOpe
             .Replace("\r", "\n");
 
         // Extract the CREATE statement
-        var createStatement = Snowflake.SnowConvert.Databases.Core.DdlUtils.ExtractCreateStatement(normalizedStatement);
+        var createStatement = global::Snowflake.SnowConvert.Databases.Core.DdlUtils.ExtractCreateStatement(normalizedStatement);
 
         // Without a CREATE statement, the result is only trimmed and has its line endings
         // normalized.
@@ -95,7 +95,7 @@ public class AzureSynapseObjectDefinitionOperations : DefaultObjectDefinitionOpe
         var normalized = createStatement;
 
         // Normalize the object name (remove quotes if present)
-        var normalizedObjectName = Snowflake.SnowConvert.Databases.Core.Identifiers.SqlServerIdentifiers.NormalizeIdentifierPart(
+        var normalizedObjectName = global::Snowflake.SnowConvert.Databases.Core.Identifiers.SqlServerIdentifiers.NormalizeIdentifierPart(
             objectSelector.ObjectName);
         
         // Replace quoted identifiers with normalized identifiers in the CREATE statement
@@ -122,7 +122,7 @@ public class AzureSynapseObjectDefinitionOperations : DefaultObjectDefinitionOpe
         {
             // The schema test below is a word-boundary match that ignores case, so the schema name
             // appearing anywhere (even in the body) counts as present.
-            var normalizedSchemaName = Snowflake.SnowConvert.Databases.Core.Identifiers.SqlServerIdentifiers.NormalizeIdentifierPart(
+            var normalizedSchemaName = global::Snowflake.SnowConvert.Databases.Core.Identifiers.SqlServerIdentifiers.NormalizeIdentifierPart(
                 objectSelector.ParentSchema);
             
             // Check if schema name appears in the statement

@@ -6,7 +6,6 @@ using Snowflake.SnowConvert.Databases.Abstractions.Queries;
 using Snowflake.SnowConvert.Databases.BigQuery.Utils;
 using Snowflake.SnowConvert.Databases.Core.Operations;
 using Snowflake.SnowConvert.Databases.Core.Queries;
-using Snowflake.SnowConvert.Databases.Core.Utils;
 using Snowflake.SnowConvert.Databases.Utils;
 using Snowflake.SnowConvertDesktop.Common.Utils;
 using System;

@@ -132,6 +132,43 @@ WHERE {routineTypeFilter}
         return new ParameterizedQuery(query, parameters);
     }
 
+    /// <summary>
+    /// Object kinds outside SupportedObjectTypes have no listing query here: empty SQL gives an
+    /// empty result without a round trip.
+    /// </summary>
+    public ParameterizedQuery GetDatabasesWithFilteringQuery(string databaseFilterCriteria)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetStagesQuery(List<string>? schemaFilters = null, List<string>? databaseFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetSequencesQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetTableTypesQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetAliasTypesQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetTriggersQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetMacrosQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetPackagesQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetSynonymsQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetUserTypesQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
+    public ParameterizedQuery GetJoinIndexesQuery(List<string>? schemaFilters = null)
+        => ParameterizedQuery.FromRawSql(string.Empty);
+
     #region Helper Methods
 
     /// <summary>

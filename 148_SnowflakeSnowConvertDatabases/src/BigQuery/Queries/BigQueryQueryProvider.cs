@@ -1,7 +1,6 @@
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Queries;
 using Snowflake.SnowConvert.Databases.Core.Queries;
-using IQueryProvider = Snowflake.SnowConvert.Databases.Abstractions.Queries.IQueryProvider;
 
 namespace Snowflake.SnowConvert.Databases.BigQuery.Queries;
 

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
+using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Databases.Abstractions.Queries;
@@ -9,7 +10,6 @@ using Snowflake.SnowConvert.Databases.Core.Queries;
 using Snowflake.DataMigrator.Core.DbExecutors;
 using System;
 using System.Collections.Generic;
-using IQueryProvider = Snowflake.SnowConvert.Databases.Abstractions.Queries.IQueryProvider;
 
 namespace Snowflake.SnowConvert.Databases.Core.Operations;
 

@@ -4,7 +4,6 @@ using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Databases.Abstractions.Queries;
 using Snowflake.SnowConvert.Databases.Utils;
 using Snowflake.SnowConvertDesktop.Common.Utils;
-using IQueryProvider = Snowflake.SnowConvert.Databases.Abstractions.Queries.IQueryProvider;
 
 namespace Snowflake.SnowConvert.Databases.Core.Operations;
 
@@ -94,7 +93,7 @@ public abstract class DefaultSourceDatabaseOperations : OperationsContext, ISour
                 // Reports the timeout as having run out of both attempts, the first plus this
                 // single retry.
                 return MaybeError<string>.Failure(
-                    ConnectionTestTimeout.Describe(retryException, maxAttempts: 2));
+                    ConnectionTestTimeout.Describe(retryException, attempts: 2));
             }
             catch (Exception ex) when (ex is not OperationCanceledException)
             {

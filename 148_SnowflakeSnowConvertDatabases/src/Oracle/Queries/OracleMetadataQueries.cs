@@ -93,6 +93,12 @@ public class OracleMetadataQueries : IMetadataQueries
     public ParameterizedQuery GetAliasTypesQuery(List<string>? schemaFilters = null)
         => new("", null); // no alias types concept
 
+    public ParameterizedQuery GetMacrosQuery(List<string>? schemaFilters = null)
+        => new("", null); // no macro concept
+
+    public ParameterizedQuery GetJoinIndexesQuery(List<string>? schemaFilters = null)
+        => new("", null); // no join index concept
+
     public ParameterizedQuery GetTriggersQuery(List<string>? schemaFilters = null)
         => ParameterizedQuery.FromRawSql($"""
             SELECT

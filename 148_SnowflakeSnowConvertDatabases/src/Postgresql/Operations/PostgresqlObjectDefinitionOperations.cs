@@ -2,11 +2,11 @@ using System.Data.Common;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
 using Snowflake.DataMigrator.Core.DbExecutors;
+using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Queries;
 using Snowflake.SnowConvert.Databases.Core.Operations;
 using Snowflake.SnowConvert.Databases.Core.Queries;
-using Snowflake.SnowConvert.Databases.Core.Utils;
 using Snowflake.SnowConvert.Databases.Postgresql.Utils;
 
 namespace Snowflake.SnowConvert.Databases.Postgresql.Operations;

@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.Databases.Abstractions;
-using Snowflake.SnowConvert.Databases.Abstractions.Executors;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Queries;
 using Snowflake.SnowConvert.Databases.Core.Operations;
@@ -24,7 +23,7 @@ public class RedshiftDeploymentOperations : DefaultDeploymentOperations
     /// Supplies the Redshift connection-string keys for the name and database parameters the base
     /// class uses when it targets a database.
     /// </summary>
-    protected override (string NameParameter, string DatabaseParameter)? DatabaseConnectionStringKeys =>
+    protected override (string Preferred, string Fallback)? DatabaseConnectionStringKeys =>
         DatabaseCatalogConnectionString.KeysFor(DbType.Redshift);
 
     public RedshiftDeploymentOperations(
@@ -47,7 +46,7 @@ public class RedshiftDeploymentOperations : DefaultDeploymentOperations
         // Redshift has no USE DATABASE equivalent. For objects other than databases, when a
         // database is selected, the leading database qualifier is stripped from the CREATE
         // statement, and the base deploy runs without a selected database.
-        if (objectType != TopLevelObjectType.DATABASE && !string.IsNullOrEmpty(selectedDatabase))
+        if (objectType != TopLevelObjectType.Database && !string.IsNullOrEmpty(selectedDatabase))
         {
             objectDefinitions = RedshiftIdentifiers.StripLeadingDatabaseQualifierFromCreateStatement(objectDefinitions);
         }

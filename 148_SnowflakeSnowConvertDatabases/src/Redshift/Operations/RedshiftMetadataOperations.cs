@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.Databases.Abstractions;
-using Snowflake.SnowConvert.Databases.Abstractions.Executors;
 using Snowflake.SnowConvert.Databases.Abstractions.Queries;
 using Snowflake.SnowConvert.Databases.Core.Operations;
 using Microsoft.Extensions.Logging;

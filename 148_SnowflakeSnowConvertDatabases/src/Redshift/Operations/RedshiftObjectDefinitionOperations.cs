@@ -4,12 +4,10 @@ using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Core.Identifiers;
 using Snowflake.SnowConvert.Databases.Core.Operations;
 using Snowflake.SnowConvert.Databases.Core.Queries;
-using Snowflake.SnowConvert.Databases.Core.Utils;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Redshift.Queries;
 using Snowflake.SnowConvert.Databases.Redshift.Utils;
 using Microsoft.Extensions.Logging;
-using IQueryProvider = Snowflake.SnowConvert.Databases.Abstractions.Queries.IQueryProvider;
 
 namespace Snowflake.SnowConvert.Databases.Redshift.Operations;
 

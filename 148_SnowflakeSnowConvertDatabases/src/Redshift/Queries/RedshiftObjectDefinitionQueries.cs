@@ -1,7 +1,6 @@
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Queries;
-using Snowflake.SnowConvert.Databases.Core.Models;
 using Snowflake.SnowConvert.Databases.Core.Queries;
 using Snowflake.SnowConvert.Databases.Core.Identifiers;
 using System.Collections.Generic;

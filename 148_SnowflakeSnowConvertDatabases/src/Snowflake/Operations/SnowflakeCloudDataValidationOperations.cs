@@ -66,7 +66,7 @@ public class SnowflakeCloudDataValidationOperations : SnowflakeWorkflowOperation
     {
     }
 
-    private static string DataValidationSchemaName => Constants.SnowConvertMetadata.ValidationSchema;
+    private static string DataValidationSchemaName => global::Snowflake.SnowConvertDesktop.Common.Constants.SnowConvertMetadata.ValidationSchema;
 
     /// <summary>
     /// Virtual so a subclass can record and list workflows under another type.

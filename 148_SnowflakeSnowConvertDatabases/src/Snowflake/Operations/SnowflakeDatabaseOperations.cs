@@ -6,7 +6,6 @@ using Snowflake.SnowConvert.Databases.Abstractions.Queries;
 using Snowflake.SnowConvert.Databases.Core.Operations;
 using Snowflake.SnowConvert.Databases.Utils;
 using Snowflake.SnowConvertDesktop.Common.Utils;
-using Snowflake.SnowConvert.Databases.Core.CloudMigration;
 using Snowflake.DataMigrator.Core.DbExecutors;
 using System.Threading;
 using DbType = Snowflake.SnowConvert.Databases.Abstractions.DbType;

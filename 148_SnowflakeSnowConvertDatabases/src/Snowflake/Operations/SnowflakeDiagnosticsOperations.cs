@@ -6,7 +6,6 @@ using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Models.Diagnostics;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
-using Snowflake.SnowConvert.Databases.Models.Diagnostics;
 using Snowflake.SnowConvert.Databases.Utils;
 using Snowflake.SnowConvertDesktop.Common.Constants;
 

@@ -4,9 +4,6 @@ using System.Linq;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Queries;
-using Snowflake.SnowConvert.Databases.Abstractions.Queries.Base;
-using Snowflake.SnowConvert.Databases.Abstractions.Queries.Common;
-using Snowflake.SnowConvert.Databases.Abstractions.Queries.Definitions;
 using Snowflake.SnowConvert.Databases.Core.Operations;
 
 namespace Snowflake.SnowConvert.Databases.Snowflake.Operations;

@@ -203,7 +203,7 @@ namespace Snowflake.SnowConvert.Databases.Snowflake.Operations
                     secretFqn, ruleFqn, eaiName);
                 return new SourceAccessResult(secretFqn, ruleFqn, eaiName, resultSecretFqns,
                     cloudSecrets.S3, cloudSecrets.S3Session, cloudSecrets.Gcs,
-                    TunnelledRuleFqn: dcp?.RuleFqn, TunnelledEaiName: dcp?.EaiName, TunnelledProxyName: dcp?.ProxyName);
+                    DcpRuleFqn: dcp?.RuleFqn, DcpEaiName: dcp?.EaiName, ProxyName: dcp?.ProxyName);
             }
 
             // A tunnelled source needs a host name rather than an IP address literal, so it is
@@ -300,10 +300,10 @@ namespace Snowflake.SnowConvert.Databases.Snowflake.Operations
             return directHosts.Count > 0
                 ? new SourceAccessResult(secretFqn, ruleFqn, eaiName,
                     resultSecretFqns, cloudSecrets.S3, cloudSecrets.S3Session, cloudSecrets.Gcs,
-                    TunnelledRuleFqn: tunnel.RuleFqn, TunnelledEaiName: tunnel.EaiName, TunnelledProxyName: tunnel.ProxyName)
+                    DcpRuleFqn: tunnel.RuleFqn, DcpEaiName: tunnel.EaiName, ProxyName: tunnel.ProxyName)
                 : new SourceAccessResult(secretFqn, tunnel.RuleFqn, tunnel.EaiName,
                     resultSecretFqns, cloudSecrets.S3, cloudSecrets.S3Session, cloudSecrets.Gcs,
-                    TunnelledRuleFqn: tunnel.RuleFqn, TunnelledEaiName: tunnel.EaiName, TunnelledProxyName: tunnel.ProxyName);
+                    DcpRuleFqn: tunnel.RuleFqn, DcpEaiName: tunnel.EaiName, ProxyName: tunnel.ProxyName);
         }
 
         private static DcpNames? DcpNamesFor(SourceAccessRequest sourceConfig, string type, string prefix)
@@ -854,6 +854,49 @@ namespace Snowflake.SnowConvert.Databases.Snowflake.Operations
             // For proxy "p1" the name is SCAI_DCP_LOCK_P1_ followed by the first 16 hex digits of
             // SHA-256("P1"). Names sharing the first 224 characters still differ by their digest.
             return ProxyLockPrefix + normalised[..Math.Min(normalised.Length, budget)] + "_" + hash;
+        }
+
+        /// <summary>
+        /// Takes the lock of a proxy by creating its lock integration: a disabled external access
+        /// integration over the rule, whose creation fails while another setup holds it. Polls
+        /// every ProxyLockPollInterval up to ProxyLockWait, then stops and names the DROP that
+        /// frees a lock left behind. Returns the lock name to release.
+        /// </summary>
+        private async Task<string> AcquireProxyLockAsync(
+            IDbExecutor executor,
+            string proxyName,
+            string eaiName,
+            string ruleFqn,
+            CancellationToken cancellationToken)
+        {
+            string lockName = ProxyLockName(proxyName);
+            DateTime deadline = DateTime.UtcNow + ProxyLockWait;
+            while (true)
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                try
+                {
+                    await executor.ExecuteNonQueryAsync(
+                        $"CREATE EXTERNAL ACCESS INTEGRATION {lockName} ALLOWED_NETWORK_RULES = ({ruleFqn}) ENABLED = FALSE " +
+                        $"COMMENT = '{DdlUtils.EscapeLiteral($"scai lock: adding {eaiName} to proxy {proxyName}")}'");
+                    _logger.LogDebug("Took lock {LockName} for proxy {ProxyName}", lockName, proxyName);
+                    return lockName;
+                }
+                catch (Exception e) when (ExceptionUtils.GetInnermostSnowflakeDbException(e)?.ErrorCode == ObjectExistsErrorCode)
+                {
+                    if (DateTime.UtcNow >= deadline)
+                    {
+                        DateTimeOffset? created = await ReadLockCreatedAsync(executor, lockName);
+                        throw new InvalidOperationException(
+                            $"Another setup holds lock {lockName} on data connectivity proxy {proxyName}" +
+                            (created is null ? string.Empty : $" (taken at {created:u})") +
+                            $"; waited {ProxyLockWait.TotalMinutes:0.#} minutes. If no setup is running, free it with: DROP INTEGRATION IF EXISTS {lockName}");
+                    }
+
+                    _logger.LogDebug("Lock {LockName} for proxy {ProxyName} is held; checking again", lockName, proxyName);
+                    await Task.Delay(ProxyLockPollInterval, cancellationToken);
+                }
+            }
         }
 
         /// <summary>

@@ -9,7 +9,6 @@ using Snowflake.SnowConvert.Databases.Core.Operations;
 using Snowflake.SnowConvert.Databases.Utils;
 using Microsoft.Extensions.Logging.Abstractions;
 using Snowflake.SnowConvertDesktop.Common.Utils;
-using IQueryProvider = Snowflake.SnowConvert.Databases.Abstractions.Queries.IQueryProvider;
 
 namespace Snowflake.SnowConvert.Databases.Snowflake.Operations;
 

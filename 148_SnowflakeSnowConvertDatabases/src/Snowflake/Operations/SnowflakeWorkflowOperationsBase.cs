@@ -1,7 +1,6 @@
 using Microsoft.Extensions.Logging;
 using Snowflake.DataMigrator.Core.DbExecutors;
 using Snowflake.SnowConvert.Databases.Abstractions;
-using Snowflake.SnowConvert.Databases.Abstractions.Constants;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Core;
 using Snowflake.SnowConvert.Databases.Core.Operations;

@@ -127,7 +127,7 @@ public class SqlServerDeploymentOperations(
 
         IDbExecutor executor = ExecutorProvider.GetOrCreateExecutorAsync(
             connectionString,
-            new DbExecutionConfiguration(60, ReadOnly: true));
+            new DbExecutionConfiguration(60, true));
 
         GetCancellationToken().ThrowIfCancellationRequested();
         Logger.LogInformation("Ensuring schema '{Schema}' exists in database '{Database}'.", schema, selectedDatabase is null ? null : ToConnectionDatabase(selectedDatabase));
@@ -161,6 +161,6 @@ public class SqlServerDeploymentOperations(
     /// INFORMATION_SCHEMA.TABLES is current-database scoped, so catalog setup must connect to each database
     /// to populate its database's mapping cache (connection key: database).
     /// </summary>
-    protected override (string DatabaseKey, string ModeKey)? DatabaseConnectionStringKeys
+    protected override (string Preferred, string Fallback)? DatabaseConnectionStringKeys
         => DatabaseCatalogConnectionString.KeysFor(DbType.SqlServer);
 }

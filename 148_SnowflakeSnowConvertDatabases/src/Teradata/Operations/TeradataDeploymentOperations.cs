@@ -15,7 +15,6 @@ using Snowflake.SnowConvert.Databases.Core;
 using Snowflake.SnowConvert.Databases.Core.Identifiers;
 using Snowflake.SnowConvert.Databases.Core.Operations;
 using Snowflake.SnowConvert.Databases.Teradata.Queries;
-using IQueryProvider = Snowflake.SnowConvert.Databases.Abstractions.Queries.IQueryProvider;
 
 namespace Snowflake.SnowConvert.Databases.Teradata.Operations
 {
@@ -60,7 +59,7 @@ namespace Snowflake.SnowConvert.Databases.Teradata.Operations
         /// <summary>
         /// Gets the connection-string keys mapped to the target Teradata database name in cross-database deployment.
         /// </summary>
-        protected override (string Keyword, string Prefix)? DatabaseConnectionStringKeys =>
+        protected override (string Preferred, string Fallback)? DatabaseConnectionStringKeys =>
             DatabaseCatalogConnectionString.KeysFor(DbType.Teradata);
 
         /// <summary>

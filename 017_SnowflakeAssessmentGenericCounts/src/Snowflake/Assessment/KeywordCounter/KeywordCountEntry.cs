@@ -1,4 +1,4 @@
-using Snowflake.SnowConvert.Utils.CsvUtils;
+using Miberia.Common.Utils.CsvUtils;
 using System.IO;
 
 namespace Snowflake.Assessment.KeywordCounter;

@@ -9,13 +9,13 @@ using Snowflake.Assessment.GenericScanner.Common;
 using Snowflake.Assessment.GenericScanner.Common.Interfaces;
 using Snowflake.Assessment.GenericScanner.Common.Utils;
 using Snowflake.Common.BundleUtils.SummaryInfo;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Models;
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
-using Snowflake.SnowConvert.Utils.FileSystemUtils;
-using Snowflake.SnowConvert.Utils.FileSystemUtils.Interfaces;
-using Snowflake.SnowConvert.Utils.LoggerUtils;
-using Snowflake.SnowConvert.Utils.Progress;
+using Miberia.Common.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel.Models;
+using Miberia.Common.Contracts.CodeProcessor;
+using Miberia.Common.Utils.FileSystemUtils;
+using Miberia.Common.Utils.FileSystemUtils.Interfaces;
+using Miberia.Common.Utils.LoggerUtils;
+using Miberia.Common.Utils.Progress;
 
 namespace Miberia.GenericScanner.Assessment
 {
@@ -34,7 +34,7 @@ namespace Miberia.GenericScanner.Assessment
             RootFolderDescriptors = new List<RootDirectoryDescriptor>();
             // FileSystem must be assigned before GetAnalyzers, which passes it to the analyzer;
             // swapping these lines would hand it null.
-            FileSystem = Snowflake.SnowConvert.Utils.FileSystemUtils.FileSystem.CreateInstance();
+            FileSystem = Miberia.Common.Utils.FileSystemUtils.FileSystem.CreateInstance();
             Analyzers = GetAnalyzers();
 
             var preprocessorDescriptor = new SingleProgressDescriptor("Preprocessor");
@@ -115,16 +115,16 @@ namespace Miberia.GenericScanner.Assessment
 
                 // A canceled run reports Failure and carries no summary data.
                 return ProgressDescriptor.Status == ProgressStatus.Canceled
-                 ? new CodeProcessorExecutionResult(this, new ExecutionStatus(FinalResult.Failure))
+                 ? new CodeProcessorExecutionResult(this, new ExecutionStatus(FinalResult.Failed))
                  : new CodeProcessorExecutionResult(
                      this,
-                     new ExecutionStatus(),
+                     new ExecutionStatus(FinalResult.Success),
                      GenerateAdditionalExecutionData(codeModelReader)
                  );
             }
             catch (Exception executionEx)
             {
-                return new CodeProcessorExecutionResult(this, new ExecutionStatus(FinalResult.Failure, executionEx));
+                return new CodeProcessorExecutionResult(this, new ExecutionStatus(FinalResult.Failed, executionEx));
             }
         }
 

@@ -1,6 +1,6 @@
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
-using Snowflake.SnowConvert.Utils.FileSystemUtils;
-using Snowflake.SnowConvert.Utils.LoggerUtils;
+using Miberia.Common.Contracts.CodeProcessor;
+using Miberia.Common.Utils.FileSystemUtils;
+using Miberia.Common.Utils.LoggerUtils;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using CsvHelper.Configuration.Attributes;
+using JetBrains.Annotations;
 
 namespace Snowflake.SnowConvert.Databases.Abstractions.Models.Reports;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace Snowflake.RalleRen.Results;
+namespace Snowflake.SnowConvert.Results;
 
 public static class ConnectionTestErrors
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Models;
+using Miberia.Common.Contracts.AssessmentModel.Models;
 
 namespace Snowflake.Common.BundleUtils.SummaryInfo
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Enums;
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Models;
+using Miberia.Common.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel.Enums;
+using Miberia.Common.Contracts.AssessmentModel.Models;
 
 namespace Snowflake.Common.BundleUtils.SummaryInfo;
 
@@ -38,7 +38,7 @@ public class SummaryInfoGenerator
         TotalLines = linesCounts.Sum(lineCountEntry => lineCountEntry.Count);
         FileCountByExtension = ComputeFileCountsByExtension();
         ComputeTopStatsByTechnology();
-        ContentFilesStats = GetStatsByBinaryKind(FileBinaryKind.Content);
+        ContentFilesStats = GetStatsByBinaryKind(FileBinaryKind.Text);
         BinaryFilesStats = GetStatsByBinaryKind(FileBinaryKind.Binary);
         UnknownFilesStats = GetStatsByBinaryKind(FileBinaryKind.Unknown);
     }

@@ -8,6 +8,13 @@ namespace Snowflake.DataMigrator.Core.CompatibilityChecking.Redshift.Checks.Data
 
 public abstract class RsComplexDataTypeCheck: IDataTypeCheck
 {
+    protected RsComplexDataTypeCheck(IDbExecutor dbExecutor, ILogger logger)
+    {
+        DbExecutor = dbExecutor;
+        _logger = logger;
+        ColumnNames = new List<string>();
+    }
+
     public abstract string Warning { get; }
     public abstract string TypeName { get; }
     public abstract string Script { get; }
