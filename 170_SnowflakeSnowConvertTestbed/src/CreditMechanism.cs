@@ -24,6 +24,11 @@ internal enum CreditMechanism
     /// constraint; attributed predicates would only re-solve its negations.
     /// </summary>
     ParameterPin,
+
+    LiteralInversion,
+    AntiJoinPair,
+    CardinalityGate,
+    PredicateFill,
 }
 
 /// <summary>How a credit mechanism meets the planner's value rules.</summary>

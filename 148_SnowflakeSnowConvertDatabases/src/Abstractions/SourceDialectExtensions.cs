@@ -21,7 +21,7 @@ public static class SourceDialectExtensions
     /// Handles aliases and enum member names case-insensitively, ignoring whitespace.
     /// Returns <c>null</c> when the token does not match any known dialect.
     /// </summary>
-    public static SourceDialect? ParseDialect(string input)
+    public static SourceDialect? ParseDialect(this string input)
     {
         // Lower-casing and stripping spaces turns input like "Google BigQuery" into
         // "googlebigquery" so it matches an alias below. Only spaces are removed, not tabs or

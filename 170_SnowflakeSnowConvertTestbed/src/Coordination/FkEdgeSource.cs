@@ -16,7 +16,7 @@ internal sealed class FkEdgeSource : IEdgeSource
     /// Every table's edges are returned as one flat list, child first; a table with no references
     /// contributes nothing.
     /// </summary>
-    public IReadOnlyList<(string ChildName, string ParentName)> Extract(CouplingInputs inputs)
+    public IReadOnlyList<(string, string)> Extract(CouplingInputs inputs)
     {
         var edges = new List<(string ChildName, string ParentName)>();
         foreach (var table in inputs.TablesByName.Values)

@@ -1,3 +1,5 @@
+using Microsoft.Extensions.DependencyInjection;
+
 namespace Snowflake.SnowConvert.Testbed.Coordination;
 
 internal sealed class KeyedTableEnrichmentPassRegistry : ITableEnrichmentPassRegistry
@@ -6,4 +8,13 @@ internal sealed class KeyedTableEnrichmentPassRegistry : ITableEnrichmentPassReg
     /// The ordered enrichment passes exposed by this registry.
     /// </summary>
     public IReadOnlyList<ITableEnrichmentPass> Passes { get; }
+
+    /// <summary>
+    /// Resolves the passes registered under <paramref name="order"/>'s keys, in that order.
+    /// </summary>
+    public KeyedTableEnrichmentPassRegistry(IServiceProvider services, IReadOnlyList<string> order)
+    {
+        Passes = order.Select(key => services.GetRequiredKeyedService<ITableEnrichmentPass>(key)).ToList();
+    }
 }
+

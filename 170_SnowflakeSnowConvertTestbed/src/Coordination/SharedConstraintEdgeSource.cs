@@ -49,7 +49,7 @@ internal sealed class SharedConstraintEdgeSource : IEdgeSource
   /// Emits one (source, table) pair per non-empty, non-self reference, with no deduplication here;
   /// a join whose left and right name the same table yields that pair twice.
   /// </summary>
-  public IReadOnlyList<(string Src, string Dst)> Extract(CouplingInputs inputs)
+  public IReadOnlyList<(string, string)> Extract(CouplingInputs inputs)
     {
     var edges = new List<(string, string)>();
     // Counts drops per reference kind so a single warning can break them down; ordinal keys keep

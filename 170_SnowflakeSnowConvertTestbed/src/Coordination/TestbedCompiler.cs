@@ -3,7 +3,6 @@ using System.Reflection;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.Testbed.Types;
 using Snowflake.SnowConvert.Testbed.State;
 using Snowflake.SnowConvert.Testbed.Generation;
 

@@ -17,7 +17,7 @@ public static class ExecDialectServiceCollectionExtensions
     {
         // Each dialect is keyed by its SourceDialect. Adding a source dialect means registering it
         // here and also in DefaultResolver, or the two paths resolve differently.
-        services.AddKeyedSingleton<IExecStatementDialect, SqlServerExecDialect>(SourceDialect.SQLServer);
+        services.AddKeyedSingleton<IExecStatementDialect, SqlServerExecDialect>(SourceDialect.SqlServer);
         services.AddKeyedSingleton<IExecStatementDialect, OracleCallDialect>(SourceDialect.Oracle);
         services.AddKeyedSingleton<IExecStatementDialect, SnowflakeCallDialect>(SourceDialect.Snowflake);
 
@@ -49,7 +49,7 @@ public static class ExecDialectServiceCollectionExtensions
     private static readonly IExecStatementDialectResolver DefaultResolver = new ExecStatementDialectResolver(
         new Dictionary<SourceDialect, IExecStatementDialect>
         {
-            [SourceDialect.SQLServer] = new SqlServerExecDialect(),
+            [SourceDialect.SqlServer] = new SqlServerExecDialect(),
             [SourceDialect.Oracle] = new OracleCallDialect(),
             [SourceDialect.Snowflake] = new SnowflakeCallDialect(),
         },

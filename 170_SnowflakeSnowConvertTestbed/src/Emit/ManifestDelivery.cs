@@ -6,7 +6,7 @@ namespace Snowflake.SnowConvert.Testbed.Emit;
 internal sealed record ManifestDelivery(
     [property: JsonPropertyName("override")] ManifestDeliveryOverride Override,
     [property: JsonPropertyName("source_path")] string SourcePath,
-    [property: JsonPropertyName("stage_path")] string StagePath,
+    [property: JsonPropertyName("stage_path")] string StagePath = null,
     [property: JsonPropertyName("http"), JsonPropertyOrder(-1), JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)] ManifestHttp? Http = null,
     [property: JsonPropertyName("subfolder"), JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)] string? Subfolder = null)
 {

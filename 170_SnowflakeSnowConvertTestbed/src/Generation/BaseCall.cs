@@ -16,5 +16,5 @@ namespace Snowflake.SnowConvert.Testbed.Generation;
 /// alone must not pick a winner.</summary>
 internal sealed record BaseCall(
     IReadOnlyList<ExecArg> Slots,
-    IReadOnlyList<(int Axis, IReadOnlyList<ExecArg> Args)> Axes,
+    IReadOnlyList<(int Axis, IReadOnlyList<ExecArg> Candidates)> Axes,
     IReadOnlyList<(BetweenPair Pair, IReadOnlyList<ExecArg> Args)> PairCalls);

@@ -49,7 +49,7 @@ internal static class BranchAtomBinder
             // A boundary is reported only if it parses and lies in the base domain.
             if (!InDomain(baseDemand, boundary) || !baseDemand.Kind.TryParse(boundary, out var parsed)) continue;
             list.Add(new BranchBoundaryValue(parsed,
-                InSatisfyingArm: satisfying == null || InDomain(satisfying, boundary)));
+                Satisfies: satisfying == null || InDomain(satisfying, boundary)));
         }
         return list;
     }

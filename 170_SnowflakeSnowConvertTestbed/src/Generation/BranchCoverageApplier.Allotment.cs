@@ -159,7 +159,7 @@ internal sealed partial class BranchCoverageApplier
         for (var i = 0; i < plans.Count; i++)
         {
             var plan = plans[i];
-            if (plan is not { ConjunctionId: { } id, Arm: BranchArm.Both })
+            if (plan is not { ConjunctionId: { } id, Arm: BranchArm.Satisfying })
                 continue;
             if (plan.FractionDemand is not { Count: > 0 })
                 continue;

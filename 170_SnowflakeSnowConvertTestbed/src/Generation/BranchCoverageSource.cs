@@ -185,8 +185,8 @@ internal sealed class BranchCoverageSource
                 boundaryValues,
                 narrowedSignature,
                 BranchArm.Satisfying,
-                CreditMechanism.Direct,
-                Object: b.Object,
+                CreditMechanism.LiteralInversion,
+                SourceObject: b.Object,
                 ConjunctionId: b.ConjunctionId);
             plans.Add(positive);
             // The negating arm is derived from the satisfying plan. It yields either a plan or a

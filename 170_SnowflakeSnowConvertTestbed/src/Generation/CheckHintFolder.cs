@@ -53,7 +53,7 @@ internal static class CheckHintFolder
     private static CheckHint FoldNode(ExprState node, string columnName) =>
         node.GetCategory() switch
         {
-            ExprCategory.LogicalOperator => FoldAnd(node, columnName),
+            ExprCategory.And => FoldAnd(node, columnName),
             ExprCategory.Comparison => FoldAtom(node, columnName),
             _ => CheckHint.Empty
         };

@@ -17,7 +17,7 @@ internal sealed class ClrFieldDraw(ClrFieldType type)
     /// </summary>
     public string ConflictWith(ColumnState column)
     {
-        if (type.Category == ClrFieldCategory.Unknown)
+        if (type is null)
         {
             return null;
         }
@@ -63,7 +63,7 @@ internal sealed class ClrFieldDraw(ClrFieldType type)
     /// </summary>
     public ValueDemand Shape(ValueDemand demand, ValueKind kind)
     {
-        if (type.Category == ClrFieldCategory.Unknown || demand.EnumDomain is { Count: > 0 })
+        if (type is null || demand.EnumDomain is { Count: > 0 })
         {
             return demand;
         }

@@ -23,7 +23,7 @@ internal sealed class ColumnDerivationApplier
     {
         _table = table;
         _indexByName = table.ColumnIndexByName();
-        _rowPredicates = new RowPredicateEvaluator(table.Columns, _indexByName, likeSyntax, useStatedArithmeticPrecision: false);
+        _rowPredicates = new RowPredicateEvaluator(table.Columns, _indexByName, likeSyntax, decideLiteralOnlyAtoms: false);
     }
 
     /// <summary>

@@ -46,7 +46,7 @@ internal sealed class ComputedColumnExclusion
         var reversed = new ReversedJoins();
         var context = new PruningContext(
             computedByTable,
-            state.Tables.ByName(),
+            TableIndex.ByName(state.Tables),
             new ForeignKeyReach(state.Tables),
             edges,
             reversed);

@@ -194,8 +194,8 @@ internal sealed class ConstantPredicateCoverageSource
                         $"{column.Name} = '{literal}'",
                         Array.Empty<BranchBoundaryValue>(),
                         narrowed,
-                        BranchArm.TrueBranch,
-                        CreditMechanism.TargetOwner,
+                        BranchArm.Satisfying,
+                        CreditMechanism.LiteralInversion,
                         null,
                         null,
                         BranchColumnPlan.OwnAtom(column.Name, "=", [literal])));
@@ -242,8 +242,8 @@ internal sealed class ConstantPredicateCoverageSource
                     notLabel,
                     Array.Empty<BranchBoundaryValue>(),
                     absentDemand,
-                    BranchArm.TrueBranch,
-                    CreditMechanism.TargetOwner,
+                    BranchArm.Satisfying,
+                    CreditMechanism.LiteralInversion,
                     null,
                     null,
                     BranchColumnPlan.OwnAtom(column.Name, "NOT IN", matched)));
@@ -316,8 +316,8 @@ internal sealed class ConstantPredicateCoverageSource
                 $"{column.Name} LIKE '{pattern}'",
                 Array.Empty<BranchBoundaryValue>(),
                 narrowed,
-                BranchArm.TrueBranch,
-                CreditMechanism.TargetOwner,
+                BranchArm.Satisfying,
+                CreditMechanism.LiteralInversion,
                 null,
                 null,
                 ownedAtom));
@@ -353,8 +353,8 @@ internal sealed class ConstantPredicateCoverageSource
                 $"{column.Name} NOT LIKE '{pattern}'",
                 Array.Empty<BranchBoundaryValue>(),
                 absentDemand,
-                BranchArm.TrueBranch,
-                CreditMechanism.TargetOwner,
+                BranchArm.Satisfying,
+                CreditMechanism.LiteralInversion,
                 null,
                 null,
                 new ExprState

@@ -144,9 +144,9 @@ public sealed class DeterministicValueGenerator : IValueGenerator
                 return new BinaryDraw(demand.MaxLength is > 0 ? demand.MaxLength.Value : DefaultBinaryBytes);
             case ValueKind.Xml:
                 return new XmlDocumentDraw();
-            case ValueKind.Text:
-            case ValueKind.Unknown:
+            case ValueKind.String:
             default:
+
                 // A string carrier that is a numeric partition key draws integers
                 // bounded to what its visible width can represent.
                 if (TryNumericStringBounds(demand, out var numericBounds))

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using Snowflake.SnowConvert.Testbed.Emission;
 using Snowflake.SnowConvert.Testbed.State;
 
 namespace Snowflake.SnowConvert.Testbed.Generation;
@@ -271,8 +270,9 @@ internal static class EtlKeyExpression
         if (node?.Op == "fn" && node.Fn is { } f && node.Args is [{ } arg] && Trims.Contains(f))
             CollectColumns(arg, columns);
         else
-            foreach (var arg in node?.Args ?? [])
-                CollectTrimmedColumns(arg, columns);
+            foreach (var child in node?.Args ?? [])
+                CollectTrimmedColumns(child, columns);
+
     }
 
     static bool TryEval(ExprState node, Func<string, string?> columnValue, out object? value)

@@ -92,15 +92,16 @@ internal sealed class ExecLogCoverageBuilder
     /// <summary>The strongest reach of one call on one arm: <see cref="ArmReach.Arguments"/> when its logged arguments decide the decomposed clause with the arm's polarity, else <see cref="ArmReach.Data"/> when its generated row carries the arm's recorded mask bit without opposing the decision, else none.</summary>
     private static ArmReach? Reach(ArmSlot slot, CallSet set, int call)
     {
-        var satisfies = slot.Id.Arm == BranchArm.Satisfying ? PredicateResult.True : PredicateResult.False;
+        var satisfies = slot.Id.Arm == BranchArm.Satisfying ? PredicateResult.Satisfied : PredicateResult.Violated;
         // The opposite result: an arm only earns Data credit when the arguments do not decide the
         // clause against it, so Indeterminate still admits the generated row.
-        var absence = slot.Id.Arm == BranchArm.Satisfying ? PredicateResult.False : PredicateResult.True;
+        var absence = slot.Id.Arm == BranchArm.Satisfying ? PredicateResult.Violated : PredicateResult.Satisfied;
         // A condition that mining did not decompose has no predicate and evaluates as
         // Indeterminate, leaving only the data witness to reach it.
         var byArguments = slot.Branch.Predicate is { } predicate
             ? set.Evaluator.Evaluate(predicate, set.ArgsByCall[call])
-            : PredicateResult.Indeterminate;
+            : PredicateResult.Undecidable;
+
         // Arguments outrank Data, so a call whose arguments decide the arm never falls through to
         // the row witness.
         if (byArguments == satisfies)

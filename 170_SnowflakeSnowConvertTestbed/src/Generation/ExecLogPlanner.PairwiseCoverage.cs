@@ -94,7 +94,7 @@ internal sealed partial class ExecLogPlanner
         from axis in baseCall.Axes
         from candidate in axis.Candidates.Skip(1)
         where candidate.CaseCategory == pass
-        select (axis.Index, candidate);
+        select (axis.Axis, candidate);
 
     private static WitnessRow? WitnessRead(
         IReadOnlyList<ExecArg> vector,
@@ -141,7 +141,7 @@ internal sealed partial class ExecLogPlanner
         // Axis positions keep their pairwise value; only the other slots are replaced by the
         // witness's values.
         var witnessClaimed = pair.Select((slot, index) =>
-            !baseCall.Axes.Any(axis => axis.Index == index) &&
+            !baseCall.Axes.Any(axis => axis.Axis == index) &&
             source.Args.TryGetValue(slot.Name.Trim(), out var fromWitness)
                 ? fromWitness
                 : slot).ToList();

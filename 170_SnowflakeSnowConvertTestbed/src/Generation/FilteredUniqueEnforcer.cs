@@ -350,7 +350,7 @@ internal static class FilteredUniqueEnforcer
             // Checks without a root expression are dropped, so they never block a demotion.
             _roots = table.TableChecks.Select(c => c.Root!).OfType<ExprState>().ToArray();
             _evaluator = new RowPredicateEvaluator(
-                domain.Columns, domain.IndexByName, likeSyntax, foldCase: false);
+                domain.Columns, domain.IndexByName, likeSyntax, decideLiteralOnlyAtoms: false);
         }
 
         /// <summary>Which table CHECKs the row fails, one entry per check.</summary>

@@ -308,8 +308,8 @@ internal sealed class FkPool
         {
             // The drawn real values are kept while the status is downgraded, so a caller can still
             // fall back to a matching row.
-            result.Status = FkDrawStatus.MissUnavailable;
-            return result;
+            return result with { Status = FkDrawStatus.MissUnavailable };
+
         }
 
         var values = new object?[result.Values.Count];

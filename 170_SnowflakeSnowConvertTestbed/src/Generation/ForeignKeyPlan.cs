@@ -71,7 +71,7 @@ internal sealed class ForeignKeyPlan
                     group.ChildColumns, target, group.ParentColumns,
                     NullFraction: nullFraction, Nullable: nullable,
                     AntiJoinFraction: antiJoinFraction, AntiJoinParentColumn: antiJoinParentColumn,
-                    MissDomain: MissColumnDomain(group.ParentTable, antiJoinParentColumn)));
+                    AntiJoinMissDomain: MissColumnDomain(group.ParentTable, antiJoinParentColumn)));
                 // A self-reference never requires a non-empty parent, so cyclic tables can still
                 // be generated empty.
                 RegisterAndCache(target, RequiresNonEmptyParentFor(child, target, nullable));
@@ -108,7 +108,7 @@ internal sealed class ForeignKeyPlan
                     [foreignKey.Column], target, [parentColumn],
                     NullFraction: foreignKey.NullFraction, Nullable: nullable,
                     AntiJoinFraction: antiJoinFraction, AntiJoinParentColumn: antiJoinParentColumn,
-                    MissDomain: MissColumnDomain(parentTable, antiJoinParentColumn)));
+                    AntiJoinMissDomain: MissColumnDomain(parentTable, antiJoinParentColumn)));
                 RegisterAndCache(target, RequiresNonEmptyParentFor(child, target, nullable));
                 coveredColumns.Add(foreignKey.Column);
             }
@@ -174,7 +174,7 @@ internal sealed class ForeignKeyPlan
                     edge.ChildColumns, target, edge.ParentColumns,
                     NullFraction: nullFraction, Nullable: nullable,
                     AntiJoinFraction: edge.MissFraction, AntiJoinParentColumn: lookupMissColumn,
-                    MissDomain: MissColumnDomain(parentTable, lookupMissColumn)));
+                    AntiJoinMissDomain: MissColumnDomain(parentTable, lookupMissColumn)));
                 RegisterAndCache(target, RequiresNonEmptyParentFor(child, target, nullable));
                 foreach (var column in edge.ChildColumns)
                 {
@@ -207,7 +207,7 @@ internal sealed class ForeignKeyPlan
                     probe.ChildColumns, target, probe.ParentColumns,
                     NullFraction: nullFraction, Nullable: nullable,
                     AntiJoinFraction: probe.MissFraction, AntiJoinParentColumn: probe.ParentColumns[0],
-                    MissDomain: MissColumnDomain(resolvedParent, probe.ParentColumns[0]))
+                    AntiJoinMissDomain: MissColumnDomain(resolvedParent, probe.ParentColumns[0]))
                 {
                     RequiresNonNullParentKey = probe.NullAware,
                 });

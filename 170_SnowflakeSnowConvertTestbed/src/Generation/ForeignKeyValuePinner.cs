@@ -107,7 +107,7 @@ internal static class ForeignKeyValuePinner
                 BranchCredit credit = new(BranchArm.Satisfying, pin.BranchId, pin.Predicate, pin.FillVerified, pin.Mechanism);
                 pins.Add(new BoundaryPin(pin.ColumnIndex, row.Value, parentValue, credit));
                 // Row numbers in provenance are 1-based; row index 0 is recorded as row 1.
-                provenance.Add(RowBranchProvenanceFactory.Build([credit], rowNumber: row.Value + 1));
+                provenance.Add(RowBranchProvenanceFactory.Build([credit], oneBasedRow: row.Value + 1));
                 // Only the first placed boundary's value per fill is kept as its pinned value.
                 placedValues.TryAdd((pin.BranchId, pin.ColumnIndex), parentValue);
             }

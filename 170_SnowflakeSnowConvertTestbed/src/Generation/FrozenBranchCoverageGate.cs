@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.Testbed.Emit;
-using Snowflake.SnowConvert.Testbed.Snowflake;
 using Snowflake.SnowConvert.Testbed.State;
 
 namespace Snowflake.SnowConvert.Testbed.Generation;

@@ -48,7 +48,7 @@ internal static class FrozenTableAppender
             table.Columns,
             table.ColumnIndexByName(),
             likeSyntax,
-            assumeNonNull: false);
+            decideLiteralOnlyAtoms: false);
         // Rows accumulate across branches, so each appended row is checked for key clashes against
         // the earlier ones too.
         var rows = frozen.Rows.ToList();
@@ -160,7 +160,7 @@ internal static class FrozenTableAppender
         }
         // A null assumption leaves nullability open, unlike the evaluator, which was built with
         // non-null not assumed.
-        var whole = new WholePredicateCheck(predicates, candidate.Table, evaluator, cells, assumeNonNull: null);
+        var whole = new WholePredicateCheck(predicates, candidate.Table, evaluator, cells);
         if (whole.Evaluate(branchId, appendedRow) != PredicateResult.Satisfied)
         {
             return "the row built for it does not satisfy the whole branch predicate";

@@ -172,7 +172,7 @@ internal sealed class GenerateLocks
             _fileSystem.Path.Combine(_stateDirectory, fileName),
             description,
             mode,
-            cancellation: cancellationToken);
+            cancellationToken: cancellationToken);
 
         return acquired.TryRead(out var lease, out var failure)
             ? Result<IDisposable>.Success(lease)
@@ -192,7 +192,7 @@ internal sealed class GenerateLocks
         {
             foreach (var (path, description, mode) in locks)
             {
-                var acquired = await FileLease.AcquireAsync(_fileSystem, path, description, mode, cancellation: cancellationToken);
+                var acquired = await FileLease.AcquireAsync(_fileSystem, path, description, mode, cancellationToken: cancellationToken);
                 // A failed acquire releases everything taken so far in this call, newest first,
                 // before the failure is returned.
                 if (!acquired.TryRead(out var lease, out var failure))

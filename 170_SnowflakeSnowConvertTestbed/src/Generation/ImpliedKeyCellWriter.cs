@@ -121,7 +121,7 @@ internal sealed class ImpliedKeyCellWriter
         // This is reached only from paths where the writer holds follower keys. With a null plan,
         // this dereference throws.
         var draw = _fkPlan!.Draw(_binding.ImpliedKeys[k], rng, null);
-        if (draw.Status == FkDrawStatus.Value)
+        if (draw.Status == FkDrawStatus.Drawn)
         {
             _cells.Cells[column][row] = draw.Values[0];
             _cells.FkBound[column][row] = true;

@@ -436,18 +436,21 @@ internal sealed class InputFileWriter
     internal static ManifestEntry InputFileEntry(string packagePath, string relativeName, string csvPath, ManifestDelivery delivery, int rowCount)
     {
         return new ManifestEntry(
-            RowCount: null,
-            ContributingRows: Array.Empty<RowBranchProvenance>(),
-            NodeId: -1,
+            BaselineRowCount: null,
+            BranchRows: Array.Empty<RowBranchProvenance>(),
+            ClusterId: -1,
             Columns: Array.Empty<ManifestColumn>(),
             CsvPath: csvPath,
             Delivery: delivery,
-            Tags: null,
-            RowsAffected: false,
+            FkParents: null,
+            IsLoadTarget: false,
             Kind: "input_file",
-            ControlFlowSequence: 0,
+            LoadLevel: 0,
             Object: $"{PackageKey(packagePath)}.{InputFileSegment}.{relativeName}",
-            StandInRowCount: rowCount);
+            RowCount: rowCount,
+            SourceDatabase: null, SourceName: null, SourceSchema: null,
+            TargetDatabase: null, TargetName: null, TargetSchema: null,
+            WrittenByEtl: false);
     }
 
     /// <summary>Strips the <c>.dtsx</c> suffix from a package path, leaving the qualified name the conversion objects carry.</summary>

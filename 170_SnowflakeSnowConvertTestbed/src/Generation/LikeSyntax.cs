@@ -20,7 +20,7 @@ internal sealed record LikeSyntax(bool BracketClasses)
     /// <see langword="null"/> (no dialect pin) resolves to <see cref="Standard"/>.</summary>
     public static LikeSyntax For(SourceDialect? dialect) => dialect switch
     {
-        SourceDialect.TransactSql or SourceDialect.Sybase or SourceDialect.SybaseIQ => TransactSql,
+        SourceDialect.SqlServer or SourceDialect.Sybase => TransactSql,
         _ => Standard,
     };
 }

@@ -77,7 +77,7 @@ internal sealed class MergeArmProvenanceSource
                 for (int j = i + 1; j < branches.Count; j++)
                 {
                     // Branch ids are namespaced by the owning container's identity.
-                    string id = $"{container.BranchIdentity}#{branches[j].BranchId}";
+                    string id = container.BranchGlobalId(branches[j].BranchId);
                     // BY SOURCE is tested before plain NOT MATCHED so that each arm lands in
                     // exactly one list.
                     if (IsKind(branches[j], WhenMatched))

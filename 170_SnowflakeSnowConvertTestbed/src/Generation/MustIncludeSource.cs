@@ -88,15 +88,14 @@ internal sealed class MustIncludeSource
                 // each literal claims a row of its own and must-include values never compete
                 // within one plan.
                 plans.Add(new BranchColumnPlan(
-                    ColumnPosition: columnPosition,
-                    BranchKey: table.Object + ProvenanceSuffix,
-                    ChosenArm: column.Name + " = '" + value + "'",
-                    BoundaryValues: [new BranchBoundaryValue(pin, OnCanonicalArm: true)],
-                    Demand: null,
-                    Arm: BranchArm.One,
-                    Mechanism: CreditMechanism.MinimumWeight,
-                    NarrowsDomain: null,
-                    Required: new RequiredValue(value, canonical)));
+                    ColumnIndex: columnPosition,
+                    BranchId: table.Object + ProvenanceSuffix,
+                    Predicate: column.Name + " = '" + value + "'",
+                    BoundaryValues: [new BranchBoundaryValue(pin, Satisfies: true)],
+                    FractionDemand: null,
+                    Arm: BranchArm.Satisfying,
+                    Mechanism: CreditMechanism.LiteralInversion,
+                    RequiredValue: new RequiredValue(value, canonical)));
             }
         }
 

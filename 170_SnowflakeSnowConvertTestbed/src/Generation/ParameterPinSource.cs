@@ -29,7 +29,7 @@ internal sealed class ParameterPinSource
     /// product look back to. A refused pin is recorded against the table's branch piece so
     /// the ledger holds every chart constraint it did not build.
     /// </summary>
-    public (IReadOnlyList<BranchColumnPlan> Columns, IReadOnlyList<ObligationDrop> Drops) ForTable(
+    public (IReadOnlyList<BranchColumnPlan> Plans, IReadOnlyList<ObligationDrop> PinDrops) ForTable(
         TestbedTableState table,
         int rowCount,
         int baseSeed)
@@ -97,13 +97,13 @@ internal sealed class ParameterPinSource
             // is backfilled by the walk.
             columns.Add(new BranchColumnPlan(
                 ColumnIndex: columnIndex,
-                VirtualTable: virtualTable,
+                BranchId: virtualTable,
                 Predicate: pin.Predicate,
-                Boundaries: [],
-                Demand: narrowed,
-                IfTrue: BranchArm.Satisfying,
-                Mechanism: CreditMechanism.Pin,
-                OwnAtom: BranchColumnPlan.OwnAtom(column.Name, pin.Operator, new[] { pin.Value })));
+                BoundaryValues: [],
+                FractionDemand: narrowed,
+                Arm: BranchArm.Satisfying,
+                Mechanism: CreditMechanism.ParameterPin,
+                OwnPredicate: BranchColumnPlan.OwnAtom(column.Name, pin.Operator, new[] { pin.Value })));
         }
 
         return (columns, drops);

@@ -64,13 +64,13 @@ internal sealed class ParameterPredicateEvaluator : ExprVisitor<IReadOnlyDiction
         ExprState node,
         IReadOnlyDictionary<string, ExecArg> args) =>
         PredicateValueComparer.Connective(
-            (node.Args ?? []).Select(child => Visit(child, args)), requireAll: true);
+            (node.Args ?? []).Select(child => Visit(child, args)), isAnd: true);
 
     protected override PredicateResult VisitOr(
         ExprState node,
         IReadOnlyDictionary<string, ExecArg> args) =>
         PredicateValueComparer.Connective(
-            (node.Args ?? []).Select(child => Visit(child, args)), requireAll: false);
+            (node.Args ?? []).Select(child => Visit(child, args)), isAnd: false);
 
     protected override PredicateResult VisitNot(
         ExprState node,

@@ -119,7 +119,7 @@ internal sealed class ParameterProbePlanner
         }
         // A table or column that cannot be resolved yields a null column, and FitsColumn then lets
         // every candidate through.
-        var column = TableOf(lookup.Table)?.FindColumn(lookup.Column.StripPart());
+        var column = TableOf(lookup.Table)?.FindColumn(IdentifierNormalizer.StripPart(lookup.Column));
         // Above the maximum first, then below the minimum.
         foreach (var candidate in new[] { domain.Above(extent.Max), domain.Below(extent.Min) })
         {
@@ -177,7 +177,7 @@ internal sealed class ParameterProbePlanner
         if (group is null) return null;
         return group.Bindings
             .Where(b => b.ViaVariable is null && !string.IsNullOrEmpty(b.Table) && !string.IsNullOrEmpty(b.Column))
-            .Select(b => TableOf(b.Table)?.FindColumn(b.Column.StripPart())?.IntegerRange)
+            .Select(b => TableOf(b.Table)?.FindColumn(IdentifierNormalizer.StripPart(b.Column))?.IntegerRange)
             .FirstOrDefault(range => range is not null);
     }
 

@@ -116,7 +116,7 @@ internal sealed class PredicateFillSource
                 null,
                 BranchArm.Satisfying,
                 CreditMechanism.PredicateFill,
-                Verified: fill.Verified);
+                FillVerified: fill.Verified);
             plans.Add(plan);
             placed.Add(new PlacedFill(
                 fill, columnIndex, values[0].Value, Companions(fill, table, indexByName, baseSeed, diagnostics)));
@@ -224,7 +224,7 @@ internal sealed class PredicateFillSource
     /// An Args value of null yields no conjuncts.
     /// </summary>
     private static IEnumerable<ExprState> Conjuncts(ExprState node) =>
-        node.GetCategory() == ExprCategory.Logical
+        node.GetCategory() is ExprCategory.And or ExprCategory.Or
             ? (node.Args ?? []).SelectMany(Conjuncts)
             : [node];
 

@@ -410,7 +410,7 @@ internal sealed class RowGenerator
             boundaryRows[t] = _branchCoverage.ComputeBoundaryRows(plans, rowCount);
             fractionDemands[t] = _branchCoverage
                 .FractionDraws(plans, boundaryRows[t], rowCount)
-                .Select(draw => draw.Demand with { Count = draw.Rows })
+                .Select(draw => draw.Fraction with { Count = draw.Count })
                 .ToArray();
             tableWarnings.AddRange(indexBudget.Warnings);
             tableWarnings.AddRange(rowBudget.Warnings);

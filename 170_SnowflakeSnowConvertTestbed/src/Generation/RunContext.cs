@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.Testbed;
-using Snowflake.SnowConvert.Testbed.Branching;
 
 namespace Snowflake.SnowConvert.Testbed.Generation;
 

@@ -172,7 +172,7 @@ internal sealed class RunDateCoverageSource
         return new(
             columnIndex, table.Object + ProvenanceSuffix,
             column.Name + " = '" + Iso(runDate) + "'",
-            days, Demand: null, BranchArm.Satisfying, CreditMechanism.LiteralInversion);
+            days, FractionDemand: null, BranchArm.Satisfying, CreditMechanism.LiteralInversion);
     }
 
     private static string Iso(DateOnly day) => day.ToString(IsoDate, CultureInfo.InvariantCulture);
@@ -232,7 +232,7 @@ internal sealed class RunDateCoverageSource
         }
 
         if (ValueKindExtensions.TryParse(demand.Kind, literal, out var value)
-            && BranchAtomBinder.NarrowDemand(demand, "=", new(literal), []) is not null)
+            && BranchAtomBinder.NarrowDemand(demand, "=", [literal], []) is not null)
         {
             return value;
         }
@@ -244,7 +244,7 @@ internal sealed class RunDateCoverageSource
     {
         // Only date-like columns can be pinned; a text column holding dates gives no value here
         // and so no plan.
-        if (demand.Kind is ValueKind.Date or ValueKind.CalendarDate or ValueKind.DateTime)
+        if (demand.Kind is ValueKind.Date or ValueKind.DateTime)
         {
             return HeldValue(demand, day);
         }

@@ -73,7 +73,7 @@ internal sealed class SatisfyingValueFinder
         // wherever they appear in the run.
         foreach (ExprState atom in atoms)
         {
-            var view = atom.View();
+            var view = ExprAtoms.View(atom);
             string op = view.Operator;
             string? operand = view.Values.Count > 0 ? view.Values[0] : null;
             switch (op)
@@ -104,7 +104,7 @@ internal sealed class SatisfyingValueFinder
         // the candidate is the value stepped one past 5, and the recheck then rejects it.
         foreach (ExprState atom in atoms)
         {
-            var view = atom.View();
+            var view = ExprAtoms.View(atom);
             string? operand = view.Values.Count > 0 ? view.Values[0] : null;
             // BETWEEN proposes its lower bound.
             candidate = view.Operator switch
@@ -136,7 +136,7 @@ internal sealed class SatisfyingValueFinder
     /// </summary>
     private bool Satisfies(ValueKind kind, string value, ExprState atom)
     {
-        var view = atom.View();
+        var view = ExprAtoms.View(atom);
         string op = view.Operator;
         IReadOnlyList<string> operands = view.Values;
         return op switch

@@ -40,7 +40,8 @@ internal static class StrayTableCsvFinder
     {
         var strays = new List<StrayTableCsv>();
         foreach (var folder in workloadTables
-                     .SelectMany(table => table.ArtifactsPath is { } path ? [(path, table)] : Array.Empty<(string, TestbedTableState)>())
+                     .SelectMany(table => table.ArtifactsPath is { } path ? [(path, table)] : Array.Empty<(string path, TestbedTableState table)>())
+
                      .GroupBy(entry => entry.path, entry => entry.table, StringComparer.OrdinalIgnoreCase))
         {
             // Folders are grouped ignoring case, so tables whose paths differ only in case share

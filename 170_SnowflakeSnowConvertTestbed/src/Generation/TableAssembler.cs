@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Snowflake.SnowConvert.EtlTestbed.Core;
 using Snowflake.SnowConvert.Testbed.Emit;
 using Snowflake.SnowConvert.Testbed.State;
 using Snowflake.SnowConvertDesktop.Common.Utils;
@@ -275,9 +274,9 @@ internal sealed partial class TableAssembler
             SourceDatabase = IdentifierNormalizer.StripPartOrNull(table.SourceDatabase),
             SourceSchema = IdentifierNormalizer.StripPartOrNull(table.SourceSchema),
             SourceName = IdentifierNormalizer.StripPartOrNull(table.SourceName),
-            TargetDatabase = table.TargetDatabase.NormalizeSnowflakeIdentifier(),
-            TargetSchema = table.TargetSchema.NormalizeSnowflakeIdentifier(),
-            TargetName = table.TargetName.NormalizeSnowflakeIdentifier(),
+            TargetDatabase = SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetDatabase),
+            TargetSchema = SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetSchema),
+            TargetName = SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetName),
             WrittenByEtl = table.WrittenByEtl,
             IsEtlLoadTarget = table.IsEtlLoadTarget,
             UtcOffsetColumns = UtcOffsetCells.ColumnFlags(columnNames, columns),
@@ -838,7 +837,7 @@ internal sealed partial class TableAssembler
                     else
                     {
                         var matchDraw = fkPlan.Draw(binding, tableRandom, joinFilter.Among(row, allowedTuples));
-                        if (matchDraw.Status == FkDrawStatus.Matched && FitsWidths(matchDraw.Values, childWidths))
+                        if (matchDraw.Status == FkDrawStatus.Drawn && FitsWidths(matchDraw.Values, childWidths))
                         {
                             for (var i = 0; i < binding.ChildColumns.Count; i++)
                             {
@@ -857,7 +856,7 @@ internal sealed partial class TableAssembler
                         }
                         else
                         {
-                            if (matchDraw.Status == FkDrawStatus.Matched)
+                            if (matchDraw.Status == FkDrawStatus.Drawn)
                             {
                                 // overWide counts only matched draws that are rejected for width.
                                 // Draws with any other status fall through without being counted.
@@ -916,8 +915,8 @@ internal sealed partial class TableAssembler
                 // real parent and is still counted in the shortfall.
                 if (result.Status == FkDrawStatus.MissUnavailable && distinctDraw is not null && distinctDraw.TryTakeWithoutRng(out var taken))
                 {
-                    taken.Status = FkDrawStatus.MissUnavailable;
-                    result = taken;
+                    result = taken with { Status = FkDrawStatus.MissUnavailable };
+
                 }
 
                 if (result.Status == FkDrawStatus.MissUnavailable)
@@ -927,7 +926,7 @@ internal sealed partial class TableAssembler
 
                 // A MissUnavailable result still writes its values, which are a real parent key,
                 // and marks the anchor cells FK-bound. Only Orphan cells are added to orphanCells.
-                if (result.Status is FkDrawStatus.Matched or FkDrawStatus.Orphan or FkDrawStatus.MissUnavailable)
+                if (result.Status is FkDrawStatus.Drawn or FkDrawStatus.Orphan or FkDrawStatus.MissUnavailable)
                 {
                     for (var i = 0; i < binding.AnchorColumnCount; i++)
                     {
@@ -953,7 +952,7 @@ internal sealed partial class TableAssembler
                     if (binding.AnchorAlone is { } alone)
                     {
                         var aloneDraw = fkPlan.Draw(alone, tableRandom, null);
-                        if (aloneDraw.Status == FkDrawStatus.Matched && indexByName.TryGetValue(alone.ChildColumns[0], out var aloneIndex))
+                        if (aloneDraw.Status == FkDrawStatus.Drawn && indexByName.TryGetValue(alone.ChildColumns[0], out var aloneIndex))
                         {
                             cells[aloneIndex][row] = aloneDraw.Values[0];
                             fkBound[aloneIndex][row] = true;
@@ -2189,9 +2188,7 @@ internal sealed partial class TableAssembler
 
         // narrowed is a struct copy, as the Value use elsewhere shows, so the declared domain
         // itself is not changed.
-        var narrowed = declared;
-        narrowed.Low = low;
-        narrowed.High = high;
+        var narrowed = declared with { Low = low, High = high };
         return narrowed;
     }
 

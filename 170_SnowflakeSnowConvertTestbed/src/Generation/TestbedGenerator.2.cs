@@ -1,7 +1,5 @@
 using Snowflake.SnowConvert.Databases.Abstractions;
-using Snowflake.SnowConvert.Databases.Abstractions.Catalog;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.SqlServerBase.Types;
 using Snowflake.SnowConvert.Testbed.Emit;
 using Snowflake.SnowConvert.Testbed.State;
 

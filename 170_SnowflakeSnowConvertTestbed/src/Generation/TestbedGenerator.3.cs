@@ -128,25 +128,25 @@ public sealed partial class TestbedGenerator
             var delivery = ManifestKindOf(table.FlatFile, null).Item2;
             var parentObjects = FkParentManifestNames(table);
             var manifestEntry = new ManifestEntry(
-                rowCount: rowCount, branchRows: branchRows,
-                cluster: cluster,
-                columns: columns,
-                csvPath: path,
-                delivery: delivery,
-                fkParentObjects: parentObjects is { Count: > 0 } names ? names : null,
-                isEtlLoadTarget: table.IsEtlLoadTarget,
-                kind: ManifestKindOf(table.FlatFile, null).Item1,
-                level: topologicalLevels.LevelByTable.GetValueOrDefault(table.Object, 0),
-                @object: IdentifierNormalizer.StripQualifiedName(table.Object),
-                seed: frozenTable.RowCount,
-                sourceDatabase: IdentifierNormalizer.StripPartOrNull(table.SourceDatabase),
-                sourceName: IdentifierNormalizer.StripPartOrNull(table.SourceName),
-                sourceSchema: IdentifierNormalizer.StripPartOrNull(table.SourceSchema),
-                targetDatabase: SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetDatabase),
-                targetName: SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetName),
-                targetSchema: SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetSchema),
-                writtenByEtl: table.WrittenByEtl,
-                unrecorded: ManifestEntry.Unrecorded(previousEntry?.UnplacedBranchIds ?? Array.Empty<string>(),mergedProvenance)
+                BaselineRowCount: rowCount, BranchRows: branchRows,
+                ClusterId: cluster,
+                Columns: columns,
+                CsvPath: path,
+                Delivery: delivery,
+                FkParents: parentObjects is { Count: > 0 } names ? names : null,
+                IsLoadTarget: table.IsEtlLoadTarget,
+                Kind: ManifestKindOf(table.FlatFile, null).Item1,
+                LoadLevel: topologicalLevels.LevelByTable.GetValueOrDefault(table.Object, 0),
+                Object: IdentifierNormalizer.StripQualifiedName(table.Object),
+                RowCount: frozenTable.RowCount,
+                SourceDatabase: IdentifierNormalizer.StripPartOrNull(table.SourceDatabase),
+                SourceName: IdentifierNormalizer.StripPartOrNull(table.SourceName),
+                SourceSchema: IdentifierNormalizer.StripPartOrNull(table.SourceSchema),
+                TargetDatabase: SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetDatabase),
+                TargetName: SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetName),
+                TargetSchema: SnowflakeIdentifierFolding.NormalizeSnowflakeIdentifier(table.TargetSchema),
+                WrittenByEtl: table.WrittenByEtl,
+                UnplacedBranchIds: ManifestEntry.Unrecorded(previousEntry?.UnplacedBranchIds ?? Array.Empty<string>(),mergedProvenance)
             );
             // Any entry already at this CSV path, including one just merged above, is dropped so
             // the frozen table's entry is the only one for the path.
@@ -281,19 +281,6 @@ public sealed partial class TestbedGenerator
         }
     }
 
-    private async Task<Result<PreviousRun>> ReadPreviousRunAsync(string manifestPath, string execLogPath, bool incremental, int? seed, DateOnly? runDate, CancellationToken cancellationToken)
-    {
-        // The manifest is read first, and a failure there returns before the exec log is touched.
-        var previousManifestResult = await ReadPreviousManifestAsync(manifestPath, incremental, seed, cancellationToken);
-        if (!previousManifestResult.Ok) return Result<PreviousRun>.Failure(previousManifestResult.Error);
-        var previousManifest = previousManifestResult.Data;
-
-        var previousScriptsResult = await ReadPreviousExecLogAsync(execLogPath, incremental, cancellationToken);
-        if (!previousScriptsResult.Ok) return Result<PreviousRun>.Failure(previousScriptsResult.Error);
-
-        return Result<PreviousRun>.Success(new PreviousRun(previousManifest, runDate, seed, previousScriptsResult.Data));
-    }
-
     private async Task<Result<(GenerationManifest Manifest, string RawJson)?>> ReadPreviousManifestAsync(string manifestPath, bool incremental, int? seed, CancellationToken cancellationToken)
     {
         // The previous manifest is read only on an incremental run where the file exists.
@@ -362,17 +349,4 @@ public sealed partial class TestbedGenerator
 
         return byTable;
     }
-
-    /// <summary>Everything a run produced before it is persisted. See <see cref="FrozenTables"/>.</summary>
-    private sealed partial record RunOutput(
-        TestbedState Snapshot,
-        IReadOnlyList<FrozenTableData> FrozenTables,
-        IReadOnlyDictionary<string, IReadOnlyList<RowBranchProvenance>> FrozenBranchCredits,
-        IReadOnlyList<ManifestEntry> ManifestEntries,
-        ExecLogOutput ExecLog,
-        int CarteJobStepCount,
-        int? Seed,
-        DateOnly? RunDate,
-        bool Incremental,
-        IReadOnlyDictionary<string, TableData> ExpectedRows);
 }

@@ -1,17 +1,8 @@
 using System.Collections.Concurrent;
 using System.IO.Abstractions;
 using Snowflake.SnowConvert.CodeUnitRegistry;
-using Snowflake.SnowConvert.Testbed.Concurrency;
 using Snowflake.SnowConvert.Testbed.Emit;
-using Snowflake.SnowConvert.Testbed.Ir;
-using Snowflake.SnowConvert.Testbed.Manifest;
-using Snowflake.SnowConvert.Testbed.Optimization;
-using Snowflake.SnowConvert.Testbed.Schema;
-using Snowflake.SnowConvert.Testbed.Sources;
 using Snowflake.SnowConvert.Testbed.State;
-using Snowflake.SnowConvert.Testbed.Values.Orchestration;
-using SnowflakeStatic = Snowflake.SnowConvert.Testbed.State.StatementTracker.Snowflake;
-using SqlServerStatic = Snowflake.SnowConvert.Testbed.State.StatementTracker.SqlServer;
 
 namespace Snowflake.SnowConvert.Testbed.Generation;
 
@@ -221,15 +212,4 @@ public sealed partial class TestbedGenerator
         public string TemporaryPath { get; } = Path + "." + Guid.NewGuid().ToString("N") + ".tmp";
         public string BackupPath { get; } = Path + "." + Guid.NewGuid().ToString("N") + PreviousCopySuffix;
     }
-
-    /// <summary>
-    /// The outcome of a parent-before-child pass over frozen tables: the artifacts it appends to
-    /// rows that have none yet, the credit recorded for those artifacts by the variant or witness
-    /// that planted them, and the non-fatal warnings for the rest.
-    /// </summary>
-    private sealed record FrozenBranchOutcome(
-        IReadOnlyList<FrozenTableData> FrozenTables,
-        IReadOnlyList<string> AppendedObjects,
-        IReadOnlyDictionary<string, IReadOnlyList<RowBranchProvenance>> Credits,
-        IReadOnlyList<string> UnplacedWarnings);
 }

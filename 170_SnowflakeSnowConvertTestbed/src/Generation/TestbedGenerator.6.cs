@@ -29,7 +29,7 @@ public sealed partial class TestbedGenerator
         // Object requests try the gate without waiting, while whole-project runs block until it is
         // free. A gate that cannot be taken ends the run with its error.
         Result<IDisposable> gate = await locks.AcquireGateAsync(
-            blocking: objectRequests is null,
+            fullRun: objectRequests is null,
             cancellationToken);
 
         if (!gate.TryRead(out IDisposable? lease, out Error? error))
@@ -49,7 +49,7 @@ public sealed partial class TestbedGenerator
 
         using (writeLease.Data!)
         {
-            progress?.Report(new GenerateProgress(GeneratePhase.ReadingState));
+            progress?.Report(new GenerateProgress(GeneratePhase.ReadingState, 0, 0));
             long readStart = Stopwatch.GetTimestamp();
             Result<TestbedState> read = await _store.ReadAsync(workspace, cancellationToken);
 
@@ -91,20 +91,20 @@ public sealed partial class TestbedGenerator
             if (fullState.Tables.Count == 0 && !fullState.ConstraintSources.Any(source => source.InputFiles?.Count > 0))
             {
                 return Result<GenerateSummary>.Success(new GenerateSummary(
-                    PackageSchema: 2,
-                    ProjectRoot: projectRoot,
-                    TablesWritten: 0,
+                    JsonSchemaVersion: SummarySchemaVersion,
+                    OutPath: projectRoot,
+                    Tables: 0,
                     RowsWritten: 0,
-                    FilesWritten: 0,
+                    CsvFiles: 0,
                     ManifestPath: null,
-                    Warning: "nothing to generate: the workspace state contains no tables.",
+                    Note: "nothing to generate: the workspace state contains no tables.",
                     Warnings: null,
-                    CompileSeconds: null,
+                    ElapsedSeconds: null,
+                    ReadSeconds: null,
                     GenerateSeconds: null,
-                    EmitSeconds: null,
-                    PublishSeconds: null,
+                    WriteSeconds: null,
                     Compile: null,
-                    GeneratedOnlyObjects: null));
+                    KeptTables: null));
             }
 
             Result<HashSet<string>?> scope = ResolveTableScope(fullState, objectRequests);
@@ -219,7 +219,7 @@ public sealed partial class TestbedGenerator
             // tables here.
             IReadOnlyList<TestbedTableState> scopedTables =
                 objectRequested
-                    ? tables.Where(table => InScope(requestedScope, table.Object)).ToArray()
+                    ? tables.Where(table => freezeCandidates.Contains(table.Object)).ToArray()
                     : [];
             HashSet<string> scopedObjects = tableScope is not null
                 ? TablesTheScopeReads(fullState, tableScope)
@@ -250,7 +250,7 @@ public sealed partial class TestbedGenerator
                 StrayTableCsv? stray = _fileSystem.File.Exists(csvPath)
                     ? null
                     : strayFiles.FirstOrDefault(candidate =>
-                        string.Equals(candidate.Object, table.Object, StringComparison.OrdinalIgnoreCase));
+                        string.Equals(candidate.TableObject, table.Object, StringComparison.OrdinalIgnoreCase));
 
                 // If there is neither an expected file nor a stray, the table stays in
                 // tablesToGenerate and is generated.
@@ -375,7 +375,7 @@ public sealed partial class TestbedGenerator
             IReadOnlyDictionary<string, IReadOnlyList<RowBranchProvenance>> carriedProvenance = frozenOutcome.Credits;
             var appendedObjects = frozenOutcome.AppendedObjects;
             IReadOnlyList<FrozenTableData> coveredTables = frozenOutcome.FrozenTables;
-            List<string> unplacedWarnings = frozenOutcome.UnplacedWarnings;
+            IReadOnlyList<string> unplacedWarnings = frozenOutcome.UnplacedWarnings;
 
             // Names that are equal once quoting is stripped collide in the manifest even though
             // their CSV files differ. Each such group produces one warning.
@@ -397,7 +397,7 @@ public sealed partial class TestbedGenerator
                     + "generated and which one wins is not determined by object identity, so this table's data is not reproducible run to run. Re-run 'scai testbed init' over a workspace without duplicate objects."));
             List<string> timeZoneWarnings = TimeZoneDialectWarnings(tablesInScope, sourceDialect).ToList();
             List<string> edgeWarnings = exclusionSummary.UnhonouredEdges
-                .Where(edge => InScope(requestedScope, edge.Object))
+                .Where(edge => InScope(requestedScope, edge.ChildTable))
                 .Select(edge => edge.Warning)
                 .ToList();
 
@@ -412,61 +412,6 @@ public sealed partial class TestbedGenerator
             // Each table's CSV is staged and only published once the whole run succeeds.
             using UnpublishedFiles writtenFiles = new(_fileSystem, _logger, objectRequested);
             using CancellationTokenSource cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
-
-            async Task EmitTableAsync(TableData data, CancellationToken token)
-            {
-                try
-                {
-                    string csvContent = CsvWriter.Write(data);
-
-                    // Relative path recorded in the manifest; written under projectRoot.
-                    string relativePath = fileNames[data.Table.Object];
-                    string filePath = CsvAbsolutePath(projectRoot, data.Table.ArtifactsPath!, relativePath);
-
-                    await writtenFiles.WriteAsync(filePath, async stagingPath =>
-                        await _fileSystem.File.WriteAllTextAsync(stagingPath, csvContent, token)
-                            .ConfigureAwait(false)).ConfigureAwait(false);
-
-                    execLogSamples.Capture(data);
-                    // TryAdd keeps the first rows written for an object name, compared
-                    // case-insensitively.
-                    keptRows.TryAdd(data.Table.Object, data);
-                    entries.Add(new ManifestEntry(
-                        data.Table.Object,
-                        relativePath,
-                        data.Rows.Length,
-                        fkParentsByObject.GetValueOrDefault(data.Table.Object) ?? []));
-                    // Several writes can run at once, so the counters are updated with
-                    // Interlocked.
-                    Interlocked.Add(ref rowsWritten, data.Rows.Length);
-                    int done = Interlocked.Increment(ref tablesWritten);
-                    progress?.Report(new GenerateProgress(GeneratePhase.WritingTables, done, totalTables));
-
-                    if (data.Warnings.Count > 0)
-                    {
-                        // Warnings are keyed by table index so they can be listed in generation
-                        // order later, whatever order the writes completed in.
-                        warningsByIndex[data.Index] = data.Warnings;
-                    }
-                }
-                catch (OperationCanceledException)
-                {
-                    // Cancelling the linked source stops the scheduling loop from starting further
-                    // writes. The cancellation exception is rethrown so Task.WhenAll sees it as
-                    // cancellation, not as a recorded error.
-                    await cts.CancelAsync().ConfigureAwait(false);
-                    throw;
-                }
-                catch (Exception exception)
-                {
-                    // Other failures are recorded rather than thrown, so the run can return a
-                    // Result failure after every scheduled write has settled.
-                    await cts.CancelAsync().ConfigureAwait(false);
-                    errors.TryAdd(data.Index, new Error(
-                        code: null,
-                        message: $"Failed to write the CSV for '{data.Table.Object}': {exception.Message}"));
-                }
-            }
 
             // Frozen tables that had rows appended are rewritten in full through the same staging,
             // so they are published together with the generated tables.
@@ -509,6 +454,195 @@ public sealed partial class TestbedGenerator
                     group => group.Key,
                     group => FkParentManifestNames(group.First()),
                     StringComparer.OrdinalIgnoreCase);
+
+            // Every table this run generates is kept for the publishing step, which answers the
+            // packages' web calls and documents from the kept rows.
+            bool IsKeptTable(string name) => tablesToGenerate.Contains(name);
+
+            // Writes one table's artifact and records its manifest entry, warnings and progress.
+            async Task EmitTableAsync(TableData table, CancellationToken token)
+        {
+                var index = table.Order;
+                var artifactsPath = table.ArtifactsPath;
+                if (artifactsPath is null)
+                {
+                    errors.TryAdd(
+                        index,
+                        Result.Failure(
+                            "TBD0018",
+                            $"Object '{table.Name}' has no artifacts path in the testbed state; cannot place its CSV.").Error);
+                    // A missing artifacts path fails the whole run: the error is keyed by table order so
+                    // only the first failure per index is kept, and cancelling the shared token stops the
+                    // other table segments.
+                    cts.Cancel();
+                    return;
+                }
+
+                try
+                {
+                    // A kept table's rows are recorded for reuse during a merge.
+                    if (IsKeptTable(table.Object))
+                    {
+                        // The last write for an object wins; later merge checks use the presence of this
+                        // key to tell kept tables that have rows from those that do not.
+                        keptRows[table.Object] = table;
+                    }
+
+                    // A JSON row set writes no file here; its rows, warnings and
+                    // progress are still counted.
+                    if (jsonRowSets.Contains(table.Object))
+                    {
+                        // Rows of a JSON row set are counted even though no file is written, so the total
+                        // matches the rows generated across all tables.
+                        Interlocked.Add(ref rowsWritten, table.Rows.Count);
+                        if (table.Warnings is { Count: > 0 } jsonWarnings)
+                        {
+                            warningsByIndex[index] = table.Warnings;
+                        }
+
+                        progress?.Report(
+                            new GenerateProgress(
+                                GeneratePhase.WritingTables,
+                                Interlocked.Increment(ref tablesWritten),
+                                totalTables,
+                                table.Name));
+                        return;
+                    }
+
+                    var tableSubdirectory = _fileSystem.Path.Combine(projectRoot, artifactsPath, TestbedSubdirectory);
+                    _fileSystem.Directory.CreateDirectory(tableSubdirectory);
+
+                    // A servable flat-file layout is written by the flat-file writer;
+                    // anything else stays a .csv.
+                    var flatFile = flatFiles.GetValueOrDefault(table.Object);
+                    var flatFileWarnings = new List<string>();
+                    string manifestPath;
+                    // A recognized workbook destination is published as a workbook
+                    // instead; Collect returns the path it was written to.
+                    var workbookPath = excelWorkbooks.Collect(table, index);
+                    // A workbook destination takes precedence over a flat-file layout, so a servable flat
+                    // file that is also collected into a workbook is not written separately.
+                    if (workbookPath is not null)
+                    {
+                        // The workbook is already written; only the manifest entry remains.
+                        manifestPath = workbookPath;
+                    }
+                    else if (flatFile is { IsServable: true })
+                    {
+                        // The flat-file name can differ from the table's CSV file name, and any adjustment
+                        // it makes is reported through the shared warnings list.
+                        var name = TestbedGenerator.FlatFileName(flatFile, fileNames[table.Object], table.Object, flatFileWarnings);
+                        manifestPath = _fileSystem.Path.Combine(tableSubdirectory, name);
+                        var flatFileBytes = new FlatFileWriter().Write(table, flatFile, name, flatFileWarnings);
+                        // The file is first written to a temporary path handed out by the staging writer,
+                        // and only then published at the manifest path.
+                        await writtenFiles.WriteAsync(
+                            manifestPath,
+                            temporaryPath => _fileSystem.File.WriteAllBytesAsync(temporaryPath, flatFileBytes, token));
+                    }
+                    else
+                    {
+                        // A flat file that is not servable still gets a .csv, but with a warning
+                        // describing the layout that could not be produced.
+                        if (flatFile is not null)
+                        {
+                            flatFileWarnings.Add(
+                                $"Flat file '{table.Object}' ({flatFile.ConnectionManagerName} in {flatFile.PackagePath}) has a layout the writer cannot produce (format " +
+                                $"'{flatFile.Format}', {flatFile.Columns.Count} column(s), file name " +
+                                $"'{flatFile.FileName}'); {TestbedGenerator.FlatFileCsvFallbackPhrase}.");
+                        }
+
+                        // An Excel member that could not be served degrades to a .csv
+                        // and carries its warning.
+                        var unservableWarning = excelWorkbooks.UnservableWarningOf(table.Object);
+                        if (unservableWarning is not null)
+                        {
+                            flatFileWarnings.Add(unservableWarning);
+                        }
+
+                        manifestPath = _fileSystem.Path.Combine(tableSubdirectory, fileNames[table.Object]);
+                        var csv = CsvWriter.Write(table);
+                        await writtenFiles.WriteAsync(
+                            manifestPath,
+                            temporaryPath => _fileSystem.File.WriteAllTextAsync(temporaryPath, csv, token));
+                    }
+
+                    // Rows are counted only after the file write has completed, so a table whose write
+                    // throws adds nothing to the total.
+                    Interlocked.Add(ref rowsWritten, table.Rows.Count);
+                    execLogSamples.Capture(table);
+
+                    // A table with no recorded cluster gets -1 as its cluster id in the manifest.
+                    var clusterId = clusterIdByMember.TryGetValue(table.Object, out var id) ? id : -1;
+                    // Manifest paths are stored relative to the project root with forward slashes,
+                    // whatever the host platform's separator is.
+                    var relativePath = PosixPath.RelativeTo(_fileSystem.Path, projectRoot, manifestPath);
+                    var columnContracts = table.ColumnContracts ?? [];
+                    fkParentsByObject.TryGetValue(table.Object, out var uniqueFkParents);
+
+                    (string Kind, ManifestDelivery Delivery) delivery =
+                        TestbedGenerator.ManifestKindOf(flatFile, excelWorkbooks.LayoutOf(table.Object));
+
+                    // The expected ETL row count is set only for tables the ETL writes; for other tables
+                    // it stays null. The foreign-key parent set is null rather than empty when there are
+                    // none.
+                    entries.Add(
+                        new ManifestEntry(
+                            table.WrittenByEtl ? table.Rows.Count : null,
+                            table.BranchRows ?? [],
+                            clusterId,
+                            columnContracts,
+                            relativePath,
+                            delivery.Delivery,
+                            uniqueFkParents is not null && uniqueFkParents.Count > 0 ? uniqueFkParents : null,
+                            table.IsEtlLoadTarget,
+                            delivery.Kind,
+                            table.LoadLevel,
+                            table.Name,
+                            table.Rows.Count,
+                            table.SourceDatabase,
+                            table.SourceName,
+                            table.SourceSchema,
+                            table.TargetDatabase,
+                            table.TargetName,
+                            table.TargetSchema,
+                            table.WrittenByEtl,
+                            table.UnplacedBranchIds));
+                    // An identity column that is a foreign-key parent gets a warning: a
+                    // loader that lets the database assign it orphans the child keys.
+                    var computedParentColumns = columnContracts.Where(mc => mc is not null && mc.IsIdentity && mc.IsForeignKeyParent)
+                        .Select(
+                            mc =>
+                                $"Column '{table.Name}.{mc.Name}' is an {IdentityForeignKeyParentWarning}; a loader " +
+                                "that omits it from the INSERT/COPY column list must preserve the generated value or remap the referencing child keys to the database-assigned ones, or those keys are orphaned.")
+                        .ToList();
+                    // Warnings are stored only when at least one source contributes; the list joins the
+                    // table's own warnings, the identity/foreign-key parent warnings and the flat-file or
+                    // workbook fallback warnings, in that order.
+                    if (table.Warnings is { Count: > 0 } || computedParentColumns.Count > 0 || flatFileWarnings.Count > 0)
+                    {
+                        warningsByIndex[index] = [.. (table.Warnings ?? []), .. computedParentColumns, .. flatFileWarnings];
+                    }
+
+                    progress?.Report(
+                        new GenerateProgress(
+                            GeneratePhase.WritingTables,
+                            Interlocked.Increment(ref tablesWritten),
+                            totalTables,
+                            table.Name));
+                }
+                catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
+                {
+                    // Only file-system failures are turned into a TBD0006 error and a cancelled run; any
+                    // other exception propagates unchanged out of the segment.
+                    errors.TryAdd(
+                        index,
+                        Result.Failure(
+                            "TBD0006",
+                            $"Failed to write generated testbed artifacts: {ex.Message}").Error);
+                    cts.Cancel();
+                }
+            }
 
             long emitStart = Stopwatch.GetTimestamp();
             List<Task> writeTasks = new(totalTables);
@@ -659,7 +793,7 @@ public sealed partial class TestbedGenerator
                 objectRequested,
                 keptRows);
 
-            Result<IReadOnlyList<string>> published = await PublishAsync(
+            Result<IReadOnlyList<string>> published = await MergeOutputUnderManifestLockAsync(
                 request, runOutput, locks, writtenFiles, cancellationToken);
 
             if (!published.Ok)
@@ -716,22 +850,25 @@ public sealed partial class TestbedGenerator
                     .ToList();
 
             return Result<GenerateSummary>.Success(new GenerateSummary(
-                PackageSchema: 2,
-                ProjectRoot: projectRoot,
-                TablesWritten: entryCount,
+                JsonSchemaVersion: SummarySchemaVersion,
+                OutPath: projectRoot,
+                Tables: entryCount,
                 RowsWritten: rowsWritten,
-                FilesWritten: entryCount,
+                CsvFiles: entryCount,
                 ManifestPath: manifestPath,
-                Warning: note,
+                Note: note,
                 Warnings: warnings.Count > 0 ? warnings : null,
-                CompileSeconds: null,
-                GenerateSeconds: compileSeconds,
-                EmitSeconds: generateSeconds,
-                PublishSeconds: emitSeconds,
+                ElapsedSeconds: null,
+                ReadSeconds: compileSeconds,
+                GenerateSeconds: generateSeconds,
+                WriteSeconds: emitSeconds,
                 Compile: compileSummary,
-                GeneratedOnlyObjects: generatedOnly.Count > 0 ? generatedOnly : null));
+                KeptTables: generatedOnly.Count > 0 ? generatedOnly : null));
             }
         }
         }
     }
+
+    /// <summary>Whether a table is in a run's scope; a null scope is the whole project.</summary>
+    private static bool InScope(IReadOnlySet<string>? scope, string table) => scope is null || scope.Contains(table);
 }

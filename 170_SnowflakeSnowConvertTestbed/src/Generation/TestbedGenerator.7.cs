@@ -65,13 +65,13 @@ public sealed partial class TestbedGenerator
         // The merged entries get their cluster id from the stored state, keyed by file under
         // ProjectRoot, so the id follows the newest state rather than the previous manifest.
         merged.AddRange(MergeManifestEntries(output, request.ProjectRoot, previous.Data.Manifest)
-            .Select(WithTrackedClusterId));
+            .Select(entry => WithNewestClusterId(entry, newestClusterIds)));
         IReadOnlyList<ManifestEntry> entries = merged;
         // A CSV path may come from this run's snapshot and from stored state; grouping joins their
         // writers, and object names that differ only in case count once.
         var writersByCsvPath = TableFiles(output.Snapshot, request.ProjectRoot)
             .Concat(TableFiles(state.Data, request.ProjectRoot))
-            .GroupBy(file => file.CsvPath, StringComparer.Ordinal)
+            .GroupBy(file => file.Path, StringComparer.Ordinal)
             .ToDictionary(
                 file => file.Key,
                 file => file.Select(writer => writer.Item1.Object)
@@ -82,7 +82,10 @@ public sealed partial class TestbedGenerator
         InputFileWriteResult flatResult;
         try
         {
-            InputFileWriter inputFiles = new(_fileSystem, WriteFileAsync, ReadStoredFlatFileAsync);
+            InputFileWriter inputFiles = new(
+                _fileSystem,
+                (path, contents, token) => WriteBytesAsync(writtenFiles, path, contents, token),
+                (csvPath, path, token) => ReadFlatFileUnlessRewrittenAsync(locks, writersByCsvPath, csvPath, path, token));
             var written = await inputFiles.WriteAsync(
                 output.Snapshot.ConstraintSources,
                 output.Snapshot.Tables,
@@ -105,7 +108,8 @@ public sealed partial class TestbedGenerator
 
         // One delegate instance is shared by the JSON and Script Task writers so both write
         // through the same byte writer.
-        Func<string, byte[], CancellationToken, Task> writeBytesAsync = WriteBytesAsync;
+        Func<string, byte[], CancellationToken, Task> writeBytesAsync =
+            (path, contents, token) => WriteBytesAsync(writtenFiles, path, contents, token);
         // Without a RunDate the HTTP run date is used.
         DateOnly manifestRunDate = output.RunDate ?? HttpRunDate();
         JsonResponseWriteResult jsonResult;

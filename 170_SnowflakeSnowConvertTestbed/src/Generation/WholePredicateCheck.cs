@@ -147,7 +147,8 @@ internal sealed class WholePredicateCheck
 
             // Every arm other than FalseArm wants a True verdict; an Unknown result never matches
             // either.
-            PredicateResult want = request.Arm == BranchArm.FalseArm ? PredicateResult.False : PredicateResult.True;
+            PredicateResult want = request.Arm == BranchArm.Negating ? PredicateResult.Violated : PredicateResult.Satisfied;
+
             // The scan stops at the first matching row, so only one row is credited per arm.
             for (int row = 0; row < rowCount; row++)
             {

@@ -24,18 +24,18 @@ public static class TestbedStateServiceCollectionExtensions
         // TryAdd keeps a state store that is already registered, so calling this more than once,
         // or after a custom store, does not replace it.
         services.TryAddSingleton<IStateStore>(sp => new TestbedStateStore(
-            diagnostics: sp.GetService<IScaiLogger>()));
+            logger: sp.GetService<IScaiLogger>()));
 
         // The inspection readers resolve the shared state store from DI.
         services.AddSingleton<BranchInspector>(sp => new BranchInspector(
-            stateStore: sp.GetRequiredService<IStateStore>()));
+            fileSystem: null, store: sp.GetRequiredService<IStateStore>()));
         // Each reader gets the one shared store, so they all see the same state.
         services.AddSingleton<IUnsolvedConstraintLister>(sp => new UnsolvedConstraintLister(
-            stateStore: sp.GetRequiredService<IStateStore>()));
+            fileSystem: null, store: sp.GetRequiredService<IStateStore>()));
         services.AddSingleton<IEnrichmentApplier>(sp => new EnrichmentApplier(
-            stateStore: sp.GetRequiredService<IStateStore>()));
+            fileSystem: null, store: sp.GetRequiredService<IStateStore>()));
         services.AddSingleton<ITestbedValidator>(sp => new TestbedValidator(
-            stateStore: sp.GetRequiredService<IStateStore>()));
+            fileSystem: null, store: sp.GetRequiredService<IStateStore>()));
 
         return services;
     }
@@ -72,27 +72,30 @@ public static class TestbedStateServiceCollectionExtensions
         // The temporal coordinator is passed as null. Logging is optional, which is why GetService
         // is used instead of GetRequiredService.
         services.AddSingleton<TestbedCompiler>(sp => new TestbedCompiler(
+            fileSystem: null,
             coordinator: new ConstraintCoordinator(),
             edgeSources: [new FkEdgeSource(), new SharedConstraintEdgeSource(sp.GetService<IScaiLogger>())],
-            stateStore: sp.GetRequiredService<IStateStore>(),
+            store: sp.GetRequiredService<IStateStore>(),
             temporalCoordinator: null,
-            diagnostics: sp.GetService<IScaiLogger>(),
+            logger: sp.GetService<IScaiLogger>(),
             enrichmentPasses: sp.GetRequiredService<ITableEnrichmentPassRegistry>().Passes));
 
         // Resolves the singleton compiler, so the generator and any direct consumer share one
         // compiler instance.
         services.AddSingleton<TestbedGenerator>(sp => new TestbedGenerator(
-            valueGeneratorResolver: sp.GetRequiredService<IValueGenerator>(),
+            fileSystem: null,
+            generator: sp.GetRequiredService<IValueGenerator>(),
             synthesizerResolver: sp.GetRequiredService<IMissSynthesizerResolver>(),
-            execResolver: sp.GetRequiredService<IExecStatementDialectResolver>(),
-            stateStore: sp.GetRequiredService<IStateStore>(),
-            diagnostics: sp.GetService<IScaiLogger>(),
-            constraintCompiler: sp.GetRequiredService<TestbedCompiler>()));
+            dialectResolver: sp.GetRequiredService<IExecStatementDialectResolver>(),
+            store: sp.GetRequiredService<IStateStore>(),
+            logger: sp.GetService<IScaiLogger>(),
+            compiler: sp.GetRequiredService<TestbedCompiler>()));
 
         // Built on the singleton generator, so re-pinning reuses the same generator and store.
         services.AddSingleton<RunDateRepinner>(sp => new RunDateRepinner(
             generator: sp.GetRequiredService<TestbedGenerator>(),
-            stateStore: sp.GetRequiredService<IStateStore>()));
+            fileSystem: null,
+            store: sp.GetRequiredService<IStateStore>()));
 
         return services;
     }
@@ -106,9 +109,10 @@ public static class TestbedStateServiceCollectionExtensions
         // Needs an artifact reader and builder registry to be registered; resolution throws if
         // either one is missing.
         services.AddSingleton<TestbedInitializer>(sp => new TestbedInitializer(
-            artifactReader: sp.GetRequiredService<ITestbedArtifactReader>(),
-            builderRegistry: sp.GetRequiredService<IObjectStateBuilderRegistry>(),
-            stateStore: sp.GetRequiredService<IStateStore>()));
+            reader: sp.GetRequiredService<ITestbedArtifactReader>(),
+            builders: sp.GetRequiredService<IObjectStateBuilderRegistry>(),
+            store: sp.GetRequiredService<IStateStore>()));
+
 
         return services;
     }

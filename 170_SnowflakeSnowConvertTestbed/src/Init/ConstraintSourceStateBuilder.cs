@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Snowflake.SnowConvert.Testbed.Generation;
-using Snowflake.SnowConvert.Testbed.Generation.Predicates;
 using Snowflake.SnowConvert.Testbed.Spec.Models;
 using Snowflake.SnowConvert.Testbed.State;
 

@@ -335,15 +335,15 @@ internal sealed class InsertColumnDerivationResolver
         }
 
         // The record is copied before Columns is assigned, so the input table is left as it was.
-        TestbedTableState updated = table with { };
-        updated.Columns =
+        TestbedTableState updated = table with { Columns =
         [
             .. table.Columns.Select((column, columnIndex) => column with
             {
                 Derivation = derived.GetValueOrDefault((tableIndex, columnIndex)) ?? Proposed(column),
             }),
-        ];
+        ] };
         return updated;
+
     }
 
     /// <summary>A column's proposed derivation, or null when it has none.</summary>

@@ -92,7 +92,7 @@ internal sealed class JsonSourceTableBuilder
             Name = name,
             Type = column.Type ?? string.Empty,
             Nullable = false,
-            NullFraction = SpecDefaults.InitialNullFraction(notNull: false, identity: false),
+            NullFraction = SpecDefaults.InitialNullFraction(nullable: false, hasDefault: false),
             IsInteger = column.IsInteger,
             IsNumber = column.IsNumber,
             IsString = column.IsString,

@@ -464,11 +464,11 @@ public sealed class TestbedInitializer
 
         return table with
         {
-            ForeignKeys = [.. table.ForeignKeys.Select(fk => Resolve(TableRef(fk)) is { } owner ? fk with { References = owner + "." + IdentifierNormalizer.SplitTableAndColumn(fk.References).Column } : fk)],
+            ForeignKeys = [.. table.ForeignKeys.Select(fk => Resolve(TableRef(fk)) is { } owner ? fk with { References = owner + "." + IdentifierNormalizer.SplitTableAndColumn(fk.References).ColumnPart } : fk)],
             ForeignKeyGroups = [.. table.ForeignKeyGroups.Select(group => Resolve(group.ParentTable) is { } owner ? group with { ParentTable = owner } : group)],
         };
 
-        static string TableRef(ForeignKeyState fk) => IdentifierNormalizer.SplitTableAndColumn(fk.References).Table;
+        static string TableRef(ForeignKeyState fk) => IdentifierNormalizer.SplitTableAndColumn(fk.References).TablePart;
 
         string? Resolve(string parentTable) =>
             parentTable.Length > 0

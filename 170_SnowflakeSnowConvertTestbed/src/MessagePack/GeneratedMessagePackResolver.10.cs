@@ -59,10 +59,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUsageState();
-                                ____result.Table = __Table__;
-                                ____result.Columns = __Columns__;
-                                ____result.Kind = __Kind__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUsageState
+                                {
+                                    Table = __Table__,
+                                    Columns = __Columns__,
+                                    Kind = __Kind__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -114,9 +116,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.LikePatternState();
-                                ____result.Tokens = __Tokens__;
-                                ____result.CaseInsensitive = __CaseInsensitive__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.LikePatternState
+                                {
+                                    Tokens = __Tokens__,
+                                    CaseInsensitive = __CaseInsensitive__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -178,11 +182,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.LikePatternTokenState();
-                                ____result.Kind = __Kind__;
-                                ____result.Text = __Text__;
-                                ____result.Set = __Set__;
-                                ____result.Negated = __Negated__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.LikePatternTokenState
+                                {
+                                    Kind = __Kind__,
+                                    Text = __Text__,
+                                    Set = __Set__,
+                                    Negated = __Negated__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -244,11 +250,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.MergeKeyCorrelationState();
-                                ____result.TargetTable = __TargetTable__;
-                                ____result.ChildColumns = __ChildColumns__;
-                                ____result.ParentColumns = __ParentColumns__;
-                                ____result.MatchFraction = __MatchFraction__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.MergeKeyCorrelationState
+                                {
+                                    TargetTable = __TargetTable__,
+                                    ChildColumns = __ChildColumns__,
+                                    ParentColumns = __ParentColumns__,
+                                    MatchFraction = __MatchFraction__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -305,10 +313,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.MiddleValueState();
-                                ____result.Position = __Position__;
-                                ____result.Value = __Value__;
-                                ____result.SliceWidth = __SliceWidth__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.MiddleValueState
+                                {
+                                    Position = __Position__,
+                                    Value = __Value__,
+                                    SliceWidth = __SliceWidth__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -360,9 +370,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.NullSubstitutionState();
-                                ____result.Expression = __Expression__;
-                                ____result.ValueKind = __ValueKind__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.NullSubstitutionState
+                                {
+                                    Expression = __Expression__,
+                                    ValueKind = __ValueKind__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -429,12 +441,14 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ObligationLedgerState();
-                                ____result.Planned = __Planned__;
-                                ____result.PlanDrops = __PlanDrops__;
-                                ____result.Listed = __Listed__;
-                                ____result.ListDrops = __ListDrops__;
-                                ____result.ParameterPinDrops = __ParameterPinDrops__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ObligationLedgerState
+                                {
+                                    Planned = __Planned__,
+                                    PlanDrops = __PlanDrops__,
+                                    Listed = __Listed__,
+                                    ListDrops = __ListDrops__,
+                                    ParameterPinDrops = __ParameterPinDrops__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -486,9 +500,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ObservedArgumentState();
-                                ____result.Expression = __Expression__;
-                                ____result.ValueKind = __ValueKind__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ObservedArgumentState
+                                {
+                                    Expression = __Expression__,
+                                    ValueKind = __ValueKind__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -540,9 +556,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ParameterBindingState();
-                                ____result.Name = __Name__;
-                                ____result.Value = __Value__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ParameterBindingState
+                                {
+                                    Name = __Name__,
+                                    Value = __Value__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -604,11 +622,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ParameterPinState();
-                                ____result.Column = __Column__;
-                                ____result.Operator = __Operator__;
-                                ____result.Value = __Value__;
-                                ____result.Predicate = __Predicate__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ParameterPinState
+                                {
+                                    Column = __Column__,
+                                    Operator = __Operator__,
+                                    Value = __Value__,
+                                    Predicate = __Predicate__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -675,12 +695,14 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ParameterRangeState();
-                                ____result.Kind = __Kind__;
-                                ____result.Low = __Low__;
-                                ____result.High = __High__;
-                                ____result.DerivedFrom = __DerivedFrom__;
-                                ____result.LimitType = __LimitType__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ParameterRangeState
+                                {
+                                    Kind = __Kind__,
+                                    Low = __Low__,
+                                    High = __High__,
+                                    DerivedFrom = __DerivedFrom__,
+                                    LimitType = __LimitType__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -730,9 +752,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.PeriodState();
-                                ____result.Low = __Low__;
-                                ____result.High = __High__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.PeriodState
+                                {
+                                    Low = __Low__,
+                                    High = __High__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }

@@ -89,12 +89,14 @@ namespace MessagePack
                                 // The object is built only after the whole array has been
                                 // consumed. A field that was absent is assigned its default here
                                 // rather than left untouched.
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.RowScopedJoinState();
-                                ____result.Column = __Column__;
-                                ____result.User = __User__;
-                                ____result.ParentTable = __ParentTable__;
-                                ____result.ParentColumn = __ParentColumn__;
-                                ____result.Rows = __Rows__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.RowScopedJoinState
+                                {
+                                    Column = __Column__,
+                                    User = __User__,
+                                    ParentTable = __ParentTable__,
+                                    ParentColumn = __ParentColumn__,
+                                    Rows = __Rows__,
+                                };
                                 // Gives back the level taken by DepthStep. It must stay after all
                                 // nested reads and before the return.
                                 reader.Depth--;
@@ -168,10 +170,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptCommandParameterState();
-                                ____result.Parameter = __Parameter__;
-                                ____result.SourceKind = __SourceKind__;
-                                ____result.SourceIndex = __SourceIndex__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptCommandParameterState
+                                {
+                                    Parameter = __Parameter__,
+                                    SourceKind = __SourceKind__,
+                                    SourceIndex = __SourceIndex__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -237,10 +241,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptCommandState();
-                                ____result.Kind = __Kind__;
-                                ____result.Target = __Target__;
-                                ____result.Parameters = __Parameters__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptCommandState
+                                {
+                                    Kind = __Kind__,
+                                    Target = __Target__,
+                                    Parameters = __Parameters__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -392,25 +398,27 @@ namespace MessagePack
                                 // The properties are set one by one after reading, so
                                 // ScriptInputFileState needs a parameterless constructor and
                                 // settable properties.
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptInputFileState();
-                                ____result.PackagePath = __PackagePath__;
-                                ____result.TaskRefId = __TaskRefId__;
-                                ____result.Format = __Format__;
-                                ____result.Folder = __Folder__;
-                                ____result.FolderVariable = __FolderVariable__;
-                                ____result.FilePattern = __FilePattern__;
-                                ____result.Sink = __Sink__;
-                                ____result.Issues = __Issues__;
-                                ____result.SinkTable = __SinkTable__;
-                                ____result.FileNameSuffix = __FileNameSuffix__;
-                                ____result.FileNameRegex = __FileNameRegex__;
-                                ____result.ExcludedFileNameSuffixes = __ExcludedFileNameSuffixes__;
-                                ____result.JsonRootKind = __JsonRootKind__;
-                                ____result.JsonRootKey = __JsonRootKey__;
-                                ____result.JsonMembers = __JsonMembers__;
-                                ____result.SubfoldersExcluded = __SubfoldersExcluded__;
-                                ____result.Workbook = __Workbook__;
-                                ____result.Command = __Command__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptInputFileState
+                                {
+                                    PackagePath = __PackagePath__,
+                                    TaskRefId = __TaskRefId__,
+                                    Format = __Format__,
+                                    Folder = __Folder__,
+                                    FolderVariable = __FolderVariable__,
+                                    FilePattern = __FilePattern__,
+                                    Sink = __Sink__,
+                                    Issues = __Issues__,
+                                    SinkTable = __SinkTable__,
+                                    FileNameSuffix = __FileNameSuffix__,
+                                    FileNameRegex = __FileNameRegex__,
+                                    ExcludedFileNameSuffixes = __ExcludedFileNameSuffixes__,
+                                    JsonRootKind = __JsonRootKind__,
+                                    JsonRootKey = __JsonRootKey__,
+                                    JsonMembers = __JsonMembers__,
+                                    SubfoldersExcluded = __SubfoldersExcluded__,
+                                    Workbook = __Workbook__,
+                                    Command = __Command__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -465,9 +473,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptJsonMemberState();
-                                ____result.Path = __Path__;
-                                ____result.ClrType = __ClrType__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptJsonMemberState
+                                {
+                                    Path = __Path__,
+                                    ClrType = __ClrType__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -533,10 +543,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptLabelRowState();
-                                ____result.Label = __Label__;
-                                ____result.Index = __Index__;
-                                ____result.Stops = __Stops__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptLabelRowState
+                                {
+                                    Label = __Label__,
+                                    Index = __Index__,
+                                    Stops = __Stops__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -621,14 +633,16 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptWorkbookSheetState();
-                                ____result.Sheet = __Sheet__;
-                                ____result.StartRow = __StartRow__;
-                                ____result.FirstColumn = __FirstColumn__;
-                                ____result.LastColumn = __LastColumn__;
-                                ____result.WhenSubject = __WhenSubject__;
-                                ____result.WhenOperator = __WhenOperator__;
-                                ____result.WhenValue = __WhenValue__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptWorkbookSheetState
+                                {
+                                    Sheet = __Sheet__,
+                                    StartRow = __StartRow__,
+                                    FirstColumn = __FirstColumn__,
+                                    LastColumn = __LastColumn__,
+                                    WhenSubject = __WhenSubject__,
+                                    WhenOperator = __WhenOperator__,
+                                    WhenValue = __WhenValue__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -710,12 +724,14 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptWorkbookState();
-                                ____result.HeaderRow = __HeaderRow__;
-                                ____result.SkipRows = __SkipRows__;
-                                ____result.Sheets = __Sheets__;
-                                ____result.SkipLastRows = __SkipLastRows__;
-                                ____result.LabelRows = __LabelRows__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ScriptWorkbookState
+                                {
+                                    HeaderRow = __HeaderRow__,
+                                    SkipRows = __SkipRows__,
+                                    Sheets = __Sheets__,
+                                    SkipLastRows = __SkipLastRows__,
+                                    LabelRows = __LabelRows__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -774,9 +790,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.SharedKeyGroup();
-                                ____result.ParentKey = __ParentKey__;
-                                ____result.ChildRefs = __ChildRefs__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.SharedKeyGroup
+                                {
+                                    ParentKey = __ParentKey__,
+                                    ChildRefs = __ChildRefs__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -842,10 +860,12 @@ namespace MessagePack
 
                                 // The result is assembled only after the loop, so a partial array
                                 // still yields a complete object with defaulted fields.
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.SourceSpanState();
-                                ____result.File = __File__;
-                                ____result.Line = __Line__;
-                                ____result.Quote = __Quote__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.SourceSpanState
+                                {
+                                    File = __File__,
+                                    Line = __Line__,
+                                    Quote = __Quote__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }

@@ -109,13 +109,15 @@ internal partial class GeneratedMessagePackResolver
 
                             // The object is built only after the whole array has been read. A
                             // value that fails partway throws, and no object is returned.
-                            var result = new StringLayoutState();
-                            result.MinLength = minLength;
-                            result.Prefixes = prefixes;
-                            result.Suffixes = suffixes;
-                            result.RequiredLiterals = requiredLiterals;
-                            result.Segments = segments;
-                            result.MiddleValues = middleValues;
+                            var result = new StringLayoutState
+                            {
+                                MinLength = minLength,
+                                Prefixes = prefixes,
+                                Suffixes = suffixes,
+                                RequiredLiterals = requiredLiterals,
+                                Segments = segments,
+                                MiddleValues = middleValues,
+                            };
                             // Closes the depth step taken at the start. It is reached only on
                             // success, since an exception leaves through the catch of the caller.
                             reader.Depth--;
@@ -206,10 +208,12 @@ internal partial class GeneratedMessagePackResolver
                                 reader.Skip();
                             }
 
-                            var result = new StringSegmentState();
-                            result.OffsetFromEnd = offsetFromEnd;
-                            result.Width = width;
-                            result.ValueDomain = valueDomain;
+                            var result = new StringSegmentState
+                            {
+                                OffsetFromEnd = offsetFromEnd,
+                                Width = width,
+                                ValueDomain = valueDomain,
+                            };
                             // Must pair with the depth step above on every successful return.
                             reader.Depth--;
                             return result;
@@ -289,10 +293,12 @@ internal partial class GeneratedMessagePackResolver
                                 reader.Skip();
                             }
 
-                            var result = new TemporalAlignmentState();
-                            result.ColumnDeb = columnDeb;
-                            result.ColumnFin = columnFin;
-                            result.MustSpan = mustSpan;
+                            var result = new TemporalAlignmentState
+                            {
+                                ColumnDeb = columnDeb,
+                                ColumnFin = columnFin,
+                                MustSpan = mustSpan,
+                            };
                             // Balances the depth step for this nesting level.
                             reader.Depth--;
                             return result;
@@ -416,16 +422,18 @@ internal partial class GeneratedMessagePackResolver
                                 reader.Skip();
                             }
 
-                            var result = new TemporalWindowBindingState();
-                            result.BindingId = bindingId;
-                            result.ChildTable = childTable;
-                            result.ChildDateColumn = childDateColumn;
-                            result.ParentTable = parentTable;
-                            result.ParentFromColumn = parentFromColumn;
-                            result.ParentToColumn = parentToColumn;
-                            result.ChildKeyColumns = childKeyColumns;
-                            result.ParentKeyColumns = parentKeyColumns;
-                            result.ParentFilters = parentFilters;
+                            var result = new TemporalWindowBindingState
+                            {
+                                BindingId = bindingId,
+                                ChildTable = childTable,
+                                ChildDateColumn = childDateColumn,
+                                ParentTable = parentTable,
+                                ParentFromColumn = parentFromColumn,
+                                ParentToColumn = parentToColumn,
+                                ChildKeyColumns = childKeyColumns,
+                                ParentKeyColumns = parentKeyColumns,
+                                ParentFilters = parentFilters,
+                            };
                             // Balances the depth step taken before the header was read.
                             reader.Depth--;
                             return result;
@@ -519,9 +527,11 @@ internal partial class GeneratedMessagePackResolver
                                 reader.Skip();
                             }
 
-                            var result = new TemporalWindowFilterState();
-                            result.Column = column;
-                            result.Value = value;
+                            var result = new TemporalWindowFilterState
+                            {
+                                Column = column,
+                                Value = value,
+                            };
                             // Pairs with the depth step at the start.
                             reader.Depth--;
                             return result;
@@ -725,29 +735,31 @@ internal partial class GeneratedMessagePackResolver
 
                             // The assignment order below has no effect on the format. Only the
                             // case indexes above decide which wire element fills which property.
-                            var result = new TestbedConstraintSourceState();
-                            result.Object = objectName;
-                            result.ObjectType = objectType;
-                            result.Branches = branches;
-                            result.Joins = joins;
-                            result.CodeUnitId = codeUnitId;
-                            result.ArtifactsPath = artifactsPath;
-                            result.SemiAntiJoins = semiAntiJoins;
-                            result.Predicates = predicates;
-                            result.Assignments = assignments;
-                            result.Parameters = parameters;
-                            result.ParameterBindings = parameterBindings;
-                            result.DerivedColumns = derivedColumns;
-                            result.WrittenTableIds = writtenTableIds;
-                            result.ReadTableIds = readTableIds;
-                            result.InsertTargets = insertTargets;
-                            result.DerivedColumnDefinitions = derivedColumnDefinitions;
-                            result.InputFiles = inputFiles;
-                            result.KeyUsages = keyUsages;
-                            result.ReturnKind = returnKind;
-                            result.JointConstraints = jointConstraints;
-                            result.HttpRequests = httpRequests;
-                            result.ScriptInputFiles = scriptInputFiles;
+                            var result = new TestbedConstraintSourceState
+                            {
+                                Object = objectName,
+                                ObjectType = objectType,
+                                Branches = branches,
+                                Joins = joins,
+                                CodeUnitId = codeUnitId,
+                                ArtifactsPath = artifactsPath,
+                                SemiAntiJoins = semiAntiJoins,
+                                Predicates = predicates,
+                                Assignments = assignments,
+                                Parameters = parameters,
+                                ParameterBindings = parameterBindings,
+                                DerivedColumns = derivedColumns,
+                                WrittenTableIds = writtenTableIds,
+                                ReadTableIds = readTableIds,
+                                InsertTargets = insertTargets,
+                                DerivedColumnDefinitions = derivedColumnDefinitions,
+                                InputFiles = inputFiles,
+                                KeyUsages = keyUsages,
+                                ReturnKind = returnKind,
+                                JointConstraints = jointConstraints,
+                                HttpRequests = httpRequests,
+                                ScriptInputFiles = scriptInputFiles,
+                            };
                             // Balances the depth step for this object. Each nested list element
                             // adds and removes its own step in its own formatter.
                             reader.Depth--;

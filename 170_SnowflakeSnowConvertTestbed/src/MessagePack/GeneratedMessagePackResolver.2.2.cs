@@ -96,11 +96,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpSinkFieldState();
-                                ____result.Field = __Field__;
-                                ____result.Column = __Column__;
-                                ____result.ClrType = __ClrType__;
-                                ____result.ClrIssue = __ClrIssue__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpSinkFieldState
+                                {
+                                    Field = __Field__,
+                                    Column = __Column__,
+                                    ClrType = __ClrType__,
+                                    ClrIssue = __ClrIssue__,
+                                };
                                 // Restores the depth that DepthStep raised, so sibling records are
                                 // measured from the same level.
                                 reader.Depth--;
@@ -180,12 +182,14 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpSinkState();
-                                ____result.Table = __Table__;
-                                ____result.Fields = __Fields__;
-                                ____result.Issues = __Issues__;
-                                ____result.ClrClass = __ClrClass__;
-                                ____result.ClrIssues = __ClrIssues__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpSinkState
+                                {
+                                    Table = __Table__,
+                                    Fields = __Fields__,
+                                    Issues = __Issues__,
+                                    ClrClass = __ClrClass__,
+                                    ClrIssues = __ClrIssues__,
+                                };
                                 // Undoes the DepthStep taken at the top of this method.
                                 reader.Depth--;
                                 return ____result;

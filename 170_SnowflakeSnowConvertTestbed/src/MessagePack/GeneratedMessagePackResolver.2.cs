@@ -429,12 +429,14 @@ namespace MessagePack
                                 // Properties are set after the whole array is read, so a field
                                 // absent from the data keeps the default above instead of any
                                 // initializer value on the type.
-                                global::Snowflake.SnowConvert.Testbed.State.AntiJoinProbeBindingState result = new global::Snowflake.SnowConvert.Testbed.State.AntiJoinProbeBindingState();
-                                result.ParentTable = parentTable;
-                                result.ChildColumns = childColumns;
-                                result.ParentColumns = parentColumns;
-                                result.MissFraction = missFraction;
-                                result.NullAware = nullAware;
+                                global::Snowflake.SnowConvert.Testbed.State.AntiJoinProbeBindingState result = new global::Snowflake.SnowConvert.Testbed.State.AntiJoinProbeBindingState
+                                {
+                                    ParentTable = parentTable,
+                                    ChildColumns = childColumns,
+                                    ParentColumns = parentColumns,
+                                    MissFraction = missFraction,
+                                    NullAware = nullAware,
+                                };
                                 // Pairs with the DepthStep above.
                                 reader.Depth--;
                                 return result;
@@ -499,10 +501,12 @@ namespace MessagePack
 
                                 // As above, fields missing from a short array keep the null or 0
                                 // defaults.
-                                global::Snowflake.SnowConvert.Testbed.State.AntiJoinState result = new global::Snowflake.SnowConvert.Testbed.State.AntiJoinState();
-                                result.FkColumn = fkColumn;
-                                result.ParentReference = parentReference;
-                                result.AntiJoinFraction = antiJoinFraction;
+                                global::Snowflake.SnowConvert.Testbed.State.AntiJoinState result = new global::Snowflake.SnowConvert.Testbed.State.AntiJoinState
+                                {
+                                    FkColumn = fkColumn,
+                                    ParentReference = parentReference,
+                                    AntiJoinFraction = antiJoinFraction,
+                                };
                                 // Pairs with the DepthStep above.
                                 reader.Depth--;
                                 return result;

@@ -87,9 +87,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.IndexKeyByteBudgetState();
-                                ____result.ClusteredBytes = __ClusteredBytes__;
-                                ____result.NonClusteredBytes = __NonClusteredBytes__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.IndexKeyByteBudgetState
+                                {
+                                    ClusteredBytes = __ClusteredBytes__,
+                                    NonClusteredBytes = __NonClusteredBytes__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -164,12 +166,14 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.IndexState();
-                                ____result.Columns = __Columns__;
-                                ____result.Name = __Name__;
-                                ____result.IsUnique = __IsUnique__;
-                                ____result.IsClustered = __IsClustered__;
-                                ____result.IsProjected = __IsProjected__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.IndexState
+                                {
+                                    Columns = __Columns__,
+                                    Name = __Name__,
+                                    IsUnique = __IsUnique__,
+                                    IsClustered = __IsClustered__,
+                                    IsProjected = __IsProjected__,
+                                };
                                 // Undoes the DepthStep taken at the top of this method.
                                 reader.Depth--;
                                 return ____result;

@@ -110,12 +110,14 @@ namespace MessagePack
                                 // The object is built only after the whole array is read, so
                                 // property setters run once each with their final values, whatever
                                 // order the slots arrived in.
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.BranchColumnRefState();
-                                ____result.Table = __Table__;
-                                ____result.Column = __Column__;
-                                ____result.Type = __Type__;
-                                ____result.ViaVariable = __ViaVariable__;
-                                ____result.Source = __Source__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.BranchColumnRefState
+                                {
+                                    Table = __Table__,
+                                    Column = __Column__,
+                                    Type = __Type__,
+                                    ViaVariable = __ViaVariable__,
+                                    Source = __Source__,
+                                };
                                 // Undoes the depth step taken at the start; every path that passes
                                 // DepthStep must reach this decrement, or nested reads further up
                                 // see a depth that keeps growing.
@@ -187,10 +189,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.CheckConstraintState();
-                                ____result.Raw = __Raw__;
-                                ____result.Root = __Root__;
-                                ____result.Diagnostics = __Diagnostics__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.CheckConstraintState
+                                {
+                                    Raw = __Raw__,
+                                    Root = __Root__,
+                                    Diagnostics = __Diagnostics__,
+                                };
                                 // Restores the depth raised by DepthStep above before returning.
                                 reader.Depth--;
                                 return ____result;
@@ -275,13 +279,15 @@ namespace MessagePack
 
                                 // Each list is assigned exactly as it was read, null included;
                                 // nothing here replaces a null list with an empty one.
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ClusterState();
-                                ____result.ClusterId = __ClusterId__;
-                                ____result.Members = __Members__;
-                                ____result.SharedKeys = __SharedKeys__;
-                                ____result.TemporalAlignments = __TemporalAlignments__;
-                                ____result.ExclusionConstraints = __ExclusionConstraints__;
-                                ____result.CompositeSharedKeys = __CompositeSharedKeys__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ClusterState
+                                {
+                                    ClusterId = __ClusterId__,
+                                    Members = __Members__,
+                                    SharedKeys = __SharedKeys__,
+                                    TemporalAlignments = __TemporalAlignments__,
+                                    ExclusionConstraints = __ExclusionConstraints__,
+                                    CompositeSharedKeys = __CompositeSharedKeys__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -352,11 +358,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ClusterTemporalAlignment();
-                                ____result.Table = __Table__;
-                                ____result.ColumnDeb = __ColumnDeb__;
-                                ____result.ColumnFin = __ColumnFin__;
-                                ____result.MustSpan = __MustSpan__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ClusterTemporalAlignment
+                                {
+                                    Table = __Table__,
+                                    ColumnDeb = __ColumnDeb__,
+                                    ColumnFin = __ColumnFin__,
+                                    MustSpan = __MustSpan__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -431,12 +439,14 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ColumnDerivationState();
-                                ____result.FromColumn = __FromColumn__;
-                                ____result.Expression = __Expression__;
-                                ____result.MinedIn = __MinedIn__;
-                                ____result.CarriedFrom = __CarriedFrom__;
-                                ____result.Source = __Source__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ColumnDerivationState
+                                {
+                                    FromColumn = __FromColumn__,
+                                    Expression = __Expression__,
+                                    MinedIn = __MinedIn__,
+                                    CarriedFrom = __CarriedFrom__,
+                                    Source = __Source__,
+                                };
                                 // Pairs with the DepthStep call at the top of this method.
                                 reader.Depth--;
                                 return ____result;

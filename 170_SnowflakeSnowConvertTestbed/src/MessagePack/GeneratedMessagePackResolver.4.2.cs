@@ -188,27 +188,29 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.InputFileState();
-                                ____result.Kind = __Kind__;
-                                ____result.PackagePath = __PackagePath__;
-                                ____result.TaskRefId = __TaskRefId__;
-                                ____result.Operation = __Operation__;
-                                ____result.ConnectionManagerName = __ConnectionManagerName__;
-                                ____result.ConnectionManagerDtsId = __ConnectionManagerDtsId__;
-                                ____result.IsProjectLevel = __IsProjectLevel__;
-                                ____result.FileUsageType = __FileUsageType__;
-                                ____result.DesignTimePath = __DesignTimePath__;
-                                ____result.SourcePath = __SourcePath__;
-                                ____result.FileSpec = __FileSpec__;
-                                ____result.Recurse = __Recurse__;
-                                ____result.FileName = __FileName__;
-                                ____result.StagePath = __StagePath__;
-                                ____result.Expression = __Expression__;
-                                ____result.ExpressionVariables = __ExpressionVariables__;
-                                ____result.FlatFileObject = __FlatFileObject__;
-                                ____result.Issues = __Issues__;
-                                ____result.FolderVariable = __FolderVariable__;
-                                ____result.ExcelTemplate = __ExcelTemplate__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.InputFileState
+                                {
+                                    Kind = __Kind__,
+                                    PackagePath = __PackagePath__,
+                                    TaskRefId = __TaskRefId__,
+                                    Operation = __Operation__,
+                                    ConnectionManagerName = __ConnectionManagerName__,
+                                    ConnectionManagerDtsId = __ConnectionManagerDtsId__,
+                                    IsProjectLevel = __IsProjectLevel__,
+                                    FileUsageType = __FileUsageType__,
+                                    DesignTimePath = __DesignTimePath__,
+                                    SourcePath = __SourcePath__,
+                                    FileSpec = __FileSpec__,
+                                    Recurse = __Recurse__,
+                                    FileName = __FileName__,
+                                    StagePath = __StagePath__,
+                                    Expression = __Expression__,
+                                    ExpressionVariables = __ExpressionVariables__,
+                                    FlatFileObject = __FlatFileObject__,
+                                    Issues = __Issues__,
+                                    FolderVariable = __FolderVariable__,
+                                    ExcelTemplate = __ExcelTemplate__,
+                                };
                                 // Restores the depth that was raised at the start of this method.
                                 reader.Depth--;
                                 return ____result;

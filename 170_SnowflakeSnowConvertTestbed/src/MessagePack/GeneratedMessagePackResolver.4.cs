@@ -294,56 +294,58 @@ namespace MessagePack
                                 // The object is built only after every element has been read. It
                                 // needs a parameterless constructor and settable properties for
                                 // every field listed here.
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ColumnState();
-                                ____result.Name = __Name__;
-                                ____result.Type = __Type__;
-                                ____result.Nullable = __Nullable__;
-                                ____result.Unique = __Unique__;
-                                ____result.Enum = __Enum__;
-                                ____result.NullFraction = __NullFraction__;
-                                ____result.Range = __Range__;
-                                ____result.PartitionPeriod = __PartitionPeriod__;
-                                ____result.CheckPredicate = __CheckPredicate__;
-                                ____result.IsInteger = __IsInteger__;
-                                ____result.IsNumber = __IsNumber__;
-                                ____result.IsString = __IsString__;
-                                ____result.IsDate = __IsDate__;
-                                ____result.IsBoolean = __IsBoolean__;
-                                ____result.SemanticType = __SemanticType__;
-                                ____result.Check = __Check__;
-                                ____result.MustInclude = __MustInclude__;
-                                ____result.InferredUnique = __InferredUnique__;
-                                ____result.EnumInferred = __EnumInferred__;
-                                ____result.Precision = __Precision__;
-                                ____result.Scale = __Scale__;
-                                ____result.IntegerLow = __IntegerLow__;
-                                ____result.IntegerHigh = __IntegerHigh__;
-                                ____result.IsBinary = __IsBinary__;
-                                ____result.IsIdentity = __IsIdentity__;
-                                ____result.KeyByteWidth = __KeyByteWidth__;
-                                ____result.StringLayout = __StringLayout__;
-                                ____result.IsEtlComputed = __IsEtlComputed__;
-                                ____result.HasDefault = __HasDefault__;
-                                ____result.UseDerivedMagnitudeHigh = __UseDerivedMagnitudeHigh__;
-                                ____result.IsDatetime = __IsDatetime__;
-                                ____result.CaseInsensitive = __CaseInsensitive__;
-                                ____result.EtlKeyed = __EtlKeyed__;
-                                ____result.WorkloadKeyed = __WorkloadKeyed__;
-                                ____result.DefaultValue = __DefaultValue__;
-                                ____result.ClosedLiteralDomain = __ClosedLiteralDomain__;
-                                ____result.IsComputed = __IsComputed__;
-                                ____result.ComputedExpression = __ComputedExpression__;
-                                ____result.ComputedInputs = __ComputedInputs__;
-                                ____result.ComputedCallsFunction = __ComputedCallsFunction__;
-                                ____result.RowByteWidth = __RowByteWidth__;
-                                ____result.RowByteFixed = __RowByteFixed__;
-                                ____result.RetypedTextWidth = __RetypedTextWidth__;
-                                ____result.Derivation = __Derivation__;
-                                ____result.AnswerClrType = __AnswerClrType__;
-                                ____result.ComputedValue = __ComputedValue__;
-                                ____result.NumericLow = __NumericLow__;
-                                ____result.NumericHigh = __NumericHigh__;
-                                ____result.IsXml = __IsXml__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ColumnState
+                                {
+                                    Name = __Name__,
+                                    Type = __Type__,
+                                    Nullable = __Nullable__,
+                                    Unique = __Unique__,
+                                    Enum = __Enum__,
+                                    NullFraction = __NullFraction__,
+                                    Range = __Range__,
+                                    PartitionPeriod = __PartitionPeriod__,
+                                    CheckPredicate = __CheckPredicate__,
+                                    IsInteger = __IsInteger__,
+                                    IsNumber = __IsNumber__,
+                                    IsString = __IsString__,
+                                    IsDate = __IsDate__,
+                                    IsBoolean = __IsBoolean__,
+                                    SemanticType = __SemanticType__,
+                                    Check = __Check__,
+                                    MustInclude = __MustInclude__,
+                                    InferredUnique = __InferredUnique__,
+                                    EnumInferred = __EnumInferred__,
+                                    Precision = __Precision__,
+                                    Scale = __Scale__,
+                                    IntegerLow = __IntegerLow__,
+                                    IntegerHigh = __IntegerHigh__,
+                                    IsBinary = __IsBinary__,
+                                    IsIdentity = __IsIdentity__,
+                                    KeyByteWidth = __KeyByteWidth__,
+                                    StringLayout = __StringLayout__,
+                                    IsEtlComputed = __IsEtlComputed__,
+                                    HasDefault = __HasDefault__,
+                                    UseDerivedMagnitudeHigh = __UseDerivedMagnitudeHigh__,
+                                    IsDatetime = __IsDatetime__,
+                                    CaseInsensitive = __CaseInsensitive__,
+                                    EtlKeyed = __EtlKeyed__,
+                                    WorkloadKeyed = __WorkloadKeyed__,
+                                    DefaultValue = __DefaultValue__,
+                                    ClosedLiteralDomain = __ClosedLiteralDomain__,
+                                    IsComputed = __IsComputed__,
+                                    ComputedExpression = __ComputedExpression__,
+                                    ComputedInputs = __ComputedInputs__,
+                                    ComputedCallsFunction = __ComputedCallsFunction__,
+                                    RowByteWidth = __RowByteWidth__,
+                                    RowByteFixed = __RowByteFixed__,
+                                    RetypedTextWidth = __RetypedTextWidth__,
+                                    Derivation = __Derivation__,
+                                    AnswerClrType = __AnswerClrType__,
+                                    ComputedValue = __ComputedValue__,
+                                    NumericLow = __NumericLow__,
+                                    NumericHigh = __NumericHigh__,
+                                    IsXml = __IsXml__,
+                                };
                                 // Undoes the depth step taken on entry. If an exception is thrown
                                 // earlier, this line is never reached.
                                 reader.Depth--;
@@ -434,12 +436,14 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.CompositeSharedKeyGroup();
-                                ____result.ConstraintName = __ConstraintName__;
-                                ____result.ChildTable = __ChildTable__;
-                                ____result.ChildColumns = __ChildColumns__;
-                                ____result.ParentTable = __ParentTable__;
-                                ____result.ParentColumns = __ParentColumns__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.CompositeSharedKeyGroup
+                                {
+                                    ConstraintName = __ConstraintName__,
+                                    ChildTable = __ChildTable__,
+                                    ChildColumns = __ChildColumns__,
+                                    ParentTable = __ParentTable__,
+                                    ParentColumns = __ParentColumns__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -541,15 +545,17 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ContractFactState();
-                                ____result.Object = __Object__;
-                                ____result.Table = __Table__;
-                                ____result.Columns = __Columns__;
-                                ____result.Kind = __Kind__;
-                                ____result.Values = __Values__;
-                                ____result.Other = __Other__;
-                                ____result.Rows = __Rows__;
-                                ____result.Evidence = __Evidence__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ContractFactState
+                                {
+                                    Object = __Object__,
+                                    Table = __Table__,
+                                    Columns = __Columns__,
+                                    Kind = __Kind__,
+                                    Values = __Values__,
+                                    Other = __Other__,
+                                    Rows = __Rows__,
+                                    Evidence = __Evidence__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -638,12 +644,14 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.CorrelatedGroupState();
-                                ____result.GroupId = __GroupId__;
-                                ____result.Tables = __Tables__;
-                                ____result.TupleColumns = __TupleColumns__;
-                                ____result.SampleTuples = __SampleTuples__;
-                                ____result.Repeat = __Repeat__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.CorrelatedGroupState
+                                {
+                                    GroupId = __GroupId__,
+                                    Tables = __Tables__,
+                                    TupleColumns = __TupleColumns__,
+                                    SampleTuples = __SampleTuples__,
+                                    Repeat = __Repeat__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -708,9 +716,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.CorrelatedGroupTableState();
-                                ____result.Table = __Table__;
-                                ____result.Columns = __Columns__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.CorrelatedGroupTableState
+                                {
+                                    Table = __Table__,
+                                    Columns = __Columns__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }

@@ -81,9 +81,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.InputFileVariableState();
-                                ____result.Name = __Name__;
-                                ____result.Value = __Value__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.InputFileVariableState
+                                {
+                                    Name = __Name__,
+                                    Value = __Value__,
+                                };
                                 // Undoes the DepthStep taken at the top of this method.
                                 reader.Depth--;
                                 return ____result;

@@ -124,18 +124,20 @@ namespace MessagePack
                                 // Properties are assigned only after the whole array is consumed.
                                 // A failure partway through therefore never hands back a
                                 // half-filled object.
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.DerivedColumnDefinitionState();
-                                ____result.Name = __Name__;
-                                ____result.Expression = __Expression__;
-                                ____result.Mode = __Mode__;
-                                ____result.Table = __Table__;
-                                ____result.Type = __Type__;
-                                ____result.Precision = __Precision__;
-                                ____result.Scale = __Scale__;
-                                ____result.IsInteger = __IsInteger__;
-                                ____result.IsNumber = __IsNumber__;
-                                ____result.Inputs = __Inputs__;
-                                ____result.ValueExpression = __ValueExpression__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.DerivedColumnDefinitionState
+                                {
+                                    Name = __Name__,
+                                    Expression = __Expression__,
+                                    Mode = __Mode__,
+                                    Table = __Table__,
+                                    Type = __Type__,
+                                    Precision = __Precision__,
+                                    Scale = __Scale__,
+                                    IsInteger = __IsInteger__,
+                                    IsNumber = __IsNumber__,
+                                    Inputs = __Inputs__,
+                                    ValueExpression = __ValueExpression__,
+                                };
                                 // Undoes the DepthStep above. It runs only on the success path, so
                                 // an exception leaves the depth raised, but the reader is
                                 // abandoned in that case anyway.
@@ -229,13 +231,15 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.DerivedColumnInputState();
-                                ____result.Column = __Column__;
-                                ____result.Table = __Table__;
-                                ____result.IsInteger = __IsInteger__;
-                                ____result.IsNumber = __IsNumber__;
-                                ____result.Precision = __Precision__;
-                                ____result.Scale = __Scale__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.DerivedColumnInputState
+                                {
+                                    Column = __Column__,
+                                    Table = __Table__,
+                                    IsInteger = __IsInteger__,
+                                    IsNumber = __IsNumber__,
+                                    Precision = __Precision__,
+                                    Scale = __Scale__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -306,11 +310,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.DerivedKeyState();
-                                ____result.Table = __Table__;
-                                ____result.Column = __Column__;
-                                ____result.SourceTable = __SourceTable__;
-                                ____result.Expression = __Expression__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.DerivedKeyState
+                                {
+                                    Table = __Table__,
+                                    Column = __Column__,
+                                    SourceTable = __SourceTable__,
+                                    Expression = __Expression__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -410,16 +416,18 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExcelFileLayoutState();
-                                ____result.Sheet = __Sheet__;
-                                ____result.HeaderRow = __HeaderRow__;
-                                ____result.PackagePath = __PackagePath__;
-                                ____result.ConnectionManagerName = __ConnectionManagerName__;
-                                ____result.IsProjectLevel = __IsProjectLevel__;
-                                ____result.SourcePath = __SourcePath__;
-                                ____result.FileName = __FileName__;
-                                ____result.OverrideKind = __OverrideKind__;
-                                ____result.OverrideName = __OverrideName__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExcelFileLayoutState
+                                {
+                                    Sheet = __Sheet__,
+                                    HeaderRow = __HeaderRow__,
+                                    PackagePath = __PackagePath__,
+                                    ConnectionManagerName = __ConnectionManagerName__,
+                                    IsProjectLevel = __IsProjectLevel__,
+                                    SourcePath = __SourcePath__,
+                                    FileName = __FileName__,
+                                    OverrideKind = __OverrideKind__,
+                                    OverrideName = __OverrideName__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -484,10 +492,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExcelTemplateState();
-                                ____result.Sheet = __Sheet__;
-                                ____result.Columns = __Columns__;
-                                ____result.Format = __Format__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExcelTemplateState
+                                {
+                                    Sheet = __Sheet__,
+                                    Columns = __Columns__,
+                                    Format = __Format__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -544,9 +554,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExclusionBucket();
-                                ____result.Operator = __Operator__;
-                                ____result.Values = __Values__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExclusionBucket
+                                {
+                                    Operator = __Operator__,
+                                    Values = __Values__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -603,9 +615,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExclusionConstraintGroup();
-                                ____result.Column = __Column__;
-                                ____result.Buckets = __Buckets__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExclusionConstraintGroup
+                                {
+                                    Column = __Column__,
+                                    Buckets = __Buckets__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -744,21 +758,23 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExprState();
-                                ____result.Op = __Op__;
-                                ____result.Args = __Args__;
-                                ____result.Fn = __Fn__;
-                                ____result.Column = __Column__;
-                                ____result.Literal = __Lit__;
-                                ____result.Parameter = __Param__;
-                                ____result.TypeName = __TypeName__;
-                                ____result.Table = __Table__;
-                                ____result.Boundaries = __Boundaries__;
-                                ____result.Raw = __Raw__;
-                                ____result.Reason = __Reason__;
-                                ____result.Like = __Like__;
-                                ____result.Canonical = __Canonical__;
-                                ____result.GroupBy = __GroupBy__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ExprState
+                                {
+                                    Op = __Op__,
+                                    Args = __Args__,
+                                    Fn = __Fn__,
+                                    Column = __Column__,
+                                    Literal = __Lit__,
+                                    Parameter = __Param__,
+                                    TypeName = __TypeName__,
+                                    Table = __Table__,
+                                    Boundaries = __Boundaries__,
+                                    Raw = __Raw__,
+                                    Reason = __Reason__,
+                                    Like = __Like__,
+                                    Canonical = __Canonical__,
+                                    GroupBy = __GroupBy__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -823,10 +839,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.FilteredUniqueState();
-                                ____result.Columns = __Columns__;
-                                ____result.WhereColumn = __WhereColumn__;
-                                ____result.WhereValue = __WhereValue__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.FilteredUniqueState
+                                {
+                                    Columns = __Columns__,
+                                    WhereColumn = __WhereColumn__,
+                                    WhereValue = __WhereValue__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }

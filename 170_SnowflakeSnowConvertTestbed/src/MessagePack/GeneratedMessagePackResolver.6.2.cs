@@ -93,11 +93,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.InsertTargetColumnState();
-                                ____result.TargetColumn = __TargetColumn__;
-                                ____result.SourceTable = __SourceTable__;
-                                ____result.SourceColumn = __SourceColumn__;
-                                ____result.CarriesIdentity = __CarriesIdentity__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.InsertTargetColumnState
+                                {
+                                    TargetColumn = __TargetColumn__,
+                                    SourceTable = __SourceTable__,
+                                    SourceColumn = __SourceColumn__,
+                                    CarriesIdentity = __CarriesIdentity__,
+                                };
                                 // Restores the depth that was raised at the start of this method.
                                 reader.Depth--;
                                 return ____result;

@@ -107,15 +107,17 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.FlatFileColumnState();
-                                ____result.Name = __Name__!;
-                                ____result.TableColumn = __TableColumn__;
-                                ____result.Delimiter = __Delimiter__;
-                                ____result.EffectiveWidth = __EffectiveWidth__;
-                                ____result.TextQualified = __TextQualified__;
-                                ____result.SinkTable = __SinkTable__;
-                                ____result.SinkColumn = __SinkColumn__;
-                                ____result.SharedSinks = __SharedSinks__!;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.FlatFileColumnState
+                                {
+                                    Name = __Name__!,
+                                    TableColumn = __TableColumn__,
+                                    Delimiter = __Delimiter__,
+                                    EffectiveWidth = __EffectiveWidth__,
+                                    TextQualified = __TextQualified__,
+                                    SinkTable = __SinkTable__,
+                                    SinkColumn = __SinkColumn__,
+                                    SharedSinks = __SharedSinks__!,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -257,27 +259,29 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.FlatFileLayoutState();
-                                ____result.Format = __Format__!;
-                                ____result.Columns = __Columns__!;
-                                ____result.HeaderRow = __HeaderRow__;
-                                ____result.HeaderRowsToSkip = __HeaderRowsToSkip__;
-                                ____result.DataRowsToSkip = __DataRowsToSkip__;
-                                ____result.HeaderRowDelimiter = __HeaderRowDelimiter__;
-                                ____result.RowDelimiter = __RowDelimiter__;
-                                ____result.TextQualifier = __TextQualifier__;
-                                ____result.CodePage = __CodePage__;
-                                ____result.Unicode = __Unicode__;
-                                ____result.PackagePath = __PackagePath__;
-                                ____result.ConnectionManagerName = __ConnectionManagerName__;
-                                ____result.IsProjectLevel = __IsProjectLevel__;
-                                ____result.SourcePath = __SourcePath__;
-                                ____result.FileName = __FileName__;
-                                ____result.StagePath = __StagePath__;
-                                ____result.OverrideKind = __OverrideKind__;
-                                ____result.OverrideName = __OverrideName__;
-                                ____result.HeaderRecord = __HeaderRecord__;
-                                ____result.TrailerRecord = __TrailerRecord__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.FlatFileLayoutState
+                                {
+                                    Format = __Format__!,
+                                    Columns = __Columns__!,
+                                    HeaderRow = __HeaderRow__,
+                                    HeaderRowsToSkip = __HeaderRowsToSkip__,
+                                    DataRowsToSkip = __DataRowsToSkip__,
+                                    HeaderRowDelimiter = __HeaderRowDelimiter__,
+                                    RowDelimiter = __RowDelimiter__,
+                                    TextQualifier = __TextQualifier__,
+                                    CodePage = __CodePage__,
+                                    Unicode = __Unicode__,
+                                    PackagePath = __PackagePath__,
+                                    ConnectionManagerName = __ConnectionManagerName__,
+                                    IsProjectLevel = __IsProjectLevel__,
+                                    SourcePath = __SourcePath__,
+                                    FileName = __FileName__,
+                                    StagePath = __StagePath__,
+                                    OverrideKind = __OverrideKind__,
+                                    OverrideName = __OverrideName__,
+                                    HeaderRecord = __HeaderRecord__,
+                                    TrailerRecord = __TrailerRecord__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -329,9 +333,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.FlatFileSinkState();
-                                ____result.Table = __Table__!;
-                                ____result.Column = __Column__!;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.FlatFileSinkState
+                                {
+                                    Table = __Table__!,
+                                    Column = __Column__!,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -393,11 +399,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ForeignKeyGroupState();
-                                ____result.ConstraintName = __ConstraintName__!;
-                                ____result.ChildColumns = __ChildColumns__!;
-                                ____result.ParentTable = __ParentTable__!;
-                                ____result.ParentColumns = __ParentColumns__!;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ForeignKeyGroupState
+                                {
+                                    ConstraintName = __ConstraintName__!,
+                                    ChildColumns = __ChildColumns__!,
+                                    ParentTable = __ParentTable__!,
+                                    ParentColumns = __ParentColumns__!,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -459,11 +467,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ForeignKeyState();
-                                ____result.Column = __Column__!;
-                                ____result.References = __References__!;
-                                ____result.NullFraction = __NullFraction__;
-                                ____result.Confidence = __Confidence__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.ForeignKeyState
+                                {
+                                    Column = __Column__!,
+                                    References = __References__!,
+                                    NullFraction = __NullFraction__,
+                                    Confidence = __Confidence__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -535,13 +545,15 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpParameterBoundState();
-                                ____result.Table = __Table__!;
-                                ____result.Column = __Column__!;
-                                ____result.FilterColumn = __FilterColumn__!;
-                                ____result.FilterValueKind = __FilterValueKind__!;
-                                ____result.Offset = __Offset__;
-                                ____result.Value = __Value__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpParameterBoundState
+                                {
+                                    Table = __Table__!,
+                                    Column = __Column__!,
+                                    FilterColumn = __FilterColumn__!,
+                                    FilterValueKind = __FilterValueKind__!,
+                                    Offset = __Offset__,
+                                    Value = __Value__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }
@@ -603,11 +615,13 @@ namespace MessagePack
                                     }
                                 }
 
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpParameterState();
-                                ____result.Variable = __Variable__!;
-                                ____result.Low = __Low__!;
-                                ____result.High = __High__!;
-                                ____result.Step = __Step__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpParameterState
+                                {
+                                    Variable = __Variable__!,
+                                    Low = __Low__!,
+                                    High = __High__!,
+                                    Step = __Step__,
+                                };
                                 reader.Depth--;
                                 return ____result;
                             }

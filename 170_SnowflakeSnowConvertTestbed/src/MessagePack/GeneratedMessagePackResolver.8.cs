@@ -144,24 +144,26 @@ namespace MessagePack
 
                                 // The object is built only after the whole array has been read, so
                                 // a failing element leaves no partly filled record behind.
-                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpRequestState();
-                                ____result.PackagePath = __PackagePath__;
-                                ____result.TaskRefId = __TaskRefId__;
-                                ____result.Method = __Method__;
-                                ____result.UrlTemplate = __UrlTemplate__;
-                                ____result.BaseUrlVariable = __BaseUrlVariable__;
-                                ____result.BaseUrlParameter = __BaseUrlParameter__;
-                                ____result.BaseUrl = __BaseUrl__;
-                                ____result.Parameters = __Parameters__;
-                                ____result.AuthKind = __AuthKind__;
-                                ____result.AuthUrl = __AuthUrl__;
-                                ____result.AuthUrlVariable = __AuthUrlVariable__;
-                                ____result.AuthUrlParameter = __AuthUrlParameter__;
-                                ____result.ResponseFile = __ResponseFile__;
-                                ____result.CombinedInto = __CombinedInto__;
-                                ____result.Issues = __Issues__;
-                                ____result.ResponseTable = __ResponseTable__;
-                                ____result.Sink = __Sink__;
+                                var ____result = new global::Snowflake.SnowConvert.Testbed.State.HttpRequestState
+                                {
+                                    PackagePath = __PackagePath__,
+                                    TaskRefId = __TaskRefId__,
+                                    Method = __Method__,
+                                    UrlTemplate = __UrlTemplate__,
+                                    BaseUrlVariable = __BaseUrlVariable__,
+                                    BaseUrlParameter = __BaseUrlParameter__,
+                                    BaseUrl = __BaseUrl__,
+                                    Parameters = __Parameters__,
+                                    AuthKind = __AuthKind__,
+                                    AuthUrl = __AuthUrl__,
+                                    AuthUrlVariable = __AuthUrlVariable__,
+                                    AuthUrlParameter = __AuthUrlParameter__,
+                                    ResponseFile = __ResponseFile__,
+                                    CombinedInto = __CombinedInto__,
+                                    Issues = __Issues__,
+                                    ResponseTable = __ResponseTable__,
+                                    Sink = __Sink__,
+                                };
                                 // This undoes the DepthStep taken at the top and must run before
                                 // the return on every successful path.
                                 reader.Depth--;

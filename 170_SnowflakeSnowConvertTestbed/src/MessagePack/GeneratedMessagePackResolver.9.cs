@@ -87,11 +87,13 @@ namespace MessagePack
 								// parameterless constructor and property setters. Unread slots
 								// therefore keep their C# defaults rather than any initializer
 								// values on the properties.
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.InsertTargetDerivationState();
-								____result.TargetColumn = targetColumn;
-								____result.FromColumn = fromColumn;
-								____result.Expression = expression;
-								____result.Unevaluable = unevaluable;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.InsertTargetDerivationState
+								{
+									TargetColumn = targetColumn,
+									FromColumn = fromColumn,
+									Expression = expression,
+									Unevaluable = unevaluable,
+								};
 								// This undoes the DepthStep above. It runs only on the non-nil
 								// path because the nil return never stepped. An exception mid-read
 								// leaves the depth raised, but the reader is abandoned in that
@@ -190,13 +192,15 @@ namespace MessagePack
 									}
 								}
 								
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.InsertTargetState();
-								____result.TargetTable = targetTable;
-								____result.Columns = columns;
-								____result.StatementConstantColumns = statementConstantColumns;
-								____result.GroupByColumns = groupByColumns;
-								____result.GroupByComplete = groupByComplete;
-								____result.Derivations = derivations;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.InsertTargetState
+								{
+									TargetTable = targetTable,
+									Columns = columns,
+									StatementConstantColumns = statementConstantColumns,
+									GroupByColumns = groupByColumns,
+									GroupByComplete = groupByComplete,
+									Derivations = derivations,
+								};
 								reader.Depth--;
 								return ____result;
 							}
@@ -276,13 +280,15 @@ namespace MessagePack
 									}
 								}
 								
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.JointConstraintState();
-								____result.Kind = kind;
-								____result.Parameters = parameters;
-								____result.Limit = limit;
-								____result.DerivedFrom = derivedFrom;
-								____result.LimitType = limitType;
-								____result.Unit = unit;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.JointConstraintState
+								{
+									Kind = kind,
+									Parameters = parameters,
+									Limit = limit,
+									DerivedFrom = derivedFrom,
+									LimitType = limitType,
+									Unit = unit,
+								};
 								reader.Depth--;
 								return ____result;
 							}
@@ -348,10 +354,12 @@ namespace MessagePack
 									}
 								}
 								
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.JsonDocumentColumnState();
-								____result.Name = name;
-								____result.Path = path;
-								____result.AsJson = asJson;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.JsonDocumentColumnState
+								{
+									Name = name,
+									Path = path,
+									AsJson = asJson,
+								};
 								reader.Depth--;
 								return ____result;
 							}
@@ -438,14 +446,16 @@ namespace MessagePack
 									}
 								}
 								
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.JsonDocumentState();
-								____result.View = view;
-								____result.FilePath = filePath;
-								____result.FileOption = fileOption;
-								____result.RootPath = rootPath;
-								____result.ParentObject = parentObject;
-								____result.ParentColumn = parentColumn;
-								____result.Columns = columns;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.JsonDocumentState
+								{
+									View = view,
+									FilePath = filePath,
+									FileOption = fileOption,
+									RootPath = rootPath,
+									ParentObject = parentObject,
+									ParentColumn = parentColumn,
+									Columns = columns,
+								};
 								reader.Depth--;
 								return ____result;
 							}
@@ -545,15 +555,17 @@ namespace MessagePack
 									}
 								}
 								
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUniverseClassState();
-								____result.Name = name;
-								____result.Kind = kind;
-								____result.MaxLength = maxLength;
-								____result.IntegerLow = integerLow;
-								____result.IntegerHigh = integerHigh;
-								____result.Enum = @enum;
-								____result.Literals = literals;
-								____result.Excluded = excluded;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUniverseClassState
+								{
+									Name = name,
+									Kind = kind,
+									MaxLength = maxLength,
+									IntegerLow = integerLow,
+									IntegerHigh = integerHigh,
+									Enum = @enum,
+									Literals = literals,
+									Excluded = excluded,
+								};
 								reader.Depth--;
 								return ____result;
 							}
@@ -614,9 +626,11 @@ namespace MessagePack
 									}
 								}
 								
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUniverseDrawGroupState();
-								____result.ChildColumns = childColumns;
-								____result.ClassNames = classNames;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUniverseDrawGroupState
+								{
+									ChildColumns = childColumns,
+									ClassNames = classNames,
+								};
 								reader.Depth--;
 								return ____result;
 							}
@@ -683,10 +697,12 @@ namespace MessagePack
 									}
 								}
 								
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUniverseMemberState();
-								____result.Table = table;
-								____result.DrawGroups = drawGroups;
-								____result.RequiresExactCoverage = requiresExactCoverage;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUniverseMemberState
+								{
+									Table = table,
+									DrawGroups = drawGroups,
+									RequiresExactCoverage = requiresExactCoverage,
+								};
 								reader.Depth--;
 								return ____result;
 							}
@@ -757,11 +773,13 @@ namespace MessagePack
 									}
 								}
 								
-								var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUniverseState();
-								____result.Id = id;
-								____result.Classes = classes;
-								____result.Members = members;
-								____result.RequiresDistinctRows = requiresDistinctRows;
+								var ____result = new global::Snowflake.SnowConvert.Testbed.State.KeyUniverseState
+								{
+									Id = id,
+									Classes = classes,
+									Members = members,
+									RequiresDistinctRows = requiresDistinctRows,
+								};
 								reader.Depth--;
 								return ____result;
 							}

@@ -48,10 +48,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedureParameterColumnState();
-                                __result__.Column = __Column__;
-                                __result__.Type = __Type__;
-                                __result__.Precision = __Precision__;
+                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedureParameterColumnState
+                                {
+                                    Column = __Column__,
+                                    Type = __Type__,
+                                    Precision = __Precision__,
+                                };
                                 reader.Depth--;
                                 return __result__;
                             }
@@ -109,10 +111,12 @@ namespace MessagePack
                                     }
                                 }
 
-                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedureParameterForwardState();
-                                __result__.Procedure = __Procedure__;
-                                __result__.Parameter = __Parameter__;
-                                __result__.Resolved = __Resolved__;
+                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedureParameterForwardState
+                                {
+                                    Procedure = __Procedure__,
+                                    Parameter = __Parameter__,
+                                    Resolved = __Resolved__,
+                                };
                                 reader.Depth--;
                                 return __result__;
                             }
@@ -265,29 +269,31 @@ namespace MessagePack
                                     }
                                 }
 
-                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedureParameterState();
-                                __result__.Name = __Name__;
-                                __result__.Type = __Type__;
-                                __result__.ParamKind = __ParamKind__;
-                                __result__.Default = __Default__;
-                                __result__.Precision = __Precision__;
-                                __result__.Direction = __Direction__;
-                                __result__.Readonly = __Readonly__;
-                                __result__.TableShape = __TableShape__;
-                                __result__.TypeCategory = __TypeCategory__;
-                                __result__.ObservedValues = __ObservedValues__;
-                                __result__.Referenced = __Referenced__;
-                                __result__.NotNull = __NotNull__;
-                                __result__.ForwardedTo = __ForwardedTo__;
-                                __result__.DefaultKind = __DefaultKind__;
-                                __result__.NullSubstitution = __NullSubstitution__;
-                                __result__.ObservedArguments = __ObservedArguments__;
-                                __result__.Range = __Range__;
-                                __result__.RangeDiagnostics = __RangeDiagnostics__;
-                                __result__.Scale = __Scale__;
-                                __result__.IntegerLow = __IntegerLow__;
-                                __result__.IntegerHigh = __IntegerHigh__;
-                                __result__.SuppliedValues = __SuppliedValues__;
+                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedureParameterState
+                                {
+                                    Name = __Name__,
+                                    Type = __Type__,
+                                    ParamKind = __ParamKind__,
+                                    Default = __Default__,
+                                    Precision = __Precision__,
+                                    Direction = __Direction__,
+                                    Readonly = __Readonly__,
+                                    TableShape = __TableShape__,
+                                    TypeCategory = __TypeCategory__,
+                                    ObservedValues = __ObservedValues__,
+                                    Referenced = __Referenced__,
+                                    NotNull = __NotNull__,
+                                    ForwardedTo = __ForwardedTo__,
+                                    DefaultKind = __DefaultKind__,
+                                    NullSubstitution = __NullSubstitution__,
+                                    ObservedArguments = __ObservedArguments__,
+                                    Range = __Range__,
+                                    RangeDiagnostics = __RangeDiagnostics__,
+                                    Scale = __Scale__,
+                                    IntegerLow = __IntegerLow__,
+                                    IntegerHigh = __IntegerHigh__,
+                                    SuppliedValues = __SuppliedValues__,
+                                };
                                 reader.Depth--;
                                 return __result__;
                             }
@@ -375,16 +381,18 @@ namespace MessagePack
                                     }
                                 }
 
-                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedurePredicateState();
-                                __result__.Table = __Table__;
-                                __result__.Column = __Column__;
-                                __result__.Operator = __Operator__;
-                                __result__.Values = __Values__;
-                                __result__.ValueKind = __ValueKind__;
-                                __result__.Value = __Value__;
-                                __result__.DependsOn = __DependsOn__;
-                                __result__.LiteralValues = __LiteralValues__;
-                                __result__.LatestOf = __LatestOf__;
+                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedurePredicateState
+                                {
+                                    Table = __Table__,
+                                    Column = __Column__,
+                                    Operator = __Operator__,
+                                    Values = __Values__,
+                                    ValueKind = __ValueKind__,
+                                    Value = __Value__,
+                                    DependsOn = __DependsOn__,
+                                    LiteralValues = __LiteralValues__,
+                                    LatestOf = __LatestOf__,
+                                };
                                 reader.Depth--;
                                 return __result__;
                             }
@@ -467,15 +475,17 @@ namespace MessagePack
                                     }
                                 }
 
-                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedureSemiAntiJoinState();
-                                __result__.Kind = __Kind__;
-                                __result__.Table = __Table__;
-                                __result__.Columns = __Columns__;
-                                __result__.ChildTable = __ChildTable__;
-                                __result__.ChildColumns = __ChildColumns__;
-                                __result__.ParentTable = __ParentTable__;
-                                __result__.ParentColumns = __ParentColumns__;
-                                __result__.NullAware = __NullAware__;
+                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.ProcedureSemiAntiJoinState
+                                {
+                                    Kind = __Kind__,
+                                    Table = __Table__,
+                                    Columns = __Columns__,
+                                    ChildTable = __ChildTable__,
+                                    ChildColumns = __ChildColumns__,
+                                    ParentTable = __ParentTable__,
+                                    ParentColumns = __ParentColumns__,
+                                    NullAware = __NullAware__,
+                                };
                                 reader.Depth--;
                                 return __result__;
                             }
@@ -528,9 +538,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.RangeState();
-                                __result__.Low = __Low__;
-                                __result__.High = __High__;
+                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.RangeState
+                                {
+                                    Low = __Low__,
+                                    High = __High__,
+                                };
                                 reader.Depth--;
                                 return __result__;
                             }
@@ -583,9 +595,11 @@ namespace MessagePack
                                     }
                                 }
 
-                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.RequiredLiteralState();
-                                __result__.Literal = __Literal__;
-                                __result__.MinPosition = __MinPosition__;
+                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.RequiredLiteralState
+                                {
+                                    Literal = __Literal__,
+                                    MinPosition = __MinPosition__,
+                                };
                                 reader.Depth--;
                                 return __result__;
                             }
@@ -631,8 +645,10 @@ namespace MessagePack
                                     }
                                 }
 
-                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.RowByteBudgetState();
-                                __result__.MaxRowBytes = __MaxRowBytes__;
+                                var __result__ = new global::Snowflake.SnowConvert.Testbed.State.RowByteBudgetState
+                                {
+                                    MaxRowBytes = __MaxRowBytes__,
+                                };
                                 reader.Depth--;
                                 return __result__;
                             }

@@ -52,17 +52,18 @@ internal sealed class CalendarColumnConstraints
         var detail = filters.Count > 0 ? Render(filters[0].Predicate) : (PredicateDetail?)null;
         return new UnsolvedConstraint(
             Object: table.Object,
-            OnObject: table.Object,
-            ColumnName: column.Name,
-            ConstraintType: "calendar_column",
+            Table: table.Object,
+            Column: column.Name,
+            Kind: "calendar_column",
             Detail: Detail(column, runDate),
-            Evidence: [$"columns[{index}]", .. filters.Select(filter => filter.Evidence)],
-            HintPath: null,
-            RelatedTo: null,
-            RunDate: runDate,
-            LeftOperand: detail?.Left,
-            Operator: detail?.Op,
-            RightOperand: detail?.Right is { Count: > 0 } right ? right : null);
+            SourceEvidence: [$"columns[{index}]", .. filters.Select(filter => filter.Evidence)],
+            BranchId: null,
+            Parameters: null,
+            Columns: runDate,
+            Left: detail?.Left,
+            Op: detail?.Op,
+            Right: detail?.Right is { Count: > 0 } right ? right : null);
+
     }
 
     /// <summary>The mined predicate, rendered by the shared predicate renderer.</summary>

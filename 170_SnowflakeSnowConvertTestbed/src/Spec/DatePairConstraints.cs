@@ -17,7 +17,7 @@ internal sealed partial class DatePairConstraints
         // Reads are grouped by table reference, not by value equality, so the lookup in PairsOf
         // only matches the same table instances held in _tables.
         _reads = new DatePairCodeEvidence(state).Reads()
-            .ToLookup(read => read.Table, ReferenceEqualityComparer.Instance);
+            .ToLookup<DatePairRead, TestbedTableState>(read => read.Table, ReferenceEqualityComparer.Instance);
     }
 
     internal static bool IsTemporal(ColumnState column)
@@ -228,9 +228,9 @@ internal sealed partial class DatePairConstraints
             null,
             null,
             new[] { new ConstraintColumn(table.Object, deb.Name), new ConstraintColumn(table.Object, fin.Name) },
-            new UnsolvedOperand("column", Detail: null, deb.Name),
+            new UnsolvedOperand("column", Value: null, deb.Name),
             "<=",
-            new[] { new UnsolvedOperand("column", Detail: null, fin.Name) });
+            new[] { new UnsolvedOperand("column", Value: null, fin.Name) });
     }
 
     private static string Detail(TestbedTableState table, Pair pair)

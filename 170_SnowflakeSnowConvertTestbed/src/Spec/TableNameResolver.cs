@@ -94,7 +94,7 @@ internal sealed class TableNameResolver
         {
             // The bucket itself is returned as the candidates, so the caller sees every colliding
             // table; a bucket of one binds.
-            return new TableNameMatch(byLeaf.Count > 1 ? TableNameMatchKind.Ambiguous : TableNameMatchKind.Bound, byLeaf);
+            return new TableNameMatch(byLeaf.Count > 1 ? TableNameMatchKind.AmbiguousSuffix : TableNameMatchKind.Bound, byLeaf);
         }
 
         // Reached only when neither the exact nor the stripped name is indexed.

@@ -47,7 +47,7 @@ internal sealed class GenerateParents
                 .Where(name => !string.Equals(name, table.Object, StringComparison.OrdinalIgnoreCase))
                 .Select(name => _tablesByName.GetValueOrDefault(name))
                 .OfType<TestbedTableState>()
-                .Distinct(ReferenceEqualityComparer.Instance),
+                .Distinct<TestbedTableState>(ReferenceEqualityComparer.Instance),
         ];
     }
 }

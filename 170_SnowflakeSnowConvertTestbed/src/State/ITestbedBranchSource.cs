@@ -8,5 +8,5 @@ internal interface ITestbedBranchSource : ITestbedObjectState
 
     IReadOnlyList<ObligationKey> Obligations { get; }
 
-    (IReadOnlyList<ObligationKey>, IReadOnlyList<ObligationDrop>) ListingObligations();
+    (IReadOnlyList<ObligationKey> Listing, IReadOnlyList<ObligationDrop> Drops) ListingObligations();
 }

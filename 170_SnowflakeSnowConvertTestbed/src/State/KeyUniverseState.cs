@@ -4,6 +4,30 @@ using Snowflake.SnowConvert.Testbed.Generation;
 namespace Snowflake.SnowConvert.Testbed.State;
 
 /// <summary>
+/// One key universe: the classes of endpoint columns related by committed equality edges, the
+/// tables drawing from them, and whether those tables must each draw distinct rows.
+/// </summary>
+[MessagePackObject(AllowPrivate = true)]
+internal sealed record KeyUniverseState
+{
+    /// <summary>The universe id, stable within one state.</summary>
+    [Key(0)]
+    public string Id { get; init; } = string.Empty;
+
+    /// <summary>The key classes, in slot order.</summary>
+    [Key(1)]
+    public IReadOnlyList<KeyUniverseClassState> Classes { get; init; } = Array.Empty<KeyUniverseClassState>();
+
+    /// <summary>The dynamic tables drawing from this universe.</summary>
+    [Key(2)]
+    public IReadOnlyList<KeyUniverseMemberState> Members { get; init; } = Array.Empty<KeyUniverseMemberState>();
+
+    /// <summary>Whether every member must receive distinct rows (a member requires exact coverage).</summary>
+    [Key(3)]
+    public bool RequiresDistinctRows { get; init; }
+}
+
+/// <summary>
 /// Contract-valid values available to every parent category of one key family.
 /// </summary>
 [MessagePackObject(AllowPrivate = true)]

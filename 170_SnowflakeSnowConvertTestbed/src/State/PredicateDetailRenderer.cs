@@ -29,7 +29,7 @@ namespace Snowflake.SnowConvert.Testbed.State
             // A comparison with no arguments leaves left null, which Compose turns into the
             // fallback text.
             var args = comparison.Args ?? [];
-            var left = args.Count > 0 ? RenderOperand(args[0]) : null;
+            var left = args.Count > 0 ? RenderOperand(args[0]) : (RenderedOperand?)null;
             var right = new List<RenderedOperand>();
             for (var i = 1; i < args.Count; i++)
                 right.Add(RenderOperand(args[i]));

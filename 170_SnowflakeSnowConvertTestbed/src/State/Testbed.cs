@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using MessagePack;
-using Snowflake.SnowConvert.Testbed.Generator;
 using Snowflake.SnowConvert.Testbed.State;
 namespace Snowflake.SnowConvert.Testbed.State;
 #nullable enable

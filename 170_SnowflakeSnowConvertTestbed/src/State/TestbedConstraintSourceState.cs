@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using MessagePack;
-using Snowflake.SnowConvert.Testbed.Plugin;
 
 namespace Snowflake.SnowConvert.Testbed.State;
 
@@ -124,8 +123,8 @@ internal sealed record TestbedConstraintSourceState : ITestbedConstraintSource, 
             yield return new UnsolvedConstraint(
                 Object, predicate.Table, predicate.Column, "branch_predicate",
                 detail.Detail, new[] { $"predicates[{i}]" },
-                left: detail.Left, op: detail.Op, right: Operands(detail.Right),
-                rightIdentityUnresolved: detail.OperandIdentityUnresolved);
+                Left: detail.Left, Op: detail.Op, Right: Operands(detail.Right),
+                OperandIdentityUnresolved: detail.OperandIdentityUnresolved);
         }
 
         // Every join edge is emitted unconditionally; no join is considered solved by
@@ -136,8 +135,8 @@ internal sealed record TestbedConstraintSourceState : ITestbedConstraintSource, 
             yield return new UnsolvedConstraint(
                 Object, join.LeftTable, string.Join("+", join.LeftColumns), "join_edge",
                 join.Describe(join.LeftTable, join.RightTable), new[] { $"joins[{i}]" },
-                rightTable: join.RightTable,
-                rightColumn: string.Join("+", join.RightColumns));
+                RightTable: join.RightTable,
+                RightColumn: string.Join("+", join.RightColumns));
         }
 
         for (var i = 0; i < Branches.Count; i++)
@@ -160,8 +159,8 @@ internal sealed record TestbedConstraintSourceState : ITestbedConstraintSource, 
                     detail.Detail, new[] { location },
                     branchGlobalId,
                     parameters,
-                    left: detail.Left, op: detail.Op, right: Operands(detail.Right),
-                    rightIdentityUnresolved: detail.OperandIdentityUnresolved);
+                    Left: detail.Left, Op: detail.Op, Right: Operands(detail.Right),
+                    OperandIdentityUnresolved: detail.OperandIdentityUnresolved);
                 // Skips the column path below, which reads branch.Columns[0] and would fail on an
                 // empty list.
                 continue;
@@ -180,8 +179,8 @@ internal sealed record TestbedConstraintSourceState : ITestbedConstraintSource, 
                 branchGlobalId,
                 parameters,
                 columns,
-                left: detail.Left, op: detail.Op, right: Operands(detail.Right),
-                rightIdentityUnresolved: detail.OperandIdentityUnresolved);
+                Left: detail.Left, Op: detail.Op, Right: Operands(detail.Right),
+                OperandIdentityUnresolved: detail.OperandIdentityUnresolved);
         }
     }
 

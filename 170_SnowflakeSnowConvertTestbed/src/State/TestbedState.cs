@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using MessagePack;
-using Snowflake.SnowConvert.Testbed.Model.Services;
 
 namespace Snowflake.SnowConvert.Testbed.State;
 
@@ -189,8 +188,8 @@ internal sealed record TestbedState
                 // Written onto the projected edge before the filter sees it, so reversed-edge
                 // filtering works on edges that already carry the miss fraction for their source's
                 // object type.
-                edge.MissFraction = SpecDefaults.EtlLookupMissFractionFor(source.ObjectType);
-                return edge;
+                return edge with { MissFraction = SpecDefaults.EtlLookupMissFractionFor(source.ObjectType) };
+
             }))
             .OfType<EtlLookupEdge>();
 

@@ -74,7 +74,9 @@ internal sealed class TestbedStateStore : IStateStore
             _fileSystem,
             lockPath,
             "testbed workspace lock",
+            LockMode.Exclusive,
             cancellationToken: cancellationToken);
+
         // The lease failure is passed through as-is, keeping whatever code FileLease reported
         // rather than mapping it to TBD0006.
         return lease.Ok

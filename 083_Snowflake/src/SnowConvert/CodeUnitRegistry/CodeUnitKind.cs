@@ -97,5 +97,7 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
         Bi = 38,
         [System.Runtime.Serialization.EnumMember(Value = @"unsupported")]
         Unsupported = 39,
+        [System.Runtime.Serialization.EnumMember(Value = @"packagedEtlUnit")]
+        PackagedEtlUnit = 40,
     }
 }

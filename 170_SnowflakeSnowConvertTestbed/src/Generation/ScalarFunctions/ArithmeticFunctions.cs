@@ -93,14 +93,15 @@ internal sealed class ArithmeticFunctions : ITypedScalarFunction
     /// Division; a zero divisor has no quotient here, so the result is not computed.
     /// </summary>
     private static ScalarValue? Divide(ScalarValue left, ScalarValue right) =>
-        right.Number == 0 ? null : ScalarValue.OfNumber(left.Number / right.Number);
+        right.Number == 0 ? null : ScalarValue.OfNumber(left.Number / right.Number, isInteger: false);
 
     /// <summary>
     /// Integer division: the quotient is truncated toward zero, so
     /// <c>DIV0(-7, 2)</c> is -3.
     /// </summary>
     private static ScalarValue? IntegerDivide(ScalarValue left, ScalarValue right) =>
-        right.Number == 0 ? null : ScalarValue.OfNumber((left.Number - left.Number % right.Number) / right.Number, integer: true);
+        right.Number == 0 ? null : ScalarValue.OfNumber((left.Number - left.Number % right.Number) / right.Number, isInteger: true);
+
 
     /// <summary>
     /// A zero divisor yields no result, like division, instead of a NULL or a thrown exception.

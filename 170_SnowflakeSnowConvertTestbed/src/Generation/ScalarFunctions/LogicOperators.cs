@@ -27,7 +27,8 @@ internal sealed class LogicOperators : ITypedScalarFunction
         // apply at all.
         var values = operands.Values();
 
-        return values is null || values.Any(value => value.Kind is not (ScalarValueKind.Integer or ScalarValueKind.Truth))
+        return values is null || values.Any(value => value is not ({ Kind: ScalarValueKind.Number, IsInteger: true } or { Kind: ScalarValueKind.Truth }))
+
             ? null
             : Deciding.TryGetValue(name, out var deciding) ? Connect(deciding, values) : Negate(values[0]);
     }

@@ -54,7 +54,7 @@ internal static class ColumnKindValidator
             ValueKind.Time => DateTimeText.TryParseTime(value, out _),
             // A non-empty, even-length hex literal.
             ValueKind.Binary => IsLoadableHex(value),
-            ValueKind.Xml => ValueDraws.XmlDocumentDraw.IsWellFormed(value),
+            ValueKind.Xml => Generation.ValueDraws.XmlDocumentDraw.IsWellFormed(value),
             // Every other declared kind is accepted.
             _ => true,
         };

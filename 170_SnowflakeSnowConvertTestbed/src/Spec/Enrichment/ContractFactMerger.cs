@@ -215,7 +215,7 @@ internal static class ContractFactMerger
                 [ContractFactRef.Of(fact), .. mapping.Lineage.Select(ContractFactRef.Of)]);
             // Only rows equal to RowsAll take the rule's all-rows mapping; any other effective
             // rows, unstated rows included, take the some-rows mapping.
-            var target = effectiveRows == ContractFactKinds.RowsAll ? rule.All : rule.Some;
+            var target = effectiveRows == ContractFactRows.All ? rule.All : rule.Some;
             switch (target)
             {
                 case ContractFactMapping.InferredEnum:
@@ -353,7 +353,7 @@ internal static class ContractFactMerger
             var values = keep.Select(key => sets[0][key]).OrderBy(v => v, StringComparer.Ordinal).ToArray();
             Directives.Add(new ColumnEnrichmentDirective(
                 ColumnEnrichmentTypes.InferredEnum,
-                new ColumnEnrichmentEntry(about[0].Table, column.Name, Values: values),
+                new ColumnEnrichmentEntry(about[0].Table, column.Name, values, null, null, null),
                 SourcesOf(sources)));
 
             // The allowed set is the same intersection the enum above is grounded on.
@@ -394,7 +394,7 @@ internal static class ContractFactMerger
 
                 Directives.Add(new ColumnEnrichmentDirective(
                     ColumnEnrichmentTypes.NullFractionOverride,
-                    new ColumnEnrichmentEntry(tableState.Object, column.Name, NullFraction: 0),
+                    new ColumnEnrichmentEntry(tableState.Object, column.Name, null, null, 0, null),
                     SourcesOf(facts)));
             }
         }
@@ -459,7 +459,7 @@ internal static class ContractFactMerger
 
                 var pair = group.First();
                 Directives.Add(new FkChainDirective(
-                    new FkChainEntry(pair.ChildTable, pair.ChildColumn, pair.ParentTable, pair.ParentColumn, 1, VerifiedConfidence),
+                    new FkChainEntry(pair.ChildTable, pair.ChildColumn, pair.ParentTable, pair.ParentColumn, 1, VerifiedConfidence, null),
                     SourcesOf(group.Select(p => p.Fact))));
             }
         }
@@ -491,7 +491,7 @@ internal static class ContractFactMerger
                 }
 
                 Directives.Add(new TemporalAlignmentDirective(
-                    new TemporalAlignmentEntry(first.Table, first.Columns[0], first.Columns[1]),
+                    new TemporalAlignmentEntry(first.Table, first.Columns[0], first.Columns[1], null),
                     SourcesOf(group)));
             }
         }
@@ -558,7 +558,7 @@ internal static class ContractFactMerger
                 {
                     Directives.Add(new ColumnEnrichmentDirective(
                         ColumnEnrichmentTypes.MustInclude,
-                        new ColumnEnrichmentEntry(group.First().Table, column.Name, null, [.. values.Values.OrderBy(v => v, StringComparer.Ordinal)]),
+                        new ColumnEnrichmentEntry(group.First().Table, column.Name, null, [.. values.Values.OrderBy(v => v, StringComparer.Ordinal)], null, null),
                         SourcesOf(emitted)));
                 }
             }

@@ -29,14 +29,14 @@ internal static class PredicateFillVerifier
         // against their literal values.
         var bound = ExprSubstitution.Resolve(predicate,
             ParameterValueResolver.FromValues(parameters.Select(p => new KeyValuePair<string, string?>(p.Name, p.Value))));
-        var evaluator = new RowPredicateEvaluator(columns, index, LikeSyntax.Standard, monotypedText: true);
+        var evaluator = new RowPredicateEvaluator(columns, index, LikeSyntax.Standard, decideLiteralOnlyAtoms: true);
         var pinned = Fold(bound, table.Object, column, evaluator, cells);
         if (pinned.Verdict is PinnedVerdict.Satisfied && pinned.Deciding is { } deciding)
         {
             var atom = ExprAtoms.View(deciding);
             return new FillCheck(FillVerdict.Verified, atom.Operator, atom.Values);
         }
-        return FillCheck.Undecided(pinned.Verdict is PinnedVerdict.Violated ? FillVerdict.Violated : FillVerdict.Unverifiable);
+        return FillCheck.Undecided(pinned.Verdict is PinnedVerdict.Violated ? FillVerdict.Contradicted : FillVerdict.Unverifiable);
     }
 
     /// <summary>
@@ -119,8 +119,8 @@ internal static class PredicateFillVerifier
     {
         // The copy is shallow, so Args is replaced with a new list rather than edited, leaving the
         // caller's comparison unchanged.
-        var pinned = atom with { };
-        pinned.Args = [.. (atom.Args ?? []).Select(arg => arg.Op == ExprOps.Col ? arg with { Column = column } : arg)];
+        var pinned = atom with { Args = [.. (atom.Args ?? []).Select(arg => arg.Op == ExprOps.Col ? arg with { Column = column } : arg)] };
+
         return pinned;
     }
     private static bool Matches(string reference, string table, string column)

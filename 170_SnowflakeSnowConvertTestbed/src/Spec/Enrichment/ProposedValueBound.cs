@@ -85,9 +85,10 @@ internal sealed class ProposedValueBound
         var own = column.IntegerRange;
         // An undeclared column range stands in as plus or minus eighteen nines, so the checks and
         // the clamp below work on plain longs.
-        var columnLow = own?.low ?? -WidestCarriedMagnitude;
-        var columnHigh = own?.high ?? WidestCarriedMagnitude;
-        var columnStated = own is null ? UnboundedText : $"{own.Value.low}..{own.Value.high}";
+        var columnLow = own?.Low ?? -WidestCarriedMagnitude;
+        var columnHigh = own?.High ?? WidestCarriedMagnitude;
+        var columnStated = own is null ? UnboundedText : $"{own.Value.Low}..{own.Value.High}";
+
 
         // A side beyond the carried magnitude, or one that misses the column's range entirely (a
         // min above the column's high, a max below its low), is refused. A side that merely
@@ -319,7 +320,7 @@ internal sealed class ProposedValueBound
     private static DateTime? Earlier(DateTime? a, DateTime? b) => a is null ? b : b is null || a <= b ? a : b;
 
     private static ValueBoundOutcome Accept(ColumnState bounded, bool narrowed, string report) =>
-        new(bounded, Reason: null, report, narrowed);
+        new(bounded, Rejection: null, report, narrowed);
 
     /// <summary>
     /// The reason is also used as the report, so a rejection shows the same text in both places.

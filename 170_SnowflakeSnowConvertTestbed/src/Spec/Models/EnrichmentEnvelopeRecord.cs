@@ -70,9 +70,9 @@ internal sealed record FkChainEntry(
         // control character that the dot-joined parent value does not start with. Sources keeps
         // the raw, unnormalised names for display.
         yield return new ConflictClaim(
-            Fact:    "fk|" + ConflictSignature.Norm(ChildTable) + "|" + ConflictSignature.Norm(ChildCol),
-            KeyValue: Retract == true ? "retract\x1F" + keyValue : keyValue,
-            Sources: $"{SectionKey.FkChains} for {ChildTable}.{ChildCol}");
+            Key:    "fk|" + ConflictSignature.Norm(ChildTable) + "|" + ConflictSignature.Norm(ChildCol),
+            Signature: Retract == true ? "retract\x1F" + keyValue : keyValue,
+            Label: $"{SectionKey.FkChains} for {ChildTable}.{ChildCol}");
     }
 }
 
@@ -97,8 +97,8 @@ internal sealed record JoinRowsEntry(
     {
         // Keyed as `jr|<user>|<table>|<column>`; the key value pairs the parent with the row count.
         yield return new ConflictClaim(
-            Fact:    $"jr|{ConflictSignature.Norm(User)}|{ConflictSignature.Norm(Table)}|{ConflictSignature.Norm(Column)}",
-            KeyValue: $"{ConflictSignature.Norm(Parent)}|{Rows}",
-            Sources: $"{SectionKey.JoinRows} for '{User}' on {Table}.{Column}");
+            Key:    $"jr|{ConflictSignature.Norm(User)}|{ConflictSignature.Norm(Table)}|{ConflictSignature.Norm(Column)}",
+            Signature: $"{ConflictSignature.Norm(Parent)}|{Rows}",
+            Label: $"{SectionKey.JoinRows} for '{User}' on {Table}.{Column}");
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Serialization;
-using Snowflake.SnowConvert.Results.Interface.Models.Auto;
 
 namespace Snowflake.SnowConvert.Testbed.Spec.Models;
 

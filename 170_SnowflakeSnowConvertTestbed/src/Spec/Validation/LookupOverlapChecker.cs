@@ -30,11 +30,11 @@ internal static class LookupOverlapChecker
         // Indexed by table object. The per-table column lookups below assume every resolved
         // endpoint's object has an entry here, which holds when both come from the same table
         // list.
-        var columnIndex = TableColumnIndex.Build(tables).ByColumn;
+        var columnIndex = TableColumnIndex.Build(tables).Columns;
         var resolver = new EtlEdgeTableResolver<TestbedTableState>(tables, table => table.Object);
         foreach (var source in sources)
         {
-            if (!source.IsEtlConstraintSource) continue;
+            if (!((ITestbedObjectState)source).IsEtlConstraintSource) continue;
             foreach (var edge in source.Joins)
             {
                 // RFC-04 sec. 4.1: an ANTI join's output is the rows with NO match -- it is

@@ -148,7 +148,7 @@ public sealed class TestbedValidator : ITestbedValidator
         IReadOnlyList<UnsatisfiedConstraintIssue> frozenCsvIssues)
     {
         // An ETL run skips the FK-gap pass and is the only run that checks lookup overlaps.
-        bool etlRun = procedures.Any(p => p.IsEtlConstraintSource);
+        bool etlRun = procedures.Any(p => ((ITestbedObjectState)p).IsEtlConstraintSource);
         // When any procedure is an ETL constraint source, no FK-gap issues are produced. The same
         // flag is stored on the report as FkGapCheckSuppressed, so consumers can tell "no gaps
         // found" from "not checked".

@@ -1,8 +1,8 @@
-namespace Snowflake.RalleRen.Testbed.Generation;
+namespace Snowflake.SnowConvert.Testbed.Generation;
 
 using System;
 using System.Collections.Generic;
-using Snowflake.RalleRen.Testbed.Emit;
+using Snowflake.SnowConvert.Testbed.Emit;
 
 /// <summary>The arm's branch — a test-side VALUE, not an Emit declaration.</summary>
 internal sealed record BranchArmId(string BranchId, int Line, string Predicate, BranchArm Arm);

@@ -1,10 +1,10 @@
 using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 using System.IO.Abstractions;
-using Snowflake.RalleRen.Testbed.Emit;
-using Snowflake.RalleRen.Testbed.State;
+using Snowflake.SnowConvert.Testbed.Emit;
+using Snowflake.SnowConvert.Testbed.State;
 
-namespace Snowflake.RalleRen.Testbed.Generation;
+namespace Snowflake.SnowConvert.Testbed.Generation;
 
 /// <summary>
 ///     Serves the testbed's Excel data sources the way the fixture expects them: each Excel

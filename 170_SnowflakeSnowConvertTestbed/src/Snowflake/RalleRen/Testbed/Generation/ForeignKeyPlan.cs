@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Snowflake.RalleRen.Testbed.Generation;
+namespace Snowflake.SnowConvert.Testbed.Generation;
 
 /// <summary>
 /// A foreign-key column group drawn independently of any other table or row: the columns forming one FK grouping on a child table and the

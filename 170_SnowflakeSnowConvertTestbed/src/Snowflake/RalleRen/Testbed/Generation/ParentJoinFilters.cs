@@ -2,10 +2,10 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using Snowflake.RalleRen.Testbed.Emit;
-using Snowflake.RalleRen.Testbed.State;
+using Snowflake.SnowConvert.Testbed.Emit;
+using Snowflake.SnowConvert.Testbed.State;
 
-namespace Snowflake.RalleRen.Testbed.Generation;
+namespace Snowflake.SnowConvert.Testbed.Generation;
 
 internal sealed class ParentJoinFilters
 {
@@ -41,7 +41,7 @@ internal sealed class ParentJoinFilters
         // Parents that no join filter ranges over are ignored.
         if (!_capturesByParent.TryGetValue(parent.Object, out var targets)) return;
         var columnIndex = parent.ColumnIndexByName();
-        var evaluator = new RowPredicateEvaluator(parent.Columns, columnIndex, _likeSyntax, defaultValue: false);
+        var evaluator = new RowPredicateEvaluator(parent.Columns, columnIndex, _likeSyntax, decideLiteralOnlyAtoms: false);
         foreach (var target in targets)
         {
             var filter = _predicates.ForTable(target.BranchId, parent.Object, columnIndex);

@@ -1,6 +1,6 @@
 using System.Globalization;
 
-namespace Snowflake.RalleRen.Testbed.Generation;
+namespace Snowflake.SnowConvert.Testbed.Generation;
 
 /// <summary>
 /// The per-column domain handed to <see cref="UniquenessRepair"/>: how long a
@@ -114,6 +114,54 @@ internal static class UniquenessRepair
     }
 
     /// <summary>
+    /// Restores uniqueness over a composite key's components together. Cells holding a value their
+    /// component forbids are stepped off it first. A row whose tuple repeats an earlier one is then
+    /// moved: one perturbable component at a time from the right, and, when every perturbable
+    /// component is a width-bounded string, through the shared mixed-radix odometer. Rows with a
+    /// NULL component take no part (a NULL never collides), and cells bound to a parent key are
+    /// never rewritten.
+    /// </summary>
+    /// <param name="components">The key's columns, in key order; every component covers the same rows.</param>
+    /// <param name="excludedCharacters">Characters the repair must not write, or null.</param>
+    /// <returns>The number of rows whose tuple could not be made distinct; 0 means every tuple is distinct.</returns>
+    public static int RepairComposite(IReadOnlyList<CompositeComponent> components, string? excludedCharacters = null)
+    {
+        if (components.Count == 0)
+            return 0;
+        var vocabulary = RepairVocabulary.Excluding(excludedCharacters);
+        var odometers = new long[components.Count];
+        StepOffForbiddenValues(components, odometers, vocabulary);
+        var rows = components[0].Cells.Length;
+        var seen = new HashSet<string>(StringComparer.Ordinal);
+        var unresolved = 0;
+        // Rows no component may move are registered first, so a movable row never takes their
+        // tuple; a repeat among them cannot be repaired at all.
+        var fixedRow = new bool[rows];
+        for (var row = 0; row < rows; row++)
+        {
+            fixedRow[row] = components.All(component => component.FkBound[row]);
+            if (fixedRow[row] && !AnyNull(components, row) && !seen.Add(TupleKey(components, row)))
+                unresolved++;
+        }
+        var stringWidth = components.Select(component => component.MaxLength).ToArray();
+        for (var row = 0; row < rows; row++)
+        {
+            if (fixedRow[row] || AnyNull(components, row) || seen.Add(TupleKey(components, row)))
+                continue;
+            var perturbable = Enumerable.Range(0, components.Count)
+                .Where(component => !components[component].FkBound[row])
+                .ToList();
+            if (TryPerturbRightToLeft(components, perturbable, row, seen, odometers, vocabulary))
+                continue;
+            if (perturbable.All(component => components[component].Cells[row] is string && stringWidth[component] is > 0)
+                && FillTupleViaOdometer(components, perturbable, stringWidth, row, seen, odometers, vocabulary))
+                continue;
+            unresolved++;
+        }
+        return unresolved;
+    }
+
+    /// <summary>
     /// A reading-only duplicate count: how many of a column's masked cells would
     /// repeat an earlier one, under the repair's comparer.
     /// </summary>
@@ -203,14 +251,14 @@ internal static class UniquenessRepair
         var maxLength = components[component].MaxLength;
         var numericDomain = components[component].NumericDomain;
         var current = components[component].Cells[row];
-        if (current is long original && numericDomain is { } longDomain)
+        if (current is long longOriginal && numericDomain is { } longDomain)
         {
             // An empty range has no value to move to.
             if (longDomain.Low > longDomain.High)
                 return false;
             // Clamping makes the walk start inside the range even if the rendered value fell
             // outside it.
-            var value = Math.Clamp(original, longDomain.Low, longDomain.High);
+            var value = Math.Clamp(longOriginal, longDomain.Low, longDomain.High);
             var (keyBefore, keyAfter) = TupleKeyFrame(components, row, component);
             for (var tried = WalkLength(longDomain.Low, longDomain.High); tried > 0; tried--)
             {
@@ -222,7 +270,7 @@ internal static class UniquenessRepair
                 return true;
             }
             // On exhaustion, the cell returns to its original value.
-            components[component].Cells[row] = original;
+            components[component].Cells[row] = longOriginal;
             return false;
         }
         if (current is double realOriginal && numericDomain is { } realDomain)

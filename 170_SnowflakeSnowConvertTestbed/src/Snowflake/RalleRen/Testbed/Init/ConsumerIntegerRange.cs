@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Snowflake.RalleRen.Testbed.Spec.Models;
+using Snowflake.SnowConvert.Testbed.Spec.Models;
 
-namespace Snowflake.RalleRen.Testbed.Init;
+namespace Snowflake.SnowConvert.Testbed.Init;
 
 /// <summary>
 /// The one place the <c>integer-range</c> consumer narrows the drawn range

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Snowflake.RalleRen.Testbed.Spec.Models;
+using Snowflake.SnowConvert.Testbed.Spec.Models;
 
-namespace Snowflake.RalleRen.Testbed.Init;
+namespace Snowflake.SnowConvert.Testbed.Init;
 
 /// <summary>
 /// Whether a column whose mined spec is nullable must nevertheless generate

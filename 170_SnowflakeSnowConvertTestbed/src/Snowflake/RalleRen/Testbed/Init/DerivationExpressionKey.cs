@@ -1,8 +1,8 @@
 using System.Text;
-using Snowflake.RalleRen.Testbed.Emit;
-using Snowflake.RalleRen.Testbed.State;
+using Snowflake.SnowConvert.Testbed.Emit;
+using Snowflake.SnowConvert.Testbed.State;
 
-namespace Snowflake.RalleRen.Testbed.Init;
+namespace Snowflake.SnowConvert.Testbed.Init;
 
 /// <summary>
 /// The canonical form an expression is compared by.

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Snowflake.RalleRen.Testbed.Emit;
-using Snowflake.RalleRen.Testbed.State;
+using Snowflake.SnowConvert.Testbed.Emit;
+using Snowflake.SnowConvert.Testbed.State;
 
-namespace Snowflake.RalleRen.Testbed.Init;
+namespace Snowflake.SnowConvert.Testbed.Init;
 
 /// <summary>
 /// Where the consumed outputs of a script are declared, indexed once for the

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Snowflake.RalleRen.Testbed.State;
+using Snowflake.SnowConvert.Testbed.State;
 
-namespace Snowflake.RalleRen.Testbed.Init;
+namespace Snowflake.SnowConvert.Testbed.Init;
 
 /// <summary>
 /// Marks the column a job like <c>INSERT INTO T (A, B...) (SELECT A, COMPUTE(B), ... FROM S)</c>

@@ -1,13 +1,13 @@
 using System.Diagnostics.CodeAnalysis;
 using System.IO.Abstractions;
-using Snowflake.RalleRen.Results;
-using Snowflake.RalleRen.Testbed.Emit;
-using Snowflake.RalleRen.Testbed.Generation;
-using Snowflake.RalleRen.Testbed.Spec.Enrichment;
-using Snowflake.RalleRen.Testbed.Spec.Models;
-using Snowflake.RalleRen.Testbed.State;
+using Snowflake.SnowConvert.Results;
+using Snowflake.SnowConvert.Testbed.Emit;
+using Snowflake.SnowConvert.Testbed.Generation;
+using Snowflake.SnowConvert.Testbed.Spec.Enrichment;
+using Snowflake.SnowConvert.Testbed.Spec.Models;
+using Snowflake.SnowConvert.Testbed.State;
 
-namespace Snowflake.RalleRen.Testbed.Spec;
+namespace Snowflake.SnowConvert.Testbed.Spec;
 
 /// <summary>
 /// Enumerates the structural facts the procedure bodies imply that no faker can realize, read

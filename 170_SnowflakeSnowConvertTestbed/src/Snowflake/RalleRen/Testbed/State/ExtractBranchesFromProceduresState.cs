@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MessagePack;
 
-namespace Snowflake.RalleRen.Testbed.State;
+namespace Snowflake.SnowConvert.Testbed.State;
 
 /// <summary>
 /// The Key numbers fix the serialized layout, so renumbering or reusing one breaks data that is

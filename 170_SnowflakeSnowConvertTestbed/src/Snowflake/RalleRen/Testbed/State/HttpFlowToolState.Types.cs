@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Testbed.State;
+namespace Snowflake.SnowConvert.Testbed.State;
 
 using System.Collections.Generic;
 

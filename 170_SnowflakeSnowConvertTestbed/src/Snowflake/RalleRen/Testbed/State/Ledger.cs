@@ -1,5 +1,5 @@
 using MessagePack;
-namespace Snowflake.RalleRen.Testbed.State;
+namespace Snowflake.SnowConvert.Testbed.State;
 /// <summary>
 /// Per-corpus-entry declaration record tracking each parameter's planned usages and observed binds.
 /// </summary>

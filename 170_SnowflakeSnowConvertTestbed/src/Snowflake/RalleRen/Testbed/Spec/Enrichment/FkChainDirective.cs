@@ -1,11 +1,11 @@
-namespace Snowflake.RalleRen.Testbed.Spec.Enrichment;
+namespace Snowflake.SnowConvert.Testbed.Spec.Enrichment;
 
 /// <summary>
 /// Contributes a single join edge (child column -> parent column) to an FK chain.
 /// </summary>
-internal sealed record FkChainDirective : ContractFactDirective
+internal sealed record FkChainDirective(Models.FkChainEntry Entry, IReadOnlyList<ContractFactRef> Sources)
+    : ContractFactDirective(Models.GraphLevelEnrichmentTypes.FkChains, Entry.ChildTable, Entry.ChildCol, Sources)
 {
-    public required Models.FkChainEntry Entry { get; init; }
 
     internal override string Describe() => $"{Type} {Entry.ChildTable}.{Entry.ChildCol} -> {Entry.ParentTable}.{Entry.ParentCol}";
 

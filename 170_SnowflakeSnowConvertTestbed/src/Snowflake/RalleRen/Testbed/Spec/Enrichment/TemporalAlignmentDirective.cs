@@ -1,12 +1,12 @@
-namespace Snowflake.RalleRen.Testbed.Spec.Enrichment;
+namespace Snowflake.SnowConvert.Testbed.Spec.Enrichment;
 
 /// <summary>
 /// Sets an explicit (<c>ColumnDeb</c>, <c>ColumnFin</c>) pair on a table's
 /// temporal alignments; satisfied once the table already holds that pair.
 /// </summary>
-internal sealed record TemporalAlignmentDirective : ContractFactDirective
+internal sealed record TemporalAlignmentDirective(Models.TemporalAlignmentEntry Entry, IReadOnlyList<ContractFactRef> Sources)
+    : ContractFactDirective(Models.GraphLevelEnrichmentTypes.TemporalAlignment, Entry.Table, Entry.ColumnDeb, Sources)
 {
-    public required Models.TemporalAlignmentEntry Entry { get; init; }
 
     internal override string Describe() => $"{Type} {Entry.Table} {Entry.ColumnDeb} -> {Entry.ColumnFin}";
 

@@ -1,6 +1,6 @@
 #nullable enable
 
-namespace Snowflake.RalleRen.Testbed.Spec.Models;
+namespace Snowflake.SnowConvert.Testbed.Spec.Models;
 
 /// <summary>
 /// One column a parameter binds to, with how it compares (= / LIKE) and, for

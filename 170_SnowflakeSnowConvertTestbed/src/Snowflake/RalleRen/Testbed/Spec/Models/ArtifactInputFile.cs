@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Text.Json.Serialization;
 
-namespace Snowflake.RalleRen.Testbed.Spec.Models;
+namespace Snowflake.SnowConvert.Testbed.Spec.Models;
 
 /// <summary>
 /// Every member is optional and defaults to null, so a JSON object that omits a field still

@@ -1,7 +1,7 @@
 #nullable enable
 using System;
 
-namespace Snowflake.RalleRen.Testbed.Spec.Models;
+namespace Snowflake.SnowConvert.Testbed.Spec.Models;
 
 /// <summary>
 /// INFERRED numerics for a procedure parameter: observed column types

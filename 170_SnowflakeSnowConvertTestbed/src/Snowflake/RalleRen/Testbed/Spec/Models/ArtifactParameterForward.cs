@@ -1,6 +1,6 @@
 #nullable enable
 
-namespace Snowflake.RalleRen.Testbed.Spec.Models;
+namespace Snowflake.SnowConvert.Testbed.Spec.Models;
 
 /// <summary>
 /// Safe-forward proof for a parameter: which procedure forwards it and whether that is

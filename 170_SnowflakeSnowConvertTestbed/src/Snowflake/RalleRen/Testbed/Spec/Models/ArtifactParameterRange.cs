@@ -1,6 +1,6 @@
 #nullable enable
 
-namespace Snowflake.RalleRen.Testbed.Spec.Models;
+namespace Snowflake.SnowConvert.Testbed.Spec.Models;
 
 /// <summary>
 /// DECLARED numerics for a procedure parameter: explicit range_constraints.

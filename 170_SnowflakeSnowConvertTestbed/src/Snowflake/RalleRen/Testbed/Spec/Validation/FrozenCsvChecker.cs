@@ -6,12 +6,12 @@ using System.IO.Abstractions;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Snowflake.RalleRen.Results;
-using Snowflake.RalleRen.Testbed.Generation;
-using Snowflake.RalleRen.Testbed.Spec.Models;
-using Snowflake.RalleRen.Testbed.State;
+using Snowflake.SnowConvert.Results;
+using Snowflake.SnowConvert.Testbed.Generation;
+using Snowflake.SnowConvert.Testbed.Spec.Models;
+using Snowflake.SnowConvert.Testbed.State;
 
-namespace Snowflake.RalleRen.Testbed.Spec.Validation;
+namespace Snowflake.SnowConvert.Testbed.Spec.Validation;
 
 /// <summary>
 /// Checks generated testbed files that may be out of sync with the spec.
@@ -140,7 +140,7 @@ internal static class FrozenCsvChecker
 
             // A bare alignment built from the entry, because accepted entries need not yet appear
             // on the table's own alignment list.
-            var alignment = new TemporalAlignmentState { ColumnDeb = entry.ColumnDeb, ColumnFin = entry.ColumnFin };
+            var alignment = new TemporalAlignmentState { ColumnDeb = entry.ColumnDeb, ColumnFin = entry.ColumnFin, MustSpan = entry.MustSpan };
             // Any non-null count warns: reversed rows get the same text as the checker's issue,
             // otherwise the message confirms the file already satisfies the alignment, e.g. "none
             // of its 40 row(s)".

@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace Snowflake.RalleRen.Testbed.Spec.Validation;
+namespace Snowflake.SnowConvert.Testbed.Spec.Validation;
 
 /// <summary>
 /// Builds stable issue and finding ids from their parts, joined with '|'; a null part
