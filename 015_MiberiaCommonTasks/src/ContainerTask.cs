@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Channels;
 using System.Threading.Tasks;
 using Zenletia.Common.Store;
-using Zenletia.Common.Tasks;
 using Zenletia.Common.Tools;
 using Miberia.Common.Tools;
 

@@ -1,8 +1,6 @@
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.Core;
-using Miberia.Common.IO.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;

@@ -157,7 +157,7 @@ public abstract class EFTask : MarshalByRefObject
     {
         // Only a Running status is finalised. Faulted or Cancelled set elsewhere is kept.
         if (taskStatus == EFTaskStatus.Running)
-            taskStatus = CancellationToken.IsCancellationRequested ? EFTaskStatus.Cancelled : EFTaskStatus.Succeeded;
+            taskStatus = CancellationToken.IsCancellationRequested ? EFTaskStatus.Cancelled : EFTaskStatus.Completed;
         try {
             // Raised even after failure. Its exceptions do not change the status, because sender
             // is this but status is no longer Running.

@@ -80,6 +80,16 @@ public class Workspace : ConsumerContainer
 
   //-------------------------------------------------------------------
 
+  internal Workspace(string itemName, in LoadContext context)
+    : base(itemName, GetEncoding(itemName, in context, out WorkspaceRelation[] relations, out int[] containerIndices, out int[] itemIndices, out WorkspaceProducer producer), relations, producer)
+  {
+    // The workspace file's relations and indices come from the loader host's metadata (GetEncoding).
+    childContainerIndices = containerIndices;
+    childItemIndices = itemIndices;
+  }
+
+  //-------------------------------------------------------------------
+
   /// <inheritdoc />
   public override string Language => nameof(Workspace);
 
@@ -103,7 +113,7 @@ public class Workspace : ConsumerContainer
 
   /// <inheritdoc cref="ConsumerContainer.Content.Set" />
   public new Content.Set this[WorkspaceRelation key]
-    => Unsafe.As<Content>(GetContent())[GetIndex(key)];
+    => Unsafe.As<Content>(GetContent()).sets[GetIndex(key)];
 
   //-------------------------------------------------------------------
 

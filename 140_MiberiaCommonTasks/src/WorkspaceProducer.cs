@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
-using Zenletia.Common.IO;
 using Zenletia.Common.Store;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Tasks;
@@ -12,6 +11,11 @@ namespace Miberia.Common.Tasks
 {
     public class WorkspaceProducer : FolderItemRefProducer
     {
+        internal WorkspaceProducer(string itemName, System.Text.Encoding encoding, WorkspaceRelation[] relations, in LoadContext context)
+            : base(itemName, relations, GetExtensions(context.repo, context.host, relations, out var ext2Set), ext2Set, in context)
+        {
+        }
+
         /// <summary>
         /// Relation i fills the extension list and maps each of its extensions to set index i. The
         /// comparer decides whether lookups ignore case.

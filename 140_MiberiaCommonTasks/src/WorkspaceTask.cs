@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.IO;
 using Zenletia.Common.Store;
 using Miberia.Common.Tasks;
 using Miberia.Common.Tools;
@@ -16,7 +15,7 @@ namespace Miberia.Common.Tasks
     /// </summary>
     public abstract class WorkspaceTask : ContainerTask
     {
-        protected WorkspaceTask(): base(usePooling: true) { }
+        protected WorkspaceTask(): base(enqueueContainersFirst: true) { }
 
         protected override int Priority { get => 0; }
 

@@ -1,7 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Storage;
+using static Zenletia.Common.Store.Storage;
 
 namespace Miberia.Common.Store
 {
@@ -46,7 +46,7 @@ namespace Miberia.Common.Store
         /// </summary>
         public override void Unlock() => gate!.Release();
 
-        protected override bool GetVersionInfo(int version, out VersionInfo? versionInfo) =>
+        protected override bool GetVersionInfo(int version, out VersionInfo versionInfo) =>
             ((PostgresStorage)repo.storage).GetVersionInfo(rowId, version, out versionInfo);
     }
 }

@@ -1,5 +1,5 @@
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Storage;
+using static Zenletia.Common.Store.Storage;
 using System.Threading;
 using System.Threading.Tasks;
 

@@ -3,10 +3,10 @@ using System.ComponentModel.Composition.Hosting;
 using System.Data;
 using System.Text;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Storage;
+using static Zenletia.Common.Store.Storage;
 using Zenletia.Common.Tools;
 using Microsoft.Data.Sqlite;
-using static Miberia.Common.Hash;
+using Miberia.Common.Hash;
 
 namespace Miberia.Common.Store;
 

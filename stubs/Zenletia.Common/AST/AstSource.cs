@@ -37,8 +37,13 @@ public interface IAstSource : IRepositoryItem
 }
 
 /// <summary>A parsed source unit.</summary>
-public abstract class AstSource : RepositoryItem, IAstSource
+public abstract class AstSource : RepositoryItem, IAstSource, IDecorated
 {
+    private DecorationTable decorations = new();
+
+    /// <summary>The decoration named <paramref name="key"/> of the source's nodes (the builder's, for a built source).</summary>
+    public Decoration<T> GetDecoration<T>(long key) => decorations.Get<T>(key);
+
     protected AstSource()
     {
     }
@@ -58,6 +63,7 @@ public abstract class AstSource : RepositoryItem, IAstSource
         : base(builder.Name)
     {
         Root = builder.Root;
+        decorations = builder.Decorations;
     }
 
     /// <summary>The root node of the parsed source.</summary>
@@ -130,6 +136,8 @@ public abstract class AstSource : RepositoryItem, IAstSource
 public abstract class AstSourceBuilder : RepositoryItemBuilder, IDecorable
 {
     private readonly DecorationTable decorations = new();
+
+    internal DecorationTable Decorations => decorations;
 
     /// <summary>The decoration named <paramref name="key"/> of the source's nodes (created on first use).</summary>
     public WritableDecoration<T> GetDecoration<T>(long key) => decorations.Get<T>(key);

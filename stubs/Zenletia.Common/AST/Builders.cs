@@ -58,6 +58,12 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
             where TBuilder : BaseBuilder, IAstBuilder<TNode>;
 
         Exception GetMissingMemberException(ArgumentNullException ex);
+
+        /// <summary>The nested builder of a member of <paramref name="owner"/>.</summary>
+        static TBuilder GetBuilder<TSlot, TNode, TBuilder>(IBaseBuilder owner, IBuilderFactory<TNode, TBuilder> factory, ref Member<TSlot> member)
+            where TNode : TSlot
+            where TBuilder : BaseBuilder, IAstBuilder<TNode>
+            => owner.GetBuilder(factory, ref member);
     }
 
     /// <summary>Returns the member a builder field holds (used to make a <see cref="MemberProxy{T}"/>).</summary>
@@ -76,6 +82,7 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
         private T value;
         private object builder;
         private bool hasValue;
+        private bool modified;
 
         /// <summary>The stored value (not the nested builder's result).</summary>
         public T Value
@@ -92,6 +99,9 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
         /// <summary>True when a value or a builder is held.</summary>
         public readonly bool HasValue => hasValue || builder != null;
 
+        /// <summary>True once the member was set (value or builder) or its builder handed out.</summary>
+        public readonly bool IsModified => modified;
+
         /// <summary>The nested builder, or null.</summary>
         public readonly IAstBuilder<T> Builder => builder as IAstBuilder<T>;
 
@@ -105,6 +115,7 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
         public void SetValue(T value, BaseBuilder owner)
         {
             Value = value;
+            modified = true;
             owner?.SetModified();
         }
 
@@ -112,8 +123,12 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
         public void SetBuilder<TNode>(IAstBuilder<TNode> builder, BaseBuilder owner) where TNode : T
         {
             this.builder = builder;
+            modified = true;
             owner?.SetModified();
         }
+
+        /// <summary>Stores a nested builder (null clears it); the owner sees the change through <see cref="IsModified"/>.</summary>
+        public void SetBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : T => SetBuilder(builder, null);
 
         /// <summary>
         /// The nested builder of type <typeparamref name="TBuilder"/>: the one held, or a new one made by
@@ -124,6 +139,7 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
             where TNode : T
             where TBuilder : BaseBuilder, IAstBuilder<TNode>
         {
+            modified = true;
             owner?.SetModified();
             if (builder is TBuilder existing)
                 return existing;
@@ -138,8 +154,8 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
     {
     }
 
-    /// <summary>True once a member was changed.</summary>
-    public bool IsModified => modified;
+    /// <summary>True once a member was changed (through the builder or through the member itself).</summary>
+    public bool IsModified => modified || MemberFields.AnyModified(this);
 
     /// <summary>Marks the builder changed, so Build makes a new node.</summary>
     public void SetModified() => modified = true;
@@ -179,6 +195,14 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
         where TNode : TSlot
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
         => member.GetBuilder(factory, owner);
+
+    /// <summary>Stores a nested builder in a member of this builder.</summary>
+    protected void SetBuilder<T>(IAstBuilder<T> builder, ref Member<T> member) => member.SetBuilder(builder, this);
+
+    /// <summary>A handle on one member of this builder.</summary>
+    protected MemberProxy<T> CreateMemberProxy<TOwner, T>(MemberAccessor<T, TOwner> accessor)
+        where TOwner : BaseBuilder
+        => CreateMemberProxy((TOwner)this, accessor);
 
     /// <summary>A handle on one member of <paramref name="owner"/>.</summary>
     public static MemberProxy<T> CreateMemberProxy<TOwner, T>(TOwner owner, MemberAccessor<T, TOwner> accessor)
@@ -332,4 +356,55 @@ public abstract class Factory<TNode>
 
     /// <summary>An error node holding the raw tokens that did not parse.</summary>
     public abstract TNode NewErrorNode(Sequence<PlainAtom> text);
+}
+
+/// <summary>Finds the <see cref="BaseBuilder.Member{T}"/> fields of builder classes, to see whether any was set.</summary>
+internal static class MemberFields
+{
+    private static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, Func<object, bool>[]> Checks = new();
+
+    public static bool AnyModified(BaseBuilder builder)
+    {
+        foreach (var check in Checks.GetOrAdd(builder.GetType(), Find))
+        {
+            if (check(builder))
+                return true;
+        }
+        return false;
+    }
+
+    private static Func<object, bool>[] Find(Type type)
+    {
+        var checks = new List<Func<object, bool>>();
+        for (var t = type; t != null && t != typeof(BaseBuilder); t = t.BaseType)
+        {
+            foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+            {
+                if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(BaseBuilder.Member<>))
+                {
+                    var isModified = f.FieldType.GetProperty(nameof(BaseBuilder.Member<object>.IsModified));
+                    checks.Add(b => (bool)isModified.GetValue(f.GetValue(b)));
+                }
+            }
+        }
+        return checks.ToArray();
+    }
+}
+
+/// <summary>The forms in which node builders hand a member's nested builder to or from a builder seen as <see cref="IAstBuilder{T}"/>.</summary>
+public static class BuilderExtensions
+{
+    /// <summary>Stores <paramref name="builder"/> as the nested builder of <paramref name="member"/> of <paramref name="owner"/>.</summary>
+    public static void SetBuilder<T>(this IAstBuilder<T> builder, ref BaseBuilder.Member<T> member, BaseBuilder owner)
+        => member.SetBuilder(builder, owner);
+
+    /// <summary>Stores <paramref name="builder"/> as the nested builder of <paramref name="member"/> of <paramref name="owner"/>.</summary>
+    public static void SetBuilder<T>(this IAstBuilder<T> builder, BaseBuilder owner, ref BaseBuilder.Member<T> member)
+        => member.SetBuilder(builder, owner);
+
+    /// <summary>The nested builder of <paramref name="member"/>, a member of the builder <paramref name="owner"/>.</summary>
+    public static TBuilder GetBuilder<TOwner, TSlot, TNode, TBuilder>(this IAstBuilder<TOwner> owner, IBuilderFactory<TNode, TBuilder> factory, ref BaseBuilder.Member<TSlot> member)
+        where TNode : TSlot
+        where TBuilder : BaseBuilder, IAstBuilder<TNode>
+        => member.GetBuilder(factory, owner as BaseBuilder);
 }

@@ -38,6 +38,15 @@ public class LineComment : IComment
     public string Text { get; }
     public LocationInfo Location { get; }
     public override string ToString() => Text;
+
+    /// <summary>A new line comment of the language of <paramref name="services"/>: its first line-comment mark, then <paramref name="text"/>.</summary>
+    public static LineComment Emit(string text, LanguageServices services)
+    {
+        var marks = services.LineCommentMarks;
+        var mark = marks.IsDefaultOrEmpty ? "--" : marks[0];
+        var t = text ?? string.Empty;
+        return new LineComment(t.StartsWith(mark, StringComparison.Ordinal) ? t : mark + t);
+    }
 }
 
 /// <summary>A delimited comment ("/* ... */"), possibly over several lines.</summary>
@@ -51,7 +60,25 @@ public class BlockComment : IComment
 
     public string Text { get; }
     public LocationInfo Location { get; }
+
+    /// <summary>The lines of the comment as written (the first with the opening mark, the last with the closing one).</summary>
+    public IReadOnlyList<string> Lines => (Text ?? string.Empty).Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+
+    /// <summary>The number of lines the comment spans.</summary>
+    public int LineCount => Lines.Count;
+
     public override string ToString() => Text;
+
+    /// <summary>
+    /// A new block comment of the language of <paramref name="services"/> holding <paramref name="lines"/>:
+    /// the language's first block-comment marks around the lines, one per line.
+    /// </summary>
+    public static BlockComment Emit(LanguageServices services, IEnumerable<string> lines)
+    {
+        var marks = services.BlockCommentMarks;
+        var (open, close) = marks.IsDefaultOrEmpty ? ("/*", "*/") : marks[0];
+        return new BlockComment(open + string.Join(Environment.NewLine, lines ?? Enumerable.Empty<string>()) + close);
+    }
 }
 
 /// <summary>

@@ -111,6 +111,10 @@ public abstract class Compound : ICompound
         trackerTokenSource?.OnCopy(this, c);
     }
 
+    /// <summary>Records that <paramref name="copy"/> was made from <paramref name="original"/> (see the instance form).</summary>
+    public static void TrackCopy(ICompound original, ICompound copy, ICopyTrackerTokenSource trackerTokenSource)
+        => (original as Compound)?.TrackCopy(copy, trackerTokenSource);
+
     /// <summary>The child nodes of every slot, in document order (atoms and compounds).</summary>
     public IEnumerable<IAst> ChildNodes()
     {

@@ -10,6 +10,13 @@ public interface IDecorable
     WritableDecoration<T> GetDecoration<T>(long key);
 }
 
+/// <summary>Something whose decorations can be read (a built source).</summary>
+public interface IDecorated
+{
+    /// <summary>The decoration of values of type <typeparamref name="T"/> named <paramref name="key"/> (empty when never written).</summary>
+    Decoration<T> GetDecoration<T>(long key);
+}
+
 /// <summary>A table of values attached to nodes (by node identity).</summary>
 public class Decoration<T>
 {

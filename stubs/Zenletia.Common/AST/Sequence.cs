@@ -16,7 +16,7 @@ public interface ISequence<out T> : IEnumerable<T>
 }
 
 /// <summary>An immutable list member of a node.</summary>
-public class Sequence<T> : ISequence<T>, IReadOnlyList<T>
+public class Sequence<T> : ISequence<T>, IReadOnlyList<T>, IList<T>
 {
     private static readonly T[] none = Array.Empty<T>();
     private protected readonly List<T> items;
@@ -44,6 +44,35 @@ public class Sequence<T> : ISequence<T>, IReadOnlyList<T>
     public T this[int index] => items[index];
 
     public bool IsEmpty => items.Count == 0;
+
+    /// <summary>The first item (the sequence must not be empty).</summary>
+    public T First => items.Count > 0 ? items[0] : throw new InvalidOperationException("The sequence is empty.");
+
+    /// <summary>The last item (the sequence must not be empty).</summary>
+    public T Last => items.Count > 0 ? items[items.Count - 1] : throw new InvalidOperationException("The sequence is empty.");
+
+    public int IndexOf(T item) => items.IndexOf(item);
+
+    public bool Contains(T item) => items.Contains(item);
+
+    public void CopyTo(T[] array, int arrayIndex) => items.CopyTo(array, arrayIndex);
+
+    // A sequence is immutable once built: the list operations that would change it are refused.
+    T IList<T>.this[int index]
+    {
+        get => items[index];
+        set => throw new NotSupportedException("A sequence cannot be changed.");
+    }
+
+    bool ICollection<T>.IsReadOnly => true;
+
+    void IList<T>.Insert(int index, T item) => throw new NotSupportedException("A sequence cannot be changed.");
+
+    void IList<T>.RemoveAt(int index) => throw new NotSupportedException("A sequence cannot be changed.");
+
+    bool ICollection<T>.Remove(T item) => throw new NotSupportedException("A sequence cannot be changed.");
+
+    void ICollection<T>.Clear() => throw new NotSupportedException("A sequence cannot be changed.");
 
     /// <summary>Appends an item; only for collection initialisers of a new sequence.</summary>
     public void Add(T item) => items.Add(item);
@@ -216,6 +245,12 @@ public static class Sequence
 
     public static Sequence<T> Create<T>(params T[] items) => new Sequence<T>(items);
 
+    /// <summary>A sequence of a list's items (picked over the params form for list arguments).</summary>
+    public static Sequence<T> Create<T>(IList<T> items) => new Sequence<T>(items ?? (IEnumerable<T>)Array.Empty<T>());
+
+    /// <summary>A sequence of a list's items (picked over the params form for list arguments).</summary>
+    public static Sequence<T> Create<T>(List<T> items) => new Sequence<T>(items ?? (IEnumerable<T>)Array.Empty<T>());
+
     public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items) => new Sequence<T, TSeparator>(items);
 
     public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items, Comments comments)
@@ -229,9 +264,28 @@ public static class SequenceExt
     public static void Serialize<T, TSeparator>(this Sequence<T, TSeparator> sequence, SerializerContext ctx)
         => sequence.Serialize(ctx);
 
+    /// <summary>Writes a sequence (its items, and its separators when it has them).</summary>
+    public static void Serialize<T>(this Sequence<T> sequence, SerializerContext ctx)
+        => sequence.Serialize(ctx);
+
     /// <summary>Hands the nodes of a separated sequence to a compound's slot.</summary>
     public static int Fill<T, TSeparator>(Sequence<T, TSeparator> sequence, ref Slot slot) => sequence.Fill(ref slot);
 
     /// <summary>A sequence of the items.</summary>
     public static Sequence<T> ToSeq<T>(this IEnumerable<T> items) => new Sequence<T>(items);
+
+    /// <summary>A separated sequence of the items (separators made by <see cref="SeparatorFactory{T}"/>).</summary>
+    public static Sequence<T, TSeparator> ToSeq<T, TSeparator>(this IEnumerable<T> items) => new Sequence<T, TSeparator>(items);
+
+    /// <summary>A separated sequence from parser lists: items[start..start+count) through toItem,
+    /// separators[sepStart..sepStart+sepCount) through toSeparator (null lists read as empty).</summary>
+    public static Sequence<TItem, TSeparator> ToSeq<T, TSepSource, TItem, TSeparator>(this IList<T> items, int start, int count,
+        IList<TSepSource> separators, int sepStart, int sepCount, Func<T, TItem> toItem, Func<TSepSource, TSeparator> toSeparator)
+    {
+        var outItems = new List<TItem>();
+        for (int i = start; items != null && i < start + count && i < items.Count; i++) outItems.Add(toItem(items[i]));
+        var outSeps = new List<TSeparator>();
+        for (int i = sepStart; separators != null && i < sepStart + sepCount && i < separators.Count; i++) outSeps.Add(toSeparator(separators[i]));
+        return new Sequence<TItem, TSeparator>(outItems, outSeps);
+    }
 }

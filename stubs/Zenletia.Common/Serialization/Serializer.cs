@@ -79,6 +79,9 @@ public class Serializer
     private readonly Dictionary<Type, ISerializerDelegate> byType = new();
     private readonly Dictionary<long, ISerializerDelegate> byKey = new();
 
+    /// <summary>The registered delegates (the storages stamp their data with them).</summary>
+    internal IEnumerable<ISerializerDelegate> Delegates => byKey.Values;
+
     /// <summary>Uses the <see cref="ISerializerDelegate"/> exports of <paramref name="container"/>.</summary>
     public Serializer(CompositionContainer container)
         : this(container.GetExportedValues<ISerializerDelegate>())
@@ -172,17 +175,17 @@ public class SerializerContext
     public void SetSerializationIndex(string name) => SerializationIndex = name;
 
     /// <summary>Writes an object (null allowed): its delegate's key, then its content.</summary>
-    public void Write<T>(T value)
+    public void Write<T>(T node)
     {
         cancellationToken.ThrowIfCancellationRequested();
-        if (value == null)
+        if (node == null)
         {
             Writer.Write(0L);
             return;
         }
-        var d = serializer.ForType(value.GetType());
+        var d = serializer.ForType(node.GetType());
         Writer.Write(d.Key);
-        d.Write(value, this);
+        d.Write(node, this);
     }
 
     /// <summary>Reads an object written by <see cref="Write{T}"/>.</summary>

@@ -48,6 +48,10 @@ public class EolFinder
         return -1;
     }
 
+    /// <summary>The position of the first line end in <paramref name="text"/> (-1 when none); the
+    /// form callers use (<c>Search(name, out _) &lt; 0</c> = single line).</summary>
+    public int Search(string text, out int length) => FindEol(text ?? string.Empty, 0, out length);
+
     /// <summary>The lines of <paramref name="text"/>, without their line ends.</summary>
     public IEnumerable<string> SplitLines(string text)
     {

@@ -162,7 +162,11 @@ public class MatchResult : IMatchResult
         bool first = true;
         foreach (var pair in Bindings)
         {
-            sb.Append(first ? " " : ", ").Append(pair.Key).Append(" = ").Append(pair.Value);
+            sb.Append(first ? " " : ", ").Append(pair.Key).Append(" = ");
+            if (pair.Value is IList list)
+                sb.Append('[').Append(string.Join(", ", list.Cast<object>())).Append(']');
+            else
+                sb.Append(pair.Value);
             first = false;
         }
         return sb.Append(" }").ToString();

@@ -115,6 +115,12 @@ public class PrettyPrinterContext
 
     public PrettyPrinterOptions Options { get; }
 
+    /// <summary>The decorations of the printed node's source, when the caller gave them.</summary>
+    public IDecorated Decorations { get; init; }
+
+    /// <summary>The token naming the printed node's source, when the caller gave it.</summary>
+    public AstLocatorToken Locator { get; init; }
+
     public AstTemplate AboveCommentsTemplate { get; set; }
     public AstTemplate LeftCommentsTemplate { get; set; }
     public AstTemplate RightCommentsTemplate { get; set; }
@@ -175,7 +181,11 @@ public class PrettyPrinterContext
 /// <summary>A printer of trees.</summary>
 public interface IPrettyPrinter
 {
-    void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null);
+    /// <summary>
+    /// Prints <paramref name="node"/>; <paramref name="decorations"/> are the decorations of the node's source
+    /// (read by language printers) and <paramref name="locator"/> names that source.
+    /// </summary>
+    void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null, IDecorated decorations = null, AstLocatorToken locator = default);
 }
 
 /// <summary>The base of a language's printer: sets up the comment templates and prints.</summary>
@@ -215,9 +225,9 @@ public abstract class PrettyPrinter : IPrettyPrinter
     }
 
     /// <summary>Prints <paramref name="node"/> to <paramref name="writer"/>.</summary>
-    public void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null)
+    public void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null, IDecorated decorations = null, AstLocatorToken locator = default)
     {
-        var ctx = new PrettyPrinterContext(writer, options);
+        var ctx = new PrettyPrinterContext(writer, options) { Decorations = decorations, Locator = locator };
         lock (setupLock)
         {
             if (!setupDone)
