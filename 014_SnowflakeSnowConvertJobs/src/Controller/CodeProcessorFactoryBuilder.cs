@@ -73,8 +73,7 @@ public static class CodeProcessorFactoryBuilder
                     type,
                     licenseSettings,
                     skipLicense,
-                    FileSystemUtils.DeleteSnowConvertDesktopProjectFiles,
-                    logger: null);
+                    FileSystemUtils.DeleteSnowConvertDesktopProjectFiles);
             }
 
             return new IsolatedCodeProcessor(

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Miberia.Common.Controller;
+using Miberia.Common.Controller.Utilities;
 using Miberia.Common.TelemetryMonitor.Interfaces;
 using Snowflake.SnowConvert.Jobs.Controller.Configuration;
 using Snowflake.SnowConvert.Jobs.Controller.Utils;
@@ -48,7 +49,7 @@ public partial class ControllerBuilder
         bool useStandardOutputFromChildrenProcesses = false,
         bool skipLicenseValidation = false,
         ITelemetryUploader telemetryUploader = null,
-        EngineSelection engineSelection = null
+        EngineSelection engine = null
     )
     {
         var licensingConfiguration = BuildLicensingConfiguration(environment);
@@ -62,7 +63,7 @@ public partial class ControllerBuilder
         var product = new SnowConvertDesktopProduct();
 
         var codeProcessorFactories = CodeProcessorFactoryBuilder.CreateAllFactories(licensingConfiguration, environment,
-            throwCodeProcessorExceptions, useStandardOutputFromChildrenProcesses, skipLicenseValidation, engineSelection);
+            throwCodeProcessorExceptions, useStandardOutputFromChildrenProcesses, skipLicenseValidation, engine);
         return new IsolationController(
             BuildIsolationControllerSettings(licensingConfiguration, startupOptions, product, codeProcessorFactories, useSessionIdAsExecutionId, telemetryUploader),
             new VersionInfoProvider(),

@@ -27,7 +27,7 @@ namespace Snowflake.SnowConvert.Jobs.Controller
 
         public GenericScannerWrapper()
         {
-            internalWorker = new GenericScanner(ExtensionsThatWillBeIgnored);
+            internalWorker = new Miberia.GenericScanner.Assessment.GenericScanner(ExtensionsThatWillBeIgnored);
             disposed = false;
         }
 

@@ -423,7 +423,7 @@ public class IsolatedCodeProcessor : IIsolatedCodeProcessor, IAsyncDisposable
             IsolatedCodeProcessorType.Python => "Snowflake.SnowConvertDesktop.Python",
             _ => "Snowflake.SnowConvertDesktop.Sql",
         };
-        return DynamicPathCalculator.GetAbsolutePathForFile(IsolatedCodeProcessorType, processName, runningFromPlugin: true);
+        return DynamicPathCalculator.GetAbsolutePathForFile(IsolatedCodeProcessorType, processName, isExecutable: true);
     }
 
     private string PrepareRemoteProcessArguments()

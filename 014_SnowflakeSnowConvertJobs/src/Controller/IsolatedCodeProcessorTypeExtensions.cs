@@ -1,5 +1,3 @@
-    using Snowflake.SnowConvert.Settings;
-
     namespace Snowflake.SnowConvert.Jobs.Controller;
 
     /// <summary>

@@ -7,6 +7,7 @@ using Snowflake.SnowConvert.Databases.Factory;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Results;
+using Snowflake.SnowConvert.Jobs.Services.Data;
 
 namespace Snowflake.SnowConvert.Jobs.Services;
 

@@ -7,7 +7,7 @@ namespace Snowflake.SnowConvert.Testbed.Generation;
 /// and Sybase take the Windows names their AT TIME ZONE accepts, so a run of those dialects draws the Windows
 /// spelling of the same zones. The lists are fixed, so every machine draws the same values.
 /// </summary>
-internal static class TimeZoneNameCatalog
+public static class TimeZoneNameCatalog
 {
     /// <summary>The semantic classes that mark a column holding a time-zone name.</summary>
     private static readonly HashSet<string> ZoneClasses = new(StringComparer.OrdinalIgnoreCase)
@@ -63,14 +63,14 @@ internal static class TimeZoneNameCatalog
         => semanticClass is not null && ZoneClasses.Contains(semanticClass);
 
     /// <summary>
-    /// The names a demand draws from: null unless the demand is a string column of a time-zone class; the Windows
+    /// The names a demand draws from: none unless the demand is a string column of a time-zone class; the Windows
     /// names for SQL Server and Sybase, else the IANA names; names longer than the column are left out.
     /// </summary>
-    internal static IReadOnlyList<string>? NamesFor(ValueDemand demand)
+    public static IReadOnlyList<string> NamesFor(ValueDemand demand)
     {
         if (demand.Kind != ValueKind.String || !IsZoneClass(demand.SemanticHint))
         {
-            return null;
+            return [];
         }
 
         IEnumerable<string> names = demand.SourceDialect is SourceDialect.SqlServer or SourceDialect.Sybase

@@ -6,7 +6,6 @@ using Miberia.Common.Utils.Progress;
 using Miberia.Product.Licensing.Manager;
 using Miberia.Product.Licensing.Manager.DTOs;
 using Snowflake.SnowConvert.Jobs.Controller.Utils;
-using Snowflake.SnowConvert.Results.Assessment;
 using Snowflake.SnowConvertDesktop.Common.Utils;
 using System.Globalization;
 using System.IO.Abstractions;
@@ -228,7 +227,7 @@ public class RustCodeProcessor : IIsolatedCodeProcessor
 
         return new CodeDescriptorModel(
             "LOC",
-            handlesHierarchy: true,
+            hasSomethingToProcess: true,
             extensions,
             new[] { new ProjectDescriptor(string.Empty, inputFolder, files) });
     }
@@ -319,7 +318,7 @@ public class RustCodeProcessor : IIsolatedCodeProcessor
     /// nor <c>ArrangeOnly</c>.
     /// </summary>
     private static bool AsksForAssessmentOnly(WorkerExecutionParameters parameters)
-        => parameters.ExecutionMode == ExecutionMode.Analyze
+        => parameters.ExecutionMode == ExecutionMode.Assessment
            && !IsTrue(parameters, "ParseAndAssess")
            && !IsTrue(parameters, "ArrangeOnly");
 

@@ -90,6 +90,26 @@ public static class DynamicPathCalculator
     }
 
     /// <summary>
+    /// Obtains the absolute path of the Rust engine's child executable (scrat), a variant of the
+    /// Sql processor: next to the application in a "rust" folder (zip layout, then dll root
+    /// level), then in the Sql artifacts of the solution (tests) or of the installed app.
+    /// </summary>
+    /// <returns>The path of the executable, or null when none of the locations has it.</returns>
+    public static string? GetAbsolutePathForRustChild(System.IO.Abstractions.IFileSystem fileSystem, bool isWindows, string baseDirectory)
+    {
+        var sqlFolderName = SolutionFolderName + ".Sql";
+        var possibleRelativePaths = new[]
+        {
+            Path.Combine("..", RustChildDirectoryName, RustChildFileName),
+            Path.Combine(RustChildDirectoryName, RustChildFileName),
+            Path.Combine("..", "..", "..", SolutionFolderName, sqlFolderName, "artifacts", RustChildDirectoryName, RustChildFileName),
+            Path.Combine("..", "..", "..", "..", sqlFolderName, "artifacts", RustChildDirectoryName, RustChildFileName),
+        };
+
+        return FindFirstExisting(possibleRelativePaths, isExecutable: true, isWindows, baseDirectory, fileSystem.File.Exists);
+    }
+
+    /// <summary>
     /// Resolves the first existing path among the possible relative paths, appending the
     /// Windows executable extension when applying. The existence of each candidate is checked
     /// through the injected <paramref name="fileExists"/> function.

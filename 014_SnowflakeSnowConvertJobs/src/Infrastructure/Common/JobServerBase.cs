@@ -51,7 +51,7 @@ public abstract class JobServerBase<TOptions, TResult, TState>(IJobOrchestrator<
             // A start failure without error details is reported as Unexpected with a generic
             // message, so the client always gets a kind and a message.
             return result.TryGetData(out var jobId)
-                ? JobResult<CreateJobResponse>.Success(new CreateJobResponse{JobId = jobId}, contractVersion: null)
+                ? JobResult<CreateJobResponse>.Success(new CreateJobResponse{JobId = jobId})
                 : JobResult<CreateJobResponse>.Failure(
                     result.Error?.Kind ?? JobErrorKind.Unexpected,
                     result.Error?.Message ?? "Job failed to start",

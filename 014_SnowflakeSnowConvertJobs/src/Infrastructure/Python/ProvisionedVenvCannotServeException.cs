@@ -5,6 +5,19 @@ namespace Snowflake.SnowConvert.Jobs.Infrastructure.Python;
 /// </summary>
 public sealed class ProvisionedVenvCannotServeException : InvalidOperationException
 {
+    public ProvisionedVenvCannotServeException(
+        string packageName,
+        string venvPath,
+        string reason,
+        IReadOnlyList<string>? missingExtras = null)
+        : base($"The Python environment for {packageName} at '{venvPath}' was provisioned outside scai and cannot serve this request: {reason}")
+    {
+        PackageName = packageName;
+        VenvPath = venvPath;
+        Reason = reason;
+        MissingExtras = missingExtras ?? Array.Empty<string>();
+    }
+
     public string PackageName { get; }
 
     public string VenvPath { get; }

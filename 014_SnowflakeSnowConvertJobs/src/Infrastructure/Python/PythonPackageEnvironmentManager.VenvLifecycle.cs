@@ -149,10 +149,9 @@ public abstract partial class PythonPackageEnvironmentManager
 
         Logger.LogInformation("Running smoke import of '{module}' against pending venv", module);
 
-        var process = new ShellProcess(pendingPython, ["-c", "import " + module], projectFolder: null,
+        var process = new ShellProcess(pendingPython, ["-c", "import " + module], workingDirectory: null,
             environmentVariables: new Dictionary<string, string> { { PythonUnbufferedOptionKey, PythonUnbufferedOptionEnabledValue } },
-            isPythonCommand: true,
-            isolationBreakingEnvVars: IsolationBreakingPythonEnvVars);
+            environmentVariablesToUnset: IsolationBreakingPythonEnvVars);
 
         Logger.LogDebug("Executing command: {command}", process.GetProcessStartInfoAsString());
 

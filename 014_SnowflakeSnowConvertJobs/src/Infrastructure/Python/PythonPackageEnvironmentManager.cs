@@ -1152,9 +1152,8 @@ public abstract partial class PythonPackageEnvironmentManager : IPythonPackageEn
 
             // Runs without the login shell, because the executable path is absolute inside the
             // venv.
-            var process = new ShellProcess(pythonVenvExecutable, processArguments, projectFolder: null,
-                environmentVariables: new Dictionary<string, string> { { PythonUnbufferedOptionKey, PythonUnbufferedOptionEnabledValue } }, isPythonCommand: true,
-                isolationBreakingEnvVars: IsolationBreakingPythonEnvVars, useLoginShell: false);
+            var process = new ShellProcess(pythonVenvExecutable, processArguments, workingDirectory: null,
+                environmentVariables: new Dictionary<string, string> { { PythonUnbufferedOptionKey, PythonUnbufferedOptionEnabledValue } }, environmentVariablesToUnset: IsolationBreakingPythonEnvVars, useLoginShell: false);
 
             var output = string.Empty;
             process.Start();
@@ -1312,10 +1311,9 @@ public abstract partial class PythonPackageEnvironmentManager : IPythonPackageEn
         Action<string>? onOutput = null)
     {
         var process = new ShellProcess(pythonVenvExecutable, pipArguments.ToList(),
-            projectFolder: null,
+            workingDirectory: null,
             environmentVariables: CreatePipEnvironmentVariables(),
-            isPythonCommand: true,
-            isolationBreakingEnvVars: IsolationBreakingPythonEnvVars);
+            environmentVariablesToUnset: IsolationBreakingPythonEnvVars);
 
         Logger.LogDebug("Executing command: {command}", process.GetProcessStartInfoAsString());
 
@@ -1427,10 +1425,9 @@ public abstract partial class PythonPackageEnvironmentManager : IPythonPackageEn
 
         // Create venv using: python -m venv <pythonEnvPath>
         var process = new ShellProcess(pythonExecutable,
-            ["-m", "venv", pythonEnvPath], projectFolder: null,
+            ["-m", "venv", pythonEnvPath], workingDirectory: null,
             environmentVariables: null,
-            isPythonCommand: true,
-            isolationBreakingEnvVars: IsolationBreakingPythonEnvVars);
+            environmentVariablesToUnset: IsolationBreakingPythonEnvVars);
 
         Logger.LogDebug("Executing command: {command}", process.GetProcessStartInfoAsString());
 
@@ -1504,9 +1501,8 @@ public abstract partial class PythonPackageEnvironmentManager : IPythonPackageEn
     {
         try
         {
-            var process = new ShellProcess(interpreterCommand, ["-c", "import sys; print(sys.executable)"], projectFolder: null,
-                environmentVariables: null, isPythonCommand: true,
-                isolationBreakingEnvVars: IsolationBreakingPythonEnvVars, useLoginShell: true);
+            var process = new ShellProcess(interpreterCommand, ["-c", "import sys; print(sys.executable)"], workingDirectory: null,
+                environmentVariables: null, environmentVariablesToUnset: IsolationBreakingPythonEnvVars, useLoginShell: true);
 
             var output = string.Empty;
             process.Start();
@@ -1658,9 +1654,8 @@ public abstract partial class PythonPackageEnvironmentManager : IPythonPackageEn
     {
         try
         {
-            var process = new ShellProcess(interpreterCommand, ["-c", InterpreterProbeScript], projectFolder: null,
-                environmentVariables: null, isPythonCommand: true,
-                isolationBreakingEnvVars: IsolationBreakingPythonEnvVars, useLoginShell: true);
+            var process = new ShellProcess(interpreterCommand, ["-c", InterpreterProbeScript], workingDirectory: null,
+                environmentVariables: null, environmentVariablesToUnset: IsolationBreakingPythonEnvVars, useLoginShell: true);
 
             var lastLine = string.Empty;
             var lastErrorLine = string.Empty;
@@ -1711,9 +1706,8 @@ public abstract partial class PythonPackageEnvironmentManager : IPythonPackageEn
             {
                 "--version"
             };
-            var process = new ShellProcess(executable, processArguments, projectFolder: null,
-                environmentVariables: null, isPythonCommand: true,
-                isolationBreakingEnvVars: IsolationBreakingPythonEnvVars, useLoginShell: useLoginShell);
+            var process = new ShellProcess(executable, processArguments, workingDirectory: null,
+                environmentVariables: null, environmentVariablesToUnset: IsolationBreakingPythonEnvVars, useLoginShell: useLoginShell);
 
             var output = string.Empty;
             process.Start();

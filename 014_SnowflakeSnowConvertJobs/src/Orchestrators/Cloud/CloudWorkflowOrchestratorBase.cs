@@ -118,7 +118,7 @@ public abstract class CloudWorkflowOrchestratorBase<TOptions, TLoadingOptions, T
             return Result<string>.Failure(
                 "CDW0006",
                 Databases.Utils.ExceptionUtils.FlattenException(ex),
-                new("WorkflowName", workflowName!));
+                ("WorkflowName", workflowName!));
         }
     }
 
@@ -136,7 +136,7 @@ public abstract class CloudWorkflowOrchestratorBase<TOptions, TLoadingOptions, T
         var qualifiedCredentialsId = new QualifiedCredentialsId
         {
             Id = credentialsId,
-            DbType = DbType.SnowflakeDirect
+            DbType = DbType.Snowflake
         };
         var connectionString = await this.credentialsManager.LoadConnectionStringAsync(qualifiedCredentialsId);
         // Both a null and an empty connection string count as missing, so the factory never sees
@@ -144,7 +144,7 @@ public abstract class CloudWorkflowOrchestratorBase<TOptions, TLoadingOptions, T
         if (string.IsNullOrEmpty(connectionString))
         {
             throw new InvalidOperationException(
-                $"Could not load connection string for credentials ID '{credentialsId}' and database type '{DbType.SnowflakeDirect}'.");
+                $"Could not load connection string for credentials ID '{credentialsId}' and database type '{DbType.Snowflake}'.");
         }
 
         return this.dbOperationsFactory
@@ -264,8 +264,8 @@ public abstract class CloudWorkflowOrchestratorBase<TOptions, TLoadingOptions, T
     protected void TrackWorkflowCreated(JobContext<TStateData> jobContext, string workflowName)
     {
         this.TelemetryService.TrackEvent(
-            eventName: "cloudWorkflowCreated",
-            properties: new
+            name: "cloudWorkflowCreated",
+            data: new
             {
                 workflowName,
                 migrationProjectId = jobContext.MigrationProjectId,

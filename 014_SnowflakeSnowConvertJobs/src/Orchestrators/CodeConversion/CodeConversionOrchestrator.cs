@@ -163,10 +163,10 @@ public class CodeConversionOrchestrator : JobOrchestratorBase<CodeConversionOpti
     {
       generalMessage = failedProcessor.ExecutionStatus?.FinalResult switch
       {
-        FinalResult.Crash =>
+        FinalResult.Crashed =>
           "Code conversion crashed unexpectedly. Check the logs for details.",
-        FinalResult.Cancel => "Code conversion was cancelled.",
-        FinalResult.Shutdown =>
+        FinalResult.Cancelled => "Code conversion was cancelled.",
+        FinalResult.Terminated =>
           "Code conversion process terminated unexpectedly. The conversion engine may have crashed or run out of memory.",
         _ => "Code conversion failed. Check the output folder for partial results and logs for details."
       };
@@ -304,7 +304,7 @@ public class CodeConversionOrchestrator : JobOrchestratorBase<CodeConversionOpti
     executionParameters = new ProductExecutionParameters(
       inputPath: executionParameters.InputPath,
       outputPath: executionParameters.OutputPath,
-      executionMode: Miberia.Common.Contracts.CodeProcessor.ExecutionMode.ValidateOnly,
+      executionMode: Miberia.Common.Contracts.CodeProcessor.ExecutionMode.Unset,
       additionalParameters: executionParameters.AdditionalParameters,
       reportsPath: executionParameters.ReportsPath,
       logsPath: executionParameters.LogsPath);

@@ -11,6 +11,11 @@ namespace Snowflake.SnowConvert.Jobs.Orchestrators.CodeConversion;
 public class CodeConversionServer : JobServerBase<CodeConversionOptions, ControllerExecutionResult,
   CodeConversionStateData>
 {
+  public CodeConversionServer(ICodeConversionOrchestrator orchestrator) : base(orchestrator)
+  {
+    this.orchestrator = orchestrator;
+  }
+
   public override string Prefix => "codeConversion";
 
   /// <summary>

@@ -1,18 +1,11 @@
 using System.ComponentModel.DataAnnotations;
 using Microsoft.Extensions.Logging;
-using Miberia.Product.Licensing.Manager.Access.Features.LicenseFeatures;
-using Snowflake.SnowConvert.Infrastructure.Features;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
-using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Services;
-using Snowflake.SnowConvert.Results.Reporter;
 using Snowflake.Data.Core;
 using Snowflake.SnowConvert.Databases;
-using Snowflake.SnowConvert.Databases.Abstractions.Connections;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
-using Snowflake.SnowConvert.Databases.Pooling;
-using Snowflake.SnowConvert.SqlInspectors.EwiInspectors;
 using DatabaseCapabilities = Snowflake.SnowConvert.Databases.Abstractions.DatabaseCapabilities;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment;

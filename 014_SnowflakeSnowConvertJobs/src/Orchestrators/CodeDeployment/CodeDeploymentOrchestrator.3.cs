@@ -5,6 +5,7 @@ using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
 using Snowflake.SnowConvert.Jobs.Services.Data;
+using Snowflake.SnowConvert.Jobs.Services;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment;
 

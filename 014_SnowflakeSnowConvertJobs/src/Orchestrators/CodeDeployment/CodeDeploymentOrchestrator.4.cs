@@ -298,7 +298,7 @@ public partial class CodeDeploymentOrchestrator
     {
         try
         {
-            return await CreateLinkedTaskPlaceholdersAsync(
+            return await CreateTaskPlaceholdersAsync(
                 options,
                 etlPlacements,
                 aimDatabase,

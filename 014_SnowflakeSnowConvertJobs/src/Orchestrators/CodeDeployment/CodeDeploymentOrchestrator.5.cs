@@ -1,15 +1,10 @@
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Compatibility;
-using Snowflake.SnowConvert.Databases.Abstractions.Contracts;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Databases.Snowflake.Operations;
-using Snowflake.SnowConvert.Interface.Mappings;
-using Snowflake.SnowConvert.Interface.Mappings.Models;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
-using Snowflake.SnowConvert.MetadataDictionary;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvertDesktop.Common;
 using System;
@@ -31,7 +26,7 @@ public partial class CodeDeploymentOrchestrator : JobOrchestratorBase<CodeDeploy
     {
         // The check only applies to Snowflake deploys that have ETL objects and a selected
         // database; in any other case deployment goes ahead without probing.
-        if (options.DeployTarget != CodeDeploymentTarget.Snowflake ||
+        if (options.DeployTarget != DeployTarget.Snowflake ||
             options.EtlObjects.Count == 0 ||
             string.IsNullOrEmpty(options.SelectedDatabase))
         {

@@ -2,14 +2,8 @@ using System.Text;
 using System.Runtime.CompilerServices;
 using Snowflake.SnowConvert.Jobs;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Communication;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Integration;
-using Snowflake.SnowConvert.Jobs.Infrastructure.State;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
-using Snowflake.SnowConvert.Jobs.Orchestrators.Discovery;
 using Snowflake.SnowConvert.Results;
-using Snowflake.DataMigrator.Core.Interfaces;
-using Snowflake.DataMigrator.Core.Models;
 using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -59,7 +53,7 @@ public partial class CodeDeploymentOrchestrator
         // the whole package with nothing deployed. On failure only the part named by the error's
         // "partId" context is reported; the other parts get no entry.
         var planResult = await PlanDbtDeploysAsync(etl, dbtParts, cancellationToken);
-        if (!planResult.TryRead<DbtDeployPlan>(out var dbtPlan, out var planError))
+        if (!planResult.TryRead(out var dbtPlan, out var planError))
         {
             pkgResult.Deployed = false;
             pkgResult.ErrorMessage = planError.Message;
@@ -189,7 +183,7 @@ public partial class CodeDeploymentOrchestrator
                     schema,
                     part.Path,
                     cancellationToken,
-                    soleDbtProjectName: soleDbtProjectName,
+                    dbtProjectRename: soleDbtProjectName,
                     warehouse: warehouse,
                     dbtProjectRenames: dbtPlan.Renames,
                     databaseBindings: databaseBindings,

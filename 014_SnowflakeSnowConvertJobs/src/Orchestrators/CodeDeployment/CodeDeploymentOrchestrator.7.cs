@@ -1,14 +1,13 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Databases.Abstractions;
-using Snowflake.SnowConvert.Databases.Abstractions.Builders;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
-using SnowConvert.Results.Contracts;
+using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.DynamicSql;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment;
 
@@ -622,18 +621,19 @@ public partial class CodeDeploymentOrchestrator
     /// <summary>
     /// Builds the check result for a dynamic SQL statement that was not run.
     /// </summary>
-    private static DynamicSqlCheckResult NotApplicable(
+    private static DynamicSqlCheckResult CreateCheckResult(
+        CodeDeploymentOptions.CodeDeploymentObject procedure,
+        DynamicSqlStatement statement,
         string status,
-        string message,
-        DynamicSqlStatement statement)
+        string message)
         => new()
         {
-            ObjectName = statement.Procedure.Name,
-            CodeUnitId = statement.Procedure.CodeUnitId,
-            StatementIndex = statement.Statement.Index,
+            ObjectName = procedure.Name,
+            CodeUnitId = procedure.CodeUnitId,
+            StatementIndex = statement.Index,
             Status = status,
-            Source = statement.Statement.Source,
-            Statement = statement.Statement.Rendered,
+            Source = statement.Source,
+            Statement = statement.Rendered,
             Message = message,
         };
 

@@ -24,9 +24,9 @@ public partial class CodeDeploymentOrchestrator
         {
             // Reads and writes the backing field directly, so equality and hashing of the key see
             // the same value that init stored.
-            get => hrv;
-            init => hrv = value;
-        }
+            get => field;
+            init => field = value;
+        } = TypePriority;
     }
 
     /// <summary>

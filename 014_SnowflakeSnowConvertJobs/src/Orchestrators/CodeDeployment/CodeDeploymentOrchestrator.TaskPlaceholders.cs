@@ -94,7 +94,7 @@ public partial class CodeDeploymentOrchestrator
 
         foreach (var path in deployed)
         {
-            predecessors?.Add(files[path].Object.CodeUnitId, plan.WaitsOf(path).Select(wait => new EtlLinkedPredecessors.Wait(files[wait.File].Object.CodeUnitId, wait.Task)), plan.TaskKeysOf(path));
+            predecessors?.Add(files[path].Object.CodeUnitId, plan.WaitsOf(path).Select(wait => new EtlLinkedPredecessors.Wait(wait.Task, wait.Key, files[wait.DeclaringPath].Object.Name, wait.DeclaringPath)), plan.TaskKeysOf(path));
         }
 
         foreach (var (path, reason) in notDeployable)
@@ -126,7 +126,7 @@ public partial class CodeDeploymentOrchestrator
 
             // Existing tasks are stored as placeholder keys so they match the keys the plan builds
             // with.
-            existing.UnionWith(tasks.Select(task => placeholders.KeyOf(task)));
+            existing.UnionWith(tasks.Select(task => placeholders.TaskKey(task.Name)));
         }
 
         predecessors?.Exist(existing);

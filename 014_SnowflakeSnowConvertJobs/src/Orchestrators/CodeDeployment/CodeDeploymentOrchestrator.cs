@@ -1,11 +1,9 @@
 using System.IO.Abstractions;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using Snowflake.DataMigrator.Models.ConnectionOptions;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
-using Snowflake.SnowConvert.Databases.Abstractions.Statistics;
 using Snowflake.SnowConvert.Databases.Factory;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
@@ -293,7 +291,7 @@ public partial class CodeDeploymentOrchestrator
         // Only procedures whose CREATE succeeded are checked. The key is name plus CodeUnitId, so
         // two procedures that share a name but come from different code units are told apart.
         var deployed = result.ObjectDeploymentResult
-            .Where(r => r.Deployed && r.ObjectType == DeployObjectType.Sproc)
+            .Where(r => r.Deployed && r.ObjectType == DeployObjectType.Procedure)
             .Select(r => (r.ObjectName, r.CodeUnitId))
             .ToHashSet();
         var seen = new HashSet<(string, string)>();
@@ -302,7 +300,7 @@ public partial class CodeDeploymentOrchestrator
         {
             foreach (var (obj, statementText) in group.Entries)
             {
-                if (obj.Type != DeployObjectType.Sproc
+                if (obj.Type != DeployObjectType.Procedure
                     || statementText == null
                     || !deployed.Contains((obj.Name, obj.CodeUnitId))
                     || !seen.Add((obj.Name, obj.CodeUnitId)))

@@ -1,6 +1,8 @@
 using System.Text.RegularExpressions;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
 using Snowflake.SnowConvert.Jobs.Services.Data;
+using Snowflake.SnowConvert.Jobs.Services;
+using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using static Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models.CodeDeploymentOptions;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment;
@@ -84,7 +86,7 @@ public static class DatabaseGroupResolver
             return match.Groups[1].Value;
         }
 
-        if (obj.Type == CodeDeploymentObjectType.Database)
+        if (obj.Type == TopLevelObjectType.Database)
         {
             return obj.Name;
         }

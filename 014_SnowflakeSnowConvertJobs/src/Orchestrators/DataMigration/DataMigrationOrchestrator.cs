@@ -6,7 +6,6 @@ using Snowflake.DataMigrator.Core;
 using Snowflake.DataMigrator.Core.Infrastructure;
 using Snowflake.DataMigrator.Core.Infrastructure.Dtos;
 using Snowflake.DataMigrator.Core.Infrastructure.Progress;
-using Snowflake.DataMigrator.Core.Infrastructure.Settings;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Core.Identifiers;
@@ -19,6 +18,7 @@ using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.TelemetryMonitor.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
+using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration
 {
@@ -123,6 +123,8 @@ namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration
                         Stage = settings.SnowflakeSettings?.Stage
                     },
                     Tables = settings.Tables,
+                    TelemetrySettings = settings.TelemetrySettings,
+                    SourceDriverPath = settings.SourceDriverPath,
                     Purge = settings.Purge,
                     Url = redshiftSettings.Url,
                     IamRole = redshiftSettings.IamRole
@@ -140,6 +142,8 @@ namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration
                         Stage = settings.SnowflakeSettings?.Stage
                     },
                     Tables = settings.Tables,
+                    TelemetrySettings = settings.TelemetrySettings,
+                    SourceDriverPath = settings.SourceDriverPath,
                     Purge = settings.Purge
                 };
             }

@@ -26,7 +26,7 @@ public class PreMigrationProgressReporter(JobContext<DataMigrationStateData> job
             var updatedState = jobState.Clone();
             // Failure is detected by comparing against the enum name as a string; any other
             // status, including unknown ones, moves the job back to Initializing.
-            if (string.Equals(progressMetadata.Status, PreMigrationHandlerStatus.PreMigrationFailed.ToString()))
+            if (string.Equals(progressMetadata.Status, PreMigrationHandlerStatus.Failed.ToString()))
             {
                 updatedState.Status = JobStatus.Failed;
                 updatedState.Message = progressMetadata.ErrorMessage;

@@ -272,7 +272,7 @@ public class MetadataExtractionOrchestrator
             TopLevelObjectType.Sequence =>
                 dbOperations.Metadata.GetSequencesAsync(names),
 
-            TopLevelObjectType.Type =>
+            TopLevelObjectType.TableType =>
                 dbOperations.Metadata.GetTableTypesAsync(names),
 
             TopLevelObjectType.AliasType =>
@@ -290,7 +290,7 @@ public class MetadataExtractionOrchestrator
             TopLevelObjectType.Synonym =>
                 dbOperations.Metadata.GetSynonymsAsync(names),
 
-            TopLevelObjectType.Udt =>
+            TopLevelObjectType.UserType =>
                 dbOperations.Metadata.GetUserTypesAsync(names),
 
             TopLevelObjectType.JoinIndex =>
@@ -304,10 +304,6 @@ public class MetadataExtractionOrchestrator
 
             TopLevelObjectType.FileFormat =>
                 dbOperations.Metadata.GetFileFormatsAsync(names),
-
-            // Not operational: these types always yield an empty result.
-            TopLevelObjectType.Limit => Task.FromResult(Enumerable.Empty<ObjectMetadataDto>()),
-            TopLevelObjectType.Domain => Task.FromResult(Enumerable.Empty<ObjectMetadataDto>()),
 
             _ => throw new ArgumentOutOfRangeException(nameof(objectType), objectType, null)
         };
@@ -330,7 +326,7 @@ public class MetadataExtractionOrchestrator
     /// </summary>
     private static ObjectContainerFilter ResolveObjectContainerFilter(MetadataExtractionOptions options)
     {
-        if (options.DatabaseType != DbType.SQLServer)
+        if (options.DatabaseType != DbType.SqlServer)
         {
             return new ObjectContainerFilter(options.SchemaFilters, false);
         }

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeExtraction.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.MetadataExtraction.Models;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Reporting;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;

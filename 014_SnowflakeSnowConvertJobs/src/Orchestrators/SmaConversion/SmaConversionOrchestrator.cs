@@ -243,9 +243,7 @@ public class SmaConversionOrchestrator(
             inputPath: options.InputPath,
             outputPath: options.OutputPath,
             executionMode: executionMode,
-            additionalParameters: options.AdditionalParameters ?? [],
-            conversionOptions: null,
-            csvConversionOptions: null
+            additionalParameters: options.AdditionalParameters ?? []
         );
 
         lastProductExecutionParameters = productExecutionParameters;

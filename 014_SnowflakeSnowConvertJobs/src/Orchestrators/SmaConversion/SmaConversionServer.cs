@@ -10,7 +10,7 @@ namespace Snowflake.SnowConvert.Jobs.Orchestrators.SmaConversion;
 /// using the ElectronCGI library for SMA integration.
 /// </summary>
 [ExcludeFromCodeCoverage]
-public class SmaConversionServer(ISmaConversionOrchestrator smaConversionOrchestrator) : Snowflake.SnowConvert.Jobs.Infrastructure.Common.JobServerBase<SmaConversionOptions, SmaConversionResult, SmaConversionStateData>
+public class SmaConversionServer(ISmaConversionOrchestrator smaConversionOrchestrator) : Snowflake.SnowConvert.Jobs.Infrastructure.Common.JobServerBase<SmaConversionOptions, SmaConversionResult, SmaConversionStateData>(smaConversionOrchestrator)
 {
     private static class Messages
     {

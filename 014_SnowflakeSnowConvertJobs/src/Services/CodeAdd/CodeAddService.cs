@@ -122,7 +122,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
 
             DateTime startTimeUtc = DateTime.UtcNow;
 
-            Result<int> copyResult = await _fileSystemService.CopyPathToDirectoryAsync(request.AbsoluteInputPath, runInputPath, checkCommonExclusionsFromProjectRoot: request.ProjectRoot);
+            Result<int> copyResult = await _fileSystemService.CopyPathToDirectoryAsync(request.AbsoluteInputPath, runInputPath);
             if (!copyResult.Ok)
             {
                 return Result<CodeAddResult>.Failure(copyResult.Error!);
@@ -205,7 +205,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                 entryContext,
                 entryPlans,
                 _fileSystemService,
-                overlayOriginalBeforeEngine: !databaseAssignments.IsEmpty);
+                isolate: !databaseAssignments.IsEmpty);
             if (!isolation.Ok)
             {
                 _fileSystemService.TryDeleteDirectory(runInputPath);
@@ -507,13 +507,13 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
 
             return Result<CodeAddResult>.Success(new CodeAddResult(
                 FilesCopied: copiedFilesCount,
-                SourceModified: engineRan,
+                EngineRan: engineRan,
                 EngineStage: engineStage,
                 StartTimeUtc: startTimeUtc,
                 EndTimeUtc: DateTime.UtcNow,
                 AddedFiles: addedFiles,
                 AddedCodeUnits: addedUnits,
-                OutputSummaries: perSourceSummaries,
+                PerSourceSummaries: perSourceSummaries,
                 InvalidFiles: entryPlans.SelectMany(p => p.InvalidFiles).ToList())
             {
                 SkippedIdenticalCopies = skippedIdenticalCopies,
@@ -1022,19 +1022,17 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                 var engineResult = await RunWithSpinnerAsync(
                     "Processing source files...",
                     () => _codeWorkflowService.RunArrangeAndAssessAsync(new CodeSplitExecutionRequest(
-                        Dialect: dialect,
-                        InputPath: context.StagingRoot,
-                        OutputPath: projectPaths.Source,
+                        SourceDialect: dialect,
+                        ArrangeInputPath: context.StagingRoot,
+                        AssessmentInputPath: projectPaths.Source,
                         ProjectPaths: projectPaths,
-                        ProjectCodeOnly: request.ProjectMetadata.IsCodeConversionOnly,
+                        CodeConversionOnly: request.ProjectMetadata.IsCodeConversionOnly,
                         async () => (await PromoteAllHandlersAsync(context, plans, perSourceSummaries, ct)).Result,
                         SourceId: request.SourceId,
                         AdditionalParameters: CodeAddEtlArrangeSupport.BuildAdditionalParameters(
-                            plans,
-                            disableApproximateOutput: false),
-                        SkipArrange: false,
-                        SkipClientDetection: false,
-                        Ct: ct)));
+                            plans),
+                        SkipSqlArrange: false,
+                        CancellationToken: ct)));
 
                 // An engine result can report Ok yet carry a stage that calls for the
                 // code-conversion-only layout. That case is treated as a failure, and the staging
@@ -1152,15 +1150,13 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             var registered = await RunWithSpinnerAsync(
                 "Updating code unit registry without the duplicate files...",
                 () => _codeWorkflowService.RunAssessOnlyAsync(new CodeAssessmentExecutionRequest(
-                    Dialect: request.ProjectMetadata.SourceDialect,
-                    InputPath: projectPaths.Source,
+                    SourceDialect: request.ProjectMetadata.SourceDialect,
+                    AssessmentInputPath: projectPaths.Source,
                     ProjectPaths: projectPaths,
                     SourceId: request.SourceId,
-                    ProjectCodeOnly: request.ProjectMetadata.IsCodeConversionOnly,
-                    ApplyTransformations: false,
+                    CodeConversionOnly: request.ProjectMetadata.IsCodeConversionOnly,
                     AdditionalParameters: null,
-                    AssessProgressCallback: null,
-                    RebuildPreservedUnits: true)));
+                    Progress: null)));
             if (!registered.Ok)
             {
                 return (Result.Failure(registered.Error!), CodeSplitExecutionStage.AssessmentFailed);
@@ -1196,7 +1192,6 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                 _console,
                 _logger,
                 context.Request.ProjectRoot,
-                disableEngineEmbeddedSql: true,
                 resolveInformaticaParametersPmRoot: context.Request.ResolveInformaticaParametersPmRoot);
 
             return (pass.Result, pass.Stage);
@@ -1242,15 +1237,13 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             Result<CodeSplitExecutionResult> engineResult = await RunWithSpinnerAsync(
                 "Updating code unit registry...",
                 () => _codeWorkflowService.RunAssessOnlyAsync(new CodeAssessmentExecutionRequest(
-                    Dialect: request.ProjectMetadata.SourceDialect,
-                    InputPath: projectPaths.Source,
+                    SourceDialect: request.ProjectMetadata.SourceDialect,
+                    AssessmentInputPath: projectPaths.Source,
                     ProjectPaths: projectPaths,
                     SourceId: request.SourceId,
-                    ProjectCodeOnly: request.ProjectMetadata.IsCodeConversionOnly,
-                    ApplyTransformations: false,
+                    CodeConversionOnly: request.ProjectMetadata.IsCodeConversionOnly,
                     AdditionalParameters: null,
-                    AssessProgressCallback: null,
-                    RebuildPreservedUnits: false)));
+                    Progress: null)));
 
             if (!engineResult.Ok)
             {
@@ -1592,9 +1585,9 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                 {
                     var info = new FileInfo(path);
                     return new AddedFileEntry(
-                        Name: info.Name,
+                        FileName: info.Name,
                         RelativePath: Path.GetRelativePath(runInputPath, path),
-                        SizeBytes: info.Length);
+                        FileSizeBytes: info.Length);
                 })
                 .ToList();
         }
@@ -1614,13 +1607,13 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
         private static CodeAddResult BuildEmptyResult(System.DateTime startTimeUtc) =>
             new(
                 FilesCopied: 0,
-                SourceModified: false,
+                EngineRan: false,
                 EngineStage: CodeSplitExecutionStage.Succeeded,
                 StartTimeUtc: startTimeUtc,
                 EndTimeUtc: System.DateTime.UtcNow,
                 AddedFiles: Array.Empty<AddedFileEntry>(),
                 AddedCodeUnits: Array.Empty<CodeUnit>(),
-                OutputSummaries: Array.Empty<CodeAddOutputSummary>(),
+                PerSourceSummaries: Array.Empty<CodeAddOutputSummary>(),
                 InvalidFiles: Array.Empty<CodeAddInvalidFile>());
 
         /// <summary>Entries dropped from staged .ispac archives, the number of

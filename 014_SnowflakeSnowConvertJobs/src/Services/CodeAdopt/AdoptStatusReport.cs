@@ -161,18 +161,18 @@ internal static class AdoptStatusReport
                     ObjectType = AdoptCatalog.SourceType(unit),
                     Target = TargetLabel(unit),
                     Status = "stabilized"
-                }).ToList()
-            },
-            Skipped = new SkippedWork
-            {
-                Mappings = skippedMappings.Select(Named).ToList(),
-                Workflows = skippedWorkflows.Select(Named).ToList(),
-                TablesViews = objectsSkipped.Select(unit => new NamedUnit
+                }).ToList(),
+                Skipped = new SkippedWork
                 {
-                    Id = unit.Id,
-                    Name = unit.Source?.CanonicalName,
-                    ObjectType = AdoptCatalog.SourceType(unit)
-                }).ToList()
+                    Mappings = skippedMappings.Select(Named).ToList(),
+                    Workflows = skippedWorkflows.Select(Named).ToList(),
+                    TablesViews = objectsSkipped.Select(unit => new NamedUnit
+                    {
+                        Id = unit.Id,
+                        Name = unit.Source?.CanonicalName,
+                        ObjectType = AdoptCatalog.SourceType(unit)
+                    }).ToList()
+                }
             },
             UnresolvedParameterizedReferences = unresolved,
             MissingReferences = missingReferences

@@ -10,7 +10,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdopt;
 public sealed record CodeAdoptRun(
     string Summary,
     IReadOnlyList<string> Lines,
-    string OutputPath
+    string? OutputPath = null
 );
 
 /// <summary>

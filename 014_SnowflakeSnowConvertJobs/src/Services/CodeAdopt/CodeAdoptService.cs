@@ -7,7 +7,6 @@ using Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
 using Snowflake.SnowConvert.Jobs.Services.FileManagement;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.CodeUnitRegistry;
-using Snowflake.SnowConvert.Jobs.Services.Translation.CrossReference;
 using Snowflake.SnowConvert.Results;
 namespace Snowflake.SnowConvert.Jobs.Services.CodeAdopt
 {

@@ -431,7 +431,7 @@ internal static class NameMatchPlanner
             {
                 if (catalog.Units.TryGetValue(group.Id, out var skipped))
                 {
-                    catalog.SetMidway(skipped, "S5", "skipped", new() { ["reason"] = "user: do not re-point" });
+                    catalog.SetMidway(skipped, "S5", "skipped", new Dictionary<string, object?> { ["reason"] = "user: do not re-point" });
                 }
 
                 AdoptNames.Bump(stats, "rewire_skipped");
@@ -504,7 +504,7 @@ internal static class NameMatchPlanner
         // Empty FQN parts are stored as null, so a two-part name clears the target database.
         var (database, schema, name) = AdoptNames.SplitFqn(fqn);
         catalog.SetTargetName(unit, Nullable(database), Nullable(schema), Nullable(name));
-        catalog.SetOutcome(unit, "S5", "stabilized", new() { ["evidence"] = evidence, ["targetDdl"] = targetFile });
+        catalog.SetOutcome(unit, "S5", "stabilized", new Dictionary<string, object?> { ["evidence"] = evidence, ["targetDdl"] = targetFile });
         AdoptNames.Bump(stats, "stabilized");
     }
 

@@ -113,7 +113,7 @@ internal static class RelationFileReader
                 pair => pair.Key,
                 pair => pair.Value < cells.Count ? cells[pair.Value].Trim() : "",
                 StringComparer.OrdinalIgnoreCase);
-            rows.Add(new RelationRow(Line: startLine + i, Values: values));
+            rows.Add(new RelationRow(Line: startLine + i, Fields: values));
         }
 
         var reported = positions.ToDictionary(

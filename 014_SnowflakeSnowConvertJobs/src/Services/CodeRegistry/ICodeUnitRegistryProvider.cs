@@ -16,7 +16,7 @@ public interface ICodeUnitRegistryProvider
     /// </summary>
     Result<BatchResult> UpdateBatch(
         string projectPath,
-        IEnumerable<(string, IDictionary<string, object>)> batch,
+        IEnumerable<(string Id, IDictionary<string, object?> Changes)> batch,
         WriteOptions? options = null);
 
     /// <summary>

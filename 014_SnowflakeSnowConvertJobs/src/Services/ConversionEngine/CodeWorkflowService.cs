@@ -42,7 +42,7 @@ public class CodeWorkflowService : ICodeWorkflowService
 
     private static readonly EnginePhaseDescriptor AssessmentPhase = new(
         PhaseFlag: "ParseAndAssess",
-        Mode: ExecutionMode.ArrangedCode,
+        Mode: ExecutionMode.Assessment,
         ActivationFailedStage: CodeSplitExecutionStage.AssessmentActivationFailed,
         ExecutionFailedStage: CodeSplitExecutionStage.AssessmentFailed);
 
@@ -781,8 +781,8 @@ public class CodeWorkflowService : ICodeWorkflowService
         // Exempt and excluded extensions are compared against Path.GetExtension, which includes
         // the leading dot.
         var scTagExemptExtensions = dialect.GetScTagExemptExtensions();
-        var filesToProcess = ConversionEngineSourcePaths.EnumerateFilesUnderInputPath(inputPath, excludeSuffix: false)
-            .Where(f => ConversionEngineSourcePaths.MatchesExtensionFilter(f, extensions, excludeSuffix: false)
+        var filesToProcess = ConversionEngineSourcePaths.EnumerateFilesUnderInputPath(inputPath, missingDirectoryYieldsEmpty: false)
+            .Where(f => ConversionEngineSourcePaths.MatchesExtensionFilter(f, extensions, excludeEmptyExtensions: false)
                 && (scTagExemptExtensions is null || !scTagExemptExtensions.Contains(Path.GetExtension(f)))
                 && (excludedExtensions is null || !excludedExtensions.Contains(Path.GetExtension(f))))
             .ToList();
@@ -839,9 +839,9 @@ public class CodeWorkflowService : ICodeWorkflowService
         var basePath = File.Exists(inputPath) ? Path.GetDirectoryName(inputPath)! : inputPath;
         // The results are sorted with ordinal ordering, so the list comes out in the same order on
         // every run.
-        IReadOnlyList<string> unsupported = ConversionEngineSourcePaths.EnumerateFilesUnderInputPath(inputPath, excludeSuffix: true)
+        IReadOnlyList<string> unsupported = ConversionEngineSourcePaths.EnumerateFilesUnderInputPath(inputPath, missingDirectoryYieldsEmpty: true)
             .Where(f => (excludedExtensions is null || !excludedExtensions.Contains(Path.GetExtension(f)))
-                && !ConversionEngineSourcePaths.MatchesExtensionFilter(f, extensionsResult.Data, excludeSuffix: false))
+                && !ConversionEngineSourcePaths.MatchesExtensionFilter(f, extensionsResult.Data, excludeEmptyExtensions: false))
             .Select(f => Path.GetRelativePath(basePath, f))
             .Order(StringComparer.Ordinal)
             .ToList();

@@ -36,8 +36,8 @@ public class ConversionEngineService : IConversionEngineService
     /// </summary>
     private static readonly Dictionary<FileSystemValidationStatus, string> SubmitValidationErrorCodeMap = new()
     {
-        [FileSystemValidationStatus.DoesNotHaveValidInputFiles] = "CVT0018",
-        [FileSystemValidationStatus.DoesNotContainValidExtensions] = "CVT0019"
+        [FileSystemValidationStatus.EMPTY_DIRECTORY] = "CVT0018",
+        [FileSystemValidationStatus.INVALID_EXTENSION] = "CVT0019"
     };
 
     private readonly IIsolationController _controller;
@@ -85,7 +85,7 @@ public class ConversionEngineService : IConversionEngineService
         try
         {
             _logger.LogDebug("Activating code processor: {SourceDialect} in {ExecutionMode}", dialect, mode);
-            _controller.ChangeActiveCodeProcessor(dialect.ToString(), executionMode: mode);
+            _controller.ChangeActiveCodeProcessor(dialect.ToString(), executionMode: mode, isDemoMode: false);
             _logger.LogDebug("Code processor activated for {SourceDialect} in {ExecutionMode}", dialect, mode);
             return Result.Success();
         }
@@ -156,11 +156,11 @@ public class ConversionEngineService : IConversionEngineService
             // Runs after the allowed-path check so a failure there returns first and the main
             // paths are never validated.
             var status = _controller.FileSystemValidator.ValidatePathsOnSubmit(inputPath, outputPath);
-            if (status != FileSystemValidationStatus.Success && warnings.Ok)
+            if (status != FileSystemValidationStatus.OK && warnings.Ok)
             {
                 // A missing-input-files status is accepted here because the listed allowed paths
                 // may hold no SQL sources.
-                if (status == FileSystemValidationStatus.DoesNotHaveValidInputFiles && warnings.Ok)
+                if (status == FileSystemValidationStatus.EMPTY_DIRECTORY && warnings.Ok)
                     return Result.Success();
 
                 var message = FormatFileSystemValidationStatus(status);
@@ -221,18 +221,18 @@ public class ConversionEngineService : IConversionEngineService
         // The final arm keeps any status not listed here readable by embedding its enum name.
         return status switch
         {
-            FileSystemValidationStatus.DoesNotHaveValidInputFiles => "The source directory is empty or contains no valid input files.",
-            FileSystemValidationStatus.DoesNotContainValidExtensions => "The source path does not contain files with valid extensions for conversion.",
-            FileSystemValidationStatus.DoesNotExistPath => "The source or output path does not exist.",
-            FileSystemValidationStatus.ExceedsMaxPath => "The source or output path exceeds the maximum allowed length.",
-            FileSystemValidationStatus.InvalidPath => "The source or output path contains invalid characters.",
-            FileSystemValidationStatus.DoesNotHaveReadPermissionAccess => "The process does not have read permission to the source path.",
-            FileSystemValidationStatus.DoesNotHaveWritePermissionAccess => "The process does not have write permission to the output path.",
-            FileSystemValidationStatus.OutputFolderMustBeEmtpy => "The output directory must be empty but contains existing files.",
-            FileSystemValidationStatus.BadFormat => "The source or output path has incorrect syntax.",
-            FileSystemValidationStatus.ShareNotAllowed => "Network paths are not supported for this operation.",
-            FileSystemValidationStatus.SamePathInputAndOutput => "The input and output paths cannot be the same.",
-            FileSystemValidationStatus.SourcePathShouldBeDirectory => "The source path must be a directory (or a single file).",
+            FileSystemValidationStatus.EMPTY_DIRECTORY => "The source directory is empty or contains no valid input files.",
+            FileSystemValidationStatus.INVALID_EXTENSION => "The source path does not contain files with valid extensions for conversion.",
+            FileSystemValidationStatus.DOES_NOT_EXIST => "The source or output path does not exist.",
+            FileSystemValidationStatus.PATH_TOO_LONG => "The source or output path exceeds the maximum allowed length.",
+            FileSystemValidationStatus.HAS_INVALID_CHARACTERS => "The source or output path contains invalid characters.",
+            FileSystemValidationStatus.NO_READ_PERMISSION => "The process does not have read permission to the source path.",
+            FileSystemValidationStatus.NO_WRITE_PERMISSION => "The process does not have write permission to the output path.",
+            FileSystemValidationStatus.DIRECTORY_IS_NOT_EMPTY => "The output directory must be empty but contains existing files.",
+            FileSystemValidationStatus.INCORRECT_SYNTAX => "The source or output path has incorrect syntax.",
+            FileSystemValidationStatus.NETWORK_PATH => "Network paths are not supported for this operation.",
+            FileSystemValidationStatus.EQUIVALENT_PATHS => "The input and output paths cannot be the same.",
+            FileSystemValidationStatus.PATH_IS_NOT_DIRECTORY => "The source path must be a directory (or a single file).",
             _ => $"Path validation failed ({status})."
         };
     }
@@ -252,7 +252,7 @@ public class ConversionEngineService : IConversionEngineService
             _logger.LogDebug("Resetting code processor state for {ExecutionMode}", mode);
             // disableInternalConnectionHandling is passed as false, so the controller keeps
             // handling its own connections during the reset.
-            _controller.ResetActiveCodeProcessor(executionMode: mode, disableInternalConnectionHandling: false);
+            _controller.ResetActiveCodeProcessor(executionMode: mode, isDemoMode: false);
             _logger.LogDebug("Code processor state reset for {ExecutionMode}", mode);
             return Result.Success();
         }

@@ -38,6 +38,6 @@ public static class FileSystemValidatorExt
                 return Result<FileSystemValidationStatus>.Failure("CVT0020", new (string, object)[] { ("path", path) });
             }
         }
-        return Result<FileSystemValidationStatus>.Success(FileSystemValidationStatus.Success);
+        return Result<FileSystemValidationStatus>.Success(FileSystemValidationStatus.OK);
     }
 }

@@ -61,8 +61,8 @@ public static class CodeSplitExecutionStageExtensions
     /// not.
     /// </summary>
     public static bool ShouldFallbackToCodeConversionOnlyLayout(this CodeSplitExecutionStage stage)
-        => stage is CodeSplitExecutionStage.ArrangeExecutableNotFound
-            or CodeSplitExecutionStage.ArrangeExecutionFailed;
+        => stage is CodeSplitExecutionStage.ActivationFailed
+            or CodeSplitExecutionStage.ArrangeFailed;
 }
 
 public sealed record CodeConversionPreparationRequest(

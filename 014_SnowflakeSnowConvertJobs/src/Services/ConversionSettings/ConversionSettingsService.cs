@@ -124,7 +124,7 @@ public class ConversionSettingsService
     /// <param name="dialect">The source dialect string (case-insensitive).</param>
     /// <returns>The canonical enum value name (e.g., "Oracle", "SqlServer"), or null if unsupported.</returns>
     private string? NormalizeSourceDialect(string dialect) => 
-        dialect.ParseDialect()?.ToString();
+        SourceDialectExtensions.ParseDialect(dialect)?.ToString();
 
     /// <summary>
     /// Finds the path to the settings schema JSON file for the given normalized dialect.

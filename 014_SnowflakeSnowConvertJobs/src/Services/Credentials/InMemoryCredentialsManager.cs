@@ -27,13 +27,10 @@ public class InMemoryCredentialsManager : ICredentialsManager
         {
            [DbType.Oracle] = new ConcurrentDictionary<string, DbCredentials>(),
            [DbType.SqlServer] = new ConcurrentDictionary<string, DbCredentials>(),
-         [  DbType.Postgres] = new ConcurrentDictionary<string, DbCredentials>(),
+         [  DbType.Postgresql] = new ConcurrentDictionary<string, DbCredentials>(),
          [  DbType.BigQuery] = new ConcurrentDictionary<string, DbCredentials>(),
            [DbType.Redshift] = new ConcurrentDictionary<string, DbCredentials>(),
-           [DbType.Snowflake] = new ConcurrentDictionary<string, DbCredentials>(),
-           [DbType.Vertica] = new ConcurrentDictionary<string, DbCredentials>(),
-            [DbType.Hive] = new ConcurrentDictionary<string, DbCredentials>(),
-            [DbType.HiveMetastore] = new ConcurrentDictionary<string, DbCredentials>()
+           [DbType.Snowflake] = new ConcurrentDictionary<string, DbCredentials>()
         };
     }
 

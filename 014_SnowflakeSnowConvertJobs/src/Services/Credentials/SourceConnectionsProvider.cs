@@ -201,7 +201,7 @@ public class SourceConnectionsProvider : TomlConnectionsManagerBase<SourceConnec
         DbType.Postgresql => BasePostgresqlCredentials.FromToml(table),
         DbType.BigQuery => BaseBigQueryCredentials.FromToml(table),
         DbType.AzureSynapse => BaseAzureSynapseCredentials.FromToml(table),
-        DbType.DB2 => BaseDb2Credentials.FromToml(table),
+        DbType.Db2 => BaseDb2Credentials.FromToml(table),
         _ => throw new NotSupportedException($"Unsupported DbType for source connections: {dbType}")
     };
 }

@@ -1,8 +1,8 @@
 using System.Collections.Concurrent;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Databases.Factory;
-using Snowflake.SnowConvert.Databases.Models;
 using Snowflake.SnowConvert.Databases.Utils;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
@@ -40,12 +40,12 @@ public class TomlCredentialsManager(
     {
         [DbType.Snowflake] = [],
         [DbType.SqlServer] = [],
-        [DbType.RedShift] = [],
+        [DbType.Redshift] = [],
         [DbType.Teradata] = [],
         [DbType.Oracle] = [],
-        [DbType.PostgreSQL] = [],
+        [DbType.Postgresql] = [],
         [DbType.BigQuery] = [],
-        [DbType.Synapse] = [],
+        [DbType.AzureSynapse] = [],
         [DbType.Db2] = []
     };
 #pragma warning restore MA0048 // File name must match type name
@@ -192,7 +192,7 @@ public class TomlCredentialsManager(
                 }
             }
 
-            var operations = credentials.DbType == DbType.Snowflake
+            IDatabaseOperations operations = credentials.DbType == DbType.Snowflake
             ? _dbOperationsFactory.CreateTargetOperations(await credentials.ToConnectionString(), token)
             : _dbOperationsFactory.CreateSourceOperations(
                   credentials.DbType,
@@ -205,7 +205,7 @@ public class TomlCredentialsManager(
         {
             // Every exception, including ones from building the connection string, becomes a
             // failure result, so callers never see a throw from a test.
-            return MaybeError<string>.Failure(ex.FlattenException());
+            return MaybeError<string>.Failure(Snowflake.SnowConvert.Databases.Utils.ExceptionUtils.FlattenException(ex));
         }
     }
     #endregion
@@ -237,12 +237,12 @@ public class TomlCredentialsManager(
             {
                 DbType.Snowflake => BaseSnowflakeCredentials.FromToml(table),
                 DbType.SqlServer => BaseSqlServerCredentials.FromToml(table),
-                DbType.RedShift => BaseRedshiftCredentials.FromToml(table),
+                DbType.Redshift => BaseRedshiftCredentials.FromToml(table),
                 DbType.Teradata => BaseTeradataCredentials.FromToml(table),
                 DbType.Oracle => BaseOracleCredentials.FromToml(table),
-                DbType.PostgreSQL => BasePostgresqlCredentials.FromToml(table),
+                DbType.Postgresql => BasePostgresqlCredentials.FromToml(table),
                 DbType.BigQuery => BaseBigQueryCredentials.FromToml(table),
-                DbType.Synapse => BaseAzureSynapseCredentials.FromToml(table),
+                DbType.AzureSynapse => BaseAzureSynapseCredentials.FromToml(table),
                 DbType.Db2 => BaseDb2Credentials.FromToml(table),
                 _ => throw new NotSupportedException($"Unsupported DbType: {dbType}"),
             };

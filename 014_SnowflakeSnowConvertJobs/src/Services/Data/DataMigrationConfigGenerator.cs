@@ -148,7 +148,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data
                     string.IsNullOrWhiteSpace(options.Affinity) ? null : options.Affinity,
                     effectiveStrategy,
                     extraction.Strategy ?? "regular",
-                    PartitionColumnsSuggested: suggestedCount));
+                    TablesWithPartitionColumn: suggestedCount));
         }
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data
                     affinity,
                     effectiveStrategy,
                     extraction.Strategy ?? "regular",
-                    PartitionColumnsSuggested: 0));
+                    TablesWithPartitionColumn: 0));
         }
 
         /// <summary>
@@ -318,8 +318,8 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data
                     config.Affinity,
                     effectiveStrategy,
                     extraction.Strategy ?? "regular",
-                    PartitionColumnsSuggested: 0,
-                    ResolvedSourceConnection: resolvedSourceConnection));
+                    TablesWithPartitionColumn: 0,
+                    SourceConnection: resolvedSourceConnection));
         }
 
         /// <summary>
@@ -648,7 +648,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data
             // Export bucket options are accepted only for MsSql or an unknown dialect; with no
             // dialect at all they are let through.
             if (sourceDialect.HasValue
-                && sourceDialect.Value is not (SourceDialect.MsSql or SourceDialect.Unknown))
+                && sourceDialect.Value is not (SourceDialect.BigQuery or SourceDialect.Unknown))
             {
                 return Result.Failure(
                     "DMG0054", ("dialect", sourceDialect.Value.ToString()));

@@ -4,7 +4,6 @@ using System.Linq;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataMigration;
-using Snowflake.SnowConvert.Databases.Abstractions.Serialization;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
 

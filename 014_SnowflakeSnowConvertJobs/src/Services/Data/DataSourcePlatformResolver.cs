@@ -1,6 +1,5 @@
 using System;
 using Snowflake.SnowConvert.Databases.Abstractions;
-using Snowflake.SnowConvert.Databases.Abstractions.Serialization;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
@@ -136,7 +135,7 @@ public static class DataSourcePlatformResolver
     {
         // Only Synapse needs the credentials file. Every other dialect skips the credentials read
         // entirely.
-        if (projectMetadata.SourceDialect != SourceDialect.azure_synapse)
+        if (projectMetadata.SourceDialect != SourceDialect.AzureSynapse)
         {
             return DialectPlatformId(projectMetadata);
         }
@@ -205,7 +204,7 @@ public static class DataSourcePlatformResolver
         }
 
         // The input is trimmed before parsing, so " snowflake " and "snowflake" resolve alike.
-        var dialect = sourceLanguageFlag.Trim().ParseDialect();
+        var dialect = SourceDialectExtensions.ParseDialect(sourceLanguageFlag.Trim());
         if (dialect is null)
         {
             return Result<string>.Failure(
@@ -237,7 +236,7 @@ public static class DataSourcePlatformResolver
         }
 
         var trimmed = yamlSourcePlatform.Trim();
-        var dialect = trimmed.ParseDialect();
+        var dialect = SourceDialectExtensions.ParseDialect(trimmed);
         if (dialect is not null)
         {
             try

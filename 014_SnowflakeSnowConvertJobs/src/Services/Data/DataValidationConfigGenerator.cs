@@ -14,6 +14,8 @@ using Snowflake.SnowConvert.Results;
 using YamlDotNet.Serialization;
 using YamlDotNet.Serialization.NamingConventions;
 using FindOptions = Snowflake.SnowConvert.CodeUnitRegistry.FindOptions;
+using IcebergConfigDto = Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataValidation.IcebergConfigDto;
+using SynchronizationConfigDto = Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataValidation.SynchronizationConfigDto;
 
 namespace Snowflake.SnowConvert.Jobs.Services.Data;
 
@@ -125,7 +127,6 @@ public class DataValidationConfigGenerator : IDataValidationConfigGenerator
             TableCount: resolvedTables.Count,
             SourcePlatform: sourcePlatform,
             Affinity: string.IsNullOrWhiteSpace(options.Affinity) ? null : options.Affinity,
-            TableSource: null,
             ViewCount: resolvedViews.Count));
     }
 
@@ -181,8 +182,7 @@ public class DataValidationConfigGenerator : IDataValidationConfigGenerator
             OutputPath: writtenPath,
             TableCount: 1,
             SourcePlatform: sourcePlatformChoices,
-            Affinity: normalizedAffinity,
-            TableSource: null));
+            Affinity: normalizedAffinity));
     }
 
     /// <summary>
@@ -270,7 +270,7 @@ public class DataValidationConfigGenerator : IDataValidationConfigGenerator
             TableCount: tables.Count,
             SourcePlatform: sourcePlatform,
             Affinity: normalizedAffinity,
-            TableSource: sourceConnection));
+            SourceConnection: sourceConnection));
     }
 
     /// <summary>
@@ -707,7 +707,7 @@ public class DataValidationConfigGenerator : IDataValidationConfigGenerator
     /// Reads the iceberg profile from the first generated data-migration config whose target table
     /// type is iceberg; unreadable candidates are skipped so the next can supply it.
     /// </summary>
-    private IcebergConfigDto? ReadMigrationIcebergProfile(string output, string projectRoot)
+    private Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataMigration.IcebergConfigDto? ReadMigrationIcebergProfile(string output, string projectRoot)
     {
         // Unlike ReadLatestMigrationConfig, this takes the first match in candidate order, not the
         // most recently written one.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.Infrastructure.Preflight;
 using Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataValidation;
 
 namespace Snowflake.SnowConvert.Jobs.Services.Data;

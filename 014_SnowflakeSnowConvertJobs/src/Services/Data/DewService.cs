@@ -13,6 +13,8 @@ using Snowflake.SnowConvert.Jobs.Services.Doctor.Models;
 using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvertDesktop.Common;
+using Snowflake.SnowConvert.Jobs.Services.Doctor;
+using Constants = Snowflake.SnowConvertDesktop.Common.Constants;
 using static Snowflake.SnowConvert.Jobs.Services.Doctor.Models.DoctorCheck;
 
 namespace Snowflake.SnowConvert.Jobs.Services.Data;
@@ -189,7 +191,7 @@ public partial class DewService : IDewService, IDisposable
     )
     {
         // Unsupported is rejected before strategy resolution and before any file system access.
-        if (sourceDbType is DbType.Unsupported)
+        if (sourceDbType is DbType.Snowflake)
         {
             return Result<DewGenerateConfigResult>.Failure("CDV0019");
         }
@@ -197,7 +199,7 @@ public partial class DewService : IDewService, IDisposable
         // Unset is mapped to null, so the catalog sees "no dialect" and can return its guidance
         // message instead of resolving against an Unset value.
         var effectiveSourceDialect = sourceDialect is { } dialectValue
-            && dialectValue != SourceDialect.Unset ? dialectValue : (SourceDialect?)null;
+            && dialectValue != SourceDialect.Unknown ? dialectValue : (SourceDialect?)null;
         var extraction = ExtractionStrategyCatalog.Resolve(
             effectiveSourceDialect,
             extractionStrategy,
@@ -265,7 +267,7 @@ public partial class DewService : IDewService, IDisposable
         string? projectSourceConnectionName = null,
         WorkerExportDataSettings? exportData = null)
     {
-        if (sourceDialect == SourceDialect.Unsupported)
+        if (sourceDialect == SourceDialect.Snowflake)
         {
             return Result.Failure("CDV0019");
         }
@@ -678,7 +680,7 @@ public partial class DewService : IDewService, IDisposable
         // come from the saved connection.
         return Result<WorkerSourceConnection>.Success(new WorkerSourceConnection(
             DbType: dbType,
-            Engine: "bigquery",
+            EngineName: "bigquery",
             Host: "bigquery.googleapis.com",
             Port: 443,
             Database: bigQuery.Dataset,
@@ -687,7 +689,7 @@ public partial class DewService : IDewService, IDisposable
             Encrypt: false,
             TrustServerCertificate: false,
             // The project is also the worker's queries project.
-            QueriesProjectId: bigQuery.ProjectId,
+            ProjectId: bigQuery.ProjectId,
             Location: bigQuery.Location));
     }
 
@@ -698,8 +700,8 @@ public partial class DewService : IDewService, IDisposable
         string database,
         string username,
         string password,
-        bool? encrypt,
-        bool? trustServerCertificate,
+        bool? encrypt = null,
+        bool? trustServerCertificate = null,
         string? authentication = null,
         string? poolType = null,
         string? authMode = null,
@@ -733,7 +735,7 @@ public partial class DewService : IDewService, IDisposable
         DbType.Teradata => int.Parse("1025", System.Globalization.CultureInfo.InvariantCulture),
         DbType.Redshift => int.Parse("5439", System.Globalization.CultureInfo.InvariantCulture),
         DbType.Oracle => int.Parse("1521", System.Globalization.CultureInfo.InvariantCulture),
-        DbType.Postgres => int.Parse("5432", System.Globalization.CultureInfo.InvariantCulture),
+        DbType.Postgresql => int.Parse("5432", System.Globalization.CultureInfo.InvariantCulture),
         _ => int.Parse("1433", System.Globalization.CultureInfo.InvariantCulture)
     };
 
@@ -749,7 +751,7 @@ public partial class DewService : IDewService, IDisposable
 
         var sessionOverrides = await ResolveWorkerSessionOverridesAsync(configPath);
         var launch = BuildWorkerLaunch(configPath, sessionOverrides: sessionOverrides);
-        var process = launch.ToShellProcess(redirectStandardInput: false);
+        var process = launch.ToShellProcess();
         // A PID path that cannot be resolved is passed as null, and the worker still starts
         // without a PID file.
         var started = StartBackground(process, TryGetBackgroundPidFilePath());
@@ -880,7 +882,7 @@ public partial class DewService : IDewService, IDisposable
 
         var sessionOverrides = await ResolveWorkerSessionOverridesAsync(configPath);
         var spec = BuildWorkerLaunch(configPath, localResultsDirectory, sessionOverrides);
-        var process = spec.ToShellProcess(redirectStandardInput: true);
+        var process = spec.ToShellProcess(shareConsole: true);
 
         _logger.LogDebug("Executing command: {command}", process.GetProcessStartInfoAsString());
 
@@ -927,7 +929,7 @@ public partial class DewService : IDewService, IDisposable
                 cancellationToken,
                 PythonProcessHelpers.ForegroundStopGracePeriod,
                 warning => _logger.LogWarning(ForegroundStopWarningTemplate, warning),
-                onGraceExpired: () => RequestForegroundAgentStop(pidFilePath, process));
+                requestStop: () => RequestForegroundAgentStop(pidFilePath, process));
         }
         finally
         {
@@ -1108,7 +1110,7 @@ public partial class DewService : IDewService, IDisposable
             await process.StopAsync(
                 BackgroundStopGracePeriod,
                 warning => _logger.LogWarning(ForegroundStopWarningTemplate, warning),
-                onGraceExpired: () => RequestBackgroundAgentStop(process));
+                requestStop: () => RequestBackgroundAgentStop(process));
         }
         finally
         {
@@ -1278,14 +1280,10 @@ public partial class DewService : IDewService, IDisposable
         }
 
         var process = new ShellProcess(
-            fileName: pythonExecutable,
+            executablePath: pythonExecutable,
             arguments: arguments,
             workingDirectory: pythonEnvBinDir.FullName,
-            environmentVariables: environmentVariables,
-            redirectStandardOutput: true,
-            entryPoint: null,
-            redirectStandardError: true,
-            disableProgressDisplay: false);
+            environmentVariables: environmentVariables);
 
         var output = new StringBuilder();
         var stderr = new StringBuilder();

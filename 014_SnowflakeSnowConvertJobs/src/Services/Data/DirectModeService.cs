@@ -214,7 +214,7 @@ public class DirectModeService : IDirectModeService, IDisposable
                 await process.StopAsync(
                     BackgroundStopGracePeriod,
                     warning => _logger.LogWarning(StopWarningTemplate, warning),
-                    onGracefulStop: () => RequestDriverStop(process));
+                    requestStop: () => RequestDriverStop(process));
             }
         }
         finally
@@ -243,7 +243,7 @@ public class DirectModeService : IDirectModeService, IDisposable
         var result = _signaler.SendGracefulStop(pid);
         // Any result other than Sent, such as a failed or unsupported signal, falls back to the
         // process's own graceful request. The driver therefore always gets some stop request.
-        if (result != GracefulStopResult.Sent)
+        if (result != ProcessSignalOutcome.Signaled)
         {
             // Fall back to the process's own graceful stop request.
             process.RequestGracefulStop(warning =>

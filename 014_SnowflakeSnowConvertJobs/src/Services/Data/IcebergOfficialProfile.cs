@@ -51,12 +51,12 @@ public static class IcebergOfficialProfile
     /// </summary>
     public static readonly IReadOnlySet<SourceDialect> SupportedDialects = new HashSet<SourceDialect>
     {
-        SourceDialect.Oracle,
         SourceDialect.SqlServer,
-        SourceDialect.Looker,
-        SourceDialect.AzureSqlDatabase,
-        SourceDialect.MongoDb,
-        SourceDialect.PostgreSql,
+        SourceDialect.Redshift,
+        SourceDialect.Teradata,
+        SourceDialect.AzureSynapse,
+        SourceDialect.BigQuery,
+        SourceDialect.Postgresql,
     };
 
     /// <summary>
@@ -66,7 +66,7 @@ public static class IcebergOfficialProfile
     private static readonly Dictionary<SourceDialect, DialectProfile> NarrowedDialects = new()
     {
         {
-            SourceDialect.PostgreSql,
+            SourceDialect.Postgresql,
             new DialectProfile("PostgreSQL", new[] { "cloud_direct" }, new[] { new IcebergShape(SpecV2, StorageModeCompatible) }, new[] { LoadMode })
         },
     };

@@ -18,6 +18,8 @@ using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Doctor.Models;
 using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Results;
+using Snowflake.SnowConvert.Jobs.Services.Doctor;
+using Snowflake.SnowConvert.Jobs.Services.Workflow;
 using static Snowflake.SnowConvert.Results.Result;
 
 namespace Snowflake.SnowConvert.Jobs.Services.Data;
@@ -186,7 +188,7 @@ public class OrchestratorService : IOrchestratorService, IDisposable
         var launch = await BuildOrchestratorLaunchAsync(snowflakeConnectionName, affinity);
         // Output is not redirected, so this instance's stdout and stderr handlers depend on how
         // ShellProcess wires them.
-        var process = launch.ToShellProcess(redirectOutput: false);
+        var process = launch.ToShellProcess();
 
         var result = StartBackground(process);
 
@@ -221,7 +223,7 @@ public class OrchestratorService : IOrchestratorService, IDisposable
 
         _logger.LogDebug("Starting orchestrator: {command}", workerProcess.GetProcessStartInfoAsString());
 
-        if (!workerProcess.Start(redirectOutput: false))
+        if (!workerProcess.Start())
         {
             return Failure("DMG0011",
                 context: [("message", ProcessDidNotStartMessage)]);
@@ -265,14 +267,14 @@ public class OrchestratorService : IOrchestratorService, IDisposable
         }
 
         var launch = await BuildOrchestratorLaunchAsync(snowflakeConnectionName, affinity);
-        var process = launch.ToShellProcess(redirectOutput: true);
+        var process = launch.ToShellProcess(shareConsole: true);
 
         _logger.LogDebug("Executing command: {command}", process.GetProcessStartInfoAsString());
 
         // ToShellProcess asked for redirected output above, but Start is called with
         // redirectOutput false, so the stream handlers below rely on how ShellProcess reconciles
         // the two.
-        if (!process.Start(redirectOutput: false))
+        if (!process.Start())
         {
             return Failure("DMG0011",
                 context: [("message", ProcessDidNotStartMessage)]);
@@ -325,7 +327,7 @@ public class OrchestratorService : IOrchestratorService, IDisposable
 
             return Failure(
                 "DMG0011",
-                context: new[] { ("message", $"Data migration orchestrator exited with code {exitCode} before it was ready") });
+                context: [("message", $"Data migration orchestrator exited with code {exitCode} before it was ready")]);
         }
 
         // Once the process was ready, only a non-zero exit code is treated as a failure.
@@ -335,7 +337,7 @@ public class OrchestratorService : IOrchestratorService, IDisposable
 
             return Failure(
                 "DMG0011",
-                context: new[] { ("message", $"Data migration orchestrator exited with code {exitCode}") });
+                context: [("message", $"Data migration orchestrator exited with code {exitCode}")]);
         }
 
         return Success();
@@ -501,7 +503,7 @@ public class OrchestratorService : IOrchestratorService, IDisposable
 
             // The tail from the attempt that just failed is attached, so its last stdout and
             // stderr lines, up to 20, travel with the exception.
-            throw new OrchestratorStartupException(message, exitCode: null, tail: outputTail);
+            throw new OrchestratorStartupException(message, exitCode: null, tail: outputTail.Snapshot);
         }
 
         // onStarted runs outside the try block, so if it throws, the finally never runs and the
@@ -737,8 +739,7 @@ public class OrchestratorService : IOrchestratorService, IDisposable
             pythonExecutable,
             arguments,
             workingDirectory: pythonEnvBin.FullName,
-            environmentVariables: env,
-            isPythonProcess: true);
+            environmentVariables: env);
 
         var output = new StringBuilder();
         var stderr = new StringBuilder();
@@ -875,8 +876,7 @@ public class OrchestratorService : IOrchestratorService, IDisposable
             pythonExecutable,
             arguments,
             workingDirectory: pythonEnvBin.FullName,
-            environmentVariables: env,
-            isPythonProcess: true);
+            environmentVariables: env);
 
         var output = new StringBuilder();
         var stderr = new StringBuilder();

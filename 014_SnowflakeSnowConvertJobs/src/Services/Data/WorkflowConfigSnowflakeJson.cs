@@ -50,7 +50,7 @@ internal static class WorkflowConfigSnowflakeJson
 
                 // For data migration, a top-level sourcePlatform key is removed before the JSON is
                 // passed on; a root that is not an object is left as it is.
-                if (flow == WorkflowConfigValidationFlow.DataMigration && parsed is Newtonsoft.Json.Linq.JObject sanitizedJson)
+                if (flow == WorkflowConfigValidationFlow.Migration && parsed is Newtonsoft.Json.Linq.JObject sanitizedJson)
                 {
                     sanitizedJson.Remove("sourcePlatform");
                 }
@@ -68,7 +68,7 @@ internal static class WorkflowConfigSnowflakeJson
                     ("errors", EmptyOrUnparsableError));
             }
 
-            if (flow == WorkflowConfigValidationFlow.DataMigration && document is Newtonsoft.Json.Linq.JObject sanitizedYaml)
+            if (flow == WorkflowConfigValidationFlow.Migration && document is Newtonsoft.Json.Linq.JObject sanitizedYaml)
             {
                 sanitizedYaml.Remove("sourcePlatform");
             }
@@ -146,7 +146,7 @@ internal static class WorkflowConfigSnowflakeJson
     /// </summary>
     private static string ConfigFileInvalidSchemaError(WorkflowConfigValidationFlow flow) => flow switch
     {
-        WorkflowConfigValidationFlow.DataMigration => "DMG0006",
+        WorkflowConfigValidationFlow.Migration => "DMG0006",
         _ => "CDV0004"
     };
 }

@@ -21,7 +21,7 @@ public sealed class Db2SourceDatabaseOperations : OperationsContext, ISourceData
         _probe = probe;
     }
 
-    public DbType DatabaseType => DbType.DB2;
+    public DbType DatabaseType => DbType.Db2;
 
     public Task<MaybeError<string>> TestConnectionAsync(CancellationToken ct = default)
     {

@@ -12,7 +12,6 @@ using Snowflake.SnowConvert.Jobs.Services.Doctor.Models;
 using Snowflake.SnowConvert.Jobs.Services.Doctor.PhysicalKeys;
 using Snowflake.SnowConvert.Jobs.Services.Doctor.Prerequisites;
 using Snowflake.SnowConvert.Jobs.Services.SourceQuery;
-using Snowflake.SnowConvert.Jobs.Services.SourceQuery.Models;
 using Snowflake.SnowConvert.Results;
 
 namespace Snowflake.SnowConvert.Jobs.Services.Doctor;
@@ -178,9 +177,11 @@ public sealed class DoctorService : IDoctorService
             {
                 // A fresh copy is made before the property is set, so the context built above is
                 // never mutated after it was created.
-                var context = sourcePrerequisites with { };
-                context.SourceUnreachableFromHost = await IdentityUnreachable(
-                    sourcePrerequisites.SourceCredentials);
+                var context = sourcePrerequisites with
+                {
+                    SourceUnreachableFromHost = await IdentityUnreachable(
+                        sourcePrerequisites.SourceCredentials)
+                };
                 sourcePrerequisites = context;
             }
 
@@ -539,7 +540,7 @@ public sealed class DoctorService : IDoctorService
             var detail = probe.IsSuggested
                 ? $"Suggested column '{column}' on '{table}' ({SuggestionOrigin(probe)}); no source connection to validate against."
                 : $"Configured as '{column}' on '{table}'";
-            var suggestion = probe.IsSuggested
+            var unvalidatedSuggestion = probe.IsSuggested
                 ? $"To use this column, add `columnNamesToPartitionBy: [\"{column}\"]` to the config entry for '{table}'. Pass --source to validate feasibility."
                 : null;
             checks.Add(new DoctorCheck
@@ -547,7 +548,7 @@ public sealed class DoctorService : IDoctorService
                 Label = label,
                 Status = DoctorCheckStatus.Skipped,
                 Detail = detail,
-                Suggestion = suggestion,
+                Suggestion = unvalidatedSuggestion,
                 Section = SectionPartitionKey
             });
             return;

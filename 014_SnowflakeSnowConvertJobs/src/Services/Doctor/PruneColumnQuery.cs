@@ -25,7 +25,7 @@ public static partial class PruneColumnQuery
     {
         // Postgres accepts a two-part name: "public.orders" passes "public" as the database and
         // "public" as the schema.
-        if (dbType == DbType.Postgres)
+        if (dbType == DbType.Postgresql)
         {
             return database is null && schema is null || table is null
                 ? null

@@ -4,6 +4,7 @@ using Snowflake.SnowConvert.CodeUnitRegistry;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment;
 using Snowflake.SnowConvert.Jobs.Services.FileManagement;
 using Snowflake.SnowConvert.Results;
+using Snowflake.SnowConvert.Jobs.Services.Project;
 
 namespace Snowflake.SnowConvert.Jobs.Services.Etl;
 
@@ -151,7 +152,7 @@ internal sealed class EtlExecutePackageTaskRewriter
                     resolvedSchema!,
                     out var renderedSchema,
                     out var renderError,
-                    allowSingleQuoted: true))
+                    allowBindingTokens: true))
                 {
                     return Result<string>.Failure(
                         "CVT0035",

@@ -1,6 +1,5 @@
 #nullable enable
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Jobs.Services.Etl.Models;
 using Snowflake.SnowConvert.Jobs.Services.FileManagement;
 using Snowflake.SnowConvert.Jobs.Services.FileManagement.Models;
 using Snowflake.SnowConvert.Jobs.Services.Project;

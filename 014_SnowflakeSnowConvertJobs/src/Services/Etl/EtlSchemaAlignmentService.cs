@@ -8,6 +8,7 @@ using Snowflake.SnowConvert.CodeUnitRegistry;
 using Jobs.Services.CodeRegistry;
 using Jobs.Services.FileManagement;
 using Results;
+using Snowflake.SnowConvert.Jobs.Services.Project;
 
 public sealed class EtlSchemaAlignmentService : IEtlSchemaAlignmentService
 {

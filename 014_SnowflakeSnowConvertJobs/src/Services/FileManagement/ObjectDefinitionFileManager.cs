@@ -20,7 +20,7 @@ public class ObjectDefinitionFileManager : IObjectDefinitionFileManager
 
     // Databases whose object-definition files should be prefixed with `USE <database>;`
     // so the target database context is always established when the SQL is executed.
-    private static readonly DbType[] SUPPORTED_DATABASES_WITH_USE_DATABASE = [DbType.PostgreSQL];
+    private static readonly DbType[] SUPPORTED_DATABASES_WITH_USE_DATABASE = [DbType.Postgresql];
 
     /// <inheritdoc />
     public string GetExpectedFilePath(ObjectSelector selector, string basePath, bool useLegacyPathFormat = true)

@@ -78,7 +78,7 @@ public class PathValidationServer : ICgiServer
     private FileSystemValidationStatus ValidateInputPath(string input)
     {
         var inputStatus = _controller.FileSystemValidator.ValidateInputPath(input);
-        if (inputStatus != FileSystemValidationStatus.Successful)
+        if (inputStatus != FileSystemValidationStatus.OK)
         {
             return inputStatus;
         }
@@ -86,15 +86,15 @@ public class PathValidationServer : ICgiServer
         // counts as empty.
         if (!PathHasFilesWithExtensions(input, SourceInputSupportedExtensions))
         {
-            return FileSystemValidationStatus.EmptyDirectory;
+            return FileSystemValidationStatus.EMPTY_DIRECTORY;
         }
-        return FileSystemValidationStatus.Successful;
+        return FileSystemValidationStatus.OK;
     }
 
     private FileSystemValidationStatus ValidateEtlInputPath(string? etlInputPath, string input)
     {
         var status = _controller.FileSystemValidator.ValidateInputPath(etlInputPath);
-        if (status != FileSystemValidationStatus.Successful)
+        if (status != FileSystemValidationStatus.OK)
         {
             return status;
         }
@@ -102,15 +102,15 @@ public class PathValidationServer : ICgiServer
         // under it. A blank input skips this check.
         if (!string.IsNullOrWhiteSpace(input) && ArePathsEquivalentOrNested(input, etlInputPath!))
         {
-            return FileSystemValidationStatus.PathsAreEquivalent;
+            return FileSystemValidationStatus.EQUIVALENT_PATHS;
         }
         // Runs only after the nesting check, so an overlapping folder reports PathsAreEquivalent
         // even when it also holds no ETL files.
         if (!PathHasFilesWithExtensions(etlInputPath, EtlSupportedExtensions))
         {
-            return FileSystemValidationStatus.EmptyDirectory;
+            return FileSystemValidationStatus.EMPTY_DIRECTORY;
         }
-        return FileSystemValidationStatus.Successful;
+        return FileSystemValidationStatus.OK;
     }
 
     /// <summary>
@@ -163,7 +163,7 @@ public class PathValidationServer : ICgiServer
     {
         // Checks run in a fixed order, and the first failure decides the status that is reported.
         var pathStatus = ValidatePath(outputPath, isOutputPath: true);
-        if (pathStatus != FileSystemValidationStatus.Successful)
+        if (pathStatus != FileSystemValidationStatus.OK)
         {
             return pathStatus;
         }
@@ -172,7 +172,7 @@ public class PathValidationServer : ICgiServer
         // decide whether a missing folder passes.
         if (!fileSystem.CanReadPath(outputPath))
         {
-            return FileSystemValidationStatus.NotReadable;
+            return FileSystemValidationStatus.NO_READ_PERMISSION;
         }
         // Only exact equality is checked here; an output folder nested in the input folder is not
         // rejected by this check.
@@ -181,11 +181,11 @@ public class PathValidationServer : ICgiServer
             && fileSystem.ArePathsEqual(inputPath, outputPath)
         )
         {
-            return FileSystemValidationStatus.PathsAreEquivalent;
+            return FileSystemValidationStatus.EQUIVALENT_PATHS;
         }
         return AccessibleDirectoryIsEmpty(outputPath!)
-            ? FileSystemValidationStatus.Successful
-            : FileSystemValidationStatus.NotEmpty;
+            ? FileSystemValidationStatus.OK
+            : FileSystemValidationStatus.DIRECTORY_IS_NOT_EMPTY;
     }
 
     /// <summary>
@@ -209,25 +209,25 @@ public class PathValidationServer : ICgiServer
         // Only the empty string gives Empty. Null goes on to the later checks.
         if (path == string.Empty)
         {
-            return FileSystemValidationStatus.Empty;
+            return FileSystemValidationStatus.DOES_NOT_EXIST;
         }
         if (PathExceedsMaxLength(path!, isOutputPath))
         {
-            return FileSystemValidationStatus.ExceedsMaxLength;
+            return FileSystemValidationStatus.PATH_TOO_LONG;
         }
         if (fileSystem.PathHasInvalidChars(path!))
         {
-            return FileSystemValidationStatus.InvalidChars;
+            return FileSystemValidationStatus.HAS_INVALID_CHARACTERS;
         }
         if (fileSystem.IsNetworkPath(path!))
         {
-            return FileSystemValidationStatus.SearchPathUncNotSupported;
+            return FileSystemValidationStatus.NETWORK_PATH;
         }
         if (!fileSystem.PathHasCorrectSyntax(path!))
         {
-            return FileSystemValidationStatus.RelativeBckSlash;
+            return FileSystemValidationStatus.INCORRECT_SYNTAX;
         }
-        return FileSystemValidationStatus.Successful;
+        return FileSystemValidationStatus.OK;
     }
 
     private bool PathExceedsMaxLength(string path, bool isOutputPath)

@@ -41,7 +41,7 @@ public interface IProjectService
     /// Loads shared and local project defaults as one compatibility view.
     /// When both scopes define the same property, local defaults override shared defaults.
     /// </summary>
-    Result<(ProjectMetadata Metadata, ProjectLocalMetadata LocalMetadata)> LoadProjectDefaults(string projectRoot);
+    Result<(ProjectMetadata SharedMetadata, ProjectLocalMetadata LocalMetadata)> LoadProjectDefaults(string projectRoot);
 
     /// <summary>
     /// scope picks whether mutateDefaults changes the shared or the local defaults file.

@@ -17,7 +17,7 @@ public class CodeAddLogWriter : LogReportWriterBase<CodeAddReportData, CodeAddRe
 
     protected override string CommandName => "Code Add";
 
-    protected override (int Total, int Success, int Fail) CountResults(CodeAddReportData result)
+    protected override (int total, int successful, int failed) CountResults(CodeAddReportData result)
     {
         // The stage applies to the whole batch, so any stage other than Succeeded counts every
         // file as failed; there is no partial success.

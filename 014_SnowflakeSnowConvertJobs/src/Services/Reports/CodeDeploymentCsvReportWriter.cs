@@ -52,7 +52,7 @@ public class CodeDeploymentCsvReportWriter
         // Without a location, a recorded source placement is used as is; otherwise the placement
         // is derived from the qualified name.
         var placement = location is null && obj.SourcePlacement is { } source
-            ? (source.Database, source.Schema, objectName)
+            ? (source.Database, source.Schema, FullyQualifiedName: objectName)
             : ResolvePlacement(objectName, obj.ObjectType, obj.DeployedDatabase, location);
         // Parts that still hold an unresolved token are blanked so that the row never shows a
         // placeholder as a real name.

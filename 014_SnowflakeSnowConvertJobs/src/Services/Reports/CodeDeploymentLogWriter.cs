@@ -27,7 +27,7 @@ public class CodeDeploymentLogWriter : LogReportWriterBase<CodeDeploymentResult,
     /// Total includes skipped units, so Total can exceed A + B. For example, 5 deployed, 2 failed
     /// and 3 skipped gives (10, 5, 2).
     /// </summary>
-    protected override (int Total, int A, int B) CountResults(CodeDeploymentResult result)
+    protected override (int total, int successful, int failed) CountResults(CodeDeploymentResult result)
     {
         var deployed = result.DeployedUnitCount;
         var failed = result.FailedUnitCount;

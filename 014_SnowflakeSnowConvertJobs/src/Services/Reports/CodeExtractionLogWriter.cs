@@ -23,7 +23,7 @@ public class CodeExtractionLogWriter : LogReportWriterBase<CodeExtractionResult,
 
     // "Skipped" objects are files that already existed - a harmless no-op, not a failure.
     // They are listed with a Warn marker but counted separately from Failed.
-    protected override (int Total, int A, int B) CountResults(CodeExtractionResult result)
+    protected override (int total, int successful, int failed) CountResults(CodeExtractionResult result)
     {
         var successful = result.ExtractedObjectFiles.Count(r => r.Success);
         // A file that is neither successful nor skipped counts as failed. Skipped is excluded even

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using Snowflake.SnowConvert.Jobs.Services.Data;
 
 namespace Snowflake.SnowConvert.Jobs.Services.Workflow;
 

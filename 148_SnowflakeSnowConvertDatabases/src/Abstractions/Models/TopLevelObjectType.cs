@@ -155,5 +155,11 @@ public enum TopLevelObjectType
     SequenceJob,
 
     [EnumMember(Value = "shared-container")]
-    SharedContainer
+    SharedContainer,
+
+    [EnumMember(Value = "script")]
+    Script,
+
+    [EnumMember(Value = "unknown")]
+    Unknown
 }

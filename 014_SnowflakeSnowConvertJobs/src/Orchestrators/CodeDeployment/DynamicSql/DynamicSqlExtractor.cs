@@ -533,7 +533,7 @@ internal static class DynamicSqlExtractor
 
     static bool IsIdentifier(SqlToken token)
     {
-        return token.Kind == SqlTokenKind.Word || token.Kind == SqlTokenKind.QuotedWord;
+        return token.Kind == SqlTokenKind.Word || token.Kind == SqlTokenKind.QuotedIdentifier;
     }
 
     static List<SqlToken> StripParens(List<SqlToken> term)

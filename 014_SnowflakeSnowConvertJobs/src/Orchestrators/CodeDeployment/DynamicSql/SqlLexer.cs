@@ -90,7 +90,7 @@ internal static class SqlLexer
       {
         (int next, bool closed) = ReadQuotedString(sql, i, tokens);
         i = next;
-        openAtEnd = closed ? SqlOpenAtEnd.None : SqlOpenAtEnd.StringLiteral;
+        openAtEnd = closed ? SqlOpenAtEnd.None : SqlOpenAtEnd.String;
         continue;
       }
 
@@ -108,7 +108,7 @@ internal static class SqlLexer
         string value = sql[(i + 2)..(closed ? close : sql.Length)];
         tokens.Add(new SqlToken(SqlTokenKind.String, sql[i..end], value, i));
         i = end;
-        openAtEnd = closed ? SqlOpenAtEnd.None : SqlOpenAtEnd.StringLiteral;
+        openAtEnd = closed ? SqlOpenAtEnd.None : SqlOpenAtEnd.String;
         continue;
       }
 

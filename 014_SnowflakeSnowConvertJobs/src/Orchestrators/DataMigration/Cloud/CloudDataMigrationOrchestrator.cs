@@ -6,9 +6,6 @@ using Snowflake.SnowConvert.Databases.Factory;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models.Cloud;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Constants;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Helpers;
 using Snowflake.SnowConvert.Jobs.Orchestrators.Cloud;
 using Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration.Cloud.Models;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
@@ -169,29 +166,23 @@ public class CloudDataMigrationOrchestrator(
         var operations = await InitializeOperationsAsync(loadingOptions.CredentialsId, CancellationToken.None);
         var cloudOperations = GetCloudOperations(operations);
 
+        // The progress views are keyed by workflow id, so the name is resolved first.
+        if (await cloudOperations.ResolveWorkflowIdAsync(loadingOptions.WorkflowName) is not { } workflowId)
+        {
+            return Result<CloudDataMigrationState>.Failure("DMG0005", ("workflowName", loadingOptions.WorkflowName));
+        }
+
         // The four queries run concurrently and are awaited together, so one failure faults the
         // whole fetch.
-        var tableStatusTask = cloudOperations.GetTablesStatus(loadingOptions.WorkflowName);
-        var workflowTask = Task.Run(
-            () => cloudOperations.GetWorkflow(loadingOptions.WorkflowName)
-        );
-
-        var errorRowsTask = Task.Run(
-            () => cloudOperations.GetDataMigrationWorkflowConversionErrorsAsync(
-                loadingOptions.WorkflowName,
-                limit: CloudOperationConstants.ErrorRowDisplayLimit
-        ));
-
-        var tableErrorRowsTask = Task.Run(
-            () => cloudOperations.GetTablesProgressWithErrorInformationAsync(
-                loadingOptions.WorkflowName,
-                limit: CloudOperationConstants.ErrorRowDisplayLimit
-        ));
+        var tableStatusTask = cloudOperations.GetTablePartitionProgressAsync(workflowId);
+        var workflowTask = cloudOperations.GetWorkflowStateAsync(workflowId, loadingOptions.WorkflowName);
+        var errorRowsTask = cloudOperations.GetDataMigrationErrorsAsync(workflowId);
+        var tableErrorRowsTask = cloudOperations.GetTableProgressWithExampleErrorsAsync(workflowId);
 
         // After WhenAll every task is complete, so the awaits below only unwrap results.
         await Task.WhenAll(tableStatusTask, workflowTask, errorRowsTask, tableErrorRowsTask);
 
-        var tableStatus = await tableStatusTask;
+        var tableStatus = await tableStatusTask ?? [];
         var workflow = await workflowTask;
         var errorRows = await errorRowsTask;
         var tableProgressWithErrorsExampleRows = await tableErrorRowsTask;
@@ -201,51 +192,37 @@ public class CloudDataMigrationOrchestrator(
         var stateData = new CloudDataMigrationState
         {
             Timestamp = DateTime.UtcNow,
+            WorkflowName = loadingOptions.WorkflowName,
+            WorkflowId = workflowId,
             PreprocessedTables = tableStatus.Count(t => t.HasBeenPreprocessed),
             TotalTables = tableStatus.Count,
-            TotalPartitions = tableStatus.Sum(t => t.TotalPartitions),
-            ProcessedPartitions = tableStatus.Sum(t => t.PartitionsInExtractionPhase),
-            LoadingPartitions = tableStatus.Sum(t => t.PartitionsInLoadingPhase),
-            LoadedPartitions = tableStatus.Sum(t => t.LoadedPartitions),
-            PendingPartitions = tableStatus.Sum(t => t.PendingPartitions),
-            FailedPartitions = tableStatus.Sum(t => t.FailedPartitions),
+            AggregatedCounts = new AggregatedPartitionCounts
+            {
+                TotalPartitions = tableStatus.Sum(t => t.TotalPartitions),
+                PendingPartitions = tableStatus.Sum(t => t.PendingPartitions),
+                ExtractingPartitions = tableStatus.Sum(t => t.PartitionsInExtractionPhase),
+                LoadingPartitions = tableStatus.Sum(t => t.PartitionsInLoadingPhase),
+                LoadedPartitions = tableStatus.Sum(t => t.LoadedPartitions),
+                FailedPartitions = tableStatus.Sum(t => t.FailedPartitions),
+            },
             WorkflowStatus = workflow.Status,
-            IsFinished = workflow.IsFinished,
-            ErrorRows = errorRows?.Select(e => new ConversionErrorRow(
-                e.ObjectName,
-                e.ObjectType,
-                e.ConversionError ?? string.Empty,
-                e.ConversionErrorCode,
-                e.IsResolved
-            )).ToList(),
-            TableProgressWithErrorsExampleRows = tableProgressWithErrorsExampleRows?.Select(t => new TableProgressWithErrorsExampleRows(
-                t.SourceDatabase,
-                t.SourceSchemaName,
-                t.SourceTableName,
-                t.Status,
-                t.ExampleRows?.Select(r => new ConversionErrorRow(
-                    r.ObjectName,
-                    r.ObjectType,
-                    r.ConversionError ?? string.Empty,
-                    r.ConversionErrorCode,
-                    r.IsResolved
-                )).ToList() ?? new List<ConversionErrorRow>()
-            )).ToList(),
-            TablePartitionProgress = tableStatus?.Count > 0
-                ? tableStatus.Select(t => new TablePartitionState
-                {
-                    HasBeenPreprocessed = t.HasBeenPreprocessed,
-                    TableName = t.TableName,
-                    TotalPartitions = t.TotalPartitions,
-                    PartitionsInExtraction = t.PartitionsInExtractionPhase,
-                    PartitionsInLoading = t.PartitionsInLoadingPhase,
-                    LoadedPartitions = t.LoadedPartitions,
-                    FailedPartitions = t.FailedPartitions
-                }).ToList()
-                : null
+            IsFinished = workflow.Status is DataMigrationWorkflow.WorkflowStatus.Finished
+                or DataMigrationWorkflow.WorkflowStatus.Failed,
+            ErrorRows = errorRows ?? [],
+            ProgressWithErrorRows = tableProgressWithErrorsExampleRows ?? [],
+            TablePartitions = tableStatus.Select(t => new TablePartitionState
+            {
+                HasBeenPreprocessed = t.HasBeenPreprocessed,
+                TableName = t.TableName,
+                TotalPartitions = t.TotalPartitions,
+                PartitionsInExtraction = t.PartitionsInExtractionPhase,
+                PartitionsInLoading = t.PartitionsInLoadingPhase,
+                LoadedPartitions = t.LoadedPartitions,
+                FailedPartitions = t.FailedPartitions
+            }).ToList()
         };
 
-        return stateData;
+        return Result<CloudDataMigrationState>.Success(stateData);
     }
 
     /// <summary>

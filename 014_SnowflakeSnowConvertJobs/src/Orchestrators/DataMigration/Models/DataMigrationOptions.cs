@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Snowflake.DataMigrator.Core.Enums;
 using Snowflake.DataMigrator.Core.Infrastructure;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration.Models;

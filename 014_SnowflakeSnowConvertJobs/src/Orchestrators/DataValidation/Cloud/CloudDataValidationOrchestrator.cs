@@ -217,6 +217,64 @@ public class CloudDataValidationOrchestrator(
     }
 
     /// <summary>
+    /// Fetches the current state of the validation workflow and its results from the target
+    /// database.
+    /// </summary>
+    protected override async Task<Result<CloudDataValidationState>> FetchStateAsync(
+        string migrationProjectId,
+        string jobId,
+        CloudDataValidationLoadingOptions loadingOptions)
+    {
+        var operations = await InitializeOperationsAsync(loadingOptions.CredentialsId, CancellationToken.None);
+        var cloudOperations = GetCloudOperations(operations);
+
+        // The progress and result views are keyed by workflow id, so the name is resolved first.
+        if (await cloudOperations.ResolveWorkflowIdAsync(loadingOptions.WorkflowName) is not { } workflowId)
+        {
+            return Result<CloudDataValidationState>.Failure("CDV0005", ("workflowName", loadingOptions.WorkflowName));
+        }
+
+        var workflowTask = cloudOperations.GetWorkflowStateAsync(workflowId, loadingOptions.WorkflowName);
+        var progressTask = cloudOperations.GetTableValidationProgressAsync(workflowId);
+        var schemaTask = cloudOperations.GetSchemaValidationResultsAsync(workflowId);
+        var metricsTask = cloudOperations.GetMetricsValidationResultsAsync(workflowId);
+        var rowSummaryTask = cloudOperations.GetRowValidationSummaryAsync(workflowId);
+        var errorsTask = cloudOperations.GetDataValidationErrorsAsync(workflowId);
+
+        // One failed query faults the whole fetch; the caller treats that as a transient read.
+        await Task.WhenAll(workflowTask, progressTask, schemaTask, metricsTask, rowSummaryTask, errorsTask);
+
+        var workflow = await workflowTask;
+        var progress = await progressTask ?? [];
+
+        return Result<CloudDataValidationState>.Success(new CloudDataValidationState
+        {
+            Timestamp = DateTime.UtcNow,
+            WorkflowName = loadingOptions.WorkflowName,
+            WorkflowId = workflowId,
+            WorkflowStatus = workflow.Status,
+            IsFinished = workflow.Status is DataValidationWorkflow.WorkflowStatus.Finished
+                or DataValidationWorkflow.WorkflowStatus.Failed,
+            TotalTables = progress.Count,
+            ValidatedTables = progress.Count(table => table.Status == TableValidationStatus.Valid),
+            FailedTables = progress.Count(table => table.Status is TableValidationStatus.Invalid or TableValidationStatus.ExecutionError),
+            TableStates = progress.Select(table => new TableValidationState
+            {
+                TableName = table.TableName,
+                SchemaValidated = table.SchemaValidated,
+                MetricsValidated = table.MetricsValidated,
+                RowsValidated = table.RowsValidated,
+                Status = table.Status,
+                ErrorMessage = table.ErrorMessage,
+            }).ToList(),
+            SchemaValidationResults = await schemaTask ?? [],
+            MetricsValidationResults = await metricsTask ?? [],
+            RowValidationSummary = await rowSummaryTask ?? [],
+            DataValidationErrors = await errorsTask ?? [],
+        });
+    }
+
+    /// <summary>
     /// Reacts to state changes and reports progress to the job context.
     /// </summary>
     protected override Task<bool> ReactToStateChangeAsync(

@@ -3,6 +3,7 @@ using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Interfaces;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.DataValidation.CSnakes.Models;
+using Snowflake.SnowConvert.Jobs.Orchestrators.DataValidation.Models;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataValidation.Exceptions;
 

@@ -247,7 +247,7 @@ public sealed class PowerBiCodeAddSourceHandler(IFileSystemService fileSystemSer
                 destination,
                 backupPaths,
                 backupRoot,
-                allowNonEmptyDestination: true);
+                overwrite: true);
             if (!backup.Ok)
             {
                 return Result.Failure(backup.Error);
@@ -258,7 +258,7 @@ public sealed class PowerBiCodeAddSourceHandler(IFileSystemService fileSystemSer
             baseRoot,
             plan.ClaimedFiles.Select(f => f.AbsolutePath),
             destination,
-            allowNonEmptyDestination: true);
+            overwrite: true);
 
         return copy.Ok ? Result.Success() : Result.Failure(copy.Error);
     }
@@ -296,7 +296,7 @@ public sealed class PowerBiCodeAddSourceHandler(IFileSystemService fileSystemSer
                 group.Key.BackupRoot,
                 restorePaths,
                 group.Key.Destination,
-                allowNonEmptyDestination: true);
+                overwrite: true);
             if (!restore.Ok)
             {
                 return Result.Failure(restore.Error);

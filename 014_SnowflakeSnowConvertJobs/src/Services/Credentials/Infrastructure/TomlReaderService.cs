@@ -33,7 +33,7 @@ public class TomlReaderService : ReaderServiceBase
             var root = TomlDocuments.ToModel(content);
             
             // Create instance of TModel and populate if it's an ITomlModel
-            var model = new TModel();
+            var model = Activator.CreateInstance<TModel>();
             // A TModel that is not an ITomlModel still succeeds, but stays default-constructed
             // with the file content ignored.
             if (model is ITomlModel tomlModel)

@@ -24,7 +24,7 @@ public abstract class BaseSqlServerCredentials : DbCredentials
 
     public bool? Encrypt { get; set; }
 
-    public override DbType DbType => DbType.SQLServer;
+    public override DbType DbType => DbType.SqlServer;
 
     public abstract SqlServerAuthMethod AuthMethod { get; }
 

@@ -1,5 +1,4 @@
 using System.Data.Common;
-using Snowflake.SnowConvert.Databases.RedshiftToSnowflake;
 
 namespace Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 

@@ -44,7 +44,7 @@ public abstract class DbCredentials
             Snowflake.SnowConvert.Databases.Abstractions.DbType.Oracle => BaseOracleCredentials.DeserializeSubclass(json),
             Snowflake.SnowConvert.Databases.Abstractions.DbType.Postgresql => BasePostgresqlCredentials.DeserializeSubclass(json),
             Snowflake.SnowConvert.Databases.Abstractions.DbType.BigQuery => BaseBigQueryCredentials.DeserializeSubclass(json),
-            Snowflake.SnowConvert.Databases.Abstractions.DbType.Synapse => BaseAzureSynapseCredentials.DeserializeSubclass(json),
+            Snowflake.SnowConvert.Databases.Abstractions.DbType.AzureSynapse => BaseAzureSynapseCredentials.DeserializeSubclass(json),
             Snowflake.SnowConvert.Databases.Abstractions.DbType.Db2 => BaseDb2Credentials.DeserializeSubclass(json),
             Snowflake.SnowConvert.Databases.Abstractions.DbType.EtlPlatform => json.ToObject<EtlPlatformCredentials>()
                 ?? throw new InvalidOperationException("Failed to deserialize ETL platform credentials JSON"),

@@ -238,8 +238,8 @@ public sealed class DevChannelImageSyncService : IDevChannelImageSyncService
             BuildTag: latest.BuildTag,
             Arch: arch,
             Pushed: pushed,
-            LoadedImageTargets: loaded,
-            ServicePaths: servicePaths));
+            LoadedImages: loaded,
+            ServiceImagePaths: servicePaths));
     }
 
     /// <inheritdoc />

@@ -53,12 +53,12 @@ public abstract partial class PhysicalKeyCatalog
     public static PhysicalKeyCatalog? For(DbType dbType) => dbType switch
     {
         DbType.Redshift => RedshiftPhysicalKeyCatalog.Instance,
-        DbType.Sqlserver or DbType.Synapse => SqlServerPhysicalKeyCatalog.Instance,
+        DbType.SqlServer or DbType.AzureSynapse => SqlServerPhysicalKeyCatalog.Instance,
         DbType.Teradata => TeradataPhysicalKeyCatalog.Instance,
-        DbType.Postgres => PostgresqlPhysicalKeyCatalog.Instance,
+        DbType.Postgresql => PostgresqlPhysicalKeyCatalog.Instance,
         DbType.Oracle => OraclePhysicalKeyCatalog.Instance,
         DbType.Snowflake => SnowflakePhysicalKeyCatalog.Instance,
-        DbType.Bigquery => BigQueryPhysicalKeyCatalog.Instance,
+        DbType.BigQuery => BigQueryPhysicalKeyCatalog.Instance,
         _ => null,
     };
 

@@ -56,7 +56,7 @@ internal abstract class UniqueKeyCatalog
     {
         return dbType switch
         {
-            DbType.Sqlserver => SqlServerUniqueKeyCatalog.Instance,
+            DbType.SqlServer => SqlServerUniqueKeyCatalog.Instance,
             DbType.Postgresql => PostgresqlUniqueKeyCatalog.Instance,
             DbType.Oracle => OracleUniqueKeyCatalog.Instance,
             DbType.Teradata => TeradataUniqueKeyCatalog.Instance,
@@ -149,9 +149,9 @@ internal abstract class UniqueKeyCatalog
         new HashSet<DbType>
         {
             DbType.Snowflake,
-            DbType.Bigquery,
+            DbType.BigQuery,
             DbType.Redshift,
-            DbType.DatsqlServer,
+            DbType.AzureSynapse,
         };
 }
 

@@ -31,16 +31,3 @@ public sealed record EtlConnectionField(
     bool Required = true,
     bool Secret = false,
     EtlConnectionFieldType Type = EtlConnectionFieldType.String);
-
-/// <summary>
-/// Each value sets how a form field's input is typed and checked. Renaming or reordering members
-/// changes their names and numbers, which can break manifests that already spell these types.
-/// </summary>
-public enum EtlConnectionFieldType
-{
-    /// <summary>
-    /// Fields that do not say otherwise get this type by default.
-    /// </summary>
-    String,
-    Integer,
-}

@@ -29,7 +29,7 @@ public class SourceDialectYamlConverter : IYamlTypeConverter
             return type == typeof(SourceDialect?) ? null : SourceDialect.Unknown;
         }
 
-        var dialect = value.Trim().ParseDialect();
+        var dialect = SourceDialectExtensions.ParseDialect(value.Trim());
         if (!dialect.HasValue)
         {
             // Unknown is left out of the suggestions even though it is what a blank value reads

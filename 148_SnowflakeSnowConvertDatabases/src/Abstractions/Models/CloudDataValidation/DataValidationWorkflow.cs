@@ -30,6 +30,8 @@ public class DataValidationWorkflow(string workflowName, string status)
         [EnumMember(Value = "finished")]
         Finished,
         [EnumMember(Value = "failed")]
-        Failed
+        Failed,
+        [EnumMember(Value = "skipped")]
+        Skipped
     }
 }

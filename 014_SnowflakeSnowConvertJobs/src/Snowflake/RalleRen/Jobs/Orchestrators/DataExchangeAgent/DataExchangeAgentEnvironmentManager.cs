@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Extensions.Logging;
-using Snowflake.RalleRen.Jobs.Infrastructure.Python;
-using Snowflake.RalleRen.Jobs.Services.Data;
-using Snowflake.RalleRen.Jobs.Services.Data.DevChannel;
-using Snowflake.RalleRen.Jobs.Services.FileManagement;
+using Snowflake.SnowConvert.Jobs.Infrastructure.Python;
+using Snowflake.SnowConvert.Jobs.Services.Data;
+using Snowflake.SnowConvert.Jobs.Services.Data.DevChannel;
+using Snowflake.SnowConvert.Jobs.Services.FileManagement;
 
-namespace Snowflake.RalleRen.Jobs.Orchestrators.DataExchangeAgent;
+namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataExchangeAgent;
 
 /// <summary>
 /// Bootstraps the Data Exchange Agent (DEA) venv. DEA is pip-installed

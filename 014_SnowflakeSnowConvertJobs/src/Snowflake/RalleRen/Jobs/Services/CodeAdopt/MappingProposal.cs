@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
 
-namespace Snowflake.RalleRen.Jobs.Services.CodeAdopt;
+namespace Snowflake.SnowConvert.Jobs.Services.CodeAdopt;
 
 /// <summary>
 /// Wire model for the <c>get-mapping</c> response. The service returns

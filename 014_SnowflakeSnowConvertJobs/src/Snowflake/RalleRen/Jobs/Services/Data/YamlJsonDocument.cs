@@ -6,7 +6,7 @@ using Newtonsoft.Json.Linq;
 using YamlDotNet.Core;
 using YamlDotNet.RepresentationModel;
 
-namespace Snowflake.RalleRen.Jobs.Services.Data;
+namespace Snowflake.SnowConvert.Jobs.Services.Data;
 
 /// <summary>
 /// Reads YAML as a Newtonsoft.Json.Linq.JToken tree for use with JSONPath.

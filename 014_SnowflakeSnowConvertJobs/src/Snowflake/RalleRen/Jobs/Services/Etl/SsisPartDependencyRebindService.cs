@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using Microsoft.Extensions.Logging;
-using Snowflake.RalleRen.CodeUnitRegistry;
-using Snowflake.RalleRen.Jobs.Services.CodeRegistry;
-using Snowflake.RalleRen.Jobs.Services.FileManagement;
-using Snowflake.RalleRen.Jobs.Services.Project;
-using Snowflake.RalleRen.Jobs.Services.Readers;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.CodeUnitRegistry;
+using Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
+using Snowflake.SnowConvert.Jobs.Services.FileManagement;
+using Snowflake.SnowConvert.Jobs.Services.Project;
+using Snowflake.SnowConvert.Jobs.Services.Readers;
+using Snowflake.SnowConvert.Results;
 
-namespace Snowflake.RalleRen.Jobs.Services.Etl;
+namespace Snowflake.SnowConvert.Jobs.Services.Etl;
 
 public sealed class SsisPartDependencyRebindService : ISsisPartDependencyRebindService
 {
@@ -113,7 +113,7 @@ public sealed class SsisPartDependencyRebindService : ISsisPartDependencyRebindS
     private string? LatestReport(string projectRoot)
     {
         var candidates = new List<string>();
-        foreach (var relativePath in ProjectPaths.RalleRenReportSearchPaths)
+        foreach (var relativePath in ProjectPaths.SnowConvertReportSearchPaths)
         {
             var directory = Path.Combine(projectRoot, relativePath);
             if (_fileSystemService.DirectoryExists(directory))

@@ -1,6 +1,6 @@
 using System.Text.RegularExpressions;
 
-namespace Snowflake.RalleRen.Jobs.Services.Etl;
+namespace Snowflake.SnowConvert.Jobs.Services.Etl;
 
 /// <summary>
 /// Removes lines from a task body and keeps it valid: a body or block section left without a

@@ -4,7 +4,7 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 
-namespace Snowflake.RalleRen.Jobs.Services.Etl;
+namespace Snowflake.SnowConvert.Jobs.Services.Etl;
 
 /// <summary><c>CONFIG</c> clause mechanics: <c>$$</c> and literal arguments, compact re-serialization, and cached-key reads.</summary>
 internal static class SsisTaskGraphConfig

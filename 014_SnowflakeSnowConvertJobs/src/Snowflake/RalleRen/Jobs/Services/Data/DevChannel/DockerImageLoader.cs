@@ -1,10 +1,10 @@
 using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
-using Snowflake.RalleRen.Jobs.Infrastructure.Utils;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Jobs.Infrastructure.Utils;
+using Snowflake.SnowConvert.Results;
 
-namespace Snowflake.RalleRen.Jobs.Services.Data.DevChannel;
+namespace Snowflake.SnowConvert.Jobs.Services.Data.DevChannel;
 
 /// <summary>
 /// <c>docker load -i</c> a local tarball into the daemon.
@@ -27,7 +27,7 @@ public partial class DockerImageLoader : IDockerImageLoader
         var proc = new ShellProcess("docker", ["load", "-i", tarballPath]);
         // The process is started before the output handlers are attached, so nothing here
         // guarantees lines printed before they attach are captured.
-        if (!proc.Start(forceShell: false))
+        if (!proc.Start())
         {
             return Result<string>.Failure("DMG0048", ("message", "Failed to start docker process."));
         }

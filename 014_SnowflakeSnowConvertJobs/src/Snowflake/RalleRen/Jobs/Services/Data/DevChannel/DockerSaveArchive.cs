@@ -1,9 +1,9 @@
 using System.Formats.Tar;
 using System.Text.Json;
 using Microsoft.Extensions.Logging;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Results;
 
-namespace Snowflake.RalleRen.Jobs.Services.Data.DevChannel;
+namespace Snowflake.SnowConvert.Jobs.Services.Data.DevChannel;
 
 /// <summary>
 /// Reads the layers out of a <c>docker save</c> tarball without loading the

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Jobs.Services.Data.DevChannel;
+namespace Snowflake.SnowConvert.Jobs.Services.Data.DevChannel;
 
 /// <summary>
 /// True when the first two bytes are the gzip magic, without disturbing the

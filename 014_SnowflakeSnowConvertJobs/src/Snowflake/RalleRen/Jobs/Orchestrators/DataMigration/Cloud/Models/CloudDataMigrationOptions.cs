@@ -1,8 +1,8 @@
 using System;
 using Newtonsoft.Json;
-using Snowflake.RalleRen.Databases.Abstractions.Models.CloudDataMigration;
+using Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataMigration;
 
-namespace Snowflake.RalleRen.Jobs.Orchestrators.DataMigration.Cloud.Models;
+namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration.Cloud.Models;
 
 /// <summary>
 /// Settings for one cloud migration run, read from JSON by Newtonsoft.

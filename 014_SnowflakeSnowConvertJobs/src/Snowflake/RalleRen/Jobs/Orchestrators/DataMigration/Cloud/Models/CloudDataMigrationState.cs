@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using Snowflake.RalleRen.Databases.Abstractions.Models.CloudDataMigration;
-using Snowflake.RalleRen.Jobs.Infrastructure.Common.Interfaces;
+using Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataMigration;
+using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Interfaces;
 
-namespace Snowflake.RalleRen.Jobs.Orchestrators.DataMigration.Cloud.Models;
+namespace Snowflake.SnowConvert.Jobs.Orchestrators.DataMigration.Cloud.Models;
 
 /// <summary>
 /// Per-table partition progress; counts are copied as-is and never checked against TotalPartitions.

@@ -1,4 +1,4 @@
-namespace Snowflake.SnowConvertDesktop.Utils;
+namespace Snowflake.SnowConvert.Jobs.Controller.Configuration;
 
 /// <summary>
 /// The lowercase names that StartupOptions.Environment and the configurations use. Dev is the

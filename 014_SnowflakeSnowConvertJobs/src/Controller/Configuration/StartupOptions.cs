@@ -1,8 +1,7 @@
 using System;
 using Newtonsoft.Json;
-using Snowflake.SnowConvertDesktop.Utils;
 
-namespace Snowflake.SnowConvertDesktop;
+namespace Snowflake.SnowConvert.Jobs.Controller.Configuration;
 
 [Serializable]
 public class StartupOptions {
@@ -11,6 +10,10 @@ public class StartupOptions {
     public string InstrumentationKey { get; set; } = String.Empty;
     public bool HasPermissionToReportTelemetryData { get; set; } = false;
     public bool HasPermissionToReportAssessmentData { get; set; } = false;
+    /// <summary>
+    /// Directory for the log files; empty means the default location under the scai config directory.
+    /// </summary>
+    public string LogFilesDirectory { get; set; } = String.Empty;
     /// <summary>
     /// Expects the whole options object as JSON in the first argument. Empty args throw
     /// IndexOutOfRangeException. Any property missing from the JSON keeps its default, such as a

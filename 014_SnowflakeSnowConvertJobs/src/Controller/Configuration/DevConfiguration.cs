@@ -1,14 +1,13 @@
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvertDesktop.Utils;
 
-namespace Snowflake.SnowConvertDesktop.Environments;
+namespace Snowflake.SnowConvert.Jobs.Controller.Configuration;
 
 /// <summary>
 /// Settings for the dev environment. The braced values are placeholders meant to be replaced before
 /// the app runs.
 /// </summary>
 [ExcludeFromCodeCoverage]
-public class DevConfiguration : Configuration {
+public class DevConfiguration : LicensingConfiguration {
     public DevConfiguration() {
         LicensingApiUrl = "{sf_base_uri_licensing}";
         AssessmentApiUrl = "{sf_base_uri_assessment}";

@@ -1,10 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvertDesktop.Utils;
 
-namespace Snowflake.SnowConvertDesktop.Environments;
+namespace Snowflake.SnowConvert.Jobs.Controller.Configuration;
 
 [ExcludeFromCodeCoverage]
-public class ProdConfiguration : Configuration {
+public class ProdConfiguration : LicensingConfiguration {
     public ProdConfiguration() {
         LicensingApiUrl = "https://licenses.example";
         AssessmentApiUrl = "https://assessments.example";
