@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using static Zenletia.Common.AST.LocationContext;
 using Zenletia.Common.Tools;
 
 namespace Miberia.AnsiSql.AST
@@ -57,6 +56,12 @@ namespace Miberia.AnsiSql.AST
         /// The unused int parameter only separates this overload from the others. It performs no
         /// null validation and is what the deserializer calls.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlInsertValuesConstructor(Option<SqlInsertColumnList> columnList, Option<SqlOverrideClause> overrideClause, SqlKeyword values, Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> tableValueConstructor, Option<SqlPunctuator> rpar, Option<SqlUsing> usingClause) : this(MemberValidation(values, tableValueConstructor) ? columnList : default, overrideClause, values, lpar, tableValueConstructor, rpar, usingClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlInsertValuesConstructor(Option<SqlInsertColumnList> columnList, Option<SqlOverrideClause> overrideClause, SqlKeyword values, Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> tableValueConstructor, Option<SqlPunctuator> rpar, Option<SqlUsing> usingClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(values, tableValueConstructor) ? columnList : default, overrideClause, values, lpar, tableValueConstructor, rpar, usingClause) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlInsertValuesConstructor(Option<SqlInsertColumnList> columnList, Option<SqlOverrideClause> overrideClause, SqlKeyword values, Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> tableValueConstructor, Option<SqlPunctuator> rpar, Option<SqlUsing> usingClause, int __filler) : base(0)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using static Zenletia.Common.AST.LocationContext;
 using Zenletia.Common.Tools;
 
 namespace Miberia.AnsiSql.AST

@@ -1,17 +1,8 @@
 namespace Miberia.AnsiSql.AST;
 
-using Miberia.AssessmentMode;
-using Miberia.AssessmentMode.LOC;
-using Miberia.AssessmentMode.LOC.AnsiSql;
-using Miberia.AssessmentMode.Core;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Specification;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils.AST;
-using Zenletia.Common.Utils.Serialization;
-using HuellaDigital.CommonProvider;
-using HuellaDigital.CommonProvider.Interface;
 using Snowflake.SnowConvert.Testbed.Contracts;
 using System;
 using System.ComponentModel.Composition;

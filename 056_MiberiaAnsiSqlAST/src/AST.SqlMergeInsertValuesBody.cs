@@ -1,17 +1,8 @@
 namespace Miberia.AnsiSql.AST;
 
-using Miberia.AssessmentMode;
-using Miberia.AssessmentMode.LOC;
-using Miberia.AssessmentMode.LOC.AnsiSql;
-using Miberia.AssessmentMode.Core;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Specification;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils.AST;
-using Zenletia.Common.Utils.Serialization;
-using HuellaDigital.CommonProvider;
-using HuellaDigital.CommonProvider.Interface;
 using Snowflake.SnowConvert.Testbed.Contracts;
 using System;
 using System.ComponentModel.Composition;
@@ -79,6 +70,12 @@ public class SqlMergeInsertValuesBody : SqlMergeInsertBaseBody
     /// <summary>
     /// The int marker picks the unvalidated overload that deserialization uses.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal SqlMergeInsertValuesBody(Option<SqlKeyword> values, SqlPunctuator lpar, Sequence<SqlExpr, SqlComma> arguments, SqlPunctuator rpar) : this(MemberValidation(lpar, arguments, rpar) ? values : default, lpar, arguments, rpar, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SqlMergeInsertValuesBody(Option<SqlKeyword> values, SqlPunctuator lpar, Sequence<SqlExpr, SqlComma> arguments, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, arguments, rpar) ? values : default, lpar, arguments, rpar) { }
+
     [ExcludeFromCodeCoverage]
     protected SqlMergeInsertValuesBody(Option<SqlKeyword> values,SqlPunctuator lpar, Sequence<SqlExpr, SqlComma> arguments, SqlPunctuator rpar, int __filler)
         : base(0)

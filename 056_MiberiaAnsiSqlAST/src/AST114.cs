@@ -15,8 +15,8 @@ namespace Miberia.AnsiSql.AST
   /// Node for an EXECUTE statement, built from two required children: an ExecuteStart and an
   /// ExecuteBody. It reports itself as dynamic SQL for coverage and relation tracking.
   /// </summary>
-  [CategoryAttribute("Statement", propagate: true, valueOverridable: false)]
-  [GrammarElementAttribute("EXECUTE", propagate: true, valueOverridable: false)]
+  [CategoryAttribute("Statement", true, false)]
+  [GrammarElementAttribute("EXECUTE", true, false)]
 
   public class SqlExecute : SqlQuery, ISqlCodeUnit, IScriptTopLevelElement, ISqlDynamicSqlExecution    {
 
@@ -29,7 +29,7 @@ namespace Miberia.AnsiSql.AST
     private const long uniqueKey = 639276723485678948L;
     public string CodeUnitCategory => "DML";
     public SnowFlake.Common.Script.Ast.RelationKind RelationKind => 
-                SnowFlake.Common.Script.Ast.RelationKind.DynamicSql;
+                SnowFlake.Common.Script.Ast.RelationKind.Execute;
 
     public ElementKind GetElementKind()
     {

@@ -4,10 +4,8 @@ namespace Miberia.AnsiSql.AST
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Location;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Miberia.AnsiSql.AST.Builders;
 
     /// <summary>
     /// Node for a column action with two keyword children, Drop and Expression, held in slots 0 and

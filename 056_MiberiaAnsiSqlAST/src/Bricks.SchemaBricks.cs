@@ -53,6 +53,10 @@ namespace Miberia.AnsiSql.AST
             return true;
         }
 
+        internal SqlSchemaNameClause(Zenletia.Common.AST.Option<SqlName> schemaName) : this(MemberValidation() ? schemaName : default, 0) { }
+
+        internal SqlSchemaNameClause(Zenletia.Common.AST.Option<SqlName> schemaName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? schemaName : default) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlSchemaNameClause(
             Zenletia.Common.AST.Option<SqlName> schemaName, 

@@ -231,7 +231,7 @@ namespace Miberia.AnsiSql.AST
     /// OFFSET clause of a query: the OFFSET keyword, a required row-count expression and an
     /// optional ROW or ROWS keyword.
     /// </summary>
-    [Category(name: "Query"), GrammarElement(name: "OFFSET", helpOnly:true)]
+    [Category("Query"), GrammarElement("OFFSET", true)]
     public class SqlResultOffsetClause : SqlSelectBodyClause
     {
         public readonly SqlKeyword Offset;

@@ -1,7 +1,6 @@
 using System;
 using System.CodeDom;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Patterns;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode;

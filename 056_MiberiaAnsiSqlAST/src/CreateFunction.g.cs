@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

@@ -36,6 +36,10 @@ namespace Miberia.AnsiSql.AST
             return true;
         }
 
+        internal SqlCreateTypeOption(Option<SqlKeyword> not, SqlFinalInstantiableKeyword typeOption) : this(MemberValidation(typeOption) ? not : default, typeOption, 0) { }
+
+        internal SqlCreateTypeOption(Option<SqlKeyword> not, SqlFinalInstantiableKeyword typeOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(typeOption) ? not : default, typeOption) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlCreateTypeOption(Option<SqlKeyword> not, SqlFinalInstantiableKeyword typeOption, int __filler) : base(0)
         {

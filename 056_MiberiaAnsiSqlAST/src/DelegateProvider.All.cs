@@ -1,5 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using VisitorRequest = Zenletia.Common.Visitor.VisitorRequest;
 namespace Miberia.AnsiSql.AST
@@ -13,7 +13,7 @@ namespace Miberia.AnsiSql.AST
         /// node kind when adding or moving hooks, or this hook will sit beside the hooks of another
         /// kind.
         /// </summary>
-        [DelegateRequest((byte)0, 734, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 734, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetOperationPart(SqlSetOperationPart node, TContext ctx)
         {
             // The default passes the node up to the Compound hook. A subclass that overrides the
@@ -21,7 +21,7 @@ namespace Miberia.AnsiSql.AST
             // overridden without calling base.
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 734, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 734, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetOperationPart(SqlSetOperationPart node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -46,7 +46,7 @@ namespace Miberia.AnsiSql.AST
         /// The PreOrder hook runs before the node's children are walked. State pushed into ctx here
         /// should be popped in the matching PostOrder hook, so that nesting stays balanced.
         /// </summary>
-        [DelegateRequest((byte)0, 735, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 735, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleValueSpecificationHostParameterName(SqlSimpleValueSpecificationHostParameterName node, TContext ctx)
         {
             BeforeChildrenSimpleValueSpecification(node, ctx);
@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.AST
         /// The PostOrder hook runs after all children, so values gathered from the subtree are
         /// available here.
         /// </summary>
-        [DelegateRequest((byte)0, 735, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 735, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleValueSpecificationHostParameterName(SqlSimpleValueSpecificationHostParameterName node, TContext ctx)
         {
             AfterChildrenSimpleValueSpecification(node, ctx);
@@ -64,12 +64,12 @@ namespace Miberia.AnsiSql.AST
         /// Enter and Exit form their own pair, separate from PreOrder and PostOrder. Whatever one
         /// of a pair sets up, the other of the same pair should undo.
         /// </summary>
-        [DelegateRequest((byte)0, 735, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 735, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSimpleValueSpecificationHostParameterName(SqlSimpleValueSpecificationHostParameterName node, TContext ctx)
         {
             EnterNodeSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 735, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 735, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSimpleValueSpecificationHostParameterName(SqlSimpleValueSpecificationHostParameterName node, TContext ctx)
         {
             ExitNodeSimpleValueSpecification(node, ctx);
@@ -86,22 +86,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 736, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 736, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleValueSpecificationKeyword(SqlSimpleValueSpecificationKeyword node, TContext ctx)
         {
             BeforeChildrenSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 736, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 736, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleValueSpecificationKeyword(SqlSimpleValueSpecificationKeyword node, TContext ctx)
         {
             AfterChildrenSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 736, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 736, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSimpleValueSpecificationKeyword(SqlSimpleValueSpecificationKeyword node, TContext ctx)
         {
             EnterNodeSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 736, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 736, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSimpleValueSpecificationKeyword(SqlSimpleValueSpecificationKeyword node, TContext ctx)
         {
             ExitNodeSimpleValueSpecification(node, ctx);
@@ -117,22 +117,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 737, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 737, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleValueSpecificationLiteral(SqlSimpleValueSpecificationLiteral node, TContext ctx)
         {
             BeforeChildrenSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 737, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 737, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleValueSpecificationLiteral(SqlSimpleValueSpecificationLiteral node, TContext ctx)
         {
             AfterChildrenSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 737, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 737, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSimpleValueSpecificationLiteral(SqlSimpleValueSpecificationLiteral node, TContext ctx)
         {
             EnterNodeSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 737, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 737, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSimpleValueSpecificationLiteral(SqlSimpleValueSpecificationLiteral node, TContext ctx)
         {
             ExitNodeSimpleValueSpecification(node, ctx);
@@ -149,22 +149,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 738, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 738, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleValueSpecificationName(SqlSimpleValueSpecificationName node, TContext ctx)
         {
             BeforeChildrenSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 738, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 738, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleValueSpecificationName(SqlSimpleValueSpecificationName node, TContext ctx)
         {
             AfterChildrenSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 738, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 738, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSimpleValueSpecificationName(SqlSimpleValueSpecificationName node, TContext ctx)
         {
             EnterNodeSimpleValueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 738, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 738, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSimpleValueSpecificationName(SqlSimpleValueSpecificationName node, TContext ctx)
         {
             ExitNodeSimpleValueSpecification(node, ctx);
@@ -180,22 +180,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 739, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 739, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSingleDateTimeField(SqlSingleDateTimeField node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 739, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 739, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSingleDateTimeField(SqlSingleDateTimeField node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 739, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 739, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSingleDateTimeField(SqlSingleDateTimeField node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 739, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 739, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSingleDateTimeField(SqlSingleDateTimeField node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -211,22 +211,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 740, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 740, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSpecificName(SqlSpecificName node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 740, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 740, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSpecificName(SqlSpecificName node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 740, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 740, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSpecificName(SqlSpecificName node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 740, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 740, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSpecificName(SqlSpecificName node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -238,22 +238,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 741, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 741, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatementName(SqlStatementName node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 741, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 741, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatementName(SqlStatementName node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 741, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 741, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatementName(SqlStatementName node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 741, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 741, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatementName(SqlStatementName node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -265,22 +265,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 742, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 742, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatementVariable(SqlStatementVariable node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 742, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 742, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatementVariable(SqlStatementVariable node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 742, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 742, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatementVariable(SqlStatementVariable node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 742, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 742, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatementVariable(SqlStatementVariable node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -299,22 +299,22 @@ namespace Miberia.AnsiSql.AST
             // hook.
             VisitStat(node, ctx);
         }
-        [DelegateRequest((byte)0, 743, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 743, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatementWithTermination(SqlStatementWithTermination node, TContext ctx)
         {
             BeforeChildrenStat(node, ctx);
         }
-        [DelegateRequest((byte)0, 743, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 743, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatementWithTermination(SqlStatementWithTermination node, TContext ctx)
         {
             AfterChildrenStat(node, ctx);
         }
-        [DelegateRequest((byte)0, 743, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 743, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatementWithTermination(SqlStatementWithTermination node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
-        [DelegateRequest((byte)0, 743, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 743, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatementWithTermination(SqlStatementWithTermination node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -330,22 +330,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 744, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 744, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableSampleClause(SqlTableSampleClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 744, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 744, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableSampleClause(SqlTableSampleClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 744, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 744, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableSampleClause(SqlTableSampleClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 744, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 744, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableSampleClause(SqlTableSampleClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -361,22 +361,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitTableFactor(node, ctx);
         }
-        [DelegateRequest((byte)0, 745, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 745, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableValuedFunctionCall(SqlTableValuedFunctionCall node, TContext ctx)
         {
             BeforeChildrenTableFactor(node, ctx);
         }
-        [DelegateRequest((byte)0, 745, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 745, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableValuedFunctionCall(SqlTableValuedFunctionCall node, TContext ctx)
         {
             AfterChildrenTableFactor(node, ctx);
         }
-        [DelegateRequest((byte)0, 745, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 745, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableValuedFunctionCall(SqlTableValuedFunctionCall node, TContext ctx)
         {
             EnterNodeTableFactor(node, ctx);
         }
-        [DelegateRequest((byte)0, 745, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 745, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableValuedFunctionCall(SqlTableValuedFunctionCall node, TContext ctx)
         {
             ExitNodeTableFactor(node, ctx);
@@ -392,22 +392,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitStartOption(node, ctx);
         }
-        [DelegateRequest((byte)0, 746, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 746, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTemporaryStartOption(SqlTemporaryStartOption node, TContext ctx)
         {
             BeforeChildrenStartOption(node, ctx);
         }
-        [DelegateRequest((byte)0, 746, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 746, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTemporaryStartOption(SqlTemporaryStartOption node, TContext ctx)
         {
             AfterChildrenStartOption(node, ctx);
         }
-        [DelegateRequest((byte)0, 746, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 746, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTemporaryStartOption(SqlTemporaryStartOption node, TContext ctx)
         {
             EnterNodeStartOption(node, ctx);
         }
-        [DelegateRequest((byte)0, 746, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 746, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTemporaryStartOption(SqlTemporaryStartOption node, TContext ctx)
         {
             ExitNodeStartOption(node, ctx);
@@ -422,22 +422,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 747, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 747, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenToConnectionTarget(SqlToConnectionTarget node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 747, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 747, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenToConnectionTarget(SqlToConnectionTarget node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 747, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 747, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeToConnectionTarget(SqlToConnectionTarget node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 747, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 747, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeToConnectionTarget(SqlToConnectionTarget node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -457,22 +457,22 @@ namespace Miberia.AnsiSql.AST
             // is overridden too.
             VisitDataManipulationLanguage(node, ctx);
         }
-        [DelegateRequest((byte)0, 748, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 748, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTruncateTableStatement(SqlTruncateTableStatement node, TContext ctx)
         {
             BeforeChildrenDataManipulationLanguage(node, ctx);
         }
-        [DelegateRequest((byte)0, 748, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 748, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTruncateTableStatement(SqlTruncateTableStatement node, TContext ctx)
         {
             AfterChildrenDataManipulationLanguage(node, ctx);
         }
-        [DelegateRequest((byte)0, 748, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 748, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTruncateTableStatement(SqlTruncateTableStatement node, TContext ctx)
         {
             EnterNodeDataManipulationLanguage(node, ctx);
         }
-        [DelegateRequest((byte)0, 748, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 748, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTruncateTableStatement(SqlTruncateTableStatement node, TContext ctx)
         {
             ExitNodeDataManipulationLanguage(node, ctx);
@@ -489,22 +489,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitWindowFrameStart(node, ctx);
         }
-        [DelegateRequest((byte)0, 749, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 749, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnboundedFollowing(SqlUnboundedFollowing node, TContext ctx)
         {
             BeforeChildrenWindowFrameStart(node, ctx);
         }
-        [DelegateRequest((byte)0, 749, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 749, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnboundedFollowing(SqlUnboundedFollowing node, TContext ctx)
         {
             AfterChildrenWindowFrameStart(node, ctx);
         }
-        [DelegateRequest((byte)0, 749, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 749, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnboundedFollowing(SqlUnboundedFollowing node, TContext ctx)
         {
             EnterNodeWindowFrameStart(node, ctx);
         }
-        [DelegateRequest((byte)0, 749, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 749, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnboundedFollowing(SqlUnboundedFollowing node, TContext ctx)
         {
             ExitNodeWindowFrameStart(node, ctx);
@@ -519,22 +519,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitWindowFrameStart(node, ctx);
         }
-        [DelegateRequest((byte)0, 750, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 750, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnboundedPreceding(SqlUnboundedPreceding node, TContext ctx)
         {
             BeforeChildrenWindowFrameStart(node, ctx);
         }
-        [DelegateRequest((byte)0, 750, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 750, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnboundedPreceding(SqlUnboundedPreceding node, TContext ctx)
         {
             AfterChildrenWindowFrameStart(node, ctx);
         }
-        [DelegateRequest((byte)0, 750, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 750, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnboundedPreceding(SqlUnboundedPreceding node, TContext ctx)
         {
             EnterNodeWindowFrameStart(node, ctx);
         }
-        [DelegateRequest((byte)0, 750, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 750, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnboundedPreceding(SqlUnboundedPreceding node, TContext ctx)
         {
             ExitNodeWindowFrameStart(node, ctx);
@@ -549,22 +549,22 @@ namespace Miberia.AnsiSql.AST
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 751, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 751, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnicodeEscapeSpecifier(SqlUnicodeEscapeSpecifier node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 751, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 751, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnicodeEscapeSpecifier(SqlUnicodeEscapeSpecifier node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 751, VisitorRequest.Enter)]
+        [DelegateRequest((byte)0, 751, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnicodeEscapeSpecifier(SqlUnicodeEscapeSpecifier node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest((byte)0, 751, VisitorRequest.Exit)]
+        [DelegateRequest((byte)0, 751, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnicodeEscapeSpecifier(SqlUnicodeEscapeSpecifier node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -580,7 +580,7 @@ namespace Miberia.AnsiSql.AST
         {
             VisitUniqueSpecification(node, ctx);
         }
-        [DelegateRequest((byte)0, 752, VisitorRequest.PreOrder)]
+        [DelegateRequest((byte)0, 752, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnique(SqlUnique node, TContext ctx)
         {
             BeforeChildrenUniqueSpecification(node, ctx);
@@ -589,7 +589,7 @@ namespace Miberia.AnsiSql.AST
         /// This PostOrder hook is the last hook of this region. The other regions in this file add
         /// Enter and Exit hooks after their PostOrder hook.
         /// </summary>
-        [DelegateRequest((byte)0, 752, VisitorRequest.PostOrder)]
+        [DelegateRequest((byte)0, 752, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnique(SqlUnique node, TContext ctx)
         {
             AfterChildrenUniqueSpecification(node, ctx);

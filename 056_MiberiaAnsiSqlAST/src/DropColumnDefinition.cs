@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
+using Zenletia.Common.Serialization;
 namespace Miberia.AnsiSql.AST
 {
 #region  Start generated code. DO NOT MODIFY
@@ -25,6 +26,12 @@ static NodeFactory factory;
 /// </summary>
 const long uniqueKey  = 639276723485104158L;
 /// <summary>Public Constructor.</summary>
+[ExcludeFromCodeCoverage]
+internal SqlDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName,SqlComma> columnName, Option<SqlDropBehavior> dropBehavior) : this(MemberValidation(columnName) ? column : default, ifExists, columnName, dropBehavior, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal SqlDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName,SqlComma> columnName, Option<SqlDropBehavior> dropBehavior, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnName) ? column : default, ifExists, columnName, dropBehavior) { }
+
 [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 protected SqlDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName,SqlComma> columnName, Option<SqlDropBehavior> dropBehavior, int __filler)
 :base(0)

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
+using Zenletia.Common.Serialization;
 namespace Miberia.AnsiSql.AST
 {
 #region  Start generated code. DO NOT MODIFY

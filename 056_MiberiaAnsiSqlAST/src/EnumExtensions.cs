@@ -41,13 +41,13 @@ namespace Miberia.AnsiSql.AST
         {
             return kind switch
             {
-                SnowFlake.Common.Script.Ast.RelationKind.Col => "SELECT - COLUMN",
-                SnowFlake.Common.Script.Ast.RelationKind.From => "SELECT - FROM",
-                SnowFlake.Common.Script.Ast.RelationKind.Join => "SELECT - JOIN",
-                SnowFlake.Common.Script.Ast.RelationKind.Where => "SELECT - WHERE",
-                SnowFlake.Common.Script.Ast.RelationKind.GroupBy => "SELECT - GROUP BY",
-                SnowFlake.Common.Script.Ast.RelationKind.Having => "SELECT - HAVING",
-                SnowFlake.Common.Script.Ast.RelationKind.OrderBy => "SELECT - ORDER BY",
+                SnowFlake.Common.Script.Ast.RelationKind.SelectColumn => "SELECT - COLUMN",
+                SnowFlake.Common.Script.Ast.RelationKind.SelectFrom => "SELECT - FROM",
+                SnowFlake.Common.Script.Ast.RelationKind.SelectJoin => "SELECT - JOIN",
+                SnowFlake.Common.Script.Ast.RelationKind.SelectWhere => "SELECT - WHERE",
+                SnowFlake.Common.Script.Ast.RelationKind.SelectGroupBy => "SELECT - GROUP BY",
+                SnowFlake.Common.Script.Ast.RelationKind.SelectHaving => "SELECT - HAVING",
+                SnowFlake.Common.Script.Ast.RelationKind.SelectOrderBy => "SELECT - ORDER BY",
                 _ => Regex.Replace(kind.ToString(), ExpectedUppercasePattern, " $1").ToUpper()
             };
         }

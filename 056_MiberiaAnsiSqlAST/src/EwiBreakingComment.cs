@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serialization;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.AnsiSql.AST

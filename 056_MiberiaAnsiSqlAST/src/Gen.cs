@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.AST;
 using Zenletia.Common.Tools;
 
 namespace Miberia.AnsiSql.AST

@@ -23,7 +23,7 @@ namespace Miberia.AnsiSql.AST
         /// Fixed lineage tag that classifies this node as a GROUP BY relation for script lineage
         /// consumers.
         /// </summary>
-        public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.SqlGroupBy;
+        public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.SelectGroupBy;
 
         [ExcludeFromCodeCoverage]
         internal SqlGroupBy(

@@ -12,8 +12,8 @@ namespace Miberia.AnsiSql.AST
     /// <summary>
     /// sqlOr := sqlBooleanOperation [ 'OR' sqlOperator sqlBooleanOperation ]*
     /// </summary>
-    [CategoryAttribute("Operator", pluralizeName: true, inheritNameFromClrType: false)]
-    [GrammarElementAttribute("OR", isUpperCase: true, inheritNameFromClrType: false)]
+    [CategoryAttribute("Operator", true, false)]
+    [GrammarElementAttribute("OR", true, false)]
     public class SqlOr : SqlBooleanOperation
     {
         public new const string NodeName = "Or";
@@ -368,8 +368,8 @@ namespace Miberia.AnsiSql.AST
     /// <summary>
     /// sqlAnd := sqlBooleanOperation [ 'AND' sqlOperator sqlBooleanOperation ]*
     /// </summary>
-    [CategoryAttribute("Operator", pluralizeName: true, inheritNameFromClrType: false)]
-    [GrammarElementAttribute("AND", isUpperCase: true, inheritNameFromClrType: false)]
+    [CategoryAttribute("Operator", true, false)]
+    [GrammarElementAttribute("AND", true, false)]
     public class SqlAnd : SqlBooleanOperation
     {
         public new const string NodeName = "And";

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using BuilderExt = Zenletia.Common.AST.SqlAST.BuilderExt;
 namespace Miberia.AnsiSql.AST
 {
     /// <summary>
@@ -16,7 +15,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Member containing the object that represents the 'After' child of this node.
         /// </summary>
-        [ExcludeFromCodeCoverage()]
         public readonly SqlKeyword After;
 
         public const string NodeName = "AfterActionTime";

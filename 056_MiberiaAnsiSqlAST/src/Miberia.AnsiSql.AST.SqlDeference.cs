@@ -12,7 +12,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using SqlConstants = Miberia.AnsiSql.AST.SqlConstants;
@@ -189,7 +188,7 @@ public class SqlDeference : SqlCalculationOperation {
     /// </summary>
     [ExcludeFromCodeCoverage]
     public SqlDeference Copy(SqlExpr left = null, SqlExpr right = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-        var copy = SqlEmit.Instance.CreateDeference(left: left ?? Left, @operator: Operator, right: right ?? Right);
+        var copy = SqlEmit.Instance.CreateDeference(left: left ?? Left, deference: Operator, right: right ?? Right);
         TrackCopy(copy, trackerTokenSource);
         return copy;
     }

@@ -12,14 +12,13 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using SqlConstants = Miberia.AnsiSql.AST.SqlConstants;
 
-
 using GrammarElementAttribute = global::Miberia.Assessment.AssessmentMode.Attributes.GrammarElementAttribute;
 using CategoryAttribute = global::Miberia.Assessment.AssessmentMode.Attributes.CategoryAttribute;
+
 
 namespace Miberia.AnsiSql.AST {
 /// <summary>
@@ -195,7 +194,7 @@ public class SqlDiv : SqlCalculationOperation {
     /// </summary>
     [ExcludeFromCodeCoverage]
     public SqlDiv Copy(SqlExpr left = null, SqlExpr right = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-        var copy = SqlEmit.Instance.CreateDiv(left: left ?? Left, @operator: Operator, right: right ?? Right);
+        var copy = SqlEmit.Instance.CreateDiv(left: left ?? Left, divide: Operator, right: right ?? Right);
         TrackCopy(copy, trackerTokenSource);
         return copy;
     }

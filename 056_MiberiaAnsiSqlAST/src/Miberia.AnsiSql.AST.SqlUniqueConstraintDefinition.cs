@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using BuilderExt = Zenletia.Common.AST.SqlAST.BuilderExt;
 [assembly: System.CodeDom.Compiler.GeneratedCodeAttribute("Artinsoft.Common.AST.CodeDom.AstCodeGen", "1.0.0.0")]
 namespace Miberia.AnsiSql.AST
 {
@@ -19,31 +18,26 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Member containing the object that represents the 'Unique' child of this node.
         /// </summary>
-        [ExcludeFromCodeCoverage()]
         public readonly SqlUniqueSpecification Unique;
 
         /// <summary>
         /// Member containing the object that represents the 'Lpar' child of this node.
         /// </summary>
-        [ExcludeFromCodeCoverage()]
         public readonly Option<SqlPunctuator> Lpar;
 
         /// <summary>
         /// Member containing the object that represents the 'ColumnList' child of this node.
         /// </summary>
-        [ExcludeFromCodeCoverage()]
         public readonly Sequence<SqlColumnNameElement, SqlComma> ColumnList;
 
         /// <summary>
         /// Member containing the object that represents the 'OverlapsSpecification' child of this node.
         /// </summary>
-        [ExcludeFromCodeCoverage()]
         public readonly Option<SqlWithoutOverlapSpecification> OverlapsSpecification;
 
         /// <summary>
         /// Member containing the object that represents the 'Rpar' child of this node.
         /// </summary>
-        [ExcludeFromCodeCoverage()]
         public readonly Option<SqlPunctuator> Rpar;
 
         public const string NodeName = "UniqueConstraintDefinition";
@@ -60,7 +54,7 @@ namespace Miberia.AnsiSql.AST
         /// enumeration. The constraint type comes from the Unique child, not from this node's
         /// class.
         /// </summary>
-        public override (SqlConstraintType Type, IEnumerable<string> Columns) GetConstraintInfo()
+        public override (SqlConstraintType Kind, IEnumerable<string> Columns) GetConstraintInfo()
         {
             // Full names are used so that qualified column references keep their qualifier in the
             // result.

@@ -1,12 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
-using SnowConvert.Common.Attributes;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Factory;
-using Zenletia.Common.AST.Replacements;
-using Zenletia.Common.CoreAST.Comments;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Descriptors;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Visitor;
 using SnowFlake.Common.Script.Ast;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
@@ -13,7 +12,7 @@ namespace Miberia.AnsiSql.AST
 	/// <summary>
 	/// Sql predicate.
 	/// </summary>
-	[Category("Operator", canHaveChildren: true)]
+	[Category("Operator", true)]
 	public class SqlNullPredicate : SqlPredicate, IDynamicGrammarElement, ISqlNullCheck
 	{
 		public readonly SqlExpr RowValuePredicand;

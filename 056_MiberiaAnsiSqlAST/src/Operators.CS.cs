@@ -10,7 +10,6 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.Assessment.AssessmentMode.Attributes;
-    using Miberia.Assessment.AssessmentMode.Icons;
     using Snowflake.SnowConvert.Testbed.Contracts;
 
 

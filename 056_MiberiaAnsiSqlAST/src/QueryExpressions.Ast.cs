@@ -124,6 +124,12 @@ namespace Miberia.AnsiSql.AST
         /// constructors, and it sets the members directly without validation or location.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlSubQuery(Option<SqlPunctuator> lpar, ISqlQuery queryExpression, Option<SqlPunctuator> rpar) : this(MemberValidation(queryExpression) ? lpar : default, queryExpression, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlSubQuery(Option<SqlPunctuator> lpar, ISqlQuery queryExpression, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(queryExpression) ? lpar : default, queryExpression, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlSubQuery(Option<SqlPunctuator> lpar, ISqlQuery queryExpression, Option<SqlPunctuator> rpar, int __filler) : base(0)
         {
             Lpar = lpar;
@@ -361,12 +367,12 @@ namespace Miberia.AnsiSql.AST
         private const long uniqueKey = 639276723486198702L;
 
         /// <inheritdoc/>
-        public RelationKind RelationKind => RelationKind.Where;
+        public RelationKind RelationKind => RelationKind.SelectWhere;
 
         /// <inheritdoc/>
         public ImmutableSet PrecededBy => ImmutableHashSet
             .Create<RelationKind>()
-            .Add(RelationKind.From)
+            .Add(RelationKind.SelectFrom)
             .Add(RelationKind.Delete);
 
         /// <inheritdoc/>

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.Utils;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

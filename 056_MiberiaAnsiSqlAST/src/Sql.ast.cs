@@ -30,7 +30,7 @@ namespace Miberia.AnsiSql.AST
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlWithAggregateFunctionList(SqlKeyword @with, Sequence<SqlAliasedAggregateFunction, SqlComma> aggrFunctionList, int __filler)
-                                              : base()
+                                              : base(0)
         {
             With = @with;
             AggrFunctionList = aggrFunctionList;
@@ -100,7 +100,6 @@ namespace Miberia.AnsiSql.AST
             get { return factory ?? (factory = new NodeFactory()); }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -154,7 +153,6 @@ namespace Miberia.AnsiSql.AST
             /// </summary>
             protected override SqlWithAggregateFunctionList CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) { return new SqlWithAggregateFunctionList((SqlKeyword)ctx.Read(), Sequence<SqlAliasedAggregateFunction, SqlComma>.Read(ctx), 0); }
         }
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486355609L;
         #endregion
         #region Builder
@@ -258,7 +256,7 @@ namespace Miberia.AnsiSql.AST
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlPreserveCommitAction(SqlKeyword preserve, SqlKeyword rows, int __filler)
-                                              : base()
+                                              : base(0)
         {
             Preserve = preserve;
             Rows = rows;
@@ -321,7 +319,6 @@ namespace Miberia.AnsiSql.AST
             get { return factory ?? (factory = new NodeFactory()); }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -365,7 +362,6 @@ namespace Miberia.AnsiSql.AST
 
             protected override SqlPreserveCommitAction CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) { return new SqlPreserveCommitAction((SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), 0); }
         }
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486356692L;
         #endregion
         #region Builder
@@ -430,7 +426,7 @@ namespace Miberia.AnsiSql.AST
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlPrimaryKey(SqlKeyword primary, SqlKeyword key, int __filler)
-                                   : base()
+                                   : base(0)
         {
             Primary = primary;
             Key = key;
@@ -493,7 +489,6 @@ namespace Miberia.AnsiSql.AST
             get { return factory ?? (factory = new NodeFactory()); }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -542,7 +537,6 @@ namespace Miberia.AnsiSql.AST
                 return new SqlPrimaryKey((SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), 0);
             }
         }
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486357800L;
         #endregion
         #region Builder

@@ -58,6 +58,12 @@ namespace Miberia.AnsiSql.AST
 
 
 		[ExcludeFromCodeCoverage]
+		internal SqlCursorProperties(Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions) : this(MemberValidation(cursor, cursorOptions) ? sensitivity : default, scrollability, cursor, cursorOptions, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlCursorProperties(Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cursor, cursorOptions) ? sensitivity : default, scrollability, cursor, cursorOptions) { }
+
+		[ExcludeFromCodeCoverage]
 		protected SqlCursorProperties(Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions, int __filler) : base(0)
 			{
 			this.Sensitivity = sensitivity;

@@ -341,7 +341,7 @@ namespace Miberia.AnsiSql.AST
 				// from SqlEmit and is rethrown as the builder's missing-member exception.
 				try
 				{
-					return SqlEmit.Instance.AddAttributeElement(name.GetValue(), type.GetValue(), @default.Builder?.Build() ?? @default.Value, collate.Builder?.Build() ?? collate.Value, cascadeOrRestrict, GetComments);
+					return SqlEmit.Instance.AddAttributeElement(name.GetValue(), type.GetValue(), @default.Builder?.Build() ?? @default.Value, collate.Builder?.Build() ?? collate.Value, cascadeOrRestrict, Comments);
 				}
 				catch(ArgumentNullException e)
 				{

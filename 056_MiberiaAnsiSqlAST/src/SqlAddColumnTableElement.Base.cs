@@ -9,7 +9,6 @@ namespace Miberia.AnsiSql.AST
 {
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Tools;
     using Zenletia.Common.Serialization;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Tools;
@@ -134,7 +133,6 @@ namespace Miberia.AnsiSql.AST
                 return new SqlAddColumnTableElement((SqlTableElement)ctx.Read(), 0);
             }
         }
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485067601L;
 
         #endregion

@@ -8,7 +8,6 @@
 namespace Miberia.AnsiSql.AST
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Tools;
     using Zenletia.Common.Serialization;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Tools;

@@ -7,13 +7,10 @@ using Miberia.Assessment.AssessmentMode.Model;
 namespace Miberia.AnsiSql.AST
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
 
-    using Miberia.Assessment.AssessmentMode.Model.Ast;
 
-    using SnowFlake.Common.Ast;
 
     /// <summary>
     /// Syntax node for the ADD action of ALTER TABLE: the ADD keyword, an optional COLUMN keyword,

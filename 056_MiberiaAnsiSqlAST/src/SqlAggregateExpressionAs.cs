@@ -35,6 +35,10 @@ namespace Miberia.AnsiSql.AST
             return true;
         }
 
+        internal SqlAggregateExpressionAs(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlFunctionExpr, Miberia.AnsiSql.AST.SqlGeneralSetFunction> function, Option<SqlAsClause> aas) : this(MemberValidation(function) ? function : default, aas, 0) { }
+
+        internal SqlAggregateExpressionAs(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlFunctionExpr, Miberia.AnsiSql.AST.SqlGeneralSetFunction> function, Option<SqlAsClause> aas, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(function) ? function : default, aas) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlAggregateExpressionAs(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlFunctionExpr, Miberia.AnsiSql.AST.SqlGeneralSetFunction> function,
                                            Option<SqlAsClause> aas,
@@ -95,7 +99,7 @@ namespace Miberia.AnsiSql.AST
              ICopyTrackerTokenSource? trackerTokenSource = null)
         {
             var copyResult = SqlEmit.Instance.CreateAggregateExpressionAs(
-                function: function.Kind != ChoiceKind.none ? function : this.Function,
+                function: function.Kind != ChoiceKind.None ? function : this.Function,
                 aas: aas.HasValue ? aas.Value : this.Aas);
 
             TrackCopy(copyResult, trackerTokenSource);

@@ -24,8 +24,6 @@ namespace Miberia.AnsiSql.AST
 {
 	using System.Diagnostics.CodeAnalysis;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Collections;
-	using Zenletia.Common.Errors;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Factories;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -43,6 +42,12 @@ namespace Miberia.AnsiSql.AST
             return true;
         }
 
+
+        [ExcludeFromCodeCoverage]
+        internal SqlAlterColumnDataTypeClause(Option<SqlKeyword> set, Option<SqlKeyword> data, SqlKeyword type, SqlDataType dataType) : this(MemberValidation(type, dataType) ? set : default, data, type, dataType, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlAlterColumnDataTypeClause(Option<SqlKeyword> set, Option<SqlKeyword> data, SqlKeyword type, SqlDataType dataType, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(type, dataType) ? set : default, data, type, dataType) { }
 
         [ExcludeFromCodeCoverage]
         protected SqlAlterColumnDataTypeClause(Option<SqlKeyword> set, Option<SqlKeyword> data, SqlKeyword type, SqlDataType dataType, int __filler):base(0) {
@@ -131,7 +136,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723485081754L;
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]

@@ -6,11 +6,9 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 namespace Miberia.AnsiSql.AST
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
 
-    using SnowFlake.Common.Ast;
 
     /// <summary>
     /// Syntax node for ALTER or MODIFY COLUMN inside ALTER TABLE: the keyword, an optional COLUMN

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Factories;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
@@ -120,7 +119,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723485084106L;
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]

@@ -18,7 +18,7 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// Defaults to RelationKind.Create even for ALTER; subclasses may override it.
 		/// </summary>
-		public virtual RelationKind RelationKind => RelationKind.Create;
+		public virtual RelationKind RelationKind => RelationKind.Alter;
 
 		public const string NodeName = "AlterStatement";
 		#region IScriptElement

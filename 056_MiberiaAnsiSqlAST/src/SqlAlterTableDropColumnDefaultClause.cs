@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -220,7 +219,7 @@ namespace Miberia.AnsiSql.AST
             
             public void SetDropDefaultBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode: SqlAlterDropColumnDefaultClause
             {
-                dropDefault.SetBuilder<TNode>((Zenletia.Common.AST.IAstBuilder<SqlAlterDropColumnDefaultClause>)(builder), this);
+                dropDefault.SetBuilder((Zenletia.Common.AST.IAstBuilder<SqlAlterDropColumnDefaultClause>)(builder), this);
             }
 
             public MemberProxy<SqlAlterDropColumnDefaultClause> GetDropDefaultSlot() 

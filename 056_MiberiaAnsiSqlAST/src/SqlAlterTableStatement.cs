@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.Assessment.AssessmentMode.Extensions;
 using Miberia.AnsiSql.AST.Interfaces;
 using SnowFlake.Common.Script.Ast;
 
@@ -49,7 +48,7 @@ namespace Miberia.AnsiSql.AST
             // For an ALTER TABLE relation, the caller is reported with the CreateTable kind while
             // keeping the current name, database, schema and full name. Any other relation keeps
             // only the current kind, and every name part is cleared.
-            if (relationKind == RelationKind.AlterTable) {
+            if (relationKind == RelationKind.Alter) {
                 return new CallerElement(
                             ElementKind.CreateTable,
                             currentCallerElement.Name,

@@ -37,6 +37,12 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
+        internal SqlAlwaysOrDefault(Choice<SqlKeyword, SqlByDefault> value) : this(MemberValidation(value) ? value : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlAlwaysOrDefault(Choice<SqlKeyword, SqlByDefault> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? value : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlAlwaysOrDefault(Choice<SqlKeyword, SqlByDefault> value, int __filler) : base(0)
         {
 

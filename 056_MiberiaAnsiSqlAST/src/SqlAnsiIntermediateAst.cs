@@ -1,9 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Core.Extensions;
 using Zenletia.Common.Tools;
-using Miberia.Assessment.AssessmentMode.EmitterInterfaces;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 using System.Diagnostics.CodeAnalysis;
@@ -11,7 +9,7 @@ using System.ComponentModel.Composition;
 
 namespace Miberia.AnsiSql.AST
 {
-    [CategoryAttribute(Categories.Statement, true)]
+    [CategoryAttribute("Statement", true)]
 	public abstract class SqlDiagnosticsInformation: SqlCompound, IDynamicGrammarElement
 	{
 		public const string NodeName = "DiagnosticsInformation";

@@ -98,6 +98,12 @@ namespace Miberia.AnsiSql.AST
         /// parameter only tells it apart from the other overloads.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlArgument(Option<SqlPunctuator> colon, SqlExpr expr) : this(MemberValidation(expr) ? colon : default, expr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlArgument(Option<SqlPunctuator> colon, SqlExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(expr) ? colon : default, expr) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlArgument(Option<SqlPunctuator> colon, SqlExpr expr, int __filler)
             : base(0)
         {

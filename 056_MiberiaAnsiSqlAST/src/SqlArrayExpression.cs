@@ -47,6 +47,12 @@ namespace Miberia.AnsiSql.AST
         /// <param name="arrayElements">Value assigned to ArrayElements property.</param>
         /// <param name="rightPunctuator">Value assigned to RightPunctuator property.</param>
         [ExcludeFromCodeCoverage]
+        internal SqlArrayExpression(Option<SqlKeyword> array, SqlLbOrLbT leftPunctuator, Sequence<SqlExpr, SqlComma> arrayElements, SqlRbOrRbT rightPunctuator) : this(MemberValidation(leftPunctuator, arrayElements, rightPunctuator) ? array : default, leftPunctuator, arrayElements, rightPunctuator, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlArrayExpression(Option<SqlKeyword> array, SqlLbOrLbT leftPunctuator, Sequence<SqlExpr, SqlComma> arrayElements, SqlRbOrRbT rightPunctuator, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(leftPunctuator, arrayElements, rightPunctuator) ? array : default, leftPunctuator, arrayElements, rightPunctuator) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlArrayExpression(Option<SqlKeyword> array, SqlLbOrLbT leftPunctuator, Sequence<SqlExpr, SqlComma> arrayElements, SqlRbOrRbT rightPunctuator, int __filler)
             : base(0)
         {
@@ -179,7 +185,7 @@ namespace Miberia.AnsiSql.AST
             // argument, so passing true replaces it with a new one.
             var result = SqlEmit.Instance.CreateArrayExpression(array.HasValue ? array.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Array : (Option<SqlKeyword>)Option.Empty : Array, leftPunctuator ?? LeftPunctuator, arrayElements ?? ArrayElements, rightPunctuator ?? RightPunctuator);
             // Copy tracking ties the new node to its source through the optional token source.
-            Common.Compound.TrackCopy(result, trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
 
@@ -237,7 +243,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]
         internal class Serializer
-            : Common.Compound.CompoundSerializer<SqlArrayExpression>
+            : Compound.CompoundSerializer<SqlArrayExpression>
         {
             /// <summary>
             /// The key identifies this node type in serialized data. Changing it makes previously

@@ -1,3 +1,5 @@
+using Zenletia.Common.AST;
+
 namespace Miberia.AnsiSql.AST;
 
 using System.ComponentModel.Composition;
@@ -41,6 +43,10 @@ public class SqlAsClause : SqlSelectBodyClause, ISqlDataControlStatementOption, 
   }
 
   /// <inheritdoc/>
+  internal SqlAsClause(Zenletia.Common.AST.Option<SqlKeyword> aas, SqlName name) : this(MemberValidation(name) ? aas : default, name, 0) { }
+
+  internal SqlAsClause(Zenletia.Common.AST.Option<SqlKeyword> aas, SqlName name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? aas : default, name) { }
+
   [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "Required for overload resolution")]
   protected SqlAsClause(Zenletia.Common.AST.Option<SqlKeyword> aas, SqlName name, int __filler)

@@ -1,3 +1,5 @@
+using Zenletia.Common.AST;
+
 namespace Miberia.AnsiSql.AST;
 
 using System.ComponentModel.Composition;
@@ -45,6 +47,10 @@ public class SqlAsCorrelationName : SqlCompound, ISqlTableFactorOption
   }
 
   /// <inheritdoc/>
+  internal SqlAsCorrelationName(Zenletia.Common.AST.Option<SqlKeyword> aas, Zenletia.Common.AST.Option<SqlName> correlationName) : this(MemberValidation() ? aas : default, correlationName, 0) { }
+
+  internal SqlAsCorrelationName(Zenletia.Common.AST.Option<SqlKeyword> aas, Zenletia.Common.AST.Option<SqlName> correlationName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? aas : default, correlationName) { }
+
   [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "Required for overload resolution")]
   protected SqlAsCorrelationName(Zenletia.Common.AST.Option<SqlKeyword> aas, Zenletia.Common.AST.Option<SqlName> correlationName, int __filler)

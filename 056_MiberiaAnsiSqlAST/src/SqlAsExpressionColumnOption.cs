@@ -170,7 +170,7 @@ namespace Miberia.AnsiSql.AST
         {
             // Aas is always carried over from this node; only Value can be replaced through Copy.
             var result = SqlEmit.Instance.CreateAsExpressionColumnOption(Aas, value ?? Value);
-            Common.Compound.TrackCopy(result, trackerTokenSource);
+            TrackCopy(result, trackerTokenSource);
             return result;
         }
 
@@ -208,7 +208,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]
         internal class Serializer
-            : Common.Compound.CompoundSerializer<SqlAsExpressionColumnOption>
+            : Compound.CompoundSerializer<SqlAsExpressionColumnOption>
         {
             /// <summary>
             /// The serialized type key; changing it breaks reading of existing data for this node.

@@ -31,6 +31,12 @@ namespace Miberia.AnsiSql.AST {
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal SqlAsIsComment(Option<SqlAsIsKeyword> asOrIs, SqlLiteralExpr comment) : this(MemberValidation(comment) ? asOrIs : default, comment, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlAsIsComment(Option<SqlAsIsKeyword> asOrIs, SqlLiteralExpr comment, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(comment) ? asOrIs : default, comment) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlAsIsComment(Option<SqlAsIsKeyword> asOrIs, SqlLiteralExpr comment, int __filler) : base(0){
             AsOrIs = asOrIs;
             Comment = comment;

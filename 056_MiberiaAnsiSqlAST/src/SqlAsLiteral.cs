@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System;
 
 namespace Miberia.AnsiSql.AST
@@ -31,6 +30,10 @@ namespace Miberia.AnsiSql.AST
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]//Internal use
+        internal SqlAsLiteral(Option<SqlKeyword> aas, SqlLiteral literalValue) : this(MemberValidation(literalValue) ? aas : default, literalValue, 0) { }
+
+        internal SqlAsLiteral(Option<SqlKeyword> aas, SqlLiteral literalValue, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literalValue) ? aas : default, literalValue) { }
+
         protected SqlAsLiteral(Option<SqlKeyword> aas, SqlLiteral literalValue, int __filler)
             : base(0)
         {

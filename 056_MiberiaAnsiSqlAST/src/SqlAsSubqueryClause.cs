@@ -56,6 +56,10 @@ namespace Miberia.AnsiSql.AST
     /// The unused int parameter only tells this overload apart from the others. It skips validation
     /// and location info, and the serializer uses it to rebuild nodes from stored children.
     /// </summary>
+    internal SqlAsSubqueryClause(Option<SqlColumnNameList> columnNameList, Option<SqlKeyword> aas, SqlSubQuery tableSubquery, Option<SqlDataFillingOption> withOrWithoutData) : this(MemberValidation(tableSubquery) ? columnNameList : default, aas, tableSubquery, withOrWithoutData, 0) { }
+
+    internal SqlAsSubqueryClause(Option<SqlColumnNameList> columnNameList, Option<SqlKeyword> aas, SqlSubQuery tableSubquery, Option<SqlDataFillingOption> withOrWithoutData, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableSubquery) ? columnNameList : default, aas, tableSubquery, withOrWithoutData) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected SqlAsSubqueryClause(
       Option<SqlColumnNameList> columnNameList,
@@ -234,7 +238,6 @@ namespace Miberia.AnsiSql.AST
     /// Identifies this node type in serialized streams. Changing it breaks reading of data already
     /// written.
     /// </summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723485390078L;
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

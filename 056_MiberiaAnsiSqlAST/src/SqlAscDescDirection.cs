@@ -1,3 +1,5 @@
+using Zenletia.Common.AST;
+
 namespace Miberia.AnsiSql.AST;
 
 using System.ComponentModel.Composition;

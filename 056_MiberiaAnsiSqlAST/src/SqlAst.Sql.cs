@@ -45,6 +45,12 @@ namespace Miberia.AnsiSql.AST
         /// no null check and is used when rebuilding from serialized data.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlDefaultColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlDefaultClause defaultClause) : this(MemberValidation(defaultClause) ? nameDefinition : default, defaultClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlDefaultColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlDefaultClause defaultClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(defaultClause) ? nameDefinition : default, defaultClause) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlDefaultColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlDefaultClause defaultClause, int __filler)
             : base(nameDefinition, 0)
         {

@@ -16,8 +16,8 @@ namespace Miberia.AnsiSql.AST
     ///
     /// IF @Var1 > @Var2 PRINT '@Var1 > @Var2' ELSE PRINT '@Var1 is not > @Var2'
     /// </example>
-    [CategoryAttribute("Statement - Control of Flow", isDmlStatement: true, isDdlStatement: false)]
-    [GrammarElementAttribute("IF...ELSE", isDmlStatement: true, isDdlStatement: false)]
+    [CategoryAttribute("Statement - Control of Flow", true, false)]
+    [GrammarElementAttribute("IF...ELSE", true, false)]
     public class SqlBaseIf : SqlStat, ISqlControlOfFlowStatement, IScopeDefining, ISqlBranchingStatement, ISqlTestedCondition
     {
         public string CodeUnitCategory => "FLOW CONTROL";

@@ -4,7 +4,6 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
-    using Miberia.AnsiSql.AST.Minifier;
     using Zenletia.Common.Tools;
     using SnowFlake.Common.Script.Ast;
     

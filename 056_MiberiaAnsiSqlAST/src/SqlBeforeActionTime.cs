@@ -3,6 +3,7 @@ using Zenletia.Common.Tools;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
+using Zenletia.Common.Serialization;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -203,7 +204,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486504624L;
     }
 }

@@ -3,6 +3,7 @@ using Zenletia.Common.Tools;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
+using Zenletia.Common.Serialization;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -249,7 +250,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486507784L;
     }
 }

@@ -4,12 +4,9 @@ namespace Miberia.AnsiSql.AST
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     
-    using Antlr4.Runtime;
     
-    using Zenletia.Common.Generator;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Analysis;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.Assessment.AssessmentMode.Attributes;

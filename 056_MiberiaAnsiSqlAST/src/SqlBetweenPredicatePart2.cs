@@ -4,7 +4,6 @@ namespace Miberia.AnsiSql.AST
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.NodeStructure;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
 
@@ -59,6 +58,12 @@ namespace Miberia.AnsiSql.AST
         /// The unused int parameter only gives this overload a different signature from the
         /// location-based one; the serializer passes 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlBetweenPredicatePart2(Option<SqlNotKeywordBase> not, SqlKeyword between, SqlExpr expr, SqlKeyword and, SqlExpr expr2) : this(MemberValidation(between, expr, and, expr2) ? not : default, between, expr, and, expr2, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlBetweenPredicatePart2(Option<SqlNotKeywordBase> not, SqlKeyword between, SqlExpr expr, SqlKeyword and, SqlExpr expr2, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(between, expr, and, expr2) ? not : default, between, expr, and, expr2) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlBetweenPredicatePart2(Option<SqlNotKeywordBase> not, SqlKeyword between, SqlExpr expr, SqlKeyword and, SqlExpr expr2, int __filler)
            : base ((Int32)0)
@@ -303,7 +308,7 @@ namespace Miberia.AnsiSql.AST
                         // Without an origin, a missing Expr or Expr2 makes SqlEmit throw
                         // ArgumentNullException. That exception is rewrapped to name the missing
                         // builder member.
-                        return SqlEmit.Instance.BetweenPredicatePart2(this.expr.GetValue(), this.expr2.GetValue(), not: this.not.Builder?.Build() ?? this.not.Value, commentsBefore: this.Comments);
+                        return SqlEmit.Instance.BetweenPredicatePart2(this.expr.GetValue(), this.expr2.GetValue(), not: this.not.Builder?.Build() ?? this.not.Value, comments: this.Comments);
                     }
                     catch (System.ArgumentNullException exc)
                     {

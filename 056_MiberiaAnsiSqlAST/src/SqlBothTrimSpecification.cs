@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Checking;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

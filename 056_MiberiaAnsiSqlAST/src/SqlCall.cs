@@ -25,7 +25,7 @@ namespace Miberia.AnsiSql.AST
 
         public string CodeUnitCategory => "DML";
 
-        public RelationKind RelationKind => RelationKind.Reading;
+        public RelationKind RelationKind => RelationKind.Call;
 
         public ElementKind GetElementKind() {
             return ElementKind.Call;
@@ -204,7 +204,7 @@ namespace Miberia.AnsiSql.AST
             }
             public MemberProxy<SqlRoutineInvocation> GetRoutineInvocationSlot()
             {
-                return BaseBuilder.CreateMemberProxy(this, getter: static builder => ref builder.routineInvocation);
+                return BaseBuilder.CreateMemberProxy(this, static builder => ref builder.routineInvocation);
             }
 
             /// <summary>

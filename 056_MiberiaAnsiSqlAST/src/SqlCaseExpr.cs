@@ -184,7 +184,7 @@ namespace Miberia.AnsiSql.AST
                     // Expr.Option() wraps a null Expr as an empty option, so clearing Expr on a
                     // copied builder turns a simple CASE into a searched one.
                     return Origin.Copy(
-                        expr:Expr.Option(),						                            
+                        expr:Option.New(Expr),						                            
                                                                   caseOption: caseOptionBuilder?.Build() ?? caseOption,
                                               
                                               // Track copies
@@ -452,8 +452,8 @@ namespace Miberia.AnsiSql.AST
                 if (option is SqlCaseWhen when)
                 {
                     branches.Add(new CaseBranch(
-                        testCondition: when.Condition,
-                        resultProducingExpression: when.Expr));
+                        When: when.Condition,
+                        Then: when.Expr));
                 }
                 else if (option is SqlCaseElse casel)
                 {
@@ -470,9 +470,9 @@ namespace Miberia.AnsiSql.AST
                 testExpression = this.Expr.Value;
             }
             return visitor.Case(
-                testExpression: testExpression, 
+                subject: testExpression, 
                 branches: branches,
-                elseBranchValue: elseBranch);
+                otherwise: elseBranch);
         }
     }
 }

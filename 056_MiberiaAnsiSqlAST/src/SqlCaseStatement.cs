@@ -425,7 +425,7 @@ namespace Miberia.AnsiSql.AST
 			{
 				// Copy receives Option.New of possibly null values. For the else case, a nested
 				// builder's result is preferred over the stored value.
-				if (!IsProvisioned)
+				if (Origin != null)
 				{
 						return Origin.Copy(
 							Option.New(valueToMatch.Builder?.Build() ?? valueToMatch.Value),

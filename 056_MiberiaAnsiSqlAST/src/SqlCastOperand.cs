@@ -4,12 +4,9 @@ namespace Miberia.AnsiSql.AST
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     
-    using Antlr4.Runtime;
     
-    using Zenletia.Common.Generator;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Analysis;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     /// <summary>
@@ -35,6 +32,12 @@ namespace Miberia.AnsiSql.AST
             }
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlCastOperand(Choice<SqlExpr, SqlImplicitlyTypedValueSpecification> operand) : this(MemberValidation(operand) ? operand : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlCastOperand(Choice<SqlExpr, SqlImplicitlyTypedValueSpecification> operand, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(operand) ? operand : default) { }
 
         [ExcludeFromCodeCoverage]
         protected SqlCastOperand(Choice<SqlExpr, SqlImplicitlyTypedValueSpecification> operand, int __filler) : base(0)

@@ -3,13 +3,11 @@ using System;
 using System.IO;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
-using Miberia.Common.Text;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.TypeSystem;
 using Snowflake.SnowConvert.Testbed.Contracts;
 
 namespace Miberia.AnsiSql.AST

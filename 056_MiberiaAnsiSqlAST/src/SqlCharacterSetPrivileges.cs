@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 namespace Miberia.AnsiSql.AST
 {
-    using AnsiSql;
     /// <summary>
     /// Tree node holding the character set named in a privilege clause; it has a single slot and
     /// its one member is never null on the validating paths.
@@ -88,7 +87,6 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         static private Factory<SqlCharacterSetPrivileges, Builder> factory;
         [ExcludeFromCodeCoverage]
         static public Factory<SqlCharacterSetPrivileges, Builder> Factory => factory ?? (factory = new NodeFactory());

@@ -71,6 +71,12 @@ namespace Miberia.AnsiSql.AST
         /// deserialization and by subclasses.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlCheckColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlKeyword check, Option<SqlCheckBody> body) : this(MemberValidation(check) ? nameDefinition : default, check, body, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlCheckColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlKeyword check, Option<SqlCheckBody> body, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(check) ? nameDefinition : default, check, body) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlCheckColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlKeyword check, Option<SqlCheckBody> body, int __filler) : base(nameDefinition, 0)
         {
             this.Check = check;

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Visitor;
 namespace Miberia.AnsiSql.AST
 {
     /// <summary>

@@ -168,7 +168,6 @@ namespace Miberia.AnsiSql.AST
 
     public const string NodeName = "Cluster";
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723485391510L;
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

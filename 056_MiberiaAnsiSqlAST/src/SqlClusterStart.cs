@@ -2,7 +2,6 @@ using PlainAtom = Zenletia.Common.AST.PlainAtom;
 using PlainAtomSequence = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
 using LocationInfo = Zenletia.Common.AST.LocationInfo;
 using System.CodeDom.Compiler;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.AnsiSql.AST

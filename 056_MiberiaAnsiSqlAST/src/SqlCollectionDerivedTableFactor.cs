@@ -5,7 +5,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -172,7 +172,7 @@ namespace Miberia.AnsiSql.AST
             {
                 0 => slot.Fill(UnnestFunction),
                 1 => Options.Fill(ref slot),
-                _ => throw new ArgumentException(ExceptionMessages.NodeNotFoundAtIndexInvalid),
+                _ => throw new ArgumentException("Index out of bounds"),
             };
 
         /// <summary>

@@ -65,6 +65,12 @@ namespace Miberia.AnsiSql.AST
 		/// The int parameter only separates this overload from the others; the serializer uses it
 		/// and skips validation.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal SqlColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition) : this(MemberValidation() ? nameDefinition : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? nameDefinition : default) { }
+
 		protected SqlColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, int __filler)
 			: base(0)
 		{

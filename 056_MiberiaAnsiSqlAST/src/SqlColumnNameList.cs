@@ -11,8 +11,8 @@ namespace Miberia.AnsiSql.AST {
 	/// <summary>
 	/// Both attributes pass their classification down to child nodes.
 	/// </summary>
-	[Category("DDL Content", toChildrens:true)]
-    [GrammarElement("COLUMN NAME LIST", toChildrens:true)]
+	[Category("DDL Content", true)]
+    [GrammarElement("COLUMN NAME LIST", true)]
 	public class SqlColumnNameList:SqlViewSpecification,ISqlTableFactorOption {
 		#region Fields and Properties
 		public readonly SqlPunctuator Lpar;

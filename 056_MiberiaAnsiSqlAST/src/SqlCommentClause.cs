@@ -72,7 +72,7 @@ namespace Miberia.AnsiSql.AST
             SqlLiteralExpr literal,
             ref LocationInfo locationInfo
         ): 
-            this(locationInfo: ref locationInfo, comment: MemberValidation(comment, literal) ? comment : null, literal: literal)
+            this(ref locationInfo, MemberValidation(comment, literal) ? comment : null, literal)
         {
         }
         
@@ -271,7 +271,7 @@ namespace Miberia.AnsiSql.AST
             // carried over.
             var result = SqlEmit.Instance.CreateCommentClause(comment: this.Comment, literal: literal ?? this.Literal);
 
-            TrackCopy(copiedNode: result, trackerTokenSource: trackerTokenSource);
+            TrackCopy(copy: result, trackerTokenSource: trackerTokenSource);
 
             return result;
         }

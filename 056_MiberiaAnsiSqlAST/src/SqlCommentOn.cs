@@ -91,7 +91,7 @@ namespace Miberia.AnsiSql.AST
             Option<SqlAsIsComment> asIsComment,
             ref LocationInfo locationInfo
         ): 
-            this(locationInfo: ref locationInfo, comment: MemberValidation(comment: comment) ? comment : null, on: on, commentedObjectType: commentedObjectType, asIsComment: asIsComment)
+            this(ref locationInfo, MemberValidation(comment: comment) ? comment : null, on, commentedObjectType, asIsComment)
         {
         }
         
@@ -334,7 +334,7 @@ namespace Miberia.AnsiSql.AST
             // present but empty Option clears it. Comment is always carried over from this node.
             var result = SqlEmit.Instance.CreateCommentOn(comment: this.Comment, on: on.HasValue ? on.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.On : Option.Empty : this.On, commentedObjectType: commentedObjectType.HasValue ? commentedObjectType.Value : this.CommentedObjectType, asIsComment: asIsComment.HasValue ? asIsComment.Value : this.AsIsComment);
 
-            TrackCopy(copiedNode: result, trackerTokenSource: trackerTokenSource);
+            TrackCopy(copy: result, trackerTokenSource: trackerTokenSource);
 
             return result;
         }

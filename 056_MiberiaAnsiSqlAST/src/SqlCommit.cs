@@ -225,7 +225,7 @@ namespace Miberia.AnsiSql.AST
             }
             public MemberProxy<SqlAndNoChain> GetAndChainSlot()
             {
-                return BaseBuilder.CreateMemberProxy(this, getter: static builder => ref builder.andChain);
+                return BaseBuilder.CreateMemberProxy(this, static builder => ref builder.andChain);
             }
 
             /// <summary>

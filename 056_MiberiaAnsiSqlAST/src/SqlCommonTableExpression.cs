@@ -65,6 +65,12 @@ namespace Miberia.AnsiSql.AST
       }
 
       [ExcludeFromCodeCoverage]
+      internal SqlCommonTableExpression(global::Zenletia.Common.AST.Option<SqlKeyword> recursive, SqlName queryName, global::Zenletia.Common.AST.Option<SqlColumnNameList> withColumnNameList, global::Zenletia.Common.AST.Option<SqlKeyword> aas, SqlPunctuator lpar, ISqlDml query, SqlPunctuator rpar, global::Zenletia.Common.AST.Option<SqlSearchClause> search, global::Zenletia.Common.AST.Option<SqlCycleClause> cycle) : this(MemberValidation(queryName, lpar, query, rpar) ? recursive : default, queryName, withColumnNameList, aas, lpar, query, rpar, search, cycle, 0) { }
+
+      [ExcludeFromCodeCoverage]
+      internal SqlCommonTableExpression(global::Zenletia.Common.AST.Option<SqlKeyword> recursive, SqlName queryName, global::Zenletia.Common.AST.Option<SqlColumnNameList> withColumnNameList, global::Zenletia.Common.AST.Option<SqlKeyword> aas, SqlPunctuator lpar, ISqlDml query, SqlPunctuator rpar, global::Zenletia.Common.AST.Option<SqlSearchClause> search, global::Zenletia.Common.AST.Option<SqlCycleClause> cycle, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(queryName, lpar, query, rpar) ? recursive : default, queryName, withColumnNameList, aas, lpar, query, rpar, search, cycle) { }
+
+      [ExcludeFromCodeCoverage]
       [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "2", Justification = "Excluded by 'ExcludeFromCodeCoverage' (see docs/ErrorReporting.md)")]
       [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "3", Justification = "Excluded by 'ExcludeFromCodeCoverage' (see docs/ErrorReporting.md)")]
       [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Excluded by 'ExcludeFromCodeCoverage' (see docs/ErrorReporting.md)")]

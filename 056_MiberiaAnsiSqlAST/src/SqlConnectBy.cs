@@ -7,8 +7,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using CoreAST = Zenletia.Common.CoreAST;
-using ASTResources = global::Miberia.AnsiSql.AST.Properties.Resources;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.AnsiSql.AST

@@ -297,7 +297,7 @@ namespace Miberia.AnsiSql.AST {
                 try {
                     // Without an origin, only ServerName is required. A missing one is reported as
                     // the builder's missing-member error.
-                    return SqlEmit.Instance.ConnectToServer(serverName: this.serverName.GetValue(), alias: this.alias.Builder?.Build() ?? this.alias.Value, user: this.user.Builder?.Build() ?? this.user.Value, Comments);
+                    return SqlEmit.Instance.ConnectToServer(serverName: this.serverName.GetValue(), alias: this.alias.Builder?.Build() ?? this.alias.Value, user: this.user.Builder?.Build() ?? this.user.Value);
                 } catch (System.ArgumentNullException error) {
                     throw this.GetMissingMemberException(error);
                 }

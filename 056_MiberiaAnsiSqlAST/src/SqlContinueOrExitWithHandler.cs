@@ -5,12 +5,7 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
-using c = Zenletia.Common.AST.CommentGroup;
 using p = Zenletia.Common.AST.PlainAtom;
-using Keyword = Zenletia.Common.AST.PlainKeywordAtom;
-using Operator = Zenletia.Common.AST.PlainOperatorAtom;
-using Delimiter = Zenletia.Common.AST.PlainDelimiterAtom;
-using IMultipleText = Zenletia.Common.AST.PlainTextCompound;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -105,7 +100,7 @@ namespace Miberia.AnsiSql.AST
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected SqlContinueOrExitWithHandler(PlainAtom node)
-      : base((Atom)node)
+      : base(node)
     {
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -194,7 +189,6 @@ namespace Miberia.AnsiSql.AST
         get { return uniqueKey; }
       }
     }
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723486155193L;
     #endregion
 

@@ -7,7 +7,6 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.Transforms;
     using Zenletia.Common.Tools;
 
     [Category("DDL", true, false)]

@@ -27,7 +27,7 @@ namespace Miberia.AnsiSql.AST
 
         public string CodeUnitCategory => "INDEX";
 
-        public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.ObjectReference;
+        public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.Index;
 /// <summary>
 /// Reads the option value directly, so callers must expect what Option does when IndexName is
 /// absent.

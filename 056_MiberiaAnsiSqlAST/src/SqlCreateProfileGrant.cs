@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.Emit;
 
 namespace Miberia.AnsiSql.AST {
     /// <summary>

@@ -6,7 +6,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using static Miberia.AnsiSql.AST.SqlEmitContext;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -12,7 +12,7 @@ namespace Miberia.AnsiSql.AST
         /// count together in reports.
         /// </summary>
         public string CodeUnitCategory => "SYNONYM";
-        public RelationKind RelationKind => RelationKind.SynonymRelationship;
+        public RelationKind RelationKind => RelationKind.Synonym;
         public ElementKind GetElementKind() => ElementKind.CreateSynonym;
         /// <summary>
         /// The synonym being created is the node's name, not the object it points to.

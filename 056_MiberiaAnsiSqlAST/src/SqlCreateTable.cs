@@ -32,7 +32,7 @@ namespace Miberia.AnsiSql.AST
         public SnowFlake.Common.Script.Ast.RelationKind RelationKind => TableStart is SqlCreateTableStart createTableStart
             && createTableStart.TableScope.HasValue
             && createTableStart.TableScope.Value is SnowFlake.Common.Script.Ast.IScriptLineageRelation relation
-            ? relation.RelationKind : SnowFlake.Common.Script.Ast.RelationKind.Table;
+            ? relation.RelationKind : SnowFlake.Common.Script.Ast.RelationKind.SqlStatement;
 
         /// <summary>
         /// The table is hybrid only when the scope is present and implements ISqlHybridTableScope.

@@ -38,6 +38,9 @@ namespace Miberia.AnsiSql.AST
         /// and the members are stored unchecked.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlCreateTypeBody(Option<SqlCreateTypeSubtypeClause> subtypeClause, Option<SqlCreateTypeDefinition> typeDefinition, Option<SqlCreateTypeOptionList> optionList) : this(MemberValidation() ? subtypeClause : default, typeDefinition, optionList, 0) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlCreateTypeBody(Option<SqlCreateTypeSubtypeClause> subtypeClause, Option<SqlCreateTypeDefinition> typeDefinition, Option<SqlCreateTypeOptionList> optionList, int __filler)
             : base(0)
         {

@@ -30,6 +30,10 @@ namespace Miberia.AnsiSql.AST
             return true;
         }
 
+        internal SqlCreateTypeElement(Choice<SqlTableElement, SqlCreateTypeCustomElement> typeElement) : this(MemberValidation(typeElement) ? typeElement : default, 0) { }
+
+        internal SqlCreateTypeElement(Choice<SqlTableElement, SqlCreateTypeCustomElement> typeElement, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(typeElement) ? typeElement : default) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlCreateTypeElement(Choice<SqlTableElement, SqlCreateTypeCustomElement> typeElement, int __filler) : base(0)
         {

@@ -79,7 +79,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// The node's name. Used for serialization.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "CreateTypeOptionList";
 
         private static NodeFactory factory;
@@ -141,7 +140,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Serialization key.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485437186;
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<SqlCreateTypeOptionList>

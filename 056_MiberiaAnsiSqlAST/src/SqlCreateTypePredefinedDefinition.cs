@@ -81,7 +81,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// The node's name. Used for serialization.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "CreateTypePredefinedDefinition";
 
         private static NodeFactory factory;
@@ -142,7 +141,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Serialization key.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485439258;
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<SqlCreateTypePredefinedDefinition>

@@ -91,7 +91,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// The node's name. Used for serialization.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "CreateTypeStart";
 
         private static NodeFactory factory;
@@ -157,7 +156,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Serialization key.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485441021;
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<SqlCreateTypeStart>

@@ -221,7 +221,7 @@ namespace Miberia.AnsiSql.AST
 
 			public void SetSuperTypeBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)
 				where TNode : SqlName
-				=> superType.SetBuilder<SqlName, TNode>(builder, this);
+				=> superType.SetBuilder<TNode>(builder, this);
 
 			public MemberProxy<SqlName> GetSuperTypeSlot()
 				=> CreateMemberProxy<Builder, SqlName>(this, _ => ref _.superType);

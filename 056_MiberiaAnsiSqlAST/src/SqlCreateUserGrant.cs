@@ -11,7 +11,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.AnsiSql.AST
 {

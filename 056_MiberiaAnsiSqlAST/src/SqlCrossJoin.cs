@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Serialization.ASTBase;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;

@@ -61,6 +61,12 @@ namespace Miberia.AnsiSql.AST
         /// constructors; callers pass 0.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlCursorDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause) : this(MemberValidation(cursorName) ? declare : default, cursorName, cursorProperties, @for, setQueryOrName, updatabilityClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlCursorDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cursorName) ? declare : default, cursorName, cursorProperties, @for, setQueryOrName, updatabilityClause) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlCursorDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause,  int __filler)
             : base(0)
         {

@@ -6,7 +6,6 @@ using System.Diagnostics.Contracts;
 using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Services;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
@@ -63,6 +62,12 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Sets the members of this node to the given values.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlCursorFetchOrientation(Option<SqlFetchOrientation> orientation, Option<SqlFromOrInKeyword> fromOrIn) : this(MemberValidation() ? orientation : default, fromOrIn, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlCursorFetchOrientation(Option<SqlFetchOrientation> orientation, Option<SqlFromOrInKeyword> fromOrIn, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? orientation : default, fromOrIn) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlCursorFetchOrientation(Option<SqlFetchOrientation> orientation, Option<SqlFromOrInKeyword> fromOrIn, int __filler) : base(default(int))
         {

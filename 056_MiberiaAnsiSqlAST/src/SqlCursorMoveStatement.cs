@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
@@ -142,7 +141,6 @@ namespace Miberia.AnsiSql.AST
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<SqlCursorMoveStatement, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
@@ -162,7 +160,6 @@ namespace Miberia.AnsiSql.AST
         {
             return SqlEmit.Instance.CreateCursorMoveStatement(ctx.Apply(Move), ctx.Apply(Direction), ctx.Apply(CursorName));
         }
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485452745L;
 
         [ExcludeFromCodeCoverage]
@@ -253,7 +250,7 @@ namespace Miberia.AnsiSql.AST
                 {
                     // Null is rejected at once, because CursorName is required; Direction has no
                     // such check.
-                    cursorName.SetValue(value ?? (throw new ArgumentNullException("value", "CursorName value can't be null.")), this);
+                    cursorName.SetValue(value ?? throw new ArgumentNullException("value", "CursorName value can't be null."), this);
                 }
             }
             public TBuilder GetCursorNameBuilder<TNode, TBuilder> (IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode>

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 

@@ -60,6 +60,12 @@ namespace Miberia.AnsiSql.AST
 
         /// <summary> For internal use only. Users cannot instantiate this class. </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlCursorScrollability(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> no, Miberia.AnsiSql.AST.SqlKeyword scroll) : this(MemberValidation(scroll) ? no : default, scroll, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlCursorScrollability(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> no, Miberia.AnsiSql.AST.SqlKeyword scroll, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(scroll) ? no : default, scroll) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlCursorScrollability(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> no,Miberia.AnsiSql.AST.SqlKeyword scroll, int __filler) : base( 0)
         {No=no;
             // The filler constructor does no validation. Constructors that validate have to run

@@ -33,6 +33,12 @@ namespace Miberia.AnsiSql.AST
         /// deserialization.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlCursorSetQueryOrName(Choice<ISqlQuery, SqlName> expr) : this(MemberValidation(expr) ? expr : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlCursorSetQueryOrName(Choice<ISqlQuery, SqlName> expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(expr) ? expr : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlCursorSetQueryOrName(Choice<ISqlQuery, SqlName> expr, int __filler) //...Used to disambiguate the same constructor
             : base(
                 0)

@@ -30,6 +30,12 @@ namespace Miberia.AnsiSql.AST
         static private bool MemberValidation(SqlKeyword cycle) => cycle == null ? throw new ArgumentNullException(NodeName, "SqlCycle must not contain null members.") : true;
 
         [ExcludeFromCodeCoverage]
+        internal SqlCycle(Option<SqlKeyword> no, SqlKeyword cycle) : this(MemberValidation(cycle) ? no : default, cycle, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlCycle(Option<SqlKeyword> no, SqlKeyword cycle, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cycle) ? no : default, cycle) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlCycle(Option<SqlKeyword> no, SqlKeyword cycle, int __filler)
           : base(0)
         {

@@ -256,7 +256,7 @@ namespace Miberia.AnsiSql.AST
                 {
                     // Table, Lpar and Rpar are not copied into the builder. They come from Origin
                     // when copying, or are supplied by SqlEmit when building fresh.
-                    resultOption = origin.ResultOption.Kind;
+                    resultOption = (ResultOption)origin.ResultOption.Kind;
                     statement.Value = origin.Statement;
                 }
             }

@@ -1,12 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Patterns;
-using Zenletia.Common.Results;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Transformation;
-using Miberia.AnsiSql.Resources;
-using SnowConvert.Common;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.AnsiSql.AST;

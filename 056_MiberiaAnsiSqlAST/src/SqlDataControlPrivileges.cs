@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 namespace Miberia.AnsiSql.AST
 {
-    using AnsiSql;
     /// <summary>
     /// Base for grant and revoke statements: the privileges granted, the FROM or TO keyword, the
     /// comma-separated role list and any trailing statement options.

@@ -1,9 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Resources;
-using SnowConvert.Common;
 using SnowFlake.Common.Script.Ast;
 using System;
 

@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 namespace Miberia.AnsiSql.AST
 {
-    using AnsiSql;
     /// <summary>
     /// Parenthesized, comma-separated list of data types; both parentheses and the list are
     /// required.
@@ -100,7 +99,6 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 3;
 
-        [ExcludeFromCodeCoverage]
         static private Factory<SqlDataTypeList, Builder> factory;
         [ExcludeFromCodeCoverage]
         static public Factory<SqlDataTypeList, Builder> Factory => factory ?? (factory = new NodeFactory());

@@ -13,11 +13,11 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         protected SqlDateTimeKeyword() { }
 
-        internal SqlDateTimeKeyword(string text, DatetimeKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        internal SqlDateTimeKeyword(string text, DatetimeKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
-        internal SqlDateTimeKeyword(DatetimeKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        internal SqlDateTimeKeyword(DatetimeKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
         #endregion

@@ -15,11 +15,11 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         protected SqlDeclareOrExceptionKeyword() { }
 
-        internal SqlDeclareOrExceptionKeyword(DeclareOrExceptionKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        internal SqlDeclareOrExceptionKeyword(DeclareOrExceptionKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal SqlDeclareOrExceptionKeyword(string text, DeclareOrExceptionKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        internal SqlDeclareOrExceptionKeyword(string text, DeclareOrExceptionKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
         #endregion

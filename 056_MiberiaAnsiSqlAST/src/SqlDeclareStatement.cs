@@ -39,6 +39,12 @@ public partial class SqlDeclareStatement : SqlStat, ISqlTopLevelStatement, IScri
     /// skips location info.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal SqlDeclareStatement(Option<SqlKeyword> declare, Option<SqlDeclareStatementBody> value) : this(declare, value, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SqlDeclareStatement(Option<SqlKeyword> declare, Option<SqlDeclareStatementBody> value, ref LocationInfo locationInfo) : this(ref locationInfo, declare, value) { }
+
+    [ExcludeFromCodeCoverage]
     protected SqlDeclareStatement(Option<SqlKeyword> declare, Option<SqlDeclareStatementBody> value, int __filler) : base(0)
     {
         Declare = declare;

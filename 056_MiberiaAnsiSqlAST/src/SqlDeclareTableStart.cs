@@ -5,9 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Lex;
-using Zenletia.Common.Pattern;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 
@@ -167,7 +165,7 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
-        [Export((Type) typeof (ISerializerDelegate))]
+        [Export(typeof (ISerializerDelegate))]
         internal class Serializer : CompoundSerializer<SqlDeclareTableStart> {
             public override long Key {
                 get {
@@ -310,9 +308,8 @@ namespace Miberia.AnsiSql.AST
                 try {
                     // With no origin, SqlEmit supplies the keywords; a null required member comes
                     // back as a missing-member error instead of a raw ArgumentNullException.
-                    SqlDeclareTableStart sqlDeclareTableStart = SqlEmit.Instance.DeclareTableStart(((IBuilder<SqlOrReplace>) this.orReplace.Builder)?.Build() ?? this.orReplace.Value, ((IBuilder<SqlTableScope>) this.tableScope.Builder)?.Build() ?? this.tableScope.Value, ((IBuilder<SqlIfNotExists>) this.ifNotExists.Builder)?.Build() ?? this.ifNotExists.Value);
+                    SqlDeclareTableStart sqlDeclareTableStart = SqlEmit.Instance.DeclareTableStart(((IBuilder<SqlOrReplace>) this.orReplace.Builder)?.Build() ?? this.orReplace.Value, ((IBuilder<SqlTableScope>) this.tableScope.Builder)?.Build() ?? this.tableScope.Value, ((IBuilder<SqlIfNotExists>) this.ifNotExists.Builder)?.Build() ?? this.ifNotExists.Value, this.Comments);
                     // Comments are only carried over on this path; the copy path relies on Copy.
-                    sqlDeclareTableStart.Comments = this.Comments;
                     return sqlDeclareTableStart;
                 } catch (ArgumentNullException ex) {
                     throw this.GetMissingMemberException((Exception) ex);

@@ -117,7 +117,7 @@ namespace Miberia.AnsiSql.AST
         /// <param name="__filler">Unused argument.</param>
         [ExcludeFromCodeCoverage]
         protected SqlDefaultExprBehavior(SqlKeyword @default, SqlExpr valueExpression, int __filler)
-            : base(No.Argument)
+            : base(0)
         {
             // The filler constructor does no null check; deserialization relies on it to rebuild
             // whatever was read.
@@ -506,7 +506,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Must not collide with any other exported serializer's key.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485963665L;
 
         

@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 
 namespace Miberia.AnsiSql.AST
 {
-    using Generated;
     using Builder = SqlDefaultOptionDateTimeValueFunction.Builder;
     
     /// <summary>

@@ -38,6 +38,12 @@ namespace Miberia.AnsiSql.AST {
     /// Unchecked constructor used by the serializer; the int only selects this overload.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal SqlDeferrable(Option<SqlNotKeywordBase> not, SqlKeyword deferrable) : this(MemberValidation(deferrable) ? not : default, deferrable, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SqlDeferrable(Option<SqlNotKeywordBase> not, SqlKeyword deferrable, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(deferrable) ? not : default, deferrable) { }
+
+    [ExcludeFromCodeCoverage]
     protected SqlDeferrable(Option<SqlNotKeywordBase> not, SqlKeyword deferrable, int __filler) : base(0) {
         Not = not;
         Deferrable = deferrable;

@@ -14,11 +14,11 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         protected SqlDeferredImmediateKeyword() { }
 
-        internal SqlDeferredImmediateKeyword(DeferredImmediateKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        internal SqlDeferredImmediateKeyword(DeferredImmediateKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal SqlDeferredImmediateKeyword(string text, DeferredImmediateKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        internal SqlDeferredImmediateKeyword(string text, DeferredImmediateKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 

@@ -25,7 +25,7 @@ namespace Miberia.AnsiSql.AST
         /// the method keeps the binding, but changing the request here moves the hook to another
         /// point in the walk.
         /// </summary>
-        [DelegateRequest(0, 111, VisitorRequest.Leave)]
+        [DelegateRequest(0, 111, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeBody(SqlCreateTypeBody node, TContext ctx)
         {
             // The after-children hook forwards to the same general kind as the before-children
@@ -39,7 +39,7 @@ namespace Miberia.AnsiSql.AST
         /// does not run in the other, so an override must pick the request that matches when its
         /// work has to happen.
         /// </summary>
-        [DelegateRequest(0, 111, VisitorRequest.Enter)]
+        [DelegateRequest(0, 111, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeBody(SqlCreateTypeBody node, TContext ctx)
         {
             EnterNodeCreateTypeBaseBody(node, ctx);
@@ -50,7 +50,7 @@ namespace Miberia.AnsiSql.AST
         /// the after-children hook. Cleanup that must follow the children belongs in the Leave
         /// hook.
         /// </summary>
-        [DelegateRequest(0, 111, VisitorRequest.Exit)]
+        [DelegateRequest(0, 111, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeBody(SqlCreateTypeBody node, TContext ctx)
         {
             ExitNodeCreateTypeBaseBody(node, ctx);
@@ -77,13 +77,13 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 112, VisitorRequest.Leave)]
+        [DelegateRequest(0, 112, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeDefinition(SqlCreateTypeDefinition node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 112, VisitorRequest.Enter)]
+        [DelegateRequest(0, 112, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeDefinition(SqlCreateTypeDefinition node, TContext ctx)
         {
             // Entering this node runs the Compound enter hook unless overridden. Overrides that
@@ -91,7 +91,7 @@ namespace Miberia.AnsiSql.AST
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 112, VisitorRequest.Exit)]
+        [DelegateRequest(0, 112, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeDefinition(SqlCreateTypeDefinition node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -110,19 +110,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 113, VisitorRequest.Leave)]
+        [DelegateRequest(0, 113, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeElement(SqlCreateTypeElement node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 113, VisitorRequest.Enter)]
+        [DelegateRequest(0, 113, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeElement(SqlCreateTypeElement node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 113, VisitorRequest.Exit)]
+        [DelegateRequest(0, 113, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeElement(SqlCreateTypeElement node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -144,19 +144,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCreateTypeDefinitionBody(node, ctx);
         }
 
-        [DelegateRequest(0, 114, VisitorRequest.Leave)]
+        [DelegateRequest(0, 114, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeElementList(SqlCreateTypeElementList node, TContext ctx)
         {
             AfterChildrenCreateTypeDefinitionBody(node, ctx);
         }
 
-        [DelegateRequest(0, 114, VisitorRequest.Enter)]
+        [DelegateRequest(0, 114, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeElementList(SqlCreateTypeElementList node, TContext ctx)
         {
             EnterNodeCreateTypeDefinitionBody(node, ctx);
         }
 
-        [DelegateRequest(0, 114, VisitorRequest.Exit)]
+        [DelegateRequest(0, 114, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeElementList(SqlCreateTypeElementList node, TContext ctx)
         {
             ExitNodeCreateTypeDefinitionBody(node, ctx);
@@ -178,19 +178,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCreateTypeBaseOption(node, ctx);
         }
 
-        [DelegateRequest(0, 115, VisitorRequest.Leave)]
+        [DelegateRequest(0, 115, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeOption(SqlCreateTypeOption node, TContext ctx)
         {
             AfterChildrenCreateTypeBaseOption(node, ctx);
         }
 
-        [DelegateRequest(0, 115, VisitorRequest.Enter)]
+        [DelegateRequest(0, 115, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeOption(SqlCreateTypeOption node, TContext ctx)
         {
             EnterNodeCreateTypeBaseOption(node, ctx);
         }
 
-        [DelegateRequest(0, 115, VisitorRequest.Exit)]
+        [DelegateRequest(0, 115, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeOption(SqlCreateTypeOption node, TContext ctx)
         {
             ExitNodeCreateTypeBaseOption(node, ctx);
@@ -211,19 +211,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 116, VisitorRequest.Leave)]
+        [DelegateRequest(0, 116, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeOptionList(SqlCreateTypeOptionList node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 116, VisitorRequest.Enter)]
+        [DelegateRequest(0, 116, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeOptionList(SqlCreateTypeOptionList node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 116, VisitorRequest.Exit)]
+        [DelegateRequest(0, 116, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeOptionList(SqlCreateTypeOptionList node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -244,19 +244,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCreateTypeDefinitionBody(node, ctx);
         }
 
-        [DelegateRequest(0, 117, VisitorRequest.Leave)]
+        [DelegateRequest(0, 117, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypePredefinedDefinition(SqlCreateTypePredefinedDefinition node, TContext ctx)
         {
             AfterChildrenCreateTypeDefinitionBody(node, ctx);
         }
 
-        [DelegateRequest(0, 117, VisitorRequest.Enter)]
+        [DelegateRequest(0, 117, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypePredefinedDefinition(SqlCreateTypePredefinedDefinition node, TContext ctx)
         {
             EnterNodeCreateTypeDefinitionBody(node, ctx);
         }
 
-        [DelegateRequest(0, 117, VisitorRequest.Exit)]
+        [DelegateRequest(0, 117, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypePredefinedDefinition(SqlCreateTypePredefinedDefinition node, TContext ctx)
         {
             ExitNodeCreateTypeDefinitionBody(node, ctx);
@@ -275,19 +275,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 118, VisitorRequest.Leave)]
+        [DelegateRequest(0, 118, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeStart(SqlCreateTypeStart node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 118, VisitorRequest.Enter)]
+        [DelegateRequest(0, 118, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeStart(SqlCreateTypeStart node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 118, VisitorRequest.Exit)]
+        [DelegateRequest(0, 118, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeStart(SqlCreateTypeStart node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -306,19 +306,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 119, VisitorRequest.Leave)]
+        [DelegateRequest(0, 119, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeSubtypeClause(SqlCreateTypeSubtypeClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 119, VisitorRequest.Enter)]
+        [DelegateRequest(0, 119, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeSubtypeClause(SqlCreateTypeSubtypeClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 119, VisitorRequest.Exit)]
+        [DelegateRequest(0, 119, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeSubtypeClause(SqlCreateTypeSubtypeClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -339,19 +339,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenViewQuery(node, ctx);
         }
 
-        [DelegateRequest(0, 120, VisitorRequest.Leave)]
+        [DelegateRequest(0, 120, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenViewQueryExpression(SqlViewQueryExpression node, TContext ctx)
         {
             AfterChildrenViewQuery(node, ctx);
         }
 
-        [DelegateRequest(0, 120, VisitorRequest.Enter)]
+        [DelegateRequest(0, 120, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeViewQueryExpression(SqlViewQueryExpression node, TContext ctx)
         {
             EnterNodeViewQuery(node, ctx);
         }
 
-        [DelegateRequest(0, 120, VisitorRequest.Exit)]
+        [DelegateRequest(0, 120, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeViewQueryExpression(SqlViewQueryExpression node, TContext ctx)
         {
             ExitNodeViewQuery(node, ctx);
@@ -372,19 +372,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(0, 121, VisitorRequest.Leave)]
+        [DelegateRequest(0, 121, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorDeclare(SqlCursorDeclare node, TContext ctx)
         {
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(0, 121, VisitorRequest.Enter)]
+        [DelegateRequest(0, 121, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorDeclare(SqlCursorDeclare node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(0, 121, VisitorRequest.Exit)]
+        [DelegateRequest(0, 121, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorDeclare(SqlCursorDeclare node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -406,19 +406,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCursorHoldability(node, ctx);
         }
 
-        [DelegateRequest(0, 122, VisitorRequest.Leave)]
+        [DelegateRequest(0, 122, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithHold(SqlWithHold node, TContext ctx)
         {
             AfterChildrenCursorHoldability(node, ctx);
         }
 
-        [DelegateRequest(0, 122, VisitorRequest.Enter)]
+        [DelegateRequest(0, 122, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithHold(SqlWithHold node, TContext ctx)
         {
             EnterNodeCursorHoldability(node, ctx);
         }
 
-        [DelegateRequest(0, 122, VisitorRequest.Exit)]
+        [DelegateRequest(0, 122, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithHold(SqlWithHold node, TContext ctx)
         {
             ExitNodeCursorHoldability(node, ctx);
@@ -439,19 +439,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCursorHoldability(node, ctx);
         }
 
-        [DelegateRequest(0, 123, VisitorRequest.Leave)]
+        [DelegateRequest(0, 123, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithoutHold(SqlWithoutHold node, TContext ctx)
         {
             AfterChildrenCursorHoldability(node, ctx);
         }
 
-        [DelegateRequest(0, 123, VisitorRequest.Enter)]
+        [DelegateRequest(0, 123, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithoutHold(SqlWithoutHold node, TContext ctx)
         {
             EnterNodeCursorHoldability(node, ctx);
         }
 
-        [DelegateRequest(0, 123, VisitorRequest.Exit)]
+        [DelegateRequest(0, 123, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithoutHold(SqlWithoutHold node, TContext ctx)
         {
             ExitNodeCursorHoldability(node, ctx);
@@ -472,19 +472,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(0, 124, VisitorRequest.Leave)]
+        [DelegateRequest(0, 124, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorMoveStatement(SqlCursorMoveStatement node, TContext ctx)
         {
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(0, 124, VisitorRequest.Enter)]
+        [DelegateRequest(0, 124, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorMoveStatement(SqlCursorMoveStatement node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(0, 124, VisitorRequest.Exit)]
+        [DelegateRequest(0, 124, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorMoveStatement(SqlCursorMoveStatement node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -505,19 +505,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 125, VisitorRequest.Leave)]
+        [DelegateRequest(0, 125, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorProperties(SqlCursorProperties node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 125, VisitorRequest.Enter)]
+        [DelegateRequest(0, 125, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorProperties(SqlCursorProperties node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 125, VisitorRequest.Exit)]
+        [DelegateRequest(0, 125, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorProperties(SqlCursorProperties node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -538,19 +538,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCursorReturnability(node, ctx);
         }
 
-        [DelegateRequest(0, 126, VisitorRequest.Leave)]
+        [DelegateRequest(0, 126, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithReturn(SqlWithReturn node, TContext ctx)
         {
             AfterChildrenCursorReturnability(node, ctx);
         }
 
-        [DelegateRequest(0, 126, VisitorRequest.Enter)]
+        [DelegateRequest(0, 126, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithReturn(SqlWithReturn node, TContext ctx)
         {
             EnterNodeCursorReturnability(node, ctx);
         }
 
-        [DelegateRequest(0, 126, VisitorRequest.Exit)]
+        [DelegateRequest(0, 126, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithReturn(SqlWithReturn node, TContext ctx)
         {
             ExitNodeCursorReturnability(node, ctx);
@@ -570,19 +570,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCursorReturnability(node, ctx);
         }
 
-        [DelegateRequest(0, 127, VisitorRequest.Leave)]
+        [DelegateRequest(0, 127, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithoutReturn(SqlWithoutReturn node, TContext ctx)
         {
             AfterChildrenCursorReturnability(node, ctx);
         }
 
-        [DelegateRequest(0, 127, VisitorRequest.Enter)]
+        [DelegateRequest(0, 127, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithoutReturn(SqlWithoutReturn node, TContext ctx)
         {
             EnterNodeCursorReturnability(node, ctx);
         }
 
-        [DelegateRequest(0, 127, VisitorRequest.Exit)]
+        [DelegateRequest(0, 127, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithoutReturn(SqlWithoutReturn node, TContext ctx)
         {
             ExitNodeCursorReturnability(node, ctx);
@@ -603,19 +603,19 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 128, VisitorRequest.Leave)]
+        [DelegateRequest(0, 128, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorScrollability(SqlCursorScrollability node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 128, VisitorRequest.Enter)]
+        [DelegateRequest(0, 128, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorScrollability(SqlCursorScrollability node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 128, VisitorRequest.Exit)]
+        [DelegateRequest(0, 128, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorScrollability(SqlCursorScrollability node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -636,7 +636,7 @@ namespace Miberia.AnsiSql.AST
             BeforeChildrenCursorSensitivity(node, ctx);
         }
 
-        [DelegateRequest(0, 129, VisitorRequest.Leave)]
+        [DelegateRequest(0, 129, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSensitiveCursor(SqlSensitiveCursor node, TContext ctx)
         {
             AfterChildrenCursorSensitivity(node, ctx);

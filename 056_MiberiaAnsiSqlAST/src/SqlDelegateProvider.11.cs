@@ -1,6 +1,6 @@
 using System.Collections.Immutable;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.AnsiSql.AST

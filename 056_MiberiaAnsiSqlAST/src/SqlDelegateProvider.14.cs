@@ -10,562 +10,562 @@
 namespace Miberia.AnsiSql.AST
 {
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    [Zenletia.Common.Tools.DelegateProviderRoot(Zenletia.Common.Tools.SearchOptions.ObjectsMethods)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot(0, 992)]
     public abstract partial class SqlDelegateProvider<TContext> : Zenletia.Common.Tools.DelegateProviderBase<TContext>
     {
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 218, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteBodyName(SqlExecuteBodyName node, TContext ctx)
         {
             this.AfterChildrenExecuteBody(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 218, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteBodyName(SqlExecuteBodyName node, TContext ctx)
         {
             this.EnterNodeExecuteBody(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 218, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteBodyName(SqlExecuteBodyName node, TContext ctx)
         {
             this.ExitNodeExecuteBody(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 219, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExecuteBodyUsing(SqlExecuteBodyUsing node, TContext ctx)
         {
             this.VisitExecuteBodyOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 219, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExecuteBodyUsing(SqlExecuteBodyUsing node, TContext ctx)
         {
             this.BeforeChildrenExecuteBodyOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 219, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteBodyUsing(SqlExecuteBodyUsing node, TContext ctx)
         {
             this.AfterChildrenExecuteBodyOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 219, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteBodyUsing(SqlExecuteBodyUsing node, TContext ctx)
         {
             this.EnterNodeExecuteBodyOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 219, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteBodyUsing(SqlExecuteBodyUsing node, TContext ctx)
         {
             this.ExitNodeExecuteBodyOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 220, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExecuteImmediate(SqlExecuteImmediate node, TContext ctx)
         {
             this.VisitExecuteStart(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 220, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExecuteImmediate(SqlExecuteImmediate node, TContext ctx)
         {
             this.BeforeChildrenExecuteStart(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 220, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteImmediate(SqlExecuteImmediate node, TContext ctx)
         {
             this.AfterChildrenExecuteStart(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 220, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteImmediate(SqlExecuteImmediate node, TContext ctx)
         {
             this.EnterNodeExecuteStart(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 220, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteImmediate(SqlExecuteImmediate node, TContext ctx)
         {
             this.ExitNodeExecuteStart(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 221, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExecuteStart(SqlExecuteStart node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 221, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExecuteStart(SqlExecuteStart node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 221, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteStart(SqlExecuteStart node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 221, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteStart(SqlExecuteStart node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 221, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteStart(SqlExecuteStart node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 222, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExplicitRowValueConstructorList(SqlExplicitRowValueConstructorList node, TContext ctx)
         {
             this.VisitExplicitRowValueConstructor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 222, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExplicitRowValueConstructorList(SqlExplicitRowValueConstructorList node, TContext ctx)
         {
             this.BeforeChildrenExplicitRowValueConstructor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 222, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExplicitRowValueConstructorList(SqlExplicitRowValueConstructorList node, TContext ctx)
         {
             this.AfterChildrenExplicitRowValueConstructor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 222, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExplicitRowValueConstructorList(SqlExplicitRowValueConstructorList node, TContext ctx)
         {
             this.EnterNodeExplicitRowValueConstructor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 222, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExplicitRowValueConstructorList(SqlExplicitRowValueConstructorList node, TContext ctx)
         {
             this.ExitNodeExplicitRowValueConstructor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 223, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRowValueConstructorElement(SqlRowValueConstructorElement node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 223, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowValueConstructorElement(SqlRowValueConstructorElement node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 223, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowValueConstructorElement(SqlRowValueConstructorElement node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 223, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRowValueConstructorElement(SqlRowValueConstructorElement node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 223, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRowValueConstructorElement(SqlRowValueConstructorElement node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 224, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitArrayExpression(SqlArrayExpression node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 224, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenArrayExpression(SqlArrayExpression node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 224, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenArrayExpression(SqlArrayExpression node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 224, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeArrayExpression(SqlArrayExpression node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 224, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArrayExpression(SqlArrayExpression node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 225, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitAsExpressionColumnOption(SqlAsExpressionColumnOption node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 225, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAsExpressionColumnOption(SqlAsExpressionColumnOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 225, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAsExpressionColumnOption(SqlAsExpressionColumnOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 225, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsExpressionColumnOption(SqlAsExpressionColumnOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 225, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsExpressionColumnOption(SqlAsExpressionColumnOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 226, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitAsLiteral(SqlAsLiteral node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 226, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAsLiteral(SqlAsLiteral node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 226, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAsLiteral(SqlAsLiteral node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 226, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsLiteral(SqlAsLiteral node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 226, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsLiteral(SqlAsLiteral node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 227, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCaseElse(SqlCaseElse node, TContext ctx)
         {
             this.VisitCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 227, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCaseElse(SqlCaseElse node, TContext ctx)
         {
             this.BeforeChildrenCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 227, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCaseElse(SqlCaseElse node, TContext ctx)
         {
             this.AfterChildrenCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 227, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCaseElse(SqlCaseElse node, TContext ctx)
         {
             this.EnterNodeCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 227, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCaseElse(SqlCaseElse node, TContext ctx)
         {
             this.ExitNodeCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 228, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCaseExpr(SqlCaseExpr node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 228, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCaseExpr(SqlCaseExpr node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 228, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCaseExpr(SqlCaseExpr node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 228, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCaseExpr(SqlCaseExpr node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 228, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCaseExpr(SqlCaseExpr node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 229, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCaseWhen(SqlCaseWhen node, TContext ctx)
         {
             this.VisitCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 229, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCaseWhen(SqlCaseWhen node, TContext ctx)
         {
             this.BeforeChildrenCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 229, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCaseWhen(SqlCaseWhen node, TContext ctx)
         {
             this.AfterChildrenCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 229, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCaseWhen(SqlCaseWhen node, TContext ctx)
         {
             this.EnterNodeCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 229, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCaseWhen(SqlCaseWhen node, TContext ctx)
         {
             this.ExitNodeCaseOption(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 230, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCastSpecification(SqlCastSpecification node, TContext ctx)
         {
             this.VisitCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 230, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCastSpecification(SqlCastSpecification node, TContext ctx)
         {
             this.BeforeChildrenCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 230, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCastSpecification(SqlCastSpecification node, TContext ctx)
         {
             this.AfterChildrenCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 230, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCastSpecification(SqlCastSpecification node, TContext ctx)
         {
             this.EnterNodeCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 230, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCastSpecification(SqlCastSpecification node, TContext ctx)
         {
             this.ExitNodeCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 231, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCharacterSubstringFunctionExpr(SqlCharacterSubstringFunctionExpr node, TContext ctx)
         {
             this.VisitStringValueFunctionExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 231, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCharacterSubstringFunctionExpr(SqlCharacterSubstringFunctionExpr node, TContext ctx)
         {
             this.BeforeChildrenStringValueFunctionExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 231, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCharacterSubstringFunctionExpr(SqlCharacterSubstringFunctionExpr node, TContext ctx)
         {
             this.AfterChildrenStringValueFunctionExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 231, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCharacterSubstringFunctionExpr(SqlCharacterSubstringFunctionExpr node, TContext ctx)
         {
             this.EnterNodeStringValueFunctionExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 231, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCharacterSubstringFunctionExpr(SqlCharacterSubstringFunctionExpr node, TContext ctx)
         {
             this.ExitNodeStringValueFunctionExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 232, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDimsExpr(SqlDimsExpr node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 232, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDimsExpr(SqlDimsExpr node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 232, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDimsExpr(SqlDimsExpr node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 232, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDimsExpr(SqlDimsExpr node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 232, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDimsExpr(SqlDimsExpr node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 233, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDollarExpression(SqlDollarExpression node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 233, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDollarExpression(SqlDollarExpression node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 233, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDollarExpression(SqlDollarExpression node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 233, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDollarExpression(SqlDollarExpression node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 233, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDollarExpression(SqlDollarExpression node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 234, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExplicitCast(SqlExplicitCast node, TContext ctx)
         {
             this.VisitCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 234, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExplicitCast(SqlExplicitCast node, TContext ctx)
         {
             this.BeforeChildrenCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 234, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExplicitCast(SqlExplicitCast node, TContext ctx)
         {
             this.AfterChildrenCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 234, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExplicitCast(SqlExplicitCast node, TContext ctx)
         {
             this.EnterNodeCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 234, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExplicitCast(SqlExplicitCast node, TContext ctx)
         {
             this.ExitNodeCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 235, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExplicitLiteralCast(SqlExplicitLiteralCast node, TContext ctx)
         {
             this.VisitCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 235, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExplicitLiteralCast(SqlExplicitLiteralCast node, TContext ctx)
         {
             this.BeforeChildrenCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 235, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExplicitLiteralCast(SqlExplicitLiteralCast node, TContext ctx)
         {
             this.AfterChildrenCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 235, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExplicitLiteralCast(SqlExplicitLiteralCast node, TContext ctx)
         {
             this.EnterNodeCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 235, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExplicitLiteralCast(SqlExplicitLiteralCast node, TContext ctx)
         {
             this.ExitNodeCast(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.Visit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 236, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExprAlias(SqlExprAlias node, TContext ctx)
         {
             this.VisitExprAliasBase(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 236, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExprAlias(SqlExprAlias node, TContext ctx)
         {
             this.BeforeChildrenExprAliasBase(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 236, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExprAlias(SqlExprAlias node, TContext ctx)
         {
             this.AfterChildrenExprAliasBase(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 236, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExprAlias(SqlExprAlias node, TContext ctx)
         {
             this.EnterNodeExprAliasBase(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateRequest(Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 236, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExprAlias(SqlExprAlias node, TContext ctx)
         {
             this.ExitNodeExprAliasBase(node, ctx);

@@ -1,8 +1,7 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition.Hosting;
 using System.Diagnostics.CodeAnalysis;
 

@@ -16,7 +16,7 @@ namespace Miberia.AnsiSql.AST
 		/// The exit step of the type alias keyword defers to its Base method, unlike the steps
 		/// below, which defer to a broader node category.
 		/// </summary>
-		[DelegateRequest(991, VisitorRequest.Exit)]
+		[DelegateRequest(991, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTypeAliasKeyword(SqlTypeAliasKeyword node, TContext ctx) =>
 			ExitNodeTypeAliasKeywordBase(node, ctx);
 
@@ -50,7 +50,7 @@ namespace Miberia.AnsiSql.AST
 		/// The exit step forwards to ExitNodeDataType. An override that skips the base call also
 		/// skips any DataType exit handling for this node.
 		/// </summary>
-		[DelegateRequest(857, VisitorRequest.Exit)]
+		[DelegateRequest(857, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUnsignedDataType(SqlUnsignedDataType node, TContext ctx) =>
 			ExitNodeDataType(node, ctx);
 		#endregion
@@ -76,7 +76,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUserDefinedType(SqlUserDefinedType node, TContext ctx) =>
 			EnterNodeDataType(node, ctx);
 
-		[DelegateRequest(858, VisitorRequest.Exit)]
+		[DelegateRequest(858, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUserDefinedType(SqlUserDefinedType node, TContext ctx) =>
 			ExitNodeDataType(node, ctx);
 		#endregion
@@ -102,7 +102,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeVariantType(SqlVariantType node, TContext ctx) =>
 			EnterNodeDataType(node, ctx);
 
-		[DelegateRequest(859, VisitorRequest.Exit)]
+		[DelegateRequest(859, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeVariantType(SqlVariantType node, TContext ctx) =>
 			ExitNodeDataType(node, ctx);
 		#endregion
@@ -128,7 +128,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeWithWithoutTimeZone(SqlWithWithoutTimeZone node, TContext ctx) =>
 			EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(860, VisitorRequest.Exit)]
+		[DelegateRequest(860, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithWithoutTimeZone(SqlWithWithoutTimeZone node, TContext ctx) =>
 			ExitNodeCompound(node, ctx);
 		#endregion
@@ -154,7 +154,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUpdateKeywordStart(SqlUpdateKeywordStart node, TContext ctx) =>
 			EnterNodeUpdateStart(node, ctx);
 
-		[DelegateRequest(861, VisitorRequest.Exit)]
+		[DelegateRequest(861, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateKeywordStart(SqlUpdateKeywordStart node, TContext ctx) =>
 			ExitNodeUpdateStart(node, ctx);
 		#endregion
@@ -180,7 +180,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUpdateSetClause(SqlUpdateSetClause node, TContext ctx) =>
 			EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(862, VisitorRequest.Exit)]
+		[DelegateRequest(862, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateSetClause(SqlUpdateSetClause node, TContext ctx) =>
 			ExitNodeCompound(node, ctx);
 		#endregion
@@ -206,7 +206,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUpdateSetExprElement(SqlUpdateSetExprElement node, TContext ctx) =>
 			EnterNodeUpdateSetElement(node, ctx);
 
-		[DelegateRequest(863, VisitorRequest.Exit)]
+		[DelegateRequest(863, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateSetExprElement(SqlUpdateSetExprElement node, TContext ctx) =>
 			ExitNodeUpdateSetElement(node, ctx);
 		#endregion
@@ -232,7 +232,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUpdateStatement(SqlUpdateStatement node, TContext ctx) =>
 			EnterNodeDataManipulationLanguage(node, ctx);
 
-		[DelegateRequest(864, VisitorRequest.Exit)]
+		[DelegateRequest(864, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateStatement(SqlUpdateStatement node, TContext ctx) =>
 			ExitNodeDataManipulationLanguage(node, ctx);
 		#endregion
@@ -258,7 +258,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUpdateTarget(SqlUpdateTarget node, TContext ctx) =>
 			EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(865, VisitorRequest.Exit)]
+		[DelegateRequest(865, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateTarget(SqlUpdateTarget node, TContext ctx) =>
 			ExitNodeCompound(node, ctx);
 		#endregion
@@ -285,7 +285,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUpdateTargetName(SqlUpdateTargetName node, TContext ctx) =>
 			EnterNodeUpdateTarget(node, ctx);
 
-		[DelegateRequest(866, VisitorRequest.Exit)]
+		[DelegateRequest(866, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateTargetName(SqlUpdateTargetName node, TContext ctx) =>
 			ExitNodeUpdateTarget(node, ctx);
 		#endregion
@@ -311,7 +311,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUpdateFromOption(SqlUpdateFromOption node, TContext ctx) =>
 			EnterNodeUpdateOption(node, ctx);
 
-		[DelegateRequest(867, VisitorRequest.Exit)]
+		[DelegateRequest(867, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateFromOption(SqlUpdateFromOption node, TContext ctx) =>
 			ExitNodeUpdateOption(node, ctx);
 		#endregion
@@ -336,7 +336,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeUpdateWhereOption(SqlUpdateWhereOption node, TContext ctx) =>
 			EnterNodeUpdateOption(node, ctx);
 
-		[DelegateRequest(868, VisitorRequest.Exit)]
+		[DelegateRequest(868, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateWhereOption(SqlUpdateWhereOption node, TContext ctx) =>
 			ExitNodeUpdateOption(node, ctx);
 		#endregion
@@ -363,7 +363,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeParenthesizedBooleanValueExpression(SqlParenthesizedBooleanValueExpression node, TContext ctx) =>
 			EnterNodeExpr(node, ctx);
 
-		[DelegateRequest(869, VisitorRequest.Exit)]
+		[DelegateRequest(869, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeParenthesizedBooleanValueExpression(SqlParenthesizedBooleanValueExpression node, TContext ctx) =>
 			ExitNodeExpr(node, ctx);
 		#endregion
@@ -389,7 +389,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeWindowCurrentRow(SqlWindowCurrentRow node, TContext ctx) =>
 			EnterNodeWindowFrameStart(node, ctx);
 
-		[DelegateRequest(870, VisitorRequest.Exit)]
+		[DelegateRequest(870, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWindowCurrentRow(SqlWindowCurrentRow node, TContext ctx) =>
 			ExitNodeWindowFrameStart(node, ctx);
 		#endregion
@@ -415,7 +415,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeWindowDefinition(SqlWindowDefinition node, TContext ctx) =>
 			EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(871, VisitorRequest.Exit)]
+		[DelegateRequest(871, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWindowDefinition(SqlWindowDefinition node, TContext ctx) =>
 			ExitNodeCompound(node, ctx);
 		#endregion
@@ -437,7 +437,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeWindowFrameBetween(SqlWindowFrameBetween node, TContext ctx) =>
 			EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(872, VisitorRequest.Exit)]
+		[DelegateRequest(872, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWindowFrameBetween(SqlWindowFrameBetween node, TContext ctx) =>
 			ExitNodeCompound(node, ctx);
 		#endregion
@@ -459,7 +459,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeWindowFrameClause(SqlWindowFrameClause node, TContext ctx) =>
 			EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(873, VisitorRequest.Exit)]
+		[DelegateRequest(873, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWindowFrameClause(SqlWindowFrameClause node, TContext ctx) =>
 			ExitNodeCompound(node, ctx);
 		#endregion
@@ -486,7 +486,7 @@ namespace Miberia.AnsiSql.AST
 		protected virtual void EnterNodeWindowFrameExclusion(SqlWindowFrameExclusion node, TContext ctx) =>
 			EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(874, VisitorRequest.Exit)]
+		[DelegateRequest(874, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWindowFrameExclusion(SqlWindowFrameExclusion node, TContext ctx) =>
 			ExitNodeCompound(node, ctx);
 		#endregion

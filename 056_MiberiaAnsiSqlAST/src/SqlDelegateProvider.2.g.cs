@@ -3,7 +3,6 @@ using Zenletia.Common.Tools;
 
 namespace Miberia.AnsiSql.AST
 {
-    [ExcludeFromCodeCoverage]
 	[DelegateProviderBase.DelegateProviderRoot(0, 992)]
 	public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
 	{

@@ -4,7 +4,6 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.AnsiSql.AST;
 
-[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 [DelegateProviderRoot(0, 992)]
 public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
 {

@@ -3,7 +3,7 @@ using Zenletia.Common.Visitor;
 namespace Miberia.AnsiSql.AST
 {
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
 
     public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

@@ -1,9 +1,8 @@
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.AnsiSql.AST
 {

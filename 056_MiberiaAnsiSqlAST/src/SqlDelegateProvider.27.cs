@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.AnsiSql.AST
@@ -13,7 +13,7 @@ namespace Miberia.AnsiSql.AST
         /// attributes must be changed together. Otherwise one callback for that kind would be
         /// registered under a different pair from its siblings.
         /// </summary>
-        [DelegateRequest(0, 490, VisitorRequest.Before)]
+        [DelegateRequest(0, 490, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLegacyGtEq(SqlLegacyGtEq node, TContext ctx)
         {
             // A legacy comparison takes two steps to reach the general handler. It goes first to
@@ -27,7 +27,7 @@ namespace Miberia.AnsiSql.AST
         /// The After handler only forwards. Any extra work for this kind belongs in an override of
         /// it.
         /// </summary>
-        [DelegateRequest(0, 490, VisitorRequest.After)]
+        [DelegateRequest(0, 490, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLegacyGtEq(SqlLegacyGtEq node, TContext ctx)
         {
             this.AfterChildrenGtEq(node, ctx);
@@ -37,13 +37,13 @@ namespace Miberia.AnsiSql.AST
         /// Enter and Exit forward in pairs, so an override of one can be matched by an override of
         /// the other at the same level.
         /// </summary>
-        [DelegateRequest(0, 490, VisitorRequest.Enter)]
+        [DelegateRequest(0, 490, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLegacyGtEq(SqlLegacyGtEq node, TContext ctx)
         {
             this.EnterNodeGtEq(node, ctx);
         }
 
-        [DelegateRequest(0, 490, VisitorRequest.Exit)]
+        [DelegateRequest(0, 490, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLegacyGtEq(SqlLegacyGtEq node, TContext ctx)
         {
             this.ExitNodeGtEq(node, ctx);
@@ -60,25 +60,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitLtEq(node, ctx);
         }
     
-        [DelegateRequest(0, 491, VisitorRequest.Before)]
+        [DelegateRequest(0, 491, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLegacyLtEq(SqlLegacyLtEq node, TContext ctx)
         {
             this.BeforeChildrenLtEq(node, ctx);
         }
 
-        [DelegateRequest(0, 491, VisitorRequest.After)]
+        [DelegateRequest(0, 491, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLegacyLtEq(SqlLegacyLtEq node, TContext ctx)
         {
             this.AfterChildrenLtEq(node, ctx);
         }
 
-        [DelegateRequest(0, 491, VisitorRequest.Enter)]
+        [DelegateRequest(0, 491, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLegacyLtEq(SqlLegacyLtEq node, TContext ctx)
         {
             this.EnterNodeLtEq(node, ctx);
         }
 
-        [DelegateRequest(0, 491, VisitorRequest.Exit)]
+        [DelegateRequest(0, 491, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLegacyLtEq(SqlLegacyLtEq node, TContext ctx)
         {
             this.ExitNodeLtEq(node, ctx);
@@ -94,25 +94,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitNotEq(node, ctx);
         }
     
-        [DelegateRequest(0, 492, VisitorRequest.Before)]
+        [DelegateRequest(0, 492, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLegacyNotEq(SqlLegacyNotEq node, TContext ctx)
         {
             this.BeforeChildrenNotEq(node, ctx);
         }
 
-        [DelegateRequest(0, 492, VisitorRequest.After)]
+        [DelegateRequest(0, 492, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLegacyNotEq(SqlLegacyNotEq node, TContext ctx)
         {
             this.AfterChildrenNotEq(node, ctx);
         }
 
-        [DelegateRequest(0, 492, VisitorRequest.Enter)]
+        [DelegateRequest(0, 492, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLegacyNotEq(SqlLegacyNotEq node, TContext ctx)
         {
             this.EnterNodeNotEq(node, ctx);
         }
 
-        [DelegateRequest(0, 492, VisitorRequest.Exit)]
+        [DelegateRequest(0, 492, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLegacyNotEq(SqlLegacyNotEq node, TContext ctx)
         {
             this.ExitNodeNotEq(node, ctx);
@@ -131,25 +131,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitComparisonOperation(node, ctx);
         }
     
-        [DelegateRequest(0, 493, VisitorRequest.Before)]
+        [DelegateRequest(0, 493, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLt(SqlLt node, TContext ctx)
         {
             this.BeforeChildrenComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 493, VisitorRequest.After)]
+        [DelegateRequest(0, 493, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLt(SqlLt node, TContext ctx)
         {
             this.AfterChildrenComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 493, VisitorRequest.Enter)]
+        [DelegateRequest(0, 493, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLt(SqlLt node, TContext ctx)
         {
             this.EnterNodeComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 493, VisitorRequest.Exit)]
+        [DelegateRequest(0, 493, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLt(SqlLt node, TContext ctx)
         {
             this.ExitNodeComparisonOperation(node, ctx);
@@ -161,25 +161,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitComparisonOperation(node, ctx);
         }
     
-        [DelegateRequest(0, 494, VisitorRequest.Before)]
+        [DelegateRequest(0, 494, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLtEq(SqlLtEq node, TContext ctx)
         {
             this.BeforeChildrenComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 494, VisitorRequest.After)]
+        [DelegateRequest(0, 494, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLtEq(SqlLtEq node, TContext ctx)
         {
             this.AfterChildrenComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 494, VisitorRequest.Enter)]
+        [DelegateRequest(0, 494, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLtEq(SqlLtEq node, TContext ctx)
         {
             this.EnterNodeComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 494, VisitorRequest.Exit)]
+        [DelegateRequest(0, 494, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLtEq(SqlLtEq node, TContext ctx)
         {
             this.ExitNodeComparisonOperation(node, ctx);
@@ -195,25 +195,25 @@ namespace Miberia.AnsiSql.AST
         /// The Before and After handlers forward to the matching ComparisonOperation handlers in
         /// the same way as Visit.
         /// </summary>
-        [DelegateRequest(0, 495, VisitorRequest.Before)]
+        [DelegateRequest(0, 495, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNotEq(SqlNotEq node, TContext ctx)
         {
             this.BeforeChildrenComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 495, VisitorRequest.After)]
+        [DelegateRequest(0, 495, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNotEq(SqlNotEq node, TContext ctx)
         {
             this.AfterChildrenComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 495, VisitorRequest.Enter)]
+        [DelegateRequest(0, 495, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNotEq(SqlNotEq node, TContext ctx)
         {
             this.EnterNodeComparisonOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 495, VisitorRequest.Exit)]
+        [DelegateRequest(0, 495, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNotEq(SqlNotEq node, TContext ctx)
         {
             this.ExitNodeComparisonOperation(node, ctx);
@@ -232,25 +232,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitKeyword(node, ctx);
         }
     
-        [DelegateRequest(0, 968, VisitorRequest.Before)]
+        [DelegateRequest(0, 968, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenQuantifierAlias(SqlQuantifierAlias node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(0, 968, VisitorRequest.After)]
+        [DelegateRequest(0, 968, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenQuantifierAlias(SqlQuantifierAlias node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(0, 968, VisitorRequest.Enter)]
+        [DelegateRequest(0, 968, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQuantifierAlias(SqlQuantifierAlias node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(0, 968, VisitorRequest.Exit)]
+        [DelegateRequest(0, 968, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQuantifierAlias(SqlQuantifierAlias node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
@@ -266,25 +266,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitAtom(node, ctx);
         }
     
-        [DelegateRequest(0, 969, VisitorRequest.Before)]
+        [DelegateRequest(0, 969, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOperator(SqlOperator node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(0, 969, VisitorRequest.After)]
+        [DelegateRequest(0, 969, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOperator(SqlOperator node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(0, 969, VisitorRequest.Enter)]
+        [DelegateRequest(0, 969, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOperator(SqlOperator node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(0, 969, VisitorRequest.Exit)]
+        [DelegateRequest(0, 969, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(SqlOperator node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -300,25 +300,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitUnaryExpr(node, ctx);
         }
     
-        [DelegateRequest(0, 496, VisitorRequest.Before)]
+        [DelegateRequest(0, 496, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBitwiseNot(SqlBitwiseNot node, TContext ctx)
         {
             this.BeforeChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 496, VisitorRequest.After)]
+        [DelegateRequest(0, 496, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBitwiseNot(SqlBitwiseNot node, TContext ctx)
         {
             this.AfterChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 496, VisitorRequest.Enter)]
+        [DelegateRequest(0, 496, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBitwiseNot(SqlBitwiseNot node, TContext ctx)
         {
             this.EnterNodeUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 496, VisitorRequest.Exit)]
+        [DelegateRequest(0, 496, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBitwiseNot(SqlBitwiseNot node, TContext ctx)
         {
             this.ExitNodeUnaryExpr(node, ctx);
@@ -334,25 +334,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitUnaryExpr(node, ctx);
         }
     
-        [DelegateRequest(0, 497, VisitorRequest.Before)]
+        [DelegateRequest(0, 497, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExists(SqlExists node, TContext ctx)
         {
             this.BeforeChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 497, VisitorRequest.After)]
+        [DelegateRequest(0, 497, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExists(SqlExists node, TContext ctx)
         {
             this.AfterChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 497, VisitorRequest.Enter)]
+        [DelegateRequest(0, 497, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExists(SqlExists node, TContext ctx)
         {
             this.EnterNodeUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 497, VisitorRequest.Exit)]
+        [DelegateRequest(0, 497, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExists(SqlExists node, TContext ctx)
         {
             this.ExitNodeUnaryExpr(node, ctx);
@@ -364,25 +364,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitUnaryExpr(node, ctx);
         }
     
-        [DelegateRequest(0, 498, VisitorRequest.Before)]
+        [DelegateRequest(0, 498, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNegate(SqlNegate node, TContext ctx)
         {
             this.BeforeChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 498, VisitorRequest.After)]
+        [DelegateRequest(0, 498, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNegate(SqlNegate node, TContext ctx)
         {
             this.AfterChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 498, VisitorRequest.Enter)]
+        [DelegateRequest(0, 498, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNegate(SqlNegate node, TContext ctx)
         {
             this.EnterNodeUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 498, VisitorRequest.Exit)]
+        [DelegateRequest(0, 498, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNegate(SqlNegate node, TContext ctx)
         {
             this.ExitNodeUnaryExpr(node, ctx);
@@ -394,25 +394,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitUnaryExpr(node, ctx);
         }
     
-        [DelegateRequest(0, 499, VisitorRequest.Before)]
+        [DelegateRequest(0, 499, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNot(SqlNot node, TContext ctx)
         {
             this.BeforeChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 499, VisitorRequest.After)]
+        [DelegateRequest(0, 499, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNot(SqlNot node, TContext ctx)
         {
             this.AfterChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 499, VisitorRequest.Enter)]
+        [DelegateRequest(0, 499, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNot(SqlNot node, TContext ctx)
         {
             this.EnterNodeUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 499, VisitorRequest.Exit)]
+        [DelegateRequest(0, 499, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNot(SqlNot node, TContext ctx)
         {
             this.ExitNodeUnaryExpr(node, ctx);
@@ -424,25 +424,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitUnaryExpr(node, ctx);
         }
     
-        [DelegateRequest(0, 500, VisitorRequest.Before)]
+        [DelegateRequest(0, 500, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPositive(SqlPositive node, TContext ctx)
         {
             this.BeforeChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 500, VisitorRequest.After)]
+        [DelegateRequest(0, 500, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPositive(SqlPositive node, TContext ctx)
         {
             this.AfterChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 500, VisitorRequest.Enter)]
+        [DelegateRequest(0, 500, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePositive(SqlPositive node, TContext ctx)
         {
             this.EnterNodeUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 500, VisitorRequest.Exit)]
+        [DelegateRequest(0, 500, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePositive(SqlPositive node, TContext ctx)
         {
             this.ExitNodeUnaryExpr(node, ctx);
@@ -454,25 +454,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitUnaryExpr(node, ctx);
         }
     
-        [DelegateRequest(0, 501, VisitorRequest.Before)]
+        [DelegateRequest(0, 501, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrior(SqlPrior node, TContext ctx)
         {
             this.BeforeChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 501, VisitorRequest.After)]
+        [DelegateRequest(0, 501, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrior(SqlPrior node, TContext ctx)
         {
             this.AfterChildrenUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 501, VisitorRequest.Enter)]
+        [DelegateRequest(0, 501, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrior(SqlPrior node, TContext ctx)
         {
             this.EnterNodeUnaryExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 501, VisitorRequest.Exit)]
+        [DelegateRequest(0, 501, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrior(SqlPrior node, TContext ctx)
         {
             this.ExitNodeUnaryExpr(node, ctx);
@@ -487,25 +487,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitKeyword(node, ctx);
         }
     
-        [DelegateRequest(0, 970, VisitorRequest.Before)]
+        [DelegateRequest(0, 970, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAllOrDistinctAlias(SqlAllOrDistinctAlias node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(0, 970, VisitorRequest.After)]
+        [DelegateRequest(0, 970, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAllOrDistinctAlias(SqlAllOrDistinctAlias node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(0, 970, VisitorRequest.Enter)]
+        [DelegateRequest(0, 970, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAllOrDistinctAlias(SqlAllOrDistinctAlias node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(0, 970, VisitorRequest.Exit)]
+        [DelegateRequest(0, 970, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAllOrDistinctAlias(SqlAllOrDistinctAlias node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
@@ -523,25 +523,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitPredicate(node, ctx);
         }
     
-        [DelegateRequest(0, 502, VisitorRequest.Before)]
+        [DelegateRequest(0, 502, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBetweenPredicate(SqlBetweenPredicate node, TContext ctx)
         {
             this.BeforeChildrenPredicate(node, ctx);
         }
 
-        [DelegateRequest(0, 502, VisitorRequest.After)]
+        [DelegateRequest(0, 502, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBetweenPredicate(SqlBetweenPredicate node, TContext ctx)
         {
             this.AfterChildrenPredicate(node, ctx);
         }
 
-        [DelegateRequest(0, 502, VisitorRequest.Enter)]
+        [DelegateRequest(0, 502, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBetweenPredicate(SqlBetweenPredicate node, TContext ctx)
         {
             this.EnterNodePredicate(node, ctx);
         }
 
-        [DelegateRequest(0, 502, VisitorRequest.Exit)]
+        [DelegateRequest(0, 502, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBetweenPredicate(SqlBetweenPredicate node, TContext ctx)
         {
             this.ExitNodePredicate(node, ctx);
@@ -557,25 +557,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
     
-        [DelegateRequest(0, 503, VisitorRequest.Before)]
+        [DelegateRequest(0, 503, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBetweenPredicatePart2(SqlBetweenPredicatePart2 node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 503, VisitorRequest.After)]
+        [DelegateRequest(0, 503, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBetweenPredicatePart2(SqlBetweenPredicatePart2 node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 503, VisitorRequest.Enter)]
+        [DelegateRequest(0, 503, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBetweenPredicatePart2(SqlBetweenPredicatePart2 node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 503, VisitorRequest.Exit)]
+        [DelegateRequest(0, 503, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBetweenPredicatePart2(SqlBetweenPredicatePart2 node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -591,25 +591,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitCalculationOperation(node, ctx);
         }
     
-        [DelegateRequest(0, 504, VisitorRequest.Before)]
+        [DelegateRequest(0, 504, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDistinctExpression(SqlDistinctExpression node, TContext ctx)
         {
             this.BeforeChildrenCalculationOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 504, VisitorRequest.After)]
+        [DelegateRequest(0, 504, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDistinctExpression(SqlDistinctExpression node, TContext ctx)
         {
             this.AfterChildrenCalculationOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 504, VisitorRequest.Enter)]
+        [DelegateRequest(0, 504, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDistinctExpression(SqlDistinctExpression node, TContext ctx)
         {
             this.EnterNodeCalculationOperation(node, ctx);
         }
 
-        [DelegateRequest(0, 504, VisitorRequest.Exit)]
+        [DelegateRequest(0, 504, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDistinctExpression(SqlDistinctExpression node, TContext ctx)
         {
             this.ExitNodeCalculationOperation(node, ctx);
@@ -625,25 +625,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
     
-        [DelegateRequest(0, 505, VisitorRequest.Before)]
+        [DelegateRequest(0, 505, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEscapeSpecifier(SqlEscapeSpecifier node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 505, VisitorRequest.After)]
+        [DelegateRequest(0, 505, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEscapeSpecifier(SqlEscapeSpecifier node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 505, VisitorRequest.Enter)]
+        [DelegateRequest(0, 505, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEscapeSpecifier(SqlEscapeSpecifier node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 505, VisitorRequest.Exit)]
+        [DelegateRequest(0, 505, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEscapeSpecifier(SqlEscapeSpecifier node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);

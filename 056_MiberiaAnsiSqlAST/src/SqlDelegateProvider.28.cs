@@ -9,7 +9,7 @@ namespace Miberia.AnsiSql.AST {
 		/// are tagged alike. When adding a hook for a kind, reuse that kind's existing Ranking
 		/// rather than picking a new one.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 506)]
+		[DelegateRequest(506, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenExistsPredicate(SqlExistsPredicate node, TContext ctx) {
 			// Forwarding to the predicate-level hook means an override of BeforeChildrenPredicate
 			// also covers EXISTS nodes. Overriding this method without calling base drops that
@@ -22,7 +22,7 @@ namespace Miberia.AnsiSql.AST {
 		/// Both forward to the matching predicate-level phase, so phase pairing is preserved at the
 		/// broader level.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 506)]
+		[DelegateRequest(506, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenExistsPredicate(SqlExistsPredicate node, TContext ctx) {
 			AfterChildrenPredicate(node, ctx);
 		}
@@ -32,12 +32,12 @@ namespace Miberia.AnsiSql.AST {
 		/// Overriding just one side breaks the pairing only at this level; the broader hooks still
 		/// receive the other side.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 506)]
+		[DelegateRequest(506, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeExistsPredicate(SqlExistsPredicate node, TContext ctx) {
 			EnterNodePredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 506)]
+		[DelegateRequest(506, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeExistsPredicate(SqlExistsPredicate node, TContext ctx) {
 			ExitNodePredicate(node, ctx);
 		}
@@ -47,7 +47,7 @@ namespace Miberia.AnsiSql.AST {
 		/// and EXISTS go to predicate. A pass that handles all predicates by overriding the
 		/// predicate hooks will not see ILIKE, LIKE, LIKE_REGEX or MATCH there.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 507)]
+		[DelegateRequest(507, VisitorRequest.Visit)]
 		protected virtual void VisitILikeExpression(SqlILikeExpression node, TContext ctx) {
 			// Passing the derived node to the broader hook lets one override of
 			// VisitCalculationOperation act on every kind that forwards to it. Replacing this call
@@ -55,22 +55,22 @@ namespace Miberia.AnsiSql.AST {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 507)]
+		[DelegateRequest(507, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenILikeExpression(SqlILikeExpression node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 507)]
+		[DelegateRequest(507, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenILikeExpression(SqlILikeExpression node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 507)]
+		[DelegateRequest(507, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeILikeExpression(SqlILikeExpression node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 507)]
+		[DelegateRequest(507, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeILikeExpression(SqlILikeExpression node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -78,27 +78,27 @@ namespace Miberia.AnsiSql.AST {
 		/// <summary>
 		/// IN uses the predicate hooks, like EXISTS, NORMALIZED and the null predicate.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 508)]
+		[DelegateRequest(508, VisitorRequest.Visit)]
 		protected virtual void VisitInPredicate(SqlInPredicate node, TContext ctx) {
 			VisitPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 508)]
+		[DelegateRequest(508, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenInPredicate(SqlInPredicate node, TContext ctx) {
 			BeforeChildrenPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 508)]
+		[DelegateRequest(508, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenInPredicate(SqlInPredicate node, TContext ctx) {
 			AfterChildrenPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 508)]
+		[DelegateRequest(508, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeInPredicate(SqlInPredicate node, TContext ctx) {
 			EnterNodePredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 508)]
+		[DelegateRequest(508, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeInPredicate(SqlInPredicate node, TContext ctx) {
 			ExitNodePredicate(node, ctx);
 		}
@@ -107,27 +107,27 @@ namespace Miberia.AnsiSql.AST {
 		/// LIKE shares the calculation-operation route with ILIKE and LIKE_REGEX. Overrides placed
 		/// at that level treat all three forms the same unless one of them is overridden here.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 509)]
+		[DelegateRequest(509, VisitorRequest.Visit)]
 		protected virtual void VisitLikeExpression(SqlLikeExpression node, TContext ctx) {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 509)]
+		[DelegateRequest(509, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLikeExpression(SqlLikeExpression node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 509)]
+		[DelegateRequest(509, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLikeExpression(SqlLikeExpression node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 509)]
+		[DelegateRequest(509, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLikeExpression(SqlLikeExpression node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 509)]
+		[DelegateRequest(509, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLikeExpression(SqlLikeExpression node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -136,27 +136,27 @@ namespace Miberia.AnsiSql.AST {
 		/// The regex LIKE form follows the same forwarding as plain LIKE. Its Ranking is 510,
 		/// between LIKE at 509 and MATCH at 511.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 510)]
+		[DelegateRequest(510, VisitorRequest.Visit)]
 		protected virtual void VisitLikeRegexExpression(SqlLikeRegexExpression node, TContext ctx) {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 510)]
+		[DelegateRequest(510, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLikeRegexExpression(SqlLikeRegexExpression node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 510)]
+		[DelegateRequest(510, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLikeRegexExpression(SqlLikeRegexExpression node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 510)]
+		[DelegateRequest(510, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLikeRegexExpression(SqlLikeRegexExpression node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 510)]
+		[DelegateRequest(510, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLikeRegexExpression(SqlLikeRegexExpression node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -166,29 +166,29 @@ namespace Miberia.AnsiSql.AST {
 		/// the 970s. All other kinds here use the contiguous 506 to 522 range. Keep new keyword
 		/// kinds out of the predicate and operation range so the numbers stay unique per kind.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 971)]
+		[DelegateRequest(971, VisitorRequest.Visit)]
 		protected virtual void VisitMatchAlias(SqlMatchAlias node, TContext ctx) {
 			// Keyword nodes reach VisitKeyword by default, so a pass overriding only the keyword
 			// hooks still sees this node.
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 971)]
+		[DelegateRequest(971, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMatchAlias(SqlMatchAlias node, TContext ctx) {
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 971)]
+		[DelegateRequest(971, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMatchAlias(SqlMatchAlias node, TContext ctx) {
 			AfterChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 971)]
+		[DelegateRequest(971, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMatchAlias(SqlMatchAlias node, TContext ctx) {
 			EnterNodeKeyword(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 971)]
+		[DelegateRequest(971, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMatchAlias(SqlMatchAlias node, TContext ctx) {
 			ExitNodeKeyword(node, ctx);
 		}
@@ -196,27 +196,27 @@ namespace Miberia.AnsiSql.AST {
 		/// <summary>
 		/// MATCH is treated as a calculation operation, not a predicate, for forwarding purposes.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 511)]
+		[DelegateRequest(511, VisitorRequest.Visit)]
 		protected virtual void VisitMatchExpression(SqlMatchExpression node, TContext ctx) {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 511)]
+		[DelegateRequest(511, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMatchExpression(SqlMatchExpression node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 511)]
+		[DelegateRequest(511, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMatchExpression(SqlMatchExpression node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 511)]
+		[DelegateRequest(511, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMatchExpression(SqlMatchExpression node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 511)]
+		[DelegateRequest(511, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMatchExpression(SqlMatchExpression node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -225,27 +225,27 @@ namespace Miberia.AnsiSql.AST {
 		/// Member expressions also forward to the calculation-operation hooks, so they share
 		/// overrides with the LIKE and multiset forms.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 512)]
+		[DelegateRequest(512, VisitorRequest.Visit)]
 		protected virtual void VisitMemberExpression(SqlMemberExpression node, TContext ctx) {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 512)]
+		[DelegateRequest(512, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMemberExpression(SqlMemberExpression node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 512)]
+		[DelegateRequest(512, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMemberExpression(SqlMemberExpression node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 512)]
+		[DelegateRequest(512, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMemberExpression(SqlMemberExpression node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 512)]
+		[DelegateRequest(512, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMemberExpression(SqlMemberExpression node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -254,27 +254,27 @@ namespace Miberia.AnsiSql.AST {
 		/// The three multiset operations (EXCEPT 513, INTERSECT 514, UNION 515) forward
 		/// identically. An override at the calculation-operation level covers all of them together.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 513)]
+		[DelegateRequest(513, VisitorRequest.Visit)]
 		protected virtual void VisitMultisetExcept(SqlMultisetExcept node, TContext ctx) {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 513)]
+		[DelegateRequest(513, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMultisetExcept(SqlMultisetExcept node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 513)]
+		[DelegateRequest(513, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMultisetExcept(SqlMultisetExcept node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 513)]
+		[DelegateRequest(513, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMultisetExcept(SqlMultisetExcept node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 513)]
+		[DelegateRequest(513, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMultisetExcept(SqlMultisetExcept node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -282,27 +282,27 @@ namespace Miberia.AnsiSql.AST {
 		/// <summary>
 		/// Same forwarding as multiset EXCEPT, with its own Ranking of 514.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 514)]
+		[DelegateRequest(514, VisitorRequest.Visit)]
 		protected virtual void VisitMultisetIntersect(SqlMultisetIntersect node, TContext ctx) {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 514)]
+		[DelegateRequest(514, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMultisetIntersect(SqlMultisetIntersect node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 514)]
+		[DelegateRequest(514, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMultisetIntersect(SqlMultisetIntersect node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 514)]
+		[DelegateRequest(514, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMultisetIntersect(SqlMultisetIntersect node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 514)]
+		[DelegateRequest(514, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMultisetIntersect(SqlMultisetIntersect node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -310,27 +310,27 @@ namespace Miberia.AnsiSql.AST {
 		/// <summary>
 		/// Same forwarding as the other multiset operations, with Ranking 515.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 515)]
+		[DelegateRequest(515, VisitorRequest.Visit)]
 		protected virtual void VisitMultisetUnion(SqlMultisetUnion node, TContext ctx) {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 515)]
+		[DelegateRequest(515, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMultisetUnion(SqlMultisetUnion node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 515)]
+		[DelegateRequest(515, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMultisetUnion(SqlMultisetUnion node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 515)]
+		[DelegateRequest(515, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMultisetUnion(SqlMultisetUnion node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 515)]
+		[DelegateRequest(515, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMultisetUnion(SqlMultisetUnion node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -338,27 +338,27 @@ namespace Miberia.AnsiSql.AST {
 		/// <summary>
 		/// Normal form is a keyword kind with Ranking 972, next to match alias at 971.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 972)]
+		[DelegateRequest(972, VisitorRequest.Visit)]
 		protected virtual void VisitNormalForm(SqlNormalForm node, TContext ctx) {
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 972)]
+		[DelegateRequest(972, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNormalForm(SqlNormalForm node, TContext ctx) {
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 972)]
+		[DelegateRequest(972, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNormalForm(SqlNormalForm node, TContext ctx) {
 			AfterChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 972)]
+		[DelegateRequest(972, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNormalForm(SqlNormalForm node, TContext ctx) {
 			EnterNodeKeyword(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 972)]
+		[DelegateRequest(972, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNormalForm(SqlNormalForm node, TContext ctx) {
 			ExitNodeKeyword(node, ctx);
 		}
@@ -368,27 +368,27 @@ namespace Miberia.AnsiSql.AST {
 		/// normal form uses. A pass overriding only keyword hooks sees the normal-form keyword but
 		/// not the predicate that contains it.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 516)]
+		[DelegateRequest(516, VisitorRequest.Visit)]
 		protected virtual void VisitNormalizedExpression(SqlNormalizedExpression node, TContext ctx) {
 			VisitPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 516)]
+		[DelegateRequest(516, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNormalizedExpression(SqlNormalizedExpression node, TContext ctx) {
 			BeforeChildrenPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 516)]
+		[DelegateRequest(516, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNormalizedExpression(SqlNormalizedExpression node, TContext ctx) {
 			AfterChildrenPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 516)]
+		[DelegateRequest(516, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNormalizedExpression(SqlNormalizedExpression node, TContext ctx) {
 			EnterNodePredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 516)]
+		[DelegateRequest(516, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNormalizedExpression(SqlNormalizedExpression node, TContext ctx) {
 			ExitNodePredicate(node, ctx);
 		}
@@ -398,27 +398,27 @@ namespace Miberia.AnsiSql.AST {
 		/// goes through the null-predicate-option hooks instead, giving two separate override
 		/// points.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 517)]
+		[DelegateRequest(517, VisitorRequest.Visit)]
 		protected virtual void VisitNullPredicate(SqlNullPredicate node, TContext ctx) {
 			VisitPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 517)]
+		[DelegateRequest(517, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNullPredicate(SqlNullPredicate node, TContext ctx) {
 			BeforeChildrenPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 517)]
+		[DelegateRequest(517, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNullPredicate(SqlNullPredicate node, TContext ctx) {
 			AfterChildrenPredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 517)]
+		[DelegateRequest(517, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNullPredicate(SqlNullPredicate node, TContext ctx) {
 			EnterNodePredicate(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 517)]
+		[DelegateRequest(517, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNullPredicate(SqlNullPredicate node, TContext ctx) {
 			ExitNodePredicate(node, ctx);
 		}
@@ -428,29 +428,29 @@ namespace Miberia.AnsiSql.AST {
 		/// null-predicate-option hooks. Code that wants every option of the null predicate should
 		/// override there.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 518)]
+		[DelegateRequest(518, VisitorRequest.Visit)]
 		protected virtual void VisitNullPredicateIsNotNull(SqlNullPredicateIsNotNull node, TContext ctx) {
 			// Overriding VisitNullPredicateOption therefore reaches this node without touching the
 			// null predicate itself.
 			VisitNullPredicateOption(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 518)]
+		[DelegateRequest(518, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNullPredicateIsNotNull(SqlNullPredicateIsNotNull node, TContext ctx) {
 			BeforeChildrenNullPredicateOption(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 518)]
+		[DelegateRequest(518, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNullPredicateIsNotNull(SqlNullPredicateIsNotNull node, TContext ctx) {
 			AfterChildrenNullPredicateOption(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 518)]
+		[DelegateRequest(518, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNullPredicateIsNotNull(SqlNullPredicateIsNotNull node, TContext ctx) {
 			EnterNodeNullPredicateOption(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 518)]
+		[DelegateRequest(518, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNullPredicateIsNotNull(SqlNullPredicateIsNotNull node, TContext ctx) {
 			ExitNodeNullPredicateOption(node, ctx);
 		}
@@ -459,27 +459,27 @@ namespace Miberia.AnsiSql.AST {
 		/// OVERLAPS forwards to the calculation-operation hooks. The period comparisons that follow
 		/// use their own period-expression category instead.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 519)]
+		[DelegateRequest(519, VisitorRequest.Visit)]
 		protected virtual void VisitOverlapsExpression(SqlOverlapsExpression node, TContext ctx) {
 			VisitCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 519)]
+		[DelegateRequest(519, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOverlapsExpression(SqlOverlapsExpression node, TContext ctx) {
 			BeforeChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 519)]
+		[DelegateRequest(519, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOverlapsExpression(SqlOverlapsExpression node, TContext ctx) {
 			AfterChildrenCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 519)]
+		[DelegateRequest(519, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOverlapsExpression(SqlOverlapsExpression node, TContext ctx) {
 			EnterNodeCalculationOperation(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 519)]
+		[DelegateRequest(519, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOverlapsExpression(SqlOverlapsExpression node, TContext ctx) {
 			ExitNodeCalculationOperation(node, ctx);
 		}
@@ -488,29 +488,29 @@ namespace Miberia.AnsiSql.AST {
 		/// The period CONTAINS, EQUALS and IMMEDIATELY PRECEDES forms forward to the
 		/// period-expression hooks. Period-specific handling can be placed once at that level.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 520)]
+		[DelegateRequest(520, VisitorRequest.Visit)]
 		protected virtual void VisitPeriodContainsExpression(SqlPeriodContainsExpression node, TContext ctx) {
 			// Calling the period-level hook keeps any override of VisitPeriodExpression in effect
 			// for CONTAINS.
 			VisitPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 520)]
+		[DelegateRequest(520, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPeriodContainsExpression(SqlPeriodContainsExpression node, TContext ctx) {
 			BeforeChildrenPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 520)]
+		[DelegateRequest(520, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPeriodContainsExpression(SqlPeriodContainsExpression node, TContext ctx) {
 			AfterChildrenPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 520)]
+		[DelegateRequest(520, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePeriodContainsExpression(SqlPeriodContainsExpression node, TContext ctx) {
 			EnterNodePeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 520)]
+		[DelegateRequest(520, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePeriodContainsExpression(SqlPeriodContainsExpression node, TContext ctx) {
 			ExitNodePeriodExpression(node, ctx);
 		}
@@ -518,27 +518,27 @@ namespace Miberia.AnsiSql.AST {
 		/// <summary>
 		/// Period EQUALS follows the same forwarding as CONTAINS, with Ranking 521.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 521)]
+		[DelegateRequest(521, VisitorRequest.Visit)]
 		protected virtual void VisitPeriodEqualsExpression(SqlPeriodEqualsExpression node, TContext ctx) {
 			VisitPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 521)]
+		[DelegateRequest(521, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPeriodEqualsExpression(SqlPeriodEqualsExpression node, TContext ctx) {
 			BeforeChildrenPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 521)]
+		[DelegateRequest(521, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPeriodEqualsExpression(SqlPeriodEqualsExpression node, TContext ctx) {
 			AfterChildrenPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 521)]
+		[DelegateRequest(521, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePeriodEqualsExpression(SqlPeriodEqualsExpression node, TContext ctx) {
 			EnterNodePeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.ExitNode, Ranking = 521)]
+		[DelegateRequest(521, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePeriodEqualsExpression(SqlPeriodEqualsExpression node, TContext ctx) {
 			ExitNodePeriodExpression(node, ctx);
 		}
@@ -546,24 +546,24 @@ namespace Miberia.AnsiSql.AST {
 		/// <summary>
 		/// Period IMMEDIATELY PRECEDES uses Ranking 522, the highest in the contiguous range here.
 		/// </summary>
-		[DelegateRequest(VisitorRequest = VisitorRequest.Visit, Ranking = 522)]
+		[DelegateRequest(522, VisitorRequest.Visit)]
 		protected virtual void VisitPeriodImPrecedesExpression(SqlPeriodImPrecedesExpression node, TContext ctx) {
 			// Forwarding to the period-level hook lets one override serve all period comparison
 			// kinds.
 			VisitPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.BeforeChildren, Ranking = 522)]
+		[DelegateRequest(522, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPeriodImPrecedesExpression(SqlPeriodImPrecedesExpression node, TContext ctx) {
 			BeforeChildrenPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.AfterChildren, Ranking = 522)]
+		[DelegateRequest(522, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPeriodImPrecedesExpression(SqlPeriodImPrecedesExpression node, TContext ctx) {
 			AfterChildrenPeriodExpression(node, ctx);
 		}
 
-		[DelegateRequest(VisitorRequest = VisitorRequest.EnterNode, Ranking = 522)]
+		[DelegateRequest(522, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePeriodImPrecedesExpression(SqlPeriodImPrecedesExpression node, TContext ctx) {
 			EnterNodePeriodExpression(node, ctx);
 		}

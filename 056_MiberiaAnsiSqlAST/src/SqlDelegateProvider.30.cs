@@ -19,7 +19,7 @@ namespace Miberia.AnsiSql.AST
         /// therefore also runs for ExceptionOrSequence nodes, unless a derived class overrides the
         /// handler here as well.
         /// </summary>
-        [DelegateProviderBase.DelegateRequest(0, 541, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 541, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExceptionOrSequence(SqlExceptionOrSequence node, TContext ctx) {
             // The cast only widens the node to its more general kind. Overriding this method
             // without calling base stops the After step from reaching
@@ -59,12 +59,12 @@ namespace Miberia.AnsiSql.AST
             VisitCompound((SqlCompound)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 542, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 542, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrException(SqlOrException node, TContext ctx) {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 542, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 542, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOrException(SqlOrException node, TContext ctx) {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
@@ -91,12 +91,12 @@ namespace Miberia.AnsiSql.AST
             VisitRowValueExpression((SqlRowValueExpression)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 543, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 543, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenScalarSubqueryUnionScalarSubquery(SqlScalarSubqueryUnionScalarSubquery node, TContext ctx) {
             BeforeChildrenRowValueExpression((SqlRowValueExpression)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 543, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 543, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenScalarSubqueryUnionScalarSubquery(SqlScalarSubqueryUnionScalarSubquery node, TContext ctx) {
             AfterChildrenRowValueExpression((SqlRowValueExpression)node, ctx);
         }
@@ -125,12 +125,12 @@ namespace Miberia.AnsiSql.AST
             VisitStat((SqlStat)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 544, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 544, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRaise(SqlRaise node, TContext ctx) {
             BeforeChildrenStat((SqlStat)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 544, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 544, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRaise(SqlRaise node, TContext ctx) {
             AfterChildrenStat((SqlStat)node, ctx);
         }
@@ -157,12 +157,12 @@ namespace Miberia.AnsiSql.AST
             VisitReference((SqlReference)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 545, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 545, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAbsoluteReference(SqlAbsoluteReference node, TContext ctx) {
             BeforeChildrenReference((SqlReference)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 545, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 545, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAbsoluteReference(SqlAbsoluteReference node, TContext ctx) {
             AfterChildrenReference((SqlReference)node, ctx);
         }
@@ -189,12 +189,12 @@ namespace Miberia.AnsiSql.AST
             VisitReference((SqlReference)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 546, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 546, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRelativeReference(SqlRelativeReference node, TContext ctx) {
             BeforeChildrenReference((SqlReference)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 546, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 546, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRelativeReference(SqlRelativeReference node, TContext ctx) {
             AfterChildrenReference((SqlReference)node, ctx);
         }
@@ -222,12 +222,12 @@ namespace Miberia.AnsiSql.AST
             VisitRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 547, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 547, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowValueConstructorPredicandBooleanPredicand(SqlRowValueConstructorPredicandBooleanPredicand node, TContext ctx) {
             BeforeChildrenRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 547, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 547, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowValueConstructorPredicandBooleanPredicand(SqlRowValueConstructorPredicandBooleanPredicand node, TContext ctx) {
             AfterChildrenRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
@@ -250,12 +250,12 @@ namespace Miberia.AnsiSql.AST
             VisitRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 548, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 548, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowValueConstructorPredicandExplicitRowValueConstructor(SqlRowValueConstructorPredicandExplicitRowValueConstructor node, TContext ctx) {
             BeforeChildrenRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 548, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 548, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowValueConstructorPredicandExplicitRowValueConstructor(SqlRowValueConstructorPredicandExplicitRowValueConstructor node, TContext ctx) {
             AfterChildrenRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
@@ -278,12 +278,12 @@ namespace Miberia.AnsiSql.AST
             VisitRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 549, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 549, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowValueConstructorPredicandValueExpression(SqlRowValueConstructorPredicandValueExpression node, TContext ctx) {
             BeforeChildrenRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 549, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 549, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowValueConstructorPredicandValueExpression(SqlRowValueConstructorPredicandValueExpression node, TContext ctx) {
             AfterChildrenRowValueConstructorPredicand((SqlRowValueConstructorPredicand)node, ctx);
         }
@@ -310,12 +310,12 @@ namespace Miberia.AnsiSql.AST
             VisitRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 550, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 550, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowValuePredicandName(SqlRowValuePredicandName node, TContext ctx) {
             BeforeChildrenRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 550, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 550, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowValuePredicandName(SqlRowValuePredicandName node, TContext ctx) {
             AfterChildrenRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
@@ -343,12 +343,12 @@ namespace Miberia.AnsiSql.AST
             VisitRowValueExpression((SqlRowValueExpression)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 551, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 551, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowValueExpressionSpecialCase(SqlRowValueExpressionSpecialCase node, TContext ctx) {
             BeforeChildrenRowValueExpression((SqlRowValueExpression)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 551, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 551, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowValueExpressionSpecialCase(SqlRowValueExpressionSpecialCase node, TContext ctx) {
             AfterChildrenRowValueExpression((SqlRowValueExpression)node, ctx);
         }
@@ -371,12 +371,12 @@ namespace Miberia.AnsiSql.AST
             VisitRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 552, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 552, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowValuePredicandSpecialCase(SqlRowValuePredicandSpecialCase node, TContext ctx) {
             BeforeChildrenRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 552, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 552, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowValuePredicandSpecialCase(SqlRowValuePredicandSpecialCase node, TContext ctx) {
             AfterChildrenRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
@@ -405,12 +405,12 @@ namespace Miberia.AnsiSql.AST
             VisitRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 553, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 553, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowValueSpecialCase(SqlRowValueSpecialCase node, TContext ctx) {
             BeforeChildrenRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 553, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 553, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowValueSpecialCase(SqlRowValueSpecialCase node, TContext ctx) {
             AfterChildrenRowValuePredicand((SqlRowValuePredicand)node, ctx);
         }
@@ -439,12 +439,12 @@ namespace Miberia.AnsiSql.AST
             VisitSetOperator((SqlSetOperator)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 554, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 554, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExcept(SqlExcept node, TContext ctx) {
             BeforeChildrenSetOperator((SqlSetOperator)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 554, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 554, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExcept(SqlExcept node, TContext ctx) {
             AfterChildrenSetOperator((SqlSetOperator)node, ctx);
         }
@@ -467,12 +467,12 @@ namespace Miberia.AnsiSql.AST
             VisitSetOperator((SqlSetOperator)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 555, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 555, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIntersect(SqlIntersect node, TContext ctx) {
             BeforeChildrenSetOperator((SqlSetOperator)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 555, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 555, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIntersect(SqlIntersect node, TContext ctx) {
             AfterChildrenSetOperator((SqlSetOperator)node, ctx);
         }
@@ -499,12 +499,12 @@ namespace Miberia.AnsiSql.AST
             VisitSetOperator((SqlSetOperator)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 556, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 556, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMinusSet(SqlMinusSet node, TContext ctx) {
             BeforeChildrenSetOperator((SqlSetOperator)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 556, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 556, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMinusSet(SqlMinusSet node, TContext ctx) {
             AfterChildrenSetOperator((SqlSetOperator)node, ctx);
         }
@@ -530,12 +530,12 @@ namespace Miberia.AnsiSql.AST
             VisitSetOperator((SqlSetOperator)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 557, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 557, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnion(SqlUnion node, TContext ctx) {
             BeforeChildrenSetOperator((SqlSetOperator)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 557, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 557, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnion(SqlUnion node, TContext ctx) {
             AfterChildrenSetOperator((SqlSetOperator)node, ctx);
         }
@@ -562,12 +562,12 @@ namespace Miberia.AnsiSql.AST
             VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 558, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 558, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLimitClause(SqlLimitClause node, TContext ctx) {
             BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 558, VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 558, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLimitClause(SqlLimitClause node, TContext ctx) {
             AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
@@ -594,7 +594,7 @@ namespace Miberia.AnsiSql.AST
             VisitSetQuery((SqlSetQuery)node, ctx);
         }
         
-        [DelegateProviderBase.DelegateRequest(0, 559, VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 559, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNestedQuery(SqlNestedQuery node, TContext ctx) {
             // Before-children work for a nested query runs the SetQuery logic unless it is
             // overridden here.

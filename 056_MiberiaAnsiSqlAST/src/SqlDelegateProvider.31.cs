@@ -1,17 +1,14 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.AnsiSql.AST{
-[ExcludeFromCodeCoverage]
-[DelegateProviderRoot(992)]
+[DelegateProviderRoot(0, 992)]
 public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBase<TContext>
 {
 	//VisitNestedQuery
-	[DelegateRequest(559, VisitorRequest.Visit)]
+	[DelegateRequest(559, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenNestedQuery(SqlNestedQuery node, TContext ctx)
 	{
 		// AfterChildren hooks carry VisitorRequest.Visit rather than a name of their own, so this
@@ -41,7 +38,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeSetQuery(node, ctx);
 	}
 	//VisitOffsetWithinLimitClause
-	[DelegateRequest(560, VisitorRequest.VisitResult)]
+	[DelegateRequest(560, VisitorRequest.Visit)]
 	protected virtual void VisitOffsetWithinLimitClause(SqlOffsetWithinLimitClause node, TContext ctx)
 	{
 		// VisitResult hooks fall back to the compound level. An OFFSET inside LIMIT is handled as
@@ -49,7 +46,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(560, VisitorRequest.VisitBefore)]
+	[DelegateRequest(560, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenOffsetWithinLimitClause(SqlOffsetWithinLimitClause node, TContext ctx)
 	{
 		// BeforeChildren hooks carry VisitorRequest.VisitBefore and run before any child node is
@@ -57,7 +54,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(560, VisitorRequest.Visit)]
+	[DelegateRequest(560, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenOffsetWithinLimitClause(SqlOffsetWithinLimitClause node, TContext ctx)
 	{
 		// This runs after the children, so results gathered from the subtree are available here.
@@ -80,7 +77,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeCompound(node, ctx);
 	}
 	//VisitOrderBy
-	[DelegateRequest(561, VisitorRequest.VisitResult)]
+	[DelegateRequest(561, VisitorRequest.Visit)]
 	protected virtual void VisitOrderBy(SqlOrderBy node, TContext ctx)
 	{
 		// ORDER BY, QUALIFY and WHERE all fall back to the select-body-clause hooks. One override
@@ -88,13 +85,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitSelectBodyClause(node, ctx);
 	}
 
-	[DelegateRequest(561, VisitorRequest.VisitBefore)]
+	[DelegateRequest(561, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenOrderBy(SqlOrderBy node, TContext ctx)
 	{
 		this.BeforeChildrenSelectBodyClause(node, ctx);
 	}
 
-	[DelegateRequest(561, VisitorRequest.Visit)]
+	[DelegateRequest(561, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenOrderBy(SqlOrderBy node, TContext ctx)
 	{
 		this.AfterChildrenSelectBodyClause(node, ctx);
@@ -112,7 +109,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeSelectBodyClause(node, ctx);
 	}
 	//VisitOrderDirection
-	[DelegateRequest(562, VisitorRequest.VisitResult)]
+	[DelegateRequest(562, VisitorRequest.Visit)]
 	protected virtual void VisitOrderDirection(SqlOrderDirection node, TContext ctx)
 	{
 		// An order direction is treated as a kind of ORDER BY value. Overrides of the ORDER BY
@@ -121,13 +118,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitOrderByValue(node, ctx);
 	}
 
-	[DelegateRequest(562, VisitorRequest.VisitBefore)]
+	[DelegateRequest(562, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenOrderDirection(SqlOrderDirection node, TContext ctx)
 	{
 		this.BeforeChildrenOrderByValue(node, ctx);
 	}
 
-	[DelegateRequest(562, VisitorRequest.Visit)]
+	[DelegateRequest(562, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenOrderDirection(SqlOrderDirection node, TContext ctx)
 	{
 		this.AfterChildrenOrderByValue(node, ctx);
@@ -145,19 +142,19 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeOrderByValue(node, ctx);
 	}
 	//VisitQualify
-	[DelegateRequest(563, VisitorRequest.VisitResult)]
+	[DelegateRequest(563, VisitorRequest.Visit)]
 	protected virtual void VisitQualify(SqlQualify node, TContext ctx)
 	{
 		this.VisitSelectBodyClause(node, ctx);
 	}
 
-	[DelegateRequest(563, VisitorRequest.VisitBefore)]
+	[DelegateRequest(563, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenQualify(SqlQualify node, TContext ctx)
 	{
 		this.BeforeChildrenSelectBodyClause(node, ctx);
 	}
 
-	[DelegateRequest(563, VisitorRequest.Visit)]
+	[DelegateRequest(563, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenQualify(SqlQualify node, TContext ctx)
 	{
 		this.AfterChildrenSelectBodyClause(node, ctx);
@@ -175,7 +172,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeSelectBodyClause(node, ctx);
 	}
 	//VisitSelect
-	[DelegateRequest(564, VisitorRequest.VisitResult)]
+	[DelegateRequest(564, VisitorRequest.Visit)]
 	protected virtual void VisitSelect(SqlSelect node, TContext ctx)
 	{
 		// SELECT shares the set-query hooks with nested queries. Overrides there apply to both
@@ -183,13 +180,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitSetQuery(node, ctx);
 	}
 
-	[DelegateRequest(564, VisitorRequest.VisitBefore)]
+	[DelegateRequest(564, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSelect(SqlSelect node, TContext ctx)
 	{
 		this.BeforeChildrenSetQuery(node, ctx);
 	}
 
-	[DelegateRequest(564, VisitorRequest.Visit)]
+	[DelegateRequest(564, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSelect(SqlSelect node, TContext ctx)
 	{
 		this.AfterChildrenSetQuery(node, ctx);
@@ -207,7 +204,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeSetQuery(node, ctx);
 	}
 	//VisitSelectBody
-	[DelegateRequest(565, VisitorRequest.VisitResult)]
+	[DelegateRequest(565, VisitorRequest.Visit)]
 	protected virtual void VisitSelectBody(SqlSelectBody node, TContext ctx)
 	{
 		// A select body is treated as a generic compound node when there is no more specific
@@ -215,13 +212,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(565, VisitorRequest.VisitBefore)]
+	[DelegateRequest(565, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSelectBody(SqlSelectBody node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(565, VisitorRequest.Visit)]
+	[DelegateRequest(565, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSelectBody(SqlSelectBody node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -239,7 +236,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeCompound(node, ctx);
 	}
 	//VisitSelectExpr
-	[DelegateRequest(566, VisitorRequest.VisitResult)]
+	[DelegateRequest(566, VisitorRequest.Visit)]
 	protected virtual void VisitSelectExpr(SqlSelectExpr node, TContext ctx)
 	{
 		// A select expression falls back to the plain expression hooks, not to any query-level
@@ -247,13 +244,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitExpr(node, ctx);
 	}
 
-	[DelegateRequest(566, VisitorRequest.VisitBefore)]
+	[DelegateRequest(566, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSelectExpr(SqlSelectExpr node, TContext ctx)
 	{
 		this.BeforeChildrenExpr(node, ctx);
 	}
 
-	[DelegateRequest(566, VisitorRequest.Visit)]
+	[DelegateRequest(566, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSelectExpr(SqlSelectExpr node, TContext ctx)
 	{
 		this.AfterChildrenExpr(node, ctx);
@@ -271,7 +268,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeExpr(node, ctx);
 	}
 	//VisitSetQuantifierAll
-	[DelegateRequest(567, VisitorRequest.VisitResult)]
+	[DelegateRequest(567, VisitorRequest.Visit)]
 	protected virtual void VisitSetQuantifierAll(SqlSetQuantifierAll node, TContext ctx)
 	{
 		// ALL and DISTINCT both fall back to the set-quantifier hooks. A handler that needs to
@@ -279,13 +276,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitSetQuantifier(node, ctx);
 	}
 
-	[DelegateRequest(567, VisitorRequest.VisitBefore)]
+	[DelegateRequest(567, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSetQuantifierAll(SqlSetQuantifierAll node, TContext ctx)
 	{
 		this.BeforeChildrenSetQuantifier(node, ctx);
 	}
 
-	[DelegateRequest(567, VisitorRequest.Visit)]
+	[DelegateRequest(567, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSetQuantifierAll(SqlSetQuantifierAll node, TContext ctx)
 	{
 		this.AfterChildrenSetQuantifier(node, ctx);
@@ -303,19 +300,19 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeSetQuantifier(node, ctx);
 	}
 	//VisitSetQuantifierDistinct
-	[DelegateRequest(568, VisitorRequest.VisitResult)]
+	[DelegateRequest(568, VisitorRequest.Visit)]
 	protected virtual void VisitSetQuantifierDistinct(SqlSetQuantifierDistinct node, TContext ctx)
 	{
 		this.VisitSetQuantifier(node, ctx);
 	}
 
-	[DelegateRequest(568, VisitorRequest.VisitBefore)]
+	[DelegateRequest(568, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSetQuantifierDistinct(SqlSetQuantifierDistinct node, TContext ctx)
 	{
 		this.BeforeChildrenSetQuantifier(node, ctx);
 	}
 
-	[DelegateRequest(568, VisitorRequest.Visit)]
+	[DelegateRequest(568, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSetQuantifierDistinct(SqlSetQuantifierDistinct node, TContext ctx)
 	{
 		this.AfterChildrenSetQuantifier(node, ctx);
@@ -333,7 +330,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeSetQuantifier(node, ctx);
 	}
 	//VisitSubQuery
-	[DelegateRequest(569, VisitorRequest.VisitResult)]
+	[DelegateRequest(569, VisitorRequest.Visit)]
 	protected virtual void VisitSubQuery(SqlSubQuery node, TContext ctx)
 	{
 		// A subquery is also routed as an expression, not as a set query. Logic written for
@@ -341,13 +338,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitExpr(node, ctx);
 	}
 
-	[DelegateRequest(569, VisitorRequest.VisitBefore)]
+	[DelegateRequest(569, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSubQuery(SqlSubQuery node, TContext ctx)
 	{
 		this.BeforeChildrenExpr(node, ctx);
 	}
 
-	[DelegateRequest(569, VisitorRequest.Visit)]
+	[DelegateRequest(569, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSubQuery(SqlSubQuery node, TContext ctx)
 	{
 		this.AfterChildrenExpr(node, ctx);
@@ -365,19 +362,19 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeExpr(node, ctx);
 	}
 	//VisitWhereClause
-	[DelegateRequest(570, VisitorRequest.VisitResult)]
+	[DelegateRequest(570, VisitorRequest.Visit)]
 	protected virtual void VisitWhereClause(SqlWhereClause node, TContext ctx)
 	{
 		this.VisitSelectBodyClause(node, ctx);
 	}
 
-	[DelegateRequest(570, VisitorRequest.VisitBefore)]
+	[DelegateRequest(570, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenWhereClause(SqlWhereClause node, TContext ctx)
 	{
 		this.BeforeChildrenSelectBodyClause(node, ctx);
 	}
 
-	[DelegateRequest(570, VisitorRequest.Visit)]
+	[DelegateRequest(570, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenWhereClause(SqlWhereClause node, TContext ctx)
 	{
 		this.AfterChildrenSelectBodyClause(node, ctx);
@@ -395,20 +392,20 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeSelectBodyClause(node, ctx);
 	}
 	//VisitAllFieldsReference
-	[DelegateRequest(571, VisitorRequest.VisitResult)]
+	[DelegateRequest(571, VisitorRequest.Visit)]
 	protected virtual void VisitAllFieldsReference(SqlAllFieldsReference node, TContext ctx)
 	{
 		// An all-fields reference such as t.* is handled as a compound node, not as an expression.
 		this.VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(571, VisitorRequest.VisitBefore)]
+	[DelegateRequest(571, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAllFieldsReference(SqlAllFieldsReference node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(571, VisitorRequest.Visit)]
+	[DelegateRequest(571, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAllFieldsReference(SqlAllFieldsReference node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -426,7 +423,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeCompound(node, ctx);
 	}
 	//VisitAlterRole
-	[DelegateRequest(572, VisitorRequest.VisitResult)]
+	[DelegateRequest(572, VisitorRequest.Visit)]
 	protected virtual void VisitAlterRole(SqlAlterRole node, TContext ctx)
 	{
 		// ALTER ROLE falls back to the generic alter-statement hooks. An override there applies to
@@ -434,13 +431,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitAlterStatement(node, ctx);
 	}
 
-	[DelegateRequest(572, VisitorRequest.VisitBefore)]
+	[DelegateRequest(572, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAlterRole(SqlAlterRole node, TContext ctx)
 	{
 		this.BeforeChildrenAlterStatement(node, ctx);
 	}
 
-	[DelegateRequest(572, VisitorRequest.Visit)]
+	[DelegateRequest(572, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAlterRole(SqlAlterRole node, TContext ctx)
 	{
 		this.AfterChildrenAlterStatement(node, ctx);
@@ -458,7 +455,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeAlterStatement(node, ctx);
 	}
 	//VisitAlterSequenceGeneratorRestartOption
-	[DelegateRequest(573, VisitorRequest.VisitResult)]
+	[DelegateRequest(573, VisitorRequest.Visit)]
 	protected virtual void VisitAlterSequenceGeneratorRestartOption(SqlAlterSequenceGeneratorRestartOption node, TContext ctx)
 	{
 		// A sequence-generator RESTART option is routed to the identity-column option hooks.
@@ -466,13 +463,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitAlterIdentityColumnOption(node, ctx);
 	}
 
-	[DelegateRequest(573, VisitorRequest.VisitBefore)]
+	[DelegateRequest(573, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAlterSequenceGeneratorRestartOption(SqlAlterSequenceGeneratorRestartOption node, TContext ctx)
 	{
 		this.BeforeChildrenAlterIdentityColumnOption(node, ctx);
 	}
 
-	[DelegateRequest(573, VisitorRequest.Visit)]
+	[DelegateRequest(573, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAlterSequenceGeneratorRestartOption(SqlAlterSequenceGeneratorRestartOption node, TContext ctx)
 	{
 		this.AfterChildrenAlterIdentityColumnOption(node, ctx);
@@ -490,7 +487,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeAlterIdentityColumnOption(node, ctx);
 	}
 	//VisitArgument
-	[DelegateRequest(574, VisitorRequest.VisitResult)]
+	[DelegateRequest(574, VisitorRequest.Visit)]
 	protected virtual void VisitArgument(SqlArgument node, TContext ctx)
 	{
 		// Arguments go up to the ArgumentBase level, so handlers shared by all argument forms can
@@ -498,13 +495,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitArgumentBase(node, ctx);
 	}
 
-	[DelegateRequest(574, VisitorRequest.VisitBefore)]
+	[DelegateRequest(574, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenArgument(SqlArgument node, TContext ctx)
 	{
 		this.BeforeChildrenArgumentBase(node, ctx);
 	}
 
-	[DelegateRequest(574, VisitorRequest.Visit)]
+	[DelegateRequest(574, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenArgument(SqlArgument node, TContext ctx)
 	{
 		this.AfterChildrenArgumentBase(node, ctx);
@@ -522,7 +519,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeArgumentBase(node, ctx);
 	}
 	//VisitArgumentList
-	[DelegateRequest(575, VisitorRequest.VisitResult)]
+	[DelegateRequest(575, VisitorRequest.Visit)]
 	protected virtual void VisitArgumentList(SqlArgumentList node, TContext ctx)
 	{
 		// An argument list falls back to compound handling. Individual arguments are dispatched
@@ -530,13 +527,13 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(575, VisitorRequest.VisitBefore)]
+	[DelegateRequest(575, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenArgumentList(SqlArgumentList node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(575, VisitorRequest.Visit)]
+	[DelegateRequest(575, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenArgumentList(SqlArgumentList node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -554,20 +551,20 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeCompound(node, ctx);
 	}
 	//VisitArrayAccess
-	[DelegateRequest(576, VisitorRequest.VisitResult)]
+	[DelegateRequest(576, VisitorRequest.Visit)]
 	protected virtual void VisitArrayAccess(SqlArrayAccess node, TContext ctx)
 	{
 		// Array access is routed through the expression hooks.
 		this.VisitExpr(node, ctx);
 	}
 
-	[DelegateRequest(576, VisitorRequest.VisitBefore)]
+	[DelegateRequest(576, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenArrayAccess(SqlArrayAccess node, TContext ctx)
 	{
 		this.BeforeChildrenExpr(node, ctx);
 	}
 
-	[DelegateRequest(576, VisitorRequest.Visit)]
+	[DelegateRequest(576, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenArrayAccess(SqlArrayAccess node, TContext ctx)
 	{
 		this.AfterChildrenExpr(node, ctx);
@@ -585,20 +582,20 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeExpr(node, ctx);
 	}
 	//VisitArrayAgg
-	[DelegateRequest(577, VisitorRequest.VisitResult)]
+	[DelegateRequest(577, VisitorRequest.Visit)]
 	protected virtual void VisitArrayAgg(SqlArrayAgg node, TContext ctx)
 	{
 		// ARRAY_AGG is routed through the expression hooks, like other expressions.
 		this.VisitExpr(node, ctx);
 	}
 
-	[DelegateRequest(577, VisitorRequest.VisitBefore)]
+	[DelegateRequest(577, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenArrayAgg(SqlArrayAgg node, TContext ctx)
 	{
 		this.BeforeChildrenExpr(node, ctx);
 	}
 
-	[DelegateRequest(577, VisitorRequest.Visit)]
+	[DelegateRequest(577, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenArrayAgg(SqlArrayAgg node, TContext ctx)
 	{
 		this.AfterChildrenExpr(node, ctx);
@@ -616,7 +613,7 @@ public abstract partial class SqlDelegateProvider<TContext>: DelegateProviderBas
 		this.ExitNodeExpr(node, ctx);
 	}
 	//VisitAsAllFieldColumnNameList
-	[DelegateRequest(578, VisitorRequest.VisitResult)]
+	[DelegateRequest(578, VisitorRequest.Visit)]
 	protected virtual void VisitAsAllFieldColumnNameList(SqlAsAllFieldColumnNameList node, TContext ctx)
 	{
 		// Column name lists after AS on an all-fields item fall back to compound handling.

@@ -16,7 +16,7 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     /// second attribute argument. That number ties them to one node type, so a new handler for this
     /// type must reuse 647 with its own phase.
     /// </summary>
-    [DelegateRequest(0, 647, VisitorRequest.Enter)]
+    [DelegateRequest(0, 647, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLanguageClause(SqlLanguageClause node, TContext ctx)
     {
         // Forwarding to the Compound handler means a subclass that overrides EnterNodeCompound
@@ -28,7 +28,7 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     /// Exit pairs with Enter (phase above) for the same node type. If a subclass overrides only one
     /// of the two, it sees an unbalanced sequence for this type.
     /// </summary>
-    [DelegateRequest(0, 647, VisitorRequest.Exit)]
+    [DelegateRequest(0, 647, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLanguageClause(SqlLanguageClause node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -56,13 +56,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenLanguageName(node, ctx);
     }
 
-    [DelegateRequest(0, 648, VisitorRequest.Enter)]
+    [DelegateRequest(0, 648, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSpecificLanguage(SqlSpecificLanguage node, TContext ctx)
     {
         this.EnterNodeLanguageName(node, ctx);
     }
 
-    [DelegateRequest(0, 648, VisitorRequest.Exit)]
+    [DelegateRequest(0, 648, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSpecificLanguage(SqlSpecificLanguage node, TContext ctx)
     {
         this.ExitNodeLanguageName(node, ctx);
@@ -92,13 +92,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenLbOrLbT(node, ctx);
     }
 
-    [DelegateRequest(0, 649, VisitorRequest.Enter)]
+    [DelegateRequest(0, 649, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLb(SqlLb node, TContext ctx)
     {
         this.EnterNodeLbOrLbT(node, ctx);
     }
 
-    [DelegateRequest(0, 649, VisitorRequest.Exit)]
+    [DelegateRequest(0, 649, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLb(SqlLb node, TContext ctx)
     {
         this.ExitNodeLbOrLbT(node, ctx);
@@ -126,13 +126,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenLbOrLbT(node, ctx);
     }
 
-    [DelegateRequest(0, 650, VisitorRequest.Enter)]
+    [DelegateRequest(0, 650, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLbT(SqlLbT node, TContext ctx)
     {
         this.EnterNodeLbOrLbT(node, ctx);
     }
 
-    [DelegateRequest(0, 650, VisitorRequest.Exit)]
+    [DelegateRequest(0, 650, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLbT(SqlLbT node, TContext ctx)
     {
         this.ExitNodeLbOrLbT(node, ctx);
@@ -160,13 +160,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenLengthUnitBase(node, ctx);
     }
 
-    [DelegateRequest(0, 651, VisitorRequest.Enter)]
+    [DelegateRequest(0, 651, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLengthUnit(SqlLengthUnit node, TContext ctx)
     {
         this.EnterNodeLengthUnitBase(node, ctx);
     }
 
-    [DelegateRequest(0, 651, VisitorRequest.Exit)]
+    [DelegateRequest(0, 651, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLengthUnit(SqlLengthUnit node, TContext ctx)
     {
         this.ExitNodeLengthUnitBase(node, ctx);
@@ -196,7 +196,7 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenAtom(node, ctx);
     }
 
-    [DelegateRequest(0, 979, VisitorRequest.Enter)]
+    [DelegateRequest(0, 979, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLiteral(SqlLiteral node, TContext ctx)
     {
         // Overriding EnterNodeLiteral without calling on to EnterNodeAtom hides every literal,
@@ -204,7 +204,7 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.EnterNodeAtom(node, ctx);
     }
 
-    [DelegateRequest(0, 979, VisitorRequest.Exit)]
+    [DelegateRequest(0, 979, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLiteral(SqlLiteral node, TContext ctx)
     {
         this.ExitNodeAtom(node, ctx);
@@ -233,13 +233,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 652, VisitorRequest.Enter)]
+    [DelegateRequest(0, 652, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLocatorIndication(SqlLocatorIndication node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 652, VisitorRequest.Exit)]
+    [DelegateRequest(0, 652, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLocatorIndication(SqlLocatorIndication node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -267,13 +267,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenLockStrengthBase(node, ctx);
     }
 
-    [DelegateRequest(0, 653, VisitorRequest.Enter)]
+    [DelegateRequest(0, 653, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLockUpdate(SqlLockUpdate node, TContext ctx)
     {
         this.EnterNodeLockStrengthBase(node, ctx);
     }
 
-    [DelegateRequest(0, 653, VisitorRequest.Exit)]
+    [DelegateRequest(0, 653, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLockUpdate(SqlLockUpdate node, TContext ctx)
     {
         this.ExitNodeLockStrengthBase(node, ctx);
@@ -301,13 +301,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenSQLDataAccessIndication(node, ctx);
     }
 
-    [DelegateRequest(0, 654, VisitorRequest.Enter)]
+    [DelegateRequest(0, 654, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeModifiesOrReadsSQL(SqlModifiesOrReadsSQL node, TContext ctx)
     {
         this.EnterNodeSQLDataAccessIndication(node, ctx);
     }
 
-    [DelegateRequest(0, 654, VisitorRequest.Exit)]
+    [DelegateRequest(0, 654, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeModifiesOrReadsSQL(SqlModifiesOrReadsSQL node, TContext ctx)
     {
         this.ExitNodeSQLDataAccessIndication(node, ctx);
@@ -335,13 +335,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenArgumentBase(node, ctx);
     }
 
-    [DelegateRequest(0, 655, VisitorRequest.Enter)]
+    [DelegateRequest(0, 655, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNamedArgument(SqlNamedArgument node, TContext ctx)
     {
         this.EnterNodeArgumentBase(node, ctx);
     }
 
-    [DelegateRequest(0, 655, VisitorRequest.Exit)]
+    [DelegateRequest(0, 655, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNamedArgument(SqlNamedArgument node, TContext ctx)
     {
         this.ExitNodeArgumentBase(node, ctx);
@@ -365,13 +365,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 656, VisitorRequest.Enter)]
+    [DelegateRequest(0, 656, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNameExprValue(SqlNameExprValue node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 656, VisitorRequest.Exit)]
+    [DelegateRequest(0, 656, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNameExprValue(SqlNameExprValue node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -395,13 +395,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 657, VisitorRequest.Enter)]
+    [DelegateRequest(0, 657, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNameList(SqlNameList node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 657, VisitorRequest.Exit)]
+    [DelegateRequest(0, 657, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNameList(SqlNameList node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -431,13 +431,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenLiteral(node, ctx);
     }
 
-    [DelegateRequest(0, 980, VisitorRequest.Enter)]
+    [DelegateRequest(0, 980, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNlString(SqlNlString node, TContext ctx)
     {
         this.EnterNodeLiteral(node, ctx);
     }
 
-    [DelegateRequest(0, 980, VisitorRequest.Exit)]
+    [DelegateRequest(0, 980, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNlString(SqlNlString node, TContext ctx)
     {
         this.ExitNodeLiteral(node, ctx);
@@ -465,13 +465,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenNotKeywordBase(node, ctx);
     }
 
-    [DelegateRequest(0, 658, VisitorRequest.Enter)]
+    [DelegateRequest(0, 658, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNotKeyword(SqlNotKeyword node, TContext ctx)
     {
         this.EnterNodeNotKeywordBase(node, ctx);
     }
 
-    [DelegateRequest(0, 658, VisitorRequest.Exit)]
+    [DelegateRequest(0, 658, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNotKeyword(SqlNotKeyword node, TContext ctx)
     {
         this.ExitNodeNotKeywordBase(node, ctx);
@@ -495,13 +495,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 659, VisitorRequest.Enter)]
+    [DelegateRequest(0, 659, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNotNullClause(SqlNotNullClause node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 659, VisitorRequest.Exit)]
+    [DelegateRequest(0, 659, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNotNullClause(SqlNotNullClause node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -529,13 +529,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenNullClauseRoutine(node, ctx);
     }
 
-    [DelegateRequest(0, 660, VisitorRequest.Enter)]
+    [DelegateRequest(0, 660, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNullCallClause(SqlNullCallClause node, TContext ctx)
     {
         this.EnterNodeNullClauseRoutine(node, ctx);
     }
 
-    [DelegateRequest(0, 660, VisitorRequest.Exit)]
+    [DelegateRequest(0, 660, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNullCallClause(SqlNullCallClause node, TContext ctx)
     {
         this.ExitNodeNullClauseRoutine(node, ctx);
@@ -563,13 +563,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(0, 981, VisitorRequest.Enter)]
+    [DelegateRequest(0, 981, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNullDirection(SqlNullDirection node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(0, 981, VisitorRequest.Exit)]
+    [DelegateRequest(0, 981, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNullDirection(SqlNullDirection node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -593,13 +593,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 661, VisitorRequest.Enter)]
+    [DelegateRequest(0, 661, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNullsFirstLast(SqlNullsFirstLast node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(0, 661, VisitorRequest.Exit)]
+    [DelegateRequest(0, 661, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNullsFirstLast(SqlNullsFirstLast node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -629,13 +629,13 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         this.AfterChildrenStat(node, ctx);
     }
 
-    [DelegateRequest(0, 662, VisitorRequest.Enter)]
+    [DelegateRequest(0, 662, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNullStatement(SqlNullStatement node, TContext ctx)
     {
         this.EnterNodeStat(node, ctx);
     }
 
-    [DelegateRequest(0, 662, VisitorRequest.Exit)]
+    [DelegateRequest(0, 662, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNullStatement(SqlNullStatement node, TContext ctx)
     {
         this.ExitNodeStat(node, ctx);

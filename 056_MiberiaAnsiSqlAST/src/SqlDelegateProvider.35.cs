@@ -1,6 +1,5 @@
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.AnsiSql.AST;
@@ -13,7 +12,7 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     /// every other kind in this file, running from 663 to 682. A new or copied region needs its own
     /// unused number, so that two node kinds never share one.
     /// </summary>
-    [DelegateRequest(0, 663, VisitorRequest.Enter)]
+    [DelegateRequest(0, 663, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNullStrictClause(SqlNullStrictClause node, TContext ctx)
     {
         // Enter is passed to the null-clause-routine hook, not to Compound, so anything overridden
@@ -22,7 +21,7 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
         EnterNodeNullClauseRoutine(node, ctx);
     }
 
-    [DelegateRequest(0, 663, VisitorRequest.Exit)]
+    [DelegateRequest(0, 663, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNullStrictClause(SqlNullStrictClause node, TContext ctx)
     {
         // Exit goes to the same parent kind as Enter above. If one of the pair is redirected, the
@@ -54,10 +53,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     /// Enter and Exit of SqlNullTreatment both end at Compound. An override that sets up state on
     /// enter should undo it in the matching exit override.
     /// </summary>
-    [DelegateRequest(0, 664, VisitorRequest.Enter)]
+    [DelegateRequest(0, 664, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNullTreatment(SqlNullTreatment node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(0, 664, VisitorRequest.Exit)]
+    [DelegateRequest(0, 664, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNullTreatment(SqlNullTreatment node, TContext ctx) { ExitNodeCompound(node, ctx); }
     #endregion
     #region SqlRespectNulls
@@ -74,10 +73,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 665, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRespectNulls(SqlRespectNulls node, TContext ctx) { AfterChildrenNullTreatment(node, ctx); }
 
-    [DelegateRequest(0, 665, VisitorRequest.Enter)]
+    [DelegateRequest(0, 665, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRespectNulls(SqlRespectNulls node, TContext ctx) { EnterNodeNullTreatment(node, ctx); }
 
-    [DelegateRequest(0, 665, VisitorRequest.Exit)]
+    [DelegateRequest(0, 665, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRespectNulls(SqlRespectNulls node, TContext ctx) { ExitNodeNullTreatment(node, ctx); }
     #endregion
     #region SqlIgnoreNulls
@@ -94,10 +93,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 666, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenIgnoreNulls(SqlIgnoreNulls node, TContext ctx) { AfterChildrenNullTreatment(node, ctx); }
 
-    [DelegateRequest(0, 666, VisitorRequest.Enter)]
+    [DelegateRequest(0, 666, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIgnoreNulls(SqlIgnoreNulls node, TContext ctx) { EnterNodeNullTreatment(node, ctx); }
 
-    [DelegateRequest(0, 666, VisitorRequest.Exit)]
+    [DelegateRequest(0, 666, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIgnoreNulls(SqlIgnoreNulls node, TContext ctx) { ExitNodeNullTreatment(node, ctx); }
     #endregion
     #region SqlOfColumns
@@ -113,10 +112,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 667, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOfColumns(SqlOfColumns node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(0, 667, VisitorRequest.Enter)]
+    [DelegateRequest(0, 667, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOfColumns(SqlOfColumns node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(0, 667, VisitorRequest.Exit)]
+    [DelegateRequest(0, 667, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOfColumns(SqlOfColumns node, TContext ctx) { ExitNodeCompound(node, ctx); }
     #endregion
     #region SqlOrReplace
@@ -133,10 +132,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 668, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOrReplace(SqlOrReplace node, TContext ctx) { AfterChildrenStartOption(node, ctx); }
 
-    [DelegateRequest(0, 668, VisitorRequest.Enter)]
+    [DelegateRequest(0, 668, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOrReplace(SqlOrReplace node, TContext ctx) { EnterNodeStartOption(node, ctx); }
 
-    [DelegateRequest(0, 668, VisitorRequest.Exit)]
+    [DelegateRequest(0, 668, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOrReplace(SqlOrReplace node, TContext ctx) { ExitNodeStartOption(node, ctx); }
     #endregion
     #region SqlOverrideClause
@@ -153,10 +152,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 669, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOverrideClause(SqlOverrideClause node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(0, 669, VisitorRequest.Enter)]
+    [DelegateRequest(0, 669, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOverrideClause(SqlOverrideClause node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(0, 669, VisitorRequest.Exit)]
+    [DelegateRequest(0, 669, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOverrideClause(SqlOverrideClause node, TContext ctx) { ExitNodeCompound(node, ctx); }
     #endregion
     #region SqlParameterDeclarationValue
@@ -173,10 +172,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 670, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParameterDeclarationValue(SqlParameterDeclarationValue node, TContext ctx) { AfterChildrenParameterDeclaration(node, ctx); }
 
-    [DelegateRequest(0, 670, VisitorRequest.Enter)]
+    [DelegateRequest(0, 670, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParameterDeclarationValue(SqlParameterDeclarationValue node, TContext ctx) { EnterNodeParameterDeclaration(node, ctx); }
 
-    [DelegateRequest(0, 670, VisitorRequest.Exit)]
+    [DelegateRequest(0, 670, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParameterDeclarationValue(SqlParameterDeclarationValue node, TContext ctx) { ExitNodeParameterDeclaration(node, ctx); }
     #endregion
     #region SqlInParameterMode
@@ -193,10 +192,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 671, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenInParameterMode(SqlInParameterMode node, TContext ctx) { AfterChildrenParameterMode(node, ctx); }
 
-    [DelegateRequest(0, 671, VisitorRequest.Enter)]
+    [DelegateRequest(0, 671, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInParameterMode(SqlInParameterMode node, TContext ctx) { EnterNodeParameterMode(node, ctx); }
 
-    [DelegateRequest(0, 671, VisitorRequest.Exit)]
+    [DelegateRequest(0, 671, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInParameterMode(SqlInParameterMode node, TContext ctx) { ExitNodeParameterMode(node, ctx); }
     #endregion
     #region SqlOutParameterMode
@@ -209,10 +208,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 672, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOutParameterMode(SqlOutParameterMode node, TContext ctx) { AfterChildrenParameterMode(node, ctx); }
 
-    [DelegateRequest(0, 672, VisitorRequest.Enter)]
+    [DelegateRequest(0, 672, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOutParameterMode(SqlOutParameterMode node, TContext ctx) { EnterNodeParameterMode(node, ctx); }
 
-    [DelegateRequest(0, 672, VisitorRequest.Exit)]
+    [DelegateRequest(0, 672, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOutParameterMode(SqlOutParameterMode node, TContext ctx) { ExitNodeParameterMode(node, ctx); }
     #endregion
     #region SqlInOutParameterMode
@@ -229,10 +228,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 673, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenInOutParameterMode(SqlInOutParameterMode node, TContext ctx) { AfterChildrenParameterMode(node, ctx); }
 
-    [DelegateRequest(0, 673, VisitorRequest.Enter)]
+    [DelegateRequest(0, 673, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInOutParameterMode(SqlInOutParameterMode node, TContext ctx) { EnterNodeParameterMode(node, ctx); }
 
-    [DelegateRequest(0, 673, VisitorRequest.Exit)]
+    [DelegateRequest(0, 673, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInOutParameterMode(SqlInOutParameterMode node, TContext ctx) { ExitNodeParameterMode(node, ctx); }
     #endregion
     #region SqlParameterStyleClause
@@ -250,10 +249,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 674, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParameterStyleClause(SqlParameterStyleClause node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(0, 674, VisitorRequest.Enter)]
+    [DelegateRequest(0, 674, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParameterStyleClause(SqlParameterStyleClause node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(0, 674, VisitorRequest.Exit)]
+    [DelegateRequest(0, 674, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParameterStyleClause(SqlParameterStyleClause node, TContext ctx) { ExitNodeCompound(node, ctx); }
     #endregion
     #region SqlParameterStyleKeyword
@@ -270,10 +269,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 675, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParameterStyleKeyword(SqlParameterStyleKeyword node, TContext ctx) { AfterChildrenStyleKeyword(node, ctx); }
 
-    [DelegateRequest(0, 675, VisitorRequest.Enter)]
+    [DelegateRequest(0, 675, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParameterStyleKeyword(SqlParameterStyleKeyword node, TContext ctx) { EnterNodeStyleKeyword(node, ctx); }
 
-    [DelegateRequest(0, 675, VisitorRequest.Exit)]
+    [DelegateRequest(0, 675, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParameterStyleKeyword(SqlParameterStyleKeyword node, TContext ctx) { ExitNodeStyleKeyword(node, ctx); }
     #endregion
     #region SqlParenthesizedClauseSequence
@@ -290,10 +289,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 676, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParenthesizedClauseSequence(SqlParenthesizedClauseSequence node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(0, 676, VisitorRequest.Enter)]
+    [DelegateRequest(0, 676, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParenthesizedClauseSequence(SqlParenthesizedClauseSequence node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(0, 676, VisitorRequest.Exit)]
+    [DelegateRequest(0, 676, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParenthesizedClauseSequence(SqlParenthesizedClauseSequence node, TContext ctx) { ExitNodeCompound(node, ctx); }
     #endregion
     #region SqlParenthesizedNameList
@@ -306,10 +305,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 677, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParenthesizedNameList(SqlParenthesizedNameList node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(0, 677, VisitorRequest.Enter)]
+    [DelegateRequest(0, 677, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParenthesizedNameList(SqlParenthesizedNameList node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(0, 677, VisitorRequest.Exit)]
+    [DelegateRequest(0, 677, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParenthesizedNameList(SqlParenthesizedNameList node, TContext ctx) { ExitNodeCompound(node, ctx); }
     #endregion
     #region SqlPeriodAsteriskedIdentifier
@@ -326,10 +325,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 678, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPeriodAsteriskedIdentifier(SqlPeriodAsteriskedIdentifier node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(0, 678, VisitorRequest.Enter)]
+    [DelegateRequest(0, 678, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePeriodAsteriskedIdentifier(SqlPeriodAsteriskedIdentifier node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(0, 678, VisitorRequest.Exit)]
+    [DelegateRequest(0, 678, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePeriodAsteriskedIdentifier(SqlPeriodAsteriskedIdentifier node, TContext ctx) { ExitNodeCompound(node, ctx); }
     #endregion
     #region SqlPeriodSystemTime
@@ -346,10 +345,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 679, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPeriodSystemTime(SqlPeriodSystemTime node, TContext ctx) { AfterChildrenPeriodSpecification(node, ctx); }
 
-    [DelegateRequest(0, 679, VisitorRequest.Enter)]
+    [DelegateRequest(0, 679, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePeriodSystemTime(SqlPeriodSystemTime node, TContext ctx) { EnterNodePeriodSpecification(node, ctx); }
 
-    [DelegateRequest(0, 679, VisitorRequest.Exit)]
+    [DelegateRequest(0, 679, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePeriodSystemTime(SqlPeriodSystemTime node, TContext ctx) { ExitNodePeriodSpecification(node, ctx); }
     #endregion
     #region SqlPeriodIdentifier
@@ -366,10 +365,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 680, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPeriodIdentifier(SqlPeriodIdentifier node, TContext ctx) { AfterChildrenPeriodSpecification(node, ctx); }
 
-    [DelegateRequest(0, 680, VisitorRequest.Enter)]
+    [DelegateRequest(0, 680, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePeriodIdentifier(SqlPeriodIdentifier node, TContext ctx) { EnterNodePeriodSpecification(node, ctx); }
 
-    [DelegateRequest(0, 680, VisitorRequest.Exit)]
+    [DelegateRequest(0, 680, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePeriodIdentifier(SqlPeriodIdentifier node, TContext ctx) { ExitNodePeriodSpecification(node, ctx); }
     #endregion
     #region SqlAggregateExpressionAs
@@ -386,10 +385,10 @@ public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBa
     [DelegateRequest(0, 681, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAggregateExpressionAs(SqlAggregateExpressionAs node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(0, 681, VisitorRequest.Enter)]
+    [DelegateRequest(0, 681, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAggregateExpressionAs(SqlAggregateExpressionAs node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(0, 681, VisitorRequest.Exit)]
+    [DelegateRequest(0, 681, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAggregateExpressionAs(SqlAggregateExpressionAs node, TContext ctx) { ExitNodeCompound(node, ctx); }
     #endregion
     #region SqlAliasedAggregateFunction

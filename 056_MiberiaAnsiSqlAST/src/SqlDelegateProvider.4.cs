@@ -13,7 +13,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -31,9 +31,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlFromOrInKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlFromOrInKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 923, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromOrInKeyword(SqlFromOrInKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -43,9 +41,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlFromOrInKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlFromOrInKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 923, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromOrInKeyword(SqlFromOrInKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -60,9 +56,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlFromToKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 924, VisitorRequest.Visit)]
         protected virtual void VisitFromToKeyword(SqlFromToKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -72,9 +66,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlFromToKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlFromToKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 924, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFromToKeyword(SqlFromToKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -84,9 +76,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlFromToKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlFromToKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 924, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFromToKeyword(SqlFromToKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -96,9 +86,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlFromToKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlFromToKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 924, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromToKeyword(SqlFromToKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -108,9 +96,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlFromToKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlFromToKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 924, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromToKeyword(SqlFromToKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -125,9 +111,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludeExcludeKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 925, VisitorRequest.Visit)]
         protected virtual void VisitIncludeExcludeKeyword(SqlIncludeExcludeKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -137,9 +121,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlIncludeExcludeKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludeExcludeKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 925, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIncludeExcludeKeyword(SqlIncludeExcludeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -149,9 +131,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlIncludeExcludeKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludeExcludeKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 925, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIncludeExcludeKeyword(SqlIncludeExcludeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -161,9 +141,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlIncludeExcludeKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludeExcludeKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 925, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIncludeExcludeKeyword(SqlIncludeExcludeKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -173,9 +151,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlIncludeExcludeKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludeExcludeKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 925, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIncludeExcludeKeyword(SqlIncludeExcludeKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -190,9 +166,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludingOrExcludingKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 926, VisitorRequest.Visit)]
         protected virtual void VisitIncludingOrExcludingKeyword(SqlIncludingOrExcludingKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -202,9 +176,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlIncludingOrExcludingKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludingOrExcludingKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 926, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIncludingOrExcludingKeyword(SqlIncludingOrExcludingKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -214,9 +186,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlIncludingOrExcludingKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludingOrExcludingKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 926, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIncludingOrExcludingKeyword(SqlIncludingOrExcludingKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -226,9 +196,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlIncludingOrExcludingKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludingOrExcludingKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 926, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIncludingOrExcludingKeyword(SqlIncludingOrExcludingKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -238,9 +206,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlIncludingOrExcludingKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlIncludingOrExcludingKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 926, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIncludingOrExcludingKeyword(SqlIncludingOrExcludingKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -255,9 +221,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlInstanceStaticConstructorKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 927, VisitorRequest.Visit)]
         protected virtual void VisitInstanceStaticConstructorKeyword(SqlInstanceStaticConstructorKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -267,9 +231,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlInstanceStaticConstructorKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlInstanceStaticConstructorKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 927, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInstanceStaticConstructorKeyword(SqlInstanceStaticConstructorKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -279,9 +241,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlInstanceStaticConstructorKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlInstanceStaticConstructorKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 927, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInstanceStaticConstructorKeyword(SqlInstanceStaticConstructorKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -291,9 +251,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlInstanceStaticConstructorKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlInstanceStaticConstructorKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 927, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInstanceStaticConstructorKeyword(SqlInstanceStaticConstructorKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -303,9 +261,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlInstanceStaticConstructorKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlInstanceStaticConstructorKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 927, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInstanceStaticConstructorKeyword(SqlInstanceStaticConstructorKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -320,9 +276,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeepOmitKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 928, VisitorRequest.Visit)]
         protected virtual void VisitKeepOmitKeyword(SqlKeepOmitKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -332,9 +286,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlKeepOmitKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeepOmitKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 928, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeepOmitKeyword(SqlKeepOmitKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -344,9 +296,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlKeepOmitKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeepOmitKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 928, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeepOmitKeyword(SqlKeepOmitKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -356,9 +306,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlKeepOmitKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeepOmitKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 928, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeepOmitKeyword(SqlKeepOmitKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -368,9 +316,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlKeepOmitKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeepOmitKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 928, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeepOmitKeyword(SqlKeepOmitKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -385,9 +331,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 929, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(SqlKeyword node, TContext ctx)
         {
             VisitAtom(node, ctx);
@@ -397,9 +341,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 929, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(SqlKeyword node, TContext ctx)
         {
             BeforeChildrenAtom(node, ctx);
@@ -409,9 +351,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 929, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeyword(SqlKeyword node, TContext ctx)
         {
             AfterChildrenAtom(node, ctx);
@@ -421,9 +361,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 929, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeyword(SqlKeyword node, TContext ctx)
         {
             EnterNodeAtom(node, ctx);
@@ -433,9 +371,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 929, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeyword(SqlKeyword node, TContext ctx)
         {
             ExitNodeAtom(node, ctx);
@@ -450,9 +386,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLanguageNameKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 930, VisitorRequest.Visit)]
         protected virtual void VisitLanguageNameKeyword(SqlLanguageNameKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -462,9 +396,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlLanguageNameKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLanguageNameKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 930, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLanguageNameKeyword(SqlLanguageNameKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -474,9 +406,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlLanguageNameKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLanguageNameKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 930, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLanguageNameKeyword(SqlLanguageNameKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -486,9 +416,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlLanguageNameKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLanguageNameKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 930, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLanguageNameKeyword(SqlLanguageNameKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -498,9 +426,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlLanguageNameKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLanguageNameKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 930, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLanguageNameKeyword(SqlLanguageNameKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -515,9 +441,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLocalGlobalKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 931, VisitorRequest.Visit)]
         protected virtual void VisitLocalGlobalKeyword(SqlLocalGlobalKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -527,9 +451,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlLocalGlobalKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLocalGlobalKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 931, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLocalGlobalKeyword(SqlLocalGlobalKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -539,9 +461,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlLocalGlobalKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLocalGlobalKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 931, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLocalGlobalKeyword(SqlLocalGlobalKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -551,9 +471,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlLocalGlobalKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLocalGlobalKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 931, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocalGlobalKeyword(SqlLocalGlobalKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -563,9 +481,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlLocalGlobalKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLocalGlobalKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 931, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocalGlobalKeyword(SqlLocalGlobalKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -580,9 +496,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLongAliasKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 932, VisitorRequest.Visit)]
         protected virtual void VisitLongAliasKeyword(SqlLongAliasKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -592,9 +506,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlLongAliasKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLongAliasKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 932, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLongAliasKeyword(SqlLongAliasKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -604,9 +516,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlLongAliasKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLongAliasKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 932, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLongAliasKeyword(SqlLongAliasKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -616,9 +526,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlLongAliasKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLongAliasKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 932, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLongAliasKeyword(SqlLongAliasKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -628,9 +536,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlLongAliasKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlLongAliasKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 932, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLongAliasKeyword(SqlLongAliasKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -645,9 +551,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlMinMaxValueKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 933, VisitorRequest.Visit)]
         protected virtual void VisitMinMaxValueKeyword(SqlMinMaxValueKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -657,9 +561,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlMinMaxValueKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlMinMaxValueKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 933, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMinMaxValueKeyword(SqlMinMaxValueKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -669,9 +571,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlMinMaxValueKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlMinMaxValueKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 933, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMinMaxValueKeyword(SqlMinMaxValueKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -681,9 +581,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlMinMaxValueKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlMinMaxValueKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 933, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMinMaxValueKeyword(SqlMinMaxValueKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -693,9 +591,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlMinMaxValueKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlMinMaxValueKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 933, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMinMaxValueKeyword(SqlMinMaxValueKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -710,9 +606,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlModifiesOrReadsKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 934, VisitorRequest.Visit)]
         protected virtual void VisitModifiesOrReadsKeyword(SqlModifiesOrReadsKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -722,9 +616,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlModifiesOrReadsKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlModifiesOrReadsKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 934, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenModifiesOrReadsKeyword(SqlModifiesOrReadsKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -734,9 +626,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlModifiesOrReadsKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlModifiesOrReadsKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 934, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenModifiesOrReadsKeyword(SqlModifiesOrReadsKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -746,9 +636,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlModifiesOrReadsKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlModifiesOrReadsKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 934, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeModifiesOrReadsKeyword(SqlModifiesOrReadsKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -758,9 +646,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlModifiesOrReadsKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlModifiesOrReadsKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 934, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeModifiesOrReadsKeyword(SqlModifiesOrReadsKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -775,9 +661,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNewOldKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 935, VisitorRequest.Visit)]
         protected virtual void VisitNewOldKeyword(SqlNewOldKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -787,9 +671,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlNewOldKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNewOldKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 935, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNewOldKeyword(SqlNewOldKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -799,9 +681,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlNewOldKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNewOldKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 935, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNewOldKeyword(SqlNewOldKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -811,9 +691,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlNewOldKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNewOldKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 935, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNewOldKeyword(SqlNewOldKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -823,9 +701,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlNewOldKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNewOldKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 935, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNewOldKeyword(SqlNewOldKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -840,9 +716,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNoOrContainsKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 936, VisitorRequest.Visit)]
         protected virtual void VisitNoOrContainsKeyword(SqlNoOrContainsKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -852,9 +726,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlNoOrContainsKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNoOrContainsKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 936, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoOrContainsKeyword(SqlNoOrContainsKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -864,9 +736,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlNoOrContainsKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNoOrContainsKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 936, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoOrContainsKeyword(SqlNoOrContainsKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -876,9 +746,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlNoOrContainsKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNoOrContainsKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 936, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoOrContainsKeyword(SqlNoOrContainsKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -888,9 +756,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlNoOrContainsKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlNoOrContainsKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 936, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoOrContainsKeyword(SqlNoOrContainsKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -905,9 +771,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlObjectNameKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 937, VisitorRequest.Visit)]
         protected virtual void VisitObjectNameKeyword(SqlObjectNameKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -917,9 +781,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlObjectNameKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlObjectNameKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 937, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenObjectNameKeyword(SqlObjectNameKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -929,9 +791,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlObjectNameKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlObjectNameKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 937, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenObjectNameKeyword(SqlObjectNameKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -941,9 +801,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlObjectNameKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlObjectNameKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 937, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeObjectNameKeyword(SqlObjectNameKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -953,9 +811,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlObjectNameKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlObjectNameKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 937, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeObjectNameKeyword(SqlObjectNameKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -970,9 +826,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOctetsCharactersKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 938, VisitorRequest.Visit)]
         protected virtual void VisitOctetsCharactersKeyword(SqlOctetsCharactersKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -982,9 +836,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlOctetsCharactersKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOctetsCharactersKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 938, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOctetsCharactersKeyword(SqlOctetsCharactersKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -994,9 +846,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlOctetsCharactersKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOctetsCharactersKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 938, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOctetsCharactersKeyword(SqlOctetsCharactersKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -1006,9 +856,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlOctetsCharactersKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOctetsCharactersKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 938, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOctetsCharactersKeyword(SqlOctetsCharactersKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -1018,9 +866,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlOctetsCharactersKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOctetsCharactersKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 938, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOctetsCharactersKeyword(SqlOctetsCharactersKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -1035,9 +881,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnlyOuterKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 939, VisitorRequest.Visit)]
         protected virtual void VisitOnlyOuterKeyword(SqlOnlyOuterKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -1047,9 +891,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlOnlyOuterKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnlyOuterKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 939, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnlyOuterKeyword(SqlOnlyOuterKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -1059,9 +901,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlOnlyOuterKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnlyOuterKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 939, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnlyOuterKeyword(SqlOnlyOuterKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -1071,9 +911,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlOnlyOuterKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnlyOuterKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 939, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnlyOuterKeyword(SqlOnlyOuterKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -1083,9 +921,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlOnlyOuterKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnlyOuterKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 939, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnlyOuterKeyword(SqlOnlyOuterKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -1100,9 +936,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnOffKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 940, VisitorRequest.Visit)]
         protected virtual void VisitOnOffKeyword(SqlOnOffKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -1112,9 +946,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlOnOffKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnOffKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 940, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnOffKeyword(SqlOnOffKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -1124,9 +956,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlOnOffKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnOffKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 940, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnOffKeyword(SqlOnOffKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
@@ -1136,9 +966,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler entry point for SqlOnOffKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnOffKeyword,
-          VisitorRequest.Enter)]
+        [DelegateRequest(0, 940, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnOffKeyword(SqlOnOffKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -1148,9 +976,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler exit point for SqlOnOffKeyword node. Tasks and delegates would have to be registered
         /// with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOnOffKeyword,
-          VisitorRequest.Exit)]
+        [DelegateRequest(0, 940, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnOffKeyword(SqlOnOffKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -1165,9 +991,7 @@ namespace Miberia.AnsiSql.AST
         /// children iteration and cannot be registered with the special handler properties. Tasks and
         /// delegates would have to be registered for it to be called.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOuterJoinTypeKeyword,
-          VisitorRequest.Visit)]
+        [DelegateRequest(0, 941, VisitorRequest.Visit)]
         protected virtual void VisitOuterJoinTypeKeyword(SqlOuterJoinTypeKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
@@ -1177,9 +1001,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler before children point for SqlOuterJoinTypeKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOuterJoinTypeKeyword,
-          VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 941, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOuterJoinTypeKeyword(SqlOuterJoinTypeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
@@ -1189,9 +1011,7 @@ namespace Miberia.AnsiSql.AST
         /// Handler after children point for SqlOuterJoinTypeKeyword node. Tasks and delegates would have to be
         /// registered with the special handler properties to get invoked during processing.
         /// </summary>
-        [DelegateRequest((byte)DelegateProviderKey.AnsiSql,
-          (ushort)NodeTypeInformation.NodeTypeData.AstNodeTypeId.SqlOuterJoinTypeKeyword,
-          VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 941, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOuterJoinTypeKeyword(SqlOuterJoinTypeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);

@@ -1,11 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.AnsiSql.AST
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(0, 992)]
     public abstract partial class SqlDelegateProvider<TContext>:DelegateProviderBase<TContext>
     {
@@ -15,7 +14,7 @@ namespace Miberia.AnsiSql.AST
         /// argument. Keep that pairing when adding or copying a group, so each request stays tied
         /// to the hook set of its own node kind.
         /// </summary>
-        [DelegateRequestAttribute(0, 988, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 988, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitAsInKeyword(SqlAsInKeyword node, TContext ctx)
         {
             // Every default hook does nothing but pass the same node and context to the matching
@@ -42,13 +41,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenKeyword(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 988, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 988, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsInKeyword(SqlAsInKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 988, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 988, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsInKeyword(SqlAsInKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -59,7 +58,7 @@ namespace Miberia.AnsiSql.AST
         /// the compound hooks. A single override of a compound hook therefore reaches all four
         /// unless one of them is overridden without calling its base.
         /// </summary>
-        [DelegateRequestAttribute(0, 768, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 768, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitByExpr(SqlByExpr node, TContext ctx)
         {
             // The node is passed through unchanged and never wrapped or copied. Whatever a general
@@ -79,13 +78,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenCompound(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 768, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 768, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeByExpr(SqlByExpr node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 768, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 768, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeByExpr(SqlByExpr node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -96,7 +95,7 @@ namespace Miberia.AnsiSql.AST
         /// hooks are separate. To treat cursor calls alone, override these hooks rather than the
         /// compound ones.
         /// </summary>
-        [DelegateRequestAttribute(0, 769, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 769, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCursorCall(SqlCursorCall node, TContext ctx)
         {
             VisitCompound(node, ctx);
@@ -114,13 +113,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenCompound(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 769, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 769, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorCall(SqlCursorCall node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 769, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 769, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorCall(SqlCursorCall node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -132,7 +131,7 @@ namespace Miberia.AnsiSql.AST
         /// base FOR body hooks. Which of the two a body reaches depends on which hook its own
         /// method calls, so keep that chain in mind when moving a body kind.
         /// </summary>
-        [DelegateRequestAttribute(0, 770, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 770, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitForDoLoopBody(SqlForDoLoopBody node, TContext ctx)
         {
             VisitBaseLoopBody(node, ctx);
@@ -150,13 +149,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 770, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 770, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForDoLoopBody(SqlForDoLoopBody node, TContext ctx)
         {
             EnterNodeBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 770, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 770, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForDoLoopBody(SqlForDoLoopBody node, TContext ctx)
         {
             ExitNodeBaseLoopBody(node, ctx);
@@ -167,7 +166,7 @@ namespace Miberia.AnsiSql.AST
         /// must tell them apart has to override here, because the shared hook receives the node
         /// only through its general kind.
         /// </summary>
-        [DelegateRequestAttribute(0, 771, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 771, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitForQueryBody(SqlForQueryBody node, TContext ctx)
         {
             VisitBaseForBody(node, ctx);
@@ -185,19 +184,19 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenBaseForBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 771, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 771, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForQueryBody(SqlForQueryBody node, TContext ctx)
         {
             EnterNodeBaseForBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 771, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 771, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForQueryBody(SqlForQueryBody node, TContext ctx)
         {
             ExitNodeBaseForBody(node, ctx);
         }
 
-        [DelegateRequestAttribute(0, 772, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 772, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitForRangeBody(SqlForRangeBody node, TContext ctx)
         {
             VisitBaseForBody(node, ctx);
@@ -215,13 +214,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenBaseForBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 772, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 772, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForRangeBody(SqlForRangeBody node, TContext ctx)
         {
             EnterNodeBaseForBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 772, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 772, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForRangeBody(SqlForRangeBody node, TContext ctx)
         {
             ExitNodeBaseForBody(node, ctx);
@@ -232,7 +231,7 @@ namespace Miberia.AnsiSql.AST
         /// hooks. An override of the statement hooks therefore does not see the bodies through this
         /// path.
         /// </summary>
-        [DelegateRequestAttribute(0, 773, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 773, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitForStatement(SqlForStatement node, TContext ctx)
         {
             VisitStat(node, ctx);
@@ -250,13 +249,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 773, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 773, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForStatement(SqlForStatement node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 773, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 773, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForStatement(SqlForStatement node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -267,7 +266,7 @@ namespace Miberia.AnsiSql.AST
         /// that the CASE statement uses. A statement-level override will not fire for the branch
         /// itself.
         /// </summary>
-        [DelegateRequestAttribute(0, 774, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 774, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCaseElseStatement(SqlCaseElseStatement node, TContext ctx)
         {
             VisitCompound(node, ctx);
@@ -285,13 +284,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenCompound(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 774, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 774, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCaseElseStatement(SqlCaseElseStatement node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 774, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 774, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCaseElseStatement(SqlCaseElseStatement node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -301,7 +300,7 @@ namespace Miberia.AnsiSql.AST
         /// CASE, compound, loop, REPEAT and WHILE statements all reach the statement hooks by
         /// default. This is the common point for behaviour that applies to every statement kind.
         /// </summary>
-        [DelegateRequestAttribute(0, 775, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 775, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCaseStatement(SqlCaseStatement node, TContext ctx)
         {
             VisitStat(node, ctx);
@@ -319,13 +318,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 775, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 775, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCaseStatement(SqlCaseStatement node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 775, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 775, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCaseStatement(SqlCaseStatement node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -335,7 +334,7 @@ namespace Miberia.AnsiSql.AST
         /// A CASE WHEN branch follows the same compound fallback as the ELSE branch. The two can
         /// only be told apart by overriding these hooks or the ELSE ones.
         /// </summary>
-        [DelegateRequestAttribute(0, 776, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 776, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCaseWhenStatement(SqlCaseWhenStatement node, TContext ctx)
         {
             VisitCompound(node, ctx);
@@ -353,13 +352,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenCompound(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 776, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 776, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCaseWhenStatement(SqlCaseWhenStatement node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 776, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 776, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCaseWhenStatement(SqlCaseWhenStatement node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -370,7 +369,7 @@ namespace Miberia.AnsiSql.AST
         /// by-expressions and CASE branches use. Overriding the compound hooks leaves this node
         /// kind unaffected.
         /// </summary>
-        [DelegateRequestAttribute(0, 777, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 777, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCompoundStat(SqlCompoundStat node, TContext ctx)
         {
             VisitStat(node, ctx);
@@ -388,13 +387,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 777, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 777, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompoundStat(SqlCompoundStat node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 777, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 777, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompoundStat(SqlCompoundStat node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -404,7 +403,7 @@ namespace Miberia.AnsiSql.AST
         /// A loop statement and its loop body reach different general hooks, the statement hooks
         /// and the base loop body hooks respectively.
         /// </summary>
-        [DelegateRequestAttribute(0, 778, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 778, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLoop(SqlLoop node, TContext ctx)
         {
             VisitStat(node, ctx);
@@ -422,19 +421,19 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 778, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 778, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLoop(SqlLoop node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 778, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 778, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLoop(SqlLoop node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
         }
 
-        [DelegateRequestAttribute(0, 779, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 779, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLoopBody(SqlLoopBody node, TContext ctx)
         {
             VisitBaseLoopBody(node, ctx);
@@ -452,13 +451,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 779, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 779, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLoopBody(SqlLoopBody node, TContext ctx)
         {
             EnterNodeBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 779, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 779, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLoopBody(SqlLoopBody node, TContext ctx)
         {
             ExitNodeBaseLoopBody(node, ctx);
@@ -468,7 +467,7 @@ namespace Miberia.AnsiSql.AST
         /// REPEAT follows the same split as the other loops: the statement goes to the statement
         /// hooks and its body goes to the base loop body hooks.
         /// </summary>
-        [DelegateRequestAttribute(0, 780, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 780, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRepeat(SqlRepeat node, TContext ctx)
         {
             VisitStat(node, ctx);
@@ -486,19 +485,19 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 780, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 780, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRepeat(SqlRepeat node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 780, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 780, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRepeat(SqlRepeat node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
         }
 
-        [DelegateRequestAttribute(0, 781, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 781, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRepeatBody(SqlRepeatBody node, TContext ctx)
         {
             VisitBaseLoopBody(node, ctx);
@@ -516,13 +515,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 781, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 781, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRepeatBody(SqlRepeatBody node, TContext ctx)
         {
             EnterNodeBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 781, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 781, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRepeatBody(SqlRepeatBody node, TContext ctx)
         {
             ExitNodeBaseLoopBody(node, ctx);
@@ -532,7 +531,7 @@ namespace Miberia.AnsiSql.AST
         /// WHILE has two body kinds, a BEGIN-END body and a DO body. Both reach the base loop body
         /// hooks by default.
         /// </summary>
-        [DelegateRequestAttribute(0, 782, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 782, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitWhile(SqlWhile node, TContext ctx)
         {
             VisitStat(node, ctx);
@@ -550,19 +549,19 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 782, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 782, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWhile(SqlWhile node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 782, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 782, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWhile(SqlWhile node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
         }
 
-        [DelegateRequestAttribute(0, 783, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 783, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitWhileBeginEndBody(SqlWhileBeginEndBody node, TContext ctx)
         {
             VisitBaseLoopBody(node, ctx);
@@ -580,19 +579,19 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 783, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 783, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWhileBeginEndBody(SqlWhileBeginEndBody node, TContext ctx)
         {
             EnterNodeBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 783, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 783, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWhileBeginEndBody(SqlWhileBeginEndBody node, TContext ctx)
         {
             ExitNodeBaseLoopBody(node, ctx);
         }
 
-        [DelegateRequestAttribute(0, 784, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 784, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitWhileDoBody(SqlWhileDoBody node, TContext ctx)
         {
             VisitBaseLoopBody(node, ctx);
@@ -610,13 +609,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 784, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 784, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWhileDoBody(SqlWhileDoBody node, TContext ctx)
         {
             EnterNodeBaseLoopBody(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 784, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 784, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWhileDoBody(SqlWhileDoBody node, TContext ctx)
         {
             ExitNodeBaseLoopBody(node, ctx);
@@ -626,7 +625,7 @@ namespace Miberia.AnsiSql.AST
         /// Synonym creation and dropping both fall back to the data definition language hooks. A
         /// DDL-wide override covers both unless one of them is overridden here.
         /// </summary>
-        [DelegateRequestAttribute(0, 785, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 785, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCreateSynonym(SqlCreateSynonym node, TContext ctx)
         {
             VisitDataDefinitionLanguage(node, ctx);
@@ -644,13 +643,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenDataDefinitionLanguage(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 785, Zenletia.Common.Visitor.VisitorRequest.EnterNodeEvent)]
+        [DelegateRequestAttribute(0, 785, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateSynonym(SqlCreateSynonym node, TContext ctx)
         {
             EnterNodeDataDefinitionLanguage(node, ctx);
         }
         
-        [DelegateRequestAttribute(0, 785, Zenletia.Common.Visitor.VisitorRequest.ExitNodeEvent)]
+        [DelegateRequestAttribute(0, 785, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateSynonym(SqlCreateSynonym node, TContext ctx)
         {
             ExitNodeDataDefinitionLanguage(node, ctx);
@@ -659,7 +658,7 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// For dropping a synonym, only the visit hook is defined in this class.
         /// </summary>
-        [DelegateRequestAttribute(0, 786, Zenletia.Common.Visitor.VisitorRequest.VisitEvent)]
+        [DelegateRequestAttribute(0, 786, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDropSynonym(SqlDropSynonym node, TContext ctx)
         {
             // A drop-synonym visit is handled exactly like any other data definition statement

@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using static Zenletia.Common.Visitor.VisitorRequest;
 namespace Miberia.AnsiSql.AST
 {
@@ -11,7 +11,7 @@ namespace Miberia.AnsiSql.AST
         /// override that does not call base stops that forwarding, so the broader handler no longer
         /// runs for this node kind.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlTableTransition))]
+        [DelegateRequest(0, 821, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableTransition(Miberia.AnsiSql.AST.SqlTableTransition node, TContext ctx)
         {
             // The node is passed on unchanged with the same context, so any state the broader
@@ -24,7 +24,7 @@ namespace Miberia.AnsiSql.AST
         /// handlers. Overriding only one of them changes the pairing of enter and exit for this
         /// kind, so keep the two consistent.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlTableTransition))]
+        [DelegateRequest(0, 821, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableTransition(Miberia.AnsiSql.AST.SqlTableTransition node, TContext ctx)
         {
             // This keeps table transitions on the same enter path as the other nodes handled by
@@ -32,7 +32,7 @@ namespace Miberia.AnsiSql.AST
             this.EnterNodeTransitionTableOrVariable(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlTableTransition))]
+        [DelegateRequest(0, 821, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableTransition(Miberia.AnsiSql.AST.SqlTableTransition node, TContext ctx)
         {
             this.ExitNodeTransitionTableOrVariable(node, ctx);
@@ -43,7 +43,7 @@ namespace Miberia.AnsiSql.AST
         /// trigger event handlers. Override here to treat one event kind differently, or override
         /// the trigger event handler to change all three at once.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent))]
+        [DelegateRequest(0, 822, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDeleteTriggerEvent(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent node, TContext ctx)
         {
             // Visit forwards to the Visit handler only. It does not trigger the enter, exit or
@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.AST
         /// The before-children step runs ahead of the node's children. Work placed here is done
         /// before any child handler sees the context.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent))]
+        [DelegateRequest(0, 822, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDeleteTriggerEvent(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent node, TContext ctx)
         {
             this.BeforeChildrenTriggerEvent(node, ctx);
@@ -65,7 +65,7 @@ namespace Miberia.AnsiSql.AST
         /// The after-children step runs once the children are done, so results the children left in
         /// ctx can be read here.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent))]
+        [DelegateRequest(0, 822, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDeleteTriggerEvent(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent node, TContext ctx)
         {
             this.AfterChildrenTriggerEvent(node, ctx);
@@ -76,13 +76,13 @@ namespace Miberia.AnsiSql.AST
         /// needs a matching override of the other so that anything pushed onto ctx on enter is
         /// removed on exit.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent))]
+        [DelegateRequest(0, 822, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDeleteTriggerEvent(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent node, TContext ctx)
         {
             this.EnterNodeTriggerEvent(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent))]
+        [DelegateRequest(0, 822, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDeleteTriggerEvent(Miberia.AnsiSql.AST.SqlDeleteTriggerEvent node, TContext ctx)
         {
             this.ExitNodeTriggerEvent(node, ctx);
@@ -92,19 +92,19 @@ namespace Miberia.AnsiSql.AST
         /// Same forwarding as the delete event. Insert events share the trigger event handlers, so
         /// a change to those handlers also affects this kind.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlInsertTriggerEvent))]
+        [DelegateRequest(0, 823, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitInsertTriggerEvent(Miberia.AnsiSql.AST.SqlInsertTriggerEvent node, TContext ctx)
         {
             this.VisitTriggerEvent(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlInsertTriggerEvent))]
+        [DelegateRequest(0, 823, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInsertTriggerEvent(Miberia.AnsiSql.AST.SqlInsertTriggerEvent node, TContext ctx)
         {
             this.BeforeChildrenTriggerEvent(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlInsertTriggerEvent))]
+        [DelegateRequest(0, 823, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInsertTriggerEvent(Miberia.AnsiSql.AST.SqlInsertTriggerEvent node, TContext ctx)
         {
             this.AfterChildrenTriggerEvent(node, ctx);
@@ -113,13 +113,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter is matched by the exit method below. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlInsertTriggerEvent))]
+        [DelegateRequest(0, 823, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInsertTriggerEvent(Miberia.AnsiSql.AST.SqlInsertTriggerEvent node, TContext ctx)
         {
             this.EnterNodeTriggerEvent(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlInsertTriggerEvent))]
+        [DelegateRequest(0, 823, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsertTriggerEvent(Miberia.AnsiSql.AST.SqlInsertTriggerEvent node, TContext ctx)
         {
             this.ExitNodeTriggerEvent(node, ctx);
@@ -128,19 +128,19 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Update events share the trigger event handlers with the delete and insert events.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent))]
+        [DelegateRequest(0, 824, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitUpdateTriggerEvent(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent node, TContext ctx)
         {
             this.VisitTriggerEvent(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent))]
+        [DelegateRequest(0, 824, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateTriggerEvent(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent node, TContext ctx)
         {
             this.BeforeChildrenTriggerEvent(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent))]
+        [DelegateRequest(0, 824, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateTriggerEvent(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent node, TContext ctx)
         {
             this.AfterChildrenTriggerEvent(node, ctx);
@@ -149,13 +149,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter is matched by the exit method below. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent))]
+        [DelegateRequest(0, 824, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateTriggerEvent(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent node, TContext ctx)
         {
             this.EnterNodeTriggerEvent(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent))]
+        [DelegateRequest(0, 824, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateTriggerEvent(Miberia.AnsiSql.AST.SqlUpdateTriggerEvent node, TContext ctx)
         {
             this.ExitNodeTriggerEvent(node, ctx);
@@ -165,19 +165,19 @@ namespace Miberia.AnsiSql.AST
         /// Array types are treated as plain data types at the broader level. Overriding the data
         /// type handlers also changes how arrays are handled unless this method is overridden too.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlArrayType))]
+        [DelegateRequest(0, 825, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitArrayType(Miberia.AnsiSql.AST.SqlArrayType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlArrayType))]
+        [DelegateRequest(0, 825, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenArrayType(Miberia.AnsiSql.AST.SqlArrayType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlArrayType))]
+        [DelegateRequest(0, 825, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenArrayType(Miberia.AnsiSql.AST.SqlArrayType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
@@ -186,13 +186,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit forward to the data type pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlArrayType))]
+        [DelegateRequest(0, 825, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeArrayType(Miberia.AnsiSql.AST.SqlArrayType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlArrayType))]
+        [DelegateRequest(0, 825, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArrayType(Miberia.AnsiSql.AST.SqlArrayType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);
@@ -203,7 +203,7 @@ namespace Miberia.AnsiSql.AST
         /// time handlers. Changing how date and time nodes are handled does not reach this node
         /// kind.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlAtTimeZone))]
+        [DelegateRequest(0, 826, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitAtTimeZone(Miberia.AnsiSql.AST.SqlAtTimeZone node, TContext ctx)
         {
             // Visit goes to the compound handler, which other compound kinds such as the data type
@@ -214,7 +214,7 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Before-children runs ahead of the operand and zone children of this compound node.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlAtTimeZone))]
+        [DelegateRequest(0, 826, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtTimeZone(Miberia.AnsiSql.AST.SqlAtTimeZone node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
@@ -223,7 +223,7 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// After-children runs once both children have been walked.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlAtTimeZone))]
+        [DelegateRequest(0, 826, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtTimeZone(Miberia.AnsiSql.AST.SqlAtTimeZone node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
@@ -232,13 +232,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit go to the compound pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlAtTimeZone))]
+        [DelegateRequest(0, 826, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtTimeZone(Miberia.AnsiSql.AST.SqlAtTimeZone node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlAtTimeZone))]
+        [DelegateRequest(0, 826, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtTimeZone(Miberia.AnsiSql.AST.SqlAtTimeZone node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -248,19 +248,19 @@ namespace Miberia.AnsiSql.AST
         /// Character varying types forward to the shared data type handlers, the same ones used by
         /// array, interval, long and the other type nodes here.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlCharacterVaryingType))]
+        [DelegateRequest(0, 827, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitCharacterVaryingType(Miberia.AnsiSql.AST.SqlCharacterVaryingType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlCharacterVaryingType))]
+        [DelegateRequest(0, 827, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCharacterVaryingType(Miberia.AnsiSql.AST.SqlCharacterVaryingType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlCharacterVaryingType))]
+        [DelegateRequest(0, 827, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCharacterVaryingType(Miberia.AnsiSql.AST.SqlCharacterVaryingType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
@@ -269,13 +269,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit forward to the data type pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlCharacterVaryingType))]
+        [DelegateRequest(0, 827, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCharacterVaryingType(Miberia.AnsiSql.AST.SqlCharacterVaryingType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlCharacterVaryingType))]
+        [DelegateRequest(0, 827, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCharacterVaryingType(Miberia.AnsiSql.AST.SqlCharacterVaryingType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);
@@ -285,7 +285,7 @@ namespace Miberia.AnsiSql.AST
         /// The size of a data type is handled as a compound node, not as a data type. Its
         /// arguments, such as a literal precision, go to the size argument handlers instead.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlDataTypeSize))]
+        [DelegateRequest(0, 828, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDataTypeSize(Miberia.AnsiSql.AST.SqlDataTypeSize node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -294,7 +294,7 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Before-children runs ahead of the size arguments.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlDataTypeSize))]
+        [DelegateRequest(0, 828, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDataTypeSize(Miberia.AnsiSql.AST.SqlDataTypeSize node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
@@ -303,7 +303,7 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// After-children runs once the size arguments have been walked.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlDataTypeSize))]
+        [DelegateRequest(0, 828, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDataTypeSize(Miberia.AnsiSql.AST.SqlDataTypeSize node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
@@ -312,13 +312,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit go to the compound pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlDataTypeSize))]
+        [DelegateRequest(0, 828, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDataTypeSize(Miberia.AnsiSql.AST.SqlDataTypeSize node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlDataTypeSize))]
+        [DelegateRequest(0, 828, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDataTypeSize(Miberia.AnsiSql.AST.SqlDataTypeSize node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -329,7 +329,7 @@ namespace Miberia.AnsiSql.AST
         /// below, which goes to the data type handlers. Overriding one path does not affect the
         /// other.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlDate))]
+        [DelegateRequest(0, 829, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDate(Miberia.AnsiSql.AST.SqlDate node, TContext ctx)
         {
             // Visit reaches the same date and time handler that the date and time data type node
@@ -337,13 +337,13 @@ namespace Miberia.AnsiSql.AST
             this.VisitDateTime(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlDate))]
+        [DelegateRequest(0, 829, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDate(Miberia.AnsiSql.AST.SqlDate node, TContext ctx)
         {
             this.BeforeChildrenDateTime(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlDate))]
+        [DelegateRequest(0, 829, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDate(Miberia.AnsiSql.AST.SqlDate node, TContext ctx)
         {
             this.AfterChildrenDateTime(node, ctx);
@@ -352,13 +352,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit go to the date and time pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlDate))]
+        [DelegateRequest(0, 829, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDate(Miberia.AnsiSql.AST.SqlDate node, TContext ctx)
         {
             this.EnterNodeDateTime(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlDate))]
+        [DelegateRequest(0, 829, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDate(Miberia.AnsiSql.AST.SqlDate node, TContext ctx)
         {
             this.ExitNodeDateTime(node, ctx);
@@ -368,19 +368,19 @@ namespace Miberia.AnsiSql.AST
         /// Despite its name, this node kind forwards to the date and time handlers and not to the
         /// data type handlers. It is grouped with the date node rather than with the type nodes.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlDateTimeDataType))]
+        [DelegateRequest(0, 830, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDateTimeDataType(Miberia.AnsiSql.AST.SqlDateTimeDataType node, TContext ctx)
         {
             this.VisitDateTime(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlDateTimeDataType))]
+        [DelegateRequest(0, 830, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDateTimeDataType(Miberia.AnsiSql.AST.SqlDateTimeDataType node, TContext ctx)
         {
             this.BeforeChildrenDateTime(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlDateTimeDataType))]
+        [DelegateRequest(0, 830, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDateTimeDataType(Miberia.AnsiSql.AST.SqlDateTimeDataType node, TContext ctx)
         {
             this.AfterChildrenDateTime(node, ctx);
@@ -389,13 +389,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit go to the date and time pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlDateTimeDataType))]
+        [DelegateRequest(0, 830, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDateTimeDataType(Miberia.AnsiSql.AST.SqlDateTimeDataType node, TContext ctx)
         {
             this.EnterNodeDateTime(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlDateTimeDataType))]
+        [DelegateRequest(0, 830, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDateTimeDataType(Miberia.AnsiSql.AST.SqlDateTimeDataType node, TContext ctx)
         {
             this.ExitNodeDateTime(node, ctx);
@@ -405,7 +405,7 @@ namespace Miberia.AnsiSql.AST
         /// A date and time factor is handled as a general expression. Changes to the expression
         /// handlers therefore apply to it, while changes to the date and time handlers do not.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlDateTimeFactor))]
+        [DelegateRequest(0, 831, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDateTimeFactor(Miberia.AnsiSql.AST.SqlDateTimeFactor node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
@@ -414,13 +414,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Before-children runs ahead of this factor's children, through the expression path.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlDateTimeFactor))]
+        [DelegateRequest(0, 831, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDateTimeFactor(Miberia.AnsiSql.AST.SqlDateTimeFactor node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlDateTimeFactor))]
+        [DelegateRequest(0, 831, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDateTimeFactor(Miberia.AnsiSql.AST.SqlDateTimeFactor node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
@@ -429,13 +429,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit go to the expression pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlDateTimeFactor))]
+        [DelegateRequest(0, 831, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDateTimeFactor(Miberia.AnsiSql.AST.SqlDateTimeFactor node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlDateTimeFactor))]
+        [DelegateRequest(0, 831, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDateTimeFactor(Miberia.AnsiSql.AST.SqlDateTimeFactor node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -445,19 +445,19 @@ namespace Miberia.AnsiSql.AST
         /// This type node forwards to the data type handlers, unlike the date and time data type
         /// node above, which goes to the date and time handlers.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlDateTimeType))]
+        [DelegateRequest(0, 832, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDateTimeType(Miberia.AnsiSql.AST.SqlDateTimeType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlDateTimeType))]
+        [DelegateRequest(0, 832, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDateTimeType(Miberia.AnsiSql.AST.SqlDateTimeType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlDateTimeType))]
+        [DelegateRequest(0, 832, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDateTimeType(Miberia.AnsiSql.AST.SqlDateTimeType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
@@ -466,13 +466,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit forward to the data type pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlDateTimeType))]
+        [DelegateRequest(0, 832, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDateTimeType(Miberia.AnsiSql.AST.SqlDateTimeType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlDateTimeType))]
+        [DelegateRequest(0, 832, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDateTimeType(Miberia.AnsiSql.AST.SqlDateTimeType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);
@@ -482,19 +482,19 @@ namespace Miberia.AnsiSql.AST
         /// Double precision types share the data type handlers with the other type nodes in this
         /// file.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlDoublePrecisionType))]
+        [DelegateRequest(0, 833, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDoublePrecisionType(Miberia.AnsiSql.AST.SqlDoublePrecisionType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlDoublePrecisionType))]
+        [DelegateRequest(0, 833, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDoublePrecisionType(Miberia.AnsiSql.AST.SqlDoublePrecisionType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlDoublePrecisionType))]
+        [DelegateRequest(0, 833, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDoublePrecisionType(Miberia.AnsiSql.AST.SqlDoublePrecisionType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
@@ -503,13 +503,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit forward to the data type pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlDoublePrecisionType))]
+        [DelegateRequest(0, 833, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDoublePrecisionType(Miberia.AnsiSql.AST.SqlDoublePrecisionType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlDoublePrecisionType))]
+        [DelegateRequest(0, 833, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDoublePrecisionType(Miberia.AnsiSql.AST.SqlDoublePrecisionType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);
@@ -519,19 +519,19 @@ namespace Miberia.AnsiSql.AST
         /// Interval and local time zone specifiers both forward to the time zone specifier
         /// handlers. Override here to separate the interval form from the local form.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier))]
+        [DelegateRequest(0, 834, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitIntervalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier node, TContext ctx)
         {
             this.VisitTimeZoneSpecifier(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier))]
+        [DelegateRequest(0, 834, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIntervalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier node, TContext ctx)
         {
             this.BeforeChildrenTimeZoneSpecifier(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier))]
+        [DelegateRequest(0, 834, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIntervalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier node, TContext ctx)
         {
             this.AfterChildrenTimeZoneSpecifier(node, ctx);
@@ -540,13 +540,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit go to the time zone specifier pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier))]
+        [DelegateRequest(0, 834, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIntervalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier node, TContext ctx)
         {
             this.EnterNodeTimeZoneSpecifier(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier))]
+        [DelegateRequest(0, 834, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIntervalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlIntervalTimeZoneSpecifier node, TContext ctx)
         {
             this.ExitNodeTimeZoneSpecifier(node, ctx);
@@ -556,19 +556,19 @@ namespace Miberia.AnsiSql.AST
         /// Interval types go to the data type handlers, not to the time zone specifier handlers
         /// used by the interval time zone specifier.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlIntervalType))]
+        [DelegateRequest(0, 835, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitIntervalType(Miberia.AnsiSql.AST.SqlIntervalType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlIntervalType))]
+        [DelegateRequest(0, 835, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIntervalType(Miberia.AnsiSql.AST.SqlIntervalType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlIntervalType))]
+        [DelegateRequest(0, 835, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIntervalType(Miberia.AnsiSql.AST.SqlIntervalType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
@@ -577,13 +577,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit forward to the data type pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlIntervalType))]
+        [DelegateRequest(0, 835, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIntervalType(Miberia.AnsiSql.AST.SqlIntervalType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlIntervalType))]
+        [DelegateRequest(0, 835, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIntervalType(Miberia.AnsiSql.AST.SqlIntervalType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);
@@ -592,19 +592,19 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Large object types share the data type handlers with the other type nodes in this file.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlLargeObjectType))]
+        [DelegateRequest(0, 836, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLargeObjectType(Miberia.AnsiSql.AST.SqlLargeObjectType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlLargeObjectType))]
+        [DelegateRequest(0, 836, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLargeObjectType(Miberia.AnsiSql.AST.SqlLargeObjectType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlLargeObjectType))]
+        [DelegateRequest(0, 836, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLargeObjectType(Miberia.AnsiSql.AST.SqlLargeObjectType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
@@ -613,13 +613,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit forward to the data type pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlLargeObjectType))]
+        [DelegateRequest(0, 836, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLargeObjectType(Miberia.AnsiSql.AST.SqlLargeObjectType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlLargeObjectType))]
+        [DelegateRequest(0, 836, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLargeObjectType(Miberia.AnsiSql.AST.SqlLargeObjectType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);
@@ -630,19 +630,19 @@ namespace Miberia.AnsiSql.AST
         /// node, which itself goes to the compound handlers, so the two levels are reached through
         /// different handler families.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlLiteralPrecision))]
+        [DelegateRequest(0, 837, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLiteralPrecision(Miberia.AnsiSql.AST.SqlLiteralPrecision node, TContext ctx)
         {
             this.VisitDataTypeSizeArgument(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlLiteralPrecision))]
+        [DelegateRequest(0, 837, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLiteralPrecision(Miberia.AnsiSql.AST.SqlLiteralPrecision node, TContext ctx)
         {
             this.BeforeChildrenDataTypeSizeArgument(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlLiteralPrecision))]
+        [DelegateRequest(0, 837, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLiteralPrecision(Miberia.AnsiSql.AST.SqlLiteralPrecision node, TContext ctx)
         {
             this.AfterChildrenDataTypeSizeArgument(node, ctx);
@@ -651,13 +651,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit go to the size argument pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlLiteralPrecision))]
+        [DelegateRequest(0, 837, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLiteralPrecision(Miberia.AnsiSql.AST.SqlLiteralPrecision node, TContext ctx)
         {
             this.EnterNodeDataTypeSizeArgument(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlLiteralPrecision))]
+        [DelegateRequest(0, 837, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLiteralPrecision(Miberia.AnsiSql.AST.SqlLiteralPrecision node, TContext ctx)
         {
             this.ExitNodeDataTypeSizeArgument(node, ctx);
@@ -667,19 +667,19 @@ namespace Miberia.AnsiSql.AST
         /// Local time zone specifiers share the time zone specifier handlers with the interval
         /// form.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier))]
+        [DelegateRequest(0, 838, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLocalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier node, TContext ctx)
         {
             this.VisitTimeZoneSpecifier(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier))]
+        [DelegateRequest(0, 838, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLocalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier node, TContext ctx)
         {
             this.BeforeChildrenTimeZoneSpecifier(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier))]
+        [DelegateRequest(0, 838, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLocalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier node, TContext ctx)
         {
             this.AfterChildrenTimeZoneSpecifier(node, ctx);
@@ -688,13 +688,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit go to the time zone specifier pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier))]
+        [DelegateRequest(0, 838, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier node, TContext ctx)
         {
             this.EnterNodeTimeZoneSpecifier(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier))]
+        [DelegateRequest(0, 838, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocalTimeZoneSpecifier(Miberia.AnsiSql.AST.SqlLocalTimeZoneSpecifier node, TContext ctx)
         {
             this.ExitNodeTimeZoneSpecifier(node, ctx);
@@ -703,19 +703,19 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Long types share the data type handlers with the other type nodes in this file.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.Visit, typeof(Miberia.AnsiSql.AST.SqlLongType))]
+        [DelegateRequest(0, 839, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLongType(Miberia.AnsiSql.AST.SqlLongType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.BeforeChildren, typeof(Miberia.AnsiSql.AST.SqlLongType))]
+        [DelegateRequest(0, 839, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLongType(Miberia.AnsiSql.AST.SqlLongType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.AfterChildren, typeof(Miberia.AnsiSql.AST.SqlLongType))]
+        [DelegateRequest(0, 839, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLongType(Miberia.AnsiSql.AST.SqlLongType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
@@ -724,13 +724,13 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Enter and exit forward to the data type pair. Keep any override of the two paired.
         /// </summary>
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.EnterNode, typeof(Miberia.AnsiSql.AST.SqlLongType))]
+        [DelegateRequest(0, 839, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLongType(Miberia.AnsiSql.AST.SqlLongType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequest(DelegateOperation.Transformation, VisitorParts.ExitNode, typeof(Miberia.AnsiSql.AST.SqlLongType))]
+        [DelegateRequest(0, 839, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLongType(Miberia.AnsiSql.AST.SqlLongType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);

@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.AnsiSql.AST
@@ -12,7 +12,7 @@ namespace Miberia.AnsiSql.AST
         /// class. Each one forwards to the matching compound hook, so the default behaviour of a
         /// generated clause value is the same as that of any compound node.
         /// </summary>
-        [DelegateRequest( typeof(SqlGeneratedClauseValue),  (int)SqlDelegateType.SqlGeneratedClauseValue, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1011, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGeneratedClauseValue(SqlGeneratedClauseValue node, TContext ctx)
         {
             // Enter and exit must forward to the same level, here Compound. If only one of them is
@@ -26,7 +26,7 @@ namespace Miberia.AnsiSql.AST
         /// method all name the same node kind. If a copied hook changes one of these but not the
         /// others, it is registered for a different node than the one it handles.
         /// </summary>
-        [DelegateRequest( typeof(SqlGeneratedClauseValue),  (int)SqlDelegateType.SqlGeneratedClauseValue, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1011, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGeneratedClauseValue(SqlGeneratedClauseValue node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -37,7 +37,7 @@ namespace Miberia.AnsiSql.AST
         /// BeforeChildren, AfterChildren, EnterNode and ExitNode. The attribute links each method
         /// to its node type and its SqlDelegateType value.
         /// </summary>
-        [DelegateRequest( typeof(SqlClusterStart),  (int)SqlDelegateType.SqlClusterStart, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1012, VisitorRequest.Visit)]
         protected virtual void VisitClusterStart(SqlClusterStart node, TContext ctx)
         {
             // The default forwards to the more general compound hook. An override that replaces
@@ -46,7 +46,7 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlClusterStart),  (int)SqlDelegateType.SqlClusterStart, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1012, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClusterStart(SqlClusterStart node, TContext ctx)
         {
             // BeforeChildren and AfterChildren come as a pair around the handling of the node's
@@ -55,25 +55,25 @@ namespace Miberia.AnsiSql.AST
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlClusterStart),  (int)SqlDelegateType.SqlClusterStart, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1012, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenClusterStart(SqlClusterStart node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlClusterStart),  (int)SqlDelegateType.SqlClusterStart, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1012, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeClusterStart(SqlClusterStart node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlClusterStart),  (int)SqlDelegateType.SqlClusterStart, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1012, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeClusterStart(SqlClusterStart node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlColumnDefinitionOption),  (int)SqlDelegateType.SqlColumnDefinitionOption, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1013, VisitorRequest.Visit)]
         protected virtual void VisitColumnDefinitionOption(SqlColumnDefinitionOption node, TContext ctx)
         {
             // Column definition options go to the clause hooks, not the compound hooks, so code
@@ -82,25 +82,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitClause(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlColumnDefinitionOption),  (int)SqlDelegateType.SqlColumnDefinitionOption, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1013, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnDefinitionOption(SqlColumnDefinitionOption node, TContext ctx)
         {
             this.BeforeChildrenClause(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlColumnDefinitionOption),  (int)SqlDelegateType.SqlColumnDefinitionOption, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1013, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnDefinitionOption(SqlColumnDefinitionOption node, TContext ctx)
         {
             this.AfterChildrenClause(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlColumnDefinitionOption),  (int)SqlDelegateType.SqlColumnDefinitionOption, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1013, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnDefinitionOption(SqlColumnDefinitionOption node, TContext ctx)
         {
             this.EnterNodeClause(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlColumnDefinitionOption),  (int)SqlDelegateType.SqlColumnDefinitionOption, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1013, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnDefinitionOption(SqlColumnDefinitionOption node, TContext ctx)
         {
             this.ExitNodeClause(node, ctx);
@@ -111,31 +111,31 @@ namespace Miberia.AnsiSql.AST
         /// that derives from a more specific start node only reaches these defaults if its own
         /// hooks forward here.
         /// </summary>
-        [DelegateRequest( typeof(SqlCreateTableStartBase),  (int)SqlDelegateType.SqlCreateTableStartBase, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1014, VisitorRequest.Visit)]
         protected virtual void VisitCreateTableStartBase(SqlCreateTableStartBase node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTableStartBase),  (int)SqlDelegateType.SqlCreateTableStartBase, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1014, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTableStartBase(SqlCreateTableStartBase node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTableStartBase),  (int)SqlDelegateType.SqlCreateTableStartBase, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1014, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTableStartBase(SqlCreateTableStartBase node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTableStartBase),  (int)SqlDelegateType.SqlCreateTableStartBase, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1014, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTableStartBase(SqlCreateTableStartBase node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTableStartBase),  (int)SqlDelegateType.SqlCreateTableStartBase, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1014, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTableStartBase(SqlCreateTableStartBase node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -145,121 +145,121 @@ namespace Miberia.AnsiSql.AST
         /// Table contents source, table element, LIKE clause option and table scope each forward
         /// straight to the compound hooks. None of them chains through another table hook first.
         /// </summary>
-        [DelegateRequest( typeof(SqlTableContentsSource),  (int)SqlDelegateType.SqlTableContentsSource, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1015, VisitorRequest.Visit)]
         protected virtual void VisitTableContentsSource(SqlTableContentsSource node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableContentsSource),  (int)SqlDelegateType.SqlTableContentsSource, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1015, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableContentsSource(SqlTableContentsSource node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableContentsSource),  (int)SqlDelegateType.SqlTableContentsSource, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1015, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableContentsSource(SqlTableContentsSource node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableContentsSource),  (int)SqlDelegateType.SqlTableContentsSource, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1015, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableContentsSource(SqlTableContentsSource node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableContentsSource),  (int)SqlDelegateType.SqlTableContentsSource, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1015, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableContentsSource(SqlTableContentsSource node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableElement),  (int)SqlDelegateType.SqlTableElement, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1016, VisitorRequest.Visit)]
         protected virtual void VisitTableElement(SqlTableElement node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableElement),  (int)SqlDelegateType.SqlTableElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1016, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableElement(SqlTableElement node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableElement),  (int)SqlDelegateType.SqlTableElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1016, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableElement(SqlTableElement node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableElement),  (int)SqlDelegateType.SqlTableElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1016, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableElement(SqlTableElement node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableElement),  (int)SqlDelegateType.SqlTableElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1016, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableElement(SqlTableElement node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableLikeClauseOption),  (int)SqlDelegateType.SqlTableLikeClauseOption, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1017, VisitorRequest.Visit)]
         protected virtual void VisitTableLikeClauseOption(SqlTableLikeClauseOption node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableLikeClauseOption),  (int)SqlDelegateType.SqlTableLikeClauseOption, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1017, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableLikeClauseOption(SqlTableLikeClauseOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableLikeClauseOption),  (int)SqlDelegateType.SqlTableLikeClauseOption, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1017, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableLikeClauseOption(SqlTableLikeClauseOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableLikeClauseOption),  (int)SqlDelegateType.SqlTableLikeClauseOption, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1017, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableLikeClauseOption(SqlTableLikeClauseOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableLikeClauseOption),  (int)SqlDelegateType.SqlTableLikeClauseOption, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1017, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableLikeClauseOption(SqlTableLikeClauseOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableScope),  (int)SqlDelegateType.SqlTableScope, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1018, VisitorRequest.Visit)]
         protected virtual void VisitTableScope(SqlTableScope node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableScope),  (int)SqlDelegateType.SqlTableScope, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1018, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableScope(SqlTableScope node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableScope),  (int)SqlDelegateType.SqlTableScope, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1018, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableScope(SqlTableScope node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableScope),  (int)SqlDelegateType.SqlTableScope, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1018, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableScope(SqlTableScope node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlTableScope),  (int)SqlDelegateType.SqlTableScope, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1018, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableScope(SqlTableScope node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -270,121 +270,121 @@ namespace Miberia.AnsiSql.AST
         /// to Compound on their own. None of them calls another, so overriding one of them does not
         /// affect the others.
         /// </summary>
-        [DelegateRequest( typeof(SqlCreateTypeBaseBody),  (int)SqlDelegateType.SqlCreateTypeBaseBody, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1019, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeBaseBody(SqlCreateTypeBaseBody node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseBody),  (int)SqlDelegateType.SqlCreateTypeBaseBody, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1019, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeBaseBody(SqlCreateTypeBaseBody node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseBody),  (int)SqlDelegateType.SqlCreateTypeBaseBody, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1019, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeBaseBody(SqlCreateTypeBaseBody node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseBody),  (int)SqlDelegateType.SqlCreateTypeBaseBody, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1019, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeBaseBody(SqlCreateTypeBaseBody node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseBody),  (int)SqlDelegateType.SqlCreateTypeBaseBody, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1019, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeBaseBody(SqlCreateTypeBaseBody node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseOption),  (int)SqlDelegateType.SqlCreateTypeBaseOption, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1020, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeBaseOption(SqlCreateTypeBaseOption node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseOption),  (int)SqlDelegateType.SqlCreateTypeBaseOption, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1020, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeBaseOption(SqlCreateTypeBaseOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseOption),  (int)SqlDelegateType.SqlCreateTypeBaseOption, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1020, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeBaseOption(SqlCreateTypeBaseOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseOption),  (int)SqlDelegateType.SqlCreateTypeBaseOption, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1020, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeBaseOption(SqlCreateTypeBaseOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeBaseOption),  (int)SqlDelegateType.SqlCreateTypeBaseOption, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1020, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeBaseOption(SqlCreateTypeBaseOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeCustomElement),  (int)SqlDelegateType.SqlCreateTypeCustomElement, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1021, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeCustomElement(SqlCreateTypeCustomElement node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeCustomElement),  (int)SqlDelegateType.SqlCreateTypeCustomElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1021, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeCustomElement(SqlCreateTypeCustomElement node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeCustomElement),  (int)SqlDelegateType.SqlCreateTypeCustomElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1021, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeCustomElement(SqlCreateTypeCustomElement node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeCustomElement),  (int)SqlDelegateType.SqlCreateTypeCustomElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1021, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeCustomElement(SqlCreateTypeCustomElement node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeCustomElement),  (int)SqlDelegateType.SqlCreateTypeCustomElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1021, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeCustomElement(SqlCreateTypeCustomElement node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeDefinitionBody),  (int)SqlDelegateType.SqlCreateTypeDefinitionBody, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1022, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeDefinitionBody(SqlCreateTypeDefinitionBody node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeDefinitionBody),  (int)SqlDelegateType.SqlCreateTypeDefinitionBody, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1022, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeDefinitionBody(SqlCreateTypeDefinitionBody node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeDefinitionBody),  (int)SqlDelegateType.SqlCreateTypeDefinitionBody, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1022, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeDefinitionBody(SqlCreateTypeDefinitionBody node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeDefinitionBody),  (int)SqlDelegateType.SqlCreateTypeDefinitionBody, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1022, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeDefinitionBody(SqlCreateTypeDefinitionBody node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCreateTypeDefinitionBody),  (int)SqlDelegateType.SqlCreateTypeDefinitionBody, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1022, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeDefinitionBody(SqlCreateTypeDefinitionBody node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -394,61 +394,61 @@ namespace Miberia.AnsiSql.AST
         /// The view option and view query hooks both forward independently to Compound. Customising
         /// one of them leaves the other on the general compound path.
         /// </summary>
-        [DelegateRequest( typeof(SqlViewOption),  (int)SqlDelegateType.SqlViewOption, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1023, VisitorRequest.Visit)]
         protected virtual void VisitViewOption(SqlViewOption node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewOption),  (int)SqlDelegateType.SqlViewOption, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1023, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenViewOption(SqlViewOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewOption),  (int)SqlDelegateType.SqlViewOption, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1023, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenViewOption(SqlViewOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewOption),  (int)SqlDelegateType.SqlViewOption, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1023, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeViewOption(SqlViewOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewOption),  (int)SqlDelegateType.SqlViewOption, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1023, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeViewOption(SqlViewOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewQuery),  (int)SqlDelegateType.SqlViewQuery, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1024, VisitorRequest.Visit)]
         protected virtual void VisitViewQuery(SqlViewQuery node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewQuery),  (int)SqlDelegateType.SqlViewQuery, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1024, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenViewQuery(SqlViewQuery node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewQuery),  (int)SqlDelegateType.SqlViewQuery, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1024, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenViewQuery(SqlViewQuery node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewQuery),  (int)SqlDelegateType.SqlViewQuery, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1024, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeViewQuery(SqlViewQuery node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlViewQuery),  (int)SqlDelegateType.SqlViewQuery, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1024, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeViewQuery(SqlViewQuery node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -458,7 +458,7 @@ namespace Miberia.AnsiSql.AST
         /// The cursor hooks list the attribute's arguments with one space instead of two. The
         /// arguments themselves follow the same pattern as the other hooks.
         /// </summary>
-        [DelegateRequest( typeof(SqlCursorHoldability), (int)SqlDelegateType.SqlCursorHoldability, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1025, VisitorRequest.Visit)]
         protected virtual void VisitCursorHoldability(SqlCursorHoldability node, TContext ctx)
         {
             // Holdability hooks forward to the cursor-option hooks, not straight to the compound
@@ -467,25 +467,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorHoldability), (int)SqlDelegateType.SqlCursorHoldability, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1025, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCursorHoldability(SqlCursorHoldability node, TContext ctx)
         {
             this.BeforeChildrenCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorHoldability), (int)SqlDelegateType.SqlCursorHoldability, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1025, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorHoldability(SqlCursorHoldability node, TContext ctx)
         {
             this.AfterChildrenCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorHoldability), (int)SqlDelegateType.SqlCursorHoldability, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1025, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorHoldability(SqlCursorHoldability node, TContext ctx)
         {
             this.EnterNodeCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorHoldability), (int)SqlDelegateType.SqlCursorHoldability, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1025, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorHoldability(SqlCursorHoldability node, TContext ctx)
         {
             this.ExitNodeCursorOption(node, ctx);
@@ -496,37 +496,37 @@ namespace Miberia.AnsiSql.AST
         /// then CursorOption, then Compound. Changing where these five methods forward changes what
         /// both of those node kinds do by default.
         /// </summary>
-        [DelegateRequest( typeof(SqlCursorOption), (int)SqlDelegateType.SqlCursorOption, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1026, VisitorRequest.Visit)]
         protected virtual void VisitCursorOption(SqlCursorOption node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorOption), (int)SqlDelegateType.SqlCursorOption, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1026, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCursorOption(SqlCursorOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorOption), (int)SqlDelegateType.SqlCursorOption, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1026, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorOption(SqlCursorOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorOption), (int)SqlDelegateType.SqlCursorOption, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1026, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorOption(SqlCursorOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorOption), (int)SqlDelegateType.SqlCursorOption, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1026, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorOption(SqlCursorOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorReturnability), (int)SqlDelegateType.SqlCursorReturnability, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1027, VisitorRequest.Visit)]
         protected virtual void VisitCursorReturnability(SqlCursorReturnability node, TContext ctx)
         {
             // Returnability shares the holdability chain: the default path runs through
@@ -535,31 +535,31 @@ namespace Miberia.AnsiSql.AST
             this.VisitCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorReturnability), (int)SqlDelegateType.SqlCursorReturnability, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1027, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCursorReturnability(SqlCursorReturnability node, TContext ctx)
         {
             this.BeforeChildrenCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorReturnability), (int)SqlDelegateType.SqlCursorReturnability, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1027, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorReturnability(SqlCursorReturnability node, TContext ctx)
         {
             this.AfterChildrenCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorReturnability), (int)SqlDelegateType.SqlCursorReturnability, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1027, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorReturnability(SqlCursorReturnability node, TContext ctx)
         {
             this.EnterNodeCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorReturnability), (int)SqlDelegateType.SqlCursorReturnability, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1027, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorReturnability(SqlCursorReturnability node, TContext ctx)
         {
             this.ExitNodeCursorOption(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorSensitivity), (int)SqlDelegateType.SqlCursorSensitivity, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1028, VisitorRequest.Visit)]
         protected virtual void VisitCursorSensitivity(SqlCursorSensitivity node, TContext ctx)
         {
             // Sensitivity goes straight to VisitCompound and skips VisitCursorOption, so an
@@ -568,25 +568,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorSensitivity), (int)SqlDelegateType.SqlCursorSensitivity, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1028, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCursorSensitivity(SqlCursorSensitivity node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorSensitivity), (int)SqlDelegateType.SqlCursorSensitivity, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1028, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorSensitivity(SqlCursorSensitivity node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorSensitivity), (int)SqlDelegateType.SqlCursorSensitivity, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1028, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorSensitivity(SqlCursorSensitivity node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlCursorSensitivity), (int)SqlDelegateType.SqlCursorSensitivity, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1028, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorSensitivity(SqlCursorSensitivity node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -596,37 +596,37 @@ namespace Miberia.AnsiSql.AST
         /// Privilege object nodes have no more specific parent in this chain and fall back directly
         /// to the compound hooks for all five requests.
         /// </summary>
-        [DelegateRequest( typeof(SqlAllSchemaPrivilegesObject), (int)SqlDelegateType.SqlAllSchemaPrivilegesObject, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1029, VisitorRequest.Visit)]
         protected virtual void VisitAllSchemaPrivilegesObject(SqlAllSchemaPrivilegesObject node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlAllSchemaPrivilegesObject), (int)SqlDelegateType.SqlAllSchemaPrivilegesObject, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1029, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAllSchemaPrivilegesObject(SqlAllSchemaPrivilegesObject node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlAllSchemaPrivilegesObject), (int)SqlDelegateType.SqlAllSchemaPrivilegesObject, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1029, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAllSchemaPrivilegesObject(SqlAllSchemaPrivilegesObject node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlAllSchemaPrivilegesObject), (int)SqlDelegateType.SqlAllSchemaPrivilegesObject, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1029, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAllSchemaPrivilegesObject(SqlAllSchemaPrivilegesObject node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlAllSchemaPrivilegesObject), (int)SqlDelegateType.SqlAllSchemaPrivilegesObject, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1029, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAllSchemaPrivilegesObject(SqlAllSchemaPrivilegesObject node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest( typeof(SqlDataControlPrivileges), (int)SqlDelegateType.SqlDataControlPrivileges, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1030, VisitorRequest.Visit)]
         protected virtual void VisitDataControlPrivileges(SqlDataControlPrivileges node, TContext ctx)
         {
             // Data control privileges forward to the data control language hook instead of

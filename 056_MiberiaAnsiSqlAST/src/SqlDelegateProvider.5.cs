@@ -2,16 +2,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.Exceptions;
-using SnowFlake.Common.Script.Ast.Nodes;
-using SnowFlake.Common.Script.Ast.Nodes.Expressions;
-using SnowFlake.Common.Script.Ast.Nodes.Keywords;
-using SnowFlake.Common.Script.Ast.Nodes.Statements;
-using SnowFlake.Common.Script.Ast.Nodes.Statements.Reflection;
-using SnowFlake.Common.Script.Ast.Nodes.Statements.StoredProcedures;
-using SnowFlake.Common.Script.Ast.Nodes.SyntaxTokens.KeywordConstants;
-using SnowFlake.Common.Script.Ast.Validations;
-using SnowFlake.Common.Script.Ast.Validations.Visitors;
 
 namespace Miberia.AnsiSql.AST;
 
@@ -23,14 +13,14 @@ public abstract partial class SqlDelegateProvider<TContext>
     /// apart. Giving one hook a different number, or reusing 941 for another type, would attach
     /// that hook to a different node kind.
     /// </summary>
-    [DelegateRequest(0, 941, VisitorRequest.Enter)]
+    [DelegateRequest(0, 941, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOuterJoinTypeKeyword(SqlOuterJoinTypeKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
     /// <summary>
     /// Exit mirrors Enter and uses the same id, so a subclass that sets up state in EnterNode for
     /// this type can release it here.
     /// </summary>
-    [DelegateRequest(0, 941, VisitorRequest.Exit)]
+    [DelegateRequest(0, 941, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOuterJoinTypeKeyword(SqlOuterJoinTypeKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -51,10 +41,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 942, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParameterStyle(SqlParameterStyle node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 942, VisitorRequest.Enter)]
+    [DelegateRequest(0, 942, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParameterStyle(SqlParameterStyle node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 942, VisitorRequest.Exit)]
+    [DelegateRequest(0, 942, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParameterStyle(SqlParameterStyle node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -70,10 +60,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 943, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPivotUnpivotKeyword(SqlPivotUnpivotKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 943, VisitorRequest.Enter)]
+    [DelegateRequest(0, 943, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePivotUnpivotKeyword(SqlPivotUnpivotKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 943, VisitorRequest.Exit)]
+    [DelegateRequest(0, 943, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePivotUnpivotKeyword(SqlPivotUnpivotKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -89,10 +79,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 944, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRefValueKeyword(SqlRefValueKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 944, VisitorRequest.Enter)]
+    [DelegateRequest(0, 944, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRefValueKeyword(SqlRefValueKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 944, VisitorRequest.Exit)]
+    [DelegateRequest(0, 944, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRefValueKeyword(SqlRefValueKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -109,10 +99,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 945, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRelyNorelyKeyword(SqlRelyNorelyKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 945, VisitorRequest.Enter)]
+    [DelegateRequest(0, 945, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRelyNorelyKeyword(SqlRelyNorelyKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 945, VisitorRequest.Exit)]
+    [DelegateRequest(0, 945, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRelyNorelyKeyword(SqlRelyNorelyKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -128,10 +118,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 946, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReturnBehaviorKeyword(SqlReturnBehaviorKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 946, VisitorRequest.Enter)]
+    [DelegateRequest(0, 946, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReturnBehaviorKeyword(SqlReturnBehaviorKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 946, VisitorRequest.Exit)]
+    [DelegateRequest(0, 946, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReturnBehaviorKeyword(SqlReturnBehaviorKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -147,10 +137,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 947, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRollUpCubeKeyword(SqlRollUpCubeKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 947, VisitorRequest.Enter)]
+    [DelegateRequest(0, 947, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRollUpCubeKeyword(SqlRollUpCubeKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 947, VisitorRequest.Exit)]
+    [DelegateRequest(0, 947, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRollUpCubeKeyword(SqlRollUpCubeKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -165,10 +155,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 948, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRoutineKeyword(SqlRoutineKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 948, VisitorRequest.Enter)]
+    [DelegateRequest(0, 948, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRoutineKeyword(SqlRoutineKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 948, VisitorRequest.Exit)]
+    [DelegateRequest(0, 948, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRoutineKeyword(SqlRoutineKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -183,10 +173,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 949, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRowRowsKeyword(SqlRowRowsKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 949, VisitorRequest.Enter)]
+    [DelegateRequest(0, 949, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRowRowsKeyword(SqlRowRowsKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 949, VisitorRequest.Exit)]
+    [DelegateRequest(0, 949, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRowRowsKeyword(SqlRowRowsKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -201,10 +191,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 950, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRowStatementKeyword(SqlRowStatementKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 950, VisitorRequest.Enter)]
+    [DelegateRequest(0, 950, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRowStatementKeyword(SqlRowStatementKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 950, VisitorRequest.Exit)]
+    [DelegateRequest(0, 950, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRowStatementKeyword(SqlRowStatementKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -219,10 +209,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 951, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenStartEndKeyword(SqlStartEndKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 951, VisitorRequest.Enter)]
+    [DelegateRequest(0, 951, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStartEndKeyword(SqlStartEndKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 951, VisitorRequest.Exit)]
+    [DelegateRequest(0, 951, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStartEndKeyword(SqlStartEndKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -238,10 +228,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 952, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSystemBusinessTimeKeyword(SqlSystemBusinessTimeKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 952, VisitorRequest.Enter)]
+    [DelegateRequest(0, 952, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSystemBusinessTimeKeyword(SqlSystemBusinessTimeKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 952, VisitorRequest.Exit)]
+    [DelegateRequest(0, 952, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSystemBusinessTimeKeyword(SqlSystemBusinessTimeKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -256,10 +246,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 953, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTargetSourceKeyword(SqlTargetSourceKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 953, VisitorRequest.Enter)]
+    [DelegateRequest(0, 953, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTargetSourceKeyword(SqlTargetSourceKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 953, VisitorRequest.Exit)]
+    [DelegateRequest(0, 953, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTargetSourceKeyword(SqlTargetSourceKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -274,10 +264,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 954, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTempOrTemporaryKeyword(SqlTempOrTemporaryKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 954, VisitorRequest.Enter)]
+    [DelegateRequest(0, 954, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTempOrTemporaryKeyword(SqlTempOrTemporaryKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 954, VisitorRequest.Exit)]
+    [DelegateRequest(0, 954, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTempOrTemporaryKeyword(SqlTempOrTemporaryKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -295,10 +285,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 39, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTimeZoneHour(SqlTimeZoneHour node, TContext ctx) => AfterChildrenTimeZoneFieldKeyword(node, ctx);
 
-    [DelegateRequest(0, 39, VisitorRequest.Enter)]
+    [DelegateRequest(0, 39, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTimeZoneHour(SqlTimeZoneHour node, TContext ctx) => EnterNodeTimeZoneFieldKeyword(node, ctx);
 
-    [DelegateRequest(0, 39, VisitorRequest.Exit)]
+    [DelegateRequest(0, 39, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTimeZoneHour(SqlTimeZoneHour node, TContext ctx) => ExitNodeTimeZoneFieldKeyword(node, ctx);
 
     /// <summary>
@@ -314,10 +304,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 40, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTimeZoneMinute(SqlTimeZoneMinute node, TContext ctx) => AfterChildrenTimeZoneFieldKeyword(node, ctx);
 
-    [DelegateRequest(0, 40, VisitorRequest.Enter)]
+    [DelegateRequest(0, 40, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTimeZoneMinute(SqlTimeZoneMinute node, TContext ctx) => EnterNodeTimeZoneFieldKeyword(node, ctx);
 
-    [DelegateRequest(0, 40, VisitorRequest.Exit)]
+    [DelegateRequest(0, 40, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTimeZoneMinute(SqlTimeZoneMinute node, TContext ctx) => ExitNodeTimeZoneFieldKeyword(node, ctx);
 
     /// <summary>
@@ -334,10 +324,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 955, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTrueFalseKeyword(SqlTrueFalseKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 955, VisitorRequest.Enter)]
+    [DelegateRequest(0, 955, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTrueFalseKeyword(SqlTrueFalseKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 955, VisitorRequest.Exit)]
+    [DelegateRequest(0, 955, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTrueFalseKeyword(SqlTrueFalseKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>
@@ -352,10 +342,10 @@ public abstract partial class SqlDelegateProvider<TContext>
     [DelegateRequest(0, 956, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTypeOrDomainKeyword(SqlTypeOrDomainKeyword node, TContext ctx) => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 956, VisitorRequest.Enter)]
+    [DelegateRequest(0, 956, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTypeOrDomainKeyword(SqlTypeOrDomainKeyword node, TContext ctx) => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 956, VisitorRequest.Exit)]
+    [DelegateRequest(0, 956, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTypeOrDomainKeyword(SqlTypeOrDomainKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
     /// <summary>

@@ -2,10 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.BasicNodes;
-using Zenletia.Common.BasicNodes.Runtime;
-using static Zenletia.Common.Tools.DelegateProvider;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -21,7 +18,7 @@ namespace Miberia.AnsiSql.AST
         /// type get no handler from here. The number 1086 is shared by every stage of this type, as
         /// each type below keeps one number for all its stages.
         /// </summary>
-        [DelegateRequest(typeof(SqlSessionCharacteristic), 1086, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1086, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSessionCharacteristic(SqlSessionCharacteristic node, TContext ctx)
         {
             // Falls through to the Compound handler, so any override of AfterChildrenCompound also
@@ -29,13 +26,13 @@ namespace Miberia.AnsiSql.AST
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlSessionCharacteristic), 1086, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1086, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSessionCharacteristic(SqlSessionCharacteristic node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlSessionCharacteristic), 1086, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1086, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSessionCharacteristic(SqlSessionCharacteristic node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -50,32 +47,32 @@ namespace Miberia.AnsiSql.AST
         /// node type. Overriding a parent handler therefore changes behaviour for every derived
         /// type that does not override its own handler.
         /// </summary>
-        [DelegateRequest(typeof(SqlSetSessionAbstract), 1087, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1087, VisitorRequest.Visit)]
         protected virtual void VisitSetSessionAbstract(SqlSetSessionAbstract node, TContext ctx)
         {
             // SqlSetSessionAbstract goes straight to the Compound handlers at every stage.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlSetSessionAbstract), 1087, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1087, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetSessionAbstract(SqlSetSessionAbstract node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlSetSessionAbstract), 1087, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1087, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetSessionAbstract(SqlSetSessionAbstract node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlSetSessionAbstract), 1087, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1087, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetSessionAbstract(SqlSetSessionAbstract node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlSetSessionAbstract), 1087, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1087, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetSessionAbstract(SqlSetSessionAbstract node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -89,31 +86,31 @@ namespace Miberia.AnsiSql.AST
         /// SqlTransactionMode goes straight to the Compound handlers. SqlTransactionModeAccess
         /// chains through these methods, so an override here also covers access-mode nodes.
         /// </summary>
-        [DelegateRequest(typeof(SqlTransactionMode), 1088, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1088, VisitorRequest.Visit)]
         protected virtual void VisitTransactionMode(SqlTransactionMode node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlTransactionMode), 1088, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1088, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransactionMode(SqlTransactionMode node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlTransactionMode), 1088, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1088, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTransactionMode(SqlTransactionMode node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlTransactionMode), 1088, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1088, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTransactionMode(SqlTransactionMode node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlTransactionMode), 1088, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1088, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTransactionMode(SqlTransactionMode node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -128,7 +125,7 @@ namespace Miberia.AnsiSql.AST
         /// Compound. Calling the Compound handler directly here would skip any TransactionMode
         /// override.
         /// </summary>
-        [DelegateRequest(typeof(SqlTransactionModeAccess), 1089, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1089, VisitorRequest.Visit)]
         protected virtual void VisitTransactionModeAccess(SqlTransactionModeAccess node, TContext ctx)
         {
             // Same stage as the caller, so a Visit never turns into an EnterNode or other stage
@@ -136,25 +133,25 @@ namespace Miberia.AnsiSql.AST
             VisitTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlTransactionModeAccess), 1089, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1089, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransactionModeAccess(SqlTransactionModeAccess node, TContext ctx)
         {
             BeforeChildrenTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlTransactionModeAccess), 1089, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1089, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTransactionModeAccess(SqlTransactionModeAccess node, TContext ctx)
         {
             AfterChildrenTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlTransactionModeAccess), 1089, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1089, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTransactionModeAccess(SqlTransactionModeAccess node, TContext ctx)
         {
             EnterNodeTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlTransactionModeAccess), 1089, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1089, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTransactionModeAccess(SqlTransactionModeAccess node, TContext ctx)
         {
             ExitNodeTransactionMode(node, ctx);
@@ -169,31 +166,31 @@ namespace Miberia.AnsiSql.AST
         /// forward straight to Compound. They share no intermediate handler, so a single merge-wide
         /// hook has to be written once per type.
         /// </summary>
-        [DelegateRequest(typeof(SqlMergeInsertBaseBody), 1090, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1090, VisitorRequest.Visit)]
         protected virtual void VisitMergeInsertBaseBody(SqlMergeInsertBaseBody node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeInsertBaseBody), 1090, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1090, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeInsertBaseBody(SqlMergeInsertBaseBody node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeInsertBaseBody), 1090, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1090, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeInsertBaseBody(SqlMergeInsertBaseBody node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeInsertBaseBody), 1090, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1090, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeInsertBaseBody(SqlMergeInsertBaseBody node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeInsertBaseBody), 1090, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1090, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeInsertBaseBody(SqlMergeInsertBaseBody node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -203,31 +200,31 @@ namespace Miberia.AnsiSql.AST
 
         #region SqlMergeQuerySpecification
 
-        [DelegateRequest(typeof(SqlMergeQuerySpecification), 1091, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1091, VisitorRequest.Visit)]
         protected virtual void VisitMergeQuerySpecification(SqlMergeQuerySpecification node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeQuerySpecification), 1091, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1091, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeQuerySpecification(SqlMergeQuerySpecification node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeQuerySpecification), 1091, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1091, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeQuerySpecification(SqlMergeQuerySpecification node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeQuerySpecification), 1091, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1091, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeQuerySpecification(SqlMergeQuerySpecification node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeQuerySpecification), 1091, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1091, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeQuerySpecification(SqlMergeQuerySpecification node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -237,31 +234,31 @@ namespace Miberia.AnsiSql.AST
 
         #region SqlMergeTarget
 
-        [DelegateRequest(typeof(SqlMergeTarget), 1092, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1092, VisitorRequest.Visit)]
         protected virtual void VisitMergeTarget(SqlMergeTarget node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeTarget), 1092, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1092, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeTarget(SqlMergeTarget node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeTarget), 1092, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1092, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeTarget(SqlMergeTarget node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeTarget), 1092, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1092, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeTarget(SqlMergeTarget node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeTarget), 1092, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1092, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeTarget(SqlMergeTarget node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -271,31 +268,31 @@ namespace Miberia.AnsiSql.AST
 
         #region SqlMergeUsing
 
-        [DelegateRequest(typeof(SqlMergeUsing), 1093, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1093, VisitorRequest.Visit)]
         protected virtual void VisitMergeUsing(SqlMergeUsing node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeUsing), 1093, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1093, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeUsing(SqlMergeUsing node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeUsing), 1093, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1093, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeUsing(SqlMergeUsing node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeUsing), 1093, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1093, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeUsing(SqlMergeUsing node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlMergeUsing), 1093, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1093, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeUsing(SqlMergeUsing node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -309,31 +306,31 @@ namespace Miberia.AnsiSql.AST
         /// SqlName forwards to Compound. It does not pass through the ExprName handlers that
         /// SqlQualifiedNameExprBase uses.
         /// </summary>
-        [DelegateRequest(typeof(SqlName), 1094, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1094, VisitorRequest.Visit)]
         protected virtual void VisitName(SqlName node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlName), 1094, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1094, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenName(SqlName node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlName), 1094, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1094, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenName(SqlName node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlName), 1094, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1094, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeName(SqlName node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlName), 1094, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1094, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeName(SqlName node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -347,31 +344,31 @@ namespace Miberia.AnsiSql.AST
         /// SqlQualifiedNameExprBase defers to the ExprName handlers rather than to Compound, so its
         /// default behaviour is whatever the ExprName handlers do for this stage.
         /// </summary>
-        [DelegateRequest(typeof(SqlQualifiedNameExprBase), 1095, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1095, VisitorRequest.Visit)]
         protected virtual void VisitQualifiedNameExprBase(SqlQualifiedNameExprBase node, TContext ctx)
         {
             VisitExprName(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlQualifiedNameExprBase), 1095, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1095, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenQualifiedNameExprBase(SqlQualifiedNameExprBase node, TContext ctx)
         {
             BeforeChildrenExprName(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlQualifiedNameExprBase), 1095, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1095, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenQualifiedNameExprBase(SqlQualifiedNameExprBase node, TContext ctx)
         {
             AfterChildrenExprName(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlQualifiedNameExprBase), 1095, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1095, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQualifiedNameExprBase(SqlQualifiedNameExprBase node, TContext ctx)
         {
             EnterNodeExprName(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlQualifiedNameExprBase), 1095, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1095, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQualifiedNameExprBase(SqlQualifiedNameExprBase node, TContext ctx)
         {
             ExitNodeExprName(node, ctx);
@@ -386,31 +383,31 @@ namespace Miberia.AnsiSql.AST
         /// override here applies to period expressions too, unless those handlers are overridden
         /// themselves.
         /// </summary>
-        [DelegateRequest(typeof(SqlCalculationOperation), 1096, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1096, VisitorRequest.Visit)]
         protected virtual void VisitCalculationOperation(SqlCalculationOperation node, TContext ctx)
         {
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlCalculationOperation), 1096, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1096, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCalculationOperation(SqlCalculationOperation node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlCalculationOperation), 1096, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1096, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCalculationOperation(SqlCalculationOperation node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlCalculationOperation), 1096, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1096, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCalculationOperation(SqlCalculationOperation node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlCalculationOperation), 1096, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1096, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCalculationOperation(SqlCalculationOperation node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -424,31 +421,31 @@ namespace Miberia.AnsiSql.AST
         /// Boolean and comparison operations both go through the EvaluationOperation handlers
         /// before reaching BinaryOperation. Overriding EvaluationOperation changes both at once.
         /// </summary>
-        [DelegateRequest(typeof(SqlBooleanOperation), 1097, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1097, VisitorRequest.Visit)]
         protected virtual void VisitBooleanOperation(SqlBooleanOperation node, TContext ctx)
         {
             VisitEvaluationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlBooleanOperation), 1097, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1097, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBooleanOperation(SqlBooleanOperation node, TContext ctx)
         {
             BeforeChildrenEvaluationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlBooleanOperation), 1097, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1097, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBooleanOperation(SqlBooleanOperation node, TContext ctx)
         {
             AfterChildrenEvaluationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlBooleanOperation), 1097, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1097, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBooleanOperation(SqlBooleanOperation node, TContext ctx)
         {
             EnterNodeEvaluationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlBooleanOperation), 1097, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1097, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBooleanOperation(SqlBooleanOperation node, TContext ctx)
         {
             ExitNodeEvaluationOperation(node, ctx);
@@ -461,31 +458,31 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Same chain as SqlBooleanOperation: Comparison, then Evaluation, then Binary, then Expr.
         /// </summary>
-        [DelegateRequest(typeof(SqlComparisonOperation), 1098, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1098, VisitorRequest.Visit)]
         protected virtual void VisitComparisonOperation(SqlComparisonOperation node, TContext ctx)
         {
             VisitEvaluationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlComparisonOperation), 1098, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1098, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComparisonOperation(SqlComparisonOperation node, TContext ctx)
         {
             BeforeChildrenEvaluationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlComparisonOperation), 1098, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1098, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComparisonOperation(SqlComparisonOperation node, TContext ctx)
         {
             AfterChildrenEvaluationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlComparisonOperation), 1098, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1098, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComparisonOperation(SqlComparisonOperation node, TContext ctx)
         {
             EnterNodeEvaluationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlComparisonOperation), 1098, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1098, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComparisonOperation(SqlComparisonOperation node, TContext ctx)
         {
             ExitNodeEvaluationOperation(node, ctx);
@@ -499,31 +496,31 @@ namespace Miberia.AnsiSql.AST
         /// Shared step for boolean and comparison nodes. It forwards to BinaryOperation, so the
         /// chain for both ends in the Expr handlers.
         /// </summary>
-        [DelegateRequest(typeof(SqlEvaluationOperation), 1099, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1099, VisitorRequest.Visit)]
         protected virtual void VisitEvaluationOperation(SqlEvaluationOperation node, TContext ctx)
         {
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlEvaluationOperation), 1099, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1099, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEvaluationOperation(SqlEvaluationOperation node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlEvaluationOperation), 1099, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1099, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEvaluationOperation(SqlEvaluationOperation node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlEvaluationOperation), 1099, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1099, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEvaluationOperation(SqlEvaluationOperation node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlEvaluationOperation), 1099, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1099, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEvaluationOperation(SqlEvaluationOperation node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -537,32 +534,32 @@ namespace Miberia.AnsiSql.AST
         /// Every binary node type in this file ends here before reaching Expr. This covers
         /// calculation, evaluation, boolean, comparison and period expressions.
         /// </summary>
-        [DelegateRequest(typeof(SqlBinaryOperation), 1100, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1100, VisitorRequest.Visit)]
         protected virtual void VisitBinaryOperation(SqlBinaryOperation node, TContext ctx)
         {
             // Last link in this file for binary nodes. From here the Expr handlers take over.
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlBinaryOperation), 1100, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1100, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryOperation(SqlBinaryOperation node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlBinaryOperation), 1100, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1100, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperation(SqlBinaryOperation node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlBinaryOperation), 1100, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1100, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryOperation(SqlBinaryOperation node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlBinaryOperation), 1100, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1100, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperation(SqlBinaryOperation node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -575,31 +572,31 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// SqlUnaryExpr skips the binary chain and goes straight to the Expr handlers.
         /// </summary>
-        [DelegateRequest(typeof(SqlUnaryExpr), 1101, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1101, VisitorRequest.Visit)]
         protected virtual void VisitUnaryExpr(SqlUnaryExpr node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlUnaryExpr), 1101, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1101, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnaryExpr(SqlUnaryExpr node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlUnaryExpr), 1101, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1101, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnaryExpr(SqlUnaryExpr node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlUnaryExpr), 1101, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1101, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnaryExpr(SqlUnaryExpr node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlUnaryExpr), 1101, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1101, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnaryExpr(SqlUnaryExpr node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -613,31 +610,31 @@ namespace Miberia.AnsiSql.AST
         /// SqlNullPredicateOption forwards to Compound and not to the Predicate handlers used by
         /// SqlPeriodPredicate.
         /// </summary>
-        [DelegateRequest(typeof(SqlNullPredicateOption), 1102, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1102, VisitorRequest.Visit)]
         protected virtual void VisitNullPredicateOption(SqlNullPredicateOption node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlNullPredicateOption), 1102, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1102, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNullPredicateOption(SqlNullPredicateOption node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlNullPredicateOption), 1102, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1102, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNullPredicateOption(SqlNullPredicateOption node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlNullPredicateOption), 1102, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1102, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNullPredicateOption(SqlNullPredicateOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlNullPredicateOption), 1102, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1102, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNullPredicateOption(SqlNullPredicateOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -651,7 +648,7 @@ namespace Miberia.AnsiSql.AST
         /// The deepest chain in this file is Period, then Calculation, then Binary, then Expr,
         /// which is four virtual calls per stage when nothing is overridden.
         /// </summary>
-        [DelegateRequest(typeof(SqlPeriodExpression), 1103, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1103, VisitorRequest.Visit)]
         protected virtual void VisitPeriodExpression(SqlPeriodExpression node, TContext ctx)
         {
             // Forwards to CalculationOperation rather than to BinaryOperation, so
@@ -659,25 +656,25 @@ namespace Miberia.AnsiSql.AST
             VisitCalculationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlPeriodExpression), 1103, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1103, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPeriodExpression(SqlPeriodExpression node, TContext ctx)
         {
             BeforeChildrenCalculationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlPeriodExpression), 1103, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1103, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPeriodExpression(SqlPeriodExpression node, TContext ctx)
         {
             AfterChildrenCalculationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlPeriodExpression), 1103, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1103, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePeriodExpression(SqlPeriodExpression node, TContext ctx)
         {
             EnterNodeCalculationOperation(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlPeriodExpression), 1103, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1103, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePeriodExpression(SqlPeriodExpression node, TContext ctx)
         {
             ExitNodeCalculationOperation(node, ctx);
@@ -691,31 +688,31 @@ namespace Miberia.AnsiSql.AST
         /// SqlPeriodPredicate forwards to the Predicate handlers, while SqlPeriodExpression follows
         /// the calculation chain. The two period types share no handler in this file.
         /// </summary>
-        [DelegateRequest(typeof(SqlPeriodPredicate), 1104, VisitorRequest.Visit)]
+        [DelegateRequest(0, 1104, VisitorRequest.Visit)]
         protected virtual void VisitPeriodPredicate(SqlPeriodPredicate node, TContext ctx)
         {
             VisitPredicate(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlPeriodPredicate), 1104, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 1104, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPeriodPredicate(SqlPeriodPredicate node, TContext ctx)
         {
             BeforeChildrenPredicate(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlPeriodPredicate), 1104, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 1104, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPeriodPredicate(SqlPeriodPredicate node, TContext ctx)
         {
             AfterChildrenPredicate(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlPeriodPredicate), 1104, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 1104, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePeriodPredicate(SqlPeriodPredicate node, TContext ctx)
         {
             EnterNodePredicate(node, ctx);
         }
 
-        [DelegateRequest(typeof(SqlPeriodPredicate), 1104, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 1104, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePeriodPredicate(SqlPeriodPredicate node, TContext ctx)
         {
             ExitNodePredicate(node, ctx);

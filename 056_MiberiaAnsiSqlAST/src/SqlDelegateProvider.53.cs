@@ -20,7 +20,7 @@ namespace Miberia.AnsiSql.AST
     /// Where ast.GetType() is the type of the tree construction that is assigned to the rule 'methodName' for that
     /// certain grammar.
     /// </summary>
-    public abstract partial class SqlDelegateProvider<TContext> : Tools.DelegateProviderBase<TContext>
+    public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {
         #region SqlActionTime
 	/// <summary>
@@ -28,17 +28,17 @@ namespace Miberia.AnsiSql.AST
 	/// from each region to the next, from 1162 for SqlActionTime to 1180 for SqlWindowFrameUnits. A
 	/// hook added to a region should reuse that region's value.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1162, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1162, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenActionTime(AST.SqlActionTime node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1162, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1162, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenActionTime(AST.SqlActionTime node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 	/// <summary>
 	/// The entry step, like the other steps here, defaults to the matching Compound method.
 	/// Overriding it without calling base skips that shared default for SqlActionTime nodes.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1162, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1162, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeActionTime(AST.SqlActionTime node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1162, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1162, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeActionTime(AST.SqlActionTime node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -48,23 +48,23 @@ namespace Miberia.AnsiSql.AST
 	/// BeforeChildren, AfterChildren, EnterNode or ExitNode. The method name's prefix matches that
 	/// step and should stay in step with it.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1163, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1163, VisitorRequest.Visit)]
 		protected virtual void VisitBaseTriggerOnClause(AST.SqlBaseTriggerOnClause node, TContext ctx) { VisitCompound(node, ctx); }
 	/// <summary>
 	/// The body runs before the node's children are handled, per the BeforeChildren request. By
 	/// default it only forwards to BeforeChildrenCompound.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1163, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1163, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenBaseTriggerOnClause(AST.SqlBaseTriggerOnClause node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
 	/// <summary>
 	/// Runs after the children, per the AfterChildren request, and defaults to
 	/// AfterChildrenCompound.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1163, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1163, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenBaseTriggerOnClause(AST.SqlBaseTriggerOnClause node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1163, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1163, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBaseTriggerOnClause(AST.SqlBaseTriggerOnClause node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1163, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1163, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBaseTriggerOnClause(AST.SqlBaseTriggerOnClause node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -73,15 +73,15 @@ namespace Miberia.AnsiSql.AST
 	/// Every step of SqlTransitionTableOrVariable forwards to its Compound counterpart with the
 	/// same node and context. An override that still wants the shared handling must call base.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1164, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1164, VisitorRequest.Visit)]
 		protected virtual void VisitTransitionTableOrVariable(AST.SqlTransitionTableOrVariable node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1164, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1164, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTransitionTableOrVariable(AST.SqlTransitionTableOrVariable node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1164, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1164, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTransitionTableOrVariable(AST.SqlTransitionTableOrVariable node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1164, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1164, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTransitionTableOrVariable(AST.SqlTransitionTableOrVariable node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1164, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1164, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTransitionTableOrVariable(AST.SqlTransitionTableOrVariable node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -90,15 +90,15 @@ namespace Miberia.AnsiSql.AST
 	/// The node is passed to VisitCompound unchanged, so the Compound default sees the concrete
 	/// SqlTriggeredStatement instance.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1165, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1165, VisitorRequest.Visit)]
 		protected virtual void VisitTriggeredStatement(AST.SqlTriggeredStatement node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1165, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1165, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTriggeredStatement(AST.SqlTriggeredStatement node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1165, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1165, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTriggeredStatement(AST.SqlTriggeredStatement node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1165, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1165, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTriggeredStatement(AST.SqlTriggeredStatement node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1165, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1165, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTriggeredStatement(AST.SqlTriggeredStatement node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -107,28 +107,28 @@ namespace Miberia.AnsiSql.AST
 	/// The context object is handed on as received. Any state a subclass keeps in ctx is visible to
 	/// the Compound default.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1166, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1166, VisitorRequest.Visit)]
 		protected virtual void VisitTriggerEvent(AST.SqlTriggerEvent node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1166, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1166, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTriggerEvent(AST.SqlTriggerEvent node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1166, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1166, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTriggerEvent(AST.SqlTriggerEvent node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1166, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1166, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTriggerEvent(AST.SqlTriggerEvent node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1166, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1166, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTriggerEvent(AST.SqlTriggerEvent node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
     #region SqlTriggerStart
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1167, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1167, VisitorRequest.Visit)]
 		protected virtual void VisitTriggerStart(AST.SqlTriggerStart node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1167, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1167, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTriggerStart(AST.SqlTriggerStart node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1167, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1167, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTriggerStart(AST.SqlTriggerStart node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1167, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1167, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTriggerStart(AST.SqlTriggerStart node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1167, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1167, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTriggerStart(AST.SqlTriggerStart node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -137,15 +137,15 @@ namespace Miberia.AnsiSql.AST
 	/// SqlTimestampTime hooks call these SqlDateTime methods as their default, so behaviour placed
 	/// here is shared by both node kinds.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1168, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1168, VisitorRequest.Visit)]
 		protected virtual void VisitDataType(AST.SqlDataType node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1168, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1168, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDataType(AST.SqlDataType node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1168, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1168, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDataType(AST.SqlDataType node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1168, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1168, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDataType(AST.SqlDataType node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1168, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1168, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDataType(AST.SqlDataType node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -154,15 +154,15 @@ namespace Miberia.AnsiSql.AST
 	/// Uses orderId 0 like every hook in this file. Only expectedGenericOrderIdMax and
 	/// visitorRequest differ between entries.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1169, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1169, VisitorRequest.Visit)]
 		protected virtual void VisitDataTypeSizeArgument(AST.SqlDataTypeSizeArgument node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1169, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1169, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDataTypeSizeArgument(AST.SqlDataTypeSizeArgument node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1169, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1169, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDataTypeSizeArgument(AST.SqlDataTypeSizeArgument node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1169, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1169, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDataTypeSizeArgument(AST.SqlDataTypeSizeArgument node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1169, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1169, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDataTypeSizeArgument(AST.SqlDataTypeSizeArgument node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -171,15 +171,15 @@ namespace Miberia.AnsiSql.AST
 	/// The SqlTimestampTime hooks call these SqlDateTime methods by default. An override here also
 	/// covers timestamp nodes that have no override of their own.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1170, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1170, VisitorRequest.Visit)]
 		protected virtual void VisitDateTime(AST.SqlDateTime node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1170, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1170, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDateTime(AST.SqlDateTime node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1170, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1170, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDateTime(AST.SqlDateTime node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1170, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1170, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDateTime(AST.SqlDateTime node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1170, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1170, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDateTime(AST.SqlDateTime node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -187,15 +187,15 @@ namespace Miberia.AnsiSql.AST
 	/// <summary>
 	/// The default for SqlTableTypeOptions is the Compound handling for each of the five steps.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1171, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1171, VisitorRequest.Visit)]
 		protected virtual void VisitTableTypeOptions(AST.SqlTableTypeOptions node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1171, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1171, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTableTypeOptions(AST.SqlTableTypeOptions node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1171, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1171, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTableTypeOptions(AST.SqlTableTypeOptions node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1171, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1171, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableTypeOptions(AST.SqlTableTypeOptions node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1171, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1171, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableTypeOptions(AST.SqlTableTypeOptions node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -206,31 +206,31 @@ namespace Miberia.AnsiSql.AST
 	/// also runs for every SqlTimestampTime node. An override of VisitTimestampTime that calls base
 	/// goes to VisitDateTime, and from there to VisitCompound.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1172, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1172, VisitorRequest.Visit)]
 		protected virtual void VisitTimestampTime(AST.SqlTimestampTime node, TContext ctx) { VisitDateTime(node, ctx); }
 	/// <summary>
 	/// Falls back to BeforeChildrenDateTime, so any before-children handling written for
 	/// SqlDateTime also applies to SqlTimestampTime nodes unless this method is overridden too.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1172, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1172, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTimestampTime(AST.SqlTimestampTime node, TContext ctx) { BeforeChildrenDateTime(node, ctx); }
 	/// <summary>
 	/// Falls back to AfterChildrenDateTime. Changing that method changes the default after-children
 	/// step for SqlTimestampTime as well.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1172, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1172, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTimestampTime(AST.SqlTimestampTime node, TContext ctx) { AfterChildrenDateTime(node, ctx); }
 	/// <summary>
 	/// Falls back to EnterNodeDateTime, then to EnterNodeCompound, so entering a SqlTimestampTime
 	/// passes through both defaults.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1172, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1172, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTimestampTime(AST.SqlTimestampTime node, TContext ctx) { EnterNodeDateTime(node, ctx); }
 	/// <summary>
 	/// Falls back to ExitNodeDateTime. Keep this chain in step with the other four SqlTimestampTime
 	/// hooks so every step reaches the same parent kind.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1172, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1172, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTimestampTime(AST.SqlTimestampTime node, TContext ctx) { ExitNodeDateTime(node, ctx); }
 	    #endregion
 
@@ -239,28 +239,28 @@ namespace Miberia.AnsiSql.AST
 	/// SqlTimeZoneOption and SqlTimeZoneSpecifier each fall back directly to Compound. Neither
 	/// shares a default with the other.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1173, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1173, VisitorRequest.Visit)]
 		protected virtual void VisitTimeZoneOption(AST.SqlTimeZoneOption node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1173, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1173, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTimeZoneOption(AST.SqlTimeZoneOption node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1173, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1173, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTimeZoneOption(AST.SqlTimeZoneOption node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1173, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1173, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTimeZoneOption(AST.SqlTimeZoneOption node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1173, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1173, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTimeZoneOption(AST.SqlTimeZoneOption node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
     #region SqlTimeZoneSpecifier
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1174, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1174, VisitorRequest.Visit)]
 		protected virtual void VisitTimeZoneSpecifier(AST.SqlTimeZoneSpecifier node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1174, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1174, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTimeZoneSpecifier(AST.SqlTimeZoneSpecifier node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1174, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1174, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTimeZoneSpecifier(AST.SqlTimeZoneSpecifier node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1174, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1174, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTimeZoneSpecifier(AST.SqlTimeZoneSpecifier node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1174, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1174, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTimeZoneSpecifier(AST.SqlTimeZoneSpecifier node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -269,41 +269,41 @@ namespace Miberia.AnsiSql.AST
 	/// Overriding any one of these five methods changes only that step for SqlUpdateSetElement. The
 	/// remaining steps keep falling back to Compound.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1175, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1175, VisitorRequest.Visit)]
 		protected virtual void VisitUpdateSetElement(AST.SqlUpdateSetElement node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1175, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1175, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenUpdateSetElement(AST.SqlUpdateSetElement node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1175, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1175, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenUpdateSetElement(AST.SqlUpdateSetElement node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1175, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1175, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUpdateSetElement(AST.SqlUpdateSetElement node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1175, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1175, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateSetElement(AST.SqlUpdateSetElement node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
     #region SqlUpdateStart
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1176, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1176, VisitorRequest.Visit)]
 		protected virtual void VisitUpdateStart(AST.SqlUpdateStart node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1176, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1176, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenUpdateStart(AST.SqlUpdateStart node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1176, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1176, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenUpdateStart(AST.SqlUpdateStart node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1176, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1176, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUpdateStart(AST.SqlUpdateStart node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1176, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1176, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateStart(AST.SqlUpdateStart node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
     #region SqlUpdateOption
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1177, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1177, VisitorRequest.Visit)]
 		protected virtual void VisitUpdateOption(AST.SqlUpdateOption node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1177, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1177, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenUpdateOption(AST.SqlUpdateOption node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1177, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1177, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenUpdateOption(AST.SqlUpdateOption node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1177, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1177, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUpdateOption(AST.SqlUpdateOption node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1177, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1177, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUpdateOption(AST.SqlUpdateOption node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -312,15 +312,15 @@ namespace Miberia.AnsiSql.AST
 	/// The default here also serves SqlWindowFrameStart, whose hooks call these SqlWindowFrameBound
 	/// methods. Anything added here applies to both kinds.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1178, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1178, VisitorRequest.Visit)]
 		protected virtual void VisitWindowFrameBound(AST.SqlWindowFrameBound node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1178, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1178, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWindowFrameBound(AST.SqlWindowFrameBound node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1178, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1178, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWindowFrameBound(AST.SqlWindowFrameBound node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1178, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1178, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWindowFrameBound(AST.SqlWindowFrameBound node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1178, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1178, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWindowFrameBound(AST.SqlWindowFrameBound node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 
@@ -330,31 +330,31 @@ namespace Miberia.AnsiSql.AST
 	/// ones. An override of VisitWindowFrameBound therefore also handles SqlWindowFrameStart nodes
 	/// unless VisitWindowFrameStart is overridden as well.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1179, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1179, VisitorRequest.Visit)]
 		protected virtual void VisitWindowFrameStart(AST.SqlWindowFrameStart node, TContext ctx) { VisitWindowFrameBound(node, ctx); }
 	/// <summary>
 	/// Falls back to BeforeChildrenWindowFrameBound, which in turn falls back to
 	/// BeforeChildrenCompound.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1179, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1179, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWindowFrameStart(AST.SqlWindowFrameStart node, TContext ctx) { BeforeChildrenWindowFrameBound(node, ctx); }
 	/// <summary>
 	/// Falls back to AfterChildrenWindowFrameBound. A change there reaches SqlWindowFrameStart
 	/// nodes too.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1179, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1179, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWindowFrameStart(AST.SqlWindowFrameStart node, TContext ctx) { AfterChildrenWindowFrameBound(node, ctx); }
 	/// <summary>
 	/// Falls back to EnterNodeWindowFrameBound, so entering a start bound by default runs the
 	/// general bound step first and the Compound step after it.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1179, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1179, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWindowFrameStart(AST.SqlWindowFrameStart node, TContext ctx) { EnterNodeWindowFrameBound(node, ctx); }
 	/// <summary>
 	/// Falls back to ExitNodeWindowFrameBound. Keep it aligned with the other SqlWindowFrameStart
 	/// hooks.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1179, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1179, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWindowFrameStart(AST.SqlWindowFrameStart node, TContext ctx) { ExitNodeWindowFrameBound(node, ctx); }
 	    #endregion
 
@@ -363,15 +363,15 @@ namespace Miberia.AnsiSql.AST
 	/// The last region in this file takes expectedGenericOrderIdMax 1180. A region added after it
 	/// would continue the sequence with 1181.
 	/// </summary>
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1180, visitorRequest: VisitorRequest.Visit)]
+	[DelegateRequest(0, 1180, VisitorRequest.Visit)]
 		protected virtual void VisitWindowFrameUnits(AST.SqlWindowFrameUnits node, TContext ctx) { VisitCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1180, visitorRequest: VisitorRequest.BeforeChildren)]
+	[DelegateRequest(0, 1180, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWindowFrameUnits(AST.SqlWindowFrameUnits node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1180, visitorRequest: VisitorRequest.AfterChildren)]
+	[DelegateRequest(0, 1180, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWindowFrameUnits(AST.SqlWindowFrameUnits node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1180, visitorRequest: VisitorRequest.EnterNode)]
+	[DelegateRequest(0, 1180, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWindowFrameUnits(AST.SqlWindowFrameUnits node, TContext ctx) { EnterNodeCompound(node, ctx); }
-	[DelegateRequest(orderId: 0, expectedGenericOrderIdMax: 1180, visitorRequest: VisitorRequest.ExitNode)]
+	[DelegateRequest(0, 1180, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWindowFrameUnits(AST.SqlWindowFrameUnits node, TContext ctx) { ExitNodeCompound(node, ctx); }
 	    #endregion
 

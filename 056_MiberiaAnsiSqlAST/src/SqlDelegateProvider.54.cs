@@ -6,7 +6,6 @@ using Zenletia.Common.Visitor;
 namespace Miberia.AnsiSql.AST
 {
 
-    [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(0, 992)]
     public abstract partial class SqlDelegateProvider<TContext>
     : DelegateProviderBase<TContext> {

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Core;
 
 namespace Miberia.AnsiSql.AST;
 

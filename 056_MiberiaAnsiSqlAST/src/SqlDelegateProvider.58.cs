@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.AnsiSql.AST
 {
 #pragma warning disable
-    [ExcludeFromCodeCoverage]
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute(0, 992)]
     public abstract partial class SqlDelegateProvider<TContext>: Zenletia.Common.Tools.DelegateProviderBase<TContext>
     {

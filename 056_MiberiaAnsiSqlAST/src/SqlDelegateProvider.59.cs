@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.Assessment.AssessmentMode.AST;
 
 namespace Miberia.AnsiSql.AST;
 

@@ -2,9 +2,6 @@ namespace Miberia.AnsiSql.AST {
     using Zenletia.Common.Tools;
     using Zenletia.Common.AST;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.IO;
-    using Zenletia.Common.Error;
-    using Zenletia.Common.Error.ErrorTable;
 
     public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext> 
     {

@@ -1,11 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Miberia.AnsiSql.AST.Visitors;
-using Zenletia.Common.Diagnostics;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.AnsiSql.AST
 { 

@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;

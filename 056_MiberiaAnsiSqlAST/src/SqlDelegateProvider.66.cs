@@ -5,7 +5,6 @@ namespace Miberia.AnsiSql.AST
 {
 	#pragma warning disable 0658, 1591
 	 
-     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
      [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot(0, 992)]
      public abstract partial class SqlDelegateProvider<TContext> : Zenletia.Common.Tools.DelegateProviderBase<TContext> {
      private partial class InsertStartKeywordDelegate : AstDelegate<Miberia.AnsiSql.AST.SqlInsertStartKeyword, TContext>

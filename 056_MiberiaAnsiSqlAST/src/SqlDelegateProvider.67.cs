@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.JsonAST;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -3,7 +3,6 @@ namespace Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using SnowConvert.AST;
 
 using System.Diagnostics.CodeAnalysis;
 

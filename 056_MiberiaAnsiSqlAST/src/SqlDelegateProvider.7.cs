@@ -1,17 +1,12 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.AST.Implementations;
-using Zenletia.Common.AST.Implementations.Visitors;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions.Navigation;
-using Zenletia.Common.AST.Extensions.Visitors;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.AnsiSql.AST
 {
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderRoot(992)]
+    [DelegateProviderRoot(0, 992)]
     public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {
         /// <summary>
@@ -20,7 +15,7 @@ namespace Miberia.AnsiSql.AST
         /// SqlNoMaxValue and SqlNoMaxValueNoSpaces. The CustomPosition request is served by the
         /// AfterChildren method, so the request kind and the method prefix need not share a name.
         /// </summary>
-        [DelegateRequest(57, VisitorRequest.CustomPosition)]
+        [DelegateRequest(57, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMaxValueSequence(SqlMaxValueSequence node, TContext ctx)
         {
             // An override of this method that does not call base stops the max-value option
@@ -33,7 +28,7 @@ namespace Miberia.AnsiSql.AST
         /// The id in DelegateRequest must be the same on all stages of one node kind. Giving one
         /// method the wrong id attaches that stage to another kind's dispatch.
         /// </summary>
-        [DelegateRequest(57, VisitorRequest.Enter)]
+        [DelegateRequest(57, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMaxValueSequence(SqlMaxValueSequence node, TContext ctx)
         {
             // Enter forwards to Enter on the parent kind and never to another stage. Keeping
@@ -42,7 +37,7 @@ namespace Miberia.AnsiSql.AST
             EnterNodeSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(57, VisitorRequest.Exit)]
+        [DelegateRequest(57, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMaxValueSequence(SqlMaxValueSequence node, TContext ctx)
         {
             ExitNodeSequenceGeneratorMaxValueOption(node, ctx);
@@ -52,7 +47,7 @@ namespace Miberia.AnsiSql.AST
         /// Id 58 is the min-value counterpart of 57. All five stages go to the
         /// SequenceGeneratorMinValueOption handlers.
         /// </summary>
-        [DelegateRequest(58, VisitorRequest.Leaf)]
+        [DelegateRequest(58, VisitorRequest.Visit)]
         protected virtual void VisitMinValueSequence(SqlMinValueSequence node, TContext ctx)
         {
             // Leaf is the stage requested for a node visited without descending into children. It
@@ -64,25 +59,25 @@ namespace Miberia.AnsiSql.AST
         /// Before and AfterChildren bracket the children of this node. Both stages go to the same
         /// parent kind, so state opened in one can be closed in the other.
         /// </summary>
-        [DelegateRequest(58, VisitorRequest.Before)]
+        [DelegateRequest(58, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMinValueSequence(SqlMinValueSequence node, TContext ctx)
         {
             BeforeChildrenSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(58, VisitorRequest.CustomPosition)]
+        [DelegateRequest(58, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMinValueSequence(SqlMinValueSequence node, TContext ctx)
         {
             AfterChildrenSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(58, VisitorRequest.Enter)]
+        [DelegateRequest(58, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMinValueSequence(SqlMinValueSequence node, TContext ctx)
         {
             EnterNodeSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(58, VisitorRequest.Exit)]
+        [DelegateRequest(58, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMinValueSequence(SqlMinValueSequence node, TContext ctx)
         {
             ExitNodeSequenceGeneratorMinValueOption(node, ctx);
@@ -92,7 +87,7 @@ namespace Miberia.AnsiSql.AST
         /// Ids 59 and 60 are two distinct node kinds that share CacheIdentityOption as their
         /// parent. A cache handler written once runs for both spellings of the no-cache option.
         /// </summary>
-        [DelegateRequest(59, VisitorRequest.Leaf)]
+        [DelegateRequest(59, VisitorRequest.Visit)]
         protected virtual void VisitNoCache(SqlNoCache node, TContext ctx)
         {
             // To handle the no-cache spelling differently from a plain cache option, override
@@ -100,25 +95,25 @@ namespace Miberia.AnsiSql.AST
             VisitCacheIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(59, VisitorRequest.Before)]
+        [DelegateRequest(59, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoCache(SqlNoCache node, TContext ctx)
         {
             BeforeChildrenCacheIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(59, VisitorRequest.CustomPosition)]
+        [DelegateRequest(59, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoCache(SqlNoCache node, TContext ctx)
         {
             AfterChildrenCacheIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(59, VisitorRequest.Enter)]
+        [DelegateRequest(59, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoCache(SqlNoCache node, TContext ctx)
         {
             EnterNodeCacheIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(59, VisitorRequest.Exit)]
+        [DelegateRequest(59, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoCache(SqlNoCache node, TContext ctx)
         {
             ExitNodeCacheIdentityOption(node, ctx);
@@ -128,31 +123,31 @@ namespace Miberia.AnsiSql.AST
         /// Id 60 differs from 59 only by node type. Its stages forward to exactly the same parent
         /// handlers.
         /// </summary>
-        [DelegateRequest(60, VisitorRequest.Leaf)]
+        [DelegateRequest(60, VisitorRequest.Visit)]
         protected virtual void VisitNoCacheNoSpaces(SqlNoCacheNoSpaces node, TContext ctx)
         {
             VisitCacheIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(60, VisitorRequest.Before)]
+        [DelegateRequest(60, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoCacheNoSpaces(SqlNoCacheNoSpaces node, TContext ctx)
         {
             BeforeChildrenCacheIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(60, VisitorRequest.CustomPosition)]
+        [DelegateRequest(60, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoCacheNoSpaces(SqlNoCacheNoSpaces node, TContext ctx)
         {
             AfterChildrenCacheIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(60, VisitorRequest.Enter)]
+        [DelegateRequest(60, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoCacheNoSpaces(SqlNoCacheNoSpaces node, TContext ctx)
         {
             EnterNodeCacheIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(60, VisitorRequest.Exit)]
+        [DelegateRequest(60, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoCacheNoSpaces(SqlNoCacheNoSpaces node, TContext ctx)
         {
             ExitNodeCacheIdentityOption(node, ctx);
@@ -162,31 +157,31 @@ namespace Miberia.AnsiSql.AST
         /// Id 61 forwards to SequenceGeneratorCycleOption. Cycle handlers defined there also see
         /// this node kind.
         /// </summary>
-        [DelegateRequest(61, VisitorRequest.Leaf)]
+        [DelegateRequest(61, VisitorRequest.Visit)]
         protected virtual void VisitNoCycleNoSpaces(SqlNoCycleNoSpaces node, TContext ctx)
         {
             VisitSequenceGeneratorCycleOption(node, ctx);
         }
 
-        [DelegateRequest(61, VisitorRequest.Before)]
+        [DelegateRequest(61, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoCycleNoSpaces(SqlNoCycleNoSpaces node, TContext ctx)
         {
             BeforeChildrenSequenceGeneratorCycleOption(node, ctx);
         }
 
-        [DelegateRequest(61, VisitorRequest.CustomPosition)]
+        [DelegateRequest(61, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoCycleNoSpaces(SqlNoCycleNoSpaces node, TContext ctx)
         {
             AfterChildrenSequenceGeneratorCycleOption(node, ctx);
         }
 
-        [DelegateRequest(61, VisitorRequest.Enter)]
+        [DelegateRequest(61, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoCycleNoSpaces(SqlNoCycleNoSpaces node, TContext ctx)
         {
             EnterNodeSequenceGeneratorCycleOption(node, ctx);
         }
 
-        [DelegateRequest(61, VisitorRequest.Exit)]
+        [DelegateRequest(61, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoCycleNoSpaces(SqlNoCycleNoSpaces node, TContext ctx)
         {
             ExitNodeSequenceGeneratorCycleOption(node, ctx);
@@ -197,31 +192,31 @@ namespace Miberia.AnsiSql.AST
         /// explicit max values and both no-max-value forms. It must inspect the node type if it
         /// needs to tell them apart.
         /// </summary>
-        [DelegateRequest(62, VisitorRequest.Leaf)]
+        [DelegateRequest(62, VisitorRequest.Visit)]
         protected virtual void VisitNoMaxValue(SqlNoMaxValue node, TContext ctx)
         {
             VisitSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(62, VisitorRequest.Before)]
+        [DelegateRequest(62, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoMaxValue(SqlNoMaxValue node, TContext ctx)
         {
             BeforeChildrenSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(62, VisitorRequest.CustomPosition)]
+        [DelegateRequest(62, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoMaxValue(SqlNoMaxValue node, TContext ctx)
         {
             AfterChildrenSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(62, VisitorRequest.Enter)]
+        [DelegateRequest(62, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoMaxValue(SqlNoMaxValue node, TContext ctx)
         {
             EnterNodeSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(62, VisitorRequest.Exit)]
+        [DelegateRequest(62, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoMaxValue(SqlNoMaxValue node, TContext ctx)
         {
             ExitNodeSequenceGeneratorMaxValueOption(node, ctx);
@@ -230,31 +225,31 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Same routing as id 62. Only the concrete node type differs.
         /// </summary>
-        [DelegateRequest(63, VisitorRequest.Leaf)]
+        [DelegateRequest(63, VisitorRequest.Visit)]
         protected virtual void VisitNoMaxValueNoSpaces(SqlNoMaxValueNoSpaces node, TContext ctx)
         {
             VisitSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(63, VisitorRequest.Before)]
+        [DelegateRequest(63, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoMaxValueNoSpaces(SqlNoMaxValueNoSpaces node, TContext ctx)
         {
             BeforeChildrenSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(63, VisitorRequest.CustomPosition)]
+        [DelegateRequest(63, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoMaxValueNoSpaces(SqlNoMaxValueNoSpaces node, TContext ctx)
         {
             AfterChildrenSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(63, VisitorRequest.Enter)]
+        [DelegateRequest(63, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoMaxValueNoSpaces(SqlNoMaxValueNoSpaces node, TContext ctx)
         {
             EnterNodeSequenceGeneratorMaxValueOption(node, ctx);
         }
 
-        [DelegateRequest(63, VisitorRequest.Exit)]
+        [DelegateRequest(63, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoMaxValueNoSpaces(SqlNoMaxValueNoSpaces node, TContext ctx)
         {
             ExitNodeSequenceGeneratorMaxValueOption(node, ctx);
@@ -264,31 +259,31 @@ namespace Miberia.AnsiSql.AST
         /// Ids 64 and 65 join 58 under SequenceGeneratorMinValueOption, in the same way that 62 and
         /// 63 join 57.
         /// </summary>
-        [DelegateRequest(64, VisitorRequest.Leaf)]
+        [DelegateRequest(64, VisitorRequest.Visit)]
         protected virtual void VisitNoMinValue(SqlNoMinValue node, TContext ctx)
         {
             VisitSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(64, VisitorRequest.Before)]
+        [DelegateRequest(64, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoMinValue(SqlNoMinValue node, TContext ctx)
         {
             BeforeChildrenSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(64, VisitorRequest.CustomPosition)]
+        [DelegateRequest(64, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoMinValue(SqlNoMinValue node, TContext ctx)
         {
             AfterChildrenSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(64, VisitorRequest.Enter)]
+        [DelegateRequest(64, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoMinValue(SqlNoMinValue node, TContext ctx)
         {
             EnterNodeSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(64, VisitorRequest.Exit)]
+        [DelegateRequest(64, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoMinValue(SqlNoMinValue node, TContext ctx)
         {
             ExitNodeSequenceGeneratorMinValueOption(node, ctx);
@@ -297,31 +292,31 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Same routing as id 64. Only the concrete node type differs.
         /// </summary>
-        [DelegateRequest(65, VisitorRequest.Leaf)]
+        [DelegateRequest(65, VisitorRequest.Visit)]
         protected virtual void VisitNoMinValueNoSpaces(SqlNoMinValueNoSpaces node, TContext ctx)
         {
             VisitSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(65, VisitorRequest.Before)]
+        [DelegateRequest(65, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoMinValueNoSpaces(SqlNoMinValueNoSpaces node, TContext ctx)
         {
             BeforeChildrenSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(65, VisitorRequest.CustomPosition)]
+        [DelegateRequest(65, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoMinValueNoSpaces(SqlNoMinValueNoSpaces node, TContext ctx)
         {
             AfterChildrenSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(65, VisitorRequest.Enter)]
+        [DelegateRequest(65, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoMinValueNoSpaces(SqlNoMinValueNoSpaces node, TContext ctx)
         {
             EnterNodeSequenceGeneratorMinValueOption(node, ctx);
         }
 
-        [DelegateRequest(65, VisitorRequest.Exit)]
+        [DelegateRequest(65, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoMinValueNoSpaces(SqlNoMinValueNoSpaces node, TContext ctx)
         {
             ExitNodeSequenceGeneratorMinValueOption(node, ctx);
@@ -331,31 +326,31 @@ namespace Miberia.AnsiSql.AST
         /// Ids 66 and 67 both reach OrderIdentityOption. An order handler receives the no-order
         /// form as well as the order form.
         /// </summary>
-        [DelegateRequest(66, VisitorRequest.Leaf)]
+        [DelegateRequest(66, VisitorRequest.Visit)]
         protected virtual void VisitNoOrderNoSpaces(SqlNoOrderNoSpaces node, TContext ctx)
         {
             VisitOrderIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(66, VisitorRequest.Before)]
+        [DelegateRequest(66, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoOrderNoSpaces(SqlNoOrderNoSpaces node, TContext ctx)
         {
             BeforeChildrenOrderIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(66, VisitorRequest.CustomPosition)]
+        [DelegateRequest(66, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoOrderNoSpaces(SqlNoOrderNoSpaces node, TContext ctx)
         {
             AfterChildrenOrderIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(66, VisitorRequest.Enter)]
+        [DelegateRequest(66, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoOrderNoSpaces(SqlNoOrderNoSpaces node, TContext ctx)
         {
             EnterNodeOrderIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(66, VisitorRequest.Exit)]
+        [DelegateRequest(66, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoOrderNoSpaces(SqlNoOrderNoSpaces node, TContext ctx)
         {
             ExitNodeOrderIdentityOption(node, ctx);
@@ -365,31 +360,31 @@ namespace Miberia.AnsiSql.AST
         /// SqlOrder shares every stage target with SqlNoOrderNoSpaces. Code in OrderIdentityOption
         /// that needs to know which form it received must check the node type.
         /// </summary>
-        [DelegateRequest(67, VisitorRequest.Leaf)]
+        [DelegateRequest(67, VisitorRequest.Visit)]
         protected virtual void VisitOrder(SqlOrder node, TContext ctx)
         {
             VisitOrderIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(67, VisitorRequest.Before)]
+        [DelegateRequest(67, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrder(SqlOrder node, TContext ctx)
         {
             BeforeChildrenOrderIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(67, VisitorRequest.CustomPosition)]
+        [DelegateRequest(67, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOrder(SqlOrder node, TContext ctx)
         {
             AfterChildrenOrderIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(67, VisitorRequest.Enter)]
+        [DelegateRequest(67, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOrder(SqlOrder node, TContext ctx)
         {
             EnterNodeOrderIdentityOption(node, ctx);
         }
 
-        [DelegateRequest(67, VisitorRequest.Exit)]
+        [DelegateRequest(67, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOrder(SqlOrder node, TContext ctx)
         {
             ExitNodeOrderIdentityOption(node, ctx);
@@ -399,7 +394,7 @@ namespace Miberia.AnsiSql.AST
         /// Id 68 does not go to an option kind. It falls through to the Compound handlers, the
         /// generic parent used here for composite nodes, so those handlers also run for this node.
         /// </summary>
-        [DelegateRequest(68, VisitorRequest.Leaf)]
+        [DelegateRequest(68, VisitorRequest.Visit)]
         protected virtual void VisitSequenceGeneratorIncrement(SqlSequenceGeneratorIncrement node, TContext ctx)
         {
             // Overriding the Compound stages affects every kind that forwards to them in this
@@ -407,25 +402,25 @@ namespace Miberia.AnsiSql.AST
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(68, VisitorRequest.Before)]
+        [DelegateRequest(68, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSequenceGeneratorIncrement(SqlSequenceGeneratorIncrement node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(68, VisitorRequest.CustomPosition)]
+        [DelegateRequest(68, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSequenceGeneratorIncrement(SqlSequenceGeneratorIncrement node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(68, VisitorRequest.Enter)]
+        [DelegateRequest(68, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSequenceGeneratorIncrement(SqlSequenceGeneratorIncrement node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(68, VisitorRequest.Exit)]
+        [DelegateRequest(68, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSequenceGeneratorIncrement(SqlSequenceGeneratorIncrement node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -436,31 +431,31 @@ namespace Miberia.AnsiSql.AST
         /// wrapper and its inner increment value (id 68) are therefore reached through different
         /// parent handlers.
         /// </summary>
-        [DelegateRequest(69, VisitorRequest.Leaf)]
+        [DelegateRequest(69, VisitorRequest.Visit)]
         protected virtual void VisitSequenceGeneratorIncrementByOption(SqlSequenceGeneratorIncrementByOption node, TContext ctx)
         {
             VisitBasicSequenceGeneratorOption(node, ctx);
         }
 
-        [DelegateRequest(69, VisitorRequest.Before)]
+        [DelegateRequest(69, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSequenceGeneratorIncrementByOption(SqlSequenceGeneratorIncrementByOption node, TContext ctx)
         {
             BeforeChildrenBasicSequenceGeneratorOption(node, ctx);
         }
 
-        [DelegateRequest(69, VisitorRequest.CustomPosition)]
+        [DelegateRequest(69, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSequenceGeneratorIncrementByOption(SqlSequenceGeneratorIncrementByOption node, TContext ctx)
         {
             AfterChildrenBasicSequenceGeneratorOption(node, ctx);
         }
 
-        [DelegateRequest(69, VisitorRequest.Enter)]
+        [DelegateRequest(69, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSequenceGeneratorIncrementByOption(SqlSequenceGeneratorIncrementByOption node, TContext ctx)
         {
             EnterNodeBasicSequenceGeneratorOption(node, ctx);
         }
 
-        [DelegateRequest(69, VisitorRequest.Exit)]
+        [DelegateRequest(69, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSequenceGeneratorIncrementByOption(SqlSequenceGeneratorIncrementByOption node, TContext ctx)
         {
             ExitNodeBasicSequenceGeneratorOption(node, ctx);
@@ -471,31 +466,31 @@ namespace Miberia.AnsiSql.AST
         /// the max-value option kind that ids 57, 62 and 63 use. A max-value option handler does
         /// not see this node through forwarding.
         /// </summary>
-        [DelegateRequest(70, VisitorRequest.Leaf)]
+        [DelegateRequest(70, VisitorRequest.Visit)]
         protected virtual void VisitSequenceGeneratorMaxValue(SqlSequenceGeneratorMaxValue node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(70, VisitorRequest.Before)]
+        [DelegateRequest(70, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSequenceGeneratorMaxValue(SqlSequenceGeneratorMaxValue node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(70, VisitorRequest.CustomPosition)]
+        [DelegateRequest(70, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSequenceGeneratorMaxValue(SqlSequenceGeneratorMaxValue node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(70, VisitorRequest.Enter)]
+        [DelegateRequest(70, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSequenceGeneratorMaxValue(SqlSequenceGeneratorMaxValue node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(70, VisitorRequest.Exit)]
+        [DelegateRequest(70, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSequenceGeneratorMaxValue(SqlSequenceGeneratorMaxValue node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -504,31 +499,31 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Id 71 mirrors id 70 for min values and is also routed to Compound.
         /// </summary>
-        [DelegateRequest(71, VisitorRequest.Leaf)]
+        [DelegateRequest(71, VisitorRequest.Visit)]
         protected virtual void VisitSequenceGeneratorMinValue(SqlSequenceGeneratorMinValue node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(71, VisitorRequest.Before)]
+        [DelegateRequest(71, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSequenceGeneratorMinValue(SqlSequenceGeneratorMinValue node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(71, VisitorRequest.CustomPosition)]
+        [DelegateRequest(71, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSequenceGeneratorMinValue(SqlSequenceGeneratorMinValue node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(71, VisitorRequest.Enter)]
+        [DelegateRequest(71, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSequenceGeneratorMinValue(SqlSequenceGeneratorMinValue node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(71, VisitorRequest.Exit)]
+        [DelegateRequest(71, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSequenceGeneratorMinValue(SqlSequenceGeneratorMinValue node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -537,31 +532,31 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Id 72 forwards to Compound, like the other composite nodes in this file.
         /// </summary>
-        [DelegateRequest(72, VisitorRequest.Leaf)]
+        [DelegateRequest(72, VisitorRequest.Visit)]
         protected virtual void VisitAlwaysOrDefault(SqlAlwaysOrDefault node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(72, VisitorRequest.Before)]
+        [DelegateRequest(72, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlwaysOrDefault(SqlAlwaysOrDefault node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(72, VisitorRequest.CustomPosition)]
+        [DelegateRequest(72, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlwaysOrDefault(SqlAlwaysOrDefault node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(72, VisitorRequest.Enter)]
+        [DelegateRequest(72, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlwaysOrDefault(SqlAlwaysOrDefault node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(72, VisitorRequest.Exit)]
+        [DelegateRequest(72, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlwaysOrDefault(SqlAlwaysOrDefault node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -571,31 +566,31 @@ namespace Miberia.AnsiSql.AST
         /// Id 73 groups the shared sequence generator options and forwards to Compound. Each option
         /// inside it is still dispatched under its own id.
         /// </summary>
-        [DelegateRequest(73, VisitorRequest.Leaf)]
+        [DelegateRequest(73, VisitorRequest.Visit)]
         protected virtual void VisitCommonSequenceGeneratorOptions(SqlCommonSequenceGeneratorOptions node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(73, VisitorRequest.Before)]
+        [DelegateRequest(73, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCommonSequenceGeneratorOptions(SqlCommonSequenceGeneratorOptions node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(73, VisitorRequest.CustomPosition)]
+        [DelegateRequest(73, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCommonSequenceGeneratorOptions(SqlCommonSequenceGeneratorOptions node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(73, VisitorRequest.Enter)]
+        [DelegateRequest(73, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCommonSequenceGeneratorOptions(SqlCommonSequenceGeneratorOptions node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(73, VisitorRequest.Exit)]
+        [DelegateRequest(73, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCommonSequenceGeneratorOptions(SqlCommonSequenceGeneratorOptions node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -605,7 +600,7 @@ namespace Miberia.AnsiSql.AST
         /// Id 74 forwards to GeneratedClauseValue. Handlers for generated column clauses therefore
         /// also run for the identity form.
         /// </summary>
-        [DelegateRequest(74, VisitorRequest.Leaf)]
+        [DelegateRequest(74, VisitorRequest.Visit)]
         protected virtual void VisitGeneratedAsIdentity(SqlGeneratedAsIdentity node, TContext ctx)
         {
             // An override that does not call base keeps this node from the GeneratedClauseValue
@@ -613,19 +608,19 @@ namespace Miberia.AnsiSql.AST
             VisitGeneratedClauseValue(node, ctx);
         }
 
-        [DelegateRequest(74, VisitorRequest.Before)]
+        [DelegateRequest(74, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGeneratedAsIdentity(SqlGeneratedAsIdentity node, TContext ctx)
         {
             BeforeChildrenGeneratedClauseValue(node, ctx);
         }
 
-        [DelegateRequest(74, VisitorRequest.CustomPosition)]
+        [DelegateRequest(74, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGeneratedAsIdentity(SqlGeneratedAsIdentity node, TContext ctx)
         {
             AfterChildrenGeneratedClauseValue(node, ctx);
         }
 
-        [DelegateRequest(74, VisitorRequest.Enter)]
+        [DelegateRequest(74, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGeneratedAsIdentity(SqlGeneratedAsIdentity node, TContext ctx)
         {
             EnterNodeGeneratedClauseValue(node, ctx);

@@ -1,12 +1,6 @@
 using Zenletia.Common.Tools;
 
 namespace Miberia.AnsiSql.AST {
-	using Zenletia.Common.CodeQuality;
-	using CoreAST;
-	using Script.CoreAST.File.InputFile;
-	using Script.CoreAST.File.OutputFile;
-	using Script.CoreAST;
-	using Ast;
 	#nullable enable
 	public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
 	{

@@ -7,8 +7,7 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>
 /// Provide methods (Delegates) to visit or call each one of the gramatical rules of the language.
 /// </summary>
-[ExcludeFromCodeCoverage]
-[DelegateProviderBase.DelegateProviderRoot(DelegateProviderRootAPIVersion.Default, 992)]
+[DelegateProviderBase.DelegateProviderRoot(0, 992)]
 public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
 {
 #region Nested Delegates

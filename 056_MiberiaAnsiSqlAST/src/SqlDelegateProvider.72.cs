@@ -1,7 +1,5 @@
-using Zenletia.Common.Tokenize;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.Helpers;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.AnsiSql.AST

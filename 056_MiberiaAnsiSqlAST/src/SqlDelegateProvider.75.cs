@@ -5,7 +5,6 @@ using Zenletia.Common.Visitor;
 namespace Miberia.AnsiSql.AST
 {
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot()]
-    [ExcludeFromCodeCoverage]
     public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {
       /// <summary>

@@ -1,10 +1,7 @@
 namespace Miberia.AnsiSql.AST {
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Utils;
 	using Zenletia.Common.Visitor;
-	using Miberia.AnsiSql.AST.FunctionCall;
 	using Miberia.AnsiSql.AST;
 	using System.Collections.Generic;
 	using System.Diagnostics.CodeAnalysis;

@@ -1,14 +1,11 @@
 namespace Miberia.AnsiSql.AST;
 
 
-using Zenletia.Common.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
-using Miberia.AnsiSql.AST.Evaluators;
 
-[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-[DelegateProviderRoot(EnumSupportedLanguages.Sql_ANSI, 992)]
+[DelegateProviderRoot(0, 992)]
 public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
 {
 	#region SequenceGeneratorDataTypeOptionDelegate

@@ -1,21 +1,8 @@
 using System;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.AST.Common;
-using Miberia.AnsiSql.AST.DCL;
-using Miberia.AnsiSql.AST.DDL.Alters;
-using Miberia.AnsiSql.AST.DDL.Constraints;
-using Miberia.AnsiSql.AST.DDL.Sentences;
-using Miberia.AnsiSql.AST.DML.Delete;
-using Miberia.AnsiSql.AST.DML.Expressions.Constant;
-using Miberia.AnsiSql.AST.DML.Expressions.Operation;
-using Miberia.AnsiSql.AST.DML.Insert;
-using Miberia.AnsiSql.AST.DML.Query;
-using Miberia.AnsiSql.AST.DML.Query.BulkInsert;
-using Miberia.AnsiSql.AST.DML.Update;
-using Miberia.AnsiSql.AST.DTL;
 
-using SqlWindowNameOrSpecification = Miberia.AnsiSql.AST.DML.Expressions.Operation.SqlWindowNameOrSpecification;
+using SqlWindowNameOrSpecification = Miberia.AnsiSql.AST.SqlWindowNameOrSpecification;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -28,7 +15,7 @@ namespace Miberia.AnsiSql.AST
     /// on the owning provider, so passes override the provider's hooks instead of subclassing this
     /// delegate.
     /// </summary>
-    private class WindowSpecificationDelegate:AstDelegate<Miberia.AnsiSql.AST.DML.Expressions.Operation.SqlWindowSpecification , TContext>
+    private class WindowSpecificationDelegate:AstDelegate<Miberia.AnsiSql.AST.SqlWindowSpecification , TContext>
 			{
 				/// <summary>
 				/// Hooks are instance methods on the provider, so every forward needs the instance
@@ -44,7 +31,7 @@ namespace Miberia.AnsiSql.AST
         /// Visit is forwarded as its own hook, apart from the Enter, Exit, BeforeChildren and
         /// AfterChildren hooks below, so a pass can override any one of them alone.
         /// </summary>
-        protected override void Visit(Miberia.AnsiSql.AST.DML.Expressions.Operation.SqlWindowSpecification node, TContext ctx)
+        protected override void Visit(Miberia.AnsiSql.AST.SqlWindowSpecification node, TContext ctx)
 				{
 					owner.VisitWindowSpecification(node, ctx);
 
@@ -53,19 +40,19 @@ namespace Miberia.AnsiSql.AST
 				/// BeforeChildren and AfterChildren bracket the walk over this node's children, so
 				/// state set here and undone in AfterChildren covers only this subtree.
 				/// </summary>
-				protected override void BeforeChildren(Miberia.AnsiSql.AST.DML.Expressions.Operation.SqlWindowSpecification node, TContext ctx)
+				protected override void BeforeChildren(Miberia.AnsiSql.AST.SqlWindowSpecification node, TContext ctx)
 				{
 					owner.BeforeChildrenWindowSpecification(node, ctx);
 				}
-				protected override void AfterChildren(Miberia.AnsiSql.AST.DML.Expressions.Operation.SqlWindowSpecification node, TContext ctx)
+				protected override void AfterChildren(Miberia.AnsiSql.AST.SqlWindowSpecification node, TContext ctx)
 				{
 					owner.AfterChildrenWindowSpecification(node, ctx);
 				}
-				protected override void EnterNode(Miberia.AnsiSql.AST.DML.Expressions.Operation.SqlWindowSpecification node, TContext ctx)
+				protected override void EnterNode(Miberia.AnsiSql.AST.SqlWindowSpecification node, TContext ctx)
 				{
 					owner.EnterNodeWindowSpecification(node, ctx);
 				}
-				protected override void ExitNode(Miberia.AnsiSql.AST.DML.Expressions.Operation.SqlWindowSpecification node, TContext ctx)
+				protected override void ExitNode(Miberia.AnsiSql.AST.SqlWindowSpecification node, TContext ctx)
 				{
 					owner.ExitNodeWindowSpecification(node, ctx);
 				}

@@ -1,20 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using MetaLintShared.AST;
-using Miberia.AnsiSql.AST.Compound.QueryExpression;
-using Miberia.AnsiSql.AST.Expression;
-using Miberia.AnsiSql.AST.Expression.CaseExpression;
-using Miberia.AnsiSql.AST.Expression.NumericValue;
-using Miberia.AnsiSql.AST.Statement;
-using Miberia.AnsiSql.AST.Statement.FlowInterruption;
-using Miberia.AnsiSql.AST.Statement.IntegrityRule;
-using Miberia.AnsiSql.AST.Statement.Procedural;
-using Miberia.AnsiSql.AST.Clause.Group;
-using Miberia.AnsiSql.AST.Script;
-using Miberia.AnsiSql.AST.Statement.Select;
-using Miberia.AnsiSql.AST.Statement.Select.SelectBodyClause;
-using Miberia.AnsiSql.AST.Statement.SetStatement;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -25,7 +11,7 @@ namespace Miberia.AnsiSql.AST
 		/// across all five so they stay tied to one node kind, and keep it distinct from every
 		/// other kind's id.
 		/// </summary>
-		[DelegateRequest(629, VisitorRequest.VisitPhase)]
+		[DelegateRequest(629, VisitorRequest.Visit)]
 		protected virtual void VisitFetchFirstQuantity(global::Miberia.AnsiSql.AST.SqlFetchFirstQuantity node, TContext ctx)
 		{
 			// By default this hands the node to the generic compound handler. An override of
@@ -38,7 +24,7 @@ namespace Miberia.AnsiSql.AST
 		/// This runs before the node's children are walked. The default forwards unchanged, so
 		/// state pushed here by an override should be popped in the matching AfterChildren hook.
 		/// </summary>
-		[DelegateRequest(629, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(629, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenFetchFirstQuantity(global::Miberia.AnsiSql.AST.SqlFetchFirstQuantity node, TContext ctx)
 		{
 			// This inherits whatever BeforeChildrenCompound does. A subclass that needs different
@@ -49,7 +35,7 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// This pairs with BeforeChildrenFetchFirstQuantity under the same id 629.
 		/// </summary>
-		[DelegateRequest(629, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(629, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenFetchFirstQuantity(global::Miberia.AnsiSql.AST.SqlFetchFirstQuantity node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -75,7 +61,7 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 630 belongs to SqlFilterClause. The node is treated as a plain compound here,
 		/// not as a select body clause.
 		/// </summary>
-		[DelegateRequest(630, VisitorRequest.VisitPhase)]
+		[DelegateRequest(630, VisitorRequest.Visit)]
 		protected virtual void VisitFilterClause(global::Miberia.AnsiSql.AST.SqlFilterClause node, TContext ctx)
 		{
 			// A filter clause reaches only the compound handlers, so logic written for select body
@@ -83,13 +69,13 @@ namespace Miberia.AnsiSql.AST
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(630, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(630, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenFilterClause(global::Miberia.AnsiSql.AST.SqlFilterClause node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(630, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(630, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenFilterClause(global::Miberia.AnsiSql.AST.SqlFilterClause node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -112,7 +98,7 @@ namespace Miberia.AnsiSql.AST
 		/// Stat handlers. That makes flow interruptions indistinguishable from any other statement
 		/// unless these hooks are overridden.
 		/// </summary>
-		[DelegateRequest(631, VisitorRequest.VisitPhase)]
+		[DelegateRequest(631, VisitorRequest.Visit)]
 		protected virtual void VisitFlowInterruptionStatement(global::Miberia.AnsiSql.AST.SqlFlowInterruptionStatement node, TContext ctx)
 		{
 			// This shares the Stat fallback with SqlGoto under id 633. Overriding VisitStat
@@ -120,13 +106,13 @@ namespace Miberia.AnsiSql.AST
 			VisitStat(node, ctx);
 		}
 
-		[DelegateRequest(631, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(631, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenFlowInterruptionStatement(global::Miberia.AnsiSql.AST.SqlFlowInterruptionStatement node, TContext ctx)
 		{
 			BeforeChildrenStat(node, ctx);
 		}
 
-		[DelegateRequest(631, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(631, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenFlowInterruptionStatement(global::Miberia.AnsiSql.AST.SqlFlowInterruptionStatement node, TContext ctx)
 		{
 			AfterChildrenStat(node, ctx);
@@ -148,7 +134,7 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 632 belongs to SqlForUpdate. The node falls back to the select body clause
 		/// category, not the compound one.
 		/// </summary>
-		[DelegateRequest(632, VisitorRequest.VisitPhase)]
+		[DelegateRequest(632, VisitorRequest.Visit)]
 		protected virtual void VisitForUpdate(global::Miberia.AnsiSql.AST.SqlForUpdate node, TContext ctx)
 		{
 			// FOR UPDATE is handled like GROUP BY, HAVING and INTO. All four forward to the
@@ -156,13 +142,13 @@ namespace Miberia.AnsiSql.AST
 			VisitSelectBodyClause(node, ctx);
 		}
 
-		[DelegateRequest(632, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(632, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenForUpdate(global::Miberia.AnsiSql.AST.SqlForUpdate node, TContext ctx)
 		{
 			BeforeChildrenSelectBodyClause(node, ctx);
 		}
 
-		[DelegateRequest(632, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(632, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenForUpdate(global::Miberia.AnsiSql.AST.SqlForUpdate node, TContext ctx)
 		{
 			AfterChildrenSelectBodyClause(node, ctx);
@@ -184,7 +170,7 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 633 belongs to SqlGoto. Like flow interruption statements, it falls back to
 		/// the Stat handlers.
 		/// </summary>
-		[DelegateRequest(633, VisitorRequest.VisitPhase)]
+		[DelegateRequest(633, VisitorRequest.Visit)]
 		protected virtual void VisitGoto(global::Miberia.AnsiSql.AST.SqlGoto node, TContext ctx)
 		{
 			// SqlGoto keeps its own overridable hook even though its default is identical to the
@@ -192,13 +178,13 @@ namespace Miberia.AnsiSql.AST
 			VisitStat(node, ctx);
 		}
 
-		[DelegateRequest(633, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(633, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenGoto(global::Miberia.AnsiSql.AST.SqlGoto node, TContext ctx)
 		{
 			BeforeChildrenStat(node, ctx);
 		}
 
-		[DelegateRequest(633, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(633, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenGoto(global::Miberia.AnsiSql.AST.SqlGoto node, TContext ctx)
 		{
 			AfterChildrenStat(node, ctx);
@@ -219,7 +205,7 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// Request id 634 belongs to SqlGroupBy, which is a select body clause here.
 		/// </summary>
-		[DelegateRequest(634, VisitorRequest.VisitPhase)]
+		[DelegateRequest(634, VisitorRequest.Visit)]
 		protected virtual void VisitGroupBy(global::Miberia.AnsiSql.AST.SqlGroupBy node, TContext ctx)
 		{
 			// SqlGroupByWithStrategy under id 635 does not share this fallback. It goes to
@@ -228,13 +214,13 @@ namespace Miberia.AnsiSql.AST
 			VisitSelectBodyClause(node, ctx);
 		}
 
-		[DelegateRequest(634, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(634, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenGroupBy(global::Miberia.AnsiSql.AST.SqlGroupBy node, TContext ctx)
 		{
 			BeforeChildrenSelectBodyClause(node, ctx);
 		}
 
-		[DelegateRequest(634, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(634, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenGroupBy(global::Miberia.AnsiSql.AST.SqlGroupBy node, TContext ctx)
 		{
 			AfterChildrenSelectBodyClause(node, ctx);
@@ -256,7 +242,7 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 635 belongs to SqlGroupByWithStrategy. It routes to the compound hooks,
 		/// unlike SqlGroupBy.
 		/// </summary>
-		[DelegateRequest(635, VisitorRequest.VisitPhase)]
+		[DelegateRequest(635, VisitorRequest.Visit)]
 		protected virtual void VisitGroupByWithStrategy(global::Miberia.AnsiSql.AST.SqlGroupByWithStrategy node, TContext ctx)
 		{
 			// Code that must handle both grouping nodes has to override this method and
@@ -264,13 +250,13 @@ namespace Miberia.AnsiSql.AST
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(635, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(635, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenGroupByWithStrategy(global::Miberia.AnsiSql.AST.SqlGroupByWithStrategy node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(635, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(635, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenGroupByWithStrategy(global::Miberia.AnsiSql.AST.SqlGroupByWithStrategy node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -291,19 +277,19 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// Request id 636 belongs to SqlHavingClause. It follows the select body clause fallback.
 		/// </summary>
-		[DelegateRequest(636, VisitorRequest.VisitPhase)]
+		[DelegateRequest(636, VisitorRequest.Visit)]
 		protected virtual void VisitHavingClause(global::Miberia.AnsiSql.AST.SqlHavingClause node, TContext ctx)
 		{
 			VisitSelectBodyClause(node, ctx);
 		}
 
-		[DelegateRequest(636, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(636, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenHavingClause(global::Miberia.AnsiSql.AST.SqlHavingClause node, TContext ctx)
 		{
 			BeforeChildrenSelectBodyClause(node, ctx);
 		}
 
-		[DelegateRequest(636, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(636, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenHavingClause(global::Miberia.AnsiSql.AST.SqlHavingClause node, TContext ctx)
 		{
 			AfterChildrenSelectBodyClause(node, ctx);
@@ -325,7 +311,7 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 637 belongs to SqlHostParameterName. It is the only kind in this group that
 		/// falls back to the Expr handlers.
 		/// </summary>
-		[DelegateRequest(637, VisitorRequest.VisitPhase)]
+		[DelegateRequest(637, VisitorRequest.Visit)]
 		protected virtual void VisitHostParameterName(global::Miberia.AnsiSql.AST.SqlHostParameterName node, TContext ctx)
 		{
 			// Because this routes through VisitExpr, any override of the expression hook also sees
@@ -333,13 +319,13 @@ namespace Miberia.AnsiSql.AST
 			VisitExpr(node, ctx);
 		}
 
-		[DelegateRequest(637, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(637, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenHostParameterName(global::Miberia.AnsiSql.AST.SqlHostParameterName node, TContext ctx)
 		{
 			BeforeChildrenExpr(node, ctx);
 		}
 
-		[DelegateRequest(637, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(637, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenHostParameterName(global::Miberia.AnsiSql.AST.SqlHostParameterName node, TContext ctx)
 		{
 			AfterChildrenExpr(node, ctx);
@@ -361,19 +347,19 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 638 belongs to SqlIdentifierPeriodAsterisk, which routes to the compound
 		/// hooks.
 		/// </summary>
-		[DelegateRequest(638, VisitorRequest.VisitPhase)]
+		[DelegateRequest(638, VisitorRequest.Visit)]
 		protected virtual void VisitIdentifierPeriodAsterisk(global::Miberia.AnsiSql.AST.SqlIdentifierPeriodAsterisk node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(638, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(638, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIdentifierPeriodAsterisk(global::Miberia.AnsiSql.AST.SqlIdentifierPeriodAsterisk node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(638, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(638, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIdentifierPeriodAsterisk(global::Miberia.AnsiSql.AST.SqlIdentifierPeriodAsterisk node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -395,19 +381,19 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 639 belongs to SqlIdentityColumnRestartOption. It is treated as a compound
 		/// and not as a start option, unlike SqlIfNotExists under id 640.
 		/// </summary>
-		[DelegateRequest(639, VisitorRequest.VisitPhase)]
+		[DelegateRequest(639, VisitorRequest.Visit)]
 		protected virtual void VisitIdentityColumnRestartOption(global::Miberia.AnsiSql.AST.SqlIdentityColumnRestartOption node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(639, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(639, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIdentityColumnRestartOption(global::Miberia.AnsiSql.AST.SqlIdentityColumnRestartOption node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(639, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(639, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIdentityColumnRestartOption(global::Miberia.AnsiSql.AST.SqlIdentityColumnRestartOption node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -428,7 +414,7 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// Request id 640 belongs to SqlIfNotExists. Its fallback is the StartOption category.
 		/// </summary>
-		[DelegateRequest(640, VisitorRequest.VisitPhase)]
+		[DelegateRequest(640, VisitorRequest.Visit)]
 		protected virtual void VisitIfNotExists(global::Miberia.AnsiSql.AST.SqlIfNotExists node, TContext ctx)
 		{
 			// An override of VisitStartOption therefore also applies to IF NOT EXISTS nodes unless
@@ -436,13 +422,13 @@ namespace Miberia.AnsiSql.AST
 			VisitStartOption(node, ctx);
 		}
 
-		[DelegateRequest(640, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(640, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIfNotExists(global::Miberia.AnsiSql.AST.SqlIfNotExists node, TContext ctx)
 		{
 			BeforeChildrenStartOption(node, ctx);
 		}
 
-		[DelegateRequest(640, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(640, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIfNotExists(global::Miberia.AnsiSql.AST.SqlIfNotExists node, TContext ctx)
 		{
 			AfterChildrenStartOption(node, ctx);
@@ -464,19 +450,19 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 641 belongs to SqlImplicitlyTypedValueSpecification. Although it is a value,
 		/// it routes to Compound and not to Expr.
 		/// </summary>
-		[DelegateRequest(641, VisitorRequest.VisitPhase)]
+		[DelegateRequest(641, VisitorRequest.Visit)]
 		protected virtual void VisitImplicitlyTypedValueSpecification(global::Miberia.AnsiSql.AST.SqlImplicitlyTypedValueSpecification node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(641, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(641, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenImplicitlyTypedValueSpecification(global::Miberia.AnsiSql.AST.SqlImplicitlyTypedValueSpecification node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(641, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(641, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenImplicitlyTypedValueSpecification(global::Miberia.AnsiSql.AST.SqlImplicitlyTypedValueSpecification node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -497,19 +483,19 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// Request id 642 belongs to SqlIncludeExcludeNulls, which routes to the compound hooks.
 		/// </summary>
-		[DelegateRequest(642, VisitorRequest.VisitPhase)]
+		[DelegateRequest(642, VisitorRequest.Visit)]
 		protected virtual void VisitIncludeExcludeNulls(global::Miberia.AnsiSql.AST.SqlIncludeExcludeNulls node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(642, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(642, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIncludeExcludeNulls(global::Miberia.AnsiSql.AST.SqlIncludeExcludeNulls node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(642, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(642, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIncludeExcludeNulls(global::Miberia.AnsiSql.AST.SqlIncludeExcludeNulls node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -531,19 +517,19 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 643 belongs to SqlIntervalFractionalPrecision. Id 644 covers
 		/// SqlIntervalQualifier, and both fall back to Compound.
 		/// </summary>
-		[DelegateRequest(643, VisitorRequest.VisitPhase)]
+		[DelegateRequest(643, VisitorRequest.Visit)]
 		protected virtual void VisitIntervalFractionalPrecision(global::Miberia.AnsiSql.AST.SqlIntervalFractionalPrecision node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(643, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(643, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIntervalFractionalPrecision(global::Miberia.AnsiSql.AST.SqlIntervalFractionalPrecision node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(643, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(643, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIntervalFractionalPrecision(global::Miberia.AnsiSql.AST.SqlIntervalFractionalPrecision node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -564,19 +550,19 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// Request id 644 belongs to SqlIntervalQualifier.
 		/// </summary>
-		[DelegateRequest(644, VisitorRequest.VisitPhase)]
+		[DelegateRequest(644, VisitorRequest.Visit)]
 		protected virtual void VisitIntervalQualifier(global::Miberia.AnsiSql.AST.SqlIntervalQualifier node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(644, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(644, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIntervalQualifier(global::Miberia.AnsiSql.AST.SqlIntervalQualifier node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(644, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(644, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIntervalQualifier(global::Miberia.AnsiSql.AST.SqlIntervalQualifier node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
@@ -598,19 +584,19 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 645 belongs to SqlInto. It joins the select body clause fallback with FOR
 		/// UPDATE, GROUP BY and HAVING.
 		/// </summary>
-		[DelegateRequest(645, VisitorRequest.VisitPhase)]
+		[DelegateRequest(645, VisitorRequest.Visit)]
 		protected virtual void VisitInto(global::Miberia.AnsiSql.AST.SqlInto node, TContext ctx)
 		{
 			VisitSelectBodyClause(node, ctx);
 		}
 
-		[DelegateRequest(645, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(645, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenInto(global::Miberia.AnsiSql.AST.SqlInto node, TContext ctx)
 		{
 			BeforeChildrenSelectBodyClause(node, ctx);
 		}
 
-		[DelegateRequest(645, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(645, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenInto(global::Miberia.AnsiSql.AST.SqlInto node, TContext ctx)
 		{
 			AfterChildrenSelectBodyClause(node, ctx);
@@ -632,7 +618,7 @@ namespace Miberia.AnsiSql.AST
 		/// Request id 646 belongs to SqlInValueList. It falls back to the InPredicateValue
 		/// category, not directly to Compound.
 		/// </summary>
-		[DelegateRequest(646, VisitorRequest.VisitPhase)]
+		[DelegateRequest(646, VisitorRequest.Visit)]
 		protected virtual void VisitInValueList(global::Miberia.AnsiSql.AST.SqlInValueList node, TContext ctx)
 		{
 			// Anything overriding VisitInPredicateValue sees value lists through this call.
@@ -640,13 +626,13 @@ namespace Miberia.AnsiSql.AST
 			VisitInPredicateValue(node, ctx);
 		}
 
-		[DelegateRequest(646, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(646, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenInValueList(global::Miberia.AnsiSql.AST.SqlInValueList node, TContext ctx)
 		{
 			BeforeChildrenInPredicateValue(node, ctx);
 		}
 
-		[DelegateRequest(646, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(646, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenInValueList(global::Miberia.AnsiSql.AST.SqlInValueList node, TContext ctx)
 		{
 			AfterChildrenInPredicateValue(node, ctx);
@@ -667,7 +653,7 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// Request id 647 belongs to SqlLanguageClause. Its hooks route to the compound handlers.
 		/// </summary>
-		[DelegateRequest(647, VisitorRequest.VisitPhase)]
+		[DelegateRequest(647, VisitorRequest.Visit)]
 		protected virtual void VisitLanguageClause(global::Miberia.AnsiSql.AST.SqlLanguageClause node, TContext ctx)
 		{
 			// As with the other compound kinds, the default is a pure pass-through. Adding work
@@ -675,13 +661,13 @@ namespace Miberia.AnsiSql.AST
 			VisitCompound(node, ctx);
 		}
 
-		[DelegateRequest(647, VisitorRequest.BeforeChildVisitPhase)]
+		[DelegateRequest(647, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLanguageClause(global::Miberia.AnsiSql.AST.SqlLanguageClause node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(647, VisitorRequest.AfterChildVisitPhase)]
+		[DelegateRequest(647, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLanguageClause(global::Miberia.AnsiSql.AST.SqlLanguageClause node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);

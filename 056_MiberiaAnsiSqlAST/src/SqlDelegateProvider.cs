@@ -8,7 +8,6 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.Tools;
     using System.Collections.Concurrent;
     
-    [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(0, 992)]
     public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System;
@@ -87,7 +87,7 @@ public abstract class SqlDelete
     /// <summary>
     /// Lineage relation kind of the DELETE statement.
     /// </summary>
-    public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.Remove;
+    public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.Delete;
 
     /// <summary>
     /// Retrieves the statement's element kind.
@@ -458,7 +458,7 @@ public class SqlDeleteStatement : SqlDelete
             this.fromClause.Builder?.Build() ?? this.fromClause.Value,
             this.@where.Builder?.Build() ?? this.@where.Value,
             this.@using.Builder?.Build() ?? this.@using.Value,
-            Comments: this.Comments);
+            comments: this.Comments);
         }
         catch (ArgumentNullException e)
         {

@@ -1,14 +1,11 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sql;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Validators;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
-using Zenletia.Common.ComponentModel.Serialization;
 using System.Runtime.ExceptionServices;
 using SnowFlake.Common.Script.Ast;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Miberia.AnsiSql.AST.Shared;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -16,7 +15,8 @@ namespace Miberia.AnsiSql.AST
         /// <summary> Name of this node type as defined in the language specification. </summary>public const string NodeName = "DeleteTriggerEvent";
 
 #pragma warning disable SA1202 // Elements must be ordered by access
-        /// <summary> Unique key of this node type. </summary>private const long uniqueKey = 639276723486523431L;
+        /// <summary> Unique key of this node type. </summary>
+        private const long uniqueKey = 639276723486523431L;
 
 #pragma warning restore SA1202
         [ExcludeFromCodeCoverage]
@@ -140,7 +140,7 @@ namespace Miberia.AnsiSql.AST
         public static Factory<SqlDeleteTriggerEvent, Builder> Factory => factory ?? (factory = new NodeFactory());
 
         [ExcludeFromCodeCoverage]
-        public SqlDeleteTriggerEvent Copy(Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public SqlDeleteTriggerEvent Copy(Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // The copy reuses the existing Delete keyword node.
             SqlDeleteTriggerEvent copy = SqlEmit.Instance.CreateDeleteTriggerEvent(this.Delete);
@@ -149,7 +149,7 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             return SqlEmit.Instance.CreateDeleteTriggerEvent(
                 ctx.Apply(this.Delete));

@@ -13,11 +13,11 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         private SqlDepthBreadthKeyword() { }
 
-        internal SqlDepthBreadthKeyword(DepthBreadthKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        internal SqlDepthBreadthKeyword(DepthBreadthKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal SqlDepthBreadthKeyword(string text, DepthBreadthKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        internal SqlDepthBreadthKeyword(string text, DepthBreadthKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 

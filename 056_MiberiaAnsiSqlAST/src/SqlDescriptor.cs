@@ -5,11 +5,9 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Zenletia.Common.Diagnostics;
 
 namespace Miberia.AnsiSql.AST
 {

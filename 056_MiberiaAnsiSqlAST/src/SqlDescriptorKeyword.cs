@@ -4,9 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Diagnostics;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -35,12 +33,12 @@ namespace Miberia.AnsiSql.AST
         }
 
         internal SqlDescriptorKeyword(Descript kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
 
         internal SqlDescriptorKeyword(string text, Descript kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
 

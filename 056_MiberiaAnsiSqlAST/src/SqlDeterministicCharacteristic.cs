@@ -5,11 +5,9 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Zenletia.Common.Diagnostics;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -72,6 +70,12 @@ namespace Miberia.AnsiSql.AST
         /// Unvalidated path used by deserialization. Both fields must be set here because the base
         /// skips child setup.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlDeterministicCharacteristic(Option<SqlKeyword> @not, SqlKeyword deterministic) : this(MemberValidation(deterministic) ? @not : default, deterministic, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlDeterministicCharacteristic(Option<SqlKeyword> @not, SqlKeyword deterministic, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(deterministic) ? @not : default, deterministic) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlDeterministicCharacteristic(Option<SqlKeyword> @not, SqlKeyword deterministic, int __filler)
             : base(0) // WARNING: no children initialization allowed

@@ -4,9 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.Converters;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Output;
 
 namespace Miberia.AnsiSql.AST
 {

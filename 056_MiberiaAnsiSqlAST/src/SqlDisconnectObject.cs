@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.Converters;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -38,6 +37,12 @@ namespace Miberia.AnsiSql.AST
         /// The filler int separates this overload and skips validation. The serializer relies on it
         /// to restore stored values as they are.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlDisconnectObject(Choice<SqlExpr, SqlKeyword> disconnectObject) : this(MemberValidation(disconnectObject) ? disconnectObject : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlDisconnectObject(Choice<SqlExpr, SqlKeyword> disconnectObject, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(disconnectObject) ? disconnectObject : default) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlDisconnectObject(Choice<SqlExpr, SqlKeyword> disconnectObject, int __filler)
             : base(0)

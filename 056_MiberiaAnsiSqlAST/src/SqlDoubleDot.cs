@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.Emitter;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -221,7 +220,7 @@ namespace Miberia.AnsiSql.AST
             
             public void SetDropBehaviorBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode: SqlDropBehavior
             {
-                dropBehavior.SetBuilder<TNode>((Zenletia.Common.AST.IAstBuilder<SqlDropBehavior>)(builder), this);
+                dropBehavior.SetBuilder((Zenletia.Common.AST.IAstBuilder<SqlDropBehavior>)(builder), this);
             }
 
             public MemberProxy<SqlDropBehavior> GetDropBehaviorSlot() 

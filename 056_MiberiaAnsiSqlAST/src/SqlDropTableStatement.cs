@@ -12,7 +12,7 @@ namespace Miberia.AnsiSql.AST
     /// clause, one or more comma-separated table names and trailing drop options. The public fields
     /// are readonly, so a change is made by Copy or the Builder, which produce a new node.
     /// </summary>
-    [Category(Category.DDL)]
+    [Category("DDL")]
     [GrammarElement("DROP TABLE")]
     public class SqlDropTableStatement : SqlDropStatement, ISqlCodeUnit, ISqlCoverableElement, ISqlWriteTarget
     {

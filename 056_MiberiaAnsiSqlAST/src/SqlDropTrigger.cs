@@ -11,7 +11,7 @@ namespace Miberia.AnsiSql.AST
     /// comma-separated trigger names. Unlike the table node, it has no existence clause and no
     /// options.
     /// </summary>
-    [Category(Category.DDL)]
+    [Category("DDL")]
     [GrammarElement("DROP TRIGGER")]
     public class SqlDropTrigger : SqlDataDefinitionLanguage, ISqlCodeUnit
     {

@@ -20,7 +20,7 @@ namespace Miberia.AnsiSql.AST
     // ===============================================================
     [Miberia.Assessment.AssessmentMode.Attributes.GrammarElement("DROP VIEW", true, false)]
     [Miberia.Assessment.AssessmentMode.Attributes.Category("DDL", true, false)]
-    public class SqlDropViewStatement : SqlDropStatement, Snowflake.SnowConvert.Testbed.Contracts.ISqlCodeUnit
+    public class SqlDropViewStatement : SqlDropStatement, ISqlCodeUnit
     {
         /// <summary>
         /// Fields are in source order; GetSlot, Replace and the serializer all visit them in this

@@ -60,6 +60,12 @@ namespace Miberia.AnsiSql.AST
         /// Unchecked overload, used by deserialization; the int only sets the signature apart.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlDynamicResultSetRoutineCharacteristic(Option<SqlKeyword> dynamic, SqlKeyword result, SqlKeyword sets, SqlLiteral maximumReturnedResultSet) : this(MemberValidation(result, sets, maximumReturnedResultSet) ? dynamic : default, result, sets, maximumReturnedResultSet, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlDynamicResultSetRoutineCharacteristic(Option<SqlKeyword> dynamic, SqlKeyword result, SqlKeyword sets, SqlLiteral maximumReturnedResultSet, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(result, sets, maximumReturnedResultSet) ? dynamic : default, result, sets, maximumReturnedResultSet) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlDynamicResultSetRoutineCharacteristic(Option<SqlKeyword> dynamic,
             SqlKeyword result
             , SqlKeyword sets

@@ -137,7 +137,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int AstType { get { return SqlConstants.DynamicSqlBlockExpr; } }
 
-        protected internal override Precedence Precedence { get { return Precedence.None; } }
+        protected internal override Precedence Precedence { get { return Precedence.Atomic; } }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)

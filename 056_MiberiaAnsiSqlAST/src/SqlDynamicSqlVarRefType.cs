@@ -1,9 +1,7 @@
 #pragma warning disable 0419
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serialization;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Text;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.Enums;
 using System.Diagnostics.CodeAnalysis;

@@ -1,7 +1,4 @@
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Expression;
-using Miberia.AnsiSql.AST.Script;
-using Miberia.AnsiSql.AST.Statement;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -188,7 +185,7 @@ namespace Miberia.AnsiSql.AST
         {
             // Starts from default metadata that CreateEmitMetadata fills in through the reference.
             EmitMetadata emitMetadata = default;
-            return new SqlIdentMultipleLines(value, CreateEmitMetadata(SqlLanguageServices.Instance, comments, ref emitMetadata), isRaw: true);
+            return new SqlIdentMultipleLines(value, CreateEmitMetadata(SqlLanguageServices.Instance, comments, ref emitMetadata), true);
         }
 
         public SqlArgumentList ArgumentList(SqlPunctuator lpar, Sequence<SqlArgumentBase, SqlComma> arguments, SqlPunctuator rpar)

@@ -1,16 +1,11 @@
 using System;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Expression.Value;
-using Miberia.AnsiSql.AST.Statements.ViewDefinition;
-using Miberia.AnsiSql.AST.Statements.ViewDefinition.ViewQueryExpression;
 using System.Collections.Immutable;
-using NotNull = JetBrains.Annotations.NotNullAttribute;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using CanBeNull = JetBrains.Annotations.CanBeNullAttribute;
 using ItemNotNull = JetBrains.Annotations.ItemNotNullAttribute;
-using ItemCanBeNull = JetBrains.Annotations.ItemCanBeNullAttribute;
+using Pure = JetBrains.Annotations.PureAttribute;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.DdlDmlAndTransactionSql.Statements;
-using Miberia.AnsiSql.AST.DdlDmlAndTransactionSql.TableDefinition;
 #nullable enable
 
 namespace Miberia.AnsiSql.AST
@@ -31,7 +26,7 @@ public SqlAsSubqueryClause AsSubqueryClause([NotNull] SqlSubQuery tableSubquery,
     bool noEmpty_aas = aas ?? asSubqueryClauseAasDefaultValue;
     // The comments are attached to the AS keyword only, so when AS is left out those comments are
     // not placed on any token of this clause.
-    return CreateAsSubqueryClause(Option.New(columnNameList), noEmpty_aas ? Instance.Keyword(Keyword.Aas, comments) : Option<SqlKeyword>.Empty, tableSubquery, Option.New(withOrWithoutData));
+    return CreateAsSubqueryClause(Option.New(columnNameList), noEmpty_aas ? Instance.Keyword(AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, tableSubquery, Option.New(withOrWithoutData));
 }
 
 [ExcludeFromCodeCoverage]
@@ -49,7 +44,7 @@ internal SqlAsSubqueryClause CreateAsSubqueryClause(Option<SqlColumnNameList> co
 [ItemNotNull]
 public SqlCluster Cluster(Comments comments = default)
 {
-    return CreateCluster(Instance.Keyword(Keyword.Cluster, comments));
+    return CreateCluster(Instance.Keyword(AST.Keyword.Cluster, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -74,7 +69,7 @@ public SqlClusterBy ClusterBy([NotNull] SqlClusterStart cluster, bool? lpar = de
     bool noEmpty_rpar = rpar ?? clusterByRparDefaultValue;
     // The same comments go on BY and on both parentheses, and a null element list becomes an empty
     // sequence, so the clause can still be built with no elements.
-    return CreateClusterBy(cluster, Instance.Keyword(Keyword.By, comments), noEmpty_lpar ? Instance.Punctuator(Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, elementList ?? Sequence<SqlExpr, SqlComma>.Empty, noEmpty_rpar ? Instance.Punctuator(Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
+    return CreateClusterBy(cluster, Instance.Keyword(AST.Keyword.By, comments), noEmpty_lpar ? Instance.Punctuator(AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, elementList ?? Sequence<SqlExpr, SqlComma>.Empty, noEmpty_rpar ? Instance.Punctuator(AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
 }
 
 [ExcludeFromCodeCoverage]
@@ -130,7 +125,7 @@ internal SqlCreateTable CreateCreateTable([NotNull] ISqlCreateTableStart tableSt
 [ItemNotNull]
 public SqlCreateTableOnCommit CreateTableOnCommit([NotNull] ISqlCommitAction commitAction, Comments comments = default)
 {
-    return CreateCreateTableOnCommit(Instance.Keyword(Keyword.On, comments), Instance.Keyword(Keyword.Commit, comments), commitAction);
+    return CreateCreateTableOnCommit(Instance.Keyword(AST.Keyword.On, comments), Instance.Keyword(AST.Keyword.Commit, comments), commitAction);
 }
 
 [ExcludeFromCodeCoverage]
@@ -149,7 +144,7 @@ internal SqlCreateTableOnCommit CreateCreateTableOnCommit([NotNull] SqlKeyword o
 [ItemNotNull]
 public SqlCreateTableStart CreateTableStart(SqlOrReplace orReplace = default, SqlTableScope tableScope = default, SqlIfNotExists ifNotExists = default, Comments comments = default)
 {
-    return CreateCreateTableStart(Instance.Keyword(Keyword.Create, comments), Option.New(orReplace), Option.New(tableScope), Instance.Keyword(Keyword.Table, comments), Option.New(ifNotExists));
+    return CreateCreateTableStart(Instance.Keyword(AST.Keyword.Create, comments), Option.New(orReplace), Option.New(tableScope), Instance.Keyword(AST.Keyword.Table, comments), Option.New(ifNotExists));
 }
 
 [ExcludeFromCodeCoverage]
@@ -167,7 +162,7 @@ internal SqlCreateTableStart CreateCreateTableStart([NotNull] SqlKeyword create,
 [ItemNotNull]
 public SqlDeclareTableStart DeclareTableStart(SqlOrReplace orReplace = default, SqlTableScope tableScope = default, SqlIfNotExists ifNotExists = default, Comments comments = default)
 {
-    return CreateDeclareTableStart(Instance.Keyword(Keyword.Declare, comments), Option.New(orReplace), Option.New(tableScope), Instance.Keyword(Keyword.Table, comments), Option.New(ifNotExists));
+    return CreateDeclareTableStart(Instance.Keyword(AST.Keyword.Declare, comments), Option.New(orReplace), Option.New(tableScope), Instance.Keyword(AST.Keyword.Table, comments), Option.New(ifNotExists));
 }
 
 [ExcludeFromCodeCoverage]
@@ -186,7 +181,7 @@ internal SqlDeclareTableStart CreateDeclareTableStart([NotNull] SqlKeyword decla
 [ItemNotNull]
 public SqlIncludeColumns IncludeColumns(Sequence<SqlColumnNameElement, SqlComma> columnList = default, Comments comments = default)
 {
-    return CreateIncludeColumns(Instance.Keyword(Keyword.Include, comments), Instance.Punctuator(Punctuator.Lpar, comments), columnList ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+    return CreateIncludeColumns(Instance.Keyword(AST.Keyword.Include, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), columnList ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -205,7 +200,7 @@ internal SqlIncludeColumns CreateIncludeColumns([NotNull] SqlKeyword include, [N
 [ItemNotNull]
 public SqlLikeClauseColumnDefaultOption LikeClauseColumnDefaultOption([NotNull] SqlIncludingOrExcludingKeyword keyword, Comments comments = default)
 {
-    return CreateLikeClauseColumnDefaultOption(keyword, Instance.Keyword(Keyword.Defaults, comments));
+    return CreateLikeClauseColumnDefaultOption(keyword, Instance.Keyword(AST.Keyword.Defaults, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -223,7 +218,7 @@ internal SqlLikeClauseColumnDefaultOption CreateLikeClauseColumnDefaultOption([N
 [ItemNotNull]
 public SqlLikeClauseGenerationOption LikeClauseGenerationOption([NotNull] SqlIncludingOrExcludingKeyword keyword, Comments comments = default)
 {
-    return CreateLikeClauseGenerationOption(keyword, Instance.Keyword(Keyword.Generated, comments));
+    return CreateLikeClauseGenerationOption(keyword, Instance.Keyword(AST.Keyword.Generated, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -241,7 +236,7 @@ internal SqlLikeClauseGenerationOption CreateLikeClauseGenerationOption([NotNull
 [ItemNotNull]
 public SqlLikeClauseIdentityOption LikeClauseIdentityOption([NotNull] SqlIncludingOrExcludingKeyword keyword, Comments comments = default)
 {
-    return CreateLikeClauseIdentityOption(keyword, Instance.Keyword(Keyword.Identity, comments));
+    return CreateLikeClauseIdentityOption(keyword, Instance.Keyword(AST.Keyword.Identity, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -260,7 +255,7 @@ internal SqlLikeClauseIdentityOption CreateLikeClauseIdentityOption([NotNull] Sq
 [ItemNotNull]
 public SqlPartitionBy PartitionBy(Sequence<ISqlPartitionByElement, SqlComma> elements = default, Comments comments = default)
 {
-    return CreatePartitionBy(Instance.Keyword(Keyword.Partition, comments), Instance.Keyword(Keyword.By, comments), Instance.Punctuator(Punctuator.Lpar, comments), elements ?? Sequence<ISqlPartitionByElement, SqlComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+    return CreatePartitionBy(Instance.Keyword(AST.Keyword.Partition, comments), Instance.Keyword(AST.Keyword.By, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), elements ?? Sequence<ISqlPartitionByElement, SqlComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -279,7 +274,7 @@ internal SqlPartitionBy CreatePartitionBy([NotNull] SqlKeyword partition, [NotNu
 [ItemNotNull]
 public SqlSecondaryIndex SecondaryIndex([NotNull] SqlName indexName, Sequence<SqlColumnNameElement, SqlComma> columnList = default, SqlIncludeColumns includeColumns = default, Comments comments = default)
 {
-    return CreateSecondaryIndex(Instance.Keyword(Keyword.Index, comments), indexName, Instance.Punctuator(Punctuator.Lpar, comments), columnList ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments), Option.New(includeColumns));
+    return CreateSecondaryIndex(Instance.Keyword(AST.Keyword.Index, comments), indexName, Instance.Punctuator(AST.Punctuator.Lpar, comments), columnList ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments), Option.New(includeColumns));
 }
 
 [ExcludeFromCodeCoverage]
@@ -297,7 +292,7 @@ internal SqlSecondaryIndex CreateSecondaryIndex([NotNull] SqlKeyword index, [Not
 [ItemNotNull]
 public SqlTableElementList TableElementList(Sequence<ISqlTableElement, SqlComma> tableElements = default, Comments comments = default)
 {
-    return CreateTableElementList(Instance.Punctuator(Punctuator.Lpar, comments), tableElements ?? Sequence<ISqlTableElement, SqlComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+    return CreateTableElementList(Instance.Punctuator(AST.Punctuator.Lpar, comments), tableElements ?? Sequence<ISqlTableElement, SqlComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -315,7 +310,7 @@ internal SqlTableElementList CreateTableElementList([NotNull] SqlPunctuator lpar
 [ItemNotNull]
 public SqlTableLikeClause TableLikeClause([NotNull] SqlName sourceTable, Sequence<SqlTableLikeClauseOption> likeClauseOptions = default, Comments comments = default)
 {
-    return CreateTableLikeClause(Instance.Keyword(Keyword.Like, comments), sourceTable, likeClauseOptions ?? Sequence<SqlTableLikeClauseOption>.Empty);
+    return CreateTableLikeClause(Instance.Keyword(AST.Keyword.Like, comments), sourceTable, likeClauseOptions ?? Sequence<SqlTableLikeClauseOption>.Empty);
 }
 
 [ExcludeFromCodeCoverage]
@@ -369,7 +364,7 @@ internal SqlTemporaryScope CreateTemporaryScope(Option<SqlLocalGlobalKeyword> ke
 [ItemNotNull]
 public SqlWithSystemVersioning WithSystemVersioning(Comments comments = default)
 {
-    return CreateWithSystemVersioning(Instance.Keyword(Keyword.With, comments), Instance.Keyword(Keyword.System, comments), Instance.Keyword(Keyword.Versioning, comments));
+    return CreateWithSystemVersioning(Instance.Keyword(AST.Keyword.With, comments), Instance.Keyword(AST.Keyword.System, comments), Instance.Keyword(AST.Keyword.Versioning, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -433,7 +428,7 @@ internal SqlCreateTypeBody CreateCreateTypeBody(Option<SqlCreateTypeSubtypeClaus
 [ItemNotNull]
 public SqlCreateTypeDefinition CreateTypeDefinition([NotNull] SqlCreateTypeDefinitionBody definitionBody, Comments comments = default)
 {
-    return CreateCreateTypeDefinition(Instance.Keyword(Keyword.Aas, comments), definitionBody);
+    return CreateCreateTypeDefinition(Instance.Keyword(AST.Keyword.Aas, comments), definitionBody);
 }
 
 [ExcludeFromCodeCoverage]
@@ -466,7 +461,7 @@ internal SqlCreateTypeElement CreateCreateTypeElement([NotNull] Choice<SqlTableE
 [ItemNotNull]
 public SqlCreateTypeElementList CreateTypeElementList(Sequence<SqlCreateTypeElement, SqlComma> elements = default, Comments comments = default)
 {
-    return CreateCreateTypeElementList(Instance.Punctuator(Punctuator.Lpar, comments), elements ?? Sequence<SqlCreateTypeElement, SqlComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+    return CreateCreateTypeElementList(Instance.Punctuator(AST.Punctuator.Lpar, comments), elements ?? Sequence<SqlCreateTypeElement, SqlComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -484,7 +479,7 @@ public SqlCreateTypeOption CreateTypeOption([NotNull] FinalInstantiableKeyword t
     // NOT is added only when the flag, or createTypeOptionNotDefaultValue when the flag is null,
     // is true.
     bool noEmpty_not = not ?? createTypeOptionNotDefaultValue;
-    return CreateCreateTypeOption(noEmpty_not ? Instance.Keyword(Keyword.Not, comments) : Option<SqlKeyword>.Empty, Instance.FinalInstantiableKeyword(typeOption, comments));
+    return CreateCreateTypeOption(noEmpty_not ? Instance.Keyword(AST.Keyword.Not, comments) : Option<SqlKeyword>.Empty, Instance.FinalInstantiableKeyword(typeOption, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -543,7 +538,7 @@ internal SqlCreateTypePredefinedDefinition CreateCreateTypePredefinedDefinition(
 [ItemNotNull]
 public SqlCreateTypeStart CreateTypeStart([CanBeNull] Sequence<SqlStartOption> startOptions = default, Comments comments = default)
 {
-    return CreateCreateTypeStart(Instance.Keyword(Keyword.Create, comments), startOptions ?? Sequence<SqlStartOption>.Empty, Instance.TypeOrDomainKeyword(TypeOrDomainKeyword.Type, comments));
+    return CreateCreateTypeStart(Instance.Keyword(AST.Keyword.Create, comments), startOptions ?? Sequence<SqlStartOption>.Empty, Instance.TypeOrDomainKeyword(AST.TypeOrDomainKeyword.Type, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -561,7 +556,7 @@ internal SqlCreateTypeStart CreateCreateTypeStart([NotNull] SqlKeyword create, [
 [ItemNotNull]
 public SqlCreateTypeSubtypeClause CreateTypeSubtypeClause([NotNull] SqlName superType, Comments comments = default)
 {
-    return CreateCreateTypeSubtypeClause(Instance.Keyword(Keyword.Under, comments), superType);
+    return CreateCreateTypeSubtypeClause(Instance.Keyword(AST.Keyword.Under, comments), superType);
 }
 
 [ExcludeFromCodeCoverage]
@@ -599,7 +594,7 @@ public SqlCursorDeclare CursorDeclare([NotNull] SqlName cursorName, bool? declar
     bool noEmpty_for = @for ?? cursorDeclareForDefaultValue;
     // The comments go on DECLARE and on FOR only, so when both are left out they end up on no
     // token of this declaration.
-    return CreateCursorDeclare(noEmpty_declare ? Instance.Keyword(Keyword.Declare, comments) : Option<SqlKeyword>.Empty, cursorName, Option.New(cursorProperties), noEmpty_for ? Instance.Keyword(Keyword.For, comments) : Option<SqlKeyword>.Empty, Option.New(setQueryOrName), Option.New(updatabilityClause));
+    return CreateCursorDeclare(noEmpty_declare ? Instance.Keyword(AST.Keyword.Declare, comments) : Option<SqlKeyword>.Empty, cursorName, Option.New(cursorProperties), noEmpty_for ? Instance.Keyword(AST.Keyword.For, comments) : Option<SqlKeyword>.Empty, Option.New(setQueryOrName), Option.New(updatabilityClause));
 }
 
 [ExcludeFromCodeCoverage]

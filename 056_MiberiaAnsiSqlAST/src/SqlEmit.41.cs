@@ -49,7 +49,7 @@ namespace Miberia.AnsiSql.AST
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public SqlAssignDefault AssignDefault(Comments? comments = default)
     {
-      return CreateAssignDefault(Instance.Keyword(Keyword.Default, comments));
+      return CreateAssignDefault(Instance.Keyword(AST.Keyword.Default, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -86,7 +86,8 @@ namespace Miberia.AnsiSql.AST
       // change to the empty case only has to keep the single !list.IsEmpty check.
       if (!list.IsEmpty || (!list.IsEmpty))
         return new SqlDeclarationItemCommaList(list);
-      return new SqlDeclarationItemCommaList(list, default(LocationInfo));
+      var location = default(LocationInfo);
+      return new SqlDeclarationItemCommaList(list, ref location);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -102,7 +103,8 @@ namespace Miberia.AnsiSql.AST
     {
       if (!list.IsEmpty)
         return new SqlDeclarationItemList(list);
-      return new SqlDeclarationItemList(list, default(LocationInfo));
+      var location = default(LocationInfo);
+      return new SqlDeclarationItemList(list, ref location);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -110,7 +112,7 @@ namespace Miberia.AnsiSql.AST
     {
       // The semicolon is always emitted, and the comments are attached to the semicolon rather
       // than to the item.
-      return CreateDeclarationItemWithSemiColon(item, Instance.Punctuator(Punctuator.Semicolon, comments));
+      return CreateDeclarationItemWithSemiColon(item, Instance.Punctuator(AST.Punctuator.Semicolon, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -125,7 +127,7 @@ namespace Miberia.AnsiSql.AST
       // When declare is null, declareStatementDeclareDefaultValue decides whether the DECLARE
       // keyword is emitted. An explicit true or false always overrides that default. The comments
       // go on the keyword, so they are lost when no keyword is emitted.
-      return CreateDeclareStatement((!declare.HasValue ? declareStatementDeclareDefaultValue : declare.Value) ? Instance.Keyword(Keyword.Declare, comments) : Option<SqlKeyword>.Empty, Option.New(value));
+      return CreateDeclareStatement((!declare.HasValue ? declareStatementDeclareDefaultValue : declare.Value) ? Instance.Keyword(AST.Keyword.Declare, comments) : Option<SqlKeyword>.Empty, Option.New(value));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -133,8 +135,9 @@ namespace Miberia.AnsiSql.AST
     {
       // The node is created without source location only when both the DECLARE keyword and the
       // body are absent. Either part alone gives a node with a normal location.
+      var location = default(LocationInfo);
       if (!declare.HasValue && !value.HasValue)
-        return new SqlDeclareStatement(declare, value, default(LocationInfo));
+        return new SqlDeclareStatement(declare, value, ref location);
       return new SqlDeclareStatement(declare, value);
     }
 
@@ -163,8 +166,9 @@ namespace Miberia.AnsiSql.AST
       // no assignment is given; only then is it created without source location. When
       // variablesNames is omitted, LocalVariableDeclare passes Instance.NameList(), so these three
       // inputs meet this test.
+      var location = default(LocationInfo);
       if (variablesNames.GetStart() is null && !dataType.HasValue && !assignExpression.HasValue)
-        return new SqlLocalVariableDeclare(variablesNames, dataType, assignExpression, default(LocationInfo));
+        return new SqlLocalVariableDeclare(variablesNames, dataType, assignExpression, ref location);
       return new SqlLocalVariableDeclare(variablesNames, dataType, assignExpression);
     }
 
@@ -195,7 +199,7 @@ namespace Miberia.AnsiSql.AST
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public SqlDefaultClause DefaultClause(SqlDefaultOption? defaultOption = default, Comments? comments = default)
     {
-      return CreateDefaultClause(Instance.Keyword(Keyword.Default, comments), Option.New(defaultOption));
+      return CreateDefaultClause(Instance.Keyword(AST.Keyword.Default, comments), Option.New(defaultOption));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -247,7 +251,7 @@ namespace Miberia.AnsiSql.AST
     {
       // Both CREATE and FUNCTION get the same comments. A null options sequence becomes the empty
       // sequence, so the node never holds a null list.
-      return CreateCreateFunctionStart(Instance.Keyword(Keyword.Create, comments), options is null ? Sequence<SqlStartOption>.Empty : options, Instance.Keyword(Keyword.Function, comments), Option.New(ifNotExists));
+      return CreateCreateFunctionStart(Instance.Keyword(AST.Keyword.Create, comments), options is null ? Sequence<SqlStartOption>.Empty : options, Instance.Keyword(AST.Keyword.Function, comments), Option.New(ifNotExists));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -262,7 +266,7 @@ namespace Miberia.AnsiSql.AST
       // When aas is null, createMaterializedViewAasDefaultValue decides whether the keyword is
       // emitted. The comments parameter is used only for that keyword and is dropped when the
       // keyword is left out.
-      return CreateCreateMaterializedView(viewStart, viewName, viewSpecification is null ? Sequence<ISqlViewSpecification>.Empty : viewSpecification, (!aas.HasValue ? createMaterializedViewAasDefaultValue : aas.Value) ? Instance.Keyword(Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(queryExpression), viewOptions is null ? Sequence<ISqlViewOption>.Empty : viewOptions);
+      return CreateCreateMaterializedView(viewStart, viewName, viewSpecification is null ? Sequence<ISqlViewSpecification>.Empty : viewSpecification, (!aas.HasValue ? createMaterializedViewAasDefaultValue : aas.Value) ? Instance.Keyword(AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(queryExpression), viewOptions is null ? Sequence<ISqlViewOption>.Empty : viewOptions);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -279,7 +283,7 @@ namespace Miberia.AnsiSql.AST
       // in grammar order (CREATE SPECIFIC, optional instance/static/constructor, METHOD, the name
       // and parameters in parentheses, optional RETURNS, FOR, then the type name), and
       // CreateCreateMethod takes them in that same order.
-      return CreateCreateMethod(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.Specific, comments), Option.New(instanceStaticConstructor), Instance.Keyword(Keyword.Method, comments), methodName, Instance.Punctuator(Punctuator.Lpar, comments), parametersDeclarionList is null ? Sequence<SqlParameterDeclaration, SqlComma>.Empty : parametersDeclarionList, Instance.Punctuator(Punctuator.Rpar, comments), Option.New(returnsClause), Instance.Keyword(Keyword.For, comments), schemaResolvedUserDefinedTypeName, Option.New(body));
+      return CreateCreateMethod(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.Specific, comments), Option.New(instanceStaticConstructor), Instance.Keyword(AST.Keyword.Method, comments), methodName, Instance.Punctuator(AST.Punctuator.Lpar, comments), parametersDeclarionList is null ? Sequence<SqlParameterDeclaration, SqlComma>.Empty : parametersDeclarionList, Instance.Punctuator(AST.Punctuator.Rpar, comments), Option.New(returnsClause), Instance.Keyword(AST.Keyword.For, comments), schemaResolvedUserDefinedTypeName, Option.New(body));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -307,7 +311,7 @@ namespace Miberia.AnsiSql.AST
     {
       // The same comments go on both CREATE and PROCEDURE. A null startOptions becomes an empty
       // sequence.
-      return CreateCreateProcedureStart(Instance.Keyword(Keyword.Create, comments), startOptions is null ? Sequence<SqlStartOption>.Empty : startOptions, Instance.Keyword(Keyword.Procedure, comments));
+      return CreateCreateProcedureStart(Instance.Keyword(AST.Keyword.Create, comments), startOptions is null ? Sequence<SqlStartOption>.Empty : startOptions, Instance.Keyword(AST.Keyword.Procedure, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -321,7 +325,7 @@ namespace Miberia.AnsiSql.AST
     {
       // This uses the same rule as CreateMaterializedView, but the default comes from
       // createViewAasDefaultValue. Changing one default does not change the other.
-      return CreateCreateView(viewStart, viewName, viewSpecification is null ? Sequence<ISqlViewSpecification>.Empty : viewSpecification, (!aas.HasValue ? createViewAasDefaultValue : aas.Value) ? Instance.Keyword(Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(queryExpression), viewOptions is null ? Sequence<ISqlViewOption>.Empty : viewOptions);
+      return CreateCreateView(viewStart, viewName, viewSpecification is null ? Sequence<ISqlViewSpecification>.Empty : viewSpecification, (!aas.HasValue ? createViewAasDefaultValue : aas.Value) ? Instance.Keyword(AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(queryExpression), viewOptions is null ? Sequence<ISqlViewOption>.Empty : viewOptions);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -335,7 +339,7 @@ namespace Miberia.AnsiSql.AST
     {
       // The same comments go on both CREATE and VIEW. A null optionalStart becomes an empty
       // sequence.
-      return CreateCreateViewStart(Instance.Keyword(Keyword.Create, comments), optionalStart is null ? Sequence<SqlStartOption>.Empty : optionalStart, Instance.Keyword(Keyword.View, comments), Option.New(ifNotExists));
+      return CreateCreateViewStart(Instance.Keyword(AST.Keyword.Create, comments), optionalStart is null ? Sequence<SqlStartOption>.Empty : optionalStart, Instance.Keyword(AST.Keyword.View, comments), Option.New(ifNotExists));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -348,7 +352,7 @@ namespace Miberia.AnsiSql.AST
     public SqlDispatchClause DispatchClause(Comments? comments = default)
     {
       // STATIC and DISPATCH share one comments instance.
-      return CreateDispatchClause(Instance.Keyword(Keyword.Static, comments), Instance.Keyword(Keyword.Dispatch, comments));
+      return CreateDispatchClause(Instance.Keyword(AST.Keyword.Static, comments), Instance.Keyword(AST.Keyword.Dispatch, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -360,7 +364,7 @@ namespace Miberia.AnsiSql.AST
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public SqlMaterializedOption MaterializedOption(Comments? comments = default)
     {
-      return CreateMaterializedOption(Instance.Keyword(Keyword.Materialized, comments));
+      return CreateMaterializedOption(Instance.Keyword(AST.Keyword.Materialized, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -375,7 +379,7 @@ namespace Miberia.AnsiSql.AST
       // Each parenthesis is handled on its own: a null flag falls back to its own default field,
       // so the parentheses can end up unbalanced when lpar and rpar are given different values.
       // Every punctuator made here gets the same comments.
-      return CreateParameterList((!lpar.HasValue ? parameterListLparDefaultValue : lpar.Value) ? Instance.Punctuator(Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, parametersDeclarionList is null ? Sequence<SqlParameterDeclaration, SqlComma>.Empty : parametersDeclarionList, (!rpar.HasValue ? parameterListRparDefaultValue : rpar.Value) ? Instance.Punctuator(Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
+      return CreateParameterList((!lpar.HasValue ? parameterListLparDefaultValue : lpar.Value) ? Instance.Punctuator(AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, parametersDeclarionList is null ? Sequence<SqlParameterDeclaration, SqlComma>.Empty : parametersDeclarionList, (!rpar.HasValue ? parameterListRparDefaultValue : rpar.Value) ? Instance.Punctuator(AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -384,15 +388,16 @@ namespace Miberia.AnsiSql.AST
       // The node counts as empty only when both parentheses are absent and the declaration list is
       // empty; only then is it created without source location. Passing false for lpar or rpar and
       // giving no declarations makes such an empty node. The repeated IsEmpty test has no effect.
+      var location = default(LocationInfo);
       if (!lpar.HasValue && parametersDeclarionList.IsEmpty && (parametersDeclarionList.IsEmpty) && !rpar.HasValue)
-        return new SqlParameterList(lpar, parametersDeclarionList, rpar, default(LocationInfo));
+        return new SqlParameterList(lpar, parametersDeclarionList, rpar, ref location);
       return new SqlParameterList(lpar, parametersDeclarionList, rpar);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public SqlRightClause RightClause(SqlSecurityClause securityClause, Comments? comments = default)
     {
-      return CreateRightClause(Instance.Keyword(Keyword.Sql, comments), securityClause);
+      return CreateRightClause(Instance.Keyword(AST.Keyword.Sql, comments), securityClause);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -404,7 +409,7 @@ namespace Miberia.AnsiSql.AST
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public SqlSecurityClause SecurityClause(SqlSecurityPrivilege securityPrivilege, Comments? comments = default)
     {
-      return CreateSecurityClause(Instance.Keyword(Keyword.Security, comments), securityPrivilege);
+      return CreateSecurityClause(Instance.Keyword(AST.Keyword.Security, comments), securityPrivilege);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -416,7 +421,7 @@ namespace Miberia.AnsiSql.AST
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public SqlSecurityInvoker SecurityInvoker(Comments? comments = default)
     {
-      return CreateSecurityInvoker(Instance.Keyword(Keyword.Invoker, comments));
+      return CreateSecurityInvoker(Instance.Keyword(AST.Keyword.Invoker, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -428,7 +433,7 @@ namespace Miberia.AnsiSql.AST
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public SqlSecurityDefiner SecurityDefiner(Comments? comments = default)
     {
-      return CreateSecurityDefiner(Instance.Keyword(Keyword.Definer, comments));
+      return CreateSecurityDefiner(Instance.Keyword(AST.Keyword.Definer, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -442,7 +447,7 @@ namespace Miberia.AnsiSql.AST
     {
       // The tokens follow the order CREATE, optional start option, SEQUENCE, optional IF NOT
       // EXISTS, name, options. All the keywords made here share one comments instance.
-      return CreateSequenceGeneratorDefinition(Instance.Keyword(Keyword.Create, comments), Option.New(startOption), Instance.Keyword(Keyword.Sequence_, comments), Option.New(ifNotExists), sequenceGeneratorName, options is null ? Sequence<ISqlCommonSequenceGeneratorOption>.Empty : options);
+      return CreateSequenceGeneratorDefinition(Instance.Keyword(AST.Keyword.Create, comments), Option.New(startOption), Instance.Keyword(AST.Keyword.Sequence_, comments), Option.New(ifNotExists), sequenceGeneratorName, options is null ? Sequence<ISqlCommonSequenceGeneratorOption>.Empty : options);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -455,7 +460,7 @@ namespace Miberia.AnsiSql.AST
     public SqlDummyDdlStart DummyDdlStart(Comments? comments = default)
     {
       // This start clause holds only the OR keyword.
-      return CreateDummyDdlStart(Instance.Keyword(Keyword.Or, comments));
+      return CreateDummyDdlStart(Instance.Keyword(AST.Keyword.Or, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

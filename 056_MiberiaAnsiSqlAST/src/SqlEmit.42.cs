@@ -12,7 +12,7 @@ namespace Miberia.AnsiSql.AST
         /// alone with no FROM, WHERE or USING is a valid result.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlDeleteStatement DeleteStatement(SqlFromClause fromClause = null, SqlWhereClause where = null, SqlUsing @using = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlDeleteStatement DeleteStatement(SqlFromClause fromClause = null, SqlWhereClause where = null, SqlUsing @using = null, Zenletia.Common.AST.Comments comments = default)
         {
             // The same comments value is attached to the leading keyword only; the clause nodes
             // passed in keep whatever trivia they already carry.
@@ -38,7 +38,7 @@ namespace Miberia.AnsiSql.AST
         /// number and one information item, in that order.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlConditionInformation ConditionInformation(SqlSimpleValueSpecification conditionNumber, SqlInformationItem item, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlConditionInformation ConditionInformation(SqlSimpleValueSpecification conditionNumber, SqlInformationItem item, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateConditionInformation(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Condition, comments),
@@ -89,7 +89,7 @@ namespace Miberia.AnsiSql.AST
         /// the comments.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlGetDiagnosticsException GetDiagnosticsException(SqlSimpleValueSpecification conditionNumber, SqlInformationItem informationItem, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlGetDiagnosticsException GetDiagnosticsException(SqlSimpleValueSpecification conditionNumber, SqlInformationItem informationItem, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateGetDiagnosticsException(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Exception, comments),
@@ -108,7 +108,7 @@ namespace Miberia.AnsiSql.AST
         /// whether CURRENT appears; an explicit true or false overrides that default.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlGetDiagnosticsStatement GetDiagnosticsStatement(bool? current = null, Zenletia.Common.AST.Sequence<SqlDiagnosticsInformation, SqlComma> diagnosticsInformation = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlGetDiagnosticsStatement GetDiagnosticsStatement(bool? current = null, Zenletia.Common.AST.Sequence<SqlDiagnosticsInformation, SqlComma> diagnosticsInformation = null, Zenletia.Common.AST.Comments comments = default)
         {
             // The comments value is reused for GET, CURRENT and DIAGNOSTICS, so every keyword
             // emitted here carries the same comments.
@@ -149,7 +149,7 @@ namespace Miberia.AnsiSql.AST
         /// allowed.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlResignal Resignal(SqlConditionNameOrSqlState conditionNameOrSqlState = null, SqlSignalSet signalSet = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlResignal Resignal(SqlConditionNameOrSqlState conditionNameOrSqlState = null, SqlSignalSet signalSet = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateResignal(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Resignal, comments),
@@ -168,7 +168,7 @@ namespace Miberia.AnsiSql.AST
         /// left null.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlSignal Signal(SqlConditionNameOrSqlState condition, SqlSignalSet signalSet = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlSignal Signal(SqlConditionNameOrSqlState condition, SqlSignalSet signalSet = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateSignal(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Signal, comments),
@@ -187,7 +187,7 @@ namespace Miberia.AnsiSql.AST
         /// takes the comments.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlSignalConditionInformationItem SignalConditionInformationItem(SqlDiagnosticsExceptionKeyword left, SqlExpr right, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlSignalConditionInformationItem SignalConditionInformationItem(SqlDiagnosticsExceptionKeyword left, SqlExpr right, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateSignalConditionInformationItem(
                 left,
@@ -206,7 +206,7 @@ namespace Miberia.AnsiSql.AST
         /// which yields SET with nothing after it.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlSignalSet SignalSet(Zenletia.Common.AST.Sequence<SqlSignalConditionInformationItem, SqlComma> items = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlSignalSet SignalSet(Zenletia.Common.AST.Sequence<SqlSignalConditionInformationItem, SqlComma> items = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateSignalSet(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments),
@@ -224,7 +224,7 @@ namespace Miberia.AnsiSql.AST
         /// whether PREPARE appears, and a null name is omitted.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlDeallocatePrepared DeallocatePrepared(bool? prepare = null, SqlName name = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlDeallocatePrepared DeallocatePrepared(bool? prepare = null, SqlName name = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateDeallocatePrepared(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Deallocate, comments),
@@ -244,7 +244,7 @@ namespace Miberia.AnsiSql.AST
         /// FROM.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlPrepareStatement PrepareStatement(SqlName statementName, bool? from = null, SqlStatementVariable statementVariable = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlPrepareStatement PrepareStatement(SqlName statementName, bool? from = null, SqlStatementVariable statementVariable = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreatePrepareStatement(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Prepare, comments),
@@ -293,7 +293,7 @@ namespace Miberia.AnsiSql.AST
         /// same comments.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlDynamicSqlVarRef DynamicSqlVarRef(SqlName variableName, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlDynamicSqlVarRef DynamicSqlVarRef(SqlName variableName, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateDynamicSqlVarRef(
                 Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.DoubleLT, comments),
@@ -486,7 +486,7 @@ namespace Miberia.AnsiSql.AST
         /// not the general keyword set.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlExecuteImmediate ExecuteImmediate(Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlExecuteImmediate ExecuteImmediate(Zenletia.Common.AST.Comments comments = default)
         {
             return CreateExecuteImmediate(
                 Instance.ExecuteExecKeyword(Miberia.AnsiSql.AST.ExecuteExecKeyword.Execute, comments),
@@ -503,7 +503,7 @@ namespace Miberia.AnsiSql.AST
         /// Builds the plain EXECUTE prefix with no IMMEDIATE.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlExecuteStart ExecuteStart(Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlExecuteStart ExecuteStart(Zenletia.Common.AST.Comments comments = default)
         {
             return CreateExecuteStart(Instance.ExecuteExecKeyword(Miberia.AnsiSql.AST.ExecuteExecKeyword.Execute, comments));
         }
@@ -518,7 +518,7 @@ namespace Miberia.AnsiSql.AST
         /// Builds a parenthesised element list; a null list gives "()" with no elements.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlExplicitRowValueConstructorList ExplicitRowValueConstructorList(Zenletia.Common.AST.Sequence<SqlRowValueConstructorElement, SqlComma> rowValueConstructorElementList = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlExplicitRowValueConstructorList ExplicitRowValueConstructorList(Zenletia.Common.AST.Sequence<SqlRowValueConstructorElement, SqlComma> rowValueConstructorElementList = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateExplicitRowValueConstructorList(
                 Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
@@ -552,7 +552,7 @@ namespace Miberia.AnsiSql.AST
         /// the bracket style can be chosen; a null array flag falls back to the class default.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlArrayExpression ArrayExpression(SqlLbOrLbT leftPunctuator, SqlRbOrRbT rightPunctuator, bool? array = null, Zenletia.Common.AST.Sequence<SqlExpr, SqlComma> arrayElements = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlArrayExpression ArrayExpression(SqlLbOrLbT leftPunctuator, SqlRbOrRbT rightPunctuator, bool? array = null, Zenletia.Common.AST.Sequence<SqlExpr, SqlComma> arrayElements = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateArrayExpression(
                 (array == null ? this.arrayExpressionArrayDefaultValue : array.Value) ? (Zenletia.Common.AST.Option<SqlKeyword>)Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Array, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
@@ -571,7 +571,7 @@ namespace Miberia.AnsiSql.AST
         /// Builds AS followed by an expression for a column option.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlAsExpressionColumnOption AsExpressionColumnOption(SqlExpr value, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlAsExpressionColumnOption AsExpressionColumnOption(SqlExpr value, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateAsExpressionColumnOption(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
@@ -589,7 +589,7 @@ namespace Miberia.AnsiSql.AST
         /// written.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlAsLiteral AsLiteral(SqlLiteral literalValue, bool? aas = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlAsLiteral AsLiteral(SqlLiteral literalValue, bool? aas = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateAsLiteral(
                 (aas == null ? this.asLiteralAasDefaultValue : aas.Value) ? (Zenletia.Common.AST.Option<SqlKeyword>)Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
@@ -606,7 +606,7 @@ namespace Miberia.AnsiSql.AST
         /// Builds the ELSE branch of a CASE expression.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlCaseElse CaseElse(SqlExpr expr, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlCaseElse CaseElse(SqlExpr expr, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateCaseElse(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Else, comments),
@@ -624,7 +624,7 @@ namespace Miberia.AnsiSql.AST
         /// branch list gives CASE END with no branches.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlCaseExpr CaseExpr(SqlExpr expr = null, Zenletia.Common.AST.Sequence<SqlCaseOption> caseOption = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlCaseExpr CaseExpr(SqlExpr expr = null, Zenletia.Common.AST.Sequence<SqlCaseOption> caseOption = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateCaseExpr(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Case, comments),
@@ -643,7 +643,7 @@ namespace Miberia.AnsiSql.AST
         /// Builds WHEN condition THEN result; both keywords carry the same comments.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlCaseWhen CaseWhen(SqlExpr condition, SqlExpr expr, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlCaseWhen CaseWhen(SqlExpr condition, SqlExpr expr, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateCaseWhen(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.When, comments),
@@ -662,7 +662,7 @@ namespace Miberia.AnsiSql.AST
         /// Builds CAST ( operand AS target ); all four tokens created here carry the same comments.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlCastSpecification CastSpecification(SqlCastOperand castOperand, SqlCastTarget target, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlCastSpecification CastSpecification(SqlCastOperand castOperand, SqlCastTarget target, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateCastSpecification(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cast, comments),
@@ -685,7 +685,7 @@ namespace Miberia.AnsiSql.AST
         /// before it.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public SqlCharacterSubstringFunctionExpr CharacterSubstringFunctionExpr(SqlExpr characterValueExpr, SqlExpr startPosition, bool? @for = null, SqlExpr stringLength = null, Zenletia.Common.AST.Comments comments = new Zenletia.Common.AST.Comments())
+        public SqlCharacterSubstringFunctionExpr CharacterSubstringFunctionExpr(SqlExpr characterValueExpr, SqlExpr startPosition, bool? @for = null, SqlExpr stringLength = null, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateCharacterSubstringFunctionExpr(
                 Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Substring, comments),

@@ -13,8 +13,8 @@ namespace Miberia.AnsiSql.AST
             // The same comments object is handed to every token this method builds, so both
             // brackets receive it. The same sharing applies in every factory below that creates
             // several keywords or punctuators from one comments argument.
-            var lbracket = Instance.Punctuator(Punctuator.Lbracket, comments);
-            var rbracket = Instance.Punctuator(Punctuator.Rbracket, comments);
+            var lbracket = Instance.Punctuator(AST.Punctuator.Lbracket, comments);
+            var rbracket = Instance.Punctuator(AST.Punctuator.Rbracket, comments);
 
             return CreateDimsExpr(lbracket, expr, rbracket);
         }
@@ -29,7 +29,7 @@ namespace Miberia.AnsiSql.AST
         public SqlDollarExpression DollarExpression(SqlLiteral number, Comments comments = null)
         {
             // The dollar sign takes the comments, and the numeric literal follows it as given.
-            var dollarSign = Instance.Punctuator(Punctuator.DollarSign, comments);
+            var dollarSign = Instance.Punctuator(AST.Punctuator.DollarSign, comments);
 
             return CreateDollarExpression(dollarSign, number);
         }
@@ -45,7 +45,7 @@ namespace Miberia.AnsiSql.AST
         {
             // "::" cast form. The comments attach to the operator, since the expression and type
             // are already built nodes.
-            var doubleColon = Instance.Operator(Operator.DoubleColon, comments);
+            var doubleColon = Instance.Operator(AST.Operator.DoubleColon, comments);
 
             return CreateExplicitCast(expr, doubleColon, dataType);
         }
@@ -61,7 +61,7 @@ namespace Miberia.AnsiSql.AST
         {
             // Same "::" form as ExplicitCast, but the target is an identifier rather than a data
             // type node.
-            var doubleColon = Instance.Operator(Operator.DoubleColon, comments);
+            var doubleColon = Instance.Operator(AST.Operator.DoubleColon, comments);
 
             return CreateExplicitLiteralCast(expr, doubleColon, ident);
         }
@@ -128,9 +128,9 @@ namespace Miberia.AnsiSql.AST
             // Three tokens are made for the "(+)" marker and all share the caller's comments. The
             // order here is not significant; the node constructor fixes expression, left paren,
             // plus, right paren.
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
-            var plus = Instance.Operator(Operator.Plus, comments);
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
+            var plus = Instance.Operator(AST.Operator.Plus, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
 
             return CreateExprOuterJoin(expression, lpar, plus, rpar);
         }
@@ -158,8 +158,8 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlGeneralSetFunction GeneralSetFunction(SqlExpr valueExpression, SqlSetQuantifier setQuantifier = null, Comments comments = null)
         {
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
 
             return CreateGeneralSetFunction(lpar, Option.New<SqlSetQuantifier>(setQuantifier), valueExpression, rpar);
         }
@@ -181,8 +181,8 @@ namespace Miberia.AnsiSql.AST
             // The computational operation keyword takes the caller's comments, as do both
             // parentheses, so a leading comment may be attached to more than one token.
             var comOpKeyword = Instance.ComputationalOperationKeyword(computationalOperation, comments);
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
 
             return CreateGeneralSetFunctionAnsi(
                 comOpKeyword, lpar, Option.New<SqlSetQuantifier>(setQuantifier), valueExpression, rpar);
@@ -199,8 +199,8 @@ namespace Miberia.AnsiSql.AST
         public SqlInterpolationExpr InterpolationExpr(SqlExpr expr, Comments comments = null)
         {
             // Braces, not parentheses, enclose the interpolated expression.
-            var lbrace = Instance.Punctuator(Punctuator.Lbrace, comments);
-            var rbrace = Instance.Punctuator(Punctuator.Rbrace, comments);
+            var lbrace = Instance.Punctuator(AST.Punctuator.Lbrace, comments);
+            var rbrace = Instance.Punctuator(AST.Punctuator.Rbrace, comments);
 
             return CreateInterpolationExpr(lbrace, expr, rbrace);
         }
@@ -214,10 +214,10 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlIntervalExpr IntervalExpr(SqlExpr expr, SqlIntervalQualifier intervalQualifier = null, Comments comments = null)
         {
-            var interval = Instance.Keyword(Keyword.Interval, comments);
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
+            var interval = Instance.Keyword(AST.Keyword.Interval, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
             var exp = expr;
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
             // When no qualifier is given, a default one from Instance.IntervalQualifier() is
             // supplied. This means the built node always holds a qualifier, never null.
             var intQual = intervalQualifier ?? Instance.IntervalQualifier();
@@ -234,11 +234,11 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlIsTrueFalsePredicate IsTrueFalsePredicate(SqlExpr predicand, SqlTrueFalseKeyword trueFalse, bool? not = null, Comments comments = null)
         {
-            var is_ = Instance.Keyword(Keyword.Is, comments);
+            var is_ = Instance.Keyword(AST.Keyword.Is, comments);
             // A null not uses isTrueFalsePredicateNotDefaultValue, so the NOT keyword may still be
             // emitted when the caller passes nothing. Pass false explicitly to be sure the
             // predicate reads IS TRUE/FALSE without NOT.
-            var not_ = (not ?? isTrueFalsePredicateNotDefaultValue) ? (Option<SqlKeyword>)Instance.Keyword(Keyword.Not, comments) : Option<SqlKeyword>.Empty;
+            var not_ = (not ?? isTrueFalsePredicateNotDefaultValue) ? (Option<SqlKeyword>)Instance.Keyword(AST.Keyword.Not, comments) : Option<SqlKeyword>.Empty;
 
             return CreateIsTrueFalsePredicate(predicand, is_, not_, trueFalse);
         }
@@ -255,7 +255,7 @@ namespace Miberia.AnsiSql.AST
         {
             // Member access and QualifiedNameExpr both use the Dot operator; they differ only in
             // the operand node types.
-            var dot = Instance.Operator(Operator.Dot, comments);
+            var dot = Instance.Operator(AST.Operator.Dot, comments);
 
             return CreateMemberAccessExpr(owner, dot, member);
         }
@@ -269,7 +269,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlMultiSetExpression MultiSetExpression(SqlLbOrLbT leftPunctuator, SqlRbOrRbT rightPunctuator, Sequence<SqlExpr, SqlComma> arrayElements = null, Comments comments = null)
         {
-            var multiset = Instance.Keyword(Keyword.Multiset, comments);
+            var multiset = Instance.Keyword(AST.Keyword.Multiset, comments);
 
             // A null element list becomes the shared empty sequence. MULTISET with no elements
             // then renders as just the keyword and the two brackets the caller passed in.
@@ -298,7 +298,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlNewExpr NewExpr(SqlName name, SqlArgumentList argumentList = null, Comments comments = null)
         {
-            var @new_ = Instance.Keyword(Keyword.New, comments);
+            var @new_ = Instance.Keyword(AST.Keyword.New, comments);
             var name_ = name ;
             // A missing argument list is replaced by Instance.ArgumentList(), so the NEW node
             // always carries a list even when no arguments are given.
@@ -316,9 +316,9 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlNextValueExpr NextValueExpr(SqlName qualifiedName, Comments comments = null)
         {
-            var next = Instance.Keyword(Keyword.Next, comments);
-            var @value = Instance.Keyword(Keyword.Value, comments);
-            var @for = Instance.Keyword(Keyword.For, comments);
+            var next = Instance.Keyword(AST.Keyword.Next, comments);
+            var @value = Instance.Keyword(AST.Keyword.Value, comments);
+            var @for = Instance.Keyword(AST.Keyword.For, comments);
 
             // The keywords are passed in the fixed order NEXT, VALUE, FOR, followed by the
             // sequence name.
@@ -363,7 +363,7 @@ namespace Miberia.AnsiSql.AST
         {
             // The constructor receives the expression before OUT, so the keyword follows the
             // operand.
-            var out_ = Instance.Keyword(Keyword.Out, comments);
+            var out_ = Instance.Keyword(AST.Keyword.Out, comments);
             return CreateExprOut(expr, out_);
         }
 
@@ -377,7 +377,7 @@ namespace Miberia.AnsiSql.AST
         public SqlOverExpression OverExpression(SqlExpr expr, Comments comments = null)
         {
             // OVER precedes the expression in the node.
-            var over = Instance.Keyword(Keyword.Over, comments);
+            var over = Instance.Keyword(AST.Keyword.Over, comments);
 
             return CreateOverExpression(over, expr);
         }
@@ -397,14 +397,14 @@ namespace Miberia.AnsiSql.AST
             SqlOverlayUsingExpression usingClause = null,
             Comments comments = null)
         {
-            var overlay = Instance.Keyword(Keyword.Overlay, comments);
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
+            var overlay = Instance.Keyword(AST.Keyword.Overlay, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
             // PLACING and FROM are always created, while FOR and USING are optional and become
             // empty options when null. The argument order to the constructor mirrors the SQL
             // order: OVERLAY ( text PLACING sub FROM start [FOR ...] [USING ...] ).
-            var placing = Instance.Keyword(Keyword.Placing, comments);
-            var from = Instance.Keyword(Keyword.From, comments);
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var placing = Instance.Keyword(AST.Keyword.Placing, comments);
+            var from = Instance.Keyword(AST.Keyword.From, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
 
             return CreateOverlayFunction(
                 overlay,
@@ -449,7 +449,7 @@ namespace Miberia.AnsiSql.AST
         public SqlOverlayUsingExpression OverlayUsingExpression(SqlLengthUnit lengthUnit, Comments comments = null)
         {
             // USING is the only token created here; the length unit comes already built.
-            var @using = Instance.Keyword(Keyword.Using, comments);
+            var @using = Instance.Keyword(AST.Keyword.Using, comments);
             
             return CreateOverlayUsingExpression(@using, lengthUnit);
         }
@@ -464,8 +464,8 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlParenthesizedExpr ParenthesizedExpr(Sequence<SqlExpr, SqlComma> expr = null, Comments comments = null)
         {
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
 
             // A null sequence becomes the empty sequence, so ParenthesizedExpr() with no arguments
             // yields "()" rather than a node holding null.
@@ -481,14 +481,14 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlPositionExpression PositionExpression(SqlExpr expr1, bool? @using = null, SqlExpr charLenghtUnit = null, Comments comments = null)
         {
-            var position = Instance.Keyword(Keyword.Position, comments);
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
+            var position = Instance.Keyword(AST.Keyword.Position, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
             // A null @using takes positionExpressionUsingDefaultValue, so USING can appear even
             // when the caller omits it. The USING keyword and charLenghtUnit are set
             // independently; nothing here ties one to the other.
-            var using_ = (@using ?? positionExpressionUsingDefaultValue) ? (Option<SqlKeyword>)Instance.Keyword(Keyword.Using, comments) : Option<SqlKeyword>.Empty;
+            var using_ = (@using ?? positionExpressionUsingDefaultValue) ? (Option<SqlKeyword>)Instance.Keyword(AST.Keyword.Using, comments) : Option<SqlKeyword>.Empty;
             var charLenghtUnit_ = Option.New<SqlExpr>(charLenghtUnit);
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
 
             return CreatePositionExpression(position, lpar, expr1, using_, charLenghtUnit_, rpar);  
         }
@@ -504,7 +504,7 @@ namespace Miberia.AnsiSql.AST
         public SqlQualifiedNameExpr QualifiedNameExpr(SqlExprName left, SqlExprName right, Comments comments = null)
         {
             // Both sides must already be name expressions; the dot is the only token created here.
-            var dot = Instance.Operator(Operator.Dot, comments);
+            var dot = Instance.Operator(AST.Operator.Dot, comments);
 
             return CreateQualifiedNameExpr(left, dot, right);
         }
@@ -542,12 +542,12 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlTreatExpr TreatExpr(SqlExpr expr, SqlName name, Comments comments = null)
         {
-            var treat = Instance.Keyword(Keyword.Treat, comments);
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
+            var treat = Instance.Keyword(AST.Keyword.Treat, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
             // Keyword.Aas is used as it stands for the word between the expression and the target
             // type name.
-            var aas = Instance.Keyword(Keyword.Aas, comments);
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var aas = Instance.Keyword(AST.Keyword.Aas, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
 
             return CreateTreatExpr(treat, lpar, expr, aas, name, rpar);
         }
@@ -561,9 +561,9 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlTrimFunction TrimFunction(SqlTrimOperands operands, Comments comments = null)
         {
-            var trim = Instance.Keyword(Keyword.Trim, comments);
-            var lpar = Instance.Punctuator(Punctuator.Lpar, comments);
-            var rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+            var trim = Instance.Keyword(AST.Keyword.Trim, comments);
+            var lpar = Instance.Punctuator(AST.Punctuator.Lpar, comments);
+            var rpar = Instance.Punctuator(AST.Punctuator.Rpar, comments);
 
             return CreateTrimFunction(trim, lpar, operands, rpar);
         }
@@ -597,7 +597,7 @@ namespace Miberia.AnsiSql.AST
             // A null from falls back to trimOperandsSpecFromDefaultValue, so leaving the argument
             // out does not mean "no FROM". Only an explicit false, or a false default, drops the
             // keyword and yields an empty option.
-            var from_ = (from ?? trimOperandsSpecFromDefaultValue) ? (Option<SqlKeyword>)Instance.Keyword(Keyword.From, comments) : Option<SqlKeyword>.Empty;
+            var from_ = (from ?? trimOperandsSpecFromDefaultValue) ? (Option<SqlKeyword>)Instance.Keyword(AST.Keyword.From, comments) : Option<SqlKeyword>.Empty;
             return CreateTrimOperandsSpec(specification_, character_, from_);
         }
 
@@ -619,7 +619,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlLeadingTrimSpecification LeadingTrimSpecification(Comments comments = null)
         {
-            var leading = Instance.Keyword(Keyword.Leading, comments);
+            var leading = Instance.Keyword(AST.Keyword.Leading, comments);
 
             return CreateLeadingTrimSpecification(leading);
         }
@@ -633,7 +633,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlTrailingTrimSpecification TrailingTrimSpecification(Comments comments = null)
         {
-            var trailing = Instance.Keyword(Keyword.Trailing, comments);
+            var trailing = Instance.Keyword(AST.Keyword.Trailing, comments);
 
             return CreateTrailingTrimSpecification(trailing);
         }
@@ -647,7 +647,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlBothTrimSpecification BothTrimSpecification(Comments comments = null)
         {
-            var both = Instance.Keyword(Keyword.Both, comments);
+            var both = Instance.Keyword(AST.Keyword.Both, comments);
 
             return CreateBothTrimSpecification(both);
         }
@@ -661,7 +661,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlUnnestFunction UnnestFunction(SqlArgumentList argList = null, SqlWithOrdinality withOrdinality = null, Comments comments = null)
         {
-            var unnest = Instance.Keyword(Keyword.Unnest, comments);
+            var unnest = Instance.Keyword(AST.Keyword.Unnest, comments);
             // A missing argument list defaults to Instance.ArgumentList(), so UNNEST always has a
             // list. WITH ORDINALITY stays an empty option when null.
             var argList_ = argList ?? Instance.ArgumentList();

@@ -15,7 +15,7 @@ public SqlParenthesizedJoinedTable ParenthesizedJoinedTable(SqlTableReference el
 {
 // Both parentheses receive the same comments, so a comment supplied here is attached to the
 // opening and the closing token alike.
-return CreateParenthesizedJoinedTable(Instance.Punctuator(Punctuator.Lpar, comments), element, Instance.Punctuator(Punctuator.Rpar, comments), options == null ? Sequence<ISqlTableFactorOption>.Empty : options);
+return CreateParenthesizedJoinedTable(Instance.Punctuator(AST.Punctuator.Lpar, comments), element, Instance.Punctuator(AST.Punctuator.Rpar, comments), options == null ? Sequence<ISqlTableFactorOption>.Empty : options);
 }
 
 /// <summary>
@@ -33,7 +33,7 @@ public SqlPartitionedJoinTable PartitionedJoinTable(SqlJoinColumnReferenceList c
 {
 // A null column list becomes an empty JoinColumnReferenceList from Instance, so PARTITION BY is
 // always followed by a list node, possibly with no columns.
-return CreatePartitionedJoinTable(Instance.Keyword(Keyword.Partition, comments), Instance.Keyword(Keyword.By, comments), columns ?? Instance.JoinColumnReferenceList());
+return CreatePartitionedJoinTable(Instance.Keyword(AST.Keyword.Partition, comments), Instance.Keyword(AST.Keyword.By, comments), columns ?? Instance.JoinColumnReferenceList());
 }
 
 [ExcludeFromCodeCoverage]
@@ -47,7 +47,7 @@ public SqlTableFunctionFactor TableFunctionFactor(SqlParenthesizedExpr tableArgu
 {
 // A null argument becomes an empty parenthesized expression, so the TABLE keyword is always
 // followed by a pair of parentheses.
-return CreateTableFunctionFactor(Instance.Keyword(Keyword.Table, comments), tableArguments ?? Instance.ParenthesizedExpr(), options == null ? Sequence<ISqlTableFactorOption>.Empty : options);
+return CreateTableFunctionFactor(Instance.Keyword(AST.Keyword.Table, comments), tableArguments ?? Instance.ParenthesizedExpr(), options == null ? Sequence<ISqlTableFactorOption>.Empty : options);
 }
 
 [ExcludeFromCodeCoverage]
@@ -97,7 +97,7 @@ public SqlAsNamePostArgument AsNamePostArgument(SqlName name, Comments comments 
 {
 // The keyword enum member is spelled Aas; it is passed through to the constructor's aas parameter
 // unchanged.
-return CreateAsNamePostArgument(Instance.Keyword(Keyword.Aas, comments), name);
+return CreateAsNamePostArgument(Instance.Keyword(AST.Keyword.Aas, comments), name);
 }
 
 [ExcludeFromCodeCoverage]
@@ -109,7 +109,7 @@ return new SqlAsNamePostArgument(aas, name);
 [ExcludeFromCodeCoverage]
 public SqlForExprPostArgument ForExprPostArgument(SqlExpr expr, Comments comments = default(Comments))
 {
-return CreateForExprPostArgument(Instance.Keyword(Keyword.For, comments), expr);
+return CreateForExprPostArgument(Instance.Keyword(AST.Keyword.For, comments), expr);
 }
 
 [ExcludeFromCodeCoverage]
@@ -121,7 +121,7 @@ return new SqlForExprPostArgument(@for, expr);
 [ExcludeFromCodeCoverage]
 public SqlFromExprPostArgument FromExprPostArgument(SqlExpr expr, Comments comments = default(Comments))
 {
-return CreateFromExprPostArgument(Instance.Keyword(Keyword.From, comments), expr);
+return CreateFromExprPostArgument(Instance.Keyword(AST.Keyword.From, comments), expr);
 }
 
 [ExcludeFromCodeCoverage]
@@ -187,7 +187,7 @@ public SqlXmlQuery XmlQuery(SqlExpr xQueryExpression, SqlXmlPassingClause passin
 {
 // The same comments value is handed to the keyword and to both parentheses, so every token built
 // here carries it, not just the first one.
-return CreateXmlQuery(Instance.Keyword(Keyword.XmlQuery, comments), Instance.Punctuator(Punctuator.Lpar, comments), xQueryExpression, Option.New<SqlXmlPassingClause>(passingClause), Option.New<SqlReturning>(returning), Instance.Punctuator(Punctuator.Rpar, comments));
+return CreateXmlQuery(Instance.Keyword(AST.Keyword.XmlQuery, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), xQueryExpression, Option.New<SqlXmlPassingClause>(passingClause), Option.New<SqlReturning>(returning), Instance.Punctuator(AST.Punctuator.Rpar, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -201,7 +201,7 @@ public SqlXmlColumnForOrdinality XmlColumnForOrdinality(SqlName columnName, Comm
 {
 // The column name comes first and FOR ORDINALITY follows, matching the order of the constructor
 // arguments.
-return CreateXmlColumnForOrdinality(columnName, Instance.Keyword(Keyword.For, comments), Instance.Keyword(Keyword.Ordinality, comments));
+return CreateXmlColumnForOrdinality(columnName, Instance.Keyword(AST.Keyword.For, comments), Instance.Keyword(AST.Keyword.Ordinality, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -215,7 +215,7 @@ public SqlXmlColumns XmlColumns(Sequence<SqlXmlColumnElement, SqlComma> columnLi
 {
 // A null column list becomes an empty comma-separated sequence; the COLUMNS keyword is emitted
 // either way.
-return CreateXmlColumns(Instance.Keyword(Keyword.Columns, comments), columnList == null ? Sequence<SqlXmlColumnElement, SqlComma>.Empty : columnList);
+return CreateXmlColumns(Instance.Keyword(AST.Keyword.Columns, comments), columnList == null ? Sequence<SqlXmlColumnElement, SqlComma>.Empty : columnList);
 }
 
 [ExcludeFromCodeCoverage]
@@ -230,7 +230,7 @@ public SqlXmlPassingClause XmlPassingClause(bool? by = default(bool?), RefValueK
 // A null by falls back to xmlPassingClauseByDefaultValue, so callers who omit it get the
 // class-wide default rather than false; only an explicit true or false overrides it. The BY
 // keyword is emitted only when the resolved value is true.
-return CreateXmlPassingClause(Instance.Keyword(Keyword.Passing, comments), (!by.HasValue ? xmlPassingClauseByDefaultValue : by.Value) ? Instance.Keyword(Keyword.By, comments) : Option<SqlKeyword>.Empty, !keyword.HasValue ? Option<SqlRefValueKeyword>.Empty : Instance.RefValueKeyword(keyword.Value, comments), argument == null ? Sequence<SqlXmlPassingClauseExpr, SqlComma>.Empty : argument);
+return CreateXmlPassingClause(Instance.Keyword(AST.Keyword.Passing, comments), (!by.HasValue ? xmlPassingClauseByDefaultValue : by.Value) ? Instance.Keyword(AST.Keyword.By, comments) : Option<SqlKeyword>.Empty, !keyword.HasValue ? Option<SqlRefValueKeyword>.Empty : Instance.RefValueKeyword(keyword.Value, comments), argument == null ? Sequence<SqlXmlPassingClauseExpr, SqlComma>.Empty : argument);
 }
 
 [ExcludeFromCodeCoverage]
@@ -280,7 +280,7 @@ return new SqlXmlRegularColumnDefinitionDefault(defaultClause);
 [ExcludeFromCodeCoverage]
 public SqlXmlRegularColumnsDefinitionPath XmlRegularColumnsDefinitionPath(SqlExpr expr, Comments comments = default(Comments))
 {
-return CreateXmlRegularColumnsDefinitionPath(Instance.Keyword(Keyword.Path, comments), expr);
+return CreateXmlRegularColumnsDefinitionPath(Instance.Keyword(AST.Keyword.Path, comments), expr);
 }
 
 [ExcludeFromCodeCoverage]
@@ -295,7 +295,7 @@ public SqlXmlTableFunction XmlTableFunction(SqlExpr expr, SqlXmlNamespacesDeclar
 // A null comma falls back to xmlTableFunctionCommaDefaultValue. The comma token exists only when
 // the resolved value is true, and it sits after the namespaces declaration and before expr,
 // matching the argument order passed to CreateXmlTableFunction.
-return CreateXmlTableFunction(Instance.Keyword(Keyword.Xmltable, comments), Instance.Punctuator(Punctuator.Lpar, comments), Option.New<SqlXmlNamespacesDeclaration>(xmlNamespace), (!comma.HasValue ? xmlTableFunctionCommaDefaultValue : comma.Value) ? Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, expr, options == null ? Sequence<SqlXmlTableFunctionOptions>.Empty : options, Instance.Punctuator(Punctuator.Rpar, comments));
+return CreateXmlTableFunction(Instance.Keyword(AST.Keyword.Xmltable, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), Option.New<SqlXmlNamespacesDeclaration>(xmlNamespace), (!comma.HasValue ? xmlTableFunctionCommaDefaultValue : comma.Value) ? Instance.Punctuator(AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, expr, options == null ? Sequence<SqlXmlTableFunctionOptions>.Empty : options, Instance.Punctuator(AST.Punctuator.Rpar, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -311,7 +311,7 @@ return new SqlXmlTableFunction(xmltable, lpar, xmlNamespace, comma, expr, option
 [ExcludeFromCodeCoverage]
 public SqlAlterExternalProcedureGrant AlterExternalProcedureGrant(Comments comments = default(Comments))
 {
-return CreateAlterExternalProcedureGrant(Instance.Keyword(Keyword.Alter, comments), Instance.Keyword(Keyword.External, comments), Instance.Keyword(Keyword.Procedure, comments));
+return CreateAlterExternalProcedureGrant(Instance.Keyword(AST.Keyword.Alter, comments), Instance.Keyword(AST.Keyword.External, comments), Instance.Keyword(AST.Keyword.Procedure, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -323,7 +323,7 @@ return new SqlAlterExternalProcedureGrant(alter, external, procedure);
 [ExcludeFromCodeCoverage]
 public SqlAlterFunctionGrant AlterFunctionGrant(Comments comments = default(Comments))
 {
-return CreateAlterFunctionGrant(Instance.Keyword(Keyword.Alter, comments), Instance.Keyword(Keyword.Function, comments));
+return CreateAlterFunctionGrant(Instance.Keyword(AST.Keyword.Alter, comments), Instance.Keyword(AST.Keyword.Function, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -335,7 +335,7 @@ return new SqlAlterFunctionGrant(alter, function);
 [ExcludeFromCodeCoverage]
 public SqlAlterProcedureGrant AlterProcedureGrant(Comments comments = default(Comments))
 {
-return CreateAlterProcedureGrant(Instance.Keyword(Keyword.Alter, comments), Instance.Keyword(Keyword.Procedure, comments));
+return CreateAlterProcedureGrant(Instance.Keyword(AST.Keyword.Alter, comments), Instance.Keyword(AST.Keyword.Procedure, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -347,7 +347,7 @@ return new SqlAlterProcedureGrant(alter, procedure);
 [ExcludeFromCodeCoverage]
 public SqlCreateAuthorizationGrant CreateAuthorizationGrant(Comments comments = default(Comments))
 {
-return CreateCreateAuthorizationGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.Authorization, comments));
+return CreateCreateAuthorizationGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.Authorization, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -359,7 +359,7 @@ return new SqlCreateAuthorizationGrant(create, authorization);
 [ExcludeFromCodeCoverage]
 public SqlCreateExternalProcedureGrant CreateExternalProcedureGrant(Comments comments = default(Comments))
 {
-return CreateCreateExternalProcedureGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.External, comments), Instance.Keyword(Keyword.Procedure, comments));
+return CreateCreateExternalProcedureGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.External, comments), Instance.Keyword(AST.Keyword.Procedure, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -371,7 +371,7 @@ return new SqlCreateExternalProcedureGrant(create, external, procedure);
 [ExcludeFromCodeCoverage]
 public SqlCreateFunctionGrant CreateFunctionGrant(Comments comments = default(Comments))
 {
-return CreateCreateFunctionGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.Function, comments));
+return CreateCreateFunctionGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.Function, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -383,7 +383,7 @@ return new SqlCreateFunctionGrant(create, function);
 [ExcludeFromCodeCoverage]
 public SqlCreateProcedureGrant CreateProcedureGrant(Comments comments = default(Comments))
 {
-return CreateCreateProcedureGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.Procedure, comments));
+return CreateCreateProcedureGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.Procedure, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -395,7 +395,7 @@ return new SqlCreateProcedureGrant(create, procedure);
 [ExcludeFromCodeCoverage]
 public SqlCreateProfileGrant CreateProfileGrant(Comments comments = default(Comments))
 {
-return CreateCreateProfileGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.Profile, comments));
+return CreateCreateProfileGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.Profile, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -407,7 +407,7 @@ return new SqlCreateProfileGrant(create, profile);
 [ExcludeFromCodeCoverage]
 public SqlCreateRoleGrant CreateRoleGrant(Comments comments = default(Comments))
 {
-return CreateCreateRoleGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.Role, comments));
+return CreateCreateRoleGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.Role, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -419,7 +419,7 @@ return new SqlCreateRoleGrant(create, role);
 [ExcludeFromCodeCoverage]
 public SqlCreateTableGrant CreateTableGrant(Comments comments = default(Comments))
 {
-return CreateCreateTableGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.Table, comments));
+return CreateCreateTableGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.Table, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -431,7 +431,7 @@ return new SqlCreateTableGrant(create, table);
 [ExcludeFromCodeCoverage]
 public SqlCreateTriggerGrant CreateTriggerGrant(Comments comments = default(Comments))
 {
-return CreateCreateTriggerGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.Trigger, comments));
+return CreateCreateTriggerGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.Trigger, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -443,7 +443,7 @@ return new SqlCreateTriggerGrant(create, trigger);
 [ExcludeFromCodeCoverage]
 public SqlCreateUserGrant CreateUserGrant(Comments comments = default(Comments))
 {
-return CreateCreateUserGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.User, comments));
+return CreateCreateUserGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.User, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -455,7 +455,7 @@ return new SqlCreateUserGrant(create, user);
 [ExcludeFromCodeCoverage]
 public SqlCreateViewGrant CreateViewGrant(Comments comments = default(Comments))
 {
-return CreateCreateViewGrant(Instance.Keyword(Keyword.Create, comments), Instance.Keyword(Keyword.View, comments));
+return CreateCreateViewGrant(Instance.Keyword(AST.Keyword.Create, comments), Instance.Keyword(AST.Keyword.View, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -468,7 +468,7 @@ return new SqlCreateViewGrant(create, view);
 public SqlDeleteGrant DeleteGrant(Comments comments = default(Comments))
 {
 // A delete grant is a single keyword, so the comments go onto that one token.
-return CreateDeleteGrant(Instance.Keyword(Keyword.Delete, comments));
+return CreateDeleteGrant(Instance.Keyword(AST.Keyword.Delete, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -480,7 +480,7 @@ return new SqlDeleteGrant(delete);
 [ExcludeFromCodeCoverage]
 public SqlDropAuthorizationGrant DropAuthorizationGrant(Comments comments = default(Comments))
 {
-return CreateDropAuthorizationGrant(Instance.Keyword(Keyword.Drop, comments), Instance.Keyword(Keyword.Authorization, comments));
+return CreateDropAuthorizationGrant(Instance.Keyword(AST.Keyword.Drop, comments), Instance.Keyword(AST.Keyword.Authorization, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -492,7 +492,7 @@ return new SqlDropAuthorizationGrant(drop, authorization);
 [ExcludeFromCodeCoverage]
 public SqlDropFunctionGrant DropFunctionGrant(Comments comments = default(Comments))
 {
-return CreateDropFunctionGrant(Instance.Keyword(Keyword.Drop, comments), Instance.Keyword(Keyword.Function, comments));
+return CreateDropFunctionGrant(Instance.Keyword(AST.Keyword.Drop, comments), Instance.Keyword(AST.Keyword.Function, comments));
 }
 
 [ExcludeFromCodeCoverage]

@@ -16,7 +16,7 @@ namespace Miberia.AnsiSql.AST
             // method makes, so multi-keyword grants such as DROP PROCEDURE attach the comments to
             // each keyword.
             return CreateDropGrant(
-                Instance.Keyword(Keyword.Drop, comments));
+                Instance.Keyword(AST.Keyword.Drop, comments));
         }
 
         
@@ -40,8 +40,8 @@ namespace Miberia.AnsiSql.AST
             // Two-keyword privilege. The order of the arguments is the order of the tokens in the
             // node.
             return CreateDropProcedureGrant(
-                Instance.Keyword(Keyword.Drop, comments),
-                Instance.Keyword(Keyword.Procedure, comments));
+                Instance.Keyword(AST.Keyword.Drop, comments),
+                Instance.Keyword(AST.Keyword.Procedure, comments));
         }
 
         
@@ -65,8 +65,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateDropProfileGrant(
-                Instance.Keyword(Keyword.Drop, comments),
-                Instance.Keyword(Keyword.Profile, comments));
+                Instance.Keyword(AST.Keyword.Drop, comments),
+                Instance.Keyword(AST.Keyword.Profile, comments));
         }
 
         
@@ -90,8 +90,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateDropRoleGrant(
-                Instance.Keyword(Keyword.Drop, comments),
-                Instance.Keyword(Keyword.Role, comments));
+                Instance.Keyword(AST.Keyword.Drop, comments),
+                Instance.Keyword(AST.Keyword.Role, comments));
         }
 
         
@@ -115,8 +115,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateDropTableGrant(
-                Instance.Keyword(Keyword.Drop, comments),
-                Instance.Keyword(Keyword.Table, comments));
+                Instance.Keyword(AST.Keyword.Drop, comments),
+                Instance.Keyword(AST.Keyword.Table, comments));
         }
 
         
@@ -140,8 +140,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateDropTriggerGrant(
-                Instance.Keyword(Keyword.Drop, comments),
-                Instance.Keyword(Keyword.Trigger, comments));
+                Instance.Keyword(AST.Keyword.Drop, comments),
+                Instance.Keyword(AST.Keyword.Trigger, comments));
         }
 
         
@@ -165,8 +165,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateDropUserGrant(
-                Instance.Keyword(Keyword.Drop, comments),
-                Instance.Keyword(Keyword.User, comments));
+                Instance.Keyword(AST.Keyword.Drop, comments),
+                Instance.Keyword(AST.Keyword.User, comments));
         }
 
         
@@ -190,8 +190,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateDropViewGrant(
-                Instance.Keyword(Keyword.Drop, comments),
-                Instance.Keyword(Keyword.View, comments));
+                Instance.Keyword(AST.Keyword.Drop, comments),
+                Instance.Keyword(AST.Keyword.View, comments));
         }
 
         
@@ -215,8 +215,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateExecuteFunctionGrant(
-                Instance.Keyword(Keyword.Execute, comments),
-                Instance.Keyword(Keyword.Function, comments));
+                Instance.Keyword(AST.Keyword.Execute, comments),
+                Instance.Keyword(AST.Keyword.Function, comments));
         }
 
         
@@ -240,7 +240,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateExecuteGrant(
-                Instance.Keyword(Keyword.Execute, comments));
+                Instance.Keyword(AST.Keyword.Execute, comments));
         }
 
         
@@ -262,8 +262,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateExecuteProcedureGrant(
-                Instance.Keyword(Keyword.Execute, comments),
-                Instance.Keyword(Keyword.Procedure, comments));
+                Instance.Keyword(AST.Keyword.Execute, comments),
+                Instance.Keyword(AST.Keyword.Procedure, comments));
         }
 
         
@@ -296,9 +296,9 @@ namespace Miberia.AnsiSql.AST
             // NameList. With both parentheses off, that yields the token-free case handled in
             // CreateGrantedNames.
             return CreateGrantedNames(
-                ((lpar ?? grantedNamesLparDefaultValue) ? (Zenletia.Common.AST.Option<SqlPunctuator>)Instance.Punctuator(Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty), 
+                ((lpar ?? grantedNamesLparDefaultValue) ? (Zenletia.Common.AST.Option<SqlPunctuator>)Instance.Punctuator(AST.Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty), 
                 nameList ?? Instance.NameList(), 
-                ((rpar ?? grantedNamesRparDefaultValue) ? (Zenletia.Common.AST.Option<SqlPunctuator>)Instance.Punctuator(Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty));
+                ((rpar ?? grantedNamesRparDefaultValue) ? (Zenletia.Common.AST.Option<SqlPunctuator>)Instance.Punctuator(AST.Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty));
         }
 
         
@@ -367,7 +367,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateGrantGrant(
-                Instance.Keyword(Keyword.Grant, comments));
+                Instance.Keyword(AST.Keyword.Grant, comments));
         }
 
         
@@ -389,7 +389,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateIndexGrant(
-                Instance.Keyword(Keyword.Index, comments));
+                Instance.Keyword(AST.Keyword.Index, comments));
         }
 
         
@@ -411,7 +411,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateInsertGrant(
-                Instance.Keyword(Keyword.Insert, comments));
+                Instance.Keyword(AST.Keyword.Insert, comments));
         }
 
         
@@ -434,8 +434,8 @@ namespace Miberia.AnsiSql.AST
         {
             // TRUNCATE is always paired with TABLE. There is no single-keyword truncate grant.
             return CreateTruncateGrant(
-                Instance.Keyword(Keyword.Truncate, comments),
-                Instance.Keyword(Keyword.Table, comments));
+                Instance.Keyword(AST.Keyword.Truncate, comments),
+                Instance.Keyword(AST.Keyword.Table, comments));
         }
 
         
@@ -459,7 +459,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateProcedureGrant(
-                Instance.Keyword(Keyword.Procedure, comments));
+                Instance.Keyword(AST.Keyword.Procedure, comments));
         }
 
         
@@ -481,7 +481,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateReferencesGrant(
-                Instance.Keyword(Keyword.References, comments));
+                Instance.Keyword(AST.Keyword.References, comments));
         }
 
         
@@ -503,7 +503,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateSelectGrant(
-                Instance.Keyword(Keyword.Select, comments));
+                Instance.Keyword(AST.Keyword.Select, comments));
         }
 
         
@@ -525,7 +525,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateTableGrant(
-                Instance.Keyword(Keyword.Table, comments));
+                Instance.Keyword(AST.Keyword.Table, comments));
         }
 
         
@@ -547,7 +547,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateTriggerGrant(
-                Instance.Keyword(Keyword.Trigger, comments));
+                Instance.Keyword(AST.Keyword.Trigger, comments));
         }
 
         
@@ -569,7 +569,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateUpdateGrant(
-                Instance.Keyword(Keyword.Update, comments));
+                Instance.Keyword(AST.Keyword.Update, comments));
         }
 
         
@@ -591,7 +591,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateUserGrant(
-                Instance.Keyword(Keyword.User, comments));
+                Instance.Keyword(AST.Keyword.User, comments));
         }
 
         
@@ -613,7 +613,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateViewGrant(
-                Instance.Keyword(Keyword.View, comments));
+                Instance.Keyword(AST.Keyword.View, comments));
         }
 
         
@@ -637,8 +637,8 @@ namespace Miberia.AnsiSql.AST
             // Both parentheses are mandatory, so this node always prints as "()". Compare
             // GroupingSets, which wraps its own list.
             return CreateEmptyGroupingSet(
-                Instance.Punctuator(Punctuator.Lpar, comments),
-                Instance.Punctuator(Punctuator.Rpar, comments));
+                Instance.Punctuator(AST.Punctuator.Lpar, comments),
+                Instance.Punctuator(AST.Punctuator.Rpar, comments));
         }
 
         
@@ -689,11 +689,11 @@ namespace Miberia.AnsiSql.AST
             // parenthesis. The parentheses are always emitted even when the list is empty, which
             // gives "GROUPING SETS ()".
             return CreateGroupingSets(
-                Instance.Keyword(Keyword.Grouping, comments),
-                Instance.Keyword(Keyword.Sets, comments),
-                Instance.Punctuator(Punctuator.Lpar, comments),
+                Instance.Keyword(AST.Keyword.Grouping, comments),
+                Instance.Keyword(AST.Keyword.Sets, comments),
+                Instance.Punctuator(AST.Punctuator.Lpar, comments),
                 groupingList ?? Sequence<SqlGroupingElement, SqlComma>.Empty,
-                Instance.Punctuator(Punctuator.Rpar, comments));
+                Instance.Punctuator(AST.Punctuator.Rpar, comments));
         }
 
         
@@ -724,8 +724,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateConnectBy(
-                Instance.Keyword(Keyword.Connect, comments),
-                Instance.Keyword(Keyword.By, comments),
+                Instance.Keyword(AST.Keyword.Connect, comments),
+                Instance.Keyword(AST.Keyword.By, comments),
                 condition);
         }
 
@@ -788,8 +788,8 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateStartWith(
-                Instance.Keyword(Keyword.Startt, comments),
-                Instance.Keyword(Keyword.With, comments),
+                Instance.Keyword(AST.Keyword.Startt, comments),
+                Instance.Keyword(AST.Keyword.With, comments),
                 condition);
         }
 
@@ -823,7 +823,7 @@ namespace Miberia.AnsiSql.AST
             // the node never holds a null list. The else branch is wrapped with Option.New, so an
             // absent else stays optional instead of being replaced by an empty ELSE.
             return CreateBaseIf(
-                Instance.Keyword(Keyword.If, comments),
+                Instance.Keyword(AST.Keyword.If, comments),
                 conditionalExpression,
                 statements ?? Sequence<ISqlStatement>.Empty,
                 elseIf ?? Sequence<SqlElseIf>.Empty,
@@ -860,7 +860,7 @@ namespace Miberia.AnsiSql.AST
             // A null statement list becomes an empty sequence, so ELSE with no body is still a
             // valid node.
             return CreateElse(
-                Instance.Keyword(Keyword.Else, comments),
+                Instance.Keyword(AST.Keyword.Else, comments),
                 statements ?? Sequence<ISqlStatement>.Empty);
         }
 
@@ -895,7 +895,7 @@ namespace Miberia.AnsiSql.AST
             return CreateElseIf(
                 elseIfStart,
                 conditionalExpression,
-                ((then ?? elseIfThenDefaultValue) ? (Zenletia.Common.AST.Option<SqlKeyword>)Instance.Keyword(Keyword.Then, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty),
+                ((then ?? elseIfThenDefaultValue) ? (Zenletia.Common.AST.Option<SqlKeyword>)Instance.Keyword(AST.Keyword.Then, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty),
                 statements ?? Sequence<ISqlStatement>.Empty);
         }
 
@@ -926,7 +926,7 @@ namespace Miberia.AnsiSql.AST
             // ELSEIF and ELSIF are separate start nodes, one for each spelling. Pass one of them
             // as elseIfStart to ElseIf.
             return CreateElseIfStartDefinition(
-                Instance.Keyword(Keyword.ElseIf, comments));
+                Instance.Keyword(AST.Keyword.ElseIf, comments));
         }
 
         
@@ -948,7 +948,7 @@ namespace Miberia.AnsiSql.AST
             Zenletia.Common.AST.Comments comments = default)
         {
             return CreateElsIfStartDefinition(
-                Instance.Keyword(Keyword.ElsIf, comments));
+                Instance.Keyword(AST.Keyword.ElsIf, comments));
         }
 
         
@@ -977,14 +977,14 @@ namespace Miberia.AnsiSql.AST
             // order around the body. BaseIf emits only the leading IF and has no THEN or closing
             // keywords. Choose between the two by the dialect shape you need, not by convenience.
             return CreateIfStatement(
-                Instance.Keyword(Keyword.If, comments),
+                Instance.Keyword(AST.Keyword.If, comments),
                 conditionalExpression,
-                Instance.Keyword(Keyword.Then, comments),
+                Instance.Keyword(AST.Keyword.Then, comments),
                 statements ?? Sequence<ISqlStatement>.Empty,
                 elseIf ?? Sequence<SqlElseIf>.Empty,
                 Option.New(@else),
-                Instance.Keyword(Keyword.End_, comments),
-                Instance.Keyword(Keyword.If, comments));
+                Instance.Keyword(AST.Keyword.End_, comments),
+                Instance.Keyword(AST.Keyword.If, comments));
         }
 
         
@@ -1023,9 +1023,9 @@ namespace Miberia.AnsiSql.AST
             // The parentheses are always emitted. A null column list becomes an empty
             // comma-separated sequence, giving "()".
             return CreateInsertColumnList(
-                Instance.Punctuator(Punctuator.Lpar, comments),
+                Instance.Punctuator(AST.Punctuator.Lpar, comments),
                 columnList ?? Sequence<SqlExpr, SqlComma>.Empty,
-                Instance.Punctuator(Punctuator.Rpar, comments));
+                Instance.Punctuator(AST.Punctuator.Rpar, comments));
         }
 
         
@@ -1058,7 +1058,7 @@ namespace Miberia.AnsiSql.AST
             // method. The values part is wrapped with Option.New, so leaving it out gives a body
             // with no values section.
             return CreateInsertIntoBody(
-                ((into ?? insertIntoBodyIntoDefaultValue) ? (Zenletia.Common.AST.Option<SqlKeyword>)Instance.Keyword(Keyword.Into, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty),
+                ((into ?? insertIntoBodyIntoDefaultValue) ? (Zenletia.Common.AST.Option<SqlKeyword>)Instance.Keyword(AST.Keyword.Into, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty),
                 insertionTarget,
                 Option.New(insertBody));
         }
@@ -1111,7 +1111,7 @@ namespace Miberia.AnsiSql.AST
             // The INSERT keyword is built here rather than in InsertStatement, so the start node
             // owns its comments.
             return CreateInsertStartKeyword(
-                Instance.Keyword(Keyword.Insert, comments));
+                Instance.Keyword(AST.Keyword.Insert, comments));
         }
 
         

@@ -36,7 +36,7 @@ namespace Miberia.AnsiSql.AST
             // - For Postgresql only scenario. (INSERT INTO table VALUES (1,2,3) ON CONFLICT....)
             SqlUsing usingClause = null,
 
-            Comments comments = new Comments()
+            Comments comments = default
         ) => CreateInsertValuesConstructor(
             Option.New(columnList),
             Option.New(overrideClause),

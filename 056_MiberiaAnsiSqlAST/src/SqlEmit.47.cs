@@ -3,7 +3,6 @@ namespace Miberia.AnsiSql.AST
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Text;
-    using Zenletia.Common.System;
     using Zenletia.Common.AST;
     using static Zenletia.Common.AST.Option;
     using Option = Zenletia.Common.AST.Option;

@@ -5,16 +5,6 @@ namespace Miberia.AnsiSql.AST;
 public partial class SqlEmit : Emit
 {
 	/// <summary>
-	/// Each internal Create method takes tokens that are already built and passes them to the node
-	/// constructor in the order they appear in the SQL text. Reordering these parameters reorders
-	/// the node's children.
-	/// </summary>
-	[ExcludeFromCodeCoverage]
-	internal SqlLegacyLtEq CreateLegacyLtEq(SqlExpr left, SqlOperator lessThan, SqlOperator equal, Option<SqlQuantifierAlias> alias, SqlExpr right)
-	{
-		return new SqlLegacyLtEq(left, lessThan, equal, alias, right);
-	}
-	/// <summary>
 	/// The legacy not-equal form is built from two separate tokens, NotSymbol followed by Equal,
 	/// rather than the single NotEq operator used by NotEq. This keeps the two-symbol spelling
 	/// distinct in the tree.
@@ -25,7 +15,7 @@ public partial class SqlEmit : Emit
 		// The same comments value goes to both the NotSymbol and Equal tokens, so each token
 		// carries it. A null alias is wrapped with Option.New, so the node receives an Option
 		// rather than a raw null.
-		return CreateLegacyNotEq(left, Instance.Operator(Operator.NotSymbol, comments), Instance.Operator(Operator.Equal, comments), Option.New(alias), right);
+		return CreateLegacyNotEq(left, Instance.Operator(AST.Operator.NotSymbol, comments), Instance.Operator(AST.Operator.Equal, comments), Option.New(alias), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlLegacyNotEq CreateLegacyNotEq(SqlExpr left, SqlOperator notSymbol, SqlOperator equal, Option<SqlQuantifierAlias> alias, SqlExpr right)
@@ -39,7 +29,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlLt Lt(SqlExpr left, SqlExpr right, SqlQuantifierAlias alias = null, Comments comments = default)
 	{
-		return CreateLt(left, Instance.Operator(Operator.LessThan, comments), Option.New(alias), right);
+		return CreateLt(left, Instance.Operator(AST.Operator.LessThan, comments), Option.New(alias), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlLt CreateLt(SqlExpr left, SqlOperator lessThan, Option<SqlQuantifierAlias> alias, SqlExpr right)
@@ -49,7 +39,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlLtEq LtEq(SqlExpr left, SqlExpr right, SqlQuantifierAlias alias = null, Comments comments = default)
 	{
-		return CreateLtEq(left, Instance.Operator(Operator.LtEquals, comments), Option.New(alias), right);
+		return CreateLtEq(left, Instance.Operator(AST.Operator.LtEquals, comments), Option.New(alias), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlLtEq CreateLtEq(SqlExpr left, SqlOperator ltEquals, Option<SqlQuantifierAlias> alias, SqlExpr right)
@@ -59,7 +49,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlNotEq NotEq(SqlExpr left, SqlExpr right, SqlQuantifierAlias alias = null, Comments comments = default)
 	{
-		return CreateNotEq(left, Instance.Operator(Operator.NotEq, comments), Option.New(alias), right);
+		return CreateNotEq(left, Instance.Operator(AST.Operator.NotEq, comments), Option.New(alias), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlNotEq CreateNotEq(SqlExpr left, SqlOperator notEq, Option<SqlQuantifierAlias> alias, SqlExpr right)
@@ -73,7 +63,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlBitwiseNot BitwiseNot(SqlExpr expr, Comments comments = default)
 	{
-		return CreateBitwiseNot(Instance.Operator(Operator.BitwiseNot, comments), expr);
+		return CreateBitwiseNot(Instance.Operator(AST.Operator.BitwiseNot, comments), expr);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlBitwiseNot CreateBitwiseNot(SqlOperator bitwiseNot, SqlExpr expr)
@@ -83,7 +73,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlExists Exists(SqlExpr expr, Comments comments = default)
 	{
-		return CreateExists(Instance.Operator(Operator.Exists, comments), expr);
+		return CreateExists(Instance.Operator(AST.Operator.Exists, comments), expr);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlExists CreateExists(SqlOperator exists, SqlExpr expr)
@@ -93,7 +83,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlNegate Negate(SqlExpr expr, Comments comments = default)
 	{
-		return CreateNegate(Instance.Operator(Operator.Negative, comments), expr);
+		return CreateNegate(Instance.Operator(AST.Operator.Negative, comments), expr);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlNegate CreateNegate(SqlOperator negative, SqlExpr expr)
@@ -103,7 +93,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlNot Not(SqlExpr expr, Comments comments = default)
 	{
-		return CreateNot(Instance.Operator(Operator.Not, comments), expr);
+		return CreateNot(Instance.Operator(AST.Operator.Not, comments), expr);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlNot CreateNot(SqlOperator not, SqlExpr expr)
@@ -113,7 +103,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlPositive Positive(SqlExpr expr, Comments comments = default)
 	{
-		return CreatePositive(Instance.Operator(Operator.Positive, comments), expr);
+		return CreatePositive(Instance.Operator(AST.Operator.Positive, comments), expr);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlPositive CreatePositive(SqlOperator positive, SqlExpr expr)
@@ -123,7 +113,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlPrior Prior(SqlExpr expr, Comments comments = default)
 	{
-		return CreatePrior(Instance.Operator(Operator.Prior, comments), expr);
+		return CreatePrior(Instance.Operator(AST.Operator.Prior, comments), expr);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlPrior CreatePrior(SqlOperator prior, SqlExpr expr)
@@ -149,7 +139,7 @@ public partial class SqlEmit : Emit
 	{
 		// The comments value is handed to both the BETWEEN and the AND keyword. The optional NOT
 		// comes first, so the token order is NOT BETWEEN expr AND expr2.
-		return CreateBetweenPredicatePart2(Option.New(not), Instance.Keyword(Keyword.Between, comments), expr, Instance.Keyword(Keyword.And, comments), expr2);
+		return CreateBetweenPredicatePart2(Option.New(not), Instance.Keyword(AST.Keyword.Between, comments), expr, Instance.Keyword(AST.Keyword.And, comments), expr2);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlBetweenPredicatePart2 CreateBetweenPredicatePart2(Option<SqlNotKeywordBase> not, SqlKeyword between, SqlExpr expr, SqlKeyword and, SqlExpr expr2)
@@ -161,7 +151,7 @@ public partial class SqlEmit : Emit
 	{
 		// Tokens follow the order left IS [NOT] DISTINCT FROM right. DISTINCT is built as an
 		// operator while IS and FROM are keywords, and all three receive the same comments.
-		return CreateDistinctExpression(left, Instance.Keyword(Keyword.Is, comments), Option.New(not), Instance.Operator(Operator.Distinct, comments), Instance.Keyword(Keyword.From, comments), right);
+		return CreateDistinctExpression(left, Instance.Keyword(AST.Keyword.Is, comments), Option.New(not), Instance.Operator(AST.Operator.Distinct, comments), Instance.Keyword(AST.Keyword.From, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlDistinctExpression CreateDistinctExpression(SqlExpr left, SqlKeyword @is, Option<SqlNotKeywordBase> not, SqlOperator distinct, SqlKeyword from, SqlExpr right)
@@ -171,7 +161,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlEscapeSpecifier EscapeSpecifier(SqlExpr characterValueExpression, Comments comments = default)
 	{
-		return CreateEscapeSpecifier(Instance.Keyword(Keyword.Escape, comments), characterValueExpression);
+		return CreateEscapeSpecifier(Instance.Keyword(AST.Keyword.Escape, comments), characterValueExpression);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlEscapeSpecifier CreateEscapeSpecifier(SqlKeyword escape, SqlExpr characterValueExpression)
@@ -181,7 +171,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlExistsPredicate ExistsPredicate(SqlSubQuery tableSubQuery, Comments comments = default)
 	{
-		return CreateExistsPredicate(Instance.Keyword(Keyword.Exists, comments), tableSubQuery);
+		return CreateExistsPredicate(Instance.Keyword(AST.Keyword.Exists, comments), tableSubQuery);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlExistsPredicate CreateExistsPredicate(SqlKeyword exists, SqlSubQuery tableSubQuery)
@@ -196,7 +186,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlILikeExpression ILikeExpression(SqlExpr left, SqlExpr right, SqlNotKeywordBase not = null, SqlQuantifierAlias alias = null, SqlEscapeSpecifier escapeSpecifier = null, Comments comments = default)
 	{
-		return CreateILikeExpression(left, Option.New(not), Instance.Operator(Operator.Ilike, comments), Option.New(alias), right, Option.New(escapeSpecifier));
+		return CreateILikeExpression(left, Option.New(not), Instance.Operator(AST.Operator.Ilike, comments), Option.New(alias), right, Option.New(escapeSpecifier));
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlILikeExpression CreateILikeExpression(SqlExpr left, Option<SqlNotKeywordBase> not, SqlOperator ilike, Option<SqlQuantifierAlias> alias, SqlExpr right, Option<SqlEscapeSpecifier> escapeSpecifier)
@@ -206,7 +196,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlInPredicate InPredicate(SqlExpr rowValuePredicand, SqlExpr inPredicateValue, SqlNotKeywordBase not = null, Comments comments = default)
 	{
-		return CreateInPredicate(rowValuePredicand, Option.New(not), Instance.Keyword(Keyword.In, comments), inPredicateValue);
+		return CreateInPredicate(rowValuePredicand, Option.New(not), Instance.Keyword(AST.Keyword.In, comments), inPredicateValue);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlInPredicate CreateInPredicate(SqlExpr rowValuePredicand, Option<SqlNotKeywordBase> not, SqlKeyword @in, SqlExpr inPredicateValue)
@@ -220,7 +210,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlLikeExpression LikeExpression(SqlExpr left, SqlExpr right, SqlNotKeywordBase not = null, SqlEscapeSpecifier escapeSpecifier = null, Comments comments = default)
 	{
-		return CreateLikeExpression(left, Option.New(not), Instance.Operator(Operator.Like, comments), right, Option.New(escapeSpecifier));
+		return CreateLikeExpression(left, Option.New(not), Instance.Operator(AST.Operator.Like, comments), right, Option.New(escapeSpecifier));
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlLikeExpression CreateLikeExpression(SqlExpr left, Option<SqlNotKeywordBase> not, SqlOperator like, SqlExpr right, Option<SqlEscapeSpecifier> escapeSpecifier)
@@ -234,7 +224,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlLikeRegexExpression LikeRegexExpression(SqlExpr left, SqlExpr right, SqlNotKeywordBase not = null, SqlRegexFlag regexFlag = null, Comments comments = default)
 	{
-		return CreateLikeRegexExpression(left, Option.New(not), Instance.Operator(Operator.Like_Regex, comments), right, Option.New(regexFlag));
+		return CreateLikeRegexExpression(left, Option.New(not), Instance.Operator(AST.Operator.Like_Regex, comments), right, Option.New(regexFlag));
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlLikeRegexExpression CreateLikeRegexExpression(SqlExpr left, Option<SqlNotKeywordBase> not, SqlOperator like_Regex, SqlExpr right, Option<SqlRegexFlag> regexFlag)
@@ -247,7 +237,7 @@ public partial class SqlEmit : Emit
 		// A null unique falls back to matchExpressionUniqueDefaultValue. Only when the resolved
 		// flag is true does the node get a UNIQUE keyword token; otherwise the slot is an empty
 		// Option, so the keyword is left out entirely rather than emitted as false.
-		return CreateMatchExpression(left, Instance.Operator(Operator.Match, comments), (!unique.HasValue ? matchExpressionUniqueDefaultValue : unique.Value) ? Instance.Keyword(Keyword.Unique, comments) : Option<SqlKeyword>.Empty, Option.New(matchOption), right);
+		return CreateMatchExpression(left, Instance.Operator(AST.Operator.Match, comments), (!unique.HasValue ? matchExpressionUniqueDefaultValue : unique.Value) ? Instance.Keyword(AST.Keyword.Unique, comments) : Option<SqlKeyword>.Empty, Option.New(matchOption), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlMatchExpression CreateMatchExpression(SqlExpr left, SqlOperator match, Option<SqlKeyword> unique, Option<SqlMatchAlias> matchOption, SqlExpr right)
@@ -261,7 +251,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlMemberExpression MemberExpression(SqlExpr left, SqlExpr right, SqlNotKeywordBase not = null, Comments comments = default)
 	{
-		return CreateMemberExpression(left, Option.New(not), Instance.Operator(Operator.Member, comments), Instance.Keyword(Keyword.Of, comments), right);
+		return CreateMemberExpression(left, Option.New(not), Instance.Operator(AST.Operator.Member, comments), Instance.Keyword(AST.Keyword.Of, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlMemberExpression CreateMemberExpression(SqlExpr left, Option<SqlNotKeywordBase> not, SqlOperator member, SqlKeyword of, SqlExpr right)
@@ -275,7 +265,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlMultisetExcept MultisetExcept(SqlExpr left, SqlExpr right, SqlAllOrDistinctAlias allOrDistinct = null, Comments comments = default)
 	{
-		return CreateMultisetExcept(left, Instance.Operator(Operator.Multiset, comments), Instance.Keyword(Keyword.Except, comments), Option.New(allOrDistinct), right);
+		return CreateMultisetExcept(left, Instance.Operator(AST.Operator.Multiset, comments), Instance.Keyword(AST.Keyword.Except, comments), Option.New(allOrDistinct), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlMultisetExcept CreateMultisetExcept(SqlExpr left, SqlOperator multiset, SqlKeyword except, Option<SqlAllOrDistinctAlias> allOrDistinct, SqlExpr right)
@@ -285,7 +275,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlMultisetIntersect MultisetIntersect(SqlExpr left, SqlExpr right, SqlAllOrDistinctAlias allOrDistinct = null, Comments comments = default)
 	{
-		return CreateMultisetIntersect(left, Instance.Operator(Operator.Multiset, comments), Instance.Keyword(Keyword.Intersect, comments), Option.New(allOrDistinct), right);
+		return CreateMultisetIntersect(left, Instance.Operator(AST.Operator.Multiset, comments), Instance.Keyword(AST.Keyword.Intersect, comments), Option.New(allOrDistinct), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlMultisetIntersect CreateMultisetIntersect(SqlExpr left, SqlOperator multiset, SqlKeyword intersect, Option<SqlAllOrDistinctAlias> allOrDistinct, SqlExpr right)
@@ -295,7 +285,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlMultisetUnion MultisetUnion(SqlExpr left, SqlExpr right, SqlAllOrDistinctAlias allOrDistinct = null, Comments comments = default)
 	{
-		return CreateMultisetUnion(left, Instance.Operator(Operator.Multiset, comments), Instance.Keyword(Keyword.Union, comments), Option.New(allOrDistinct), right);
+		return CreateMultisetUnion(left, Instance.Operator(AST.Operator.Multiset, comments), Instance.Keyword(AST.Keyword.Union, comments), Option.New(allOrDistinct), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlMultisetUnion CreateMultisetUnion(SqlExpr left, SqlOperator multiset, SqlKeyword union, Option<SqlAllOrDistinctAlias> allOrDistinct, SqlExpr right)
@@ -309,7 +299,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlNormalizedExpression NormalizedExpression(SqlExpr left, SqlNotKeywordBase not = null, SqlNormalForm normalForm = null, Comments comments = default)
 	{
-		return CreateNormalizedExpression(left, Instance.Keyword(Keyword.Is, comments), Option.New(not), Option.New(normalForm), Instance.Keyword(Keyword.Normalized, comments));
+		return CreateNormalizedExpression(left, Instance.Keyword(AST.Keyword.Is, comments), Option.New(not), Option.New(normalForm), Instance.Keyword(AST.Keyword.Normalized, comments));
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlNormalizedExpression CreateNormalizedExpression(SqlExpr left, SqlKeyword @is, Option<SqlNotKeywordBase> not, Option<SqlNormalForm> normalForm, SqlKeyword normalized)
@@ -337,7 +327,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlNullPredicateIsNotNull NullPredicateIsNotNull(SqlNotKeywordBase not = null, Comments comments = default)
 	{
-		return CreateNullPredicateIsNotNull(Instance.Keyword(Keyword.Is, comments), Option.New(not), Instance.Keyword(Keyword.Null, comments));
+		return CreateNullPredicateIsNotNull(Instance.Keyword(AST.Keyword.Is, comments), Option.New(not), Instance.Keyword(AST.Keyword.Null, comments));
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlNullPredicateIsNotNull CreateNullPredicateIsNotNull(SqlKeyword @is, Option<SqlNotKeywordBase> not, SqlKeyword @null)
@@ -347,7 +337,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlOverlapsExpression OverlapsExpression(SqlExpr left, SqlExpr right, Comments comments = default)
 	{
-		return CreateOverlapsExpression(left, Instance.Operator(Operator.Overlaps, comments), right);
+		return CreateOverlapsExpression(left, Instance.Operator(AST.Operator.Overlaps, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlOverlapsExpression CreateOverlapsExpression(SqlExpr left, SqlOperator overlaps, SqlExpr right)
@@ -357,7 +347,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlPeriodContainsExpression PeriodContainsExpression(SqlExpr left, SqlExpr right, Comments comments = default)
 	{
-		return CreatePeriodContainsExpression(left, Instance.Operator(Operator.Contains, comments), right);
+		return CreatePeriodContainsExpression(left, Instance.Operator(AST.Operator.Contains, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlPeriodContainsExpression CreatePeriodContainsExpression(SqlExpr left, SqlOperator contains, SqlExpr right)
@@ -371,7 +361,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlPeriodEqualsExpression PeriodEqualsExpression(SqlExpr left, SqlExpr right, Comments comments = default)
 	{
-		return CreatePeriodEqualsExpression(left, Instance.Operator(Operator.Equals, comments), right);
+		return CreatePeriodEqualsExpression(left, Instance.Operator(AST.Operator.Equals, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlPeriodEqualsExpression CreatePeriodEqualsExpression(SqlExpr left, SqlOperator equals, SqlExpr right)
@@ -385,7 +375,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlPeriodImPrecedesExpression PeriodImPrecedesExpression(SqlExpr left, SqlExpr right, Comments comments = default)
 	{
-		return CreatePeriodImPrecedesExpression(left, Instance.Keyword(Keyword.Immediately, comments), Instance.Operator(Operator.Precedes, comments), right);
+		return CreatePeriodImPrecedesExpression(left, Instance.Keyword(AST.Keyword.Immediately, comments), Instance.Operator(AST.Operator.Precedes, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlPeriodImPrecedesExpression CreatePeriodImPrecedesExpression(SqlExpr left, SqlKeyword immediately, SqlOperator precedes, SqlExpr right)
@@ -399,7 +389,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlPeriodImSucceedsExpression PeriodImSucceedsExpression(SqlExpr left, SqlExpr right, Comments comments = default)
 	{
-		return CreatePeriodImSucceedsExpression(left, Instance.Keyword(Keyword.Immediately, comments), Instance.Operator(Operator.Succeeds, comments), right);
+		return CreatePeriodImSucceedsExpression(left, Instance.Keyword(AST.Keyword.Immediately, comments), Instance.Operator(AST.Operator.Succeeds, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlPeriodImSucceedsExpression CreatePeriodImSucceedsExpression(SqlExpr left, SqlKeyword immediately, SqlOperator succeeds, SqlExpr right)
@@ -409,7 +399,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlPeriodPrecedesExpression PeriodPrecedesExpression(SqlExpr left, SqlExpr right, Comments comments = default)
 	{
-		return CreatePeriodPrecedesExpression(left, Instance.Operator(Operator.Precedes, comments), right);
+		return CreatePeriodPrecedesExpression(left, Instance.Operator(AST.Operator.Precedes, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlPeriodPrecedesExpression CreatePeriodPrecedesExpression(SqlExpr left, SqlOperator precedes, SqlExpr right)
@@ -419,7 +409,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlPeriodSucceedsExpression PeriodSucceedsExpression(SqlExpr left, SqlExpr right, Comments comments = default)
 	{
-		return CreatePeriodSucceedsExpression(left, Instance.Operator(Operator.Succeeds, comments), right);
+		return CreatePeriodSucceedsExpression(left, Instance.Operator(AST.Operator.Succeeds, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlPeriodSucceedsExpression CreatePeriodSucceedsExpression(SqlExpr left, SqlOperator succeeds, SqlExpr right)
@@ -429,7 +419,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlRegexFlag RegexFlag(SqlExpr optionFlag, Comments comments = default)
 	{
-		return CreateRegexFlag(Instance.Keyword(Keyword.Flag, comments), optionFlag);
+		return CreateRegexFlag(Instance.Keyword(AST.Keyword.Flag, comments), optionFlag);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlRegexFlag CreateRegexFlag(SqlKeyword flag, SqlExpr optionFlag)
@@ -439,7 +429,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlRlike Rlike(SqlExpr left, SqlExpr right, SqlNotKeywordBase not = null, Comments comments = default)
 	{
-		return CreateRlike(left, Option.New(not), Instance.Operator(Operator.Rlike, comments), right);
+		return CreateRlike(left, Option.New(not), Instance.Operator(AST.Operator.Rlike, comments), right);
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlRlike CreateRlike(SqlExpr left, Option<SqlNotKeywordBase> not, SqlOperator rlike, SqlExpr right)
@@ -453,7 +443,7 @@ public partial class SqlEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SqlSetExpression SetExpression(SqlExpr expr, SqlNotKeywordBase not = null, Comments comments = default)
 	{
-		return CreateSetExpression(expr, Instance.Keyword(Keyword.Is, comments), Option.New(not), Instance.Keyword(Keyword.A, comments), Instance.Keyword(Keyword.Set, comments));
+		return CreateSetExpression(expr, Instance.Keyword(AST.Keyword.Is, comments), Option.New(not), Instance.Keyword(AST.Keyword.A, comments), Instance.Keyword(AST.Keyword.Set, comments));
 	}
 	[ExcludeFromCodeCoverage]
 	internal SqlSetExpression CreateSetExpression(SqlExpr expr, SqlKeyword @is, Option<SqlNotKeywordBase> not, SqlKeyword a, SqlKeyword @set)
@@ -465,6 +455,6 @@ public partial class SqlEmit : Emit
 	{
 		// SIMILAR is an operator and TO is a keyword. The optional NOT comes before SIMILAR, and
 		// the escape specifier follows right, as in LIKE.
-		return CreateSimilarExpression(left, Option.New(not), Instance.Operator(Operator.Similar, comments), Instance.Keyword(Keyword.To, comments), right, Option.New(escapeSpecifier));
+		return CreateSimilarExpression(left, Option.New(not), Instance.Operator(AST.Operator.Similar, comments), Instance.Keyword(AST.Keyword.To, comments), right, Option.New(escapeSpecifier));
 	}
 }

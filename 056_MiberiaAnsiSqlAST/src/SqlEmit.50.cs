@@ -18,7 +18,8 @@ namespace Miberia.AnsiSql.AST
          // When every input sequence is empty, the constructor overload with a trailing default
          // argument is used, so an empty select body is built apart from one that holds items. The
          // other path gets the same three sequences and no extra argument.
-         if (startOptions.IsEmpty && columns.IsEmpty && columns.IsEmpty && selectBodyClauses.IsEmpty) return new SqlSelectBody(startOptions, columns, selectBodyClauses, default);
+         var location = default(LocationInfo);
+         if (startOptions.IsEmpty && columns.IsEmpty && columns.IsEmpty && selectBodyClauses.IsEmpty) return new SqlSelectBody(startOptions, columns, selectBodyClauses, ref location);
          return new SqlSelectBody(startOptions, columns, selectBodyClauses);
       }
 
@@ -27,7 +28,7 @@ namespace Miberia.AnsiSql.AST
       {
          // Both parentheses receive the same comments value, so any comment given is attached to
          // each of them.
-         return CreateSelectExpr(Instance.Punctuator(Punctuator.Lpar, comments), select, Instance.Punctuator(Punctuator.Rpar, comments));
+         return CreateSelectExpr(Instance.Punctuator(AST.Punctuator.Lpar, comments), select, Instance.Punctuator(AST.Punctuator.Rpar, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -39,7 +40,7 @@ namespace Miberia.AnsiSql.AST
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       public SqlSetQuantifierAll SetQuantifierAll(Comments comments = default)
       {
-         return CreateSetQuantifierAll(Instance.Keyword(Keyword.All, comments));
+         return CreateSetQuantifierAll(Instance.Keyword(AST.Keyword.All, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -51,7 +52,7 @@ namespace Miberia.AnsiSql.AST
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       public SqlSetQuantifierDistinct SetQuantifierDistinct(Comments comments = default)
       {
-         return CreateSetQuantifierDistinct(Instance.Keyword(Keyword.Distinct, comments));
+         return CreateSetQuantifierDistinct(Instance.Keyword(AST.Keyword.Distinct, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -67,7 +68,7 @@ namespace Miberia.AnsiSql.AST
          // the class's subQueryLparDefaultValue or subQueryRparDefaultValue field. The two flags
          // are checked on their own, so a caller can get a node with only one parenthesis. The
          // same comments value goes to both tokens.
-         return CreateSubQuery((lpar ?? subQueryLparDefaultValue) ? Instance.Punctuator(Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, queryExpression, (rpar ?? subQueryRparDefaultValue) ? Instance.Punctuator(Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
+         return CreateSubQuery((lpar ?? subQueryLparDefaultValue) ? Instance.Punctuator(AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, queryExpression, (rpar ?? subQueryRparDefaultValue) ? Instance.Punctuator(AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -79,7 +80,7 @@ namespace Miberia.AnsiSql.AST
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       public SqlWhereClause WhereClause(SqlExpr condition, Comments comments = default)
       {
-         return CreateWhereClause(Instance.Keyword(Keyword.Where, comments), condition);
+         return CreateWhereClause(Instance.Keyword(AST.Keyword.Where, comments), condition);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -93,7 +94,7 @@ namespace Miberia.AnsiSql.AST
       {
          // The dot operator and the pointer punctuator are always created with the caller's
          // comments. Only the AS column list is optional, and a null one becomes an empty option.
-         return CreateAllFieldsReference(valueExpressionPrimary, Instance.Operator(Operator.Dot, comments), Instance.Punctuator(Punctuator.Pointer, comments), Option.New(asAllFieldColumn));
+         return CreateAllFieldsReference(valueExpressionPrimary, Instance.Operator(AST.Operator.Dot, comments), Instance.Punctuator(AST.Punctuator.Pointer, comments), Option.New(asAllFieldColumn));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -106,7 +107,7 @@ namespace Miberia.AnsiSql.AST
       public SqlAlterRole AlterRole(ISqlName roleName, ISqlAlterRoleBody body, Comments comments = default)
       {
          // ALTER and ROLE are separate keyword tokens, and each carries the same comments.
-         return CreateAlterRole(Instance.Keyword(Keyword.Alter, comments), Instance.Keyword(Keyword.Role, comments), roleName, body);
+         return CreateAlterRole(Instance.Keyword(AST.Keyword.Alter, comments), Instance.Keyword(AST.Keyword.Role, comments), roleName, body);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -122,7 +123,7 @@ namespace Miberia.AnsiSql.AST
          // alterSequenceGeneratorRestartOptionWithDefaultValue if the flag is null, is true. A
          // null restartValue gives an empty option, so RESTART WITH can be built with no value
          // after it.
-         return CreateAlterSequenceGeneratorRestartOption(Instance.Keyword(Keyword.Restart, comments), (with ?? alterSequenceGeneratorRestartOptionWithDefaultValue) ? Instance.Keyword(Keyword.With, comments) : Option<SqlKeyword>.Empty, Option.New(restartValue));
+         return CreateAlterSequenceGeneratorRestartOption(Instance.Keyword(AST.Keyword.Restart, comments), (with ?? alterSequenceGeneratorRestartOptionWithDefaultValue) ? Instance.Keyword(AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, Option.New(restartValue));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -136,7 +137,7 @@ namespace Miberia.AnsiSql.AST
       {
          // The leading colon appears only when the flag, or argumentColonDefaultValue if the flag
          // is null, is true. The expression is always present.
-         return CreateArgument((colon ?? argumentColonDefaultValue) ? Instance.Punctuator(Punctuator.Colon, comments) : Option<SqlPunctuator>.Empty, expr);
+         return CreateArgument((colon ?? argumentColonDefaultValue) ? Instance.Punctuator(AST.Punctuator.Colon, comments) : Option<SqlPunctuator>.Empty, expr);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -150,7 +151,7 @@ namespace Miberia.AnsiSql.AST
       {
          // A null argument list becomes an empty sequence, so the result is a pair of empty
          // parentheses "()" rather than a missing list.
-         return CreateArgumentList(Instance.Punctuator(Punctuator.Lpar, comments), arguments ?? Sequence<SqlArgumentBase, SqlComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+         return CreateArgumentList(Instance.Punctuator(AST.Punctuator.Lpar, comments), arguments ?? Sequence<SqlArgumentBase, SqlComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -176,7 +177,7 @@ namespace Miberia.AnsiSql.AST
       {
          // ARRAY_AGG and both parentheses are always emitted. A null orderBy leaves the ORDER BY
          // part as an empty option inside the parentheses.
-         return CreateArrayAgg(Instance.Keyword(Keyword.Array_Agg, comments), Instance.Punctuator(Punctuator.Lpar, comments), expr, Option.New(orderBy), Instance.Punctuator(Punctuator.Rpar, comments));
+         return CreateArrayAgg(Instance.Keyword(AST.Keyword.Array_Agg, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), expr, Option.New(orderBy), Instance.Punctuator(AST.Punctuator.Rpar, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -191,7 +192,7 @@ namespace Miberia.AnsiSql.AST
          // When no column list is given, an empty one is built through Instance.ColumnNameList().
          // That list has parentheses and no names, so the AS is always followed by a list. The
          // caller's comments are not passed on to that default list.
-         return CreateAsAllFieldColumnNameList(Instance.Keyword(Keyword.Aas, comments), columnNameList ?? Instance.ColumnNameList());
+         return CreateAsAllFieldColumnNameList(Instance.Keyword(AST.Keyword.Aas, comments), columnNameList ?? Instance.ColumnNameList());
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -217,7 +218,7 @@ namespace Miberia.AnsiSql.AST
       {
          // Unlike the correlation-name form, the name here is required. Only the AS keyword is
          // optional, and it is controlled by the flag or asClauseAasDefaultValue.
-         return CreateAsClause((aas ?? asClauseAasDefaultValue) ? Instance.Keyword(Keyword.Aas, comments) : Option<SqlKeyword>.Empty, name);
+         return CreateAsClause((aas ?? asClauseAasDefaultValue) ? Instance.Keyword(AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, name);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -232,7 +233,7 @@ namespace Miberia.AnsiSql.AST
          // Both parts may be absent. AS depends on the flag or asCorrelationNameAasDefaultValue,
          // and a null name becomes an empty option. This allows the fully empty case handled in
          // CreateAsCorrelationName.
-         return CreateAsCorrelationName((aas ?? asCorrelationNameAasDefaultValue) ? Instance.Keyword(Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(correlationName));
+         return CreateAsCorrelationName((aas ?? asCorrelationNameAasDefaultValue) ? Instance.Keyword(AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(correlationName));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -241,7 +242,8 @@ namespace Miberia.AnsiSql.AST
           // With neither the AS keyword nor a name present, the node is built through the overload
           // with a trailing default argument. If either part is present, the plain constructor is
           // used. Both calls get the same two options.
-          if (!aas.HasValue && !correlationName.HasValue) return new SqlAsCorrelationName(aas, correlationName, default);
+          var location = default(LocationInfo);
+          if (!aas.HasValue && !correlationName.HasValue) return new SqlAsCorrelationName(aas, correlationName, ref location);
           return new SqlAsCorrelationName(aas, correlationName);
       }
 
@@ -276,7 +278,7 @@ namespace Miberia.AnsiSql.AST
       {
          // The begin or start keyword comes from the caller, but TRANSACTION is always added. With
          // null modes the statement ends after TRANSACTION.
-         return CreateBeginTransaction(beginStart, Instance.Keyword(Keyword.Transaction, comments), transactionModes ?? Sequence<SqlTransactionMode>.Empty);
+         return CreateBeginTransaction(beginStart, Instance.Keyword(AST.Keyword.Transaction, comments), transactionModes ?? Sequence<SqlTransactionMode>.Empty);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -289,7 +291,7 @@ namespace Miberia.AnsiSql.AST
       public SqlByDefault ByDefault(Comments comments = default)
       {
          // BY and DEFAULT are always emitted together. Both carry the same comments.
-         return CreateByDefault(Instance.Keyword(Keyword.By, comments), Instance.Keyword(Keyword.Default, comments));
+         return CreateByDefault(Instance.Keyword(AST.Keyword.By, comments), Instance.Keyword(AST.Keyword.Default, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -350,7 +352,7 @@ namespace Miberia.AnsiSql.AST
       public SqlCharacterSet CharacterSet(SqlName name, Comments comments = default)
       {
          // CHARACTER and SET are emitted as two separate keywords in front of the name.
-         return CreateCharacterSet(Instance.Keyword(Keyword.Character, comments), Instance.Keyword(Keyword.Set, comments), name);
+         return CreateCharacterSet(Instance.Keyword(AST.Keyword.Character, comments), Instance.Keyword(AST.Keyword.Set, comments), name);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -364,7 +366,7 @@ namespace Miberia.AnsiSql.AST
       {
          // The search condition is always enclosed in parentheses built here. The caller passes
          // only the bare condition.
-         return CreateCheckBody(Instance.Punctuator(Punctuator.Lpar, comments), seachCondition, Instance.Punctuator(Punctuator.Rpar, comments));
+         return CreateCheckBody(Instance.Punctuator(AST.Punctuator.Lpar, comments), seachCondition, Instance.Punctuator(AST.Punctuator.Rpar, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -376,7 +378,7 @@ namespace Miberia.AnsiSql.AST
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       public SqlCloseStatement CloseStatement(SqlCloseStatementValue value, Comments comments = default)
       {
-         return CreateCloseStatement(Instance.Keyword(Keyword.Close, comments), value);
+         return CreateCloseStatement(Instance.Keyword(AST.Keyword.Close, comments), value);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -400,7 +402,7 @@ namespace Miberia.AnsiSql.AST
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       public SqlCollate Collate(SqlName collationName, Comments comments = default)
       {
-         return CreateCollate(Instance.Keyword(Keyword.Collate, comments), collationName);
+         return CreateCollate(Instance.Keyword(AST.Keyword.Collate, comments), collationName);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -426,7 +428,7 @@ namespace Miberia.AnsiSql.AST
       {
          // A null name list becomes an empty sequence, which still produces "()".
          // AsAllFieldColumnNameList depends on this when it builds its default list.
-         return CreateColumnNameList(Instance.Punctuator(Punctuator.Lpar, comments), columnNames ?? Sequence<SqlName, SqlComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+         return CreateColumnNameList(Instance.Punctuator(AST.Punctuator.Lpar, comments), columnNames ?? Sequence<SqlName, SqlComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -443,7 +445,7 @@ namespace Miberia.AnsiSql.AST
          // clause and cycle clause become empty options when passed as null. The argument order
          // here must follow the CreateCommonTableExpression parameter order: recursive, name,
          // columns, AS, "(", query, ")", search, cycle.
-         return CreateCommonTableExpression((recursive ?? commonTableExpressionRecursiveDefaultValue) ? Instance.Keyword(Keyword.Recursive, comments) : Option<SqlKeyword>.Empty, queryName, Option.New(withColumnNameList), (aas ?? commonTableExpressionAasDefaultValue) ? Instance.Keyword(Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Instance.Punctuator(Punctuator.Lpar, comments), query, Instance.Punctuator(Punctuator.Rpar, comments), Option.New(search), Option.New(cycle));
+         return CreateCommonTableExpression((recursive ?? commonTableExpressionRecursiveDefaultValue) ? Instance.Keyword(AST.Keyword.Recursive, comments) : Option<SqlKeyword>.Empty, queryName, Option.New(withColumnNameList), (aas ?? commonTableExpressionAasDefaultValue) ? Instance.Keyword(AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Instance.Punctuator(AST.Punctuator.Lpar, comments), query, Instance.Punctuator(AST.Punctuator.Rpar, comments), Option.New(search), Option.New(cycle));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -466,7 +468,8 @@ namespace Miberia.AnsiSql.AST
          // An empty statement list takes the constructor overload with a trailing default
          // argument. A null list was already turned into Sequence.Empty by CompilationUnit, so it
          // reaches this branch too.
-         if (statements.IsEmpty) return new SqlCompilationUnit(statements, default);
+         var location = default(LocationInfo);
+         if (statements.IsEmpty) return new SqlCompilationUnit(statements, ref location);
           return new SqlCompilationUnit(statements);
       }
 
@@ -475,7 +478,7 @@ namespace Miberia.AnsiSql.AST
       {
          // CONNECT is always emitted. The target and USING parts each become an empty option when
          // passed as null.
-         return CreateConnect(Instance.Keyword(Keyword.Connect, comments), Option.New(toConectionTarget), Option.New(@using));
+         return CreateConnect(Instance.Keyword(AST.Keyword.Connect, comments), Option.New(toConectionTarget), Option.New(@using));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -488,7 +491,7 @@ namespace Miberia.AnsiSql.AST
       public SqlConnectToAlias ConnectToAlias(SqlExpr expr, Comments comments = default)
       {
          // AS is required here and always comes before the alias expression.
-         return CreateConnectToAlias(Instance.Keyword(Keyword.Aas, comments), expr);
+         return CreateConnectToAlias(Instance.Keyword(AST.Keyword.Aas, comments), expr);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -514,7 +517,7 @@ namespace Miberia.AnsiSql.AST
       public SqlConnectToUser ConnectToUser(SqlExpr expr, Comments comments = default)
       {
          // The USER keyword is always placed before the expression.
-         return CreateConnectToUser(Instance.Keyword(Keyword.User, comments), expr);
+         return CreateConnectToUser(Instance.Keyword(AST.Keyword.User, comments), expr);
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -528,7 +531,7 @@ namespace Miberia.AnsiSql.AST
       {
          // The NO or CONTAINS keyword is supplied by the caller. SQL is always added after it, and
          // only that keyword receives the comments.
-         return CreateContainsOrNoSQL(noOrContains, Instance.Keyword(Keyword.Sql, comments));
+         return CreateContainsOrNoSQL(noOrContains, Instance.Keyword(AST.Keyword.Sql, comments));
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -1,7 +1,6 @@
 namespace Miberia.AnsiSql.AST;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST.Codom;
 
 using System.Diagnostics.CodeAnalysis;
 
@@ -72,7 +71,7 @@ public partial class SqlEmit : Emit
    /// position to take it from.
    /// </summary>
    [ExcludeFromCodeCoverage]
-   internal SqlIntervalQualifier CreateIntervalQualifier(SqlSingleDateTimeField start, Option<SqlKeyword> to, Option<SqlSingleDateTimeField> end) => (start.GetStart() is null && !to.HasValue && !end.HasValue) ? new(start, to, end, default(LocationInfo)) : new(start, to, end);
+   internal SqlIntervalQualifier CreateIntervalQualifier(SqlSingleDateTimeField start, Option<SqlKeyword> to, Option<SqlSingleDateTimeField> end) { var location = default(LocationInfo); return (start.GetStart() is null && !to.HasValue && !end.HasValue) ? new(start, to, end, ref location) : new(start, to, end); }
 
    /// <summary>
    /// A null argument sequence becomes an empty sequence, so INTO can be emitted with no targets
@@ -178,7 +177,7 @@ public partial class SqlEmit : Emit
    /// condition test the same thing, so the result depends on IsEmpty alone.
    /// </summary>
    [ExcludeFromCodeCoverage]
-   internal SqlNameList CreateNameList(Sequence<SqlName, SqlComma> names) => ((names.IsEmpty) && ((names.IsEmpty))) ? new(names, default(LocationInfo)) : new(names);
+   internal SqlNameList CreateNameList(Sequence<SqlName, SqlComma> names) { var location = default(LocationInfo); return ((names.IsEmpty) && ((names.IsEmpty))) ? new(names, ref location) : new(names); }
 
    [ExcludeFromCodeCoverage]
    public SqlNotKeyword NotKeyword(Comments comments = default) => CreateNotKeyword(Instance.Keyword(AST.Keyword.Not, comments));

@@ -15,7 +15,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlPeriodIdentifier PeriodIdentifier(SqlName ident, Comments comments = default) =>
-			CreatePeriodIdentifier(Instance.Keyword(Keyword.Period, comments), Instance.Keyword(Keyword.For, comments), ident);
+			CreatePeriodIdentifier(Instance.Keyword(AST.Keyword.Period, comments), Instance.Keyword(AST.Keyword.For, comments), ident);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlPeriodIdentifier CreatePeriodIdentifier(SqlKeyword period, SqlKeyword @for, SqlName ident) =>
@@ -38,7 +38,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlAliasedAggregateFunction AliasedAggregateFunction(SqlName aggrFunctionName, Choice<SqlOperator, SqlNameList> aggrFunctionTarget, SqlAsClause asAggrAlias, Comments comments = default) =>
-			CreateAliasedAggregateFunction(aggrFunctionName, Instance.Punctuator(Punctuator.Lpar, comments), aggrFunctionTarget, Instance.Punctuator(Punctuator.Rpar, comments), asAggrAlias);
+			CreateAliasedAggregateFunction(aggrFunctionName, Instance.Punctuator(AST.Punctuator.Lpar, comments), aggrFunctionTarget, Instance.Punctuator(AST.Punctuator.Rpar, comments), asAggrAlias);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlAliasedAggregateFunction CreateAliasedAggregateFunction(SqlName aggrFunctionName, SqlPunctuator lpar, Choice<SqlOperator, SqlNameList> aggrFunctionTarget, SqlPunctuator rpar, SqlAsClause asAggrAlias) =>
@@ -46,7 +46,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlPivotForClause PivotForClause(ISqlPivotColumn columns, SqlPivotInClause inClause, Comments comments = default) =>
-			CreatePivotForClause(Instance.Keyword(Keyword.For, comments), columns, inClause);
+			CreatePivotForClause(Instance.Keyword(AST.Keyword.For, comments), columns, inClause);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlPivotForClause CreatePivotForClause(SqlKeyword @for, ISqlPivotColumn columns, SqlPivotInClause inClause) =>
@@ -57,7 +57,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlPivotInClause PivotInClause(Choice<SqlPivotInItemSequence, SqlQuery> itemsOrSubquery, Comments comments = default) =>
-			CreatePivotInClause(Instance.Keyword(Keyword.In, comments), Instance.Punctuator(Punctuator.Lpar, comments), itemsOrSubquery, Instance.Punctuator(Punctuator.Rpar, comments));
+			CreatePivotInClause(Instance.Keyword(AST.Keyword.In, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), itemsOrSubquery, Instance.Punctuator(AST.Punctuator.Rpar, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlPivotInClause CreatePivotInClause(SqlKeyword @in, SqlPunctuator lpar, Choice<SqlPivotInItemSequence, SqlQuery> itemsOrSubquery, SqlPunctuator rpar) =>
@@ -90,7 +90,8 @@ namespace Miberia.AnsiSql.AST
 			{
 				// Reached for null input too, because the public factory turns null into
 				// Sequence.Empty before calling here.
-				return new SqlPivotInItemSequence(items, default(LocationInfo));
+				var location = default(LocationInfo);
+				return new SqlPivotInItemSequence(items, ref location);
 			}
 			else
 			{
@@ -118,7 +119,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlPivotOperation PivotOperation(SqlPivotUnpivotKeyword pivotUnpivot, SqlPivotForClause @for, Sequence<SqlAggregateExpressionAs, SqlComma> aggregateFunctionList = null, SqlWithAggregateFunctionList withAggregateFunctionList = null, SqlAsClause asDerivedTableName = null, SqlColumnNameList derivedColumnList = null, Comments comments = default) =>
-			CreatePivotOperation(pivotUnpivot, Instance.Punctuator(Punctuator.Lpar, comments), aggregateFunctionList is null ? Sequence<SqlAggregateExpressionAs, SqlComma>.Empty : aggregateFunctionList, @for, Option.New(withAggregateFunctionList), Instance.Punctuator(Punctuator.Rpar, comments), Option.New(asDerivedTableName), Option.New(derivedColumnList));
+			CreatePivotOperation(pivotUnpivot, Instance.Punctuator(AST.Punctuator.Lpar, comments), aggregateFunctionList is null ? Sequence<SqlAggregateExpressionAs, SqlComma>.Empty : aggregateFunctionList, @for, Option.New(withAggregateFunctionList), Instance.Punctuator(AST.Punctuator.Rpar, comments), Option.New(asDerivedTableName), Option.New(derivedColumnList));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlPivotOperation CreatePivotOperation(SqlPivotUnpivotKeyword pivotUnpivot, SqlPunctuator lpar, Sequence<SqlAggregateExpressionAs, SqlComma> aggregateFunctionList, SqlPivotForClause @for, Option<SqlWithAggregateFunctionList> withAggregateFunctionList, SqlPunctuator rpar, Option<SqlAsClause> asDerivedTableName, Option<SqlColumnNameList> derivedColumnList) =>
@@ -147,7 +148,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlUnpivotOperation UnpivotOperation(SqlPivotUnpivotKeyword pivotUnpivot, Choice<SqlName, SqlColumnNameList> unpivotedColumns, SqlPivotForClause @for, SqlIncludeExcludeNulls includeExclude = null, SqlAsClause asDerivedTableName = null, SqlColumnNameList derivedColumnList = null, Comments comments = default) =>
-			CreateUnpivotOperation(pivotUnpivot, Option.New(includeExclude), Instance.Punctuator(Punctuator.Lpar, comments), unpivotedColumns, @for, Instance.Punctuator(Punctuator.Rpar, comments), Option.New(asDerivedTableName), Option.New(derivedColumnList));
+			CreateUnpivotOperation(pivotUnpivot, Option.New(includeExclude), Instance.Punctuator(AST.Punctuator.Lpar, comments), unpivotedColumns, @for, Instance.Punctuator(AST.Punctuator.Rpar, comments), Option.New(asDerivedTableName), Option.New(derivedColumnList));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlUnpivotOperation CreateUnpivotOperation(SqlPivotUnpivotKeyword pivotUnpivot, Option<SqlIncludeExcludeNulls> includeExclude, SqlPunctuator lpar, Choice<SqlName, SqlColumnNameList> unpivotedColumns, SqlPivotForClause @for, SqlPunctuator rpar, Option<SqlAsClause> asDerivedTableName, Option<SqlColumnNameList> derivedColumnList) =>
@@ -158,7 +159,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlWithAggregateFunctionList WithAggregateFunctionList(Sequence<SqlAliasedAggregateFunction, SqlComma> aggrFunctionList = null, Comments comments = default) =>
-			CreateWithAggregateFunctionList(Instance.Keyword(Keyword.With, comments), aggrFunctionList is null ? Sequence<SqlAliasedAggregateFunction, SqlComma>.Empty : aggrFunctionList);
+			CreateWithAggregateFunctionList(Instance.Keyword(AST.Keyword.With, comments), aggrFunctionList is null ? Sequence<SqlAliasedAggregateFunction, SqlComma>.Empty : aggrFunctionList);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlWithAggregateFunctionList CreateWithAggregateFunctionList(SqlKeyword with, Sequence<SqlAliasedAggregateFunction, SqlComma> aggrFunctionList) =>
@@ -166,7 +167,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlPreserveCommitAction PreserveCommitAction(Comments comments = default) =>
-			CreatePreserveCommitAction(Instance.Keyword(Keyword.Preserve, comments), Instance.Keyword(Keyword.Rows, comments));
+			CreatePreserveCommitAction(Instance.Keyword(AST.Keyword.Preserve, comments), Instance.Keyword(AST.Keyword.Rows, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlPreserveCommitAction CreatePreserveCommitAction(SqlKeyword preserve, SqlKeyword rows) =>
@@ -174,7 +175,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlPrimaryKey PrimaryKey(Comments comments = default) =>
-			CreatePrimaryKey(Instance.Keyword(Keyword.Primary, comments), Instance.Keyword(Keyword.Key, comments));
+			CreatePrimaryKey(Instance.Keyword(AST.Keyword.Primary, comments), Instance.Keyword(AST.Keyword.Key, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlPrimaryKey CreatePrimaryKey(SqlKeyword primary, SqlKeyword key) =>
@@ -194,7 +195,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlQualifiedExpression QualifiedExpression(SqlExpr owner, SqlExpr member, Comments comments = default) =>
-			CreateQualifiedExpression(owner, Instance.Operator(Operator.Dot, comments), member);
+			CreateQualifiedExpression(owner, Instance.Operator(AST.Operator.Dot, comments), member);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlQualifiedExpression CreateQualifiedExpression(SqlExpr owner, SqlOperator dot, SqlExpr member) =>
@@ -202,7 +203,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlRb Rb(Comments comments = default) =>
-			CreateRb(Instance.Punctuator(Punctuator.Rbracket, comments));
+			CreateRb(Instance.Punctuator(AST.Punctuator.Rbracket, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRb CreateRb(SqlPunctuator rbracket) =>
@@ -210,7 +211,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlRbt Rbt(Comments comments = default) =>
-			CreateRbt(Instance.Punctuator(Punctuator.RbracketTri, comments));
+			CreateRbt(Instance.Punctuator(AST.Punctuator.RbracketTri, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRbt CreateRbt(SqlPunctuator rbracketTri) =>
@@ -218,7 +219,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlReadOnly ReadOnly(Comments comments = default) =>
-			CreateReadOnly(Instance.Keyword(Keyword.Read, comments), Instance.Keyword(Keyword.Only, comments));
+			CreateReadOnly(Instance.Keyword(AST.Keyword.Read, comments), Instance.Keyword(AST.Keyword.Only, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlReadOnly CreateReadOnly(SqlKeyword read, SqlKeyword only) =>
@@ -226,7 +227,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlRecursive Recursive(Comments comments = default) =>
-			CreateRecursive(Instance.Keyword(Keyword.Recursive, comments));
+			CreateRecursive(Instance.Keyword(AST.Keyword.Recursive, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRecursive CreateRecursive(SqlKeyword recursive) =>
@@ -238,7 +239,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlRecursiveSearchOrder RecursiveSearchOrder(DepthBreadthKeyword keyword, Sequence<SqlSearchOderName, SqlComma> columnNames = null, Comments comments = default) =>
-			CreateRecursiveSearchOrder(Instance.DepthBreadthKeyword(keyword, comments), Instance.Keyword(Keyword.First, comments), Instance.Keyword(Keyword.By, comments), columnNames is null ? Sequence<SqlSearchOderName, SqlComma>.Empty : columnNames);
+			CreateRecursiveSearchOrder(Instance.DepthBreadthKeyword(keyword, comments), Instance.Keyword(AST.Keyword.First, comments), Instance.Keyword(AST.Keyword.By, comments), columnNames is null ? Sequence<SqlSearchOderName, SqlComma>.Empty : columnNames);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRecursiveSearchOrder CreateRecursiveSearchOrder(SqlDepthBreadthKeyword keyword, SqlKeyword first, SqlKeyword by, Sequence<SqlSearchOderName, SqlComma> columnNames) =>
@@ -257,7 +258,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlRepeatableClause RepeatableClause(SqlExpr argument, Comments comments = default) =>
-			CreateRepeatableClause(Instance.Keyword(Keyword.Repeatable, comments), Instance.Punctuator(Punctuator.Lpar, comments), argument, Instance.Punctuator(Punctuator.Rpar, comments));
+			CreateRepeatableClause(Instance.Keyword(AST.Keyword.Repeatable, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), argument, Instance.Punctuator(AST.Punctuator.Rpar, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRepeatableClause CreateRepeatableClause(SqlKeyword repeatable, SqlPunctuator lpar, SqlExpr argument, SqlPunctuator rpar) =>
@@ -265,7 +266,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlRestrictOption RestrictOption(Comments comments = default) =>
-			CreateRestrictOption(Instance.Keyword(Keyword.Restrict, comments));
+			CreateRestrictOption(Instance.Keyword(AST.Keyword.Restrict, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRestrictOption CreateRestrictOption(SqlKeyword restrict) =>
@@ -277,7 +278,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlResultOffsetClause ResultOffsetClause(SqlExpr offsetRowCount, RowRowsKeyword? keyword = default, Comments comments = default) =>
-			CreateResultOffsetClause(Instance.Keyword(Keyword.Offset, comments), offsetRowCount, !keyword.HasValue ? Option<SqlRowRowsKeyword>.Empty : Instance.RowRowsKeyword(keyword.Value, comments));
+			CreateResultOffsetClause(Instance.Keyword(AST.Keyword.Offset, comments), offsetRowCount, !keyword.HasValue ? Option<SqlRowRowsKeyword>.Empty : Instance.RowRowsKeyword(keyword.Value, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlResultOffsetClause CreateResultOffsetClause(SqlKeyword offset, SqlExpr offsetRowCount, Option<SqlRowRowsKeyword> keyword) =>
@@ -293,7 +294,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlReturningContent ReturningContent(Comments comments = default) =>
-			CreateReturningContent(Instance.Keyword(Keyword.Returning, comments), Instance.Keyword(Keyword.Content, comments));
+			CreateReturningContent(Instance.Keyword(AST.Keyword.Returning, comments), Instance.Keyword(AST.Keyword.Content, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlReturningContent CreateReturningContent(SqlKeyword returning, SqlKeyword content) =>
@@ -301,7 +302,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlReturnsClause ReturnsClause(SqlReturnsType returnsType, Comments comments = default) =>
-			CreateReturnsClause(Instance.Keyword(Keyword.Returns, comments), returnsType);
+			CreateReturnsClause(Instance.Keyword(AST.Keyword.Returns, comments), returnsType);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlReturnsClause CreateReturnsClause(SqlKeyword returns, SqlReturnsType returnsType) =>
@@ -320,7 +321,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlReturnsNull ReturnsNull(Comments comments = default) =>
-			CreateReturnsNull(Instance.Keyword(Keyword.Returns, comments), Instance.Keyword(Keyword.Null, comments));
+			CreateReturnsNull(Instance.Keyword(AST.Keyword.Returns, comments), Instance.Keyword(AST.Keyword.Null, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlReturnsNull CreateReturnsNull(SqlKeyword returns, SqlKeyword @null) =>
@@ -333,7 +334,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlRollback Rollback(SqlWorkTransactionKeyword workOrTransaction = null, Sequence<ISqlRollbackOption> options = null, Comments comments = default) =>
-			CreateRollback(Instance.Keyword(Keyword.Rollback, comments), Option.New(workOrTransaction), options is null ? Sequence<ISqlRollbackOption>.Empty : options);
+			CreateRollback(Instance.Keyword(AST.Keyword.Rollback, comments), Option.New(workOrTransaction), options is null ? Sequence<ISqlRollbackOption>.Empty : options);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRollback CreateRollback(SqlKeyword rollback, Option<SqlWorkTransactionKeyword> workOrTransaction, Sequence<ISqlRollbackOption> options) =>
@@ -357,7 +358,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlRoutineBodyDollarQuote RoutineBodyDollarQuote(Sequence<ISqlStatement> statements = null, Comments comments = default) =>
-			CreateRoutineBodyDollarQuote(Instance.Punctuator(Punctuator.DoubleDollarSign, comments), statements is null ? Sequence<ISqlStatement>.Empty : statements, Instance.Punctuator(Punctuator.DoubleDollarSign, comments));
+			CreateRoutineBodyDollarQuote(Instance.Punctuator(AST.Punctuator.DoubleDollarSign, comments), statements is null ? Sequence<ISqlStatement>.Empty : statements, Instance.Punctuator(AST.Punctuator.DoubleDollarSign, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRoutineBodyDollarQuote CreateRoutineBodyDollarQuote(SqlPunctuator doubleDollarSign, Sequence<ISqlStatement> statements, SqlPunctuator doubleDollarSign2) =>
@@ -376,7 +377,8 @@ namespace Miberia.AnsiSql.AST
 		internal SqlRoutineBodyLiteral CreateRoutineBodyLiteral(Sequence<SqlExpr, SqlComma> literals) {
 			if (literals.IsEmpty && literals.IsEmpty)
 			{
-				return new SqlRoutineBodyLiteral(literals, default(LocationInfo));
+				var location = default(LocationInfo);
+				return new SqlRoutineBodyLiteral(literals, ref location);
 			}
 			else
 			{
@@ -386,7 +388,7 @@ namespace Miberia.AnsiSql.AST
 
 		[ExcludeFromCodeCoverage]
 		public SqlRoutineBodyStartAs RoutineBodyStartAs(Comments comments = default) =>
-			CreateRoutineBodyStartAs(Instance.Keyword(Keyword.Aas, comments));
+			CreateRoutineBodyStartAs(Instance.Keyword(AST.Keyword.Aas, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal SqlRoutineBodyStartAs CreateRoutineBodyStartAs(SqlKeyword aas) =>
@@ -419,7 +421,7 @@ namespace Miberia.AnsiSql.AST
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public SqlSavepointClause SavepointClause(SqlName savePointSpecifier, bool? savepoint = default, Comments comments = default) =>
-			CreateSavepointClause(Instance.Keyword(Keyword.To, comments), (savepoint ?? savepointClauseSavepointDefaultValue) ? Instance.Keyword(Keyword.Savepoint, comments) : Option<SqlKeyword>.Empty, savePointSpecifier);
+			CreateSavepointClause(Instance.Keyword(AST.Keyword.To, comments), (savepoint ?? savepointClauseSavepointDefaultValue) ? Instance.Keyword(AST.Keyword.Savepoint, comments) : Option<SqlKeyword>.Empty, savePointSpecifier);
 
 		[ExcludeFromCodeCoverage]
 		internal SqlSavepointClause CreateSavepointClause(SqlKeyword to, Option<SqlKeyword> savepoint, SqlName savePointSpecifier) =>

@@ -22,7 +22,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlCreateSynonym CreateSynonym(
             SqlName synonymName,
-            SqlSynonymObjectName objectName, Comments comments = new Comments()) =>
+            SqlSynonymObjectName objectName, Comments comments = default) =>
             CreateCreateSynonym(
                 create: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments),
                 synonym: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Synonym, comments),
@@ -53,7 +53,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlDropSynonym DropSynonym(
-            SqlName synonymName, Comments comments = new Comments()) =>
+            SqlName synonymName, Comments comments = default) =>
             CreateDropSynonym(
                 drop: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments),
                 synonym: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Synonym, comments),
@@ -83,7 +83,7 @@ namespace Miberia.AnsiSql.AST
 
         [ExcludeFromCodeCoverage]
         public SqlReferentialActionCascade ReferentialActionCascade(
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateReferentialActionCascade(
                 cascade: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cascade, comments));
 
@@ -99,7 +99,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlReferentialActionNoAction ReferentialActionNoAction(
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateReferentialActionNoAction(
                 no: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments),
                 action: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Action, comments));
@@ -114,7 +114,7 @@ namespace Miberia.AnsiSql.AST
 
         [ExcludeFromCodeCoverage]
         public SqlReferentialActionRestrict ReferentialActionRestrict(
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateReferentialActionRestrict(
                 restrict: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Restrict, comments));
 
@@ -129,7 +129,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlReferentialActionSetDefault ReferentialActionSetDefault(
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateReferentialActionSetDefault(
                 set: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments),
                 @default: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments));
@@ -147,7 +147,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlReferentialActionSetNull ReferentialActionSetNull(
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateReferentialActionSetNull(
                 set: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments),
                 @null: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments));
@@ -169,7 +169,7 @@ namespace Miberia.AnsiSql.AST
         public SqlForeignKeyReferencesSpecification ForeignKeyReferencesSpecification(
             SqlReferencedTableAndColumns referencedTableAndColumns,
             SqlColumnNameList columnReference = default,
-            Sequence<ISqlColumnDefinitionOption> options = default, Comments comments = new Comments()) =>
+            Sequence<ISqlColumnDefinitionOption> options = default, Comments comments = default) =>
             CreateForeignKeyReferencesSpecification(
                 foreign: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Foreign, comments),
                 key: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Key, comments),
@@ -205,7 +205,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlMatchMatchType MatchMatchType(
             SqlMatchAlias matchAlias,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateMatchMatchType(
                 match: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Match, comments),
                 matchAlias: matchAlias);
@@ -231,7 +231,7 @@ namespace Miberia.AnsiSql.AST
             SqlNameList referencedColumnList = default,
             Boolean? comma = default,
             SqlReferencePeriodSpecification referencedPeriodSpecification = default,
-            Boolean? rpar = default, Comments comments = new Comments()) =>
+            Boolean? rpar = default, Comments comments = default) =>
             CreateReferencedTableAndColumns(
                 tableName: tableName,
                 lpar: (lpar ?? this.referencedTableAndColumnsLparDefaultValue) ? Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
@@ -264,7 +264,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlReferencePeriodSpecification ReferencePeriodSpecification(
-            SqlName applicationTimePeriodName, Comments comments = new Comments()) =>
+            SqlName applicationTimePeriodName, Comments comments = default) =>
             CreateReferencePeriodSpecification(
                 period: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Period, comments),
                 applicationTimePeriodName: applicationTimePeriodName);
@@ -285,7 +285,7 @@ namespace Miberia.AnsiSql.AST
         public SqlReferencesSpecification ReferencesSpecification(
             SqlReferencedTableAndColumns referencedTableAndColumns,
             Sequence<ISqlColumnDefinitionOption> options = default,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateReferencesSpecification(
                 references: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.References, comments),
                 referencedTableAndColumns: referencedTableAndColumns,
@@ -312,7 +312,7 @@ namespace Miberia.AnsiSql.AST
             SqlNameList referencingColumnList = default,
             Boolean? comma = default,
             SqlReferencePeriodSpecification referencingPeriodSpecification = default,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateReferentialConstraintDefinition(
                 foreign: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Foreign, comments),
                 key: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Key, comments),
@@ -375,7 +375,7 @@ namespace Miberia.AnsiSql.AST
         public SqlUpdateDeleteRule UpdateDeleteRule(
             UpdateDeleteKeyword updateDeleteAlias,
             SqlReferentialAction referentialAction,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateUpdateDeleteRule(
                 on: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
                 updateDeleteAlias: Instance.UpdateDeleteKeyword(updateDeleteAlias, comments),
@@ -397,7 +397,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlCheckConstraintDefinition CheckConstraintDefinition(
-            SqlSearchCondition searchCondition = default, Comments comments = new Comments()) =>
+            SqlSearchCondition searchCondition = default, Comments comments = default) =>
             CreateCheckConstraintDefinition(
                 check: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Check, comments),
                 lpar: Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
@@ -434,7 +434,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlEnforcedKeyword EnforcedKeyword(
-            SqlNotKeywordBase not = default, Comments comments = new Comments()) =>
+            SqlNotKeywordBase not = default, Comments comments = default) =>
             CreateEnforcedKeyword(
                 not: Zenletia.Common.AST.Option.New(not),
                 enforced: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Enforced, comments));
@@ -454,7 +454,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlInitiallyDeferredImmediate InitiallyDeferredImmediate(
             DeferredImmediateKeyword keyword,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateInitiallyDeferredImmediate(
                 initially: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Initially, comments),
                 keyword: Instance.DeferredImmediateKeyword(keyword, comments));
@@ -502,7 +502,7 @@ namespace Miberia.AnsiSql.AST
             Boolean? lpar = default,
             Sequence<SqlColumnNameElement, SqlComma> columnList = default,
             SqlWithoutOverlapSpecification overlapsSpecification = default,
-            Boolean? rpar = default, Comments comments = new Comments()) =>
+            Boolean? rpar = default, Comments comments = default) =>
             CreateUniqueConstraintDefinition(
                 unique: unique,
                 lpar: (lpar ?? this.uniqueConstraintDefinitionLparDefaultValue) ? Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
@@ -526,7 +526,7 @@ namespace Miberia.AnsiSql.AST
 
         [ExcludeFromCodeCoverage]
         public SqlAfterActionTime AfterActionTime(
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateAfterActionTime(
                 after: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.After, comments));
 
@@ -538,7 +538,7 @@ namespace Miberia.AnsiSql.AST
 
         [ExcludeFromCodeCoverage]
         public SqlBeforeActionTime BeforeActionTime(
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateBeforeActionTime(
                 before: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Before, comments));
 
@@ -553,7 +553,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlInsteadOfActionTime InsteadOfActionTime(
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateInsteadOfActionTime(
                 instead: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Instead, comments),
                 of: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments));
@@ -573,7 +573,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlBeginAtomicTriggeredStatement BeginAtomicTriggeredStatement(
             Sequence<SqlStatementWithTermination> procedureStatements = default,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateBeginAtomicTriggeredStatement(
                 begin: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments),
                 atomic: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Atomic, comments),
@@ -618,7 +618,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlCreateTriggerStart CreateTriggerStart(
             SqlName name,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateCreateTriggerStart(
                 create: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments),
                 trigger: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Trigger, comments),
@@ -641,7 +641,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlForEachTriggeredAction ForEachTriggeredAction(
             RowStatementKeyword rowOrStatement,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateForEachTriggeredAction(
                 @for: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
                 each: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Each, comments),
@@ -698,7 +698,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SqlTriggeredWhen TriggeredWhen(
-            SqlExpr condition, Comments comments = new Comments()) =>
+            SqlExpr condition, Comments comments = default) =>
             CreateTriggeredWhen(
                 when: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.When, comments),
                 lpar: Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
@@ -755,7 +755,7 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         public SqlTriggerOnNameClause TriggerOnNameClause(
             SqlName tableOrViewName,
-            Comments comments = new Comments()) =>
+            Comments comments = default) =>
             CreateTriggerOnNameClause(
                 on: Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
                 tableOrViewName: tableOrViewName);

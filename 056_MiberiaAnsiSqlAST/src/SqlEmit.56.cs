@@ -13,7 +13,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTriggerReferencing TriggerReferencing(Sequence<SqlTransitionTableOrVariable> transition=default, Comments comments=default)
             => CreateTriggerReferencing(
-                Instance.Keyword(Keyword.Referencing, comments),
+                Instance.Keyword(AST.Keyword.Referencing, comments),
                 transition == null ? Sequence<SqlTransitionTableOrVariable>.Empty : transition);
         /// <summary>
         /// Each internal Create method passes its parts straight to the node constructor in the
@@ -32,7 +32,7 @@ namespace Miberia.AnsiSql.AST
         public SqlRowTransitionVariable RowTransitionVariable(NewOldKeyword newOrOld, SqlAsClause asClause, Boolean? row=default, Comments comments=default)
             => CreateRowTransitionVariable(
                 Instance.NewOldKeyword(newOrOld, comments),
-                (row ?? rowTransitionVariableRowDefaultValue) ? Instance.Keyword(Keyword.Row, comments) : Option<SqlKeyword>.Empty,
+                (row ?? rowTransitionVariableRowDefaultValue) ? Instance.Keyword(AST.Keyword.Row, comments) : Option<SqlKeyword>.Empty,
                 asClause);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlRowTransitionVariable CreateRowTransitionVariable(SqlNewOldKeyword newOrOld, Option<SqlKeyword> row, SqlAsClause asClause)
@@ -41,7 +41,7 @@ namespace Miberia.AnsiSql.AST
         public SqlTableTransition TableTransition(NewOldKeyword newOrOld, SqlAsClause asClause, Comments comments=default)
             => CreateTableTransition(
                 Instance.NewOldKeyword(newOrOld, comments),
-                Instance.Keyword(Keyword.Table, comments),
+                Instance.Keyword(AST.Keyword.Table, comments),
                 asClause);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlTableTransition CreateTableTransition(SqlNewOldKeyword newOrOld, SqlKeyword table, SqlAsClause asClause)
@@ -49,14 +49,14 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlDeleteTriggerEvent DeleteTriggerEvent(Comments comments=default)
             => CreateDeleteTriggerEvent(
-                Instance.Keyword(Keyword.Delete, comments));
+                Instance.Keyword(AST.Keyword.Delete, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlDeleteTriggerEvent CreateDeleteTriggerEvent(SqlKeyword delete)
             => new SqlDeleteTriggerEvent(delete);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlInsertTriggerEvent InsertTriggerEvent(Comments comments=default)
             => CreateInsertTriggerEvent(
-                Instance.Keyword(Keyword.Insert, comments));
+                Instance.Keyword(AST.Keyword.Insert, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlInsertTriggerEvent CreateInsertTriggerEvent(SqlKeyword insert)
             => new SqlInsertTriggerEvent(insert);
@@ -66,7 +66,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlUpdateTriggerEvent UpdateTriggerEvent(SqlOfColumns ofColumns=default, Comments comments=default)
             => CreateUpdateTriggerEvent(
-                Instance.Keyword(Keyword.Update, comments),
+                Instance.Keyword(AST.Keyword.Update, comments),
                 Option.New(ofColumns));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlUpdateTriggerEvent CreateUpdateTriggerEvent(SqlKeyword update, Option<SqlOfColumns> ofColumns)
@@ -79,10 +79,10 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlArrayType ArrayType(SqlDataType dataType, Comments comments=default)
             => CreateArrayType(
-                Instance.Keyword(Keyword.Array, comments),
-                Instance.Punctuator(Punctuator.Ltype, comments),
+                Instance.Keyword(AST.Keyword.Array, comments),
+                Instance.Punctuator(AST.Punctuator.Ltype, comments),
                 dataType,
-                Instance.Punctuator(Punctuator.Rtype, comments));
+                Instance.Punctuator(AST.Punctuator.Rtype, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlArrayType CreateArrayType(SqlKeyword array, SqlPunctuator ltype, SqlDataType dataType, SqlPunctuator rtype)
             => new SqlArrayType(array, ltype, dataType, rtype);
@@ -92,7 +92,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlAtTimeZone AtTimeZone(SqlTimeZoneSpecifier specifier, Comments comments=default)
             => CreateAtTimeZone(
-                Instance.Keyword(Keyword.At, comments),
+                Instance.Keyword(AST.Keyword.At, comments),
                 specifier);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlAtTimeZone CreateAtTimeZone(SqlKeyword at, SqlTimeZoneSpecifier specifier)
@@ -105,7 +105,7 @@ namespace Miberia.AnsiSql.AST
         public SqlCharacterVaryingType CharacterVaryingType(SqlTypeAliasKeywordBase characterType, SqlDataTypeSize size=default, Comments comments=default)
             => CreateCharacterVaryingType(
                 characterType,
-                Instance.Keyword(Keyword.Varying, comments),
+                Instance.Keyword(AST.Keyword.Varying, comments),
                 Option.New(size));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlCharacterVaryingType CreateCharacterVaryingType(SqlTypeAliasKeywordBase characterType, SqlKeyword varying, Option<SqlDataTypeSize> size)
@@ -120,26 +120,26 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlDataTypeSize DataTypeSize(SqlDataTypeSizeArgument precision=default, Boolean? comma=default, SqlDataTypeSizeArgument scale=default, SqlLengthUnitBase lengthUnit=default, Comments comments=default)
             => CreateDataTypeSize(
-                Instance.Punctuator(Punctuator.Lpar, comments),
+                Instance.Punctuator(AST.Punctuator.Lpar, comments),
                 Option.New(precision),
-                (comma ?? dataTypeSizeCommaDefaultValue) ? Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty,
+                (comma ?? dataTypeSizeCommaDefaultValue) ? Instance.Punctuator(AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty,
                 Option.New(scale),
                 Option.New(lengthUnit),
-                Instance.Punctuator(Punctuator.Rpar, comments));
+                Instance.Punctuator(AST.Punctuator.Rpar, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlDataTypeSize CreateDataTypeSize(SqlPunctuator lpar, Option<SqlDataTypeSizeArgument> precision, Option<SqlPunctuator> comma, Option<SqlDataTypeSizeArgument> scale, Option<SqlLengthUnitBase> lengthUnit, SqlPunctuator rpar)
             => new SqlDataTypeSize(lpar, precision, comma, scale, lengthUnit, rpar);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlDate Date(Comments comments=default)
             => CreateDate(
-                Instance.Keyword(Keyword.Date, comments));
+                Instance.Keyword(AST.Keyword.Date, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlDate CreateDate(SqlKeyword date)
             => new SqlDate(date);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlDateTimeDataType DateTimeDataType(Comments comments=default)
             => CreateDateTimeDataType(
-                Instance.Keyword(Keyword.Datetime, comments));
+                Instance.Keyword(AST.Keyword.Datetime, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlDateTimeDataType CreateDateTimeDataType(SqlKeyword datetime)
             => new SqlDateTimeDataType(datetime);
@@ -169,8 +169,8 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlDoublePrecisionType DoublePrecisionType(Comments comments=default)
             => CreateDoublePrecisionType(
-                Instance.Keyword(Keyword.Double, comments),
-                Instance.Keyword(Keyword.Precision, comments));
+                Instance.Keyword(AST.Keyword.Double, comments),
+                Instance.Keyword(AST.Keyword.Precision, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlDoublePrecisionType CreateDoublePrecisionType(SqlKeyword @double, SqlKeyword precision)
             => new SqlDoublePrecisionType(@double, precision);
@@ -195,7 +195,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlIntervalType IntervalType(SqlIntervalQualifier intervalQualifier=default, Comments comments=default)
             => CreateIntervalType(
-                Instance.Keyword(Keyword.Interval, comments), Option.New(intervalQualifier));
+                Instance.Keyword(AST.Keyword.Interval, comments), Option.New(intervalQualifier));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlIntervalType CreateIntervalType(SqlKeyword interval, Option<SqlIntervalQualifier> intervalQualifier)
             => new SqlIntervalType(interval, intervalQualifier);
@@ -207,8 +207,8 @@ namespace Miberia.AnsiSql.AST
         public SqlLargeObjectType LargeObjectType(SqlTypeAliasKeywordBase largeObjectType, SqlDataTypeSize size=default, Comments comments=default)
             => CreateLargeObjectType(
                 largeObjectType, 
-                Instance.Keyword(Keyword.Large, comments), 
-                Instance.Keyword(Keyword.Object, comments), 
+                Instance.Keyword(AST.Keyword.Large, comments), 
+                Instance.Keyword(AST.Keyword.Object, comments), 
                 Option.New(size));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlLargeObjectType CreateLargeObjectType(SqlTypeAliasKeywordBase largeObjectType, SqlKeyword large, SqlKeyword @object, Option<SqlDataTypeSize> size)
@@ -223,7 +223,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlLocalTimeZoneSpecifier LocalTimeZoneSpecifier(Comments comments=default)
             => CreateLocalTimeZoneSpecifier(
-                Instance.Keyword(Keyword.Local, comments));
+                Instance.Keyword(AST.Keyword.Local, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlLocalTimeZoneSpecifier CreateLocalTimeZoneSpecifier(SqlKeyword local)
             => new SqlLocalTimeZoneSpecifier(local);
@@ -233,7 +233,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlLongType LongType(SqlLongAliasKeyword alias, Comments comments=default)
             => CreateLongType(
-                Instance.Keyword(Keyword.Long, comments),
+                Instance.Keyword(AST.Keyword.Long, comments),
                 alias);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlLongType CreateLongType(SqlKeyword @long, SqlLongAliasKeyword alias)
@@ -241,7 +241,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlMaxArgument MaxArgument(Comments comments=default)
             => CreateMaxArgument(
-                Instance.Keyword(Keyword.Max, comments));
+                Instance.Keyword(AST.Keyword.Max, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlMaxArgument CreateMaxArgument(SqlKeyword max)
             => new SqlMaxArgument(max);
@@ -252,10 +252,10 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlNationalCharacterLargeObjectType NationalCharacterLargeObjectType(SqlDataTypeSize size=default, Comments comments=default)
             => CreateNationalCharacterLargeObjectType(
-                Instance.Keyword(Keyword.National, comments),
-                Instance.Keyword(Keyword.Character, comments),
-                Instance.Keyword(Keyword.Large, comments), 
-                Instance.Keyword(Keyword.Object, comments), 
+                Instance.Keyword(AST.Keyword.National, comments),
+                Instance.Keyword(AST.Keyword.Character, comments),
+                Instance.Keyword(AST.Keyword.Large, comments), 
+                Instance.Keyword(AST.Keyword.Object, comments), 
                 Option.New(size));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlNationalCharacterLargeObjectType CreateNationalCharacterLargeObjectType(SqlKeyword national, SqlKeyword character, SqlKeyword large, SqlKeyword @object, Option<SqlDataTypeSize> size)
@@ -268,9 +268,9 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlNationalCharCharacterType NationalCharCharacterType(SqlTypeAliasKeywordBase charCharacter, Boolean? varying=default, SqlDataTypeSize size=default, Comments comments=default)
             => CreateNationalCharCharacterType(
-                Instance.Keyword(Keyword.National, comments),
+                Instance.Keyword(AST.Keyword.National, comments),
                 charCharacter,
-                (varying ?? nationalCharCharacterTypeVaryingDefaultValue) ? Instance.Keyword(Keyword.Varying, comments) : Option<SqlKeyword>.Empty,
+                (varying ?? nationalCharCharacterTypeVaryingDefaultValue) ? Instance.Keyword(AST.Keyword.Varying, comments) : Option<SqlKeyword>.Empty,
                 Option.New(size));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlNationalCharCharacterType CreateNationalCharCharacterType(SqlKeyword national, SqlTypeAliasKeywordBase charCharacter, Option<SqlKeyword> varying, Option<SqlDataTypeSize> size)
@@ -296,7 +296,7 @@ namespace Miberia.AnsiSql.AST
         public SqlStructBody StructBody(SqlDataType dataType, SqlName fieldName=default, Boolean? colon=default, SqlNotNullClause notNull=default, SqlCommentClause comment=default, Comments comments=default)
             => CreateStructBody(
                 Option.New(fieldName),
-                (colon ?? structBodyColonDefaultValue) ? Instance.Punctuator(Punctuator.Colon, comments) : Option<SqlPunctuator>.Empty,
+                (colon ?? structBodyColonDefaultValue) ? Instance.Punctuator(AST.Punctuator.Colon, comments) : Option<SqlPunctuator>.Empty,
                 dataType,
                 Option.New(notNull),
                 Option.New(comment));
@@ -310,9 +310,9 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlStructDefinition StructDefinition(Sequence<SqlStructBody, SqlComma> expressions=default, Comments comments=default)
             => CreateStructDefinition(
-                Instance.Punctuator(Punctuator.Ltype, comments),
+                Instance.Punctuator(AST.Punctuator.Ltype, comments),
                 expressions == null ? Sequence<SqlStructBody, SqlComma>.Empty : expressions,
-                Instance.Punctuator(Punctuator.Rtype, comments));
+                Instance.Punctuator(AST.Punctuator.Rtype, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlStructDefinition CreateStructDefinition(SqlPunctuator ltype, Sequence<SqlStructBody, SqlComma> expressions, SqlPunctuator rtype)
             => new SqlStructDefinition(ltype, expressions, rtype);
@@ -337,7 +337,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlStructType StructType(SqlStructDefinition structDefinition=default, Comments comments=default)
             => CreateStructType(
-                Instance.Keyword(Keyword.Struct, comments),
+                Instance.Keyword(AST.Keyword.Struct, comments),
                 Option.New(structDefinition));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlStructType CreateStructType(SqlKeyword @struct, Option<SqlStructDefinition> structDefinition)
@@ -345,7 +345,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTableType TableType(SqlTableTypeOptions elements, Comments comments=default)
             => CreateTableType(
-                Instance.Keyword(Keyword.Table, comments),
+                Instance.Keyword(AST.Keyword.Table, comments),
                 elements);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlTableType CreateTableType(SqlKeyword table, SqlTableTypeOptions elements)
@@ -368,7 +368,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTime Time(SqlDataTypeSize timePrecision=default, SqlWithWithoutTimeZone withWithoutTimeZone=default, Comments comments=default)
             => CreateTime(
-                Instance.Keyword(Keyword.Time, comments),
+                Instance.Keyword(AST.Keyword.Time, comments),
                 Option.New(timePrecision),
                 Option.New(withWithoutTimeZone));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -380,7 +380,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTimestamp Timestamp(SqlDataTypeSize timePrecision=default, SqlWithWithoutTimeZone withWithoutTimeZone=default, Comments comments=default)
             => CreateTimestamp(
-                Instance.Keyword(Keyword.Timestamp, comments),
+                Instance.Keyword(AST.Keyword.Timestamp, comments),
                 Option.New(timePrecision),
                 Option.New(withWithoutTimeZone));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -393,7 +393,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTimestampLTZ TimestampLTZ(SqlDataTypeSize precision=default, Comments comments=default)
             => CreateTimestampLTZ(
-                Instance.Keyword(Keyword.Timestamp_LTZ, comments),
+                Instance.Keyword(AST.Keyword.Timestamp_LTZ, comments),
                 Option.New(precision));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlTimestampLTZ CreateTimestampLTZ(SqlKeyword timestamp_LTZ, Option<SqlDataTypeSize> precision)
@@ -404,7 +404,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTimestampNTZ TimestampNTZ(SqlDataTypeSize precision=default, Comments comments=default)
             => CreateTimestampNTZ(
-                Instance.Keyword(Keyword.Timestamp_NTZ, comments),
+                Instance.Keyword(AST.Keyword.Timestamp_NTZ, comments),
                 Option.New(precision));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlTimestampNTZ CreateTimestampNTZ(SqlKeyword timestamp_NTZ, Option<SqlDataTypeSize> precision)
@@ -412,7 +412,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTimestamptzType TimestamptzType(SqlDataTypeSize precision=default, Comments comments=default)
             => CreateTimestamptzType(
-                Instance.Keyword(Keyword.Timestamptz, comments),
+                Instance.Keyword(AST.Keyword.Timestamptz, comments),
                 Option.New(precision));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlTimestamptzType CreateTimestamptzType(SqlKeyword timestamptz, Option<SqlDataTypeSize> precision)
@@ -420,7 +420,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTimetzType TimetzType(SqlDataTypeSize precision=default, Comments comments=default)
             => CreateTimetzType(
-                Instance.Keyword(Keyword.Timetz, comments),
+                Instance.Keyword(AST.Keyword.Timetz, comments),
                 Option.New(precision));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlTimetzType CreateTimetzType(SqlKeyword timetz, Option<SqlDataTypeSize> precision)
@@ -433,8 +433,8 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlTimeZone TimeZone(Comments comments=default)
             => CreateTimeZone(
-                Instance.Keyword(Keyword.Time, comments), 
-                Instance.Keyword(Keyword.Zone, comments));
+                Instance.Keyword(AST.Keyword.Time, comments), 
+                Instance.Keyword(AST.Keyword.Zone, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlTimeZone CreateTimeZone(SqlKeyword time, SqlKeyword zone)
             => new SqlTimeZone(time, zone);
@@ -444,7 +444,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SqlUnsignedDataType UnsignedDataType(SqlDataType dataType, Comments comments=default)
             => CreateUnsignedDataType(
-                Instance.Keyword(Keyword.Unsigned, comments), 
+                Instance.Keyword(AST.Keyword.Unsigned, comments), 
                 dataType);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlUnsignedDataType CreateUnsignedDataType(SqlKeyword unsigned, SqlDataType dataType)

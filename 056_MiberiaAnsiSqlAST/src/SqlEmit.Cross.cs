@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // CROSS and JOIN are separate keyword nodes that share the comments. The right-hand table
         // is optional and becomes an empty Option when null.
-        return CreateCrossJoin(Instance.Keyword(Keyword.Cross, comments), Instance.Keyword(Keyword.Join, comments), Option.New(tableReference2));
+        return CreateCrossJoin(Instance.Keyword(AST.Keyword.Cross, comments), Instance.Keyword(AST.Keyword.Join, comments), Option.New(tableReference2));
     }
 
     [ExcludeFromCodeCoverage]

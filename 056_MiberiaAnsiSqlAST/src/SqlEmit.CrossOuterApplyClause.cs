@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // The CROSS or OUTER keyword arrives prebuilt, so the comments go only to APPLY. The table
         // reference and the right node may both be null and then become empty Options.
-        return CreateCrossOuterApplyClause(crossOuter, Instance.Keyword(Keyword.Apply, comments), Option.New(tableReference2), Option.New(rightNode));
+        return CreateCrossOuterApplyClause(crossOuter, Instance.Keyword(AST.Keyword.Apply, comments), Option.New(tableReference2), Option.New(rightNode));
     }
 
     [ExcludeFromCodeCoverage]

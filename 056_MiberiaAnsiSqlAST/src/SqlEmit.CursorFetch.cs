@@ -17,6 +17,7 @@ public partial class SqlEmit
     [ExcludeFromCodeCoverage]
     internal SqlCursorFetchOrientation CreateCursorFetchOrientation(Option<SqlFetchOrientation> orientation, Option<SqlFromOrInKeyword> fromOrIn)
     {
-        return orientation.HasValue || fromOrIn.HasValue ? new SqlCursorFetchOrientation(orientation, fromOrIn) : new SqlCursorFetchOrientation(orientation, fromOrIn, default);
+        var location = default(LocationInfo);
+        return orientation.HasValue || fromOrIn.HasValue ? new SqlCursorFetchOrientation(orientation, fromOrIn) : new SqlCursorFetchOrientation(orientation, fromOrIn, ref location);
     }
 }

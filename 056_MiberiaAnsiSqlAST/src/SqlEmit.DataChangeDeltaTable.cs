@@ -13,10 +13,10 @@ public partial class SqlEmit
         // generated token, including both parentheses, carries the same comments.
         return CreateDataChangeDeltaTable(
             Instance.ResultOption(resultOption, comments),
-            Instance.Keyword(Keyword.Table, comments),
-            Instance.Punctuator(Punctuator.Lpar, comments),
+            Instance.Keyword(AST.Keyword.Table, comments),
+            Instance.Punctuator(AST.Punctuator.Lpar, comments),
             statement,
-            Instance.Punctuator(Punctuator.Rpar, comments)
+            Instance.Punctuator(AST.Punctuator.Rpar, comments)
         );
     }
 

@@ -10,7 +10,7 @@ public partial class SqlEmit
     public SqlFetchAll FetchAll(Comments comments = default)
     {
         // The comments attach to the ALL keyword, the only token this node owns.
-        return CreateFetchAll(Instance.Keyword(Keyword.All, comments));
+        return CreateFetchAll(Instance.Keyword(AST.Keyword.All, comments));
     }
 
     [ExcludeFromCodeCoverage]

@@ -10,7 +10,7 @@ public partial class SqlEmit
     public SqlFetchFirst FetchFirst(Comments comments = default)
     {
         // The comments attach to the FIRST keyword, the only token this node owns.
-        return CreateFetchFirst(Instance.Keyword(Keyword.First, comments));
+        return CreateFetchFirst(Instance.Keyword(AST.Keyword.First, comments));
     }
 
     [ExcludeFromCodeCoverage]

@@ -10,7 +10,7 @@ public partial class SqlEmit
     public SqlFetchLast FetchLast(Comments comments = default)
     {
         // The comments attach to the LAST keyword, the only token this node owns.
-        return CreateFetchLast(Instance.Keyword(Keyword.Last, comments));
+        return CreateFetchLast(Instance.Keyword(AST.Keyword.Last, comments));
     }
 
     [ExcludeFromCodeCoverage]

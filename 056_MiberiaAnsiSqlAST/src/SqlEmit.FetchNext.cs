@@ -10,7 +10,7 @@ public partial class SqlEmit
     public SqlFetchNext FetchNext(Comments comments = default)
     {
         // The comments attach to the NEXT keyword, the only token this node owns.
-        return CreateFetchNext(Instance.Keyword(Keyword.Next, comments));
+        return CreateFetchNext(Instance.Keyword(AST.Keyword.Next, comments));
     }
 
     [ExcludeFromCodeCoverage]

@@ -10,7 +10,7 @@ public partial class SqlEmit
     public SqlFetchPrior FetchPrior(Comments comments = default)
     {
         // The comments attach to the PRIOR keyword, the only token this node owns.
-        return CreateFetchPrior(Instance.Keyword(Keyword.Prior, comments));
+        return CreateFetchPrior(Instance.Keyword(AST.Keyword.Prior, comments));
     }
 
     [ExcludeFromCodeCoverage]

@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // Arguments are passed in token order rather than signature order: FETCH, orientation,
         // target, then action. Null optional parts become empty Options.
-        return CreateFetchStatement(Instance.Keyword(Keyword.Fetch, comments), Option.New(orientationFrom), fetchTarget, Option.New(action));
+        return CreateFetchStatement(Instance.Keyword(AST.Keyword.Fetch, comments), Option.New(orientationFrom), fetchTarget, Option.New(action));
     }
 
     [ExcludeFromCodeCoverage]

@@ -12,10 +12,10 @@ public partial class SqlEmit
         // Every generated token receives the same comments. The point in time is passed through
         // unchanged and comes last.
         return CreateForKeywordPeriodAs(
-            Instance.Keyword(Keyword.For, comments),
+            Instance.Keyword(AST.Keyword.For, comments),
             Instance.SystemBusinessTimeKeyword(systemTime, comments),
-            Instance.Keyword(Keyword.Aas, comments),
-            Instance.Keyword(Keyword.Of, comments),
+            Instance.Keyword(AST.Keyword.Aas, comments),
+            Instance.Keyword(AST.Keyword.Of, comments),
             pointInTime
         );
     }

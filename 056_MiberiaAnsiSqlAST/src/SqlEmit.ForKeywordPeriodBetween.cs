@@ -12,9 +12,9 @@ public partial class SqlEmit
         // The optional ASYMMETRIC or SYMMETRIC keyword is built only when a value is given;
         // otherwise that slot is an empty Option. Every generated token shares the same comments.
         return CreateForKeywordPeriodBetween(
-            Instance.Keyword(Keyword.For, comments),
+            Instance.Keyword(AST.Keyword.For, comments),
             Instance.SystemBusinessTimeKeyword(systemTime, comments),
-            Instance.Keyword(Keyword.Between, comments),
+            Instance.Keyword(AST.Keyword.Between, comments),
             keyword is null ? Option<SqlAsymmetricSymmetricKeyword>.Empty : Instance.AsymmetricSymmetricKeyword(keyword.Value, comments),
             expression
         );

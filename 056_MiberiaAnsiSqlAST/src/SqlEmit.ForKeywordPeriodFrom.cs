@@ -13,11 +13,11 @@ public partial class SqlEmit
         // point. The two expressions keep their argument order and are neither checked nor
         // swapped.
         return CreateForKeywordPeriodFrom(
-            Instance.Keyword(Keyword.For, comments),
+            Instance.Keyword(AST.Keyword.For, comments),
             Instance.SystemBusinessTimeKeyword(systemTime, comments),
-            Instance.Keyword(Keyword.From, comments),
+            Instance.Keyword(AST.Keyword.From, comments),
             pointInTime1,
-            Instance.Keyword(Keyword.To, comments),
+            Instance.Keyword(AST.Keyword.To, comments),
             pointInTime2
         );
     }

@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // Builds the USING keyword with the given comments. The expression is stored as passed,
         // and nothing replaces a null.
-        return CreateUsingExpression(Instance.Keyword(Keyword.Using, comments), expr);
+        return CreateUsingExpression(Instance.Keyword(AST.Keyword.Using, comments), expr);
     }
 
     [ExcludeFromCodeCoverage]

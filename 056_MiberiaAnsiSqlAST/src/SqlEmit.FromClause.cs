@@ -11,12 +11,13 @@ public partial class SqlEmit
     {
         // When from is null, fromClauseFromDefaultValue decides whether the FROM keyword is
         // emitted. A null table list becomes an empty sequence.
-        return CreateFromClause((from ?? fromClauseFromDefaultValue) ? Instance.Keyword(Keyword.From, comments) : Option<SqlKeyword>.Empty, tables ?? Sequence<SqlFromElement, SqlComma>.Empty);
+        return CreateFromClause((from ?? fromClauseFromDefaultValue) ? Instance.Keyword(AST.Keyword.From, comments) : Option<SqlKeyword>.Empty, tables ?? Sequence<SqlFromElement, SqlComma>.Empty);
     }
 
     [ExcludeFromCodeCoverage]
     internal SqlFromClause CreateFromClause(Option<SqlKeyword> from, Sequence<SqlFromElement, SqlComma> tables)
     {
-        return !from.HasValue && tables.IsEmpty && tables.IsEmpty ? new SqlFromClause(from, tables, default) : new SqlFromClause(from, tables);
+        var location = default(LocationInfo);
+        return !from.HasValue && tables.IsEmpty && tables.IsEmpty ? new SqlFromClause(from, tables, ref location) : new SqlFromClause(from, tables);
     }
 }

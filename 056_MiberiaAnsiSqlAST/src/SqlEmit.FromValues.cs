@@ -12,7 +12,7 @@ public partial class SqlEmit
         // Null arguments and options become empty sequences, so a bare VALUES node can be built.
         // The comments attach to the VALUES keyword.
         return CreateFromValues(
-            Instance.Keyword(Keyword.Values, comments),
+            Instance.Keyword(AST.Keyword.Values, comments),
             arguments ?? Sequence<SqlExpr, SqlComma>.Empty,
             options ?? Sequence<ISqlTableFactorOption>.Empty
         );

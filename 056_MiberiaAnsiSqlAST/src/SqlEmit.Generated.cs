@@ -102,7 +102,8 @@ public partial class SqlEmit : Emit
         // Without one, it gets an explicit default(LocationInfo), so the node carries no location
         // when it has no child to take one from. Keep the two branches in step if the
         // SqlUpdateTarget constructors change.
-        return asCorrelationName.HasValue ? new SqlUpdateTarget(asCorrelationName) : new SqlUpdateTarget(asCorrelationName, default(LocationInfo));
+        var location = default(LocationInfo);
+        return asCorrelationName.HasValue ? new SqlUpdateTarget(asCorrelationName) : new SqlUpdateTarget(asCorrelationName, ref location);
     }
 
     [ExcludeFromCodeCoverage]
@@ -133,7 +134,8 @@ public partial class SqlEmit : Emit
         // Instance.FromClause() from UpdateFromOption, the node is given default(LocationInfo)
         // instead of a location taken from the clause. A non-null start uses the ordinary
         // constructor.
-        return fromClause.GetStart() is null ? new SqlUpdateFromOption(fromClause, default(LocationInfo)) : new SqlUpdateFromOption(fromClause);
+        var location = default(LocationInfo);
+        return fromClause.GetStart() is null ? new SqlUpdateFromOption(fromClause, ref location) : new SqlUpdateFromOption(fromClause);
     }
 
     [ExcludeFromCodeCoverage]

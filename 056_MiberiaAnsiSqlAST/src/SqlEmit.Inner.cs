@@ -10,7 +10,7 @@ public partial class SqlEmit
     public SqlInner Inner(Comments comments = default)
     {
         // The comments attach to the INNER keyword, the only token this node owns.
-        return CreateInner(Instance.Keyword(Keyword.Inner, comments));
+        return CreateInner(Instance.Keyword(AST.Keyword.Inner, comments));
     }
 
     [ExcludeFromCodeCoverage]

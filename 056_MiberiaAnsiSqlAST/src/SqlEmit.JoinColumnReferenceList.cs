@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // Both parentheses are always emitted. A null list becomes an empty sequence, which
         // produces an empty pair of parentheses.
-        return CreateJoinColumnReferenceList(Instance.Punctuator(Punctuator.Lpar, comments), columnsReference ?? Sequence<SqlName, SqlComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateJoinColumnReferenceList(Instance.Punctuator(AST.Punctuator.Lpar, comments), columnsReference ?? Sequence<SqlName, SqlComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]

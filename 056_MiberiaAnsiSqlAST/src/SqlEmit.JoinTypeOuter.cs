@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // When outer is null, joinTypeOuterOuterDefaultValue decides whether OUTER follows the
         // join type. The type keyword arrives prebuilt, without these comments.
-        return CreateJoinTypeOuter(type, (outer ?? joinTypeOuterOuterDefaultValue) ? Instance.Keyword(Keyword.Outer, comments) : Option<SqlKeyword>.Empty);
+        return CreateJoinTypeOuter(type, (outer ?? joinTypeOuterOuterDefaultValue) ? Instance.Keyword(AST.Keyword.Outer, comments) : Option<SqlKeyword>.Empty);
     }
 
     [ExcludeFromCodeCoverage]

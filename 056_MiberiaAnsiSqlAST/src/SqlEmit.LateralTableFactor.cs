@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // A null lateral flag falls back to lateralTableFactorLateralDefaultValue, and false
         // leaves the LATERAL slot empty. Null options become an empty sequence.
-        return CreateLateralTableFactor((lateral ?? lateralTableFactorLateralDefaultValue) ? Instance.Keyword(Keyword.Lateral, comments) : Option<SqlKeyword>.Empty, derivedTable, options ?? Sequence<ISqlTableFactorOption>.Empty);
+        return CreateLateralTableFactor((lateral ?? lateralTableFactorLateralDefaultValue) ? Instance.Keyword(AST.Keyword.Lateral, comments) : Option<SqlKeyword>.Empty, derivedTable, options ?? Sequence<ISqlTableFactorOption>.Empty);
     }
 
     [ExcludeFromCodeCoverage]

@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // USING and both parentheses are always emitted. A null column list gets a default from
         // Instance.NameList(), and a null correlation name becomes an empty Option.
-        return CreateNamedColumnsJoin(Instance.Keyword(Keyword.Using, comments), Instance.Punctuator(Punctuator.Lpar, comments), columns ?? Instance.NameList(), Instance.Punctuator(Punctuator.Rpar, comments), Option.New(correlationName));
+        return CreateNamedColumnsJoin(Instance.Keyword(AST.Keyword.Using, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), columns ?? Instance.NameList(), Instance.Punctuator(AST.Punctuator.Rpar, comments), Option.New(correlationName));
     }
 
     [ExcludeFromCodeCoverage]

@@ -15,9 +15,9 @@ public partial class SqlEmit
         // specification.
         return CreateNaturalQualifiedJoin(
             Option.New(partitionBy),
-            (natural ?? naturalQualifiedJoinNaturalDefaultValue) ? Instance.Keyword(Keyword.Natural, comments) : Option<SqlKeyword>.Empty,
+            (natural ?? naturalQualifiedJoinNaturalDefaultValue) ? Instance.Keyword(AST.Keyword.Natural, comments) : Option<SqlKeyword>.Empty,
             Option.New(type),
-            Instance.Keyword(Keyword.Join, comments),
+            Instance.Keyword(AST.Keyword.Join, comments),
             Option.New(tableReference2),
             Option.New(partitionBy2),
             Option.New(specification)

@@ -10,7 +10,7 @@ public partial class SqlEmit
     public SqlOnCondition OnCondition(SqlExpr condition, Comments comments = default)
     {
         // The condition is stored as given. The comments attach only to the ON keyword.
-        return CreateOnCondition(Instance.Keyword(Keyword.On, comments), condition);
+        return CreateOnCondition(Instance.Keyword(AST.Keyword.On, comments), condition);
     }
 
     [ExcludeFromCodeCoverage]

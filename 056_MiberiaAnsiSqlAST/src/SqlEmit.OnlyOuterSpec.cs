@@ -11,7 +11,7 @@ public partial class SqlEmit
     {
         // The keyword and both parentheses share the comments. The table or query name sits
         // between the parentheses unchanged.
-        return CreateOnlyOuterSpec(Instance.OnlyOuterKeyword(keyword, comments), Instance.Punctuator(Punctuator.Lpar, comments), tableOrQueryName, Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateOnlyOuterSpec(Instance.OnlyOuterKeyword(keyword, comments), Instance.Punctuator(AST.Punctuator.Lpar, comments), tableOrQueryName, Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -13,7 +13,7 @@ namespace Miberia.AnsiSql.AST
         {
             // Only unique == true emits the UNIQUE keyword; null and false both leave it empty, so
             // the node cannot tell an explicit false from an omitted flag.
-            var sqlMatchExpression = CreateMatchExpression(left, SqlOperator.Match, unique == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Unique : Option.Empty, matchOption, right);
+            var sqlMatchExpression = CreateMatchExpression(left, SqlOperator.Match, unique == true ? (Option<SqlKeyword>)(SqlKeyword)AST.Keyword.Unique : Option.Empty, matchOption, right);
             if(comments != null)
                 sqlMatchExpression.AttachComments(comments);
             return sqlMatchExpression;

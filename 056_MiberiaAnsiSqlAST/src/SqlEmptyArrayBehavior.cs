@@ -116,7 +116,7 @@ namespace Miberia.AnsiSql.AST
         /// <param name="__filler">Unused argument.</param>
         [ExcludeFromCodeCoverage]
         protected SqlEmptyArrayBehavior(SqlKeyword empty, SqlKeyword array, int __filler)
-            : base(No.Argument)
+            : base(0)
         {
             // No validation on this path; deserialization uses it and keeps whatever it read.
             this.Empty = empty;
@@ -436,7 +436,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Must not be shared with another exported serializer.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485964764L;
 
         

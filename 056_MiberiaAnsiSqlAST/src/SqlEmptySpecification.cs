@@ -3,10 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common;
-using Zenletia.Common.Collections;
 using Zenletia.Common.AST;
-using Zenletia.Common.Drivers;
-using Zenletia.Common.Passes;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -43,6 +40,12 @@ namespace Miberia.AnsiSql.AST
 		/// Unchecked constructor for deserialization; the int argument only distinguishes the
 		/// overload.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal SqlEmptySpecification(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlEmptyArray, Miberia.AnsiSql.AST.SqlEmptyMultiset> specification) : this(MemberValidation(specification) ? specification : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlEmptySpecification(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlEmptyArray, Miberia.AnsiSql.AST.SqlEmptyMultiset> specification, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(specification) ? specification : default) { }
+
 		[SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
 		[ExcludeFromCodeCoverage]
 		protected SqlEmptySpecification(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlEmptyArray, Miberia.AnsiSql.AST.SqlEmptyMultiset> specification,int __filler) : base(0)
@@ -151,7 +154,6 @@ namespace Miberia.AnsiSql.AST
 		}
 		#endregion
 		#region Factory Support
-		[ExcludeFromCodeCoverage]
 		public new const string NodeName = "EmptySpecification";
 		/// <summary>
 		/// Identifies this node type in serialized data; keep it stable across builds.

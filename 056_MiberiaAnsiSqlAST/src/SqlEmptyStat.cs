@@ -3,10 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common;
-using Zenletia.Common.Collections;
 using Zenletia.Common.AST;
-using Zenletia.Common.Drivers;
-using Zenletia.Common.Passes;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -163,7 +160,6 @@ namespace Miberia.AnsiSql.AST
 		}
 		#endregion
 		#region Factory Support
-		[ExcludeFromCodeCoverage]
 		public new const string NodeName = "EmptyStat";
 		/// <summary>
 		/// Identifies this node type in serialized data; changing it breaks reading existing data.

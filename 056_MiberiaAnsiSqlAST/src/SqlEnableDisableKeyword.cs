@@ -14,11 +14,11 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         private SqlEnableDisableKeyword() { }
 
-        internal SqlEnableDisableKeyword(EnableDisable kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        internal SqlEnableDisableKeyword(EnableDisable kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal SqlEnableDisableKeyword(string text, EnableDisable kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        internal SqlEnableDisableKeyword(string text, EnableDisable kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 

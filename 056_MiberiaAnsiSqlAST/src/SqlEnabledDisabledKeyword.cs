@@ -15,11 +15,11 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         protected SqlEnabledDisabledKeyword() { }
 
-        internal SqlEnabledDisabledKeyword(string text, EnabledDisabled kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        internal SqlEnabledDisabledKeyword(string text, EnabledDisabled kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
-        internal SqlEnabledDisabledKeyword(EnabledDisabled kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        internal SqlEnabledDisabledKeyword(EnabledDisabled kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
         #endregion

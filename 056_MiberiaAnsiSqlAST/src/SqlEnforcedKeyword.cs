@@ -34,6 +34,12 @@ namespace Miberia.AnsiSql.AST
 
         /// <summary>Initializes a new <see cref="SqlEnforcedKeyword"/> instance with the specified tracker token.</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SqlEnforcedKeyword(Option<SqlNotKeywordBase> not, SqlKeyword enforced) : this(MemberValidation(enforced) ? not : default, enforced, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SqlEnforcedKeyword(Option<SqlNotKeywordBase> not, SqlKeyword enforced, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(enforced) ? not : default, enforced) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlEnforcedKeyword(Option<SqlNotKeywordBase> not, SqlKeyword enforced, int __filler)
             : base(0)
         {

@@ -5,12 +5,7 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
-using c = Zenletia.Common.AST.CommentGroup;
 using p = Zenletia.Common.AST.PlainAtom;
-using Keyword = Zenletia.Common.AST.PlainKeywordAtom;
-using Operator = Zenletia.Common.AST.PlainOperatorAtom;
-using Delimiter = Zenletia.Common.AST.PlainDelimiterAtom;
-using IMultipleText = Zenletia.Common.AST.PlainTextCompound;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -62,6 +57,10 @@ namespace Miberia.AnsiSql.AST
       if (__nullname != null) throw new ArgumentNullException(__nullname, "SqlErrorStateCondition must not contain null members.");
       return true;
     }
+    internal SqlErrorStateCondition(Option<SqlKeyword> sqlState, Option<SqlErrorStateOptionsKeyword> value, SqlExpr stateCode) : this(MemberValidation(stateCode) ? sqlState : default, value, stateCode, 0) { }
+
+    internal SqlErrorStateCondition(Option<SqlKeyword> sqlState, Option<SqlErrorStateOptionsKeyword> value, SqlExpr stateCode, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(stateCode) ? sqlState : default, value, stateCode) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected SqlErrorStateCondition(Option<SqlKeyword> sqlState, Option<SqlErrorStateOptionsKeyword> value, SqlExpr stateCode, int __filler)
       : base(0)
@@ -95,7 +94,7 @@ namespace Miberia.AnsiSql.AST
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected SqlErrorStateCondition(PlainAtom node)
-      : base((Atom)node)
+      : base(node)
     {
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -183,7 +182,6 @@ namespace Miberia.AnsiSql.AST
         get { return uniqueKey; }
       }
     }
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723486156435L;
     #endregion
 

@@ -13,11 +13,11 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         protected SqlErrorStateOptionsKeyword() { }
 
-        internal SqlErrorStateOptionsKeyword(ErrorStateOptions kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        internal SqlErrorStateOptionsKeyword(ErrorStateOptions kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal SqlErrorStateOptionsKeyword(string text, ErrorStateOptions kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        internal SqlErrorStateOptionsKeyword(string text, ErrorStateOptions kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 

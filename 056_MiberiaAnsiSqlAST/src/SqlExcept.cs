@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Reports;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;

@@ -1,4 +1,3 @@
-using Miberia.AnsiSql.AST.ASTNodes.SqlElementNodes;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
@@ -11,7 +10,7 @@ namespace Miberia.AnsiSql.AST
 {
     /// <group>SPs;Conditions;Declarations</group>
     /// <include file='XMLComments.xml' path='Doc/Members/Member[@name="T:SqlExceptionCondition"]/*' />
-	public class SqlExceptionCondition : SqlCompound
+	public abstract class SqlExceptionCondition : SqlCompound
 	{
 
         protected SqlExceptionCondition(int matchCount) : base(matchCount)

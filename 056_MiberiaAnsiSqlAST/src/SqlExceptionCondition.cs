@@ -1,12 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 
-using c = Zenletia.Common.AST.CommentGroup;
 using p = Zenletia.Common.AST.PlainAtom;
-using Keyword = Zenletia.Common.AST.PlainKeywordAtom;
-using Operator = Zenletia.Common.AST.PlainOperatorAtom;
-using Delimiter = Zenletia.Common.AST.PlainDelimiterAtom;
-using IMultipleText = Zenletia.Common.AST.PlainTextCompound;
 
 namespace Miberia.AnsiSql.AST
 {

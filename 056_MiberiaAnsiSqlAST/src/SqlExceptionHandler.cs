@@ -12,7 +12,7 @@ namespace Miberia.AnsiSql.AST
 
         public const string NodeName = "ExceptionHandler";
 
-        public (Miberia.Assessment.AssessmentMode.Model.Common.CoverageKind, ICompound)? GetScope(ICompound childBelow)
+        public (CoverageKind, ICompound)? GetScope(ICompound childBelow)
         {
             // Only the handler's own statements open an exception-handler scope; a child found in
             // When, Condition or Then gets null, so the lookup goes on to an outer node.
@@ -23,7 +23,7 @@ namespace Miberia.AnsiSql.AST
 
             // The pair tells the caller both the coverage kind and which node owns the scope, here
             // this handler itself.
-            return (Miberia.Assessment.AssessmentMode.Model.Common.CoverageKind.EXCEPTION_HANDLER, this);
+            return (CoverageKind.EXCEPTION_HANDLER, this);
         }
 
         #region AST Implementation
@@ -46,6 +46,10 @@ namespace Miberia.AnsiSql.AST
         /// The unused int only sets this overload apart from the others; it skips MemberValidation,
         /// and the serializer uses it to rebuild nodes as they were written.
         /// </summary>
+        internal SqlExceptionHandler(Option<SqlKeyword> when, Sequence<SqlExceptionCondition, SqlComma> condition, Option<SqlKeyword> then, Sequence<ISqlStatement> statements) : this(MemberValidation(condition, statements) ? when : default, condition, then, statements, 0) { }
+
+        internal SqlExceptionHandler(Option<SqlKeyword> when, Sequence<SqlExceptionCondition, SqlComma> condition, Option<SqlKeyword> then, Sequence<ISqlStatement> statements, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(condition, statements) ? when : default, condition, then, statements) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlExceptionHandler(Option<SqlKeyword> when, Sequence<SqlExceptionCondition, SqlComma> condition, Option<SqlKeyword> then, Sequence<ISqlStatement> statements, int __filler) : base(0)
         {

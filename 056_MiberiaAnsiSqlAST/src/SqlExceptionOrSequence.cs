@@ -1,5 +1,3 @@
-using Miberia.AnsiSql.AST.ASTNodes;
-using Miberia.AnsiSql.AST.ASTNodes.SqlElementNodes;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;

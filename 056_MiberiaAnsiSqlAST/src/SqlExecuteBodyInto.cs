@@ -1,8 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Analysis;
-using Zenletia.Common.AST.Analysis.Control;
-using Zenletia.Common.AST.Analysis.DataFlow;
-using Zenletia.Common.PropertyBinder;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

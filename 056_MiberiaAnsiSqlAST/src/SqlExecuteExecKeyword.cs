@@ -13,11 +13,11 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         protected SqlExecuteExecKeyword() { }
 
-        internal SqlExecuteExecKeyword(ExecuteExecKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base(kind, ref md)
+        internal SqlExecuteExecKeyword(ExecuteExecKeyword kind, ref global::Zenletia.Common.AST.EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal SqlExecuteExecKeyword(string text, ExecuteExecKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, kind, ref md)
+        internal SqlExecuteExecKeyword(string text, ExecuteExecKeyword kind, ref global::Zenletia.Common.AST.AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 

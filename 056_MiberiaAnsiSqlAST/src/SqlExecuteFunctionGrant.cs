@@ -1,11 +1,9 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Parsing;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
-using CT = Zenletia.Common.Parsing.CommentToken;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -49,7 +47,7 @@ namespace Miberia.AnsiSql.AST
 		}
 		[ExcludeFromCodeCoverage]
 		protected SqlExecuteFunctionGrant(ref LocationInfo locationInfo, SqlKeyword execute, SqlKeyword function)
-			: base(ref locationInfo, isMissing: false)
+			: base(ref locationInfo, isError: false)
 		{
 			Execute = execute;
 			Function = function;

@@ -5,8 +5,8 @@ namespace Miberia.AnsiSql.AST
 {
 	#region User Code
 
-	[Category("Operator", simple: true, ignoreForCount: false)]
-	[GrammarElement("EXISTS / NOT EXISTS", categoryDisplayName: true)]
+	[Category("Operator", true, false)]
+	[GrammarElement("EXISTS / NOT EXISTS", true)]
 	public partial class SqlExistsPredicate : SqlPredicate
 	{
     	/// <summary>
@@ -122,7 +122,7 @@ namespace Miberia.AnsiSql.AST
 		#endregion
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected internal override Zenletia.Common.AST.NodeDescriptor[] EnumerateDescriptors()
+		protected override Zenletia.Common.AST.NodeDescriptor[] EnumerateDescriptors()
 		{
 			return new Zenletia.Common.AST.NodeDescriptor[] {
 				new Zenletia.Common.AST.NodeDescriptor("Exists", "Miberia.AnsiSql.AST.SqlKeyword", Zenletia.Common.AST.NodeMemberConcreteness.Abstract),

@@ -3,10 +3,8 @@ using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Grammar;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using System.ComponentModel.Composition;
 using SnowFlake.Common.Script.Ast;
 

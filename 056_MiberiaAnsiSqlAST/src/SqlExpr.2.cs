@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Snowflake.Common.Script.Ast;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -24,7 +24,7 @@ namespace Miberia.AnsiSql.AST
         /// optionally resolving column names through <paramref name="resolveColumn"/>.
         /// </summary>
         public PredicateDecomposition DecomposePredicate(string raw, Func<string, string> resolveColumn = null)
-            => DecomposePredicate(raw, resolveColumn, LikePatternSyntax.Default);
+            => DecomposePredicate(raw, resolveColumn, LikePatternSyntax.Standard);
 
         /// <summary>
         /// Same as <see cref="DecomposePredicate(string, Func{string,string})"/> but also
@@ -43,7 +43,7 @@ namespace Miberia.AnsiSql.AST
         /// Convenience overload for resolvers that pair a qualifier with a column name.
         /// </summary>
         public PredicateDecomposition DecomposePredicate(string raw, Func<string, string, string> resolveColumn)
-            => DecomposePredicate(raw, resolveColumn, LikePatternSyntax.Default);
+            => DecomposePredicate(raw, resolveColumn, LikePatternSyntax.Standard);
 
         /// <summary>
         /// Combined overload: column resolver + LIKE syntax. Diagnostics gathered during

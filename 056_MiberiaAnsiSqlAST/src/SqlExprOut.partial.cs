@@ -91,7 +91,6 @@ namespace Miberia.AnsiSql.AST
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount => 2;
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 		
 		[ExcludeFromCodeCoverage]

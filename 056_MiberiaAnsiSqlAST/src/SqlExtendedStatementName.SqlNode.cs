@@ -3,10 +3,8 @@ using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Grammar;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -29,6 +27,12 @@ namespace Miberia.AnsiSql.AST
 			}
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal SqlExtendedStatementName(Option<SqlScopeOptionKeyword> scopeOption, SqlSimpleValueSpecification valueSpecification) : this(MemberValidation(valueSpecification) ? scopeOption : default, valueSpecification, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlExtendedStatementName(Option<SqlScopeOptionKeyword> scopeOption, SqlSimpleValueSpecification valueSpecification, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(valueSpecification) ? scopeOption : default, valueSpecification) { }
+
 		[ExcludeFromCodeCoverage]
 		protected SqlExtendedStatementName(Option<SqlScopeOptionKeyword> scopeOption, SqlSimpleValueSpecification valueSpecification, int __filler)
 		: base(0)

@@ -1,17 +1,14 @@
 namespace Miberia.AnsiSql.AST
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Exceptions;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using DpException = Zenletia.Common.Diagnostics.PluginsException;
     using System;
     using System.Collections.Immutable;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using SC = System.Collections;
-    using SqlReferencedElementBase = Miberia.AnsiSql.AST.SqlReferencedElementBase;
 
     #pragma warning disable 0108, 1591, 1587
 

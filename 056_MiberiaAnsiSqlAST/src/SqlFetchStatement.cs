@@ -3,12 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SourceLocation;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 #if Emit_Validation
-using Miberia.Assessment.AssessmentMode.SqlDocumentator;
 #endif
 
 namespace Miberia.AnsiSql.AST

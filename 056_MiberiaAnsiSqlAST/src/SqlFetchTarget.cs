@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SourceLocation;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.AnsiSql.AST

@@ -287,7 +287,7 @@ namespace Miberia.AnsiSql.AST
                 {
                     // A nested builder for the end label, when one is set, takes precedence over a
                     // plain value.
-                    return Origin.Copy(statementsBuilder?.Build() ?? statements, end_, (endLabelName.Builder?.Build() ?? endLabelName.Value).ToOption(), CopyTrackerToken);
+                    return Origin.Copy(statementsBuilder?.Build() ?? statements, end_, Option.New(endLabelName.Builder?.Build() ?? endLabelName.Value), CopyTrackerToken);
                 }
                 else
                 {

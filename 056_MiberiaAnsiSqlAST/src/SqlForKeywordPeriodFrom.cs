@@ -163,7 +163,6 @@ namespace Miberia.AnsiSql.AST
     /// This is created on first access without locking. Two threads may each create one, and the
     /// last assignment is kept.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     private static NodeFactory factory;
     /// <summary>
     /// Gets the node factory.

@@ -39,6 +39,10 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Non validating constructor for internal use only.
         /// </summary>
+        internal SqlForQueryBody(Option<SqlKeyword> query, Option<SqlCursorCall> cursorCall, Option<SqlPunctuator> lpar, ISqlQuery cursorSpecification, Option<SqlPunctuator> rpar) : this(MemberValidation(cursorSpecification) ? query : default, cursorCall, lpar, cursorSpecification, rpar, 0) { }
+
+        internal SqlForQueryBody(Option<SqlKeyword> query, Option<SqlCursorCall> cursorCall, Option<SqlPunctuator> lpar, ISqlQuery cursorSpecification, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cursorSpecification) ? query : default, cursorCall, lpar, cursorSpecification, rpar) { }
+
         protected SqlForQueryBody(Option<SqlKeyword> query, Option<SqlCursorCall> cursorCall, Option<SqlPunctuator> lpar, ISqlQuery cursorSpecification, Option<SqlPunctuator> rpar, int __filler) : base(0)
         {
             Query = query;
@@ -319,7 +323,7 @@ namespace Miberia.AnsiSql.AST
                 {
                     // Flags left null keep the origin's tokens. The cursor specification value or
                     // builder is resolved through GetValue.
-                    return Origin.Copy(query, (cursorCall.Builder?.Build() ?? cursorCall.Value).ToOption(), lpar, cursorSpecification.GetValue(), rpar, this.CopyTrackerToken);
+                    return Origin.Copy(query, Option.New(cursorCall.Builder?.Build() ?? cursorCall.Value), lpar, cursorSpecification.GetValue(), rpar, this.CopyTrackerToken);
                 }
                 else
                 {

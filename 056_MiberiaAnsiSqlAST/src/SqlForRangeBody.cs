@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Keyword = Miberia.AnsiSql.AST.SqlKeyword.Keywords;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -41,6 +40,12 @@ namespace Miberia.AnsiSql.AST
 
             throw new ArgumentNullException(member, "SqlForRangeBody must not contain null members.");
         }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlForRangeBody(Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlExpr rightExpr, Option<SqlByExpr> byExpr) : this(MemberValidation(leftExpr, rightExpr) ? reverse : default, leftExpr, rightExpr, byExpr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlForRangeBody(Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlExpr rightExpr, Option<SqlByExpr> byExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(leftExpr, rightExpr) ? reverse : default, leftExpr, rightExpr, byExpr) { }
 
         [ExcludeFromCodeCoverage] 
         protected SqlForRangeBody(Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlExpr rightExpr, Option<SqlByExpr> byExpr, Int32 __filler): base(0)

@@ -47,7 +47,7 @@ namespace Miberia.AnsiSql.AST
         /// Only the LoopBody child opens a LOOP_BODY scope owned by this statement. For, NameList,
         /// AsIn and ForBody get null, so no scope is defined for them here.
         /// </summary>
-        public (CoverageKind kind, ICompound scope)? GetScope(ICompound childBelow)
+        public (CoverageKind, ICompound)? GetScope(ICompound childBelow)
         {
             if (childBelow != LoopBody)
                 return null;

@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.CommonConstants;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.AST.Validations.Custom;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -241,7 +239,6 @@ namespace Miberia.AnsiSql.AST
 		/// Identifies this node type in serialized data. Changing it makes previously stored nodes
 		/// unreadable.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486485318L;
 
 		[ExcludeFromCodeCoverage]

@@ -59,12 +59,12 @@ namespace Miberia.AnsiSql.AST
       }
     }
 
-    public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.Filter; /// <inheritdoc />
+    public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.SelectFrom; /// <inheritdoc />
 
     /// <summary>
     /// A new set is built on every access.
     /// </summary>
-    public System.Collections.Immutable.ImmutableHashSet<SnowFlake.Common.Script.Ast.RelationKind> PrecededBy => System.Collections.Immutable.ImmutableHashSet.Create<SnowFlake.Common.Script.Ast.RelationKind>().Add(SnowFlake.Common.Script.Ast.RelationKind.Create).Add(SnowFlake.Common.Script.Ast.RelationKind.MergeTarget);
+    public System.Collections.Immutable.ImmutableHashSet<SnowFlake.Common.Script.Ast.RelationKind> PrecededBy => System.Collections.Immutable.ImmutableHashSet.Create<SnowFlake.Common.Script.Ast.RelationKind>().Add(SnowFlake.Common.Script.Ast.RelationKind.Alter).Add(SnowFlake.Common.Script.Ast.RelationKind.Merge);
 
     /// <summary>
     /// Check member nullability.
@@ -79,6 +79,12 @@ namespace Miberia.AnsiSql.AST
       }
       return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal SqlFromClause(Option<SqlKeyword> from, Sequence<SqlFromElement, SqlComma> tables) : this(MemberValidation(tables) ? from : default, tables, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SqlFromClause(Option<SqlKeyword> from, Sequence<SqlFromElement, SqlComma> tables, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tables) ? from : default, tables) { }
 
     [ExcludeFromCodeCoverage] protected SqlFromClause(Option<SqlKeyword> from, Sequence<SqlFromElement, SqlComma> tables, int __filler) : base(0)
     {
@@ -131,7 +137,6 @@ namespace Miberia.AnsiSql.AST
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 2;
 
-    [ExcludeFromCodeCoverage]
     private static NodeFactory factory;
     /// <summary>
     /// Gets the node factory.

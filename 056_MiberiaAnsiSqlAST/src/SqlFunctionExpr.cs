@@ -17,7 +17,7 @@ using Snowflake.SnowConvert.Testbed.Contracts;
 
 namespace Miberia.AnsiSql.AST
 {
-    [Category("Functions & Expressions", handled: true)]
+    [Category("Functions & Expressions", true)]
     public class SqlFunctionExpr : SqlExpr, IDynamicGrammarElement, ISqlNodeWithSignatureCall, IArgumentListOperand
     {
         public readonly SqlExpr Name;

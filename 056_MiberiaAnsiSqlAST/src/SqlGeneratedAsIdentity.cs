@@ -68,13 +68,13 @@ public class SqlGeneratedAsIdentity
         SqlKeyword aas,
         SqlKeyword identity,
         Option<SqlCommonSequenceGeneratorOptions> commonSequence,
-        ref LocationInfo? locationInfo
+        ref LocationInfo locationInfo
     )
         : this(ref locationInfo, MemberValidation(aas, identity) ? aas : null, identity, commonSequence) { }
 
     [ExcludeFromCodeCoverage]
     protected SqlGeneratedAsIdentity(
-        ref LocationInfo? locationInfo,
+        ref LocationInfo locationInfo,
         SqlKeyword aas,
         SqlKeyword identity,
         Option<SqlCommonSequenceGeneratorOptions> commonSequence
@@ -91,7 +91,7 @@ public class SqlGeneratedAsIdentity
     /// </summary>
     [ExcludeFromCodeCoverage]
     protected SqlGeneratedAsIdentity(
-        ref LocationInfo? locationInfo,
+        ref LocationInfo locationInfo,
         bool isError
     )
         : base(ref locationInfo, isError) { }
@@ -104,7 +104,7 @@ public class SqlGeneratedAsIdentity
         : base(text) { }
 
     [ExcludeFromCodeCoverage]
-    protected internal SqlGeneratedAsIdentity(ref LocationInfo? locationInfo)
+    protected internal SqlGeneratedAsIdentity(ref LocationInfo locationInfo)
         : base(ref locationInfo, true) { }
 
     [ExcludeFromCodeCoverage]
@@ -174,7 +174,7 @@ public class SqlGeneratedAsIdentity
     private class NodeFactory : Factory<SqlGeneratedAsIdentity, Builder>
     {
         protected override SqlGeneratedAsIdentity CreateErrorNode(
-            ref LocationInfo? location
+            ref LocationInfo location
         ) =>
             new(ref location);
 

@@ -61,13 +61,13 @@ public class SqlGeneratedAsRow
         SqlKeyword aas,
         SqlKeyword row,
         SqlStartEndKeyword keyword,
-        ref LocationInfo? locationInfo
+        ref LocationInfo locationInfo
     )
         : this(ref locationInfo, MemberValidation(aas, row, keyword) ? aas : null, row, keyword) { }
 
     [ExcludeFromCodeCoverage]
     protected SqlGeneratedAsRow(
-        ref LocationInfo? locationInfo,
+        ref LocationInfo locationInfo,
         SqlKeyword aas,
         SqlKeyword row,
         SqlStartEndKeyword keyword
@@ -81,7 +81,7 @@ public class SqlGeneratedAsRow
 
     [ExcludeFromCodeCoverage]
     protected SqlGeneratedAsRow(
-        ref LocationInfo? locationInfo,
+        ref LocationInfo locationInfo,
         bool isError
     )
         : base(ref locationInfo, isError) { }
@@ -91,7 +91,7 @@ public class SqlGeneratedAsRow
         : base(text) { }
 
     [ExcludeFromCodeCoverage]
-    protected internal SqlGeneratedAsRow(ref LocationInfo? locationInfo)
+    protected internal SqlGeneratedAsRow(ref LocationInfo locationInfo)
         : base(ref locationInfo, true) { }
 
     [ExcludeFromCodeCoverage]
@@ -153,7 +153,7 @@ public class SqlGeneratedAsRow
     private class NodeFactory : Factory<SqlGeneratedAsRow, Builder>
     {
         protected override SqlGeneratedAsRow CreateErrorNode(
-            ref LocationInfo? location
+            ref LocationInfo location
         ) =>
             new(ref location);
 

@@ -133,7 +133,6 @@ namespace Miberia.AnsiSql.AST
             public override Builder CreateBuilder(SqlGeneratedClause node) { return new Builder(node); }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// Created lazily without locking, so two threads may each build a factory; the factory

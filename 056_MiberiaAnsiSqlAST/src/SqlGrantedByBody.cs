@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 namespace Miberia.AnsiSql.AST
 {
-    using AnsiSql;
     /// <summary>
     /// Abstract base for the grantor part of a GRANTED BY clause; it holds no members of its own.
     /// </summary>

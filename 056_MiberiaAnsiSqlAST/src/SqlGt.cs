@@ -14,7 +14,7 @@ namespace Miberia.AnsiSql.AST
     /// Comparison node for a greater-than test, holding a left expression, the operator token, an
     /// optional quantifier alias and a right expression.
     /// </summary>
-    [Category("Operator", includeNodesInCategory: true, includeChildrenNodesInCategory: false)]
+    [Category("Operator", true, false)]
     public class SqlGt : SqlComparisonOperation, IDynamicGrammarElement
     {
         public const string NodeName = "Gt";

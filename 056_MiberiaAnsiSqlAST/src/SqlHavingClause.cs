@@ -22,7 +22,7 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Lineage tag that classifies this node as a HAVING relation.
         /// </summary>
-        public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.SqlHavingClause;
+        public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.SelectHaving;
 
         [ExcludeFromCodeCoverage]
         internal SqlHavingClause(

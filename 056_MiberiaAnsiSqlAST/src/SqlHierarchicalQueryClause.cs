@@ -152,7 +152,6 @@ namespace Miberia.AnsiSql.AST
 		/// Created lazily on first use of Factory without locking. Two threads racing may each
 		/// build one, but each is an equivalent stateless factory.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		/// <summary>
@@ -184,7 +183,6 @@ namespace Miberia.AnsiSql.AST
 		/// Identifies this node type in serialized data. Changing it makes stored trees of this
 		/// type unreadable by the serializer.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723485929968L;
 
 		/// <summary>

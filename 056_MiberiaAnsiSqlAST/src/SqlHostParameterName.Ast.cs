@@ -11,7 +11,6 @@ using Snowflake.SnowConvert.Testbed.Contracts;
 
 namespace Miberia.AnsiSql.AST
 {
-    using b = AstBuilder;
 
 	/// <content>
 	/// provides definitions for the <see cref="SqlHostParameterName"/>(<see cref="SqlConstants.HostParameterName"/>) class. It is part of the <link AnsiSqlGrammarAst.Ast.root, Ansi sql generated Ast></link>.
@@ -85,7 +84,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlHostParameterName(SqlPunctuator colon, SqlExpr identifier, int __filler)
-            : base()
+            : base(0)
         {
             Colon = colon;
             Identifier = identifier;
@@ -307,7 +306,6 @@ namespace Miberia.AnsiSql.AST
 	/// <content>
 	/// Provides a class definition for a <see cref="SqlHostParameterName.Builder" />.
 	/// </content>
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public partial class SqlHostParameterName : SqlExpr, ISqlBinding, INamedOperand
     {
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -334,7 +332,7 @@ namespace Miberia.AnsiSql.AST
             [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public SqlExpr Identifier { get => identifier.Value; set => identifier.SetValue(value ?? throw new ArgumentNullException(nameof(value), $"{nameof(Identifier)} value can't be null."), this); }
             [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-            public TBuilder GetIdentifierBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlExpr where TBuilder : AstBuilder, IAstBuilder<TNode>
+            public TBuilder GetIdentifierBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlExpr where TBuilder : BaseBuilder, IAstBuilder<TNode>
             => GetBuilder(factory, ref identifier);
             [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public void SetIdentifierBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr 

@@ -9,7 +9,6 @@ using Zenletia.Common.Visitor;
 
 namespace Miberia.AnsiSql.AST
 {
-    using b = AstBuilder;
 
 	/// <content>
 	/// provides definitions for the <see cref="SqlIdentifierPeriodAsterisk"/>(<see cref="SqlConstants.IdentifierPeriodAsterisk"/>) class. It is part of the <link AnsiSqlGrammarAst.Ast.root, Ansi sql generated Ast></link>.
@@ -86,7 +85,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlIdentifierPeriodAsterisk(SqlAsteriskedIdentifierChain asteriskedIdent, SqlOperator dot, SqlPunctuator pointer, int __filler)
-            : base()
+            : base(0)
         {
             AsteriskedIdent = asteriskedIdent;
             Dot = dot;
@@ -260,7 +259,6 @@ namespace Miberia.AnsiSql.AST
 	/// <content>
 	/// Provides a class definition for a <see cref="SqlIdentifierPeriodAsterisk.Builder" />.
 	/// </content>
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public partial class SqlIdentifierPeriodAsterisk : SqlCompound
     {
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -288,7 +286,7 @@ namespace Miberia.AnsiSql.AST
             [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public SqlAsteriskedIdentifierChain AsteriskedIdent { get => asteriskedIdent.Value; set => asteriskedIdent.SetValue(value ?? throw new ArgumentNullException(nameof(value), $"{nameof(AsteriskedIdent)} value can't be null."), this); }
             [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-            public TBuilder GetAsteriskedIdentBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlAsteriskedIdentifierChain where TBuilder : AstBuilder, IAstBuilder<TNode>
+            public TBuilder GetAsteriskedIdentBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlAsteriskedIdentifierChain where TBuilder : BaseBuilder, IAstBuilder<TNode>
             => GetBuilder(factory, ref asteriskedIdent);
             /// <summary>
             /// Shortcut for the generic overload that uses the default SqlAsteriskedIdentifierChain

@@ -9,7 +9,6 @@ using Zenletia.Common.Visitor;
 
 namespace Miberia.AnsiSql.AST
 {
-    using b = AstBuilder;
 
 	/// <content>
 	/// provides definitions for the <see cref="SqlIdentityColumnRestartOption"/>(<see cref="SqlConstants.IdentityColumnRestartOption"/>) class. It is part of the <link AnsiSqlGrammarAst.Ast.root, Ansi sql generated Ast></link>.
@@ -81,7 +80,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SqlIdentityColumnRestartOption(SqlContinueRestartKeyword keyw, SqlKeyword identity, int __filler)
-            : base()
+            : base(0)
         {
             Keyw = keyw;
             Identity = identity;
@@ -245,7 +244,6 @@ namespace Miberia.AnsiSql.AST
 	/// <content>
 	/// Provides a class definition for a <see cref="SqlIdentityColumnRestartOption.Builder" />.
 	/// </content>
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public partial class SqlIdentityColumnRestartOption : SqlCompound , ISqlTruncateTableOption
     {
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Serializer;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -175,7 +174,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
         
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

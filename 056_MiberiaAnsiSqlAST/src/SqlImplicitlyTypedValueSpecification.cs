@@ -39,6 +39,12 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
+        internal SqlImplicitlyTypedValueSpecification(Choice<SqlKeyword, SqlEmptySpecification> specification) : this(MemberValidation(specification) ? specification : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlImplicitlyTypedValueSpecification(Choice<SqlKeyword, SqlEmptySpecification> specification, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(specification) ? specification : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlImplicitlyTypedValueSpecification(Choice<SqlKeyword, SqlEmptySpecification> specification, int __filler) : base(0)
         {
             this.Specification = specification;

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -55,7 +54,7 @@ public class SqlInPredicate : SqlPredicate, IDynamicGrammarElement, ISqlStringCo
         if (this.RowValuePredicand is SqlGeneralSetFunctionAnsi generalSetFunctionAnsi)
         {
             // Any other operation kind keeps the empty suffix rather than producing a label.
-            result = generalSetFunctionAnsi.ComputationalOperation.Kind switch
+            result = (ComputationalOperationKeyword)generalSetFunctionAnsi.ComputationalOperation.Kind switch
             {
                 ComputationalOperationKeyword.Any => "ANY",
                 ComputationalOperationKeyword.Some => "SOME",

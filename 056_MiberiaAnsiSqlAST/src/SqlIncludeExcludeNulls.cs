@@ -39,6 +39,12 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
+        internal SqlIncludeExcludeNulls(Option<SqlIncludeExcludeKeyword> includeExclude, SqlKeyword nulls) : this(MemberValidation(nulls) ? includeExclude : default, nulls, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlIncludeExcludeNulls(Option<SqlIncludeExcludeKeyword> includeExclude, SqlKeyword nulls, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(nulls) ? includeExclude : default, nulls) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlIncludeExcludeNulls(Option<SqlIncludeExcludeKeyword> includeExclude, SqlKeyword nulls, int __filler) : base(0)
         {
             this.IncludeExclude = includeExclude;

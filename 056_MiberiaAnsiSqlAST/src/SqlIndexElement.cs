@@ -38,6 +38,10 @@ namespace Miberia.AnsiSql.AST
         /// Do not use this constructor, it's only intended for the serialization interface.
         /// This constructor initializes the member fields with a given value.
         /// </summary>
+		internal SqlIndexElement(Option<SqlExpr> value, Sequence<ISqlIndexElementOption> optionList) : this(MemberValidation(optionList) ? value : default, optionList, 0) { }
+
+		internal SqlIndexElement(Option<SqlExpr> value, Sequence<ISqlIndexElementOption> optionList, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(optionList) ? value : default, optionList) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected SqlIndexElement(Option<SqlExpr> value, Sequence<ISqlIndexElementOption> optionList, int __filler) : base(0)
 

@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Serializer;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.AnsiSql.AST
@@ -147,7 +146,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
         
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

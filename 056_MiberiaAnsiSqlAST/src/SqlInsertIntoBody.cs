@@ -88,6 +88,12 @@ namespace Miberia.AnsiSql.AST
         /// members without validating them, as the serializer relies on.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlInsertIntoBody(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<SqlInsertIntoValues> insertBody) : this(MemberValidation(insertionTarget) ? into : default, insertionTarget, insertBody, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlInsertIntoBody(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<SqlInsertIntoValues> insertBody, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(insertionTarget) ? into : default, insertionTarget, insertBody) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlInsertIntoBody(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<SqlInsertIntoValues> insertBody, int __filler) : base(0)
         {
             Into = (into);

@@ -12,7 +12,7 @@ namespace Miberia.AnsiSql.AST
     /// the emitted text.
     /// </summary>
     [Category("Query")]
-    [GrammarElement("VALUES", omitText : true)]
+    [GrammarElement("VALUES", true)]
     public abstract class SqlInsertIntoValues : SqlCompound
     {
 

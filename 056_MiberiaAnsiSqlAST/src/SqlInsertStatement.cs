@@ -30,7 +30,7 @@ namespace Miberia.AnsiSql.AST
         {
             get
             {
-                return RelationKind.WRITES;
+                return RelationKind.Insert;
             }
         }
 

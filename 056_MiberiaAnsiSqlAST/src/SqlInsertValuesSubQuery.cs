@@ -70,6 +70,12 @@ namespace Miberia.AnsiSql.AST
         /// the other constructors, and no null check runs here.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlInsertValuesSubQuery(Option<SqlInsertColumnList> columnList, Option<SqlOverrideClause> overrideClause, ISqlQuery queryExpression, Option<SqlUsing> usingClause) : this(MemberValidation(queryExpression) ? columnList : default, overrideClause, queryExpression, usingClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlInsertValuesSubQuery(Option<SqlInsertColumnList> columnList, Option<SqlOverrideClause> overrideClause, ISqlQuery queryExpression, Option<SqlUsing> usingClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(queryExpression) ? columnList : default, overrideClause, queryExpression, usingClause) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlInsertValuesSubQuery(Option<SqlInsertColumnList> columnList, Option<SqlOverrideClause> overrideClause, ISqlQuery queryExpression, Option<SqlUsing> usingClause, int __filler) : base(0)
         {
             ColumnList = columnList;

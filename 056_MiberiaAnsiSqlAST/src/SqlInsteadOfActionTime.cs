@@ -3,6 +3,7 @@ using Zenletia.Common.Tools;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
+using Zenletia.Common.Serialization;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -196,7 +197,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486505725L;
     }
 }

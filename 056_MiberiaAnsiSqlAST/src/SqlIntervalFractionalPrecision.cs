@@ -122,7 +122,6 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 2; } }
 
-        [ExcludeFromCodeCoverage]
         static Factory<SqlIntervalFractionalPrecision, Builder> factory;
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Serializer = Zenletia.Common.Serialization.ISerializer;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;

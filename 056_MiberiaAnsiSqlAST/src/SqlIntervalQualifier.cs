@@ -23,7 +23,7 @@ namespace Miberia.AnsiSql.AST
         /// The text is rebuilt from the keywords. For example, Start DAY and End SECOND give "DAY
         /// TO SECOND", and without To only "DAY" is returned.
         /// </summary>
-        public string GetText()
+        public virtual string GetText()
         {
             // When To is present, End is read without checking it. The To and End options are
             // expected to be filled together.
@@ -131,7 +131,6 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 3; } }
 
-        [ExcludeFromCodeCoverage]
         static Factory<SqlIntervalQualifier, Builder> factory;
 
         [ExcludeFromCodeCoverage]

@@ -7,7 +7,6 @@ namespace Miberia.AnsiSql.AST
     using global::Zenletia.Common.Serialization;
     using global::Zenletia.Common.Visitor;
     using Miberia.Assessment.AssessmentMode.Attributes;
-    using CategoryAttribute = global::Miberia.Assessment.AssessmentMode.Attributes.CategoryAttribute;
     using LocationInfo = global::Zenletia.Common.AST.LocationInfo;
     using ICopyTrackerTokenSource = global::Zenletia.Common.Tools.ICopyTrackerTokenSource;
     using ReplacerContext = global::Zenletia.Common.Tools.ReplacerContext;
@@ -118,7 +117,6 @@ namespace Miberia.AnsiSql.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 2; } }
 
-        [ExcludeFromCodeCoverage]
         static Factory<SqlInto, Builder> factory;
 
         [ExcludeFromCodeCoverage]

@@ -1,7 +1,6 @@
 namespace Miberia.AnsiSql.AST
 {
   using Zenletia.Common.AST;
-  using Zenletia.Common.Cfg;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Visitor;

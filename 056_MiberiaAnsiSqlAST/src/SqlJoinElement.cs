@@ -1,7 +1,6 @@
 namespace Miberia.AnsiSql.AST
 {
   using Zenletia.Common.AST;
-  using Zenletia.Common.Cfg;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Visitor;
   using Miberia.Assessment.AssessmentMode.Attributes;
@@ -11,7 +10,7 @@ namespace Miberia.AnsiSql.AST
   //============================================================================
   //       Generated class for "JoinElement" node
   //============================================================================
-  [Category(CategoryEnum.Query, containsChildren: false)]
+  [Category("Query", false)]
   public abstract class SqlJoinElement : SqlCompound
   {
     #region ----------  slots  ----------

@@ -1,7 +1,6 @@
 namespace Miberia.AnsiSql.AST
 {
   using Zenletia.Common.AST;
-  using Zenletia.Common.Cfg;
 
   using System.Diagnostics.CodeAnalysis;
 

@@ -1,7 +1,6 @@
 namespace Miberia.AnsiSql.AST
 {
   using Zenletia.Common.AST;
-  using Zenletia.Common.Cfg;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Visitor;
@@ -16,7 +15,7 @@ namespace Miberia.AnsiSql.AST
   //============================================================================
   //       Generated class for "JoinedTable" node
   //============================================================================
-  [Category(CategoryEnum.Query, containsChildren: false)]
+  [Category("Query", false)]
   public class SqlJoinedTable : SqlTableReference, IDynamicGrammarElement, IScriptLineageRelation, ISqlJoinConditionSource
   {
     #region ----------  slots  ----------
@@ -31,15 +30,15 @@ namespace Miberia.AnsiSql.AST
     /// The lineage relation kind of this node.
     /// Represents the join type for downstream consumption.
     /// </summary>
-    public RelationKind RelationKind => RelationKind.Join;
+    public RelationKind RelationKind => RelationKind.SelectJoin;
 
     /// <summary>
     /// The relation kinds that can immediately precede this one.
     /// </summary>
     public ImmutableHashSet<RelationKind> PrecededBy =>
       ImmutableHashSet.Create<RelationKind>()
-        .Add(RelationKind.FlattenFrom)
-        .Add(RelationKind.Table);
+        .Add(RelationKind.SelectFrom)
+        .Add(RelationKind.SelectJoin);
 
     /// <summary>
     /// Gets the grammar element representation of this joined table.

@@ -2,8 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Text;
-using Zenletia.Common.Visitors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -2,8 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Miberia.AnsiSql.AST.Traversal;
-using Miberia.AnsiSql.AST.Visiting.Visitors;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -6,7 +6,6 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
-    using Miberia.AnsiSql.AST.Minifier;
     using SnowFlake.Common.Script.Ast;
     
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -23,7 +22,7 @@ namespace Miberia.AnsiSql.AST
         protected SqlActionKeyword() { }
  
             internal SqlActionKeyword(ActionKeywordEnum kind, ref EmitMetadata md)
-            : base((Enums.Keyword)kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
 
@@ -31,7 +30,7 @@ namespace Miberia.AnsiSql.AST
             /// Overload that keeps the source text as written alongside its kind.
             /// </summary>
             internal SqlActionKeyword(string text, ActionKeywordEnum kind, ref AtomMetadata md)
-            : base(text, (Enums.Keyword)kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         #endregion
@@ -97,12 +96,12 @@ namespace Miberia.AnsiSql.AST
         protected SqlAlterActionKeyword() { }
  
             internal SqlAlterActionKeyword(AlterActionKeyword kind, ref EmitMetadata md)
-            : base((Enums.Keyword)kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
 
             internal SqlAlterActionKeyword(string text, AlterActionKeyword kind, ref AtomMetadata md)
-            : base(text, (Enums.Keyword)kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         #endregion
@@ -149,12 +148,12 @@ namespace Miberia.AnsiSql.AST
         protected SqlAlterModifyKeyword() { }
  
             internal SqlAlterModifyKeyword(AlterModify kind, ref EmitMetadata md)
-            : base((Enums.Keyword)kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
 
             internal SqlAlterModifyKeyword(string text, AlterModify kind, ref AtomMetadata md)
-            : base(text, (Enums.Keyword)kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         #endregion
@@ -201,12 +200,12 @@ namespace Miberia.AnsiSql.AST
         protected SqlAlterRenameElementKeyword() { }
  
             internal SqlAlterRenameElementKeyword(AlterRenameElement kind, ref EmitMetadata md)
-            : base((Enums.Keyword)kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
 
             internal SqlAlterRenameElementKeyword(string text, AlterRenameElement kind, ref AtomMetadata md)
-            : base(text, (Enums.Keyword)kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         #endregion
@@ -253,7 +252,7 @@ namespace Miberia.AnsiSql.AST
         protected SqlAndKeyword() { }
 
             internal SqlAndKeyword(ref EmitMetadata md)
-            : base(Enums.Keyword.And, ref md)
+            : base(Keyword.And, ref md)
         {
         }
 
@@ -262,7 +261,7 @@ namespace Miberia.AnsiSql.AST
             /// original spelling is not kept.
             /// </summary>
             internal SqlAndKeyword(ref AtomMetadata md)
-            : base(EnumValuesUtils.Instance.GetText(Enums.Keyword.And), Enums.Keyword.And, ref md)
+            : base(EnumValuesUtils.Instance.GetText(Keyword.And), Keyword.And, ref md)
         {
         }
         #endregion

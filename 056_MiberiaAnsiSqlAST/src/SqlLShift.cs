@@ -4,7 +4,6 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -7,10 +7,8 @@ namespace Miberia.AnsiSql.AST
     using System.Linq;
 
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Tools;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Costing;
     using Zenletia.Common.Visitor;
     using Miberia.Assessment.AssessmentMode.Attributes;
 

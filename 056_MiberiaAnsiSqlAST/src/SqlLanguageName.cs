@@ -4,10 +4,8 @@ namespace Miberia.AnsiSql.AST
     using System.Diagnostics.CodeAnalysis;
 
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Tools;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Costing;
     using Zenletia.Common.Visitor;
 
     /// <summary>

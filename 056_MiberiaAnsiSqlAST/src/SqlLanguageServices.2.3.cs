@@ -6,7 +6,7 @@ using Miberia.AnsiSql.Tools.PrettyPrinter;
 
 namespace Miberia.AnsiSql.AST
 {
-	public class SqlLanguageServices : LanguageServices
+	public partial class SqlLanguageServices : LanguageServices
 	{
 		[ExcludeFromCodeCoverage]
 		private static Nil Init()
@@ -46,8 +46,8 @@ namespace Miberia.AnsiSql.AST
 			}
 		}
 
-		internal static SqlLanguageServices Instance;
-		private static Nil InitToken;
+		public static SqlLanguageServices Instance;
+		internal static Nil InitToken;
 		static SqlLanguageServices()
 		{
 			// Instance is assigned before Init runs, so the instance exists before the

@@ -12,7 +12,7 @@ namespace Miberia.AnsiSql.AST
     /// every SQL node kind: the sets of kinds, the kind names, the name-to-position lookup and the
     /// node-type range.
     /// </summary>
-    public class SqlLanguageServices : LanguageServices
+    public partial class SqlLanguageServices : LanguageServices
     {
         /// <summary>
         /// Builds the whole setup table into the caller's variable and returns a reference to that

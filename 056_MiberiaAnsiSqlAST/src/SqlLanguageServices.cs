@@ -3,7 +3,7 @@ using System.Collections.Immutable;
 
 namespace Miberia.AnsiSql.AST
 {
-    public class SqlLanguageServices : LanguageServices
+    public partial class SqlLanguageServices : LanguageServices
     {
         protected override string InitName => "AnsiSql";
 

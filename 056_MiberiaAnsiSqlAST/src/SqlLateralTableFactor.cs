@@ -45,6 +45,12 @@ namespace Miberia.AnsiSql.AST
         /// and base receives the table and options as given.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlLateralTableFactor(Zenletia.Common.AST.Option<SqlKeyword> lateral, ISqlDerivedTableItem derivedTable, Zenletia.Common.AST.Sequence<ISqlTableFactorOption> options) : this(MemberValidation(derivedTable, options) ? lateral : default, derivedTable, options, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlLateralTableFactor(Zenletia.Common.AST.Option<SqlKeyword> lateral, ISqlDerivedTableItem derivedTable, Zenletia.Common.AST.Sequence<ISqlTableFactorOption> options, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(derivedTable, options) ? lateral : default, derivedTable, options) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlLateralTableFactor(Zenletia.Common.AST.Option<SqlKeyword> lateral, ISqlDerivedTableItem derivedTable, Zenletia.Common.AST.Sequence<ISqlTableFactorOption> options, int __filler): 
                 base(derivedTable, options, 0)
         {

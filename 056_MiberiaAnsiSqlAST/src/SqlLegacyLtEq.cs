@@ -1,10 +1,9 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST.Interfaces;
-using Miberia.AnsiSql.AST.VisitorFramework;
 using System;
 using System.Diagnostics.CodeAnalysis;
 

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
@@ -11,7 +11,6 @@ using Miberia.Assessment.AssessmentMode.Model;
 
 namespace Miberia.AnsiSql.AST
 {
-	using static Emit.Sql;
 
 	/// <summary>
 	/// Operator node for a not-equal written as two separate tokens, a not symbol followed by an

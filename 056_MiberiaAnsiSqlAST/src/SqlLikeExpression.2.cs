@@ -3,11 +3,10 @@ namespace Miberia.AnsiSql.AST {
   using System.CodeDom.Compiler;
   using System.Diagnostics.CodeAnalysis;
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Compound;
+  using static Zenletia.Common.AST.Compound;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Visitor;
-  using Zenletia.Common.Factory.Attributes;
 
   using System.ComponentModel.Composition;
   

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 using Snowflake.SnowConvert.Testbed.Contracts;
@@ -61,7 +61,7 @@ namespace Miberia.AnsiSql.AST
         /// different quantifier, which then flows into GetMatchOptions and the predicate
         /// decomposition.
         /// </summary>
-        public virtual LikeQuantifier GetQuantifier() => LikeQuantifier.Single;
+        public virtual LikeQuantifier GetQuantifier() => LikeQuantifier.None;
 
         /// <summary>
         /// This method returns the escape character.

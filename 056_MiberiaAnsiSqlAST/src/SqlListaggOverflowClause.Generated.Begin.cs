@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Antlr4.Runtime;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;

@@ -2,8 +2,6 @@
 namespace Miberia.AnsiSql.AST
 {
     using System.Diagnostics.CodeAnalysis;
-    using Antlr4.Runtime;
-    using Antlr4.Runtime.Misc;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;

@@ -1,11 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Antlr4.Runtime;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.Tools;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Symbols;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 

@@ -2,13 +2,10 @@
 namespace Miberia.AnsiSql.AST
 {
     using System.Diagnostics.CodeAnalysis;
-    using Antlr4.Runtime;
-    using Antlr4.Runtime.Misc;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.Tools;
     using Zenletia.Common.Tools;
-    using Miberia.AnsiSql.Symbols;
     using Zenletia.Common.Serialization;
     
     public partial class SqlListaggOverflowTruncate : SqlCompound

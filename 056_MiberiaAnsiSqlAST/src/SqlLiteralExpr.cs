@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Serializer = Zenletia.Common.Serialization.ISerializer;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;

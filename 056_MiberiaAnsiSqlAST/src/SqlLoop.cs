@@ -25,7 +25,7 @@ namespace Miberia.AnsiSql.AST
         #region IScopeDefining IMPLEMENTATION
 
         /// <inheritdoc />
-        public (CoverageKind Kind, ICompound Model)? GetScope(ICompound childBelow)
+        public (CoverageKind, ICompound)? GetScope(ICompound childBelow)
         {
             // Reference identity is used, so only this exact Body instance opens a LOOP_BODY
             // coverage scope. Any other child, or an equal copy, yields null.

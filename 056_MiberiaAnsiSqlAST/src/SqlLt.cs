@@ -4,12 +4,11 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 namespace Miberia.AnsiSql.AST
 {
-	using static Emit.Sql;
 
 	/// <summary>
 	/// Operator node for the less-than comparison, with an optional quantifier alias between the

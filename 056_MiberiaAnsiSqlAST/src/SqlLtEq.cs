@@ -98,7 +98,7 @@ namespace Miberia.AnsiSql.AST
 			// never clear it. The operator is always carried over unchanged.
 			var result = SqlEmit.Instance.CreateLtEq(
 				left: left ?? Left,
-				@operator: Operator,
+				ltEquals: Operator,
 				alias: alias ?? Alias,
 				right: right ?? Right
 			);
@@ -267,7 +267,7 @@ namespace Miberia.AnsiSql.AST
 			// rebuilt with the results, so a replaced member becomes part of a new node.
 			return SqlEmit.Instance.CreateLtEq(
 				left: ctx.Apply<SqlExpr>(Left),
-				@operator: ctx.Apply<SqlOperator>(Operator),
+				ltEquals: ctx.Apply<SqlOperator>(Operator),
 				alias: ctx.Apply<SqlQuantifierAlias>(Alias),
 				right: ctx.Apply<SqlExpr>(Right)
 			);

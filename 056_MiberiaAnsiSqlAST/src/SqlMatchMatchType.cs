@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.CommonConstants;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.AST.Validations.Custom;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -183,7 +181,6 @@ namespace Miberia.AnsiSql.AST
 		}
 		#endregion Factory
 
-		[ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486486461L;
 
 		[ExcludeFromCodeCoverage]

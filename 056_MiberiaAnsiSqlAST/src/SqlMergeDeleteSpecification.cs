@@ -1,7 +1,7 @@
 using System;
+using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Contracts;
 
 namespace Miberia.AnsiSql.AST
 {

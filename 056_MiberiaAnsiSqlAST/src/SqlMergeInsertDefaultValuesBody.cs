@@ -1,3 +1,4 @@
+using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 
 namespace Miberia.AnsiSql.AST

@@ -36,7 +36,7 @@ public class SqlMergeStatement : SqlDataManipulationLanguage, ISqlCodeUnit, ISql
 
   public string CodeUnitCategory { get { return "DML"; } }
 
-  public RelationKind RelationKind => RelationKind.Referenced;
+  public RelationKind RelationKind => RelationKind.Merge;
 
   /// <summary>
   /// Target table of a MERGE INTO. Only a named target (MERGE INTO schema.table)

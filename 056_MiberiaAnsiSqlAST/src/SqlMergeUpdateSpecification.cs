@@ -168,11 +168,11 @@ namespace Miberia.AnsiSql.AST
 			{
 			// Slot indexes come from SqlConstants, not from positions 0 to 2. They must stay
 			// within the 3 slots reported by SlotCount.
-			case (int)SqlConstants.MergeUpdateSpecification_Update:
+			case 0:
 				return slot.Fill(Update);
-			case (int)SqlConstants.MergeUpdateSpecification_Set:
+			case 1:
 				return slot.Fill(Set);
-			case (int)SqlConstants.MergeUpdateSpecification_SetClauseList:
+			case 2:
 				// The list fills the slot itself, so both items and separators are reachable as
 				// children.
 				return SetClauseList.Fill(ref slot);

@@ -4,16 +4,13 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
 using Zenletia.Common.AST;
-using Zenletia.Common.Resolution;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
 using Zenletia.Common.Visitor;
 using SnowFlake.Common.Script.Ast;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using static Miberia.Assessment.AssessmentMode.Attributes.DynamicCommonLogic;
 #pragma warning disable 1591
 namespace Miberia.AnsiSql.AST {
 	/// <summary>

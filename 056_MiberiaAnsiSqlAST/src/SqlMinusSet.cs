@@ -182,7 +182,6 @@ protected SqlMinusSet(PlainAtom node) : base(node)
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

@@ -89,7 +89,6 @@ namespace Miberia.AnsiSql.AST
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount => 1;
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 		
 		[ExcludeFromCodeCoverage]

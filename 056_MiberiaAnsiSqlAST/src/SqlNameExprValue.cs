@@ -120,7 +120,6 @@ public class SqlNameExprValue : SqlCompound, ISqlCreateTableOption, ISqlCreateTa
 
     [ExcludeFromCodeCoverage]
     public static Zenletia.Common.AST.Factory<SqlNameExprValue,Builder> Factory => factory ?? (factory=new NodeFactory());
-    [ExcludeFromCodeCoverage]
     static private NodeFactory factory;
     [ExcludeFromCodeCoverage]
     private class NodeFactory : Zenletia.Common.AST.Factory<SqlNameExprValue,Builder> {
@@ -159,7 +158,6 @@ public class SqlNameExprValue : SqlCompound, ISqlCreateTableOption, ISqlCreateTa
     /// Identifies this node type in serialized data; changing it breaks reading data written with
     /// the old key.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723486310583L;
     [ExcludeFromCodeCoverage]
     [System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]

@@ -6,7 +6,6 @@ namespace Miberia.AnsiSql.AST
   using global::System;
   using global::System.Linq;
   using global::Zenletia.Common.AST;
-  using global::Zenletia.Common.SourceCode;
   using global::Zenletia.Common.Tools;
 
   /// <summary>

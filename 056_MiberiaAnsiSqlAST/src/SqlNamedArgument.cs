@@ -140,7 +140,6 @@ public class SqlNamedArgument : SqlArgumentBase, ISqlExpressionWithValue
     /// </summary>
     [ExcludeFromCodeCoverage]
     public static Zenletia.Common.AST.Factory<SqlNamedArgument,Builder> Factory => factory ?? (factory=new NodeFactory());
-    [ExcludeFromCodeCoverage]
     static private NodeFactory factory;
     [ExcludeFromCodeCoverage]
     private class NodeFactory : Zenletia.Common.AST.Factory<SqlNamedArgument,Builder> {
@@ -178,7 +177,6 @@ public class SqlNamedArgument : SqlArgumentBase, ISqlExpressionWithValue
     /// Identifies this node type in serialized data; changing it breaks reading data written with
     /// the old key.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723486309300L;
     [ExcludeFromCodeCoverage]
     [System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]

@@ -7,7 +7,6 @@ namespace Miberia.AnsiSql.AST
     using System;
     using System.Collections.Immutable;
     using System.Diagnostics.CodeAnalysis;
-    using Extension;
 
     ///  <summary> SqlNationalCharCharacterType ::= N SqlDataTypeTypeAliasCharOrCharacter? V? SqlDataTypeSize? </summary>
     [Category("Data Type", true, false)]
@@ -84,7 +83,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected SqlNationalCharCharacterType(SqlKeyword national, SqlTypeAliasKeywordBase charCharacter, Option<SqlKeyword> varying, Option<SqlDataTypeSize> size, int __filler)
-         : base()
+         : base(0)
         {
             this.National = national;
             this.CharCharacter = charCharacter;
@@ -130,7 +129,7 @@ namespace Miberia.AnsiSql.AST
         
         [ExcludeFromCodeCoverage]
         protected internal SqlNationalCharCharacterType(ref LocationInfo locationInfo)
-            : base(ref locationInfo, isEmpty: true)
+            : base(ref locationInfo, isError: true)
         {
         }
         
@@ -197,10 +196,10 @@ namespace Miberia.AnsiSql.AST
         protected override Compound Replace(ReplacerContext ctx)
         {
             return SqlEmit.Instance.CreateNationalCharCharacterType(
-                National: ctx.Apply(National),
-                CharCharacter: ctx.Apply(CharCharacter),
-                Varying: ctx.Apply(Varying),
-                Size: ctx.Apply(Size));
+                national: ctx.Apply(National),
+                charCharacter: ctx.Apply(CharCharacter),
+                varying: ctx.Apply(Varying),
+                size: ctx.Apply(Size));
         }
         
         [ExcludeFromCodeCoverage]
@@ -223,7 +222,7 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
-        [System.ComponentModel.Composition.Export(typeof(Serialization.ISerializerDelegate))]
+        [System.ComponentModel.Composition.Export(typeof(ISerializerDelegate))]
         internal class Serializer : Compound.CompoundSerializer<SqlNationalCharCharacterType>
         {
             public override long Key

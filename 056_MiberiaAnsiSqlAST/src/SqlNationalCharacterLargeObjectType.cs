@@ -8,7 +8,6 @@ namespace Miberia.AnsiSql.AST
     using System.Collections.Generic;
     using System.Collections.Immutable;
     using System.Diagnostics.CodeAnalysis;
-    using Extension;
 
     ///  <summary> SqlNationalCharacterLargeObjectType ::= N C L O SqlDataTypeSize? </summary>
     public class SqlNationalCharacterLargeObjectType : SqlDataType
@@ -102,7 +101,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected SqlNationalCharacterLargeObjectType(SqlKeyword national, SqlKeyword character, SqlKeyword large, SqlKeyword object_, Option<SqlDataTypeSize> size, int __filler)
-         : base()
+         : base(0)
         {
             this.National = national;
             this.Character = character;
@@ -160,7 +159,7 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected internal SqlNationalCharacterLargeObjectType(ref LocationInfo locationInfo)
-            : base(ref locationInfo, isEmpty: true)
+            : base(ref locationInfo, isError: true)
         {
         }
         
@@ -231,11 +230,11 @@ namespace Miberia.AnsiSql.AST
             // Every child, including the optional Size, goes through the context, so a replacement
             // can reach any of them.
             return SqlEmit.Instance.CreateNationalCharacterLargeObjectType(
-                National: ctx.Apply(National),
-                Character: ctx.Apply(Character),
-                Large: ctx.Apply(Large),
-                Object: ctx.Apply(Object),
-                Size: ctx.Apply(Size));
+                national: ctx.Apply(National),
+                character: ctx.Apply(Character),
+                large: ctx.Apply(Large),
+                @object: ctx.Apply(Object),
+                size: ctx.Apply(Size));
         }
         
         [ExcludeFromCodeCoverage]
@@ -258,7 +257,7 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
-        [System.ComponentModel.Composition.Export(typeof(Serialization.ISerializerDelegate))]
+        [System.ComponentModel.Composition.Export(typeof(ISerializerDelegate))]
         internal class Serializer : Compound.CompoundSerializer<SqlNationalCharacterLargeObjectType>
         {
             public override long Key

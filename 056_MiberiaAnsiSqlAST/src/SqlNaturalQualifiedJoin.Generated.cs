@@ -65,6 +65,10 @@ namespace Miberia.AnsiSql.AST
 		}
 		
 		///<summary>Creates a new node of type <c>NaturalQualifiedJoin</c> including all its slots.</summary>
+		internal SqlNaturalQualifiedJoin(global::Zenletia.Common.AST.Option<SqlPartitionedJoinTable> partitionBy, global::Zenletia.Common.AST.Option<SqlKeyword> natural, global::Zenletia.Common.AST.Option<SqlJoinType> type, SqlKeyword join, global::Zenletia.Common.AST.Option<SqlTableReference> tableReference2, global::Zenletia.Common.AST.Option<SqlPartitionedJoinTable> partitionBy2, global::Zenletia.Common.AST.Option<SqlJoinSpecification> specification) : this(MemberValidation(join) ? partitionBy : default, natural, type, join, tableReference2, partitionBy2, specification, 0) { }
+
+		internal SqlNaturalQualifiedJoin(global::Zenletia.Common.AST.Option<SqlPartitionedJoinTable> partitionBy, global::Zenletia.Common.AST.Option<SqlKeyword> natural, global::Zenletia.Common.AST.Option<SqlJoinType> type, SqlKeyword join, global::Zenletia.Common.AST.Option<SqlTableReference> tableReference2, global::Zenletia.Common.AST.Option<SqlPartitionedJoinTable> partitionBy2, global::Zenletia.Common.AST.Option<SqlJoinSpecification> specification, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(join) ? partitionBy : default, natural, type, join, tableReference2, partitionBy2, specification) { }
+
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected SqlNaturalQualifiedJoin(global::Zenletia.Common.AST.Option<SqlPartitionedJoinTable> partitionBy, global::Zenletia.Common.AST.Option<SqlKeyword> natural, global::Zenletia.Common.AST.Option<SqlJoinType> type, SqlKeyword join, global::Zenletia.Common.AST.Option<SqlTableReference> tableReference2, global::Zenletia.Common.AST.Option<SqlPartitionedJoinTable> partitionBy2, global::Zenletia.Common.AST.Option<SqlJoinSpecification> specification, int __filler)
 		 : base(tableReference2, 0) {

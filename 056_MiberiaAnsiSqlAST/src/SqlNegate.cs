@@ -14,7 +14,7 @@ namespace Miberia.AnsiSql.AST
     /// operand in slot 1. Instances are immutable; changes go through Builder, Copy or Replace.
     /// </summary>
     [Category("Operator", true, false)]
-    [GrammarElement("-", hasTest: true, hasSample: false)]
+    [GrammarElement("-", true, false)]
     public class SqlNegate : SqlUnaryExpr, Snowflake.SnowConvert.Testbed.Contracts.ISignedLiteralOperand
     {
         public const string NodeName = "Negate";

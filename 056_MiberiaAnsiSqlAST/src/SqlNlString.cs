@@ -48,9 +48,9 @@ namespace Miberia.AnsiSql.AST
 
 
         [System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
-        class Serializer : Zenletia.Common.AST.SqlLiteral.Serializer
+        class Serializer : Miberia.AnsiSql.AST.SqlLiteral.Serializer
         {
-            protected override global::Zenletia.Common.AST.SqlLiteral CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
+            protected override global::Miberia.AnsiSql.AST.SqlLiteral CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 return new SqlNlString();
             }

@@ -2,7 +2,6 @@ using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Convert;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;

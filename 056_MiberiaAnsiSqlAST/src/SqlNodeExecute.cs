@@ -162,7 +162,6 @@ namespace Miberia.AnsiSql.AST
             // create a factory, and the last assignment is kept.
             get { return factory != null ? factory : (factory = new NodeFactory()); }
         }
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         /// <summary>
@@ -514,7 +513,6 @@ namespace Miberia.AnsiSql.AST
             // SqlExecuteImmediate nodes and builders.
             get { return factory != null ? factory : (factory = new NodeFactory()); }
         }
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         /// <summary>
@@ -823,7 +821,6 @@ namespace Miberia.AnsiSql.AST
             // create a factory.
             get { return factory != null ? factory : (factory = new NodeFactory()); }
         }
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         /// <summary>

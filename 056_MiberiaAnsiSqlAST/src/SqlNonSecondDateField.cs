@@ -6,9 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Miberia.AssessmentModel.Constants;
-using Zenletia.Miberia.AssessmentModel;
-using Zenletia.Miberia.MiberiaAnsiSql;
 namespace Miberia.AnsiSql.AST {
     /// <summary>
     /// Datetime interval field whose primary keyword is not SECOND, with an optional interval

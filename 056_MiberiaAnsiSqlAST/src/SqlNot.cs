@@ -14,7 +14,7 @@ namespace Miberia.AnsiSql.AST
     /// Instances are immutable; changes go through Builder, Copy or Replace.
     /// </summary>
     [Category("Operator", true, false)]
-    [GrammarElement("NOT", hasTest: true, hasSample: false)]
+    [GrammarElement("NOT", true, false)]
     public class SqlNot : SqlUnaryExpr
     {
         public const string NodeName = "Not";

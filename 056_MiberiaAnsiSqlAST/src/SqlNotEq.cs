@@ -119,7 +119,7 @@ namespace Miberia.AnsiSql.AST
 			// never clear it. The operator is always carried over unchanged.
 			var result = SqlEmit.Instance.CreateNotEq(
 				left: left ?? Left,
-				@operator: Operator,
+				notEq: Operator,
 				alias: alias ?? Alias,
 				right: right ?? Right
 			);
@@ -288,7 +288,7 @@ namespace Miberia.AnsiSql.AST
 			// rebuilt with the results, so a replaced member becomes part of a new node.
 			return SqlEmit.Instance.CreateNotEq(
 				left: ctx.Apply<SqlExpr>(Left),
-				@operator: ctx.Apply<SqlOperator>(Operator),
+				notEq: ctx.Apply<SqlOperator>(Operator),
 				alias: ctx.Apply<SqlQuantifierAlias>(Alias),
 				right: ctx.Apply<SqlExpr>(Right)
 			);

@@ -21,7 +21,7 @@ namespace Miberia.AnsiSql.AST
         private const long uniqueKey = 639276723486312542L;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal SqlNotKeyword(Zenletia.Common.AST.SqlKeyword not)
+        internal SqlNotKeyword(Miberia.AnsiSql.AST.SqlKeyword not)
             : this(MemberValidation(not) ? not : null, 0) 
         { }
         /// <summary>
@@ -29,7 +29,7 @@ namespace Miberia.AnsiSql.AST
         /// constructor initializer.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        static bool MemberValidation(Zenletia.Common.AST.SqlKeyword not)
+        static bool MemberValidation(Miberia.AnsiSql.AST.SqlKeyword not)
         {
             {
                 if (not == null) { throw new ArgumentNullException("Not", "SqlNotKeyword must not contain null members."); }
@@ -42,18 +42,18 @@ namespace Miberia.AnsiSql.AST
         /// it.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected SqlNotKeyword(Zenletia.Common.AST.SqlKeyword not, int __filler)
+        protected SqlNotKeyword(Miberia.AnsiSql.AST.SqlKeyword not, int __filler)
             : base(0) 
         {
             this.Not = not;
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal SqlNotKeyword(Zenletia.Common.AST.SqlKeyword not, ref LocationInfo locationInfo)
+        internal SqlNotKeyword(Miberia.AnsiSql.AST.SqlKeyword not, ref LocationInfo locationInfo)
             : this(ref locationInfo, MemberValidation(not) ? not : null) 
         { }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected SqlNotKeyword(ref LocationInfo locationInfo, Zenletia.Common.AST.SqlKeyword not)
+        protected SqlNotKeyword(ref LocationInfo locationInfo, Miberia.AnsiSql.AST.SqlKeyword not)
             : base(ref locationInfo, false) 
         {
             this.Not = not;
@@ -156,7 +156,7 @@ namespace Miberia.AnsiSql.AST
             {
                 // Reads the one child written by WriteChildren; a stored child that is not a
                 // SqlKeyword throws an InvalidCastException.
-                return new SqlNotKeyword((global::Zenletia.Common.AST.SqlKeyword)ctx.Read(), 0);
+                return new SqlNotKeyword((global::Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(), 0);
             }
 
         }

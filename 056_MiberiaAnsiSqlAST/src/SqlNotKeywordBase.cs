@@ -4,8 +4,6 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using System.Collections.Immutable;
-    using AstPartContentKind = Zenletia.Common.AST.AstPartContentKind;
-    using AstPartAccess = Zenletia.Common.AST.AstPartAccess;
 
     /// <summary>
     /// Provides support for NotKeywordBase nodes

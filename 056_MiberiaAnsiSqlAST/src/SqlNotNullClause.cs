@@ -15,7 +15,7 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Optional: empty for a plain NULL, holding the keyword for NOT NULL.
         /// </summary>
-        public readonly global::Zenletia.Common.AST.Option<global::Zenletia.Common.AST.SqlKeyword> Not;
+        public readonly global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> Not;
         public readonly SqlKeyword Null;
         public new const string NodeName = "NotNullClause";
         static NodeFactory factory;
@@ -25,7 +25,7 @@ namespace Miberia.AnsiSql.AST
         /// Checks only Null, because Not is an Option and may be empty.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        static bool MemberValidation(Zenletia.Common.AST.SqlKeyword @null)
+        static bool MemberValidation(Miberia.AnsiSql.AST.SqlKeyword @null)
         {
             {
                 if (@null == null) { throw new ArgumentNullException("Null", "SqlNotNullClause must not contain null members."); }
@@ -33,8 +33,12 @@ namespace Miberia.AnsiSql.AST
             return true;
         }
 
+        internal SqlNotNullClause(global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword @null) : this(MemberValidation(@null) ? not : default, @null, 0) { }
+
+        internal SqlNotNullClause(global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword @null, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@null) ? not : default, @null) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected SqlNotNullClause(global::Zenletia.Common.AST.Option<global::Zenletia.Common.AST.SqlKeyword> not, Zenletia.Common.AST.SqlKeyword @null, int __filler)
+        protected SqlNotNullClause(global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword @null, int __filler)
             : base(0) 
         {
             this.Not = not;
@@ -42,7 +46,7 @@ namespace Miberia.AnsiSql.AST
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected SqlNotNullClause(ref LocationInfo locationInfo, global::Zenletia.Common.AST.Option<global::Zenletia.Common.AST.SqlKeyword> not, Zenletia.Common.AST.SqlKeyword @null)
+        protected SqlNotNullClause(ref LocationInfo locationInfo, global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword @null)
             : base(ref locationInfo, false) 
         {
             this.Not = not;
@@ -98,7 +102,7 @@ namespace Miberia.AnsiSql.AST
         {
             // Three-way flag: null keeps the current Not, false removes it, true puts in the NOT
             // keyword, whatever text the original had.
-            var result = global::Miberia.AnsiSql.AST.SqlEmit.Instance.CreateNotNullClause((not != null ? (not == false ? Zenletia.Common.AST.Option<global::Zenletia.Common.AST.SqlKeyword>.Empty : (global::Zenletia.Common.AST.SqlKeyword)Keyword.Not) : (Zenletia.Common.AST.Option<global::Zenletia.Common.AST.SqlKeyword>)this.Not), this.Null);
+            var result = global::Miberia.AnsiSql.AST.SqlEmit.Instance.CreateNotNullClause((not != null ? (not == false ? Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty : (global::Miberia.AnsiSql.AST.SqlKeyword)Keyword.Not) : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)this.Not), this.Null);
             TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -106,7 +110,7 @@ namespace Miberia.AnsiSql.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return global::Miberia.AnsiSql.AST.SqlEmit.Instance.CreateNotNullClause(ctx.Apply<global::Zenletia.Common.AST.SqlKeyword>(this.Not), ctx.Apply(this.Null));
+            return global::Miberia.AnsiSql.AST.SqlEmit.Instance.CreateNotNullClause(ctx.Apply<global::Miberia.AnsiSql.AST.SqlKeyword>(this.Not), ctx.Apply(this.Null));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -144,7 +148,7 @@ namespace Miberia.AnsiSql.AST
             {
                 // Reads the Option then the keyword, in the same order WriteChildren wrote them;
                 // the constructor does not validate.
-                return new SqlNotNullClause(Zenletia.Common.AST.Option<global::Zenletia.Common.AST.SqlKeyword>.Read(ctx), (global::Zenletia.Common.AST.SqlKeyword)ctx.Read(), 0);
+                return new SqlNotNullClause(Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Read(ctx), (global::Miberia.AnsiSql.AST.SqlKeyword)ctx.Read(), 0);
             }
 
         }

@@ -47,6 +47,12 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
+        internal SqlNullCallClause(Choice<SqlReturnsNull, SqlKeyword> returnsNullOrCalled, SqlKeyword on, SqlKeyword @null, SqlKeyword input) : this(MemberValidation(returnsNullOrCalled, on, @null, input) ? returnsNullOrCalled : default, on, @null, input, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlNullCallClause(Choice<SqlReturnsNull, SqlKeyword> returnsNullOrCalled, SqlKeyword on, SqlKeyword @null, SqlKeyword input, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(returnsNullOrCalled, on, @null, input) ? returnsNullOrCalled : default, on, @null, input) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlNullCallClause(Choice<SqlReturnsNull, SqlKeyword> returnsNullOrCalled, SqlKeyword on, SqlKeyword @null, SqlKeyword input, int __filler) : 
             base(0)
         {

@@ -65,6 +65,12 @@ namespace Miberia.AnsiSql.AST {
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal SqlNullColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, Option<SqlNotKeywordBase> @not, SqlKeyword @null) : this(MemberValidation(@null) ? nameDefinition : default, @not, @null, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlNullColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, Option<SqlNotKeywordBase> @not, SqlKeyword @null, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@null) ? nameDefinition : default, @not, @null) { }
+
+		[ExcludeFromCodeCoverage]
 		protected SqlNullColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, Option<SqlNotKeywordBase> @not, SqlKeyword @null, int __filler)
 			:
 			base(nameDefinition, 0)

@@ -4,10 +4,10 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.AST.Interfaces;
     using System.Diagnostics.CodeAnalysis;
     using System.Collections.Immutable;
     using System.ComponentModel.Composition;
+    using Zenletia.Common.AST.Interfaces;
 
     /// <summary>
     /// Represents a null direction modifier.

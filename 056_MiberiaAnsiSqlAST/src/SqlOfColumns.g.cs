@@ -42,7 +42,7 @@ namespace Miberia.AnsiSql.AST
 		public const string NodeName = "OfColumns";
 
 		[ExcludeFromCodeCoverage]
-		protected SqlOfColumns(SqlKeyword @of, Option<SqlPunctuator> lpar, Sequence<SqlName, SqlComma> columnNames, Option<SqlPunctuator> rpar, int __filler): base(default)
+		protected SqlOfColumns(SqlKeyword @of, Option<SqlPunctuator> lpar, Sequence<SqlName, SqlComma> columnNames, Option<SqlPunctuator> rpar, int __filler): base(0)
 		{
 
 			Of = @of;
@@ -251,7 +251,7 @@ namespace Miberia.AnsiSql.AST
 		public const string NodeName = "OrReplace";
 
 		[ExcludeFromCodeCoverage]
-		protected SqlOrReplace(SqlKeyword @or, SqlKeyword rEPLACE, int __filler): base(default)
+		protected SqlOrReplace(SqlKeyword @or, SqlKeyword rEPLACE, int __filler): base(0)
 		{
 
 			Or = @or;
@@ -428,7 +428,7 @@ namespace Miberia.AnsiSql.AST
 		public const string NodeName = "OverrideClause";
 
 		[ExcludeFromCodeCoverage]
-		protected SqlOverrideClause(SqlKeyword overriding, SqlUserSystemKeyword userSystemKeyword, SqlKeyword value, int __filler): base(default)
+		protected SqlOverrideClause(SqlKeyword overriding, SqlUserSystemKeyword userSystemKeyword, SqlKeyword value, int __filler): base(0)
 		{
 
 			Overriding = overriding;

@@ -86,7 +86,6 @@ namespace Miberia.AnsiSql.AST
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount => 1;
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 		
 		[ExcludeFromCodeCoverage]

@@ -5,11 +5,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.ConcurrentAccess;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using SnowFlake.Common.Script.Ast;
 

@@ -6,7 +6,6 @@ namespace Miberia.AnsiSql.AST {
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using BuilderFactory = Snow.SqlCompound.BuilderFactory;
 
     /// <summary>
     /// Node for the ORDER / NO ORDER option: No holds the optional NO keyword and Order the ORDER
@@ -23,6 +22,12 @@ namespace Miberia.AnsiSql.AST {
 
         public const string NodeName = "Order";
 
+
+        [ExcludeFromCodeCoverage]
+        internal SqlOrder(Zenletia.Common.AST.Option<SqlKeyword> no, SqlKeyword order) : this(MemberValidation(order) ? no : default, order, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlOrder(Zenletia.Common.AST.Option<SqlKeyword> no, SqlKeyword order, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(order) ? no : default, order) { }
 
         [ExcludeFromCodeCoverage]
         protected SqlOrder(Zenletia.Common.AST.Option<SqlKeyword> no, SqlKeyword order, int __filler) : base(0) {

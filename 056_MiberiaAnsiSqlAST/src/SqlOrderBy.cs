@@ -18,7 +18,7 @@ namespace Miberia.AnsiSql.AST {
 	public class SqlOrderBy : SqlSelectBodyClause, ISqlPostArgument, IScriptLineageRelation, ISqlWindowOrdering, ISqlCreateTableOption, ISqlCreateTableProperty, ISqlDdlOption, ISqlRowLocatorExcludeScope {
 		#region Members
 
-		public RelationKind RelationKind => RelationKind.Ordering;
+		public RelationKind RelationKind => RelationKind.SelectOrderBy;
 
 		public readonly SqlKeyword Order;
 

@@ -2,7 +2,6 @@ namespace Miberia.AnsiSql.AST {
     using Snow = Miberia.AnsiSql.AST;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using BuilderFactory = Snow.SqlCompound.BuilderFactory;
 
     /// <summary>
     /// Shared base for options that can appear on both sequence generators and identity columns,

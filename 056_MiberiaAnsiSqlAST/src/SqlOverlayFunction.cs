@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.Assessment.AssessmentMode.AST;
 using Snowflake.SnowConvert.Testbed.Contracts;
 namespace Miberia.AnsiSql.AST
 {

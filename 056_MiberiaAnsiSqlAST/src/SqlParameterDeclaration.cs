@@ -76,7 +76,7 @@ namespace Miberia.AnsiSql.AST
 			ICopyTrackerTokenSource trackerTokenSource);
 
 		[ExcludeFromCodeCoverage]
-		protected SqlParameterDeclaration(Option<SqlName> name, int __filler): base(default)
+		protected SqlParameterDeclaration(Option<SqlName> name, int __filler): base(0)
 		{
 			Name = name;
 		}

@@ -3,7 +3,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -51,6 +51,12 @@ namespace Miberia.AnsiSql.AST
 		/// The unused int parameter only separates this overload from the others; the serializer
 		/// uses it to rebuild a node without repeating validation.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal SqlParameterDeclarationValue(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType) : this(MemberValidation(columnType) ? parameterMode : default, name, columnType, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlParameterDeclarationValue(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnType) ? parameterMode : default, name, columnType) { }
+
 		protected SqlParameterDeclarationValue(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, int __filler)
 			: base(name, 0)
 		{

@@ -35,6 +35,12 @@ namespace Miberia.AnsiSql.AST
 		/// Serializer passes 0 and no validation runs here.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal SqlParameterList(Option<SqlPunctuator> lpar, Sequence<SqlParameterDeclaration, SqlComma> parametersDeclarionList, Option<SqlPunctuator> rpar) : this(MemberValidation(parametersDeclarionList) ? lpar : default, parametersDeclarionList, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlParameterList(Option<SqlPunctuator> lpar, Sequence<SqlParameterDeclaration, SqlComma> parametersDeclarionList, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parametersDeclarionList) ? lpar : default, parametersDeclarionList, rpar) { }
+
+		[ExcludeFromCodeCoverage]
 		protected SqlParameterList(Option<SqlPunctuator> lpar, Sequence<SqlParameterDeclaration, SqlComma> parametersDeclarionList, Option<SqlPunctuator> rpar, int __filler) : base(0) 
 		{
 			Lpar = lpar;

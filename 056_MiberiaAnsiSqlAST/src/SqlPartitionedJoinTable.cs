@@ -252,11 +252,7 @@ namespace Miberia.AnsiSql.AST
 
             public MemberProxy<SqlJoinColumnReferenceList> GetColumnsSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<SqlJoinColumnReferenceList, Builder>)((BaseBuilder builder, out BaseBuilder.Member<SqlJoinColumnReferenceList> member) =>
-                {
-                    member = ((Builder)builder).columns; return true;
-                }
-                ));
+                return CreateMemberProxy(this, static (Builder builder) => ref builder.columns);
             }
 
             protected override SqlPartitionedJoinTable BuildImpl()

@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 
 public partial class SqlPeriodImPrecedesExpression
 {

@@ -7,8 +7,6 @@ namespace Miberia.AnsiSql.AST {
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Text;
-using Text = Zenletia.Common.Text;
 
 
 /// <summary>

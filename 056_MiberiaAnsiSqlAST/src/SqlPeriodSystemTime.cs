@@ -8,8 +8,6 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Text;
-using Text = Zenletia.Common.Text;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;

@@ -3,9 +3,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Types;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Logging;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -128,7 +126,6 @@ namespace Miberia.AnsiSql.AST
             get { return 1; }
         }
 
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static Factory<SqlPivotSingleColumn,SqlPivotSingleColumn.Builder> factory;
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -298,7 +295,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486351251L;
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Logging;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Types;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Model;

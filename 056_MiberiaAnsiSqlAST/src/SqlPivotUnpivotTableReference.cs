@@ -2,10 +2,8 @@ using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Logging;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Types;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -133,7 +131,6 @@ namespace Miberia.AnsiSql.AST
             get { return 2; }
         }
 
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static Factory<SqlPivotUnpivotTableReference,SqlPivotUnpivotTableReference.Builder> factory;
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -346,7 +343,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723486352733L;
     }
 }

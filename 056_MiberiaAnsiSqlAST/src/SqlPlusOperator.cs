@@ -2,11 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Internal;
-using Zenletia.Common.AST.Serialization;
-using Zenletia.Common.AST.Trees;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.ParsingUtils;
 using Zenletia.Common.Tools;
 
 namespace Miberia.AnsiSql.AST

@@ -14,7 +14,7 @@ namespace Miberia.AnsiSql.AST
     /// expression evaluation.
     /// </summary>
     [Category("Operator", true, false)]
-    [GrammarElement("+", hasTest: true, hasSample: false)]
+    [GrammarElement("+", true, false)]
     public class SqlPositive : SqlUnaryExpr, Snowflake.SnowConvert.Testbed.Contracts.ISignedLiteralOperand, ISqlEvaluableExpression
     {
         public const string NodeName = "Positive";

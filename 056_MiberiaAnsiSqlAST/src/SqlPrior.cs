@@ -15,7 +15,7 @@ namespace Miberia.AnsiSql.AST
     /// marks PRIOR as reserved.
     /// </summary>
     [Category("Operator")]
-    [GrammarElement("PRIOR", reserved: true)]
+    [GrammarElement("PRIOR", true)]
     public class SqlPrior : SqlUnaryExpr
     {
         public const string NodeName = "Prior";

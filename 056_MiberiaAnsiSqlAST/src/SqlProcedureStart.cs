@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.AnsiSql.AST

@@ -66,6 +66,12 @@ public class SqlQualifiedAsterisk : SqlExpr, ISqlSelectAllColumns
 	/// <param name="qualifiedAsterisk">QualifiedAsterisk member.</param>
 	/// <param name="__filler">A field to ensure uniqueness of this constructor. Should be zero.</param>
 	[ExcludeFromCodeCoverage]
+	internal SqlQualifiedAsterisk(Choice<SqlIdentifierPeriodAsterisk, SqlAllFieldsReference> qualifiedAsterisk) : this(MemberValidation(qualifiedAsterisk) ? qualifiedAsterisk : default, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal SqlQualifiedAsterisk(Choice<SqlIdentifierPeriodAsterisk, SqlAllFieldsReference> qualifiedAsterisk, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(qualifiedAsterisk) ? qualifiedAsterisk : default) { }
+
+	[ExcludeFromCodeCoverage]
 	protected SqlQualifiedAsterisk(Choice<SqlIdentifierPeriodAsterisk, SqlAllFieldsReference> qualifiedAsterisk, int __filler)
 		: base(0)
 	{
@@ -168,7 +174,7 @@ public class SqlQualifiedAsterisk : SqlExpr, ISqlSelectAllColumns
 		// A default Choice has Kind Unknown, which here means "keep the current value". A copy
 		// therefore cannot set the choice back to an unset state.
 		var result = SqlEmit.Instance.CreateQualifiedAsterisk(
-			qualifiedAsterisk.Kind == Choice.Kind.Unknown ? this.QualifiedAsterisk : qualifiedAsterisk
+			qualifiedAsterisk.Kind == ChoiceKind.None ? this.QualifiedAsterisk : qualifiedAsterisk
 		);
 		// Records the copy relation so later passes can trace the new node back to this one.
 		TrackCopy(result, trackerTokenSource);

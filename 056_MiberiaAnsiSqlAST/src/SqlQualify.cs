@@ -9,10 +9,8 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.ExtendedAttributes;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Visitor = Zenletia.Common.AST.IVisitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 /// <summary>

@@ -21,8 +21,8 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.AnsiSql.AST
 {
-    [Category("Statement", isGrammarComplete: true, isStringLiteralEliminationRequired: false)]
-    [GrammarElement("RAISE", isStartingRule: true, isStopRule: false)]
+    [Category("Statement", true, false)]
+    [GrammarElement("RAISE", true, false)]
     public class SqlRaise : SqlStat, ISqlTopLevelStatement, ISqlStatement, IStatement, IAst, IVisitable<IAst>, ILocatable, ISqlCompound, ICompound, ISql, global::SnowFlake.Common.Script.Ast.IScriptTopLevelElement, ISqlReferencingElement, ISqlNamedElement
     {
         #region children

@@ -7,9 +7,7 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Symbols;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.AST.Serialization;
 
     /// <summary>
     /// AST node for the RANGE window-frame unit; its single child is the RANGE keyword, exposed as

@@ -47,6 +47,12 @@ namespace Miberia.AnsiSql.AST {
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal SqlReferencesColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlReferencesSpecification referencesSpecification) : this(MemberValidation(referencesSpecification) ? nameDefinition : default, referencesSpecification, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlReferencesColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlReferencesSpecification referencesSpecification, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(referencesSpecification) ? nameDefinition : default, referencesSpecification) { }
+
+		[ExcludeFromCodeCoverage]
 		protected SqlReferencesColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlReferencesSpecification referencesSpecification, int __filler)
 			:
 			base(nameDefinition, 0)

@@ -37,7 +37,7 @@ public class SqlReferencesSpecification : SqlCompound
         var tableName = target.TableName.GetName(NameFormat.Fullname);
         string? columnName = null;
 
-        if (target.ReferencedColumnList is not null)
+        if (target.ReferencedColumnList.HasValue)
         {
             // With columns (a, b), index 1 gives "b" and index 2 gives null.
             columnName = target.ReferencedColumnList.Value.Names.Select(name => name.GetName(NameFormat.Fullname)).ElementAtOrDefault(referencedColumnIndex);

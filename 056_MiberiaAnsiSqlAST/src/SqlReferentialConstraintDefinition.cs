@@ -13,8 +13,8 @@ using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.AnsiSql.AST;
 
-[Category("DDL Content", canHaveChildren: true)]
-[GrammarElement("FOREIGN KEY COLUMN", canHaveChildren: true)]
+[Category("DDL Content", true)]
+[GrammarElement("FOREIGN KEY COLUMN", true)]
 public class SqlReferentialConstraintDefinition : SqlTableConstraint, IScriptLineageRelation
 {
     public readonly SqlKeyword Foreign = null!;
@@ -36,13 +36,13 @@ public class SqlReferentialConstraintDefinition : SqlTableConstraint, IScriptLin
     /// Lineage treats this constraint as a reference from the referencing columns to the referenced
     /// table.
     /// </summary>
-    public RelationKind RelationKind => RelationKind.Reference;
+    public RelationKind RelationKind => RelationKind.ForeignKey;
 
     /// <summary>
     /// Reports a foreign key over the referencing columns by full name. For example, a column list
     /// of a and b gives (ForeignKey, ["a", "b"]).
     /// </summary>
-    public override (SqlConstraintType Type, IEnumerable<string> Names) GetConstraintInfo()
+    public override (SqlConstraintType Kind, IEnumerable<string> Columns) GetConstraintInfo()
         => new(SqlConstraintType.ForeignKey, ReferencingColumnList.Names.Select(name => name.GetName(NameFormat.Fullname)));
 
     [ExcludeFromCodeCoverage]

@@ -5,13 +5,11 @@ namespace Miberia.AnsiSql.AST
 
 {
 
-    using Misc;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Serialization;
 
-    using SqlConditionInformation;
 
 
 
@@ -179,7 +177,7 @@ namespace Miberia.AnsiSql.AST
                 ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy =
-                 Miberia.AnsiSql.SqlEmit.Instance
+                 Miberia.AnsiSql.AST.SqlEmit.Instance
                 .CreateResignal(this.Resignal,
                          conditionNameOrSqlState == null ? this.ConditionNameOrSqlState : conditionNameOrSqlState.Value,
                          signalSet == null ? this.SignalSet : signalSet.Value);
@@ -191,7 +189,7 @@ namespace Miberia.AnsiSql.AST
         /// Each member passes through the replacer context, including the empty options.
         /// </summary>
         protected override Compound Replace(ReplacerContext ctx)
-            => Miberia.AnsiSql.SqlEmit
+            => Miberia.AnsiSql.AST.SqlEmit
             .Instance
             .CreateResignal(
                     ctx.Apply<SqlKeyword>(this.Resignal),
@@ -319,7 +317,7 @@ namespace Miberia.AnsiSql.AST
                 // null keyword or a required argument can raise the exception mapped below.
                 try
                 {
-                    return Miberia.AnsiSql.SqlEmit.Instance.Resignal(
+                    return Miberia.AnsiSql.AST.SqlEmit.Instance.Resignal(
                         this.conditionNameOrSqlState.Builder?.Build() ?? this.conditionNameOrSqlState.Value,
                         this.signalSet.Builder?.Build() ?? this.signalSet.Value
                         , this.Comments);

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Combinator;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

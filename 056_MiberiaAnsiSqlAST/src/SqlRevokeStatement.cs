@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -16,8 +16,8 @@ namespace Miberia.AnsiSql.AST
     /// <remarks>
     /// REVOKE statement
     /// </remarks>
-    [CategoryAttribute("DCL", deactivatedByDefault: true, obsolete: false)]
-    [GrammarElementAttribute("REVOKE", deactivatedByDefault: true, obsolete: false)]
+    [CategoryAttribute("DCL", true, false)]
+    [GrammarElementAttribute("REVOKE", true, false)]
     public class SqlRevokeStatement : SqlDataControlPrivileges, ISqlOutOfScopeTopLevelCodeUnit
     {
         /// <summary>

@@ -4,10 +4,7 @@ namespace Miberia.AnsiSql.AST
     using System;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.AutoBuilders;
-    using Zenletia.Common.Diagnostics;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Text;
     using Zenletia.Common.Tools;
     public class SqlRlike : SqlCalculationOperation
     {

@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 namespace Miberia.AnsiSql.AST
 {
     using static ISerializerDelegate;
-    using Zenletia.Common.LocatorExtensions;
 
 /// <summary>
 /// SqlRoutineBodyLiteral Compound Class

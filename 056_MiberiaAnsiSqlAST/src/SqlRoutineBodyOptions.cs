@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 namespace Miberia.AnsiSql.AST
 {
     using static ISerializerDelegate;
-    using Zenletia.Common.LocatorExtensions;
 
 /// <summary>
 /// SqlRoutineBodyOptions Compound Class

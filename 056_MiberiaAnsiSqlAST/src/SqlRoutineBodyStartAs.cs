@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.AST.Sql;
 
 namespace Miberia.AnsiSql.AST 
 {

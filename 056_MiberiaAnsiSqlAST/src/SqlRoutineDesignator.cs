@@ -129,6 +129,12 @@ namespace Miberia.AnsiSql.AST
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal SqlRoutineDesignator(Option<SqlKeyword> specific, SqlRoutineType routineType, SqlName name, Option<SqlParameterList> parameterList, Option<SqlKeyword> @for, Option<SqlName> forName) : this(MemberValidation(routineType, name) ? specific : default, routineType, name, parameterList, @for, forName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlRoutineDesignator(Option<SqlKeyword> specific, SqlRoutineType routineType, SqlName name, Option<SqlParameterList> parameterList, Option<SqlKeyword> @for, Option<SqlName> forName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(routineType, name) ? specific : default, routineType, name, parameterList, @for, forName) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlRoutineDesignator(Option<SqlKeyword> specific, SqlRoutineType routineType, SqlName name, Option<SqlParameterList> parameterList, Option<SqlKeyword> @for, Option<SqlName> forName, int __filler)
             : base(0)
         {

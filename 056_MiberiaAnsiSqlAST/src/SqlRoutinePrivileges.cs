@@ -63,7 +63,7 @@ namespace Miberia.AnsiSql.AST
         SqlRoutinePrivileges (
             SqlRoutineDesignator routine,
             int __filler
-        ) : base()
+        ) : base(0)
         {
             Routine = routine;
         }

@@ -41,12 +41,18 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
+        internal SqlRoutineType(Option<SqlInstanceStaticConstructorKeyword> keyword, SqlRoutineKeyword routineType) : this(MemberValidation(routineType) ? keyword : default, routineType, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlRoutineType(Option<SqlInstanceStaticConstructorKeyword> keyword, SqlRoutineKeyword routineType, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(routineType) ? keyword : default, routineType) { }
+
+        [ExcludeFromCodeCoverage]
         protected
         SqlRoutineType (
             Option<SqlInstanceStaticConstructorKeyword> keyword, 
             SqlRoutineKeyword routineType,
             int __filler
-        ) : base()
+        ) : base(0)
         {
             Keyword = keyword;
             RoutineType = routineType;

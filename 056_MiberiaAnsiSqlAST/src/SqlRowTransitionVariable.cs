@@ -244,7 +244,7 @@ namespace Miberia.AnsiSql.AST
         if (origin != null)
         {
           // Only the keyword kind is kept. Copy or SqlEmit creates a new keyword node from it.
-          newOrOld = origin.NewOrOld.Kind;
+          newOrOld = (NewOldKeyword)origin.NewOrOld.Kind;
           
           // When the origin has no ROW, row stays null, so the origin's empty Row is kept on Copy.
           if (origin.Row.HasValue)

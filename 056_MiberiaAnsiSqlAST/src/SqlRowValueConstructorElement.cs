@@ -1,11 +1,9 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tooling;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.AnsiSql.AST {

@@ -1,7 +1,6 @@
 #pragma warning disable 109
 using System.Collections.Immutable;
 #pragma warning restore 109
-using GuardAssert = Zenletia.Common.AST.AstController.GuardAssert;
 
 
 namespace Miberia.AnsiSql.AST

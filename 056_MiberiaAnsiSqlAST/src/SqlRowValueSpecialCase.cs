@@ -2,8 +2,6 @@
 #pragma warning disable
 #nullable enable
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Comments;
-using Zenletia.Common.AST.Interfaces;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;

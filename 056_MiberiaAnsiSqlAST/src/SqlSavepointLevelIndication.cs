@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Verticals;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
@@ -136,7 +135,7 @@ namespace Miberia.AnsiSql.AST
         {
             // Only NewOrOld can be replaced. A new value is wrapped as a fresh keyword node built
             // with default location info, while Savepoint and Level are reused as they are.
-            var result = SqlEmit.Instance.CreateSavepointLevelIndication(newOrOld: newOrOld == null? this.NewOrOld : SqlEmit.Instance.NewOldKeyword(value: newOrOld.Value, default), savepoint: this.Savepoint, level: this.Level);
+            var result = SqlEmit.Instance.CreateSavepointLevelIndication(newOrOld: newOrOld == null? this.NewOrOld : SqlEmit.Instance.NewOldKeyword(kind: newOrOld.Value, default), savepoint: this.Savepoint, level: this.Level);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -131,7 +131,7 @@ namespace Miberia.AnsiSql.AST {
     /// </summary>
     public RelationKind RelationKind {
       get {
-        return RelationKind.TableOrView;
+        return RelationKind.SelectColumn;
       }
     }
     

@@ -2,7 +2,6 @@ namespace Miberia.AnsiSql.AST {
     using Snow = Miberia.AnsiSql.AST;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using BuilderFactory = Snow.SqlCompound.BuilderFactory;
 
     /// <summary>
     /// Shared base for the CYCLE-style options of a sequence generator; it adds no members of its

@@ -6,7 +6,6 @@ namespace Miberia.AnsiSql.AST {
     using Zenletia.Common.Tools;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Serialization;
-    using BuilderFactory = Snow.SqlCompound.BuilderFactory;
 
     /// <summary>
     /// Node for the INCREMENT BY option, holding one signed numeric literal.

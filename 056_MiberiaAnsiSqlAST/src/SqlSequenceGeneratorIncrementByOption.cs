@@ -197,7 +197,7 @@ namespace Miberia.AnsiSql.AST
         /// SqlSequenceGeneratorIncrementByOption serializer.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        [Export(typeof(Serialization.ISerializerDelegate))]
+        [Export(typeof(ISerializerDelegate))]
         internal class Serializer : CompoundSerializer<SqlSequenceGeneratorIncrementByOption>
         {
             public override long Key => uniqueKey;

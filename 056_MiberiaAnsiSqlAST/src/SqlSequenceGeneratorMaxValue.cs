@@ -162,7 +162,7 @@ namespace Miberia.AnsiSql.AST
         /// SqlSequenceGeneratorMaxValue serializer.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        [Export(typeof(Serialization.ISerializerDelegate))]
+        [Export(typeof(ISerializerDelegate))]
         internal class Serializer : CompoundSerializer<SqlSequenceGeneratorMaxValue>
         {
             public override long Key => uniqueKey;

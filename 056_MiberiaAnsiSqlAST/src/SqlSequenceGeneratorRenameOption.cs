@@ -126,7 +126,6 @@ namespace Miberia.AnsiSql.AST
             public override Builder CreateBuilder(SqlSequenceGeneratorRenameOption node) { return new Builder(node); }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<SqlSequenceGeneratorRenameOption, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }

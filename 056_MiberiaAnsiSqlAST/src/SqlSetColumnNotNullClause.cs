@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using SqlConcat = Zenletia.Common.AST.SqlStandardLibrary.Expressions.Operators.SqlConcat;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
@@ -98,7 +97,6 @@ namespace Miberia.AnsiSql.AST {
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 3;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory = null;
         /// <summary>
         /// The factory is created lazily without locking, so two threads may each create one; only
@@ -126,7 +124,6 @@ namespace Miberia.AnsiSql.AST {
         /// Serialized data is tagged with this key, so changing it makes streams written before the
         /// change unreadable by this serializer.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723485100402L;
 
         [ExcludeFromCodeCoverage]

@@ -2,7 +2,6 @@ using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
-using SqlConcat = Zenletia.Common.AST.SqlStandardLibrary.Expressions.Operators.SqlConcat;
 using Zenletia.Common.AST;
 using System.Collections.Immutable;
 

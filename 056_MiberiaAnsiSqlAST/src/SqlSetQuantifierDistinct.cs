@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using System;
 using System.Collections.Immutable;
 using System.Linq;
-using Miberia.AnsiSql.Properties;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 /// <summary>

@@ -2,7 +2,6 @@ namespace Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using System.Collections.Immutable;
-using Miberia.AnsiSql.Properties;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System.Diagnostics.CodeAnalysis;
 

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Transformation;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 
@@ -38,7 +37,7 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return SqlConstants.SetUnsetKeyword;} }
+        protected override int AstType { get { return SqlConstants.Keyword;} }
         [ExcludeFromCodeCoverage]
         protected override int NodeIndex { get { return nodeIndex; } }
         /// <summary>

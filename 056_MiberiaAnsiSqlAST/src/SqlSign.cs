@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Serializer = Zenletia.Common.Serialization.ISerializer;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;

@@ -7,13 +7,11 @@ namespace Miberia.AnsiSql.AST
 
 
 
-    using Misc;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Serialization;
 
-    using SqlConditionInformation;
 
 
 
@@ -193,7 +191,7 @@ namespace Miberia.AnsiSql.AST
                 ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy =
-                 Miberia.AnsiSql.SqlEmit.Instance
+                 Miberia.AnsiSql.AST.SqlEmit.Instance
                 .CreateSignal(this.Signal,
                          condition ?? this.Condition,
                          signalSet == null ? this.SignalSet : signalSet.Value);
@@ -208,7 +206,7 @@ namespace Miberia.AnsiSql.AST
         /// substitutions reach all three members.
         /// </summary>
         protected override Compound Replace(ReplacerContext ctx)
-            => Miberia.AnsiSql.SqlEmit
+            => Miberia.AnsiSql.AST.SqlEmit
             .Instance
             .CreateSignal(
                     ctx.Apply<SqlKeyword>(this.Signal),
@@ -342,7 +340,7 @@ namespace Miberia.AnsiSql.AST
                         this.CopyTrackerToken);
                 try
                 {
-                    return Miberia.AnsiSql.SqlEmit.Instance.Signal(
+                    return Miberia.AnsiSql.AST.SqlEmit.Instance.Signal(
                         this.condition.GetValue(),
                         this.signalSet.Builder?.Build() ?? this.signalSet.Value
                         , this.Comments);

@@ -2,11 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Internal;
-using Zenletia.Common.AST.Serialization;
-using Zenletia.Common.AST.Trees;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.ParsingUtils;
 using Zenletia.Common.Tools;
 
 namespace Miberia.AnsiSql.AST
@@ -46,6 +42,12 @@ namespace Miberia.AnsiSql.AST
         /// The int argument only sets this signature apart; nothing here checks that literal is
         /// non-null.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlSignedNumericLiteral(Option<SqlSign> sign, SqlLiteral literal) : this(MemberValidation(literal) ? sign : default, literal, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlSignedNumericLiteral(Option<SqlSign> sign, SqlLiteral literal, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literal) ? sign : default, literal) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlSignedNumericLiteral(Option<SqlSign> sign, SqlLiteral literal, int __filler) : base(
             literal, 0

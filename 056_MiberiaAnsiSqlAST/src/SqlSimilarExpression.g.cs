@@ -2,15 +2,11 @@ namespace Miberia.AnsiSql.AST;
 using System;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Traversal;
-using Zenletia.Common.Text;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Attributes;
 
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Acceptors;
+using static Zenletia.Common.AST.Compound;
 using System.ComponentModel.Composition;
 
 public class SqlSimilarExpression : SqlCalculationOperation

@@ -1,6 +1,5 @@
 using System.Collections.Immutable;
 #pragma warning restore 109
-using GuardAssert = Zenletia.Common.AST.AstController.GuardAssert;
 
 
 namespace Miberia.AnsiSql.AST

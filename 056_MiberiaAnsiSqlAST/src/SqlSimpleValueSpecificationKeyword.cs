@@ -62,7 +62,6 @@ public class SqlSimpleValueSpecificationKeyword  : SqlSimpleValueSpecification  
   [ExcludeFromCodeCoverage()]
   protected override int SlotCount { get { return 1; } }
 
-  [ExcludeFromCodeCoverage()]
   private static NodeFactory factory;
     
   [ExcludeFromCodeCoverage()]

@@ -61,7 +61,6 @@ public class SqlSimpleValueSpecificationLiteral  : SqlSimpleValueSpecification  
   [ExcludeFromCodeCoverage()]
   protected override int SlotCount { get { return 1; } }
 
-  [ExcludeFromCodeCoverage()]
   private static NodeFactory factory;
     
   /// <summary>

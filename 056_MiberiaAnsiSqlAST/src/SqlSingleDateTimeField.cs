@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 
 namespace Miberia.AnsiSql.AST {
 /// <summary>
@@ -25,6 +24,12 @@ public class SqlSingleDateTimeField : SqlCompound {
 		if (missingMember != null) throw new System.ArgumentNullException(missingMember, "SqlSingleDateTimeField must not contain null members.");
 		return true;
 	}
+	[ExcludeFromCodeCoverage]
+	internal SqlSingleDateTimeField(Option<SqlDateTimeKeyword>  keyword, Option<SqlDataTypeSize>  intervalPrecision) : this(MemberValidation() ? keyword : default, intervalPrecision, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal SqlSingleDateTimeField(Option<SqlDateTimeKeyword>  keyword, Option<SqlDataTypeSize>  intervalPrecision, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? keyword : default, intervalPrecision) { }
+
 	[ExcludeFromCodeCoverage]
 	protected SqlSingleDateTimeField(Option<SqlDateTimeKeyword>  keyword, Option<SqlDataTypeSize>  intervalPrecision, [NotUsed] int __filler) : base(0)
 	{

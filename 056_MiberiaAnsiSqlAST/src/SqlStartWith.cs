@@ -149,7 +149,6 @@ namespace Miberia.AnsiSql.AST
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 3; } }
 
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		/// <summary>
@@ -180,7 +179,6 @@ namespace Miberia.AnsiSql.AST
 		/// <summary>
 		/// Type key for serialized data; it must stay fixed so stored trees can be read back.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723485931725L;
 
 		/// <summary>

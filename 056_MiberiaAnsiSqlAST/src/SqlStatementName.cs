@@ -6,9 +6,7 @@ namespace Miberia.AnsiSql.AST
     
     
     using R = Zenletia.Common.AST;
-    using Z = Snowflake.Common.Serialization;
     using S = Zenletia.Common.Serialization;
-    using C = Zenletia.Common.CoreAST;
     using I = Zenletia.Common.Visitor;
     using T = Zenletia.Common.Tools;
     

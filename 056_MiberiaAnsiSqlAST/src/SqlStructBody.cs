@@ -52,6 +52,12 @@ namespace Miberia.AnsiSql.AST
         /// The filler constructor skips validation and is used by deserialization.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlStructBody(Option<SqlName> fieldName, Option<SqlPunctuator> colon, SqlDataType dataType, Option<SqlNotNullClause> notNull, Option<SqlCommentClause> comment) : this(MemberValidation(dataType) ? fieldName : default, colon, dataType, notNull, comment, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlStructBody(Option<SqlName> fieldName, Option<SqlPunctuator> colon, SqlDataType dataType, Option<SqlNotNullClause> notNull, Option<SqlCommentClause> comment, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dataType) ? fieldName : default, colon, dataType, notNull, comment) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlStructBody(
             Option<SqlName> fieldName, 
             Option<SqlPunctuator> colon, 

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Lexical;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
@@ -304,7 +303,7 @@ namespace Miberia.AnsiSql.AST
          return SqlEmit.Instance.CreateSubmultisetExpression(
              left: ctx.Apply<SqlExpr>(Left),
              not: ctx.Apply<SqlNotKeywordBase>(Not),
-             @operator: ctx.Apply<SqlOperator>(Submultiset),
+             submultiset: ctx.Apply<SqlOperator>(Submultiset),
              of: ctx.Apply<SqlKeyword>(Of),
              right: ctx.Apply<SqlExpr>(Right));
       }

@@ -37,6 +37,12 @@ namespace Miberia.AnsiSql.AST
 		}
 		
 		[ExcludeFromCodeCoverage]
+		internal SqlTableConstraintDefinition(Option<SqlConstraintNameDefinition> constraintNameDefinition, SqlTableConstraint tableConstraint, Sequence<ISqlConstraintCharacteristics> constraintCharacteristics) : this(MemberValidation(tableConstraint, constraintCharacteristics) ? constraintNameDefinition : default, tableConstraint, constraintCharacteristics, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SqlTableConstraintDefinition(Option<SqlConstraintNameDefinition> constraintNameDefinition, SqlTableConstraint tableConstraint, Sequence<ISqlConstraintCharacteristics> constraintCharacteristics, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableConstraint, constraintCharacteristics) ? constraintNameDefinition : default, tableConstraint, constraintCharacteristics) { }
+
+		[ExcludeFromCodeCoverage]
 		protected SqlTableConstraintDefinition(Option<SqlConstraintNameDefinition> constraintNameDefinition, SqlTableConstraint tableConstraint, Sequence<ISqlConstraintCharacteristics> constraintCharacteristics, int __filler) : base(0)
 		{
 			this.ConstraintNameDefinition = constraintNameDefinition;

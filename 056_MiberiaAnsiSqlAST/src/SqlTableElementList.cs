@@ -289,7 +289,7 @@ namespace Miberia.AnsiSql.AST {
 
         #endregion
 
-        public RelationKind RelationKind => RelationKind.CreateTable;
+        public RelationKind RelationKind => RelationKind.TableColumn;
         /// <summary>
         /// Yields one (type, columns) pair per declared table constraint, in declaration order.
         /// </summary>

@@ -261,11 +261,7 @@ namespace Miberia.AnsiSql.AST
 
             public MemberProxy<SqlParenthesizedExpr> GetTableArgumentsSlot()
             {
-                return CreateMemberProxy(this, (BaseBuilder.MemberAccessor<SqlParenthesizedExpr, Builder>)((BaseBuilder builder, out BaseBuilder.Member<SqlParenthesizedExpr> member) =>
-                {
-                    member = ((Builder)builder).tableArguments; return true;
-                }
-                ));
+                return CreateMemberProxy(this, static (Builder builder) => ref builder.tableArguments);
             }
             public SequenceBuilder<ISqlTableFactorOption> OptionsBuilder
             {

@@ -14,7 +14,7 @@ namespace Miberia.AnsiSql.AST {
     /// LIKE clause that copies the structure of SourceTable, optionally followed by INCLUDING or
     /// EXCLUDING options.
     /// </summary>
-    [GrammarElement(nodeName: "LIKE TABLE")]
+    [GrammarElement("LIKE TABLE")]
     [Category("DDL Content")]
     public class SqlTableLikeClause : SqlCompound, ISqlTableElement, ISqlTableContentsSource, ISqlTableCreationAlternative, ISqlTableReference, IScriptLineageRelation {
         #region Node members definitions
@@ -286,7 +286,7 @@ namespace Miberia.AnsiSql.AST {
 
         #endregion
 
-        public RelationKind RelationKind => RelationKind.CreateTableLike;
+        public RelationKind RelationKind => RelationKind.Like;
 
         public SqlName GetSourceTable() {
             return this.SourceTable;

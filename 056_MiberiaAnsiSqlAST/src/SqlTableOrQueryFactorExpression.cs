@@ -1,8 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.CoreAST;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;

@@ -53,7 +53,7 @@ namespace Miberia.AnsiSql.AST
         SqlTablePrivileges (
             SqlKeyword tables,
             int __filler
-        ) : base()
+        ) : base(0)
         {
             // Nothing is checked here; the null check is done only by the internal constructors
             // that call MemberValidation.

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;

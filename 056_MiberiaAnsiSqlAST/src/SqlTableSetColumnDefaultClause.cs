@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using SqlConcat = Zenletia.Common.AST.SqlStandardLibrary.Expressions.Operators.SqlConcat;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
@@ -80,7 +79,6 @@ namespace Miberia.AnsiSql.AST {
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory = null;
         /// <summary>
         /// Lazily created without locking; concurrent first calls may each build a factory.
@@ -107,7 +105,6 @@ namespace Miberia.AnsiSql.AST {
         /// Identifies this node type in serialized streams and should not change once data has been
         /// written.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723485101953L;
 
         [ExcludeFromCodeCoverage]

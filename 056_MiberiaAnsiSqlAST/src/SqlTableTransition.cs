@@ -1,8 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Miberia.AnsiSql.AST.Shared;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -22,7 +21,8 @@ namespace Miberia.AnsiSql.AST
         /// <summary> Name of this node type as defined in the language specification. </summary>public const string NodeName = "TableTransition";
 
 #pragma warning disable SA1202 // Elements must be ordered by access
-        /// <summary> Unique key of this node type. </summary>private const long uniqueKey = 639276723486522378L;
+        /// <summary> Unique key of this node type. </summary>
+        private const long uniqueKey = 639276723486522378L;
 
 #pragma warning restore SA1202
         [ExcludeFromCodeCoverage]
@@ -173,7 +173,7 @@ namespace Miberia.AnsiSql.AST
         /// The aas and name arguments are ignored here; only the tracker source is passed on.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected override SqlTransitionTableOrVariable CopyTransitionTableOrVariable(bool? aas, SqlName name, Tools.ICopyTrackerTokenSource trackerTokenSource)
+        protected override SqlTransitionTableOrVariable CopyTransitionTableOrVariable(bool? aas, SqlName name, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
         {
             var checkedTrackerTokenSource = trackerTokenSource;
             return Copy(trackerTokenSource: checkedTrackerTokenSource);
@@ -183,7 +183,7 @@ namespace Miberia.AnsiSql.AST
         public SqlTableTransition Copy(
             NewOldKeyword? newOrOld = null,
             SqlAsClause asClause = null,
-            Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+            Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // Table is always reused from this node; only the keyword kind and the AS clause can
             // be overridden, and a null value keeps the current one.
@@ -193,7 +193,7 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             // Each child is passed through the replacer context, so a rewrite of any child yields
             // a new node.

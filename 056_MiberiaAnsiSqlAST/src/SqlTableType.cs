@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using Miberia.Creek;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -6,7 +6,6 @@ using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
-using Miberia.Creek;
 
 namespace Miberia.AnsiSql.AST
 {

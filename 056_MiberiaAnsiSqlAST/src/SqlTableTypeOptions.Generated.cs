@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Miberia.Output;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.AnsiSql.AST;

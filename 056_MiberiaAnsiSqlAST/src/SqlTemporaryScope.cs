@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -52,6 +51,12 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Assigns the members without validation; used by the serializer.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlTemporaryScope(Option<SqlLocalGlobalKeyword> keyword, SqlTempOrTemporaryKeyword temporaryKeyword) : this(MemberValidation(temporaryKeyword) ? keyword : default, temporaryKeyword, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlTemporaryScope(Option<SqlLocalGlobalKeyword> keyword, SqlTempOrTemporaryKeyword temporaryKeyword, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(temporaryKeyword) ? keyword : default, temporaryKeyword) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlTemporaryScope(
             Option<SqlLocalGlobalKeyword> keyword,

@@ -5,10 +5,8 @@ using Zenletia.Common;
 using Zenletia.Common.AST; 
 using Zenletia.Common.Serialization; 
 using Zenletia.Common.Tools; 
-using Zenletia.Common.Tools.Utils; 
 using Miberia.Assessment.AssessmentMode.Attributes; 
 using Miberia.Assessment.AssessmentMode.Model; 
-using Miberia.Assessment.AssessmentMode.Visitor; 
 using Snowflake.SnowConvert.Testbed.Contracts;
 
 namespace Miberia.AnsiSql.AST {

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.PlainSerializers;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Helpers;
 
 namespace Miberia.AnsiSql.AST;
 

@@ -1,8 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
-using Miberia.Ansi.SqlParser;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST.Code;
 
 namespace Miberia.AnsiSql.AST
 {

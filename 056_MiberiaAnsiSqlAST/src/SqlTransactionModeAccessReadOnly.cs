@@ -1,9 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.Ansi.SqlParser;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST.Code;
 
 namespace Miberia.AnsiSql.AST
 {

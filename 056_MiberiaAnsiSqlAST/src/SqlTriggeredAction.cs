@@ -31,6 +31,12 @@ public class SqlTriggeredAction : SqlCompound, ISqlTriggerClause
     /// and is used by the serializer.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal SqlTriggeredAction(Option<SqlForEachTriggeredAction> forEach, Option<SqlTriggeredWhen> whenClause, SqlTriggeredStatement triggeredStatement) : this(MemberValidation(triggeredStatement) ? forEach : default, whenClause, triggeredStatement, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SqlTriggeredAction(Option<SqlForEachTriggeredAction> forEach, Option<SqlTriggeredWhen> whenClause, SqlTriggeredStatement triggeredStatement, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(triggeredStatement) ? forEach : default, whenClause, triggeredStatement) { }
+
+    [ExcludeFromCodeCoverage]
     protected SqlTriggeredAction(Option<SqlForEachTriggeredAction> forEach, Option<SqlTriggeredWhen> whenClause, SqlTriggeredStatement triggeredStatement, int __filler) : base(0)
     {
         this.ForEach = forEach;

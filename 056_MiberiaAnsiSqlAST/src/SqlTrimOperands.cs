@@ -35,6 +35,12 @@ static bool MemberValidation(SqlExpr source)
 }
 
 [ExcludeFromCodeCoverage]
+internal SqlTrimOperands(Option<SqlTrimOperandsSpec> specification, SqlExpr source) : this(MemberValidation(source) ? specification : default, source, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal SqlTrimOperands(Option<SqlTrimOperandsSpec> specification, SqlExpr source, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(source) ? specification : default, source) { }
+
+[ExcludeFromCodeCoverage]
 protected SqlTrimOperands(Option<SqlTrimOperandsSpec> specification, SqlExpr source, int __filler)
 :
     base(0)

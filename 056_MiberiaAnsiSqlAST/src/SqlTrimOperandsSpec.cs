@@ -31,6 +31,12 @@ static bool MemberValidation()
 }
 
 [ExcludeFromCodeCoverage]
+internal SqlTrimOperandsSpec(Option<SqlTrimSpecification> specification, Option<SqlExpr> character, Option<SqlKeyword> from) : this(MemberValidation() ? specification : default, character, from, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal SqlTrimOperandsSpec(Option<SqlTrimSpecification> specification, Option<SqlExpr> character, Option<SqlKeyword> from, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? specification : default, character, from) { }
+
+[ExcludeFromCodeCoverage]
 protected SqlTrimOperandsSpec(Option<SqlTrimSpecification> specification, Option<SqlExpr> character, Option<SqlKeyword> from, int __filler)
 :
     base(0)

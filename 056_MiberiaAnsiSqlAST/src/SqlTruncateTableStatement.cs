@@ -4,14 +4,13 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.AST.Helpers;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.AnsiSql.AST;
 
 #pragma warning disable SA1009 // Closing parenthesis should not be followed by a space.
-[Category("DML", isExtendable: true)]
-[GrammarElement(@"TRUNCATE TABLE", isExtendable: true)]
+[Category("DML", true)]
+[GrammarElement(@"TRUNCATE TABLE", true)]
 public class SqlTruncateTableStatement :
     SqlDataManipulationLanguage,
     ISqlCodeUnit,
@@ -54,7 +53,7 @@ public class SqlTruncateTableStatement :
     private const long uniqueKey = 639276723486425305L;
 
     public string CodeUnitCategory => "DML";
-    public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.UpdatesAndWritesTo;
+    public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.Truncate;
     public ElementKind GetElementKind() => ElementKind.TruncateTable;
     public CoverageKind? CoverageKind => Miberia.AnsiSql.AST.CoverageKind.DDL_TRUNCATE;
     public CoverageTraits CoverageTraits => Miberia.AnsiSql.AST.CoverageTraits.WritesTable;

@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Assessment.AssessmentMode.AST;
 
 namespace Miberia.AnsiSql.AST {
 	/// <summary>
@@ -28,12 +27,12 @@ namespace Miberia.AnsiSql.AST {
 		}
 
 		internal SqlTypeAliasKeyword(SqlTypeAlias kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
 		internal SqlTypeAliasKeyword(string text, SqlTypeAlias kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 

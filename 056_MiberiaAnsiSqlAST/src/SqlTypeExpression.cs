@@ -286,7 +286,7 @@ public class SqlTypeExpression : SqlPredicate
                 // With an origin, NOT is wrapped in an Option only when set, and null is passed
                 // otherwise so Copy keeps the original NOT. A member builder takes priority over a
                 // directly assigned value.
-                return Origin.Copy(expr.GetValue(), @not.HasValue ? Option.New<SqlNotKeywordBase>(@not.Builder?.Build() ?? @not.Value) : null, typeList.Builder?.Build() ?? typeList.Value, CopyTrackerToken);
+                return Origin.Copy(expr.GetValue(), @not.HasValue ? Option.New<SqlNotKeywordBase>(@not.Builder?.Build() ?? @not.Value) : (Option<SqlNotKeywordBase>?)null, typeList.Builder?.Build() ?? typeList.Value, CopyTrackerToken);
             }
             try
             {

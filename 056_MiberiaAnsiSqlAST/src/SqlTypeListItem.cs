@@ -38,6 +38,12 @@ namespace Miberia.AnsiSql.AST
             }
             return true;
         }
+        [ExcludeFromCodeCoverage]
+        internal SqlTypeListItem(Option<SqlKeyword> only, SqlName userDefinedTypeName) : this(MemberValidation(userDefinedTypeName) ? only : default, userDefinedTypeName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlTypeListItem(Option<SqlKeyword> only, SqlName userDefinedTypeName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(userDefinedTypeName) ? only : default, userDefinedTypeName) { }
+
         [ExcludeFromCodeCoverageAttribute()]
         protected SqlTypeListItem(Option<SqlKeyword> only, SqlName userDefinedTypeName, int __filler) : 
                 base(0)

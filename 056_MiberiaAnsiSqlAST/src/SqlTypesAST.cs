@@ -41,7 +41,6 @@ public class SqlRoutineKeyword : SqlKeyword, IUnfixedAtom {
 	/// value can be passed wherever this keyword type is expected.
 	/// </summary>
 	public static implicit operator SqlRoutineKeyword(RoutineKeywordEnum kind) => SqlEmit.Instance.RoutineKeyword(kind);
-	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static readonly int nodeIndex = GetNodeIndex();
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected override int AstType { get { return SqlConstants.RoutineKeyword; } }
@@ -67,7 +66,6 @@ public class SqlRowRowsKeyword : SqlKeyword, IUnfixedAtom {
 		public override long Key { get { return uniqueKey; } }
 	}
 	public static implicit operator SqlRowRowsKeyword(RowRowsKeyword kind) => SqlEmit.Instance.RowRowsKeyword(kind);
-	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static readonly int nodeIndex = GetNodeIndex();
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected override int AstType { get { return SqlConstants.RowRowsKeyword; } }
@@ -93,7 +91,6 @@ public class SqlRowStatementKeyword : SqlKeyword, IUnfixedAtom {
 		public override long Key { get { return uniqueKey; } }
 	}
 	public static implicit operator SqlRowStatementKeyword(RowStatementKeyword kind) => SqlEmit.Instance.RowStatementKeyword(kind);
-	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static readonly int nodeIndex = GetNodeIndex();
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected override int AstType { get { return SqlConstants.RowStatementKeyword; } }
@@ -119,7 +116,6 @@ public class SqlStartEndKeyword : SqlKeyword, IUnfixedAtom {
 		public override long Key { get { return uniqueKey; } }
 	}
 	public static implicit operator SqlStartEndKeyword(StartEndKeyword kind) => SqlEmit.Instance.StartEndKeyword(kind);
-	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static readonly int nodeIndex = GetNodeIndex();
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected override int AstType { get { return SqlConstants.StartEndKeyword; } }
@@ -145,7 +141,6 @@ public class SqlSystemBusinessTimeKeyword : SqlKeyword, IUnfixedAtom {
 		public override long Key { get { return uniqueKey; } }
 	}
 	public static implicit operator SqlSystemBusinessTimeKeyword(SystemBusinessTimeKeyword kind) => SqlEmit.Instance.SystemBusinessTimeKeyword(kind);
-	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static readonly int nodeIndex = GetNodeIndex();
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected override int AstType { get { return SqlConstants.SystemBusinessTimeKeyword; } }
@@ -171,7 +166,6 @@ public class SqlTargetSourceKeyword : SqlKeyword, IUnfixedAtom {
 		public override long Key { get { return uniqueKey; } }
 	}
 	public static implicit operator SqlTargetSourceKeyword(TargetSourceKeyword kind) => SqlEmit.Instance.TargetSourceKeyword(kind);
-	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static readonly int nodeIndex = GetNodeIndex();
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected override int AstType { get { return SqlConstants.TargetSourceKeyword; } }
@@ -201,7 +195,6 @@ public class SqlTempOrTemporaryKeyword : SqlKeyword, IUnfixedAtom {
 		public override long Key { get { return uniqueKey; } }
 	}
 	public static implicit operator SqlTempOrTemporaryKeyword(TempOrTemporaryKeyword kind) => SqlEmit.Instance.TempOrTemporaryKeyword(kind);
-	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static readonly int nodeIndex = GetNodeIndex();
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected override int AstType { get { return SqlConstants.TempOrTemporaryKeyword; } }
@@ -301,7 +294,6 @@ public abstract class SqlTimeZoneFieldKeyword: SqlExtractFieldKeyword {
 				return new Builder(node);
 			}
 		}
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public static global::Zenletia.Common.AST.Factory<SqlTimeZoneHour, SqlTimeZoneHour.Builder> Factory {

@@ -180,7 +180,6 @@ protected SqlUnion(PlainAtom node) : base(node)
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

@@ -36,6 +36,12 @@ namespace Miberia.AnsiSql.AST
         }
 
         [ExcludeFromCodeCoverage]
+        internal SqlUniqueColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique) : this(MemberValidation(unique) ? nameDefinition : default, unique, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlUniqueColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(unique) ? nameDefinition : default, unique) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlUniqueColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique,
             int __filler)
             : base(nameDefinition, 0)
@@ -112,7 +118,6 @@ namespace Miberia.AnsiSql.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory = null;
 
         /// <summary>

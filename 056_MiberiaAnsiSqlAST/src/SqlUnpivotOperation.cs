@@ -3,7 +3,7 @@ namespace Miberia.AnsiSql.AST
     using System;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
 

@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Assessment.AssessmentMode.AST;
 
 namespace Miberia.AnsiSql.AST {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using System.Collections.Immutable;
@@ -139,7 +138,7 @@ namespace Miberia.AnsiSql.AST
             var emitter = SqlEmit.Instance;
             // A default Choice (Kind equal to Attribute0) means "keep the current ForValue"; For
             // is always kept from this node.
-            var result = emitter.CreateUpdatabilityClause(this.For, forValue.Kind == global::Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlReadOnly, global::Miberia.AnsiSql.AST.SqlUpdateOfColumnName>.Attribute0 ? this.ForValue : forValue);
+            var result = emitter.CreateUpdatabilityClause(this.For, forValue.Kind == global::Zenletia.Common.AST.ChoiceKind.None ? this.ForValue : forValue);
             // Registers the new node as a copy of this one so tracker tokens can follow it.
             TrackCopy(result, trackerTokenSource);
             return result;

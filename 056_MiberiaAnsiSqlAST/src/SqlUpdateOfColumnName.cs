@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using System.Collections.Immutable;

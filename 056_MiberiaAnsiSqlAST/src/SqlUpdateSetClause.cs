@@ -1,7 +1,6 @@
 namespace Miberia.AnsiSql.AST;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

@@ -29,7 +29,7 @@ namespace Miberia.AnsiSql.AST
 	       get 
 	       {
 	            // Only the first target is consulted; an empty target sequence yields null.
-	            return TargetTable.First?.GetCorrelationName() ?? null;
+	            return TargetTable.First?.GetCorrelationName().GetValueOrDefault();
 	       }
 	    }
 		
@@ -40,7 +40,7 @@ namespace Miberia.AnsiSql.AST
 		public RelationKind RelationKind
 		{
 	        // Reported as both data-modifying and assignment, combined as flags.
-	        get { return RelationKind.ModifiesData | RelationKind.Asignation; }
+	        get { return RelationKind.Update; }
 		}
 	    public virtual bool HasFromClause() {
 			// True when any option is a FROM option; with no options it is false.

@@ -56,6 +56,12 @@ namespace Miberia.AnsiSql.AST
         /// and is the path used when loading and by derived classes.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlUpdateTarget(Option<SqlAsCorrelationName> asCorrelationName) : this(MemberValidation() ? asCorrelationName : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlUpdateTarget(Option<SqlAsCorrelationName> asCorrelationName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? asCorrelationName : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlUpdateTarget(Option<SqlAsCorrelationName> asCorrelationName, int __filler)
             : base(0)
         {

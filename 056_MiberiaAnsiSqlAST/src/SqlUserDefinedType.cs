@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Assessment.AssessmentMode.AST;
 
 namespace Miberia.AnsiSql.AST {
 	/// <summary>
@@ -15,7 +14,7 @@ namespace Miberia.AnsiSql.AST {
 	/// <remarks>
 	/// User-defined data type: Name
 	/// </remarks>
-	[Category("Data Type", isSelectable: true)]
+	[Category("Data Type", true)]
 	public class SqlUserDefinedType : SqlDataType, IDynamicGrammarElement, ISqlReferencedElement {
 		#region Members
 

@@ -7,12 +7,10 @@ using System.IO;
 using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Services;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Common.Text;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Transformation;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 

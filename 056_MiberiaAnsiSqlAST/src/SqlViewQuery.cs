@@ -8,7 +8,7 @@ namespace Miberia.AnsiSql.AST
 	/// Base for the view body after AS; concrete kinds such as SqlViewQueryExpression supply the
 	/// members.
 	/// </summary>
-	[Category("DDL Content", isPrimary: true, isSecondary: false)]
+	[Category("DDL Content", true, false)]
 	[GrammarElement("AS query_expr", true, false)]
 	public abstract class SqlViewQuery : SqlCompound
 	{

@@ -199,7 +199,7 @@ namespace Miberia.AnsiSql.AST
 
 			public void SetQueryExpressionBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)
 				where TNode : class, ISqlQuery
-				=> queryExpression.SetBuilder<ISqlQuery, TNode>(builder, this);
+				=> queryExpression.SetBuilder<TNode>(builder, this);
 
 			public MemberProxy<ISqlQuery> GetQueryExpressionSlot()
 				=> CreateMemberProxy<Builder, ISqlQuery>(this, _ => ref _.queryExpression);

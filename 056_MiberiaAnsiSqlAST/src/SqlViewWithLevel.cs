@@ -14,9 +14,9 @@ namespace Miberia.AnsiSql.AST
 
         private SqlViewWithLevel() { }
 
-        internal SqlViewWithLevel(WithLevelClause kind, ref EmitMetadata md) : base(kind, ref md) { }
+        internal SqlViewWithLevel(WithLevelClause kind, ref EmitMetadata md) : base((Keyword)kind, ref md) { }
 
-        internal SqlViewWithLevel(string text, WithLevelClause kind, ref AtomMetadata md) : base(text, kind, ref md) { }
+        internal SqlViewWithLevel(string text, WithLevelClause kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md) { }
 
         /// <summary>
         /// Lets a WithLevelClause value be used wherever a SqlViewWithLevel is expected, building

@@ -4,11 +4,9 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 
-using Check = Zenletia.Common.AST.NullCheck;
-using SqlCheck = Miberia.AnsiSql.AST.SqlNullChecker;
 
 namespace Miberia.AnsiSql.AST
 {
@@ -42,6 +40,12 @@ namespace Miberia.AnsiSql.AST
         /// The trailing int only tells this overload apart from others; it skips MemberValidation
         /// and is what the serializer calls.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlWhileBeginEndBody(Option<SqlKeyword> begin, Sequence<ISqlStatement> statements, Option<SqlKeyword> end_, Option<SqlName> endLabelName) : this(MemberValidation(statements) ? begin : default, statements, end_, endLabelName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlWhileBeginEndBody(Option<SqlKeyword> begin, Sequence<ISqlStatement> statements, Option<SqlKeyword> end_, Option<SqlName> endLabelName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(statements) ? begin : default, statements, end_, endLabelName) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlWhileBeginEndBody(Option<SqlKeyword> begin, Sequence<ISqlStatement> statements, Option<SqlKeyword> end_, Option<SqlName> endLabelName, int __filler)
             : base(statements, end_, endLabelName, 0)

@@ -4,11 +4,9 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 
-using Check = Zenletia.Common.AST.NullCheck;
-using SqlCheck = Miberia.AnsiSql.AST.SqlNullChecker;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -12,7 +12,7 @@ using ArgumentNullException = System.ArgumentNullException;
 
 namespace Miberia.AnsiSql.AST
 {
-	[GrammarElement("WINDOW", isStandardElement: true), Category("Query", isStandardCategory: true)]
+	[GrammarElement("WINDOW", true), Category("Query", true)]
 	public class SqlWindowClause : SqlSelectBodyClause
 	{
 		public readonly SqlKeyword Window;

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using static Zenletia.Common.Tools.Debug;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -236,7 +236,7 @@ namespace Miberia.AnsiSql.AST
 			
 			public MemberProxy<SqlWindowFrameUnits> GetUnitsSlot()
 			{
-				return CreateMemberProxy(this, access: static builder => ref builder.units);
+				return CreateMemberProxy(this, static builder => ref builder.units);
 			}
 
 			Member<SqlWindowFrameExtent> frame;
@@ -259,7 +259,7 @@ namespace Miberia.AnsiSql.AST
 			
 			public MemberProxy<SqlWindowFrameExtent> GetFrameSlot()
 			{
-				return CreateMemberProxy(this, access: static builder => ref builder.frame);
+				return CreateMemberProxy(this, static builder => ref builder.frame);
 			}
 
 			Member<SqlWindowFrameExclusion> exclusion;
@@ -281,7 +281,7 @@ namespace Miberia.AnsiSql.AST
 			
 			public MemberProxy<SqlWindowFrameExclusion> GetExclusionSlot()
 			{
-				return CreateMemberProxy(this, access: static builder => ref builder.exclusion);
+				return CreateMemberProxy(this, static builder => ref builder.exclusion);
 			}
 
 			protected override SqlWindowFrameClause BuildImpl()

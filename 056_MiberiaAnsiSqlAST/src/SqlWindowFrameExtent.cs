@@ -30,6 +30,12 @@ namespace Miberia.AnsiSql.AST{
         }
     
         [ExcludeFromCodeCoverage]
+        internal SqlWindowFrameExtent(Choice<SqlWindowFrameStart, SqlWindowFrameBetween> extentValue) : this(MemberValidation(extentValue) ? extentValue : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlWindowFrameExtent(Choice<SqlWindowFrameStart, SqlWindowFrameBetween> extentValue, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(extentValue) ? extentValue : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlWindowFrameExtent(Choice<SqlWindowFrameStart, SqlWindowFrameBetween> extentValue, int __filler) : base(0) {
             
             this.ExtentValue = extentValue;
@@ -75,7 +81,7 @@ namespace Miberia.AnsiSql.AST{
         public SqlWindowFrameExtent Copy(Choice<SqlWindowFrameStart, SqlWindowFrameBetween> extentValue = default, ICopyTrackerTokenSource trackerTokenSource = default) {
             // An argument of kind NoValue, which is what the default parameter gives, means "keep
             // this node's extent"; any other kind replaces it.
-            var result = SqlEmit.Instance.CreateWindowFrameExtent(extentValue.Kind == ChoiceIndex.NoValue ? this.ExtentValue : extentValue);
+            var result = SqlEmit.Instance.CreateWindowFrameExtent(extentValue.Kind == ChoiceKind.None ? this.ExtentValue : extentValue);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -5,11 +5,9 @@ namespace Miberia.AnsiSql.AST
     using System.ComponentModel.Composition;
     using Miberia.Assessment.AssessmentMode.Attributes;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Diagnostics;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.AST.Serialization;
 
     /// <summary>
     /// Expression node for a window function call: the function expression, the OVER keyword, and a

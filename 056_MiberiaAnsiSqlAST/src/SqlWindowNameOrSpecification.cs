@@ -7,9 +7,7 @@ namespace Miberia.AnsiSql.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Symbols;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.AST.Serialization;
 
     /// <summary>
     /// Wraps either a named window reference or an inline window specification; exactly one
@@ -50,6 +48,12 @@ namespace Miberia.AnsiSql.AST
 
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlWindowNameOrSpecification(Choice<SqlName, SqlWindowSpecification> nameOrSpec) : this(MemberValidation(nameOrSpec) ? nameOrSpec : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlWindowNameOrSpecification(Choice<SqlName, SqlWindowSpecification> nameOrSpec, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(nameOrSpec) ? nameOrSpec : default) { }
 
         [ExcludeFromCodeCoverage]
         protected SqlWindowNameOrSpecification(Choice<SqlName, SqlWindowSpecification> nameOrSpec, int __filler)

@@ -11,8 +11,8 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.AnsiSql.AST
 {
-    [Category("Query", linkToSyntax: true, isVariation: false)]
-    [GrammarElement("PARTITION BY", linkToSyntax: true, hasSemantics: false)]
+    [Category("Query", true, false)]
+    [GrammarElement("PARTITION BY", true, false)]
     public class SqlWindowPartitionClause : SqlExpr, ISqlWindowPartitioning
     {
         public readonly SqlKeyword Partition;

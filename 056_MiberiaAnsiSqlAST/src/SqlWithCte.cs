@@ -8,7 +8,7 @@ using Zenletia.Common.Tools;
 namespace Miberia.AnsiSql.AST
 {
     [CategoryAttribute("Query", true, false)]
-    public class SqlWithCte : SqlQuery, Miberia.Assessment.AssessmentMode.Attributes.IDynamicGrammarElement
+    public class SqlWithCte : SqlQuery, ISqlSetQuery, Miberia.Assessment.AssessmentMode.Attributes.IDynamicGrammarElement
     {
         public readonly Option<SqlPunctuator> Lpar;
         public readonly SqlKeyword With;
@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.AST
             return !string.IsNullOrEmpty(statementString) ? $"WITH{recursiveString}({statementString})" : $"WITH{recursiveString}";
         }
 
-        public Miberia.Assessment.AssessmentMode.Attributes.ElementKind GetElementKind() => Miberia.Assessment.AssessmentMode.Attributes.ElementKind.CommonTableExpression;
+        public ElementKind GetElementKind() => ElementKind.CommonTableExpression;
         #endregion DynamicGrammarElement
 
         /// <summary>
@@ -93,6 +93,12 @@ namespace Miberia.AnsiSql.AST
             }
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlWithCte(Option<SqlPunctuator> lpar, SqlKeyword with, Sequence<SqlWithElement, SqlComma> cTEs, Option<SqlPunctuator> rpar, ISqlStatement statement) : this(MemberValidation(with, cTEs, statement) ? lpar : default, with, cTEs, rpar, statement, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlWithCte(Option<SqlPunctuator> lpar, SqlKeyword with, Sequence<SqlWithElement, SqlComma> cTEs, Option<SqlPunctuator> rpar, ISqlStatement statement, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(with, cTEs, statement) ? lpar : default, with, cTEs, rpar, statement) { }
 
         [ExcludeFromCodeCoverage]
         protected SqlWithCte(Option<SqlPunctuator> lpar, SqlKeyword with, Sequence<SqlWithElement, SqlComma> cTEs, Option<SqlPunctuator> rpar, ISqlStatement statement, int __filler) : base(0)

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
@@ -129,7 +128,6 @@ namespace Miberia.AnsiSql.AST
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// Created lazily on first access rather than in a static constructor; two threads racing
@@ -166,7 +164,6 @@ namespace Miberia.AnsiSql.AST
         /// Identifies this node type in serialized data; changing it makes data written earlier
         /// unreadable as this type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485449225L;
 
         [ExcludeFromCodeCoverage]

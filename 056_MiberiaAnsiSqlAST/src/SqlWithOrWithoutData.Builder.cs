@@ -1,6 +1,5 @@
 namespace Miberia.AnsiSql.AST
 {
-    using SD = Zenletia.Common.SemanticDomains;
     using System.Diagnostics.CodeAnalysis;
     using System;
     using Zenletia.Common.AST;

@@ -1,6 +1,5 @@
 namespace Miberia.AnsiSql.AST
 {
-    using SD = Zenletia.Common.SemanticDomains;
     using System.Diagnostics.CodeAnalysis;
     using System;
     using Zenletia.Common.AST;
@@ -50,6 +49,12 @@ namespace Miberia.AnsiSql.AST
         /// Assigns members without validation. The trailing int only separates this overload from
         /// the others; the serializer passes 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SqlWithinGroup(Option<SqlKeyword> within, Option<SqlKeyword> @group, SqlPunctuator lpar, SqlOrderBy orderBy, SqlPunctuator rpar) : this(MemberValidation(lpar, orderBy, rpar) ? within : default, @group, lpar, orderBy, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlWithinGroup(Option<SqlKeyword> within, Option<SqlKeyword> @group, SqlPunctuator lpar, SqlOrderBy orderBy, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, orderBy, rpar) ? within : default, @group, lpar, orderBy, rpar) { }
+
         [ExcludeFromCodeCoverage]
         protected SqlWithinGroup(Option<SqlKeyword> within, Option<SqlKeyword> @group, SqlPunctuator lpar, SqlOrderBy orderBy, SqlPunctuator rpar, int __filler) : base(0)
         {

@@ -119,7 +119,7 @@ namespace Miberia.AnsiSql.AST
         /// <param name="__filler">Unused argument.</param>
         [ExcludeFromCodeCoverage]
         protected SqlWithoutArray(SqlKeyword without, Zenletia.Common.AST.Option<SqlKeyword> array, int __filler)
-            : base(No.Argument)
+            : base(0)
         {
             // This constructor skips MemberValidation, so any path that reaches it directly, such
             // as deserialization, can store a null Without.
@@ -487,7 +487,6 @@ namespace Miberia.AnsiSql.AST
         /// Must be unique among all exported serializers; two node types sharing a key could not be
         /// told apart when reading.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485962284L;
 
         

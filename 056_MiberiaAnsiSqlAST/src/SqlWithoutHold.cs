@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
@@ -128,7 +127,6 @@ namespace Miberia.AnsiSql.AST
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// Created lazily instead of in a static constructor; concurrent first calls may each
@@ -162,7 +160,6 @@ namespace Miberia.AnsiSql.AST
         /// <summary>
         /// Identifies this node type in serialized data; it must stay unique and unchanged.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723485450607L;
 
         [ExcludeFromCodeCoverage]

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -27,7 +27,7 @@ namespace Miberia.AnsiSql.AST
         /// <param name="__filler">Unused.</param>
         [ExcludeFromCodeCoverage]
         protected SqlWrapperBehavior(int __filler)
-            : base(No.Argument)
+            : base(0)
         {
         }
 #pragma warning restore CS8618

@@ -3,8 +3,6 @@ namespace Miberia.AnsiSql.AST
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Validation;
-    using Zenletia.Common.Language.Validation;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     

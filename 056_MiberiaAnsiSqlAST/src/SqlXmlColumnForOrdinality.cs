@@ -3,8 +3,6 @@ namespace Miberia.AnsiSql.AST
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Validation;
-    using Zenletia.Common.Language.Validation;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     
@@ -263,7 +261,7 @@ namespace Miberia.AnsiSql.AST
                 set
                 {
                     // Column name is required; null is refused at once.
-                    this.columnName.SetValue((((SqlName)(value))) ?? (throw new System.ArgumentNullException(nameof(value), "ColumnName value can\'t be null.")), this);
+                    this.columnName.SetValue((((SqlName)(value))) ?? throw new System.ArgumentNullException(nameof(value), "ColumnName value can\'t be null."), this);
                 }
             }
 

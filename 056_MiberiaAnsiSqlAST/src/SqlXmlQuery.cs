@@ -3,8 +3,6 @@ namespace Miberia.AnsiSql.AST
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Validation;
-    using Zenletia.Common.Language.Validation;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     
@@ -336,7 +334,7 @@ namespace Miberia.AnsiSql.AST
                 {
                     // The XQuery expression is required, so null is refused at once rather than at
                     // build time.
-                    this.xQueryExpression.SetValue((((SqlExpr)(value))) ?? (throw new System.ArgumentNullException(nameof(value), "XQueryExpression value can\'t be null.")), this);
+                    this.xQueryExpression.SetValue((((SqlExpr)(value))) ?? throw new System.ArgumentNullException(nameof(value), "XQueryExpression value can\'t be null."), this);
                 }
             }
 

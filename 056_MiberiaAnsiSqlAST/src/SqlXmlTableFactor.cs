@@ -2,14 +2,8 @@
 
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
-using Zenletia.Common.Structure;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using static Miberia.AssessmentMode.AssessmentBoilerPlate;
-using static Miberia.AssessmentMode.AssessmentModeUnificationPhase;
-using static Miberia.AnsiSql.AST.SqlProgramFactory;
-using SqlCommentary = Snowflake.SnowConvert.Testbed.Contracts.SqlCommentary;
 
 namespace Miberia.AnsiSql.AST
 {

@@ -186,17 +186,6 @@ namespace Miberia.AnsiSql.AST
 
 namespace Miberia.AnsiSql.AST
 {
-	public enum LiteralKind : int
-	{
-		Integer = SqlConstants.IntegerLiteral,
-		Real = SqlConstants.RealLiteral,
-		String = SqlConstants.StringLiteral,
-		Char = SqlConstants.CharLiteral,
-		Bool = SqlConstants.BoolLiteral,
-		Null = SqlConstants.NullLiteral,
-		NlString = SqlConstants.NlStringLiteral,
-	}
-
 	public static class SqlLiteralExtensions {
 		/// <summary>
 		/// Drops one trailing letter, so 42L becomes 42 and 1.5D becomes 1.5. Quoted text ends in a

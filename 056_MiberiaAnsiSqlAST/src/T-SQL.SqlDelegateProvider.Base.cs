@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.AnsiSql.AST
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(0, 992)]
     public abstract partial class SqlDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

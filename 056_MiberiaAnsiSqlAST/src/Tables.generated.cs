@@ -6,10 +6,8 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Elements;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.StringUtils;
 using Zenletia.Common.Visitor;
 using DiagnosticsCodeAnalysis = System.Diagnostics.CodeAnalysis;
 

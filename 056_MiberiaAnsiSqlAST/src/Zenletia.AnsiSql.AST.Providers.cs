@@ -15,7 +15,7 @@ namespace Miberia.AnsiSql.AST
         /// group shares one id in its DelegateRequest attribute. This group uses 0,454, so the id
         /// must stay unique per node kind and match across all five hooks.
         /// </summary>
-        [DelegateRequest(0,454, VisitorRequest.After)]
+        [DelegateRequest(0, 454, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTransactionModeDiagnosticsSize(SqlTransactionModeDiagnosticsSize node, TContext ctx)
         {
             // Each override forwards to the same hook kind of the parent node. An After hook
@@ -25,13 +25,13 @@ namespace Miberia.AnsiSql.AST
             this.AfterChildrenTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(0,454, VisitorRequest.Enter)]
+        [DelegateRequest(0, 454, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTransactionModeDiagnosticsSize(SqlTransactionModeDiagnosticsSize node, TContext ctx)
         {
             this.EnterNodeTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(0,454, VisitorRequest.Exit)]
+        [DelegateRequest(0, 454, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTransactionModeDiagnosticsSize(SqlTransactionModeDiagnosticsSize node, TContext ctx)
         {
             this.ExitNodeTransactionMode(node, ctx);
@@ -51,25 +51,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(0,455, VisitorRequest.Before)]
+        [DelegateRequest(0, 455, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransactionModeIsolationLevel(SqlTransactionModeIsolationLevel node, TContext ctx)
         {
             this.BeforeChildrenTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(0,455, VisitorRequest.After)]
+        [DelegateRequest(0, 455, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTransactionModeIsolationLevel(SqlTransactionModeIsolationLevel node, TContext ctx)
         {
             this.AfterChildrenTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(0,455, VisitorRequest.Enter)]
+        [DelegateRequest(0, 455, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTransactionModeIsolationLevel(SqlTransactionModeIsolationLevel node, TContext ctx)
         {
             this.EnterNodeTransactionMode(node, ctx);
         }
 
-        [DelegateRequest(0,455, VisitorRequest.Exit)]
+        [DelegateRequest(0, 455, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTransactionModeIsolationLevel(SqlTransactionModeIsolationLevel node, TContext ctx)
         {
             this.ExitNodeTransactionMode(node, ctx);
@@ -88,25 +88,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0,456, VisitorRequest.Before)]
+        [DelegateRequest(0, 456, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenByTargetSource(SqlByTargetSource node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0,456, VisitorRequest.After)]
+        [DelegateRequest(0, 456, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenByTargetSource(SqlByTargetSource node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0,456, VisitorRequest.Enter)]
+        [DelegateRequest(0, 456, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeByTargetSource(SqlByTargetSource node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0,456, VisitorRequest.Exit)]
+        [DelegateRequest(0, 456, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeByTargetSource(SqlByTargetSource node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -123,25 +123,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,457, VisitorRequest.Before)]
+        [DelegateRequest(0, 457, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeDeleteSpecification(SqlMergeDeleteSpecification node, TContext ctx)
         {
             this.BeforeChildrenMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,457, VisitorRequest.After)]
+        [DelegateRequest(0, 457, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeDeleteSpecification(SqlMergeDeleteSpecification node, TContext ctx)
         {
             this.AfterChildrenMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,457, VisitorRequest.Enter)]
+        [DelegateRequest(0, 457, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeDeleteSpecification(SqlMergeDeleteSpecification node, TContext ctx)
         {
             this.EnterNodeMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,457, VisitorRequest.Exit)]
+        [DelegateRequest(0, 457, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeDeleteSpecification(SqlMergeDeleteSpecification node, TContext ctx)
         {
             this.ExitNodeMergeQuerySpecification(node, ctx);
@@ -158,25 +158,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitMergeInsertBaseBody(node, ctx);
         }
 
-        [DelegateRequest(0,458, VisitorRequest.Before)]
+        [DelegateRequest(0, 458, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeInsertDefaultValuesBody(SqlMergeInsertDefaultValuesBody node, TContext ctx)
         {
             this.BeforeChildrenMergeInsertBaseBody(node, ctx);
         }
 
-        [DelegateRequest(0,458, VisitorRequest.After)]
+        [DelegateRequest(0, 458, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeInsertDefaultValuesBody(SqlMergeInsertDefaultValuesBody node, TContext ctx)
         {
             this.AfterChildrenMergeInsertBaseBody(node, ctx);
         }
 
-        [DelegateRequest(0,458, VisitorRequest.Enter)]
+        [DelegateRequest(0, 458, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeInsertDefaultValuesBody(SqlMergeInsertDefaultValuesBody node, TContext ctx)
         {
             this.EnterNodeMergeInsertBaseBody(node, ctx);
         }
 
-        [DelegateRequest(0,458, VisitorRequest.Exit)]
+        [DelegateRequest(0, 458, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeInsertDefaultValuesBody(SqlMergeInsertDefaultValuesBody node, TContext ctx)
         {
             this.ExitNodeMergeInsertBaseBody(node, ctx);
@@ -188,25 +188,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,459, VisitorRequest.Before)]
+        [DelegateRequest(0, 459, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeInsertSpecification(SqlMergeInsertSpecification node, TContext ctx)
         {
             this.BeforeChildrenMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,459, VisitorRequest.After)]
+        [DelegateRequest(0, 459, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeInsertSpecification(SqlMergeInsertSpecification node, TContext ctx)
         {
             this.AfterChildrenMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,459, VisitorRequest.Enter)]
+        [DelegateRequest(0, 459, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeInsertSpecification(SqlMergeInsertSpecification node, TContext ctx)
         {
             this.EnterNodeMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,459, VisitorRequest.Exit)]
+        [DelegateRequest(0, 459, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeInsertSpecification(SqlMergeInsertSpecification node, TContext ctx)
         {
             this.ExitNodeMergeQuerySpecification(node, ctx);
@@ -218,25 +218,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitMergeInsertBaseBody(node, ctx);
         }
 
-        [DelegateRequest(0,460, VisitorRequest.Before)]
+        [DelegateRequest(0, 460, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeInsertValuesBody(SqlMergeInsertValuesBody node, TContext ctx)
         {
             this.BeforeChildrenMergeInsertBaseBody(node, ctx);
         }
 
-        [DelegateRequest(0,460, VisitorRequest.After)]
+        [DelegateRequest(0, 460, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeInsertValuesBody(SqlMergeInsertValuesBody node, TContext ctx)
         {
             this.AfterChildrenMergeInsertBaseBody(node, ctx);
         }
 
-        [DelegateRequest(0,460, VisitorRequest.Enter)]
+        [DelegateRequest(0, 460, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeInsertValuesBody(SqlMergeInsertValuesBody node, TContext ctx)
         {
             this.EnterNodeMergeInsertBaseBody(node, ctx);
         }
 
-        [DelegateRequest(0,460, VisitorRequest.Exit)]
+        [DelegateRequest(0, 460, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeInsertValuesBody(SqlMergeInsertValuesBody node, TContext ctx)
         {
             this.ExitNodeMergeInsertBaseBody(node, ctx);
@@ -253,25 +253,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest(0,461, VisitorRequest.Before)]
+        [DelegateRequest(0, 461, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeStatement(SqlMergeStatement node, TContext ctx)
         {
             this.BeforeChildrenDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest(0,461, VisitorRequest.After)]
+        [DelegateRequest(0, 461, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeStatement(SqlMergeStatement node, TContext ctx)
         {
             this.AfterChildrenDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest(0,461, VisitorRequest.Enter)]
+        [DelegateRequest(0, 461, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeStatement(SqlMergeStatement node, TContext ctx)
         {
             this.EnterNodeDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest(0,461, VisitorRequest.Exit)]
+        [DelegateRequest(0, 461, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeStatement(SqlMergeStatement node, TContext ctx)
         {
             this.ExitNodeDataManipulationLanguage(node, ctx);
@@ -287,25 +287,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitMergeTarget(node, ctx);
         }
 
-        [DelegateRequest(0,462, VisitorRequest.Before)]
+        [DelegateRequest(0, 462, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeTargetName(SqlMergeTargetName node, TContext ctx)
         {
             this.BeforeChildrenMergeTarget(node, ctx);
         }
 
-        [DelegateRequest(0,462, VisitorRequest.After)]
+        [DelegateRequest(0, 462, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeTargetName(SqlMergeTargetName node, TContext ctx)
         {
             this.AfterChildrenMergeTarget(node, ctx);
         }
 
-        [DelegateRequest(0,462, VisitorRequest.Enter)]
+        [DelegateRequest(0, 462, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeTargetName(SqlMergeTargetName node, TContext ctx)
         {
             this.EnterNodeMergeTarget(node, ctx);
         }
 
-        [DelegateRequest(0,462, VisitorRequest.Exit)]
+        [DelegateRequest(0, 462, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeTargetName(SqlMergeTargetName node, TContext ctx)
         {
             this.ExitNodeMergeTarget(node, ctx);
@@ -317,25 +317,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitMergeTarget(node, ctx);
         }
 
-        [DelegateRequest(0,463, VisitorRequest.Before)]
+        [DelegateRequest(0, 463, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeTargetQuery(SqlMergeTargetQuery node, TContext ctx)
         {
             this.BeforeChildrenMergeTarget(node, ctx);
         }
 
-        [DelegateRequest(0,463, VisitorRequest.After)]
+        [DelegateRequest(0, 463, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeTargetQuery(SqlMergeTargetQuery node, TContext ctx)
         {
             this.AfterChildrenMergeTarget(node, ctx);
         }
 
-        [DelegateRequest(0,463, VisitorRequest.Enter)]
+        [DelegateRequest(0, 463, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeTargetQuery(SqlMergeTargetQuery node, TContext ctx)
         {
             this.EnterNodeMergeTarget(node, ctx);
         }
 
-        [DelegateRequest(0,463, VisitorRequest.Exit)]
+        [DelegateRequest(0, 463, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeTargetQuery(SqlMergeTargetQuery node, TContext ctx)
         {
             this.ExitNodeMergeTarget(node, ctx);
@@ -347,25 +347,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,464, VisitorRequest.Before)]
+        [DelegateRequest(0, 464, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeUpdateSpecification(SqlMergeUpdateSpecification node, TContext ctx)
         {
             this.BeforeChildrenMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,464, VisitorRequest.After)]
+        [DelegateRequest(0, 464, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeUpdateSpecification(SqlMergeUpdateSpecification node, TContext ctx)
         {
             this.AfterChildrenMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,464, VisitorRequest.Enter)]
+        [DelegateRequest(0, 464, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeUpdateSpecification(SqlMergeUpdateSpecification node, TContext ctx)
         {
             this.EnterNodeMergeQuerySpecification(node, ctx);
         }
 
-        [DelegateRequest(0,464, VisitorRequest.Exit)]
+        [DelegateRequest(0, 464, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeUpdateSpecification(SqlMergeUpdateSpecification node, TContext ctx)
         {
             this.ExitNodeMergeQuerySpecification(node, ctx);
@@ -380,25 +380,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitMergeUsing(node, ctx);
         }
 
-        [DelegateRequest(0,465, VisitorRequest.Before)]
+        [DelegateRequest(0, 465, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeUsingTableReference(SqlMergeUsingTableReference node, TContext ctx)
         {
             this.BeforeChildrenMergeUsing(node, ctx);
         }
 
-        [DelegateRequest(0,465, VisitorRequest.After)]
+        [DelegateRequest(0, 465, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeUsingTableReference(SqlMergeUsingTableReference node, TContext ctx)
         {
             this.AfterChildrenMergeUsing(node, ctx);
         }
 
-        [DelegateRequest(0,465, VisitorRequest.Enter)]
+        [DelegateRequest(0, 465, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeUsingTableReference(SqlMergeUsingTableReference node, TContext ctx)
         {
             this.EnterNodeMergeUsing(node, ctx);
         }
 
-        [DelegateRequest(0,465, VisitorRequest.Exit)]
+        [DelegateRequest(0, 465, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeUsingTableReference(SqlMergeUsingTableReference node, TContext ctx)
         {
             this.ExitNodeMergeUsing(node, ctx);
@@ -410,25 +410,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0,466, VisitorRequest.Before)]
+        [DelegateRequest(0, 466, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMergeWhenMatchedClause(SqlMergeWhenMatchedClause node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0,466, VisitorRequest.After)]
+        [DelegateRequest(0, 466, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMergeWhenMatchedClause(SqlMergeWhenMatchedClause node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0,466, VisitorRequest.Enter)]
+        [DelegateRequest(0, 466, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMergeWhenMatchedClause(SqlMergeWhenMatchedClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0,466, VisitorRequest.Exit)]
+        [DelegateRequest(0, 466, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMergeWhenMatchedClause(SqlMergeWhenMatchedClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -440,25 +440,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0,467, VisitorRequest.Before)]
+        [DelegateRequest(0, 467, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOutputClause(SqlOutputClause node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0,467, VisitorRequest.After)]
+        [DelegateRequest(0, 467, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOutputClause(SqlOutputClause node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0,467, VisitorRequest.Enter)]
+        [DelegateRequest(0, 467, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOutputClause(SqlOutputClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0,467, VisitorRequest.Exit)]
+        [DelegateRequest(0, 467, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOutputClause(SqlOutputClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -473,25 +473,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitName(node, ctx);
         }
 
-        [DelegateRequest(0,468, VisitorRequest.Before)]
+        [DelegateRequest(0, 468, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDotName(SqlDotName node, TContext ctx)
         {
             this.BeforeChildrenName(node, ctx);
         }
 
-        [DelegateRequest(0,468, VisitorRequest.After)]
+        [DelegateRequest(0, 468, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDotName(SqlDotName node, TContext ctx)
         {
             this.AfterChildrenName(node, ctx);
         }
 
-        [DelegateRequest(0,468, VisitorRequest.Enter)]
+        [DelegateRequest(0, 468, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDotName(SqlDotName node, TContext ctx)
         {
             this.EnterNodeName(node, ctx);
         }
 
-        [DelegateRequest(0,468, VisitorRequest.Exit)]
+        [DelegateRequest(0, 468, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDotName(SqlDotName node, TContext ctx)
         {
             this.ExitNodeName(node, ctx);
@@ -507,25 +507,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(0,966, VisitorRequest.Before)]
+        [DelegateRequest(0, 966, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIdent(SqlIdent node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(0,966, VisitorRequest.After)]
+        [DelegateRequest(0, 966, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIdent(SqlIdent node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(0,966, VisitorRequest.Enter)]
+        [DelegateRequest(0, 966, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIdent(SqlIdent node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(0,966, VisitorRequest.Exit)]
+        [DelegateRequest(0, 966, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIdent(SqlIdent node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -544,25 +544,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitIdent(node, ctx);
         }
 
-        [DelegateRequest(0,967, VisitorRequest.Before)]
+        [DelegateRequest(0, 967, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIdentMultipleLines(SqlIdentMultipleLines node, TContext ctx)
         {
             this.BeforeChildrenIdent(node, ctx);
         }
 
-        [DelegateRequest(0,967, VisitorRequest.After)]
+        [DelegateRequest(0, 967, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIdentMultipleLines(SqlIdentMultipleLines node, TContext ctx)
         {
             this.AfterChildrenIdent(node, ctx);
         }
 
-        [DelegateRequest(0,967, VisitorRequest.Enter)]
+        [DelegateRequest(0, 967, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIdentMultipleLines(SqlIdentMultipleLines node, TContext ctx)
         {
             this.EnterNodeIdent(node, ctx);
         }
 
-        [DelegateRequest(0,967, VisitorRequest.Exit)]
+        [DelegateRequest(0, 967, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIdentMultipleLines(SqlIdentMultipleLines node, TContext ctx)
         {
             this.ExitNodeIdent(node, ctx);
@@ -574,25 +574,25 @@ namespace Miberia.AnsiSql.AST
             this.VisitName(node, ctx);
         }
 
-        [DelegateRequest(0,469, VisitorRequest.Before)]
+        [DelegateRequest(0, 469, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNameReplacement(SqlNameReplacement node, TContext ctx)
         {
             this.BeforeChildrenName(node, ctx);
         }
 
-        [DelegateRequest(0,469, VisitorRequest.After)]
+        [DelegateRequest(0, 469, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNameReplacement(SqlNameReplacement node, TContext ctx)
         {
             this.AfterChildrenName(node, ctx);
         }
 
-        [DelegateRequest(0,469, VisitorRequest.Enter)]
+        [DelegateRequest(0, 469, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameReplacement(SqlNameReplacement node, TContext ctx)
         {
             this.EnterNodeName(node, ctx);
         }
 
-        [DelegateRequest(0,469, VisitorRequest.Exit)]
+        [DelegateRequest(0, 469, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameReplacement(SqlNameReplacement node, TContext ctx)
         {
             this.ExitNodeName(node, ctx);
@@ -608,13 +608,13 @@ namespace Miberia.AnsiSql.AST
             this.VisitName(node, ctx);
         }
 
-        [DelegateRequest(0,470, VisitorRequest.Before)]
+        [DelegateRequest(0, 470, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenReferencedName(SqlReferencedName node, TContext ctx)
         {
             this.BeforeChildrenName(node, ctx);
         }
 
-        [DelegateRequest(0,470, VisitorRequest.After)]
+        [DelegateRequest(0, 470, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenReferencedName(SqlReferencedName node, TContext ctx)
         {
             this.AfterChildrenName(node, ctx);

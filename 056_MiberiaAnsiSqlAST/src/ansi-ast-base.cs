@@ -32,6 +32,12 @@ namespace Miberia.AnsiSql.AST
 
         #region constructors
         [ExcludeFromCodeCoverage]
+        internal SqlGrantedNames(Zenletia.Common.AST.Option<SqlPunctuator> lpar, SqlNameList nameList, Zenletia.Common.AST.Option<SqlPunctuator> rpar) : this(MemberValidation(nameList) ? lpar : default, nameList, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlGrantedNames(Zenletia.Common.AST.Option<SqlPunctuator> lpar, SqlNameList nameList, Zenletia.Common.AST.Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(nameList) ? lpar : default, nameList, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlGrantedNames(Zenletia.Common.AST.Option<SqlPunctuator> lpar, SqlNameList nameList, Zenletia.Common.AST.Option<SqlPunctuator> rpar, Int32 __filler) // Constructor used for the AST Serialization.
             : base(0)
         {

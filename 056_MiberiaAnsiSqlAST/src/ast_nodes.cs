@@ -421,6 +421,12 @@ namespace Miberia.AnsiSql.AST
         /// A constructor for internal use.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SqlSchemaNameAuthorizationClause(Zenletia.Common.AST.Option<SqlName> schemaName, SqlKeyword authorization, SqlName authorizationIdentifier) : this(MemberValidation(authorization, authorizationIdentifier) ? schemaName : default, authorization, authorizationIdentifier, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SqlSchemaNameAuthorizationClause(Zenletia.Common.AST.Option<SqlName> schemaName, SqlKeyword authorization, SqlName authorizationIdentifier, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(authorization, authorizationIdentifier) ? schemaName : default, authorization, authorizationIdentifier) { }
+
+        [ExcludeFromCodeCoverage]
         protected SqlSchemaNameAuthorizationClause(Zenletia.Common.AST.Option<SqlName> schemaName, SqlKeyword authorization, SqlName authorizationIdentifier, int __filler)
         :
             base(schemaName, 0)

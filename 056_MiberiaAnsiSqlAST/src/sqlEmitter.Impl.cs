@@ -93,7 +93,10 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlSchemaNameClause CreateSchemaNameClause(Option<SqlName> schemaName)
-            => schemaName.HasValue ? new SqlSchemaNameClause(schemaName) : new SqlSchemaNameClause(schemaName, new LocationInfo());
+        {
+            var location = new LocationInfo();
+            return schemaName.HasValue ? new SqlSchemaNameClause(schemaName) : new SqlSchemaNameClause(schemaName, ref location);
+        }
 
         /// <summary>
         /// A null path is replaced by a default SchemaPathSpecification, which itself holds the
@@ -288,9 +291,12 @@ namespace Miberia.AnsiSql.AST
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SqlSingleDateTimeField CreateSingleDateTimeField(Option<SqlDateTimeKeyword> keyword, Option<SqlDataTypeSize> intervalPrecision)
-            => !keyword.HasValue && !intervalPrecision.HasValue
-                ? new SqlSingleDateTimeField(keyword, intervalPrecision, new LocationInfo())
+        {
+            var location = new LocationInfo();
+            return !keyword.HasValue && !intervalPrecision.HasValue
+                ? new SqlSingleDateTimeField(keyword, intervalPrecision, ref location)
                 : new SqlSingleDateTimeField(keyword, intervalPrecision);
+        }
 
         /// <summary>
         /// The SPECIFIC keyword is always added ahead of the given name.

@@ -300,10 +300,10 @@ internal class AssessmentCollector : IAssessmentCollector
 
         if (itemCategoryStatus is AssessmentStatus.EmbeddedFailedWithWarnings
             or AssessmentStatus.EmbeddedFailed
-            or AssessmentStatus.EmbeddedFailedWithReview
-            or AssessmentStatus.EmbeddedSucceded
-            or AssessmentStatus.EmbeddedNotCheckedFailed
-            or AssessmentStatus.EmbeddedNothing)
+            or AssessmentStatus.EmbeddedMigrated
+            or AssessmentStatus.EmbeddedMigratedWithWarnings
+            or AssessmentStatus.EmbeddedNotSupported
+            or AssessmentStatus.EmbeddedNotSupportedWithWarnings)
         { 
             return true;
         }
@@ -334,7 +334,7 @@ internal class AssessmentCollector : IAssessmentCollector
             return ConversionResult.Success;
         }
 
-        return ConversionResult.Fail;
+        return ConversionResult.Failed;
     }
 
     /// <summary>

@@ -1,8 +1,9 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Summary;
+using static Zenletia.Common.AST.Summary;
 using Miberia.Common.Contracts.AssessmentModel.Enums;
 using System;
 using System.Collections.Generic;
+using Miberia.Assessment.AssessmentMode.Categorizers;
 
 namespace Miberia.Assessment.AssessmentMode
 {

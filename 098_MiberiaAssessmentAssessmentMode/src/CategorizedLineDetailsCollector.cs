@@ -1,4 +1,4 @@
-using Zenletia.Common.AST.Summary;
+using static Zenletia.Common.AST.Summary;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Common.Contracts.AssessmentModel.Enums;
 using System.Collections.Generic;

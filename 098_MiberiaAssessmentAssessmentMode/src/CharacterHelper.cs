@@ -9,7 +9,7 @@ namespace Miberia.Assessment.AssessmentMode
         /// </summary>
         /// <param name="source">Source code</param>
         /// <returns>Categorized summary of the source code, or null when there is no source</returns>
-        public static Zenletia.Common.AST.Summary.Summary GetCategorizedCharCounts(this AstSource source,
+        public static Zenletia.Common.AST.Summary GetCategorizedCharCounts(this AstSource source,
             Zenletia.Common.AST.INodeCategorizer categorizer)
             => source?.ComputeSummary(categorizer);
 

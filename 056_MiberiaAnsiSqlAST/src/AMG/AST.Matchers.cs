@@ -4,11 +4,6 @@ using Zenletia.Common.Tools.Matching;
 namespace Miberia.AnsiSql.AST.AMG {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 
-        /// <summary>
-        /// Must be set before any Prepare method runs; every method here dereferences it to build
-        /// the matcher it returns.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         /// <summary>
         /// Optional children pass null when absent, so a pattern without the clause still gives a

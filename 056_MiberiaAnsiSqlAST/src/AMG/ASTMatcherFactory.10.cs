@@ -1,8 +1,6 @@
 namespace Miberia.AnsiSql.AST.AMG
 {
     using Zenletia.Common.Tools.Matching;
-    using CoreAST = Zenletia.Common.CoreAST;
-    using Common = AST.Common;
 
     public partial class ASTMatcherFactory
     {

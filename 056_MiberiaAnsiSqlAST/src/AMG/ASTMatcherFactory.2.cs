@@ -1,8 +1,6 @@
 namespace Miberia.AnsiSql.AST.AMG;
 
 using Zenletia.Common.Tools.Matching;
-using B = Miberia.AnsiSql.AST.Builder;
-using M = Zenletia.Common.AST;
 
 public partial class ASTMatcherFactory
 {

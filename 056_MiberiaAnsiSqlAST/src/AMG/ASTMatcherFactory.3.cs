@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.AST.MatcherProcessor;
+using static Miberia.AnsiSql.AST.AMG.MatcherProcessor;
 using Zenletia.Common.AST;
-using Antlr4.Runtime;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.AnsiSql.AST.AMG

@@ -1,8 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
-using MatcherProcessor;
-using static MatcherProcessor.Matcher;
-using MatcherProcessorSql;
+using static Miberia.AnsiSql.AST.AMG.MatcherProcessor;
 
 namespace Miberia.AnsiSql.AST.AMG
 {

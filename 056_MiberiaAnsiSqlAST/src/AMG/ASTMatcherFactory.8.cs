@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.AST.AMG.MatcherProcessor;
+using static Miberia.AnsiSql.AST.AMG.MatcherProcessor;
 
 namespace Miberia.AnsiSql.AST.AMG;
 

@@ -1,6 +1,6 @@
 namespace Miberia.AnsiSql.AST.AMG;
 
-using Miberia.AnsiSql.AST.AMG.MatcherProcessor;
+using static Miberia.AnsiSql.AST.AMG.MatcherProcessor;
 
 public partial class ASTMatcherFactory
 {

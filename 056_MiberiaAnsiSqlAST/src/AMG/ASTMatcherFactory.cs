@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST.AMG;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.AnsiSql.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
     public partial class ASTMatcherFactory
     {
         /// <summary>

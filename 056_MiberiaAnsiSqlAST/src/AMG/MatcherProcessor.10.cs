@@ -6,11 +6,6 @@ namespace Miberia.AnsiSql.AST.AMG
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
-        /// This must be assigned before any Prepare method runs. Every method dereferences it
-        /// without a check, so a null factory throws NullReferenceException on the first call.
-        /// </summary>
-        public ASTMatcherFactory Factory;
-        /// <summary>
         /// Each Prepare method casts the node to its concrete type first. Passing a node of another
         /// type throws InvalidCastException before any matcher is built.
         /// </summary>
@@ -62,7 +57,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // reads Value2 as an atom value, so a third kind would be built from the wrong branch.
             return Factory.CreateSqlDisconnectObjectMatcher(
                 PrepareChoiceTypeMatcher((int)x.DisconnectObject.Kind,
-                    x.DisconnectObject.Kind == SqlDisconnectObjectLinkKind.SqlDisconnectObject_DisconnectIdentifier
+                    x.DisconnectObject.Kind == ChoiceKind.Value1
                         ? PrepareTypeMatcher(x.DisconnectObject.Value1, ctxt)
                         : PrepareAtomValueMatcher(x.DisconnectObject.Value2, ctxt)));
         }
@@ -111,7 +106,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // specification from the other case, so it must be passed unchanged.
             return Factory.CreateSqlEmptySpecificationMatcher(
                 PrepareChoiceTypeMatcher((int)x.Specification.Kind,
-                    x.Specification.Kind == SqlEmptySpecificationLinkKind.SqlEmptySpecification_Array
+                    x.Specification.Kind == ChoiceKind.Value1
                         ? PrepareTypeMatcher(x.Specification.Value1, ctxt)
                         : PrepareTypeMatcher(x.Specification.Value2, ctxt)));
         }
@@ -156,7 +151,7 @@ namespace Miberia.AnsiSql.AST.AMG
                 PrepareOptionTypeMatcher(true, x.Quantity.HasValue ? PrepareTypeMatcher(x.Quantity.Value, ctxt) : null),
                 PrepareAtomValueMatcher(x.RowRowsKeyword, ctxt),
                 PrepareChoiceTypeMatcher((int)x.Only.Kind,
-                    x.Only.Kind == SqlFetchFirstClauseOnlyLinkKind.SqlFetchFirstClause_ONLY
+                    x.Only.Kind == ChoiceKind.Value1
                         ? PrepareAtomValueMatcher(x.Only.Value1, ctxt)
                         : PrepareTypeMatcher(x.Only.Value2, ctxt)));
         }
@@ -273,7 +268,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // falls into the Value2 branch.
             return Factory.CreateSqlImplicitlyTypedValueSpecificationMatcher(
                 PrepareChoiceTypeMatcher((int)x.Specification.Kind,
-                    x.Specification.Kind == SqlImplicitlyTypedValueSpecificationLinkKind.SqlImplicitlyTypedValueSpecification_Null
+                    x.Specification.Kind == ChoiceKind.Value1
                         ? PrepareAtomValueMatcher(x.Specification.Value1, ctxt)
                         : PrepareTypeMatcher(x.Specification.Value2, ctxt)));
         }
@@ -430,7 +425,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // (Value1), and the other kind is an atom keyword (Value2).
             return Factory.CreateSqlNullCallClauseMatcher(
                 PrepareChoiceTypeMatcher((int)x.ReturnsNullOrCalled.Kind,
-                    x.ReturnsNullOrCalled.Kind == SqlNullCallClauseLinkKind.SqlNullCallClause_Returns
+                    x.ReturnsNullOrCalled.Kind == ChoiceKind.Value1
                         ? PrepareTypeMatcher(x.ReturnsNullOrCalled.Value1, ctxt)
                         : PrepareAtomValueMatcher(x.ReturnsNullOrCalled.Value2, ctxt)));
         }

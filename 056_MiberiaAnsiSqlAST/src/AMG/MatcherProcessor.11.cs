@@ -5,11 +5,6 @@ namespace Miberia.AnsiSql.AST.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Must be assigned before any Prepare method runs. Every method calls into it with no null
-        /// check, so an unset Factory ends in NullReferenceException.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         /// <summary>
         /// Every Prepare method follows the same pattern. It casts the node to its concrete type,
@@ -81,7 +76,7 @@ namespace Miberia.AnsiSql.AST.AMG
             var choice = node.AlwaysOrDefault;
             // Only Kind 1 selects Value1. Every other Kind, not just 2, falls through to Value2,
             // and Value2 is then cast as a compound.
-            var chosen = choice.Kind == 1
+            var chosen = (int)choice.Kind == 1
                 ? PrepareAtomValueMatcher((Atom)choice.Value1, ctxt)
                 : PrepareTypeMatcher((ICompound)choice.Value2, ctxt);
             // The Kind is passed along with the matcher so the choice matcher records which branch
@@ -168,7 +163,7 @@ namespace Miberia.AnsiSql.AST.AMG
             var choice = node.StName;
             // Both branches are compounds here. The Kind still has to be passed on because the
             // inner matchers alone do not show which branch was taken.
-            var chosen = choice.Kind == 1
+            var chosen = (int)choice.Kind == 1
                 ? PrepareTypeMatcher((ICompound)choice.Value1, ctxt)
                 : PrepareTypeMatcher((ICompound)choice.Value2, ctxt);
             return Factory.CreateSqlStatementNameMatcher(PrepareChoiceTypeMatcher((int)choice.Kind, chosen));
@@ -222,7 +217,7 @@ namespace Miberia.AnsiSql.AST.AMG
             var choice = node.ConnectionTarget;
             // The branches differ in kind. Branch 1 is a compound and any other Kind is treated as
             // an atom, so the casts must stay paired with those branches.
-            var chosen = choice.Kind == 1
+            var chosen = (int)choice.Kind == 1
                 ? PrepareTypeMatcher((ICompound)choice.Value1, ctxt)
                 : PrepareAtomValueMatcher((Atom)choice.Value2, ctxt);
             return Factory.CreateSqlToConnectionTargetMatcher(PrepareChoiceTypeMatcher((int)choice.Kind, chosen));
@@ -268,7 +263,7 @@ namespace Miberia.AnsiSql.AST.AMG
             var node = (SqlUpdatabilityClause)xP;
             var choice = node.ForValue;
             // As above, both branches are compounds and the Kind alone separates them.
-            var chosen = choice.Kind == 1
+            var chosen = (int)choice.Kind == 1
                 ? PrepareTypeMatcher((ICompound)choice.Value1, ctxt)
                 : PrepareTypeMatcher((ICompound)choice.Value2, ctxt);
             return Factory.CreateSqlUpdatabilityClauseMatcher(PrepareChoiceTypeMatcher((int)choice.Kind, chosen));

@@ -4,8 +4,7 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.AnsiSql.AST.AMG;
 
-[ExcludeFromCodeCoverage]
-public abstract partial class MatcherProcessor : BaseMatcherProcessor{public ASTMatcherFactory Factory;
+public abstract partial class MatcherProcessor : BaseMatcherProcessor{
 /// <summary>
 /// Every Prepare method first casts xP to one node type, so passing a different node type throws
 /// InvalidCastException before the factory is reached. Factory is a public field and must be

@@ -7,11 +7,6 @@ namespace Miberia.AnsiSql.AST.AMG
 {
    public abstract partial class MatcherProcessor : BaseMatcherProcessor
    {
-      /// <summary>
-      /// Every Prepare method builds its result through this factory, so it must be set before any
-      /// matcher is prepared or the call fails with a null reference.
-      /// </summary>
-      public ASTMatcherFactory Factory;
 
       /// <summary>
       /// Any choice kind other than Option1 falls through to Value2, so a new kind added to the
@@ -23,7 +18,7 @@ namespace Miberia.AnsiSql.AST.AMG
          // before calling.
          var comp = (SqlWindowFrameExtent)xP;
          return Factory.CreateSqlWindowFrameExtentMatcher(
-            PrepareChoiceTypeMatcher((Int32)(comp.ExtentValue.Kind), (((SqlWindowFrameExtent.SqlWindowFrameExtentType.ChoiceKind)(comp.ExtentValue.Kind)) == (SqlWindowFrameExtent.SqlWindowFrameExtentType.ChoiceKind.Option1) ? 
+            PrepareChoiceTypeMatcher((Int32)(comp.ExtentValue.Kind), ((comp.ExtentValue.Kind == ChoiceKind.Value1) ? 
                         PrepareTypeMatcher((ICompound /*SqlWindowFrameBetween*/)(comp.ExtentValue.Value1), ctxt) : 
                         PrepareTypeMatcher((ICompound /*SqlWindowFrameBetween*/)(comp.ExtentValue.Value2), ctxt))));
       }
@@ -82,7 +77,7 @@ namespace Miberia.AnsiSql.AST.AMG
       {
          var comp = (SqlWindowNameOrSpecification)xP;
          return Factory.CreateSqlWindowNameOrSpecificationMatcher(
-            PrepareChoiceTypeMatcher((Int32)(comp.NameOrSpec.Kind), (((SqlWindowNameOrSpecification.SqlWindowNameOrSpecificationType.ChoiceKind)(comp.NameOrSpec.Kind)) == (SqlWindowNameOrSpecification.SqlWindowNameOrSpecificationType.ChoiceKind.Option1) ? 
+            PrepareChoiceTypeMatcher((Int32)(comp.NameOrSpec.Kind), ((comp.NameOrSpec.Kind == ChoiceKind.Value1) ? 
                         PrepareTypeMatcher((ICompound /*SqlName*/)(comp.NameOrSpec.Value1), ctxt) : 
                         PrepareTypeMatcher((ICompound /*SqlWindowSpecification*/)(comp.NameOrSpec.Value2), ctxt))));
       }

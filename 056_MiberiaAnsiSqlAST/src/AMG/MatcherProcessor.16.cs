@@ -7,7 +7,6 @@ namespace Miberia.AnsiSql.AST.AMG
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class SqlCreateIndexMatcher : BaseTypeMatcher

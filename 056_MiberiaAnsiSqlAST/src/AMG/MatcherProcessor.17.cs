@@ -2,10 +2,7 @@ namespace Miberia.AnsiSql.AST.AMG
 {
     using Zenletia.Common.Tools;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.CodeDom;
-    using Zenletia.Common.CodeGeneration;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Primitive;
     using System.Linq;
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
@@ -296,13 +293,13 @@ namespace Miberia.AnsiSql.AST.AMG
                     // matched as an atom. If No is absent and the pattern leaves it unspecified,
                     // it matches with no bindings. Any mismatch, either present but unspecified or
                     // absent but specified, fails the whole node.
-                    if (((tcompound.No != null) && (NoPropMatcher.Specified == true)))
+                    if (((tcompound.No.HasValue) && (NoPropMatcher.Specified == true)))
                     {
                         // No.Value is cast to Atom before matching, so an option value that is not
                         // an Atom throws here instead of failing.
                         propMatchResult = NoPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(tcompound.No.Value)));
                     }
-                    else if (((tcompound.No == null) && (NoPropMatcher.Specified == false)))
+                    else if (((!tcompound.No.HasValue) && (NoPropMatcher.Specified == false)))
                     {
                         propMatchResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     }
@@ -339,11 +336,11 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlOrder tcompound = ((SqlOrder)(compound));
                     IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> propSequence;
-                    if (((tcompound.No != null) && (NoPropMatcher.Specified == true)))
+                    if (((tcompound.No.HasValue) && (NoPropMatcher.Specified == true)))
                     {
                         propSequence = NoPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(tcompound.No.Value)), cBs, ctxt);
                     }
-                    else if (((tcompound.No == null) && (NoPropMatcher.Specified == false)))
+                    else if (((!tcompound.No.HasValue) && (NoPropMatcher.Specified == false)))
                     {
                         propSequence = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(cBs);
                     }
@@ -477,11 +474,11 @@ namespace Miberia.AnsiSql.AST.AMG
                     // The By keyword follows the option presence rule. Its result is combined
                     // before GeneratorIncrement is tried, so a By mismatch fails early without
                     // matching the increment.
-                    if (((tcompound.By != null) && (ByPropMatcher.Specified == true)))
+                    if (((tcompound.By.HasValue) && (ByPropMatcher.Specified == true)))
                     {
                         propMatchResult = ByPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(tcompound.By.Value)));
                     }
-                    else if (((tcompound.By == null) && (ByPropMatcher.Specified == false)))
+                    else if (((!tcompound.By.HasValue) && (ByPropMatcher.Specified == false)))
                     {
                         propMatchResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     }
@@ -517,11 +514,11 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     SqlSequenceGeneratorIncrementByOption tcompound = ((SqlSequenceGeneratorIncrementByOption)(compound));
                     IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> propSequence;
-                    if (((tcompound.By != null) && (ByPropMatcher.Specified == true)))
+                    if (((tcompound.By.HasValue) && (ByPropMatcher.Specified == true)))
                     {
                         propSequence = ByPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(tcompound.By.Value)), cBs, ctxt);
                     }
-                    else if (((tcompound.By == null) && (ByPropMatcher.Specified == false)))
+                    else if (((!tcompound.By.HasValue) && (ByPropMatcher.Specified == false)))
                     {
                         propSequence = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(cBs);
                     }
@@ -727,11 +724,11 @@ namespace Miberia.AnsiSql.AST.AMG
                         // Kind 1 holds an atom in Value1, and Kind 2 holds a compound in Value2.
                         // Any other Kind fails even if the pattern chose the same Kind, because
                         // there is no branch for it.
-                        if ((tcompound.Value.Kind == 1))
+                        if (((int)tcompound.Value.Kind == 1))
                         {
                             propMatchResult = ValuePropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(tcompound.Value.Value1)));
                         }
-                        else if ((tcompound.Value.Kind == 2))
+                        else if (((int)tcompound.Value.Kind == 2))
                         {
                             propMatchResult = ValuePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(tcompound.Value.Value2)));
                         }
@@ -768,11 +765,11 @@ namespace Miberia.AnsiSql.AST.AMG
                     if ((tcompound.Value.Kind == ValuePropMatcher.Kind))
                     {
                         IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> propSequence;
-                        if ((tcompound.Value.Kind == 1))
+                        if (((int)tcompound.Value.Kind == 1))
                         {
                             propSequence = ValuePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(tcompound.Value.Value1)), cBs, ctxt);
                         }
-                        else if ((tcompound.Value.Kind == 2))
+                        else if (((int)tcompound.Value.Kind == 2))
                         {
                             propSequence = ValuePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(tcompound.Value.Value2)), cBs, ctxt);
                         }

@@ -29,9 +29,9 @@ public	partial class SqlGeneratedAsIdentityMatcher : BaseTypeMatcher
 			// An optional property matches only when its presence agrees with the pattern: present
 			// with a specified matcher, or absent with none. Present without a matcher, or absent
 			// with one, fails.
-			if (t.CommonSequence != null && CommonSequencePropMatcher.Specified) {
+			if (t.CommonSequence.HasValue && CommonSequencePropMatcher.Specified) {
                 aux = CommonSequencePropMatcher.Matcher.MatchCompound(t.CommonSequence.Value);
-        		} else if (t.CommonSequence == null && !CommonSequencePropMatcher.Specified) {
+        		} else if (!t.CommonSequence.HasValue && !CommonSequencePropMatcher.Specified) {
                 aux = new MatchResult(true);
         		} else {
                 aux = MatchResult.Fail;
@@ -61,9 +61,9 @@ public	partial class SqlGeneratedAsIdentityMatcher : BaseTypeMatcher
 			IEnumerable<IMatchResult> seq;
 			// Same presence rule as Match, but a mismatch ends the sequence with no results
 			// instead of yielding a failed result.
-			if (t.CommonSequence != null && CommonSequencePropMatcher.Specified) {
+			if (t.CommonSequence.HasValue && CommonSequencePropMatcher.Specified) {
                 seq = CommonSequencePropMatcher.Matcher.MultiMatchCompound(t.CommonSequence.Value, result, ctxt);
-        		} else if (t.CommonSequence == null && !CommonSequencePropMatcher.Specified) {
+        		} else if (!t.CommonSequence.HasValue && !CommonSequencePropMatcher.Specified) {
                 // An absent and unspecified property yields the incoming bindings once, so the
                 // enumeration still produces exactly one result.
                 seq = MatchResult.SingleElementSequence(result);
@@ -201,9 +201,9 @@ public	class SqlGeneratedClauseMatcher : BaseTypeMatcher
 			
 			// AlwaysOrDefault is checked before Value; this order is also the order of Combine and
 			// of the generated pattern text.
-			if (t.AlwaysOrDefault != null && AlwaysOrDefaultPropMatcher.Specified) {
+			if (t.AlwaysOrDefault.HasValue && AlwaysOrDefaultPropMatcher.Specified) {
                 aux = AlwaysOrDefaultPropMatcher.Matcher.MatchCompound(t.AlwaysOrDefault.Value);
-        		} else if (t.AlwaysOrDefault == null && !AlwaysOrDefaultPropMatcher.Specified) {
+        		} else if (!t.AlwaysOrDefault.HasValue && !AlwaysOrDefaultPropMatcher.Specified) {
                 aux = new MatchResult(true);
         		} else {
                 aux = MatchResult.Fail;
@@ -234,9 +234,9 @@ public	class SqlGeneratedClauseMatcher : BaseTypeMatcher
 			SqlGeneratedClause t  = (SqlGeneratedClause) compound;
 			
 			IEnumerable<IMatchResult> seq;
-			if (t.AlwaysOrDefault != null && AlwaysOrDefaultPropMatcher.Specified) {
+			if (t.AlwaysOrDefault.HasValue && AlwaysOrDefaultPropMatcher.Specified) {
                 seq = AlwaysOrDefaultPropMatcher.Matcher.MultiMatchCompound(t.AlwaysOrDefault.Value, result, ctxt);
-        		} else if (t.AlwaysOrDefault == null && !AlwaysOrDefaultPropMatcher.Specified) {
+        		} else if (!t.AlwaysOrDefault.HasValue && !AlwaysOrDefaultPropMatcher.Specified) {
                 seq = MatchResult.SingleElementSequence(result);
         		} else {
                 // A presence mismatch on AlwaysOrDefault ends the sequence before Value is tried,
@@ -524,9 +524,9 @@ public	class SqlSequenceGeneratorStartWithOptionMatcher : BaseTypeMatcher
 			
 			// With is tested for presence before GeneratorValue is looked at, so a presence
 			// mismatch returns Fail without GeneratorValue being matched.
-			if (t.With != null && WithPropMatcher.Specified) {
+			if (t.With.HasValue && WithPropMatcher.Specified) {
                 aux = WithPropMatcher.Matcher.MatchAtom(t.With.Value);
-        		} else if (t.With == null && !WithPropMatcher.Specified) {
+        		} else if (!t.With.HasValue && !WithPropMatcher.Specified) {
                 aux = new MatchResult(true);
         		} else {
                 aux = MatchResult.Fail;
@@ -555,11 +555,11 @@ public	class SqlSequenceGeneratorStartWithOptionMatcher : BaseTypeMatcher
 			SqlSequenceGeneratorStartWithOption t  = (SqlSequenceGeneratorStartWithOption) compound;
 			
 			IEnumerable<IMatchResult> seq;
-			if (t.With != null && WithPropMatcher.Specified) {
+			if (t.With.HasValue && WithPropMatcher.Specified) {
                 // Atom-valued optional property: the multi-match uses MultiMatchAtom, matching the
                 // MatchAtom call in Match.
                 seq = WithPropMatcher.Matcher.MultiMatchAtom(t.With.Value, result, ctxt);
-        		} else if (t.With == null && !WithPropMatcher.Specified) {
+        		} else if (!t.With.HasValue && !WithPropMatcher.Specified) {
                 seq = MatchResult.SingleElementSequence(result);
         		} else {
                 yield break;
@@ -629,9 +629,9 @@ public	class SqlCheckColumnConstraintMatcher : BaseTypeMatcher
 			IMatchResult result = new MatchResult(true);
 			IMatchResult aux;
 			
-			if (t.NameDefinition != null && NameDefinitionPropMatcher.Specified) {
+			if (t.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified) {
                 aux = NameDefinitionPropMatcher.Matcher.MatchCompound(t.NameDefinition.Value);
-        		} else if (t.NameDefinition == null && !NameDefinitionPropMatcher.Specified) {
+        		} else if (!t.NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified) {
                 aux = new MatchResult(true);
         		} else {
                 aux = MatchResult.Fail;
@@ -642,9 +642,9 @@ public	class SqlCheckColumnConstraintMatcher : BaseTypeMatcher
 					
 			// Body gets the same presence rule as NameDefinition and is evaluated only after
 			// NameDefinition has succeeded.
-			if (t.Body != null && BodyPropMatcher.Specified) {
+			if (t.Body.HasValue && BodyPropMatcher.Specified) {
                 aux = BodyPropMatcher.Matcher.MatchCompound(t.Body.Value);
-        		} else if (t.Body == null && !BodyPropMatcher.Specified) {
+        		} else if (!t.Body.HasValue && !BodyPropMatcher.Specified) {
                 aux = new MatchResult(true);
         		} else {
                 aux = MatchResult.Fail;
@@ -668,9 +668,9 @@ public	class SqlCheckColumnConstraintMatcher : BaseTypeMatcher
 			SqlCheckColumnConstraint t  = (SqlCheckColumnConstraint) compound;
 			
 			IEnumerable<IMatchResult> seq;
-			if (t.NameDefinition != null && NameDefinitionPropMatcher.Specified) {
+			if (t.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified) {
                 seq = NameDefinitionPropMatcher.Matcher.MultiMatchCompound(t.NameDefinition.Value, result, ctxt);
-        		} else if (t.NameDefinition == null && !NameDefinitionPropMatcher.Specified) {
+        		} else if (!t.NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified) {
                 seq = MatchResult.SingleElementSequence(result);
         		} else {
                 yield break;
@@ -683,9 +683,9 @@ public	class SqlCheckColumnConstraintMatcher : BaseTypeMatcher
 			IEnumerable<IMatchResult> innerSeq;
 			// The Body presence check sits inside the outer loop, but its outcome does not depend
 			// on the outer binding.
-			if (t.Body != null && BodyPropMatcher.Specified) {
+			if (t.Body.HasValue && BodyPropMatcher.Specified) {
                 innerSeq = BodyPropMatcher.Matcher.MultiMatchCompound(t.Body.Value, result, ctxt);
-        		} else if (t.Body == null && !BodyPropMatcher.Specified) {
+        		} else if (!t.Body.HasValue && !BodyPropMatcher.Specified) {
                 innerSeq = MatchResult.SingleElementSequence(result);
         		} else {
                 // If Body's presence disagrees, this ends the whole enumeration on the first outer
@@ -751,9 +751,9 @@ public	class SqlColumnConstraintMatcher : BaseTypeMatcher
 			IMatchResult result = new MatchResult(true);
 			IMatchResult aux;
 			
-			if (t.NameDefinition != null && NameDefinitionPropMatcher.Specified) {
+			if (t.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified) {
                 aux = NameDefinitionPropMatcher.Matcher.MatchCompound(t.NameDefinition.Value);
-        		} else if (t.NameDefinition == null && !NameDefinitionPropMatcher.Specified) {
+        		} else if (!t.NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified) {
                 aux = new MatchResult(true);
         		} else {
                 aux = MatchResult.Fail;
@@ -777,9 +777,9 @@ public	class SqlColumnConstraintMatcher : BaseTypeMatcher
 			SqlColumnConstraint t  = (SqlColumnConstraint) compound;
 			
 			IEnumerable<IMatchResult> seq;
-			if (t.NameDefinition != null && NameDefinitionPropMatcher.Specified) {
+			if (t.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified) {
                 seq = NameDefinitionPropMatcher.Matcher.MultiMatchCompound(t.NameDefinition.Value, result, ctxt);
-        		} else if (t.NameDefinition == null && !NameDefinitionPropMatcher.Specified) {
+        		} else if (!t.NameDefinition.HasValue && !NameDefinitionPropMatcher.Specified) {
                 seq = MatchResult.SingleElementSequence(result);
         		} else {
                 yield break;

@@ -5,12 +5,6 @@ namespace Miberia.AnsiSql.AST.AMG;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
-    /// <summary>
-    /// Must be assigned before any Prepare method runs; every method builds its result through it,
-    /// and the default! initialiser only silences the nullable warning, so an unset factory fails
-    /// at the first call.
-    /// </summary>
-    public ASTMatcherFactory Factory = default!;
 
     /// <summary>
     /// Each Prepare method casts xP to one concrete node type, so the caller must dispatch by node
@@ -178,7 +172,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // Kind is cast to int and passed with the prepared branch, so the choice matcher can
         // require the same alternative, Item1 or Item2, and not only an equal shape.
         return Factory.CreateSqlCreateTypeElementMatcher(
-            PrepareChoiceTypeMatcher((int)n.TypeElement.Kind, n.TypeElement.Kind == CreateTypeElement.Kinds.Item1 ? PrepareTypeMatcher(n.TypeElement.Value1, ctxt) : PrepareTypeMatcher(n.TypeElement.Value2, ctxt))
+            PrepareChoiceTypeMatcher((int)n.TypeElement.Kind, n.TypeElement.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher(n.TypeElement.Value1, ctxt) : PrepareTypeMatcher(n.TypeElement.Value2, ctxt))
         );
     }
 
@@ -364,7 +358,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var n = (SqlCursorSetQueryOrName)xP;
 
         return Factory.CreateSqlCursorSetQueryOrNameMatcher(
-            PrepareChoiceTypeMatcher((int)n.Expr.Kind, n.Expr.Kind == Choice<SqlRowEstimationClause, SqlIdentifierValueChain>.Kinds.Item1 ? PrepareTypeMatcher(n.Expr.Value1, ctxt) : PrepareTypeMatcher(n.Expr.Value2, ctxt))
+            PrepareChoiceTypeMatcher((int)n.Expr.Kind, n.Expr.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher(n.Expr.Value1, ctxt) : PrepareTypeMatcher(n.Expr.Value2, ctxt))
         );
     }
 

@@ -10,7 +10,6 @@ using static Miberia.AnsiSql.AST.AMG.MatcherProcessor;
 
 namespace Miberia.AnsiSql.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class SqlViewQueryExpressionMatcher : BaseTypeMatcher

@@ -178,9 +178,9 @@ namespace Miberia.AnsiSql.AST.AMG
                     // (Value1 for Kind 1, Value2 for Kind 2) passed to the inner matcher. Any
                     // other Kind, or a Kind mismatch, fails without calling the inner matcher.
                     if (qcompound.Expr.Kind == ExprPropMatcher.Kind)
-                        if (qcompound.Expr.Kind == 1)
+                        if ((int)qcompound.Expr.Kind == 1)
                             r = ExprPropMatcher.Matcher.MatchCompound((ICompound)qcompound.Expr.Value1);
-                        else if (qcompound.Expr.Kind == 2)
+                        else if ((int)qcompound.Expr.Kind == 2)
                             r = ExprPropMatcher.Matcher.MatchCompound((ICompound)qcompound.Expr.Value2);
                         else
                             r = MatchResult.Fail;
@@ -210,9 +210,9 @@ namespace Miberia.AnsiSql.AST.AMG
                         IEnumerable<IMatchResult> rs;
                         // Only Kinds 1 and 2 are handled here; any other Kind ends the enumeration
                         // with no results even when both Kinds agree.
-                        if (qcompound.Expr.Kind == 1)
+                        if ((int)qcompound.Expr.Kind == 1)
                             rs = (ExprPropMatcher.Matcher.MultiMatchCompound((ICompound)qcompound.Expr.Value1, r, ctxt));
-                        else if (qcompound.Expr.Kind == 2)
+                        else if ((int)qcompound.Expr.Kind == 2)
                             rs = (ExprPropMatcher.Matcher.MultiMatchCompound((ICompound)qcompound.Expr.Value2, r, ctxt));
                         else
                             yield break;

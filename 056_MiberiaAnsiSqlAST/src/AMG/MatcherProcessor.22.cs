@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reporting;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Language;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
 

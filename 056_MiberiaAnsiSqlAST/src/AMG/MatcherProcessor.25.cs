@@ -10,9 +10,7 @@ namespace Miberia.AnsiSql.AST.AMG
     using System.Diagnostics.CodeAnalysis;
 
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Matching.Attributes;
 
-    [ExcludeFromCodeCoverage]
     // ReSharper disable All
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
@@ -82,11 +80,11 @@ namespace Miberia.AnsiSql.AST.AMG
                             // and is matched against it. An absent value needs an unspecified
                             // matcher. Any other mix fails, so an unspecified matcher rejects a
                             // view that has Aas, and a specified one rejects a view without it.
-                            if (c.Aas != null && AasPropMatcher.Specified)
+                            if (c.Aas.HasValue && AasPropMatcher.Specified)
                             {
                                 currRslt = this.AasPropMatcher.Matcher.MatchAtom(c.Aas.Value);
                             }
-                            else if (c.Aas == null && !AasPropMatcher.Specified)
+                            else if (!c.Aas.HasValue && !AasPropMatcher.Specified)
                             {
                                 currRslt = new MatchResult(true);
                             }
@@ -102,11 +100,11 @@ namespace Miberia.AnsiSql.AST.AMG
 
                             // Same optional rule as Aas, but QueryExpression is a compound, so it
                             // is matched with MatchCompound rather than MatchAtom.
-                            if (c.QueryExpression != null && QueryExpressionPropMatcher.Specified)
+                            if (c.QueryExpression.HasValue && QueryExpressionPropMatcher.Specified)
                             {
                                 currRslt = this.QueryExpressionPropMatcher.Matcher.MatchCompound(c.QueryExpression.Value);
                             }
-                            else if (c.QueryExpression == null && !QueryExpressionPropMatcher.Specified)
+                            else if (!c.QueryExpression.HasValue && !QueryExpressionPropMatcher.Specified)
                             {
                                 currRslt = new MatchResult(true);
                             }
@@ -166,11 +164,11 @@ namespace Miberia.AnsiSql.AST.AMG
                                     result = c3Rslt;
 
                                     IEnumerable<IMatchResult> c4Rslts;
-                                    if (c.Aas != null && AasPropMatcher.Specified)
+                                    if (c.Aas.HasValue && AasPropMatcher.Specified)
                                     {
                                         c4Rslts = this.AasPropMatcher.Matcher.MultiMatchAtom(c.Aas.Value, result, ctxt);
                                     }
-                                    else if (c.Aas == null && !AasPropMatcher.Specified)
+                                    else if (!c.Aas.HasValue && !AasPropMatcher.Specified)
                                     {
                                         // With no value and no matcher there is nothing to bind,
                                         // so the incoming result passes through as the only
@@ -190,11 +188,11 @@ namespace Miberia.AnsiSql.AST.AMG
                                         result = c4Rslt;
 
                                         IEnumerable<IMatchResult> c5Rslts;
-                                        if (c.QueryExpression != null && QueryExpressionPropMatcher.Specified)
+                                        if (c.QueryExpression.HasValue && QueryExpressionPropMatcher.Specified)
                                         {
                                             c5Rslts = this.QueryExpressionPropMatcher.Matcher.MultiMatchCompound(c.QueryExpression.Value, result, ctxt);
                                         }
-                                        else if (c.QueryExpression == null && !QueryExpressionPropMatcher.Specified)
+                                        else if (!c.QueryExpression.HasValue && !QueryExpressionPropMatcher.Specified)
                                         {
                                             c5Rslts = MatchResult.SingleElementSequence(result);
                                         }
@@ -330,11 +328,11 @@ namespace Miberia.AnsiSql.AST.AMG
 
                             // Optional rule: IfNotExists must be present exactly when its matcher
                             // is specified. A present IfNotExists is matched with MatchCompound.
-                            if (c.IfNotExists != null && IfNotExistsPropMatcher.Specified)
+                            if (c.IfNotExists.HasValue && IfNotExistsPropMatcher.Specified)
                             {
                                 currRslt = this.IfNotExistsPropMatcher.Matcher.MatchCompound(c.IfNotExists.Value);
                             }
-                            else if (c.IfNotExists == null && !IfNotExistsPropMatcher.Specified)
+                            else if (!c.IfNotExists.HasValue && !IfNotExistsPropMatcher.Specified)
                             {
                                 currRslt = new MatchResult(true);
                             }
@@ -373,11 +371,11 @@ namespace Miberia.AnsiSql.AST.AMG
                             result = c1Rslt;
 
                             IEnumerable<IMatchResult> c2Rslts;
-                            if (c.IfNotExists != null && IfNotExistsPropMatcher.Specified)
+                            if (c.IfNotExists.HasValue && IfNotExistsPropMatcher.Specified)
                             {
                                 c2Rslts = this.IfNotExistsPropMatcher.Matcher.MultiMatchCompound(c.IfNotExists.Value, result, ctxt);
                             }
-                            else if (c.IfNotExists == null && !IfNotExistsPropMatcher.Specified)
+                            else if (!c.IfNotExists.HasValue && !IfNotExistsPropMatcher.Specified)
                             {
                                 c2Rslts = MatchResult.SingleElementSequence(result);
                             }
@@ -573,11 +571,11 @@ namespace Miberia.AnsiSql.AST.AMG
                             // Lpar and Rpar follow the optional rule. A parenthesis present in the
                             // node needs a specified matcher, and one absent needs an unspecified
                             // matcher. They are matched as atoms.
-                            if (c.Lpar != null && LparPropMatcher.Specified)
+                            if (c.Lpar.HasValue && LparPropMatcher.Specified)
                             {
                                 currRslt = this.LparPropMatcher.Matcher.MatchAtom(c.Lpar.Value);
                             }
-                            else if (c.Lpar == null && !LparPropMatcher.Specified)
+                            else if (!c.Lpar.HasValue && !LparPropMatcher.Specified)
                             {
                                 currRslt = new MatchResult(true);
                             }
@@ -602,11 +600,11 @@ namespace Miberia.AnsiSql.AST.AMG
 
                             // Checked last, so a failing Rpar is reported only after Lpar and the
                             // list have both matched.
-                            if (c.Rpar != null && RparPropMatcher.Specified)
+                            if (c.Rpar.HasValue && RparPropMatcher.Specified)
                             {
                                 currRslt = this.RparPropMatcher.Matcher.MatchAtom(c.Rpar.Value);
                             }
-                            else if (c.Rpar == null && !RparPropMatcher.Specified)
+                            else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
                             {
                                 currRslt = new MatchResult(true);
                             }
@@ -641,11 +639,11 @@ namespace Miberia.AnsiSql.AST.AMG
                         var c = (SqlParameterList)compound;
 
                         IEnumerable<IMatchResult> c1Rslts;
-                        if (c.Lpar != null && LparPropMatcher.Specified)
+                        if (c.Lpar.HasValue && LparPropMatcher.Specified)
                         {
                             c1Rslts = this.LparPropMatcher.Matcher.MultiMatchAtom(c.Lpar.Value, result, ctxt);
                         }
-                        else if (c.Lpar == null && !LparPropMatcher.Specified)
+                        else if (!c.Lpar.HasValue && !LparPropMatcher.Specified)
                         {
                             c1Rslts = MatchResult.SingleElementSequence(result);
                         }
@@ -664,11 +662,11 @@ namespace Miberia.AnsiSql.AST.AMG
                                 result = c2Rslt;
 
                                 IEnumerable<IMatchResult> c3Rslts;
-                                if (c.Rpar != null && RparPropMatcher.Specified)
+                                if (c.Rpar.HasValue && RparPropMatcher.Specified)
                                 {
                                     c3Rslts = this.RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, result, ctxt);
                                 }
-                                else if (c.Rpar == null && !RparPropMatcher.Specified)
+                                else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
                                 {
                                     c3Rslts = MatchResult.SingleElementSequence(result);
                                 }

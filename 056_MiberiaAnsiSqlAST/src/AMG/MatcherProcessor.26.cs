@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Matching;
 namespace Miberia.AnsiSql.AST.AMG
 {
 #pragma warning disable S1066, S3776, S6561
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
     }

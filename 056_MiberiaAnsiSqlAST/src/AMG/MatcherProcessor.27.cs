@@ -7,7 +7,6 @@ namespace Miberia.AnsiSql.AST.AMG
     using System.Text;
     using System.Collections.Generic;
     using System.Text.RegularExpressions;
-    using Zenletia.Common.Tools.Visitors;
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {

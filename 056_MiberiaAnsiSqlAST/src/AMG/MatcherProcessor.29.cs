@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Snowflake.SnowConvert.Testbed.Contracts;
 using SnowFlake.Common.Script.Ast;

@@ -10,11 +10,6 @@ namespace Miberia.AnsiSql.AST.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
-		/// <summary>
-		/// Shared by every Prepare method in this class, so it must be set before any of them runs;
-		/// each one calls through it without a null check.
-		/// </summary>
-		public ASTMatcherFactory Factory;
 
 /// <summary>
 /// Each Prepare method casts the incoming node to one concrete Sql type. A node of any other type

@@ -4,7 +4,6 @@ namespace Miberia.AnsiSql.AST.AMG {
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Text;
-	using Miberia.AnsiSql.AST.Grammar.Ansi2016;
 	using Zenletia.Common.Tools.Matching;
 	using System.CodeDom.Compiler;
 	using System.Diagnostics.CodeAnalysis;
@@ -25,9 +24,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 					// Optional property rule: it matches when both the value and the pattern are
 					// present, and also when both are absent. A specified pattern against a
 					// missing value fails, and so does a present value with no pattern.
-					if (t.PartitionBy != null && this.PartitionByPropMatcher.Specified) {
+					if (t.PartitionBy.HasValue && this.PartitionByPropMatcher.Specified) {
 						PartitionBy_result = this.PartitionByPropMatcher.Matcher.MatchCompound(t.PartitionBy.Value);
-					} else if (t.PartitionBy == null && !this.PartitionByPropMatcher.Specified) {
+					} else if (!t.PartitionBy.HasValue && !this.PartitionByPropMatcher.Specified) {
 						PartitionBy_result = new MatchResult(true);
 					} else {
 						PartitionBy_result = MatchResult.Fail;
@@ -43,11 +42,11 @@ namespace Miberia.AnsiSql.AST.AMG {
 
 					// Matching Natural
 					IMatchResult Natural_result;
-					if (t.Natural != null && this.NaturalPropMatcher.Specified) {
+					if (t.Natural.HasValue && this.NaturalPropMatcher.Specified) {
 						// Natural is an atom, so it goes through MatchAtom rather than
 						// MatchCompound.
 						Natural_result = this.NaturalPropMatcher.Matcher.MatchAtom(t.Natural.Value);
-					} else if (t.Natural == null && !this.NaturalPropMatcher.Specified) {
+					} else if (!t.Natural.HasValue && !this.NaturalPropMatcher.Specified) {
 						Natural_result = new MatchResult(true);
 					} else {
 						Natural_result = MatchResult.Fail;
@@ -59,9 +58,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 
 					// Matching Type
 					IMatchResult Type_result;
-					if (t.Type != null && this.TypePropMatcher.Specified) {
+					if (t.Type.HasValue && this.TypePropMatcher.Specified) {
 						Type_result = this.TypePropMatcher.Matcher.MatchCompound(t.Type.Value);
-					} else if (t.Type == null && !this.TypePropMatcher.Specified) {
+					} else if (!t.Type.HasValue && !this.TypePropMatcher.Specified) {
 						Type_result = new MatchResult(true);
 					} else {
 						Type_result = MatchResult.Fail;
@@ -73,9 +72,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 
 					// Matching TableReference2
 					IMatchResult TableReference2_result;
-					if (t.TableReference2 != null && this.TableReference2PropMatcher.Specified) {
+					if (t.TableReference2.HasValue && this.TableReference2PropMatcher.Specified) {
 						TableReference2_result = this.TableReference2PropMatcher.Matcher.MatchCompound(t.TableReference2.Value);
-					} else if (t.TableReference2 == null && !this.TableReference2PropMatcher.Specified) {
+					} else if (!t.TableReference2.HasValue && !this.TableReference2PropMatcher.Specified) {
 						TableReference2_result = new MatchResult(true);
 					} else {
 						TableReference2_result = MatchResult.Fail;
@@ -87,9 +86,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 
 					// Matching PartitionBy2
 					IMatchResult PartitionBy2_result;
-					if (t.PartitionBy2 != null && this.PartitionBy2PropMatcher.Specified) {
+					if (t.PartitionBy2.HasValue && this.PartitionBy2PropMatcher.Specified) {
 						PartitionBy2_result = this.PartitionBy2PropMatcher.Matcher.MatchCompound(t.PartitionBy2.Value);
-					} else if (t.PartitionBy2 == null && !this.PartitionBy2PropMatcher.Specified) {
+					} else if (!t.PartitionBy2.HasValue && !this.PartitionBy2PropMatcher.Specified) {
 						PartitionBy2_result = new MatchResult(true);
 					} else {
 						PartitionBy2_result = MatchResult.Fail;
@@ -101,9 +100,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 
 					// Matching Specification
 					IMatchResult Specification_result;
-					if (t.Specification != null && this.SpecificationPropMatcher.Specified) {
+					if (t.Specification.HasValue && this.SpecificationPropMatcher.Specified) {
 						Specification_result = this.SpecificationPropMatcher.Matcher.MatchCompound(t.Specification.Value);
-					} else if (t.Specification == null && !this.SpecificationPropMatcher.Specified) {
+					} else if (!t.Specification.HasValue && !this.SpecificationPropMatcher.Specified) {
 						Specification_result = new MatchResult(true);
 					} else {
 						Specification_result = MatchResult.Fail;
@@ -133,9 +132,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 				var result = currBs;
 				if (compound is SqlNaturalQualifiedJoin t) {
 					IEnumerable<IMatchResult> PartitionBy_result;
-					if (t.PartitionBy != null && this.PartitionByPropMatcher.Specified) {
+					if (t.PartitionBy.HasValue && this.PartitionByPropMatcher.Specified) {
 						PartitionBy_result = this.PartitionByPropMatcher.Matcher.MultiMatchCompound(t.PartitionBy.Value, result, ctxt);
-					} else if (t.PartitionBy == null && !this.PartitionByPropMatcher.Specified) {
+					} else if (!t.PartitionBy.HasValue && !this.PartitionByPropMatcher.Specified) {
 						// An absent value with no pattern passes through the bindings unchanged as
 						// a single candidate.
 						PartitionBy_result = MatchResult.SingleElementSequence(result);
@@ -147,9 +146,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 					foreach (var PartitionBy_it in PartitionBy_result) {
 						result = PartitionBy_it;
 						IEnumerable<IMatchResult> Natural_result;
-						if (t.Natural != null && this.NaturalPropMatcher.Specified) {
+						if (t.Natural.HasValue && this.NaturalPropMatcher.Specified) {
 							Natural_result = this.NaturalPropMatcher.Matcher.MultiMatchAtom(t.Natural.Value, result, ctxt);
-						} else if (t.Natural == null && !this.NaturalPropMatcher.Specified) {
+						} else if (!t.Natural.HasValue && !this.NaturalPropMatcher.Specified) {
 							Natural_result = MatchResult.SingleElementSequence(result);
 						} else {
 							break;
@@ -157,9 +156,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 						foreach (var Natural_it in Natural_result) {
 							result = Natural_it;
 							IEnumerable<IMatchResult> Type_result;
-							if (t.Type != null && this.TypePropMatcher.Specified) {
+							if (t.Type.HasValue && this.TypePropMatcher.Specified) {
 								Type_result = this.TypePropMatcher.Matcher.MultiMatchCompound(t.Type.Value, result, ctxt);
-							} else if (t.Type == null && !this.TypePropMatcher.Specified) {
+							} else if (!t.Type.HasValue && !this.TypePropMatcher.Specified) {
 								Type_result = MatchResult.SingleElementSequence(result);
 							} else {
 								yield break;
@@ -167,9 +166,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 							foreach (var Type_it in Type_result) {
 								result = Type_it;
 								IEnumerable<IMatchResult> TableReference2_result;
-								if (t.TableReference2 != null && this.TableReference2PropMatcher.Specified) {
+								if (t.TableReference2.HasValue && this.TableReference2PropMatcher.Specified) {
 									TableReference2_result = this.TableReference2PropMatcher.Matcher.MultiMatchCompound(t.TableReference2.Value, result, ctxt);
-								} else if (t.TableReference2 == null && !this.TableReference2PropMatcher.Specified) {
+								} else if (!t.TableReference2.HasValue && !this.TableReference2PropMatcher.Specified) {
 									TableReference2_result = MatchResult.SingleElementSequence(result);
 								} else {
 									yield break;
@@ -177,9 +176,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 								foreach (var TableReference2_it in TableReference2_result) {
 									result = TableReference2_it;
 									IEnumerable<IMatchResult> PartitionBy2_result;
-									if (t.PartitionBy2 != null && this.PartitionBy2PropMatcher.Specified) {
+									if (t.PartitionBy2.HasValue && this.PartitionBy2PropMatcher.Specified) {
 										PartitionBy2_result = this.PartitionBy2PropMatcher.Matcher.MultiMatchCompound(t.PartitionBy2.Value, result, ctxt);
-									} else if (t.PartitionBy2 == null && !this.PartitionBy2PropMatcher.Specified) {
+									} else if (!t.PartitionBy2.HasValue && !this.PartitionBy2PropMatcher.Specified) {
 										PartitionBy2_result = MatchResult.SingleElementSequence(result);
 									} else {
 										yield break;
@@ -187,9 +186,9 @@ namespace Miberia.AnsiSql.AST.AMG {
 									foreach (var PartitionBy2_it in PartitionBy2_result) {
 										result = PartitionBy2_it;
 										IEnumerable<IMatchResult> Specification_result;
-										if (t.Specification != null && this.SpecificationPropMatcher.Specified) {
+										if (t.Specification.HasValue && this.SpecificationPropMatcher.Specified) {
 											Specification_result = this.SpecificationPropMatcher.Matcher.MultiMatchCompound(t.Specification.Value, result, ctxt);
-										} else if (t.Specification == null && !this.SpecificationPropMatcher.Specified) {
+										} else if (!t.Specification.HasValue && !this.SpecificationPropMatcher.Specified) {
 											Specification_result = MatchResult.SingleElementSequence(result);
 										} else {
 											yield break;

@@ -7,7 +7,6 @@ using System.Text;
 
 namespace Miberia.AnsiSql.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         

@@ -32,7 +32,7 @@ namespace Miberia.AnsiSql.AST.AMG
 						{
 							xmlNamespaceSeq = XmlNamespacePropMatcher.Matcher.MultiMatchCompound(c.XmlNamespace.Value, auxBs, ctxt);
 						}
-						else if(c.XmlNamespace == null &&  XmlNamespacePropMatcher.Specified == false)
+						else if(!c.XmlNamespace.HasValue &&  XmlNamespacePropMatcher.Specified == false)
 						{
 							// No value and no constraint, so the current result passes through
 							// unchanged as the single element.
@@ -50,7 +50,7 @@ namespace Miberia.AnsiSql.AST.AMG
 						{
 							commaSeq = CommaPropMatcher.Matcher.MultiMatchAtom(c.Comma.Value, auxBs, ctxt);
 						}
-						else if(c.Comma == null &&  CommaPropMatcher.Specified == false)
+						else if(!c.Comma.HasValue &&  CommaPropMatcher.Specified == false)
 						{
 							commaSeq = MatchResult.SingleElementSequence(auxBs);
 						}

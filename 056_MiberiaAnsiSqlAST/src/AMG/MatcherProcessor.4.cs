@@ -3,17 +3,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.Predefined;
 
 namespace Miberia.AnsiSql.AST.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Public and mutable; all Prepare methods read it at call time, so replacing it changes
-        /// the matchers built from then on.
-        /// </summary>
-        public ASTMatcherFactory Factory; 
         /// <summary>
         /// Each Prepare method casts xP to the node type it handles, so the caller must dispatch on
         /// the node's kind; any other type throws InvalidCastException. Factory must be set before

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Linq;
-using Miberia.Assessment.AssessmentMode.ANTLR;
 
 namespace Miberia.AnsiSql.AST.AMG
 {

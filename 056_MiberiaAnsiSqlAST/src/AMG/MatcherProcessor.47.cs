@@ -276,9 +276,9 @@ namespace Miberia.AnsiSql.AST.AMG
                     // both absent is an automatic success; a value on the node with no pattern for
                     // it, or a pattern with no value on the node, fails. So an unspecified option
                     // means "must be absent", not "anything".
-                    if (typed.Quantifier != null && this.QuantifierPropMatcher.Specified)
+                    if (typed.Quantifier.HasValue && this.QuantifierPropMatcher.Specified)
                       auxResult = QuantifierPropMatcher.Matcher.MatchCompound(typed.Quantifier.Value);
-                    else if (typed.Quantifier == null && !this.QuantifierPropMatcher.Specified)
+                    else if (!typed.Quantifier.HasValue && !this.QuantifierPropMatcher.Specified)
                       auxResult = new MatchResult(true);
                     else
                       auxResult =  Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -302,9 +302,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlExcept typed)
                 {
                     IEnumerable<IMatchResult> choicesEnum;
-                    if (typed.Quantifier != null && this.QuantifierPropMatcher.Specified)
+                    if (typed.Quantifier.HasValue && this.QuantifierPropMatcher.Specified)
                       choicesEnum = QuantifierPropMatcher.Matcher.MultiMatchCompound(typed.Quantifier.Value, lastResult, ctxt);
-                    else if (typed.Quantifier == null && !this.QuantifierPropMatcher.Specified)
+                    else if (!typed.Quantifier.HasValue && !this.QuantifierPropMatcher.Specified)
                       choicesEnum = MatchResult.SingleElementSequence(lastResult);
                     else
                       yield break;
@@ -363,9 +363,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     IMatchResult auxResult;
 
-                    if (typed.Quantifier != null && this.QuantifierPropMatcher.Specified)
+                    if (typed.Quantifier.HasValue && this.QuantifierPropMatcher.Specified)
                       auxResult = QuantifierPropMatcher.Matcher.MatchCompound(typed.Quantifier.Value);
-                    else if (typed.Quantifier == null && !this.QuantifierPropMatcher.Specified)
+                    else if (!typed.Quantifier.HasValue && !this.QuantifierPropMatcher.Specified)
                       auxResult = new MatchResult(true);
                     else
                       auxResult =  Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -389,9 +389,9 @@ namespace Miberia.AnsiSql.AST.AMG
                     IEnumerable<IMatchResult> choicesEnum;
                     // A quantifier that is present on only one side gives zero results; both
                     // absent gives exactly the incoming result once.
-                    if (typed.Quantifier != null && this.QuantifierPropMatcher.Specified)
+                    if (typed.Quantifier.HasValue && this.QuantifierPropMatcher.Specified)
                       choicesEnum = QuantifierPropMatcher.Matcher.MultiMatchCompound(typed.Quantifier.Value, lastResult, ctxt);
-                    else if (typed.Quantifier == null && !this.QuantifierPropMatcher.Specified)
+                    else if (!typed.Quantifier.HasValue && !this.QuantifierPropMatcher.Specified)
                       choicesEnum = MatchResult.SingleElementSequence(lastResult);
                     else
                       yield break;
@@ -446,9 +446,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     IMatchResult auxResult;
 
-                    if (typed.Quantifier != null && this.QuantifierPropMatcher.Specified)
+                    if (typed.Quantifier.HasValue && this.QuantifierPropMatcher.Specified)
                       auxResult = QuantifierPropMatcher.Matcher.MatchCompound(typed.Quantifier.Value);
-                    else if (typed.Quantifier == null && !this.QuantifierPropMatcher.Specified)
+                    else if (!typed.Quantifier.HasValue && !this.QuantifierPropMatcher.Specified)
                       auxResult = new MatchResult(true);
                     else
                       auxResult =  Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -472,9 +472,9 @@ namespace Miberia.AnsiSql.AST.AMG
                     IEnumerable<IMatchResult> choicesEnum;
                     // The presence check comes before any enumeration, so a mismatch never calls
                     // the inner matcher.
-                    if (typed.Quantifier != null && this.QuantifierPropMatcher.Specified)
+                    if (typed.Quantifier.HasValue && this.QuantifierPropMatcher.Specified)
                       choicesEnum = QuantifierPropMatcher.Matcher.MultiMatchCompound(typed.Quantifier.Value, lastResult, ctxt);
-                    else if (typed.Quantifier == null && !this.QuantifierPropMatcher.Specified)
+                    else if (!typed.Quantifier.HasValue && !this.QuantifierPropMatcher.Specified)
                       choicesEnum = MatchResult.SingleElementSequence(lastResult);
                     else
                       yield break;
@@ -529,9 +529,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 {
                     IMatchResult auxResult;
 
-                    if (typed.Quantifier != null && this.QuantifierPropMatcher.Specified)
+                    if (typed.Quantifier.HasValue && this.QuantifierPropMatcher.Specified)
                       auxResult = QuantifierPropMatcher.Matcher.MatchCompound(typed.Quantifier.Value);
-                    else if (typed.Quantifier == null && !this.QuantifierPropMatcher.Specified)
+                    else if (!typed.Quantifier.HasValue && !this.QuantifierPropMatcher.Specified)
                       auxResult = new MatchResult(true);
                     else
                       auxResult =  Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -555,9 +555,9 @@ namespace Miberia.AnsiSql.AST.AMG
                     IEnumerable<IMatchResult> choicesEnum;
                     // Presence must agree on both sides; with both absent the incoming result is
                     // yielded once, otherwise the inner matcher's alternatives are yielded.
-                    if (typed.Quantifier != null && this.QuantifierPropMatcher.Specified)
+                    if (typed.Quantifier.HasValue && this.QuantifierPropMatcher.Specified)
                       choicesEnum = QuantifierPropMatcher.Matcher.MultiMatchCompound(typed.Quantifier.Value, lastResult, ctxt);
-                    else if (typed.Quantifier == null && !this.QuantifierPropMatcher.Specified)
+                    else if (!typed.Quantifier.HasValue && !this.QuantifierPropMatcher.Specified)
                       choicesEnum = MatchResult.SingleElementSequence(lastResult);
                     else
                       yield break;
@@ -616,9 +616,9 @@ namespace Miberia.AnsiSql.AST.AMG
 
                     // OffsetWithin follows the optional rule: both present runs the inner matcher,
                     // both absent succeeds, and presence on only one side fails.
-                    if (typed.OffsetWithin != null && this.OffsetWithinPropMatcher.Specified)
+                    if (typed.OffsetWithin.HasValue && this.OffsetWithinPropMatcher.Specified)
                       auxResult = OffsetWithinPropMatcher.Matcher.MatchCompound(typed.OffsetWithin.Value);
-                    else if (typed.OffsetWithin == null && !this.OffsetWithinPropMatcher.Specified)
+                    else if (!typed.OffsetWithin.HasValue && !this.OffsetWithinPropMatcher.Specified)
                       auxResult = new MatchResult(true);
                     else
                       auxResult =  Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -650,9 +650,9 @@ namespace Miberia.AnsiSql.AST.AMG
                 if (compound is SqlLimitClause typed)
                 {
                     IEnumerable<IMatchResult> choicesEnum;
-                    if (typed.OffsetWithin != null && this.OffsetWithinPropMatcher.Specified)
+                    if (typed.OffsetWithin.HasValue && this.OffsetWithinPropMatcher.Specified)
                       choicesEnum = OffsetWithinPropMatcher.Matcher.MultiMatchCompound(typed.OffsetWithin.Value, lastResult, ctxt);
-                    else if (typed.OffsetWithin == null && !this.OffsetWithinPropMatcher.Specified)
+                    else if (!typed.OffsetWithin.HasValue && !this.OffsetWithinPropMatcher.Specified)
                       choicesEnum = MatchResult.SingleElementSequence(lastResult);
                     else
                       yield break;
@@ -741,9 +741,9 @@ namespace Miberia.AnsiSql.AST.AMG
                     // OrderBy, ResultOffset and FetchFirstClause each follow the optional rule:
                     // presence on the node and in the pattern must agree, and only when both are
                     // present does the inner matcher run.
-                    if (typed.OrderBy != null && this.OrderByPropMatcher.Specified)
+                    if (typed.OrderBy.HasValue && this.OrderByPropMatcher.Specified)
                       auxResult = OrderByPropMatcher.Matcher.MatchCompound(typed.OrderBy.Value);
-                    else if (typed.OrderBy == null && !this.OrderByPropMatcher.Specified)
+                    else if (!typed.OrderBy.HasValue && !this.OrderByPropMatcher.Specified)
                       auxResult = new MatchResult(true);
                     else
                       auxResult =  Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -751,9 +751,9 @@ namespace Miberia.AnsiSql.AST.AMG
                         return auxResult;
                     result = result.Combine(auxResult);
 
-                    if (typed.ResultOffset != null && this.ResultOffsetPropMatcher.Specified)
+                    if (typed.ResultOffset.HasValue && this.ResultOffsetPropMatcher.Specified)
                       auxResult = ResultOffsetPropMatcher.Matcher.MatchCompound(typed.ResultOffset.Value);
-                    else if (typed.ResultOffset == null && !this.ResultOffsetPropMatcher.Specified)
+                    else if (!typed.ResultOffset.HasValue && !this.ResultOffsetPropMatcher.Specified)
                       auxResult = new MatchResult(true);
                     else
                       auxResult =  Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -761,9 +761,9 @@ namespace Miberia.AnsiSql.AST.AMG
                         return auxResult;
                     result = result.Combine(auxResult);
 
-                    if (typed.FetchFirstClause != null && this.FetchFirstClausePropMatcher.Specified)
+                    if (typed.FetchFirstClause.HasValue && this.FetchFirstClausePropMatcher.Specified)
                       auxResult = FetchFirstClausePropMatcher.Matcher.MatchCompound(typed.FetchFirstClause.Value);
-                    else if (typed.FetchFirstClause == null && !this.FetchFirstClausePropMatcher.Specified)
+                    else if (!typed.FetchFirstClause.HasValue && !this.FetchFirstClausePropMatcher.Specified)
                       auxResult = new MatchResult(true);
                     else
                       auxResult =  Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -794,9 +794,9 @@ namespace Miberia.AnsiSql.AST.AMG
                         // When OrderBy presence disagrees, this break leaves the Select loop,
                         // which is the only loop at this level, so the method produces no results,
                         // the same effect as the yield break used at the deeper levels.
-                        if (typed.OrderBy != null && this.OrderByPropMatcher.Specified)
+                        if (typed.OrderBy.HasValue && this.OrderByPropMatcher.Specified)
                           choicesEnum1 = OrderByPropMatcher.Matcher.MultiMatchCompound(typed.OrderBy.Value, lastResult, ctxt);
-                        else if (typed.OrderBy == null && !this.OrderByPropMatcher.Specified)
+                        else if (!typed.OrderBy.HasValue && !this.OrderByPropMatcher.Specified)
                           choicesEnum1 = MatchResult.SingleElementSequence(lastResult);
                         else
                           break;
@@ -807,9 +807,9 @@ namespace Miberia.AnsiSql.AST.AMG
                             // A presence mismatch here ends the whole enumeration through yield
                             // break, since it does not depend on which Select or OrderBy
                             // alternative is current.
-                            if (typed.ResultOffset != null && this.ResultOffsetPropMatcher.Specified)
+                            if (typed.ResultOffset.HasValue && this.ResultOffsetPropMatcher.Specified)
                               choicesEnum2 = ResultOffsetPropMatcher.Matcher.MultiMatchCompound(typed.ResultOffset.Value, lastResult, ctxt);
-                            else if (typed.ResultOffset == null && !this.ResultOffsetPropMatcher.Specified)
+                            else if (!typed.ResultOffset.HasValue && !this.ResultOffsetPropMatcher.Specified)
                               choicesEnum2 = MatchResult.SingleElementSequence(lastResult);
                             else
                               yield break;
@@ -817,9 +817,9 @@ namespace Miberia.AnsiSql.AST.AMG
                             {
                                 lastResult = lastResult_local2;
                                 IEnumerable<IMatchResult> choicesEnum3;
-                                if (typed.FetchFirstClause != null && this.FetchFirstClausePropMatcher.Specified)
+                                if (typed.FetchFirstClause.HasValue && this.FetchFirstClausePropMatcher.Specified)
                                   choicesEnum3 = FetchFirstClausePropMatcher.Matcher.MultiMatchCompound(typed.FetchFirstClause.Value, lastResult, ctxt);
-                                else if (typed.FetchFirstClause == null && !this.FetchFirstClausePropMatcher.Specified)
+                                else if (!typed.FetchFirstClause.HasValue && !this.FetchFirstClausePropMatcher.Specified)
                                   choicesEnum3 = MatchResult.SingleElementSequence(lastResult);
                                 else
                                   yield break;

@@ -211,10 +211,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // succeeds outright, and any other pairing fails the whole node. A missing
                     // ORDER BY therefore never matches a pattern that asks for one, and a present
                     // one never matches a pattern that leaves it out.
-                    if (compound_cast.Direc != null && this.DirecPropMatcher.Specified) {
+                    if (compound_cast.Direc.HasValue && this.DirecPropMatcher.Specified) {
                         submatch = this.DirecPropMatcher.Matcher.MatchCompound(compound_cast.Direc.Value);
                     }
-                    else if (compound_cast.Direc == null && !this.DirecPropMatcher.Specified) {
+                    else if (!compound_cast.Direc.HasValue && !this.DirecPropMatcher.Specified) {
                         submatch = new MatchResult(true);
                     }
                     else {
@@ -229,10 +229,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IMatchResult submatch = null;
                     // The same presence rule applies to NullsDirec. It is checked only after Expr
                     // and Direc have both succeeded, so an earlier failure is returned first.
-                    if (compound_cast.NullsDirec != null && this.NullsDirecPropMatcher.Specified) {
+                    if (compound_cast.NullsDirec.HasValue && this.NullsDirecPropMatcher.Specified) {
                         submatch = this.NullsDirecPropMatcher.Matcher.MatchCompound(compound_cast.NullsDirec.Value);
                     }
-                    else if (compound_cast.NullsDirec == null && !this.NullsDirecPropMatcher.Specified) {
+                    else if (!compound_cast.NullsDirec.HasValue && !this.NullsDirecPropMatcher.Specified) {
                         submatch = new MatchResult(true);
                     }
                     else {
@@ -260,10 +260,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         // In the enumerating form, each property is matched against the bindings
                         // produced by the previous one. Expr is matched first, so anything it
                         // binds is already visible when Direc and NullsDirec are matched.
-                        if (compound_cast.Direc != null && this.DirecPropMatcher.Specified) {
+                        if (compound_cast.Direc.HasValue && this.DirecPropMatcher.Specified) {
                             _r = this.DirecPropMatcher.Matcher.MultiMatchCompound(compound_cast.Direc.Value, _currBs, ctxt);
                         }
-                        else if (compound_cast.Direc == null && !this.DirecPropMatcher.Specified) {
+                        else if (!compound_cast.Direc.HasValue && !this.DirecPropMatcher.Specified) {
                             // An absent value against an unspecified matcher passes the incoming
                             // bindings through unchanged as exactly one result, so the nesting
                             // below still runs once.
@@ -280,10 +280,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                             _currBs = _currBs5;
                             {
                                 IEnumerable<IMatchResult> _r1 = null;
-                                if (compound_cast.NullsDirec != null && this.NullsDirecPropMatcher.Specified) {
+                                if (compound_cast.NullsDirec.HasValue && this.NullsDirecPropMatcher.Specified) {
                                     _r1 = this.NullsDirecPropMatcher.Matcher.MultiMatchCompound(compound_cast.NullsDirec.Value, _currBs, ctxt);
                                 }
-                                else if (compound_cast.NullsDirec == null && !this.NullsDirecPropMatcher.Specified) {
+                                else if (!compound_cast.NullsDirec.HasValue && !this.NullsDirecPropMatcher.Specified) {
                                     _r1 = MatchResult.SingleElementSequence(_currBs);
                                 }
                                 else {
@@ -435,10 +435,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     // All three must agree with the pattern for a SqlSelect to match. For example,
                     // a query with ORDER BY but no offset matches only a pattern that specifies
                     // OrderBy and leaves ResultOffset unspecified.
-                    if (compound_cast.OrderBy != null && this.OrderByPropMatcher.Specified) {
+                    if (compound_cast.OrderBy.HasValue && this.OrderByPropMatcher.Specified) {
                         submatch = this.OrderByPropMatcher.Matcher.MatchCompound(compound_cast.OrderBy.Value);
                     }
-                    else if (compound_cast.OrderBy == null && !this.OrderByPropMatcher.Specified) {
+                    else if (!compound_cast.OrderBy.HasValue && !this.OrderByPropMatcher.Specified) {
                         submatch = new MatchResult(true);
                     }
                     else {
@@ -451,10 +451,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 }
                 {
                     IMatchResult submatch = null;
-                    if (compound_cast.ResultOffset != null && this.ResultOffsetPropMatcher.Specified) {
+                    if (compound_cast.ResultOffset.HasValue && this.ResultOffsetPropMatcher.Specified) {
                         submatch = this.ResultOffsetPropMatcher.Matcher.MatchCompound(compound_cast.ResultOffset.Value);
                     }
-                    else if (compound_cast.ResultOffset == null && !this.ResultOffsetPropMatcher.Specified) {
+                    else if (!compound_cast.ResultOffset.HasValue && !this.ResultOffsetPropMatcher.Specified) {
                         submatch = new MatchResult(true);
                     }
                     else {
@@ -467,10 +467,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 }
                 {
                     IMatchResult submatch = null;
-                    if (compound_cast.FetchFirstClause != null && this.FetchFirstClausePropMatcher.Specified) {
+                    if (compound_cast.FetchFirstClause.HasValue && this.FetchFirstClausePropMatcher.Specified) {
                         submatch = this.FetchFirstClausePropMatcher.Matcher.MatchCompound(compound_cast.FetchFirstClause.Value);
                     }
-                    else if (compound_cast.FetchFirstClause == null && !this.FetchFirstClausePropMatcher.Specified) {
+                    else if (!compound_cast.FetchFirstClause.HasValue && !this.FetchFirstClausePropMatcher.Specified) {
                         submatch = new MatchResult(true);
                     }
                     else {
@@ -499,10 +499,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     _currBs = _currBs3;
                     {
                         IEnumerable<IMatchResult> _r = null;
-                        if (compound_cast.OrderBy != null && this.OrderByPropMatcher.Specified) {
+                        if (compound_cast.OrderBy.HasValue && this.OrderByPropMatcher.Specified) {
                             _r = this.OrderByPropMatcher.Matcher.MultiMatchCompound(compound_cast.OrderBy.Value, _currBs, ctxt);
                         }
-                        else if (compound_cast.OrderBy == null && !this.OrderByPropMatcher.Specified) {
+                        else if (!compound_cast.OrderBy.HasValue && !this.OrderByPropMatcher.Specified) {
                             _r = MatchResult.SingleElementSequence(_currBs);
                         }
                         else {
@@ -515,10 +515,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                             _currBs = _currBs5;
                             {
                                 IEnumerable<IMatchResult> _r1 = null;
-                                if (compound_cast.ResultOffset != null && this.ResultOffsetPropMatcher.Specified) {
+                                if (compound_cast.ResultOffset.HasValue && this.ResultOffsetPropMatcher.Specified) {
                                     _r1 = this.ResultOffsetPropMatcher.Matcher.MultiMatchCompound(compound_cast.ResultOffset.Value, _currBs, ctxt);
                                 }
-                                else if (compound_cast.ResultOffset == null && !this.ResultOffsetPropMatcher.Specified) {
+                                else if (!compound_cast.ResultOffset.HasValue && !this.ResultOffsetPropMatcher.Specified) {
                                     _r1 = MatchResult.SingleElementSequence(_currBs);
                                 }
                                 else {
@@ -532,10 +532,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                                     _currBs = _currBs6;
                                     {
                                         IEnumerable<IMatchResult> _r2 = null;
-                                        if (compound_cast.FetchFirstClause != null && this.FetchFirstClausePropMatcher.Specified) {
+                                        if (compound_cast.FetchFirstClause.HasValue && this.FetchFirstClausePropMatcher.Specified) {
                                             _r2 = this.FetchFirstClausePropMatcher.Matcher.MultiMatchCompound(compound_cast.FetchFirstClause.Value, _currBs, ctxt);
                                         }
-                                        else if (compound_cast.FetchFirstClause == null && !this.FetchFirstClausePropMatcher.Specified) {
+                                        else if (!compound_cast.FetchFirstClause.HasValue && !this.FetchFirstClausePropMatcher.Specified) {
                                             _r2 = MatchResult.SingleElementSequence(_currBs);
                                         }
                                         else {

@@ -11,11 +11,6 @@ namespace Miberia.AnsiSql.AST.AMG
     public abstract partial class MatcherProcessor
         : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Every Prepare method builds its result through this field, so it must be set before any
-        /// of them runs; otherwise the call fails with a NullReferenceException.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
 
         #region Interface Processors

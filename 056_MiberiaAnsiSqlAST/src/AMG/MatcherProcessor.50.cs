@@ -807,13 +807,13 @@ namespace Miberia.AnsiSql.AST.AMG
                     // Value1 or Value2 is read only for the alternative that is actually present.
                     if ((c_.Operand.Kind == this.OperandPropMatcher.Kind))
                     {
-                        if ((c_.Operand.Kind == 1))
+                        if (((int)c_.Operand.Kind == 1))
                         {
                             r__ = this.OperandPropMatcher.Matcher.MatchCompound( c_.Operand.Value1);
                         }
                         else
                         {
-                            if ((c_.Operand.Kind == 2))
+                            if (((int)c_.Operand.Kind == 2))
                             {
                                 r__ = this.OperandPropMatcher.Matcher.MatchCompound( c_.Operand.Value2);
                             }

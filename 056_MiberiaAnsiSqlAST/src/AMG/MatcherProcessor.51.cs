@@ -7,7 +7,6 @@ using Zenletia.Common.AST;
 
 namespace Miberia.AnsiSql.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         ///<summary>

@@ -1,4 +1,3 @@
-using Zenletia.Common.Collections;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.CodeDom;

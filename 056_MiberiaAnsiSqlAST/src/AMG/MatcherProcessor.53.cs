@@ -110,15 +110,15 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 matchResult = new MatchResult (true);
                 // A choice must hold the same alternative as the pattern before its value is
                 // compared. Kind 1 holds a compound in Value1, and kind 2 holds an atom in Value2.
-                if (sqlNullCallClause.ReturnsNullOrCalled.Kind == this.ReturnsNullOrCalledPropMatcher.Kind)
+                if (sqlNullCallClause.ReturnsNullOrCalled.Kind == ReturnsNullOrCalledPropMatcher.Kind)
                 {
-                    if (sqlNullCallClause.ReturnsNullOrCalled.Kind == 1)
+                    if ((int)sqlNullCallClause.ReturnsNullOrCalled.Kind == 1)
                     {
-                        subResult = this.ReturnsNullOrCalledPropMatcher.Matcher.MatchCompound ((ICompound)sqlNullCallClause.ReturnsNullOrCalled.Value1);
+                        subResult = ReturnsNullOrCalledPropMatcher.Matcher.MatchCompound ((ICompound)sqlNullCallClause.ReturnsNullOrCalled.Value1);
                     }
-                    else if (sqlNullCallClause.ReturnsNullOrCalled.Kind == 2)
+                    else if ((int)sqlNullCallClause.ReturnsNullOrCalled.Kind == 2)
                     {
-                        subResult = this.ReturnsNullOrCalledPropMatcher.Matcher.MatchAtom ((Atom)sqlNullCallClause.ReturnsNullOrCalled.Value2);
+                        subResult = ReturnsNullOrCalledPropMatcher.Matcher.MatchAtom ((Atom)sqlNullCallClause.ReturnsNullOrCalled.Value2);
                     }
                     else
                     {
@@ -149,16 +149,16 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 // A kind mismatch yields nothing. For kinds outside 1 and 2 the iterator also ends
                 // without results.
-                if (sqlNullCallClause.ReturnsNullOrCalled.Kind == this.ReturnsNullOrCalledPropMatcher.Kind)
+                if (sqlNullCallClause.ReturnsNullOrCalled.Kind == ReturnsNullOrCalledPropMatcher.Kind)
                 {
                     System.Collections.Generic.IEnumerable<IMatchResult> subResults;
-                    if (sqlNullCallClause.ReturnsNullOrCalled.Kind == 1)
+                    if ((int)sqlNullCallClause.ReturnsNullOrCalled.Kind == 1)
                     {
-                        subResults = this.ReturnsNullOrCalledPropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlNullCallClause.ReturnsNullOrCalled.Value1, resultTmp, ctxt);
+                        subResults = ReturnsNullOrCalledPropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlNullCallClause.ReturnsNullOrCalled.Value1, resultTmp, ctxt);
                     }
-                    else if (sqlNullCallClause.ReturnsNullOrCalled.Kind == 2)
+                    else if ((int)sqlNullCallClause.ReturnsNullOrCalled.Kind == 2)
                     {
-                        subResults = this.ReturnsNullOrCalledPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlNullCallClause.ReturnsNullOrCalled.Value2, resultTmp, ctxt);
+                        subResults = ReturnsNullOrCalledPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlNullCallClause.ReturnsNullOrCalled.Value2, resultTmp, ctxt);
                     }
                     else
                     {
@@ -182,7 +182,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             builder.Append (": (");
             builder.Append ("(");
             builder.Append ("@`_.ReturnsNullOrCalled` :");
-            this.ReturnsNullOrCalledPropMatcher.GenerateMatchinePattern (builder);
+            ReturnsNullOrCalledPropMatcher.GenerateMatchinePattern (builder);
             builder.Append (")");
             builder.Append (")");
             builder.Append (")");
@@ -199,7 +199,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 IMatchResult subResult;
                 matchResult = new MatchResult (true);
                 // NullDirec is always present, so its matcher runs unconditionally on the atom.
-                subResult = this.NullDirecPropMatcher.MatchAtom ((Atom)sqlNullsFirstLast.NullDirec);
+                subResult = NullDirecPropMatcher.MatchAtom ((Atom)sqlNullsFirstLast.NullDirec);
                 if (!subResult.Success)
                 {
                     return subResult;
@@ -220,7 +220,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 // A failing NullDirec match yields no results, and a node of another type also
                 // yields nothing.
-                foreach (var subResult in this.NullDirecPropMatcher.MultiMatchAtom ((Atom)sqlNullsFirstLast.NullDirec, resultTmp, ctxt))
+                foreach (var subResult in NullDirecPropMatcher.MultiMatchAtom ((Atom)sqlNullsFirstLast.NullDirec, resultTmp, ctxt))
                 {
                     resultTmp = subResult;
                     yield return resultTmp;
@@ -234,7 +234,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             builder.Append (": (");
             builder.Append ("(");
             builder.Append ("@`_.NullDirec` :");
-            this.NullDirecPropMatcher.GenerateMatchinePattern (builder);
+            NullDirecPropMatcher.GenerateMatchinePattern (builder);
             builder.Append (")");
             builder.Append (")");
             builder.Append (")");
@@ -443,11 +443,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // pattern specified it. Present with specified defers to the inner matcher. Absent
                 // with unspecified succeeds without bindings. Either mismatch fails, so a pattern
                 // without Lpar never matches a node that has one.
-                if (sqlOfColumns.Lpar.HasValue && this.LparPropMatcher.Specified)
+                if (sqlOfColumns.Lpar.HasValue && LparPropMatcher.Specified)
                 {
-                    subResult = this.LparPropMatcher.Matcher.MatchAtom ((Atom)sqlOfColumns.Lpar.Value);
+                    subResult = LparPropMatcher.Matcher.MatchAtom ((Atom)sqlOfColumns.Lpar.Value);
                 }
-                else if (!sqlOfColumns.Lpar.HasValue && !this.LparPropMatcher.Specified)
+                else if (!sqlOfColumns.Lpar.HasValue && !LparPropMatcher.Specified)
                 {
                     subResult = new MatchResult (true);
                 }
@@ -471,11 +471,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // This uses the same presence rule as Lpar. It is checked only after the column
                 // list succeeded, so a failure here reports the Rpar result rather than an earlier
                 // one.
-                if (sqlOfColumns.Rpar.HasValue && this.RparPropMatcher.Specified)
+                if (sqlOfColumns.Rpar.HasValue && RparPropMatcher.Specified)
                 {
-                    subResult = this.RparPropMatcher.Matcher.MatchAtom ((Atom)sqlOfColumns.Rpar.Value);
+                    subResult = RparPropMatcher.Matcher.MatchAtom ((Atom)sqlOfColumns.Rpar.Value);
                 }
-                else if (!sqlOfColumns.Rpar.HasValue && !this.RparPropMatcher.Specified)
+                else if (!sqlOfColumns.Rpar.HasValue && !RparPropMatcher.Specified)
                 {
                     subResult = new MatchResult (true);
                 }
@@ -502,11 +502,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             if (compound is SqlOfColumns sqlOfColumns)
             {
                 IEnumerable<IMatchResult> subResults;
-                if (sqlOfColumns.Lpar.HasValue && this.LparPropMatcher.Specified)
+                if (sqlOfColumns.Lpar.HasValue && LparPropMatcher.Specified)
                 {
-                    subResults = this.LparPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlOfColumns.Lpar.Value, resultTmp, ctxt);
+                    subResults = LparPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlOfColumns.Lpar.Value, resultTmp, ctxt);
                 }
-                else if (!sqlOfColumns.Lpar.HasValue && !this.LparPropMatcher.Specified)
+                else if (!sqlOfColumns.Lpar.HasValue && !LparPropMatcher.Specified)
                 {
                     subResults = MatchResult.SingleElementSequence (resultTmp);
                 }
@@ -525,11 +525,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     {
                         resultTmp = subResult2;
                         System.Collections.Generic.IEnumerable<IMatchResult> subResults3;
-                        if (sqlOfColumns.Rpar.HasValue && this.RparPropMatcher.Specified)
+                        if (sqlOfColumns.Rpar.HasValue && RparPropMatcher.Specified)
                         {
-                            subResults3 = this.RparPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlOfColumns.Rpar.Value, resultTmp, ctxt);
+                            subResults3 = RparPropMatcher.Matcher.MultiMatchAtom ((Atom)sqlOfColumns.Rpar.Value, resultTmp, ctxt);
                         }
-                        else if (!sqlOfColumns.Rpar.HasValue && !this.RparPropMatcher.Specified)
+                        else if (!sqlOfColumns.Rpar.HasValue && !RparPropMatcher.Specified)
                         {
                             subResults3 = MatchResult.SingleElementSequence (resultTmp);
                         }
@@ -560,17 +560,17 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             builder.Append (": (");
             builder.Append ("(");
             builder.Append ("@`_.Lpar` :");
-            this.LparPropMatcher.GenerateMatchinePattern (builder);
+            LparPropMatcher.GenerateMatchinePattern (builder);
             builder.Append (")");
             builder.Append ("&");
             builder.Append ("(");
             builder.Append ("@`_.ColumnNames` :");
-            this.ColumnNamesPropMatcher.GenerateMatchinePattern (builder);
+            ColumnNamesPropMatcher.GenerateMatchinePattern (builder);
             builder.Append (")");
             builder.Append ("&");
             builder.Append ("(");
             builder.Append ("@`_.Rpar` :");
-            this.RparPropMatcher.GenerateMatchinePattern (builder);
+            RparPropMatcher.GenerateMatchinePattern (builder);
             builder.Append (")");
             builder.Append (")");
             builder.Append (")");
@@ -624,7 +624,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 matchResult = new MatchResult (true);
                 // UserSystemKeyword is always present and is matched as an atom, and its failure
                 // is returned unchanged.
-                subResult = this.UserSystemKeywordPropMatcher.MatchAtom ((Atom)sqlOverrideClause.UserSystemKeyword);
+                subResult = UserSystemKeywordPropMatcher.MatchAtom ((Atom)sqlOverrideClause.UserSystemKeyword);
                 if (!subResult.Success)
                 {
                     return subResult;
@@ -645,7 +645,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 // Each keyword result is yielded as it arrives. An empty sequence from the inner
                 // matcher means this node yields nothing.
-                foreach (var subResult in this.UserSystemKeywordPropMatcher.MultiMatchAtom ((Atom)sqlOverrideClause.UserSystemKeyword, resultTmp, ctxt))
+                foreach (var subResult in UserSystemKeywordPropMatcher.MultiMatchAtom ((Atom)sqlOverrideClause.UserSystemKeyword, resultTmp, ctxt))
                 {
                     resultTmp = subResult;
                     yield return resultTmp;
@@ -659,7 +659,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             builder.Append (": (");
             builder.Append ("(");
             builder.Append ("@`_.UserSystemKeyword` :");
-            this.UserSystemKeywordPropMatcher.GenerateMatchinePattern (builder);
+            UserSystemKeywordPropMatcher.GenerateMatchinePattern (builder);
             builder.Append (")");
             builder.Append (")");
             builder.Append (")");
@@ -678,11 +678,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // ParameterMode, Name and ColumnType are checked in that order, and the first
                 // failure stops the match. Only ColumnType is mandatory. The two optional parts
                 // follow the presence-must-agree rule.
-                if (sqlParameterDeclarationValue.ParameterMode.HasValue && this.ParameterModePropMatcher.Specified)
+                if (sqlParameterDeclarationValue.ParameterMode.HasValue && ParameterModePropMatcher.Specified)
                 {
-                    subResult = this.ParameterModePropMatcher.Matcher.MatchCompound ((ICompound)sqlParameterDeclarationValue.ParameterMode.Value);
+                    subResult = ParameterModePropMatcher.Matcher.MatchCompound ((ICompound)sqlParameterDeclarationValue.ParameterMode.Value);
                 }
-                else if (!sqlParameterDeclarationValue.ParameterMode.HasValue && !this.ParameterModePropMatcher.Specified)
+                else if (!sqlParameterDeclarationValue.ParameterMode.HasValue && !ParameterModePropMatcher.Specified)
                 {
                     subResult = new MatchResult (true);
                 }
@@ -695,11 +695,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     return subResult;
                 }
                 matchResult = matchResult.Combine (subResult);
-                if (sqlParameterDeclarationValue.Name.HasValue && this.NamePropMatcher.Specified)
+                if (sqlParameterDeclarationValue.Name.HasValue && NamePropMatcher.Specified)
                 {
-                    subResult = this.NamePropMatcher.Matcher.MatchCompound ((ICompound)sqlParameterDeclarationValue.Name.Value);
+                    subResult = NamePropMatcher.Matcher.MatchCompound ((ICompound)sqlParameterDeclarationValue.Name.Value);
                 }
-                else if (!sqlParameterDeclarationValue.Name.HasValue && !this.NamePropMatcher.Specified)
+                else if (!sqlParameterDeclarationValue.Name.HasValue && !NamePropMatcher.Specified)
                 {
                     subResult = new MatchResult (true);
                 }
@@ -737,11 +737,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // Bindings flow ParameterMode, then Name, then ColumnType. Each result from one
                 // stage seeds the next, so the number of yielded results is the product of the
                 // per-stage counts.
-                if (sqlParameterDeclarationValue.ParameterMode.HasValue && this.ParameterModePropMatcher.Specified)
+                if (sqlParameterDeclarationValue.ParameterMode.HasValue && ParameterModePropMatcher.Specified)
                 {
-                    subResults = this.ParameterModePropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlParameterDeclarationValue.ParameterMode.Value, resultTmp, ctxt);
+                    subResults = ParameterModePropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlParameterDeclarationValue.ParameterMode.Value, resultTmp, ctxt);
                 }
-                else if (!sqlParameterDeclarationValue.ParameterMode.HasValue && !this.ParameterModePropMatcher.Specified)
+                else if (!sqlParameterDeclarationValue.ParameterMode.HasValue && !ParameterModePropMatcher.Specified)
                 {
                     subResults = MatchResult.SingleElementSequence (resultTmp);
                 }
@@ -753,11 +753,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 {
                     resultTmp = subResult;
                     System.Collections.Generic.IEnumerable<IMatchResult> subResults2;
-                    if (sqlParameterDeclarationValue.Name.HasValue && this.NamePropMatcher.Specified)
+                    if (sqlParameterDeclarationValue.Name.HasValue && NamePropMatcher.Specified)
                     {
-                        subResults2 = this.NamePropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlParameterDeclarationValue.Name.Value, resultTmp, ctxt);
+                        subResults2 = NamePropMatcher.Matcher.MultiMatchCompound ((ICompound)sqlParameterDeclarationValue.Name.Value, resultTmp, ctxt);
                     }
-                    else if (!sqlParameterDeclarationValue.Name.HasValue && !this.NamePropMatcher.Specified)
+                    else if (!sqlParameterDeclarationValue.Name.HasValue && !NamePropMatcher.Specified)
                     {
                         subResults2 = MatchResult.SingleElementSequence (resultTmp);
                     }

@@ -633,12 +633,12 @@ namespace Miberia.AnsiSql.AST.AMG
                     {
                         // The same ChoiceMatcher.Matcher is used for either branch. Kind decides
                         // only which value of the node is passed to it.
-                        if (target.Function.Kind == 1)
+                        if ((int)target.Function.Kind == 1)
                         {
                             IMatcher matcher = FunctionPropMatcher.Matcher;
                             nextResult = matcher.MatchCompound(target.Function.Value1);
                         }
-                        else if (target.Function.Kind == 2)
+                        else if ((int)target.Function.Kind == 2)
                         {
                             IMatcher matcher = FunctionPropMatcher.Matcher;
                             nextResult = matcher.MatchCompound(target.Function.Value2);
@@ -704,7 +704,7 @@ namespace Miberia.AnsiSql.AST.AMG
                     if (target.Function.Kind == FunctionPropMatcher.Kind)
                     {
                         IEnumerable<IMatchResult> toIterate1;
-                        if (target.Function.Kind == 1)
+                        if ((int)target.Function.Kind == 1)
                         {
                             toIterate1 = FunctionPropMatcher.Matcher.MultiMatchCompound(target.Function.Value1, lastBs, ctxt);
                         }
@@ -712,7 +712,7 @@ namespace Miberia.AnsiSql.AST.AMG
                         {
                             // A Kind other than 1 or 2 yields nothing, which mirrors the Fail
                             // returned in Match.
-                            if (target.Function.Kind != 2)
+                            if ((int)target.Function.Kind != 2)
                             {
                                 yield break;
                             }
@@ -809,14 +809,14 @@ namespace Miberia.AnsiSql.AST.AMG
                     // fails even if the other value would have matched.
                     if (target.AggrFunctionTarget.Kind == AggrFunctionTargetPropMatcher.Kind)
                     {
-                        if (target.AggrFunctionTarget.Kind == 1)
+                        if ((int)target.AggrFunctionTarget.Kind == 1)
                         {
                             IMatcher matcher = AggrFunctionTargetPropMatcher.Matcher;
                             // Value1 is an atom, so MatchAtom is used here. Value2 below goes
                             // through MatchCompound.
                             nextResult = matcher.MatchAtom(target.AggrFunctionTarget.Value1);
                         }
-                        else if (target.AggrFunctionTarget.Kind == 2)
+                        else if ((int)target.AggrFunctionTarget.Kind == 2)
                         {
                             IMatcher matcher = AggrFunctionTargetPropMatcher.Matcher;
                             nextResult = matcher.MatchCompound(target.AggrFunctionTarget.Value2);

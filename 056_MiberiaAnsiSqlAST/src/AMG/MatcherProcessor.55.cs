@@ -38,9 +38,9 @@ namespace Miberia.AnsiSql.AST.AMG
                         // Kind1 holds an atom and Kind2 holds a compound, so each kind needs a
                         // different entry point on the same matcher. Any other kind ends the
                         // search with no results.
-                        if (nd.AggrFunctionTarget.Kind == ChoiceKind.Kind1)
+                        if (nd.AggrFunctionTarget.Kind == ChoiceKind.Value1)
                             pair = this.AggrFunctionTargetPropMatcher.Matcher.MultiMatchAtom(nd.AggrFunctionTarget.Value1, stsr, ctxt);
-                        else if (nd.AggrFunctionTarget.Kind == ChoiceKind.Kind2)
+                        else if (nd.AggrFunctionTarget.Kind == ChoiceKind.Value2)
                             pair = this.AggrFunctionTargetPropMatcher.Matcher.MultiMatchCompound(nd.AggrFunctionTarget.Value2, stsr, ctxt);
                         else
                             break;
@@ -217,9 +217,9 @@ namespace Miberia.AnsiSql.AST.AMG
                     psqs = new MatchResult(true);
                     if (nd.ItemsOrSubquery.Kind == ItemsOrSubqueryPropMatcher.Kind)
                     {
-                        if (nd.ItemsOrSubquery.Kind == ChoiceKind.Kind1)
+                        if (nd.ItemsOrSubquery.Kind == ChoiceKind.Value1)
                             stsa = this.ItemsOrSubqueryPropMatcher.Matcher.MatchCompound(nd.ItemsOrSubquery.Value1);
-                        else if (nd.ItemsOrSubquery.Kind == ChoiceKind.Kind2)
+                        else if (nd.ItemsOrSubquery.Kind == ChoiceKind.Value2)
                             stsa = this.ItemsOrSubqueryPropMatcher.Matcher.MatchCompound(nd.ItemsOrSubquery.Value2);
                         else
                             stsa = MatchResult.Fail;
@@ -251,11 +251,11 @@ namespace Miberia.AnsiSql.AST.AMG
                     if (nd.ItemsOrSubquery.Kind == ItemsOrSubqueryPropMatcher.Kind)
                     {
                         IEnumerable<IMatchResult> stsrs1;
-                        if (nd.ItemsOrSubquery.Kind == ChoiceKind.Kind1)
+                        if (nd.ItemsOrSubquery.Kind == ChoiceKind.Value1)
                         {
                             stsrs1 = this.ItemsOrSubqueryPropMatcher.Matcher.MultiMatchCompound(nd.ItemsOrSubquery.Value1, stsr, ctxt);
                         }
-                        else if (nd.ItemsOrSubquery.Kind == ChoiceKind.Kind2)
+                        else if (nd.ItemsOrSubquery.Kind == ChoiceKind.Value2)
                         {
                             stsrs1 = this.ItemsOrSubqueryPropMatcher.Matcher.MultiMatchCompound(nd.ItemsOrSubquery.Value2, stsr, ctxt);
                         }

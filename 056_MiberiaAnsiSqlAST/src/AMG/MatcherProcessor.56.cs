@@ -180,11 +180,11 @@ namespace Miberia.AnsiSql.AST.AMG
 					// sides agree on it.
 					if (o.UnpivotedColumns.Kind == UnpivotedColumnsPropMatcher.Kind)
 					{
-						if (o.UnpivotedColumns.Kind == 1)
+						if ((int)o.UnpivotedColumns.Kind == 1)
 						{
 							aux = UnpivotedColumnsPropMatcher.Matcher.MatchCompound(o.UnpivotedColumns.Value1);
 						}
-						else if (o.UnpivotedColumns.Kind == 2)
+						else if ((int)o.UnpivotedColumns.Kind == 2)
 						{
 							aux = UnpivotedColumnsPropMatcher.Matcher.MatchCompound(o.UnpivotedColumns.Value2);
 						}
@@ -273,11 +273,11 @@ namespace Miberia.AnsiSql.AST.AMG
 							IEnumerable<IMatchResult> aux3;
 							if (o.UnpivotedColumns.Kind == UnpivotedColumnsPropMatcher.Kind)
 							{
-								if (o.UnpivotedColumns.Kind == 1)
+								if ((int)o.UnpivotedColumns.Kind == 1)
 								{
 									aux3 = UnpivotedColumnsPropMatcher.Matcher.MultiMatchCompound(o.UnpivotedColumns.Value1, currB, ctxt);
 								}
-								else if (o.UnpivotedColumns.Kind == 2)
+								else if ((int)o.UnpivotedColumns.Kind == 2)
 								{
 									aux3 = UnpivotedColumnsPropMatcher.Matcher.MultiMatchCompound(o.UnpivotedColumns.Value2, currB, ctxt);
 								}
@@ -535,11 +535,11 @@ namespace Miberia.AnsiSql.AST.AMG
 					// other than 1 and 2 always fail.
 					if (o.QualifiedAsterisk.Kind == QualifiedAsteriskPropMatcher.Kind)
 					{
-						if (o.QualifiedAsterisk.Kind == 1)
+						if ((int)o.QualifiedAsterisk.Kind == 1)
 						{
 							aux = QualifiedAsteriskPropMatcher.Matcher.MatchCompound(o.QualifiedAsterisk.Value1);
 						}
-						else if (o.QualifiedAsterisk.Kind == 2)
+						else if ((int)o.QualifiedAsterisk.Kind == 2)
 						{
 							aux = QualifiedAsteriskPropMatcher.Matcher.MatchCompound(o.QualifiedAsterisk.Value2);
 						}
@@ -572,13 +572,13 @@ namespace Miberia.AnsiSql.AST.AMG
 					if (o.QualifiedAsterisk.Kind == QualifiedAsteriskPropMatcher.Kind)
 					{
 						IEnumerable<IMatchResult> aux;
-						if (o.QualifiedAsterisk.Kind == 1)
+						if ((int)o.QualifiedAsterisk.Kind == 1)
 						{
 							aux = QualifiedAsteriskPropMatcher.Matcher.MultiMatchCompound(o.QualifiedAsterisk.Value1, currB, ctxt);
 						}
 						else
 						{
-							if (o.QualifiedAsterisk.Kind != 2){ yield break; }
+							if ((int)o.QualifiedAsterisk.Kind != 2){ yield break; }
 							aux = QualifiedAsteriskPropMatcher.Matcher.MultiMatchCompound(o.QualifiedAsterisk.Value2, currB, ctxt);
 						}
 						foreach (var auxItem in aux)

@@ -13,7 +13,6 @@ namespace Miberia.AnsiSql.AST.AMG;
 /// <summary>
 /// A match processor that can interpret patterns.
 /// </summary>
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
 	 

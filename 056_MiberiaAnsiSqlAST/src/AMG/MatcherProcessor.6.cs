@@ -8,11 +8,6 @@ namespace Miberia.AnsiSql.AST.AMG
 {
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
-        /// <summary>
-        /// Must be assigned before any Prepare method runs; every method dereferences it with no
-        /// null check, so an unset Factory throws NullReferenceException on the first node.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
 
         /// <summary>

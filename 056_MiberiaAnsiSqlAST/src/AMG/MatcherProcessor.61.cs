@@ -4,7 +4,6 @@ using SnowFlake.Common.Script.Ast;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.AnsiSql.AST.AMG {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 		public partial class SqlReferentialActionRestrictMatcher : BaseTypeMatcher {
 			/// <summary>

@@ -3,7 +3,6 @@ using System.Text;
 
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.ExtensionMethods.IDictionaryExtensions;
 using MethodImpl = System.Runtime.CompilerServices.MethodImplAttribute;
 
 namespace Miberia.AnsiSql.AST.AMG {

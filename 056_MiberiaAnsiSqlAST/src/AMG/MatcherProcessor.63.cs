@@ -2,14 +2,8 @@ using System.Linq;
 using System.Text;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.SnowConvert;
-using Miberia.AnsiSql.AST.SnowConvert.Validations;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.ErrorManagment;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.SnowConvert.Analysis;
-using Miberia.AnsiSql.AST.SnowConvert.Statements;
-using Miberia.AnsiSql.AST.SnowConvert.Keys;
 
 namespace Miberia.AnsiSql.AST.AMG {
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor { 

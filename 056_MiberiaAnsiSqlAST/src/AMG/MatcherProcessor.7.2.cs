@@ -4,7 +4,6 @@ using SnowFlake.Common.Script.Ast;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.AnsiSql.AST.AMG {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 		/// <summary>
 		/// Matches a node by its ApplicationTimePeriodName compound only.

@@ -4,10 +4,8 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.AnsiSql.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
-    public abstract class MatcherProcessor : BaseMatcherProcessor
+    public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        public ASTMatcherFactory Factory;
         public virtual IMatcher PrepareBaseLabelMatcher(ICompound xP, IPrepareContext ctxt)
         {
             // The double cast through object lets an ICompound be unboxed or cast to a node type
@@ -42,7 +40,7 @@ namespace Miberia.AnsiSql.AST.AMG
             var node = (SqlListaggOverflowClause)(object)xP;
             // OverflowClause is a two-way choice: Kind 1 holds a token in Value1, and any other
             // Kind is treated as the compound in Value2.
-            var matcher = Factory.CreateSqlListaggOverflowClauseMatcher(PrepareChoiceTypeMatcher((int)node.OverflowClause.Kind, (node.OverflowClause.Kind == 1 ? PrepareAtomValueMatcher(node.OverflowClause.Value1, ctxt) : PrepareTypeMatcher(node.OverflowClause.Value2, ctxt))));
+            var matcher = Factory.CreateSqlListaggOverflowClauseMatcher(PrepareChoiceTypeMatcher((int)node.OverflowClause.Kind, ((int)node.OverflowClause.Kind == 1 ? PrepareAtomValueMatcher(node.OverflowClause.Value1, ctxt) : PrepareTypeMatcher(node.OverflowClause.Value2, ctxt))));
             return matcher;
         }
         public virtual IMatcher PrepareListaggOverflowTruncateMatcher(ICompound xP, IPrepareContext ctxt)

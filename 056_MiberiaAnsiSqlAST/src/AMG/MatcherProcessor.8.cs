@@ -5,7 +5,6 @@ namespace Miberia.AnsiSql.AST.AMG;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
-    public ASTMatcherFactory Factory;
 
     /// <summary>
     /// The first argument to PrepareOptionTypeMatcher is false here and true where the optional

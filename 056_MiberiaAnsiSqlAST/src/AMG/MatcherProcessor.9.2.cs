@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Matching;
 using SnowFlake.Common.Script.Ast;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.AnsiSql.AST.AMG {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 		public partial class SqlReferentialConstraintDefinitionMatcher : BaseTypeMatcher {
 			/// <summary>

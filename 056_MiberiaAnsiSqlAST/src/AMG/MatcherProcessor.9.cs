@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.AST;
 using Zenletia.Common.Tools.Matching;
 using Atom = Zenletia.Common.AST.Atom;
 
@@ -7,11 +6,6 @@ namespace Miberia.AnsiSql.AST.AMG
 {
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// All matchers are created through this factory, so it must be set before any Prepare
-        /// method runs, or each call fails with a NullReferenceException.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         /// <summary>
         /// Every Prepare method casts xP to its node type, so it must only be called for that node
@@ -284,7 +278,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             // node would be matched as Value2 without error.
             return Factory.CreateSqlCastOperandMatcher(
                 PrepareChoiceTypeMatcher((int)theExprTarget.Operand.Kind
-                    , (theExprTarget.Operand.Kind == 1 ? PrepareTypeMatcher(theExprTarget.Operand.Value1, ctxt) : (IMatcher)PrepareTypeMatcher(theExprTarget.Operand.Value2, ctxt))
+                    , ((int)theExprTarget.Operand.Kind == 1 ? PrepareTypeMatcher(theExprTarget.Operand.Value1, ctxt) : (IMatcher)PrepareTypeMatcher(theExprTarget.Operand.Value2, ctxt))
                     )
 
                 );

@@ -6,11 +6,6 @@ namespace Miberia.AnsiSql.AST.AMG;
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
     /// <summary>
-    /// Builds every node matcher in this file; each method assumes it is set before the first call
-    /// and throws on a null factory.
-    /// </summary>
-    public ASTMatcherFactory Factory;
-    /// <summary>
     /// Each Prepare method casts its argument to one concrete node type, so passing any other node
     /// kind throws InvalidCastException rather than returning null.
     /// </summary>
@@ -240,7 +235,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var x = (SqlAlwaysOrDefault)xP;
         return Factory.CreateSqlAlwaysOrDefaultMatcher(
             PrepareChoiceTypeMatcher((int)x.Value.Kind,
-                x.Value.Kind == SqlAlwaysOrDefault.ChoiceKind.Choice1 ? PrepareAtomValueMatcher(x.Value.Value1, ctxt) : PrepareTypeMatcher(x.Value.Value2, ctxt))
+                x.Value.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher(x.Value.Value1, ctxt) : PrepareTypeMatcher(x.Value.Value2, ctxt))
         );
     }
     

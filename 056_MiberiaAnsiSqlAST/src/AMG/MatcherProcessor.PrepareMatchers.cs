@@ -4,14 +4,8 @@ namespace Miberia.AnsiSql.AST.AMG
     using Zenletia.Common.Tools.Matching;
     using System.Diagnostics.CodeAnalysis;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Set before any Prepare method runs; every method here builds its result through this
-        /// factory and dereferences it with no null check.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         public virtual IMatcher PrepareParameterDeclarationValueMatcher(ICompound xP, IPrepareContext ctxt)
         {
@@ -20,8 +14,8 @@ namespace Miberia.AnsiSql.AST.AMG
             // optional field still yields a matcher, an option matcher wrapping null, so the
             // factory always receives a fixed count.
             return Factory.CreateSqlParameterDeclarationValueMatcher(
-                        this.PrepareOptionTypeMatcher(true, exP.ParameterMode != null ? this.PrepareTypeMatcher(exP.ParameterMode.Value, ctxt) : null),
-                        this.PrepareOptionTypeMatcher(true, exP.Name != null ? this.PrepareTypeMatcher(exP.Name.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(true, exP.ParameterMode.HasValue ? this.PrepareTypeMatcher(exP.ParameterMode.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(true, exP.Name.HasValue ? this.PrepareTypeMatcher(exP.Name.Value, ctxt) : null),
                         this.PrepareTypeMatcher(exP.ColumnType, ctxt));
         }
 
@@ -104,8 +98,8 @@ namespace Miberia.AnsiSql.AST.AMG
             // so the same shape reached through different alternatives stays distinct.
             return Factory.CreateSqlAggregateExpressionAsMatcher(
                         this.PrepareChoiceTypeMatcher((int)exP.Function.Kind,
-                            exP.Function.Kind == 1 ? this.PrepareTypeMatcher(exP.Function.Value1, ctxt) : this.PrepareTypeMatcher(exP.Function.Value2, ctxt)),
-                        this.PrepareOptionTypeMatcher(true, exP.Aas != null ? this.PrepareTypeMatcher(exP.Aas.Value, ctxt) : null));
+                            (int)exP.Function.Kind == 1 ? this.PrepareTypeMatcher(exP.Function.Value1, ctxt) : this.PrepareTypeMatcher(exP.Function.Value2, ctxt)),
+                        this.PrepareOptionTypeMatcher(true, exP.Aas.HasValue ? this.PrepareTypeMatcher(exP.Aas.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareAliasedAggregateFunctionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -114,7 +108,7 @@ namespace Miberia.AnsiSql.AST.AMG
             return Factory.CreateSqlAliasedAggregateFunctionMatcher(
                         this.PrepareTypeMatcher(exP.AggrFunctionName, ctxt),
                         this.PrepareChoiceTypeMatcher((int)exP.AggrFunctionTarget.Kind,
-                            exP.AggrFunctionTarget.Kind == 1 ? this.PrepareAtomValueMatcher(exP.AggrFunctionTarget.Value1, ctxt) : this.PrepareTypeMatcher(exP.AggrFunctionTarget.Value2, ctxt)),
+                            (int)exP.AggrFunctionTarget.Kind == 1 ? this.PrepareAtomValueMatcher(exP.AggrFunctionTarget.Value1, ctxt) : this.PrepareTypeMatcher(exP.AggrFunctionTarget.Value2, ctxt)),
                         this.PrepareTypeMatcher(exP.AsAggrAlias, ctxt));
         }
 
@@ -135,7 +129,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // alternative, going by the field name ItemsOrSubquery.
             return Factory.CreateSqlPivotInClauseMatcher(
                         this.PrepareChoiceTypeMatcher((int)exP.ItemsOrSubquery.Kind,
-                            exP.ItemsOrSubquery.Kind == 1 ? this.PrepareTypeMatcher(exP.ItemsOrSubquery.Value1, ctxt) : this.PrepareTypeMatcher(exP.ItemsOrSubquery.Value2, ctxt)));
+                            (int)exP.ItemsOrSubquery.Kind == 1 ? this.PrepareTypeMatcher(exP.ItemsOrSubquery.Value1, ctxt) : this.PrepareTypeMatcher(exP.ItemsOrSubquery.Value2, ctxt)));
         }
 
         public virtual IMatcher PreparePivotInItemMatcher(ICompound xP, IPrepareContext ctxt)
@@ -143,7 +137,7 @@ namespace Miberia.AnsiSql.AST.AMG
             var exP = ((SqlPivotInItem)xP);
             return Factory.CreateSqlPivotInItemMatcher(
                         this.PrepareTypeMatcher(exP.Expr, ctxt),
-                        this.PrepareOptionTypeMatcher(true, exP.Aas != null ? this.PrepareTypeMatcher(exP.Aas.Value, ctxt) : null));
+                        this.PrepareOptionTypeMatcher(true, exP.Aas.HasValue ? this.PrepareTypeMatcher(exP.Aas.Value, ctxt) : null));
         }
 
         public virtual IMatcher PreparePivotInItemSequenceMatcher(ICompound xP, IPrepareContext ctxt)
@@ -170,9 +164,9 @@ namespace Miberia.AnsiSql.AST.AMG
                         this.PrepareAtomValueMatcher(exP.PivotUnpivot, ctxt),
                         this.PrepareCompoundSequenceTypeMatcher(exP.AggregateFunctionList, ctxt),
                         this.PrepareTypeMatcher(exP.For, ctxt),
-                        this.PrepareOptionTypeMatcher(true, exP.WithAggregateFunctionList != null ? this.PrepareTypeMatcher(exP.WithAggregateFunctionList.Value, ctxt) : null),
-                        this.PrepareOptionTypeMatcher(true, exP.AsDerivedTableName != null ? this.PrepareTypeMatcher(exP.AsDerivedTableName.Value, ctxt) : null),
-                        this.PrepareOptionTypeMatcher(true, exP.DerivedColumnList != null ? this.PrepareTypeMatcher(exP.DerivedColumnList.Value, ctxt) : null));
+                        this.PrepareOptionTypeMatcher(true, exP.WithAggregateFunctionList.HasValue ? this.PrepareTypeMatcher(exP.WithAggregateFunctionList.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(true, exP.AsDerivedTableName.HasValue ? this.PrepareTypeMatcher(exP.AsDerivedTableName.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(true, exP.DerivedColumnList.HasValue ? this.PrepareTypeMatcher(exP.DerivedColumnList.Value, ctxt) : null));
         }
 
         public virtual IMatcher PreparePivotSingleColumnMatcher(ICompound xP, IPrepareContext ctxt)
@@ -198,12 +192,12 @@ namespace Miberia.AnsiSql.AST.AMG
             // parameters.
             return Factory.CreateSqlUnpivotOperationMatcher(
                         this.PrepareAtomValueMatcher(exP.PivotUnpivot, ctxt),
-                        this.PrepareOptionTypeMatcher(true, exP.IncludeExclude != null ? this.PrepareTypeMatcher(exP.IncludeExclude.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(true, exP.IncludeExclude.HasValue ? this.PrepareTypeMatcher(exP.IncludeExclude.Value, ctxt) : null),
                         this.PrepareChoiceTypeMatcher((int)exP.UnpivotedColumns.Kind,
-                            exP.UnpivotedColumns.Kind == 1 ? this.PrepareTypeMatcher(exP.UnpivotedColumns.Value1, ctxt) : this.PrepareTypeMatcher(exP.UnpivotedColumns.Value2, ctxt)),
+                            (int)exP.UnpivotedColumns.Kind == 1 ? this.PrepareTypeMatcher(exP.UnpivotedColumns.Value1, ctxt) : this.PrepareTypeMatcher(exP.UnpivotedColumns.Value2, ctxt)),
                         this.PrepareTypeMatcher(exP.For, ctxt),
-                        this.PrepareOptionTypeMatcher(true, exP.AsDerivedTableName != null ? this.PrepareTypeMatcher(exP.AsDerivedTableName.Value, ctxt) : null),
-                        this.PrepareOptionTypeMatcher(true, exP.DerivedColumnList != null ? this.PrepareTypeMatcher(exP.DerivedColumnList.Value, ctxt) : null));
+                        this.PrepareOptionTypeMatcher(true, exP.AsDerivedTableName.HasValue ? this.PrepareTypeMatcher(exP.AsDerivedTableName.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(true, exP.DerivedColumnList.HasValue ? this.PrepareTypeMatcher(exP.DerivedColumnList.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareWithAggregateFunctionListMatcher(ICompound xP, IPrepareContext ctxt)
@@ -230,7 +224,7 @@ namespace Miberia.AnsiSql.AST.AMG
             var exP = ((SqlQualifiedAsterisk)xP);
             return Factory.CreateSqlQualifiedAsteriskMatcher(
                         this.PrepareChoiceTypeMatcher((int)exP.QualifiedAsterisk.Kind,
-                            exP.QualifiedAsterisk.Kind == 1 ? this.PrepareTypeMatcher(exP.QualifiedAsterisk.Value1, ctxt) : this.PrepareTypeMatcher(exP.QualifiedAsterisk.Value2, ctxt)));
+                            (int)exP.QualifiedAsterisk.Kind == 1 ? this.PrepareTypeMatcher(exP.QualifiedAsterisk.Value1, ctxt) : this.PrepareTypeMatcher(exP.QualifiedAsterisk.Value2, ctxt)));
         }
 
         public virtual IMatcher PrepareQualifiedExpressionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -301,7 +295,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // in this file passes true, and every option of an atom passes false.
             return Factory.CreateSqlResultOffsetClauseMatcher(
                         this.PrepareTypeMatcher(exP.OffsetRowCount, ctxt),
-                        this.PrepareOptionTypeMatcher(false, exP.Keyword != null ? this.PrepareAtomValueMatcher(exP.Keyword.Value, ctxt) : null));
+                        this.PrepareOptionTypeMatcher(false, exP.Keyword.HasValue ? this.PrepareAtomValueMatcher(exP.Keyword.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareReturnBehaviorClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -331,7 +325,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // not a missing argument.
             return Factory.CreateSqlReturnsDataTypeMatcher(
                         this.PrepareTypeMatcher(exP.DataType, ctxt),
-                        this.PrepareOptionTypeMatcher(true, exP.LocatorIndication != null ? this.PrepareTypeMatcher(exP.LocatorIndication.Value, ctxt) : null));
+                        this.PrepareOptionTypeMatcher(true, exP.LocatorIndication.HasValue ? this.PrepareTypeMatcher(exP.LocatorIndication.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareReturnsNullMatcher(ICompound xP, IPrepareContext ctxt)
@@ -344,7 +338,7 @@ namespace Miberia.AnsiSql.AST.AMG
         {
             var exP = ((SqlRollback)xP);
             return Factory.CreateSqlRollbackMatcher(
-                        this.PrepareOptionTypeMatcher(false, exP.WorkOrTransaction != null ? this.PrepareAtomValueMatcher(exP.WorkOrTransaction.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(false, exP.WorkOrTransaction.HasValue ? this.PrepareAtomValueMatcher(exP.WorkOrTransaction.Value, ctxt) : null),
                         this.PrepareCompoundSequenceTypeMatcher(exP.Options, ctxt));
         }
 
@@ -354,7 +348,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // The routine start is optional but the options are not. A node with a null
             // RoutineOptions is passed on to PrepareTypeMatcher as is.
             return Factory.CreateSqlRoutineBodyDefinitionMatcher(
-                        this.PrepareOptionTypeMatcher(true, exP.RoutineStart != null ? this.PrepareTypeMatcher(exP.RoutineStart.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(true, exP.RoutineStart.HasValue ? this.PrepareTypeMatcher(exP.RoutineStart.Value, ctxt) : null),
                         this.PrepareTypeMatcher(exP.RoutineOptions, ctxt));
         }
 
@@ -387,7 +381,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // arguments and a call with arguments compare as different.
             return Factory.CreateSqlRoutineInvocationMatcher(
                         this.PrepareTypeMatcher(exP.RoutineName, ctxt),
-                        this.PrepareOptionTypeMatcher(true, exP.ArgumentList != null ? this.PrepareTypeMatcher(exP.ArgumentList.Value, ctxt) : null));
+                        this.PrepareOptionTypeMatcher(true, exP.ArgumentList.HasValue ? this.PrepareTypeMatcher(exP.ArgumentList.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareRoutineSpecMatcher(ICompound xP, IPrepareContext ctxt)
@@ -401,7 +395,7 @@ namespace Miberia.AnsiSql.AST.AMG
         {
             var exP = ((SqlSavepointClause)xP);
             return Factory.CreateSqlSavepointClauseMatcher(
-                        this.PrepareOptionTypeMatcher(false, exP.Savepoint != null ? this.PrepareAtomValueMatcher(exP.Savepoint.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(false, exP.Savepoint.HasValue ? this.PrepareAtomValueMatcher(exP.Savepoint.Value, ctxt) : null),
                         this.PrepareTypeMatcher(exP.SavePointSpecifier, ctxt));
         }
 
@@ -427,7 +421,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // Character is required and Path is optional, in factory order.
             return Factory.CreateSqlSchemaCharacterPathMatcher(
                         this.PrepareTypeMatcher(exP.Character, ctxt),
-                        this.PrepareOptionTypeMatcher(true, exP.Path != null ? this.PrepareTypeMatcher(exP.Path.Value, ctxt) : null));
+                        this.PrepareOptionTypeMatcher(true, exP.Path.HasValue ? this.PrepareTypeMatcher(exP.Path.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareSchemaCharacterSetSpecificationMatcher(ICompound xP, IPrepareContext ctxt)
@@ -443,7 +437,7 @@ namespace Miberia.AnsiSql.AST.AMG
             // The schema name is optional and wrapped as a subtree option. The authorization
             // identifier is required and prepared directly.
             return Factory.CreateSqlSchemaNameAuthorizationClauseMatcher(
-                        this.PrepareOptionTypeMatcher(true, exP.SchemaName != null ? this.PrepareTypeMatcher(exP.SchemaName.Value, ctxt) : null),
+                        this.PrepareOptionTypeMatcher(true, exP.SchemaName.HasValue ? this.PrepareTypeMatcher(exP.SchemaName.Value, ctxt) : null),
                         this.PrepareTypeMatcher(exP.AuthorizationIdentifier, ctxt));
         }
     }

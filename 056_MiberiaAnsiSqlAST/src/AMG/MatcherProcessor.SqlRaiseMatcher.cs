@@ -2,10 +2,8 @@ namespace Miberia.AnsiSql.AST.AMG;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Lazy;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Cursor = Zenletia.Common.DataType.Cursor;
 
 public partial class MatcherProcessor {
     /// <summary>

@@ -1,8 +1,6 @@
 namespace Miberia.AnsiSql.AST.AMG;
-using Lazy;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Cursor = Zenletia.Common.DataType.Cursor;
 
 public partial class MatcherProcessor {
     public partial class SqlRowValueExpressionSpecialCaseMatcher : BaseTypeMatcher {

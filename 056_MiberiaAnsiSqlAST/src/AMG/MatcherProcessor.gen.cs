@@ -99,10 +99,10 @@ namespace Miberia.AnsiSql.AST.AMG
 						IMatchResult r;
 						// Kinds other than 1 and 2 have no value slot here, so such a node always
 						// fails even when the kinds agree.
-						if(t.StName.Kind == 1)
+						if((int)t.StName.Kind == 1)
 						{
 							r = StNamePropMatcher.Matcher.MatchCompound(t.StName.Value1);
-						} else if(t.StName.Kind == 2)
+						} else if((int)t.StName.Kind == 2)
 						{
 							r = StNamePropMatcher.Matcher.MatchCompound(t.StName.Value2);
 						} else
@@ -133,10 +133,10 @@ namespace Miberia.AnsiSql.AST.AMG
 					if(t.StName.Kind == StNamePropMatcher.Kind)
 					{
 						IEnumerable<IMatchResult> s;
-						if(t.StName.Kind == 1)
+						if((int)t.StName.Kind == 1)
 						{
 							s = StNamePropMatcher.Matcher.MultiMatchCompound(t.StName.Value1, curr, ctxt);
-						} else if(t.StName.Kind == 2)
+						} else if((int)t.StName.Kind == 2)
 						{
 							s = StNamePropMatcher.Matcher.MultiMatchCompound(t.StName.Value2, curr, ctxt);
 						} else
@@ -616,10 +616,10 @@ namespace Miberia.AnsiSql.AST.AMG
 						// Kind 1 carries a compound and kind 2 an atom, so each kind is routed to
 						// MatchCompound or MatchAtom. Swapping them would pass the wrong value
 						// type.
-						if(t.ConnectionTarget.Kind == 1)
+						if((int)t.ConnectionTarget.Kind == 1)
 						{
 							r = ConnectionTargetPropMatcher.Matcher.MatchCompound(t.ConnectionTarget.Value1);
-						} else if(t.ConnectionTarget.Kind == 2)
+						} else if((int)t.ConnectionTarget.Kind == 2)
 						{
 							r = ConnectionTargetPropMatcher.Matcher.MatchAtom(t.ConnectionTarget.Value2);
 						} else
@@ -648,12 +648,12 @@ namespace Miberia.AnsiSql.AST.AMG
 					if(t.ConnectionTarget.Kind == ConnectionTargetPropMatcher.Kind)
 					{
 						IEnumerable<IMatchResult> s;
-						if(t.ConnectionTarget.Kind == 1)
+						if((int)t.ConnectionTarget.Kind == 1)
 						{
 							// Kind 1 is matched as a compound and kind 2 as an atom, the same
 							// routing as in Match.
 							s = ConnectionTargetPropMatcher.Matcher.MultiMatchCompound(t.ConnectionTarget.Value1, curr, ctxt);
-						} else if(t.ConnectionTarget.Kind == 2)
+						} else if((int)t.ConnectionTarget.Kind == 2)
 						{
 							s = ConnectionTargetPropMatcher.Matcher.MultiMatchAtom(t.ConnectionTarget.Value2, curr, ctxt);
 						} else

@@ -5,11 +5,6 @@ namespace Miberia.AnsiSql.AST.AMG
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Shared by every Prepare method below; it must be assigned before any of them runs, or
-        /// each call fails on a null reference.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         /// <summary>
         /// Each Prepare method takes a node as ICompound, casts it to its own syntax type and asks

@@ -6,15 +6,8 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.AnsiSql.AST.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Shared by every Prepare*Matcher method here and never null-checked, so it must be
-        /// assigned before any matcher is prepared; otherwise the first call throws a
-        /// NullReferenceException.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         /// <summary>
         /// Each Prepare*Matcher method does a direct cast of xP to the node type it serves, so

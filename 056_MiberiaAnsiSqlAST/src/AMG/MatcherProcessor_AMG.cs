@@ -6,11 +6,9 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 using System.Collections;
 namespace Miberia.AnsiSql.AST.AMG
 {
-	[ExcludeFromCodeCoverage()]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		#region SqlLikeRegexExpressionMatcher

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using AbstractMatcher = Zenletia.Common.Tools.Matching.IMatcher<Zenletia.Common.AST.ICompound>;
 
 namespace Miberia.AnsiSql.AST.AMG
 {
@@ -35,9 +34,9 @@ namespace Miberia.AnsiSql.AST.AMG
                         IEnumerable<IMatchResult> seq;
                         // Kind 1 reads Value1 and kind 2 reads Value2. Any other kind ends the
                         // sequence empty rather than matching a value that is not set.
-                        if (_.Operand.Kind == 1)
+                        if ((int)_.Operand.Kind == 1)
                             seq = this.OperandPropMatcher.Matcher.MultiMatchCompound((ICompound)_.Operand.Value1, result, ctxt);
-                        else if (_.Operand.Kind == 2)
+                        else if ((int)_.Operand.Kind == 2)
                             seq = this.OperandPropMatcher.Matcher.MultiMatchCompound((ICompound)_.Operand.Value2, result, ctxt);
                         else
                             yield break;

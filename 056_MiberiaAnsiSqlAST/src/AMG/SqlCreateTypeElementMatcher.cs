@@ -31,10 +31,10 @@ public partial class MatcherProcessor : BaseMatcherProcessor
         // ever sees Value1 for Kind 1 or Value2 for Kind 2.
         if (thisValue.TypeElement.Kind == TypeElementPropMatcher.Kind)
         {
-          if (thisValue.TypeElement.Kind == 1)
+          if ((int)thisValue.TypeElement.Kind == 1)
           {
             resProp = TypeElementPropMatcher.Matcher.MatchCompound(thisValue.TypeElement.Value1);
-          } else if (thisValue.TypeElement.Kind == 2)
+          } else if ((int)thisValue.TypeElement.Kind == 2)
           {
             resProp = TypeElementPropMatcher.Matcher.MatchCompound(thisValue.TypeElement.Value2);
           } else {
@@ -71,10 +71,10 @@ public partial class MatcherProcessor : BaseMatcherProcessor
         if (thisValue.TypeElement.Kind == TypeElementPropMatcher.Kind)
         {
           IEnumerable<IMatchResult> resProp;
-          if (thisValue.TypeElement.Kind == 1)
+          if ((int)thisValue.TypeElement.Kind == 1)
           {
             resProp = TypeElementPropMatcher.Matcher.MultiMatchCompound(thisValue.TypeElement.Value1, resBase, ctxt);
-          } else if (thisValue.TypeElement.Kind == 2)
+          } else if ((int)thisValue.TypeElement.Kind == 2)
           {
             resProp = TypeElementPropMatcher.Matcher.MultiMatchCompound(thisValue.TypeElement.Value2, resBase, ctxt);
           } else {

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST.AMG;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using static System.String;
-using Snowflake.Common.Script.Ast;
 
 namespace Miberia.AnsiSql.AST.AMG
 {

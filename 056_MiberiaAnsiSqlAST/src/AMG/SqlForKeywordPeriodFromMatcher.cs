@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST.AMG;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using static System.String;
-using Snowflake.Common.Script.Ast;
 
 namespace Miberia.AnsiSql.AST.AMG
 {

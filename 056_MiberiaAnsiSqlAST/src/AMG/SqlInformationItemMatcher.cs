@@ -10,7 +10,6 @@ using Zenletia.Common.Tools.Matching;
 
 using Miberia.Assessment.AssessmentMode;
 using SnowFlake.Common.Script.Ast;
-using static Miberia.AnsiSql.AST.SqlCompoundAST;
 
 namespace Miberia.AnsiSql.AST.AMG
 {

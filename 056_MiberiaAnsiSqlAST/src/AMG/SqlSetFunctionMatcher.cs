@@ -5,10 +5,6 @@ using System.Text;
 using System.Collections;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.Convert;
-using Zenletia.Common.Convert.AMG;
-using Zenletia.Common.DSlang;
-using Zenletia.Common.DSlang.AST;
 using System.ComponentModel.Composition;
 
 namespace Miberia.AnsiSql.AST.AMG

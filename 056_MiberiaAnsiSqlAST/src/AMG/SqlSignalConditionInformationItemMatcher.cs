@@ -9,7 +9,6 @@ using Zenletia.Common.Tools.Matching;
 
 using Miberia.Assessment.AssessmentMode;
 using SnowFlake.Common.Script.Ast;
-using static Miberia.AnsiSql.AST.SqlCompoundAST;
 
 namespace Miberia.AnsiSql.AST.AMG
 {

@@ -45,7 +45,7 @@ internal static class StatusCategoryDefinition
         (int)AssessmentStatus.EmbeddedFailed,
         (int)AssessmentStatus.SetupMismatch,
         (int)AssessmentStatus.EmbeddedFailedWithWarnings,
-        (int)AssessmentStatus.ParsingError
+        ErrorCategoryIndex
     );
 
     /// <summary>

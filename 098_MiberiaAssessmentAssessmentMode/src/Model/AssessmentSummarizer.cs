@@ -4,6 +4,7 @@ using System.Linq;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.Contracts.AssessmentModel.Enums;
 using Miberia.Common.Contracts.AssessmentModel.Models;
+using Miberia.Assessment.AssessmentMode.Categorizers;
 
 namespace Miberia.Assessment.AssessmentMode.Model
 {
@@ -30,7 +31,7 @@ namespace Miberia.Assessment.AssessmentMode.Model
             int totalParsingErrors = model.GeneralSummary.TotalParsingErrorsCount;
             // Warnings are counted as all notifications from the reader, whatever their kind.
             int totalNotifications = model.CodeModelReader.ReadNotifications().Count();
-            int totalConversionErrors = conversionEntries.Where(c => c.ConversionResult == ConversionResult.Error).Sum(c => c.Occurrences);
+            int totalConversionErrors = conversionEntries.Where(c => c.ConversionResult == ConversionResult.Failed).Sum(c => c.Occurrences);
 
             int totalConvertedCharacters;
             int totalCharacters;

@@ -4,17 +4,6 @@ using System;
 
 namespace Miberia.Assessment.AssessmentMode.Model
 {
-    /// <summary>
-    /// Interface that complements <see cref="ICategoryResolver"/>, to provide AssessmentMode capabilities
-    /// to the resolver classes.
-    /// </summary>
-    public interface IBaseCategoryResolver<TCompound> : ICategoryResolver where TCompound : class, ICompound
-    {
-        /// <summary>
-        /// Resolves the category for the specified node.
-        /// </summary>
-        string ResolveCategory(TCompound node, IElementsContext context);
-    }
 
     /// <summary>
     /// Base class for category resolvers.

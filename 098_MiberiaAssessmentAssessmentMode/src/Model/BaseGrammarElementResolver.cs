@@ -4,17 +4,6 @@ using System;
 
 namespace Miberia.Assessment.AssessmentMode.Model
 {
-    /// <summary>
-    /// Interface that complements <see cref="IGrammarElementResolver"/>, to provide AssessmentMode capabilities
-    /// to the resolver classes.
-    /// </summary>
-    public interface IBaseGrammarElementResolver<TCompound> : IGrammarElementResolver where TCompound : class, ICompound
-    {
-        /// <summary>
-        /// Resolves the grammar element for the specified node.
-        /// </summary>
-        string ResolveGrammarElement(TCompound node, IElementsContext context);
-    }
 
     /// <summary>
     /// Base class for grammar element resolvers.

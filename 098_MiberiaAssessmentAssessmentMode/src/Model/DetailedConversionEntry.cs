@@ -174,7 +174,7 @@ namespace Miberia.Assessment.AssessmentMode.Model
         /// </summary>
         public ConversionResult ConversionResult =>
             NodeConversionSummary.ConversionResult != ConversionResult.Success && CategorizedCharacterDetails.TryGetValue(ConversionResult.Success, out var successEntry) && successEntry.TotalCharCount > 0
-            ? ConversionResult.PartialSuccess
+            ? ConversionResult.Partial
             : NodeConversionSummary.ConversionResult;
 
         #endregion

@@ -1,5 +1,6 @@
 using Zenletia.Common.AST;
 using System.Collections.Concurrent;
+using Miberia.Assessment.AssessmentMode.Categorizers;
 
 namespace Miberia.Assessment.AssessmentMode.Model
 {

@@ -19,6 +19,15 @@ public abstract class Atom : IAtom
         None = 0,
         /// <summary>The text is not fixed by the kind (identifiers, literals).</summary>
         Unfixed = 1,
+
+        /// <summary>The token names a variable (a host or script variable, not a database object).</summary>
+        IsVariable = 2,
+
+        /// <summary>The token's text may be converted (re-quoted, re-encoded) when it is written for another dialect.</summary>
+        AllowConversion = 4,
+
+        /// <summary>The token's text was scanned for escapes and embedded quotes when it was read.</summary>
+        Scanned = 8,
     }
 
     private static int nodeIndexCounter;
@@ -35,7 +44,7 @@ public abstract class Atom : IAtom
     protected Atom(string text, ref EmitMetadata md)
     {
         this.text = text;
-        comments = md.Comments;
+        comments = md.Comments?.ClaimFor(text);
         services = md.Services;
     }
 
@@ -48,9 +57,9 @@ public abstract class Atom : IAtom
 
     protected Atom(int kind, ref EmitMetadata md)
     {
-        comments = md.Comments;
         services = md.Services;
         text = SetKind(kind, true);
+        comments = md.Comments?.ClaimFor(text);
     }
 
     protected Atom(int kind, ref AtomMetadata md)
@@ -62,10 +71,10 @@ public abstract class Atom : IAtom
 
     protected Atom(string text, int kind, ref EmitMetadata md)
     {
-        comments = md.Comments;
         services = md.Services;
         SetKind(kind, false);
         this.text = text;
+        comments = md.Comments?.ClaimFor(text);
     }
 
     protected Atom(string text, int kind, ref AtomMetadata md)

@@ -57,7 +57,7 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
             where TNode : TSlot
             where TBuilder : BaseBuilder, IAstBuilder<TNode>;
 
-        Exception GetMissingMemberException(ArgumentNullException ex);
+        Exception GetMissingMemberException(Exception ex);
 
         /// <summary>The nested builder of a member of <paramref name="owner"/>.</summary>
         static TBuilder GetBuilder<TSlot, TNode, TBuilder>(IBaseBuilder owner, IBuilderFactory<TNode, TBuilder> factory, ref Member<TSlot> member)
@@ -178,8 +178,20 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
     /// Turns the null-argument error of an emitter (a required member never set) into the error callers
     /// of Build see: which member of which builder is missing.
     /// </summary>
-    public Exception GetMissingMemberException(ArgumentNullException ex)
-        => new InvalidOperationException($"{GetType().FullName}: the member '{ex.ParamName}' was never set.", ex);
+    public Exception GetMissingMemberException(Exception ex)
+        => new InvalidOperationException($"{GetType().FullName}: the member '{(ex as ArgumentException)?.ParamName ?? "?"}' was never set.", ex);
+
+    private bool readOnly;
+
+    /// <summary>Called when the builder made its node: setters that call <see cref="CheckReadOnly"/> refuse changes from now on.</summary>
+    protected void MakeReadOnly() => readOnly = true;
+
+    /// <summary>Throws when the builder already made its node and may no longer be changed.</summary>
+    protected void CheckReadOnly()
+    {
+        if (readOnly)
+            throw new InvalidOperationException($"{GetType().FullName} already built its node and cannot be changed.");
+    }
 
     /// <summary>The nested builder of a member (see <see cref="Member{T}.GetBuilder{TNode,TBuilder}"/>).</summary>
     protected TBuilder GetBuilder<TSlot, TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory, ref Member<TSlot> member)
@@ -275,6 +287,7 @@ public abstract class CompoundBuilder<T> : BaseBuilder<T>, IAstBuilder<T> where 
 
     public override T Build()
     {
+        MakeReadOnly();
         if (Origin != null && !IsModified)
             return Origin;
         return BuildImpl();

@@ -132,6 +132,34 @@ public class Comments
     /// <summary>Adds a comment text above; a text without comment markers is wrapped as a block comment.</summary>
     public Comments Add(string text) => Add(AsComment(text), CommentPos.Above);
 
+    /// <summary>
+    /// The text of the token these comments belong to, when an emitter that makes several tokens must put
+    /// them on that one (null: on the first token made).
+    /// </summary>
+    public string AtomText { get; private set; }
+
+    /// <summary>Adds comments at the four positions, for the token whose text is <paramref name="atomText"/>.</summary>
+    public Comments Add(string atomText, IEnumerable<IComment> above, IEnumerable<IComment> left, IEnumerable<IComment> right, IEnumerable<IComment> below)
+    {
+        AtomText = atomText;
+        return Add(above, left, right, below);
+    }
+
+    private bool claimed;
+
+    /// <summary>
+    /// This set for a token being emitted with text <paramref name="text"/>, or null: an emitter passes one
+    /// set to all the tokens it makes, and only the first token that fits (any token, or the one with
+    /// <see cref="AtomText"/>) takes it.
+    /// </summary>
+    internal Comments ClaimFor(string text)
+    {
+        if (claimed || (AtomText != null && !string.Equals(AtomText, text, StringComparison.OrdinalIgnoreCase)))
+            return null;
+        claimed = true;
+        return this;
+    }
+
     /// <summary>Adds comments at the four positions.</summary>
     public Comments Add(IEnumerable<IComment> above, IEnumerable<IComment> left, IEnumerable<IComment> right, IEnumerable<IComment> below)
     {

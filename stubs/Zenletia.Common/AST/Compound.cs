@@ -76,6 +76,9 @@ public abstract class Compound : ICompound
     /// <summary>For error nodes: the raw tokens that did not parse.</summary>
     public Sequence<PlainAtom> ErrorText => errorText ?? Sequence<PlainAtom>.Empty;
 
+    /// <summary>True when the node holds no error text (an error node made from text has some).</summary>
+    protected bool Empty => errorText == null || errorText.IsEmpty;
+
     /// <summary>Fills <paramref name="location"/> with where the node starts (its source location).</summary>
     public void GetLocation(AstLocatorToken locator, ref Location location)
     {

@@ -36,6 +36,9 @@ public readonly struct Option<T> : IEquatable<Option<T>>
     /// <summary>Hands the node (or nothing) to a compound's slot.</summary>
     public int Fill(ref Slot slot) => hasValue ? slot.Fill(value) : slot.Clear();
 
+    /// <summary>Same as <see cref="Fill(ref Slot)"/>; the type argument names the node type, as generated slot code writes it.</summary>
+    public int Fill<TNode>(ref Slot slot) => Fill(ref slot);
+
     /// <summary>Writes the option: a presence flag, then the node.</summary>
     public void Serialize(SerializerContext ctx)
     {
@@ -108,4 +111,14 @@ internal static class EnumConversions<T>
         }
         return e => throw new InvalidCastException($"{typeof(T).FullName} declares no conversion from {enumType.FullName}.");
     }
+}
+
+/// <summary>The members of <see cref="Option{T}"/> in the static form some nodes call them in.</summary>
+public static class OptionExt
+{
+    /// <summary>Hands the option's node (if any) to a compound's slot.</summary>
+    public static int Fill<T>(this Option<T> option, ref Slot slot) => option.Fill(ref slot);
+
+    /// <summary>Writes the option (presence, then the node).</summary>
+    public static void Serialize<T>(this Option<T> option, SerializerContext ctx) => option.Serialize(ctx);
 }

@@ -45,11 +45,11 @@ public class Sequence<T> : ISequence<T>, IReadOnlyList<T>, IList<T>
 
     public bool IsEmpty => items.Count == 0;
 
-    /// <summary>The first item (the sequence must not be empty).</summary>
-    public T First => items.Count > 0 ? items[0] : throw new InvalidOperationException("The sequence is empty.");
+    /// <summary>The first item; default (null) for an empty sequence.</summary>
+    public T First => items.Count > 0 ? items[0] : default;
 
-    /// <summary>The last item (the sequence must not be empty).</summary>
-    public T Last => items.Count > 0 ? items[items.Count - 1] : throw new InvalidOperationException("The sequence is empty.");
+    /// <summary>The last item; default (null) for an empty sequence.</summary>
+    public T Last => items.Count > 0 ? items[items.Count - 1] : default;
 
     public int IndexOf(T item) => items.IndexOf(item);
 
@@ -86,6 +86,12 @@ public class Sequence<T> : ISequence<T>, IReadOnlyList<T>, IList<T>
 
     /// <summary>Hands the nodes to a compound's slot.</summary>
     public int Fill(ref Slot slot) => slot.FillMany(Nodes());
+
+    /// <summary>Same as <see cref="Fill(ref Slot)"/>; the type argument names the item type, as generated slot code writes it.</summary>
+    public int Fill<TItem>(ref Slot slot) => Fill(ref slot);
+
+    /// <summary>Same as <see cref="Fill(ref Slot)"/>; the type arguments name the item and separator types.</summary>
+    public int Fill<TItem, TSep>(ref Slot slot) => Fill(ref slot);
 
     /// <summary>Writes the count and the items.</summary>
     public virtual void Serialize(SerializerContext ctx)
@@ -253,6 +259,8 @@ public static class Sequence
 
     public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items) => new Sequence<T, TSeparator>(items);
 
+    public static Sequence<T, TSeparator> Create<T, TSeparator>(params T[] items) => new Sequence<T, TSeparator>(items);
+
     public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items, Comments comments)
         => new Sequence<T, TSeparator>(items, comments, null);
 }
@@ -269,7 +277,10 @@ public static class SequenceExt
         => sequence.Serialize(ctx);
 
     /// <summary>Hands the nodes of a separated sequence to a compound's slot.</summary>
-    public static int Fill<T, TSeparator>(Sequence<T, TSeparator> sequence, ref Slot slot) => sequence.Fill(ref slot);
+    public static int Fill<T, TSeparator>(this Sequence<T, TSeparator> sequence, ref Slot slot) => sequence.Fill(ref slot);
+
+    /// <summary>Hands the nodes of a sequence to a compound's slot.</summary>
+    public static int Fill<T>(this Sequence<T> sequence, ref Slot slot) => sequence.Fill(ref slot);
 
     /// <summary>A sequence of the items.</summary>
     public static Sequence<T> ToSeq<T>(this IEnumerable<T> items) => new Sequence<T>(items);

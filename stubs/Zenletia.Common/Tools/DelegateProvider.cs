@@ -137,8 +137,8 @@ public abstract class DelegateProviderBase
 /// Visits trees with the hooks of a provider. For every node the walk asks the provider for the
 /// adapter of the node's (language extent, kind) and calls the hooks in the order EnterNode,
 /// BeforeChildren, Visit, the children, AfterChildren, ExitNode. The hooks an adapter is created with
-/// are those the provider's [DelegateRequest] methods declare for that kind (all five when the
-/// attributes do not say).
+/// are those the [DelegateRequest] hooks the provider overrides declare for that kind (all five when the
+/// provider overrides none).
 /// </summary>
 public abstract class DelegateProviderBase<TContext> : DelegateProviderBase
 {
@@ -160,9 +160,13 @@ public abstract class DelegateProviderBase<TContext> : DelegateProviderBase
     /// <summary>The adapter calling the hooks of node kind <paramref name="astType"/> of language <paramref name="languageExtent"/>.</summary>
     protected abstract IAstDelegate<TContext> CreateDelegate(int languageExtent, int astType, VisitorRequest request);
 
-    /// <summary>The hooks declared for a node kind by the provider's [DelegateRequest] methods.</summary>
+    /// <summary>
+    /// The hooks requested for a node kind: those of the [DelegateRequest] hooks the provider overrides (a
+    /// category's request covers its kinds). A provider that requests nothing gets every hook called.
+    /// </summary>
     public VisitorRequest GetRequests(int languageExtent, int astType)
-        => requests.TryGetValue((languageExtent, astType), out var r) ? r : VisitorRequest.All;
+        => requests.Count == 0 ? VisitorRequest.All
+            : requests.TryGetValue((languageExtent, astType), out var r) ? r : VisitorRequest.None;
 
     /// <summary>The adapter of <paramref name="node"/>'s kind (cached), or null for nodes of no language.</summary>
     public IAstDelegate<TContext> GetDelegate(IAst node)
@@ -206,21 +210,95 @@ public abstract class DelegateProviderBase<TContext> : DelegateProviderBase
     private static Dictionary<(int, int), VisitorRequest> BuildRequestTable(Type providerType)
     {
         var table = new Dictionary<(int, int), VisitorRequest>();
+        const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         for (var t = providerType; t != null && t != typeof(object); t = t.BaseType)
         {
-            var root = t.GetCustomAttribute<DelegateProviderRootAttribute>(false);
-            foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            var root = FindRoot(t);
+            bool isRoot = t.IsDefined(typeof(DelegateProviderRootAttribute), false);
+            foreach (var m in t.GetMethods(declared))
             {
-                foreach (var a in m.GetCustomAttributes<DelegateRequestAttribute>(false))
+                var attributes = m.GetCustomAttributes<DelegateRequestAttribute>(false).ToList();
+                if (attributes.Count == 0)
+                    continue;
+                // The hooks a language's root provider declares all carry requests; only those the
+                // concrete provider overrides are wanted. Hooks of other (hand-written) providers count.
+                if (isRoot && !IsOverridden(providerType, m))
+                    continue;
+                foreach (var a in attributes)
                 {
                     int extent = a.LanguageExtent >= 0 ? a.LanguageExtent : root?.LanguageExtent ?? -1;
-                    if (extent < 0 || a.AstType < 0)
+                    if (extent < 0)
                         continue;
-                    var key = (extent, a.AstType);
-                    table[key] = (table.TryGetValue(key, out var r) ? r : VisitorRequest.None) | a.Request;
+                    var language = LanguageServices.GetLanguageServices((uint)extent);
+                    foreach (var kind in Expand(language, a.AstType, new HashSet<int>()))
+                    {
+                        var key = (extent, kind);
+                        table[key] = (table.TryGetValue(key, out var r) ? r : VisitorRequest.None) | a.Request;
+                    }
                 }
             }
         }
         return table;
+    }
+
+    /// <summary>The root attribute of <paramref name="type"/> or of its nearest base class that has one.</summary>
+    private static DelegateProviderRootAttribute FindRoot(Type type)
+    {
+        for (var t = type; t != null && t != typeof(object); t = t.BaseType)
+        {
+            // A class may carry several (one per partial file); the one naming an extent wins.
+            var roots = t.GetCustomAttributes<DelegateProviderRootAttribute>(false).ToList();
+            if (roots.Count > 0)
+                return roots.FirstOrDefault(r => r.LanguageExtent >= 0) ?? roots[0];
+        }
+        return null;
+    }
+
+    /// <summary>True when a class of <paramref name="providerType"/>'s hierarchy below <paramref name="hook"/>'s declaring class overrides it.</summary>
+    private static bool IsOverridden(Type providerType, MethodInfo hook)
+    {
+        if (!hook.IsVirtual)
+            return false;
+        var definition = hook.GetBaseDefinition();
+        for (var t = providerType; t != null && t != hook.DeclaringType; t = t.BaseType)
+        {
+            foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (m.Name == hook.Name && m != hook && SameMethod(m.GetBaseDefinition(), definition))
+                    return true;
+            }
+        }
+        return false;
+    }
+
+    private static bool SameMethod(MethodInfo a, MethodInfo b)
+        => a.MetadataToken == b.MetadataToken && a.Module == b.Module;
+
+    /// <summary>
+    /// The node kinds a request names: the kind itself, or for a category of the language (a code after
+    /// its last node kind, e.g. Expr or Compound) every kind in the category; -1 names every kind.
+    /// </summary>
+    private static IEnumerable<int> Expand(LanguageServices language, int code, HashSet<int> seen)
+    {
+        if (!seen.Add(code))
+            yield break;
+        if (code < 0)
+        {
+            if (language == null)
+                yield break;
+            for (int kind = 0; kind <= language.LastNodeType; kind++)
+                yield return kind;
+            yield break;
+        }
+        if (language == null || code <= language.LastNodeType)
+        {
+            yield return code;
+            yield break;
+        }
+        foreach (var member in language.GetCompoundSet(code))
+        {
+            foreach (var kind in Expand(language, member, seen))
+                yield return kind;
+        }
     }
 }

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Snowflake.Common.Script.Ast;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;

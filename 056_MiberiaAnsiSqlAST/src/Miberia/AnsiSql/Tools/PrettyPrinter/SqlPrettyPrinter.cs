@@ -13,8 +13,8 @@ namespace Miberia.AnsiSql.Tools.PrettyPrinter
 
     }
 
-    [Export(typeof(PrettyPrinter))]
-    public class SqlPrettyPrinter : PrettyPrinter
+    [Export(typeof(Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter))]
+    public class SqlPrettyPrinter : Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter
     {
         /// <summary>
         /// The optional new line operation.

@@ -19,6 +19,12 @@ public sealed class PredicateDecomposition
         Diagnostics = diagnostics;
     }
 
+    /// <summary>Creates a decomposition with nothing to disclose (<see cref="Diagnostics"/> is null).</summary>
+    public PredicateDecomposition(string raw, PredicateNode root)
+        : this(raw, root, null)
+    {
+    }
+
     /// <summary>Raw source text of the decomposed side.</summary>
     public string Raw { get; }
 

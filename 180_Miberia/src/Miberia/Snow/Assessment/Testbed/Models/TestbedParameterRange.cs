@@ -16,7 +16,7 @@ public sealed record TestbedRequiredLiteral(string Literal, int MinPosition);
 /// Every list property below is init-only with no initializer, so it is null unless the creator
 /// sets it; readers should treat null as no entries.
 /// </summary>
-public sealed record TestbedRoutineObject(string Object, string ObjectType, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.Models.BranchRecord> Branches, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.Models.ConstantPredicateRecord> Predicates, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.Models.JoinEdgeRecord> Edges, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.Models.AssignmentRecord> Assignments, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.Models.SemiAntiRecord> SemiAnti) : Miberia.Snow.Assessment.Testbed.Models.ITestbedObjectModel
+public sealed record TestbedRoutineObject(string Object, string ObjectType, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.BranchRecord> Branches, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.ConstantPredicateRecord> Predicates, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.JoinEdgeRecord> Edges, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.AssignmentRecord> Assignments, System.Collections.Generic.IEnumerable<Miberia.Snow.Assessment.Testbed.SemiAntiRecord> SemiAnti) : Miberia.Snow.Assessment.Testbed.Models.ITestbedObjectModel
 {
     /// <summary>
     /// Defaults to 1 when the creator does not set it, so a record built without it still reports a
@@ -24,10 +24,10 @@ public sealed record TestbedRoutineObject(string Object, string ObjectType, Syst
     /// </summary>
     public int SchemaVersion { get; init; } = 1;
     public System.Collections.Generic.IReadOnlyList<string> DerivedColumns { get; init; }
-    public System.Collections.Generic.IReadOnlyList<Miberia.Snow.Assessment.Testbed.Models.DerivedColumnRecord> DerivedColumnDefinitions { get; init; }
-    public System.Collections.Generic.IReadOnlyList<Miberia.Snow.Assessment.Testbed.Models.InsertTargetRecord> InsertTargets { get; init; }
+    public System.Collections.Generic.IReadOnlyList<Miberia.Snow.Assessment.Testbed.DerivedColumnRecord> DerivedColumnDefinitions { get; init; }
+    public System.Collections.Generic.IReadOnlyList<Miberia.Snow.Assessment.Testbed.InsertTargetRecord> InsertTargets { get; init; }
     public System.Collections.Generic.IReadOnlyList<TestbedParameter> Parameters { get; init; }
-    public System.Collections.Generic.IReadOnlyList<Models.ParameterBindingRecord> ParameterBindings { get; init; }
+    public System.Collections.Generic.IReadOnlyList<Miberia.Snow.Assessment.Testbed.ParameterBindingRecord> ParameterBindings { get; init; }
     /// <summary>
     /// Nullable, unlike the list properties, so absence of coverage data is explicit.
     /// </summary>

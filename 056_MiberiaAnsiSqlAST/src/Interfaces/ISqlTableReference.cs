@@ -1,0 +1,13 @@
+// Added: the first commit uses this interface (in its node classes and callers) but does not hold it;
+// written from its callers.
+namespace Miberia.AnsiSql.AST;
+
+/// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
+public interface ISqlTableReference : ISqlCompound
+{
+    /// <summary>The name of the referenced table (null when it has none).</summary>
+    ISqlName GetName();
+
+    /// <summary>The alias the table is given (null when it has none).</summary>
+    ISqlName GetTableAlias();
+}
