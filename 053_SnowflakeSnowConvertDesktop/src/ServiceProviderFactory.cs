@@ -73,7 +73,7 @@ public static class ServiceProviderFactory
 
         // Registers a plain ILogger under the "SnowConvertDesktop" category for services that ask
         // for ILogger rather than ILogger<T>.
-        services.AddSingleton<ILogger>(serviceProvider =>
+        services.AddSingleton<Microsoft.Extensions.Logging.ILogger>(serviceProvider =>
             serviceProvider.GetRequiredService<ILoggerFactory>().CreateLogger(DefaultLoggerCategory));
 
         return services;

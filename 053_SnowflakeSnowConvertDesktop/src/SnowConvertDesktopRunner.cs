@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
+using Miberia.Common.Controller;
 using Miberia.Common.ElectronCGIAdapter;
 using Snowflake.Chatbot;
 using Snowflake.SmaDataSource;

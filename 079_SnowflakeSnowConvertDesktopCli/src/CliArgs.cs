@@ -3,7 +3,6 @@ namespace Snowflake.SnowConvertDesktop.Cli
     using System;
     using Snowflake.SnowConvertDesktop.Cli.DynamicSettings;
     using System.Runtime.CompilerServices;
-    using Snowflake.SnowConvertDesktop.Common.Contracts;
 
     public static class CliArgs
     {

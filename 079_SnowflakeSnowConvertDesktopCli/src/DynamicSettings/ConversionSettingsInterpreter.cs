@@ -1,7 +1,7 @@
 namespace Snowflake.SnowConvertDesktop.Cli.DynamicSettings
 {
     using Snowflake.SnowConvertDesktop.Cli;
-    using Snowflake.SnowConvertDesktop.Common.Contracts;
+    using Snowflake.SnowConvert.Jobs.Controller;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;

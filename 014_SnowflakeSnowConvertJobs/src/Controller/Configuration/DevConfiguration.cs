@@ -9,9 +9,9 @@ namespace Snowflake.SnowConvert.Jobs.Controller.Configuration;
 [ExcludeFromCodeCoverage]
 public class DevConfiguration : LicensingConfiguration {
     public DevConfiguration() {
-        LicensingApiUrl = "{sf_base_uri_licensing}";
-        AssessmentApiUrl = "{sf_base_uri_assessment}";
-        TelemetryApiUrl = "{sf_base_uri_telemetry}";
+        LicensingApiUrl = ServiceAddress(LicensingApiUrlVariable);
+        AssessmentApiUrl = ServiceAddress(AssessmentApiUrlVariable);
+        TelemetryApiUrl = ServiceAddress(TelemetryApiUrlVariable);
         PythonLicensingName = "SnowConvertPython";
         // Reuses the Python licensing name.
         ScalaLicensingName = "SnowConvertPython";

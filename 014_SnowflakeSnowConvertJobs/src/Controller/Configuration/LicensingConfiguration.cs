@@ -6,6 +6,17 @@ namespace Snowflake.SnowConvert.Jobs.Controller.Configuration;
 /// are checked with, and the base name of the pipe the child engines listen on.
 /// </summary>
 public abstract class LicensingConfiguration {
+    /// <summary>
+    /// Settings (environment variables) that give the service addresses of every environment. An
+    /// unset variable leaves the address empty, and nothing is sent to that service.
+    /// </summary>
+    public const string LicensingApiUrlVariable = "SCAI_LICENSING_API_URL";
+    public const string AssessmentApiUrlVariable = "SCAI_ASSESSMENT_API_URL";
+    public const string TelemetryApiUrlVariable = "SCAI_TELEMETRY_API_URL";
+
+    protected static string ServiceAddress(string variable) =>
+        System.Environment.GetEnvironmentVariable(variable)?.Trim() ?? string.Empty;
+
     public string Environment { get; set; } = EnvironmentNames.Dev;
     public string LicensingApiUrl { get; set; } = string.Empty;
     public string AssessmentApiUrl { get; set; } = string.Empty;

@@ -5,9 +5,9 @@ namespace Snowflake.SnowConvert.Jobs.Controller.Configuration;
 [ExcludeFromCodeCoverage]
 public class ProdConfiguration : LicensingConfiguration {
     public ProdConfiguration() {
-        LicensingApiUrl = "https://licenses.example";
-        AssessmentApiUrl = "https://assessments.example";
-        TelemetryApiUrl = "https://usage-data.example";
+        LicensingApiUrl = ServiceAddress(LicensingApiUrlVariable);
+        AssessmentApiUrl = ServiceAddress(AssessmentApiUrlVariable);
+        TelemetryApiUrl = ServiceAddress(TelemetryApiUrlVariable);
         PythonLicensingName = "SnowConvertPython";
         // Reuses the Python licensing name.
         ScalaLicensingName = "SnowConvertPython";
