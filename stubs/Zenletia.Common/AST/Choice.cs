@@ -5,13 +5,40 @@ using Zenletia.Common.Serialization;
 
 namespace Zenletia.Common.AST;
 
-/// <summary>Which alternative a choice holds.</summary>
-public enum ChoiceKind : byte
+/// <summary>
+/// Which alternative a choice holds: 0 for none, else the alternative's position. The callers compare it with
+/// the named kinds and with plain numbers (<c>choice.Kind == 1</c>), so it converts to int; the default value is
+/// <see cref="None"/>.
+/// </summary>
+public readonly struct ChoiceKind : IEquatable<ChoiceKind>
 {
-    None = 0,
-    Value1 = 1,
-    Value2 = 2,
-    Value3 = 3,
+    private readonly byte value;
+
+    private ChoiceKind(byte value) => this.value = value;
+
+    public static readonly ChoiceKind None = default;
+    public static readonly ChoiceKind Value1 = new(1);
+    public static readonly ChoiceKind Value2 = new(2);
+    public static readonly ChoiceKind Value3 = new(3);
+
+    // Other names the callers give the same kinds.
+    public static readonly ChoiceKind Empty = None;
+    public static readonly ChoiceKind Undefined = None;
+    public static readonly ChoiceKind Null = None;
+    public static readonly ChoiceKind Kind1 = Value1;
+    public static readonly ChoiceKind Kind2 = Value2;
+
+    public static implicit operator int(ChoiceKind kind) => kind.value;
+
+    public static explicit operator ChoiceKind(int kind) => new((byte)kind);
+
+    public bool Equals(ChoiceKind other) => value == other.value;
+
+    public override bool Equals(object obj) => obj is ChoiceKind other && Equals(other);
+
+    public override int GetHashCode() => value;
+
+    public override string ToString() => value == 0 ? nameof(None) : "Value" + value;
 }
 
 /// <summary>A member holding a node of type <typeparamref name="T1"/> or <typeparamref name="T2"/>.</summary>
@@ -61,10 +88,10 @@ public readonly struct Choice<T1, T2>
     public static Choice<T1, T2> Read(SerializerContext ctx)
     {
         var kind = (ChoiceKind)ctx.Reader.ReadByte();
-        return kind switch
+        return (int)kind switch
         {
-            ChoiceKind.Value1 => new Choice<T1, T2>((T1)ctx.Read()),
-            ChoiceKind.Value2 => new Choice<T1, T2>((T2)ctx.Read()),
+            1 => new Choice<T1, T2>((T1)ctx.Read()),
+            2 => new Choice<T1, T2>((T2)ctx.Read()),
             _ => default,
         };
     }
@@ -127,11 +154,11 @@ public readonly struct Choice<T1, T2, T3>
     public static Choice<T1, T2, T3> Read(SerializerContext ctx)
     {
         var kind = (ChoiceKind)ctx.Reader.ReadByte();
-        return kind switch
+        return (int)kind switch
         {
-            ChoiceKind.Value1 => new Choice<T1, T2, T3>((T1)ctx.Read()),
-            ChoiceKind.Value2 => new Choice<T1, T2, T3>((T2)ctx.Read()),
-            ChoiceKind.Value3 => new Choice<T1, T2, T3>((T3)ctx.Read()),
+            1 => new Choice<T1, T2, T3>((T1)ctx.Read()),
+            2 => new Choice<T1, T2, T3>((T2)ctx.Read()),
+            3 => new Choice<T1, T2, T3>((T3)ctx.Read()),
             _ => default,
         };
     }

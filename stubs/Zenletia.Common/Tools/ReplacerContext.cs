@@ -128,19 +128,19 @@ public class ReplacerContext : ICopyTrackerTokenSource
     }
 
     /// <summary>The new form of a choice child.</summary>
-    public Choice<T1, T2> Apply<T1, T2>(Choice<T1, T2> choice) => choice.Kind switch
+    public Choice<T1, T2> Apply<T1, T2>(Choice<T1, T2> choice) => (int)choice.Kind switch
     {
-        ChoiceKind.Value1 => new Choice<T1, T2>(Apply(choice.Value1)),
-        ChoiceKind.Value2 => new Choice<T1, T2>(Apply(choice.Value2)),
+        1 => new Choice<T1, T2>(Apply(choice.Value1)),
+        2 => new Choice<T1, T2>(Apply(choice.Value2)),
         _ => choice,
     };
 
     /// <summary>The new form of a three-way choice child.</summary>
-    public Choice<T1, T2, T3> Apply<T1, T2, T3>(Choice<T1, T2, T3> choice) => choice.Kind switch
+    public Choice<T1, T2, T3> Apply<T1, T2, T3>(Choice<T1, T2, T3> choice) => (int)choice.Kind switch
     {
-        ChoiceKind.Value1 => new Choice<T1, T2, T3>(Apply(choice.Value1)),
-        ChoiceKind.Value2 => new Choice<T1, T2, T3>(Apply(choice.Value2)),
-        ChoiceKind.Value3 => new Choice<T1, T2, T3>(Apply(choice.Value3)),
+        1 => new Choice<T1, T2, T3>(Apply(choice.Value1)),
+        2 => new Choice<T1, T2, T3>(Apply(choice.Value2)),
+        3 => new Choice<T1, T2, T3>(Apply(choice.Value3)),
         _ => choice,
     };
 

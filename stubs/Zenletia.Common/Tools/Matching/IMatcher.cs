@@ -100,8 +100,8 @@ public class ChoiceMatcher
     /// <summary>The kinds of the choices whose first alternative is a token and second a node.</summary>
     public static class ValueKind
     {
-        public const ChoiceKind Atom = ChoiceKind.Value1;
-        public const ChoiceKind Compound = ChoiceKind.Value2;
+        public static readonly ChoiceKind Atom = ChoiceKind.Value1;
+        public static readonly ChoiceKind Compound = ChoiceKind.Value2;
     }
 
     public ChoiceMatcher(int kind, IMatcher matcher)
