@@ -175,10 +175,29 @@ public class Registration : StepStatus
 public class Assessment : StepStatus
 {
     [JsonPropertyName("exclusion")]
-    public object Exclusion { get; set; }
+    public List<ExclusionFinding> Exclusion { get; set; }
 
     [JsonPropertyName("containsCommit")]
     public bool? ContainsCommit { get; set; }
+}
+
+/// <summary>Why the assessment marks a code unit as excludable, and the naming patterns that matched.</summary>
+public class ExclusionFinding
+{
+    [JsonPropertyName("category")]
+    public ExclusionCategory Category { get; set; }
+
+    [JsonPropertyName("matchedPatterns")]
+    public List<string> MatchedPatterns { get; set; }
+
+    [JsonPropertyName("isPrimary")]
+    public bool? IsPrimary { get; set; }
+
+    [JsonPropertyName("isRecommendedVersion")]
+    public bool? IsRecommendedVersion { get; set; }
+
+    [JsonExtensionData]
+    public IDictionary<string, object> AdditionalProperties { get; set; }
 }
 
 public class Conversion : StepStatus
@@ -272,7 +291,7 @@ public class Issue
     public string Code { get; set; }
 
     [JsonPropertyName("count")]
-    public int Count { get; set; }
+    public int? Count { get; set; }
 
     [JsonPropertyName("severity")]
     public IssueSeverity? Severity { get; set; }

@@ -161,5 +161,8 @@ public enum TopLevelObjectType
     Script,
 
     [EnumMember(Value = "unknown")]
-    Unknown
+    Unknown,
+
+    [EnumMember(Value = "user")]
+    User
 }

@@ -66,6 +66,21 @@ public static class SqlServerIdentifiers
     public static string StripLeadingDatabaseQualifierFromCreateStatement(string objectDefinition)
         => DdlUtils.StripLeadingDatabaseQualifierFromCreateStatement(objectDefinition, TwoPartName, ThreePartName);
 
+    /// <summary>
+    /// The dotted name with the brackets of each part taken off (a doubled ] inside becomes one),
+    /// e.g. <c>[dbo].[Proc]</c> becomes <c>dbo.Proc</c>; other parts are kept as written.
+    /// </summary>
+    public static string RemoveBrackets(string qualifiedName)
+        => string.IsNullOrEmpty(qualifiedName)
+            ? qualifiedName
+            : string.Join(".", SplitParts(qualifiedName).Select(part =>
+            {
+                var trimmed = part.Trim();
+                return trimmed.Length >= 2 && trimmed[0] == '[' && trimmed[^1] == ']'
+                    ? trimmed[1..^1].Replace("]]", "]")
+                    : trimmed;
+            }));
+
     private static List<string> SplitParts(string name)
     {
         var parts = new List<string>();

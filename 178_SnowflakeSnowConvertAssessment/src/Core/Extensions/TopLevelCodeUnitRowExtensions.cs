@@ -45,7 +45,7 @@ public static class TopLevelCodeUnitRowExtensions
         {
             "TABLE" => TopLevelObjectType.Table,
             "VIEW" => TopLevelObjectType.View,
-            "PROCEDURE" => TopLevelObjectType.StoredProcedure,
+            "PROCEDURE" => TopLevelObjectType.Procedure,
             "FUNCTION" => TopLevelObjectType.Function,
             "PACKAGE" => TopLevelObjectType.Package,
             _ => TopLevelObjectType.Unknown,

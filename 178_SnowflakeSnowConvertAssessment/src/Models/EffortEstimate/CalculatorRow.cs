@@ -77,7 +77,7 @@ public sealed record CalculatorRow
     /// default, so readers always see the key.
     /// </summary>
     [JsonIgnore(Condition = JsonIgnoreCondition.Never)]
-    public required string DdlType { get; init; }
+    public string DdlType { get; init; }
     public required string Component { get; init; }
     public required string ObjectType { get; init; }
 
@@ -91,15 +91,15 @@ public sealed record CalculatorRow
     /// even on rows priced another way.
     /// </summary>
     [JsonIgnore(Condition = JsonIgnoreCondition.Never)]
-    public required BandCounts BandCounts { get; init; }
+    public BandCounts BandCounts { get; init; }
     [JsonIgnore(Condition = JsonIgnoreCondition.Never)]
-    public required BandRates BandRates { get; init; }
+    public BandRates BandRates { get; init; }
     /// <summary>
     /// Written as an explicit null on non-flat rows, so a missing key never has to stand for "not
     /// flat".
     /// </summary>
     [JsonIgnore(Condition = JsonIgnoreCondition.Never)]
-    public required double? FlatHours { get; init; }
+    public double? FlatHours { get; init; }
     /// <summary>
     /// Null only where the dynamic-SQL uplift formula applies
     /// (<c>(UnitHours × DynamicSqlCount) + (DynamicSqlUnitHours × DynamicSqlCount)</c>). The pair
@@ -107,15 +107,15 @@ public sealed record CalculatorRow
     /// reported inputs.
     /// </summary>
     [JsonIgnore(Condition = JsonIgnoreCondition.Never)]
-    public required double? EstimatedHours { get; init; }
+    public double? EstimatedHours { get; init; }
     [JsonIgnore(Condition = JsonIgnoreCondition.Never)]
-    public required double? ManualRewriteHours { get; init; }
+    public double? ManualRewriteHours { get; init; }
     /// <summary>
     /// Null is written out rather than dropped, which keeps "left blank in the workbook" distinct
     /// from zero percent.
     /// </summary>
     [JsonIgnore(Condition = JsonIgnoreCondition.Never)]
-    public required double? AutomationPct { get; init; }
+    public double? AutomationPct { get; init; }
     /// <summary>
     /// Defaults to empty rather than null, so consumers never need a null check when the workbook
     /// cell was blank.

@@ -5,17 +5,6 @@ using Snowflake.SnowConvert.Assessment.Core.Utils;
 namespace Snowflake.SnowConvert.Assessment.Models.Etl;
 
 /// <summary>
-/// Issue category derived from the shared issue resources by issue code.
-/// </summary>
-public enum EtlIssueType
-{
-    Unknown,
-    Ewi,
-    Norvevex,
-    Prf
-}
-
-/// <summary>
 /// Status values for an ETL unit's <c>aiEnrichment</c> block.
 /// </summary>
 public static class EtlAiStatus

@@ -37,6 +37,24 @@ public sealed record EtlIssueCounts
 
     [JsonPropertyName("info")]
     public int Info { get; init; }
+
+    [JsonPropertyName("total_ewis")]
+    public int TotalEwis { get; init; }
+
+    [JsonPropertyName("total_fdms")]
+    public int TotalFdms { get; init; }
+
+    [JsonPropertyName("total_prfs")]
+    public int TotalPrfs { get; init; }
+
+    [JsonPropertyName("unique_ewis")]
+    public IReadOnlyList<string> UniqueEwis { get; init; } = [];
+
+    [JsonPropertyName("unique_fdms")]
+    public IReadOnlyList<string> UniqueFdms { get; init; } = [];
+
+    [JsonPropertyName("unique_prfs")]
+    public IReadOnlyList<string> UniquePrfs { get; init; } = [];
 }
 
 /// <summary>
@@ -69,6 +87,12 @@ public sealed record EtlNotSupportedElements
 
     [JsonPropertyName("components")]
     public IReadOnlyDictionary<string, int>? Components { get; init; }
+
+    [JsonPropertyName("total_count")]
+    public int TotalCount { get; init; }
+
+    [JsonPropertyName("component_types")]
+    public IReadOnlyList<string> ComponentTypes { get; init; } = [];
 }
 
 /// <summary>
@@ -81,6 +105,14 @@ public sealed record EtlPackageComplexity
 
     [JsonPropertyName("flags")]
     public EtlFlags Flags { get; init; } = new();
+
+    /// <summary>Issue counts by severity (first letter upper, rest lower).</summary>
+    [JsonPropertyName("severity_frequency")]
+    public IReadOnlyDictionary<string, int> SeverityFrequency { get; init; } = new Dictionary<string, int>();
+
+    /// <summary>One of the five complexity levels, from "Very Easy" to "Very Complex".</summary>
+    [JsonPropertyName("complexity")]
+    public string Complexity { get; init; } = string.Empty;
 }
 
 /// <summary>

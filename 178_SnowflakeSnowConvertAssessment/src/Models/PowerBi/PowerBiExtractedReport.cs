@@ -1,27 +1,6 @@
 namespace Snowflake.SnowConvert.Assessment.Models.PowerBi;
 
 /// <summary>
-/// Describes the extraction status for one Power BI report artifact.
-/// </summary>
-public enum PowerBiExtractionStatus
-{
-    /// <summary>
-    /// The report was extracted successfully and no warnings or errors were found.
-    /// </summary>
-    Success = 0,
-
-    /// <summary>
-    /// The report was extracted successfully, but warnings were emitted.
-    /// </summary>
-    SucceededWithWarnings = 1,
-
-    /// <summary>
-    /// The report could not be extracted.
-    /// </summary>
-    Failed = 2,
-}
-
-/// <summary>
 /// Represents the normalized extraction result for one PBIX artifact.
 /// </summary>
 public sealed record PowerBiExtractedReport

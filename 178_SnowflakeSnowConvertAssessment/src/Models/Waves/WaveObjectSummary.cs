@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Snowflake.SnowConvert.Assessment.Models.Waves;
+namespace Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
 
 /// <summary>
 /// One catalog node projected for the Wave Detail graph panel.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Snowflake.SnowConvert.Assessment.Models.Waves;
+namespace Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
 
 /// <summary>
 /// Computed wave statistics from the normalized catalog.

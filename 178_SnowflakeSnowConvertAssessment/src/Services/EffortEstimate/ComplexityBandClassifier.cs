@@ -1,4 +1,4 @@
-using Models = Snowflake.SnowConvert.Assessment.Models.EffortEstimate;
+using EffortModels = Snowflake.SnowConvert.Assessment.Models.EffortEstimate;
 
 namespace Snowflake.SnowConvert.Assessment.Services.EffortEstimate;
 
@@ -8,23 +8,23 @@ internal static class ComplexityBandClassifier
     /// Precedence is strict: one critical issue outranks any number of high or medium ones. The
     /// status and LowOrInfo count do not affect the band, so zero counts give Low.
     /// </summary>
-    public static Models.ComplexityBand Classify(
-        Models.ConversionOutcome status,
+    public static EffortModels.ComplexityBand Classify(
+        EffortModels.ConversionOutcome status,
         ObjectIssueCounts issues)
     {
         if (issues.Critical > 0)
         {
-            return Models.ComplexityBand.Critical;
+            return EffortModels.ComplexityBand.Critical;
         }
 
         if (issues.High > 0)
         {
-            return Models.ComplexityBand.High;
+            return EffortModels.ComplexityBand.High;
         }
 
         return issues.Medium > 0
-            ? Models.ComplexityBand.Medium
-            : Models.ComplexityBand.Low;
+            ? EffortModels.ComplexityBand.Medium
+            : EffortModels.ComplexityBand.Low;
     }
 }
 

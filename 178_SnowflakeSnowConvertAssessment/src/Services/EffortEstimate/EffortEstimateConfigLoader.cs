@@ -209,9 +209,9 @@ public static class EffortEstimateConfigLoader
                     phaseBudgets.Add(
                         new PhaseBudgetTemplate(
                             Key: key,
-                            Label: Get(row, "Migration Component"),
+                            Component: Get(row, "Migration Component"),
                             ObjectType: Get(row, "Object Type"),
-                            HoursByWorkload: new Dictionary<string, double>(StringComparer.Ordinal)
+                            HoursByTier: new Dictionary<string, double>(StringComparer.Ordinal)
                             {
                                 ["small"] = ParseDouble(Get(row, "Small"), 0, logger),
                                 ["medium"] = ParseDouble(Get(row, "Medium"), 0, logger),
@@ -370,13 +370,13 @@ public static class EffortEstimateConfigLoader
                 var splitFlatHours = ParseDouble(Get(row, "Small"), 0, logger);
                 return new CalculatorRowTemplate(
                     Key: key,
-                    Label: label,
+                    Component: label,
                     ObjectType: objectType,
                     QuantityRule: quantityRule,
                     BandRates: splitHours,
                     FlatHours: splitFlatHours,
                     Comments: comments,
-                    HoursSource: "critical_split"
+                    Pricing: "critical_split"
                 );
             }
 
@@ -385,13 +385,13 @@ public static class EffortEstimateConfigLoader
                 var flatTotalHours = ParseDouble(Get(row, "Small"), 0, logger);
                 return new CalculatorRowTemplate(
                     Key: key,
-                    Label: label,
+                    Component: label,
                     ObjectType: objectType,
                     QuantityRule: quantityRule,
                     BandRates: null,
                     FlatHours: flatTotalHours,
                     Comments: comments,
-                    HoursSource: "flat_total"
+                    Pricing: "flat_total"
                 );
             }
 
@@ -400,14 +400,14 @@ public static class EffortEstimateConfigLoader
                 var perObjectHours = ParseDouble(Get(row, "Small"), 0, logger);
                 return new CalculatorRowTemplate(
                     Key: key,
-                    Label: label,
+                    Component: label,
                     ObjectType: objectType,
                     QuantityRule: quantityRule,
                     BandRates: null,
                     FlatHours: null,
                     Comments: comments,
-                    HoursSource: "per_object",
-                    PerObjectHours: perObjectHours
+                    Pricing: "per_object",
+                    UnitHours: perObjectHours
                 );
             }
 
@@ -419,14 +419,14 @@ public static class EffortEstimateConfigLoader
                 : null;
             return new CalculatorRowTemplate(
                 Key: key,
-                Label: label,
+                Component: label,
                 ObjectType: objectType,
                 QuantityRule: quantityRule,
                 BandRates: bandRates,
                 FlatHours: null,
                 Comments: comments,
-                HoursSource: "banded",
-                DynamicSqlHoursCsv: dynamicSqlHours
+                Pricing: "banded",
+                DynamicSqlUnitHours: dynamicSqlHours
             );
         }
 
@@ -445,13 +445,13 @@ public static class EffortEstimateConfigLoader
         var flatHours = ParseDouble(Get(row, "Small"), 0, logger);
         return new CalculatorRowTemplate(
             Key: key,
-            Label: label,
+            Component: label,
             ObjectType: objectType,
             QuantityRule: quantityRule,
             BandRates: null,
             FlatHours: flatHours,
             Comments: comments,
-            HoursSource: "flat"
+            Pricing: "flat"
         );
     }
 

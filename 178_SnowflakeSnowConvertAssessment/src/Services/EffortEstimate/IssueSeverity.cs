@@ -2,7 +2,6 @@ using Snowflake.SnowConvert.Assessment.Models.EffortEstimate;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Models.Reports;
-using Snowflake.SnowConvert.Jobs.Abstractions;
 
 namespace Snowflake.SnowConvert.Assessment.Services.EffortEstimate;
 

@@ -1,6 +1,4 @@
 using Snowflake.SnowConvert.CodeUnitRegistry;
-using Snowflake.SnowConvert.CodeUnitRegistry.IO;
-using Snowflake.SnowConvert.Databases.Abstractions.Models.Json.Report;
 using Snowflake.SnowConvert.Databases.Abstractions.Models.Reports;
 using System.Diagnostics.CodeAnalysis;
 using System.IO.Compression;

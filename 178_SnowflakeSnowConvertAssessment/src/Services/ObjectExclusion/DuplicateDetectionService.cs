@@ -6,7 +6,7 @@ namespace Snowflake.SnowConvert.Assessment.Services.ObjectExclusion;
 
 public sealed class DuplicateDetectionService : IDuplicateDetectionService
 {
-    public (IReadOnlyList<ExcludableDatabaseObject> Objects, IReadOnlyList<DuplicateGroup> DuplicateGroups) DetectDuplicates(
+    public (IReadOnlyList<ExcludableDatabaseObject> Objects, IReadOnlyList<DuplicateGroup> Groups) DetectDuplicates(
         IReadOnlyList<ExcludableDatabaseObject> objects)
     {
         Debug.WriteLine($"[DuplicateDetection] Processing {objects.Count} objects");
@@ -121,7 +121,7 @@ public sealed class DuplicateDetectionService : IDuplicateDetectionService
 
         // The category bonus of 1000 outweighs the path bonus, and also outweighs the dependency
         // bonus unless there are 100 or more links.
-        if (obj.Category == ObjectCategory.WithDependencies)
+        if (obj.Dependencies?.HasDependencies == true)
             score += 1000;
 
         // Each dependency link in either direction adds 10, so 3 outgoing and 2 incoming links add

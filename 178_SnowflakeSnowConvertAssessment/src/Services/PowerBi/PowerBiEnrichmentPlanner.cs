@@ -686,7 +686,7 @@ internal sealed class PowerBiEnrichmentPlanner
             return null;
         }
 
-        if (extracted.Status != PowerBiReportExtractionStatus.Extracted)
+        if (extracted.Status != PowerBiExtractionStatus.Extracted)
         {
             errors.Add(Error($"{location}.reportKey", $"'{PowerBiDiagnosticText.Sanitize(reportKey)}' was not extracted successfully ({extracted.Status})."));
             return null;

@@ -82,7 +82,7 @@ public static class PowerBiIdentity
     /// legacy missing-object ids are authoritative negatives; selectors must never infer report
     /// status from <see cref="CodeUnitKind.Other"/> alone.
     /// </summary>
-    public static bool IsReportUnit(CodeUnit unit)
+    public static bool IsReportUnit(this CodeUnit unit)
     {
         ArgumentNullException.ThrowIfNull(unit);
 

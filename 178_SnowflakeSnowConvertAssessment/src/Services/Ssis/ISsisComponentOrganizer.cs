@@ -15,5 +15,5 @@ public interface ISsisComponentOrganizer
     /// <see cref="ISsisJsonAssembler"/> fills them.
     /// </summary>
     IReadOnlyDictionary<string, OrganizedSsisPackage> Organize(
-        IReadOnlyDictionary<(string Id, string Path), Models.Ssis.SsisComponent> components);
+        IReadOnlyDictionary<(string FileName, string FullName), Models.Ssis.SsisComponent> components);
 }

@@ -17,6 +17,6 @@ public interface ISsisIssueAttacher
     /// has to re-publish them after this returns.
     /// </summary>
     Result<SsisIssueAttachmentResult> Attach(
-        IReadOnlyDictionary<(string Id, string Path), Models.Ssis.SsisComponent> components,
+        IReadOnlyDictionary<(string File, string Component), Models.Ssis.SsisComponent> components,
         IReadOnlyList<SsisIssueRow> issues);
 }

@@ -422,7 +422,7 @@ public sealed class SsisAssessmentService : ISsisAssessmentService
             () => _fs.OpenExclusive(lockPath),
             AssessmentLockTimeout,
             AssessmentLockRetryDelay,
-            onFirstUnavailable: () => _logger.LogInformation(
+            onFirstWait: () => _logger.LogInformation(
                 "Another scai command is updating the ETL assessment JSON; waiting for it to finish")).GetAwaiter().GetResult();
 
         // A timeout is reported as ASM0017 and nothing is read or written, so a waiting command

@@ -306,7 +306,7 @@ public sealed partial class SsisPackageTracker : ISsisPackageTracker
             TotalPackages: result.Packages.Count,
             Pending: pending,
             Done: done,
-            WithScript: withScript,
+            WithScripts: withScript,
             Classifications: classifications);
 
         // Matches any subtype containing "Script" in any case, not only an exact name.

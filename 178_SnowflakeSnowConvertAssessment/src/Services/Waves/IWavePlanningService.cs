@@ -1,5 +1,3 @@
-using Snowflake.SnowConvert.Assessment.Core.Cli.ExitCodes;
-using Snowflake.SnowConvert.Assessment.Core.Errors;
 using Snowflake.SnowConvert.Assessment.Models.Waves.Planning;
 using Snowflake.SnowConvert.Results;
 

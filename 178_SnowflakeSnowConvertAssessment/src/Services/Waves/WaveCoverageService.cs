@@ -4,7 +4,6 @@ using System;
 
 using Microsoft.Extensions.Logging;
 
-using Snowflake.SnowConvert.Assessment.Jobs.Migration;
 using Snowflake.SnowConvert.Assessment.Models.Waves.Coverage;
 using Snowflake.SnowConvert.Assessment.Services.Waves.Coverage;
 using Snowflake.SnowConvert.Assessment.Services.Waves.Graph;

@@ -8,7 +8,6 @@ using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Assessment.Models.Waves;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 using Snowflake.SnowConvert.Jobs.Extensions;
-using Snowflake.SnowConvert.Jobs.Models.GraphBuilding;
 using Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
 using Snowflake.SnowConvert.Jobs.Services.FileManagement;
 using Snowflake.SnowConvert.Jobs.Services.GraphBuilding;
@@ -128,9 +127,9 @@ public sealed class WavesAnalysisService : IWavesAnalysisService
                 Graph: graph,
                 Nodes: graph.Nodes,
                 Groups: allGroups,
-                DagByGroup: dagByGroup,
-                GroupByNodeId: groupByNodeId,
-                PatternKeys: input.Options.PrioritizePatterns,
+                GroupDag: dagByGroup,
+                NodeToGroup: groupByNodeId,
+                PrioritizePatterns: input.Options.PrioritizePatterns,
                 MinSize: input.Options.MinSize,
                 MaxSize: input.Options.MaxSize,
                 CategoryWavesEnabled: input.Options.CategoryWavesEnabled)

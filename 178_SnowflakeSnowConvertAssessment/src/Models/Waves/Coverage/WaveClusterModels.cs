@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Assessment.Models.Waves.Catalog;
 
 namespace Snowflake.SnowConvert.Assessment.Models.Waves.Coverage;
 

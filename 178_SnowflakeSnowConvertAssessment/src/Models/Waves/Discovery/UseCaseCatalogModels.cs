@@ -1,5 +1,3 @@
-using Snowflake.SnowConvert.Assessment.Models.Waves.Artifacts;
-using Snowflake.SnowConvert.Assessment.Models.Waves.Evidence;
 
 namespace Snowflake.SnowConvert.Assessment.Models.Waves.Discovery;
 

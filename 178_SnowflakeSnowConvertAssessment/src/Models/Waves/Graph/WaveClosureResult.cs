@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Assessment.Waves.Graph;
 
 namespace Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
 

@@ -1,6 +1,5 @@
 using System.Collections.Immutable;
 using System.Text.Json.Serialization;
-using Snowflake.SnowConvert.Assessment.Librarian;
 
 namespace Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
 

@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using Snowflake.SnowConvert.Assessment.Librarian;
 
 namespace Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
 

@@ -2,14 +2,6 @@ using System.Collections.Immutable;
 
 namespace Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
 
-public enum WavesQueryOperation
-{
-    Roots = 0,
-    Slice = 1,
-    Impact = 2,
-    Neighborhood = 3,
-}
-
 public static class WavesQueryOperations
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
 using Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
-using Snowflake.SnowConvert.Result.Source.AssessmentResult.Json;
 
 namespace Snowflake.SnowConvert.Assessment.Models.Waves.UseCases;
 

@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
-using Snowflake.SnowConvert.Assessment.Settings;
-using Snowflake.SnowConvert.Result.Source.AssessmentResult.Json;
 
 namespace Snowflake.SnowConvert.Assessment.Models.Waves.UseCases;
 

@@ -550,7 +550,7 @@ internal static class WaveClusterBuilder
     }
 
     private static bool Writes(CurGraph graph, string id) =>
-        graph.DependsOn(id).Any(target => graph.Relation(id, target).HasData);
+        graph.DependsOn(id).Any(target => graph.Relation(id, target).WritesTable);
 
     private static WaveBinFacts Facts(CurGraph graph, Bin bin, WaveSlice slice, IReadOnlyList<string> seeds)
     {
@@ -566,7 +566,7 @@ internal static class WaveClusterBuilder
 
         // Writers are ranked by how many data edges they have into the slice itself.
         var writers = units
-            .Select(unit => (Unit: unit, Count: graph.DependsOn(unit.Id).Count(target => graph.Relation(unit.Id, target).HasData && inSlice.Contains(target))))
+            .Select(unit => (Unit: unit, Count: graph.DependsOn(unit.Id).Count(target => graph.Relation(unit.Id, target).WritesTable && inSlice.Contains(target))))
             .Where(entry => entry.Count > 0)
             .OrderByDescending(entry => entry.Count)
             .ThenBy(entry => WaveUnitFacts.DisplayName(entry.Unit), StringComparer.OrdinalIgnoreCase)

@@ -50,7 +50,7 @@ internal static class WaveRootsQuery
                 Tier = entry.Tier,
                 IsIsolated = entry.Root.IsIsolated,
                 DirectDependencyCount = graph.DependsOn(entry.Root.Id).Count(target => !(graph.TryGetUnit(target, out CodeUnit? unit) && WaveUnitFacts.IsContainer(unit!))),
-                Writes = graph.DependsOn(entry.Root.Id).Any(target => graph.Relation(entry.Root.Id, target).Writes),
+                Writes = graph.DependsOn(entry.Root.Id).Any(target => graph.Relation(entry.Root.Id, target).WritesTable),
                 PlumbingReason = workload.Plumbing.GetValueOrDefault(entry.Root.Id),
                 Role = workload.Roles.GetValueOrDefault(entry.Root.Id)?.Role,
                 ProcessFolder = workload.Roles.GetValueOrDefault(entry.Root.Id)?.Anchor is { } anchor ? WaveRootRoles.Folder(anchor) : null,

@@ -43,7 +43,7 @@ internal static class WaveSubjects
     };
 
     /// <summary>Folders that say nothing about which process owns a package.</summary>
-    private static readonly HashSet<string> GenericFolders = new(StringComparer.OrdinalIgnoreCase)
+    internal static readonly HashSet<string> GenericFolders = new(StringComparer.OrdinalIgnoreCase)
     {
         "source", "sources", "src", "etl", "_etl", "ssis", "informatica", "packages", "package", "scripts", "script",
     };

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
 
-namespace Snowflake.RalleRen.Assessment.Models.PowerBi;
+namespace Snowflake.SnowConvert.Assessment.Models.PowerBi;
 
 /// <summary>
 /// Top-level outcome of one enrichment run. Collections default to empty arrays, so a result built

@@ -1,6 +1,6 @@
 using System.Text.Json.Serialization;
 
-namespace Snowflake.RalleRen.Assessment.Models.PowerBi;
+namespace Snowflake.SnowConvert.Assessment.Models.PowerBi;
 
 /// <summary>
 /// All parts are optional strings, so any of them may be null.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Snowflake.RalleRen.Assessment.Models.WorkloadInsights;
+namespace Snowflake.SnowConvert.Assessment.Models.WorkloadInsights;
 
 public sealed record WorkloadInsightsSummary
 {

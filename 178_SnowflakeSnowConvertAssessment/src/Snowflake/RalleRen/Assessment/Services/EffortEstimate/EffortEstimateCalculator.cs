@@ -1,9 +1,9 @@
 using System.Globalization;
-using Snowflake.RalleRen.Assessment.Models.EffortEstimate;
-using Snowflake.RalleRen.Assessment.Services.ConversionIssues;
-using Snowflake.RalleRen.Databases.Abstractions.Models.Reports;
+using Snowflake.SnowConvert.Assessment.Models.EffortEstimate;
+using Snowflake.SnowConvert.Assessment.Services.ConversionIssues;
+using Snowflake.SnowConvert.Databases.Abstractions.Models.Reports;
 
-namespace Snowflake.RalleRen.Assessment.Services.EffortEstimate;
+namespace Snowflake.SnowConvert.Assessment.Services.EffortEstimate;
 
 /// <summary>
 /// Builds the effort estimate: every hour figure, bucket, band count, summary and DDL type pair is

@@ -1,6 +1,6 @@
 using System.Text.RegularExpressions;
 
-namespace Snowflake.RalleRen.Assessment.Services.Etl;
+namespace Snowflake.SnowConvert.Assessment.Services.Etl;
 
 /// <summary>
 /// Spots copy-paste ETL analyses by comparing long sentences: an analysis that repeats sentences of another package's analysis has most likely been copied from it.

@@ -1,9 +1,9 @@
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
-using Snowflake.RalleRen.Assessment.Models.Informatica;
-using Snowflake.RalleRen.Jobs.Services.FileManagement;
+using Snowflake.SnowConvert.Assessment.Models.Informatica;
+using Snowflake.SnowConvert.Jobs.Services.FileManagement;
 
-namespace Snowflake.RalleRen.Assessment.Services.Informatica;
+namespace Snowflake.SnowConvert.Assessment.Services.Informatica;
 
 /// <summary>
 /// Groups a project's <see cref="InformaticaComponent"/>s into one <see cref="InformaticaFileAnalysis"/> per

@@ -1,10 +1,10 @@
 using System.Text;
 
-using Snowflake.RalleRen.Assessment.Models.Etl;
-using Snowflake.RalleRen.Assessment.Models.Informatica;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Models.Etl;
+using Snowflake.SnowConvert.Assessment.Models.Informatica;
+using Snowflake.SnowConvert.Results;
 
-namespace Snowflake.RalleRen.Assessment.Services.Informatica;
+namespace Snowflake.SnowConvert.Assessment.Services.Informatica;
 
 internal static class InformaticaWorkflowTracker
 {

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Assessment.Services.ObjectExclusion;
+namespace Snowflake.SnowConvert.Assessment.Services.ObjectExclusion;
 
 using System.Text.RegularExpressions;
 

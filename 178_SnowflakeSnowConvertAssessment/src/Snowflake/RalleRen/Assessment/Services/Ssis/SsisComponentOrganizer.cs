@@ -1,8 +1,8 @@
-namespace Snowflake.RalleRen.Assessment.Services.Ssis;
+namespace Snowflake.SnowConvert.Assessment.Services.Ssis;
 
 using System;
 using System.Collections.Generic;
-using Snowflake.RalleRen.Assessment.Models.Ssis;
+using Snowflake.SnowConvert.Assessment.Models.Ssis;
 
 /// <inheritdoc cref="ISsisComponentOrganizer"/>
 public sealed class SsisComponentOrganizer : ISsisComponentOrganizer

@@ -1,10 +1,10 @@
-namespace Snowflake.RalleRen.Assessment.Services.Ssis;
+namespace Snowflake.SnowConvert.Assessment.Services.Ssis;
 
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Snowflake.RalleRen.CodeUnitRegistry;
+using Snowflake.SnowConvert.CodeUnitRegistry;
 
 internal static class SsisCurInventory
 {

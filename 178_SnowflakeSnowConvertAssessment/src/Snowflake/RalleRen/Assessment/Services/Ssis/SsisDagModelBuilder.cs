@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Assessment.Services.Ssis;
+namespace Snowflake.SnowConvert.Assessment.Services.Ssis;
 
 using System;
 using System.Collections.Generic;
@@ -6,9 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using Snowflake.RalleRen.Assessment.Models.Ssis;
-using Snowflake.RalleRen.Assessment.Models.Ssis.Dag;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Models.Ssis;
+using Snowflake.SnowConvert.Assessment.Models.Ssis.Dag;
+using Snowflake.SnowConvert.Results;
 
 /// <inheritdoc cref="ISsisDagModelBuilder"/>
 public sealed class SsisDagModelBuilder : ISsisDagModelBuilder

@@ -1,12 +1,12 @@
-namespace Snowflake.RalleRen.Assessment.Services.Ssis;
+namespace Snowflake.SnowConvert.Assessment.Services.Ssis;
 
 using System;
 using System.Collections.Generic;
 using Microsoft.Extensions.Logging;
-using Snowflake.RalleRen.Assessment.Models.Etl;
-using Snowflake.RalleRen.Assessment.Models.Ssis;
-using Snowflake.RalleRen.Jobs.Infrastructure.Abstractions;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Models.Etl;
+using Snowflake.SnowConvert.Assessment.Models.Ssis;
+using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
+using Snowflake.SnowConvert.Results;
 
 /// <inheritdoc cref="ISsisElementsCsvLoader"/>
 public sealed class SsisElementsCsvLoader : ISsisElementsCsvLoader

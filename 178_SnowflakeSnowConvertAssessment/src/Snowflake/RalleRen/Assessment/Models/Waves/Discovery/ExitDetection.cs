@@ -1,6 +1,6 @@
-using Snowflake.RalleRen.Assessment.Models.Waves.Graph;
+using Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
 
-namespace Snowflake.RalleRen.Assessment.Models.Waves.Discovery;
+namespace Snowflake.SnowConvert.Assessment.Models.Waves.Discovery;
 
 /// <summary>
 /// Anchor-detection vocabulary — dc-44. The closed sets the Python anchor

@@ -1,6 +1,6 @@
-using Snowflake.RalleRen.Assessment.Models.Waves.Graph;
+using Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
 
-namespace Snowflake.RalleRen.Assessment.Models.Waves.Discovery;
+namespace Snowflake.SnowConvert.Assessment.Models.Waves.Discovery;
 
 /// <summary>
 /// One use-case anchor (dc-44) — an end-of-chain node of the canonical graph,

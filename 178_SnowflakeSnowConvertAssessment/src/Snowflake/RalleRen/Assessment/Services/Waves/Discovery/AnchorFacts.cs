@@ -1,6 +1,6 @@
-using Snowflake.RalleRen.Assessment.Models.Waves.Discovery;
+using Snowflake.SnowConvert.Assessment.Models.Waves.Discovery;
 
-namespace Snowflake.RalleRen.Assessment.Services.Waves.Discovery;
+namespace Snowflake.SnowConvert.Assessment.Services.Waves.Discovery;
 
 /// <summary>
 /// Anchor facts: the anchor groups, the foundation set, and the set of reached ids.

@@ -1,6 +1,6 @@
-using Snowflake.RalleRen.CodeUnitRegistry;
+using Snowflake.SnowConvert.CodeUnitRegistry;
 
-namespace Snowflake.RalleRen.Assessment.Services.Waves.Graph;
+namespace Snowflake.SnowConvert.Assessment.Services.Waves.Graph;
 
 /// <summary>
 /// Finds the plannable graph units that are not depended upon by other plannable units. Roots are the natural

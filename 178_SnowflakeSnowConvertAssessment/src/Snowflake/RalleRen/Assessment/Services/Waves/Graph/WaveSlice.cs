@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Assessment.Services.Waves.Graph;
+namespace Snowflake.SnowConvert.Assessment.Services.Waves.Graph;
 
 /// <summary>
 /// A downstream closure, split by how each unit takes part in the wave.
@@ -179,7 +179,7 @@ internal static class WaveSliceBuilder
                     .Where(target => Members.Contains(target)
                         && graph.TryGetUnit(target, out var unit)
                         && WaveUnitFacts.IsLoadableData(unit)
-                        && graph.Relation(reader, target).Structural))
+                        && graph.Relation(reader, target).ReadsTable))
                 .Distinct(StringComparer.Ordinal)
                 .ToList();
         }

@@ -1,7 +1,7 @@
-using Snowflake.RalleRen.Assessment.Models.Waves.Graph;
-using Snowflake.RalleRen.CodeUnitRegistry;
+using Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
+using Snowflake.SnowConvert.CodeUnitRegistry;
 
-namespace Snowflake.RalleRen.Assessment.Services.Waves.Graph;
+namespace Snowflake.SnowConvert.Assessment.Services.Waves.Graph;
 
 /// <summary>
 /// Describes a slice in the terms the visualizer shows: unit mix, namespaces, and how the conversion of its

@@ -1,11 +1,11 @@
 using System.Text;
 using System.Text.RegularExpressions;
-using Snowflake.RalleRen.Assessment.Core.Utils;
-using Snowflake.RalleRen.Assessment.Models.Waves.Graph;
-using Snowflake.RalleRen.Assessment.Services.PowerBi;
-using Snowflake.RalleRen.CodeUnitRegistry;
+using Snowflake.SnowConvert.Assessment.Core.Utils;
+using Snowflake.SnowConvert.Assessment.Models.Waves.Graph;
+using Snowflake.SnowConvert.Assessment.Services.PowerBi;
+using Snowflake.SnowConvert.CodeUnitRegistry;
 
-namespace Snowflake.RalleRen.Assessment.Services.Waves.Graph;
+namespace Snowflake.SnowConvert.Assessment.Services.Waves.Graph;
 
 /// <summary>
 /// Pure, total derivations from a <see cref="CodeUnit"/> to the wave graph's display vocabulary.
