@@ -9,7 +9,6 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Miberia.Common.Collections.Generic;
 using Miberia.Common.Collections;
 
 namespace Miberia.AnsiSql.Parser
@@ -31,7 +30,7 @@ namespace Miberia.AnsiSql.Parser
             currentSection.Comments?.Clear();
         }
 
-        protected override bool FilterTokens(ref Token tk, Scanner scanner)
+        protected override bool FilterTokens(ref Token tk, Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             List<(string text, LocationInfo loc)> multiLineCmts = null;
             do
@@ -43,7 +42,7 @@ namespace Miberia.AnsiSql.Parser
             return false;
         }
 
-        protected bool ProcessCommentsTokens(ref Token tk, Scanner scanner, ref List<(string text, LocationInfo loc)> lines)
+        protected bool ProcessCommentsTokens(ref Token tk, Zenletia.Common.Tools.Parser.Scanner scanner, ref List<(string text, LocationInfo loc)> lines)
         {
             LocationInfo linfo = default;
 
@@ -70,7 +69,7 @@ namespace Miberia.AnsiSql.Parser
                     currentSection.AddComment(CreateLineComment(tk.val, CreateLocationInfo(tk, ref linfo, false)));
                     break;
                 case 688:
-                    currentSection.AddComment(new SqlWhitespace(SpecialWhitespace.NormalizeToAscii(tk.val), CreateLocationInfo(tk, ref linfo, false)));
+                    currentSection.AddComment(new SqlWhitespace(SpecialWhitespace.NormalizeToAscii(tk.val), ref CreateLocationInfo(tk, ref linfo, false)));
                     break;
                 default:
                     return true;

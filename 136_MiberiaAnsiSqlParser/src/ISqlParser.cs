@@ -1,4 +1,5 @@
 using Zenletia.Parsers.Coco;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.AnsiSql.Parser

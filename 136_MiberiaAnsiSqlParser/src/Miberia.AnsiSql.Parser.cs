@@ -4,7 +4,6 @@ using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Common.Tools.Parser;
-using SnowFlake.Common.Exceptions;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script;

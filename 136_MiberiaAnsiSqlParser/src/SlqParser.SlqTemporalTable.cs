@@ -1,5 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 
 namespace Miberia.AnsiSql.Parser
 {
@@ -11,14 +11,14 @@ namespace Miberia.AnsiSql.Parser
         /// so reversing the order could misparse "name FOR ORDINALITY". Returns null when neither
         /// form matches.
         /// </summary>
-        protected virtual SqlXmlColumnElement XmlColumnElement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlXmlColumnElement XmlColumnElement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             SqlXmlColumnForOrdinality xo, tXO;
             SqlXmlRegularColumnDefinition xd, tXD;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             xo = null;
             tXO = null;
@@ -31,7 +31,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tXO = XmlColumnForOrdinality(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlColumnForOrdinality>(tXO))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlColumnForOrdinality>(tXO))
                 {
                     c.c.Rollback();
                 }
@@ -53,7 +53,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tXD = XmlRegularColumnDefinition(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinition>(tXD))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinition>(tXD))
                 {
                     c.c.Rollback();
                 }
@@ -79,14 +79,14 @@ namespace Miberia.AnsiSql.Parser
         /// Matches "name FOR ORDINALITY". The name is committed before the keywords are checked, so
         /// a missing FOR or ORDINALITY still fails the whole rule through the reset at the end.
         /// </summary>
-        protected virtual SqlXmlColumnForOrdinality XmlColumnForOrdinality(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlXmlColumnForOrdinality XmlColumnForOrdinality(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             SqlName ct, tCT;
             Token tFor, tOrdinality;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             ct = null;
             tCT = null;
@@ -99,7 +99,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tCT = Name(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(tCT))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(tCT))
                 {
                     c.c.Rollback();
                 }
@@ -110,7 +110,7 @@ namespace Miberia.AnsiSql.Parser
                     ct = tCT;
                     if (c.c.MoveNext())
                     {
-                        if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._FOR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))
+                        if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._FOR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                         {
                             MλFailed(c.c.Value);
                         }
@@ -120,7 +120,7 @@ namespace Miberia.AnsiSql.Parser
                             tFor = c.c.Value;
                             if (c.c.MoveNext())
                             {
-                                if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._ORDINALITY, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))
+                                if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._ORDINALITY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                                 {
                                     MλFailed(c.c.Value);
                                 }
@@ -146,14 +146,14 @@ namespace Miberia.AnsiSql.Parser
         /// One option of a regular XML column: PATH expression or a DEFAULT clause. PATH is tried
         /// first, and the first match wins. Returns null if neither matches.
         /// </summary>
-        protected virtual SqlXmlRegularColumnDefinitionOption XmlRegularColumnDefinitionOption(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlXmlRegularColumnDefinitionOption XmlRegularColumnDefinitionOption(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             SqlXmlRegularColumnsDefinitionPath xo, tXO;
             SqlXmlRegularColumnDefinitionDefault xd, tXD;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             xo = null;
             tXO = null;
@@ -166,7 +166,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tXO = XmlRegularColumnsDefinitionPath(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlRegularColumnsDefinitionPath>(tXO))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlRegularColumnsDefinitionPath>(tXO))
                 {
                     c.c.Rollback();
                 }
@@ -186,7 +186,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tXD = XmlRegularColumnDefinitionDefault(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionDefault>(tXD))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionDefault>(tXD))
                 {
                     c.c.Rollback();
                 }
@@ -211,14 +211,14 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// Matches the PATH keyword followed by an expression. Both parts are required.
         /// </summary>
-        protected virtual SqlXmlRegularColumnsDefinitionPath XmlRegularColumnsDefinitionPath(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlXmlRegularColumnsDefinitionPath XmlRegularColumnsDefinitionPath(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             Token tPath;
             SqlExpr ce, tCE;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             tPath = null;
             ce = null;
@@ -229,7 +229,7 @@ namespace Miberia.AnsiSql.Parser
                 n = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._PATH, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))
+                    if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._PATH, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -240,7 +240,7 @@ namespace Miberia.AnsiSql.Parser
                         c.c.Save();
                         f = c.c.CreateFragment();
                         tCE = Expression(in f);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlExpr>(tCE))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlExpr>(tCE))
                         {
                             c.c.Rollback();
                         }
@@ -264,13 +264,13 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// Wraps a DEFAULT clause as an XML column option. Fails when DefaultClause fails.
         /// </summary>
-        protected virtual SqlXmlRegularColumnDefinitionDefault XmlRegularColumnDefinitionDefault(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlXmlRegularColumnDefinitionDefault XmlRegularColumnDefinitionDefault(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             SqlDefaultClause cd, tCD;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             cd = null;
             tCD = null;
@@ -281,7 +281,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tCD = DefaultClause(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlDefaultClause>(tCD))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlDefaultClause>(tCD))
                 {
                     c.c.Rollback();
                 }
@@ -305,16 +305,16 @@ namespace Miberia.AnsiSql.Parser
         /// number; duplicates are accepted here. The false argument is passed unchanged to
         /// ColumnDefinition.
         /// </summary>
-        protected virtual SqlXmlRegularColumnDefinition XmlRegularColumnDefinition(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlXmlRegularColumnDefinition XmlRegularColumnDefinition(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             SqlColumnDefinition cc, tCC;
             SqlXmlRegularColumnDefinitionOption cco;
             System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption> hcco;
             int idx;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             cc = null;
             tCC = null;
@@ -328,7 +328,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tCC = ColumnDefinition(in f, false);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlColumnDefinition>(tCC))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlColumnDefinition>(tCC))
                 {
                     c.c.Rollback();
                 }
@@ -347,13 +347,13 @@ namespace Miberia.AnsiSql.Parser
                         cco = XmlRegularColumnDefinitionOption(in f);
                         // The first option that fails ends the loop, and its partial consumption
                         // is rolled back.
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption>(cco)) { c.c.Rollback(); break; }
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption>(cco)) { c.c.Rollback(); break; }
                         c.c.Sync();
                         c.c.Commit();
-                        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption, Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption>(ref hcco, cco);
+                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption, Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption>(ref hcco, cco);
                         idx = hcco == null ? 0 : hcco.Count;
                     }
-                    Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption>(hcco, idx);
+                    Zenletia.Matchine.Runtime.MatcherOps.SetLength<Miberia.AnsiSql.AST.SqlXmlRegularColumnDefinitionOption>(hcco, idx);
                     goto L49_7;
                 }
             }
@@ -369,10 +369,10 @@ namespace Miberia.AnsiSql.Parser
         /// Matches XMLTABLE ( [namespaces ,] expression options... ). On success, the cursor is
         /// synced to the parent fragment, so the caller continues after the closing parenthesis.
         /// </summary>
-        protected virtual SqlXmlTableFunction XmlTableFunction(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlXmlTableFunction XmlTableFunction(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             uint a;
             int n, pos;
             Token tXT, tL;
@@ -383,7 +383,7 @@ namespace Miberia.AnsiSql.Parser
             System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions> hcct;
             Token tR;
             bn<Token, SqlXmlNamespacesDeclaration> m;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             a = 0;
             n = 0;
             pos = 0;
@@ -408,7 +408,7 @@ namespace Miberia.AnsiSql.Parser
             {
                 goto L63;
             }
-            if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._XMLTABLE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))
+            if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._XMLTABLE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
             {
                 MλFailed(c.c.Value);
                 goto L63;
@@ -419,7 +419,7 @@ namespace Miberia.AnsiSql.Parser
             {
                 goto L63;
             }
-            if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._LPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))
+            if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._LPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
             {
                 MλFailed(c.c.Value);
                 goto L63;
@@ -440,7 +440,7 @@ namespace Miberia.AnsiSql.Parser
             c.c.Save();
             f = c.c.CreateFragment();
             tC1 = XmlNamespacesDeclaration(in f);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlNamespacesDeclaration>(tC1))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlNamespacesDeclaration>(tC1))
             {
                 c.c.Rollback();
                 goto L33;
@@ -452,7 +452,7 @@ namespace Miberia.AnsiSql.Parser
             {
                 goto L33;
             }
-            if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._COMMA, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))
+            if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._COMMA, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
             {
                 MλFailed(c.c.Value);
                 goto L33;
@@ -466,7 +466,7 @@ namespace Miberia.AnsiSql.Parser
             c.c.Save();
             f = c.c.CreateFragment();
             tCE = Expression(in f);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlExpr>(tCE))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlExpr>(tCE))
             {
                 c.c.Rollback();
             }
@@ -484,21 +484,21 @@ namespace Miberia.AnsiSql.Parser
                     c.c.Save();
                     f = c.c.CreateFragment();
                     cct = XmlTableFunctionOptions(in f);
-                    if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions>(cct)) { c.c.Rollback(); break; }
+                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions>(cct)) { c.c.Rollback(); break; }
                     c.c.Sync();
                     c.c.Commit();
-                    Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions, Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions>(ref hcct, cct);
+                    Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions, Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions>(ref hcct, cct);
                     pos = hcct == null ? 0 : hcct.Count;
                 }
                 // When no option matched, hcct stays null and is passed to the factory as null,
                 // not as an empty list.
-                Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions>(hcct, pos);
+                Zenletia.Matchine.Runtime.MatcherOps.SetLength<Miberia.AnsiSql.AST.SqlXmlTableFunctionOptions>(hcct, pos);
 
                 // A missing closing parenthesis fails the whole call, which also triggers the one
                 // fallback without namespaces.
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._RPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))
+                    if (c.c.Value is null || !c.c.Value.MλMatch(Tokens._RPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                     {
                         MλFailed(c.c.Value);
                     }
@@ -542,13 +542,13 @@ namespace Miberia.AnsiSql.Parser
         /// resets the cursor to the fragment start, and the first success wins. Returns null if all
         /// fail.
         /// </summary>
-        protected virtual SqlUpdateOption UpdateOption(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlUpdateOption UpdateOption(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             SqlUpdateOption uo, tUO;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             uo = null;
             tUO = null;
@@ -559,7 +559,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tUO = UpdateWhereOption(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlUpdateOption>(tUO))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlUpdateOption>(tUO))
                 {
                     c.c.Rollback();
                 }
@@ -579,7 +579,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tUO = UpdateFromClause(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlUpdateOption>(tUO))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlUpdateOption>(tUO))
                 {
                     c.c.Rollback();
                 }
@@ -601,7 +601,7 @@ namespace Miberia.AnsiSql.Parser
                 // UpdateOptionWithRecovery returns null in this class, so this branch matches only
                 // when a subclass overrides it.
                 tUO = UpdateOptionWithRecovery(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlUpdateOption>(tUO))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlUpdateOption>(tUO))
                 {
                     c.c.Rollback();
                 }
@@ -630,7 +630,7 @@ namespace Miberia.AnsiSql.Parser
         /// Recovery hook for subclasses. Returning null signals no match, and UpdateOption then
         /// returns null.
         /// </summary>
-        protected virtual SqlUpdateOption UpdateOptionWithRecovery(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlUpdateOption UpdateOptionWithRecovery(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
             return null;
         }
@@ -638,13 +638,13 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// Wraps a WHERE clause as an UPDATE option. Fails when WhereClause fails.
         /// </summary>
-        protected virtual SqlUpdateOption UpdateWhereOption(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlUpdateOption UpdateWhereOption(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             SqlWhereClause cw, tCW;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             cw = null;
             tCW = null;
@@ -655,7 +655,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tCW = WhereClause(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlWhereClause>(tCW))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlWhereClause>(tCW))
                 {
                     c.c.Rollback();
                 }
@@ -677,13 +677,13 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// Wraps a FROM clause as an UPDATE option. Fails when From fails.
         /// </summary>
-        protected virtual SqlUpdateOption UpdateFromClause(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlUpdateOption UpdateFromClause(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> f;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> f;
             int n;
             SqlFromClause cf, tCF;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             n = 0;
             cf = null;
             tCF = null;
@@ -694,7 +694,7 @@ namespace Miberia.AnsiSql.Parser
                 c.c.Save();
                 f = c.c.CreateFragment();
                 tCF = From(in f);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlFromClause>(tCF))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlFromClause>(tCF))
                 {
                     c.c.Rollback();
                 }

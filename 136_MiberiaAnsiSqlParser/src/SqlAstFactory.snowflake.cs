@@ -37,7 +37,7 @@ namespace Miberia.AnsiSql.Parser {
         protected virtual AST.SqlDropSequenceStatement CreateDropSequenceStatement(Token drop, Token sequence, AST.SqlIfNotExists ifExists, IList<AST.SqlName> sequenceNames, IList<Token> commas,  AST.SqlDropBehavior dropBehavior) {
 			var r=new AST.SqlDropSequenceStatement(
 				ToAtom(drop,AST.Keyword.Drop),
-				ToAtom(sequence,AST.Keyword.Sequence),
+				ToAtom(sequence,AST.Keyword.Sequence_),
 				ifExists,
 				ToCommaSeq(sequenceNames.Select(ToReferencedName).ToList(),commas),
 				dropBehavior);
@@ -153,10 +153,10 @@ namespace Miberia.AnsiSql.Parser {
         protected virtual AST.SqlGeneralSetFunction CreateGeneralSetFunction(Token tkfunction,Token lpar, AST.SqlSetQuantifier sq, AST.SqlExpr ve, Token rpar) {
             var rs = new AST.SqlGeneralSetFunctionAnsi(
                 ToComputationLOperationKeyword(tkfunction),
-                ToAtom(lpar, AST.Punctuator.LeftParen),
+                ToAtom(lpar, AST.Punctuator.Lpar),
                 sq,
                 ve,
-                ToAtom(rpar, AST.Punctuator.RightParen));
+                ToAtom(rpar, AST.Punctuator.Rpar));
             return rs;
         }
 
@@ -187,13 +187,13 @@ namespace Miberia.AnsiSql.Parser {
 
             AST.Quantifier value;
             switch (tk.kind) {
-                case AnsiSqlScanner.AnsiSqlScanner.tALL:
+                case Tokens.ALL:
                     value = AST.Quantifier.All;
                     break;
-                case AnsiSqlScanner.AnsiSqlScanner.tSOME:
+                case Tokens.SOME:
                     value = AST.Quantifier.Some;
                     break;
-                case AnsiSqlScanner.AnsiSqlScanner.tANY:
+                case Tokens.ANY_:
                     value = AST.Quantifier.Any;
                     break;
                 // Reaching here means the grammar passed a token this converter does not handle;
@@ -204,7 +204,7 @@ namespace Miberia.AnsiSql.Parser {
 
             // The node keeps the token text as written next to the enum value, so output can
             // reproduce the original spelling and casing.
-            return new AST.SqlQuantifierAlias(tk.val, value, base.CreateAtomMetadata(tk));
+            return new AST.SqlQuantifierAlias(tk.val, value, ref base.CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -221,20 +221,20 @@ namespace Miberia.AnsiSql.Parser {
 
             AST.MatchOption value;
             switch (tk.kind) {
-                case AnsiSqlScanner.AnsiSqlScanner.tSIMPLE:
+                case Tokens.SIMPLE:
                     value = AST.MatchOption.Simple;
                     break;
-                case AnsiSqlScanner.AnsiSqlScanner.tFULL:
+                case Tokens.FULL:
                     value = AST.MatchOption.Full;
                     break;
-                case AnsiSqlScanner.AnsiSqlScanner.tPARTIAL:
+                case Tokens.PARTIAL:
                     value = AST.MatchOption.Partial;
                     break;
                 default:
                     throw new InvalidOperationException("Unknown match option: " + tk.val);
             }
 
-            return new AST.SqlMatchAlias(tk.val, value, base.CreateAtomMetadata(tk));
+            return new AST.SqlMatchAlias(tk.val, value, ref base.CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -251,14 +251,14 @@ namespace Miberia.AnsiSql.Parser {
 
             AST.NormalizedForm value;
             switch (tk?.kind) {
-                case AnsiSqlScanner.AnsiSqlScanner.tNFC: value = AST.NormalizedForm.Nfc; break;
-                case AnsiSqlScanner.AnsiSqlScanner.tNFD: value = AST.NormalizedForm.Nfd; break;
-                case AnsiSqlScanner.AnsiSqlScanner.tNFKC: value = AST.NormalizedForm.Nfkc; break;
-                case AnsiSqlScanner.AnsiSqlScanner.tNFKD: value = AST.NormalizedForm.Nfkd; break;
+                case Tokens.NFC: value = AST.NormalizedForm.NFC; break;
+                case Tokens.NFD: value = AST.NormalizedForm.NFD; break;
+                case Tokens.NFKC: value = AST.NormalizedForm.NFKC; break;
+                case Tokens.NFKD: value = AST.NormalizedForm.NFKD; break;
                 default:
                     throw new InvalidOperationException("Unknown normal form: " + tk.val);
 			}
-			return new AST.SqlNormalForm(tk.val, value, base.CreateAtomMetadata(tk));
+			return new AST.SqlNormalForm(tk.val, value, ref base.CreateAtomMetadata(tk));
 		}
 
 		/// <summary>
@@ -274,14 +274,14 @@ namespace Miberia.AnsiSql.Parser {
 
             AST.ByQueryKeywordEnum value;
 			switch (tk?.kind) {
-                case (int)AnsiSqlScanner.AnsiSqlScanner.tBY: value = AST.ByQueryKeywordEnum.By; break;
-                case (int)AnsiSqlScanner.AnsiSqlScanner.tQUERY: value = AST.ByQueryKeywordEnum.Query; break;
-				case (int)AnsiSqlScanner.AnsiSqlScanner.tINNER: value = AST.ByQueryKeywordEnum.Inner; break;
-				case (int)AnsiSqlScanner.AnsiSqlScanner.tJOIN: value = AST.ByQueryKeywordEnum.Join; break;
+                case (int)Tokens.ARRAY: value = AST.ByQueryKeywordEnum.Array; break;
+                case (int)Tokens.LATERAL: value = AST.ByQueryKeywordEnum.Lateral; break;
+				case (int)Tokens.MULTISET: value = AST.ByQueryKeywordEnum.Multiset; break;
+				case (int)Tokens.TABLE: value = AST.ByQueryKeywordEnum.Table; break;
 				default:
 					throw new InvalidOperationException("Unknown normal form: " + tk.val);
 			}
-			return new AST.SqlByQueryKeyword(tk.val, value, base.CreateAtomMetadata(tk));
+			return new AST.SqlByQueryKeyword(tk.val, value, ref base.CreateAtomMetadata(tk));
 		}
 #endregion
 #region Operation
@@ -314,33 +314,33 @@ namespace Miberia.AnsiSql.Parser {
             // here; each atom keeps its own token and the node records which spelling was used,
             // letting "! =" style splits round-trip as written.
             switch (co.kind) {
-                case AnsiSqlScanner.AnsiSqlScanner.tNOT:
-                    if (co2.kind == AnsiSqlScanner.AnsiSqlScanner.tEQ) {
+                case Tokens.EXCLAMATIONMARK:
+                    if (co2.kind == Tokens.EQ) {
                         return new AST.SqlLegacyNotEq(
                             l, ToAtom(co, AST.Operator.NotEq),
-                            ToAtom(co2, AST.Operator.Eq), quant, r);
+                            ToAtom(co2, AST.Operator.Equal), quant, r);
                     }
                     break;
-                case AnsiSqlScanner.AnsiSqlScanner.tLOWER:
+                case Tokens.LT:
                     // < >
-                    if (co2.kind == AnsiSqlScanner.AnsiSqlScanner.tGREATER) {
+                    if (co2.kind == Tokens.GT) {
                         return new AST.SqlLegacyDifferent(
-                            l, ToAtom(co, AST.Operator.LowerThan),
+                            l, ToAtom(co, AST.Operator.LessThan),
                             ToAtom(co2, AST.Operator.GreaterThan), quant, r);
                     }
                     // < =
-                    if (co2.kind == AnsiSqlScanner.AnsiSqlScanner.tEQ) {
+                    if (co2.kind == Tokens.EQ) {
                         return new AST.SqlLegacyLtEq(
-                            l, ToAtom(co, AST.Operator.LowerThan),
-                            ToAtom(co2, AST.Operator.Eq), quant, r);
+                            l, ToAtom(co, AST.Operator.LessThan),
+                            ToAtom(co2, AST.Operator.Equal), quant, r);
                     }
                     break;
                 // > =
-                case AnsiSqlScanner.AnsiSqlScanner.tGREATER:
-                    if (co2.kind == AnsiSqlScanner.AnsiSqlScanner.tEQ) {
+                case Tokens.GT:
+                    if (co2.kind == Tokens.EQ) {
                         return new AST.SqlLegacyGtEq(
                             l, ToAtom(co, AST.Operator.GreaterThan),
-                            ToAtom(co2, AST.Operator.Eq), quant, r);
+                            ToAtom(co2, AST.Operator.Equal), quant, r);
                     }
                     break;
             }
@@ -357,22 +357,22 @@ namespace Miberia.AnsiSql.Parser {
             AST.SqlExpr r
         ) {
             switch (co.kind) {
-                case AnsiSqlScanner.AnsiSqlScanner.tEQ:
-                    return new AST.SqlEql(l, ToAtom(co, AST.Operator.Eq), quant, r);
-                case AnsiSqlScanner.AnsiSqlScanner.tGREATER:
+                case Tokens.EQ:
+                    return new AST.SqlEql(l, ToAtom(co, AST.Operator.Equal), quant, r);
+                case Tokens.GT:
                     return new AST.SqlGt(l, ToAtom(co, AST.Operator.GreaterThan), quant, r);
-                case AnsiSqlScanner.AnsiSqlScanner.tGE:
-                    return new AST.SqlGtEq(l, ToAtom(co, AST.Operator.GtEq), quant, r);
-                case AnsiSqlScanner.AnsiSqlScanner.tLOWER:
-                    return new AST.SqlLt(l, ToAtom(co, AST.Operator.LowerThan), quant, r);
-                case AnsiSqlScanner.AnsiSqlScanner.tLE:
-                    return new AST.SqlLtEq(l, ToAtom(co, AST.Operator.LtEq), quant, r);
+                case Tokens.GTEQ:
+                    return new AST.SqlGtEq(l, ToAtom(co, AST.Operator.GtEquals), quant, r);
+                case Tokens.LT:
+                    return new AST.SqlLt(l, ToAtom(co, AST.Operator.LessThan), quant, r);
+                case Tokens.LTEQ:
+                    return new AST.SqlLtEq(l, ToAtom(co, AST.Operator.LtEquals), quant, r);
                 // The single-token "<>" is kept apart from the legacy "!=" form below, so each
                 // atom keeps the operator it was written with.
-                case AnsiSqlScanner.AnsiSqlScanner.tDIFFERENT:
-                    return new AST.SqlDifferent(l, ToAtom(co, AST.Operator.LowerThanGreaterThan), quant, r);
-                case AnsiSqlScanner.AnsiSqlScanner.tLEGACY_NE:
-                    return new AST.SqlNotEq(l, ToAtom(co, AST.Operator.ExcMark), quant, r);
+                case Tokens.DIF:
+                    return new AST.SqlDifferent(l, ToAtom(co, AST.Operator.Different), quant, r);
+                case Tokens.NOTEQ:
+                    return new AST.SqlNotEq(l, ToAtom(co, AST.Operator.NotEq), quant, r);
             };
 
             // An operator kind with no case here yields null instead of an error, unlike the
@@ -383,17 +383,17 @@ namespace Miberia.AnsiSql.Parser {
 #region Extensions
 
         public virtual AST.SqlTableElementList CreateSqlTableElementList(Token lp,IList<AST.ISqlTableElement> tableElements, IList<Token> comma, Token rp) {
-			var r = new AST.SqlTableElementList(ToAtom(lp, AST.Punctuator.LeftParen), ToCommaSeq(tableElements, comma), ToAtom(rp, AST.Punctuator.RightParen));
+			var r = new AST.SqlTableElementList(ToAtom(lp, AST.Punctuator.Lpar), ToCommaSeq(tableElements, comma), ToAtom(rp, AST.Punctuator.Rpar));
             return r;
         }
 
         public virtual AST.SqlSubQuery CreateSubQuery(Token lp, AST.ISqlQuery qe, Token rp) {
-            var r =new AST.SqlSubQuery(ToAtom(lp, AST.Punctuator.LeftParen), qe, ToAtom(rp, AST.Punctuator.RightParen));
+            var r =new AST.SqlSubQuery(ToAtom(lp, AST.Punctuator.Lpar), qe, ToAtom(rp, AST.Punctuator.Rpar));
             return r;
         }
         
         public virtual AST.SqlAsSubqueryClause CreateAsSubqueryClause(AST.SqlColumnNameList columnNameList, Token asToken, AST.SqlSubQuery subQuery, AST.SqlDataFillingOption dataFillingOption) {
-			var r = new AST.SqlAsSubqueryClause(columnNameList, ToAtom(asToken,AST.Keyword.As), subQuery, dataFillingOption);
+			var r = new AST.SqlAsSubqueryClause(columnNameList, ToAtom(asToken,AST.Keyword.Aas), subQuery, dataFillingOption);
             return r;
 		}
 
@@ -422,9 +422,9 @@ namespace Miberia.AnsiSql.Parser {
 			AST.SqlClusterBy result=new AST.SqlClusterBy(
 				clusterStart,
 				ToAtom(by, AST.Keyword.By),
-				ToAtom(lpar, AST.Punctuator.LeftParen),
+				ToAtom(lpar, AST.Punctuator.Lpar),
 				ToCommaSeq(elements,commas),
-				ToAtom(rpar, AST.Punctuator.RightParen));
+				ToAtom(rpar, AST.Punctuator.Rpar));
 			return result;
 		}
 		protected virtual AST.SqlCluster CreateClusterOption(Token cluster) {

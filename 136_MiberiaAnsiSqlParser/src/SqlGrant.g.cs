@@ -7,7 +7,7 @@ using Miberia.AnsiSql.AST;
 
 using Coco = Zenletia.Parsers.Coco;
 using Matchine = Zenletia.Matchine;
-using Tokens = Zenletia.Parsers.Coco.Tokens;
+using Tokens = Miberia.AnsiSql.Parser.Tokens;
 
 namespace Miberia.AnsiSql.Parser;
 

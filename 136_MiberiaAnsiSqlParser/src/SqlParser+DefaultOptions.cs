@@ -1,7 +1,7 @@
 using Miberia.AnsiSql.AST;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Collections;
 
 namespace Miberia.AnsiSql.Parser
 {

@@ -15,30 +15,30 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 	/// </summary>
 	protected virtual SqlExpr CreateTypeExpression(SqlExpr left, Token isToken, Token not, Token of, SqlTypeList typeList)
 	{
-		return new SqlTypeExpression(left, ToAtom<Keyword>(isToken, Keyword.Is), CreateNotKeyword(not), ToAtom<Keyword>(of, Keyword.OF), typeList);
+		return new SqlTypeExpression(left, ToAtom(isToken, Keyword.Is), CreateNotKeyword(not), ToAtom(of, Keyword.Of), typeList);
 	}
 
 	protected virtual SqlTypeList CreateTypeList(Token lpar, IList<SqlTypeListItem> tli, IList<Token> comma, Token rpar)
 	{
 		// Type list entries are kept as a comma sequence with their separators, so the
 		// parenthesised list round-trips.
-		return new SqlTypeList(ToAtom<Punctuator>(lpar, Punctuator.LPAR), this.ToCommaSeq(tli, comma), ToAtom<Punctuator>(rpar, Punctuator.RPAR));
+		return new SqlTypeList(ToAtom(lpar, Punctuator.Lpar), this.ToCommaSeq(tli, comma), ToAtom(rpar, Punctuator.Rpar));
 	}
 
 	protected virtual SqlTypeListItem CreateTypeListItem(Token tkonly, SqlName tn)
 	{
 		// The ONLY token is optional and marks a type item that applies to that exact type alone.
-		return new SqlTypeListItem(ToAtom<Keyword>(tkonly, Keyword.ONLY), tn);
+		return new SqlTypeListItem(ToAtom(tkonly, Keyword.Only), tn);
 	}
 
 	protected virtual SqlWithinGroup CreateWithinGroup(Token within, Token group, Token lpar, SqlOrderBy orderBy, Token rpar)
 	{
-		return new SqlWithinGroup(ToAtom<Keyword>(within, Keyword.WITHIN), ToAtom<Keyword>(group, Keyword.GROUP), ToAtom<Punctuator>(lpar, Punctuator.LPAR), orderBy, ToAtom<Punctuator>(rpar, Punctuator.RPAR));
+		return new SqlWithinGroup(ToAtom(within, Keyword.Within), ToAtom(group, Keyword.Group), ToAtom(lpar, Punctuator.Lpar), orderBy, ToAtom(rpar, Punctuator.Rpar));
 	}
 
 	protected virtual SqlFilterClause CreateFilter(Token filter, Token lpar, SqlWhereClause where, Token rpar)
 	{
-		return new SqlFilterClause(ToAtom<Keyword>(filter, Keyword.FILTER), ToAtom<Punctuator>(lpar, Punctuator.LPAR), where, ToAtom<Punctuator>(rpar, Punctuator.RPAR));
+		return new SqlFilterClause(ToAtom(filter, Keyword.Filter), ToAtom(lpar, Punctuator.Lpar), where, ToAtom(rpar, Punctuator.Rpar));
 	}
 
 	protected virtual SqlExprCollate CreateExprCollate(SqlExpr expr, SqlCollate collate)
@@ -57,14 +57,14 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 	{
 		// Records the "::" form of a cast; the operator token is kept so the source can be
 		// reproduced.
-		return new SqlExplicitCast(expression, ToAtom<Operator>(doubleColon, Operator.DBLCOLON), type);
+		return new SqlExplicitCast(expression, ToAtom(doubleColon, Operator.DoubleColon), type);
 	}
 
 	protected virtual SqlNextValueExpr CreateNextValueForExpr(Token next, Token value, Token _for, SqlName name)
 	{
 		// The sequence name is stored as a reference to an existing object, not as a declared
 		// name.
-		return new SqlNextValueExpr(ToAtom<Keyword>(next, Keyword.NEXT), ToAtom<Keyword>(value, Keyword.VALUE), ToAtom<Keyword>(_for, Keyword.FOR), ToReferencedName(name));
+		return new SqlNextValueExpr(ToAtom(next, Keyword.Next), ToAtom(value, Keyword.Value), ToAtom(_for, Keyword.For), ToReferencedName(name));
 	}
 
 	protected virtual SqlExpr CreateColletionExpression(Token tk, SqlLbOrLbT tkleft, IList<SqlExpr> expr, IList<Token> c, SqlRbOrRbT tkright)
@@ -75,12 +75,12 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 		{
 			return CreateArrayExpression(tk, tkleft, expr, c, tkright);
 		}
-		return new SqlMultiSetExpression(ToAtom<Keyword>(tk, Keyword.MULTISET), tkleft, this.ToCommaSeq(expr, c), tkright);
+		return new SqlMultiSetExpression(ToAtom(tk, Keyword.Multiset), tkleft, this.ToCommaSeq(expr, c), tkright);
 	}
 
 	protected virtual SqlExpr CreateArrayExpression(Token tk, SqlLbOrLbT tkleft, IList<SqlExpr> expr, IList<Token> c, SqlRbOrRbT tkright)
 	{
-		return new SqlArrayExpression(ToAtom<Keyword>(tk, Keyword.ARRAY), tkleft, this.ToCommaSeq(expr, c), tkright);
+		return new SqlArrayExpression(ToAtom(tk, Keyword.Array), tkleft, this.ToCommaSeq(expr, c), tkright);
 	}
 
 	protected virtual SqlExpr CreateBracketArrayExpression(SqlLbOrLbT tkleft, IList<SqlExpr> expr, IList<Token> c, SqlRbOrRbT tkright)
@@ -92,7 +92,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
 	protected virtual SqlCollate CreateCollate(Token collate, SqlName name)
 	{
-		return new SqlCollate(ToAtom<Keyword>(collate, Keyword.COLLATE), name);
+		return new SqlCollate(ToAtom(collate, Keyword.Collate), name);
 	}
 
 	protected virtual SqlWindowPartitionColumnReference CreateWindowPartitionColumnReference(SqlExpr member, SqlCollate collate)
@@ -102,29 +102,29 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
 	protected virtual SqlWindowCurrentRow CreateCurrentRow(Token current, Token row)
 	{
-		return new SqlWindowCurrentRow(ToAtom<Keyword>(current, Keyword.CURRENT), ToAtom<Keyword>(row, Keyword.ROW));
+		return new SqlWindowCurrentRow(ToAtom(current, Keyword.Current), ToAtom(row, Keyword.Row));
 	}
 
 	protected virtual SqlWindowFrameExclusion CreateExcludeCurrentRow(Token exclude, Token current, Token row)
 	{
 		// The current-row exclusion is returned as the base exclusion type, unlike the group, ties
 		// and no-others forms.
-		return new SqlWindowFrameExcludeCurrentRow(ToAtom<Keyword>(exclude, Keyword.EXCLUDE), ToAtom<Keyword>(current, Keyword.CURRENT), ToAtom<Keyword>(row, Keyword.ROW));
+		return new SqlWindowFrameExcludeCurrentRow(ToAtom(exclude, Keyword.Exclude), ToAtom(current, Keyword.Current), ToAtom(row, Keyword.Row));
 	}
 
 	protected virtual SqlWindowFrameExcludeGroup CreateExcludeGroup(Token exclude, Token group)
 	{
-		return new SqlWindowFrameExcludeGroup(ToAtom<Keyword>(exclude, Keyword.EXCLUDE), ToAtom<Keyword>(group, Keyword.GROUP));
+		return new SqlWindowFrameExcludeGroup(ToAtom(exclude, Keyword.Exclude), ToAtom(group, Keyword.Group));
 	}
 
 	protected virtual SqlWindowFrameExcludeTies CreateExcludeTies(Token exclude, Token ties)
 	{
-		return new SqlWindowFrameExcludeTies(ToAtom<Keyword>(exclude, Keyword.EXCLUDE), ToAtom<Keyword>(ties, Keyword.TIES));
+		return new SqlWindowFrameExcludeTies(ToAtom(exclude, Keyword.Exclude), ToAtom(ties, Keyword.Ties));
 	}
 
 	protected virtual SqlWindowFrameExcludeNoOthers CreateExcludeNoOthers(Token exclude, Token no, Token others)
 	{
-		return new SqlWindowFrameExcludeNoOthers(ToAtom<Keyword>(exclude, Keyword.EXCLUDE), ToAtom<Keyword>(no, Keyword.NO), ToAtom<Keyword>(others, Keyword.OTHERS));
+		return new SqlWindowFrameExcludeNoOthers(ToAtom(exclude, Keyword.Exclude), ToAtom(no, Keyword.No), ToAtom(others, Keyword.Others));
 	}
 
 	protected virtual SqlNullTreatment CreateNullTreatment(Token token, Token nulls)
@@ -133,26 +133,26 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 		// keywords should reach this method.
 		if (token.kind == 457)
 		{
-			return new SqlRespectNulls(ToAtom<Keyword>(token, Keyword.RESPECT), ToAtom<Keyword>(nulls, Keyword.NULLS));
+			return new SqlRespectNulls(ToAtom(token, Keyword.Respect), ToAtom(nulls, Keyword.Nulls));
 		}
-		return new SqlIgnoreNulls(ToAtom<Keyword>(token, Keyword.IGNORE), ToAtom<Keyword>(nulls, Keyword.NULLS));
+		return new SqlIgnoreNulls(ToAtom(token, Keyword.Ignore), ToAtom(nulls, Keyword.Nulls));
 	}
 
 	protected SqlSetSessionAbstract CreateSetSession(Token set, Token session)
 	{
-		return new SqlSetSession(ToAtom<Keyword>(set, Keyword.SET), ToAtom<Keyword>(session, Keyword.SESSION));
+		return new SqlSetSession(ToAtom(set, Keyword.Set), ToAtom(session, Keyword.Session));
 	}
 
 	protected SqlSetSessionCharacteristics CreateSetSessionCharacteristicsStatement(SqlSetSessionAbstract setSession, Token characteristics, Token aas, IList<SqlSessionCharacteristic> sessionCharacteristics, IList<Token> commas)
 	{
 		// The cast assumes setSession came from CreateSetSession; any other SqlSetSessionAbstract
 		// subtype passed here throws InvalidCastException.
-		return new SqlSetSessionCharacteristics((SqlSetSession)setSession, ToAtom<Keyword>(characteristics, Keyword.CHARACTERISTICS), ToAtom<Keyword>(aas, Keyword.AS), this.ToCommaSeq(sessionCharacteristics, commas));
+		return new SqlSetSessionCharacteristics((SqlSetSession)setSession, ToAtom(characteristics, Keyword.Characteristics), ToAtom(aas, Keyword.Aas), this.ToCommaSeq(sessionCharacteristics, commas));
 	}
 
 	protected SqlSessionTransactionCharacteristics CreateSessionTransactionCharacteristics(Token transaction, IList<SqlTransactionMode> sessionCharacteristics, IList<Token> commas)
 	{
-		return new SqlSessionTransactionCharacteristics(ToAtom<Keyword>(transaction, Keyword.TRANSACTION), this.ToCommaSeq(sessionCharacteristics, commas));
+		return new SqlSessionTransactionCharacteristics(ToAtom(transaction, Keyword.Transaction), this.ToCommaSeq(sessionCharacteristics, commas));
 	}
 
 	/// <summary>
@@ -160,48 +160,48 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 	/// </summary>
 	protected SqlTransactionMode CreateTransactionModeDiagnosticSize(Token diagnostics, Token size, SqlSimpleValueSpecification simpleValueSpecification)
 	{
-		return new SqlTransactionModeDiagnosticsSize(ToAtom<Keyword>(diagnostics, Keyword.DIAGNOSTICS), ToAtom<Keyword>(size, Keyword.SIZE), simpleValueSpecification);
+		return new SqlTransactionModeDiagnosticsSize(ToAtom(diagnostics, Keyword.Diagnostics), ToAtom(size, Keyword.Size), simpleValueSpecification);
 	}
 
 	protected SqlTransactionMode CreateTransactionModeAccessReadOnly(Token read, Token only)
 	{
-		return new SqlTransactionModeAccessReadOnly(ToAtom<Keyword>(read, Keyword.READ), ToAtom<Keyword>(only, Keyword.ONLY));
+		return new SqlTransactionModeAccessReadOnly(ToAtom(read, Keyword.Read), ToAtom(only, Keyword.Only));
 	}
 
 	protected SqlTransactionMode CreateTransactionModeAccessReadWrite(Token read, Token write)
 	{
-		return new SqlTransactionModeAccessReadWrite(ToAtom<Keyword>(read, Keyword.READ), ToAtom<Keyword>(write, Keyword.WRITE));
+		return new SqlTransactionModeAccessReadWrite(ToAtom(read, Keyword.Read), ToAtom(write, Keyword.Write));
 	}
 
 	protected SqlTransactionMode CreateTransactionModeIsolationLevel(Token isolation, Token level, SqlIsolationLevel levelOfIsolation)
 	{
-		return new SqlTransactionModeIsolationLevel(ToAtom<Keyword>(isolation, Keyword.ISOLATION), ToAtom<Keyword>(level, Keyword.LEVEL), levelOfIsolation);
+		return new SqlTransactionModeIsolationLevel(ToAtom(isolation, Keyword.Isolation), ToAtom(level, Keyword.Level), levelOfIsolation);
 	}
 
 	protected SqlIsolationLevel CreateIsolationLevelReadUncommitted(Token read, Token uncommitted)
 	{
-		return new SqlIsolationLevelReadUncommitted(ToAtom<Keyword>(read, Keyword.READ), ToAtom<Keyword>(uncommitted, Keyword.UNCOMMITTED));
+		return new SqlIsolationLevelReadUncommitted(ToAtom(read, Keyword.Read), ToAtom(uncommitted, Keyword.Uncommitted));
 	}
 
 	protected SqlIsolationLevel CreateIsolationLevelReadCommitted(Token read, Token committed)
 	{
-		return new SqlIsolationLevelReadCommitted(ToAtom<Keyword>(read, Keyword.READ), ToAtom<Keyword>(committed, Keyword.COMMITTED));
+		return new SqlIsolationLevelReadCommitted(ToAtom(read, Keyword.Read), ToAtom(committed, Keyword.Committed));
 	}
 
 	protected SqlIsolationLevel CreateIsolationLevelRepeatableRead(Token repeatable, Token read)
 	{
-		return new SqlIsolationLevelRepeatableRead(ToAtom<Keyword>(repeatable, Keyword.REPEATABLE), ToAtom<Keyword>(read, Keyword.READ));
+		return new SqlIsolationLevelRepeatableRead(ToAtom(repeatable, Keyword.Repeatable), ToAtom(read, Keyword.Read));
 	}
 
 	protected SqlIsolationLevel CreateIsolationLevelSerializable(Token serializable)
 	{
-		return new SqlIsolationLevelSerializable(ToAtom<Keyword>(serializable, Keyword.SERIALIZABLE));
+		return new SqlIsolationLevelSerializable(ToAtom(serializable, Keyword.Serializable));
 	}
 
 	protected virtual SqlExpr CreateDeferenceExpr(SqlExpr l, Token op, SqlExpr r)
 	{
 		// Builds the "->" dereference with the left and right operands kept in source order.
-		return new SqlDeference(l, ToAtom<Operator>(op, Operator.MINUSGREATER), r);
+		return new SqlDeference(l, ToAtom(op, Operator.Deference), r);
 	}
 
 	/// <summary>
@@ -210,7 +210,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 	/// </summary>
 	protected virtual SqlExpr CreateArrayAggFunction(Token tkar, Token lpar, SqlExpr expr, SqlOrderBy ob, Token rpar)
 	{
-		return new SqlArrayAgg(ToAtom<Keyword>(tkar, Keyword.ARRAY_AGG), ToAtom<Punctuator>(lpar, Punctuator.LPAR), expr, ob, ToAtom<Punctuator>(rpar, Punctuator.RPAR));
+		return new SqlArrayAgg(ToAtom(tkar, Keyword.Array_Agg), ToAtom(lpar, Punctuator.Lpar), expr, ob, ToAtom(rpar, Punctuator.Rpar));
 	}
 
 	protected virtual SqlTablePeriodDefinition CreateTablePeriodDefinition(SqlPeriodSpecification ps, SqlArgumentList be, IList<SqlAddSystemTimePeriodColumnList> pcl)
@@ -230,12 +230,12 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
 	protected virtual SqlPeriodSpecification CreatePeriodSystemTime(Token tkp, Token tkf, Token tk)
 	{
-		return new SqlPeriodSystemTime(ToAtom<Keyword>(tkp, Keyword.PERIOD), ToAtom<Keyword>(tkf, Keyword.FOR), ToAtom<Keyword>(tk, Keyword.SYSTEM_TIME));
+		return new SqlPeriodSystemTime(ToAtom(tkp, Keyword.Period), ToAtom(tkf, Keyword.For), ToAtom(tk, Keyword.SystemTime));
 	}
 
 	protected virtual SqlPeriodSpecification CreatePeriodIdentifier(Token tkp, Token tkf, SqlName tk)
 	{
-		return new SqlPeriodIdentifier(ToAtom<Keyword>(tkp, Keyword.PERIOD), ToAtom<Keyword>(tkf, Keyword.FOR), tk);
+		return new SqlPeriodIdentifier(ToAtom(tkp, Keyword.Period), ToAtom(tkf, Keyword.For), tk);
 	}
 
 	/// <summary>
@@ -248,7 +248,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 		{
 			// The ColumnKeywords type name is passed to the mapper as the keyword category.
 			string kinfo = typeof(ColumnKeywords).Name;
-			return new SqlColumnKeyword(keyword.val, mapper.GetKeyword<ColumnKeywords>(keyword, kinfo), CreateAtomMetadata(keyword));
+			return new SqlColumnKeyword(keyword.val, mapper.GetKeyword<ColumnKeywords>(keyword, kinfo), ref CreateAtomMetadata(keyword));
 		}
 		// A missing keyword gives null instead of an empty node, so callers can pass an optional
 		// token straight through.
@@ -259,30 +259,30 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 	{
 		// The single column name is wrapped as a one-element comma sequence with no separators, so
 		// the node shape matches drop statements that list several names.
-		return new SqlDropColumnDefinition(ToAtom<Keyword>(column, Keyword.COLUMN), ifExists, this.ToCommaSeq(new List<SqlName> { name }, null), dropBehavior);
+		return new SqlDropColumnDefinition(ToAtom(column, Keyword.Column), ifExists, this.ToCommaSeq(new List<SqlName> { name }, null), dropBehavior);
 	}
 
 	protected virtual SqlAlterTableConstraintDefinition CreateAlterTableConstraintDefinition(Token tka, SqlConstraintNameDefinition constraintName, IList<ISqlConstraintCharacteristics> ce)
 	{
 		// Constraint characteristics are stored as a plain sequence in the order they were parsed.
-		return new SqlAlterTableConstraintDefinition(ToAtom<Keyword>(tka, Keyword.ALTER), constraintName, ce.ToSeq());
+		return new SqlAlterTableConstraintDefinition(ToAtom(tka, Keyword.Alter), constraintName, ce.ToSeq());
 	}
 
 	protected virtual SqlDropTableConstraintDefinition CreateDropTableConstraintDefinition(Token constraint, SqlName name, SqlDropBehavior dropBehavior)
 	{
 		// Same one-element sequence as for dropped columns, so constraint drops share the
 		// list-shaped node.
-		return new SqlDropTableConstraintDefinition(ToAtom<Keyword>(constraint, Keyword.CONSTRAINT), this.ToCommaSeq(new List<SqlName> { name }, null), dropBehavior);
+		return new SqlDropTableConstraintDefinition(ToAtom(constraint, Keyword.Constraint), this.ToCommaSeq(new List<SqlName> { name }, null), dropBehavior);
 	}
 
 	protected virtual SqlAddSystemTimePeriodColumnList CreateAddSystemTimePeriodColumnList(Token tka, Token tkc, SqlColumnDefinition cd)
 	{
-		return new SqlAddSystemTimePeriodColumnList(ToAtom<Keyword>(tka, Keyword.ADD), ToAtom<Keyword>(tkc, Keyword.COLUMN), cd);
+		return new SqlAddSystemTimePeriodColumnList(ToAtom(tka, Keyword.Add), ToAtom(tkc, Keyword.Column), cd);
 	}
 
 	protected virtual SqlAddSystemVersioningClause CreateAddSystemVersioningClause(Token tka, Token tks, Token tkv)
 	{
-		return new SqlAddSystemVersioningClause(ToAtom<Keyword>(tka, Keyword.ADD), ToAtom<Keyword>(tks, Keyword.SYSTEM), ToAtom<Keyword>(tkv, Keyword.VERSIONING));
+		return new SqlAddSystemVersioningClause(ToAtom(tka, Keyword.Add), ToAtom(tks, Keyword.System), ToAtom(tkv, Keyword.Versioning));
 	}
 
 	protected virtual SqlDropTablePeriodDefinition CreateDropTablePeriodDefinition(SqlPeriodSpecification periodSpecification, SqlDropBehavior dropBehavior)
@@ -292,26 +292,26 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
 	protected virtual SqlDropSystemVersioningClause CreateDropSystemVersioningClause(Token tks, Token tkv, SqlDropBehavior db)
 	{
-		return new SqlDropSystemVersioningClause(ToAtom<Keyword>(tks, Keyword.SYSTEM), ToAtom<Keyword>(tkv, Keyword.VERSIONING), db);
+		return new SqlDropSystemVersioningClause(ToAtom(tks, Keyword.System), ToAtom(tkv, Keyword.Versioning), db);
 	}
 
 	protected virtual SqlAlterColumnDefinition CreateAlterColumnDefinition(Token tkal, Token tkc, SqlName tkid, SqlAlterColumnAction aca)
 	{
 		// The leading token is mapped by ToAlterModifyKeyword rather than a fixed keyword, so the
 		// node keeps whichever of the accepted words appeared.
-		return new SqlAlterColumnDefinition(ToAlterModifyKeyword(tkal), ToAtom<Keyword>(tkc, Keyword.COLUMN), tkid, aca);
+		return new SqlAlterColumnDefinition(ToAlterModifyKeyword(tkal), ToAtom(tkc, Keyword.Column), tkid, aca);
 	}
 
 	protected virtual SqlAlterSynonym CreateAlterSynonym(Token alter, Token synonym, SqlName name, ISqlAlterStatementAction action)
 	{
 		// The synonym name is stored as a reference, since ALTER acts on an existing object.
-		return new SqlAlterSynonym(ToAtom<Keyword>(alter, Keyword.ALTER), ToAtom<Keyword>(synonym, Keyword.SYNONYM), ToReferencedName(name), action);
+		return new SqlAlterSynonym(ToAtom(alter, Keyword.Alter), ToAtom(synonym, Keyword.Synonym), ToReferencedName(name), action);
 	}
 
 	protected virtual SqlAlterIndex CreateAlterIndex(Token alter, Token index, SqlName name, ISqlAlterStatementAction action)
 	{
 		// The index name is stored as a reference, as for synonyms.
-		return new SqlAlterIndex(ToAtom<Keyword>(alter, Keyword.ALTER), ToAtom<Keyword>(index, Keyword.INDEX), ToReferencedName(name), action);
+		return new SqlAlterIndex(ToAtom(alter, Keyword.Alter), ToAtom(index, Keyword.Index), ToReferencedName(name), action);
 	}
 
 	protected virtual SqlTableSetColumnDefaultClause CreateTableSetColumnDefaultClause(SqlSetColumnDefaultClause setdefault)
@@ -321,20 +321,20 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
 	protected virtual SqlSetColumnDefaultClause CreateSetColumnDefaultClause(Token tks, SqlDefaultClause dc)
 	{
-		return new SqlSetColumnDefaultClause(ToAtom<Keyword>(tks, Keyword.SET), dc);
+		return new SqlSetColumnDefaultClause(ToAtom(tks, Keyword.Set), dc);
 	}
 
 	protected virtual SqlStructDefinition CreateStructDefinition(Token ltype, IList<SqlStructBody> dataType, IList<Token> commas, Token rtype)
 	{
 		// The struct field list sits between angle brackets, which are stored as the less-than and
 		// greater-than punctuators.
-		return new SqlStructDefinition(ToAtom<Punctuator>(ltype, Punctuator.LT), this.ToCommaSeq(dataType, commas), ToAtom<Punctuator>(rtype, Punctuator.GT));
+		return new SqlStructDefinition(ToAtom(ltype, Punctuator.Ltype), this.ToCommaSeq(dataType, commas), ToAtom(rtype, Punctuator.Rtype));
 	}
 
 	protected virtual SqlStructBody CreateStructBody(SqlName fieldName, Token colon, SqlDataType dataType, SqlNotNullClause notNull, SqlCommentClause comment)
 	{
 		// Each struct field is a name, a colon and a type, followed by an optional NOT NULL and an
 		// optional comment clause.
-		return new SqlStructBody(fieldName, ToAtom<Punctuator>(colon, Punctuator.COLON), dataType, notNull, comment);
+		return new SqlStructBody(fieldName, ToAtom(colon, Punctuator.Colon), dataType, notNull, comment);
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
 
@@ -21,10 +20,10 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlMergeInsertValuesBody CreateMergeInsertValuesBody(Token tkvalues, Token lpar, IList<SqlExpr> expr1, IList<Token> commas, Token rpar)
         {
             return new SqlMergeInsertValuesBody(
-                    ToAtom(tkvalues, Keyword.VALUES),
-                    ToAtom(lpar, Punctuator.LParen),
+                    ToAtom(tkvalues, Keyword.Values),
+                    ToAtom(lpar, Punctuator.Lpar),
                     ToCommaSeq(expr1, commas),
-                    ToAtom(rpar, Punctuator.RParen));
+                    ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlMergeInsertDefaultValuesBody CreateMergeInsertDefaultValuesBody(SqlInsertValuesDefaultValues defaultValues)
@@ -34,9 +33,9 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlOverrideClause CreateOverrideClause(Token tkov, Token tk, Token tkv)
         {
             return new SqlOverrideClause(
-                ToAtom(tkov, Keyword.OVERRIDE),
+                ToAtom(tkov, Keyword.Overriding),
                 ToUserSystemKeyword(tk),
-                ToAtom(tkv, Keyword.VALUE)
+                ToAtom(tkv, Keyword.Value)
                 );
         }
         /// <summary>
@@ -55,11 +54,11 @@ namespace Miberia.AnsiSql.Parser
             switch (tk.kind)
             {
 
-                case (TerminalObjects.USER):
-                    kind = UserSystemKeyword.USER;
+                case (Tokens.USER):
+                    kind = UserSystemKeyword.User;
                     break;
-                case (TerminalObjects.SYSTEM):
-                    kind = UserSystemKeyword.SYSTEM;
+                case (Tokens.SYSTEM):
+                    kind = UserSystemKeyword.System;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token " + tk.val);
@@ -76,14 +75,14 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlWithoutOverlapSpecification CreateWithoutOverlapSpecification(Token tkw, Token tko)
         {
             return new SqlWithoutOverlapSpecification(
-                ToAtom(tkw, Keyword.WITHOUT),
-                ToAtom(tko, Keyword.OVERLAPS)
+                ToAtom(tkw, Keyword.Without),
+                ToAtom(tko, Keyword.Overlaps)
                 );
         }
 
         protected virtual SqlSetFunction CreateSetFunction(Token tkset, SqlArgumentList argl)
         {
-            return new SqlSetFunction(ToAtom(tkset, Keyword.SETS),argl);
+            return new SqlSetFunction(ToAtom(tkset, Keyword.Sets),argl);
         }
         protected virtual SqlUpdatabilityClause CreateUpdatabilityClause(Token tkfor, SqlReadOnly ro, SqlUpdateOfColumnName u)
         {
@@ -91,15 +90,15 @@ namespace Miberia.AnsiSql.Parser
             // The parser is expected to supply exactly one of the two, because a null ro with a
             // null u still reaches the Choice conversion.
             return new SqlUpdatabilityClause(
-                    ToAtom(tkfor, Keyword.FOR),
+                    ToAtom(tkfor, Keyword.For),
                     ro != null ? (Choice<SqlReadOnly, SqlUpdateOfColumnName>)ro : u
                     );
         }
         protected virtual SqlReadOnly CreateReadOnly(Token tkread, Token tkonly)
         {
             return new SqlReadOnly(
-                    ToAtom(tkread, Keyword.READ),
-                    ToAtom(tkonly, Keyword.ONLY)
+                    ToAtom(tkread, Keyword.Read),
+                    ToAtom(tkonly, Keyword.Only)
                     );
         }
         protected virtual SqlUpdateOfColumnName CreateUpdateOfColumnName(
@@ -111,15 +110,15 @@ namespace Miberia.AnsiSql.Parser
             // Column names and the commas between them are kept together so the original list
             // formatting survives.
             return new SqlUpdateOfColumnName(
-                ToAtom(tkupdate,Keyword.UPDATE),
-                ToAtom(tkof, Keyword.OF),
+                ToAtom(tkupdate,Keyword.Update),
+                ToAtom(tkof, Keyword.Of),
                 ToCommaSeq(lcn, c)
                 );
         }
 
         protected SqlConditionInformation CreateConditionInformation(Token tk, SqlSimpleValueSpecification nm, SqlInformationItem item )
         {
-            return new SqlConditionInformation(ToAtom(tk, Keyword.CONDITION), nm, item);
+            return new SqlConditionInformation(ToAtom(tk, Keyword.Condition), nm, item);
         }
 
         /// <summary>
@@ -128,20 +127,20 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected SqlGetDiagnosticsStatement CreateGetDiagnosticsStatement(Token gt, Token tkcurrent,Token dg, IList<SqlDiagnosticsInformation> items, IList<Token> commas)
         {
-            return new SqlGetDiagnosticsStatement(ToAtom(gt, Keyword.GET),
-                                                   ToAtom(tkcurrent,Keyword.CURRENT),
-                                                   ToAtom(dg, Keyword.DIAGNOSTICS),
+            return new SqlGetDiagnosticsStatement(ToAtom(gt, Keyword.Get),
+                                                   ToAtom(tkcurrent,Keyword.Current),
+                                                   ToAtom(dg, Keyword.Diagnostics),
                                                    ToCommaSeq(items, commas));
         }
 
         protected SqlDynamicParameterSpecification CreateDynamicParameterSpecification(Token tk)
         {
-            return new SqlDynamicParameterSpecification(ToAtom(tk, Punctuator.Question));
+            return new SqlDynamicParameterSpecification(ToAtom(tk, Punctuator.QuestionMark));
         }
 
         protected SqlMaterializedOption CreateMaterializedOption(Token tk)
         {
-            return new SqlMaterializedOption(ToAtom(tk, Keyword.MATERIALIZED));
+            return new SqlMaterializedOption(ToAtom(tk, Keyword.Materialized));
         }
 
         /// <summary>
@@ -160,11 +159,11 @@ namespace Miberia.AnsiSql.Parser
             // null-conditional has no effect on which branch is taken.
             switch (tk?.kind)
             {
-                case (TerminalObjects.DEPTH):
-                    kind = DepthBreadthKeyword.DEPTH;
+                case (Tokens.DEPTH):
+                    kind = DepthBreadthKeyword.Depth;
                     break;
-                case (TerminalObjects.BREADTH):
-                    kind = DepthBreadthKeyword.BREADTH;
+                case (Tokens.BREADTH):
+                    kind = DepthBreadthKeyword.Breadth;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token: " + tk.val);
@@ -191,14 +190,14 @@ namespace Miberia.AnsiSql.Parser
             switch (tk.kind)
             {
 
-                case (TerminalObjects.OLD):
-                    kind = ResultOption.OLD;
+                case (Tokens.OLD):
+                    kind = ResultOption.Old;
                     break;
-                case (TerminalObjects.NEW):
-                    kind = ResultOption.NEW;
+                case (Tokens.NEW):
+                    kind = ResultOption.New;
                     break;
-                case (TerminalObjects.FINAL):
-                    kind = ResultOption.FINAL;
+                case (Tokens.FINAL):
+                    kind = ResultOption.Final;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token: " + tk.val);
@@ -225,11 +224,11 @@ namespace Miberia.AnsiSql.Parser
             switch (tk.kind)
             {
 
-                case (TerminalObjects.ASYMMETRIC):
-                    kind = AsymmetricSymmetricKeyword.ASYMMETRIC;
+                case (Tokens.ASYMMETRIC):
+                    kind = AsymmetricSymmetricKeyword.Asymmetric;
                     break;
-                case (TerminalObjects.SYMMETRIC):
-                    kind = AsymmetricSymmetricKeyword.SYMMETRIC;
+                case (Tokens.SYMMETRIC):
+                    kind = AsymmetricSymmetricKeyword.Symmetric;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token: " + tk.val);
@@ -256,11 +255,11 @@ namespace Miberia.AnsiSql.Parser
             switch (tk.kind)
             {
 
-                case (TerminalObjects.BUSINESS_TIME):
-                    kind = SystemBusinessTimeKeyword.BUSINESS_TIME;
+                case (Tokens.BUSINESS_TIME):
+                    kind = SystemBusinessTimeKeyword.Business_Time;
                     break;
-                case (TerminalObjects.SYSTEM_TIME):
-                    kind = SystemBusinessTimeKeyword.SYSTEM_TIME;
+                case (Tokens.SYSTEM_TIME):
+                    kind = SystemBusinessTimeKeyword.System_Time;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token: " + tk.val);
@@ -279,10 +278,10 @@ namespace Miberia.AnsiSql.Parser
         {
             return new SqlDataChangeDeltaTable(
                     ToResultOption(tk),
-                    ToAtom(tb,Keyword.TABLE),
-                    ToAtom(lpar,Punctuator.LParen),
+                    ToAtom(tb,Keyword.Table),
+                    ToAtom(lpar,Punctuator.Lpar),
                     st,
-                    ToAtom(rpar, Punctuator.RParen)
+                    ToAtom(rpar, Punctuator.Rpar)
                     );
         }
 
@@ -293,9 +292,9 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlForKeywordPeriodBetween CreateForKeywordPeriodBetween(Token fr, Token st, Token bt, Token tk, SqlExpr expr1)
         {
             return new SqlForKeywordPeriodBetween(
-                ToAtom(fr,Keyword.FOR),
+                ToAtom(fr,Keyword.For),
                 ToSystemBusinessTimeKeyword(st),
-                ToAtom(bt, Keyword.BETWEEN),
+                ToAtom(bt, Keyword.Between),
                 ToAsymmetricSymmetricKeyword(tk),
                 expr1
                 );
@@ -304,7 +303,7 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlDeclareStatement CreateDeclareStatement( Token declare,SqlDeclareStatementBody value )
 		{
 			return new SqlDeclareStatement(
-						ToAtom( declare,Keyword.DECLARE ),
+						ToAtom( declare,Keyword.Declare ),
 						value
 					  );
 		}
@@ -339,7 +338,7 @@ namespace Miberia.AnsiSql.Parser
 			// any node is built.
 			return new SqlDeclarationItemWithSemiColon(
 						(ISqlTopLevelStatement)item,
-						ToAtom( scolon,Punctuator.SemiColon )
+						ToAtom( scolon,Punctuator.Semicolon )
 					  );
 		}
 	
@@ -375,7 +374,7 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlAssignDefault CreateAssignDefault(Token tkdefault)
         {
             return new SqlAssignDefault(
-               ToAtom(tkdefault, Keyword.DEFAULT)
+               ToAtom(tkdefault, Keyword.Default)
              );
         }
 
@@ -407,8 +406,8 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlNotNullClause CreateNotNullClause(Token not,Token nill)
 		{
 			return new SqlNotNullClause(
-						ToAtom( not,Keyword.NOT ),
-						ToAtom( nill,Keyword.NULL )
+						ToAtom( not,Keyword.Not ),
+						ToAtom( nill,Keyword.Null )
 					  );
 		}
 	
@@ -420,7 +419,7 @@ namespace Miberia.AnsiSql.Parser
 										  IList<ISqlTableFactorOption> options )
 		{
 			return new SqlLateralTableFactor(
-						ToAtom( lateralToken,Keyword.LATERAL ),
+						ToAtom( lateralToken,Keyword.Lateral ),
 						 derivedTable,
 						 options.ToSeq()
 					  );
@@ -455,7 +454,7 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlTableFunctionFactor CreateTableFunctionFactor(Token tktable, SqlParenthesizedExpr pe, IList<ISqlTableFactorOption> options)
         {
             return new SqlTableFunctionFactor(
-                        ToAtom(tktable, Keyword.TABLE),
+                        ToAtom(tktable, Keyword.Table),
                         pe,
                         options.ToSeq()
                       );
@@ -475,11 +474,11 @@ namespace Miberia.AnsiSql.Parser
             switch (tk.kind)
             {
 
-                case (TerminalObjects.ONLY):
-                    kind = OnlyOuterKeyword.ONLY;
+                case (Tokens.ONLY):
+                    kind = OnlyOuterKeyword.Only;
                     break;
-                case (TerminalObjects.OUTER):
-                    kind = OnlyOuterKeyword.OUTER;
+                case (Tokens.OUTER):
+                    kind = OnlyOuterKeyword.Outer;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token: " + tk.val);
@@ -499,9 +498,9 @@ namespace Miberia.AnsiSql.Parser
         {
             return new SqlOnlyOuterSpec(
                         ToOnlyOuterKeyword(tk),
-                        ToAtom(lpar,Punctuator.LParen),
+                        ToAtom(lpar,Punctuator.Lpar),
                         name, 
-                        ToAtom(rpar, Punctuator.RParen));
+                        ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlOnlyOuterSpecFactor CreateOnlyOuterSpecFactor(SqlOnlyOuterSpec os, IList<ISqlTableFactorOption> options)
@@ -519,7 +518,7 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlFromClause CreateFrom(Token tkfrom, IList<SqlFromElement> tr, IList<Token> commas)
 		{
 			return new SqlFromClause(
-						ToAtom(tkfrom, Keyword.FROM),
+						ToAtom(tkfrom, Keyword.From),
 						ToCommaSeq(tr,commas)
 					  );
 		}
@@ -531,9 +530,9 @@ namespace Miberia.AnsiSql.Parser
 			// enumerate the options.
 			var tft = (asCorrelationName == null) ? Sequence.Create<ISqlTableFactorOption>() : Sequence.Create<ISqlTableFactorOption>(asCorrelationName);
 			return new SqlParenthesizedJoinedTable(
-						ToAtom(lpar,Punctuator.LParen),
+						ToAtom(lpar,Punctuator.Lpar),
 						tr,
-						ToAtom(rpar,Punctuator.RParen),
+						ToAtom(rpar,Punctuator.Rpar),
 						tft
 					  );
 		}
@@ -549,9 +548,9 @@ namespace Miberia.AnsiSql.Parser
             Token tkrpar)
         {
             return new SqlJoinColumnReferenceList(
-              ToAtom(tklpar, Punctuator.LParen),
+              ToAtom(tklpar, Punctuator.Lpar),
               ToCommaSeq(cr, commas),
-              ToAtom(tkrpar, Punctuator.RParen)
+              ToAtom(tkrpar, Punctuator.Rpar)
               );
         }
 
@@ -561,8 +560,8 @@ namespace Miberia.AnsiSql.Parser
             SqlJoinColumnReferenceList jcr)
         {
             return new SqlPartitionedJoinTable(
-              ToAtom(tkpartition, Keyword.PARTITION),
-              ToAtom(tkby, Keyword.BY),
+              ToAtom(tkpartition, Keyword.Partition),
+              ToAtom(tkby, Keyword.By),
               jcr);
         }
 
@@ -575,8 +574,8 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlCrossJoin CreateCrossJoin( Token tkcross, Token tkjoin,SqlTableReference tf )
 		{
 			return new SqlCrossJoin(
-						ToAtom(tkcross,Keyword.CROSS),
-						ToAtom(tkjoin,Keyword.JOIN),
+						ToAtom(tkcross,Keyword.Cross),
+						ToAtom(tkjoin,Keyword.Join),
 						tf
 					  );
 		}
@@ -584,7 +583,7 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlInner CreateInner( Token tk )
 		{
 			return new SqlInner(
-						ToAtom(tk,Keyword.INNER)
+						ToAtom(tk,Keyword.Inner)
 					  );
 		}
 		
@@ -603,14 +602,14 @@ namespace Miberia.AnsiSql.Parser
             switch (tk.kind)
             {
 
-                case (TerminalObjects.LEFT):
-                    kind = OuterJoinType.LEFT;
+                case (Tokens.LEFT):
+                    kind = OuterJoinType.Left;
                     break;
-                case (TerminalObjects.RIGHT):
-                    kind = OuterJoinType.RIGHT;
+                case (Tokens.RIGHT):
+                    kind = OuterJoinType.Right;
                     break;
-                case (TerminalObjects.FULL):
-                    kind = OuterJoinType.FULL;
+                case (Tokens.FULL):
+                    kind = OuterJoinType.Full;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token: " + tk.val);
@@ -630,7 +629,7 @@ namespace Miberia.AnsiSql.Parser
 		{
 			return new SqlJoinTypeOuter(
 						tk,
-						ToAtom(tkouter,Keyword.OUTER)
+						ToAtom(tkouter,Keyword.Outer)
 					  );
 		}
 
@@ -638,7 +637,7 @@ namespace Miberia.AnsiSql.Parser
         {
             return new SqlCrossOuterApplyClause(
                         ToCrossOrOuterKeyword(tk),
-                        ToAtom(apply,Keyword.APPLY),
+                        ToAtom(apply,Keyword.Apply),
                         tableFactor,
                         expr
                       );

@@ -9,8 +9,6 @@ using Miberia.AnsiSql.Parser.KeywordMapping;
 using Zenletia.Common.Tools.Parser;
 
 using Zenletia.Parsers.Coco;
-using Zenletia.Common.Utils;
-using MethodAttribute = Zenletia.Common.AST.MethodAttribute;
 
 
 public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
@@ -28,7 +26,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 			// The node keeps the token's original text next to the mapped enum value, so the
 			// source spelling survives into the tree.
 			return new SqlCrossOuterKeyword(token.val, mapper.GetKeyword<CrossOuter>(token, enumName), 
-				ref this.CreateAtomMetadata<SqlCrossOuterKeyword>(token));
+				ref this.CreateAtomMetadata(token));
         }
 
         return null;
@@ -36,17 +34,17 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
     protected virtual SqlNaturalQualifiedJoin CreateNaturalQualifiedJoin(SqlPartitionedJoinTable p, Token tknatural, SqlJoinType jt, Token tkjoin, SqlTableReference tr, SqlPartitionedJoinTable p2, SqlJoinSpecification js)
     {
-        return new SqlNaturalQualifiedJoin(p, ToAtom(tknatural, Keyword.NATURAL), jt, ToAtom(tkjoin, Keyword.JOIN), tr, p2, js);
+        return new SqlNaturalQualifiedJoin(p, ToAtom(tknatural, Keyword.Natural), jt, ToAtom(tkjoin, Keyword.Join), tr, p2, js);
     }
 
     protected virtual SqlOnCondition CreateOnCondition(Token tkon, SqlExpr expr)
     {
-        return new SqlOnCondition(ToAtom(tkon, Keyword.ON), expr);
+        return new SqlOnCondition(ToAtom(tkon, Keyword.On), expr);
     }
 
     protected virtual SqlNamedColumnsJoin CreateNamedColumnsJoin(Token tkusing, Token lpar, SqlNameList nl, Token rpar, SqlAsCorrelationName aas)
     {
-        return new SqlNamedColumnsJoin(ToAtom(tkusing, Keyword.USING), ToAtom(lpar, Punctuator.OPEN_PARENTHESIS), nl, ToAtom(rpar, Punctuator.CLOSE_PARENTHESIS), aas);
+        return new SqlNamedColumnsJoin(ToAtom(tkusing, Keyword.Using), ToAtom(lpar, Punctuator.Lpar), nl, ToAtom(rpar, Punctuator.Rpar), aas);
     }
 
     protected virtual SqlSearchOderName CreateSearchOderName(SqlName n)
@@ -58,12 +56,12 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     {
         // Column names and their separating commas are joined into one comma sequence, so commas
         // holds the separators found between the items.
-        return new SqlCycleClause(ToAtom(cc, Keyword.CYCLE), ToCommaSeq(items, commas), ToAtom(st, Keyword.SET), cmc, ToAtom(t, Keyword.TO), cmv, ToAtom(df, Keyword.DEFAULT), ncmv, ToAtom(us, Keyword.USING), pt);
+        return new SqlCycleClause(ToAtom(cc, Keyword.Cycle), ToCommaSeq(items, commas), ToAtom(st, Keyword.Set), cmc, ToAtom(t, Keyword.To), cmv, ToAtom(df, Keyword.Default), ncmv, ToAtom(us, Keyword.Using), pt);
     }
 
     protected virtual SqlJsonInputClause CreateJsonInputClause(Token fm, Token js)
     {
-        return new SqlJsonInputClause(ToAtom(fm, Keyword.FORMAT), ToAtom(js, Keyword.JSON));
+        return new SqlJsonInputClause(ToAtom(fm, Keyword.Format), ToAtom(js, Keyword.Json));
     }
 
     protected virtual SqlJsonValueExpression CreateJsonValueExpression(SqlExpr expr, SqlJsonInputClause js)
@@ -73,12 +71,12 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
     protected virtual SqlJsonArgument CreateJsonArgument(SqlJsonValueExpression jexpr, Token aas, SqlName nm)
     {
-        return new SqlJsonArgument(jexpr, ToAtom(aas, Keyword.AS), nm);
+        return new SqlJsonArgument(jexpr, ToAtom(aas, Keyword.Aas), nm);
     }
 
     protected virtual SqlJsonPassingClause CreateJsonPassingClause(Token ps, IList<SqlJsonArgument> items, IList<Token> commas)
     {
-        return new SqlJsonPassingClause(ToAtom(ps, Keyword.PASSING), ToCommaSeq(items, commas));
+        return new SqlJsonPassingClause(ToAtom(ps, Keyword.Passing), ToCommaSeq(items, commas));
     }
 
     protected virtual SqlJsonAPICommonSyntax CreateJsonAPICommonSyntax(SqlJsonValueExpression jsonValueExpression, Token comma, SqlLiteralExpr literalExpr,
@@ -91,50 +89,50 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
     protected virtual SqlJsonTableColumnsClause CreateJsonTableColumnsClause(Token columns, Token lpar, IList<SqlJsonTableColumnDefinition> items, IList<Token> commas, Token rpar)
     {
-        return new SqlJsonTableColumnsClause(ToAtom(columns, Keyword.COLUMNS), ToAtom(lpar, Punctuator.OPEN_PARENTHESIS), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.CLOSE_PARENTHESIS));
+        return new SqlJsonTableColumnsClause(ToAtom(columns, Keyword.Columns), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected virtual SqlJsonTable CreateJsonTable(Token jt, Token lpar, SqlJsonAPICommonSyntax jcms, SqlJsonTableColumnsContainer jtc, Token rpar, IList<ISqlTableFactorOption> options)
     {
         // Options are turned into a sequence, so the list must be non-null even when no
         // table-factor options follow.
-        return new SqlJsonTable(ToAtom(jt, Keyword.JSON_TABLE), ToAtom(lpar, Punctuator.OPEN_PARENTHESIS), jcms, jtc, ToAtom(rpar, Punctuator.CLOSE_PARENTHESIS), options.ToSeq());
+        return new SqlJsonTable(ToAtom(jt, Keyword.Json_Table), ToAtom(lpar, Punctuator.Lpar), jcms, jtc, ToAtom(rpar, Punctuator.Rpar), options.ToSeq());
     }
 
     protected virtual SqlJsonTableOrdinalityColumnDefinition CreateJsonTableOrdinalityColumnDefinition(SqlName nm, Token fr, Token or)
     {
-        return new SqlJsonTableOrdinalityColumnDefinition(nm, ToAtom(fr, Keyword.FOR), ToAtom(or, Keyword.ORDINALITY));
+        return new SqlJsonTableOrdinalityColumnDefinition(nm, ToAtom(fr, Keyword.For), ToAtom(or, Keyword.Ordinality));
     }
 
     protected virtual SqlJsonTableRegularColumnDefinition CreateJsonTableRegularColumnDefinition(SqlName nm, SqlDataType typ, Token path, SqlLiteralExpr exp, IList<SqlJsonTableBehavior> tcb)
     {
         // The behavior list is turned into a sequence and must be non-null; an empty list gives an
         // empty sequence.
-        return new SqlJsonTableRegularColumnDefinition(nm, typ, ToAtom(path, Keyword.PATH), exp, tcb.ToSeq());
+        return new SqlJsonTableRegularColumnDefinition(nm, typ, ToAtom(path, Keyword.Path), exp, tcb.ToSeq());
     }
 
     protected virtual SqlJsonTableFormattedColumnDefinition CreateJSONTableFormattedColumnDefinition(SqlName nm, SqlDataType typ, Token fr, Token js, Token path, SqlLiteralExpr exp,
                                                                                                      SqlJsonColumnWrapperBehavior wb, SqlJsonQuotesBehavior qb, IList<SqlJsonTableBehavior> tcb)
     {
-        return new SqlJsonTableFormattedColumnDefinition(nm, typ, ToAtom(fr, Keyword.FORMAT), ToAtom(js, Keyword.JSON),
-                                                        ToAtom(path, Keyword.PATH), exp, wb, qb, tcb.ToSeq());
+        return new SqlJsonTableFormattedColumnDefinition(nm, typ, ToAtom(fr, Keyword.Format), ToAtom(js, Keyword.Json),
+                                                        ToAtom(path, Keyword.Path), exp, wb, qb, tcb.ToSeq());
     }
 
     protected virtual SqlJsonTableNestedColumns CreateJsonTableNestedColumns(Token nested, Token path, SqlExpr expr, Token aas, SqlName pathname, SqlJsonTableColumnsClause jsonTableColumnsClause)
     {
         // CreateAsClause is called here even when the AS token is absent; whatever it returns for
         // a null token becomes the node's AS part.
-        return new SqlJsonTableNestedColumns(ToAtom(nested, Keyword.NESTED), ToAtom(path, Keyword.PATH), expr, CreateAsClause(aas, pathname) , jsonTableColumnsClause);
+        return new SqlJsonTableNestedColumns(ToAtom(nested, Keyword.Nested), ToAtom(path, Keyword.Path), expr, CreateAsClause(aas, pathname) , jsonTableColumnsClause);
     }
 
     protected virtual SqlKeyword CreateErrorKeyword(Token ee)
     {
-        return ToAtom(ee, Keyword.ERROR);
+        return ToAtom(ee, Keyword.Error);
     }
 
     protected virtual SqlWithOrWithoutCount CreateWithOrWithoutCount(Token wt, Token ct)
     {
-        return new SqlWithOrWithoutCount(ToWithOrWithoutKeyword(wt), ToAtom(ct, Keyword.COUNT));
+        return new SqlWithOrWithoutCount(ToWithOrWithoutKeyword(wt), ToAtom(ct, Keyword.Count));
     }
 
     protected virtual SqlWithOrWithoutKeyword ToWithOrWithoutKeyword(Token wt)
@@ -152,13 +150,13 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         // throws instead of building a wrong keyword.
         switch(wt.kind)
         {
-            case (int)Token.WITH:
-                    keyword = new SqlWithOrWithoutKeyword(wt.val, WithOrWithout.WITH, 
-						ref this.CreateAtomMetadata<SqlWithOrWithoutKeyword>(wt));
+            case (int)Tokens.WITH:
+                    keyword = new SqlWithOrWithoutKeyword(wt.val, WithOrWithout.With, 
+						ref this.CreateAtomMetadata(wt));
                     break;
-            case (int)Token.WITHOUT:
-                    keyword = new SqlWithOrWithoutKeyword(wt.val, WithOrWithout.WITHOUT, 
-						ref this.CreateAtomMetadata<SqlWithOrWithoutKeyword>(wt));
+            case (int)Tokens.WITHOUT:
+                    keyword = new SqlWithOrWithoutKeyword(wt.val, WithOrWithout.Without, 
+						ref this.CreateAtomMetadata(wt));
                     break;
             default:
                     throw new InvalidOperationException("Invalid Token: " + wt.val);
@@ -169,17 +167,17 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
     protected virtual SqlListaggOverflowTruncate CreateListaggOverflowTruncate(Token truncate, SqlLiteral literal, SqlWithOrWithoutCount withOrWithoutCount)
     {
-        return new SqlListaggOverflowTruncate(ToAtom(truncate, Keyword.TRUNCATE), literal, withOrWithoutCount);
+        return new SqlListaggOverflowTruncate(ToAtom(truncate, Keyword.Truncate), literal, withOrWithoutCount);
     }
 
     protected virtual SqlListaggOverflowClause CreateListaggOverflowClause(Token on, Token of, Choice<SqlKeyword, SqlListaggOverflowTruncate> et)
     {
-        return new SqlListaggOverflowClause(ToAtom(on, Keyword.ON), ToAtom(of, Keyword.OF), et);
+        return new SqlListaggOverflowClause(ToAtom(on, Keyword.On), ToAtom(of, Keyword.Of), et);
     }
 
     protected virtual SqlCreateFunctionStart CreateCreateFunctionStart(Token create, IList<SqlStartOption> options, Token function, SqlIfNotExists ifNotExists)
     {
-        return new SqlCreateFunctionStart(ToAtom(create, Keyword.CREATE), options.ToSeq(), ToAtom(function, Keyword.FUNCTION), ifNotExists);
+        return new SqlCreateFunctionStart(ToAtom(create, Keyword.Create), options.ToSeq(), ToAtom(function, Keyword.Function), ifNotExists);
     }
 
     protected virtual SqlCreateFunction CreateCreateFunctionDefinition(SqlFunctionDefinitionStart function, SqlName name, SqlParameterList pl, SqlReturnsClause rt, IList<ISqlRoutineCharacteristic> characteristics, SqlDispatchClause dis, SqlRoutineBody routine)
@@ -202,17 +200,17 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         // kinds throw.
         switch (wt.kind)
         {
-            case (int)Token.INSTANCE:
-                keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.INSTANCE, 
-					ref this.CreateAtomMetadata<SqlInstanceStaticConstructorKeyword>(wt));
+            case (int)Tokens.INSTANCE:
+                keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.Instance, 
+					ref this.CreateAtomMetadata(wt));
                 break;
-            case (int)Token.STATIC:
-                keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.STATIC, 
-					ref this.CreateAtomMetadata<SqlInstanceStaticConstructorKeyword>(wt));
+            case (int)Tokens.STATIC:
+                keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.Static, 
+					ref this.CreateAtomMetadata(wt));
                 break;
-            case (int)Token.CONSTRUCTOR:
-                keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.CONSTRUCTOR, 
-					ref this.CreateAtomMetadata<SqlInstanceStaticConstructorKeyword>(wt));
+            case (int)Tokens.CONSTRUCTOR:
+                keyword = new SqlInstanceStaticConstructorKeyword(wt.val, InstanceStaticConstructor.Constructor, 
+					ref this.CreateAtomMetadata(wt));
                 break;
             default:
                 throw new InvalidOperationException("Invalid Token: " + wt.val);
@@ -235,15 +233,15 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         {
             // The NULLS token kind maps to ErrorStateOptions.NULL, so the enum value differs from
             // the token kind's name.
-            case (int)Token.NULLS:
-                keyword = new SqlErrorStateOptionsKeyword(wt.val, ErrorStateOptions.NULL, 
-					ref this.CreateAtomMetadata<SqlErrorStateOptionsKeyword>(wt));
+            case (int)Tokens.NULLS:
+                keyword = new SqlErrorStateOptionsKeyword(wt.val, ErrorStateOptions.Null, 
+					ref this.CreateAtomMetadata(wt));
                 break;
             // This token kind maps to ErrorStateOptions.ERROR; only these two kinds are accepted
             // and any other throws.
-            case (int)Token.TWO_WORD_AMPERSAND_ERROR_ONE_WORD_AMPERSAND:
-                keyword = new SqlErrorStateOptionsKeyword(wt.val, ErrorStateOptions.ERROR, 
-					ref this.CreateAtomMetadata<SqlErrorStateOptionsKeyword>(wt));
+            case (int)Tokens.ERROR:
+                keyword = new SqlErrorStateOptionsKeyword(wt.val, ErrorStateOptions.Error, 
+					ref this.CreateAtomMetadata(wt));
                 break;
             default:
                 throw new InvalidOperationException("Invalid Token: " + wt.val);
@@ -260,8 +258,8 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                                                          IList<SqlParameterDeclaration> items, IList<Token> commas, Token rp, 
                                                          SqlReturnsClause rc, Token fr, SqlName tnm, SqlRoutineBody routine)
     {
-        return new SqlCreateMethod(ToAtom(create, Keyword.CREATE), ToAtom(spec, Keyword.SPECIFIC), ToInstanceStaticConstructorKeyword(tp), ToAtom(mt, Keyword.METHOD), 
-                                nm, ToAtom(lp, Punctuator.OPEN_PARENTHESIS), ToCommaSeq(items, commas), ToAtom(rp, Punctuator.CLOSE_PARENTHESIS), rc, ToAtom(fr, Keyword.FOR), tnm, routine);
+        return new SqlCreateMethod(ToAtom(create, Keyword.Create), ToAtom(spec, Keyword.Specific), ToInstanceStaticConstructorKeyword(tp), ToAtom(mt, Keyword.Method), 
+                                nm, ToAtom(lp, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rp, Punctuator.Rpar), rc, ToAtom(fr, Keyword.For), tnm, routine);
     }
 
     protected virtual SqlReturnsClause CreateReturnsClause(Token returns, SqlReturnsType tp)
@@ -272,11 +270,11 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         // token fails here on the kind access.
         switch (returns.kind)
         {
-            case (int)Token.RETURN:
-                keyword = ToAtom(returns, Keyword.RETURN);
+            case (int)Tokens.RETURN:
+                keyword = ToAtom(returns, Keyword.Return);
                 break;
-            case (int)Token.RETURNS:
-                keyword = ToAtom(returns, Keyword.RETURNS);
+            case (int)Tokens.RETURNS:
+                keyword = ToAtom(returns, Keyword.Returns);
                 break;
             default:
                 // The message is built from the token object, not from its val as in the other
@@ -294,22 +292,22 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
     protected virtual SqlLocatorIndication CreateLocatorIndication(Token aas, Token loc)
     {
-        return new SqlLocatorIndication(ToAtom(aas, Keyword.AS), ToAtom(loc, Keyword.LOCATOR));
+        return new SqlLocatorIndication(ToAtom(aas, Keyword.Aas), ToAtom(loc, Keyword.Locator));
     }
 
     protected virtual SqlTableType CreateTableType(Token tb, SqlTableTypeOptions elements)
     {
-        return new SqlTableType(ToAtom(tb, Keyword.TABLE), elements);
+        return new SqlTableType(ToAtom(tb, Keyword.Table), elements);
     }
 
     protected virtual SqlTimestamptzType CreateTimestamptzType(Token timestamptz, SqlDataTypeSize size)
     {
-        return new SqlTimestamptzType(ToAtom(timestamptz,Keyword.TIMESTAMPTZ),size);
+        return new SqlTimestamptzType(ToAtom(timestamptz,Keyword.Timestamptz),size);
     }
 
     protected virtual SqlTimetzType CreateTimetzType(Token timetz, SqlDataTypeSize size)
     {
-        return new SqlTimetzType(ToAtom(timetz, Keyword.TIMETZ), size);
+        return new SqlTimetzType(ToAtom(timetz, Keyword.Timetz), size);
     }
 
     protected virtual SqlTableTypeColumnDefinition CreateTableTypeColumnDefintion(SqlTableElementList list)
@@ -319,10 +317,10 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
     protected virtual SqlNationalCharacterLargeObjectType CreateNationalCharacterLargeObjectType(Token nat, Token tk, Token lg, Token obj, SqlDataTypeSize l)
     {
-        return new SqlNationalCharacterLargeObjectType(ToAtom(nat, Keyword.NATIONAL),
-                                                        ToAtom(tk, Keyword.CHARACTER),
-                                                        ToAtom(lg, Keyword.LARGE),
-                                                        ToAtom(obj, Keyword.OBJECT),
+        return new SqlNationalCharacterLargeObjectType(ToAtom(nat, Keyword.National),
+                                                        ToAtom(tk, Keyword.Character),
+                                                        ToAtom(lg, Keyword.Large),
+                                                        ToAtom(obj, Keyword.Object),
                                                         l);
     }
 
@@ -330,15 +328,15 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     {
         // The character token becomes a type alias, not a fixed keyword, so spellings the alias
         // accepts share this node type.
-        return new SqlNationalCharCharacterType(ToAtom(nat, Keyword.NATIONAL), 
+        return new SqlNationalCharCharacterType(ToAtom(nat, Keyword.National), 
                                                 ToSqlTypeAlias(tk),
-                                                ToAtom(varying, Keyword.VARYING),
+                                                ToAtom(varying, Keyword.Varying),
                                                 l);
     }
     protected virtual SqlCharacterVaryingType CreateCharacterVaryingType(Token nc, Token va, SqlDataTypeSize l)
     {
         return new SqlCharacterVaryingType(ToSqlTypeAlias(nc), 
-                                           ToAtom(va, Keyword.VARYING), 
+                                           ToAtom(va, Keyword.Varying), 
                                            l);
     }
 
@@ -358,6 +356,6 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 
         // UNSIGNED wraps the already-built type, e.g. an integer type with a size, rather than
         // replacing it.
-        return new SqlUnsignedDataType(ToAtom(unsignedToken, Keyword.UNSIGNED), type);
+        return new SqlUnsignedDataType(ToAtom(unsignedToken, Keyword.Unsigned), type);
     }
 }

@@ -1,11 +1,8 @@
 namespace Miberia.AnsiSql.Parser
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.Config.Vsc;
     using Zenletia.Parsers.Coco;
     using AST;
-    using Common.Script.Ast.Values;
-    using Common.Script.Parser;
     using System;
     using System.Collections.Generic;
     using Token = Zenletia.Parsers.Coco.Token;
@@ -19,7 +16,7 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlLargeObjectType CreateCharacterLargeObjectType(Token character, Token large, Token Object,
             SqlDataTypeSize dataTypeSize)
         {
-            return new SqlLargeObjectType(ToSqlTypeAlias(character), ToAtom(large, Keyword.LARGE), ToAtom(Object, Keyword.OBJECT),
+            return new SqlLargeObjectType(ToSqlTypeAlias(character), ToAtom(large, Keyword.Large), ToAtom(Object, Keyword.Object),
                 dataTypeSize);
         }
 
@@ -30,8 +27,8 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlLargeObjectType CreateCharCharacterLargeObjectType(Token ch, Token v, Token ob, SqlDataTypeSize l)
         {
             return new SqlLargeObjectType(ToSqlTypeAlias(ch),
-                                              ToAtom(v, Keyword.LARGE),
-                                              ToAtom(ob, Keyword.OBJECT),
+                                              ToAtom(v, Keyword.Large),
+                                              ToAtom(ob, Keyword.Object),
                                               l);
         }
 
@@ -42,7 +39,7 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlCharacterVaryingType CreateCharCharacterVaryingType(Token ch, Token v, SqlDataTypeSize l)
         {
             return new SqlCharacterVaryingType(ToSqlTypeAlias(ch),
-                                               ToAtom(v, Keyword.VARYING),
+                                               ToAtom(v, Keyword.Varying),
                                                l);
         }
 
@@ -63,15 +60,15 @@ namespace Miberia.AnsiSql.Parser
                 // start throwing here.
                 switch (wt.kind)
                 {
-                    case 186: eek = EmptyErrorKeyword.EMPTY; break;
-                    case 191: eek = EmptyErrorKeyword.ERROR; break;
+                    case 186: eek = EmptyErrorKeyword.Empty; break;
+                    case 191: eek = EmptyErrorKeyword.Error; break;
                     // Any other token kind means the grammar routed an unexpected token here,
                     // which is treated as a parser fault rather than a syntax error in the script.
                     default: throw new InvalidOperationException("Invalid Token: " + wt.val);
                 }
                 // The original token text is kept next to the enum, so the source's casing can be
                 // reproduced on output.
-                return new SqlEmptyErrorKeyword(wt.val, eek, CreateAtomMetadata(wt));
+                return new SqlEmptyErrorKeyword(wt.val, eek, ref CreateAtomMetadata(wt));
             }
         }
 
@@ -83,40 +80,40 @@ namespace Miberia.AnsiSql.Parser
         {
             return new SqlJsonTableBehavior(
                 tkstart,
-                ToAtom(tkon, Keyword.ON),
+                ToAtom(tkon, Keyword.On),
                 ToEmptyErrorKeyword(tkend));
         }
 
         protected virtual SqlErrorBehavior CreateErrorBehavior(Token tkerror)
         {
-            return new SqlErrorBehavior(ToAtom(tkerror, Keyword.ERROR));
+            return new SqlErrorBehavior(ToAtom(tkerror, Keyword.Error));
         }
 
         protected virtual SqlNullBehavior CreateNullBehavior(Token tk)
         {
-            return new SqlNullBehavior(ToAtom(tk, Keyword.NULL));
+            return new SqlNullBehavior(ToAtom(tk, Keyword.Null));
         }
 
         protected virtual SqlDefaultExprBehavior CreateDefaultExprBehavior(Token tk, SqlExpr ve)
         {
-            return new SqlDefaultExprBehavior(ToAtom(tk, Keyword.DEFAULT), ve);
+            return new SqlDefaultExprBehavior(ToAtom(tk, Keyword.Default), ve);
         }
 
         protected virtual SqlEmptyBehavior CreateEmptyBehavior(Token tkempty)
         {
-            return new SqlEmptyBehavior(ToAtom(tkempty, Keyword.EMPTY));
+            return new SqlEmptyBehavior(ToAtom(tkempty, Keyword.Empty));
         }
 
         protected virtual SqlJsonColumnWrapperBehavior CreateJsonColumnWrapperBehavior(SqlWrapperBehavior wb, Token tkw)
         {
-            return new SqlJsonColumnWrapperBehavior(wb, ToAtom(tkw, Keyword.WRAPPER));
+            return new SqlJsonColumnWrapperBehavior(wb, ToAtom(tkw, Keyword.Wrapper));
         }
 
         protected virtual SqlWithoutArray CreateWithoutArray(Token tkwt, Token tkarray)
         {
             return new SqlWithoutArray(
-                ToAtom(tkwt, Keyword.WITHOUT),
-                ToAtom(tkarray, Keyword.ARRAY));
+                ToAtom(tkwt, Keyword.Without),
+                ToAtom(tkarray, Keyword.Array));
         }
 
         /// <summary>
@@ -133,11 +130,11 @@ namespace Miberia.AnsiSql.Parser
                 // The case values are scanner token kinds and must track the generated scanner.
                 switch (wt.kind)
                 {
-                    case 104: cu = ConditionalUnconditionalKeyword.CONDITIONAL; break;
-                    case 583: cu = ConditionalUnconditionalKeyword.UNCONDITIONAL; break;
+                    case 104: cu = ConditionalUnconditionalKeyword.Conditional; break;
+                    case 583: cu = ConditionalUnconditionalKeyword.Unconditional; break;
                     default: throw new InvalidOperationException("Invalid Token: " + wt.val);
                 }
-                return new SqlConditionalUnconditionalKeyword(wt.val, cu, CreateAtomMetadata(wt));
+                return new SqlConditionalUnconditionalKeyword(wt.val, cu, ref CreateAtomMetadata(wt));
             }
         }
 
@@ -154,11 +151,11 @@ namespace Miberia.AnsiSql.Parser
                 KeepOmitKeyword eek;
                 switch (wt.kind)
                 {
-                    case 279: eek = KeepOmitKeyword.KEEP; break;
-                    case 377: eek = KeepOmitKeyword.OMIT; break;
+                    case 279: eek = KeepOmitKeyword.Keep; break;
+                    case 377: eek = KeepOmitKeyword.Omit; break;
                     default: throw new InvalidOperationException("Invalid Token: " + wt.val);
                 }
-                return new SqlKeepOmitKeyword(wt.val, eek, CreateAtomMetadata(wt));
+                return new SqlKeepOmitKeyword(wt.val, eek, ref CreateAtomMetadata(wt));
             }
         }
 
@@ -169,9 +166,9 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlWithConditionalUnconditionalArray CreateWithConditionalUnconditionalArray(Token tkwt, Token tkc, Token tkar)
         {
             return new SqlWithConditionalUnconditionalArray(
-                ToAtom(tkwt, Keyword.WITH),
+                ToAtom(tkwt, Keyword.With),
                 ToConditionalUnconditionalKeyword(tkc),
-                ToAtom(tkar, Keyword.ARRAY));
+                ToAtom(tkar, Keyword.Array));
         }
 
         /// <summary>
@@ -182,24 +179,24 @@ namespace Miberia.AnsiSql.Parser
         {
             return new SqlJsonQuotesBehavior(
                 ToKeepOmitKeyword(tk),
-                ToAtom(tkq, Keyword.QUOTES),
-                ToAtom(tkon, Keyword.ON),
-                ToAtom(tks, Keyword.SCALAR),
-                ToAtom(tkstr, Keyword.STRING));
+                ToAtom(tkq, Keyword.Quotes),
+                ToAtom(tkon, Keyword.On),
+                ToAtom(tks, Keyword.Scalar),
+                ToAtom(tkstr, Keyword.String));
         }
 
         protected virtual SqlEmptyArrayBehavior CreateEmptyArrayBehavior(Token tke, Token tka)
         {
             return new SqlEmptyArrayBehavior(
-                ToAtom(tke, Keyword.EMPTY),
-                ToAtom(tka, Keyword.ARRAY));
+                ToAtom(tke, Keyword.Empty),
+                ToAtom(tka, Keyword.Array));
         }
 
         protected virtual SqlEmptyObjectBehavior CreateEmptyObject(Token tke, Token tko)
         {
             return new SqlEmptyObjectBehavior(
-                ToAtom(tke, Keyword.EMPTY),
-                ToAtom(tko, Keyword.OBJECT));
+                ToAtom(tke, Keyword.Empty),
+                ToAtom(tko, Keyword.Object));
         }
 
         /// <summary>
@@ -211,7 +208,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlCloseStatementName CreateCloseStatementName(SqlName n) => new(n);
 
-        protected virtual SqlCloseStatement CreateCloseStatement(Token cs, SqlCloseStatementValue csv) => new(ToAtom(cs, Keyword.CLOSE), csv);
+        protected virtual SqlCloseStatement CreateCloseStatement(Token cs, SqlCloseStatementValue csv) => new(ToAtom(cs, Keyword.Close), csv);
         protected virtual SqlFetchStatementInto CreateFetchStatementInto(SqlInto into) => new(into);
 
         /// <summary>
@@ -219,7 +216,7 @@ namespace Miberia.AnsiSql.Parser
         /// option instead of a null child.
         /// </summary>
         protected virtual SqlReturnStatement CreateReturnStatement(Token tkr, ISqlReturnValue rv)
-            => new(ToAtom(tkr, Keyword.RETURN), Option.New(rv));
+            => new(ToAtom(tkr, Keyword.Return), Option.New(rv));
 
         /// <summary>
         /// Items and commas are paired by the comma-sequence helper; n items are expected to come
@@ -228,28 +225,28 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlParameterList CreateParameterList(Token tklpar, IList<SqlParameterDeclaration> items, IList<Token> commas, Token tkrpar)
         {
             return new SqlParameterList(
-                ToAtom(tklpar, Punctuator.PAR_OPEN),
+                ToAtom(tklpar, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(tkrpar, Punctuator.PAR_CLOSE));
+                ToAtom(tkrpar, Punctuator.Rpar));
         }
 
         protected virtual SqlMemberAccessExpr CreateMemberAccess(SqlExpr expr, Token dot, Token ident) =>
-            new(expr, ToAtom(dot, Operator.DOT), new SqlSimpleName(ToAtom(ident)));
+            new(expr, ToAtom(dot, Operator.Dot), new SqlSimpleName(ToAtom(ident)));
 
         protected virtual SqlNamedArgument CreateNamedArgument(SqlName pn, Token tknd, SqlExpr e) =>
-            new(pn, ToAtom(tknd, Operator.NAMED_ARG_DEF), e);
+            new(pn, ToAtom(tknd, Operator.NamedAnnotation), e);
 
         protected virtual SqlDirectInvocation CreateDirectInvocation(SqlExpr left, Token tkdot, SqlName mn, SqlArgumentList ag) =>
-        new(left, ToAtom(tkdot, Operator.DOT), mn, ag);
+        new(left, ToAtom(tkdot, Operator.Dot), mn, ag);
 
         protected virtual SqlInsertValuesDefaultValues CreateInsertValuesDefaultValues(Token tkd, Token tkv) =>
-        new(ToAtom(tkd, Keyword.DEFAULT), ToAtom(tkv, Keyword.VALUES));
+        new(ToAtom(tkd, Keyword.Default), ToAtom(tkv, Keyword.Values));
 
         protected virtual SqlInsertColumnList CreateInsertColumnList(Token tklpar, IList<SqlExpr> columnNames,
             IList<Token> commas, Token tkrpar)
-            => new(ToAtom(tklpar, Punctuator.PAR_OPEN),
+            => new(ToAtom(tklpar, Punctuator.Lpar),
                 ToCommaSeq(columnNames, commas),
-                ToAtom(tkrpar, Punctuator.PAR_CLOSE));
+                ToAtom(tkrpar, Punctuator.Rpar));
 
         /// <summary>
         /// Every clause around the VALUES list is optional, so a null column list, override clause
@@ -259,10 +256,10 @@ namespace Miberia.AnsiSql.Parser
             SqlOverrideClause oc,
             Token tkv, Token lpar, IList<SqlExpr> exprL, IList<Token> commas, Token rpar, SqlUsing us)
             => new(Option.New(cl), Option.New(oc),
-                    ToAtom(tkv, Keyword.VALUES),
-                    ToAtom(lpar, Punctuator.PAR_OPEN),
+                    ToAtom(tkv, Keyword.Values),
+                    ToAtom(lpar, Punctuator.Lpar),
                     ToCommaSeq(exprL, commas),
-                    ToAtom(rpar, Punctuator.PAR_CLOSE),
+                    ToAtom(rpar, Punctuator.Rpar),
                     Option.New(us));
 
         /// <summary>
@@ -280,8 +277,8 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlAlterViewStatement CreateAlterView(Token alter, Token view, SqlIfNotExists ifexists,
            SqlName name, ISqlAlterViewOption options)
-            => new(ToAtom(alter, Keyword.ALTER),
-                ToAtom(view, Keyword.VIEW),
+            => new(ToAtom(alter, Keyword.Alter),
+                ToAtom(view, Keyword.View),
                Option.New(ifexists),
                ToReferencedName(name),
                options);
@@ -291,15 +288,15 @@ namespace Miberia.AnsiSql.Parser
         /// too, for targets written with no values clause.
         /// </summary>
         protected virtual SqlInsertIntoBody CreateInsertIntoBody(Token tkinto, SqlInsertionTarget tn, SqlInsertIntoValues ib)
-            => new(Option.New(ToAtom(tkinto, Keyword.INTO)), tn, Option.New(ib));
+            => new(Option.New(ToAtom(tkinto, Keyword.Into)), tn, Option.New(ib));
 
         protected virtual SqlInsertStatementStart CreateInsertStartKeyword(Token tkinsert)
-            => new SqlInsertStartKeyword(ToAtom(tkinsert, Keyword.INSERT));
+            => new SqlInsertStartKeyword(ToAtom(tkinsert, Keyword.Insert));
 
         protected virtual SqlInsertionTargetName CreateInsertionTargetName(SqlName n) => new(n);
 
         protected virtual SqlSequenceGeneratorDataTypeOption CreateSequenceGeneratorDataTypeOption(Token tkas, SqlDataType t)
-            => new SqlSequenceGeneratorDataTypeOption(ToAtom(tkas, Keyword.AS), t);
+            => new SqlSequenceGeneratorDataTypeOption(ToAtom(tkas, Keyword.Aas), t);
 
         protected virtual SqlTableOrQueryFactor CreateTableOrQueryFactor(SqlName name, IList<ISqlTableFactorOption> options)
             => new(name, options.ToSeq());
@@ -310,10 +307,10 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// Returns null when NOT is absent, so callers can pass the optional token directly.
         /// </summary>
-        protected virtual SqlNotKeywordBase CreateNotKeyword(Token not) => not is not null ? new SqlNotKeyword(ToAtom(not, Keyword.NOT)) : null;
+        protected virtual SqlNotKeywordBase CreateNotKeyword(Token not) => not is not null ? new SqlNotKeyword(ToAtom(not, Keyword.Not)) : null;
 
         protected virtual SqlReferentialActionNoAction CreateReferentialActionNoAction(Token tkno, Token tkac)
-            => new(ToAtom(tkno, Keyword.NO), ToAtom(tkac, Keyword.ACTION));
+            => new(ToAtom(tkno, Keyword.No), ToAtom(tkac, Keyword.Action));
 
         /// <summary>
         /// The ordering keyword may be absent; an ascending or descending keyword is resolved by
@@ -331,9 +328,9 @@ namespace Miberia.AnsiSql.Parser
         {
             return new SqlTableIndexDefinition(
                 tableName,
-                ToAtom(Lpar, Punctuator.PAR_OPEN),
+                ToAtom(Lpar, Punctuator.Lpar),
                 ToCommaSeq(elements, commas),
-                ToAtom(Rpar, Punctuator.PAR_CLOSE)
+                ToAtom(Rpar, Punctuator.Rpar)
             );
         }
 
@@ -345,11 +342,11 @@ namespace Miberia.AnsiSql.Parser
             Token index, SqlName indexName, Token tkon, SqlIndexDefinition indexDef, IList<ISqlCreateIndexOption> indexOption)
         {
             return new SqlCreateIndex(
-                ToAtom(tkc, Keyword.CREATE),
+                ToAtom(tkc, Keyword.Create),
                 Option.New(properties),
-                ToAtom(index, Keyword.INDEX),
+                ToAtom(index, Keyword.Index),
                 Option.New(indexName),
-                ToAtom(tkon, Keyword.ON),
+                ToAtom(tkon, Keyword.On),
                 indexDef,
                 indexOption.ToSeq()
                 );
@@ -357,7 +354,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlCreateIndexProperties CreateCreateIndexOption(Token tku)
         {
-            return new SqlIndexOption(ToAtom(tku, Keyword.UNIQUE));
+            return new SqlIndexOption(ToAtom(tku, Keyword.Unique));
         }
 
         /// <summary>
@@ -367,8 +364,8 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlTruncateTableStatement CreateTruncateTableStatement(Token truncate, Token table, IList<SqlName> names, IList<Token> commas, IList<ISqlTruncateTableOption> options)
         {
             return new SqlTruncateTableStatement(
-                ToAtom(truncate, Keyword.TRUNCATE),
-                Option.New(ToAtom(table, Keyword.TABLE)),
+                ToAtom(truncate, Keyword.Truncate),
+                Option.New(ToAtom(table, Keyword.Table)),
                 ToCommaSeq(names, commas),
                 options.ToSeq());
         }
@@ -377,26 +374,26 @@ namespace Miberia.AnsiSql.Parser
         {
             return new SqlIdentityColumnRestartOption(
                 ToContinueRestartKeyword(keyw),
-                ToAtom(ident, Keyword.IDENTITY));
+                ToAtom(ident, Keyword.Identity));
         }
 
         protected virtual SqlElseIfStartDefinition CreateElseIfStartDefinition(Token elseif)
-        => new SqlElseIfStartDefinition(ToAtom(elseif, Keyword.ELSEIF));
+        => new SqlElseIfStartDefinition(ToAtom(elseif, Keyword.ElseIf));
 
         protected virtual SqlElsIfStartDefinition CreateElsIfStartDefinition(Token elsif)
-          => new SqlElsIfStartDefinition(ToAtom(elsif, Keyword.ELSIF));
+          => new SqlElsIfStartDefinition(ToAtom(elsif, Keyword.ElsIf));
 
         /// <summary>
         /// THEN is optional here because the ELSIF spelling can appear in dialects that differ in
         /// how they write it.
         /// </summary>
         protected virtual SqlElseIf CreateElseIf(ISqlElseIfStart elseIfStart, SqlExpr conditionalExpr, Token then,
-            IList<ISqlStatement> stats) => new SqlElseIf(elseIfStart, conditionalExpr, Option.New(ToAtom(then, Keyword.THEN)), stats.ToSeq());
+            IList<ISqlStatement> stats) => new SqlElseIf(elseIfStart, conditionalExpr, Option.New(ToAtom(then, Keyword.Then)), stats.ToSeq());
 
         /// <summary>
         /// Else-if branches stay in source order; a missing ELSE becomes an empty option.
         /// </summary>
         protected virtual SqlBaseIf CreateIfStatement(Token if_, SqlExpr ce, IList<ISqlStatement> stats,
-            IList<SqlElseIf> elseIf, SqlElse else_) => new(ToAtom(if_, Keyword.IF), ce, stats.ToSeq(), elseIf.ToSeq(), Option.New(else_));
+            IList<SqlElseIf> elseIf, SqlElse else_) => new(ToAtom(if_, Keyword.If), ce, stats.ToSeq(), elseIf.ToSeq(), Option.New(else_));
     }
 }

@@ -24,7 +24,7 @@ namespace Miberia.AnsiSql.Parser {
             , /*seq*/ stats.ToSeq() /*stats*/
             , /*seq*/ elseIf.ToSeq() /*elseIf*/
             , /*exp*/ else_ /*else_*/
-            , /*pos*/ ToAtom(end, Keyword.End) /*end*/
+            , /*pos*/ ToAtom(end, Keyword.End_) /*end*/
             , /*pos*/ ToAtom(if2, Keyword.If) /*if2*/
             );
         }
@@ -78,9 +78,9 @@ namespace Miberia.AnsiSql.Parser {
         }
         protected virtual SqlRepeatableClause CreateRepeatableClause(Token tkr, Token lpar, SqlExpr expr, Token rpar) {
             return new SqlRepeatableClause( /*pos*/ ToAtom(tkr, Keyword.Repeatable) /*tkr*/
-            , /*pos*/ ToAtom(lpar, Punctuator.LPar) /*lpar*/
+            , /*pos*/ ToAtom(lpar, Punctuator.Lpar) /*lpar*/
             , /*exp*/ expr /*expr*/
-            , /*pos*/ ToAtom(rpar, Punctuator.RPar) /*rpar*/
+            , /*pos*/ ToAtom(rpar, Punctuator.Rpar) /*rpar*/
             );
         }
         /// <summary>
@@ -88,7 +88,7 @@ namespace Miberia.AnsiSql.Parser {
         /// converter, and the REPEATABLE clause may be null.
         /// </summary>
         protected virtual SqlTableSampleClause CreateTableSampleClause(Token tkts, Token tk, SqlArgumentList argList, SqlRepeatableClause rc) {
-            return new SqlTableSampleClause( /*pos*/ ToAtom(tkts, Keyword.TableSample) /*tkts*/
+            return new SqlTableSampleClause( /*pos*/ ToAtom(tkts, Keyword.Tablesample) /*tkts*/
             , /*exp*/ ToBernoulliSystemKeyword(tk) /*tk*/
             , /*exp*/ argList /*argList*/
             , /*exp*/ rc /*rc*/
@@ -136,7 +136,7 @@ namespace Miberia.AnsiSql.Parser {
         protected virtual SqlWhileDoBody CreateWhileDoBody(Token tkDo, IList<ISqlStatement> stats, Token tkEnd, Token tkWhile, SqlName endLabelName) {
             return new SqlWhileDoBody( /*pos*/ ToAtom(tkDo, Keyword.Do) /*tkDo*/
             , /*seq*/ stats.ToSeq() /*stats*/
-            , /*pos*/ ToAtom(tkEnd, Keyword.End) /*tkEnd*/
+            , /*pos*/ ToAtom(tkEnd, Keyword.End_) /*tkEnd*/
             , /*pos*/ ToAtom(tkWhile, Keyword.While) /*tkWhile*/
             , /*one*/ endLabelName /*endLabelName*/
             );
@@ -148,7 +148,7 @@ namespace Miberia.AnsiSql.Parser {
         protected virtual SqlWhileBeginEndBody CreateWhileBeginEndBody(Token tkBegin, IList<ISqlStatement> stats, Token tkEnd) {
             return new SqlWhileBeginEndBody( /*pos*/ ToAtom(tkBegin, Keyword.Begin) /*tkBegin*/
             , /*seq*/ stats.ToSeq() /*stats*/
-            , /*pos*/ ToAtom(tkEnd, Keyword.End) /*tkEnd*/
+            , /*pos*/ ToAtom(tkEnd, Keyword.End_) /*tkEnd*/
             , /*one*/ Option.Empty /*endLabelName*/
             );
         }
@@ -162,7 +162,7 @@ namespace Miberia.AnsiSql.Parser {
         protected virtual SqlLoopBody CreateLoopBody(Token tkloop, IList<ISqlStatement> stats, Token tkend, Token tkloop2, SqlName endLabelName) {
             return new SqlLoopBody( /*pos*/ ToAtom(tkloop, Keyword.Loop) /*tkloop*/
             , /*seq*/ stats.ToSeq() /*stats*/
-            , /*pos*/ ToAtom(tkend, Keyword.End) /*tkend*/
+            , /*pos*/ ToAtom(tkend, Keyword.End_) /*tkend*/
             , /*pos*/ ToAtom(tkloop2, Keyword.Loop) /*tkloop2*/
             , /*one*/ endLabelName /*endLabelName*/
             );
@@ -266,7 +266,7 @@ namespace Miberia.AnsiSql.Parser {
         /// unchanged.
         /// </summary>
         protected virtual SqlExpr ValidateExpression(SqlExpr expr) {
-            if (expr is SqlSingleNameExpr name && ReservedFunctionNamesValues.Contains(name.GetName(), StringComparer.OrdinalIgnoreCase))
+            if (expr is SqlSingleNameExpr name && ReservedFunctionNamesValues.Contains(name.GetName(NameFormat.Simple), StringComparer.OrdinalIgnoreCase))
                 return null;
             return expr;
         }
@@ -329,10 +329,10 @@ namespace Miberia.AnsiSql.Parser {
             DeclareOrExceptionKeyword value;
             switch (keyw.kind) {
                 case 150:
-                    value = DeclareOrExceptionKeyword.DECLARE;
+                    value = DeclareOrExceptionKeyword.Declare;
                     break;
                 case 193:
-                    value = DeclareOrExceptionKeyword.EXCEPTION;
+                    value = DeclareOrExceptionKeyword.Exception;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token: " + keyw.val);
@@ -362,7 +362,7 @@ namespace Miberia.AnsiSql.Parser {
             );
         }
         protected virtual SqlStartWith CreateStartWith(Token start, Token with, SqlExpr condition) {
-            return new SqlStartWith( /*pos*/ ToAtom(start, Keyword.Start) /*start*/
+            return new SqlStartWith( /*pos*/ ToAtom(start, Keyword.Startt) /*start*/
             , /*pos*/ ToAtom(with, Keyword.With) /*with*/
             , /*exp*/ condition /*condition*/
             );
@@ -397,7 +397,7 @@ namespace Miberia.AnsiSql.Parser {
             , /*exp*/ valueToMatch /*valueToMatch*/
             , /*seq*/ cases.ToSeq() /*cases*/
             , /*exp*/ else_ /*else_*/
-            , /*pos*/ ToAtom(endToken, Keyword.End) /*endToken*/
+            , /*pos*/ ToAtom(endToken, Keyword.End_) /*endToken*/
             , /*one*/ ToAtom(case2, Keyword.Case) /*case2*/
             );
         }
@@ -414,7 +414,7 @@ namespace Miberia.AnsiSql.Parser {
         /// Convenience overload that always tags the keyword as TYPE, whatever the token text is.
         /// </summary>
         protected virtual SqlCreateTypeStart CreateCreateTypeStart(Token create, IList<SqlStartOption> startOptions, Token type) {
-            return CreateCreateTypeStart(create, startOptions, type, TypeOrDomainKeyword.TYPE);
+            return CreateCreateTypeStart(create, startOptions, type, TypeOrDomainKeyword.Type);
         }
         /// <summary>
         /// An empty option list becomes the shared empty sequence instead of a new one. The token

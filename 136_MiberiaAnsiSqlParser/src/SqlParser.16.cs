@@ -6,9 +6,7 @@ namespace Miberia.AnsiSql.Parser
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Parser;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.Parser.GrammarTables;
     using Miberia.AnsiSql.Parser.KeywordMapping;
-    using Miberia.AnsiSql.Tokenizer;
     using array = global::System.Array;
     using bool_ = System.Boolean;
     using SqlToken = Zenletia.Parsers.Coco.Token;
@@ -24,7 +22,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlCreateTypeDefinition CreateTypeDefinition(SqlToken asKeyword, SqlCreateTypeDefinitionBody typeDefinitionBody)
         {
-            return new SqlCreateTypeDefinition(this.ToAtom(asKeyword, Keyword.As), typeDefinitionBody);
+            return new SqlCreateTypeDefinition(this.ToAtom(asKeyword, Keyword.Aas), typeDefinitionBody);
         }
 
         protected virtual SqlCreateTypePredefinedDefinition CreatePredefinedTypeDefinition(SqlDataType dataType)
@@ -38,7 +36,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlCreateTypeElementList CreateTypeElementList(SqlToken lp, IList<SqlCreateTypeElement> cd, IList<SqlToken> comma, SqlToken rp)
         {
-            return new SqlCreateTypeElementList(this.ToAtom(lp, Punctuator.LeftParenthesis), this.ToCommaSeq<SqlCreateTypeElement>(cd, comma), this.ToAtom(rp, Punctuator.RightParenthesis));
+            return new SqlCreateTypeElementList(this.ToAtom(lp, Punctuator.Lpar), this.ToCommaSeq<SqlCreateTypeElement>(cd, comma), this.ToAtom(rp, Punctuator.Rpar));
         }
 
         protected virtual SqlCreateTypeElement CreateTypeElement(Choice<SqlTableElement, SqlCreateTypeCustomElement> element)
@@ -62,7 +60,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlWithGrantOption CreateWithGrantOption(SqlToken tkwith, SqlToken tkgrant, SqlToken tkoption)
         {
-            return new SqlWithGrantOption(this.ToAtom(tkwith, Keyword.With), this.ToAtom(tkgrant, Keyword.Grant), this.ToAtom(tkoption, Keyword.Option));
+            return new SqlWithGrantOption(this.ToAtom(tkwith, Keyword.With), this.ToAtom(tkgrant, Keyword.Grant), this.ToAtom(tkoption, Keyword.Option_));
         }
 
         /// <summary>
@@ -89,7 +87,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlWithHierarchyOption CreateWithHierarchyOption(SqlToken tkwith, SqlToken tkhier, SqlToken tkoption)
         {
-            return new SqlWithHierarchyOption(this.ToAtom(tkwith, Keyword.With), this.ToAtom(tkhier, Keyword.Hierarchy), this.ToAtom(tkoption, Keyword.Option));
+            return new SqlWithHierarchyOption(this.ToAtom(tkwith, Keyword.With), this.ToAtom(tkhier, Keyword.Hierarchy), this.ToAtom(tkoption, Keyword.Option_));
         }
 
         protected virtual SqlAllPrivileges CreateAllPrivileges(SqlToken tkall, SqlToken tkprivileges)
@@ -104,7 +102,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlGrantedNames CreateGrantedNames(SqlToken tklpar, SqlNameList names, SqlToken tkrpar)
         {
-            return new SqlGrantedNames(this.ToAtom(tklpar, Punctuator.LeftParenthesis), names, this.ToAtom(tkrpar, Punctuator.RightParenthesis));
+            return new SqlGrantedNames(this.ToAtom(tklpar, Punctuator.Lpar), names, this.ToAtom(tkrpar, Punctuator.Rpar));
         }
 
         protected virtual SqlGrantedPrivilege CreateGrantedPrivilege(ISqlGrant grantedPrivilege, SqlGrantedNames names)
@@ -114,7 +112,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlParenthesizedNameList CreateParenthesizedNameList(SqlToken tklpar, SqlNameList nameList, SqlToken tkrpar)
         {
-            return new SqlParenthesizedNameList(this.ToAtom(tklpar, Punctuator.LeftParenthesis), nameList, this.ToAtom(tkrpar, Punctuator.RightParenthesis));
+            return new SqlParenthesizedNameList(this.ToAtom(tklpar, Punctuator.Lpar), nameList, this.ToAtom(tkrpar, Punctuator.Rpar));
         }
 
         protected virtual SqlActionKeywordValue CreateActionKeywordValue(SqlToken tk, SqlParenthesizedNameList nameList)
@@ -136,7 +134,7 @@ namespace Miberia.AnsiSql.Parser
             // The enum's type name is passed to the keyword mapper as the keyword category, so
             // renaming ActionKeywordEnum changes which mapping the lookup uses.
             string kt = (typeof(ActionKeywordEnum)).Name;
-            return new SqlActionKeyword(keyw.val, mapper.GetKeyword<ActionKeywordEnum>(keyw, kt), this.CreateAtomMetadata(keyw));
+            return new SqlActionKeyword(keyw.val, mapper.GetKeyword<ActionKeywordEnum>(keyw, kt), ref this.CreateAtomMetadata(keyw));
         }
 
         protected virtual SqlActionPrivileges CreateActionPrivileges(IList<ISqlAction> actions, IList<SqlToken> commas)
@@ -192,7 +190,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlGrantOptionFor CreateGrantOptionFor(SqlToken grant, SqlToken option, SqlToken for_)
         {
-            return new SqlGrantOptionFor(this.ToAtom(grant, Keyword.Grant), this.ToAtom(option, Keyword.Option), this.ToAtom(for_, Keyword.For));
+            return new SqlGrantOptionFor(this.ToAtom(grant, Keyword.Grant), this.ToAtom(option, Keyword.Option_), this.ToAtom(for_, Keyword.For));
         }
 
         /// <summary>
@@ -212,17 +210,17 @@ namespace Miberia.AnsiSql.Parser
             RoutineKeywordEnum targetKeyword;
             switch (keyw.kind)
             {
-                case Tst2TokenHelper.Transform:
-                    targetKeyword = RoutineKeywordEnum.Transform;
+                case Tokens.ROUTINE:
+                    targetKeyword = RoutineKeywordEnum.Routine;
                     break;
-                case Tst2TokenHelper.Function:
+                case Tokens.FUNCTION:
                     targetKeyword = RoutineKeywordEnum.Function;
                     break;
-                case Tst2TokenHelper.Procedure:
+                case Tokens.PROCEDURE:
                     targetKeyword = RoutineKeywordEnum.Procedure;
                     break;
-                case Tst2TokenHelper.Sequence:
-                    targetKeyword = RoutineKeywordEnum.Sequence;
+                case Tokens.METHOD:
+                    targetKeyword = RoutineKeywordEnum.Method;
                     break;
                 default:
                     // Reaching here means the grammar and this mapping disagree; the message
@@ -230,7 +228,7 @@ namespace Miberia.AnsiSql.Parser
                     throw new InvalidOperationException(("Invalid Token: " + keyw.val));
             }
 
-            return new SqlRoutineKeyword(keyw.val, targetKeyword, this.CreateAtomMetadata(keyw));
+            return new SqlRoutineKeyword(keyw.val, targetKeyword, ref this.CreateAtomMetadata(keyw));
         }
 
         /// <summary>
@@ -244,7 +242,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlDataTypeList CreateDataTypeList(SqlToken tklpar, IList<SqlDataType> dataType, IList<SqlToken> commas, SqlToken tkrpar)
         {
-            return new SqlDataTypeList(this.ToAtom(tklpar, Punctuator.LeftParenthesis), this.ToCommaSeq<SqlDataType>(dataType, commas), this.ToAtom(tkrpar, Punctuator.RightParenthesis));
+            return new SqlDataTypeList(this.ToAtom(tklpar, Punctuator.Lpar), this.ToCommaSeq<SqlDataType>(dataType, commas), this.ToAtom(tkrpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -283,7 +281,7 @@ namespace Miberia.AnsiSql.Parser
             }
 
             string kt = (typeof(ObjectNameKeyword)).Name;
-            return new SqlObjectNameKeyword(tk.val, mapper.GetKeyword<ObjectNameKeyword>(tk, kt), this.CreateAtomMetadata(tk));
+            return new SqlObjectNameKeyword(tk.val, mapper.GetKeyword<ObjectNameKeyword>(tk, kt), ref this.CreateAtomMetadata(tk));
         }
 
         protected virtual SqlObjectPrivilege CreateObjectPrivilege(SqlToken tk)
@@ -293,7 +291,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlActionSelectMethodList CreateActionSelectMethodList(SqlToken tkselect, SqlToken tklpar, IList<SqlRoutineDesignator> routine, IList<SqlToken> commas, SqlToken tkrpar)
         {
-            return new SqlActionSelectMethodList(this.ToAtom(tkselect, Keyword.Select), this.ToAtom(tklpar, Punctuator.LeftParenthesis), this.ToCommaSeq<SqlRoutineDesignator>(routine, commas), this.ToAtom(tkrpar, Punctuator.RightParenthesis));
+            return new SqlActionSelectMethodList(this.ToAtom(tkselect, Keyword.Select), this.ToAtom(tklpar, Punctuator.Lpar), this.ToCommaSeq<SqlRoutineDesignator>(routine, commas), this.ToAtom(tkrpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -304,7 +302,7 @@ namespace Miberia.AnsiSql.Parser
         {
             return new SqlNameExprValue(this.CreateName(new List<SqlToken>() {
                         tk
-                    }, new List<SqlToken>()), this.ToAtom(tkeq, Operator.Eq), expr);
+                    }, new List<SqlToken>()), this.ToAtom(tkeq, Operator.Equal), expr);
         }
 
         /// <summary>
@@ -322,7 +320,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlGeneratedClauseValue CreateGeneratedAsIdentity(SqlToken tkas, SqlToken tkidentity, SqlCommonSequenceGeneratorOptions cs)
         {
-            return new SqlGeneratedAsIdentity(this.ToAtom(tkas, Keyword.As), this.ToAtom(tkidentity, Keyword.Identity), cs);
+            return new SqlGeneratedAsIdentity(this.ToAtom(tkas, Keyword.Aas), this.ToAtom(tkidentity, Keyword.Identity), cs);
         }
 
         /// <summary>
@@ -330,12 +328,12 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlGeneratedClauseValue CreateGeneratedAsRow(SqlToken tkas, SqlToken tkr, SqlToken tk)
         {
-            return new SqlGeneratedAsRow(this.ToAtom(tkas, Keyword.As), this.ToAtom(tkr, Keyword.Row), this.ToStartEndKeyword(tk));
+            return new SqlGeneratedAsRow(this.ToAtom(tkas, Keyword.Aas), this.ToAtom(tkr, Keyword.Row), this.ToStartEndKeyword(tk));
         }
 
         protected virtual SqlXmlNamespacesDeclaration CreateXmlNamespacesDeclaration(SqlToken xmlns, SqlToken lpar, IList<SqlXmlNamespacesValue> nsv, IList<SqlToken> commas, SqlToken rpar)
         {
-            return new SqlXmlNamespacesDeclaration(this.ToAtom(xmlns, Keyword.XmlNamespaces), this.ToAtom(lpar, Punctuator.LeftParenthesis), this.ToCommaSeq<SqlXmlNamespacesValue>(nsv, commas), this.ToAtom(rpar, Punctuator.RightParenthesis));
+            return new SqlXmlNamespacesDeclaration(this.ToAtom(xmlns, Keyword.Xmlnamespaces), this.ToAtom(lpar, Punctuator.Lpar), this.ToCommaSeq<SqlXmlNamespacesValue>(nsv, commas), this.ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlXmlNamespacesDeclarationDefault CreateXmlNamespacesDeclarationDefault(SqlToken tkd, SqlExpr expr)
@@ -371,17 +369,17 @@ namespace Miberia.AnsiSql.Parser
             RefValueKeyword targetKeyword;
             switch (tk.kind)
             {
-                case Tst2TokenHelper.Ref:
+                case Tokens.REF:
                     targetKeyword = RefValueKeyword.Ref;
                     break;
-                case Tst2TokenHelper.Value:
+                case Tokens.VALUE:
                     targetKeyword = RefValueKeyword.Value;
                     break;
                 default:
                     throw new InvalidOperationException(("Invalid Token: " + tk.val));
             }
 
-            return new SqlRefValueKeyword(tk.val, targetKeyword, this.CreateAtomMetadata(tk));
+            return new SqlRefValueKeyword(tk.val, targetKeyword, ref this.CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -398,20 +396,20 @@ namespace Miberia.AnsiSql.Parser
             ConditionHandler targetKeyword;
             switch (tk.kind)
             {
-                case Tst2TokenHelper.Cycle:
-                    targetKeyword = ConditionHandler.Cycle;
+                case Tokens.CONTINUE:
+                    targetKeyword = ConditionHandler.Continue;
                     break;
-                case Tst2TokenHelper.In:
-                    targetKeyword = ConditionHandler.In;
+                case Tokens.EXIT:
+                    targetKeyword = ConditionHandler.Exit;
                     break;
-                case Tst2TokenHelper.TypeColumnName:
-                    targetKeyword = ConditionHandler.TypeColumnName;
+                case Tokens.UNDO:
+                    targetKeyword = ConditionHandler.Undo;
                     break;
                 default:
                     throw new InvalidOperationException(("Invalid Token: " + tk.val));
             }
 
-            return new SqlConditionHandlerKeyword(tk.val, targetKeyword, this.CreateAtomMetadata(tk));
+            return new SqlConditionHandlerKeyword(tk.val, targetKeyword, ref this.CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -426,7 +424,7 @@ namespace Miberia.AnsiSql.Parser
             }
 
             ConditionHandlerValue targetKeyword = this.ToConditionHandlerValueKind(tk);
-            return new SqlConditionHandlerValueKeyword(tk.val, targetKeyword, this.CreateAtomMetadata(tk));
+            return new SqlConditionHandlerValueKeyword(tk.val, targetKeyword, ref this.CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -437,12 +435,12 @@ namespace Miberia.AnsiSql.Parser
         {
             switch (tk.kind)
             {
-                case Tst2TokenHelper.Set:
-                    return ConditionHandlerValue.Set;
-                case Tst2TokenHelper.Unset:
-                    return ConditionHandlerValue.Unset;
-                case Tst2TokenHelper.Default:
-                    return ConditionHandlerValue.Default;
+                case Tokens.SQLEXCEPTION:
+                    return ConditionHandlerValue.SqlException;
+                case Tokens.SQLWARNING:
+                    return ConditionHandlerValue.SqlWarning;
+                case Tokens.OTHERS:
+                    return ConditionHandlerValue.Others;
                 default:
                     // SET, UNSET and DEFAULT are the only values; other token kinds throw.
                     throw new InvalidOperationException(("Invalid Token: " + tk.val));

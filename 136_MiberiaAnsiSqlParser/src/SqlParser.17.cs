@@ -1,13 +1,9 @@
 namespace Miberia.AnsiSql.Parser;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Errors;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Parser.Hacks;
-using Zenletia.Common.Tools.Parser.Metadata;
-using Zenletia.Parsers.Coco.KeywordMapping;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser.KeywordMapping;
 using System;
@@ -26,7 +22,7 @@ public partial class SqlParser:
         new SqlByExpr(ToAtom(tkBy, Keyword.By), expr);
 
     protected virtual SqlForDoLoopBody CreateForDoLoopBody(Token tkDo, IList<ISqlStatement> stats, Token tkEnd, Token tkFor, SqlName endLabelName) =>
-        new SqlForDoLoopBody(ToAtom(tkDo, Keyword.Do), stats.ToSeq(), ToAtom(tkEnd, Keyword.End), ToAtom(tkFor, Keyword.For), endLabelName);
+        new SqlForDoLoopBody(ToAtom(tkDo, Keyword.Do), stats.ToSeq(), ToAtom(tkEnd, Keyword.End_), ToAtom(tkFor, Keyword.For), endLabelName);
 
     /// <summary>
     /// Returns null for a null token so that optional AS/IN positions can pass their token straight
@@ -87,7 +83,7 @@ public partial class SqlParser:
         new SqlAlterRoutineStatement(ToAtom(tkalter, Keyword.Alter), designator, options.ToSeq());
 
     protected virtual SqlAlterSequenceStatement CreateAlterSequenceStatement(Token tkalter, Token tksequence, SqlIfNotExists ifExists, SqlName name, IList<ISqlCommonSequenceGeneratorOption> options) =>
-    new SqlAlterSequenceStatement(ToAtom(tkalter, Keyword.Alter), ToAtom(tksequence, Keyword.Sequence), ifExists, ToReferencedName(name), options.ToSeq());
+    new SqlAlterSequenceStatement(ToAtom(tkalter, Keyword.Alter), ToAtom(tksequence, Keyword.Sequence_), ifExists, ToReferencedName(name), options.ToSeq());
 
     protected virtual SqlRestrictOption CreateRestrictOption(Token tkrestrict) =>
         new SqlRestrictOption(ToAtom(tkrestrict, Keyword.Restrict));
@@ -225,7 +221,7 @@ public partial class SqlParser:
         new SqlReturningContent(ToAtom(r, Keyword.Returning), ToAtom(c, Keyword.Content));
 
     protected virtual SqlExpr CreateXmlQuery(Token tkf, Token lpar, SqlExpr expr, SqlXmlPassingClause xqa, SqlReturning r, Token rpar) =>
-        new SqlXmlQuery(ToAtom(tkf, Keyword.Xmlquery), ToAtom(lpar, Punctuator.LeftParenthesis), expr, xqa, r, ToAtom(rpar, Punctuator.RightParenthesis));
+        new SqlXmlQuery(ToAtom(tkf, Keyword.XmlQuery), ToAtom(lpar, Punctuator.Lpar), expr, xqa, r, ToAtom(rpar, Punctuator.Rpar));
 
     /// <summary>
     /// Null token yields null. The metadata is declared before the null check, but it is only used
@@ -259,13 +255,13 @@ public partial class SqlParser:
 
     protected virtual SqlParenthesizedJoinedTable CreateParenthesizedJoinedTable(Token lpar, SqlTableReference tr, Token rpar, IList<ISqlTableFactorOption> options) =>
         new SqlParenthesizedJoinedTable(
-            ToAtom(lpar, Punctuator.LeftParenthesis),
+            ToAtom(lpar, Punctuator.Lpar),
             tr,
-            ToAtom(rpar, Punctuator.RightParenthesis),
+            ToAtom(rpar, Punctuator.Rpar),
             options.ToSeq());
 
     protected SqlCreateMaterializedView CreateMaterializedView(SqlViewStart mvStart, SqlName name, IList<ISqlViewSpecification> vspec, Token aas, SqlViewQuery sl, IList<ISqlViewOption> options) =>
-    new SqlCreateMaterializedView(mvStart, name, vspec.ToSeq(), ToAtom(aas, Keyword.As), sl, options.ToSeq());
+    new SqlCreateMaterializedView(mvStart, name, vspec.ToSeq(), ToAtom(aas, Keyword.Aas), sl, options.ToSeq());
 
     protected SqlOverlayFunction CreateOverlayFunction(
         Token tkOverlay,
@@ -280,7 +276,7 @@ public partial class SqlParser:
         Token rpar) =>
         new SqlOverlayFunction(
             ToAtom(tkOverlay, Keyword.Overlay),
-            ToAtom(lpar, Punctuator.LeftParenthesis), 
+            ToAtom(lpar, Punctuator.Lpar), 
             text,
             ToAtom(tkPlacing, Keyword.Placing),
             subString,
@@ -288,7 +284,7 @@ public partial class SqlParser:
             startPos,
             forClause,
             usingClause,
-            ToAtom(rpar, Punctuator.RightParenthesis));
+            ToAtom(rpar, Punctuator.Rpar));
 
     protected SqlOverlayUsingExpression CreateOverlayUsingExpression(
         Token tkUsing,
@@ -332,7 +328,7 @@ public partial class SqlParser:
         new SqlBeginTransaction(CreateBeginStartKeyword(beginStartToken), ToAtom(transactionToken, Keyword.Transaction), transationModes.ToSeq());
 
     protected virtual SqlEndTransaction CreateEndTransaction(Token end, Token transactionToken) =>
-        new SqlEndTransaction(ToAtom(end, Keyword.End), ToAtom(transactionToken, Keyword.Transaction));
+        new SqlEndTransaction(ToAtom(end, Keyword.End_), ToAtom(transactionToken, Keyword.Transaction));
 
     /// <summary>
     /// The raise options are combined with their separating commas in the same way.

@@ -18,11 +18,6 @@ namespace Miberia.AnsiSql.Parser {
        : BaseParser<SqlSource>, ISqlParser {
 
         /// <summary>
-        /// Shared keyword mapper, used by all keyword helpers to turn a token into an enum value.
-        /// </summary>
-        private static SqlKeywordMapper mapper;
-
-        /// <summary>
         /// WHEN and its condition are optional; the WHEN token is still turned into an atom.
         /// </summary>
         protected virtual SqlFlowInterruptionStatement CreateFlowInterruptionStatement(
@@ -36,7 +31,7 @@ namespace Miberia.AnsiSql.Parser {
                 labelName,
                 ToAtom(
                     whenToken,
-                    Keyword.WHEN),
+                    Keyword.When),
                 condition);
         }
 
@@ -44,8 +39,8 @@ namespace Miberia.AnsiSql.Parser {
 			Token tkowner, Token tkto, SqlName newOwnerName)
 		{
 			return new SqlOwnerTo(
-				ToAtom(tkowner, Keyword.OWNER),
-				ToAtom(tkto, Keyword.TO),
+				ToAtom(tkowner, Keyword.Owner),
+				ToAtom(tkto, Keyword.To),
 				newOwnerName);
 		}
 
@@ -57,10 +52,10 @@ namespace Miberia.AnsiSql.Parser {
 			Token create, Token synonymKeyword, SqlName synonymName, Token forKeyword, SqlName objectName)
 		{
 			return new SqlCreateSynonym(
-			   ToAtom(create, Keyword.CREATE),
-			   ToAtom(synonymKeyword, Keyword.SYNONYM), 
+			   ToAtom(create, Keyword.Create),
+			   ToAtom(synonymKeyword, Keyword.Synonym), 
 			   synonymName,
-			   ToAtom(forKeyword, Keyword.FOR),
+			   ToAtom(forKeyword, Keyword.For),
 			   this.CreateSynonymObjectName(objectName));
 		}
 
@@ -85,7 +80,7 @@ namespace Miberia.AnsiSql.Parser {
             
             return new SqlRelyNorelyKeyword(relyOrNorely.val,
             	mapper.GetKeyword<RelyNorelyKeyword>(relyOrNorely,enumName),
-            	CreateAtomMetadata(relyOrNorely));
+            	ref CreateAtomMetadata(relyOrNorely));
         }
 
     	/// <summary>
@@ -97,7 +92,7 @@ namespace Miberia.AnsiSql.Parser {
     	{
     		return new SqlDifferent(
     			l,
-    			ToAtom(co, Operator.LT_GT),
+    			ToAtom(co, Operator.Different),
     			quant,
     			r);
     	}
@@ -113,8 +108,8 @@ namespace Miberia.AnsiSql.Parser {
     	{
     		return new SqlLegacyDifferent(
     			l,
-    			ToAtom(co, Operator.BANG_EQ),
-    			ToAtom(co2, Operator.NOT_EQ),
+    			ToAtom(co, Operator.NotEq),
+    			ToAtom(co2, Operator.NotEq),
     			quant,
     			r);
     	}
@@ -176,11 +171,11 @@ namespace Miberia.AnsiSql.Parser {
         {
             return new SqlPivotOperation(
                 ToPivotUnpivotKeyword(pivotUnpivot),
-                ToAtom(lpar, Punctuator.LF_PAR),
-                base.ToCommaSeq(aggregateFunction, commas),
+                ToAtom(lpar, Punctuator.Lpar),
+                ToCommaSeq(aggregateFunction, commas),
                 forClause,
                 withAggregateFunctionList,
-                ToAtom(rpar, Punctuator.RT_PAR),
+                ToAtom(rpar, Punctuator.Rpar),
                 asClause,
                 derivedColumnList);
         }
@@ -215,10 +210,10 @@ namespace Miberia.AnsiSql.Parser {
             return new SqlUnpivotOperation(
                 ToPivotUnpivotKeyword(pivotUnpivot),
                 includeExcludeNulls,
-                ToAtom(lpar, Punctuator.LF_PAR),
+                ToAtom(lpar, Punctuator.Lpar),
                 nameList,
                 forClause,
-                ToAtom(rpar, Punctuator.RT_PAR),
+                ToAtom(rpar, Punctuator.Rpar),
                 asClause, 
                 derivedColumnList);
         }
@@ -229,7 +224,7 @@ namespace Miberia.AnsiSql.Parser {
             SqlPivotInClause pivotInClause)
         {
             return new SqlPivotForClause(
-                ToAtom(forToken, Keyword.FOR),
+                ToAtom(forToken, Keyword.For),
                 columnList,
                 pivotInClause);
         }
@@ -249,17 +244,17 @@ namespace Miberia.AnsiSql.Parser {
             Token rp)
         {
             return new SqlPivotInClause(
-                ToAtom(inn, Keyword.IN),
-                ToAtom(lp, Punctuator.LF_PAR),
+                ToAtom(inn, Keyword.In),
+                ToAtom(lp, Punctuator.Lpar),
                 iss,
-                ToAtom(rp, Punctuator.RT_PAR));
+                ToAtom(rp, Punctuator.Rpar));
         }
 
         protected virtual SqlPivotInItemSequence CreatePivotInItemSequence(
             IList<ISqlPivotInItem> items,
             IList<Token> commas)
         {
-            return new SqlPivotInItemSequence(base.ToCommaSeq(items, commas));
+            return new SqlPivotInItemSequence(ToCommaSeq(items, commas));
         }
 
         protected virtual SqlPivotInItem CreatePivotInItem(
@@ -275,8 +270,8 @@ namespace Miberia.AnsiSql.Parser {
             IList<Token> commas)
         {
             return new SqlWithAggregateFunctionList(
-                ToAtom(wth, Keyword.WITH),
-                base.ToCommaSeq(aggFList, commas));
+                ToAtom(wth, Keyword.With),
+                ToCommaSeq(aggFList, commas));
         }
 
         protected virtual SqlAliasedAggregateFunction CreateAliasedAggregateFunction(
@@ -287,7 +282,7 @@ namespace Miberia.AnsiSql.Parser {
             Choice<SqlOperator, SqlNameList> starOrColList = default(Choice<SqlOperator, SqlNameList>);
             if (cns == null)
             {
-                starOrColList = this.ToAtom(astk, Operator.STAR);
+                starOrColList = this.ToAtom(astk, Operator.Multiply);
             }
             else
             {
@@ -296,9 +291,9 @@ namespace Miberia.AnsiSql.Parser {
 
             return new SqlAliasedAggregateFunction(
                 aggf,
-                this.ToAtom(lpar, Punctuator.LF_PAR),
+                this.ToAtom(lpar, Punctuator.Lpar),
                 starOrColList,
-                this.ToAtom(rpar, Punctuator.RT_PAR),
+                this.ToAtom(rpar, Punctuator.Rpar),
                 asCl);
         }
 
@@ -315,7 +310,7 @@ namespace Miberia.AnsiSql.Parser {
     		
     		return new SqlEnabledDisabledKeyword(tk.val,
     			mapper.GetKeyword<EnabledDisabled>(tk,enumName),
-    			CreateAtomMetadata(tk));
+    			ref CreateAtomMetadata(tk));
     	}
     	
     	/// <summary>
@@ -328,7 +323,7 @@ namespace Miberia.AnsiSql.Parser {
     		
     		return new SqlAndOrKeyword(tk.val,
     			mapper.GetKeyword<SqlAndOrKeywords>(tk,enumName),
-    			CreateAtomMetadata(tk));
+    			ref CreateAtomMetadata(tk));
     	}
     	
     	
@@ -341,7 +336,7 @@ namespace Miberia.AnsiSql.Parser {
 
             return new SqlBeginStartKeyword(tk.val,
     			mapper.GetKeyword<BeginStartKeywords>(tk,enumName),
-    			CreateAtomMetadata(tk));
+    			ref CreateAtomMetadata(tk));
     	}
 
 
@@ -360,7 +355,7 @@ namespace Miberia.AnsiSql.Parser {
 
 		protected virtual SqlAsLiteral CreateAsLiteral(Token tkas, Token literal){
 			return new SqlAsLiteral(
-				ToAtom(tkas, Keyword.AS),
+				ToAtom(tkas, Keyword.Aas),
 				this.CreateLiteral(literal));
 		}
 		
@@ -373,12 +368,12 @@ namespace Miberia.AnsiSql.Parser {
 			
 			return new SqlTrueFalseKeyword(keyword.val,
     			mapper.GetKeyword<TrueFalse>(keyword,enumName),
-    			CreateAtomMetadata(keyword));
+    			ref CreateAtomMetadata(keyword));
 		}
 		
 		protected SqlIsTrueFalsePredicate CreateTrueFalsePredicate(SqlExpr predicand, Token iskeyword, Token notKeyword, SqlTrueFalseKeyword trueFalseKeyword)
 		{
-			return new SqlIsTrueFalsePredicate(predicand, ToAtom(iskeyword, Keyword.IS), this.ToAtom(notKeyword, Keyword.NOT), trueFalseKeyword); 
+			return new SqlIsTrueFalsePredicate(predicand, ToAtom(iskeyword, Keyword.Is), this.ToAtom(notKeyword, Keyword.Not), trueFalseKeyword); 
 		}
 		
 		/// <summary>
@@ -387,12 +382,12 @@ namespace Miberia.AnsiSql.Parser {
 		/// </summary>
 		SqlNestedQuery CreateNestedCte(SqlWithCte cte, Token lpar, Token rpar)
 		{
-			return new SqlNestedQuery(ToAtom(lpar, Punctuator.LF_PAR), cte, Option<SqlOrderBy>.Empty, Option<SqlResultOffsetClause>.Empty, Option<SqlFetchFirstClause>.Empty, ToAtom(rpar, Punctuator.RT_PAR));
+			return new SqlNestedQuery(ToAtom(lpar, Punctuator.Lpar), cte, Option<SqlOrderBy>.Empty, Option<SqlResultOffsetClause>.Empty, Option<SqlFetchFirstClause>.Empty, ToAtom(rpar, Punctuator.Rpar));
 		}
 		
 		protected SqlAsExpressionColumnOption CreateAsExpressionColumnOption(Token aastk, SqlExpr expr)
 		{
-			return new SqlAsExpressionColumnOption(ToAtom(aastk, Keyword.AS), expr);
+			return new SqlAsExpressionColumnOption(ToAtom(aastk, Keyword.Aas), expr);
 		}
 		
 		
@@ -402,7 +397,7 @@ namespace Miberia.AnsiSql.Parser {
 		/// </summary>
 		protected virtual SqlExplicitLiteralCast CreateExplicitLiteralCast(SqlExpr expression, Token doubleColon, Token tkIdent)
 		{
-			return new SqlExplicitLiteralCast(expression, ToAtom(doubleColon, Operator.DOUBLE_COLON), ToAtom(tkIdent));
+			return new SqlExplicitLiteralCast(expression, ToAtom(doubleColon, Operator.DoubleColon), ToAtom(tkIdent));
 		}
 		
 		/// <summary>
@@ -414,8 +409,8 @@ namespace Miberia.AnsiSql.Parser {
 			IList<ISqlCreateRoleOption> options)
 		{
 			return new SqlCreateRole(
-				ToAtom(create, Keyword.CREATE),
-				ToAtom(role, Keyword.ROLE),
+				ToAtom(create, Keyword.Create),
+				ToAtom(role, Keyword.Role),
 				roleName,
 				options.ToSeq());
 		}
@@ -424,8 +419,8 @@ namespace Miberia.AnsiSql.Parser {
 			Token alter, Token role, ISqlName roleName, ISqlAlterRoleBody body)
 		{
 			return new SqlAlterRole(
-				ToAtom(alter, Keyword.ALTER),
-				ToAtom(role, Keyword.ROLE),
+				ToAtom(alter, Keyword.Alter),
+				ToAtom(role, Keyword.Role),
 				roleName,
 				body);
 		}
@@ -438,7 +433,7 @@ namespace Miberia.AnsiSql.Parser {
 		{
 			return new SqlIntervalQualifier(
 				start,
-				ToAtom(to, Keyword.TO),
+				ToAtom(to, Keyword.To),
 				Option.New(end));
 		}
 		
@@ -451,7 +446,7 @@ namespace Miberia.AnsiSql.Parser {
 			
 			return new SqlDateTimeKeyword(keyword.val,
     			mapper.GetKeyword<DatetimeKeyword>(keyword,enumName),
-    			CreateAtomMetadata(keyword));
+    			ref CreateAtomMetadata(keyword));
 		}
 		
 		/// <summary>
@@ -481,7 +476,7 @@ namespace Miberia.AnsiSql.Parser {
 				string enumName = typeof(SqlAsIsKeyword).Name;
 				return new SqlAsIsKeyword(AsOrIs.val,
 	    			mapper.GetKeyword<AsIsKeywords>(AsOrIs,enumName),
-	    			CreateAtomMetadata(AsOrIs));
+	    			ref CreateAtomMetadata(AsOrIs));
 			};
 			return null;
 		}
@@ -492,8 +487,8 @@ namespace Miberia.AnsiSql.Parser {
 		/// </summary>
 		protected SqlCommentOn CreateCommentOnStatement(Token cm, Token on, ISqlCommentType commentedObjectType, SqlAsIsComment asIsComment)
 		{
-			return new SqlCommentOn(ToAtom(cm, Keyword.COMMENT), 
-			                        ToAtom(on, Keyword.ON),
+			return new SqlCommentOn(ToAtom(cm, Keyword.Comment), 
+			                        ToAtom(on, Keyword.On),
 			                        Option.New(commentedObjectType),
 			                        asIsComment);
 		}
@@ -505,8 +500,8 @@ namespace Miberia.AnsiSql.Parser {
 		
 		protected virtual SqlCommentOnMaterializedView CreateCommentOnMaterialized(Token materialized, Token view, SqlName objectName)
 		{
-			return new SqlCommentOnMaterializedView(ToAtom(materialized, Keyword.MATERIALIZED),
-			                                        ToAtom(view, Keyword.VIEW),
+			return new SqlCommentOnMaterializedView(ToAtom(materialized, Keyword.Materialized),
+			                                        ToAtom(view, Keyword.View),
 			                                        objectName);
 		}
 		
@@ -522,7 +517,7 @@ namespace Miberia.AnsiSql.Parser {
 		
 		protected virtual SqlIntervalExpr CreateIntervalExpr(Token interval, Token lpar, SqlExpr expr, Token rpar, SqlIntervalQualifier iq)
 		{
-			return new SqlIntervalExpr(ToAtom(interval, Keyword.INTERVAL), ToAtom(lpar, Punctuator.LF_PAR), expr, ToAtom(rpar, Punctuator.RT_PAR), iq);
+			return new SqlIntervalExpr(ToAtom(interval, Keyword.Interval), ToAtom(lpar, Punctuator.Lpar), expr, ToAtom(rpar, Punctuator.Rpar), iq);
 		}
 		
 		/// <summary>

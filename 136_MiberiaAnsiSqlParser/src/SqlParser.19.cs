@@ -2,7 +2,6 @@ namespace Miberia.AnsiSql.Parser
 {
 	using Miberia.AnsiSql.AST;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Tools.Parser;
 	using Zenletia.Matchine.Runtime;

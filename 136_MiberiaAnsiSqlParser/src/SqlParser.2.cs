@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Collections;
 using Miberia.AnsiSql.AST;
 
 using System.Collections.Generic;
@@ -24,7 +23,7 @@ namespace Miberia.AnsiSql.Parser
         return null;
       }
       // A punctuator keeps only its kind and metadata, not tk.val.
-      return new SqlPunctuator(kind, CreateAtomMetadata(tk));
+      return new SqlPunctuator(kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlOperator ToAtom(Token tk, Operator kind)
@@ -33,7 +32,7 @@ namespace Miberia.AnsiSql.Parser
       {
         return null;
       }
-      return new SqlOperator(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlOperator(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlLiteral ToAtom(Token tk, LiteralKind kind)
@@ -42,7 +41,7 @@ namespace Miberia.AnsiSql.Parser
       {
         return null;
       }
-      return new SqlLiteral(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlLiteral(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlNLiteral ToNLiteral(Token tk, LiteralKind kind)
@@ -51,7 +50,7 @@ namespace Miberia.AnsiSql.Parser
       {
         return null;
       }
-      return new SqlNLiteral(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlNLiteral(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
 	/// <summary>
@@ -60,37 +59,37 @@ namespace Miberia.AnsiSql.Parser
 	/// </summary>
 	protected SqlNlString ToNlString(Token tk)
 	{
-		return new SqlNlString(tk.val, CreateAtomMetadata(tk));
+		return new SqlNlString(tk.val, ref CreateAtomMetadata(tk));
 	}
 
     protected virtual SqlDot ToDot(Token tk)
     {
       if (tk == null) { return null; }
-      return new SqlDot(tk.val, CreateAtomMetadata(tk));
+      return new SqlDot(tk.val, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlSimpleExpression ToAtom(Token tk, SimpleExpression kind)
     {
       if (tk == null) { return null; }
-      return new SqlSimpleExpression(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlSimpleExpression(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlDirectionKeyword ToAtom(Token tk, Direction kind)
     {
       if (tk == null) { return null; }
-      return new SqlDirectionKeyword(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlDirectionKeyword(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlNullDirection ToAtom(Token tk, NullDirection kind)
     {
       if (tk == null) { return null; }
-      return new SqlNullDirection(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlNullDirection(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlAlterActionKeyword ToAtom(Token tk, AlterActionKeyword kind)
     {
       if (tk == null) { return null; }
-      return new SqlAlterActionKeyword(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlAlterActionKeyword(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     /// <summary>
@@ -105,15 +104,15 @@ namespace Miberia.AnsiSql.Parser
       switch (tk.kind)
       {
         case 207:
-          kind = FinalInstantiableKeyword.FINAL;
+          kind = FinalInstantiableKeyword.Final;
           break;
         case 264:
-          kind = FinalInstantiableKeyword.INSTANTIABLE;
+          kind = FinalInstantiableKeyword.Instantiable;
           break;
         default:
           throw new System.InvalidOperationException("Invalid Token " + tk.val);
       }
-      return new SqlFinalInstantiableKeyword(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlFinalInstantiableKeyword(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlNewOldKeyword ToAtom(Token tk, NewOldKeyword kind)
@@ -123,25 +122,25 @@ namespace Miberia.AnsiSql.Parser
         return null;
       }
 
-      return new SqlNewOldKeyword(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlNewOldKeyword(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlRowStatementKeyword ToAtom(Token tk, RowStatementKeyword kind)
     {
       if (tk == null) { return null; }
-      return new SqlRowStatementKeyword(tk.val, kind, CreateAtomMetadata(tk));
+      return new SqlRowStatementKeyword(tk.val, kind, ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlComma ToComma(Token tk)
     {
       if (tk == null) { return null; }
-      return new SqlComma(CreateAtomMetadata(tk));
+      return new SqlComma(ref CreateAtomMetadata(tk));
     }
 
     protected virtual SqlSemiColon ToSemiColon(Token tk)
     {
       if (tk == null) { return null; }
-      return new SqlSemiColon(CreateAtomMetadata(tk));
+      return new SqlSemiColon(ref CreateAtomMetadata(tk));
     }
 
     /// <summary>
@@ -158,21 +157,21 @@ namespace Miberia.AnsiSql.Parser
     private SqlDateTime CreateTimestampLtz(Token timestampLtzToken, SqlDataTypeSize precision)
     {
       return new SqlTimestampLTZ(
-        ToAtom(timestampLtzToken, Keyword.TIMESTAMP_LTZ),
+        ToAtom(timestampLtzToken, Keyword.Timestamp_LTZ),
         precision);
     }
 
     private SqlDateTime CreateTimestampNtz(Token timestampNtzToken, SqlDataTypeSize precision)
     {
       return new SqlTimestampNTZ(
-        ToAtom(timestampNtzToken, Keyword.TIMESTAMP_NTZ),
+        ToAtom(timestampNtzToken, Keyword.Timestamp_NTZ),
         precision);
     }
 
     protected virtual SqlAndKeyword ToAndKeyword(Token tk)
     {
       if (tk == null) { return null; }
-      return new SqlAndKeyword(CreateAtomMetadata(tk));
+      return new SqlAndKeyword(ref CreateAtomMetadata(tk));
     }
 
     protected virtual Sequence<T1, T2> ToSeparatorSeq<T1, T2>(
@@ -193,27 +192,27 @@ namespace Miberia.AnsiSql.Parser
     {
       switch (tk.kind)
       {
-        case 6: return LiteralKind.INTEGER;
-        case 7: return LiteralKind.DECIMAL;
-        case 8: return LiteralKind.STR;
-        case 10: return LiteralKind.FLOAT;
+        case 6: return LiteralKind.Integer;
+        case 7: return LiteralKind.Decimal;
+        case 8: return LiteralKind.String;
+        case 10: return LiteralKind.Backtick;
         // Two token kinds map to BOOLEAN, so a switch on the literal kind cannot tell which of the
         // two token kinds it came from.
         case 203:
         case 576:
-          return LiteralKind.BOOLEAN;
-        case 9: return LiteralKind.NSTR;
-        case 364: return LiteralKind.NULL;
+          return LiteralKind.Boolean;
+        case 9: return LiteralKind.NLiteral;
+        case 364: return LiteralKind.Null;
         case 3:
           // Kind 3 counts as a variable only when the text starts with '@' and has more after it,
           // so "@x" is a VARIABLE while "@" alone or "x" stays an IDENT.
-          if (tk.val.Length > 1 && tk.val[0] == '@') return LiteralKind.VARIABLE;
-          return LiteralKind.IDENT;
+          if (tk.val.Length > 1 && tk.val[0] == '@') return LiteralKind.Any;
+          return LiteralKind.String;
         // Kind 5 needs no '@' test: any text longer than one character is a VARIABLE, and a single
         // character stays an IDENT.
         case 5:
-          if (tk.val.Length > 1) return LiteralKind.VARIABLE;
-          return LiteralKind.IDENT;
+          if (tk.val.Length > 1) return LiteralKind.Any;
+          return LiteralKind.String;
         default:
           throw new System.InvalidOperationException("Unknown literal: " + tk.val);
       }
@@ -230,32 +229,32 @@ namespace Miberia.AnsiSql.Parser
 
     protected virtual SqlAsClause CreateAsClause(Token tk, SqlName name)
     {
-      return new SqlAsClause(ToAtom(tk, Keyword.AS), name);
+      return new SqlAsClause(ToAtom(tk, Keyword.Aas), name);
     }
 
     protected virtual SqlAsNamePostArgument CreateAsNamePostArgument(Token aas, SqlName name)
     {
-      return new SqlAsNamePostArgument(ToAtom(aas, Keyword.AS), name);
+      return new SqlAsNamePostArgument(ToAtom(aas, Keyword.Aas), name);
     }
 
     protected virtual SqlFromExprPostArgument CreateFromExprPostArgument(Token from, SqlExpr expr)
     {
       return new SqlFromExprPostArgument(
-        ToAtom(from, Keyword.FROM), expr);
+        ToAtom(from, Keyword.From), expr);
     }
 
     protected virtual SqlForExprPostArgument CreateForExprPostArgument(Token fr, SqlExpr expr)
     {
       return new SqlForExprPostArgument(
-        ToAtom(fr, Keyword.FOR), expr);
+        ToAtom(fr, Keyword.For), expr);
     }
 
     protected virtual SqlArgumentList CreateArgumentList(Token lp, IList<SqlArgumentBase> arg, IList<Token> commas, Token rp)
     {
       return new SqlArgumentList(
-        ToAtom(lp, Punctuator.LeftParenthesis),
+        ToAtom(lp, Punctuator.Lpar),
         ToCommaSeq(arg, commas),
-        ToAtom(rp, Punctuator.RightParenthesis));
+        ToAtom(rp, Punctuator.Rpar));
     }
 
     /// <summary>
@@ -268,9 +267,9 @@ namespace Miberia.AnsiSql.Parser
       var arg = CreateArgument(null, singleNameExpr);
       var aux = new List<SqlArgumentBase> { arg };
       return new SqlArgumentList(
-        ToAtom(lp, Punctuator.LeftParenthesis),
+        ToAtom(lp, Punctuator.Lpar),
         ToCommaSeq(aux, null),
-        ToAtom(rp, Punctuator.RightParenthesis));
+        ToAtom(rp, Punctuator.Rpar));
     }
 
     /// <summary>
@@ -284,15 +283,15 @@ namespace Miberia.AnsiSql.Parser
       var emptyCommas = new List<Token>();
 
       return new SqlArgumentList(
-        ToAtom(lp, Punctuator.LeftParenthesis),
+        ToAtom(lp, Punctuator.Lpar),
         ToCommaSeq(aux, emptyCommas),
-        ToAtom(rp, Punctuator.RightParenthesis));
+        ToAtom(rp, Punctuator.Rpar));
     }
 
     protected virtual SqlCall CreateCallStatement(Token call, SqlRoutineInvocation ri)
     {
       return new SqlCall(
-        ToAtom(call, Keyword.CALL),
+        ToAtom(call, Keyword.Call),
         ri);
     }
 
@@ -316,17 +315,17 @@ namespace Miberia.AnsiSql.Parser
         case 665:
           return new SqlMinus(left, ToAtom(oper, Operator.Minus), right);
         case 637:
-          return new SqlConcatenation(left, ToAtom(oper, Operator.Concat), right);
+          return new SqlConcatenation(left, ToAtom(oper, Operator.Concatenation), right);
         // The shift cases use kinds 20000 and 20001, which lie far apart from the other operator
         // kinds.
         case 20000:
-          return new SqlLShift(left, ToAtom(oper, Operator.LShift), right);
+          return new SqlLShift(left, ToAtom(oper, Operator.DoubleLT), right);
         case 20001:
-          return new SqlRShift(left, ToAtom(oper, Operator.RShift), right);
+          return new SqlRShift(left, ToAtom(oper, Operator.DoubleGT), right);
         case 660:
-          return new SqlLogicalAnd(left, ToAtom(oper, Operator.Ampersand), right);
+          return new SqlLogicalAnd(left, ToAtom(oper, Operator.LogicalAnd), right);
         case 661:
-          return new SqlLogicalOr(left, ToAtom(oper, Operator.Pipe), right);
+          return new SqlLogicalOr(left, ToAtom(oper, Operator.LogicalOr), right);
         default:
           throw new System.InvalidOperationException();
       }
@@ -340,7 +339,7 @@ namespace Miberia.AnsiSql.Parser
     protected virtual SqlExpr CreateUnnestFunction(Token un, SqlArgumentList arglst, SqlWithOrdinality wo)
     {
       return new SqlUnnestFunction(
-        ToAtom(un, Keyword.UNNEST),
+        ToAtom(un, Keyword.Unnest),
         arglst,
         wo);
     }
@@ -348,8 +347,8 @@ namespace Miberia.AnsiSql.Parser
     protected virtual SqlWithOrdinality CreateWithOrdinality(Token wt, Token ord)
     {
       return new SqlWithOrdinality(
-        ToAtom(wt, Keyword.WITH),
-        ToAtom(ord, Keyword.ORDINALITY));
+        ToAtom(wt, Keyword.With),
+        ToAtom(ord, Keyword.Ordinality));
     }
 
     protected virtual SqlArgument CreateArgument(Token colon, SqlExpr expr)
@@ -389,12 +388,12 @@ namespace Miberia.AnsiSql.Parser
 
     protected virtual SqlUsingExpression CreateUsingExpression(Token us, SqlExpr expr)
     {
-      return new SqlUsingExpression(ToAtom(us, Keyword.USING), expr);
+      return new SqlUsingExpression(ToAtom(us, Keyword.Using), expr);
     }
 
     protected virtual SqlOverExpression CreateOverExpression(Token ovr, SqlExpr expression)
     {
-      return new SqlOverExpression(ToAtom(ovr, Keyword.OVER), expression);
+      return new SqlOverExpression(ToAtom(ovr, Keyword.Over), expression);
     }
 
     protected virtual SqlArrayAccess CreateArrayAccess(SqlExpr expr, SqlDimsExpr d)
@@ -428,7 +427,7 @@ namespace Miberia.AnsiSql.Parser
 
     protected virtual SqlAsAllFieldColumnNameList CreateAsAllFieldColumnNameList(Token tkas, SqlColumnNameList cnl)
     {
-      return new SqlAsAllFieldColumnNameList(ToAtom(tkas, Keyword.AS), cnl);
+      return new SqlAsAllFieldColumnNameList(ToAtom(tkas, Keyword.Aas), cnl);
     }
 
     protected virtual SqlIdentifierPeriodAsterisk CreateIdentifierPeriodAsterisk(SqlAsteriskedIdentifierChain aic, Token tkdot, Token tkp)
@@ -456,7 +455,7 @@ namespace Miberia.AnsiSql.Parser
 
     protected virtual SqlCaseElse CreateCaseElse(Token tk, SqlExpr expr)
     {
-      return new SqlCaseElse(ToAtom(tk, Keyword.ELSE), expr);
+      return new SqlCaseElse(ToAtom(tk, Keyword.Else), expr);
     }
 
     /// <summary>
@@ -466,20 +465,20 @@ namespace Miberia.AnsiSql.Parser
     protected virtual SqlCaseExpr CreateCaseExpr(Token tkCase, SqlExpr expr, IList<SqlCaseOption> options, Token tkEnd)
     {
       return new SqlCaseExpr(
-        ToAtom(tkCase, Keyword.CASE),
+        ToAtom(tkCase, Keyword.Case),
         expr,
         options.ToSeq(),
-        ToAtom(tkEnd, Keyword.END));
+        ToAtom(tkEnd, Keyword.End_));
     }
 
     protected virtual SqlCaseWhen CreateCaseWhen(Token tkWhen, SqlExpr condition, Token tkThen, SqlExpr expr)
     {
-      return new SqlCaseWhen(ToAtom(tkWhen, Keyword.WHEN), condition, ToAtom(tkThen, Keyword.THEN), expr);
+      return new SqlCaseWhen(ToAtom(tkWhen, Keyword.When), condition, ToAtom(tkThen, Keyword.Then), expr);
     }
 
     protected virtual SqlTime CreateTime(Token tm, SqlDataTypeSize ip, SqlWithWithoutTimeZone wtz)
     {
-      return new SqlTime(ToAtom(tm, Keyword.TIME), ip, wtz);
+      return new SqlTime(ToAtom(tm, Keyword.Time), ip, wtz);
     }
 
     protected virtual SqlWithWithoutTimeZone CreateWithWithoutTimeZone(Token wtOrwto, SqlTimeZoneOption timeZone)
@@ -491,12 +490,12 @@ namespace Miberia.AnsiSql.Parser
 
     protected virtual SqlTimeZone CreateTimeZone(Token tm, Token zn)
     {
-      return new SqlTimeZone(ToAtom(tm, Keyword.TIME), ToAtom(zn, Keyword.ZONE));
+      return new SqlTimeZone(ToAtom(tm, Keyword.Time), ToAtom(zn, Keyword.Zone));
     }
 
     protected virtual SqlDateTimeDataType CreateDatetime(Token datetime)
     {
-      return new SqlDateTimeDataType(ToAtom(datetime, Keyword.DATETIME));
+      return new SqlDateTimeDataType(ToAtom(datetime, Keyword.Datetime));
     }
 
     /// <summary>
@@ -506,10 +505,10 @@ namespace Miberia.AnsiSql.Parser
     protected virtual SqlArrayType CreateArrayType(Token tkarray, Token ltype, SqlDataType type, Token rtype)
     {
       return new SqlArrayType(
-          ToAtom(tkarray, Keyword.ARRAY),
-          ToAtom(ltype, Punctuator.LAngleBracket),
+          ToAtom(tkarray, Keyword.Array),
+          ToAtom(ltype, Punctuator.Ltype),
           type,
-          ToAtom(rtype, Punctuator.RAngleBracket));
+          ToAtom(rtype, Punctuator.Rtype));
     }
 
   }

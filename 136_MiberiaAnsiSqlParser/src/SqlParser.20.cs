@@ -4,15 +4,14 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
-using Matcher = Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
+using Matcher = Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Parser.Matchers;
 using Miberia.AnsiSql.AST;
-using static Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 #nullable disable
 
 namespace Miberia.AnsiSql.Parser
@@ -463,7 +462,7 @@ cursor.c.Rollback();
 break;
 }
  cursor.c.Sync(); cursor.c.Commit();
-Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<ISqlStatement, ISqlStatement>(ref tStatements, s_Statement); flags |= 4u;  tStatements_Count = tStatements == null ? 0 : tStatements.Count; }
+Zenletia.Matchine.Runtime.MatcherOps.AddBinding<ISqlStatement, ISqlStatement>(ref tStatements, s_Statement); flags |= 4u;  tStatements_Count = tStatements == null ? 0 : tStatements.Count; }
 // Bit 4 is set only after a statement has matched, so DO with no statements before END fails the
 // whole body.
 if ((flags & 4u) == 0u)
@@ -471,7 +470,7 @@ goto I_0;
 
 // Trims the bound list to the last recorded count so the list holds only the statements that
 // matched.
-Artinsoft.Matchine.Runtime.MatcherOps.SetLength<ISqlStatement>(tStatements, tStatements_Count);
+Zenletia.Matchine.Runtime.MatcherOps.SetLength<ISqlStatement>(tStatements, tStatements_Count);
 if (!cursor.c.MoveNext())
 goto I_0;
 if ((cursor.c.Value as Token)?.MλMatch(Tokens._END_, this, default(RObjectType)) != true) {
@@ -498,7 +497,7 @@ cursor.c.Rollback();
 else {
  cursor.c.Sync(); cursor.c.Commit();
 tName = cName;
-if (Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref cursor.c, 1, ref next)) {
+if (Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref cursor.c, 1, ref next)) {
 flags &= ~1u;
 // A trailing name is kept only when a following token exists and is not a colon; a colon means the
 // name most likely labels the next statement, so it is given back.

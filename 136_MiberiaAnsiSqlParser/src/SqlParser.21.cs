@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
-using FailTestOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+using FailTestOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
 namespace Miberia.AnsiSql.Parser
 {

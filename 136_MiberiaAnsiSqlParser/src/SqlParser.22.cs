@@ -1,13 +1,11 @@
 #pragma warning disable 162, 219, 414
 
 namespace Miberia.AnsiSql.Parser {
-    using Zenletia.Common.Tools.Lexer;
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using Artinsoft.Matchine.Runtime.Util;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+    using Zenletia.Parsers.Coco;
     using global::Miberia.AnsiSql.AST;
     using global::System;
     using global::System.Collections;

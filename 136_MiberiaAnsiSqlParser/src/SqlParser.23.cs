@@ -5,7 +5,6 @@ using Zenletia.Matchine.Runtime;
 using Miberia.AnsiSql.AST; 
 using System.Collections.Generic;
 using System;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
 
 namespace  Miberia.AnsiSql.Parser

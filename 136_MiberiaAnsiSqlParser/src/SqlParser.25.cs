@@ -1,10 +1,10 @@
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Parsers;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime.Matcher;
 using System;
 using System.Linq;
 using System.Collections;
@@ -19,34 +19,34 @@ namespace Miberia.AnsiSql.Parser {
         /// matches.
         /// </summary>
         protected virtual Miberia.AnsiSql.AST.SqlArgumentList ArgumentList(
-        in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
 
-            Artinsoft.Parsers.Coco.Token timesOpen = null;
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> times = null;
-            Artinsoft.Parsers.Coco.Token timesClose = null;
+            Zenletia.Parsers.Coco.Token timesOpen = null;
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> times = null;
+            Zenletia.Parsers.Coco.Token timesClose = null;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()) {
-                    bool lpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool lpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (!lpar) {
                         this.MλFailed(cursor.c.Value);
                     } else {
                         this.MλMatched(cursor.c.Value);
                         timesOpen = cursor.c.Value;
                         if (cursor.c.MoveNext()) {
-                            bool star = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                            bool star = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                             if (!star) {
                                 this.MλFailed(cursor.c.Value);
                             } else {
                                 this.MλMatched(cursor.c.Value);
                                 // The star token is bound into a one-element list so it can be
                                 // passed where a dotted name is expected.
-                                Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Artinsoft.Parsers.Coco.Token, Artinsoft.Parsers.Coco.Token>(ref times, cursor.c.Value);
+                                Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token>(ref times, cursor.c.Value);
                                 if (cursor.c.MoveNext()) {
-                                    bool rpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                                    bool rpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                                     if (!rpar) {
                                         this.MλFailed(cursor.c.Value);
                                     } else {
@@ -55,7 +55,7 @@ namespace Miberia.AnsiSql.Parser {
                                         cursor.c.SyncParent();
                                         // "(*)" is built as a qualified name made of the single
                                         // star token with no dots, inside its own list node type.
-                                        return CreateTimesArgumentsList(timesOpen, CreateQualifiedNameExpr(times, default(System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token>)), timesClose);
+                                        return CreateTimesArgumentsList(timesOpen, CreateQualifiedNameExpr(times, default(System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token>)), timesClose);
                                     }
                                 }
                             }
@@ -65,19 +65,19 @@ namespace Miberia.AnsiSql.Parser {
             }
             cursor.c.Reset(root);
 
-            Artinsoft.Parsers.Coco.Token emptyOpen = null;
-            Artinsoft.Parsers.Coco.Token emptyClose = null;
+            Zenletia.Parsers.Coco.Token emptyOpen = null;
+            Zenletia.Parsers.Coco.Token emptyClose = null;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()) {
-                    bool lpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool lpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (!lpar) {
                         this.MλFailed(cursor.c.Value);
                     } else {
                         this.MλMatched(cursor.c.Value);
                         emptyOpen = cursor.c.Value;
                         if (cursor.c.MoveNext()) {
-                            bool rpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                            bool rpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                             if (!rpar) {
                                 this.MλFailed(cursor.c.Value);
                             } else {
@@ -94,14 +94,14 @@ namespace Miberia.AnsiSql.Parser {
             }
             cursor.c.Reset(root);
 
-            Artinsoft.Parsers.Coco.Token listOpen = null;
+            Zenletia.Parsers.Coco.Token listOpen = null;
             System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlArgumentBase> arguments = null;
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas = null;
-            Artinsoft.Parsers.Coco.Token listClose = null;
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null;
+            Zenletia.Parsers.Coco.Token listClose = null;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 if (cursor.c.MoveNext()) {
-                    bool lpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool lpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (!lpar) {
                         this.MλFailed(cursor.c.Value);
                     } else {
@@ -110,15 +110,15 @@ namespace Miberia.AnsiSql.Parser {
                         // Saved so a failed ArgsList call can be rolled back to just after the
                         // opening parenthesis.
                         cursor.c.Save();
-                        Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
-                        if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(ArgsList(in fragment, out arguments, out commas))) {
+                        Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                        if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(ArgsList(in fragment, out arguments, out commas))) {
                             cursor.c.Rollback();
                         } else {
                             cursor.c.Sync();
                             // The call can succeed yet leave arguments unset. That case is also
                             // treated as a failure, so the list node never gets null arguments
                             // from this path.
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlArgumentBase>>(arguments)) {
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlArgumentBase>>(arguments)) {
                                 cursor.c.Rollback();
                             } else {
                                 // The arguments are committed before the closing parenthesis is
@@ -126,7 +126,7 @@ namespace Miberia.AnsiSql.Parser {
                                 // puts the cursor back to root.
                                 cursor.c.Commit();
                                 if (cursor.c.MoveNext()) {
-                                    bool rpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                                    bool rpar = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                                     if (!rpar) {
                                         this.MλFailed(cursor.c.Value);
                                     } else {
@@ -150,17 +150,17 @@ namespace Miberia.AnsiSql.Parser {
         /// follow, so the caller keeps left as it is.
         /// </summary>
         protected virtual Miberia.AnsiSql.AST.SqlExpr ArrayAccess(
-        Miberia.AnsiSql.AST.SqlExpr left, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Miberia.AnsiSql.AST.SqlExpr left, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             Miberia.AnsiSql.AST.SqlDimsExpr dims = null;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 cursor.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 dims = DimsExpr(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlDimsExpr>(dims)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlDimsExpr>(dims)) {
                     cursor.c.Rollback();
                 } else {
                     cursor.c.Sync();
@@ -177,17 +177,17 @@ namespace Miberia.AnsiSql.Parser {
         /// Same as the two-argument Name, with ReservedFunctionNames as the forbidden kinds.
         /// </summary>
         protected virtual Miberia.AnsiSql.AST.SqlName Name(
-        in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             Miberia.AnsiSql.AST.SqlName name = null;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 cursor.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 name = Name(in fragment, ReservedFunctionNames);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(name)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(name)) {
                     cursor.c.Rollback();
                 } else {
                     cursor.c.Sync();
@@ -204,17 +204,17 @@ namespace Miberia.AnsiSql.Parser {
         /// Parses with the reserved-name restriction and wraps the result as a referenced name.
         /// </summary>
         protected virtual Miberia.AnsiSql.AST.SqlName ReferencedName(
-        in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             Miberia.AnsiSql.AST.SqlName name = null;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 cursor.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 name = Name(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(name)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(name)) {
                     cursor.c.Rollback();
                 } else {
                     cursor.c.Sync();
@@ -232,18 +232,18 @@ namespace Miberia.AnsiSql.Parser {
         /// both becomes the dynamic form.
         /// </summary>
         protected virtual Miberia.AnsiSql.AST.SqlName Name(
-        in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, System.Collections.Generic.HashSet<int> forbidden) {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, System.Collections.Generic.HashSet<int> forbidden) {
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             Miberia.AnsiSql.AST.SqlDynamicSqlVarRefName dynamicName = null;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 dynamicName = DynamicSqlVarRefName(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlDynamicSqlVarRefName>(dynamicName)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlDynamicSqlVarRefName>(dynamicName)) {
                     cursor.c.Rollback();
                 } else {
                     cursor.c.Sync();
@@ -256,13 +256,13 @@ namespace Miberia.AnsiSql.Parser {
             // reads the same tokens.
             cursor.c.Reset(root);
 
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> names = null;
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> dots = null;
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> names = null;
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> dots = null;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
-                if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(NameSeq(in fragment, out names, out dots, forbidden))) {
+                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(NameSeq(in fragment, out names, out dots, forbidden))) {
                     cursor.c.Sync();
                     cursor.c.Commit();
                     cursor.c.SyncParent();
@@ -279,17 +279,17 @@ namespace Miberia.AnsiSql.Parser {
         /// passes it to NameAndAllowedTokensSeq.
         /// </summary>
         protected virtual Miberia.AnsiSql.AST.SqlName NameAndAllowedIdentTokens(
-        in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, System.Collections.Generic.HashSet<int> allowed) {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, System.Collections.Generic.HashSet<int> allowed) {
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> names = null;
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> dots = null;
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> names = null;
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> dots = null;
             if (s.MλAlloc(ref cursor)) {
                 root = cursor.c.RootIndex;
                 cursor.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
-                if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(NameAndAllowedTokensSeq(in fragment, out names, out dots, allowed))) {
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(NameAndAllowedTokensSeq(in fragment, out names, out dots, allowed))) {
                     cursor.c.Sync();
                     cursor.c.Commit();
                     cursor.c.SyncParent();
@@ -302,21 +302,21 @@ namespace Miberia.AnsiSql.Parser {
         }
 
         protected System.Nullable<bool> NameSeq(
-        in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, out System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> names, out System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> dots) {
+        in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, out System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> names, out System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> dots) {
         // A null forbidden set means every identifier kind is accepted.
         return NameSeq(in s, out names , out dots, null);
         }
 
         protected virtual System.Nullable<bool> NameSeq(
-        in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, out System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> names, out System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> dots, System.Collections.Generic.HashSet<int> forbidden) {
-            names = default(System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token>);
-            dots = default(System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token>);
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, out System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> names, out System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> dots, System.Collections.Generic.HashSet<int> forbidden) {
+            names = default(System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token>);
+            dots = default(System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint tried = 0u;
             int root = 0;
-            Artinsoft.Parsers.Coco.Token dot = null;
-            Artinsoft.Parsers.Coco.Token savedDot = dot;
+            Zenletia.Parsers.Coco.Token dot = null;
+            Zenletia.Parsers.Coco.Token savedDot = dot;
             bool matchedName = false;
             // When no cursor can be allocated, matchedName stays false and the loop only tries the
             // alternatives on the restored cursor.
@@ -338,7 +338,7 @@ namespace Miberia.AnsiSql.Parser {
                 tried &= 4294967231u;
                 tried &= 4294967263u;
                 tried &= 4294967279u;
-                matchedName = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._IDENT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                matchedName = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._IDENT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                 if (matchedName) {
                     this.MλMatched(cursor.c.Value);
                 } else {
@@ -353,14 +353,14 @@ namespace Miberia.AnsiSql.Parser {
                     // and the loop then tries the next untried kind on the same token. A null set
                     // forbids nothing.
                     if (forbidden is null || !forbidden.Contains(cursor.c.Value.kind)) {
-                        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Artinsoft.Parsers.Coco.Token, Artinsoft.Parsers.Coco.Token>(ref names, cursor.c.Value);
+                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token>(ref names, cursor.c.Value);
                         while (true) {
                             cursor.c.Save();
                             if (!cursor.c.MoveNext()) {
                                 break;
                             }
                             savedDot = dot;
-                            bool dotMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                            bool dotMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                             if (!dotMatched) {
                                 this.MλFailed(cursor.c.Value);
                                 dot = savedDot;
@@ -382,7 +382,7 @@ namespace Miberia.AnsiSql.Parser {
                                 tried &= 4294967291u;
                                 tried &= 4294967293u;
                                 tried &= 4294967294u;
-                                bool partMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._IDENT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                                bool partMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._IDENT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                                 if (partMatched) {
                                     this.MλMatched(cursor.c.Value);
                                 } else {
@@ -394,11 +394,11 @@ namespace Miberia.AnsiSql.Parser {
                                     // untried alternatives and then ends the sequence at the
                                     // previous part.
                                     if (partMatched && (forbidden is null || !forbidden.Contains(cursor.c.Value.kind))) {
-                                        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Artinsoft.Parsers.Coco.Token, Artinsoft.Parsers.Coco.Token>(ref names, cursor.c.Value);
+                                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token>(ref names, cursor.c.Value);
                                         // Binds the dot only after its following part is accepted,
                                         // so names always holds exactly one more entry than dots.
-                                        if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Artinsoft.Parsers.Coco.Token>(dot)) {
-                                            Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Artinsoft.Parsers.Coco.Token, Artinsoft.Parsers.Coco.Token>(ref dots, dot);
+                                        if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Zenletia.Parsers.Coco.Token>(dot)) {
+                                            Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token>(ref dots, dot);
                                             // Save then Commit fixes the dot and the part as
                                             // consumed before the next lookahead starts.
                                             cursor.c.Save();
@@ -413,7 +413,7 @@ namespace Miberia.AnsiSql.Parser {
                                     // four extra passes and always ends.
                                     if ((tried & 1u) == 0u) {
                                         tried |= 1u;
-                                        if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._QUOTEDIDENTIFIER, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))) {
+                                        if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._QUOTEDIDENTIFIER, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                                             this.MλMatched(cursor.c.Value);
                                             partMatched = true;
                                             continue;
@@ -422,7 +422,7 @@ namespace Miberia.AnsiSql.Parser {
                                     }
                                     if ((tried & 2u) == 0u) {
                                         tried |= 2u;
-                                        if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._QUOTEDMULTILINEIDENTIFIER, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))) {
+                                        if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._QUOTEDMULTILINEIDENTIFIER, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                                             this.MλMatched(cursor.c.Value);
                                             partMatched = true;
                                             continue;
@@ -431,7 +431,7 @@ namespace Miberia.AnsiSql.Parser {
                                     }
                                     if ((tried & 4u) == 0u) {
                                         tried |= 4u;
-                                        if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._NAMEREPLACEMENT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))) {
+                                        if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._NAMEREPLACEMENT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                                             this.MλMatched(cursor.c.Value);
                                             partMatched = true;
                                             continue;
@@ -440,7 +440,7 @@ namespace Miberia.AnsiSql.Parser {
                                     }
                                     if ((tried & 8u) == 0u) {
                                         tried |= 8u;
-                                        if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOLLARIDENT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))) {
+                                        if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOLLARIDENT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                                             this.MλMatched(cursor.c.Value);
                                             partMatched = true;
                                             continue;
@@ -457,8 +457,8 @@ namespace Miberia.AnsiSql.Parser {
                             // recorded lengths and the dot is dropped. For "a.b." this leaves
                             // names [a, b] and dots [the first dot], and the trailing dot is left
                             // for the caller to read.
-                            Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Artinsoft.Parsers.Coco.Token>(dots, marks.dots);
-                            Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Artinsoft.Parsers.Coco.Token>(names, marks.names);
+                            Zenletia.Matchine.Runtime.MatcherOps.SetLength<Zenletia.Parsers.Coco.Token>(dots, marks.dots);
+                            Zenletia.Matchine.Runtime.MatcherOps.SetLength<Zenletia.Parsers.Coco.Token>(names, marks.names);
                             dot = savedDot;
                             break;
                         }
@@ -478,7 +478,7 @@ namespace Miberia.AnsiSql.Parser {
                 // runs for the alternative kind too.
                 if ((tried & 16u) == 0u) {
                     tried |= 16u;
-                    if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._QUOTEDIDENTIFIER, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))) {
+                    if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._QUOTEDIDENTIFIER, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                         this.MλMatched(cursor.c.Value);
                         matchedName = true;
                         continue;
@@ -487,7 +487,7 @@ namespace Miberia.AnsiSql.Parser {
                 }
                 if ((tried & 32u) == 0u) {
                     tried |= 32u;
-                    if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._QUOTEDMULTILINEIDENTIFIER, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))) {
+                    if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._QUOTEDMULTILINEIDENTIFIER, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                         this.MλMatched(cursor.c.Value);
                         matchedName = true;
                         continue;
@@ -496,7 +496,7 @@ namespace Miberia.AnsiSql.Parser {
                 }
                 if ((tried & 64u) == 0u) {
                     tried |= 64u;
-                    if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._NAMEREPLACEMENT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))) {
+                    if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._NAMEREPLACEMENT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                         this.MλMatched(cursor.c.Value);
                         matchedName = true;
                         continue;
@@ -505,7 +505,7 @@ namespace Miberia.AnsiSql.Parser {
                 }
                 if ((tried & 128u) == 0u) {
                     tried |= 128u;
-                    if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOLLARIDENT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))) {
+                    if (cursor.c.Value is not null && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOLLARIDENT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) {
                         this.MλMatched(cursor.c.Value);
                         matchedName = true;
                         continue;

@@ -4,21 +4,20 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
 
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.Ast;
 
-using TokenFragment = Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token>;
-using TokenCursor = Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>;
+using TokenFragment = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>;
+using TokenCursor = Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>;
 
-using static Artinsoft.Matchine.Runtime.MatcherOps;
-using static Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using static Zenletia.Matchine.Runtime.MatcherOps;
+using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 
 
@@ -29,7 +28,7 @@ public partial class SqlParser: BaseParser<SqlSource>, ISqlParser
     /// Matches (INTO | USING) [SQL] DESCRIPTOR followed by a statement name; returns null when no
     /// alternative matches, leaving the cursor reset to the local root.
     /// </summary>
-    protected virtual SqlDescriptor Descriptor(scoped in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual SqlDescriptor Descriptor(scoped in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
     TokenCursor list;
         list = default;
@@ -202,7 +201,7 @@ __END:;
     /// Matches [WORK | TRANSACTION] followed by zero or more rollback options; init is the already
     /// consumed ROLLBACK token passed through to the node.
     /// </summary>
-    protected virtual Miberia.AnsiSql.AST.ISqlTcl Rollback(Artinsoft.Parsers.Coco.Token init, scoped in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual Miberia.AnsiSql.AST.ISqlTcl Rollback(Zenletia.Parsers.Coco.Token init, scoped in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
     TokenCursor list;
         list = default;
@@ -348,7 +347,7 @@ __END:;
     /// Tries AndNoChain first and SavepointClause second; the first that parses wins, so order
     /// decides which applies when both could match.
     /// </summary>
-    protected virtual Miberia.AnsiSql.AST.ISqlRollbackOption RollbackOption(scoped in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual Miberia.AnsiSql.AST.ISqlRollbackOption RollbackOption(scoped in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
     TokenCursor list;
         list = default;
@@ -434,7 +433,7 @@ __END:;
     /// <summary>
     /// Matches SAVEPOINT followed by a name; both parts are required.
     /// </summary>
-    protected virtual Miberia.AnsiSql.AST.SqlTransactionControlLanguage SavepointStatement(scoped in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual Miberia.AnsiSql.AST.SqlTransactionControlLanguage SavepointStatement(scoped in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
     TokenCursor list;
         list = default;
@@ -502,7 +501,7 @@ __END:;
     /// Matches name INTO name; init is the already consumed DESCRIBE token. Any missing part fails
     /// the whole statement.
     /// </summary>
-    protected virtual Miberia.AnsiSql.AST.SqlDescribe Describe(Artinsoft.Parsers.Coco.Token init, scoped in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual Miberia.AnsiSql.AST.SqlDescribe Describe(Zenletia.Parsers.Coco.Token init, scoped in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
     TokenCursor list;
         list = default;
@@ -596,7 +595,7 @@ __END:;
     /// <summary>
     /// Matches PERIOD followed by a name; both parts are required.
     /// </summary>
-    protected virtual Miberia.AnsiSql.AST.SqlReferencePeriodSpecification ReferencePeriodSpecification(scoped in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual Miberia.AnsiSql.AST.SqlReferencePeriodSpecification ReferencePeriodSpecification(scoped in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
     TokenCursor list;
         list = default;
@@ -664,7 +663,7 @@ __END:;
     /// Matches a date-time keyword with an optional size. When the size fails to parse, the cursor
     /// is restored to just after the keyword and the node is built with a null size.
     /// </summary>
-    protected virtual Miberia.AnsiSql.AST.SqlSingleDateTimeField SingleDateTimeField(scoped in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual Miberia.AnsiSql.AST.SqlSingleDateTimeField SingleDateTimeField(scoped in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
     TokenCursor list;
         list = default;
@@ -759,7 +758,7 @@ __END:;
     /// Matches a comma followed by an integer literal, such as ", 6" giving precision 6; both
     /// tokens are required.
     /// </summary>
-    protected virtual Miberia.AnsiSql.AST.SqlIntervalFractionalPrecision IntervalFractionalPrecision(scoped in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual Miberia.AnsiSql.AST.SqlIntervalFractionalPrecision IntervalFractionalPrecision(scoped in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
     TokenCursor list;
         list = default;

@@ -1,15 +1,11 @@
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Matcher;
-using Zenletia.Common.Tools.Matcher.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Matcher.Parser;
-using Artinsoft.Matchine.Runtime.Driver;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 namespace Miberia.AnsiSql.Parser
 {
 /// <summary>
@@ -17,7 +13,7 @@ namespace Miberia.AnsiSql.Parser
 /// </summary>
 public partial class SqlParser : BaseParser<Miberia.AnsiSql.AST.SqlSource>, ISqlParser
 {
-  protected virtual partial Miberia.AnsiSql.AST.SqlDateTimeKeyword DateTimeKeyword(in Fragment<Token> s)
+  protected virtual Miberia.AnsiSql.AST.SqlDateTimeKeyword DateTimeKeyword(in Fragment<Token> s)
   {    var c = new CursorForFragment<Token>();
        
     // Bits 0 to 17 track which of the 18 keywords after YEAR have been tried. A bit is set before
@@ -342,7 +338,7 @@ MλMultiFailure:;
     return default;
   }
 
-  protected virtual partial Miberia.AnsiSql.AST.SqlNameList NameList(in Fragment<Token> s)
+  protected virtual Miberia.AnsiSql.AST.SqlNameList NameList(in Fragment<Token> s)
   {    var c = new CursorForFragment<Token>();
        
     var MλI0 = 0;
@@ -356,7 +352,7 @@ MλMultiFailure:;
     // The list needs at least one Name, and Names are separated by commas. Empty input fails the
     // rule. Element and Comma collect the names and the separators between them, and both are
     // passed to CreateNameList.
-    if ( !(Seq(this,ref MλF0,new SequenceElementParser<Miberia.AnsiSql.AST.SqlName,SqlParser>((p, s2) => p.Name(in s2)),Tokens._COMMA,ref Element,ref Comma,false,1,int.MaxValue) is FAIL))
+    if ( !(Seq(this,ref MλF0,new SequenceElementParser<Miberia.AnsiSql.AST.SqlName,SqlParser>((p, s2) => p.Name(in s2)),Tokens._COMMA,ref Element,ref Comma,false,1,int.MaxValue) is null))
     {
       c.c.Sync();
       c.c.Commit();
@@ -374,7 +370,7 @@ MλMultiFailure:;
     return default;
   }
 
-  protected virtual partial Miberia.AnsiSql.AST.SqlNameList NameList(in Fragment<Token> s
+  protected virtual Miberia.AnsiSql.AST.SqlNameList NameList(in Fragment<Token> s
     , HashSet<int> forbidden)
   {    var c = new CursorForFragment<Token>();
        
@@ -387,7 +383,7 @@ MλMultiFailure:;
     c.c.Save();
     var MλF0 = c.c.CreateFragment();
     // This works like the other overload, but every element is parsed with the forbidden set.
-    if ( !(Seq(this,ref MλF0,new SequenceElementParser<Miberia.AnsiSql.AST.SqlName,SqlParser>((p, s2) => p.Name(in s2, forbidden)),Tokens._COMMA,ref Element,ref Comma,false,1,int.MaxValue) is FAIL))
+    if ( !(Seq(this,ref MλF0,new SequenceElementParser<Miberia.AnsiSql.AST.SqlName,SqlParser>((p, s2) => p.Name(in s2, forbidden)),Tokens._COMMA,ref Element,ref Comma,false,1,int.MaxValue) is null))
     {
       c.c.Sync();
       c.c.Commit();
@@ -405,7 +401,7 @@ MλMultiFailure:;
     return default;
   }
 
-  protected virtual partial Miberia.AnsiSql.AST.SqlWithTies WithTies(in Fragment<Token> s)
+  protected virtual Miberia.AnsiSql.AST.SqlWithTies WithTies(in Fragment<Token> s)
   {    var c = new CursorForFragment<Token>();
        
     var MλI0 = 0;
@@ -452,7 +448,7 @@ MλMultiFailure:;
     return default;
   }
 
-  protected virtual partial Miberia.AnsiSql.AST.SqlGrantedPrivilege GrantedPrivilege(in Fragment<Token> s)
+  protected virtual Miberia.AnsiSql.AST.SqlGrantedPrivilege GrantedPrivilege(in Fragment<Token> s)
   {    var c = new CursorForFragment<Token>();
        
     uint MλFailedAlternatives0 = 0;
@@ -468,7 +464,7 @@ MλMultiFailure:;
     var Get = Grant(in MλF0);
     // A privilege always needs a Grant. If Grant fails, nothing was consumed that needs keeping,
     // so the cursor goes back to where this rule began.
-    if (Get is FAIL)
+    if (Get is null)
     {
       c.c.Rollback();
       goto MλCursFailure;
@@ -485,7 +481,7 @@ MλMultiFailure:;
     // GrantedNames is optional. If it fails, or the fragment cannot be allocated, control goes to
     // the fallback below.
     var Get0 = GrantedNames(in MλF1);
-    if (Get0 is FAIL)
+    if (Get0 is null)
     {
       c.c.Rollback();
       goto MλPrimeFailure6;
@@ -517,7 +513,7 @@ MλMultiFailure:;
     return default;
   }
 
-  protected virtual partial Miberia.AnsiSql.AST.SqlGrantedNames GrantedNames(in Fragment<Token> s)
+  protected virtual Miberia.AnsiSql.AST.SqlGrantedNames GrantedNames(in Fragment<Token> s)
   {    var c = new CursorForFragment<Token>();
        
     var MλI0 = 0;
@@ -560,7 +556,7 @@ MλPrimeSuccess0:;
     var MλF0 = c.c.CreateFragment();
     // Each name is checked against NamesValidation, so a name in that set ends the list there.
     var Get = NameList(in MλF0,NamesValidation);
-    if (Get is FAIL)
+    if (Get is null)
     {
       c.c.Rollback();
       goto MλPrimeFailure2;

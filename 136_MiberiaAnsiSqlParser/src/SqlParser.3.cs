@@ -14,23 +14,23 @@ namespace Miberia.AnsiSql.Parser
 	{
 		protected virtual SqlDate CreateDate(Token dt)
 		{
-			return new SqlDate(this.ToAtom<Keyword>(dt, Keyword.Date));
+			return new SqlDate(this.ToAtom(dt, Keyword.Date));
 		}
 
 		protected virtual SqlTimestamp CreateTimestamp(Token tsp, SqlDataTypeSize ip, SqlWithWithoutTimeZone wtz)
 		{
-			return new SqlTimestamp(this.ToAtom<Keyword>(tsp, Keyword.Timestamp),
-				Option.FromRef(ip), Option.FromRef(wtz));
+			return new SqlTimestamp(this.ToAtom(tsp, Keyword.Timestamp),
+				Option.New(ip), Option.New(wtz));
 		}
 
 		protected virtual SqlTransactionControlLanguage CreateCommit(Token commit, Token wkTs, SqlAndNoChain andNoChain)
 		{
-			return new SqlCommit(this.ToAtom<Keyword>(commit, Keyword.Commit), Option.FromRef(this.ToWorkTransactionKeyword(wkTs)),
-				Option.FromRef(andNoChain));
+			return new SqlCommit(this.ToAtom(commit, Keyword.Commit), Option.New(this.ToWorkTransactionKeyword(wkTs)),
+				Option.New(andNoChain));
 		}
 
 		/// <summary>
-		/// A null token yields null, which Option.FromRef in CreateCommit turns into an absent WORK
+		/// A null token yields null, which Option.New in CreateCommit turns into an absent WORK
 		/// or TRANSACTION keyword. The keyword kind comes from the mapper, keyed by the token and
 		/// the WorkTransaction atom name, instead of a fixed Keyword value.
 		/// </summary>
@@ -48,22 +48,22 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// NO is the only optional part of AND [NO] CHAIN; the AND and CHAIN tokens are always
 			// wrapped as keywords.
-			return new SqlAndNoChain(this.ToAtom<Keyword>(and, Keyword.And), Option.FromRef<SqlKeyword>(this.ToAtom<Keyword>(no, Keyword.No)), this.ToAtom<Keyword>(chain, Keyword.Chain));
+			return new SqlAndNoChain(this.ToAtom(and, Keyword.And), Option.New<SqlKeyword>(this.ToAtom(no, Keyword.No)), this.ToAtom(chain, Keyword.Chain));
 		}
 
 		SqlConnectToAlias CreateConnectToAlias(Token tkAs, SqlExpr expr)
 		{
-			return new SqlConnectToAlias(this.ToAtom<Keyword>(tkAs, Keyword.As), expr);
+			return new SqlConnectToAlias(this.ToAtom(tkAs, Keyword.Aas), expr);
 		}
 		SqlConnectToUser CreateConnectToUser(Token tkUser, SqlExpr expr)
 		{
-			return new SqlConnectToUser(this.ToAtom<Keyword>(tkUser, Keyword.User), expr);
+			return new SqlConnectToUser(this.ToAtom(tkUser, Keyword.User), expr);
 		}
 
 		protected virtual SqlToConnectionTarget CreateToConnectionTarget(Token tkTo, Token tkDefault)
 		{
-			return new SqlToConnectionTarget(this.ToAtom<Keyword>(tkTo, Keyword.To),
-				this.ToAtom<Keyword>(tkDefault, Keyword.Default));
+			return new SqlToConnectionTarget(this.ToAtom(tkTo, Keyword.To),
+				this.ToAtom(tkDefault, Keyword.Default));
 		}
 
 		/// <summary>
@@ -73,32 +73,32 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlToConnectionTarget CreateToConnectionTarget(Token tkTo, SqlName name,
 			SqlConnectToAlias alias, SqlConnectToUser connectToUser)
 		{
-			SqlConnectToServer toServer = new SqlConnectToServer(name, Option.FromRef(alias),
-				Option.FromRef<SqlConnectToUser>(connectToUser));
+			SqlConnectToServer toServer = new SqlConnectToServer(name, Option.New(alias),
+				Option.New<SqlConnectToUser>(connectToUser));
 
-			return new SqlToConnectionTarget(this.ToAtom<Keyword>(tkTo, Keyword.To), toServer);
+			return new SqlToConnectionTarget(this.ToAtom(tkTo, Keyword.To), toServer);
 		}
 
 		protected virtual ISqlTopLevelStatement CreateConnect(Token tkConnect, SqlToConnectionTarget toConnectionTarget,
 			SqlUsing usingClause)
 		{
-			return new SqlConnect(this.ToAtom<Keyword>(tkConnect, Keyword.Connect),
-				Option.FromRef(toConnectionTarget),
-				Option.FromRef(usingClause));
+			return new SqlConnect(this.ToAtom(tkConnect, Keyword.Connect),
+				Option.New(toConnectionTarget),
+				Option.New(usingClause));
 		}
 
 		protected virtual SqlCurrentOf CreateCurrentOf(Token tkCurrent, Token tkOf, SqlExpr expr)
 		{
 			return new SqlCurrentOf(
-				this.ToAtom<Keyword>(tkCurrent, Keyword.Current),
-				this.ToAtom<Keyword>(tkOf, Keyword.Of),
+				this.ToAtom(tkCurrent, Keyword.Current),
+				this.ToAtom(tkOf, Keyword.Of),
 				expr);
 		}
 
 		protected virtual SqlNewExpr CreateNewExpr(Token tkNew, SqlName name, SqlArgumentList args)
 		{
 			return new SqlNewExpr(
-				this.ToAtom<Keyword>(tkNew, Keyword.New),
+				this.ToAtom(tkNew, Keyword.New),
 				name,
 				args);
 		}
@@ -106,18 +106,18 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlDefaultKeywordExpr CreateDefaultKeywordExpr(Token tkDefault)
 		{
 			return new SqlDefaultKeywordExpr(
-				this.ToAtom<Keyword>(tkDefault, Keyword.Default));
+				this.ToAtom(tkDefault, Keyword.Default));
 		}
 
 		protected virtual SqlTreatExpr CreateTreatExpr(Token tkTreat, Token lpar, SqlExpr expr,
 			Token aas, SqlName name, Token rpar)
 		{
-			return new SqlTreatExpr(this.ToAtom<Keyword>(tkTreat, Keyword.Treat),
-				this.ToAtom<Punctuator>(lpar, Punctuator.LeftBracket),
+			return new SqlTreatExpr(this.ToAtom(tkTreat, Keyword.Treat),
+				this.ToAtom(lpar, Punctuator.Lbracket),
 				expr,
-				this.ToAtom<Keyword>(aas, Keyword.As),
+				this.ToAtom(aas, Keyword.Aas),
 				name,
-				this.ToAtom<Punctuator>(rpar, Punctuator.RightBracket));
+				this.ToAtom(rpar, Punctuator.Rbracket));
 		}
 
 		protected virtual ISqlTopLevelStatement CreateCursorDeclare(Token declare, SqlName name,
@@ -125,12 +125,12 @@ namespace Miberia.AnsiSql.Parser
 			SqlUpdatabilityClause updatabilityClause)
 		{
 			return new SqlCursorDeclare(
-				this.ToAtom<Keyword>(declare, Keyword.Declare),
+				this.ToAtom(declare, Keyword.Declare),
 				name,
-				Option.FromRef(cursorProperties),
-				this.ToAtom<Keyword>(forToken, Keyword.For),
-				Option.FromRef(cursorSetQueryOrName),
-				Option.FromRef(updatabilityClause));
+				Option.New(cursorProperties),
+				this.ToAtom(forToken, Keyword.For),
+				Option.New(cursorSetQueryOrName),
+				Option.New(updatabilityClause));
 		}
 
 		/// <summary>
@@ -155,21 +155,21 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// cursorOptions must be non-null because ToSeq is called on it; an empty list gives an
 			// empty sequence of options.
-			return new SqlCursorProperties(Option.FromRef(cursorSensitivity), Option.FromRef(cursorScrollability),
-				ToAtom<Keyword>(cursor, Keyword.Cursor), cursorOptions.ToSeq());
+			return new SqlCursorProperties(Option.New(cursorSensitivity), Option.New(cursorScrollability),
+				ToAtom(cursor, Keyword.Cursor), cursorOptions.ToSeq());
 		}
 
 		protected virtual SqlCursorSensitivity CreateSensitiveCursor(Token tk)
 		{
-			return new SqlSensitiveCursor(ToAtom<Keyword>(tk, Keyword.Sensitive));
+			return new SqlSensitiveCursor(ToAtom(tk, Keyword.Sensitive));
 		}
 		protected virtual SqlCursorSensitivity CreateInsensitiveCursor(Token tk)
 		{
-			return new SqlInsensitiveCursor(ToAtom<Keyword>(tk, Keyword.Insensitive));
+			return new SqlInsensitiveCursor(ToAtom(tk, Keyword.Insensitive));
 		}
 		protected virtual SqlCursorSensitivity CreateAsensitiveCursor(Token tk)
 		{
-			return new SqlAsensitiveCursor(ToAtom<Keyword>(tk, Keyword.Asensitive));
+			return new SqlAsensitiveCursor(ToAtom(tk, Keyword.Asensitive));
 		}
 
 		/// <summary>
@@ -177,30 +177,30 @@ namespace Miberia.AnsiSql.Parser
 		/// </summary>
 		protected virtual SqlCursorScrollability CreateCursorScroll(Token no, Token scroll)
 		{
-			return new SqlCursorScrollability(Option.FromRef(ToAtom<Keyword>(no, Keyword.No)),
-				ToAtom<Keyword>(scroll, Keyword.Scroll));
+			return new SqlCursorScrollability(Option.New(ToAtom(no, Keyword.No)),
+				ToAtom(scroll, Keyword.Scroll));
 		}
 
 		protected virtual SqlCursorHoldability CreateWithHold(Token wh, Token hd)
 		{
-			return new SqlWithHold(this.ToAtom<Keyword>(wh, Keyword.With), this.ToAtom<Keyword>(hd, Keyword.Hold));
+			return new SqlWithHold(this.ToAtom(wh, Keyword.With), this.ToAtom(hd, Keyword.Hold));
 		}
 		protected virtual SqlCursorHoldability CreateWithoutHold(Token wh, Token hd)
 		{
-			return new SqlWithoutHold(this.ToAtom<Keyword>(wh, Keyword.Without), this.ToAtom<Keyword>(hd, Keyword.Hold));
+			return new SqlWithoutHold(this.ToAtom(wh, Keyword.Without), this.ToAtom(hd, Keyword.Hold));
 		}
 		protected virtual SqlCursorReturnability CreateWithReturn(Token wh, Token rt)
 		{
-			return new SqlWithReturn(this.ToAtom<Keyword>(wh, Keyword.With), this.ToAtom<Keyword>(rt, Keyword.Return));
+			return new SqlWithReturn(this.ToAtom(wh, Keyword.With), this.ToAtom(rt, Keyword.Return));
 		}
 		protected virtual SqlCursorReturnability CreateWithoutReturn(Token wh, Token rt)
 		{
-			return new SqlWithoutReturn(this.ToAtom<Keyword>(wh, Keyword.Without), this.ToAtom<Keyword>(rt, Keyword.Return));
+			return new SqlWithoutReturn(this.ToAtom(wh, Keyword.Without), this.ToAtom(rt, Keyword.Return));
 		}
 
 		protected virtual SqlFetchReference CreateFetchReference(SqlReference reference, SqlSimpleValueSpecification valueSpec)
 		{
-			return new SqlFetchReference(reference, Option.FromRef(valueSpec));
+			return new SqlFetchReference(reference, Option.New(valueSpec));
 		}
 
 		protected virtual SqlReference CreateReference(Token refenreceTk)
@@ -210,10 +210,10 @@ namespace Miberia.AnsiSql.Parser
 			switch (refenreceTk.kind)
 			{
 
-				case AnsiSQLParser.ABSTOK:
-					return new SqlAbsoluteReference(ToAtom<Keyword>(refenreceTk, Keyword.Absolute));
-				case AnsiSQLParser.RELTOK:
-					return new SqlRelativeReference(ToAtom<Keyword>(refenreceTk, Keyword.Relative));
+				case Tokens.ABSOLUTE:
+					return new SqlAbsoluteReference(ToAtom(refenreceTk, Keyword.Absolute));
+				case Tokens.RELATIVE:
+					return new SqlRelativeReference(ToAtom(refenreceTk, Keyword.Relative));
 				default:
 					return null;
 			}
@@ -226,16 +226,16 @@ namespace Miberia.AnsiSql.Parser
 			switch (tk.kind)
 			{
 				
-				case AnsiSQLParser.NEXTTOK:
-					return new SqlFetchNext(ToAtom<Keyword>(tk, Keyword.Next));
-				case AnsiSQLParser.PRIORTOK:
-					return new SqlFetchPrior(ToAtom<Keyword>(tk, Keyword.Prior));
-				case AnsiSQLParser.FIRSTTOK:
-					return new SqlFetchFirst(ToAtom<Keyword>(tk, Keyword.First));
-				case AnsiSQLParser.LASTTOK:
-					return new SqlFetchLast(ToAtom<Keyword>(tk, Keyword.Last));
-				case AnsiSQLParser.ALLTOK:
-					return new SqlFetchAll(ToAtom<Keyword>(tk, Keyword.All));
+				case Tokens.NEXT:
+					return new SqlFetchNext(ToAtom(tk, Keyword.Next));
+				case Tokens.PRIOR:
+					return new SqlFetchPrior(ToAtom(tk, Keyword.Prior));
+				case Tokens.FIRST:
+					return new SqlFetchFirst(ToAtom(tk, Keyword.First));
+				case Tokens.LAST:
+					return new SqlFetchLast(ToAtom(tk, Keyword.Last));
+				case Tokens.ALL:
+					return new SqlFetchAll(ToAtom(tk, Keyword.All));
 				default:
 					return null;
 			}
@@ -268,19 +268,19 @@ namespace Miberia.AnsiSql.Parser
 
 			if (fetchOrientation != null)
 				return new SqlCursorFetchOrientation(CreateFetchOrientation(fetchOrientation),
-					Option.FromRef(fromIn));
+					Option.New(fromIn));
 
-			return new SqlCursorFetchOrientation(Option.FromRef(reference),
-				Option.FromRef(fromIn));
+			return new SqlCursorFetchOrientation(Option.New(reference),
+				Option.New(fromIn));
 		}
 
 		protected virtual ISqlTopLevelStatement CreateFetchStatement(Token fetch, SqlCursorFetchOrientation cursorFetchOrientation,
 			SqlFetchTarget fetchTarget, SqlFetchStatementAction fetchStatementAction)
 		{
-			return new SqlFetchStatement(this.ToAtom<Keyword>(fetch, Keyword.Fetch),
-				Option.FromRef(cursorFetchOrientation),
+			return new SqlFetchStatement(this.ToAtom(fetch, Keyword.Fetch),
+				Option.New(cursorFetchOrientation),
 				fetchTarget,
-				Option.FromRef(fetchStatementAction));
+				Option.New(fetchStatementAction));
 		}
 
 		protected virtual SqlFetchTarget CreateFetchName(SqlName cursorName)
@@ -292,20 +292,20 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// The cursor name is wrapped as a referenced name because OPEN refers to a cursor
 			// declared elsewhere, not a new one.
-			return new SqlOpenStatement(ToAtom<Keyword>(tkOpen, Keyword.Open), ToReferencedName(name), Option.FromRef(@using));
+			return new SqlOpenStatement(ToAtom(tkOpen, Keyword.Open), ToReferencedName(name), Option.New(@using));
 		}
 
 		protected virtual SqlDelete CreateDelete(Token delete, SqlFromClause fromClause, SqlWhereClause whereClause, SqlUsing usingClause)
 		{
-			return new SqlDeleteStatement(this.ToAtom<Keyword>(delete, Keyword.Delete)
-				, Option.FromRef(fromClause)
-				, Option.FromRef(whereClause)
-				, Option.FromRef(usingClause));
+			return new SqlDeleteStatement(this.ToAtom(delete, Keyword.Delete)
+				, Option.New(fromClause)
+				, Option.New(whereClause)
+				, Option.New(usingClause));
 		}
 
 		protected virtual SqlDimsExpr CreateDimsExpr(Token lb, SqlExpr expr, Token rb)
 		{
-			return new SqlDimsExpr(this.ToAtom<Punctuator>(lb, Punctuator.LeftSquareBracket), expr, this.ToAtom<Punctuator>(rb, Punctuator.RightSquareBracket));
+			return new SqlDimsExpr(this.ToAtom(lb, Punctuator.Lbracket), expr, this.ToAtom(rb, Punctuator.Rbracket));
 		}
 
 		protected virtual SqlDisconnectObject CreateDisconnectObject(SqlExpr disconnectObject, Token tkAllCurrent)
@@ -316,16 +316,16 @@ namespace Miberia.AnsiSql.Parser
 			return new SqlDisconnectObject(
 				disconnectObject != null
 					? (Choice<SqlExpr, SqlKeyword>)disconnectObject
-					: tkAllCurrent.kind == AnsiSQLParser.ALLTOK
-						? (Choice<SqlExpr, SqlKeyword>)ToAtom<Keyword>(tkAllCurrent, Keyword.All)
-						: (Choice<SqlExpr, SqlKeyword>)ToAtom<Keyword>(tkAllCurrent, Keyword.Current));
+					: tkAllCurrent.kind == Tokens.ALL
+						? (Choice<SqlExpr, SqlKeyword>)ToAtom(tkAllCurrent, Keyword.All)
+						: (Choice<SqlExpr, SqlKeyword>)ToAtom(tkAllCurrent, Keyword.Current));
 		}
 
 		protected virtual ISqlTopLevelStatement CreateDisconnect(Token disconnect, SqlDisconnectObject disconnectObject, SqlUsing usingClause)
 		{
-			return new SqlDisconnect(this.ToAtom<Keyword>(disconnect, Keyword.Disconnect),
-				Option.FromRef(disconnectObject),
-				Option.FromRef(usingClause));
+			return new SqlDisconnect(this.ToAtom(disconnect, Keyword.Disconnect),
+				Option.New(disconnectObject),
+				Option.New(usingClause));
 		}
 
 		protected virtual SqlExecute CreateExecute(SqlExecuteStart executeStart, SqlExecuteBody executeBody)
@@ -369,7 +369,7 @@ namespace Miberia.AnsiSql.Parser
 		}
 		protected virtual SqlExecuteImmediate CreateExecuteImmediate(Token ex, Token im)
 		{
-			return new SqlExecuteImmediate(this.ToExecuteExecKeyword(ex), this.ToAtom<Keyword>(im, Keyword.Immediate));
+			return new SqlExecuteImmediate(this.ToExecuteExecKeyword(ex), this.ToAtom(im, Keyword.Immediate));
 		}
 
 		protected virtual SqlName ToReferencedName(SqlName name)
@@ -393,14 +393,14 @@ namespace Miberia.AnsiSql.Parser
 
 			switch (tk.kind)
 			{
-				case AnsiSQLParser.EXECTOK:
+				case Tokens.EXEC:
 					{
-						kw = ExecuteExecKeyword.EXEC;
+						kw = ExecuteExecKeyword.Exec;
 						break;
 					}
-				case AnsiSQLParser.EXECUTETOK:
+				case Tokens.EXECUTE:
 					{
-						kw = ExecuteExecKeyword.EXECUTE;
+						kw = ExecuteExecKeyword.Execute;
 						break;
 					}
 				default:
@@ -423,7 +423,7 @@ namespace Miberia.AnsiSql.Parser
 		}
 		protected virtual SqlExtendedStatementName CreateExtendedStatementName(SqlScopeOptionKeyword tk, SqlSimpleValueSpecification st)
 		{
-			return new SqlExtendedStatementName(Option.FromRef(tk), st);
+			return new SqlExtendedStatementName(Option.New(tk), st);
 		}
 
 		/// <summary>
@@ -437,14 +437,14 @@ namespace Miberia.AnsiSql.Parser
 
 			switch (tk.kind)
 			{
-				case AnsiSQLParser.GLOBALTOK:
+				case Tokens.GLOBAL:
 					{
-						kw = ScopeOption.GLOBAL;
+						kw = ScopeOption.Global;
 						break;
 					}
-				case AnsiSQLParser.LOCALTOK:
+				case Tokens.LOCAL:
 					{
-						kw = ScopeOption.LOCAL;
+						kw = ScopeOption.Local;
 						break;
 					}
 				default:

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
-using Artinsoft.Matchine.Runtime.Matcher;
-using StructFailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using RuntimeOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using Zenletia.Matchine.Runtime.Matcher;
+using StructFailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.AnsiSql.Parser {
 	public partial class SqlParser : BaseParser<SqlSource>, ISqlParser

@@ -2,11 +2,10 @@ namespace Miberia.AnsiSql.Parser
 {
     using Zenletia.Common.Tools.Parser;
     using Miberia.AnsiSql.AST;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.Execution;
-    using Artinsoft.Parsers.Coco;
-    using static MatchineInline;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Parsers.Coco;
 
     public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     {
@@ -551,7 +550,7 @@ namespace Miberia.AnsiSql.Parser
                     m.c.Save();
                     // The size argument is required; if it fails, the whole rule fails.
                     y = this.DataTypeSizeArgument(m.c.CreateFragment());
-                    if (RMatcher.MᴛRFail(y))
+                    if (MλIsFail(y))
                     {
                         m.c.Rollback();
                         goto  R;
@@ -580,7 +579,7 @@ namespace Miberia.AnsiSql.Parser
                         ζ = m.c.I;
                         m.c.Save();
                         ι = this.DataTypeSizeArgument(m.c.CreateFragment());
-                        if (RMatcher.MᴛRFail(ι))
+                        if (MλIsFail(ι))
                         {
                             m.c.Rollback();
                             goto  L1;
@@ -598,7 +597,7 @@ namespace Miberia.AnsiSql.Parser
                     φπ = φ;
                     m.c.Save();
                     ε = this.LengthUnit(m.c.CreateFragment());
-                    if (RMatcher.MᴛRFail(ε))
+                    if (MλIsFail(ε))
                     {
                         m.c.Rollback();
                         goto  F;
@@ -609,7 +608,7 @@ namespace Miberia.AnsiSql.Parser
                     L2:;
                     // Closing parenthesis. If it is missing here, control goes to F, which backs
                     // off the unit first and then the scale.
-                    if (!RMatcher.MᴛRFail(μ = this.EXPECT(m.c, RParExpect)))
+                    if (!MλIsFail(μ = this.EXPECT(ref m.c, RParExpect)))
                     {
                         η = μ;
                         goto  E1;

@@ -1,29 +1,16 @@
 using System.Collections.Immutable;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Parser.ParserImpl;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Machines;
-using Artinsoft.Matchine.Runtime.Machines.Impl;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
-using Artinsoft.Matchine.Runtime.Collections.Impl;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Exceptions;
-using Artinsoft.Matchine.Runtime.Exceptions.Impl;
-using Artinsoft.Matchine.Runtime.GraphExecution;
-using Artinsoft.Matchine.Runtime.Machines.Impl.Dynamic;
-using Artinsoft.Matchine.Runtime.Machines.Impl.Dynamic.Execution;
-using Artinsoft.Matchine.Runtime.Matcher.Impl;
-using ArtinPrelude;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.Utils;
-using MSLib = global::Artinsoft.AST.Map<string, global::Miberia.AnsiSql.AST.SqlObject>;
-using IgnoreTokensS = global::Zenletia.Common.Tools.Parser.ParserImpl.State<object>;
 namespace Miberia.AnsiSql.Parser
 {
     public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
@@ -59,7 +46,7 @@ namespace Miberia.AnsiSql.Parser
             y = x;
             // Running out of tokens after the start clause fails the whole rule; ON is required.
             if (!tokenCursor.c.MoveNext()) goto Λ0;
-            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ON, this, default(RObjectType)) : Tokens._ON.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ON, this, default(RObjectType)) : false))
             {
                 MλFailed(tokenCursor.c.Value);
                 goto Λ0;
@@ -69,7 +56,7 @@ namespace Miberia.AnsiSql.Parser
             if (!tokenCursor.c.MoveNext()) goto Λ0;
             // The cursor is saved before the EMPTY/ERROR choice, so a failed EMPTY can be retried
             // as ERROR on the same token.
-            tokenCursor.c.Save(); Memo &= ~0x0000001U; var Choice1 = tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._EMPTY, this, default(RObjectType)) : Tokens._EMPTY.MλFailMatch<Token, RObjectType>(default(RObjectType));
+            tokenCursor.c.Save(); Memo &= ~0x0000001U; var Choice1 = tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._EMPTY, this, default(RObjectType)) : false;
             if (!Choice1)
             {
                 MλFailed(tokenCursor.c.Value); 
@@ -83,7 +70,7 @@ namespace Miberia.AnsiSql.Parser
             Λ1:;
             // The second alternative, ERROR, is attempted only once; if it fails too, the saved
             // position is rolled back and the rule fails.
-            if ((Memo & 0x00000001U) == 0x0) { Memo |= 0x00000001U; if (tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ERROR, this, default(RObjectType)) : Tokens._ERROR.MλFailMatch<Token, RObjectType>(default(RObjectType))) { MλMatched(tokenCursor.c.Value); goto λ0; } else { MλFailed(tokenCursor.c.Value); } };
+            if ((Memo & 0x00000001U) == 0x0) { Memo |= 0x00000001U; if (tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ERROR, this, default(RObjectType)) : false) { MλMatched(tokenCursor.c.Value); goto λ0; } else { MλFailed(tokenCursor.c.Value); } };
             tokenCursor.c.Rollback();
             Λ0:;
             // Every failure path resets to the root index taken at entry, so a failed match
@@ -118,7 +105,7 @@ namespace Miberia.AnsiSql.Parser
                 Memo_ss = tokenCursor.c.RootIndex;
                 if (tokenCursor.c.MoveNext())
                 {
-                    if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ERROR, this, default(RObjectType)) : Tokens._ERROR.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                    if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ERROR, this, default(RObjectType)) : false))
                     {
                         MλFailed(tokenCursor.c.Value);
                     }
@@ -134,14 +121,14 @@ namespace Miberia.AnsiSql.Parser
             // is tried, so each alternative starts from the same token.
             tokenCursor.c.Reset(Memo_ss); goto λ1;
             Λ0: tokenCursor.c.SyncParent();
-            return this.CreateErrorBehavior(tk: tk11);
+            return this.CreateErrorBehavior(tk11);
             λ1: 
             if (s.MλAlloc(ref tokenCursor))
             {
                 Memo_ss = tokenCursor.c.RootIndex;
                 if (tokenCursor.c.MoveNext())
                 {
-                    if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._NULL, this, default(RObjectType)) : Tokens._NULL.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                    if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._NULL, this, default(RObjectType)) : false))
                     {
                         MλFailed(tokenCursor.c.Value);
                     }
@@ -156,14 +143,14 @@ namespace Miberia.AnsiSql.Parser
             // NULL failed; reset before trying the two-token EMPTY forms.
             tokenCursor.c.Reset(Memo_ss); goto λ5;
             λ3: tokenCursor.c.SyncParent();
-            return this.CreateNullBehavior(tk: tk21);
+            return this.CreateNullBehavior(tk21);
             λ5: 
             if (s.MλAlloc(ref tokenCursor))
             {
                 Memo_ss = tokenCursor.c.RootIndex;
                 if (tokenCursor.c.MoveNext())
                 {
-                    if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._EMPTY, this, default(RObjectType)) : Tokens._EMPTY.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                    if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._EMPTY, this, default(RObjectType)) : false))
                     {
                         MλFailed(tokenCursor.c.Value);
                     }
@@ -175,7 +162,7 @@ namespace Miberia.AnsiSql.Parser
                         // this alternative fails and EMPTY OBJECT is tried from the start.
                         if (tokenCursor.c.MoveNext())
                         {
-                            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ARRAY, this, default(RObjectType)) : Tokens._ARRAY.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ARRAY, this, default(RObjectType)) : false))
                             {
                                 MλFailed(tokenCursor.c.Value);
                             }
@@ -192,14 +179,14 @@ namespace Miberia.AnsiSql.Parser
             // Reset undoes the consumed EMPTY token so the next alternative can match it again.
             tokenCursor.c.Reset(Memo_ss); goto λ8;
             λ7: tokenCursor.c.SyncParent();
-            return this.CreateEmptyArrayBehavior(tk: tk1, tk2: tk2);
+            return this.CreateEmptyArrayBehavior(tk1, tk2);
             λ8: 
             if (s.MλAlloc(ref tokenCursor))
             {
                 Memo_ss = tokenCursor.c.RootIndex;
                 if (tokenCursor.c.MoveNext())
                 {
-                    if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._EMPTY, this, default(RObjectType)) : Tokens._EMPTY.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                    if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._EMPTY, this, default(RObjectType)) : false))
                     {
                         MλFailed(tokenCursor.c.Value);
                     }
@@ -209,7 +196,7 @@ namespace Miberia.AnsiSql.Parser
                         tk3 = tokenCursor.c.Value;
                         if (tokenCursor.c.MoveNext())
                         {
-                            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._OBJECT, this, default(RObjectType)) : Tokens._OBJECT.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._OBJECT, this, default(RObjectType)) : false))
                             {
                                 MλFailed(tokenCursor.c.Value);
                             }
@@ -225,7 +212,7 @@ namespace Miberia.AnsiSql.Parser
             }
             tokenCursor.c.Reset(Memo_ss); goto λ11;
             λ10: tokenCursor.c.SyncParent();
-            return this.CreateEmptyObject(tk: tk3, tk2: tk4);
+            return this.CreateEmptyObject(tk3, tk4);
             // No alternative matched; default signals failure to the caller.
             λ11: ;
             return default;  
@@ -256,7 +243,7 @@ namespace Miberia.AnsiSql.Parser
             // An empty input fails at once, with no alternatives tried.
             if (!tokenCursor.c.MoveNext()) goto Λ4;
             tokenCursor.c.Save(); Memo &= ~0x0000002U; 
-            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._KEEP, this, default(RObjectType)) : Tokens._KEEP.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._KEEP, this, default(RObjectType)) : false))
             {
                 MλFailed(tokenCursor.c.Value); 
                 goto Λ3;
@@ -266,7 +253,7 @@ namespace Miberia.AnsiSql.Parser
             λ0:;
             tk = tokenCursor.c.Value;
             if (!tokenCursor.c.MoveNext()) goto Λ2;
-            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._QUOTES, this, default(RObjectType)) : Tokens._QUOTES.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._QUOTES, this, default(RObjectType)) : false))
             {
                 MλFailed(tokenCursor.c.Value); 
                 goto Λ2;
@@ -285,7 +272,7 @@ namespace Miberia.AnsiSql.Parser
             // The tail tokens are captured before matching so that a partial ON or ON SCALAR can
             // be undone without leaving stray tokens set.
             Memo &= ~0x0000001U; withtkon = new { tkstr = tk4, tks = tk3, tkon = tk2 }; 
-            var Choice1 = tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ON, this, default(RObjectType)) : Tokens._ON.MλFailMatch<Token, RObjectType>(default(RObjectType));
+            var Choice1 = tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ON, this, default(RObjectType)) : false;
             if (!Choice1)
             {
                 MλFailed(tokenCursor.c.Value); 
@@ -294,7 +281,7 @@ namespace Miberia.AnsiSql.Parser
             MλMatched(tokenCursor.c.Value);
             tk2 = tokenCursor.c.Value;
             if (!tokenCursor.c.MoveNext()) goto Λ1;
-            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._SCALAR, this, default(RObjectType)) : Tokens._SCALAR.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._SCALAR, this, default(RObjectType)) : false))
             {
                 MλFailed(tokenCursor.c.Value); 
                 goto Λ1;
@@ -302,7 +289,7 @@ namespace Miberia.AnsiSql.Parser
             MλMatched(tokenCursor.c.Value);
             tk3 = tokenCursor.c.Value;
             if (!tokenCursor.c.MoveNext()) goto Λ1;
-            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._STRING, this, default(RObjectType)) : Tokens._STRING.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._STRING, this, default(RObjectType)) : false))
             {
                 MλFailed(tokenCursor.c.Value); 
                 goto Λ1;
@@ -320,11 +307,11 @@ namespace Miberia.AnsiSql.Parser
             Λ2: tokenCursor.c.Restore();
             // OMIT is tried only once; when it also fails, the rule rolls back and returns
             // default.
-            Λ3: if ((Memo & 0x00000002U) == 0x0) { Memo |= 0x00000002U; if (tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._OMIT, this, default(RObjectType)) : Tokens._OMIT.MλFailMatch<Token, RObjectType>(default(RObjectType))) { MλMatched(tokenCursor.c.Value); goto λ0; } else { MλFailed(tokenCursor.c.Value); } }; tokenCursor.c.Rollback();
+            Λ3: if ((Memo & 0x00000002U) == 0x0) { Memo |= 0x00000002U; if (tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._OMIT, this, default(RObjectType)) : false) { MλMatched(tokenCursor.c.Value); goto λ0; } else { MλFailed(tokenCursor.c.Value); } }; tokenCursor.c.Rollback();
             Λ4: tokenCursor.c.Reset(Memo_ss);
             goto Λ5;
             λ1: tokenCursor.c.SyncParent();
-            return this.CreateJsonQuotesBehavior(tk: tk, tk1: tk1, tk2: tk2, tk3: tk3, tk4: tk4);
+            return this.CreateJsonQuotesBehavior(tk, tk1, tk2, tk3, tk4);
             Λ5: return default;  
         }
 
@@ -356,7 +343,7 @@ namespace Miberia.AnsiSql.Parser
                     // rule fails and resets to its entry index.
                     if (tokenCursor.c.MoveNext())
                     {
-                        if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._WRAPPER, this, default(RObjectType)) : Tokens._WRAPPER.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                        if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._WRAPPER, this, default(RObjectType)) : false))
                         {
                             MλFailed(tokenCursor.c.Value);
                         }
@@ -371,7 +358,7 @@ namespace Miberia.AnsiSql.Parser
             }
             tokenCursor.c.Reset(Memo_ss);    goto λ1;
             Λ0: tokenCursor.c.SyncParent();
-            return this.CreateJsonColumnWrapperBehavior(behavior: y, tk: tk);
+            return this.CreateJsonColumnWrapperBehavior(y, tk);
             λ1:  return default;  
         }
 
@@ -451,7 +438,7 @@ namespace Miberia.AnsiSql.Parser
             if (!s.MλAlloc(ref tokenCursor)) goto Λ3;
             Memo_ss = tokenCursor.c.RootIndex;
             if (!tokenCursor.c.MoveNext()) goto Λ4;
-            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._WITH, this, default(RObjectType)) : Tokens._WITH.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._WITH, this, default(RObjectType)) : false))
             {
                 MλFailed(tokenCursor.c.Value); 
                 goto Λ4;
@@ -468,7 +455,7 @@ namespace Miberia.AnsiSql.Parser
                 goto λ1;
             }
             Memo &= ~0x0000004U; tk0 = tk2; Memo &= ~0x0000002U; 
-            var Choice1 = tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._CONDITIONAL, this, default(RObjectType)) : Tokens._CONDITIONAL.MλFailMatch<Token, RObjectType>(default(RObjectType));
+            var Choice1 = tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._CONDITIONAL, this, default(RObjectType)) : false;
             if (!Choice1)
             {
                 MλFailed(tokenCursor.c.Value); 
@@ -486,7 +473,7 @@ namespace Miberia.AnsiSql.Parser
                 goto λ2;
             }
             Memo &= ~0x0000001U; tk = tk3; 
-            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ARRAY, this, default(RObjectType)) : Tokens._ARRAY.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+            if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ARRAY, this, default(RObjectType)) : false))
             {
                 MλFailed(tokenCursor.c.Value); 
                 goto Λ3;
@@ -503,7 +490,7 @@ namespace Miberia.AnsiSql.Parser
             if ((Memo & 0x00000004U) != 0x0) { tokenCursor.c.Rollback(); goto Λ4; }
             tokenCursor.c.Restore();
             // CONDITIONAL failed on this token; UNCONDITIONAL is tried once on the same token.
-            Λ5: if ((Memo & 0x00000002U) == 0x0) { Memo |= 0x00000002U; if (tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._UNCONDITIONAL, this, default(RObjectType)) : Tokens._UNCONDITIONAL.MλFailMatch<Token, RObjectType>(default(RObjectType))) { MλMatched(tokenCursor.c.Value); goto λ0; } else { MλFailed(tokenCursor.c.Value); } }; 
+            Λ5: if ((Memo & 0x00000002U) == 0x0) { Memo |= 0x00000002U; if (tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._UNCONDITIONAL, this, default(RObjectType)) : false) { MλMatched(tokenCursor.c.Value); goto λ0; } else { MλFailed(tokenCursor.c.Value); } }; 
             // Neither keyword matched: the middle slot is skipped, tk2 restored, and ARRAY is
             // tried on the token after WITH, e.g. "WITH ARRAY".
             if ((Memo & 0x00000004U) == 0x0) { Memo |= 0x00000004U; tokenCursor.c.Restore(); tk2 = tk0; goto λ1; }
@@ -511,7 +498,7 @@ namespace Miberia.AnsiSql.Parser
             Λ4: tokenCursor.c.Reset(Memo_ss);
             goto λ5;
             λ2: tokenCursor.c.SyncParent();
-            return this.CreateWithConditionalUnconditionalArray(tk: tk1, tk2: tk2, tk3: tk3);
+            return this.CreateWithConditionalUnconditionalArray(tk1, tk2, tk3);
             λ5: return default;  
         }
 
@@ -530,7 +517,7 @@ namespace Miberia.AnsiSql.Parser
             {
                 Memo_ss = tokenCursor.c.RootIndex;
                 if (!tokenCursor.c.MoveNext()) goto Λ0;
-                if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._WITHOUT, this, default(RObjectType)) : Tokens._WITHOUT.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._WITHOUT, this, default(RObjectType)) : false))
                 {
                     MλFailed(tokenCursor.c.Value); 
                     goto Λ0;
@@ -545,7 +532,7 @@ namespace Miberia.AnsiSql.Parser
                     goto λ0;
                 }
                 Memo &= ~0x0000001U; tk0 = tk11; 
-                var Choice0 = tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ARRAY, this, default(RObjectType)) : Tokens._ARRAY.MλFailMatch<Token, RObjectType>(default(RObjectType));
+                var Choice0 = tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ARRAY, this, default(RObjectType)) : false;
                 if (!Choice0)
                 {
                     MλFailed(tokenCursor.c.Value); 
@@ -561,7 +548,7 @@ namespace Miberia.AnsiSql.Parser
             Λ0: tokenCursor.c.Reset(Memo_ss);
             goto λ2;
             λ0: tokenCursor.c.SyncParent();
-            return this.CreateWithoutArray(tk: tk, tk2: tk11);
+            return this.CreateWithoutArray(tk, tk11);
             λ2: ;
             return default;  
         }
@@ -595,7 +582,7 @@ namespace Miberia.AnsiSql.Parser
                     // resets to the entry index, letting other column forms be tried.
                     if (tokenCursor.c.MoveNext())
                     {
-                        if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._FOR, this, default(RObjectType)) : Tokens._FOR.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                        if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._FOR, this, default(RObjectType)) : false))
                         {
                             MλFailed(tokenCursor.c.Value);
                         }
@@ -605,7 +592,7 @@ namespace Miberia.AnsiSql.Parser
                             tk1 = tokenCursor.c.Value;
                             if (tokenCursor.c.MoveNext())
                             {
-                                if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ORDINALITY, this, default(RObjectType)) : Tokens._ORDINALITY.MλFailMatch<Token, RObjectType>(default(RObjectType))))
+                                if (!(tokenCursor.c.Value != null ? tokenCursor.c.Value.MλMatch<RObjectType>(Tokens._ORDINALITY, this, default(RObjectType)) : false))
                                 {
                                     MλFailed(tokenCursor.c.Value);
                                 }
@@ -622,7 +609,7 @@ namespace Miberia.AnsiSql.Parser
             }
             tokenCursor.c.Reset(Memo_ss);    goto λ1;
             Λ0: tokenCursor.c.SyncParent();
-            return this.CreateJsonTableOrdinalityColumnDefinition(name: y, tk: tk1, tk2: tk2);
+            return this.CreateJsonTableOrdinalityColumnDefinition(y, tk1, tk2);
             λ1:  return default;  
         }
     }

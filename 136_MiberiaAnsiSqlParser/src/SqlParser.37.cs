@@ -7,16 +7,16 @@ namespace Miberia.AnsiSql.Parser
         /// WITH ROLLUP or WITH CUBE. On success it returns the built node; on failure it returns
         /// null and the cursor goes back to its starting index.
         /// </summary>
-        protected virtual AST.SqlGroupBy GroupBy(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlGroupBy GroupBy(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint backtrackMarker = 0U;
             int memoIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token groupKeyword = null;
-            global::Artinsoft.Parsers.Coco.Token byKeyword = null;
+            global::Zenletia.Parsers.Coco.Token groupKeyword = null;
+            global::Zenletia.Parsers.Coco.Token byKeyword = null;
             global::System.Collections.Generic.IList<AST.SqlGroupingElement> groupingElements = null;
-            global::System.Collections.Generic.IList<global::Artinsoft.Parsers.Coco.Token> commas = null;
+            global::System.Collections.Generic.IList<global::Zenletia.Parsers.Coco.Token> commas = null;
             AST.SqlGroupByWithStrategy parsedStrategy = null;
             AST.SqlGroupByWithStrategy strategy = null;
             AST.SqlGroupByWithStrategy savedStrategy = strategy;
@@ -28,7 +28,7 @@ namespace Miberia.AnsiSql.Parser
                     cursor.c.Reset(memoIndex);
                     return null;
                 }
-                bool groupMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._GROUP, this);
+                bool groupMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._GROUP, this);
                 if (!groupMatched)
                 {
                     this.MλFailed(cursor.c.Value);
@@ -42,7 +42,7 @@ namespace Miberia.AnsiSql.Parser
                     cursor.c.Reset(memoIndex);
                     return null;
                 }
-                bool byMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._BY, this);
+                bool byMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._BY, this);
                 if (!byMatched)
                 {
                     this.MλFailed(cursor.c.Value);
@@ -52,12 +52,12 @@ namespace Miberia.AnsiSql.Parser
                 this.MλMatched(cursor.c.Value);
                 byKeyword = cursor.c.Value;
                 cursor.c.Save();
-                global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 // The element list needs at least one GroupingElement, separated by COMMA, with no
                 // upper bound. The false argument is passed through unchanged to Seq. If the list
                 // fails, the whole GROUP BY fails and the cursor goes back to where this rule
                 // started.
-                if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<AST.SqlGroupingElement, SqlParser>(this, ref fragment, new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<AST.SqlGroupingElement, SqlParser>((SqlParser p, global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s2) => p.GroupingElement(in s2)), Tokens._COMMA, ref groupingElements, ref commas, false, 1, int.MaxValue)))
+                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<AST.SqlGroupingElement, SqlParser>(this, ref fragment, new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<AST.SqlGroupingElement, SqlParser>((SqlParser p, global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s2) => p.GroupingElement(in s2)), Tokens._COMMA, ref groupingElements, ref commas, false, 1, int.MaxValue)))
                 {
                     cursor.c.Rollback();
                     cursor.c.Reset(memoIndex);
@@ -79,7 +79,7 @@ namespace Miberia.AnsiSql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 parsedStrategy = this.GroupByWithStrategy(in fragment);
-                if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupByWithStrategy>(parsedStrategy))
+                if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupByWithStrategy>(parsedStrategy))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -116,12 +116,12 @@ namespace Miberia.AnsiSql.Parser
         /// Matches WITH followed by ROLLUP or CUBE. It returns null, with the cursor reset, when
         /// either token is missing, so GroupBy can treat the strategy as optional.
         /// </summary>
-        protected virtual AST.SqlGroupByWithStrategy GroupByWithStrategy(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlGroupByWithStrategy GroupByWithStrategy(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int memoIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token withKeyword = null;
+            global::Zenletia.Parsers.Coco.Token withKeyword = null;
             AST.SqlRollUpCubeKeyword parsedKeyword = null;
             AST.SqlRollUpCubeKeyword rollUpCubeKeyword = null;
             if (s.MλAlloc(ref cursor))
@@ -129,7 +129,7 @@ namespace Miberia.AnsiSql.Parser
                 memoIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool withMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._WITH, this);
+                    bool withMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._WITH, this);
                     if (!withMatched)
                     {
                         this.MλFailed(cursor.c.Value);
@@ -139,11 +139,11 @@ namespace Miberia.AnsiSql.Parser
                         this.MλMatched(cursor.c.Value);
                         withKeyword = cursor.c.Value;
                         cursor.c.Save();
-                        global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                        global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                         parsedKeyword = this.RollUpCubeKeyword(in fragment);
                         // A WITH not followed by ROLLUP or CUBE fails the whole rule, and the WITH
                         // token stays unconsumed.
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlRollUpCubeKeyword>(parsedKeyword))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlRollUpCubeKeyword>(parsedKeyword))
                         {
                             cursor.c.Rollback();
                         }
@@ -166,13 +166,13 @@ namespace Miberia.AnsiSql.Parser
         /// Matches one token, either ROLLUP or CUBE, trying ROLLUP first. Both alternatives test
         /// the same token read by the single MoveNext, so CUBE never advances the cursor again.
         /// </summary>
-        protected virtual AST.SqlRollUpCubeKeyword RollUpCubeKeyword(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlRollUpCubeKeyword RollUpCubeKeyword(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint backtrackMarker = 0U;
             int memoIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token kindKeyword = null;
+            global::Zenletia.Parsers.Coco.Token kindKeyword = null;
             bool keywordMatched;
             if (s.MλAlloc(ref cursor))
             {
@@ -186,7 +186,7 @@ namespace Miberia.AnsiSql.Parser
                 // matches.
                 cursor.c.Save();
                 backtrackMarker &= ~1U;
-                keywordMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._ROLLUP, this);
+                keywordMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ROLLUP, this);
                 if (keywordMatched)
                 {
                     this.MλMatched(cursor.c.Value);
@@ -208,7 +208,7 @@ namespace Miberia.AnsiSql.Parser
             if (!keywordMatched && (backtrackMarker & 1U) == 0U)
             {
                 backtrackMarker |= 1U;
-                keywordMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._CUBE, this);
+                keywordMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CUBE, this);
                 if (keywordMatched)
                 {
                     this.MλMatched(cursor.c.Value);
@@ -236,21 +236,21 @@ namespace Miberia.AnsiSql.Parser
         /// otherwise an expression parse might consume their leading tokens, and "()" would be
         /// tried as an expression.
         /// </summary>
-        protected virtual AST.SqlGroupingElement GroupingElement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlGroupingElement GroupingElement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int memoIndex = 0;
             AST.SqlGroupingSets parsedGroupingSets = null;
             AST.SqlGroupingSets groupingSets = null;
-            global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+            global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
             if (s.MλAlloc(ref cursor))
             {
                 memoIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 parsedGroupingSets = this.GroupingSets(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupingSets>(parsedGroupingSets))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupingSets>(parsedGroupingSets))
                 {
                     cursor.c.Rollback();
                 }
@@ -275,7 +275,7 @@ namespace Miberia.AnsiSql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 parsedEmptySet = this.EmptyGroupingSet(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlEmptyGroupingSet>(parsedEmptySet))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlEmptyGroupingSet>(parsedEmptySet))
                 {
                     cursor.c.Rollback();
                 }
@@ -298,7 +298,7 @@ namespace Miberia.AnsiSql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 parsedGroupingExpr = this.GroupingExpr(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupingExpr>(parsedGroupingExpr))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupingExpr>(parsedGroupingExpr))
                 {
                     cursor.c.Rollback();
                 }
@@ -321,19 +321,19 @@ namespace Miberia.AnsiSql.Parser
         /// Matches exactly "(" followed directly by ")". Any token between them makes the rule fail
         /// and reset.
         /// </summary>
-        protected virtual AST.SqlEmptyGroupingSet EmptyGroupingSet(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlEmptyGroupingSet EmptyGroupingSet(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int memoIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token lpKeyword = null;
-            global::Artinsoft.Parsers.Coco.Token rpKeyword = null;
+            global::Zenletia.Parsers.Coco.Token lpKeyword = null;
+            global::Zenletia.Parsers.Coco.Token rpKeyword = null;
             if (s.MλAlloc(ref cursor))
             {
                 memoIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool lpMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this);
+                    bool lpMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this);
                     if (!lpMatched)
                     {
                         this.MλFailed(cursor.c.Value);
@@ -344,7 +344,7 @@ namespace Miberia.AnsiSql.Parser
                         lpKeyword = cursor.c.Value;
                         if (cursor.c.MoveNext())
                         {
-                            bool rpMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this);
+                            bool rpMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this);
                             if (!rpMatched)
                             {
                                 this.MλFailed(cursor.c.Value);
@@ -368,10 +368,10 @@ namespace Miberia.AnsiSql.Parser
         /// Wraps a single parsed expression as a grouping element. It fails, with the cursor reset,
         /// when Expression fails.
         /// </summary>
-        protected virtual AST.SqlGroupingExpr GroupingExpr(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlGroupingExpr GroupingExpr(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int memoIndex = 0;
             AST.SqlExpr parsedExpression = null;
             AST.SqlExpr expression = null;
@@ -379,9 +379,9 @@ namespace Miberia.AnsiSql.Parser
             {
                 memoIndex = cursor.c.RootIndex;
                 cursor.c.Save();
-                global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 parsedExpression = this.Expression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlExpr>(parsedExpression))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlExpr>(parsedExpression))
                 {
                     cursor.c.Rollback();
                 }
@@ -402,27 +402,27 @@ namespace Miberia.AnsiSql.Parser
         /// Matches GROUPING SETS ( element, element, ... ). It needs at least one element, and
         /// elements may themselves be nested grouping sets through GroupingElement.
         /// </summary>
-        protected virtual AST.SqlGroupingSets GroupingSets(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlGroupingSets GroupingSets(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int memoIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token groupingKeyword = null;
-            global::Artinsoft.Parsers.Coco.Token setsKeyword = null;
-            global::Artinsoft.Parsers.Coco.Token lpKeyword = null;
+            global::Zenletia.Parsers.Coco.Token groupingKeyword = null;
+            global::Zenletia.Parsers.Coco.Token setsKeyword = null;
+            global::Zenletia.Parsers.Coco.Token lpKeyword = null;
             AST.SqlGroupingElement firstElement = null;
             global::System.Collections.Generic.IList<AST.SqlGroupingElement> groupingElements = null;
-            global::Artinsoft.Parsers.Coco.Token comma = null;
+            global::Zenletia.Parsers.Coco.Token comma = null;
             AST.SqlGroupingElement nextElement = null;
-            global::System.Collections.Generic.IList<global::Artinsoft.Parsers.Coco.Token> commas = null;
-            global::Artinsoft.Parsers.Coco.Token rpKeyword = null;
-            (int commas, int ge, global::Artinsoft.Parsers.Coco.Token comma) mark = default;
+            global::System.Collections.Generic.IList<global::Zenletia.Parsers.Coco.Token> commas = null;
+            global::Zenletia.Parsers.Coco.Token rpKeyword = null;
+            (int commas, int ge, global::Zenletia.Parsers.Coco.Token comma) mark = default;
             if (s.MλAlloc(ref cursor))
             {
                 memoIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool groupingMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._GROUPING, this);
+                    bool groupingMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._GROUPING, this);
                     if (!groupingMatched)
                     {
                         this.MλFailed(cursor.c.Value);
@@ -433,7 +433,7 @@ namespace Miberia.AnsiSql.Parser
                         groupingKeyword = cursor.c.Value;
                         if (cursor.c.MoveNext())
                         {
-                            bool setsMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._SETS, this);
+                            bool setsMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._SETS, this);
                             if (!setsMatched)
                             {
                                 this.MλFailed(cursor.c.Value);
@@ -444,7 +444,7 @@ namespace Miberia.AnsiSql.Parser
                                 setsKeyword = cursor.c.Value;
                                 if (cursor.c.MoveNext())
                                 {
-                                    bool lpMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this);
+                                    bool lpMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this);
                                     if (!lpMatched)
                                     {
                                         this.MλFailed(cursor.c.Value);
@@ -454,12 +454,12 @@ namespace Miberia.AnsiSql.Parser
                                         this.MλMatched(cursor.c.Value);
                                         lpKeyword = cursor.c.Value;
                                         cursor.c.Save();
-                                        global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                                        global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                                         // The first element is required. If it is missing, as in
                                         // "GROUPING SETS ()", the whole rule fails, because the
                                         // empty set is only accepted as an inner element.
                                         firstElement = this.GroupingElement(in fragment);
-                                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupingElement>(firstElement))
+                                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupingElement>(firstElement))
                                         {
                                             cursor.c.Rollback();
                                         }
@@ -467,7 +467,7 @@ namespace Miberia.AnsiSql.Parser
                                         {
                                             cursor.c.Sync();
                                             cursor.c.Commit();
-                                            Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<AST.SqlGroupingElement, AST.SqlGroupingElement>(ref groupingElements, firstElement);
+                                            Zenletia.Matchine.Runtime.MatcherOps.AddBinding<AST.SqlGroupingElement, AST.SqlGroupingElement>(ref groupingElements, firstElement);
                                             bool atEnd = false;
                                             while (true)
                                             {
@@ -485,7 +485,7 @@ namespace Miberia.AnsiSql.Parser
                                                 // example, with 2 elements and 1 comma recorded, a
                                                 // failing ", x" trims both lists back to 2 and 1.
                                                 mark = (commas == null ? 0 : commas.Count, groupingElements == null ? 0 : groupingElements.Count, comma);
-                                                bool commaMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._COMMA, this);
+                                                bool commaMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._COMMA, this);
                                                 if (!commaMatched)
                                                 {
                                                     this.MλFailed(cursor.c.Value);
@@ -496,21 +496,21 @@ namespace Miberia.AnsiSql.Parser
                                                 cursor.c.Save();
                                                 fragment = cursor.c.CreateFragment();
                                                 nextElement = this.GroupingElement(in fragment);
-                                                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupingElement>(nextElement))
+                                                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlGroupingElement>(nextElement))
                                                 {
                                                     cursor.c.Rollback();
                                                     break;
                                                 }
                                                 cursor.c.Sync();
                                                 cursor.c.Commit();
-                                                Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<AST.SqlGroupingElement, AST.SqlGroupingElement>(ref groupingElements, nextElement);
+                                                Zenletia.Matchine.Runtime.MatcherOps.AddBinding<AST.SqlGroupingElement, AST.SqlGroupingElement>(ref groupingElements, nextElement);
                                                 // comma was just set from a matched token, so this
                                                 // break is never taken after a successful match.
-                                                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<global::Artinsoft.Parsers.Coco.Token>(comma))
+                                                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<global::Zenletia.Parsers.Coco.Token>(comma))
                                                 {
                                                     break;
                                                 }
-                                                Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<global::Artinsoft.Parsers.Coco.Token, global::Artinsoft.Parsers.Coco.Token>(ref commas, comma);
+                                                Zenletia.Matchine.Runtime.MatcherOps.AddBinding<global::Zenletia.Parsers.Coco.Token, global::Zenletia.Parsers.Coco.Token>(ref commas, comma);
                                                 // Commits the pass save once both the comma and the
                                                 // element are kept, leaving only the Save of the
                                                 // next pass open.
@@ -524,8 +524,8 @@ namespace Miberia.AnsiSql.Parser
                                             {
                                                 // If no comma was ever added, commas stays null
                                                 // here, and SetLength receives that null list.
-                                                Artinsoft.Matchine.Runtime.MatcherOps.SetLength<global::Artinsoft.Parsers.Coco.Token>(commas, mark.commas);
-                                                Artinsoft.Matchine.Runtime.MatcherOps.SetLength<AST.SqlGroupingElement>(groupingElements, mark.ge);
+                                                Zenletia.Matchine.Runtime.MatcherOps.SetLength<global::Zenletia.Parsers.Coco.Token>(commas, mark.commas);
+                                                Zenletia.Matchine.Runtime.MatcherOps.SetLength<AST.SqlGroupingElement>(groupingElements, mark.ge);
                                                 comma = mark.comma;
                                             }
                                             // Undoes the open save of the last, incomplete pass,
@@ -534,7 +534,7 @@ namespace Miberia.AnsiSql.Parser
                                             cursor.c.Rollback();
                                             if (cursor.c.MoveNext())
                                             {
-                                                bool rpMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this);
+                                                bool rpMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this);
                                                 if (!rpMatched)
                                                 {
                                                     this.MλFailed(cursor.c.Value);
@@ -563,20 +563,20 @@ namespace Miberia.AnsiSql.Parser
         /// Matches HAVING followed by one or more comma-separated expressions. It fails and resets
         /// when HAVING is missing or no expression follows it.
         /// </summary>
-        protected virtual AST.SqlHavingClause Having(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlHavingClause Having(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int memoIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token havingKeyword = null;
+            global::Zenletia.Parsers.Coco.Token havingKeyword = null;
             global::System.Collections.Generic.IList<AST.SqlExpr> expressions = null;
-            global::System.Collections.Generic.IList<global::Artinsoft.Parsers.Coco.Token> commas = null;
+            global::System.Collections.Generic.IList<global::Zenletia.Parsers.Coco.Token> commas = null;
             if (s.MλAlloc(ref cursor))
             {
                 memoIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool havingMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._HAVING, this);
+                    bool havingMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._HAVING, this);
                     if (!havingMatched)
                     {
                         this.MλFailed(cursor.c.Value);
@@ -586,11 +586,11 @@ namespace Miberia.AnsiSql.Parser
                         this.MλMatched(cursor.c.Value);
                         havingKeyword = cursor.c.Value;
                         cursor.c.Save();
-                        global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                        global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                         // The same list settings as GROUP BY: at least one item and no upper
                         // limit. A trailing comma with no expression after it is left to Seq to
                         // handle.
-                        if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<AST.SqlExpr, SqlParser>(this, ref fragment, new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<AST.SqlExpr, SqlParser>((SqlParser p, global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s2) => p.Expression(in s2)), Tokens._COMMA, ref expressions, ref commas, false, 1, int.MaxValue)))
+                        if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<AST.SqlExpr, SqlParser>(this, ref fragment, new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<AST.SqlExpr, SqlParser>((SqlParser p, global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s2) => p.Expression(in s2)), Tokens._COMMA, ref expressions, ref commas, false, 1, int.MaxValue)))
                         {
                             cursor.c.Sync();
                             cursor.c.Commit();
@@ -612,22 +612,22 @@ namespace Miberia.AnsiSql.Parser
         /// "name.*" selection. If the dot or the asterisk is missing, the whole rule fails and
         /// resets to the start index, chain included.
         /// </summary>
-        protected virtual AST.SqlIdentifierPeriodAsterisk IdentifierPeriodAsterisk(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual AST.SqlIdentifierPeriodAsterisk IdentifierPeriodAsterisk(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-            cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+            cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int memoIndex = 0;
             AST.SqlAsteriskedIdentifierChain parsedChain = null;
             AST.SqlAsteriskedIdentifierChain chain = null;
-            global::Artinsoft.Parsers.Coco.Token dotKeyword = null;
-            global::Artinsoft.Parsers.Coco.Token asteriskKeyword = null;
+            global::Zenletia.Parsers.Coco.Token dotKeyword = null;
+            global::Zenletia.Parsers.Coco.Token asteriskKeyword = null;
             if (s.MλAlloc(ref cursor))
             {
                 memoIndex = cursor.c.RootIndex;
                 cursor.c.Save();
-                global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 parsedChain = this.AsteriskedIdentifierChain(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlAsteriskedIdentifierChain>(parsedChain))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<AST.SqlAsteriskedIdentifierChain>(parsedChain))
                 {
                     cursor.c.Rollback();
                 }
@@ -638,7 +638,7 @@ namespace Miberia.AnsiSql.Parser
                     chain = parsedChain;
                     if (cursor.c.MoveNext())
                     {
-                        bool dotMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this);
+                        bool dotMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this);
                         if (!dotMatched)
                         {
                             this.MλFailed(cursor.c.Value);
@@ -651,7 +651,7 @@ namespace Miberia.AnsiSql.Parser
                             {
                                 // The asterisk is matched by the TIMES token, because the
                                 // tokenizer uses the same token for multiplication and "*".
-                                bool asteriskMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this);
+                                bool asteriskMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this);
                                 if (!asteriskMatched)
                                 {
                                     this.MλFailed(cursor.c.Value);

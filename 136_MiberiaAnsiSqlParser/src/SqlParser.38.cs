@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.AnsiSql.Parser
 {

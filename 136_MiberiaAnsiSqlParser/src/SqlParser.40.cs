@@ -602,7 +602,7 @@ public partial class SqlParser : Zenletia.Common.Tools.Parser.BaseParser<Miberia
 		goto l1;
 		l0:
 		c.c.SyncParent();
-		return new Miberia.AnsiSql.AST.SqlOffsetWithinLimitClause(second_numeric_expr, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.CommaSeparator));
+		return new Miberia.AnsiSql.AST.SqlOffsetWithinLimitClause(second_numeric_expr, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma));
 		l1:
 		return null;
 	}
@@ -660,7 +660,7 @@ public partial class SqlParser : Zenletia.Common.Tools.Parser.BaseParser<Miberia
 		c.c.SyncParent();
 		// The definitions and their separating commas are kept in parallel lists and paired into a
 		// comma sequence here.
-		return new Miberia.AnsiSql.AST.SqlWindowClause(ToAtom(WINDOW, Miberia.AnsiSql.AST.Keyword.WINDOW), this.ToCommaSeq<Miberia.AnsiSql.AST.SqlWindowDefinition>(windowDefs, commas));
+		return new Miberia.AnsiSql.AST.SqlWindowClause(ToAtom(WINDOW, Miberia.AnsiSql.AST.Keyword.Window), this.ToCommaSeq<Miberia.AnsiSql.AST.SqlWindowDefinition>(windowDefs, commas));
 		l1:
 		return null;
 	}
@@ -739,7 +739,7 @@ public partial class SqlParser : Zenletia.Common.Tools.Parser.BaseParser<Miberia
 		goto l1;
 		l0:
 		c.c.SyncParent();
-		return new Miberia.AnsiSql.AST.SqlWindowDefinition(n0, ToAtom(AS, Miberia.AnsiSql.AST.Keyword.AS), specification0);
+		return new Miberia.AnsiSql.AST.SqlWindowDefinition(n0, ToAtom(AS, Miberia.AnsiSql.AST.Keyword.Aas), specification0);
 		l1:
 		return null;
 	}

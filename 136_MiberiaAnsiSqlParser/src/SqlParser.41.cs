@@ -7,9 +7,9 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
 
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Cursor;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 using Miberia.AnsiSql.AST;
 
@@ -108,7 +108,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 						// At least one item is required (emptyAllowed false, minimum 1). A failed
 						// item goes through ArgumentRecovery before the whole list is counted as
 						// failed.
-						if (MatcherOps.MλIsFail(this.Seq<ISqlUsingItem, SqlParser, SqlUsingItem>(ref t, (p, s) => p.UsingItem(s), Tokens._COMMA, ArgumentRecovery, SqlUsingItem.Factory, out _items, out _comma, emptyAllowed: false, 1, int.MaxValue)))
+						if (MatcherOps.MλIsFail(this.Seq<ISqlUsingItem, SqlParser, SqlUsingItem>(ref t, (p, s) => p.UsingItem(s), Tokens._COMMA, ArgumentRecovery, SqlUsingItem.Factory, ref _items, ref _comma, emptyAllowed: false, 1, int.MaxValue)))
 						{
 							goto L1;
 						}

@@ -104,9 +104,9 @@ namespace Miberia.AnsiSql.Parser
             {
                 c.c.SyncParent();
                 return new SqlSearchClause(
-                    ToAtom(LSEARCH, Keyword.SEARCH),
+                    ToAtom(LSEARCH, Keyword.Search),
                     recursive2,
-                    ToAtom(LSET, Keyword.SET),
+                    ToAtom(LSET, Keyword.Set),
                     name2
                     );
             }
@@ -187,8 +187,8 @@ namespace Miberia.AnsiSql.Parser
                                         c.c.SyncParent();
                                         return new SqlRecursiveSearchOrder(
                                             ToDepthBreadthKeyword(LDEPTH),
-                                            ToAtom(LFIRST, Keyword.FIRST),
-                                            ToAtom(LBY, Keyword.BY),
+                                            ToAtom(LFIRST, Keyword.First),
+                                            ToAtom(LBY, Keyword.By),
                                             ToCommaSeq(sequence, commas));
                                     }
                                     c.c.Rollback();

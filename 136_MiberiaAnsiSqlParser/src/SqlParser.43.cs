@@ -2,14 +2,11 @@
 
 using System;
 using System.Collections.Immutable;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Extractor;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Extensions;
-using FailMatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Coco.Extensions;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using FailMatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
 using Miberia.AnsiSql.AST;

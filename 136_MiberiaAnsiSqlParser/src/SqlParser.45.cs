@@ -2,11 +2,11 @@ namespace Miberia.AnsiSql.Parser
 {
     using System.Runtime.CompilerServices;
     using System.Collections.Immutable;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Common.AST;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Parsers.Coco;
     
     using Miberia.AnsiSql.AST;
 
@@ -21,10 +21,10 @@ namespace Miberia.AnsiSql.Parser
         /// Parses an update target, which is only a named target. Returns null when no name
         /// matches, so callers test the result with MλIsFail.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.ISqlUpdateTarget UpdateTarget(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.ISqlUpdateTarget UpdateTarget(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <UpdateTarget>::= <UpdateTargetName>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             int old_0=0;
             Miberia.AnsiSql.AST.ISqlUpdateTarget __result_0=default(Miberia.AnsiSql.AST.ISqlUpdateTarget);
             Miberia.AnsiSql.AST.ISqlUpdateTarget x=null;
@@ -62,10 +62,10 @@ namespace Miberia.AnsiSql.Parser
         /// Parses a name followed by an optional correlation name. The name is required, and a
         /// missing name makes the whole rule fail.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.ISqlUpdateTarget UpdateTargetName(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.ISqlUpdateTarget UpdateTargetName(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <UpdateTargetName>::= <Name> <AsCorrelationName>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             // Bit 0 of choice_1 records whether the empty form of the optional correlation name
             // has already been tried. This stops the fallback from looping.
             uint choice_1=0; 
@@ -127,11 +127,11 @@ namespace Miberia.AnsiSql.Parser
         /// For a caller this looks the same as a failed match, and it does not fall through to the
         /// second alternative.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlAsCorrelationName AsCorrelationName(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlAsCorrelationName AsCorrelationName(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <AsCorrelationName>::= <_LIMIT> <_INTCON>
             //                     | [<_AS>]? <Name>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             uint choice_2=0; 
             int old_2=0;
             if (s.MλAlloc(ref cursor)) {
@@ -139,12 +139,12 @@ namespace Miberia.AnsiSql.Parser
                 // Both tokens must be present. If the fragment ends after LIMIT, the code drops to
                 // L3 and resets to the entry position.
                 if (cursor.c.MoveNext())
-                { if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LIMIT, this)))
+                { if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LIMIT, this)))
                     { this.MλFailed(cursor.c.Value);
                         goto L3; }
                     this.MλMatched(cursor.c.Value);
                     if (cursor.c.MoveNext())
-                    { if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._INTCON, this)))
+                    { if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._INTCON, this)))
                         { this.MλFailed(cursor.c.Value);
                             goto L3; }
                         this.MλMatched(cursor.c.Value);
@@ -155,10 +155,10 @@ namespace Miberia.AnsiSql.Parser
             goto L2; L0:;
             cursor.c.SyncParent();
             return null; L2:;
-            Artinsoft.Parsers.Coco.Token x=default(Artinsoft.Parsers.Coco.Token);
+            Zenletia.Parsers.Coco.Token x=default(Zenletia.Parsers.Coco.Token);
             Miberia.AnsiSql.AST.SqlName q=null;
             Miberia.AnsiSql.AST.SqlName e=null;
-            Artinsoft.Parsers.Coco.Token r=x;
+            Zenletia.Parsers.Coco.Token r=x;
             // The second alternative starts again from the entry position, because Reset(old_2)
             // has already undone the LIMIT attempt.
             if (!s.MλAlloc(ref cursor))
@@ -177,7 +177,7 @@ namespace Miberia.AnsiSql.Parser
                 r=x;
                 // A token that is not AS jumps to L4. L4 restores the save point and retries the
                 // Name with x reset to its earlier value, so "t1" and "AS t1" both parse.
-                if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._AS, this)))
+                if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._AS, this)))
                 { this.MλFailed(cursor.c.Value); goto L4; }
                 this.MλMatched(cursor.c.Value);
                 x=cursor.c.Value; }
@@ -216,11 +216,11 @@ namespace Miberia.AnsiSql.Parser
         /// Tries the regular INSERT form first. The recovery rule is used only if that form fails,
         /// so well-formed input never takes the recovery path.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertStatement InsertStatement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertStatement InsertStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertStatement>::= <InsertStatementStart> <InsertStatementBody>
             //                    | <RecoveryInsert>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             int old_0=0;
             Miberia.AnsiSql.AST.SqlInsertStatementStart x=null;
             Miberia.AnsiSql.AST.SqlInsertStatementStart q=null;
@@ -293,7 +293,7 @@ namespace Miberia.AnsiSql.Parser
         /// produce the statement node when the normal insert rule cannot. A failing result is
         /// turned into null so the fail test stays consistent.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertStatement RecoveryInsert(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertStatement RecoveryInsert(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             Miberia.AnsiSql.AST.SqlInsertStatement x_2=null;
                Miberia.AnsiSql.AST.SqlInsertStatement q_2=null;
                x_2 = this.TryRecover<SqlInsertStatement>(in s, InsertRecovery, SqlInsertStatement.Factory);
@@ -309,12 +309,12 @@ namespace Miberia.AnsiSql.Parser
         /// Parses INTO, then the insertion target, then the values part, strictly in this order.
         /// Failure at any step resets to the entry position.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertIntoBody InsertIntoBody(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertIntoBody InsertIntoBody(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertIntoBody>::= <_INTO> <InsertionTarget> <InsertIntoValues>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             int old_0=0;
-            Artinsoft.Parsers.Coco.Token x=null;
+            Zenletia.Parsers.Coco.Token x=null;
             Miberia.AnsiSql.AST.SqlInsertionTarget q=null;
             Miberia.AnsiSql.AST.SqlInsertionTarget e=null;
             Miberia.AnsiSql.AST.SqlInsertIntoValues r=null;
@@ -322,7 +322,7 @@ namespace Miberia.AnsiSql.Parser
             if (s.MλAlloc(ref cursor)) {
                 old_0=cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
-                { if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._INTO, this)))
+                { if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._INTO, this)))
                     { this.MλFailed(cursor.c.Value); }
                     else
                     { 
@@ -364,10 +364,10 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// Wraps InsertionTargetName so that the result is typed as the general insertion target.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertionTarget InsertionTarget(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertionTarget InsertionTarget(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertionTarget>::= <InsertionTargetName>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             int old_0=0;
             Miberia.AnsiSql.AST.SqlInsertionTarget __result_0=default(Miberia.AnsiSql.AST.SqlInsertionTarget);
             Miberia.AnsiSql.AST.SqlInsertionTargetName x=null;
@@ -399,10 +399,10 @@ namespace Miberia.AnsiSql.Parser
         /// The insertion target is a plain name. No correlation name is accepted here, unlike
         /// UpdateTargetName.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertionTargetName InsertionTargetName(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertionTargetName InsertionTargetName(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertionTargetName>::= <Name>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             int old_0=0;
             Miberia.AnsiSql.AST.SqlName q=null;
             Miberia.AnsiSql.AST.SqlName e=null;
@@ -431,10 +431,10 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// The insert body currently has the single INTO form.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertStatementBody InsertStatementBody(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertStatementBody InsertStatementBody(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertStatementBody>::= <InsertIntoBody>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             int old_0=0;
             Miberia.AnsiSql.AST.SqlInsertIntoBody x=null;
             Miberia.AnsiSql.AST.SqlInsertIntoBody q=null;
@@ -464,16 +464,16 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// Matches exactly one INSERT token and keeps it for CreateInsertStartKeyword.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertStatementStart InsertStatementStart(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertStatementStart InsertStatementStart(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertStatementStart>::= <_INSERT>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             int old_0=0;
-            Artinsoft.Parsers.Coco.Token x=null;
+            Zenletia.Parsers.Coco.Token x=null;
             if (s.MλAlloc(ref cursor)) {
                 old_0=cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
-                { if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._INSERT, this)))
+                { if(!((cursor.c.Value is null)?false:(cursor.c.Value).MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._INSERT, this)))
                     { this.MλFailed(cursor.c.Value); }
                     else
                     { 
@@ -492,11 +492,11 @@ namespace Miberia.AnsiSql.Parser
         /// DEFAULT VALUES is tried first. Only if it fails is the form with an optional column
         /// list, an optional override clause and a values constructor or subquery tried.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertIntoValues InsertIntoValues(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertIntoValues InsertIntoValues(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertIntoValues>::= <InsertValuesDefaultValues>
             //                     | [<InsertColumnList>]? [<OverrideClause>]? <InsertValuesConstructorOrSubQuery>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             // Bit 1 of choice_1 guards the retry without a column list, and bit 0 guards the retry
             // without an override clause.
             uint choice_1=0; 
@@ -604,11 +604,11 @@ namespace Miberia.AnsiSql.Parser
         /// Tries the values constructor before the subquery. Both receive the same cl and oc, taken
         /// from the enclosing rule.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertIntoValues InsertValuesConstructorOrSubQuery(Miberia.AnsiSql.AST.SqlInsertColumnList cl, Miberia.AnsiSql.AST.SqlOverrideClause oc, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertIntoValues InsertValuesConstructorOrSubQuery(Miberia.AnsiSql.AST.SqlInsertColumnList cl, Miberia.AnsiSql.AST.SqlOverrideClause oc, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertValuesConstructorOrSubQuery>::= <InsertValuesConstructor>
             //                                      | <InsertValuesSubQuery>
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             int old_0=0;
             Miberia.AnsiSql.AST.SqlInsertValuesConstructor x=null;
             Miberia.AnsiSql.AST.SqlInsertValuesConstructor q=null;
@@ -661,10 +661,10 @@ namespace Miberia.AnsiSql.Parser
         /// <summary>
         /// Parses a query expression followed by an optional USING part. The query is required.
         /// </summary>
-        protected virtual Miberia.AnsiSql.AST.SqlInsertValuesSubQuery InsertValuesSubQuery(Miberia.AnsiSql.AST.SqlInsertColumnList cl, Miberia.AnsiSql.AST.SqlOverrideClause oc, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual Miberia.AnsiSql.AST.SqlInsertValuesSubQuery InsertValuesSubQuery(Miberia.AnsiSql.AST.SqlInsertColumnList cl, Miberia.AnsiSql.AST.SqlOverrideClause oc, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
             // <InsertValuesSubQuery>::= <QueryExpression> [<Using>]?
             { 
-            var cursor = (Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>)default; 
+            var cursor = (Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>)default; 
             uint choice_2=0; 
             int old_2=0;
             Miberia.AnsiSql.AST.ISqlQuery x=null;

@@ -4,17 +4,11 @@ using System.Collections.Generic;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
-using Zenletia.Matchine.Runtime.Search;
-using Zenletia.Matchine.Runtime.Search.DepthFirst;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
-using PT = Zenletia.Parsers.Coco.CocoPosition;
-using Tokens = Zenletia.Parsers.Coco.SqlCoco.Tokens;
+using Tokens = Miberia.AnsiSql.Parser.Tokens;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Chr;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Text;
-using Zenletia.Common.Tools.Collections;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 
@@ -22,18 +16,6 @@ namespace Miberia.AnsiSql.Parser
 {
     public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 	{
-#pragma warning disable CS8618
-        /// <summary>
-        /// Static, so one recovery setup is shared by every parser instance. It is passed to the
-        /// VALUES list parse in InsertValuesConstructor.
-        /// </summary>
-        protected static RecoverySetup ColumnsValuesRecovery;
-        /// <summary>
-        /// Static and shared like the one above. It is used only when the DELETE body cannot be
-        /// matched at all, as the last resort in Delete.
-        /// </summary>
-        protected static RecoverySetup DeleteRecovery;
-#pragma warning restore CS8618
         /// <summary>
         /// Parses VALUES followed by one or more comma-separated expressions, then an optional
         /// USING. The column list and override clause come from the caller and are only passed
@@ -66,7 +48,7 @@ namespace Miberia.AnsiSql.Parser
                         // The element count runs from 1 to int.MaxValue, so a bare VALUES with no
                         // expression fails. ColumnsValuesRecovery lets the list recover from a bad
                         // element, and SqlParenthesizedExpr.Factory builds the recovered elements.
-                        if (!(FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<SqlExpr, SqlParser, SqlParenthesizedExpr>(this, in f0, (SqlParser p, in Fragment<Token> s) => p.Expression(s), Tokens._COMMA, ColumnsValuesRecovery, (Factory<SqlParenthesizedExpr>)SqlParenthesizedExpr.Factory/*MipFactory1*/, out list_1, out list_1_sep, false, 1, (int)int.MaxValue/*AssigmentCatch*/))))
+                        if (!(FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<SqlExpr, SqlParser, SqlParenthesizedExpr>(this, in f0, (SqlParser p, Fragment<Token> s) => p.Expression(s), Tokens._COMMA, ColumnsValuesRecovery, (Factory<SqlParenthesizedExpr>)SqlParenthesizedExpr.Factory/*MipFactory1*/, ref list_1, ref list_1_sep, false, 1, (int)int.MaxValue/*AssigmentCatch*/))))
                         {
                             sCursor.c.Sync();
                             sCursor.c.Commit();
@@ -165,7 +147,7 @@ namespace Miberia.AnsiSql.Parser
                         var f0 = sCursor.c.CreateFragment();
                         // Unlike the VALUES list, this one has no recovery setup, so one bad name
                         // fails the whole column list.
-                        if (!(FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq(this, in f0, (SqlParser p, in Fragment<Token> s) => p.QualifiedNameExpr(s), Tokens._COMMA, out list_1, out list_1_sep, false, 1, (int)int.MaxValue))))
+                        if (!(FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq(this, in f0, (SqlParser p, Fragment<Token> s) => p.QualifiedNameExpr(s), Tokens._COMMA, ref list_1, ref list_1_sep, false, 1, (int)int.MaxValue))))
                         {
                             sCursor.c.Sync();
                             sCursor.c.Commit();

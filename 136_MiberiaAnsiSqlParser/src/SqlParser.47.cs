@@ -3,18 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
-using Zenletia.SourceModel;
-using Zenletia.SourceModel.AST;
 using Zenletia.Parsers.Coco;
 using Zenletia.Parsers;
-using Spec = Zenletia.Parsers.Spec;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.AnsiSql.Parser

@@ -12,21 +12,10 @@ using Zenletia.Parsers.Coco;
 
 using static Tokens;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Common.Core.AST;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using SnowFlake.Common.Script.Ast.Expressions.Literals;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.Expressions.Names.Computed;
-using SnowFlake.Common.Script.Ast.Expressions;
-using SnowFlake.Common.Extensions;
-using SnowFlake.Common.Script.Ast.TableExpressions;
-using Zenletia.Common.Tools.Extensions;
-using Miberia.AnsiSql.AST.DataDefinition;
-using SnowFlake.Common.Script.Ast.Expressions.Literals.Names;
 using static System.String;
-using Zenletia.Common.Tools.Extensions.Collections;
-using Zenletia.Common.AST.Extensions;
 
 using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 using ReferenceFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools.Parser;
-using AnsiSqlScanner = Miberia.AnsiSql.Scanner.AnsiSqlScanner;
 
 namespace Miberia.AnsiSql.Parser;
 

@@ -5,13 +5,9 @@ namespace Miberia.AnsiSql.Parser {
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.FailTest;
     using Zenletia.Matchine.Runtime.Collections;
-    using Zenletia.Matchine.Runtime.Collections.Variable;
     using Zenletia.Matchine.Runtime.Matcher;
-    using Zenletia.Common.Attr;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Code;
-    using Zenletia.Common.Tools.MessageMngt;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Parsers.Coco;
     using Material = Miberia.AnsiSql.AST;
@@ -184,7 +180,7 @@ public partial class SqlParser : BaseParser<Material.SqlSource>, ISqlParser {
         // Recovery is tried only once REVOKE itself has matched; input that does not start with
         // REVOKE returns null at once, so other statement rules can claim it.
         if (canRecover) {
-            var result = base.TryRecover<Material.SqlRevokeStatement>(ref s, RevokeRecovery, Material.SqlRevokeStatement.Factory);
+            var result = base.TryRecover<Material.SqlRevokeStatement>(in s, RevokeRecovery, Material.SqlRevokeStatement.Factory);
             if (!FailMatch.MλIsFail(result)) {
                 return result;
             }

@@ -1,50 +1,18 @@
 using System;
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Common.Tools.Parser;
-using tt = Artinsoft.Algorithms.ViablePrefix.TokenType;
 using Miberia.AnsiSql.AST;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
-using Miberia.AnsiSql.AST.CoreAST;
-using Miberia.AnsiSql.AST.CoreParser;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 
 namespace Miberia.AnsiSql.Parser;
 
 public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 {
-    #region LL1 parser related static definitions
-    /// <summary> 
-    /// Define how to proceed when a syntactic exception has been detected in the&lt;TypeDefinitionBody&gt; nonterminal.  
-    /// The recovery-set is precalculated for this nonterminal because a syntacti exception is most likely to be found by the&lt;Subtype Clause&gt; option.
-    /// </summary> 
-    private static RecoverySetup TypeBodySubtypeRecovery = new RecoverySetup()
-    {
-        BeginSet = new[] {Tokens._SELF, Tokens._AS, Tokens._OBJECT, Tokens._REF, Tokens._INDEPENDENT, Tokens._FINAL, Tokens._INSTANTIABLE, },
-        EndSet = new[] {Tokens._DOT, Tokens._SEMI, }
-    };
-    /// <summary> 
-    /// Define how to proceed when a syntactic exception has been detected in the&lt;TypeDefinitionBody&gt; nonterminal.  
-    /// The recovery-set is precalculated for this nonterminal because a syntacti exception is most likely to be found by the&lt;Type Definition&gt; option.
-    /// </summary> 
-    private static RecoverySetup TypeBodyDefinitionRecovery = new RecoverySetup()
-    {
-        BeginSet = new[] {Tokens._AS, Tokens._VARCHAR, Tokens._VARCHAR2, Tokens._VARBINARY, Tokens._CHARACTER, Tokens._CHAR, Tokens._BIT, Tokens._BIGINT, Tokens._NUMERIC, Tokens._DEC, Tokens._DECIMAL, Tokens._REAL, Tokens._INTEGER, Tokens._SMALLINT, Tokens._FLOAT, Tokens._BINARY_FLOAT, Tokens._DOUBLE, Tokens._BINARY_DOUBLE, Tokens._TIMESTAMP, Tokens._LPAR, },
-        EndSet = new[] {Tokens._FINAL, Tokens._STATIC, Tokens._DEFAULT, Tokens._CHARACTER, Tokens._NOT, Tokens._CONSTRUCTOR, Tokens._DOT, Tokens._SEMI, },
-    };
-    /// <summary> 
-    /// Define how to proceed when a syntactic exception has been detected in the&lt;Column Definition&gt; nonterminal.  
-    /// The recovery-set is precalculated for this nonterminal because a syntacti exception is most likely to be found by the&lt;Column Identifier&gt; option.
-    /// </summary> 
-    protected static RecoverySetup ColumnDefinitionRecovery = new RecoverySetup()
-    {
-        BeginSet = new[] {Tokens._IDENTIFIER, },
-        EndSet = new[] {Tokens._RPAR, Tokens._COMMA, Tokens._OF,}
-    };
-    #endregion
 
     /// <summary>
     /// <b>OBJECT-NAME-PRIVILEGES</b> = CHARACTER-SET-PRIVILEGES

@@ -5,7 +5,6 @@ using Zenletia.Parsers.Coco;
 using System.Collections;
  using System.Collections.Immutable;
 using System.Collections.Generic;
-using Zenletia.AST;
 using AST = Miberia.AnsiSql.AST;
 
 using Zenletia.Matchine.Runtime;
@@ -13,9 +12,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
-using Zenletia.Matchine.Runtime.FailTest.NullableRObjectType;
-using Zenletia.Matchine.Runtime.FailTest.RObjectType;
-using Zenletia.Matchine.Runtime.FailTest.Token;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;

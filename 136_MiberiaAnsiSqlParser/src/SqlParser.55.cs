@@ -448,7 +448,7 @@ public partial class SqlParser : BaseParser<SqlSource> , ISqlParser
 							this.MλMatched(cursor.c.Value);
 							dispatchToken = cursor.c.Value;
 							cursor.c.SyncParent();
-							return new SqlDispatchClause(ToAtom(staticToken, Keyword.STATIC), ToAtom(dispatchToken, Keyword.DISPATCH));
+							return new SqlDispatchClause(ToAtom(staticToken, Keyword.Static), ToAtom(dispatchToken, Keyword.Dispatch));
 						}
 					}
 				}

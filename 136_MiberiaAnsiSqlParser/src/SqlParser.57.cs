@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
-using FailAny = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using FailNullable = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using RuntimeOps = Artinsoft.Matchine.Runtime.MatcherOps;
-using Token = Artinsoft.Parsers.Coco.Token;
+using FailAny = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using FailNullable = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
+using Token = Zenletia.Parsers.Coco.Token;
 
 namespace Miberia.AnsiSql.Parser;
 

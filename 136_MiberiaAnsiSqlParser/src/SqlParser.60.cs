@@ -4,11 +4,7 @@ namespace Miberia.AnsiSql.Parser
     using System.Collections.Generic;
 
     using Zenletia.Parsers;
-    using Zenletia.Parsers.Dfas;
     using Zenletia.Parsers.Coco;
-    using Zenletia.Parsers.Syntactic;
-    using Zenletia.Parsers.LrParsers;
-    using Zenletia.Parsers.ContextualErrors;
     using Miberia.AnsiSql.AST;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;

@@ -323,7 +323,7 @@ namespace Miberia.AnsiSql.Parser
                         // The element counts only when the token after the options is COMMA or
                         // RPAR. Tokens that are neither an option nor one of these separators are
                         // what send the loop into its typeless retry.
-                        if (MatcherOps.GetRelativeItem(ref cursor.c, 1, out separator))
+                        if (MatcherOps.GetRelativeItem(ref cursor.c, 1, ref separator))
                         {
                             if (separator != null && separator.MλMatch(Tokens._COMMA, this, default(RObjectType)))
                             {
@@ -595,7 +595,7 @@ namespace Miberia.AnsiSql.Parser
                             elementCount = elementOptions == null ? 0 : elementOptions.Count;
                         }
                         MatcherOps.SetLength(elementOptions, elementCount);
-                        if (MatcherOps.GetRelativeItem(ref cursor.c, 1, out separator))
+                        if (MatcherOps.GetRelativeItem(ref cursor.c, 1, ref separator))
                         {
                             if (separator != null && separator.MλMatch(Tokens._COMMA, this, default(RObjectType)))
                             {

@@ -185,7 +185,7 @@ namespace Miberia.AnsiSql.Parser
                 }
                 Item6:;
                 // Trims the list to the count recorded after the last successful option.
-                cop_.SetLength(i1);
+                Zenletia.Matchine.Runtime.MatcherOps.SetLength(cop_, i1);
                 goto Item5;
             }
             Item1:;
@@ -300,7 +300,7 @@ namespace Miberia.AnsiSql.Parser
                 if (csl_ != null) i1 = csl_.Count;
             }
             if ((matched & 0x00000001U) == 0x00000000U) goto Item1;
-            csl_.SetLength(i1);
+            Zenletia.Matchine.Runtime.MatcherOps.SetLength(csl_, i1);
             // The closing parenthesis must follow the last option directly. Any token an option
             // could not consume makes the whole rule fail and rewinds.
             if (!cur.c.MoveNext()) goto Item1;

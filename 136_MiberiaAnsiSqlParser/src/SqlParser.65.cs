@@ -1,11 +1,8 @@
 using Zenletia.Common.Tools.Parser;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Scanner;
 using Zenletia.Parsers.Coco;
-using Zenletia.Common.CoreAST;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Common.Tools.Error;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 

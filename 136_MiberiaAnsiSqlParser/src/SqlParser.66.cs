@@ -1,14 +1,14 @@
 #pragma warning disable 162, 219
 using System.Collections.Immutable;
 using System.Runtime.CompilerServices;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
+using Zenletia.Matchine.Runtime;
 
-using Token = Artinsoft.Parsers.Coco.Token;
-using MatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using Token = Zenletia.Parsers.Coco.Token;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.AnsiSql.Parser {

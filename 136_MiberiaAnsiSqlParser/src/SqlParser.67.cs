@@ -1,17 +1,17 @@
 using System;
 using System.Collections.Generic;
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
 
 using Zenletia.Common.AST;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 
 using Miberia.AnsiSql.AST;
 
-using frag = Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token>;
-using AnyFail = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using frag = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>;
+using AnyFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 namespace Miberia.AnsiSql.Parser
 {

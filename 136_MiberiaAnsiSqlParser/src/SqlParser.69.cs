@@ -92,7 +92,7 @@ namespace Miberia.AnsiSql.Parser
 			__c.__.Save();
 			// One or more comma-separated names; the recovery delegate lets a malformed name still
 			// yield a node.
-			var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), ColumnDefinitionRecovery, SqlSimpleName.Factory, out name1, out cOMMA, false, 1, int.MaxValue));
+			var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), ColumnDefinitionRecovery, SqlSimpleName.Factory, ref name1, ref cOMMA, false, 1, int.MaxValue));
 			if (!__r0)
 			{
 				__c.__.Sync();
@@ -220,7 +220,7 @@ namespace Miberia.AnsiSql.Parser
 			__c.__.Save();
 			// At least one name is required (min 1, no upper bound); commas are kept alongside the
 			// names.
-			var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), out name1, out cOMMA, false, 1, int.MaxValue));
+			var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), ref name1, ref cOMMA, false, 1, int.MaxValue));
 			if (!__r0)
 			{
 				__c.__.Sync();
@@ -302,7 +302,7 @@ namespace Miberia.AnsiSql.Parser
 			ifNotExists1 = ifNotExists;
 			start0:
 			__c.__.Save();
-			var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), out name1, out cOMMA, false, 1, int.MaxValue));
+			var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), ref name1, ref cOMMA, false, 1, int.MaxValue));
 			if (!__r0)
 			{
 				__c.__.Sync();
@@ -387,7 +387,7 @@ namespace Miberia.AnsiSql.Parser
 			ifNotExists1 = ifNotExists;
 			start0:
 			__c.__.Save();
-			var __r1 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), out name1, out cOMMA, false, 1, int.MaxValue));
+			var __r1 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), ref name1, ref cOMMA, false, 1, int.MaxValue));
 			// A failed name list unwinds through the outer option, so the names are retried once
 			// without IF NOT EXISTS.
 			if (__r1)
@@ -486,7 +486,7 @@ namespace Miberia.AnsiSql.Parser
 						this.MλMatched(__c.__.Value);
 						trigger = __c.__.Value;
 						__c.__.Save();
-						var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), out name1, out cOMMA, false, 1, int.MaxValue));
+						var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.Name(s2), (Tokens._COMMA), ref name1, ref cOMMA, false, 1, int.MaxValue));
 						if (!__r0)
 						{
 							__c.__.Sync();
@@ -529,7 +529,7 @@ namespace Miberia.AnsiSql.Parser
 						this.MλMatched(__c.__.Value);
 						index = __c.__.Value;
 						__c.__.Save();
-						var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.IndexOnObject(s2), (Tokens._COMMA), out name1, out cOMMA, false, 1, int.MaxValue));
+						var __r0 = FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, __c.__.CreateFragment(), (p, s2) => p.IndexOnObject(s2), (Tokens._COMMA), ref name1, ref cOMMA, false, 1, int.MaxValue));
 						if (!__r0)
 						{
 							__c.__.Sync();

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser.KeywordMapping;
 using Miberia.AnsiSql.AST;
 
@@ -19,7 +19,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlExpr CreateWindowFunction(SqlExpr wft, Token ov, SqlWindowNameOrSpecification wnos) {
             return ov != null && wnos != null
-                ? new SqlWindowFunctionExpr(wft, ToAtom(ov, Keyword.OVER), wnos)
+                ? new SqlWindowFunctionExpr(wft, ToAtom(ov, Keyword.Over), wnos)
                 : wft;
         }
 
@@ -48,7 +48,7 @@ namespace Miberia.AnsiSql.Parser
 
             // The name, partitioning, ordering and frame parts are each optional; a null argument
             // becomes an empty Option. The parentheses are required atoms.
-            return new SqlWindowSpecification(ToAtom(lpar, Punctuator.LPAREN), (Option<SqlName>) id, Option.New<ISqlWindowPartitioning>(wpc), Option.New<ISqlWindowOrdering>(ob), (Option<SqlWindowFrameClause>) wfc, ToAtom(rpar, Punctuator.RPAREN));
+            return new SqlWindowSpecification(ToAtom(lpar, Punctuator.Lpar), (Option<SqlName>) id, Option.New<ISqlWindowPartitioning>(wpc), Option.New<ISqlWindowOrdering>(ob), (Option<SqlWindowFrameClause>) wfc, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlWindowPartitionClause CreateWindowPartitionClause(
@@ -61,7 +61,7 @@ namespace Miberia.AnsiSql.Parser
 
             // The parentheses around the partition list are optional, while PARTITION and BY are
             // required. ToCommaSeq pairs each reference with the separating commas.
-            return new SqlWindowPartitionClause(ToAtom(partition, Keyword.PARTITION), ToAtom(by, Keyword.BY), (Option<SqlPunctuator>) ToAtom(lpar, Punctuator.LPAREN), ToCommaSeq(partitionReference, commas), (Option<SqlPunctuator>) ToAtom(rpar, Punctuator.RPAREN));
+            return new SqlWindowPartitionClause(ToAtom(partition, Keyword.Partition), ToAtom(by, Keyword.By), (Option<SqlPunctuator>) ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(partitionReference, commas), (Option<SqlPunctuator>) ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -75,16 +75,16 @@ namespace Miberia.AnsiSql.Parser
 
             switch (tk.kind)
             {
-                case TokenConstants.CURRENT_DATE:
-                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.CURRENT_DATE, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.CURRENT_TIME:
-                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.CURRENT_TIME, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.CURRENT_TIMESTAMP:
-                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.CURRENT_TIMESTAMP, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.LOCALTIME:
-                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.LOCALTIME, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.LOCALTIMESTAMP:
-                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.LOCALTIMESTAMP, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.CURRENT_DATE:
+                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.Current_Date, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.CURRENT_TIME:
+                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.Current_Time, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.CURRENT_TIMESTAMP:
+                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.Current_Timestamp, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.LOCALTIME:
+                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.Localtime, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.LOCALTIMESTAMP:
+                    return new SqlDateTimeValueFunctionKeyword(tk.val, DateTimeValueFunctionKeyword.Localtimestamp, ref CreateAtomMetadata(tk, ref m, false));
                 default: throw new InvalidOperationException("Unknown Date Time Value Function: " + tk.val);
             }
         }
@@ -146,7 +146,7 @@ namespace Miberia.AnsiSql.Parser
 		/// supplies n-1 commas.
 		/// </summary>
 		protected virtual SqlExplicitRowValueConstructorList CreateExplicitRowValueConstructorList(Token lpar, IList<SqlRowValueConstructorElement> elements, IList<Token> commas, Token rpar) {
-		    return new SqlExplicitRowValueConstructorList(ToAtom(lpar, Punctuator.LPAREN), ToCommaSeq(elements, commas), ToAtom(rpar, Punctuator.RPAREN)); 
+		    return new SqlExplicitRowValueConstructorList(ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(elements, commas), ToAtom(rpar, Punctuator.Rpar)); 
 		}
 
 		protected virtual SqlRowValueConstructorElement CreateRowValueConstructorElement(SqlExpr valueExpr) {
@@ -172,16 +172,16 @@ namespace Miberia.AnsiSql.Parser
 		}
 
 		protected virtual SqlIdentityColumnOption CreateIdentityColumnOption(Token tkident, SqlParenthesizedExpr expr) {
-		    return new SqlIdentityColumnOption(ToAtom(tkident, Keyword.IDENTITY), (Option<SqlParenthesizedExpr>) expr); 
+		    return new SqlIdentityColumnOption(ToAtom(tkident, Keyword.Identity), (Option<SqlParenthesizedExpr>) expr); 
 		}
 
 		protected virtual SqlOrder CreateIdentityOrderKeyword(Token orderToken) {
 		    // Builds an ORDER node with no leading part, carrying only the ORDER keyword.
-		    return new SqlOrder(Option.Empty, ToAtom(orderToken, Keyword.ORDER)); 
+		    return new SqlOrder(Option.Empty, ToAtom(orderToken, Keyword.Order)); 
 		}
 
 		protected virtual SqlConstraintNameDefinition CreateConstraintNameDefinition(Token con, SqlName ident) {
-		    return new SqlConstraintNameDefinition(ToAtom(con, Keyword.CONSTRAINT), ident); 
+		    return new SqlConstraintNameDefinition(ToAtom(con, Keyword.Constraint), ident); 
 		}
 
 		protected virtual SqlSignedNumericLiteral CreateSignedNumericLiteral(SqlSign s, Token r) {
@@ -190,15 +190,15 @@ namespace Miberia.AnsiSql.Parser
 		}
 
 		protected virtual SqlPlusOperator CreatePlusOperator(Token p) {
-		    return new SqlPlusOperator(ToAtom(p, Operator.PLUS)); 
+		    return new SqlPlusOperator(ToAtom(p, Operator.Plus)); 
 		}
 
 		protected virtual SqlMinusOperator CreateMinusOperator(Token p) {
-		    return new SqlMinusOperator(ToAtom(p, Operator.MINUS)); 
+		    return new SqlMinusOperator(ToAtom(p, Operator.Minus)); 
 		}
 
 		protected virtual SqlDoublePrecisionType CreateDoublePrecisionType(Token db, Token ps) {
-		    return new SqlDoublePrecisionType(ToAtom(db, Keyword.DOUBLE), ToAtom(ps, Keyword.PRECISION)); 
+		    return new SqlDoublePrecisionType(ToAtom(db, Keyword.Double), ToAtom(ps, Keyword.Precision)); 
 		}
 
 		protected virtual SqlDateTimeType CreateDateTimeType(SqlDateTime dt) {
@@ -210,11 +210,11 @@ namespace Miberia.AnsiSql.Parser
 		/// SECOND(6, 3) where d is 3.
 		/// </summary>
 		protected virtual SqlIntervalFractionalPrecision CreateIntervalFractionalPrecision(Token c, Token d) {
-		    return new SqlIntervalFractionalPrecision(ToAtom(c, Punctuator.COMMA), CreateLiteral(d)); 
+		    return new SqlIntervalFractionalPrecision(ToAtom(c, Punctuator.Comma), CreateLiteral(d)); 
 		}
 
 		protected virtual SqlIntervalType CreateIntervalType(Token interval, SqlIntervalQualifier iq) {
-		    return new SqlIntervalType(ToAtom(interval, Keyword.INTERVAL), (Option<SqlIntervalQualifier>) iq); 
+		    return new SqlIntervalType(ToAtom(interval, Keyword.Interval), (Option<SqlIntervalQualifier>) iq); 
 		}
 		
 		/// <summary>
@@ -227,15 +227,15 @@ namespace Miberia.AnsiSql.Parser
 		}        
 		
 		public virtual SqlRowsUnit CreateRowsUnit(Token rowsToken) {
-			return new SqlRowsUnit(ToAtom(rowsToken, Keyword.ROWS));
+			return new SqlRowsUnit(ToAtom(rowsToken, Keyword.Rows));
 		}
 
 		public virtual SqlGroupsUnit CreateGroupsUnit(Token groupsToken) {		    
-			return new SqlGroupsUnit(ToAtom(groupsToken, Keyword.GROUPS));
+			return new SqlGroupsUnit(ToAtom(groupsToken, Keyword.Groups));
 		}
 		
 		public virtual SqlRangeUnit CreateRangeUnit(Token r) {
-			return new SqlRangeUnit(ToAtom(r, Keyword.RANGE));
+			return new SqlRangeUnit(ToAtom(r, Keyword.Range));
 		}
 
 		/// <summary>
@@ -254,30 +254,30 @@ namespace Miberia.AnsiSql.Parser
 		}
 
 		protected virtual SqlUnboundedPreceding CreateUnboundedPreceding(Token tkun, Token tkpre) {
-			return new SqlUnboundedPreceding(ToAtom(tkun, Keyword.UNBOUNDED), ToAtom(tkpre, Keyword.PRECEDING)); 
+			return new SqlUnboundedPreceding(ToAtom(tkun, Keyword.Unbounded), ToAtom(tkpre, Keyword.Preceding)); 
 		}
 
 		protected virtual SqlUnboundedFollowing CreateUnboundedFollowing(Token tkun, Token tkfoll) {
-			return new SqlUnboundedFollowing(ToAtom(tkun, Keyword.UNBOUNDED), ToAtom(tkfoll, Keyword.FOLLOWING)); 
+			return new SqlUnboundedFollowing(ToAtom(tkun, Keyword.Unbounded), ToAtom(tkfoll, Keyword.Following)); 
 		}
 
 		protected virtual SqlWindowFrameFollowing CreateWindowFrameFollowing(SqlExpr v, Token tkff) {
-			return new SqlWindowFrameFollowing(v, ToAtom(tkff, Keyword.FOLLOWING)); 
+			return new SqlWindowFrameFollowing(v, ToAtom(tkff, Keyword.Following)); 
 		}
 
 		protected virtual SqlWindowFramePreceding CreateWindowFramePreceding(SqlExpr v, Token tkpre) {
-			return new SqlWindowFramePreceding(v, ToAtom(tkpre, Keyword.PRECEDING)); 
+			return new SqlWindowFramePreceding(v, ToAtom(tkpre, Keyword.Preceding)); 
 		}
 
 		/// <summary>
 		/// value1 is the lower bound and value2 the upper bound, kept in source order.
 		/// </summary>
 		protected virtual SqlWindowFrameBetween CreateWindowFrameBetween(Token between, SqlWindowFrameBound value1, Token @and, SqlWindowFrameBound value2) {
-			return new SqlWindowFrameBetween(ToAtom(between, Keyword.BETWEEN), value1, ToAtom(@and, Keyword.AND), value2); 
+			return new SqlWindowFrameBetween(ToAtom(between, Keyword.Between), value1, ToAtom(@and, Keyword.And), value2); 
 		}
 
 		public SqlColumnNameList CreateColumnNameList(Token lp, IList<SqlName> cid, IList<Token> comma, Token rp) {
-		    return new SqlColumnNameList(ToAtom(lp, Punctuator.LPAREN), ToCommaSeq(cid, comma), ToAtom(rp, Punctuator.RPAREN)); 
+		    return new SqlColumnNameList(ToAtom(lp, Punctuator.Lpar), ToCommaSeq(cid, comma), ToAtom(rp, Punctuator.Rpar)); 
 		}
 		
 		protected virtual SqlNameList CreateNameList(IList<SqlName> ids, IList<Token> commas)
@@ -305,10 +305,10 @@ namespace Miberia.AnsiSql.Parser
 			if (tk == null) return null;
 			switch (tk.kind)
 			{
-				case TokenConstants.CHAR:
-					return new SqlCharCharacterKeyword(tk.val, CharCharacterKeyword.CHAR, ref CreateAtomMetadata(tk, ref m, false));
-				case TokenConstants.CHARACTER:
-					return new SqlCharCharacterKeyword(tk.val, CharCharacterKeyword.CHARACTER, ref CreateAtomMetadata(tk, ref m, false));
+				case Tokens.CHAR:
+					return new SqlCharCharacterKeyword(tk.val, CharCharacterKeyword.Char, ref CreateAtomMetadata(tk, ref m, false));
+				case Tokens.CHARACTER:
+					return new SqlCharCharacterKeyword(tk.val, CharCharacterKeyword.Character, ref CreateAtomMetadata(tk, ref m, false));
 				default: throw new InvalidOperationException("Unknown type national character string: " + tk.val);
 			}
 		}
@@ -322,42 +322,36 @@ namespace Miberia.AnsiSql.Parser
             Zenletia.Common.AST.AtomMetadata m = default;
             switch (tk.kind)
             {
-                case TokenConstants.ASTERISK:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.ASTERISK, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.COVAR_POP:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.COVAR_POP, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.COVAR_SAMP:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.COVAR_SAMP, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.EVERY:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.EVERY, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.MIN:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.MIN, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.SLASH:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.SLASH, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.ROW_NUMBER:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.ROW_NUMBER, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.ABS:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.ABS, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.SUM:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.SUM, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.CASE:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.CASE, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.ANY_VALUE:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.ANY_VALUE, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.AT:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.AT, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.AVG:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.AVG, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.ACOS:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.ACOS, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.GROUPING:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.GROUPING, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.MAX:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.MAX, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.DEC:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.DEC, ref CreateAtomMetadata(tk, ref m, false));
-                case TokenConstants.COUNT:
-                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.COUNT, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.AVG:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Avg, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.MAX:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Max, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.MIN:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Min, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.SUM:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Sum, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.EVERY:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Every, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.ANY_:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Any, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.SOME:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Some, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.COUNT:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Count, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.STDDEV_POP:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Stddev_Pop, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.STDDEV_SAMP:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Stddev_Samp, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.VAR_SAMP:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Var_Samp, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.VAR_POP:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Var_Pop, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.COLLECT:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Collect, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.FUSION:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Fusion, ref CreateAtomMetadata(tk, ref m, false));
+                case Tokens.INTERSECTION:
+                    return new SqlComputationalOperationKeyword(tk.val, ComputationalOperationKeyword.Intersection, ref CreateAtomMetadata(tk, ref m, false));
                 default:
                     throw new InvalidOperationException("Unknown type national character string: " + tk.val);
             }
@@ -386,20 +380,20 @@ namespace Miberia.AnsiSql.Parser
 			// Lone operator token. A kind not listed here does not throw; it leaves this block
 			// and, since op1 and op3 are null, ends in the NOT result at the bottom.
 			if (op1 == null && op3 == null) {
-				if (op2.kind == TokenConstants.LTGT) {
-					return new SqlOperator(op2.val, Operator.NOT_EQL, ref CreateAtomMetadata(op2, ref m, false));
-				} else if (op2.kind == TokenConstants.GT) {
-					return new SqlOperator(op2.val, Operator.GT, ref CreateAtomMetadata(op2, ref m, false));
-				} else if (op2.kind == TokenConstants.SEMICOLON) {
-					return new SqlOperator(op2.val, Operator.SEMICOLON, ref CreateAtomMetadata(op2, ref m, false));
-				} else if (op2.kind == TokenConstants.EQL) {
-					return new SqlOperator(op2.val, Operator.EQL, ref CreateAtomMetadata(op2, ref m, false));
-				} else if (op2.kind == TokenConstants.GTEQL) {
-					return new SqlOperator(op2.val, Operator.GT_EQL, ref CreateAtomMetadata(op2, ref m, false));
-				} else if (op2.kind == TokenConstants.LT) {
-					return new SqlOperator(op2.val, Operator.LT, ref CreateAtomMetadata(op2, ref m, false));
-				} else if (op2.kind == TokenConstants.LTEQL) {
-					return new SqlOperator(op2.val, Operator.LT_EQL, ref CreateAtomMetadata(op2, ref m, false));
+				if (op2.kind == Tokens.DIF) {
+					return new SqlOperator(op2.val, Operator.Different, ref CreateAtomMetadata(op2, ref m, false));
+				} else if (op2.kind == Tokens.GT) {
+					return new SqlOperator(op2.val, Operator.GreaterThan, ref CreateAtomMetadata(op2, ref m, false));
+				} else if (op2.kind == Tokens.NOTEQ) {
+					return new SqlOperator(op2.val, Operator.NotEq, ref CreateAtomMetadata(op2, ref m, false));
+				} else if (op2.kind == Tokens.EQ) {
+					return new SqlOperator(op2.val, Operator.Equal, ref CreateAtomMetadata(op2, ref m, false));
+				} else if (op2.kind == Tokens.GTEQ) {
+					return new SqlOperator(op2.val, Operator.GtEquals, ref CreateAtomMetadata(op2, ref m, false));
+				} else if (op2.kind == Tokens.LT) {
+					return new SqlOperator(op2.val, Operator.LessThan, ref CreateAtomMetadata(op2, ref m, false));
+				} else if (op2.kind == Tokens.LTEQ) {
+					return new SqlOperator(op2.val, Operator.LtEquals, ref CreateAtomMetadata(op2, ref m, false));
 				}
 			} // if
 			// Each returned node gets its own metadata variable, so the struct passed by ref to
@@ -409,10 +403,10 @@ Zenletia.Common.AST.AtomMetadata m3 = default;
 			// With tokens on both sides, only EQL keeps its own operator; every other op2 kind
 			// becomes BETWEEN.
 			if (op1 != null && op3 != null) {
-				if (op2.kind == TokenConstants.EQL) {
-					return new SqlOperator(op2.val, Operator.EQL, ref CreateAtomMetadata(op2, ref m2, false));
+				if (op2.kind == Tokens.EQ) {
+					return new SqlOperator(op2.val, Operator.Equal, ref CreateAtomMetadata(op2, ref m2, false));
 				} else {
-					return new SqlOperator(op2.val, Operator.BETWEEN, ref CreateAtomMetadata(op2, ref m3, false));
+					return new SqlOperator(op2.val, Operator.Between, ref CreateAtomMetadata(op2, ref m3, false));
 				}
 			} // if
 			// Reached when exactly one of op1 and op3 is set, or when a lone op2 has a kind not
@@ -420,7 +414,7 @@ Zenletia.Common.AST.AtomMetadata m3 = default;
 			// throws NullReferenceException.
 			Zenletia.Common.AST.AtomMetadata m4 = default;
 
-			return new SqlOperator(op2.val, Operator.NOT, ref CreateAtomMetadata(op2, ref m4, false));
+			return new SqlOperator(op2.val, Operator.Not, ref CreateAtomMetadata(op2, ref m4, false));
 		}
 
 		/// <summary>
@@ -429,9 +423,9 @@ Zenletia.Common.AST.AtomMetadata m3 = default;
 		/// SqlNegate silently changes the result. Both operands must be non-null.
 		/// </summary>
 		protected virtual bool ValidateUnaryBinaryPrecedence(SqlExpr left, SqlExpr right) {
-			if (left.Precedence == Precedence.TERM || left.Precedence == Precedence.FACTOR || ((SqlExpr) left).GetType().Name.Equals("SqlPositive") || ((SqlExpr) left).GetType().Name.Equals("SqlNegate")) {
+			if (left.Precedence == Precedence.Additive || left.Precedence == Precedence.Multiplicative || ((SqlExpr) left).GetType().Name.Equals("SqlPositive") || ((SqlExpr) left).GetType().Name.Equals("SqlNegate")) {
 				return false;
-			} else if (right.Precedence == Precedence.TERM || right.Precedence == Precedence.FACTOR || ((SqlExpr) right).GetType().Name.Equals("SqlPositive") || ((SqlExpr) right).GetType().Name.Equals("SqlNegate")) {
+			} else if (right.Precedence == Precedence.Additive || right.Precedence == Precedence.Multiplicative || ((SqlExpr) right).GetType().Name.Equals("SqlPositive") || ((SqlExpr) right).GetType().Name.Equals("SqlNegate")) {
 				return false;
 			}
 			return true;
@@ -440,7 +434,7 @@ Zenletia.Common.AST.AtomMetadata m3 = default;
 		protected SqlPrepareStatement CreatePrepareStatement(Token prepare, SqlName statementName, Token tkFrom, SqlStatementVariable statementVariable) {
 			// FROM and the statement variable are optional and become empty Options when null; the
 			// PREPARE keyword and the statement name are required.
-			return new SqlPrepareStatement(ToAtom(prepare, Keyword.PREPARE), statementName, (Option<SqlKeyword>) ToAtom(tkFrom, Keyword.FROM), (Option<SqlStatementVariable>) statementVariable);
+			return new SqlPrepareStatement(ToAtom(prepare, Keyword.Prepare), statementName, (Option<SqlKeyword>) ToAtom(tkFrom, Keyword.From), (Option<SqlStatementVariable>) statementVariable);
 		}
 
 		protected SqlStatementVariable CreateStatementVariable(SqlSimpleValueSpecification sve) {

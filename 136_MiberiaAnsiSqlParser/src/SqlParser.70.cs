@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using AnyTypeFailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using NullableFailTest = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using Tokens = Miberia.AnsiSql.Parser.SqlScanner.Tokens;
+using Tokens = Miberia.AnsiSql.Parser.Tokens;
 
 namespace Miberia.AnsiSql.Parser
 {

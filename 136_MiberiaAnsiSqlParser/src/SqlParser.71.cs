@@ -2,28 +2,28 @@ namespace Miberia.AnsiSql.Parser;
 
 using global::Zenletia.Common.Tools.Parser;
 using global::Miberia.AnsiSql.AST;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
 
 public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 {
     /// <summary>
     /// $match alter_type_action$
     /// </summary>
-    protected virtual ISqlAlterStatementAction AlterTypeAction(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual ISqlAlterStatementAction AlterTypeAction(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
         // Each alternative below gets a fresh cursor over the same fragment, so the second one
         // starts from the same tokens as the first.
-        var cursor = new CursorForFragment<Artinsoft.Parsers.Coco.Token>();
+        var cursor = new CursorForFragment<Zenletia.Parsers.Coco.Token>();
         {   
             int memento0 = 0;    
             ISqlAlterStatementAction ret0 = default;
             ISqlAlterStatementAction a0 = default;
 
-            Fragment<Artinsoft.Parsers.Coco.Token> frag0;
+            Fragment<Zenletia.Parsers.Coco.Token> frag0;
         
             if(s.MλAlloc(ref cursor))
             {   
@@ -77,7 +77,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
             ISqlAlterStatementAction ret1 = default;
             ISqlAlterStatementAction a1 = default;
 
-            Fragment<Artinsoft.Parsers.Coco.Token> frag1;
+            Fragment<Zenletia.Parsers.Coco.Token> frag1;
         
             if(s.MλAlloc(ref cursor))
             {   
@@ -125,15 +125,15 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     /// <summary>
     /// $match signal_statement$
     /// </summary>
-    protected virtual SqlSignal SignalStatement(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual SqlSignal SignalStatement(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        var cursor = new CursorForFragment<Artinsoft.Parsers.Coco.Token>();
+        var cursor = new CursorForFragment<Zenletia.Parsers.Coco.Token>();
         {   
             // Bit 0 records that the optional SET clause has already been resolved as absent, so
             // the fallback below runs at most once.
             uint optionMask0 = 0;
             int memento0 = 0;    
-            Artinsoft.Parsers.Coco.Token a0 = default;
+            Zenletia.Parsers.Coco.Token a0 = default;
             SqlConditionNameOrSqlState a1 = default;
             SqlSignalSet a2 = default;
             // The pre-attempt value of a2 is kept here so that a failed SET attempt can put it
@@ -245,9 +245,9 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     /// <summary>
     /// $match resignal_statement$
     /// </summary>
-    protected virtual SqlResignal ResignalStatement(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual SqlResignal ResignalStatement(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        var cursor = new CursorForFragment<Artinsoft.Parsers.Coco.Token>();
+        var cursor = new CursorForFragment<Zenletia.Parsers.Coco.Token>();
         {   
             // Both the condition and the SET clause are optional after RESIGNAL. Bit 1 of
             // optionMask1 tracks the condition and bit 0 of optionMask0 tracks SET, so each
@@ -255,7 +255,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
             uint optionMask0 = 0;
             uint optionMask1 = 0;
             int memento0 = 0;    
-            Artinsoft.Parsers.Coco.Token a0 = default;
+            Zenletia.Parsers.Coco.Token a0 = default;
             SqlConditionNameOrSqlState a1 = default;
             SqlSignalSet a2 = default;
             var ignore0 = a2;
@@ -392,9 +392,9 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     /// <summary>
     /// $match condition_name_or_sql_state$
     /// </summary>
-    protected virtual SqlConditionNameOrSqlState ConditionNameOrSqlState(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual SqlConditionNameOrSqlState ConditionNameOrSqlState(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        var cursor = new CursorForFragment<Artinsoft.Parsers.Coco.Token>();
+        var cursor = new CursorForFragment<Zenletia.Parsers.Coco.Token>();
         {   
             // The error-state form is tried first. A name is attempted only when that form fails,
             // so the error-state form takes precedence when both could match.
@@ -494,14 +494,14 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     /// <summary>
     /// $match signal_set$
     /// </summary>
-    protected virtual SqlSignalSet SignalSet(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual SqlSignalSet SignalSet(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        var cursor = new CursorForFragment<Artinsoft.Parsers.Coco.Token>();
+        var cursor = new CursorForFragment<Zenletia.Parsers.Coco.Token>();
         {   
             int memento0 = 0;    
-            Artinsoft.Parsers.Coco.Token a0 = default;
+            Zenletia.Parsers.Coco.Token a0 = default;
             System.Collections.Generic.IList<SqlSignalConditionInformationItem> a1 = default;
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> a2 = default;
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> a2 = default;
 
 
             if(s.MλAlloc(ref cursor))
@@ -579,17 +579,17 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     /// <summary>
     /// $match signal_condition_information_item$
     /// </summary>
-    protected virtual SqlSignalConditionInformationItem SignalConditionInformationItem(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual SqlSignalConditionInformationItem SignalConditionInformationItem(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        var cursor = new CursorForFragment<Artinsoft.Parsers.Coco.Token>();
+        var cursor = new CursorForFragment<Zenletia.Parsers.Coco.Token>();
         {   
             // Six bits, 0 through 5, track which item keywords have been tried against the current
             // token. CLASS_ORIGIN is checked directly, and the other six keywords are checked one
             // per bit in the order shown. The mask 0xffffffc0 clears exactly those six low bits.
             uint optionMask0 = 0;
             int memento0 = 0;    
-            Artinsoft.Parsers.Coco.Token a0 = default;
-            Artinsoft.Parsers.Coco.Token a1 = default;
+            Zenletia.Parsers.Coco.Token a0 = default;
+            Zenletia.Parsers.Coco.Token a1 = default;
             SqlExpr a2 = default;
             SqlExpr a3 = default;
 
@@ -788,9 +788,9 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     /// <summary>
     /// $match add_attribute_element$
     /// </summary>
-    protected virtual ISqlAlterStatementAction AddAttributeElement(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected virtual ISqlAlterStatementAction AddAttributeElement(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        var cursor = new CursorForFragment<Artinsoft.Parsers.Coco.Token>();
+        var cursor = new CursorForFragment<Zenletia.Parsers.Coco.Token>();
         {   
             // optionMask0 is the DEFAULT clause, optionMask1 COLLATE, and optionMask2 the trailing
             // CASCADE or RESTRICT. Within optionMask2, bit 0 means RESTRICT has been tried and bit
@@ -799,8 +799,8 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
             uint optionMask1 = 0;
             uint optionMask2 = 0;
             int memento0 = 0;    
-            Artinsoft.Parsers.Coco.Token a0 = default;
-            Artinsoft.Parsers.Coco.Token a1 = default;
+            Zenletia.Parsers.Coco.Token a0 = default;
+            Zenletia.Parsers.Coco.Token a1 = default;
             SqlName a2 = default;
             SqlName a3 = default;
             SqlDataType a4 = default;
@@ -809,10 +809,10 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
             SqlDefaultClause a7 = default;
             SqlCollate a8 = default;
             SqlCollate a9 = default;
-            Artinsoft.Parsers.Coco.Token ta0 = default;
+            Zenletia.Parsers.Coco.Token ta0 = default;
             // ra0, ca0 and da0 keep the pre-attempt values of ta0, a9 and a7 so that a skipped
             // optional part leaves its slot unchanged.
-            Artinsoft.Parsers.Coco.Token ra0 = ta0;
+            Zenletia.Parsers.Coco.Token ra0 = ta0;
             SqlCollate ca0 = a9;
             SqlDefaultClause da0 = a7;
 

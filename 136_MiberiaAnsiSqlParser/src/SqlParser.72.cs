@@ -1,3 +1,9 @@
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
+using Miberia.AnsiSql.AST;
+
 namespace Miberia.AnsiSql.Parser;
 
 public partial class SqlParser 

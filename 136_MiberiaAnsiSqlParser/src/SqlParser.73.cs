@@ -4,6 +4,7 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers;
+using Coco = Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 using FailTestOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

@@ -1,11 +1,10 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using System;
 using System.Collections.Generic;
@@ -271,7 +270,7 @@ namespace Miberia.AnsiSql.Parser
             __e = p.c.CreateFragment();
             // At least one AddColumnElement is required, separated by commas, with no upper bound.
             // The elements go into w and the separators into x.
-            if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(base.Seq<SqlAddColumnElement, SqlParser>(this, ref __e, (p2, s2) => p2.AddColumnElement(s2), Tokens._COMMA, ref w, ref x, false, 1, int.MaxValue)))
+            if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(base.Seq<SqlAddColumnElement, SqlParser>(this, ref __e, (p2, s2) => p2.AddColumnElement(s2), Tokens._COMMA, ref w, ref x, false, 1, int.MaxValue)))
             {
                 // A failed element list rolls back and falls into the retry that drops "(". For
                 // example, "ADD (" followed by something that is not a valid element ends up
@@ -856,7 +855,7 @@ namespace Miberia.AnsiSql.Parser
             if (isEnableRecovery) {
                 // Recovery uses BeforeDropBehavior and builds its node through
                 // SqlCascadeDropBehavior.Factory. When recovery fails, the method returns null.
-                __1 = base.TryRecover<SqlCascadeDropBehavior  >(ref s, BeforeDropBehavior, SqlCascadeDropBehavior  .Factory);
+                __1 = base.TryRecover<SqlCascadeDropBehavior  >(in s, BeforeDropBehavior, SqlCascadeDropBehavior  .Factory);
             if (!__1.MλIsFail()) { __2 = __1; return __2; } }
 
             return null;

@@ -7,7 +7,6 @@ using Zenletia.Parsers.Coco;
 
 using Miberia.AnsiSql.AST;
 
-using static Miberia.AnsiSql.AST.SqlAstFactory;
 
 using static Zenletia.Common.Tools.Parser.BaseParser;
 

@@ -5,7 +5,6 @@ namespace Miberia.AnsiSql.Parser
     using System.Diagnostics.CodeAnalysis;
     using System.Numerics;
     using Zenletia.Parsers.Coco;
-    using Zenletia.Parsers.Exceptions;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Common.Tools;
@@ -103,7 +102,7 @@ namespace Miberia.AnsiSql.Parser
                                         cursor_for_s.c.Sync();
                                         cursor_for_s.c.Commit();
                                         
-                                        p3_QuerySColon.λAddBinding((o3_QuerySColon),0);
+                                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref p3_QuerySColon, o3_QuerySColon);
                                         flags |= 1u;
                                         item_count3 = p3_QuerySColon == null? 0 : p3_QuerySColon.Count;
                                     };
@@ -115,7 +114,7 @@ namespace Miberia.AnsiSql.Parser
                                 {
                                     // Trims the bound list to the committed count, so entries from
                                     // a rolled-back final attempt are not kept.
-                                    p3_QuerySColon.λSetLength(item_count3);
+                                    Zenletia.Matchine.Runtime.MatcherOps.SetLength(p3_QuerySColon, item_count3);
                                     if (cursor_for_s.c.MoveNext())
                                     {
                                         if (!Tokens._END_.λMatch(cursor_for_s.c.Value,this))
@@ -375,13 +374,13 @@ namespace Miberia.AnsiSql.Parser
                                         cursor_for_s.c.Sync();
                                         cursor_for_s.c.Commit();
                                         
-                                        p3_RoutineCharacteristics.λAddBinding((o3_RoutineCharacteristics),0);
+                                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref p3_RoutineCharacteristics, o3_RoutineCharacteristics);
                                         item_count3 = p3_RoutineCharacteristics == null? 0 : p3_RoutineCharacteristics.Count;
                                     };
                                 };
                                 // The loop may match zero characteristics; the list length is
                                 // still fixed at the committed count before the body is parsed.
-                                p3_RoutineCharacteristics.λSetLength(item_count3);
+                                Zenletia.Matchine.Runtime.MatcherOps.SetLength(p3_RoutineCharacteristics, item_count3);
                                 cursor_for_s.c.Save();
                                 {
                                     SqlParser p = this;
@@ -502,12 +501,12 @@ namespace Miberia.AnsiSql.Parser
                             cursor_for_s.c.Sync();
                             cursor_for_s.c.Commit();
                             
-                            p1_StartOption.λAddBinding((o1_StartOption),0);
+                            Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref p1_StartOption, o1_StartOption);
                             item_count2 = p1_StartOption == null? 0 : p1_StartOption.Count;
                         };
                     };
                     // The option list is fixed to the committed count before PROCEDURE is matched.
-                    p1_StartOption.λSetLength(item_count2);
+                    Zenletia.Matchine.Runtime.MatcherOps.SetLength(p1_StartOption, item_count2);
 					if (cursor_for_s.c.MoveNext())
 					{
 					if (!Tokens._PROCEDURE.λMatch(cursor_for_s.c.Value,this))
@@ -661,13 +660,13 @@ namespace Miberia.AnsiSql.Parser
                                                     cursor_for_s.c.Sync();
                                                     cursor_for_s.c.Commit();
                                                     
-                                                    p6_CreateIndexOption.λAddBinding((o6_CreateIndexOption),0);
+                                                    Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref p6_CreateIndexOption, o6_CreateIndexOption);
                                                     item_count6 = p6_CreateIndexOption == null? 0 : p6_CreateIndexOption.Count;
                                                 };
                                             };
                                             // Index options may be absent; zero matches still
                                             // leads to success.
-                                            p6_CreateIndexOption.λSetLength(item_count6);
+                                            Zenletia.Matchine.Runtime.MatcherOps.SetLength(p6_CreateIndexOption, item_count6);
 											goto SUCCESS_14;
                                         };
                                     };
@@ -780,14 +779,6 @@ namespace Miberia.AnsiSql.Parser
            //
             SUCCESS_16: { cursor_for_s.c.SyncParent(); return p0_TableIndexDefinition; };
         }
-        #endregion
-        #region Protected recovery methods
-        /// <summary>
-        /// Static recovery settings are shared by every parser instance. They are passed into
-        /// TryRecover by the CREATE PROCEDURE and CREATE INDEX rules.
-        /// </summary>
-        private static RecoverySetup CreateProcedureRecovery;
-        private static RecoverySetup CreateIndexRecovery;
         #endregion
     }
 }

@@ -29,23 +29,23 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected SqlSimpleValueSpecificationKeyword CreateSimpleValueSpecificatioKeyword(Token kw)
         {
-            return new SqlSimpleValueSpecificationKeyword(ToAtom(kw, Keyword.ALL));
+            return new SqlSimpleValueSpecificationKeyword(ToAtom(kw, Keyword.All));
         }
         protected SqlHostParameterName CreateHostParameterName(Token c, SqlExpr hpn)
         {
-            return new SqlHostParameterName(ToAtom(c, Punctuator.COLON), hpn);
+            return new SqlHostParameterName(ToAtom(c, Punctuator.Colon), hpn);
         }
         protected SqlParameterMode CreateInParameterMode(Token token)
         {
-            return new SqlInParameterMode(ToAtom(token, Keyword.IN));
+            return new SqlInParameterMode(ToAtom(token, Keyword.In));
         }
         protected SqlParameterMode CreateInOutParameterMode(Token token)
         {
-            return new SqlInOutParameterMode(ToAtom(token, Keyword.INOUT));
+            return new SqlInOutParameterMode(ToAtom(token, Keyword.InOut));
         }
         protected SqlParameterMode CreateOutParameterMode(Token token)
         {
-            return new SqlOutParameterMode(ToAtom(token, Keyword.OUT));
+            return new SqlOutParameterMode(ToAtom(token, Keyword.Out));
         }
         /// <summary>
         /// A null mode becomes an empty Option so the declaration node never holds a null mode.
@@ -64,15 +64,15 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected SqlPositionExpression CreatePostionExpression(Token position, Token lpar, SqlExpr exp1, Token usingToken, SqlExpr charLenghtUnit, Token rpar)
         {
-            return new SqlPositionExpression(ToAtom(position, Keyword.POSITION), ToAtom(lpar, Punctuator.LEFTPAR), exp1,ToAtom(usingToken, Keyword.USING), charLenghtUnit, ToAtom(rpar, Punctuator.RIGHTPAR));
+            return new SqlPositionExpression(ToAtom(position, Keyword.Position), ToAtom(lpar, Punctuator.Lpar), exp1,ToAtom(usingToken, Keyword.Using), charLenghtUnit, ToAtom(rpar, Punctuator.Rpar));
         }
         private SqlDataType CreateVariantType(Token variantToken)
         {
-            return new SqlVariantType(ToAtom(variantToken,Keyword.VARIANT));
+            return new SqlVariantType(ToAtom(variantToken,Keyword.Variant));
         }
         protected virtual SqlCursorMoveStatement CreateCursorMove(Token moveTk, SqlCursorFetchOrientation fetchOrientation, SqlName cursorName)
         {
-            return new SqlCursorMoveStatement(ToAtom(moveTk, Keyword.MOVE), fetchOrientation,cursorName);
+            return new SqlCursorMoveStatement(ToAtom(moveTk, Keyword.Move), fetchOrientation,cursorName);
         }
         /// <summary>
         /// A null target becomes an empty sequence instead of a one-element sequence holding null.
@@ -86,12 +86,12 @@ namespace Miberia.AnsiSql.Parser
         {
             // A name that is a reserved function name, compared in its official form, gives no
             // correlation node, so callers must accept null here.
-            if (id != null && ReservedFunctionNamesValues.Contains(id.GetName(NameFormat.Official)))
+            if (id != null && ReservedFunctionNamesValues.Contains(id.GetName(NameFormat.Simple)))
             {
                 return null;
             }
 
-            return new SqlAsCorrelationName(ToAtom(aas, Keyword.AS), id);
+            return new SqlAsCorrelationName(ToAtom(aas, Keyword.Aas), id);
         }
         /// <summary>
         /// characteristics is passed through ToSeq, so an empty list is required when none were
@@ -107,22 +107,22 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlProcedureStart CreateCreateProcedureStart(Token create, IList<SqlStartOption> startoptions, Token procedure)
         {
-            return new SqlCreateProcedureStart(ToAtom(create, Keyword.CREATE), startoptions.ToSeq(), ToAtom(procedure, Keyword.PROCEDURE));
+            return new SqlCreateProcedureStart(ToAtom(create, Keyword.Create), startoptions.ToSeq(), ToAtom(procedure, Keyword.Procedure));
         }
         /// <summary>
         /// The count token d becomes a literal node rather than a keyword atom.
         /// </summary>
         protected SqlDynamicResultSetRoutineCharacteristic CreateSqlDynamicResultSetRoutineCharacteristic(Token dy, Token rs, Token st, Token d)
         {
-            return new SqlDynamicResultSetRoutineCharacteristic(ToAtom(dy, Keyword.DYNAMIC), ToAtom(rs, Keyword.RESULT), ToAtom(st, Keyword.SETS), CreateLiteral(d));
+            return new SqlDynamicResultSetRoutineCharacteristic(ToAtom(dy, Keyword.Dynamic), ToAtom(rs, Keyword.Result), ToAtom(st, Keyword.Sets), CreateLiteral(d));
         }
         protected virtual SqlEmptyStat CreateEmptyStatement(Token scolon)
         {
-            return new SqlEmptyStat(ToAtom(scolon, Punctuator.SEMICOLON));
+            return new SqlEmptyStat(ToAtom(scolon, Punctuator.Semicolon));
         }
         protected virtual SqlLanguageClause CreateLanguageClause(Token lang, SqlLanguageName nm)
         {
-            return new SqlLanguageClause(ToAtom(lang, Keyword.LANGUAGE), nm);
+            return new SqlLanguageClause(ToAtom(lang, Keyword.Language), nm);
         }
         protected virtual SqlSpecificLanguage CreateSpecificLanguage(Token lang)
         {
@@ -173,20 +173,20 @@ namespace Miberia.AnsiSql.Parser
             }
             // The node keeps the token's own text alongside the mapped enum, so the spelling as
             // written survives for output.
-            return new SqlLanguageNameKeyword(tk.val, rv, CreateAtomMetadata(tk));
+            return new SqlLanguageNameKeyword(tk.val, rv, ref CreateAtomMetadata(tk));
         }
         protected virtual SqlDeterministicCharacteristic CreateDeterministicCharacteristic(Token no, Token det)
         {
-            return new SqlDeterministicCharacteristic(ToAtom(no, Keyword.NOT), ToAtom(det, Keyword.DETERMINISTIC));
+            return new SqlDeterministicCharacteristic(ToAtom(no, Keyword.Not), ToAtom(det, Keyword.Deterministic));
         }
         protected virtual SqlSpecificName CreateSpecificName(Token spec, SqlName nm)
         {
-            return new SqlSpecificName(ToAtom(spec, Keyword.SPECIFIC), nm);
+            return new SqlSpecificName(ToAtom(spec, Keyword.Specific), nm);
         }
 
         protected virtual SqlParameterStyleClause CreateParameterStyleClause(Token par, Token sty, SqlStyleKeyword styleKeyword)
         {
-            return new SqlParameterStyleClause(ToAtom(par, Keyword.PARAMETER), ToAtom(sty, Keyword.STYLE), styleKeyword);
+            return new SqlParameterStyleClause(ToAtom(par, Keyword.Parameter), ToAtom(sty, Keyword.Style), styleKeyword);
         }
         protected virtual SqlParameterStyleKeyword CreateParameterStyleKeyword(Token sqlOrGeneral)
         {
@@ -194,15 +194,15 @@ namespace Miberia.AnsiSql.Parser
         }
         protected virtual SqlContainsOrNoSQL CreateNoOrContainsSQL(Token tk, Token sql)
         {
-            return new SqlContainsOrNoSQL(CreateNoOrContainsKeyword(tk), ToAtom(sql, Keyword.SQL));
+            return new SqlContainsOrNoSQL(CreateNoOrContainsKeyword(tk), ToAtom(sql, Keyword.Sql));
         }
         protected virtual SqlModifiesOrReadsSQL CreateModifiesOrReadsSQL(Token tk, Token sql, Token data)
         {
-            return new SqlModifiesOrReadsSQL(CreateModifiesOrReadsKeyword(tk), ToAtom(sql, Keyword.SQL), ToAtom(data, Keyword.DATA));
+            return new SqlModifiesOrReadsSQL(CreateModifiesOrReadsKeyword(tk), ToAtom(sql, Keyword.Sql), ToAtom(data, Keyword.Data));
         }
         protected virtual SqlReturnsNull CreateReturnsNull(Token tk, Token nil)
         {
-            return new SqlReturnsNull(ToAtom(tk, Keyword.RETURNS), ToAtom(nil, Keyword.NULL));
+            return new SqlReturnsNull(ToAtom(tk, Keyword.Returns), ToAtom(nil, Keyword.Null));
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlNullCallClause CreateNullCallClause(Choice<SqlReturnsNull, SqlKeyword> ch, Token on, Token nil, Token inp)
         {
-            return new SqlNullCallClause(ch, ToAtom(on, Keyword.ON), ToAtom(nil, Keyword.NULL), ToAtom(inp, Keyword.INPUT));
+            return new SqlNullCallClause(ch, ToAtom(on, Keyword.On), ToAtom(nil, Keyword.Null), ToAtom(inp, Keyword.Input));
         }
         /// <summary>
         /// The first token is mapped by CreateNewOldKeyword rather than checked against one
@@ -219,11 +219,11 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlSavepointLevelIndication CreateSavepointLevelIndication(Token ch, Token on, Token nil)
         {
-            return new SqlSavepointLevelIndication(CreateNewOldKeyword(ch), ToAtom(on, Keyword.SAVEPOINT), ToAtom(nil, Keyword.LEVEL));
+            return new SqlSavepointLevelIndication(CreateNewOldKeyword(ch), ToAtom(on, Keyword.Savepoint), ToAtom(nil, Keyword.Level));
         }
         protected virtual SqlNullStrictClause CreateNullStrictClause(Token strict)
         {
-            return new SqlNullStrictClause(ToAtom(strict, Keyword.STRICT));
+            return new SqlNullStrictClause(ToAtom(strict, Keyword.Strict));
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace Miberia.AnsiSql.Parser
             switch (tk?.kind)
             {
                 case 225:
-                    rv = ParameterStyle.GENERAL;
+                    rv = ParameterStyle.General;
                     break;
                 // This is the same token kind the language mapping reads as SQL, so one SQL
                 // keyword kind serves both clauses.
@@ -251,11 +251,11 @@ namespace Miberia.AnsiSql.Parser
                 default:
                     throw new InvalidOperationException("Unknown normal form: " + tk.val);
             }
-            return new SqlParameterStyle(tk.val, rv, CreateAtomMetadata(tk));
+            return new SqlParameterStyle(tk.val, rv, ref CreateAtomMetadata(tk));
         }
         protected virtual SqlLongType CreateLongType(Token @long, Token @alias)
         {
-            return new SqlLongType(ToAtom(@long, Keyword.LONG), CreateLongAliasKeyword(@alias));
+            return new SqlLongType(ToAtom(@long, Keyword.Long), CreateLongAliasKeyword(@alias));
         }
         /// <summary>
         /// Null when no alias token was parsed, so a bare LONG type carries a null alias keyword.
@@ -272,15 +272,15 @@ namespace Miberia.AnsiSql.Parser
                 // Only BINARY and VARCHAR are recognised aliases; any other token kind throws
                 // rather than producing a partial node.
                 case 50:
-                    rv = LongAlias.BINARY;
+                    rv = LongAlias.Binary;
                     break;
                 case 600:
-                    rv = LongAlias.VARCHAR;
+                    rv = LongAlias.Varchar;
                     break;
                 default:
                     throw new InvalidOperationException("Unknown normal form: " + tk.val);
             }
-            return new SqlLongAliasKeyword(tk.val, rv, CreateAtomMetadata(tk));
+            return new SqlLongAliasKeyword(tk.val, rv, ref CreateAtomMetadata(tk));
         }
         /// <summary>
         /// Null in, null out; otherwise only MODIFIES and READS kinds map, and any other kind
@@ -297,15 +297,15 @@ namespace Miberia.AnsiSql.Parser
             switch (tk?.kind)
             {
                 case 332:
-                    rv = ModifiesOrReads.MODIFIES;
+                    rv = ModifiesOrReads.Modifies;
                     break;
                 case 441:
-                    rv = ModifiesOrReads.READS;
+                    rv = ModifiesOrReads.Reads;
                     break;
                 default:
                     throw new InvalidOperationException("Unknown normal form: " + tk.val);
             }
-            return new SqlModifiesOrReadsKeyword(tk.val, rv, CreateAtomMetadata(tk));
+            return new SqlModifiesOrReadsKeyword(tk.val, rv, ref CreateAtomMetadata(tk));
         }
         /// <summary>
         /// Null in, null out; otherwise only NO and CONTAINS kinds map, and any other kind throws.
@@ -320,15 +320,15 @@ namespace Miberia.AnsiSql.Parser
             switch (tk?.kind)
             {
                 case 354:
-                    rv = NoOrContains.NO;
+                    rv = NoOrContains.No;
                     break;
                 case 638:
-                    rv = NoOrContains.CONTAINS;
+                    rv = NoOrContains.Contains;
                     break;
                 default:
                     throw new InvalidOperationException("Unknown normal form: " + tk.val);
             }
-            return new SqlNoOrContainsKeyword(tk.val, rv, CreateAtomMetadata(tk));
+            return new SqlNoOrContainsKeyword(tk.val, rv, ref CreateAtomMetadata(tk));
         }
         
         protected virtual SqlRoutineBody CreateRoutineSpec(ISqlTopLevelStatement statement)
@@ -350,7 +350,7 @@ namespace Miberia.AnsiSql.Parser
             {
                 throw new InvalidOperationException("Token for must follow an expression");
             }
-            return new SqlCharacterSubstringFunctionExpr(ToAtom(substring, Keyword.SUBSTRING), ToAtom(lpar, Punctuator.LEFTPAR), expr1, ToAtom(from, Keyword.FROM), expr2,ToAtom(forToken, Keyword.FOR),expr3, ToAtom(rpar, Punctuator.RIGHTPAR));
+            return new SqlCharacterSubstringFunctionExpr(ToAtom(substring, Keyword.Substring), ToAtom(lpar, Punctuator.Lpar), expr1, ToAtom(from, Keyword.From), expr2,ToAtom(forToken, Keyword.For),expr3, ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -374,11 +374,11 @@ namespace Miberia.AnsiSql.Parser
         }
         protected virtual SqlUnique CreateUniqueSpecification(Token unique)
         {
-            return new SqlUnique(ToAtom(unique,Keyword.UNIQUE));
+            return new SqlUnique(ToAtom(unique,Keyword.Unique));
         }
         protected virtual SqlPrimaryKey CreatePrimaryKeySpecification(Token primary, Token key)
         {
-            return new SqlPrimaryKey(ToAtom(primary,Keyword.PRIMARY), ToAtom(key,Keyword.KEY));
+            return new SqlPrimaryKey(ToAtom(primary,Keyword.Primary), ToAtom(key,Keyword.Key));
         }
         /// <summary>
         /// Columns and their separating commas are joined by ToCommaSeq, so the comma list should
@@ -386,7 +386,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlUniqueConstraintDefinition CreateUniqueConstraintDefinition(SqlUniqueSpecification u, Token lpar, IList<SqlColumnNameElement> ele, IList<Token> commas, SqlWithoutOverlapSpecification wos, Token rpar)
         {
-            return new SqlUniqueConstraintDefinition(u, ToAtom(lpar, Punctuator.LEFTPAR), ToCommaSeq(ele, commas), wos, ToAtom(rpar, Punctuator.RIGHTPAR));
+            return new SqlUniqueConstraintDefinition(u, ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(ele, commas), wos, ToAtom(rpar, Punctuator.Rpar));
         }
         protected virtual SqlUniqueColumnConstraint CreateUniqueColumnConstraint(SqlConstraintNameDefinition cndef, SqlUniqueSpecification unique)
         {
@@ -398,11 +398,11 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual SqlSecondaryIndex CreateSecondaryIndex(Token index, SqlName indexName, Token lpar, IList<SqlColumnNameElement> columns, IList<Token> commas, Token rpar, SqlIncludeColumns includeColumns)
         {
-            return new SqlSecondaryIndex(ToAtom(index, Keyword.INDEX), indexName, ToAtom(lpar, Punctuator.LEFTPAR), ToCommaSeq(columns, commas), ToAtom(rpar, Punctuator.RIGHTPAR), includeColumns);
+            return new SqlSecondaryIndex(ToAtom(index, Keyword.Index), indexName, ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(columns, commas), ToAtom(rpar, Punctuator.Rpar), includeColumns);
         }
         protected virtual SqlIncludeColumns CreateIncludeColumns(Token include, Token lpar, IList<SqlColumnNameElement> columns, IList<Token> commas, Token rpar)
         {
-            return new SqlIncludeColumns(ToAtom(include, Keyword.INCLUDE), ToAtom(lpar, Punctuator.LEFTPAR), ToCommaSeq(columns, commas), ToAtom(rpar, Punctuator.RIGHTPAR));
+            return new SqlIncludeColumns(ToAtom(include, Keyword.Include), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(columns, commas), ToAtom(rpar, Punctuator.Rpar));
         }
         protected virtual SqlDefaultColumnConstraint CreateDefaultColumnConstraint(SqlConstraintNameDefinition ndef, SqlDefaultClause defaultClause)
         {
@@ -414,7 +414,7 @@ namespace Miberia.AnsiSql.Parser
         }
         protected virtual SqlCheckConstraintDefinition CreateCheckConstraintDefinition(Token chk, Token lpar, SqlSearchCondition sc, Token rpar)
         {
-            return new SqlCheckConstraintDefinition(ToAtom(chk, Keyword.CHECK), ToAtom(lpar, Punctuator.LEFTPAR), sc, ToAtom(rpar, Punctuator.RIGHTPAR));
+            return new SqlCheckConstraintDefinition(ToAtom(chk, Keyword.Check), ToAtom(lpar, Punctuator.Lpar), sc, ToAtom(rpar, Punctuator.Rpar));
         }
         protected virtual SqlSearchCondition CreateSearchCondition(SqlExpr bve)
         {

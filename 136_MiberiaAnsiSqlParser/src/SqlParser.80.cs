@@ -55,7 +55,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                     // builds a name from a sequence of tokens. Here the sequence is only ever this
                     // one token.
                     MatcherOps.AddBinding(ref _jinternal_list_15, manipulator.c.Value);
-                    _minternal_qualifiedNameExpr_i = CreateQualifiedNameExpr(_jinternal_list_15);
+                    _minternal_qualifiedNameExpr_i = CreateQualifiedNameExpr(_jinternal_list_15, null);
 
                     if (!_minternal_qualifiedNameExpr_i.MλIsFail())
                     {
@@ -87,7 +87,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
                                                 // The argument list keeps both parenthesis tokens
                                                 // along with the asterisk, so the node covers the
                                                 // full "(*)" span.
-                                                _minternal_timesArgumentsList_i = CreateTimesArgumentsList(i_66, CreateQualifiedNameExpr(_jinternal_list_16), i_67);
+                                                _minternal_timesArgumentsList_i = CreateTimesArgumentsList(i_66, CreateQualifiedNameExpr(_jinternal_list_16, null), i_67);
 
                                                 if (!_minternal_timesArgumentsList_i.MλIsFail())
                                                 {
@@ -299,7 +299,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
 // argument-list and WITHIN GROUP handling.
 λmatched_119:
         MatcherOps.AddBinding(ref _jinternal_list_17, manipulator.c.Value);
-        _minternal_qualifiedNameExpr_j = CreateQualifiedNameExpr(_jinternal_list_17);
+        _minternal_qualifiedNameExpr_j = CreateQualifiedNameExpr(_jinternal_list_17, null);
 
         if (_minternal_qualifiedNameExpr_j.MλIsFail())
         {

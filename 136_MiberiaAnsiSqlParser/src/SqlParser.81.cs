@@ -1,16 +1,16 @@
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
-using MatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Miberia.AnsiSql.Parser {
       public partial class SqlParser : BaseParser<SqlSource>, ISqlParser {
 
-      protected virtual Miberia.AnsiSql.AST.SqlUnboundedFollowing UnboundedFollowing(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s) {
+      protected virtual Miberia.AnsiSql.AST.SqlUnboundedFollowing UnboundedFollowing(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s) {
             // UnboundedFollowing.define: (UNBOUNDED FOLLOWING)
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cur = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cur = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var start = 0;
             Token unbounded = null, following = null;
             if (s.MλAlloc(ref cur)) {
@@ -26,9 +26,9 @@ namespace Miberia.AnsiSql.Parser {
             return null;
       }
 
-    protected virtual Miberia.AnsiSql.AST.SqlWindowFrameFollowing WindowFrameFollowing(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s) {
+    protected virtual Miberia.AnsiSql.AST.SqlWindowFrameFollowing WindowFrameFollowing(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s) {
             // WindowFrameFollowing.define: (LiteralExpression FOLLOWING)
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cur = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cur = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var start = 0;
             Miberia.AnsiSql.AST.SqlExpr literal = null;
             Token following = null;
@@ -38,7 +38,7 @@ namespace Miberia.AnsiSql.Parser {
                 // past the tokens it consumed and Commit drops the mark. On failure, Rollback
                 // returns to the mark.
                 cur.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> literalExpressionFragment = cur.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> literalExpressionFragment = cur.c.CreateFragment();
                 Miberia.AnsiSql.AST.SqlExpr parsedLiteral = LiteralExpression(in literalExpressionFragment);
                 if (MatcherOps.MλIsFail(parsedLiteral)) {
                     cur.c.Rollback();
@@ -58,9 +58,9 @@ namespace Miberia.AnsiSql.Parser {
             return null;
       }
 
-    protected virtual Miberia.AnsiSql.AST.SqlTrimFunction TrimFunction(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s) {
+    protected virtual Miberia.AnsiSql.AST.SqlTrimFunction TrimFunction(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s) {
             // TrimFunction.define: (TRIM LPAR TrimOperands RPAR)
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cur = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cur = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var start = 0;
             Token trim = null, lpar = null, rpar = null;
             Miberia.AnsiSql.AST.SqlTrimOperands operands = null;
@@ -68,7 +68,7 @@ namespace Miberia.AnsiSql.Parser {
                 start = cur.c.RootIndex;
                 if (TryMatchNextToken(ref cur, Tokens._TRIM, out trim) && TryMatchNextToken(ref cur, Tokens._LPAR, out lpar)) {
                     cur.c.Save();
-                    Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> trimOperandsFragment = cur.c.CreateFragment();
+                    Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> trimOperandsFragment = cur.c.CreateFragment();
                     Miberia.AnsiSql.AST.SqlTrimOperands parsedOperands = TrimOperands(in trimOperandsFragment);
                     if (MatcherOps.MλIsFail(parsedOperands)) {
                         cur.c.Rollback();
@@ -87,9 +87,9 @@ namespace Miberia.AnsiSql.Parser {
             return null;
       }
 
-    protected virtual Miberia.AnsiSql.AST.SqlTrimOperands TrimOperands(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s) {
+    protected virtual Miberia.AnsiSql.AST.SqlTrimOperands TrimOperands(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s) {
             // TrimOperands.define: (TrimOperandsSpec? Expression)
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cur = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cur = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var start = 0;
             Miberia.AnsiSql.AST.SqlTrimOperandsSpec trimOperandsSpec = null;
             var parseExpression = false;
@@ -101,7 +101,7 @@ namespace Miberia.AnsiSql.Parser {
                 // Rollback or Commit consumes.
                 cur.c.Save();
                 cur.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> trimOperandsSpecFragment = cur.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> trimOperandsSpecFragment = cur.c.CreateFragment();
                 Miberia.AnsiSql.AST.SqlTrimOperandsSpec parsedSpec = TrimOperandsSpec(in trimOperandsSpecFragment);
                 if (MatcherOps.MλIsFail(parsedSpec)) {
                     cur.c.Rollback();
@@ -115,7 +115,7 @@ namespace Miberia.AnsiSql.Parser {
             while (true) {
                 if (parseExpression) {
                     cur.c.Save();
-                    Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> expressionFragment = cur.c.CreateFragment();
+                    Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> expressionFragment = cur.c.CreateFragment();
                     Miberia.AnsiSql.AST.SqlExpr expression = Expression(in expressionFragment);
                     if (MatcherOps.MλIsFail(expression)) {
                         cur.c.Rollback();
@@ -146,9 +146,9 @@ namespace Miberia.AnsiSql.Parser {
             }
       }
 
-    protected virtual Miberia.AnsiSql.AST.SqlTrimOperandsSpec TrimOperandsSpec(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s) {
+    protected virtual Miberia.AnsiSql.AST.SqlTrimOperandsSpec TrimOperandsSpec(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s) {
             // TrimOperandsSpec.define: (TrimSpecification? Expression? FROM_)
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cur = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cur = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var start = 0;
             Miberia.AnsiSql.AST.SqlTrimSpecification trimSpecification = null;
             Miberia.AnsiSql.AST.SqlExpr expression = null;
@@ -163,7 +163,7 @@ namespace Miberia.AnsiSql.Parser {
                 // consumed by the specification attempt itself.
                 cur.c.Save();
                 cur.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> trimSpecificationFragment = cur.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> trimSpecificationFragment = cur.c.CreateFragment();
                 Miberia.AnsiSql.AST.SqlTrimSpecification parsedSpecification = TrimSpecification(in trimSpecificationFragment);
                 if (MatcherOps.MλIsFail(parsedSpecification)) {
                     cur.c.Rollback();
@@ -186,7 +186,7 @@ namespace Miberia.AnsiSql.Parser {
                         // before the expression. The second is consumed by the expression attempt.
                         cur.c.Save();
                         cur.c.Save();
-                        Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> expressionFragment = cur.c.CreateFragment();
+                        Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> expressionFragment = cur.c.CreateFragment();
                         Miberia.AnsiSql.AST.SqlExpr parsedExpression = Expression(in expressionFragment);
                         if (MatcherOps.MλIsFail(parsedExpression)) {
                             cur.c.Rollback();
@@ -237,9 +237,9 @@ namespace Miberia.AnsiSql.Parser {
     /// The alternatives are tried in order: LEADING, then TRAILING, then BOTH. The cursor is reset
     /// between them so each starts from the same token.
     /// </summary>
-    protected virtual Miberia.AnsiSql.AST.SqlTrimSpecification TrimSpecification(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s) {
+    protected virtual Miberia.AnsiSql.AST.SqlTrimSpecification TrimSpecification(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s) {
             // TrimSpecification.define: ((LEADING) | (TRAILING) | (BOTH))
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cur = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cur = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var start = 0;
             Token leading = null;
             if (s.MλAlloc(ref cur)) {
@@ -271,9 +271,9 @@ namespace Miberia.AnsiSql.Parser {
             return null;
       }
 
-    protected virtual Miberia.AnsiSql.AST.SqlExpr CharacterSubstringFunction(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s) {
+    protected virtual Miberia.AnsiSql.AST.SqlExpr CharacterSubstringFunction(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s) {
             // CharacterSubstringFunction.define: (SUBSTRING LPAR Expression FROM_ Expression FOR? Expression? RPAR)
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cur = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cur = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var start = 0;
             Token substring = null, lpar = null, from = null, forToken = null, rpar = null;
             Miberia.AnsiSql.AST.SqlExpr source = null, position = null, length = null;
@@ -290,7 +290,7 @@ namespace Miberia.AnsiSql.Parser {
                     return null;
                 }
                 cur.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> expressionFragment = cur.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> expressionFragment = cur.c.CreateFragment();
                 Miberia.AnsiSql.AST.SqlExpr parsedSource = Expression(in expressionFragment);
                 if (MatcherOps.MλIsFail(parsedSource)) {
                     cur.c.Rollback();
@@ -343,7 +343,7 @@ namespace Miberia.AnsiSql.Parser {
                         // before the length. The second is consumed by the length attempt.
                         cur.c.Save();
                         cur.c.Save();
-                        Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> lengthFragment = cur.c.CreateFragment();
+                        Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> lengthFragment = cur.c.CreateFragment();
                         Miberia.AnsiSql.AST.SqlExpr parsedLength = Expression(in lengthFragment);
                         if (MatcherOps.MλIsFail(parsedLength)) {
                             cur.c.Rollback();
@@ -397,7 +397,7 @@ namespace Miberia.AnsiSql.Parser {
     /// with matched left null. It does not rewind, so callers rely on Reset, Restore or Rollback to
     /// undo the advance.
     /// </summary>
-    private bool TryMatchNextToken(ref CursorForFragment<Artinsoft.Parsers.Coco.Token> cur, Tokens token, out Token matched) {
+    private bool TryMatchNextToken(ref CursorForFragment<Zenletia.Parsers.Coco.Token> cur, int token, out Token matched) {
             matched = null;
             if (!cur.c.MoveNext()) {
                 return false;

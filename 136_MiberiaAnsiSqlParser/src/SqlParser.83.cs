@@ -8,7 +8,6 @@ namespace Miberia.AnsiSql.Parser
     using Zenletia.Parsers.Coco;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Matchine.Runtime.Collections;
-    using Zenletia.Common.Position;
     using Miberia.AnsiSql.AST;
     
     using IPath = System.Collections.Immutable.ImmutableArray<System.Int32>;
@@ -474,7 +473,7 @@ namespace Miberia.AnsiSql.Parser
                             if( (((this.Seq<SqlExpr, SqlParser, SqlArgument>( this, ref L21660 , new BaseParser.SequenceElementParser<SqlExpr, SqlParser>( delegate(SqlParser p, Fragment<Token> s2)
                                     {
                                         return (p.Expression( s2 ));
-                                    } ), Tokens._COMMA, ColumnsValuesRecovery, SqlArgument.Factory, out argList_01, out __auxList_01 , false, 0 , Int32.MaxValue  ))) ? true : false) )
+                                    } ), Tokens._COMMA, ColumnsValuesRecovery, SqlArgument.Factory, ref argList_01, ref __auxList_01 , false, 0 , Int32.MaxValue  )) is true) ? true : false) )
                             {
                                 cursor_01.c.Sync();
                                 cursor_01.c.Commit();

@@ -3,14 +3,13 @@ namespace Miberia.AnsiSql.Parser
 	using System;
 	using System.Collections.Immutable;
 	using System.IO.IsolatedStorage;
-	using Zenletia.Common.CoreAST.Rescue;
 	using Zenletia.Common.Tools.Parser;
-	using Artinsoft.Matchine.Runtime;
-	using Artinsoft.Matchine.Runtime.Collections;
-	using Artinsoft.Matchine.Runtime.FailTest;
-	using Artinsoft.Matchine.Runtime.Matcher;
-	using Artinsoft.Parsers;
-	using Artinsoft.Parsers.Coco;
+	using Zenletia.Matchine.Runtime;
+	using Zenletia.Matchine.Runtime.Collections;
+	using Zenletia.Matchine.Runtime.FailTest;
+	using Zenletia.Matchine.Runtime.Matcher;
+	using Zenletia.Parsers;
+	using Zenletia.Parsers.Coco;
 	using Miberia.AnsiSql.AST;
 	using SnowFlake.Common.Script.Ast;
 
@@ -31,7 +30,7 @@ namespace Miberia.AnsiSql.Parser
 		/// </summary>
 		protected virtual SqlExpr PredicateRightValues(SqlExpr l, in Fragment<Token> s)
 		{
-			Fragment<Token>.Cursor z;
+			CursorForFragment<Token> z;
 			z = default;
 			Int32 i3;
 			i3 = 0;
@@ -42,7 +41,7 @@ namespace Miberia.AnsiSql.Parser
 			// Each block has the same shape: allocate a cursor, remember the start index in i3,
 			// and Save before calling the sub-rule. A failed sub-rule is rolled back. Success is
 			// synced and committed, then control jumps past the reset to SyncParent and return.
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o6;
@@ -50,7 +49,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s8;
 				o6 = this; l7 = l; s8 = z.CreateFragment();
 				l4 = o6.ComparisonExpressions(l7, in s8);
-				if ((l4.mIsFail()))
+				if ((MλIsFail(l4)))
 				{
 					z.Rollback();
 				}
@@ -77,12 +76,12 @@ namespace Miberia.AnsiSql.Parser
 			// Dereference form: the dereference token, then a unary expression, then an additive
 			// tail that uses that unary as its left operand. All three must succeed. If any part
 			// fails, the whole alternative is abandoned.
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex;
 				if (z.MoveNext())
 				{
-					if (!(Tokens._DEFERENCE.mMatch(z.Value)))
+					if (!((z.Value?.MλMatch(Tokens._DEFERENCE, this) ?? false)))
 					{
 						this.mFailed(z.Value);
 					}
@@ -98,7 +97,7 @@ namespace Miberia.AnsiSql.Parser
 						Fragment<Token> s15;
 						o13 = this; s15 = z.CreateFragment();
 						l14 = o13.UnaryExpression(in s15);
-						if ((l14.mIsFail()))
+						if ((MλIsFail(l14)))
 						{
 							z.Rollback();
 						}
@@ -109,7 +108,7 @@ namespace Miberia.AnsiSql.Parser
 							Fragment<Token> s18;
 							o16 = this; l17 = l10; s18 = z.CreateFragment();
 							l11 = o16.AddExpression(l17, in s18);
-							if ((l11.mIsFail()))
+							if ((MλIsFail(l11)))
 							{
 								z.Rollback();
 							}
@@ -133,7 +132,7 @@ namespace Miberia.AnsiSql.Parser
 			l20 = default;
 			// BETWEEN is tried after comparisons and dereference. Later blocks follow the same
 			// try, rollback and reset pattern, each with a different predicate rule.
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o21;
@@ -141,7 +140,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s23;
 				o21 = this; l22 = l; s23 = z.CreateFragment();
 				l19 = o21.BetweenPredicate(l22, in s23);
-				if ((l19.mIsFail()))
+				if ((MλIsFail(l19)))
 				{
 					z.Rollback();
 				}
@@ -159,7 +158,7 @@ namespace Miberia.AnsiSql.Parser
 			l24 = default;
 			SqlExpr l25;
 			l25 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o26;
@@ -167,7 +166,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s28;
 				o26 = this; l27 = l; s28 = z.CreateFragment();
 				l24 = o26.LikeExpression(l27, in s28);
-				if ((l24.mIsFail()))
+				if ((MλIsFail(l24)))
 				{
 					z.Rollback();
 				}
@@ -185,7 +184,7 @@ namespace Miberia.AnsiSql.Parser
 			l29 = default;
 			SqlNullPredicate l30;
 			l30 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o31;
@@ -193,7 +192,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s33;
 				o31 = this; l32 = l; s33 = z.CreateFragment();
 				l29 = o31.NullPredicate(l32, in s33);
-				if ((l29.mIsFail()))
+				if ((MλIsFail(l29)))
 				{
 					z.Rollback();
 				}
@@ -211,7 +210,7 @@ namespace Miberia.AnsiSql.Parser
 			l34 = default;
 			SqlExpr l35;
 			l35 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o36;
@@ -219,7 +218,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s38;
 				o36 = this; l37 = l; s38 = z.CreateFragment();
 				l34 = o36.SetExpression(l37, in s38);
-				if ((l34.mIsFail()))
+				if ((MλIsFail(l34)))
 				{
 					z.Rollback();
 				}
@@ -237,7 +236,7 @@ namespace Miberia.AnsiSql.Parser
 			l39 = default;
 			SqlInPredicate l40;
 			l40 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o41;
@@ -245,7 +244,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s43;
 				o41 = this; l42 = l; s43 = z.CreateFragment();
 				l39 = o41.InPredicate(l42, in s43);
-				if ((l39.mIsFail()))
+				if ((MλIsFail(l39)))
 				{
 					z.Rollback();
 				}
@@ -263,7 +262,7 @@ namespace Miberia.AnsiSql.Parser
 			l44 = default;
 			SqlExpr l45;
 			l45 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o46;
@@ -271,7 +270,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s48;
 				o46 = this; l47 = l; s48 = z.CreateFragment();
 				l44 = o46.PeriodExpression(l47, in s48);
-				if ((l44.mIsFail()))
+				if ((MλIsFail(l44)))
 				{
 					z.Rollback();
 				}
@@ -289,7 +288,7 @@ namespace Miberia.AnsiSql.Parser
 			l49 = default;
 			SqlExpr l50;
 			l50 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o51;
@@ -297,7 +296,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s53;
 				o51 = this; l52 = l; s53 = z.CreateFragment();
 				l49 = o51.SimilarExpression(l52, in s53);
-				if ((l49.mIsFail()))
+				if ((MλIsFail(l49)))
 				{
 					z.Rollback();
 				}
@@ -315,7 +314,7 @@ namespace Miberia.AnsiSql.Parser
 			l54 = default;
 			SqlExpr l55;
 			l55 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o56;
@@ -323,7 +322,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s58;
 				o56 = this; l57 = l; s58 = z.CreateFragment();
 				l54 = o56.LikeRegexExpression(l57, in s58);
-				if ((l54.mIsFail()))
+				if ((MλIsFail(l54)))
 				{
 					z.Rollback();
 				}
@@ -341,7 +340,7 @@ namespace Miberia.AnsiSql.Parser
 			l59 = default;
 			SqlExpr l60;
 			l60 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o61;
@@ -349,7 +348,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s63;
 				o61 = this; l62 = l; s63 = z.CreateFragment();
 				l59 = o61.Rlike(l62, in s63);
-				if ((l59.mIsFail()))
+				if ((MλIsFail(l59)))
 				{
 					z.Rollback();
 				}
@@ -367,7 +366,7 @@ namespace Miberia.AnsiSql.Parser
 			l64 = default;
 			SqlExpr l65;
 			l65 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o66;
@@ -375,7 +374,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s68;
 				o66 = this; l67 = l; s68 = z.CreateFragment();
 				l64 = o66.OverlapsExpression(l67, in s68);
-				if ((l64.mIsFail()))
+				if ((MλIsFail(l64)))
 				{
 					z.Rollback();
 				}
@@ -393,7 +392,7 @@ namespace Miberia.AnsiSql.Parser
 			l69 = default;
 			SqlExpr l70;
 			l70 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o71;
@@ -401,7 +400,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s73;
 				o71 = this; l72 = l; s73 = z.CreateFragment();
 				l69 = o71.NormalizedExpression(l72, in s73);
-				if ((l69.mIsFail()))
+				if ((MλIsFail(l69)))
 				{
 					z.Rollback();
 				}
@@ -419,7 +418,7 @@ namespace Miberia.AnsiSql.Parser
 			l74 = default;
 			SqlExpr l75;
 			l75 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o76;
@@ -427,7 +426,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s78;
 				o76 = this; l77 = l; s78 = z.CreateFragment();
 				l74 = o76.MatchExpression(l77, in s78);
-				if ((l74.mIsFail()))
+				if ((MλIsFail(l74)))
 				{
 					z.Rollback();
 				}
@@ -445,7 +444,7 @@ namespace Miberia.AnsiSql.Parser
 			l79 = default;
 			SqlExpr l80;
 			l80 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o81;
@@ -453,7 +452,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s83;
 				o81 = this; l82 = l; s83 = z.CreateFragment();
 				l79 = o81.DistinctExpression(l82, in s83);
-				if ((l79.mIsFail()))
+				if ((MλIsFail(l79)))
 				{
 					z.Rollback();
 				}
@@ -471,7 +470,7 @@ namespace Miberia.AnsiSql.Parser
 			l84 = default;
 			SqlExpr l85;
 			l85 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o86;
@@ -479,7 +478,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s88;
 				o86 = this; l87 = l; s88 = z.CreateFragment();
 				l84 = o86.MemberExpression(l87, in s88);
-				if ((l84.mIsFail()))
+				if ((MλIsFail(l84)))
 				{
 					z.Rollback();
 				}
@@ -497,7 +496,7 @@ namespace Miberia.AnsiSql.Parser
 			l89 = default;
 			SqlExpr l90;
 			l90 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o91;
@@ -505,7 +504,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s93;
 				o91 = this; l92 = l; s93 = z.CreateFragment();
 				l89 = o91.SubmultisetExpression(l92, in s93);
-				if ((l89.mIsFail()))
+				if ((MλIsFail(l89)))
 				{
 					z.Rollback();
 				}
@@ -523,7 +522,7 @@ namespace Miberia.AnsiSql.Parser
 			l94 = default;
 			SqlExpr l95;
 			l95 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o96;
@@ -531,7 +530,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s98;
 				o96 = this; l97 = l; s98 = z.CreateFragment();
 				l94 = o96.TypeExpression(l97, in s98);
-				if ((l94.mIsFail()))
+				if ((MλIsFail(l94)))
 				{
 					z.Rollback();
 				}
@@ -549,7 +548,7 @@ namespace Miberia.AnsiSql.Parser
 			l99 = default;
 			SqlExpr l100;
 			l100 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o101;
@@ -557,7 +556,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s103;
 				o101 = this; l102 = l; s103 = z.CreateFragment();
 				l99 = o101.DatetimeFactorExpression(l102, in s103);
-				if ((l99.mIsFail()))
+				if ((MλIsFail(l99)))
 				{
 					z.Rollback();
 				}
@@ -575,7 +574,7 @@ namespace Miberia.AnsiSql.Parser
 			l104 = default;
 			SqlExpr l105;
 			l105 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o106;
@@ -583,7 +582,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s108;
 				o106 = this; l107 = l; s108 = z.CreateFragment();
 				l104 = o106.ILikeExpression(l107, in s108);
-				if ((l104.mIsFail()))
+				if ((MλIsFail(l104)))
 				{
 					z.Rollback();
 				}
@@ -603,7 +602,7 @@ namespace Miberia.AnsiSql.Parser
 			l109 = default;
 			SqlIsTrueFalsePredicate l110;
 			l110 = default;
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex; z.Save();
 				SqlParser o111;
@@ -611,7 +610,7 @@ namespace Miberia.AnsiSql.Parser
 				Fragment<Token> s113;
 				o111 = this; l112 = l; s113 = z.CreateFragment();
 				l109 = o111.IsTrueFalsePredicate(l112, in s113);
-				if ((l109.mIsFail()))
+				if ((MλIsFail(l109)))
 				{
 					z.Rollback();
 				}
@@ -644,7 +643,7 @@ namespace Miberia.AnsiSql.Parser
 		/// </summary>
 		protected virtual Token AdditiveOperatorToken(in Fragment<Token> s)
 		{
-			Fragment<Token>.Cursor z;
+			CursorForFragment<Token> z;
 			z = default;
 			UInt32 b114;
 			b114 = default;
@@ -652,7 +651,7 @@ namespace Miberia.AnsiSql.Parser
 			l115 = default;
 			Int32 i3;
 			i3 = 0;
-			if (!(s.mAlloc(in z)))
+			if (!(s.MλAlloc(ref z)))
 			{
 				z.Restore();
 				goto L2;
@@ -673,7 +672,7 @@ namespace Miberia.AnsiSql.Parser
 			b114 &= 0xFFFFFFFE;
 			// Plus is checked first. Minus, concat, logical OR and logical AND follow in that
 			// order against the same token.
-			if ((!(Tokens._PLUS.mMatch(z.Value))))
+			if ((!((z.Value?.MλMatch(Tokens._PLUS, this) ?? false))))
 			{
 				this.mFailed(z.Value);
 			}
@@ -683,7 +682,7 @@ namespace Miberia.AnsiSql.Parser
 			if (((b114 & 0x1) == 0))
 			{
 				b114 |= 0x1;
-				if ((Tokens._MINUS.mMatch(z.Value)))
+				if (((z.Value?.MλMatch(Tokens._MINUS, this) ?? false)))
 				{
 					this.mMatched(z.Value);
 					l115 = z.Value;
@@ -693,7 +692,7 @@ namespace Miberia.AnsiSql.Parser
 			if (((b114 & 0x2) == 0))
 			{
 				b114 |= 0x2;
-				if ((Tokens._CONCAT.mMatch(z.Value)))
+				if (((z.Value?.MλMatch(Tokens._CONCAT, this) ?? false)))
 				{
 					this.mMatched(z.Value);
 					l115 = z.Value;
@@ -703,7 +702,7 @@ namespace Miberia.AnsiSql.Parser
 			if (((b114 & 0x4) == 0))
 			{
 				b114 |= 0x4;
-				if ((Tokens._LOGICALOR.mMatch(z.Value)))
+				if (((z.Value?.MλMatch(Tokens._LOGICALOR, this) ?? false)))
 				{
 					this.mMatched(z.Value);
 					l115 = z.Value;
@@ -713,7 +712,7 @@ namespace Miberia.AnsiSql.Parser
 			if (((b114 & 0x8) == 0))
 			{
 				b114 |= 0x8;
-				if ((Tokens._LOGICALAND.mMatch(z.Value)))
+				if (((z.Value?.MλMatch(Tokens._LOGICALAND, this) ?? false)))
 				{
 					this.mMatched(z.Value);
 					l115 = z.Value;
@@ -736,12 +735,12 @@ namespace Miberia.AnsiSql.Parser
 			l120 = null;
 			// Two-token form: > followed by >. Both tokens must match. If only the first is >, the
 			// cursor is reset and the << form is tried.
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex;
 				if (z.MoveNext())
 				{
-					if (!(Tokens._GT.mMatch(z.Value)))
+					if (!((z.Value?.MλMatch(Tokens._GT, this) ?? false)))
 					{
 						this.mFailed(z.Value);
 					}
@@ -753,7 +752,7 @@ namespace Miberia.AnsiSql.Parser
 						// fails rather than returning a single >.
 						if (z.MoveNext())
 						{
-							if (!(Tokens._GT.mMatch(z.Value)))
+							if (!((z.Value?.MλMatch(Tokens._GT, this) ?? false)))
 							{
 								this.mFailed(z.Value);
 							}
@@ -776,12 +775,12 @@ namespace Miberia.AnsiSql.Parser
 			Token l122;
 			l122 = null;
 			// Same shape as the >> form, with two < tokens merged into one.
-			if (s.mAlloc(in z))
+			if (s.MλAlloc(ref z))
 			{
 				i3 = z.RootIndex;
 				if (z.MoveNext())
 				{
-					if (!(Tokens._LT.mMatch(z.Value)))
+					if (!((z.Value?.MλMatch(Tokens._LT, this) ?? false)))
 					{
 						this.mFailed(z.Value);
 					}
@@ -791,7 +790,7 @@ namespace Miberia.AnsiSql.Parser
 						l121 = z.Value;
 						if (z.MoveNext())
 						{
-							if (!(Tokens._LT.mMatch(z.Value)))
+							if (!((z.Value?.MλMatch(Tokens._LT, this) ?? false)))
 							{
 								this.mFailed(z.Value);
 							}

@@ -3,7 +3,7 @@ namespace Miberia.AnsiSql.Parser {
 	using global::Zenletia.Parsers.Coco;
 	using global::Zenletia.Matchine.Runtime.Collections;
 	using global::Zenletia.Matchine.Runtime.Matcher;
-	using AnsiTokens = Miberia.AnsiSql.Tokens;
+	using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
 
     public partial class SqlParser : global::Zenletia.Common.Tools.Parser.BaseParser<SqlSource>, ISqlParser {
 		#region AdditiveExpression

@@ -5,7 +5,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.AST;
 using System;
 
 namespace Miberia.AnsiSql.Parser
@@ -30,11 +29,11 @@ namespace Miberia.AnsiSql.Parser
             Descript keyword;
             switch (tk.kind)
             {
-                case Tokens.TABLE:
-                    keyword = Descript.Table;
+                case Tokens.INTO:
+                    keyword = Descript.Into;
                     break;
-                case Tokens.VIEW:
-                    keyword = Descript.View;
+                case Tokens.USING:
+                    keyword = Descript.Using;
                     break;
                 default:
                     // Reaching here means the grammar passed a token this mapping does not cover.
@@ -73,7 +72,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual Token CreateDoubleGTToken(Token gt1, Token gt2)
         {
-            return Scanner.Combine(gt1, gt2, Tokens.GTGT);
+            return Zenletia.Common.Tools.Parser.Scanner.Combine(gt1, gt2, Tokens.DOUBLEGT);
         }
 
         /// <summary>
@@ -81,7 +80,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual Token CreateDoubleLTToken(Token lt1, Token lt2)
         {
-            return Scanner.Combine(lt1, lt2, Tokens.LTLT);
+            return Zenletia.Common.Tools.Parser.Scanner.Combine(lt1, lt2, Tokens.DOUBLELT);
         }
 
         protected virtual SqlExpr ToUnaryOperation(Token op, SqlExpr expr)
@@ -91,12 +90,12 @@ namespace Miberia.AnsiSql.Parser
                 case Tokens.PLUS:
                     return new SqlPositive(ToAtom(op, Operator.Positive), expr);
                 case Tokens.MINUS:
-                    return new SqlNegate(ToAtom(op, Operator.Negate), expr);
-                case Tokens.LOGIC_NOT:
+                    return new SqlNegate(ToAtom(op, Operator.Negative), expr);
+                case Tokens.NOT:
                     return new SqlNot(ToAtom(op, Operator.Not), expr);
                 case Tokens.PRIOR:
                     return new SqlPrior(ToAtom(op, Operator.Prior), expr);
-                case Tokens.TILDE:
+                case Tokens.BITWISENOT:
                     return new SqlBitwiseNot(ToAtom(op, Operator.BitwiseNot), expr);
                 default:
                     // Only PLUS, MINUS, NOT, PRIOR and TILDE are valid prefix operators here.
@@ -163,12 +162,12 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlTimeZoneHour CreateTimeZoneHour(Token tzh)
         {
-            return new SqlTimeZoneHour(ToAtom(tzh, Keyword.TimeZoneHour));
+            return new SqlTimeZoneHour(ToAtom(tzh, Keyword.Timezone_Hour));
         }
 
         protected virtual SqlTimeZoneMinute CreateTimeZoneMinute(Token tzm)
         {
-            return new SqlTimeZoneMinute(ToAtom(tzm, Keyword.TimeZoneMinute));
+            return new SqlTimeZoneMinute(ToAtom(tzm, Keyword.Timezone_Minute));
         }
 
         protected virtual SqlExistsPredicate CreateExistsPredicate(Token ex, SqlSubQuery tsq)
@@ -210,12 +209,12 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlTimeLiteral CreateTimeLiteral(Token t, SqlLiteral l)
         {
-            return new SqlTimeLiteral(ToAtom(t, Keyword.TimeLiteral), l);
+            return new SqlTimeLiteral(ToAtom(t, Keyword.Time), l);
         }
 
         protected virtual SqlTimestampLiteral CreateTimestampLiteral(Token t, SqlLiteral l)
         {
-            return new SqlTimestampLiteral(ToAtom(t, Keyword.TimestampLiteral), l);
+            return new SqlTimestampLiteral(ToAtom(t, Keyword.Timestamp), l);
         }
 
         protected virtual SqlUnicodeCharacterStringLiteral CreateUnicodeCharacterStringLiteral(SqlLiteral literal, SqlUnicodeEscapeSpecifier unicodeEscapeSpecifier)
@@ -225,7 +224,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlUnicodeEscapeSpecifier CreateUnicodeEscapeSpecifier(Token ue, SqlLiteral st)
         {
-            return new SqlUnicodeEscapeSpecifier(ToAtom(ue, Keyword.UnicodeEscape), st);
+            return new SqlUnicodeEscapeSpecifier(ToAtom(ue, Keyword.Uescape), st);
         }
 
         protected virtual SqlIntervalLiteral CreateIntervalLiteral(Token i, SqlSign sign, SqlLiteral l, SqlIntervalQualifier iq)
@@ -235,7 +234,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlNLiteralExpr CreateNLiteralExpr(Token tk)
         {
-            return new SqlNLiteralExpr(ToNLiteral(tk, LiteralKind.NChar));
+            return new SqlNLiteralExpr(ToNLiteral(tk, LiteralKind.NLiteral));
         }
 
         protected virtual SqlScalarSubqueryUnionScalarSubquery CreateScalarSubqueryUnionScalarSubquery(SqlRowValueExpressionSpecialCase ss1, Token union, SqlSubQuery ss2)
@@ -338,7 +337,7 @@ namespace Miberia.AnsiSql.Parser
             // passed to CreateNestedCte instead.
             var ret = rpar2 != null
                 ? new SqlWithCte(Option<SqlPunctuator>.Empty, ToAtom(with, Keyword.With),ToCommaSeq(items, commas), Option<SqlPunctuator>.Empty, query)
-                : new SqlWithCte(ToAtom(lpar, Punctuator.ParenLeft), ToAtom(with, Keyword.With), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.ParenRight), query);
+                : new SqlWithCte(ToAtom(lpar, Punctuator.Lpar), ToAtom(with, Keyword.With), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.Rpar), query);
 
             // With no rpar2, the CTE keeps lpar and rpar directly and is returned as is.
             return rpar2 == null ? ret : CreateNestedCte(ret, lpar, rpar2);
@@ -351,22 +350,22 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlCommonTableExpression CreateCTE(Token recursive, SqlName queryname, SqlColumnNameList columnList, Token aas, Token lpar, ISqlDml query, Token rpar, SqlSearchClause sc, SqlCycleClause cc)
         {
-            return new SqlCommonTableExpression(ToAtom(recursive, Keyword.Recursive), queryname, columnList, ToAtom(aas, Keyword.As), ToAtom(lpar, Punctuator.ParenLeft), query, ToAtom(rpar, Punctuator.ParenRight), sc, cc);
+            return new SqlCommonTableExpression(ToAtom(recursive, Keyword.Recursive), queryname, columnList, ToAtom(aas, Keyword.Aas), ToAtom(lpar, Punctuator.Lpar), query, ToAtom(rpar, Punctuator.Rpar), sc, cc);
         }
 
         protected virtual SqlExpr CreateMultiplicativeExpr(SqlExpr left, Token oper, SqlExpr right)
         {
             switch (oper.kind)
             {
-                case Tokens.STAR:
-                    return new SqlMult(left, ToAtom(oper, Operator.Multiplication), right);
-                case Tokens.PCT:
-                    return new SqlMod(left, ToAtom(oper, Operator.Mod), right);
+                case Tokens.TIMES:
+                    return new SqlMult(left, ToAtom(oper, Operator.Multiply), right);
+                case Tokens.PERC:
+                    return new SqlMod(left, ToAtom(oper, Operator.Modulo), right);
                 // Any operator kind other than STAR or PCT falls through to division. A new
                 // multiplicative token kind added to the grammar would be built as SqlDiv unless a
                 // case is added for it.
                 default:
-                    return new SqlDiv(left, ToAtom(oper, Operator.Division), right);
+                    return new SqlDiv(left, ToAtom(oper, Operator.Divide), right);
             }
         }
 
@@ -402,7 +401,7 @@ namespace Miberia.AnsiSql.Parser
         protected virtual SqlName CreateAstName(Token name)
         {
             // RULE_IDENT tokens become replacement placeholders instead of ordinary identifiers.
-            if (name.kind.Equals(Tokens.RULE_IDENT))
+            if (name.kind.Equals(Tokens.NAMEREPLACEMENT))
             {
                 return CreateNameReplacement(name);
             }
@@ -482,7 +481,7 @@ namespace Miberia.AnsiSql.Parser
         {
             // This mirrors CreateAstName for the expression side: RULE_IDENT maps to a replacement
             // expression.
-            if (name.kind.Equals(Tokens.RULE_IDENT))
+            if (name.kind.Equals(Tokens.NAMEREPLACEMENT))
             {
                 return CreateNameReplacementExpr(name);
             }

@@ -3,13 +3,13 @@ using System.Collections;
 using System.Collections.Immutable;
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Parsers.Coco;
-using All = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Parsers.Coco;
+using All = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 using Miberia.AnsiSql.AST;
 
@@ -23,10 +23,10 @@ namespace Miberia.AnsiSql.Parser
         /// On any failure the cursor is reset to its start and null is returned, so the caller sees
         /// no tokens consumed.
         /// </summary>
-        protected virtual SqlTableIndexDefinition TableIndexDefinition(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual SqlTableIndexDefinition TableIndexDefinition(in Fragment<Zenletia.Parsers.Coco.Token> s) {
 
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int a0 = default(int);
             SqlName x0 = null;
             SqlName x1 = null;
@@ -34,7 +34,7 @@ namespace Miberia.AnsiSql.Parser
             IList<SqlIndexElement> x3 = null;
             IList<Token> x4 = null;
             Token x5 = default(Token);
-            Fragment<Artinsoft.Parsers.Coco.Token> s1;
+            Fragment<Zenletia.Parsers.Coco.Token> s1;
             // The cursor is only available when the fragment can allocate one. Otherwise every
             // step is skipped and the method falls through to the reset and returns null.
             if (s.MλAlloc(ref c))
@@ -106,15 +106,15 @@ namespace Miberia.AnsiSql.Parser
         /// because a later alternative is never tried once an earlier one succeeds, even if the
         /// later one would match more tokens.
         /// </summary>
-        protected virtual SqlExpr RightExpression(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlExpr RightExpression(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
 
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int a0 = default(int);
             SqlExpr x0 = default(SqlExpr);
             SqlExpr x1 = default(SqlExpr);
-            Fragment<Artinsoft.Parsers.Coco.Token> s1;
+            Fragment<Zenletia.Parsers.Coco.Token> s1;
             if (s.MλAlloc(ref c))
             {
                 a0 = c.c.RootIndex;
@@ -230,15 +230,15 @@ namespace Miberia.AnsiSql.Parser
         /// Tries a collation first, then an explicit cast, both applied to expr. The caller's expr
         /// is never consumed from the token stream here; only the suffix tokens are.
         /// </summary>
-        protected virtual SqlExpr ExplicitCastOrCollate(SqlExpr expr, in Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlExpr ExplicitCastOrCollate(SqlExpr expr, in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
 
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int a0 = default(int);
             SqlCollate x0 = default(SqlCollate);
             SqlCollate x1 = default(SqlCollate);
-            Fragment<Artinsoft.Parsers.Coco.Token> s1;
+            Fragment<Zenletia.Parsers.Coco.Token> s1;
             if (s.MλAlloc(ref c))
             {
                 a0 = c.c.RootIndex;
@@ -295,11 +295,11 @@ namespace Miberia.AnsiSql.Parser
         /// operators in source order, while s0 ends up holding only the last one, which the
         /// acceptance checks below look at. On failure null is returned with the cursor reset.
         /// </summary>
-        protected virtual SqlExpr UnaryExpression(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+        protected virtual SqlExpr UnaryExpression(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
 
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint a0 = 0;
             int a1 = default(int);
             Token s0 = null;
@@ -313,7 +313,7 @@ namespace Miberia.AnsiSql.Parser
             int f1 = default(int);
             int f2 = default(int);
             aw<int, Token> t = null;
-            Fragment<Artinsoft.Parsers.Coco.Token> s1;
+            Fragment<Zenletia.Parsers.Coco.Token> s1;
             if (!s.MλAlloc(ref c))
                 goto L5;
             a1 = c.c.RootIndex;
@@ -433,12 +433,12 @@ namespace Miberia.AnsiSql.Parser
         /// Matches exactly one token out of "+", "-" or "~". On success it returns true and puts
         /// the token in oper. Otherwise it returns null with oper left null and the cursor reset.
         /// </summary>
-        protected virtual bool? ExpressionPrefix(in Fragment<Artinsoft.Parsers.Coco.Token> s, out Token oper)
+        protected virtual bool? ExpressionPrefix(in Fragment<Zenletia.Parsers.Coco.Token> s, out Token oper)
         {
             oper = null;
 
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint a0 = 0;
             int a1 = default(int);
             if (!s.MλAlloc(ref c))
@@ -502,16 +502,16 @@ namespace Miberia.AnsiSql.Parser
         /// the expression built so far. The result always goes through ValidateExpression, and null
         /// is returned only when the primary itself fails.
         /// </summary>
-        protected virtual SqlExpr PrimaryExpression(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual SqlExpr PrimaryExpression(in Fragment<Zenletia.Parsers.Coco.Token> s) {
 
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int a0 = default(int);
             SqlExpr x0 = default(SqlExpr);
             SqlExpr x1 = default(SqlExpr);
             SqlExpr v0 = default(SqlExpr);
             SqlExpr x2 = null;
-            Fragment<Artinsoft.Parsers.Coco.Token> s1;
+            Fragment<Zenletia.Parsers.Coco.Token> s1;
             if (s.MλAlloc(ref c))
             {
                 a0 = c.c.RootIndex;
@@ -565,16 +565,16 @@ namespace Miberia.AnsiSql.Parser
         /// Matches "[", an expression, then "]". The bracket tokens are kept for CreateDimsExpr. A
         /// missing bracket or a failed expression resets the cursor and returns null.
         /// </summary>
-        protected virtual SqlDimsExpr DimsExpr(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
+        protected virtual SqlDimsExpr DimsExpr(in Fragment<Zenletia.Parsers.Coco.Token> s) {
 
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int a0 = default(int);
             Token x0 = default(Token);
             SqlExpr x1 = default(SqlExpr);
             SqlExpr x2 = default(SqlExpr);
             Token x3 = default(Token);
-            Fragment<Artinsoft.Parsers.Coco.Token> s1;
+            Fragment<Zenletia.Parsers.Coco.Token> s1;
             if (s.MλAlloc(ref c))
             {
                 a0 = c.c.RootIndex;

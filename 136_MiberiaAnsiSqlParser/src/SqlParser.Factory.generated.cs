@@ -1,15 +1,12 @@
 #pragma warning disable 108
 
 using SourceCode = Miberia.AnsiSql.AST.SqlSource;
-using BaseSequence = Zenletia.Common.AST.Collection<Miberia.AnsiSql.AST.SqlNode>;
-using SpecificSequence = Zenletia.Common.AST.Collection<Miberia.AnsiSql.AST.SqlNode>;
 
 using System.Collections.Generic;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using System.Linq;
-using static Miberia.AnsiSql.AST.SqlFactory;
 using Miberia.AnsiSql.Parser.KeywordMapping;
 
 namespace Miberia.AnsiSql.Parser
@@ -21,14 +18,14 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlXmlColumnForOrdinality CreateXmlColumnForOrdinality(SqlName tki, Token tkf, Token tko)
 		{
 			return new SqlXmlColumnForOrdinality(tki
-			, ToAtom(tkf, Keyword.FOR)
-			, ToAtom(tko, Keyword.ORDINALITY)
+			, ToAtom(tkf, Keyword.For)
+			, ToAtom(tko, Keyword.Ordinality)
 			);
 		}
 
 		protected virtual SqlXmlRegularColumnsDefinitionPath CreateXmlRegularColumnsDefinitionPath(Token tkp, SqlExpr expr)
 		{
-			return new SqlXmlRegularColumnsDefinitionPath(ToAtom(tkp, Keyword.PATH)
+			return new SqlXmlRegularColumnsDefinitionPath(ToAtom(tkp, Keyword.Path)
 			, expr
 			);
 		}
@@ -48,19 +45,19 @@ namespace Miberia.AnsiSql.Parser
 
 		protected virtual SqlXmlTableFunction CreateXmlTableFunction(Token tkxmltable, Token tklpar, SqlXmlNamespacesDeclaration namespaceDec, Token tkc, SqlExpr expr, IList<SqlXmlTableFunctionOptions> op, Token tkrpar)
 		{
-			return new SqlXmlTableFunction(ToAtom(tkxmltable, Keyword.XMLTABLE)
-			, ToAtom(tklpar, Punctuator.LPAR)
+			return new SqlXmlTableFunction(ToAtom(tkxmltable, Keyword.Xmltable)
+			, ToAtom(tklpar, Punctuator.Lpar)
 			, namespaceDec
-			, ToAtom(tkc, Punctuator.COMMA)
+			, ToAtom(tkc, Punctuator.Comma)
 			, expr
 			, op.ToSeq()
-			, ToAtom(tkrpar, Punctuator.RPAR)
+			, ToAtom(tkrpar, Punctuator.Rpar)
 			);
 		}
 
 		protected virtual SqlXmlColumns CreateXmlColumns(Token ct, IList<SqlXmlColumnElement> items, IList<Token> commas)
 		{
-			return new SqlXmlColumns(ToAtom(ct, Keyword.COLUMNS)
+			return new SqlXmlColumns(ToAtom(ct, Keyword.Columns)
 			, ToCommaSeq(items, commas)
 			);
 		}
@@ -96,7 +93,7 @@ namespace Miberia.AnsiSql.Parser
 			// dedicated converter instead of a fixed keyword.
 			return new SqlExceptionHandlerSection(ToDeclareOrExceptionKeyword(declareOrException)
 			, Option.New(continueOrExit)
-			, ToAtom(tkfor, Keyword.FOR)
+			, ToAtom(tkfor, Keyword.For)
 			, handlers.ToSeq()
 			);
 		}
@@ -105,16 +102,16 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// Exception conditions are comma-separated; values and commas are paired into one
 			// sequence that keeps the separators.
-			return new SqlExceptionHandler(ToAtom(tkwhen, Keyword.WHEN)
+			return new SqlExceptionHandler(ToAtom(tkwhen, Keyword.When)
 			, ToCommaSeq(values, commas)
-			, ToAtom(tkthen, Keyword.THEN)
+			, ToAtom(tkthen, Keyword.Then)
 			, stat.ToSeq()
 			);
 		}
 
 		protected virtual SqlOrException CreateOrException(Token tkor, ISqlExceptionValue exceptionValue)
 		{
-			return new SqlOrException(ToAtom(tkor, Keyword.OR)
+			return new SqlOrException(ToAtom(tkor, Keyword.Or)
 			, exceptionValue
 			);
 		}
@@ -123,7 +120,7 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// The option token between SQLSTATE and the state expression is mapped by its own
 			// converter.
-			return new SqlErrorStateCondition(ToAtom(tksqlstate, Keyword.SQLSTATE)
+			return new SqlErrorStateCondition(ToAtom(tksqlstate, Keyword.SqlState)
 			, ToErrorStateOptionsKeyword(option)
 			, name
 			);
@@ -134,7 +131,7 @@ namespace Miberia.AnsiSql.Parser
 			// The CONTINUE or EXIT token is mapped through ToConditionHandler, and the HANDLER
 			// keyword follows it.
 			return new SqlContinueOrExitWithHandler(ToConditionHandler(continueOrExit)
-			, ToAtom(handler, Keyword.HANDLER)
+			, ToAtom(handler, Keyword.Handler)
 			);
 		}
 
@@ -147,8 +144,8 @@ namespace Miberia.AnsiSql.Parser
 
 		protected virtual SqlExceptionNotFound CreateExceptionNotFound(Token tknot, Token tkfound)
 		{
-			return new SqlExceptionNotFound(ToAtom(tknot, Keyword.NOT)
-			, ToAtom(tkfound, Keyword.FOUND)
+			return new SqlExceptionNotFound(ToAtom(tknot, Keyword.Not)
+			, ToAtom(tkfound, Keyword.Found)
 			);
 		}
 
@@ -164,7 +161,7 @@ namespace Miberia.AnsiSql.Parser
 		/// </summary>
 		protected virtual SqlLimitClause CreateLimitClause(Token limit, SqlOffsetWithinLimitClause offset, SqlExpr limitVal)
 		{
-			return new SqlLimitClause(ToAtom(limit, Keyword.LIMIT)
+			return new SqlLimitClause(ToAtom(limit, Keyword.Limit)
 			, offset
 			, limitVal
 			);
@@ -173,13 +170,13 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlIncludeExcludeNulls CreateIncludeExcludeNulls(SqlIncludeExcludeKeyword includeExclude, Token nulls)
 		{
 			return new SqlIncludeExcludeNulls(includeExclude
-			, ToAtom(nulls, Keyword.NULLS)
+			, ToAtom(nulls, Keyword.Nulls)
 			);
 		}
 
 		protected virtual SqlQualify CreateQualify(Token qualify, SqlExpr booleanExpr)
 		{
-			return new SqlQualify(ToAtom(qualify, Keyword.QUALIFY)
+			return new SqlQualify(ToAtom(qualify, Keyword.Qualify)
 			, booleanExpr
 			);
 		}
@@ -246,8 +243,8 @@ namespace Miberia.AnsiSql.Parser
 
 		protected virtual SqlDeallocatePrepared CreateDeallocatePrepared(Token tkDeallocate, Token tkPrepare, SqlName name)
 		{
-			return new SqlDeallocatePrepared(ToAtom(tkDeallocate, Keyword.DEALLOCATE)
-			, ToAtom(tkPrepare, Keyword.PREPARE)
+			return new SqlDeallocatePrepared(ToAtom(tkDeallocate, Keyword.Deallocate)
+			, ToAtom(tkPrepare, Keyword.Prepare)
 			, name
 			);
 		}
@@ -271,10 +268,10 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// A single rename target is wrapped in a one-element list with no commas, so both
 			// overloads produce the same comma-sequence shape.
-			return new SqlAlterRename(ToAtom(tkrename, Keyword.RENAME)
+			return new SqlAlterRename(ToAtom(tkrename, Keyword.Rename)
 			, CreateAlterRenameElementKeyword(tk)
 			, sourceName
-			, ToAtom(tkto, Keyword.TO)
+			, ToAtom(tkto, Keyword.To)
 			, ToCommaSeq(new List<SqlName>() { targetName }, null)
 			);
 		}
@@ -285,10 +282,10 @@ namespace Miberia.AnsiSql.Parser
 		/// </summary>
 		protected virtual SqlAlterRename CreateAlterRename(Token tkrename, Token tk, SqlName sourceName, Token tkto, IList<SqlName> targetName, IList<Token> commas)
 		{
-			return new SqlAlterRename(ToAtom(tkrename, Keyword.RENAME)
+			return new SqlAlterRename(ToAtom(tkrename, Keyword.Rename)
 			, CreateAlterRenameElementKeyword(tk)
 			, sourceName
-			, ToAtom(tkto, Keyword.TO)
+			, ToAtom(tkto, Keyword.To)
 			, ToCommaSeq(targetName, commas)
 			);
 		}
@@ -304,7 +301,7 @@ namespace Miberia.AnsiSql.Parser
 
 		protected virtual SqlInitiallyDeferredImmediate CreateInitiallyDeferredImmediate(Token tkinitially, Token tk)
 		{
-			return new SqlInitiallyDeferredImmediate(ToAtom(tkinitially, Keyword.INITIALLY)
+			return new SqlInitiallyDeferredImmediate(ToAtom(tkinitially, Keyword.Initially)
 			, CreateDeferredImmediateKeyword(tk)
 			);
 		}
@@ -328,9 +325,9 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// The clause list is converted to a List and then cast to Sequence<SqlClause>; this
 			// relies on a conversion from List to Sequence existing for that type.
-			return new SqlParenthesizedClauseSequence(ToAtom(lpar, Punctuator.LPAR)
+			return new SqlParenthesizedClauseSequence(ToAtom(lpar, Punctuator.Lpar)
 			, (Sequence<SqlClause>)clause.ToList()
-			, ToAtom(rpar, Punctuator.RPAR)
+			, ToAtom(rpar, Punctuator.Rpar)
 			);
 		}
 
@@ -353,9 +350,9 @@ namespace Miberia.AnsiSql.Parser
 
 		protected virtual SqlWithSystemVersioning CreateWithSystemVersioning(Token with, Token system, Token versioning)
 		{
-			return new SqlWithSystemVersioning(ToAtom(with, Keyword.WITH)
-			, ToAtom(system, Keyword.SYSTEM)
-			, ToAtom(versioning, Keyword.VERSIONING)
+			return new SqlWithSystemVersioning(ToAtom(with, Keyword.With)
+			, ToAtom(system, Keyword.System)
+			, ToAtom(versioning, Keyword.Versioning)
 			);
 		}
 
@@ -383,7 +380,7 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlLabelNameColon CreateLabelNameColon(SqlName labelName, Token tkColon)
 		{
 			return new SqlLabelNameColon(labelName
-			, ToAtom(tkColon, Punctuator.COLON)
+			, ToAtom(tkColon, Punctuator.Colon)
 			);
 		}
 
@@ -392,9 +389,9 @@ namespace Miberia.AnsiSql.Parser
 			// The two '<' tokens are merged into one token before becoming the LDOUBLETAG atom,
 			// and the two '>' tokens likewise for RDOUBLETAG, so the label node holds one atom per
 			// side.
-			return new SqlLabelTagged(ToAtom(CreateDoubleLTToken(lt1, lt2), Punctuator.LDOUBLETAG)
+			return new SqlLabelTagged(ToAtom(CreateDoubleLTToken(lt1, lt2), Punctuator.DoubleLT)
 			, labelName
-			, ToAtom(CreateDoubleGTToken(gt1, gt2), Punctuator.RDOUBLETAG)
+			, ToAtom(CreateDoubleGTToken(gt1, gt2), Punctuator.DoubleGT)
 			);
 		}
 
@@ -402,9 +399,9 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// Uses the same '<<' and '>>' merging as tagged labels; only the node type
 			// distinguishes a variable reference from a label.
-			return new SqlDynamicSqlVarRef(ToAtom(CreateDoubleLTToken(lt1, lt2), Punctuator.LDOUBLETAG)
+			return new SqlDynamicSqlVarRef(ToAtom(CreateDoubleLTToken(lt1, lt2), Punctuator.DoubleLT)
 			, varName
-			, ToAtom(CreateDoubleGTToken(gt1, gt2), Punctuator.RDOUBLETAG)
+			, ToAtom(CreateDoubleGTToken(gt1, gt2), Punctuator.DoubleGT)
 			);
 		}
 
@@ -434,7 +431,7 @@ namespace Miberia.AnsiSql.Parser
 		}
 		protected virtual SqlRepeat CreateRepeat(Token tkRepeat, SqlRepeatBody body)
 		{
-			return new SqlRepeat(ToAtom(tkRepeat, Keyword.REPEAT)
+			return new SqlRepeat(ToAtom(tkRepeat, Keyword.Repeat)
 			, body
 			);
 		}
@@ -444,10 +441,10 @@ namespace Miberia.AnsiSql.Parser
 			// The END REPEAT pair and the optional end label close the body; the UNTIL condition
 			// comes after the statements, so the body always runs before the condition is tested.
 			return new SqlRepeatBody(stats.ToSeq()
-			, ToAtom(tkUntil, Keyword.UNTIL)
+			, ToAtom(tkUntil, Keyword.Until)
 			, condition
-			, ToAtom(tkEnd, Keyword.END)
-			, ToAtom(tkRepeat, Keyword.REPEAT)
+			, ToAtom(tkEnd, Keyword.End_)
+			, ToAtom(tkRepeat, Keyword.Repeat)
 			, endLabelName
 			);
 		}
@@ -462,7 +459,7 @@ namespace Miberia.AnsiSql.Parser
 		protected virtual SqlForStatement CreateForStat(Token tkFor, SqlNameList names, Token tkAsIn, SqlBaseForBody forBody, SqlBaseLoopBody loopBody)
 		{
 			// The token after the name list may be AS or IN and is mapped by ToAsInKeyword.
-			return new SqlForStatement(ToAtom(tkFor, Keyword.FOR)
+			return new SqlForStatement(ToAtom(tkFor, Keyword.For)
 			, names
 			, ToAsInKeyword(tkAsIn)
 			, forBody
@@ -474,11 +471,11 @@ namespace Miberia.AnsiSql.Parser
 		{
 			// The cursor call and the parenthesized query are both passed through; the parser
 			// supplies whichever form appears.
-			return new SqlForQueryBody(ToAtom(tkRange, Keyword.RANGE)
+			return new SqlForQueryBody(ToAtom(tkRange, Keyword.Range)
 			, cursorCall
-			, ToAtom(lpar, Punctuator.LPAR)
+			, ToAtom(lpar, Punctuator.Lpar)
 			, cursorSpecification
-			, ToAtom(rpar, Punctuator.RPAR)
+			, ToAtom(rpar, Punctuator.Rpar)
 			);
 		}
 

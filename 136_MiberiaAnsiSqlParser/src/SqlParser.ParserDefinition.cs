@@ -203,7 +203,7 @@ namespace Miberia.AnsiSql.Parser
         __block_0:
             c.SyncParent();
             // The subquery is left at its default here. It is not parsed as part of this header.
-            return CreateCreateViewStart(init,new List<Miberia.AnsiSql.AST.SqlStartOption>(){r0},n0,default(Miberia.AnsiSql.AST.SqlSubquery));
+            return CreateCreateViewStart(init,new List<Miberia.AnsiSql.AST.SqlStartOption>(){r0},n0,default(Miberia.AnsiSql.AST.SqlIfNotExists));
         __block_2:
             return null;
         }

@@ -592,7 +592,7 @@ public partial class SqlParser
     /// <summary>
     /// A null token never matches. It is reported as failed, just like a token of the wrong kind.
     /// </summary>
-    private bool MatchesToken(Token? token, Token expected)
+    private bool MatchesToken(Token? token, int expected)
     {
         if (token is not null && token.MλMatch<RObjectType>(expected, this, default(RObjectType)))
         {

@@ -11,7 +11,6 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 
 using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
-using RTokenType = Zenletia.Matchine.Runtime.Matcher.RTokenType;
 
 namespace Miberia.AnsiSql.Parser
 {

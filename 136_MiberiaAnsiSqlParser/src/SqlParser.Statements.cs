@@ -6,19 +6,13 @@ namespace Miberia.AnsiSql.Parser {
 	using System.Collections.Generic;
 	using AST = Miberia.AnsiSql.AST;
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.StarVisulization;
-using Artinsoft.Matchine.Runtime.StarProcessing;
-using Artinsoft.Matchine.Runtime.ParentProcessing;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.CommitRollback;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Tab;
-using Zenletia.Common.Engine;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using AnyFail = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using AnyFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 
 	public partial class SqlParser : BaseParser<SqlSource>, ISqlParser

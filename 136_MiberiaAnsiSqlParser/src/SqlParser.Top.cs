@@ -89,10 +89,10 @@ namespace Miberia.AnsiSql.Parser
             MλL_0:
             b.c.SyncParent();
             return new AST.SqlForKeywordPeriodAs(
-                   ToAtom(fr, AST.Keyword.FOR),
+                   ToAtom(fr, AST.Keyword.For),
                    ToSystemBusinessTimeKeyword(st),
-                   ToAtom(_as, AST.Keyword.AS),
-                   ToAtom(of, AST.Keyword.OF),
+                   ToAtom(_as, AST.Keyword.Aas),
+                   ToAtom(of, AST.Keyword.Of),
                    periodExpAfter);
             MλL_1:;
 
@@ -283,11 +283,11 @@ namespace Miberia.AnsiSql.Parser
             MλL_9:
             b.c.SyncParent();
             return new AST.SqlForKeywordPeriodFrom(
-                   ToAtom(fr, AST.Keyword.FOR),
+                   ToAtom(fr, AST.Keyword.For),
                    ToSystemBusinessTimeKeyword(st),
-                   ToAtom(from, AST.Keyword.FROM),
+                   ToAtom(from, AST.Keyword.From),
                    periodExpFrom,
-                   ToAtom(to, AST.Keyword.TO),
+                   ToAtom(to, AST.Keyword.To),
                    periodExpTo
                 );
 

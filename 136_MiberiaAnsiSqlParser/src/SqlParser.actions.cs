@@ -30,15 +30,15 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlExprOuterJoin CreateExprOuterJoin(SqlExpr left, Token lpar, Token plus, Token rpar)
         {
-            return new SqlExprOuterJoin(left, ToAtom(lpar, Punctuator.LeftParenthesis), ToAtom(plus, Operator.OuterJoin),
-                ToAtom(rpar, Punctuator.RightParenthesis));
+            return new SqlExprOuterJoin(left, ToAtom(lpar, Punctuator.Lpar), ToAtom(plus, Operator.Plus),
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlCastSpecification CreateCastSpecification(Token c, Token lpar, SqlCastOperand co, Token ass,
             SqlCastTarget ct, Token rpar)
         {
-            return new SqlCastSpecification(ToAtom(c, Keyword.Cast), ToAtom(lpar, Punctuator.LeftParenthesis), co,
-                ToAtom(ass, Keyword.As), ct, ToAtom(rpar, Punctuator.RightParenthesis));
+            return new SqlCastSpecification(ToAtom(c, Keyword.Cast), ToAtom(lpar, Punctuator.Lpar), co,
+                ToAtom(ass, Keyword.Aas), ct, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlCastOperand CreateCastOperand(SqlExpr ve, SqlImplicitlyTypedValueSpecification it)
@@ -93,22 +93,22 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlLb CreateLb(Token tklb)
         {
-            return new SqlLb(ToAtom(tklb, Punctuator.LeftBracket));
+            return new SqlLb(ToAtom(tklb, Punctuator.Lbracket));
         }
 
         protected virtual SqlLbT CreateLbT(Token tklbt)
         {
-            return new SqlLbT(ToAtom(tklbt, Punctuator.LeftBracketColon));
+            return new SqlLbT(ToAtom(tklbt, Punctuator.LbracketTri));
         }
 
         protected virtual SqlRb CreateRb(Token tkrb)
         {
-            return new SqlRb(ToAtom(tkrb, Punctuator.RightBracket));
+            return new SqlRb(ToAtom(tkrb, Punctuator.Rbracket));
         }
 
         protected virtual SqlRbt CreateRbT(Token tkrbt)
         {
-            return new SqlRbt(ToAtom(tkrbt, Punctuator.ColonRightBracket));
+            return new SqlRbt(ToAtom(tkrbt, Punctuator.RbracketTri));
         }
 
         protected virtual SqlExpr CreateNotExpression(Token oper, SqlExpr expr)
@@ -153,8 +153,8 @@ namespace Miberia.AnsiSql.Parser
             AST.Direction dir;
             switch (tk.kind)
             {
-                case TokenType.Desc: dir = Direction.Desc; break;
-                case TokenType.Asc: dir = Direction.Asc; break;
+                case Tokens.DESC: dir = AST.Direction.Desc; break;
+                case Tokens.ASC: dir = AST.Direction.Asc; break;
                 // Only ASC and DESC are accepted; any other token kind is a grammar mismatch and
                 // throws.
                 default: throw new InvalidOperationException("Invalid Token " + tk.val);
@@ -169,7 +169,7 @@ namespace Miberia.AnsiSql.Parser
         {
             // Any token kind other than First is taken as LAST, so the grammar must only pass
             // FIRST or LAST here.
-            SqlNullDirection nd = nullsDir.kind == TokenType.First
+            SqlNullDirection nd = nullsDir.kind == Tokens.FIRST
                 ? ToAtom(nullsDir, NullDirection.First)
                 : ToAtom(nullsDir, NullDirection.Last);
 
@@ -215,7 +215,7 @@ namespace Miberia.AnsiSql.Parser
         {
             // ILIKE carries an optional quantifier alias between the operator and the pattern,
             // which plain LIKE does not.
-            return new SqlILikeExpression(left, CreateNotKeyword(not), ToAtom(like, Operator.ILike),
+            return new SqlILikeExpression(left, CreateNotKeyword(not), ToAtom(like, Operator.Ilike),
                 ToQuantified(quantifierAlias), right, escapeSpecifier);
         }
 
@@ -261,7 +261,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlSelectExpr CreateSelectExpr(Token lpar, ISqlSetQuery expr, Token rpar)
         {
-            return new SqlSelectExpr(ToAtom(lpar, Punctuator.LeftParenthesis), expr, ToAtom(rpar, Punctuator.RightParenthesis));
+            return new SqlSelectExpr(ToAtom(lpar, Punctuator.Lpar), expr, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlWithTies CreateWithTies(Token tkwith, Token tkties)
@@ -273,7 +273,7 @@ namespace Miberia.AnsiSql.Parser
             Token lpar, SqlExpr bve, Token rpar)
         {
             return new SqlParenthesizedBooleanValueExpression(
-                ToAtom(lpar, Punctuator.LeftParenthesis), bve, ToAtom(rpar, Punctuator.RightParenthesis));
+                ToAtom(lpar, Punctuator.Lpar), bve, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlExpr CreateSimpleExpression(Token tk)
@@ -282,11 +282,11 @@ namespace Miberia.AnsiSql.Parser
             // through to the exception below.
             switch (tk.kind)
             {
-                case TokenType.Null:
+                case Tokens.NULL:
                     return new SqlExprS(ToAtom(tk, SimpleExpression.Null));
 
-                case TokenType.CreateToken:
-                    return new SqlExprS(ToAtom(tk, SimpleExpression.CreateToken));
+                case Tokens.CURRENT:
+                    return new SqlExprS(ToAtom(tk, SimpleExpression.Current));
             }
 
             throw new InvalidOperationException("Unknown simpleExpression: " + tk.val);
@@ -314,7 +314,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlRoutineBodyStartAs CreateRoutineBodyStartAs(Token tkas)
         {
-            return new SqlRoutineBodyStartAs(ToAtom(tkas, Keyword.As));
+            return new SqlRoutineBodyStartAs(ToAtom(tkas, Keyword.Aas));
         }
 
         protected virtual SqlRoutineBodyLiteral CreateRoutineBodyLiteral(IList<SqlExpr> expr, IList<Token> commas)
@@ -326,7 +326,7 @@ namespace Miberia.AnsiSql.Parser
         {
             // Opening and closing delimiters are both dollar quotes; the statements between them
             // are kept as a plain sequence with no separators.
-            return new SqlRoutineBodyDollarQuote(ToAtom(ops, Punctuator.DollarQuote), statements.ToSeq(),ToAtom(cps,Punctuator.DollarQuote));
+            return new SqlRoutineBodyDollarQuote(ToAtom(ops, Punctuator.DoubleDollarSign), statements.ToSeq(),ToAtom(cps,Punctuator.DoubleDollarSign));
         }
 
         protected virtual SqlRoutineBodyDefinition CreateRoutineBodyDefinition(SqlRoutineBodyStart startToken, SqlRoutineBodyOptions options)
@@ -340,7 +340,7 @@ namespace Miberia.AnsiSql.Parser
             // The single-name overload wraps the one table name in a list so both overloads
             // produce the same comma-separated shape.
             var names = new List<SqlName>{ToReferencedName(tableName)};
-            return new SqlAlterTableStatement(ToAtom(alter, Keyword.Alter), ToAtom(table, Keyword.Table), ToCommaSeq(names), action.ToSeq());
+            return new SqlAlterTableStatement(ToAtom(alter, Keyword.Alter), ToAtom(table, Keyword.Table), ToCommaSeq(names, null), action.ToSeq());
         }
 
         protected virtual SqlAlterTableStatement CreateAlterTableStatement(Token alter, Token table, IList<SqlName> tableName, IList<Token> commas, IList<SqlAlterTableAction> action)
@@ -354,14 +354,14 @@ namespace Miberia.AnsiSql.Parser
         {
             // The single-column form has no parentheses, so both parenthesis slots are left empty
             // and the one element gets a separator list with no commas.
-            return new SqlAddTableElement(ToAtom(tkAdd, Keyword.Add), ToAtom(tkCol, Keyword.Column), Option<SqlPunctuator>.Empty,ToCommaSeq(new List<SqlAddColumnElement>{element}), Option<SqlPunctuator>.Empty);
+            return new SqlAddTableElement(ToAtom(tkAdd, Keyword.Add), ToAtom(tkCol, Keyword.Column), Option<SqlPunctuator>.Empty,ToCommaSeq(new List<SqlAddColumnElement>{element}, null), Option<SqlPunctuator>.Empty);
         }
 
         protected virtual SqlAddTableElement CreateAddTableElementDefinition(Token tkAdd, SqlColumnKeyword tkColumn, Token lp, IList<SqlAddColumnElement> elements, IList<Token> commas, Token rp)
         {
             // The parenthesised form keeps the column keyword as an already-built node and records
             // both parentheses, so a list of several columns can be represented.
-            return new SqlAddTableElement(ToAtom(tkAdd, Keyword.Add), tkColumn, ToAtom(lp, Punctuator.LeftParenthesis),ToCommaSeq(elements, commas), ToAtom(rp, Punctuator.RightParenthesis));
+            return new SqlAddTableElement(ToAtom(tkAdd, Keyword.Add), tkColumn, ToAtom(lp, Punctuator.Lpar),ToCommaSeq(elements, commas), ToAtom(rp, Punctuator.Rpar));
         }
 
         protected virtual SqlDropTableAction CreatDropTableAction(Token tkd, IList<SqlDropTableElement> tableElements,  IList<Token> commas)

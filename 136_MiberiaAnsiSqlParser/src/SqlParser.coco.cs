@@ -1,15 +1,11 @@
 namespace Miberia.AnsiSql.Parser 
 {
 	using Zenletia.Parsers.Coco;
-	using Zenletia.Common.Messaging;
 	using Zenletia.Common.Tools.Parser;
 	using Miberia.AnsiSql.AST;
 	using Zenletia.Matchine.Runtime;
 	using Zenletia.Matchine.Runtime.Collections;
-	using Zenletia.Matchine.Runtime.Parsing;
-	using Zenletia.Matchine.Runtime.Semantics;
 	using Zenletia.Matchine.Runtime.Matcher;
-	using Zenletia.Matchine.Runtime.Context; 
 	using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 	
     
@@ -45,7 +41,7 @@ namespace Miberia.AnsiSql.Parser
 			if (!s.MλAlloc(ref c)) goto _q_2_;
 			ri = c.RootIndex;
 			// to start a matching for an one token terminal write the code for it here
-			if (!consumeToken(ref c)) goto _q_5;
+			if (!c.MoveNext()) goto _q_5;
 			if (!c.Value.MλMatch(Tokens._OVERLAY,this))
 			{
 				MλFailed(c.Value);
@@ -53,7 +49,7 @@ namespace Miberia.AnsiSql.Parser
 			}
 			MλMatched(c.Value);
 			varMember1 = c.Value;
-			if (!consumeToken(ref c)) goto _q_5;
+			if (!c.MoveNext()) goto _q_5;
 			if (!c.Value.MλMatch(Tokens._LPAR,this))
 			{
 				MλFailed(c.Value);
@@ -74,7 +70,7 @@ namespace Miberia.AnsiSql.Parser
 			c.Commit();
 			// sets last seen value in out variable
 			varMember4 = varMember3;
-			if (!consumeToken(ref c)) goto _q_5;
+			if (!c.MoveNext()) goto _q_5;
 			if (!c.Value.MλMatch(Tokens._PLACING,this))
 			{
 				MλFailed(c.Value);
@@ -93,7 +89,7 @@ namespace Miberia.AnsiSql.Parser
 			c.Commit();
 			// sets last seen value in out variable
 			varMember8 = varMember7;
-			if (!consumeToken(ref c)) goto _q_5;
+			if (!c.MoveNext()) goto _q_5;
 			if (!c.Value.MλMatch(Tokens._FROM_,this))
 			{
 				MλFailed(c.Value);
@@ -154,7 +150,7 @@ namespace Miberia.AnsiSql.Parser
 			_q_1_: ;
 			// Running out of tokens, or finding any token other than ')', both fall through to
 			// _q_2_ to try the next alternative.
-			if (consumeToken(ref c))
+			if (c.MoveNext())
 			{ 
 				if (!c.Value.MλMatch(Tokens._RPAR,this))
 				{
@@ -221,7 +217,7 @@ namespace Miberia.AnsiSql.Parser
 			{ 
 				ri = c.RootIndex;
 				// to start a matching for an one token terminal write the code for it here
-				if (consumeToken(ref c))
+				if (c.MoveNext())
 				{ 
 					if (!c.Value.MλMatch(Tokens._USING,this))
 					{
@@ -843,7 +839,7 @@ namespace Miberia.AnsiSql.Parser
 			{ 
 				ri = c.RootIndex;
 				// to start a matching for an one token terminal write the code for it here
-				if (consumeToken(ref c))
+				if (c.MoveNext())
 				{ 
 					if (!c.Value.MλMatch(Tokens._NSTRING,this))
 					{

@@ -1,12 +1,8 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Conditions;
-using Miberia.AnsiSql.AST.CTE;
 using Miberia.AnsiSql.AST.Enums;
 using Zenletia.Matchine.Runtime.Collections;
-using Miberia.AnsiSql.AST.Sequences;
-using Miberia.AnsiSql.AST.Validation;
 using Miberia.AnsiSql.Parser.KeywordMapping;
 using System;
 using System.Collections;
@@ -29,18 +25,10 @@ namespace Miberia.AnsiSql.Parser
     using Zenletia.Matchine.Runtime;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Tools.Parser;
-    using Zenletia.Common.Tools.Tokens;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Tools.Operations;
-    using Zenletia.Common.Tools.SemanticAnalysis;
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.AST;
-    using Zenletia.Common.AST.Types;
-    using Zenletia.Common.TextTools;
-    using Zenletia.Common.Aspects;
 
-    using Zenletia.Common.Exceptions;
-    using ReferenceResolver;
     using System.Diagnostics.CodeAnalysis;
 
     public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
@@ -917,7 +905,7 @@ namespace Miberia.AnsiSql.Parser
                 return null;
 
             string enumType = typeof(PivotUnpivotKeywords).Name;
-            return new SqlPivotUnpivotKeyword(pivotunpivot.val, mapper.GetKeyword<PivotUnpivotKeywords>(pivotunpivot, enumType), new AtomMetadata());
+            return new SqlPivotUnpivotKeyword(pivotunpivot.val, mapper.GetKeyword<PivotUnpivotKeywords>(pivotunpivot, enumType), ref CreateAtomMetadata(pivotunpivot));
         }
 
         /// <summary>
@@ -940,7 +928,7 @@ namespace Miberia.AnsiSql.Parser
             var ident = tk.kind switch
             {
                 4 => ToMultiLineAtom(tk),
-                _ => new SqlIdent(tk.val, new AtomMetadata())
+                _ => new SqlIdent(tk.val, ref CreateAtomMetadata(tk))
             };
 
             return ident;
@@ -948,7 +936,7 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual SqlIdentMultipleLines ToMultiLineAtom(Zenletia.Parsers.Coco.Token tk)
         {
-            return new SqlIdentMultipleLines(tk.val, new AtomMetadata());
+            return new SqlIdentMultipleLines(tk.val, ref CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -959,7 +947,7 @@ namespace Miberia.AnsiSql.Parser
         {
             if (tk == null)
                 return null;
-            return new SqlKeyword(tk.val, kind, new AtomMetadata());
+            return new SqlKeyword(tk.val, kind, ref CreateAtomMetadata(tk));
         }
     }
     #endregion Header

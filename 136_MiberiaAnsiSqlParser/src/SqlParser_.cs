@@ -457,7 +457,7 @@ namespace Miberia.AnsiSql.Parser
 						this.MλMatched(match_1_1.c.Value);
 						tmp_1_1 = match_1_1.c.Value;
 						match_1_1.c.SyncParent();
-						return (Choice<SqlKeyword, SqlWithTies>)this.ToAtom(tmp_1_1, Keyword.ONLY);
+						return (Choice<SqlKeyword, SqlWithTies>)this.ToAtom(tmp_1_1, Keyword.Only);
 					}
 				}
 			}
@@ -489,7 +489,7 @@ namespace Miberia.AnsiSql.Parser
 								this.MλMatched(match_1_1.c.Value);
 								segment_2_2 = match_1_1.c.Value;
 								match_1_1.c.SyncParent();
-								return (Choice<SqlKeyword, SqlWithTies>)new SqlWithTies(this.ToAtom(segment_2_1, Keyword.WITH), this.ToAtom(segment_2_2, Keyword.TIES));
+								return (Choice<SqlKeyword, SqlWithTies>)new SqlWithTies(this.ToAtom(segment_2_1, Keyword.With), this.ToAtom(segment_2_2, Keyword.Ties));
 							}
 						}
 					}

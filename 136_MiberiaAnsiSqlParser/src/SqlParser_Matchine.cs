@@ -2,19 +2,18 @@ namespace Miberia.AnsiSql.Parser
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Annotations;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Parsers.Coco;
     using Miberia.AnsiSql.AST;
     using System;
     using System.Collections;
     using System.Collections.Generic;
     using System.Collections.Immutable;
-    using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
-    using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-    using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+    using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
+    using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+    using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
     /// <seealso cref="ISqlParser"/>
     public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
     {

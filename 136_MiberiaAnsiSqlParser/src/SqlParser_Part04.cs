@@ -1,18 +1,10 @@
 #nullable enable
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.TypeSystem;
-using Zenletia.Common.FileManager;
-using Zenletia.Common.Rules;
-using Zenletia.Common.ModelQuery;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Common;
-using Artinsoft.Matchine.Runtime.Combinators;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Parser;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
 using System.Collections.Immutable;
 using SelveDor = Miberia.AnsiSql.AST;
@@ -294,7 +286,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         // On success, TryRecover may advance s past the broken statement, so the parse continues
         // after it.
         if (canRecover) {
-            rcv = TryRecover(ref s, CreateExternalTableRecovery, SqlCreateExternalTable.Factory);
+            rcv = TryRecover(in s, CreateExternalTableRecovery, SqlCreateExternalTable.Factory);
             if (!MatcherOps.MλIsFail(rcv)) {
                 MλLast13 = rcv;
                 return MλLast13;
@@ -473,7 +465,7 @@ public partial class SqlParser : BaseParser<SqlSource>, ISqlParser
         SqlColumnDefinition? col_al = null;
         // Recovery works on s directly rather than through the cursor, which was already reset to
         // root above.
-        col = TryRecover(ref s, ColumnDefinitionRecovery, SqlColumnDefinition.Factory);
+        col = TryRecover(in s, ColumnDefinitionRecovery, SqlColumnDefinition.Factory);
         if (!MatcherOps.MλIsFail(col)) {
             col_al=col;
             return col_al;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using static Miberia.AnsiSql.AST.SqlDecimalClause;
 
 namespace Miberia.AnsiSql.Parser
 {
@@ -15,7 +14,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlStructType CreateStructType(global::Zenletia.Parsers.Coco.Token tkstruct, Miberia.AnsiSql.AST.SqlStructDefinition structDefinition)
         {
-            return new Miberia.AnsiSql.AST.SqlStructType(ToAtom(tkstruct, global::Miberia.AnsiSql.AST.Keyword.STRUCT),structDefinition);
+            return new Miberia.AnsiSql.AST.SqlStructType(ToAtom(tkstruct, global::Miberia.AnsiSql.AST.Keyword.Struct),structDefinition);
         }
 
         /// <summary>
@@ -32,7 +31,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateSchema CreateSchema(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token schema, global::Miberia.AnsiSql.AST.SqlIfNotExists ifNotExists, global::Miberia.AnsiSql.AST.SqlSchemaNameClause schemaNameClause, IList<global::Miberia.AnsiSql.AST.ISqlDdlOption> options)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateSchema(ToAtom(create, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(schema, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.SCHEMA), ifNotExists, schemaNameClause, options.ToSeq<Miberia.AnsiSql.AST.ISqlDdlOption>());
+            return new Miberia.AnsiSql.AST.SqlCreateSchema(ToAtom(create, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Create), ToAtom(schema, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Schema), ifNotExists, schemaNameClause, options.ToSeq<Miberia.AnsiSql.AST.ISqlDdlOption>());
         }
 
         /// <summary>
@@ -40,7 +39,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected  SqlCommentClause CreateCommentClause(Token cmt, SqlLiteralExpr expr)
         {
-            return new Miberia.AnsiSql.AST.SqlCommentClause(ToAtom(cmt, Keyword.COMMENT),expr);
+            return new Miberia.AnsiSql.AST.SqlCommentClause(ToAtom(cmt, Keyword.Comment),expr);
         }
 
         /// <summary>
@@ -49,8 +48,8 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateDatabase CreateDatabase(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token databaseToken, global::Miberia.AnsiSql.AST.SqlIfNotExists ifNotExists, global::Miberia.AnsiSql.AST.SqlName name, IList<global::Miberia.AnsiSql.AST.ISqlDdlOption> options)
         {
-            var csa = ToAtom(create, global::Miberia.AnsiSql.AST.Keyword.CREATE);
-            var dba = ToAtom(databaseToken, global::Miberia.AnsiSql.AST.Keyword.DATABASE);
+            var csa = ToAtom(create, global::Miberia.AnsiSql.AST.Keyword.Create);
+            var dba = ToAtom(databaseToken, global::Miberia.AnsiSql.AST.Keyword.Database);
             return new Miberia.AnsiSql.AST.SqlCreateDatabase(csa, dba, ifNotExists, name, options.ToSeq<Miberia.AnsiSql.AST.ISqlDdlOption>());
         }
 
@@ -60,7 +59,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlSchemaNameAuthorizationClause CreateSchemaNameAuthorizationClause(global::Miberia.AnsiSql.AST.SqlName schemaName, global::Zenletia.Parsers.Coco.Token authorization, global::Miberia.AnsiSql.AST.SqlName name)
         {
-            return new Miberia.AnsiSql.AST.SqlSchemaNameAuthorizationClause(schemaName, ToAtom(authorization, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.AUTHORIZATION), name);
+            return new Miberia.AnsiSql.AST.SqlSchemaNameAuthorizationClause(schemaName, ToAtom(authorization, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Authorization), name);
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlSchemaNameClause CreateSchemaNameClause(global::Miberia.AnsiSql.AST.SqlName name)
@@ -89,7 +88,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlSchemaCharacterSetSpecification CreateSchemaCharacterSetSpecification(global::Zenletia.Parsers.Coco.Token def, global::Miberia.AnsiSql.AST.SqlCharacterSet charSet)
         {
-            return new Miberia.AnsiSql.AST.SqlSchemaCharacterSetSpecification(ToAtom(def, global::Miberia.AnsiSql.AST.Keyword.DEFAULT), charSet);
+            return new Miberia.AnsiSql.AST.SqlSchemaCharacterSetSpecification(ToAtom(def, global::Miberia.AnsiSql.AST.Keyword.Default), charSet);
         }
 
 
@@ -102,7 +101,7 @@ namespace Miberia.AnsiSql.Parser
             // ToCommaSeq pairs each separator with its neighbouring name. This keeps the
             // punctuation in the tree, so the list can be reproduced as written.
             var comma = ToCommaSeq(names, commas);
-            return new Miberia.AnsiSql.AST.SqlSchemaPathSpecification(ToAtom(path, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.PATH), comma);
+            return new Miberia.AnsiSql.AST.SqlSchemaPathSpecification(ToAtom(path, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Path), comma);
         }
 
 
@@ -116,27 +115,27 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlAlterDropColumnDefaultClause CreateDropColumnDefaultClause(global::Zenletia.Parsers.Coco.Token tkd, global::Zenletia.Parsers.Coco.Token tkde)
         {
-            return new Miberia.AnsiSql.AST.SqlAlterDropColumnDefaultClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.DROP), ToAtom(tkde, global::Miberia.AnsiSql.AST.Keyword.DEFAULT));
+            return new Miberia.AnsiSql.AST.SqlAlterDropColumnDefaultClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(tkde, global::Miberia.AnsiSql.AST.Keyword.Default));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlSetColumnNotNullClause CreateSetColumnNotNullClause(global::Zenletia.Parsers.Coco.Token tks, global::Zenletia.Parsers.Coco.Token tkn, global::Zenletia.Parsers.Coco.Token tknu)
         {
-            return new Miberia.AnsiSql.AST.SqlSetColumnNotNullClause(ToAtom(tks, global::Miberia.AnsiSql.AST.Keyword.SET), ToAtom(tkn, global::Miberia.AnsiSql.AST.Keyword.NOT), ToAtom(tknu, global::Miberia.AnsiSql.AST.Keyword.NULL));
+            return new Miberia.AnsiSql.AST.SqlSetColumnNotNullClause(ToAtom(tks, global::Miberia.AnsiSql.AST.Keyword.Set), ToAtom(tkn, global::Miberia.AnsiSql.AST.Keyword.Not), ToAtom(tknu, global::Miberia.AnsiSql.AST.Keyword.Null));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDropColumnNotNullClause CreateDropColumnNotNullClause(global::Zenletia.Parsers.Coco.Token tkd, global::Zenletia.Parsers.Coco.Token tknot, global::Zenletia.Parsers.Coco.Token tkn)
         {
-            return new Miberia.AnsiSql.AST.SqlDropColumnNotNullClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.DROP), ToAtom(tknot, global::Miberia.AnsiSql.AST.Keyword.NOT), ToAtom(tkn, global::Miberia.AnsiSql.AST.Keyword.NULL));
+            return new Miberia.AnsiSql.AST.SqlDropColumnNotNullClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(tknot, global::Miberia.AnsiSql.AST.Keyword.Not), ToAtom(tkn, global::Miberia.AnsiSql.AST.Keyword.Null));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlAddColumnScopeClause CreateAddColumnScopeClause(global::Zenletia.Parsers.Coco.Token tka, global::Zenletia.Parsers.Coco.Token tks, global::Miberia.AnsiSql.AST.SqlName tn)
         {
-            return new Miberia.AnsiSql.AST.SqlAddColumnScopeClause(ToAtom(tka, global::Miberia.AnsiSql.AST.Keyword.ADD), ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.SCOPE), tn);
+            return new Miberia.AnsiSql.AST.SqlAddColumnScopeClause(ToAtom(tka, global::Miberia.AnsiSql.AST.Keyword.Add), ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Scope), tn);
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDropColumnScopeClause CreateDropColumnScopeClause(global::Zenletia.Parsers.Coco.Token tkd, global::Zenletia.Parsers.Coco.Token tks, global::Miberia.AnsiSql.AST.SqlDropBehavior db)
         {
-            return new Miberia.AnsiSql.AST.SqlDropColumnScopeClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.DROP), ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.SCOPE), db);
+            return new Miberia.AnsiSql.AST.SqlDropColumnScopeClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Scope), db);
         }
 
         /// <summary>
@@ -144,7 +143,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlAlterColumnDataTypeClause CreateAlterColumnDataTypeClause(global::Zenletia.Parsers.Coco.Token tks, global::Zenletia.Parsers.Coco.Token tkd, global::Zenletia.Parsers.Coco.Token tkt, global::Miberia.AnsiSql.AST.SqlDataType dt)
         {
-            return new Miberia.AnsiSql.AST.SqlAlterColumnDataTypeClause(ToAtom(tks, global::Miberia.AnsiSql.AST.Keyword.SET), ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.DATA), ToAtom(tkt, global::Miberia.AnsiSql.AST.Keyword.TYPE), dt);
+            return new Miberia.AnsiSql.AST.SqlAlterColumnDataTypeClause(ToAtom(tks, global::Miberia.AnsiSql.AST.Keyword.Set), ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.Data), ToAtom(tkt, global::Miberia.AnsiSql.AST.Keyword.Type), dt);
         }
 
         /// <summary>
@@ -156,12 +155,12 @@ namespace Miberia.AnsiSql.Parser
             // When tkalw is null, the generation kind is the BY DEFAULT node bd; otherwise it is
             // the ALWAYS keyword and bd is not stored. The cast makes both branches of the
             // conditional share the Choice type, so exactly one alternative ends up in the node.
-            return new Miberia.AnsiSql.AST.SqlSetIdentityColumnGenerationClause(ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.SET), ToAtom(tkg, global::Miberia.AnsiSql.AST.Keyword.GENERATED), tkalw == null ? (Choice<SqlKeyword, SqlByDefault>)bd: ToAtom(tkalw, global::Miberia.AnsiSql.AST.Keyword.ALWAYS));
+            return new Miberia.AnsiSql.AST.SqlSetIdentityColumnGenerationClause(ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Set), ToAtom(tkg, global::Miberia.AnsiSql.AST.Keyword.Generated), tkalw == null ? (Choice<SqlKeyword, SqlByDefault>)bd: ToAtom(tkalw, global::Miberia.AnsiSql.AST.Keyword.Always));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlSetBasicSequenceGeneratorOption CreateSetBasicSequenceGeneratorOption(global::Zenletia.Parsers.Coco.Token tks, global::Miberia.AnsiSql.AST.SqlBasicSequenceGeneratorOption bsg)
         {
-            return new Miberia.AnsiSql.AST.SqlSetBasicSequenceGeneratorOption(ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.SET), bsg);
+            return new Miberia.AnsiSql.AST.SqlSetBasicSequenceGeneratorOption(ToAtom(tks, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Set), bsg);
         }
 
         /// <summary>
@@ -169,17 +168,17 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlAlterSequenceGeneratorRestartOption CreateAlterSequenceGeneratorRestartOption(global::Zenletia.Parsers.Coco.Token tkr, global::Zenletia.Parsers.Coco.Token tkw, global::Miberia.AnsiSql.AST.SqlExpr l)
         {
-            return new Miberia.AnsiSql.AST.SqlAlterSequenceGeneratorRestartOption(ToAtom(tkr, global::Miberia.AnsiSql.AST.Keyword.RESTART), ToAtom(tkw, global::Miberia.AnsiSql.AST.Keyword.WITH), l);
+            return new Miberia.AnsiSql.AST.SqlAlterSequenceGeneratorRestartOption(ToAtom(tkr, global::Miberia.AnsiSql.AST.Keyword.Restart), ToAtom(tkw, global::Miberia.AnsiSql.AST.Keyword.With), l);
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlSequenceGeneratorRenameOption CreateSequenceGeneratorRenameOption(global::Zenletia.Parsers.Coco.Token tkrename, global::Zenletia.Parsers.Coco.Token tkto, global::Miberia.AnsiSql.AST.SqlName name)
         {
-            return new Miberia.AnsiSql.AST.SqlSequenceGeneratorRenameOption(ToAtom(tkrename, global::Miberia.AnsiSql.AST.Keyword.RENAME), ToAtom(tkto, global::Miberia.AnsiSql.AST.Keyword.TO), name);
+            return new Miberia.AnsiSql.AST.SqlSequenceGeneratorRenameOption(ToAtom(tkrename, global::Miberia.AnsiSql.AST.Keyword.Rename), ToAtom(tkto, global::Miberia.AnsiSql.AST.Keyword.To), name);
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlSequenceGeneratorSetSchemaOption CreateSequenceGeneratorSetSchemaOption(global::Zenletia.Parsers.Coco.Token tkset, global::Zenletia.Parsers.Coco.Token tkschema, global::Miberia.AnsiSql.AST.SqlName name)
         {
-            return new Miberia.AnsiSql.AST.SqlSequenceGeneratorSetSchemaOption(ToAtom(tkset, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.SET), ToAtom(tkschema, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.SCHEMA), name);
+            return new Miberia.AnsiSql.AST.SqlSequenceGeneratorSetSchemaOption(ToAtom(tkset, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Set), ToAtom(tkschema, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Schema), name);
         }
 
         /// <summary>
@@ -201,12 +200,12 @@ namespace Miberia.AnsiSql.Parser
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDropIdentityPropertyClause CreateDropIdentityPropertyClause(global::Zenletia.Parsers.Coco.Token tkd, global::Zenletia.Parsers.Coco.Token tkid)
         {
-            return new Miberia.AnsiSql.AST.SqlDropIdentityPropertyClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.DROP), ToAtom(tkid, global::Miberia.AnsiSql.AST.Keyword.IDENTITY));
+            return new Miberia.AnsiSql.AST.SqlDropIdentityPropertyClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(tkid, global::Miberia.AnsiSql.AST.Keyword.Identity));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDropGenerationExpressionClause CreateDropGenerationExpressionClause(global::Zenletia.Parsers.Coco.Token tkd, global::Zenletia.Parsers.Coco.Token tke)
         {
-            return new Miberia.AnsiSql.AST.SqlDropGenerationExpressionClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.DROP), ToAtom(tke, global::Miberia.AnsiSql.AST.Keyword.EXPRESSION));
+            return new Miberia.AnsiSql.AST.SqlDropGenerationExpressionClause(ToAtom(tkd, global::Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(tke, global::Miberia.AnsiSql.AST.Keyword.Expression));
         }
         
         /// <summary>
@@ -215,7 +214,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected SqlGetDiagnosticsException CreateDiagnosticsException(Token tk, global::Miberia.AnsiSql.AST.SqlSimpleValueSpecification nm, global::Miberia.AnsiSql.AST.SqlInformationItem item)
         {
-            return new Miberia.AnsiSql.AST.SqlGetDiagnosticsException(ToAtom(tk, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.EXCEPTION), nm, item);
+            return new Miberia.AnsiSql.AST.SqlGetDiagnosticsException(ToAtom(tk, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Exception), nm, item);
         }
         
         
@@ -224,7 +223,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlSignal CreateSignal(global::Zenletia.Parsers.Coco.Token tk, global::Miberia.AnsiSql.AST.SqlConditionNameOrSqlState cnst, global::Miberia.AnsiSql.AST.SqlSignalSet ss)
         {
-            return new Miberia.AnsiSql.AST.SqlSignal(ToAtom(tk, global::Miberia.AnsiSql.AST.Keyword.SIGNAL), cnst, ss);
+            return new Miberia.AnsiSql.AST.SqlSignal(ToAtom(tk, global::Miberia.AnsiSql.AST.Keyword.Signal), cnst, ss);
         }
 
         /// <summary>
@@ -233,7 +232,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlSignalSet CreateSignalSet(global::Zenletia.Parsers.Coco.Token tk, IList<global::Miberia.AnsiSql.AST.SqlSignalConditionInformationItem> items, IList<global::Zenletia.Parsers.Coco.Token> commas)
         {
-            return new Miberia.AnsiSql.AST.SqlSignalSet(ToAtom(tk, Keyword.SET), ToCommaSeq(items, commas));
+            return new Miberia.AnsiSql.AST.SqlSignalSet(ToAtom(tk, Keyword.Set), ToCommaSeq(items, commas));
         }
 
         /// <summary>
@@ -241,7 +240,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlResignal CreateResignal(global::Zenletia.Parsers.Coco.Token tk, global::Miberia.AnsiSql.AST.SqlConditionNameOrSqlState cnst, global::Miberia.AnsiSql.AST.SqlSignalSet ss)
         {
-            return new Miberia.AnsiSql.AST.SqlResignal(ToAtom(tk, Keyword.RESIGNAL), cnst, ss);
+            return new Miberia.AnsiSql.AST.SqlResignal(ToAtom(tk, Keyword.Resignal), cnst, ss);
         }
 
         /// <summary>
@@ -271,7 +270,7 @@ namespace Miberia.AnsiSql.Parser
         /// </summary>
         protected virtual  global::Miberia.AnsiSql.AST.SqlEmptyGroupingSet CreateEmptyGroupingSet(global::Zenletia.Parsers.Coco.Token lpar, global::Zenletia.Parsers.Coco.Token rpar)
         {
-            return new Miberia.AnsiSql.AST.SqlEmptyGroupingSet(ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.LeftParenthesis), ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.RightParenthesis));
+            return new Miberia.AnsiSql.AST.SqlEmptyGroupingSet(ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlGroupingExpr CreateGroupingExpr(Miberia.AnsiSql.AST.SqlExpr expr)
@@ -289,7 +288,7 @@ namespace Miberia.AnsiSql.Parser
                                                                                      global::Zenletia.Parsers.Coco.Token end,
                                                                                      global::Miberia.AnsiSql.AST.SqlName endLabelName)
         {
-            return new Miberia.AnsiSql.AST.SqlCompoundStat(ToAtom(begin, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.BEGIN), stats.ToSeq<Miberia.AnsiSql.AST.ISqlStatement>(), exception, ToAtom(end, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.END), endLabelName);
+            return new Miberia.AnsiSql.AST.SqlCompoundStat(ToAtom(begin, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.Begin), stats.ToSeq<Miberia.AnsiSql.AST.ISqlStatement>(), exception, ToAtom(end, (Miberia.AnsiSql.AST.Keyword)Miberia.AnsiSql.AST.Keyword.End_), endLabelName);
         }
 
         /// <summary>
@@ -299,7 +298,7 @@ namespace Miberia.AnsiSql.Parser
         protected virtual  global::Miberia.AnsiSql.AST.SqlGroupingSets CreateGroupingSets(global::Zenletia.Parsers.Coco.Token tkg, global::Zenletia.Parsers.Coco.Token tks, global::Zenletia.Parsers.Coco.Token lpar, IList<global::Miberia.AnsiSql.AST.SqlGroupingElement> ge, IList<global::Zenletia.Parsers.Coco.Token> commas, global::Zenletia.Parsers.Coco.Token rpar)
         {
             var lst = ToCommaSeq(ge, commas);          
-            return new global::Miberia.AnsiSql.AST.SqlGroupingSets(ToAtom(tkg, global::Miberia.AnsiSql.AST.Keyword.GROUPING), ToAtom(tks, Keyword.SETS), ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.LeftParenthesis), lst, ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.RightParenthesis));
+            return new global::Miberia.AnsiSql.AST.SqlGroupingSets(ToAtom(tkg, global::Miberia.AnsiSql.AST.Keyword.Grouping), ToAtom(tks, Keyword.Sets), ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), lst, ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -330,11 +329,11 @@ namespace Miberia.AnsiSql.Parser
             {
                 // The case label uses the token constant under its declared name, DElETE. It still
                 // maps to UpdateDeleteKeyword.DELETE.
-                case DElETE:
-                    kind = UpdateDeleteKeyword.DELETE;
+                case Tokens.DELETE:
+                    kind = UpdateDeleteKeyword.Delete;
                     break;
-                case UPDATE:
-                    kind = UpdateDeleteKeyword.UPDATE;
+                case Tokens.UPDATE:
+                    kind = UpdateDeleteKeyword.Update;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid Token " + tk.val);
@@ -343,7 +342,7 @@ namespace Miberia.AnsiSql.Parser
 
             // tk.val keeps the spelling as written, while kind holds the normalized keyword.
             // Metadata comes from the same token so the node keeps its source position.
-            return new Miberia.AnsiSql.AST.SqlUpdateDeleteKeyword(tk.val, kind, CreateAtomMetadata(tk));
+            return new Miberia.AnsiSql.AST.SqlUpdateDeleteKeyword(tk.val, kind, ref CreateAtomMetadata(tk));
 
         }
         
@@ -356,24 +355,24 @@ namespace Miberia.AnsiSql.Parser
             global::Zenletia.Parsers.Coco.Token external,
             global::Zenletia.Parsers.Coco.Token procedure)
         {
-            return new Miberia.AnsiSql.AST.SqlAlterExternalProcedureGrant(ToAtom(alter, Miberia.AnsiSql.AST.Keyword.ALTER), ToAtom(external, Miberia.AnsiSql.AST.Keyword.EXTERNAL), ToAtom(procedure, Miberia.AnsiSql.AST.Keyword.PROCEDURE));
+            return new Miberia.AnsiSql.AST.SqlAlterExternalProcedureGrant(ToAtom(alter, Miberia.AnsiSql.AST.Keyword.Alter), ToAtom(external, Miberia.AnsiSql.AST.Keyword.External), ToAtom(procedure, Miberia.AnsiSql.AST.Keyword.Procedure));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlAlterFunctionGrant CreateAlterFunctionGrant(
             global::Zenletia.Parsers.Coco.Token alter,
             global::Zenletia.Parsers.Coco.Token function)
         {
-            return new Miberia.AnsiSql.AST.SqlAlterFunctionGrant(ToAtom(alter, Miberia.AnsiSql.AST.Keyword.ALTER), ToAtom(function, Miberia.AnsiSql.AST.Keyword.FUNCTION));
+            return new Miberia.AnsiSql.AST.SqlAlterFunctionGrant(ToAtom(alter, Miberia.AnsiSql.AST.Keyword.Alter), ToAtom(function, Miberia.AnsiSql.AST.Keyword.Function));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlAlterProcedureGrant CreateAlterProcedureGrant(global::Zenletia.Parsers.Coco.Token alter, global::Zenletia.Parsers.Coco.Token procedure)
         {
-            return new Miberia.AnsiSql.AST.SqlAlterProcedureGrant(ToAtom(alter, Miberia.AnsiSql.AST.Keyword.ALTER), ToAtom(procedure, Miberia.AnsiSql.AST.Keyword.PROCEDURE));
+            return new Miberia.AnsiSql.AST.SqlAlterProcedureGrant(ToAtom(alter, Miberia.AnsiSql.AST.Keyword.Alter), ToAtom(procedure, Miberia.AnsiSql.AST.Keyword.Procedure));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateAuthorizationGrant CreateCreateAuthorizationGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token authorization)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateAuthorizationGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(authorization, Miberia.AnsiSql.AST.Keyword.AUTHORIZATION));
+            return new Miberia.AnsiSql.AST.SqlCreateAuthorizationGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(authorization, Miberia.AnsiSql.AST.Keyword.Authorization));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateExternalProcedureGrant CreateCreateExternalProcedureGrant(
@@ -381,67 +380,67 @@ namespace Miberia.AnsiSql.Parser
             global::Zenletia.Parsers.Coco.Token external,
             global::Zenletia.Parsers.Coco.Token procedure)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateExternalProcedureGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(external, Miberia.AnsiSql.AST.Keyword.EXTERNAL), ToAtom(procedure, Miberia.AnsiSql.AST.Keyword.PROCEDURE));
+            return new Miberia.AnsiSql.AST.SqlCreateExternalProcedureGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(external, Miberia.AnsiSql.AST.Keyword.External), ToAtom(procedure, Miberia.AnsiSql.AST.Keyword.Procedure));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateFunctionGrant CreateCreateFunctionGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token function)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateFunctionGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(function, Miberia.AnsiSql.AST.Keyword.FUNCTION));
+            return new Miberia.AnsiSql.AST.SqlCreateFunctionGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(function, Miberia.AnsiSql.AST.Keyword.Function));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateProcedureGrant CreateCreateProcedureGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token procedure)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateProcedureGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(procedure, Miberia.AnsiSql.AST.Keyword.PROCEDURE));
+            return new Miberia.AnsiSql.AST.SqlCreateProcedureGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(procedure, Miberia.AnsiSql.AST.Keyword.Procedure));
         }
 
         protected  global::Miberia.AnsiSql.AST.SqlCreateProfileGrant CreateCreateProfileGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token profile)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateProfileGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(profile, Miberia.AnsiSql.AST.Keyword.PROFILE));
+            return new Miberia.AnsiSql.AST.SqlCreateProfileGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(profile, Miberia.AnsiSql.AST.Keyword.Profile));
         }
 
         protected  global::Miberia.AnsiSql.AST.SqlCreateRoleGrant CreateCreateRoleGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token role)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateRoleGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(role, Miberia.AnsiSql.AST.Keyword.ROLE));
+            return new Miberia.AnsiSql.AST.SqlCreateRoleGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(role, Miberia.AnsiSql.AST.Keyword.Role));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateTableGrant CreateCreateTableGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token table)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateTableGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(table, Miberia.AnsiSql.AST.Keyword.TABLE));
+            return new Miberia.AnsiSql.AST.SqlCreateTableGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(table, Miberia.AnsiSql.AST.Keyword.Table));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateTriggerGrant CreateCreateTriggerGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token trigger)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateTriggerGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(trigger, Miberia.AnsiSql.AST.Keyword.TRIGGER));
+            return new Miberia.AnsiSql.AST.SqlCreateTriggerGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(trigger, Miberia.AnsiSql.AST.Keyword.Trigger));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateUserGrant CreateCreateUserGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token user)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateUserGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(user, Miberia.AnsiSql.AST.Keyword.USER));
+            return new Miberia.AnsiSql.AST.SqlCreateUserGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(user, Miberia.AnsiSql.AST.Keyword.User));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlCreateViewGrant CreateCreateViewGrant(global::Zenletia.Parsers.Coco.Token create, global::Zenletia.Parsers.Coco.Token view)
         {
-            return new Miberia.AnsiSql.AST.SqlCreateViewGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(view, Miberia.AnsiSql.AST.Keyword.VIEW));
+            return new Miberia.AnsiSql.AST.SqlCreateViewGrant(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(view, Miberia.AnsiSql.AST.Keyword.View));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDeleteGrant CreateDeleteGrant(global::Zenletia.Parsers.Coco.Token delete)
         {
-            return new Miberia.AnsiSql.AST.SqlDeleteGrant(ToAtom(delete, Miberia.AnsiSql.AST.Keyword.DELETE));
+            return new Miberia.AnsiSql.AST.SqlDeleteGrant(ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDropGrant CreateDropGrant(global::Zenletia.Parsers.Coco.Token drop)
         {
-            return new Miberia.AnsiSql.AST.SqlDropGrant(ToAtom(drop, Miberia.AnsiSql.AST.Keyword.DROP));
+            return new Miberia.AnsiSql.AST.SqlDropGrant(ToAtom(drop, Miberia.AnsiSql.AST.Keyword.Drop));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDropAuthorizationGrant CreateDropAuthorizationGrant(global::Zenletia.Parsers.Coco.Token drop, global::Zenletia.Parsers.Coco.Token authorization)
         {
-            return new Miberia.AnsiSql.AST.SqlDropAuthorizationGrant(ToAtom(drop, Miberia.AnsiSql.AST.Keyword.DROP), ToAtom(authorization, Miberia.AnsiSql.AST.Keyword.AUTHORIZATION));
+            return new Miberia.AnsiSql.AST.SqlDropAuthorizationGrant(ToAtom(drop, Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(authorization, Miberia.AnsiSql.AST.Keyword.Authorization));
         }
 
         protected virtual  global::Miberia.AnsiSql.AST.SqlDropFunctionGrant CreateDropFunctionGrant(global::Zenletia.Parsers.Coco.Token drop, global::Zenletia.Parsers.Coco.Token function)
         {
-            return new Miberia.AnsiSql.AST.SqlDropFunctionGrant(ToAtom(drop, Miberia.AnsiSql.AST.Keyword.DROP), ToAtom(function, Miberia.AnsiSql.AST.Keyword.FUNCTION));
+            return new Miberia.AnsiSql.AST.SqlDropFunctionGrant(ToAtom(drop, Miberia.AnsiSql.AST.Keyword.Drop), ToAtom(function, Miberia.AnsiSql.AST.Keyword.Function));
         }        
         
     }

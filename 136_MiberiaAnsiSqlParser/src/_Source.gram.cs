@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
-using RMatcherOps = Artinsoft.Matchine.Runtime.MatcherOps;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
+using RMatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 namespace Miberia.AnsiSql.Parser
 {

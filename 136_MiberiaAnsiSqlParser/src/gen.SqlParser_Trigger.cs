@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Zenletia.Common.Prelude;
 using A = global::Miberia.AnsiSql.AST;
-using Zenletia.Common.Enum;
-using Zenletia.Common.Lazy;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Collections.Details;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.Matcher;
 using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;

@@ -44,7 +44,7 @@ namespace Miberia.Ansi.Script.Ast
         LAST
     }
 
-	public class AnsisLanguageServices : LanguageServices {
+	public partial class AnsisLanguageServices : LanguageServices {
         protected override string InitName => "Ansiscripts";
         protected override ImmutableArray<string> InitLineCommentMarks() => ImmutableArray.Create<string>("--", "#");
 

@@ -58,6 +58,22 @@ public abstract class AstSource : RepositoryItem, IAstSource, IDecorated
 
     private readonly List<ParseError> errors = new();
 
+    /// <summary>
+    /// A source named <paramref name="name"/> with its root node, which must be one the language
+    /// accepts as a root (<see cref="IsValidRoot"/>). The encoding and text the source was read with
+    /// are not kept (no caller reads them back).
+    /// </summary>
+    protected AstSource(string name, Encoding encoding, string text, Compound root)
+        : base(name)
+    {
+        if (root != null && !IsValidRoot(root))
+            throw new ArgumentException($"{root.GetType().Name} is not a valid root of a {GetType().Name}.", nameof(root));
+        Root = root;
+    }
+
+    /// <summary>Whether <paramref name="root"/> may be the root of this kind of source.</summary>
+    protected virtual bool IsValidRoot(Compound root) => true;
+
     /// <summary>A source made by a builder: the builder's name and root.</summary>
     protected AstSource(AstSourceBuilder builder)
         : base(builder.Name)

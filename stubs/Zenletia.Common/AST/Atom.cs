@@ -28,6 +28,12 @@ public abstract class Atom : IAtom
 
         /// <summary>The token's text was scanned for escapes and embedded quotes when it was read.</summary>
         Scanned = 8,
+
+        /// <summary>The token's value (the text without its quotes, unescaped) is worth keeping once computed.</summary>
+        CacheValue = 16,
+
+        /// <summary>The token's text is a fragment of JavaScript code (template-literal text), not a value.</summary>
+        JSCodeFragment = 32,
     }
 
     private static int nodeIndexCounter;
@@ -163,12 +169,21 @@ public abstract class Atom : IAtom
 
         protected abstract T CreateObject(SerializerContext ctx);
 
+        /// <summary>
+        /// Whether the token's text is written. Tokens whose text follows from their kind (operators,
+        /// punctuators, keywords) say false: reading rebuilds the text from the kind (SetKind).
+        /// </summary>
+        protected virtual bool SerializeText => true;
+
         public void Write(object value, SerializerContext ctx)
         {
             var atom = (T)value;
             var w = ctx.Writer;
-            w.Write(atom.text != null);
-            if (atom.text != null) w.Write(atom.text);
+            if (SerializeText)
+            {
+                w.Write(atom.text != null);
+                if (atom.text != null) w.Write(atom.text);
+            }
             w.Write(atom.IntKind);
             ctx.WriteLocation(atom.location);
             ctx.WriteComments(atom.comments);
@@ -178,10 +193,10 @@ public abstract class Atom : IAtom
         {
             var atom = CreateObject(ctx);
             var r = ctx.Reader;
-            var text = r.ReadBoolean() ? r.ReadString() : null;
+            var text = SerializeText && r.ReadBoolean() ? r.ReadString() : null;
             var kind = r.ReadInt32();
-            atom.SetKind(kind, false);
-            atom.text = text;
+            var kindText = atom.SetKind(kind, !SerializeText);
+            atom.text = SerializeText ? text : kindText;
             atom.location = ctx.ReadLocation();
             atom.comments = ctx.ReadComments();
             return atom;

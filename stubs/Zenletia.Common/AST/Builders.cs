@@ -111,6 +111,9 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
         /// <summary>Same as <see cref="GetValue"/>; default when nothing is held.</summary>
         public readonly T GetValueOrDefault() => GetValue();
 
+        /// <summary>The value (built when a builder stands for it) handed to <paramref name="convert"/>, e.g. <c>GetValue(Option.New)</c> for an optional member.</summary>
+        public readonly TResult GetValue<TResult>(Func<T, TResult> convert) => convert(GetValue());
+
         /// <summary>Stores a value, drops any nested builder and marks the owner modified.</summary>
         public void SetValue(T value, BaseBuilder owner)
         {

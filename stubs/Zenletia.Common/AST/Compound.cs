@@ -123,8 +123,10 @@ public abstract class Compound : ICompound
     {
         if (errorText != null)
         {
+            // An error node holds only the text it was made of; its members are not set.
             foreach (var a in errorText)
                 yield return a;
+            yield break;
         }
         int n = SlotCount;
         for (int i = 0; i < n; i++)

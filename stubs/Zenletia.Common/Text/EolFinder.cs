@@ -25,6 +25,11 @@ public class EolFinder
 
     public bool IsEol(char c) => Array.IndexOf(eolChars, c) >= 0;
 
+    private IndexOfAny searcher;
+
+    /// <summary>A searcher for the line-end characters (extend it with <see cref="IndexOfAny.Add"/>).</summary>
+    public IndexOfAny Searcher => searcher ??= IndexOfAny.Create(eolChars);
+
     /// <summary>
     /// The position of the first line end at or after <paramref name="start"/> (-1 when none), and in
     /// <paramref name="length"/> the length of the line end (2 for CR LF, more for a skipped run).

@@ -32,12 +32,17 @@ public class AstTemplate
     internal PrintOp[] Before, BeforeItem, AfterItem, Between, BeforeLast, After, IfEmpty;
 }
 
+/// <summary>The template of a list slot, as <see cref="Template.NewSlot"/> makes it (callers cast to it).</summary>
+public class BaseSlotTemplate : AstTemplate
+{
+}
+
 /// <summary>Creates templates.</summary>
 public static class Template
 {
     public static AstTemplate NewSlot(PrintOp[] before, PrintOp[] beforeItem, PrintOp[] afterItem, PrintOp[] between,
         PrintOp[] beforeLast, PrintOp[] after, PrintOp[] ifEmpty)
-        => new AstTemplate
+        => new BaseSlotTemplate
         {
             Before = before,
             BeforeItem = beforeItem,

@@ -1,0 +1,8 @@
+// Added: the first commit uses this interface (in the dialects' node classes: 161; and their callers: 092,
+// 186, 125, 008, 010) but does not hold it; written from its callers.
+namespace Miberia.AnsiSql.AST;
+
+/// <summary>A routine defined inside another code unit (a function or procedure body nested in a block or package).</summary>
+public interface ISqlEmbeddedObjectDefinition : ISqlCompound
+{
+}

@@ -1,0 +1,24 @@
+// Replaces the location query on comments of the maker's framework (Zenletia.Common.AST, not in the first
+// commit) that the parsers' comment filters use when they rescan from an offset
+// (comments[i].GetLocation(locatorToken, out var location) && location.Offset1 < offset). Declared with the
+// parser runtime, in the framework's namespace, because only comment filters call it on comments.
+namespace Zenletia.Common.AST;
+
+public static class CommentLocationExtensions
+{
+    /// <summary>
+    /// The extent of <paramref name="comment"/> in the source named by <paramref name="locator"/>; false
+    /// when the comment has no position (one made by code, not read from a source).
+    /// </summary>
+    public static bool GetLocation(this IComment comment, AstLocatorToken locator, out FullLocation location)
+    {
+        if (comment == null)
+        {
+            location = default;
+            return false;
+        }
+        var info = comment.Location;
+        location = new FullLocation(in info);
+        return location.IsValid;
+    }
+}

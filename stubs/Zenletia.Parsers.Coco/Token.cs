@@ -1,0 +1,91 @@
+// Replaces Zenletia.Parsers.Coco.Token of the maker's framework (not in the first commit): the token a
+// Coco/R scanner produces (kind, text and where it starts), with the match test the generated rules call.
+namespace Zenletia.Parsers.Coco;
+
+/// <summary>
+/// What a parser offers to a token that is tested against a kind: the generated rules call
+/// <c>token.MλMatch(kind, this)</c>, and the parser decides whether the token stands for that kind
+/// (identifiers accept the keywords the parser allows as names).
+/// </summary>
+public interface ITokenMatcher
+{
+    /// <summary>True when <paramref name="token"/> matches the token kind <paramref name="kind"/>.</summary>
+    bool MatchToken(Token token, int kind);
+}
+
+/// <summary>A scanned token.</summary>
+public class Token
+{
+    /// <summary>Token kind (0 is the end of input).</summary>
+    public int kind;
+
+    /// <summary>Offset of the first character in the buffer.</summary>
+    public int pos;
+
+    /// <summary>Index of the first character, counted in characters read (line ends folded).</summary>
+    public int charPos;
+
+    /// <summary>Column of the first character (1-based).</summary>
+    public int col;
+
+    /// <summary>Line of the first character (1-based).</summary>
+    public int line;
+
+    /// <summary>The token text.</summary>
+    public string val;
+
+    /// <summary>The token after this one, when the scanner links them (peeking).</summary>
+    public Token next;
+
+    /// <summary>Offset one past the last character in the buffer.</summary>
+    public int pos2;
+
+    /// <summary>Line of the last character.</summary>
+    public int line2;
+
+    /// <summary>Column one past the last character.</summary>
+    public int col2;
+
+    public int Pos2 => pos2;
+
+    /// <summary>
+    /// True when this token matches <paramref name="kind"/> for <paramref name="parser"/>. The type
+    /// argument only tells the generated code's matching strategy apart; it does not change the test.
+    /// </summary>
+    public bool MλMatch<TR>(int kind, ITokenMatcher parser, TR type = default)
+        => parser.MatchToken(this, kind);
+
+    public bool MλMatch(int kind, ITokenMatcher parser) => parser.MatchToken(this, kind);
+
+    /// <summary>
+    /// As MλMatch(kind, parser, type), with the strategy tag first and the parser named
+    /// (<c>MλMatch(kind, curType, parent: this)</c>). A call written <c>MλMatch(kind, this, default)</c>
+    /// also lands here (the parser as the tag, no parent): then the tag is the parser.
+    /// </summary>
+    public bool MλMatch<TR>(int kind, TR curType, ITokenMatcher parent)
+        => (parent ?? curType as ITokenMatcher ?? throw new ArgumentNullException(nameof(parent))).MatchToken(this, kind);
+
+    /// <summary>As MλMatch(kind, parser, type) for an untyped tag (<c>default</c>).</summary>
+    public bool MλMatch(int kind, ITokenMatcher parser, object type) => parser.MatchToken(this, kind);
+
+    public bool λMatch<TR>(int kind, ITokenMatcher parser, TR type = default)
+        => parser.MatchToken(this, kind);
+
+    public bool Match(int kind, ITokenMatcher parser) => parser.MatchToken(this, kind);
+
+    public override string ToString() => val;
+}
+
+/// <summary>The token test written from the kind's side: <c>Tokens._X.MλMatch(token, parser)</c>.</summary>
+public static class TokenKindExtensions
+{
+    /// <summary>True when <paramref name="token"/> (not null) matches the kind <paramref name="kind"/> for <paramref name="parser"/>.</summary>
+    public static bool MλMatch<TR>(this int kind, Token token, ITokenMatcher parser, TR type = default)
+        => token != null && parser.MatchToken(token, kind);
+
+    public static bool MλMatch(this int kind, Token token, ITokenMatcher parser)
+        => token != null && parser.MatchToken(token, kind);
+
+    public static bool λMatch(this int kind, Token token, ITokenMatcher parser)
+        => token != null && parser.MatchToken(token, kind);
+}
