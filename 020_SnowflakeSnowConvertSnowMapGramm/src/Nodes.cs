@@ -14,11 +14,11 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
     /// The emit path passes the kind as a Keyword, and the atom-metadata path as its int value.
     /// Both depend on the enum values lining up with those types.
     /// </summary>
-    internal SMapRuleKind(global::Snowflake.SnowConvert.RuleKindEnum kind, in global::Zenletia.Common.AST.EmitMetadata md): base((global::Snowflake.SnowConvert.Keyword) kind, in md)
+    internal SMapRuleKind(global::Snowflake.SnowConvert.SnowMapGrammar.AST.RuleKindEnum kind, ref global::Zenletia.Common.AST.EmitMetadata md): base((global::Snowflake.SnowConvert.SnowMapGrammar.AST.Keyword) kind, ref md)
     {
     }
 
-    internal SMapRuleKind(global::Snowflake.SnowConvert.RuleKindEnum kind, in global::Zenletia.Common.AST.AtomMetadata md): base((int) kind, in md)
+    internal SMapRuleKind(global::Snowflake.SnowConvert.SnowMapGrammar.AST.RuleKindEnum kind, ref global::Zenletia.Common.AST.AtomMetadata md): base((int) kind, ref md)
     {
     }
 
@@ -30,7 +30,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
     /// The conversion goes through the shared emitter, so kinds are created the same way as
     /// elsewhere in the tree.
     /// </summary>
-    public static implicit operator SMapRuleKind(global::Snowflake.SnowConvert.RuleKindEnum kind) => global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapEmit.Instance.RuleKind(kind);
+    public static implicit operator SMapRuleKind(global::Snowflake.SnowConvert.SnowMapGrammar.AST.RuleKindEnum kind) => global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapEmit.Instance.RuleKind(kind);
 
     protected override int AstType
     {
@@ -230,7 +230,6 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
       get => 1;
     }
 
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static Factory4 factory;
 
     /// <summary>
@@ -318,7 +317,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         this.name.SetBuilder(builder, this);
       }
 
-      public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapFullName> GetNameSlot() => BaseBuilder.CreateMemberProxy<Builder, global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapFullName>(this, (Builder b) => ref b.name);
+      public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapFullName> GetNameSlot() => global::Zenletia.Common.AST.BaseBuilder.CreateMemberProxy<Builder, global::Snowflake.SnowConvert.SnowMapGrammar.AST.SMapFullName>(this, (Builder b) => ref b.name);
       /// <summary>
       /// There is no Origin branch here, so a node is always built fresh from the current name. A
       /// name that was never set fails as a missing member.
@@ -422,7 +421,6 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
       get => 1;
     }
 
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static Factory5 factory;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -624,7 +622,6 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
       get => 2;
     }
 
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static Factory6 factory;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

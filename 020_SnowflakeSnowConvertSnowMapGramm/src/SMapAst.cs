@@ -4,7 +4,6 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST {
   using System.Diagnostics.CodeAnalysis;
   using System.Linq;
   using Zenletia.Common.AST;
-  using Zenletia.Common.CoreAST;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Serialization;
 

@@ -74,7 +74,7 @@ public class SMapEmit : Emit
     SMapRuleKind ruleKind,
     SMapOriginName originName,
     SMapTargetName targetName,
-    Comments comments = new Comments())
+    Comments comments = default)
   {
     // The same comments value is handed to both the arrow and the semicolon, so any comments
     // passed here are attached to both punctuators.
@@ -131,7 +131,7 @@ public class SMapEmit : Emit
   }
   
   [ExcludeFromCodeCoverage]
-  public SMapDotNameSuffix DotNameSuffix(SMapName name, Comments comments = new Comments())
+  public SMapDotNameSuffix DotNameSuffix(SMapName name, Comments comments = default)
   {
     return CreateDotNameSuffix(
       Instance.Punctuator(SnowMapGrammar.AST.Punctuator.Dot, comments),
@@ -147,7 +147,7 @@ public class SMapEmit : Emit
   [ExcludeFromCodeCoverage]
   public SMapGenericSuffix GenericSuffix(
     SMapFullNameSeq names = null,
-    Comments comments = new Comments())
+    Comments comments = default)
   {
     // A null names argument becomes an empty name sequence, so the suffix always holds both
     // brackets even when there is nothing between them; the comments go on both brackets.
@@ -169,7 +169,7 @@ public class SMapEmit : Emit
   [ExcludeFromCodeCoverage]
   public SMapParamSuffix ParamSuffix(
     SMapFullNameSeq @params = null,
-    Comments comments = new Comments())
+    Comments comments = default)
   {
     // Same pattern as GenericSuffix: null parameters give an empty sequence between the
     // parentheses, and the comments are shared by both.
@@ -210,7 +210,7 @@ public class SMapEmit : Emit
   }
   
   [ExcludeFromCodeCoverage]
-  public SMapKeyword Keyword(SnowMapGrammar.AST.Keyword kind, Comments comments = new Comments())
+  public SMapKeyword Keyword(SnowMapGrammar.AST.Keyword kind, Comments comments = default)
   {
     // CreateEmitMetadata fills the out variable and returns it by ref, and the node constructor
     // consumes it; the same pattern is used for every leaf token below.
@@ -221,7 +221,7 @@ public class SMapEmit : Emit
   }
   
   [ExcludeFromCodeCoverage]
-  public SMapPunctuator Punctuator(SnowMapGrammar.AST.Punctuator kind, Comments comments = new Comments())
+  public SMapPunctuator Punctuator(SnowMapGrammar.AST.Punctuator kind, Comments comments = default)
   {
     return new SMapPunctuator(kind, ref CreateEmitMetadata(
       SMapLanguageServices.Instance,
@@ -230,7 +230,7 @@ public class SMapEmit : Emit
   }
   
   [ExcludeFromCodeCoverage]
-  public SMapComma Comma(Comments comments = new Comments())
+  public SMapComma Comma(Comments comments = default)
   {
     return new SMapComma(ref CreateEmitMetadata(
       SMapLanguageServices.Instance,
@@ -239,7 +239,7 @@ public class SMapEmit : Emit
   }
   
   [ExcludeFromCodeCoverage]
-  public SMapDot Dot(Comments comments = new Comments())
+  public SMapDot Dot(Comments comments = default)
   {
     return new SMapDot(ref CreateEmitMetadata(
       SMapLanguageServices.Instance,
@@ -248,7 +248,7 @@ public class SMapEmit : Emit
   }
   
   [ExcludeFromCodeCoverage]
-  public SMapName Name(string value, Comments comments = new Comments())
+  public SMapName Name(string value, Comments comments = default)
   {
     return new SMapName(value, ref CreateEmitMetadata(
       SMapLanguageServices.Instance,
@@ -257,7 +257,7 @@ public class SMapEmit : Emit
   }
   
   [ExcludeFromCodeCoverage]
-  public SMapRuleKind RuleKind(SnowMapGrammar.AST.RuleKindEnum kind, Comments comments = new Comments())
+  public SMapRuleKind RuleKind(SnowMapGrammar.AST.RuleKindEnum kind, Comments comments = default)
   {
     return new SMapRuleKind(kind, ref CreateEmitMetadata(
       SMapLanguageServices.Instance,

@@ -41,6 +41,9 @@ internal static class SMapAstConstants {
 }
 public partial class SMapLanguageServices : LanguageServices {
 
+  public static SMapLanguageServices Instance;
+  internal static Nil InitToken;
+
   /// <summary>
   /// Instance must be assigned before Init runs, so that anything Init reaches through the base
   /// class already sees this language's object.
@@ -56,7 +59,7 @@ public partial class SMapLanguageServices : LanguageServices {
     return ImmutableArray.Create("//");
   }
 
-  protected override ImmutableArray<(string start, string end)> InitBlockCommentMarks() {
+  protected override ImmutableArray<(string, string)> InitBlockCommentMarks() {
     return ImmutableArray.Create(("/*", "*/"));
   }
 
@@ -64,7 +67,7 @@ public partial class SMapLanguageServices : LanguageServices {
   /// Commented-out code is marked with "//" on every line, single or multi-line, with no closing
   /// mark because line comments end at the line end.
   /// </summary>
-  protected override (string SingleLineMark, string MultilineMarkStart, string MultilineMarkEnd) InitCommentedAstMarks() => ("//", "//", null);
+  protected override (string, string, string) InitCommentedAstMarks() => ("//", "//", null);
 
   protected override EolFinder CreateEolFinder() {
     // Besides CR and LF, NEL, LINE SEPARATOR and PARAGRAPH SEPARATOR also end a line, so "//"

@@ -38,9 +38,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenKeyword(SMapKeyword node, TContext ctx) { BeforeChildrenAtom(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.KeywordAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeyword(SMapKeyword node, TContext ctx) { AfterChildrenAtom(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.KeywordAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.KeywordAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeyword(SMapKeyword node, TContext ctx) { EnterNodeAtom(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.KeywordAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.KeywordAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeyword(SMapKeyword node, TContext ctx) { ExitNodeAtom(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.PunctuatorAstType, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(SMapPunctuator node, TContext ctx) { VisitAtom(node, ctx); }
@@ -48,9 +48,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenPunctuator(SMapPunctuator node, TContext ctx) { BeforeChildrenAtom(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.PunctuatorAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(SMapPunctuator node, TContext ctx) { AfterChildrenAtom(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.PunctuatorAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.PunctuatorAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(SMapPunctuator node, TContext ctx) { EnterNodeAtom(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.PunctuatorAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.PunctuatorAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(SMapPunctuator node, TContext ctx) { ExitNodeAtom(node, ctx); }
         /// <summary>
         /// Comma falls back to Punctuator and then to Atom. A punctuator-wide override sees commas
@@ -62,9 +62,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenComma(SMapComma node, TContext ctx) { BeforeChildrenPunctuator(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CommaAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComma(SMapComma node, TContext ctx) { AfterChildrenPunctuator(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CommaAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CommaAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComma(SMapComma node, TContext ctx) { EnterNodePunctuator(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CommaAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CommaAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComma(SMapComma node, TContext ctx) { ExitNodePunctuator(node, ctx); }
         /// <summary>
         /// Dot follows the same two-level path as Comma, Punctuator then Atom. A dot node never
@@ -76,9 +76,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenDot(SMapDot node, TContext ctx) { BeforeChildrenPunctuator(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDot(SMapDot node, TContext ctx) { AfterChildrenPunctuator(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDot(SMapDot node, TContext ctx) { EnterNodePunctuator(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDot(SMapDot node, TContext ctx) { ExitNodePunctuator(node, ctx); }
         /// <summary>
         /// Name is a leaf kind that falls back directly to Atom, with no intermediate level between
@@ -90,9 +90,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenName(SMapName node, TContext ctx) { BeforeChildrenAtom(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenName(SMapName node, TContext ctx) { AfterChildrenAtom(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeName(SMapName node, TContext ctx) { EnterNodeAtom(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeName(SMapName node, TContext ctx) { ExitNodeAtom(node, ctx); }
         /// <summary>
         /// FullName falls back straight to Compound. A pass that only cares about compound
@@ -104,9 +104,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenFullName(SMapFullName node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFullName(SMapFullName node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFullName(SMapFullName node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFullName(SMapFullName node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// FullNameSeq falls back straight to Compound, the same as FullName. It has no link to the
@@ -118,9 +118,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenFullNameSeq(SMapFullNameSeq node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameSeqAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFullNameSeq(SMapFullNameSeq node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameSeqAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameSeqAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFullNameSeq(SMapFullNameSeq node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameSeqAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.FullNameSeqAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFullNameSeq(SMapFullNameSeq node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// OriginName and TargetName are separate kinds. Both fall back to Compound, and neither
@@ -132,9 +132,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenOriginName(SMapOriginName node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.OriginNameAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOriginName(SMapOriginName node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.OriginNameAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.OriginNameAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOriginName(SMapOriginName node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.OriginNameAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.OriginNameAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOriginName(SMapOriginName node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// Rule falls back to Compound. Its RuleKind child is a separate node and is dispatched
@@ -146,9 +146,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenRule(SMapRule node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRule(SMapRule node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRule(SMapRule node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRule(SMapRule node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// RuleKind falls back to Keyword, not straight to Atom. An override of VisitKeyword
@@ -161,9 +161,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenRuleKind(SMapRuleKind node, TContext ctx) { BeforeChildrenKeyword(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleKindAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRuleKind(SMapRuleKind node, TContext ctx) { AfterChildrenKeyword(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleKindAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleKindAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRuleKind(SMapRuleKind node, TContext ctx) { EnterNodeKeyword(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleKindAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.RuleKindAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRuleKind(SMapRuleKind node, TContext ctx) { ExitNodeKeyword(node, ctx); }
         /// <summary>
         /// TargetName falls back to Compound, independent of OriginName.
@@ -174,9 +174,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenTargetName(SMapTargetName node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.TargetNameAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTargetName(SMapTargetName node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.TargetNameAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.TargetNameAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTargetName(SMapTargetName node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.TargetNameAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.TargetNameAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTargetName(SMapTargetName node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// Unit falls back to Compound like the other structural kinds.
@@ -187,9 +187,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenUnit(SMapUnit node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.UnitAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnit(SMapUnit node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.UnitAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.UnitAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnit(SMapUnit node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.UnitAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.UnitAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnit(SMapUnit node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// DotNameSuffix goes to NameSuffix, then to Compound, which gives three levels for every
@@ -201,9 +201,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenDotNameSuffix(SMapDotNameSuffix node, TContext ctx) { BeforeChildrenNameSuffix(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotNameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDotNameSuffix(SMapDotNameSuffix node, TContext ctx) { AfterChildrenNameSuffix(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotNameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotNameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDotNameSuffix(SMapDotNameSuffix node, TContext ctx) { EnterNodeNameSuffix(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotNameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.DotNameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDotNameSuffix(SMapDotNameSuffix node, TContext ctx) { ExitNodeNameSuffix(node, ctx); }
         /// <summary>
         /// GenericSuffix shares the NameSuffix fallback with DotNameSuffix and ParamSuffix. A
@@ -215,9 +215,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenGenericSuffix(SMapGenericSuffix node, TContext ctx) { BeforeChildrenNameSuffix(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.GenericSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGenericSuffix(SMapGenericSuffix node, TContext ctx) { AfterChildrenNameSuffix(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.GenericSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.GenericSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGenericSuffix(SMapGenericSuffix node, TContext ctx) { EnterNodeNameSuffix(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.GenericSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.GenericSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGenericSuffix(SMapGenericSuffix node, TContext ctx) { ExitNodeNameSuffix(node, ctx); }
         /// <summary>
         /// ParamSuffix falls back to NameSuffix and then to Compound.
@@ -228,9 +228,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenParamSuffix(SMapParamSuffix node, TContext ctx) { BeforeChildrenNameSuffix(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.ParamSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParamSuffix(SMapParamSuffix node, TContext ctx) { AfterChildrenNameSuffix(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.ParamSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.ParamSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParamSuffix(SMapParamSuffix node, TContext ctx) { EnterNodeNameSuffix(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.ParamSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.ParamSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParamSuffix(SMapParamSuffix node, TContext ctx) { ExitNodeNameSuffix(node, ctx); }
         /// <summary>
         /// Atom is one of the two roots of the fallback chain. Keyword, Punctuator and Name all end
@@ -244,9 +244,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenAtom(SMapAtom node, TContext ctx) { /* Do nothing here !!! */ }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.AtomAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtom(SMapAtom node, TContext ctx) { /* Do nothing here !!! */ }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.AtomAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.AtomAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtom(SMapAtom node, TContext ctx) { /* Do nothing here !!! */ }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.AtomAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.AtomAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtom(SMapAtom node, TContext ctx) { /* Do nothing here !!! */ }
         /// <summary>
         /// Compound is the other root. FullName, FullNameSeq, OriginName, Rule, TargetName and Unit
@@ -260,9 +260,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenCompound(SMapCompound node, TContext ctx) { /* Do nothing here !!! */ }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CompoundAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompound(SMapCompound node, TContext ctx) { /* Do nothing here !!! */ }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CompoundAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CompoundAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompound(SMapCompound node, TContext ctx) { /* Do nothing here !!! */ }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CompoundAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.CompoundAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompound(SMapCompound node, TContext ctx) { /* Do nothing here !!! */ }
         /// <summary>
         /// NameSuffix is an intermediate level. Its three concrete suffix kinds call it first, and
@@ -275,9 +275,9 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.AST
         protected virtual void BeforeChildrenNameSuffix(SMapNameSuffix node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
         [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNameSuffix(SMapNameSuffix node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameSuffix(SMapNameSuffix node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute((byte)SMapAstTypes.SMapAstType, (byte)SMapAstTypes.NameSuffixAstType, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameSuffix(SMapNameSuffix node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// Builds the per-kind adapter the base class asks for when it needs a delegate for one

@@ -178,7 +178,7 @@ namespace Snowflake.Common.SymbolTable
       namedScopes.AddSafe(scope.Key, refe);
       if (this.scopesHardRefs == null)
         this.scopesHardRefs = new List<IScope>();
-      scopesHardRefs.AddSafe(scope);
+      scopesHardRefs.AddSafe((IScope)scope);
     }
 
 
@@ -219,9 +219,9 @@ namespace Snowflake.Common.SymbolTable
 
     private void RemoveScopeSymbol(IScopeSymbol scopeSymbol)
     {
-      this.namedScopes.RemoveSafe(scopeSymbol.Key);
+      this.namedScopes.RemoveSafe<Dictionary<ISymbolKey, ScopeRef>, ISymbolKey, ScopeRef>(scopeSymbol.Key);
       var hardRefs = this.scopesHardRefs;
-      hardRefs?.RemoveSafe(scopeSymbol);
+      hardRefs?.RemoveSafe((IScope)scopeSymbol);
     }
 
     /// <summary>
@@ -248,7 +248,7 @@ namespace Snowflake.Common.SymbolTable
       if (symbol is IScopeSymbol scopeSymbol)
         RemoveScopeSymbol(scopeSymbol);
       else
-        this.symbols.RemoveSafe(symbol.Key);
+        this.symbols.RemoveSafe<Dictionary<ISymbolKey, ISymbol>, ISymbolKey, ISymbol>(symbol.Key);
     }
 
     /// <summary>

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.Common.Visitor;
-using Snowflake.SnowConvert.Core.IO;
-using Snowflake.SnowConvert.Core.AST;
 using Snowflake.SnowConvert.Json;
-using Zenletia.Common.Tools.Interp;
-using Zenletia.Common.Util;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.Json.Interp;
 
 namespace Snowflake.SnowConvert.Json.AST;
 
@@ -90,7 +86,7 @@ public class JsonLanguageServices : LanguageServices
     /// <returns>
     /// Immutable array of block comment marks.
     /// </returns>
-    protected override System.Collections.Immutable.ImmutableArray<(string start, string end)> InitBlockCommentMarks()
+    protected override System.Collections.Immutable.ImmutableArray<(string, string)> InitBlockCommentMarks()
     {
         // Triple single quotes open and close a block comment. The same mark serves at both ends,
         // so a block ends at the next occurrence of that mark.
@@ -103,7 +99,7 @@ public class JsonLanguageServices : LanguageServices
     /// <returns>
     /// A tuple with commented AST marks <i>(start, end, alt)</i>
     /// </returns>
-    protected override (string start, string end, string alt) InitCommentedAstMarks()
+    protected override (string, string, string) InitCommentedAstMarks()
     {
         // Commented-out nodes use "#" at both ends, matching the line comment mark. The alt mark
         // is left null.
@@ -212,6 +208,9 @@ public class JsonLanguageServices : LanguageServices
         // is called.
         get => Tools.PrettyPrinter.JsonPrettyPrinter.Instance;
     }
+
+    public static JsonLanguageServices Instance;
+    internal static Nil InitToken;
 
     // Module initialization code
     static JsonLanguageServices()

@@ -43,7 +43,8 @@ namespace Snowflake.SnowConvert.Json.AST
         {
             try
             {
-                GetLocation(locator, out var location);
+                Location location = default;
+                GetLocation(locator, ref location);
                 return location.Line.ToString();
             }
             catch (NullReferenceException)

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Miberia.Common.Collections;
 using System;
 using System.Collections.Generic;
@@ -71,7 +71,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
         /// <param name="tk"></param>
         /// <param name="scanner"></param>
         /// <returns></returns>
-        protected override bool FilterTokens(ref Token tk, Scanner scanner)
+        protected override bool FilterTokens(ref Token tk, Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             List<(string, LocationInfo)> _cmt = null;
             LocationInfo loc2;
@@ -96,7 +96,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
                         if (_cmt != null && _cmt.Count != 0)
                         {
                             _cmt.Add((tk.val, this.CreateLocationInfo(tk, out loc2)));
-                            currentSection.AddComment(CommentsFilter.CreateBlockComment(_cmt.ToArray()));
+                            currentSection.AddComment(CreateBlockComment(_cmt.ToArray()));
                             // Clearing rather than nulling keeps the buffer for the next run, and
                             // the Count check above then treats an emptied buffer like a fresh
                             // one.
@@ -104,19 +104,19 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
                         }
                         else
                         {
-                            currentSection.AddComment(CommentsFilter.CreateBlockComment(new (string, LocationInfo)[]{ (tk.val, this.CreateLocationInfo(tk, out loc2)) }));
+                            currentSection.AddComment(CreateBlockComment(new (string, LocationInfo)[]{ (tk.val, this.CreateLocationInfo(tk, out loc2)) }));
                         }
                         break;
                     case 20002: // comment to end of line
                         LocationInfo location = this.CreateLocationInfo(tk, out loc2);
-                        currentSection.AddComment(CommentsFilter.CreateLineComment(tk.val, ref location));
+                        currentSection.AddComment(CreateLineComment(tk.val, ref location));
                         break;
                     // The first non-comment token is left in tk and true is returned so the caller
                     // handles it as a real token.
                     default:
                         return true;
                 }
-            } while (scanner.Next(out tk));
+            } while (scanner.Next(ref tk));
             // Reached only when the scanner runs out while still on comment tokens.
             return false;
         }

@@ -5,18 +5,18 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 	using System.Collections;
 	using System.Collections.Generic;
 	
-	using Artinsoft.Parsers.Coco;
+	using Zenletia.Parsers.Coco;
 	using Zenletia.Common;
 	using Zenletia.Common.Store;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools.Parser;
 	using EntryPointTag=Zenletia.Common.Entrypoint;
 	using System.ComponentModel.Composition;
-	using Artinsoft.Matchine.Runtime;
-	using Artinsoft.Matchine.Runtime.Collections;
-	using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-	using static Artinsoft.Matchine.Runtime.Matcher;
-	using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
+	using Zenletia.Matchine.Runtime;
+	using Zenletia.Matchine.Runtime.Collections;
+	using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+	using Zenletia.Matchine.Runtime.Matcher;
+	using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 	
 	using Snowflake.SnowConvert.SnowMapGrammar.AST;
 	
@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		#region Construction
 		SMapRuleKind CreateRuleKind(Token token)
 		{
-		    return new SMapRuleKind(GetKindRuleKind(token), ToMetadata(token));
+		    return new SMapRuleKind(GetKindRuleKind(token), ref CreateAtomMetadata(token));
 		}
 		#endregion
 		#region Construction
@@ -113,8 +113,8 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		#region Construction
 		protected SMapGenericSuffix CreateGenericSuffix(Token lbracket, SMapFullNameSeq fullNames, Token rbracket)
 		{
-		    var lbracketAtom = ToAtom(lbracket, Punctuator.LeftBracket);
-		    var rbracketAtom = ToAtom(rbracket, Punctuator.RightBracket);
+		    var lbracketAtom = ToAtom(lbracket, Punctuator.LBracket);
+		    var rbracketAtom = ToAtom(rbracket, Punctuator.RBracket);
 		    return new SMapGenericSuffix(lbracketAtom, fullNames, rbracketAtom);
 		}
 		#endregion
@@ -133,10 +133,10 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		/// </summary>
 		RuleKindEnum GetKindRuleKind(Token token) => token.kind switch
 		{
-		    5 => RuleKindEnum.Type,
-		    4 => RuleKindEnum.Field,
-		    3 => RuleKindEnum.Function,
-		    2 => RuleKindEnum.Package,
+		    Tokens.TYPE => RuleKindEnum.Type,
+		    Tokens.FIELD => RuleKindEnum.Field,
+		    Tokens.FUNCTION => RuleKindEnum.Function,
+		    Tokens.PACKAGE => RuleKindEnum.Package,
 		    _ => throw new System.ArgumentException("Invalid value for argument token: " + token.val)
 		};
 		#endregion
@@ -163,23 +163,23 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		#endregion
 		#region Token To AST
 		private SMapDot ToDot(Token token) =>
-		   token is null ? null : ToMetadata(token, static (m) => new SMapDot(m));
+		   token is null ? null : new SMapDot(ref CreateAtomMetadata(token));
 		#endregion
 		#region Token To AST
 		private SMapName ToName(Token token) =>
-		   token is null ? null : ToMetadata(token, (m) => new SMapName(token.val, m));
+		   token is null ? null : new SMapName(token.val, ref CreateAtomMetadata(token));
 		#endregion
 		#region Token To AST
 		private SMapPunctuator ToPunctuator(Token token, Punctuator kind) =>
-		   token is null ? null : ToMetadata(token, (m) => new SMapPunctuator(kind, m));
+		   token is null ? null : new SMapPunctuator(kind, ref CreateAtomMetadata(token));
 		#endregion
 		#region Token To AST
 		private SMapComma ToComma(Token tk) =>
-		   tk is null ? null : ToMetadata(tk, (m) => new SMapComma(m));
+		   tk is null ? null : new SMapComma(ref CreateAtomMetadata(tk));
 		#endregion
 		#region Token To AST
 		private SMapPunctuator ToAtom(Token tk, Punctuator kind) =>
-		   tk is null ? null : ToMetadata(tk, (m) => new SMapPunctuator(kind, m));
+		   tk is null ? null : new SMapPunctuator(kind, ref CreateAtomMetadata(tk));
 		#endregion
 		#region Construction
 		/// <summary>
@@ -190,7 +190,7 @@ namespace Snowflake.SnowConvert.SnowMapGrammar.Parser
 		}
 		#endregion
 		#region Construction
-		protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Artinsoft.Parsers.Coco.Buffer buffer) => new Scanner(buffer);
+		protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer) => new Scanner(buffer);
 		#endregion
 		#region Construction
 		/// <summary>

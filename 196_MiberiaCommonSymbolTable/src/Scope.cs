@@ -14,7 +14,7 @@ using Miberia.Common.SymbolTable.Interfaces;
 
 namespace Miberia.Common.SymbolTable
 {
-	public class Scope : RepositoryItem, IScope
+	public class Scope : RepositoryItem, IScope, ICompositeRepositoryItem
 	{
 		private string _scopeName;
 		private Repository _repo;

@@ -38,6 +38,7 @@ namespace Miberia.Common.SymbolTable
         // Constructor for serializers
         private ScopeRef()
         {
+            theRef = new ItemRef<Interfaces.IScope>(default(UniqueId));
         }
 
         public UniqueId Id => (pendingChild == null) ? theRef.Id : pendingChild.Id;
@@ -67,7 +68,7 @@ namespace Miberia.Common.SymbolTable
             }
         }
 
-        public Interfaces.IScope? GetItem(Repository repo, ExceptionHandler exceptionHandler, CancellationToken cancellationToken)
+        public Interfaces.IScope? GetItem(Repository repo, ExceptionHandler exceptionHandler = null, CancellationToken cancellationToken = default)
         {
             if (pendingChild != null)
             {

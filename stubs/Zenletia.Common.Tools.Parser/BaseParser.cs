@@ -107,6 +107,33 @@ public abstract partial class BaseParser : ITokenMatcher
 
     protected bool MλMatch(Token token, int kind) => token != null && MatchToken(token, kind);
 
+    /// <summary>
+    /// The form hand-written rules (144's) match one token in: the first token of <paramref name="fragment"/>
+    /// when it matches <paramref name="kind"/> (the fragment then ends after it, so the rule's next
+    /// <c>New()</c> starts behind it), else null.
+    /// </summary>
+    protected Token Match(Fragment<Token> fragment, int kind)
+    {
+        var cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Token>);
+        if (fragment.MλAlloc(ref cursor))
+        {
+            var rootIndex = cursor.c.RootIndex;
+            if (cursor.c.MoveNext())
+            {
+                var token = cursor.c.Value;
+                if (MλMatch(token, kind))
+                {
+                    MλMatched(token);
+                    cursor.c.SyncParent();
+                    return token;
+                }
+                MλFailed(token);
+            }
+            cursor.c.Reset(rootIndex);
+        }
+        return null;
+    }
+
     #region matched / failed tokens
 
     /// <summary>Notes that <paramref name="token"/> matched; returns true.</summary>

@@ -210,4 +210,27 @@ public abstract class CommentsFilter
 
     /// <summary>The token that names the source for comment locations.</summary>
     protected AstLocatorToken GetLocatorToken() => new AstLocatorToken(parser.Filename);
+
+    /// <summary>
+    /// One token made of <paramref name="tokens"/> (e.g. a bracketed identifier "[", "name", "]", or a colon
+    /// and the identifier after it): the text of each in turn, at the first one's position, of kind
+    /// <paramref name="kind"/> (0: the kind of the first token).
+    /// </summary>
+    public static Token Concat(IList<Token> tokens, int kind = 0)
+    {
+        if (tokens == null || tokens.Count == 0)
+            return null;
+        Token first = tokens[0], last = tokens[tokens.Count - 1];
+        return new Token
+        {
+            kind = kind != 0 ? kind : first.kind,
+            pos = first.pos,
+            charPos = first.charPos,
+            col = first.col,
+            line = first.line,
+            val = string.Concat(tokens.Select(t => t.val)),
+            next = last.next,
+            pos2 = last.pos2,
+        };
+    }
 }

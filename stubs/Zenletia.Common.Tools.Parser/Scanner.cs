@@ -200,10 +200,15 @@ public abstract class Scanner
 
     private bool atEnd;
 
+    /// <summary>The line the token handed out last ends on (for <see cref="Token.VSpacing"/>).</summary>
+    private int lastLine = 1;
+
     /// <summary>Scans the next token and remembers when the end of the input was reached.</summary>
     public Token Scan()
     {
         var token = NextToken();
+        token.VSpacing = Math.Max(0, token.line - lastLine);
+        lastLine = token.line + (token.val == null ? 0 : token.val.Count(c => c == '\n'));
         if (token.kind == 0)
             atEnd = true;
         return token;

@@ -12,6 +12,9 @@ public readonly struct Nil : IEquatable<Nil>
     public static Nil NotImportant => default;
 
     public bool Equals(Nil other) => true;
+    /// <summary>Every Nil equals every other; node classes compare their InitToken (e.g. with null, which a Nil never is) only to touch it.</summary>
+    public static bool operator ==(Nil left, Nil right) => true;
+    public static bool operator !=(Nil left, Nil right) => false;
     public override bool Equals(object obj) => obj is Nil;
     public override int GetHashCode() => 0;
     public override string ToString() => "Nil";

@@ -16,7 +16,7 @@ public struct CursorForFragment<T>
 
     /// <summary>
     /// Other names the generated code gives the cursor itself (<c>cursor.Core.Save()</c>,
-    /// <c>cursor.Root.RootIndex</c>, <c>cursor.State</c>, <c>cursor.LD</c>, <c>cursor.__</c>): references to
+    /// <c>cursor.Root.RootIndex</c>, <c>cursor.State</c>, <c>cursor.LD</c>, <c>cursor.__</c>, <c>cursor._</c>): references to
     /// <see cref="c"/>.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> Core => ref c;
@@ -24,6 +24,7 @@ public struct CursorForFragment<T>
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> State => ref c;
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> LD => ref c;
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> __ => ref c;
+    [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> _ => ref c;
 
     public readonly int RootIndex => c.RootIndex;
     public readonly T Value => c.Value;
@@ -43,6 +44,21 @@ public struct CursorForFragment<T>
 
     /// <summary>Releases the cursor (its position and save points) when the rule is done with it.</summary>
     public void MλFree(int rootIndex) => c = default;
+
+    // The generated code of some parsers (144's T-SQL rules) names the cursor operations with the
+    // "Mλ"/"λ" prefix of the runtime's generated members: the same operations.
+    public readonly T MλValue => c.Value;
+    public readonly T λValue => c.Value;
+    public readonly int MλRootIndex => c.RootIndex;
+    public bool MλMoveNext() => c.MoveNext();
+    public void MλReset(int index) => c.Reset(index);
+    public void MλSave() => c.Save();
+    public void MλRollback() => c.Rollback();
+    public void MλCommit() => c.Commit();
+    public void MλRestore() => c.Restore();
+    public Fragment<T> MλCreateFragment() => c.CreateFragment();
+    public void MλSync() => c.Sync();
+    public readonly void MλSyncParent() => c.SyncParent();
 }
 
 /// <summary>
@@ -56,7 +72,7 @@ public struct CursorForEnum<T>
 
     /// <summary>
     /// Other names the generated code gives the cursor itself (<c>cursor.Core.Save()</c>,
-    /// <c>cursor.Root.RootIndex</c>, <c>cursor.State</c>, <c>cursor.LD</c>, <c>cursor.__</c>): references to
+    /// <c>cursor.Root.RootIndex</c>, <c>cursor.State</c>, <c>cursor.LD</c>, <c>cursor.__</c>, <c>cursor._</c>): references to
     /// <see cref="c"/>.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> Core => ref c;
@@ -64,6 +80,7 @@ public struct CursorForEnum<T>
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> State => ref c;
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> LD => ref c;
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> __ => ref c;
+    [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> _ => ref c;
 
     public readonly int RootIndex => c.RootIndex;
     public readonly T Value => c.Value;

@@ -46,6 +46,9 @@ public class Token
     /// <summary>Column one past the last character.</summary>
     public int col2;
 
+    /// <summary>Line ends between the token before and this one (0: on the same line; set by the scanner).</summary>
+    public int VSpacing;
+
     public int Pos2 => pos2;
 
     /// <summary>

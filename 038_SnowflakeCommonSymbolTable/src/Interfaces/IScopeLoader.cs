@@ -1,5 +1,4 @@
 using System;
-using Snowflake.Common.AST;
 
 namespace Snowflake.Common.SymbolTable.Interfaces
 {

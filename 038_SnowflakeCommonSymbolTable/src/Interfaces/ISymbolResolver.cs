@@ -22,7 +22,7 @@ namespace Snowflake.Common.SymbolTable.Interfaces
         /// This way we can properly resolve the original symbol-enumerator,
         /// as well the current named-scope enumerator.
         /// </summary>
-        Stack<(IScope, IEnumerator<ScopeRef>)> ScopeStack { get; }
+        Stack<(IScope scope, IEnumerator<ScopeRef> enumerator)> ScopeStack { get; }
 
         // Opens the current scope
         bool OpenScope(

@@ -1,4 +1,3 @@
-using Snowflake.Common.AST;
 using Snowflake.Common.SymbolTable;
 
 namespace Snowflake.Common.SymbolTable.Interfaces

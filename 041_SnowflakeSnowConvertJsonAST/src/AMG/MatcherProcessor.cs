@@ -90,7 +90,7 @@ namespace Snowflake.SnowConvert.Json.AST.AMG
         {
             var x = (A.JsonNumberElement)xP;
 
-            return Factory.CreateJsonNumberElementMatcher(PrepareAtomValueMatcher<decimal?>(x.Number, ctxt));
+            return Factory.CreateJsonNumberElementMatcher(PrepareAtomValueMatcher(x.Number, ctxt));
         }
         /// <summary>
         /// This follows the same optional-child rule as arrays. A pattern object without members
@@ -106,7 +106,7 @@ namespace Snowflake.SnowConvert.Json.AST.AMG
         {
             var x = (A.JsonStringElement)xP;
 
-            return Factory.CreateJsonStringElementMatcher(PrepareAtomValueMatcher<string>(x.String, ctxt));
+            return Factory.CreateJsonStringElementMatcher(PrepareAtomValueMatcher(x.String, ctxt));
         }
         public virtual IMatcher PrepareTrueElementMatcher(ICompound xP, IPrepareContext ctxt)
         {
@@ -130,7 +130,7 @@ namespace Snowflake.SnowConvert.Json.AST.AMG
         {
             var x = (A.JsonMember)xP;
 
-            return Factory.CreateJsonMemberMatcher(PrepareAtomValueMatcher<string>(x.String, ctxt), PrepareTypeMatcher(x.Element, ctxt));
+            return Factory.CreateJsonMemberMatcher(PrepareAtomValueMatcher(x.String, ctxt), PrepareTypeMatcher(x.Element, ctxt));
         }
         /// <summary>
         /// Members is a sequence of members, handled like Elements.

@@ -1,4 +1,3 @@
-using Zenletia.Common.AST.Compound;
 
 namespace Snowflake.Etl.AST.Mining;
 

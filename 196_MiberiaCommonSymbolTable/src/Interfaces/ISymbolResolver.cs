@@ -12,7 +12,7 @@ namespace Miberia.Common.SymbolTable.Interfaces
     public interface ISymbolResolver
     {
         int ScopeStackCount { get; }
-        Stack<(IScope scope, IEnumerator<ScopeRef> pos)> ScopeStack { get; }
+        Stack<(IScope Scope, IEnumerator<ScopeRef> Enumerator)> ScopeStack { get; }
 
         bool OpenScope(ExceptionHandler? exceptionHandler = null, CancellationToken cancellationToken = default);
         /// <summary>

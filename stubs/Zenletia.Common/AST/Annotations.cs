@@ -42,6 +42,18 @@ public sealed class FactoryAttribute : Attribute
 [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 public sealed class ChildAttribute : Attribute
 {
+    public ChildAttribute()
+    {
+    }
+
+    /// <summary>A child that is a fixed token: <paramref name="text"/> is its text.</summary>
+    public ChildAttribute(string text)
+    {
+        Text = text;
+    }
+
+    /// <summary>The token's text, for a fixed-token child; else null.</summary>
+    public string Text { get; }
 }
 
 /// <summary>Names the class holding the node-kind constants of a node class's language.</summary>

@@ -34,6 +34,21 @@ public abstract class Atom : IAtom
 
         /// <summary>The token's text is a fragment of JavaScript code (template-literal text), not a value.</summary>
         JSCodeFragment = 32,
+
+        /// <summary>The token is a simple node: a leaf written as its text alone (041 JSON atoms).</summary>
+        SimpleNode = 64,
+
+        /// <summary>The token is an identifier delimited by brackets ([name], T-SQL).</summary>
+        Bracketed = 128,
+
+        /// <summary>The token is a string whose text may span several lines and is printed as written ($$...$$ bodies, multi-line literals).</summary>
+        MultiLineString = 256,
+
+        /// <summary>The token was merged from several source tokens (prefixed literals such as U'...', 161).</summary>
+        Merge = 512,
+
+        /// <summary>The token's text is fixed for assessment: it is reported as written (quote-delimited q'[...]' literals, 161).</summary>
+        AssessFixed = 1024,
     }
 
     private static int nodeIndexCounter;
@@ -118,6 +133,21 @@ public abstract class Atom : IAtom
     public bool IsError => false;
 
     public bool IsCompound() => false;
+
+    // The leaf form of the compound navigation (ICompound): an atom class that also plays a compound role
+    // (a keyword standing as an argument or a clause) has no compound children, and is its own first and
+    // last atom.
+    public IEnumerable<Compound> Children(bool includeSelf = false) => Enumerable.Empty<Compound>();
+
+    public IEnumerable<Compound> DescendentCompounds(bool includeSelf = false) => Enumerable.Empty<Compound>();
+
+    public IEnumerable<IAst> Descendants(bool includeSelf = false) => includeSelf ? new IAst[] { this } : Enumerable.Empty<IAst>();
+
+    public IEnumerable<Atom> DescendentAtoms(bool includeSelf = false) => includeSelf ? new[] { this } : Enumerable.Empty<Atom>();
+
+    public Atom GetStart() => this;
+
+    public Atom GetEnd() => this;
 
     /// <summary>The comments attached to the token (never null).</summary>
     public Comments Comments => comments ??= new Comments();

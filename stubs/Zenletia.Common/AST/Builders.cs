@@ -114,6 +114,9 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
         /// <summary>The value (built when a builder stands for it) handed to <paramref name="convert"/>, e.g. <c>GetValue(Option.New)</c> for an optional member.</summary>
         public readonly TResult GetValue<TResult>(Func<T, TResult> convert) => convert(GetValue());
 
+        /// <summary>The value as the node type <typeparamref name="TNode"/> (callers name the member's own type).</summary>
+        public readonly TNode GetValue<TNode>() where TNode : T => (TNode)GetValue();
+
         /// <summary>Stores a value, drops any nested builder and marks the owner modified.</summary>
         public void SetValue(T value, BaseBuilder owner)
         {
@@ -294,6 +297,39 @@ public abstract class CompoundBuilder<T> : BaseBuilder<T>, IAstBuilder<T> where 
         if (Origin != null && !IsModified)
             return Origin;
         return BuildImpl();
+    }
+
+    /// <summary>
+    /// Runs <paramref name="build"/> (an emitter call made from the builder's members) and turns the
+    /// emitter's null-argument error (a required member never set) into <see cref="BaseBuilder.GetMissingMemberException"/>.
+    /// </summary>
+    protected T Try(Func<T> build)
+    {
+        try
+        {
+            return build();
+        }
+        catch (ArgumentNullException ex)
+        {
+            throw GetMissingMemberException(ex);
+        }
+    }
+
+    /// <summary>The node <see cref="BuildImpl"/> makes, or an empty option when a required member was never set.</summary>
+    protected Option<T> TryBuildImpl()
+    {
+        try
+        {
+            return Option.New(BuildImpl());
+        }
+        catch (ArgumentNullException)
+        {
+            return Option.Empty;
+        }
+        catch (InvalidOperationException)
+        {
+            return Option.Empty;
+        }
     }
 }
 

@@ -26,6 +26,9 @@ public sealed class NodeGenerationOptionsAttribute : Attribute
 {
     /// <summary>The node kind's name.</summary>
     public string NodeName { get; set; }
+
+    /// <summary>The name of the user-defined (hand-written) case of the node, when it has one.</summary>
+    public string UserDefinedCase { get; set; }
 }
 
 /// <summary>Describes a member of a generated node class or of its builder.</summary>

@@ -19,10 +19,16 @@ public readonly struct Option<T> : IEquatable<Option<T>>
     /// <summary>The empty option.</summary>
     public static Option<T> Empty => default;
 
+    /// <summary>Lifts a node that may be null into an option (empty for null); the form 144's parser writes (<c>Option&lt;X&gt;.From(node)</c>).</summary>
+    public static Option<T> From(T value) => new Option<T>(value);
+
     public bool HasValue => hasValue;
 
-    /// <summary>The node; throws when the option is empty.</summary>
-    public T Value => hasValue ? value : throw new InvalidOperationException("The option has no value.");
+    /// <summary>
+    /// The node; the default (null) when the option is empty: the callers read it unguarded in patterns
+    /// (`{ TableScope.Value: SqlTemporaryScope }`) and with `?.` (`node.IndexName.Value?.GetName()`).
+    /// </summary>
+    public T Value => value;
 
     /// <summary>The node, or default when empty.</summary>
     public T GetValueOrDefault() => value;
@@ -89,6 +95,9 @@ public static class Option
 
     /// <summary>An option holding <paramref name="value"/> (empty for null).</summary>
     public static Option<T> New<T>(T value) => new Option<T>(value);
+
+    /// <summary>Lifts a node that may be null into an option (empty for null); the form 106's parser writes.</summary>
+    public static Option<T> Lift<T>(T value) => new Option<T>(value);
 }
 
 /// <summary>Finds and caches the conversion operators of a token class from its kind enums.</summary>

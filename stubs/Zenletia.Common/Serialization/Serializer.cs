@@ -48,6 +48,7 @@ public abstract class SerializerDelegate<T> : ISerializerDelegate
     object ISerializerDelegate.Read(SerializerContext ctx)
     {
         var value = CreateObject(ctx);
+        ctx.Created(value);
         Deserialize(value, ctx);
         return value;
     }
@@ -90,6 +91,8 @@ public class Serializer
 
     public Serializer(IEnumerable<ISerializerDelegate> delegates)
     {
+        foreach (var d in PrimitiveSerializers.All)
+            Register(d);
         foreach (var d in delegates)
             Register(d);
     }
@@ -174,7 +177,21 @@ public class SerializerContext
 
     public void SetSerializationIndex(string name) => SerializationIndex = name;
 
-    /// <summary>Writes an object (null allowed): its delegate's key, then its content.</summary>
+    /// <summary>
+    /// Marks an object (of a reference type other than string) written earlier in the same stream: its
+    /// number follows. Graphs with shared objects and cycles (a symbol that writes the scope holding it)
+    /// are written once per object.
+    /// </summary>
+    private const long BackReference = -1L;
+
+    private Dictionary<object, int> written;
+    private List<object> read;
+    private Stack<int> pending;
+
+    /// <summary>Whether objects of a delegate's type are written once per stream (reference types other than strings).</summary>
+    private static bool IsShared(ISerializerDelegate d) => !d.Type.IsValueType && d.Type != typeof(string);
+
+    /// <summary>Writes an object (null allowed): its delegate's key, then its content (or a reference to where it was written before).</summary>
     public void Write<T>(T node)
     {
         cancellationToken.ThrowIfCancellationRequested();
@@ -184,6 +201,17 @@ public class SerializerContext
             return;
         }
         var d = serializer.ForType(node.GetType());
+        if (IsShared(d))
+        {
+            written ??= new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
+            if (written.TryGetValue(node, out int index))
+            {
+                Writer.Write(BackReference);
+                WritePacked((uint)index);
+                return;
+            }
+            written[node] = written.Count;
+        }
         Writer.Write(d.Key);
         d.Write(node, this);
     }
@@ -195,7 +223,41 @@ public class SerializerContext
         long key = Reader.ReadInt64();
         if (key == 0)
             return null;
-        return serializer.ForKey(key).Read(this);
+        if (key == BackReference)
+        {
+            int index = (int)ReadPacked();
+            if (read == null || index >= read.Count || read[index] == null)
+                throw new SerializerException($"The data refers to object {index}, which is not read yet (a cycle through an object its delegate makes only after reading its content).");
+            return read[index];
+        }
+        var d = serializer.ForKey(key);
+        if (!IsShared(d))
+            return d.Read(this);
+        read ??= new List<object>();
+        pending ??= new Stack<int>();
+        int slot = read.Count;
+        read.Add(null);
+        pending.Push(slot);
+        try
+        {
+            var value = d.Read(this);
+            read[slot] = value;
+            return value;
+        }
+        finally
+        {
+            pending.Pop();
+        }
+    }
+
+    /// <summary>
+    /// Called by a delegate with the object it made before it reads the object's content, so that
+    /// references back to the object from within its content resolve to it.
+    /// </summary>
+    public void Created(object value)
+    {
+        if (pending != null && pending.Count > 0 && read[pending.Peek()] == null)
+            read[pending.Peek()] = value;
     }
 
     public T Read<T>() => (T)Read();
@@ -248,6 +310,26 @@ public class SerializerContext
             a[i] = readItem(this);
         return a;
     }
+
+    /// <summary>Writes the number of pairs, then each key with <paramref name="writeKey"/> and its value with <paramref name="writeValue"/>.</summary>
+    public void Write<TKey, TValue>(IEnumerable<KeyValuePair<TKey, TValue>> pairs, Action<TKey, SerializerContext> writeKey, Action<TValue, SerializerContext> writeValue)
+        => Write(pairs, (pair, ctx) =>
+        {
+            writeKey(pair.Key, ctx);
+            writeValue(pair.Value, ctx);
+        });
+
+    /// <summary>
+    /// Reads pairs written by <see cref="Write{TKey, TValue}"/>: <paramref name="create"/> makes the dictionary
+    /// for the count, <paramref name="readKey"/> and <paramref name="readValue"/> read each pair.
+    /// </summary>
+    public TCollection ReadCollection<TCollection, TKey, TValue>(Func<int, TCollection> create, Func<SerializerContext, TKey> readKey, Func<SerializerContext, TValue> readValue)
+        where TCollection : IDictionary<TKey, TValue>
+        => ReadCollection(create, (i, c, ctx) =>
+        {
+            var key = readKey(ctx);
+            c.Add(key, readValue(ctx));
+        });
 
     internal void WriteLocation(in LocationInfo l)
     {

@@ -44,7 +44,7 @@ public interface IRefProxy
 }
 
 /// <summary>A reference to an item: by id, through an accessor, or to the item itself.</summary>
-public class ItemRef
+public partial class ItemRef
 {
     private UniqueId id;
     private object target;
@@ -141,7 +141,7 @@ public class ItemRef
 }
 
 /// <summary>A reference to an item of type <typeparamref name="T"/>.</summary>
-public class ItemRef<T> : ItemRef where T : class
+public partial class ItemRef<T> : ItemRef where T : class
 {
     public ItemRef(UniqueId id)
         : base(id)

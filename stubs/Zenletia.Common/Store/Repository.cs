@@ -238,6 +238,7 @@ public partial class Repository : IDisposable
         ArgumentNullException.ThrowIfNull(item);
         if (versions.ContainsKey(item.Id))
             return item.Id;
+        StoreParts(item, exceptionHandler, cancellationToken);
         var version = NewVersion(item, GetEntry(item, out var flags), flags);
         try
         {
@@ -261,6 +262,7 @@ public partial class Repository : IDisposable
         ArgumentNullException.ThrowIfNull(item);
         if (versions.ContainsKey(item.Id))
             return item.Id;
+        StoreParts(item, exceptionHandler, ct);
         var version = NewVersion(item, GetEntry(item, out var flags), flags);
         try
         {
@@ -298,6 +300,7 @@ public partial class Repository : IDisposable
     {
         if (versions.ContainsKey(item.Id))
             return item.Id;
+        StoreParts(item, exceptionHandler, ct);
         var version = NewVersion(item, GetEntry(name), ItemFlags.None);
         await version.StoreItemAsync(item, OrRethrow(exceptionHandler), ct).ConfigureAwait(false);
         Adopt(item, version);

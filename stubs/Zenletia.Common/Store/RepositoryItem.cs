@@ -29,7 +29,7 @@ public interface IRepositoryAwareObject
 }
 
 /// <summary>The base of repository items: named, immutable, edited through a builder.</summary>
-public abstract class RepositoryItem : IRepositoryItem, IRepositoryAwareObject
+public abstract partial class RepositoryItem : IRepositoryItem, IRepositoryAwareObject
 {
     private string name;
     private Repository repository;
@@ -48,9 +48,24 @@ public abstract class RepositoryItem : IRepositoryItem, IRepositoryAwareObject
     /// <summary>The item's id (made with the item; a stored item read back has its version's id).</summary>
     public UniqueId Id { get; internal set; }
 
-    public virtual string Name { get => name; protected set => name = value; }
+    /// <summary>
+    /// The item's name: the name it was made with, else the repository key an override of
+    /// <see cref="GetItemName"/> gives (a symbol-table scope names itself that way), so what a storage
+    /// writes as the item's name is the key the repository files it under.
+    /// </summary>
+    public virtual string Name { get => name ?? NameFromItemName(); protected set => name = value; }
 
-    public virtual string GetItemName() => Name;
+    public virtual string GetItemName() => resolvingName ? name : Name;
+
+    private bool resolvingName;
+
+    private string NameFromItemName()
+    {
+        if (resolvingName) return null;
+        resolvingName = true;
+        try { return GetItemName(); }
+        finally { resolvingName = false; }
+    }
 
     /// <summary>Whether the item holds other items.</summary>
     public bool IsContainer => this is IItemContainer;

@@ -35,6 +35,44 @@ public class ReplacerContext : ICopyTrackerTokenSource
     /// <summary>Copies made during the rewrite, each mapped to the node it was made from.</summary>
     public IReadOnlyDictionary<Compound, Compound> Copies => copies;
 
+    /// <summary>Nodes that stand for several nodes (or none) in the list that holds them (RebuildChildren).</summary>
+    private Dictionary<IAst, IReadOnlyList<IAst>> expansions;
+
+    /// <summary>
+    /// Rebuilds <paramref name="node"/> with some of its direct children replaced (by <see cref="Remove"/>
+    /// or null: dropped) or, in list members, <paramref name="expanded"/> into several nodes (none: dropped);
+    /// the other children are kept as they are. Returns the new node (recorded as a copy of the old one).
+    /// </summary>
+    public Compound RebuildChildren(Compound node, IReadOnlyDictionary<IAst, IAst> replacements, IReadOnlyDictionary<IAst, IReadOnlyList<IAst>> expanded = null)
+    {
+        replaced.Clear();
+        dirty.Clear();
+        if (replacements != null)
+            foreach (var pair in replacements)
+                replaced[pair.Key] = pair.Value ?? Remove;
+        if (expanded != null)
+        {
+            expansions = new Dictionary<IAst, IReadOnlyList<IAst>>(ReferenceEqualityComparer.Instance);
+            foreach (var pair in expanded)
+                expansions[pair.Key] = pair.Value ?? Array.Empty<IAst>();
+        }
+        dirty.Add(node);
+        try
+        {
+            return Apply(node);
+        }
+        finally
+        {
+            expansions = null;
+        }
+    }
+
+    private bool IsExpanded(object node, out IReadOnlyList<IAst> nodes)
+    {
+        nodes = null;
+        return expansions != null && node is IAst a && expansions.TryGetValue(a, out nodes);
+    }
+
     /// <summary>Rewrites the tree under <paramref name="root"/> and returns the new root (the same object when nothing changed).</summary>
     public T Run<T>(T root) where T : class, IAst
     {
@@ -71,6 +109,12 @@ public class ReplacerContext : ICopyTrackerTokenSource
     {
         if (node is not IAst ast)
             return node;
+        if (IsExpanded(ast, out var many))
+        {
+            if (many.Count != 1)
+                throw new InvalidOperationException($"A member of type {typeof(T).Name} holds one node; its replacement is {many.Count}.");
+            return (T)many[0];
+        }
         if (replaced.TryGetValue(ast, out var r))
         {
             if (ReferenceEquals(r, Remove))
@@ -91,7 +135,7 @@ public class ReplacerContext : ICopyTrackerTokenSource
     {
         if (!option.HasValue)
             return option;
-        if (IsRemoved(option.Value))
+        if (IsRemoved(option.Value) || (IsExpanded(option.Value, out var many) && many.Count == 0))
             return Option<T>.Empty;
         return new Option<T>(Apply(option.Value));
     }
@@ -99,9 +143,17 @@ public class ReplacerContext : ICopyTrackerTokenSource
     /// <summary>The new form of a list child (removed items dropped).</summary>
     public Sequence<T> Apply<T>(Sequence<T> sequence)
     {
-        if (sequence == null || !sequence.Any(n => n is IAst a && (replaced.ContainsKey(a) || dirty.Contains(a))))
+        if (sequence == null || !sequence.Any(n => n is IAst a && (replaced.ContainsKey(a) || dirty.Contains(a) || IsExpanded(a, out _))))
             return sequence;
-        return new Sequence<T>(sequence.Where(n => !IsRemoved(n)).Select(Apply).ToList());
+        var items = new List<T>();
+        foreach (var n in sequence)
+        {
+            if (IsExpanded(n, out var many))
+                items.AddRange(many.Cast<T>());
+            else if (!IsRemoved(n))
+                items.Add(Apply(n));
+        }
+        return new Sequence<T>(items);
     }
 
     /// <summary>The new form of a separated list child: removed items dropped with one separator each.</summary>
@@ -109,7 +161,7 @@ public class ReplacerContext : ICopyTrackerTokenSource
     {
         if (sequence == null)
             return null;
-        bool changed = sequence.Nodes().Any(n => replaced.ContainsKey(n) || dirty.Contains(n));
+        bool changed = sequence.Nodes().Any(n => replaced.ContainsKey(n) || dirty.Contains(n) || IsExpanded(n, out _));
         if (!changed)
             return sequence;
         var items = new List<T>();
@@ -118,9 +170,22 @@ public class ReplacerContext : ICopyTrackerTokenSource
         {
             if (IsRemoved(sequence[i]))
                 continue;
-            if (items.Count > 0 && i - 1 < sequence.Separators.Count)
-                separators.Add(Apply(sequence.Separators[i - 1]));
-            items.Add(Apply(sequence[i]));
+            IReadOnlyList<IAst> many = null;
+            if (IsExpanded(sequence[i], out many) && many.Count == 0)
+                continue;
+            var run = many != null ? many.Cast<T>().ToList() : new List<T> { Apply(sequence[i]) };
+            foreach (var item in run)
+            {
+                if (items.Count > 0)
+                {
+                    // Between the nodes an item was expanded into goes a copy of the separator before the item (or after it).
+                    int s = i - 1 >= 0 && i - 1 < sequence.Separators.Count ? i - 1 : Math.Min(i, sequence.Separators.Count - 1);
+                    if (s < 0)
+                        throw new InvalidOperationException("An item of a separated list was expanded into several nodes, but the list has no separator to put between them.");
+                    separators.Add(Apply(sequence.Separators[s]));
+                }
+                items.Add(item);
+            }
         }
         if (sequence.HasClosingSeparator && items.Count > 0)
             separators.Add(Apply(sequence.Separators[sequence.Separators.Count - 1]));

@@ -20,6 +20,19 @@ public interface IDelegatorVisitor<out TNode>
 
     /// <summary>Raised when the visitor leaves a node, after its children and hooks (the context as object).</summary>
     event VisitHandler<TNode, object> EndVisitEvent;
+
+    /// <summary>
+    /// Within a hook of the node being visited: its children are not visited. <paramref name="inclusive"/>
+    /// is kept for the callers that name it; the node itself is still handled (replaced, transformed) either way.
+    /// </summary>
+    void SkipChildren(bool inclusive = true);
+
+    /// <summary>
+    /// Within a hook of the node being visited: nothing more is done for it (no further hooks before its
+    /// children, no children, no Visit, AfterChildren, replacement or transformation); the delegates whose
+    /// EnterNode ran still get ExitNode.
+    /// </summary>
+    void SkipCurrent();
 }
 
 /// <summary>A delegator visitor whose events give the context typed.</summary>

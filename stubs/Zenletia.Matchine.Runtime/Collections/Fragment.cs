@@ -122,6 +122,41 @@ public class Fragment<T> : IReadOnlyList<T>
     /// <summary>The items a successful parse consumed.</summary>
     public Slice<T> Consumed() => new Slice<T>(items, root + 1, end + 1);
 
+    // Hand-written rules (144's T-SQL rules) parse a fragment without a cursor: New() hands out a
+    // fragment for a sub-rule that starts where the rule has got so far (after what the last sub-rule
+    // consumed), Root() notes that position, and the noted position's Commit publishes the progress as
+    // this fragment's parse end while Rollback goes back to it.
+    private Fragment<T> lastChild;
+    private int handPosition = int.MinValue;
+
+    /// <summary>Where a hand-written rule has got so far: after what its last successful sub-rule consumed.</summary>
+    internal int HandPosition
+    {
+        get
+        {
+            if (handPosition == int.MinValue)
+                handPosition = root;
+            if (lastChild != null && lastChild.end > handPosition)
+                handPosition = lastChild.end;
+            return handPosition;
+        }
+        set
+        {
+            handPosition = value;
+            lastChild = null;
+        }
+    }
+
+    /// <summary>A fragment of the items after the position a hand-written rule has got to, for a sub-rule.</summary>
+    public Fragment<T> New()
+    {
+        lastChild = new Fragment<T>(items, HandPosition, limit);
+        return lastChild;
+    }
+
+    /// <summary>Notes the position a hand-written rule has got to (see <see cref="FragmentRoot{T}"/>).</summary>
+    public FragmentRoot<T> Root() => new FragmentRoot<T>(this, HandPosition);
+
     public IEnumerator<T> GetEnumerator()
     {
         for (int i = root + 1; i < limit; i++)
@@ -129,6 +164,31 @@ public class Fragment<T> : IReadOnlyList<T>
     }
 
     System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+}
+
+/// <summary>
+/// A position a hand-written rule noted on its fragment (<see cref="Fragment{T}.Root"/>): Commit keeps what
+/// the sub-rules consumed since and records it as the fragment's parse end; Rollback goes back to the
+/// noted position.
+/// </summary>
+public sealed class FragmentRoot<T>
+{
+    private readonly Fragment<T> fragment;
+    private readonly int position;
+
+    internal FragmentRoot(Fragment<T> fragment, int position)
+    {
+        this.fragment = fragment;
+        this.position = position;
+    }
+
+    public void Commit() => fragment.SetEnd(fragment.HandPosition);
+
+    public void Rollback()
+    {
+        fragment.HandPosition = position;
+        fragment.SetEnd(position);
+    }
 }
 
 /// <summary>A cursor a fragment hands out as its own (<see cref="Fragment{T}.Match"/>); members as <see cref="Cursor{T}"/>.</summary>

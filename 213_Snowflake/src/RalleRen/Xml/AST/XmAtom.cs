@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Xml.AST;
+namespace Snowflake.SnowConvert.Xml.AST;
 
 
 using Zenletia.Common;

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Xml.AST;
+namespace Snowflake.SnowConvert.Xml.AST;
 
 using Zenletia.Common.AST;
 using System;
@@ -67,7 +67,7 @@ public class XmAttribute : XmCompound {
     /// it skips validation, which lets the serializer rebuild nodes directly.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected XmAttribute (XmIdent name, XmLiteral value, int __filler) : base (default)
+    protected XmAttribute (XmIdent name, XmLiteral value, int __filler) : base (0)
     {
         Name = name;
         Value = value;

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Xml.AST;
+namespace Snowflake.SnowConvert.Xml.AST;
 
 using Zenletia.Common.AST;
 using System;
@@ -71,7 +71,7 @@ public class XmCdata : XmNode {
     /// path the serializer uses.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected XmCdata (XmLiteral value, int __filler) : base (default)
+    protected XmCdata (XmLiteral value, int __filler) : base (0)
     {
         Value = value;
     }

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Xml.AST;
+namespace Snowflake.SnowConvert.Xml.AST;
 
 using Zenletia.Common.AST;
 using System;
@@ -70,7 +70,7 @@ public class XmComment : XmNode {
     /// path the serializer uses.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected XmComment (XmLiteral value, int __filler) : base (default)
+    protected XmComment (XmLiteral value, int __filler) : base (0)
     {
         Value = value;
     }

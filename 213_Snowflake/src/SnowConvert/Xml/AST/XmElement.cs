@@ -108,7 +108,7 @@ public class XmElement : XmNode
             reader.Read();
         }
         
-        return new XmElement(XmEmit.Instance.Ident(name), attributes, contents);
+        return new XmElement(XmEmit.Instance.Ident(name), new Sequence<XmAttribute>(attributes), new Sequence<XmNode>(contents));
     }
 
     public override void WriteTo(XmlWriter writer)

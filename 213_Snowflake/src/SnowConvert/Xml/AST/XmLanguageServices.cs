@@ -11,6 +11,7 @@ namespace Snowflake.SnowConvert.Xml.AST
 {
     public class XmLanguageServices : LanguageServices
     {
+        private const string Xm = "Xm";
 
         protected override string InitName
         {
@@ -42,7 +43,7 @@ namespace Snowflake.SnowConvert.Xml.AST
         }
 
 
-        protected override (string commentOpen, string commentClose, string multilineFlag) InitCommentedAstMarks()
+        protected override (string, string, string) InitCommentedAstMarks()
         {
             // Defines the comment markers for translated code generation in XML
             const string Xm_COMMENT_OPEN = "<!--";
@@ -120,7 +121,7 @@ namespace Snowflake.SnowConvert.Xml.AST
         /// Static fields initialise in textual order, so Instance is constructed before Init
         /// registers the non-compound count.
         /// </summary>
-        static readonly Nil InitToken = Init();
+        internal static readonly Nil InitToken = Init();
 
         [ExcludeFromCodeCoverage]
         protected override TemplateReader GetTemplateReader()

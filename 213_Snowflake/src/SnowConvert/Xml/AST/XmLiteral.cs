@@ -3,9 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Parser.LL;
 using Zenletia.Common.Tools;
-using ParseTokenType = Zenletia.Common.Parser.LL.Token.Types.Type;
 
 namespace Snowflake.SnowConvert.Xml.AST
 {

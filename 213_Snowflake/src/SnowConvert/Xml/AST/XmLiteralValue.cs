@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Parser.LL;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
@@ -68,7 +67,7 @@ namespace Snowflake.SnowConvert.Xml.AST
         /// Marks this atom as a leaf token in addition to the inherited flags.
         /// </summary>
         protected override Flag Flags
-        { get { return base.Flags | Flag.LeafToken; } }
+        { get { return base.Flags | Flag.SimpleNode; } }
         #endregion
         /// <summary>
         /// Strips exactly one pair of surrounding double quotes: "\"ab\"" gives "ab", while a lone

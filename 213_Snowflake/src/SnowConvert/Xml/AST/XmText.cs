@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Parser.LL;
 using System;
 using Zenletia.Common.Tools;
 

@@ -1,10 +1,10 @@
-namespace Snowflake.RalleRen.Xml.Tools.PrettyPrinter;
+namespace Snowflake.SnowConvert.Xml.Tools.PrettyPrinter;
 
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Xml;
-using Snowflake.RalleRen.Xml.AST;
+using Snowflake.SnowConvert.Xml.AST;
 
 using Zenletia.Common;
 using Zenletia.Common.Tools.PrettyPrinter;
@@ -62,7 +62,6 @@ public class XmPrettyPrinter: PrettyPrinter
     [ExcludeFromCodeCoverage]
     public static XmPrettyPrinter Instance => instance ?? Interlocked.CompareExchange (ref instance, new (), null) ?? instance;
 
-    [ExcludeFromCodeCoverage]
     private static XmPrettyPrinter instance;
     
     [ExcludeFromCodeCoverage]

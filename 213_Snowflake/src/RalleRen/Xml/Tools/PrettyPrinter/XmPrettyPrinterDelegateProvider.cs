@@ -1,7 +1,7 @@
-namespace Snowflake.RalleRen.Xml.Tools.PrettyPrinter
+namespace Snowflake.SnowConvert.Xml.Tools.PrettyPrinter
 {
     using Zenletia.Common.Tools.PrettyPrinter;
-    using Snowflake.RalleRen.Xml.AST;
+    using Snowflake.SnowConvert.Xml.AST;
 
     using System.Diagnostics.CodeAnalysis;
 

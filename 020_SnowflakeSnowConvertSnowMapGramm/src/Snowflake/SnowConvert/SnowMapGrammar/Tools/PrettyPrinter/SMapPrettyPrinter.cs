@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Zenletia.Common.Tools.PrettyPrinter.Solver;
 using Snowflake.SnowConvert.SnowMapGrammar.AST;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

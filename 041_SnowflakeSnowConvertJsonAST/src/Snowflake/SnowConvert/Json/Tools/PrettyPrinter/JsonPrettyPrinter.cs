@@ -32,24 +32,24 @@ namespace Snowflake.SnowConvert.Json.Tools.PrettyPrinter
         /// </summary>
         private static readonly AstTemplate AboveCommentsTemplate = Template.NewSlot
         (
-            above: null,
-            aboveComments: null,
-            aboveSpaces: OptNewLineOp,
-            left: null,
-            leftComments: null,
-            leftSpaces: OptNewLineOp,
-            right: null
+            null,
+            null,
+            OptNewLineOp,
+            null,
+            null,
+            OptNewLineOp,
+            null
         );
 
         private static readonly AstTemplate BelowCommentsTemplate = Template.NewSlot
         (
-            above: null,
-            aboveComments: OptNewLineOp,
-            aboveSpaces: null,
-            left: null,
-            leftComments: null,
-            leftSpaces: OptNewLineOp,
-            right: null
+            null,
+            OptNewLineOp,
+            null,
+            null,
+            null,
+            OptNewLineOp,
+            null
         );
 
         /// <summary>
@@ -58,24 +58,24 @@ namespace Snowflake.SnowConvert.Json.Tools.PrettyPrinter
         /// </summary>
         private static readonly AstTemplate LeftCommentsTemplate = Template.NewSlot
         (
-            above: null,
-            aboveComments: null,
-            aboveSpaces: new[] { PrintOp.OptSpace },
-            left: null,
-            leftComments: null,
-            leftSpaces: new[] { PrintOp.OptSpace },
-            right: null
+            null,
+            null,
+            new[] { PrintOp.OptSpace },
+            null,
+            null,
+            new[] { PrintOp.OptSpace },
+            null
         );
 
         private static readonly AstTemplate RightCommentsTemplate = Template.NewSlot
         (
-            above: null,
-            aboveComments: null,
-            aboveSpaces: null,
-            left: null,
-            leftComments: null,
-            leftSpaces: new[] { PrintOp.OptSpace },
-            right: null
+            null,
+            null,
+            null,
+            null,
+            null,
+            new[] { PrintOp.OptSpace },
+            null
         );
 
         /// <summary>

@@ -1,0 +1,22 @@
+// Part of the replacement of Zenletia.Common.AST (maker's framework, not in the first commit): the extent
+// of a node as a bool query, the form 193 JsonParser uses when it records each node's span
+// (`node.GetLocation(locatorToken, out FullLocation location)`), as CommentLocationExtensions does for comments.
+namespace Zenletia.Common.AST;
+
+public static class NodeLocationExtensions
+{
+    /// <summary>
+    /// The extent of <paramref name="node"/> in the source named by <paramref name="locator"/>; false when
+    /// the node has no position (one made by code, not read from a source).
+    /// </summary>
+    public static bool GetLocation(this IAst node, AstLocatorToken locator, out FullLocation location)
+    {
+        location = node switch
+        {
+            Compound compound => compound.GetFullLocation(),
+            Atom atom => atom.GetFullLocation(),
+            _ => default,
+        };
+        return location.IsValid;
+    }
+}
