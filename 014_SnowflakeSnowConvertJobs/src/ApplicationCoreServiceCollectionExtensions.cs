@@ -96,6 +96,13 @@ public static class ApplicationCoreServiceCollectionExtensions
         services.AddSingleton<IDevChannelPipFeedPolicy, NullDevChannelPipFeedPolicy>();
         services.AddSingleton<IDevChannelImageCatalog, DevChannelImageCatalog>();
         services.AddSingleton<ISnowCliInvoker, SnowCliInvoker>();
+        services.AddSingleton<IDevChannelImageStore, DevChannelImageStore>();
+        services.AddSingleton<IDockerImageLoader, DockerImageLoader>();
+        services.AddSingleton<IDevChannelSnowflakeImageRepository, DevChannelSnowflakeImageRepository>();
+        services.AddSingleton<IDevChannelPushStateStore, DevChannelPushStateStore>();
+        // Its IDevChannelRegistryPusher has no implementation in the tree yet: a Dev channel push
+        // fails when it resolves the sync service.
+        services.AddSingleton<IDevChannelImageSyncService, DevChannelImageSyncService>();
 
         // Code registry, conversion engine and arrangers.
         services.AddSingleton<ICodeUnitRegistryProvider, CodeUnitRegistryProvider>();
@@ -106,8 +113,9 @@ public static class ApplicationCoreServiceCollectionExtensions
         services.AddSingleton<IDialectArrangerSelector, DialectArrangerSelector>();
         services.AddSingleton<IConversionReportsArchive, ConversionReportsArchive>();
         services.AddSingleton<IConversionSummaryWriter, ConversionSummaryWriter>();
-        // Its ICoverageArtifactCoordinator (CoverageArtifactCoordinator) is registered once that
-        // class builds, with the test coverage part.
+        // Until the test coverage part (029) builds, its ICoverageArtifactCoordinator is
+        // CoverageArtifactsNotBuilt (see there); then CoverageArtifactCoordinator.
+        services.AddSingleton<ICoverageArtifactCoordinator, CoverageArtifactsNotBuilt>();
         services.AddSingleton<ICodeWorkflowService, CodeWorkflowService>();
 
         // Doctor and source queries.

@@ -335,7 +335,7 @@ public class Program
         return new ScaiInstanceRegistry(
             new InstallLocationDetector(new PlatformUtils(), NullLogger.Instance, null),
             globalOptions,
-            NullLogger<ScaiInstanceRegistry>.Instance,
+            Microsoft.Extensions.Logging.Abstractions.NullLogger<ScaiInstanceRegistry>.Instance,
             null,
             null,
             null);

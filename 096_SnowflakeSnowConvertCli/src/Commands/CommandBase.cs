@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using Miberia.Common.TelemetryMonitor.Interfaces;
-using Snowflake.DataMigrator.Core.DataSource;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers.Json;
 using Snowflake.SnowConvert.Cli.Infrastructure.Hosting;
@@ -21,9 +20,9 @@ using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Telemetry;
 using Snowflake.SnowConvert.Results;
+using Spectre.Console;
 using Spectre.Console.Cli;
 using System.Text.RegularExpressions;
-using Snowflake.SnowConvert.Jobs.Services.IO;
 using DbType = Snowflake.SnowConvert.Databases.Abstractions.DbType;
 
 namespace Snowflake.SnowConvert.Cli.Commands;
@@ -863,7 +862,7 @@ public abstract class CommandBase<TSettings> : AsyncCommand<TSettings>
         // block still works.
         if (!credentials.AuthMethod.SignsInThroughBrowser())
         {
-            return Task.FromResult(InteractiveLoginLease.Holding(lockFile: null));
+            return Task.FromResult(InteractiveLoginLease.Holding(handle: null));
         }
 
         // The account and username are trimmed and lowercased so that differently cased spellings
@@ -895,7 +894,7 @@ public abstract class CommandBase<TSettings> : AsyncCommand<TSettings>
             // Every early exit returns the original warehouse error, not the retry's error. The
             // user then sees why the configured warehouse failed.
             var idResult = await ConnectionResolver.ResolveConnectionIdAsync(
-                GetConnectionNameFromSettings(settings));
+                GetConnectionNameFromSettings(settings), DbType.Snowflake);
             if (!idResult.Ok)
             {
                 return Result<SnowflakeConnectionInfo>.Failure(warehouseError);
@@ -1447,7 +1446,7 @@ public abstract class CommandBase<TSettings> : AsyncCommand<TSettings>
             durationMs,
             projectId: ProjectMetadata?.ProjectId ?? "",
             projectName: ProjectMetadata?.Name ?? "",
-            startedAt: CodeUnitTrackingStartTime);
+            trackingSince: CodeUnitTrackingStartTime);
 
     /// <summary>
     /// Override to populate source/target language and action fields on the emitter.
@@ -1491,16 +1490,16 @@ public abstract class CommandBase<TSettings> : AsyncCommand<TSettings>
     {
         if (exception is OperationCanceledException ce)
         {
-            return (CommandOutcome.Canceled, ce.Message);
+            return (CommandOutcome.Cancelled, ce.Message);
         }
         if (exception is not null)
         {
-            return (CommandOutcome.Exception, exception.Message);
+            return (CommandOutcome.FailedWithException, exception.Message);
         }
         if (exitCode == 0)
         {
-            return (CommandOutcome.Success, null);
+            return (CommandOutcome.CompletedWithSuccess, null);
         }
-        return (CommandOutcome.Failure, errorMessage);
+        return (CommandOutcome.CompletedWithErrors, errorMessage);
     }
 }

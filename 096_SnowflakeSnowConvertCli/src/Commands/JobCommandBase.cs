@@ -3,10 +3,8 @@ using Miberia.Common.Controller;
 using Newtonsoft.Json;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 using Snowflake.SnowConvert.Cli.Console.Writers;
-using Snowflake.SnowConvert.Cli.Services.Analytics;
 using Snowflake.SnowConvert.Cli.Services.Drivers;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Enums;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Interfaces;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Telemetry;
@@ -82,7 +80,7 @@ protected abstract void ProcessStateChanged(JobState<TState> state);
 protected CancellationToken ExecutionCancellationToken { get; private set; }
 
 /// <summary>Job type identifier for event publishing.</summary>
-private string JobType => Orchestrator.JobType;
+protected string JobType => Orchestrator.JobType;
 
 /// <inheritdoc/>
 protected override string CommandName => JobType;

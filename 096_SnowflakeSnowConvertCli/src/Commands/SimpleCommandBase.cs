@@ -195,7 +195,7 @@ public abstract class SimpleCommandBase<TSettings> : CommandBase<TSettings>
             // Connectivity is checked first because the offline handling further down depends on
             // it; a command without offline support stops here with INT0004 before any argument or
             // project validation.
-            var isInternetAvailable = await IsInternetAvailableAsync(settings);
+            var isInternetAvailable = await IsInternetAvailableAsync(settings, cancellationToken);
             if (!isInternetAvailable && !SupportsOfflineMode)
             {
                 DisplayAndLogError(Result.CreateError("INT0004"));

@@ -5,7 +5,6 @@ using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Cli.Infrastructure;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
-using Snowflake.SnowConvert.Jobs.Services.Credentials.StoreCredentials.OnDemand;
 using Snowflake.SnowConvert.Jobs.Services.Telemetry;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console;

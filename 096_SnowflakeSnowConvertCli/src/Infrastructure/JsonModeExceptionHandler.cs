@@ -38,7 +38,7 @@ public static class JsonModeExceptionHandler
         }
         // Flushed immediately because nothing else runs after the exception handler to emit the
         // envelope.
-        envelope.Flush(emitted: false);
+        envelope.Flush(success: false);
         return ExitCode;
     }
 }

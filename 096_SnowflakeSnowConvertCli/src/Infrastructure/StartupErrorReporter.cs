@@ -48,7 +48,7 @@ public sealed class StartupErrorReporter
         _envelope.CaptureError(error.Code, error.Message, error.Suggestion, error.Context);
         // Log.CloseAndFlush ends Serilog for the process, so this reporter is meant for a terminal
         // error only.
-        _envelope.Flush(emitted: false);
+        _envelope.Flush(success: false);
         Log.CloseAndFlush();
         // Always 1, so callers can return it as the exit code.
         return 1;

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Cli.Commands.Common;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Assessment;

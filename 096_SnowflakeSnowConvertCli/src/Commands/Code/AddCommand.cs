@@ -1,7 +1,4 @@
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Cli.Commands.Execution;
-using Snowflake.SnowConvert.Cli.Commands.Projects;
-using Snowflake.SnowConvert.Cli.Console.Formatters;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Telemetry;
@@ -12,7 +9,6 @@ using Snowflake.SnowConvert.Jobs.Services.FileManagement;
 using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Jobs.Services.Reports;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.Results.Errors;
 using Spectre.Console.Cli;
 using System.Linq;
 
@@ -123,14 +119,14 @@ public class AddCommand : SimpleCommandBase<AddSettings>
         // Every path handed to the service is absolute. When no source id is given, the machine
         // name is used, so repeated adds from one machine share an id.
         var request = new CodeAddRequest(
-            InputPath: Path.GetFullPath(settings.InputPath),
+            AbsoluteInputPath: Path.GetFullPath(settings.InputPath),
             ProjectRoot: ProjectRoot!,
-            Project: ProjectMetadata!,
+            ProjectMetadata: ProjectMetadata!,
             Overwrite: settings.Overwrite,
             CodeAlreadySplit: settings.CodeAlreadySplit,
             SourceId: settings.SourceId ?? Environment.MachineName,
-            DedupMode: settings.DedupMode,
-            InformaticaParameterRoot: informaticaParameterRootResult.Data
+            Dedup: settings.DedupMode,
+            ResolveInformaticaParametersPmRoot: informaticaParameterRootResult.Data
         )
         {
             Databases = databaseSpecResult.Data!,
@@ -232,7 +228,7 @@ public class AddCommand : SimpleCommandBase<AddSettings>
     private static EtlAddSummary BuildEtlSummary(CodeAddResult data)
     {
         var filesAdded = data.PerSourceSummaries
-            .Where(s => s.Kind == CodeSourceKind.EtlArtifactSet)
+            .Where(s => s.Kind == CodeSourceKind.Etl)
             .Sum(s => s.FilesPromoted);
 
         // Invalid files are reported by their file name only.
@@ -391,11 +387,8 @@ public class AddCommand : SimpleCommandBase<AddSettings>
             return;
         }
 
-        // An unknown engine stage is passed as null text, while the raw stage value is still
-        // passed alongside it.
-        string? engineStage = data.EngineStage == CodeSplitExecutionStage.Unknown
-            ? null
-            : data.EngineStage.ToString();
+        // The stage is passed as text, and the raw stage value alongside it.
+        string? engineStage = data.EngineStage.ToString();
 
         var reportData = new CodeAddReportData(
             data.StartTimeUtc,

@@ -92,7 +92,7 @@ public class AddSettings : CommandSettings
     public CodeAddDedupMode DedupMode => Dedup switch
     {
         "keep-first" => CodeAddDedupMode.KeepFirst,
-        _ => CodeAddDedupMode.Error,
+        _ => CodeAddDedupMode.None,
     };
 
     /// <summary>

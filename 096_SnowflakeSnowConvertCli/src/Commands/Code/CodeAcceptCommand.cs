@@ -6,6 +6,7 @@ using Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
 using Snowflake.SnowConvert.Jobs.Services.CodeSync;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
 using Snowflake.SnowConvert.Results;
+using Spectre.Console;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Code;
@@ -34,7 +35,7 @@ public class CodeAcceptCommand(
     protected override Task<Result> ExecuteCommandAsync(CommandContext context, CodeAcceptSettings settings, CancellationToken cancellationToken)
     {
         // --where and the Registry-based `code where` command require a Registry; refuse for assessment-only projects.
-        if (!string.IsNullOrWhiteSpace(settings.Where) && ProjectMetadata.EffectiveProjectType == ProjectType.AssessmentOnly)
+        if (!string.IsNullOrWhiteSpace(settings.Where) && ProjectMetadata.EffectiveProjectType == ProjectType.CodeConversionOnly)
         {
             // An assessment-only project has no registry to evaluate --where against, so the
             // command fails before touching any files.

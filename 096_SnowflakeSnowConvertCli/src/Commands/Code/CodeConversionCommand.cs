@@ -14,14 +14,10 @@ using System.Threading.Tasks;
 using Miberia.Common.Contracts.Controller;
 using Spectre.Console;
 using Spectre.Console.Cli;
-using Snowflake.SnowConvert.Cli.Abstractions;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
-using Snowflake.SnowConvert.Cli.Console.Writers.CodeConversion;
-using Snowflake.SnowConvert.Cli.Console.Writers.Common;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Telemetry;
-using Snowflake.SnowConvert.Jobs.Infrastructure.FileAnalysis;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeConversion;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeConversion.Models;
 using Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
@@ -37,7 +33,6 @@ using Snowflake.SnowConvert.Jobs.Services.Seldavex;
 using Snowflake.SnowConvert.Cli.Infrastructure;
 using Snowflake.SnowConvert.Cli.Infrastructure.Help;
 using Snowflake.SnowConvert.Cli.Services.DynamicSettings;
-using Snowflake.SnowConvert.Cli.Services.Serialization;
 using Snowflake.SnowConvert.Cli.Services.Telemetry;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvert.CodeUnitRegistry;
@@ -370,7 +365,7 @@ public class CodeConversionCommand(
                 return exitCode;
             }
 
-            if (!await RunPreCommandChecksAsync(context, settings))
+            if (!await RunPreCommandChecksAsync(context, settings, includeProject: false))
             {
                 return exitCode;
             }
@@ -802,7 +797,7 @@ public class CodeConversionCommand(
         AddOptionalPathParameter(additionalParameters, "AiSkillsPath", settings.EnableEwiSkills);
 
         // A --where filter is rejected for assessment projects before any other parameter is set.
-        if (!string.IsNullOrEmpty(settings.Where) && metadata.EffectiveProjectType == ProjectType.Assessment)
+        if (!string.IsNullOrEmpty(settings.Where) && metadata.EffectiveProjectType == ProjectType.CodeConversionOnly)
         {
             return Result<Dictionary<string, string>>.Failure("PRJ0020");
         }
@@ -952,7 +947,7 @@ public class CodeConversionCommand(
         CodeConversionCommandSettings settings)
     {
         // Assessment and other project types, and dbt runs, keep whatever the settings chose.
-        if (metadata.EffectiveProjectType != ProjectType.FullMigration || settings.Dbt)
+        if (metadata.EffectiveProjectType != ProjectType.Full || settings.Dbt)
         {
             return;
         }

@@ -5,15 +5,8 @@ using Newtonsoft.Json;
 using Spectre.Console.Cli;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.Common.TelemetryMonitor.Enums;
-using Miberia.Common.Utils.Extensions;
-using Snowflake.SnowConvert.Conversion.Common.Extensions;
-using Snowflake.SnowConvert.Conversion.Common.Settings;
-using Snowflake.SnowConvert.Jobs.ExitCodes;
 using Snowflake.SnowConvert.Jobs.Orchestrators;
-using Snowflake.SnowConvertCore.Configuration;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.Utils.RootInfoSingleton;
 using Spectre.Console;
 using ValidationResult = Spectre.Console.ValidationResult;
 
@@ -183,7 +176,7 @@ public class CodeDeployAndCallCommand : CommandBase<CodeDeployAndCallSettings>
         }
         else
         {
-            Console.Out.WriteLine(JsonConvert.SerializeObject(proc));
+            System.Console.Out.WriteLine(JsonConvert.SerializeObject(proc));
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
 using Microsoft.Extensions.Logging;
-using Snowflake.DataMigrator.Extensions;
 using Snowflake.SnowConvert.Cli.Commands.TestGen;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
@@ -11,12 +10,9 @@ using Snowflake.SnowConvert.Cli.Services.Drivers;
 using Snowflake.SnowConvert.Cli.Services.Testing;
 using Snowflake.SnowConvert.Cli.Services.Validation;
 using Snowflake.SnowConvert.CodeUnitRegistry;
-using Snowflake.SnowConvert.Core.Utils;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Core.DriverLoading;
-using Snowflake.SnowConvert.Databases.Generic;
-using Snowflake.SnowConvert.Databases.Sqlserver;
 using Snowflake.SnowConvert.Jobs.Extensions;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Telemetry;
@@ -48,7 +44,7 @@ public class CodeDeployCommand : JobCommandBase<
     private readonly IFileSystemService fileSystem;
 
     protected override bool RequiresSourceAuthentication(CodeDeployCommandSettings settings)
-        => settings.Target == DeployTarget.SourcePlatform;
+        => settings.Target == DeployTarget.Source;
     protected override IReadOnlySet<SourceDialect> SupportedLanguages => DatabaseCapabilities.DeploymentDialects;
     protected override string SupportedLanguagesDisplayString => DatabaseCapabilities.DeploymentDialectsDisplayString;
     protected override string UnsupportedLanguageError => "DEP0008";
@@ -177,7 +173,7 @@ public class CodeDeployCommand : JobCommandBase<
         Logger.LogDebug("Using source language: {SourceLanguage}", ProjectMetadata.SourceDialect);
 
         // Align the generated ETL schema files with the target before deploying to it.
-        if (settings.Target == DeployTarget.SnowflakeProject)
+        if (settings.Target == DeployTarget.Snowflake)
         {
             var alignment = etlSchemaAlignmentService.Align(ProjectRoot);
             if (!alignment.Ok)
@@ -215,11 +211,11 @@ public class CodeDeployCommand : JobCommandBase<
 
         // ETL objects are kept only for -t snowflake with at least one package. The placeholders
         // branch keeps the (empty) lists and warns instead.
-        if (deployableEtlObjects.Count > 0 && settings.Target == DeployTarget.SnowflakeProject)
+        if (deployableEtlObjects.Count > 0 && settings.Target == DeployTarget.Snowflake)
         {
             Logger.LogInformation("Found {Count} deployable ETL package(s)", deployableEtlObjects.Count);
         }
-        else if (settings.EtlCrossPackagePlaceholders && settings.Target == DeployTarget.SnowflakeProject)
+        else if (settings.EtlCrossPackagePlaceholders && settings.Target == DeployTarget.Snowflake)
         {
             // The flag reserves names for OTHER packages, so it needs an ETL package in the deploy plan.
             EmitWarning(
@@ -276,8 +272,8 @@ public class CodeDeployCommand : JobCommandBase<
                 identityResolution.Error ??
                 Result.CreateError(
                     "DEP0018",
-                    new("Path", SourceBindingsPreflight.GetDefaultBindingsPath(ProjectRoot!)),
-                    new("Error", "Identity bindings resolution failed without error details.")));
+                    ("Path", SourceBindingsPreflight.GetDefaultBindingsPath(ProjectRoot!)),
+                    ("Error", "Identity bindings resolution failed without error details.")));
         }
 
         currentOptions = AssembleOptions(
@@ -329,7 +325,7 @@ public class CodeDeployCommand : JobCommandBase<
     {
         // An explicit --database-bindings takes precedence; the default bindings file is not
         // consulted in that mode.
-        if (databaseBindings is not null || settings.Target != DeployTarget.SnowflakeProject
+        if (databaseBindings is not null || settings.Target != DeployTarget.Snowflake
             || string.IsNullOrWhiteSpace(ProjectRoot))
         {
             return Result<IReadOnlyDictionary<string, string>?>.Success(null);
@@ -342,14 +338,14 @@ public class CodeDeployCommand : JobCommandBase<
         }
 
         var identityBindings = databaseBindingsFileReader.ReadOptionalSection(
-            bindingsPath, DeployTarget.SnowflakeProject);
+            bindingsPath, DeployTarget.Snowflake);
         if (!identityBindings.Ok)
         {
             return Result<IReadOnlyDictionary<string, string>?>.Failure(
                 identityBindings.Error ?? Result.CreateError(
                     "DEP0018",
-                    new("Path", bindingsPath),
-                    new("Error", "Bindings reader failed without error details.")));
+                    ("Path", bindingsPath),
+                    ("Error", "Bindings reader failed without error details.")));
         }
 
         var section = identityBindings.Data;
@@ -366,12 +362,12 @@ public class CodeDeployCommand : JobCommandBase<
             if (CodeDeploymentValidation.LooksUnedited(
                     name,
                     value,
-                    DeployTarget.SnowflakeProject))
+                    DeployTarget.Snowflake))
             {
                 return Result<IReadOnlyDictionary<string, string>?>.Failure(
                     "DEP0031",
-                    new("Path", bindingsPath),
-                    new("Binding", $"{name}: {value}"));
+                    ("Path", bindingsPath),
+                    ("Binding", $"{name}: {value}"));
             }
         }
 
@@ -399,10 +395,10 @@ public class CodeDeployCommand : JobCommandBase<
         IReadOnlyDictionary<string, string>? identityBindings,
         string? selectedDatabase)
     {
-        var deploymentType = settings.Target == DeployTarget.SnowflakeProject
+        var deploymentType = settings.Target == DeployTarget.Snowflake
             ? DbType.Snowflake
             : ResolvedSourceDbType;
-        var sourceConnectionId = settings.Target == DeployTarget.SnowflakeProject
+        var sourceConnectionId = settings.Target == DeployTarget.Snowflake
             ? ResolvedSnowflakeConnectionId
             : ResolvedSourceConnectionId;
 
@@ -411,7 +407,7 @@ public class CodeDeployCommand : JobCommandBase<
         IReadOnlyList<SupportingArtifact> deployableEtlSupportingArtifacts = Array.Empty<SupportingArtifact>();
         // Supporting artifacts are found only for -t snowflake with ETL packages, so the SQL-only
         // and source deploys never read ETL configuration.
-        if (settings.Target == DeployTarget.SnowflakeProject && deployableEtlObjects.Count > 0)
+        if (settings.Target == DeployTarget.Snowflake && deployableEtlObjects.Count > 0)
         {
             var supportingArtifactResolution = SupportingArtifactResolver.Resolve(
                 deployableEtlObjects.Select(e => e.ConvertedRoot), ProjectRoot, ProjectMetadata?.EtlSourcePath, Logger);
@@ -441,7 +437,7 @@ public class CodeDeployCommand : JobCommandBase<
             // Resume the deployed ETL task graph after the deploy.
             Activate = settings.Activate,
             // Dynamic SQL is checked only for the Snowflake target, unless it is switched off.
-            CheckDynamicSql = settings.Target == DeployTarget.SnowflakeProject && !settings.SkipDynamicSqlCheck,
+            CheckDynamicSql = settings.Target == DeployTarget.Snowflake && !settings.SkipDynamicSqlCheck,
             SelectedDatabase = selectedDatabase,
             RetryAttempts = settings.RetryAttempts,
             WhereFilter = settings.WhereClause,
@@ -451,7 +447,7 @@ public class CodeDeployCommand : JobCommandBase<
             // The command line wins when it carries a value; otherwise the default depends on
             // the Snowflake authentication method.
             Parallelism = settings.Parallelism ?? CodeDeploymentParallelism.DefaultParallelismFor(
-                settings.Target == DeployTarget.SnowflakeProject && IsSnowflakeConnectionResolutionCompleted
+                settings.Target == DeployTarget.Snowflake && IsSnowflakeConnectionResolutionCompleted
                     ? ResolvedSnowflakeCredentials?.AuthMethod
                     : null),
             DatabaseBindings = databaseBindings,
@@ -566,7 +562,7 @@ public class CodeDeployCommand : JobCommandBase<
 
         var etlDeployables = new List<EtlDeploymentObject>();
         var localDbtCodeUnits = new List<CodeUnit>();
-        if (settings.Target == DeployTarget.SnowflakeProject)
+        if (settings.Target == DeployTarget.Snowflake)
         {
             IReadOnlyList<CodeUnit> catalogUnits = allCodeUnits;
             // With a --where, allCodeUnits may lack the units an ETL package depends on. The full
@@ -625,7 +621,7 @@ public class CodeDeployCommand : JobCommandBase<
 
         // The placeholders option also needs every OTHER package, read in one extra registry pass.
         if (settings.EtlCrossPackagePlaceholders
-            && settings.Target == DeployTarget.SnowflakeProject
+            && settings.Target == DeployTarget.Snowflake
             && deployableEtlObjects.Count > 0)
         {
             // This re-read runs without the --where filter, so packages outside the selection
@@ -806,7 +802,7 @@ public class CodeDeployCommand : JobCommandBase<
         DeployTarget target,
         bool reportSkips)
     {
-        if (target != DeployTarget.SourcePlatform)
+        if (target != DeployTarget.Source)
         {
             return Result<IReadOnlyList<CodeUnit>>.Success(genericallyDeployable);
         }
@@ -837,7 +833,7 @@ public class CodeDeployCommand : JobCommandBase<
         {
             return Result<IReadOnlyList<CodeUnit>>.Failure(
                 "DEP0012",
-                new("TotalUnits", genericallyDeployable.Count.ToString()));
+                ("TotalUnits", genericallyDeployable.Count.ToString()));
         }
 
         return Result<IReadOnlyList<CodeUnit>>.Success(filtered);
@@ -860,7 +856,7 @@ public class CodeDeployCommand : JobCommandBase<
 
         // The ! here assumes the deploy-target filter already removed units without a source path,
         // and that -t snowflake units always have a converted path. A null path throws.
-        var relativePath = target == DeployTarget.SourcePlatform
+        var relativePath = target == DeployTarget.Source
             ? codeUnit!.Files!.Source!.Path!
             : codeUnit!.Files!.Converted!.Path!;
 
@@ -872,7 +868,7 @@ public class CodeDeployCommand : JobCommandBase<
 
         // For -t source the source object type is preferred, falling back to the target type. A
         // missing type throws instead of deploying an untyped object.
-        var objectType = (target == DeployTarget.SourcePlatform
+        var objectType = (target == DeployTarget.Source
             ? codeUnit!.Source?.ObjectType ?? codeUnit.Target?.ObjectType
             : codeUnit!.Target?.ObjectType) ?? throw new InvalidOperationException("Object type must be set for a deployable code unit.");
         var convertedObjectType = objectType.ToTopLevelObjectType();
@@ -884,7 +880,7 @@ public class CodeDeployCommand : JobCommandBase<
                 .ToList()
             : null;
 
-        var resolvedDatabase = target == DeployTarget.SourcePlatform
+        var resolvedDatabase = target == DeployTarget.Source
             ? codeUnit?.Source?.Database
             : codeUnit?.Target?.Database;
         // The `N/A` sentinel is never a database.
@@ -892,7 +888,7 @@ public class CodeDeployCommand : JobCommandBase<
         {
             resolvedDatabase = null;
         }
-        else if (target == DeployTarget.SnowflakeProject
+        else if (target == DeployTarget.Snowflake
             && !bindingsRequested
             && string.Equals(resolvedDatabase.Trim(), "defaultdb", StringComparison.OrdinalIgnoreCase))
         {
@@ -901,7 +897,7 @@ public class CodeDeployCommand : JobCommandBase<
             resolvedDatabase = null;
         }
 
-        var deploymentSchema = target == DeployTarget.SourcePlatform
+        var deploymentSchema = target == DeployTarget.Source
             ? codeUnit?.Source?.Schema
             : codeUnit?.Target?.Schema;
         if (string.IsNullOrWhiteSpace(deploymentSchema) || deploymentSchema.Contains("N/A", StringComparison.OrdinalIgnoreCase))
@@ -909,7 +905,7 @@ public class CodeDeployCommand : JobCommandBase<
             deploymentSchema = null;
         }
 
-        var sourceObjectName = target == DeployTarget.SourcePlatform
+        var sourceObjectName = target == DeployTarget.Source
             ? codeUnit?.Source?.Name
             : null;
         // Unlike the database and schema checks, this one drops only a name that is exactly "N/A"
@@ -943,7 +939,7 @@ public class CodeDeployCommand : JobCommandBase<
         // Bindable path resolution and its existence check apply only to -t source with explicit
         // bindings. Every other path is joined to the project root without checking that it
         // exists.
-        if (target != DeployTarget.SourcePlatform || !bindingsRequested)
+        if (target != DeployTarget.Source || !bindingsRequested)
         {
             return Result<string>.Success(Path.Combine(ProjectRoot!, relativePath));
         }
@@ -1267,7 +1263,7 @@ public class CodeDeployCommand : JobCommandBase<
             return Result.Success();
         }
 
-        if (result.Data.Target == DeployTarget.SourcePlatform)
+        if (result.Data.Target == DeployTarget.Source)
         {
             return Result.Success();
         }

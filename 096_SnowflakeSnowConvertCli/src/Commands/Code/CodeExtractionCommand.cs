@@ -812,15 +812,15 @@ public class CodeExtractionCommand : JobCommandBase<
             {
                 assessmentResult = await RunRegistryAssessmentAsync(
                     new CodeAssessmentExecutionRequest(
-                        DialectKey: sourceDialect,
-                        ExtractionSourcePath: projectPaths.Source,
-                        PathConfiguration: projectPaths,
+                        SourceDialect: sourceDialect,
+                        AssessmentInputPath: projectPaths.Source,
+                        ProjectPaths: projectPaths,
                         SourceId: resolvedSourceId,
-                        AllowConversionArtifacts: ProjectMetadata.IsCodeConversionOnly,
-                        ApplyDefaultSchema: false,
-                        AdditionalConfiguration: null,
-                        ProgressReporter: progress,
-                        SuppressConsoleOutput: false),
+                        CodeConversionOnly: ProjectMetadata.IsCodeConversionOnly,
+                        MidwayWorkflow: false,
+                        AdditionalParameters: null,
+                        Progress: progress,
+                        RegistryValidationIsFatal: false),
                     progress,
                     startTimestamp,
                     shutdown.Token);
@@ -837,7 +837,7 @@ public class CodeExtractionCommand : JobCommandBase<
 
             // The project type is changed and saved only after the assessment succeeds. A failed
             // or cancelled registry update leaves the project type as it was.
-            ProjectMetadata.ProjectType = ProjectType.CodeConversion;
+            ProjectMetadata.ProjectType = ProjectType.Full;
             PersistProjectType(ProjectMetadata.ProjectType, ProjectRoot);
             Console.Success("Code unit registry generated successfully.");
             // Archive errors are only logged. Once the registry has been written, the command
@@ -980,8 +980,8 @@ public class CodeExtractionCommand : JobCommandBase<
             {
                 emitter.AddUnresolvedObject(
                     CodeUnitPayloadFields.StatusFailed,
-                    fullName: null,
-                    objectName: file.ObjectName,
+                    codeUnitId: null,
+                    name: file.ObjectName,
                     objectType: file.ObjectType.ToString());
             }
         }

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Cli.Commands.Abstractions;
-using Snowflake.SnowConvert.Cli.Output.Results.Models;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Cli.Infrastructure;
@@ -142,7 +140,7 @@ public class CodeSyncCommand : SimpleCommandBase<CodeSyncSettings>
             // Baselines are saved right after conversion and before the converted copy overwrites
             // the Snowflake folder, so they reflect the fresh conversion. A failure here only
             // produces warnings and never stops the sync.
-            foreach (var warning in _codeWorkflowService.SaveCoverageBaselines(projectPaths.ProjectRoot, buildDirectory: null))
+            foreach (var warning in _codeWorkflowService.SaveCoverageBaselines(projectPaths.ProjectRoot, filter: null))
             {
                 EmitWarning("COVERAGE_BASELINE_NOT_SAVED", warning);
             }
@@ -195,7 +193,7 @@ public class CodeSyncCommand : SimpleCommandBase<CodeSyncSettings>
                 Logger.LogWarning("Code sync succeeded, but the conversion reports archive could not be created: {Error}", archiveResult.Error?.Message);
             }
 
-            var summaryResult = _conversionSummaryWriter.Write(projectDirectory);
+            var summaryResult = _conversionSummaryWriter.Write(projectDirectory, null);
             if (!summaryResult.Ok)
             {
                 Logger.LogWarning("Code sync succeeded, but ConversionSummary.txt could not be written: {Error}", summaryResult.Error?.Message);
@@ -298,8 +296,8 @@ public class CodeSyncCommand : SimpleCommandBase<CodeSyncSettings>
             CreatedAt = DateTime.UtcNow,
             SnowflakeConnection = settings.Connection,
             ProjectType = (sourceDialect.SupportsNewProjectStructure())
-                ? ProjectType.SMA
-                : ProjectType.SC
+                ? ProjectType.Full
+                : ProjectType.CodeConversionOnly
         };
 
         var createResult = ProjectService.CreateProject(projectDirectory, metadata);

@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Snowflake.SnowConvert.Cli.Infrastructure;
-using Snowflake.SnowConvert.Cli.Telemetry.Events;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
 

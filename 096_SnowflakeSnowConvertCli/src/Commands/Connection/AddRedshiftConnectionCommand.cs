@@ -2,7 +2,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Snowflake.SnowConvert.Cli.Commands.Profile;
 using Snowflake.SnowConvert.Cli.Infrastructure;
-using Snowflake.SnowConvert.Cli.Telemetry.Events;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
 

@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.Cli.Telemetry;
-using Snowflake.SnowConvert.Core.RedshiftToSnowflake.Client;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Connection;

@@ -1,7 +1,5 @@
 using System.Threading;
 using System.Threading.Tasks;
-using Miberia.Common.Contracts.Messages;
-using Snowflake.SnowConvert.Cli.Telemetry;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
 

@@ -1,6 +1,5 @@
 using System.Threading;
 using System.Threading.Tasks;
-using Snowflake.SnowConvert.Cli.Telemetry;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
 

@@ -27,7 +27,7 @@ public class BigQueryCredentialsHandler
                new FieldDescriptor("Project", Required: true, "--project <PROJECT>"),
                new FieldDescriptor("Dataset", Required: false, "--dataset <DATASET>"),
                new FieldDescriptor("Location", Required: false, "--location <LOCATION>"),
-               new FieldDescriptor("CredentialsFile", Required: true, "--credentials-file <CREDENTIALS_FILE>", IsSecret: true),
+               new FieldDescriptor("CredentialsFile", Required: true, "--credentials-file <CREDENTIALS_FILE>", Secret: true),
                new FieldDescriptor("ConnectionTimeout", Required: false, "--connection-timeout <CONNECTION_TIMEOUT>", DefaultConnectionTimeout),
             },
             settings =>

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Cli.Infrastructure.Commands;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Infrastructure.Constants;
 using Snowflake.SnowConvert.Databases.Abstractions;

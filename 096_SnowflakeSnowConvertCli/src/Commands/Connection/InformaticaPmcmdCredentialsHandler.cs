@@ -21,7 +21,7 @@ public class InformaticaPmcmdCredentialsHandler(
     IAnsiConsole console,
     ITomlCredentialsManager credentialsManager,
     IEtlConnectionStore connectionStore)
-    : CliCredentialsHandlerBase<AddInformaticaPmcmdConnectionSettings>(console, credentialsManager, DbType.Informatica)
+    : CliCredentialsHandlerBase<AddInformaticaPmcmdConnectionSettings>(console, credentialsManager, DbType.EtlPlatform)
 {
     public const string Platform = "informatica";
 
@@ -94,22 +94,22 @@ public class InformaticaPmcmdCredentialsHandler(
                 "pmcmd (repository credentials)",
                 [
                     .. PmcmdFieldDescriptors("Path to the pmcmd executable", "Path to domains.infa (optional)"),
-                    new FieldDescriptor("PmrepPath", Required: false, CliTemplate: "--pmrep-path <PMREP_PATH>", Description: "Path to the pmrep executable (optional, for --deploy-units)"),
-                    new FieldDescriptor("Repository", Required: false, CliTemplate: "--repository <REPOSITORY>", Description: "PowerCenter repository name (optional, for --deploy-units)"),
-                    new FieldDescriptor("SecurityDomain", Required: false, CliTemplate: "--security-domain <SECURITY_DOMAIN>", Description: "Repository security domain (optional, default Native)")
+                    new FieldDescriptor("PmrepPath", Required: false, Flag: "--pmrep-path <PMREP_PATH>", PromptLabel: "Path to the pmrep executable (optional, for --deploy-units)"),
+                    new FieldDescriptor("Repository", Required: false, Flag: "--repository <REPOSITORY>", PromptLabel: "PowerCenter repository name (optional, for --deploy-units)"),
+                    new FieldDescriptor("SecurityDomain", Required: false, Flag: "--security-domain <SECURITY_DOMAIN>", PromptLabel: "Repository security domain (optional, default Native)")
                 ],
                 ToCredentials),
             [PmcmdSshAuthMethod] = new(
                 "pmcmd over SSH (pmcmd runs on a remote host)",
                 [
-                    new FieldDescriptor("SshHost", Required: true, CliTemplate: "--ssh-host <SSH_HOST>", Description: "SSH host where pmcmd runs"),
-                    new FieldDescriptor("SshPort", Required: false, CliTemplate: "--ssh-port <SSH_PORT>", Description: "SSH port (optional, default 22)"),
-                    new FieldDescriptor("SshUser", Required: true, CliTemplate: "--ssh-user <SSH_USER>", Description: "SSH user"),
-                    new FieldDescriptor("SshPassword", Required: false, CliTemplate: "--ssh-password <SSH_PASSWORD>", IsSecret: true, Description: "SSH password (leave empty to use a private key)"),
-                    new FieldDescriptor("SshKeyPath", Required: false, CliTemplate: "--ssh-key-path <SSH_KEY_PATH>", Description: "Path to the SSH private key (optional)"),
-                    new FieldDescriptor("SshKeyPassphrase", Required: false, CliTemplate: "--ssh-key-passphrase <SSH_KEY_PASSPHRASE>", IsSecret: true, Description: "Private key passphrase (optional)"),
-                    new FieldDescriptor("SshKnownHostsFile", Required: false, CliTemplate: "--ssh-known-hosts-file <SSH_KNOWN_HOSTS_FILE>", Description: "known_hosts file to trust (optional)"),
-                    new FieldDescriptor("SshEnvFile", Required: false, CliTemplate: "--ssh-env-file <SSH_ENV_FILE>", Description: "Script to source on the SSH host before pmcmd (optional)"),
+                    new FieldDescriptor("SshHost", Required: true, Flag: "--ssh-host <SSH_HOST>", PromptLabel: "SSH host where pmcmd runs"),
+                    new FieldDescriptor("SshPort", Required: false, Flag: "--ssh-port <SSH_PORT>", PromptLabel: "SSH port (optional, default 22)"),
+                    new FieldDescriptor("SshUser", Required: true, Flag: "--ssh-user <SSH_USER>", PromptLabel: "SSH user"),
+                    new FieldDescriptor("SshPassword", Required: false, Flag: "--ssh-password <SSH_PASSWORD>", Secret: true, PromptLabel: "SSH password (leave empty to use a private key)"),
+                    new FieldDescriptor("SshKeyPath", Required: false, Flag: "--ssh-key-path <SSH_KEY_PATH>", PromptLabel: "Path to the SSH private key (optional)"),
+                    new FieldDescriptor("SshKeyPassphrase", Required: false, Flag: "--ssh-key-passphrase <SSH_KEY_PASSPHRASE>", Secret: true, PromptLabel: "Private key passphrase (optional)"),
+                    new FieldDescriptor("SshKnownHostsFile", Required: false, Flag: "--ssh-known-hosts-file <SSH_KNOWN_HOSTS_FILE>", PromptLabel: "known_hosts file to trust (optional)"),
+                    new FieldDescriptor("SshEnvFile", Required: false, Flag: "--ssh-env-file <SSH_ENV_FILE>", PromptLabel: "Script to source on the SSH host before pmcmd (optional)"),
                     .. PmcmdFieldDescriptors("Path to pmcmd on the SSH host", "Path to domains.infa on the SSH host (optional)")
                 ],
                 ToSshCredentials)
@@ -117,12 +117,12 @@ public class InformaticaPmcmdCredentialsHandler(
 
     private static FieldDescriptor[] PmcmdFieldDescriptors(string pmcmdPathLabel, string domainsFileLabel) =>
     [
-        new FieldDescriptor("PmcmdPath", Required: true, CliTemplate: "--pmcmd-path <PMCMD_PATH>", Description: pmcmdPathLabel),
-        new FieldDescriptor("User", Required: true, CliTemplate: "--user <USER>", Description: "Informatica repository user"),
-        new FieldDescriptor("Password", Required: true, CliTemplate: "--password <PASSWORD>", IsSecret: true),
-        new FieldDescriptor("Service", Required: true, CliTemplate: "--service <SERVICE>", Description: "Integration Service name"),
-        new FieldDescriptor("Domain", Required: true, CliTemplate: "--domain <DOMAIN>", Description: "Informatica domain"),
-        new FieldDescriptor("InfaDomainsFile", Required: false, CliTemplate: "--infa-domains-file <INFA_DOMAINS_FILE>", Description: domainsFileLabel)
+        new FieldDescriptor("PmcmdPath", Required: true, Flag: "--pmcmd-path <PMCMD_PATH>", PromptLabel: pmcmdPathLabel),
+        new FieldDescriptor("User", Required: true, Flag: "--user <USER>", PromptLabel: "Informatica repository user"),
+        new FieldDescriptor("Password", Required: true, Flag: "--password <PASSWORD>", Secret: true),
+        new FieldDescriptor("Service", Required: true, Flag: "--service <SERVICE>", PromptLabel: "Integration Service name"),
+        new FieldDescriptor("Domain", Required: true, Flag: "--domain <DOMAIN>", PromptLabel: "Informatica domain"),
+        new FieldDescriptor("InfaDomainsFile", Required: false, Flag: "--infa-domains-file <INFA_DOMAINS_FILE>", PromptLabel: domainsFileLabel)
     ];
 
     private static EtlPlatformCredentials ToCredentials(AddInformaticaPmcmdConnectionSettings s)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Snowflake.SnowConvert.Cli.Commands.ConnectionsAdd;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Infrastructure;
 using Snowflake.SnowConvert.Databases.Abstractions;
@@ -72,28 +71,28 @@ public class OracleCredentialsHandler : CliCredentialsHandlerBase<AddOracleConne
                 DisplayName: "Standard (Username/Password)",
                 Fields: new[]
                 {
-                    new FieldDescriptor("Host", Required: false, FlagTemplate: "--host <HOST>",
-                        Description: "Host (leave empty to use a TNS alias or connect descriptor)"),
-                    new FieldDescriptor("User", Required: true, FlagTemplate: "--user <USER>"),
-                    new FieldDescriptor("ServiceName", Required: false, FlagTemplate: "--service-name <SERVICE_NAME>"),
-                    new FieldDescriptor("Port", Required: false, FlagTemplate: "--port <PORT>", DefaultValue: DefaultPort),
-                    new FieldDescriptor("Protocol", Required: false, FlagTemplate: "--protocol <PROTOCOL>",
+                    new FieldDescriptor("Host", Required: false, Flag: "--host <HOST>",
+                        PromptLabel: "Host (leave empty to use a TNS alias or connect descriptor)"),
+                    new FieldDescriptor("User", Required: true, Flag: "--user <USER>"),
+                    new FieldDescriptor("ServiceName", Required: false, Flag: "--service-name <SERVICE_NAME>"),
+                    new FieldDescriptor("Port", Required: false, Flag: "--port <PORT>", DefaultValue: DefaultPort),
+                    new FieldDescriptor("Protocol", Required: false, Flag: "--protocol <PROTOCOL>",
                         DefaultValue: TcpName),
-                    new FieldDescriptor("TnsAlias", Required: false, FlagTemplate: "--tns-alias <TNS_ALIAS>",
-                        Description: "TNS alias (leave empty to enter a connect descriptor)"),
-                    new FieldDescriptor("TnsAdmin", Required: false, FlagTemplate: "--tns-admin <TNS_ADMIN>",
-                        Description: "TNS admin directory (holds tnsnames.ora)"),
+                    new FieldDescriptor("TnsAlias", Required: false, Flag: "--tns-alias <TNS_ALIAS>",
+                        PromptLabel: "TNS alias (leave empty to enter a connect descriptor)"),
+                    new FieldDescriptor("TnsAdmin", Required: false, Flag: "--tns-admin <TNS_ADMIN>",
+                        PromptLabel: "TNS admin directory (holds tnsnames.ora)"),
                     new FieldDescriptor("ConnectDescriptor", Required: false,
-                        FlagTemplate: "--connect-descriptor <CONNECT_DESCRIPTOR>"),
-                    new FieldDescriptor("WalletDirectory", Required: false, FlagTemplate: "--wallet-dir <WALLET_DIR>",
-                        Description: "Wallet directory (leave empty for none)"),
-                    new FieldDescriptor("WalletPassword", Required: false, FlagTemplate: "--wallet-password <WALLET_PASSWORD>",
-                        IsSecret: true, Description: "Wallet password (leave empty for an auto-login wallet)"),
-                    new FieldDescriptor("Password", Required: true, FlagTemplate: "--password <PASSWORD>", IsSecret: true),
+                        Flag: "--connect-descriptor <CONNECT_DESCRIPTOR>"),
+                    new FieldDescriptor("WalletDirectory", Required: false, Flag: "--wallet-dir <WALLET_DIR>",
+                        PromptLabel: "Wallet directory (leave empty for none)"),
+                    new FieldDescriptor("WalletPassword", Required: false, Flag: "--wallet-password <WALLET_PASSWORD>",
+                        Secret: true, PromptLabel: "Wallet password (leave empty for an auto-login wallet)"),
+                    new FieldDescriptor("Password", Required: true, Flag: "--password <PASSWORD>", Secret: true),
                     new FieldDescriptor("ConnectionTimeout", Required: false,
-                        FlagTemplate: "--connection-timeout <CONNECTION_TIMEOUT>", DefaultValue: "30")
+                        Flag: "--connection-timeout <CONNECTION_TIMEOUT>", DefaultValue: "30")
                 },
-                BuildCredentials: settings =>
+                CreateModel: settings =>
                 {
                     // The mode is worked out from the alias and descriptor, not from the host. So
                     // a host typed alongside an alias still gives the alias mode here, and

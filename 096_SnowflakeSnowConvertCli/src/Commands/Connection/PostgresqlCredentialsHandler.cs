@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Snowflake.SnowConvert.Cli.Commands.ConnectionsAdd;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
@@ -49,17 +48,17 @@ public class PostgresqlCredentialsHandler : CliCredentialsHandlerBase<AddPostgre
                 DisplayName: "Standard (Username/Password)",
                 Fields: new[]
                 {
-                    new FieldDescriptor("Host", Required: true, FlagTemplate: "--host <HOST>"),
-                    new FieldDescriptor("User", Required: true, FlagTemplate: "--user <USER>"),
-                    new FieldDescriptor("Database", Required: true, FlagTemplate: "--database <DATABASE>"),
-                    new FieldDescriptor("Port", Required: false, FlagTemplate: "--port <PORT>", DefaultValue: DefaultPort),
-                    new FieldDescriptor("Password", Required: true, FlagTemplate: "--password <PASSWORD>", IsSecret: true),
-                    new FieldDescriptor("SslMode", Required: false, FlagTemplate: "--ssl-mode <SSL_MODE>",
+                    new FieldDescriptor("Host", Required: true, Flag: "--host <HOST>"),
+                    new FieldDescriptor("User", Required: true, Flag: "--user <USER>"),
+                    new FieldDescriptor("Database", Required: true, Flag: "--database <DATABASE>"),
+                    new FieldDescriptor("Port", Required: false, Flag: "--port <PORT>", DefaultValue: DefaultPort),
+                    new FieldDescriptor("Password", Required: true, Flag: "--password <PASSWORD>", Secret: true),
+                    new FieldDescriptor("SslMode", Required: false, Flag: "--ssl-mode <SSL_MODE>",
                         DefaultValue: DefaultSslMode),
                     new FieldDescriptor("ConnectionTimeout", Required: false,
-                        FlagTemplate: "--connection-timeout <CONNECTION_TIMEOUT>", DefaultValue: DefaultConnectionTimeout)
+                        Flag: "--connection-timeout <CONNECTION_TIMEOUT>", DefaultValue: DefaultConnectionTimeout)
                 },
-                BuildCredentials: settings => new PostgresqlStandardCredentials
+                CreateModel: settings => new PostgresqlStandardCredentials
                 {
                     Host = settings.Host ?? throw new ArgumentNullException(nameof(AddPostgresqlConnectionSettings.Host)),
                     Username = settings.User ?? throw new ArgumentNullException(nameof(AddPostgresqlConnectionSettings.User)),

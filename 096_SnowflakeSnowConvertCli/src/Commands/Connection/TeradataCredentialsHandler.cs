@@ -1,7 +1,6 @@
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
-using Snowflake.SnowConvert.Cli.Commands.Connection.Auths;
 using Spectre.Console;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Connection;
@@ -68,27 +67,27 @@ public class TeradataCredentialsHandler(
                 [
                     new FieldDescriptor(
                         "Host", Required: true,
-                        CliFlag: "--host <HOST>"),
+                        Flag: "--host <HOST>"),
                     new FieldDescriptor(
                         "User", Required: true,
-                        CliFlag: "--user <USER>"),
+                        Flag: "--user <USER>"),
                     new FieldDescriptor(
                         "Database", Required: true,
-                        CliFlag: "--database <DATABASE>"),
+                        Flag: "--database <DATABASE>"),
                     new FieldDescriptor(
                         "Port", Required: false,
-                        CliFlag: "--port <PORT>",
+                        Flag: "--port <PORT>",
                         DefaultValue: DefaultPort),
                     new FieldDescriptor(
                         "Password", Required: true,
-                        CliFlag: "--password <PASSWORD>",
-                        IsSecret: true),
+                        Flag: "--password <PASSWORD>",
+                        Secret: true),
                     new FieldDescriptor(
                         "ConnectionTimeout", Required: false,
-                        CliFlag: "--connection-timeout <CONNECTION_TIMEOUT>",
+                        Flag: "--connection-timeout <CONNECTION_TIMEOUT>",
                         DefaultValue: "30")
                 ],
-                Build: s => new TeradataStandardCredentials
+                CreateModel: s => new TeradataStandardCredentials
                 {
                     Host = s.Host ?? throw new ArgumentNullException(nameof(s.Host)),
                     Username = s.User ?? throw new ArgumentNullException(nameof(s.User)),
@@ -104,27 +103,27 @@ public class TeradataCredentialsHandler(
                 [
                     new FieldDescriptor(
                         "Host", Required: true,
-                        CliFlag: "--host <HOST>"),
+                        Flag: "--host <HOST>"),
                     new FieldDescriptor(
                         "User", Required: true,
-                        CliFlag: "--user <USER>"),
+                        Flag: "--user <USER>"),
                     new FieldDescriptor(
                         "Database", Required: true,
-                        CliFlag: "--database <DATABASE>"),
+                        Flag: "--database <DATABASE>"),
                     new FieldDescriptor(
                         "Port", Required: false,
-                        CliFlag: "--port <PORT>",
+                        Flag: "--port <PORT>",
                         DefaultValue: DefaultPort),
                     new FieldDescriptor(
                         "Password", Required: true,
-                        CliFlag: "--password <PASSWORD>",
-                        IsSecret: true),
+                        Flag: "--password <PASSWORD>",
+                        Secret: true),
                     new FieldDescriptor(
                         "ConnectionTimeout", Required: false,
-                        CliFlag: "--connection-timeout <CONNECTION_TIMEOUT>",
+                        Flag: "--connection-timeout <CONNECTION_TIMEOUT>",
                         DefaultValue: "30")
                 ],
-                Build: s => new TeradataLdapCredentials
+                CreateModel: s => new TeradataLdapCredentials
                 {
                     Host = s.Host ?? throw new ArgumentNullException(nameof(s.Host)),
                     Username = s.User ?? throw new ArgumentNullException(nameof(s.User)),

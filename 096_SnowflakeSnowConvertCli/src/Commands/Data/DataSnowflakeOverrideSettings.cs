@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
-using Snowflake.SnowConvert.Cli.Commands.Common;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Data;

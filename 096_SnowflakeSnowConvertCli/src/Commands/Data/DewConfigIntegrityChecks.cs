@@ -193,7 +193,7 @@ internal static class DewConfigIntegrityChecks
       return DoctorCheck.Pass(
         SnowflakeAccountCheckLabel,
         $"Worker config task-source/target connections resolve to the orchestrator account '{cliAccount}'.",
-        doctorSection: "DEW");
+        section: "DEW");
     }
 
     return DoctorCheck.Fail(
@@ -201,7 +201,7 @@ internal static class DewConfigIntegrityChecks
       $"Worker config connections resolve to a different Snowflake account than '{cliAccount}': " +
       $"{string.Join("; ", mismatched)}. The config is out of date.",
       $"Regenerate the worker config for the current Snowflake connection: {RegenerateConfigCommand}.",
-      doctorSection: "DEW");
+      section: "DEW");
   }
 
   /// <summary>
@@ -258,14 +258,14 @@ internal static class DewConfigIntegrityChecks
       return DoctorCheck.Pass(
         SourceConnectionCheckLabel,
         $"Worker config source connection '{configConnection}' matches the project's source connection.",
-        doctorSection: "DEW");
+        section: "DEW");
     }
 
     return DoctorCheck.Fail(
       SourceConnectionCheckLabel,
       $"Worker config source connection is '{configConnection}', but the project's is '{projectSourceConnection}'. The config is out of date.",
       $"Regenerate the worker config for the current source connection: {RegenerateConfigCommand}.",
-      doctorSection: "DEW");
+      section: "DEW");
   }
 
   /// <summary>
@@ -287,7 +287,7 @@ internal static class DewConfigIntegrityChecks
       return DoctorCheck.Pass(
         AffinityCheckLabel,
         $"Worker config affinity '{configAffinity}' claims the project's default affinity '{projectAffinity}'.",
-        doctorSection: "DEW");
+        section: "DEW");
     }
 
     // This is only a WARN, because a mismatched affinity is advisory rather than broken.
@@ -295,7 +295,7 @@ internal static class DewConfigIntegrityChecks
       AffinityCheckLabel,
       $"Worker config affinity is '{configAffinity}', but the project's default affinity is '{projectAffinity}', so this worker will not pick up this project's workflows.",
       $"Align them if unintended: regenerate the worker config ({RegenerateConfigCommand}) or set the project default (`scai project defaults set --affinity <group>`).",
-      doctorSection: "DEW");
+      section: "DEW");
   }
 
   /// <summary>
@@ -361,14 +361,14 @@ internal static class DewConfigIntegrityChecks
       return DoctorCheck.Pass(
         MetadataDatabaseCheckLabel,
         $"Worker config metadata database '{configDatabase}' matches the resolved metadata database.",
-        doctorSection: "DEW");
+        section: "DEW");
     }
 
     return DoctorCheck.Fail(
       MetadataDatabaseCheckLabel,
       $"Worker config metadata database is '{configDatabase}', but the resolved one is '{resolvedDatabase}'. The config is out of date.",
       $"Regenerate the worker config for the current metadata database: {RegenerateConfigCommand}.",
-      doctorSection: "DEW");
+      section: "DEW");
   }
 
   /// <summary>

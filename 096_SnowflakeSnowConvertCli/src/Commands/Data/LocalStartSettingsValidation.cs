@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Cli.Commands.Common.Verbs.Start;
 using Spectre.Console;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Data;

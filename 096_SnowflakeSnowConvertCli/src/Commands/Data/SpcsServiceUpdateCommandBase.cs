@@ -176,10 +176,10 @@ public abstract class SpcsServiceUpdateCommandBase<TSettings>
                 .EvaluateAsync(
                     ServiceDisplayName,
                     () => Task.FromResult(status),
-                    dryRun: false,
-                    yes: settings.Yes,
-                    onUpgradeStarting: null,
-                    canceledKeepsUpdate: false);
+                    autoUpdateDisabled: false,
+                    skipPrompt: settings.Yes,
+                    resumeUpdateCommand: null,
+                    replaceCustomImage: false);
 
             if (JsonEnvelope.IsActive)
             {
@@ -262,9 +262,9 @@ public abstract class SpcsServiceUpdateCommandBase<TSettings>
             var resumeResult = await DataEnvironmentSetup.EnsureComputePoolResumedAsync(
                 ComputePoolService, Console,
                 ResolvedSnowflakeCredentials, computePool,
-                skipIfNotRunning: true,
-                errorCode: UpdateFailedError,
-                ct: cancellationToken);
+                resumeRequested: true,
+                setupFailedErrorCode: UpdateFailedError,
+                cancellationToken: cancellationToken);
             if (!resumeResult.Ok) return resumeResult;
         }
 
@@ -277,12 +277,12 @@ public abstract class SpcsServiceUpdateCommandBase<TSettings>
             UpdateFailedError,
             // Re-query (compared against the Dev build in dev mode too, so the
             // decision is fresh).
-            checkStatusForUpgrade: async () => TargetCustomImage(
+            getStatus: async () => TargetCustomImage(
                 CompareWithDevBuildWhenDeployingIt(await GetStatusAsync(settings, cancellationToken), devBuildTag),
                 customImage),
-            dryRun: false,
-            yes: settings.Yes,
-            onUpgradeStarting: onUpgradeStarting =>
+            autoUpdateDisabled: false,
+            skipPrompt: settings.Yes,
+            upgrade: onUpgradeStarting =>
             {
                 // The dev label takes precedence over the custom image tag. The callback's second
                 // argument is only replaced when a label exists.

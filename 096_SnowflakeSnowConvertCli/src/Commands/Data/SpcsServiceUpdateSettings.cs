@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using Snowflake.SnowConvert.Core.Constants;
-using Snowflake.SnowConvert.Cli.Console.Settings;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Data;

@@ -1,11 +1,9 @@
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Miberia.Common.TelemetryMonitor.Contracts;
 using Spectre.Console.Cli;
 using Snowflake.SnowConvert.Cli.Commands;
-using Snowflake.SnowConvert.Cli.Commands.Base.Execution;
-using Snowflake.SnowConvert.Cli.Commands.Base.Telemetry;
+using Snowflake.SnowConvert.Cli.Infrastructure.Telemetry;
 using Snowflake.SnowConvert.Results;
 
 namespace Snowflake.SnowConvert.Cli.Commands.DbtQuality;

@@ -106,7 +106,7 @@ public static class InstallDoctorChecks
         if (string.IsNullOrWhiteSpace(pluginRoot))
         {
             return new DoctorFinding(PluginVersionId, DoctorSeverity.Info,
-                "No AIM plugin root. Plugin version gate skipped.", detail: null);
+                "No AIM plugin root. Plugin version gate skipped.", Detail: null);
         }
 
         var minVersionPath = Path.Combine(pluginRoot, MinScaiVersionFileName);
@@ -179,7 +179,7 @@ public static class InstallDoctorChecks
         if (string.IsNullOrWhiteSpace(pluginRoot))
         {
             return new DoctorFinding(PluginCurId, DoctorSeverity.Info,
-                "No AIM plugin root. Code Unit Registry gate skipped.", detail: null);
+                "No AIM plugin root. Code Unit Registry gate skipped.", Detail: null);
         }
 
         var minVersionPath = Path.Combine(pluginRoot, MinCurVersionFileName);

@@ -108,7 +108,7 @@ public sealed class InstallDoctorWriter(IAnsiConsole console)
     public void Write(ProjectDoctorData data)
     {
         console.WriteLine();
-        console.MarkupLine(ConsoleFormatters.Bold("Install check", isStdError: false));
+        console.MarkupLine(ConsoleFormatters.Bold("Install check", noEscape: false));
         console.MarkupLine("[dim]Command: scai doctor — scai and AIM install. No project and no database login.[/]");
         console.WriteLine();
 

@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Infrastructure;
-using Snowflake.SnowConvert.Jobs.Constants.Output;
 using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console;

@@ -111,7 +111,7 @@ public sealed class ProfileCreateCommand : ProfileCommandBase<ProfileCreateSetti
 
         // The base profile is left out, so only the project's own profiles are compared and saved
         // back.
-        var loadResult = this.ProfileService.LoadProfiles(this.ProjectRoot, includeBaseProfile: false);
+        var loadResult = this.ProfileService.LoadProfiles(this.ProjectRoot, required: false);
         if (!loadResult.Ok)
         {
             return Results.Result.Failure(loadResult.Error);

@@ -32,7 +32,7 @@ public sealed class ProfileListCommand : ProfileCommandBase<ProfileListSettings>
     {
         // Passing requireExisting false lets the listing run before any profile file exists, so an
         // empty project shows an empty list rather than failing.
-        var loadResult = ProfileService.LoadProfiles(ProjectRoot, requireExisting: false);
+        var loadResult = ProfileService.LoadProfiles(ProjectRoot, required: false);
         if (!loadResult.Ok)
         {
             return Task.FromResult(Result.Failure(loadResult.Error!));

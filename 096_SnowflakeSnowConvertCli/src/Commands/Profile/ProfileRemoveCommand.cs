@@ -38,7 +38,7 @@ public sealed class ProfileRemoveCommand : ProfileCommandBase<ProfileRemoveSetti
 
         // requireExisting true makes a missing profile file a load error instead of an empty
         // document.
-        var loadResult = ProfileService.LoadProfiles(ProjectRoot, requireExisting: true);
+        var loadResult = ProfileService.LoadProfiles(ProjectRoot, required: true);
         if (!loadResult.Ok)
         {
             return Task.FromResult(Result.Failure(loadResult.Error!));

@@ -36,7 +36,7 @@ public sealed class ProfileSetDefaultCommand : ProfileCommandBase<ProfileSetDefa
             return Task.FromResult(Result.Failure("PFL0008", ("fieldName", "name")));
         }
 
-        var loadResult = ProfileService.LoadProfiles(ProjectRoot, requireExisting: true);
+        var loadResult = ProfileService.LoadProfiles(ProjectRoot, required: true);
         if (!loadResult.Ok)
         {
             return Task.FromResult(Result.Failure(loadResult.Error!));

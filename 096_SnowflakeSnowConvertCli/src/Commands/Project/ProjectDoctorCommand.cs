@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using global::Snowflake.SnowConvert.Cli.Commands.Project.Doctor;
 using global::Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
 using global::Snowflake.SnowConvert.Jobs.Services.Credentials;
+using global::Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
 
 /// <summary>

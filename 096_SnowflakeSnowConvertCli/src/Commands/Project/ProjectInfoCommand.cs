@@ -4,6 +4,7 @@ using System.Globalization;
 using Console.Formatting;
 using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
+using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
 
 public class ProjectInfoCommand : SimpleCommandBase<ProjectInfoSettings>
@@ -35,8 +36,8 @@ public class ProjectInfoCommand : SimpleCommandBase<ProjectInfoSettings>
         // beats reading defaults from an undefined path.
         var projectRoot = ProjectRoot ?? throw new InvalidOperationException("Project root was not resolved; ValidateProjectIfRequired should have set it.");
 
-        // SourceDialect.None is shown as "Not specified" rather than the raw enum name.
-        var sourceDialectDisplay = metadata.SourceDialect == Scai.SourceDialect.None
+        // SourceDialect.Unknown is shown as "Not specified" rather than the raw enum name.
+        var sourceDialectDisplay = metadata.SourceDialect == Databases.Abstractions.SourceDialect.Unknown
             ? "Not specified"
             : metadata.SourceDialect.ToString();
 

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
-using Snowflake.SnowConvert.Jobs.Services.Project.Programming;
 using Snowflake.SnowConvertDesktop.Common.Utils;
 using Spectre.Console.Cli;
 

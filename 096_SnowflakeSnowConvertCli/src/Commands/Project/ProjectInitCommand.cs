@@ -75,7 +75,7 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
         var parsed = name.ParseDialect();
         // A dialect that parses but is not in ProjectInitializationDialects is treated the same as
         // an unparseable name, so callers see one failure path for both.
-        if (parsed is null or SourceDialect.None || !DatabaseCapabilities.ProjectInitializationDialects.Contains(parsed.Value))
+        if (parsed is null or SourceDialect.Unknown || !DatabaseCapabilities.ProjectInitializationDialects.Contains(parsed.Value))
         {
             sourceDialect = default;
             return false;
@@ -218,10 +218,10 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
             && TryParseSourceLanguage(settings.SourceLanguage, out var dialectForGuard))
         {
             var guardResult = CodeAddInputGuard.RejectUnsupported(
-                path: Path.GetFullPath(settings.InputCodePath),
+                absolutePath: Path.GetFullPath(settings.InputCodePath),
                 dialect: dialectForGuard,
-                supportedExtensions: _codeWorkflowService.GetSupportedSourceExtensions(dialectForGuard),
-                targetDirectory: settings.Path);
+                engineExtensions: _codeWorkflowService.GetSupportedSourceExtensions(dialectForGuard),
+                excludePath: settings.Path);
             if (!guardResult.Ok)
             {
                 return guardResult;
@@ -258,7 +258,7 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
         {
             SchemaVersion = "1.0",
             Name = settings.Name,
-            SourceDialect = TryParseSourceLanguage(settings.SourceLanguage, out var parsed) ? parsed : SourceDialect.None,
+            SourceDialect = TryParseSourceLanguage(settings.SourceLanguage, out var parsed) ? parsed : SourceDialect.Unknown,
             ProjectId = projectId,
             CreatedBy = Environment.UserName,
             CloudProjectId = projectId,
@@ -266,7 +266,7 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
             DefaultAffinity = ProjectMetadata.DeriveDefaultAffinity(settings.Name, projectId),
             SnowflakeConnection = settings.Connection,
             ProjectType = parsed.SupportsNewProjectStructure()
-                ? Jobs.Services.Project.Models.ProjectType.Migration
+                ? Jobs.Services.Project.Models.ProjectType.Full
                 : Jobs.Services.Project.Models.ProjectType.CodeConversionOnly,
         };
     }
@@ -523,7 +523,7 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
         }
 
         var claimedFiles = plans
-            .Where(p => p.Kind == CodeSourceKind.Engine)
+            .Where(p => p.Kind == CodeSourceKind.Sql)
             .SelectMany(p => p.ClaimedFiles)
             .ToList();
         var origins = CodeAddDuplicateOrigins.Trace(
@@ -574,11 +574,11 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
                 codeAddContext.StagingRoot,
                 projectPaths.Source,
                 projectPaths,
-                keepLiteralStatements: true,
+                codeConversionOnly: true,
                 console: Console,
                 logger: Logger,
                 projectRoot: projectPaths.ProjectRoot,
-                markConversionOnlyProject: false);
+                resetEngineBeforeNextPass: false);
             if (!etlPass.Result.Ok)
             {
                 return etlPass.Result;
@@ -614,17 +614,17 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
                 codeAddContext.StagingRoot,
                 projectPaths.Source,
                 projectPaths,
-                keepLiteralStatements: metadata.IsCodeConversionOnly,
+                codeConversionOnly: metadata.IsCodeConversionOnly,
                 console: Console,
                 logger: Logger,
                 projectRoot: projectPaths.ProjectRoot,
-                markConversionOnlyProject: true);
+                resetEngineBeforeNextPass: true);
             if (!pass.Result.Ok)
             {
                 return pass.Result;
             }
 
-            var hasEngineWork = plans.Any(p => p.Kind == CodeSourceKind.Engine && p.RequiresEngineInput);
+            var hasEngineWork = plans.Any(p => p.Kind == CodeSourceKind.Sql && p.RequiresEngineInput);
             var hasSupportedEtlFiles = CodeAddEtlArrangeSupport.HasSupportedEtlFiles(plans);
 
             // ETL-only input still needs a registry, so the assess-only pass runs on the promoted
@@ -652,7 +652,7 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
 
                 // The project type is persisted only after assessment succeeds, so a failed run
                 // never records Migration.
-                metadata.ProjectType = Jobs.Services.Project.Models.ProjectType.Migration;
+                metadata.ProjectType = Jobs.Services.Project.Models.ProjectType.Full;
                 PersistProjectType(metadata.ProjectType, projectPaths.ProjectRoot);
                 Console.Success("Code unit registry generated successfully.");
                 Console.Success("Source code processed successfully.");
@@ -668,13 +668,13 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
                     projectPaths.Source,
                     projectPaths,
                     metadata.IsCodeConversionOnly,
-                    OnEngineSuccess: async () =>
+                    OnArrangeSucceededAsync: async () =>
                     {
                         var result = await _etlOrchestrator.PromoteAllPlansAsync(plans, codeAddContext, cancellationToken: default);
                         return result.Ok ? Result.Success() : Result.Failure(result.Error);
                     },
-                    AdditionalParametersJson: CodeAddEtlArrangeSupport.BuildAdditionalParameters(plans, keepArchives: false),
-                    PersistProjectType: false,
+                    AdditionalParameters: CodeAddEtlArrangeSupport.BuildAdditionalParameters(plans, includeEtlArrange: false),
+                    SkipSqlArrange: false,
                     CancellationToken: cancellationToken)));
 
             // When the engine asks for the conversion-only layout, init fails and removes all
@@ -698,7 +698,7 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
                 return Result.Failure(executionResult.Error);
             }
 
-            metadata.ProjectType = Jobs.Services.Project.Models.ProjectType.Migration;
+            metadata.ProjectType = Jobs.Services.Project.Models.ProjectType.Full;
             PersistProjectType(metadata.ProjectType, projectPaths.ProjectRoot);
 
             // Drop the SQL files the registry codes pass skipped as out-of-scope from the
@@ -736,11 +736,11 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
             codeAddContext.StagingRoot,
             projectPaths.Source,
             projectPaths,
-            keepLiteralStatements: metadata.IsCodeConversionOnly,
+            codeConversionOnly: metadata.IsCodeConversionOnly,
             console: Console,
             logger: Logger,
             projectRoot: projectPaths.ProjectRoot,
-            markConversionOnlyProject: true);
+            resetEngineBeforeNextPass: true);
         if (!etlPass.Result.Ok)
         {
             return etlPass.Result;
@@ -778,7 +778,7 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
 
         {
             metadata.ProjectType = metadata.SourceDialect.SupportsNewProjectStructure()
-                ? Jobs.Services.Project.Models.ProjectType.Migration
+                ? Jobs.Services.Project.Models.ProjectType.Full
                 : Jobs.Services.Project.Models.ProjectType.CodeConversionOnly;
             PersistProjectType(metadata.ProjectType, projectPaths.ProjectRoot);
         }
@@ -825,13 +825,13 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
         CurrentProjectPaths projectPaths)
     {
         var request = new CodeAddRequest(
-            InputPath: Path.GetFullPath(settings.InputCodePath!),
+            AbsoluteInputPath: Path.GetFullPath(settings.InputCodePath!),
             ProjectRoot: projectPaths.ProjectRoot,
-            Metadata: metadata,
-            DeduplicateOverlaps: false,
+            ProjectMetadata: metadata,
+            Overwrite: false,
             CodeAlreadySplit: settings.CodeAlreadySplit,
-            Detector: Environment.MachineName,
-            DedupMode: CodeAddDedupMode.Prompt);
+            SourceId: Environment.MachineName,
+            Dedup: CodeAddDedupMode.None);
         return new CodeAddContext(request, projectPaths.ArtifactsSourceRaw, projectPaths);
     }
 }

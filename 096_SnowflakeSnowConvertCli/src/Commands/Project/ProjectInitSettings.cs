@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.Cli.Settings;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Project;

@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using Snowflake.SnowConvert.Cli.Infrastructure.Issues;
 using Snowflake.SnowConvert.CodeUnitRegistry;
+using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Extensions;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
 using Snowflake.SnowConvert.Results;

@@ -98,7 +98,7 @@ public class ProjectStatusCommand : SimpleCommandBase<ProjectStatusSettings>
       projectPath,
       codeUnits,
       statusSummary,
-      isVerbose: true);
+      registryInitialized: true);
 
     if (JsonEnvelope.IsActive)
     {

@@ -9,9 +9,7 @@ using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Jobs.Services.SourceQuery;
 using Spectre.Console;
 using Spectre.Console.Cli;
-using Snowflake.SnowConvert.Cli.Commands.QueryRunner;
 using Snowflake.SnowConvert.Cli.Console.Writers;
-using Snowflake.SnowConvert.Cli.PythonRunner;
 using Snowflake.SnowConvert.Results;
 using System.ComponentModel;
 

@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Text.Json;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
+using Snowflake.SnowConvert.Cli.Console.Writers.Json;
 using Snowflake.SnowConvert.Cli.Services.Sandbox;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console;
@@ -111,7 +112,7 @@ public sealed class SandboxInstancePauseCommand : SandboxInstanceCommandBase<San
         }
 
         var outcome = await _sandboxService.PauseAsync(ResolvedSnowflakeCredentials,
-            target.Service, target.ComputePool, target.BridgeService, cancellationToken);
+            target.Database, target.Schema, target.Name, cancellationToken);
         if (!outcome.TryRead(out var paused, out var error))
         {
             return Result.Failure(error);
@@ -156,7 +157,7 @@ public sealed class SandboxInstanceDeleteCommand : SandboxInstanceCommandBase<Sa
         }
 
         var outcome = await _sandboxService.DeleteAsync(ResolvedSnowflakeCredentials,
-            target.Service, target.ComputePool, target.BridgeService, cancellationToken);
+            target.Database, target.Schema, target.Name, cancellationToken);
         if (!outcome.TryRead(out var deleted, out var error))
         {
             return Result.Failure(error);
@@ -229,13 +230,13 @@ public sealed class SandboxInstanceSnapshotCommand : SandboxInstanceCommandBase<
             // Drop returns the service Result directly and prints nothing of its own, unlike list
             // and create.
             return await _sandboxService.DropSnapshotAsync(ResolvedSnowflakeCredentials,
-                target.Service, target.ComputePool, settings.Drop.Trim(), cancellationToken);
+                target.Database, target.Schema, settings.Drop.Trim(), cancellationToken);
         }
 
         if (settings.List)
         {
             var listing = await _sandboxService.ListSnapshotsAsync(ResolvedSnowflakeCredentials,
-                target.Service, target.ComputePool, cancellationToken);
+                target.Database, target.Schema, cancellationToken);
             if (!listing.TryRead(out var snapshots, out var error))
             {
                 return Result.Failure(error);
@@ -257,7 +258,7 @@ public sealed class SandboxInstanceSnapshotCommand : SandboxInstanceCommandBase<
         // upper-cased, so "daily" and "DAILY" name the same snapshot.
         var asName = (settings.As ?? string.Empty).Trim().ToUpperInvariant();
         var outcome = await _sandboxService.CreateSnapshotAsync(ResolvedSnowflakeCredentials,
-            target.Service, target.ComputePool, target.BridgeService, asName, settings.KeepSuspended,
+            target.Database, target.Schema, target.Name, asName, settings.KeepSuspended,
             cancellationToken);
         if (!outcome.TryRead(out var created, out var createError))
         {
@@ -346,7 +347,7 @@ public sealed class SandboxInstanceQueryCommand : SandboxInstanceCommandBase<San
 
         // The null argument is passed as is for this parameter of QueryAsync.
         var outcome = await _sandboxService.QueryAsync(ResolvedSnowflakeCredentials,
-            target.Service, target.ComputePool, target.BridgeService, settings.Base, settings.Sql.Trim(),
+            target.Database, target.Schema, target.Name, settings.Base, settings.Sql.Trim(),
             null, cancellationToken);
         if (!outcome.TryRead(out var queried, out var error))
         {
@@ -415,7 +416,7 @@ public sealed class SandboxInstancePackageCommand : SandboxInstanceCommandBase<S
         }
 
         var outcome = await _sandboxService.PackageAsync(ResolvedSnowflakeCredentials,
-            target.Service, target.ComputePool, target.BridgeService, settings.Base, request,
+            target.Database, target.Schema, target.Name, settings.Base, request,
             null, cancellationToken);
         if (!outcome.TryRead(out var run, out var error))
         {

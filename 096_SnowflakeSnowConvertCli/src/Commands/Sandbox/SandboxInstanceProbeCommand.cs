@@ -51,8 +51,8 @@ public sealed class SandboxInstanceProbeCommand(
             target.Database,
             target.Schema,
             target.Name,
-            baseName: settings.Base,
-            logSink: null,
+            engine: settings.Base,
+            recordRoot: null,
             cancellationToken).ConfigureAwait(false);
         // A failed call is turned into a failed Result carrying the service's own failure, so no
         // fields are written for a half-read outcome.

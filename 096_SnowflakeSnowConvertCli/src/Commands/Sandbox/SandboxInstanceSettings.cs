@@ -2,9 +2,7 @@ namespace Snowflake.SnowConvert.Cli.Commands.Sandbox;
 
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Constants;
 using Spectre.Console.Cli;
-using Models;
 using Services.Sandbox;
 
 /// <summary>

@@ -47,16 +47,16 @@ internal static class SettingsBatch
                 return new SettingsBatchEntry(
                     Key: m.Descriptor.Key,
                     PreviousFileValue: m.PreviousFileValue,
-                    NewValue: m.NewValue,
+                    NewFileValue: m.NewValue,
                     EffectiveValue: resolved.EffectiveValue,
                     Source: resolved.Source.ToCanonicalString(),
                     EnvironmentVariable: m.Descriptor.EnvironmentVariableName,
-                    IsNoOp: m.IsNoOp);
+                    NoOp: m.IsNoOp);
             })
             .ToArray();
 
         return new SettingsBatchResult(
-            SettingsFile: service.SettingsFilePath,
+            SettingsFilePath: service.SettingsFilePath,
             Changes: entries);
     }
 

@@ -1,5 +1,3 @@
-using Miberia.Common.TelemetryMonitor.Enums;
-using Snowflake.SnowConvert.Cli.Analyzers.ConfigurationAnalyzer;
 using Snowflake.SnowConvert.Cli.Commands.Shared;
 using Snowflake.SnowConvert.Cli.Services.Settings;
 using Snowflake.SnowConvert.Core;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.Configuration;
 using Snowflake.SnowConvert.Cli.Commands.Data;
 using Snowflake.SnowConvert.Cli.Commands.Shared;
 using Snowflake.SnowConvert.Databases.Snowflake.Models;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.Cli.Attributes;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console;

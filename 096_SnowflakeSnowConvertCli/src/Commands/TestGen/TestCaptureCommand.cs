@@ -62,8 +62,8 @@ public class TestCaptureCommand
     {
         // Oracle sources read their own section of the bindings file; other sources use the
         // generic Source section.
-        var target = ResolvedSourceDbType == DbType.OracleDB
-            ? DeployTarget.SourceOracle
+        var target = ResolvedSourceDbType == DbType.Oracle
+            ? DeployTarget.Source
             : DeployTarget.Source;
         // Resolving here also validates the file, so a bad path fails at option building.
         var pathResult = DatabaseBindingsPreflight.ResolvePath(DatabaseBindingsFileReader, settings.DatabaseBindings, target, ProjectRoot);
@@ -77,9 +77,9 @@ public class TestCaptureCommand
         var sourceBindings = SourceDatabaseBindings;
         // The file is read a second time here for its Oracle section to merge; a failed or empty
         // read leaves the source bindings unchanged.
-        if (ResolvedSourceDbType == DbType.OracleDB && !string.IsNullOrWhiteSpace(pathResult.Data))
+        if (ResolvedSourceDbType == DbType.Oracle && !string.IsNullOrWhiteSpace(pathResult.Data))
         {
-            var fileResult = DatabaseBindingsFileReader.Read(pathResult.Data!, DeployTarget.SourceOracle);
+            var fileResult = DatabaseBindingsFileReader.Read(pathResult.Data!, DeployTarget.Source);
             if (fileResult is not null && fileResult.Ok && fileResult.Data is not null)
             {
                 // Example: project {DB1: a, DB2: b} with file {db1: x} gives {DB2: b, db1: x}.

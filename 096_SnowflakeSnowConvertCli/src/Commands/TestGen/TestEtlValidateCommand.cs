@@ -22,7 +22,6 @@ using Snowflake.SnowConvert.Jobs.Services.FileManagement;
 using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Jobs.Services.Etl.Platforms;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.Cli.Services.ResultFormatting.SummaryFormatting.Extensions;
 using Spectre.Console;
 using Spectre.Console.Cli;
 

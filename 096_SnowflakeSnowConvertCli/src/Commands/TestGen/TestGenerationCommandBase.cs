@@ -1,17 +1,10 @@
 using System.Collections.Concurrent;
 using System.Threading.Channels;
-using Snowflake.SnowConvert.Cli.Clients.Snowflake.Connection;
 using Snowflake.SnowConvert.Cli.Console.Writers;
-using Snowflake.SnowConvert.Cli.Exceptions.Project;
 using Snowflake.SnowConvert.Cli.Infrastructure.Platform;
 using Snowflake.SnowConvert.Cli.Services.CodeDeployment;
 using Snowflake.SnowConvert.Cli.Services.Drivers;
-using Snowflake.SnowConvert.Cli.Services.Polyfills;
-using Snowflake.SnowConvert.Cli.Services.Project;
 using Snowflake.SnowConvert.Cli.Services.Testing;
-using Snowflake.SnowConvert.Cli.Settings.Base;
-using Snowflake.SnowConvert.Cli.Settings.Project;
-using Snowflake.SnowConvert.Cli.Settings.Validation;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Core.DriverLoading;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;

@@ -3,7 +3,6 @@ using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Cli.Services.CodeDeployment;
 using Snowflake.SnowConvert.Cli.Services.Drivers;
 using Snowflake.SnowConvert.Cli.Services.Testing;
-using Snowflake.SnowConvert.Cli.Settings.Validation;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Core.DriverLoading;

@@ -7,7 +7,6 @@ using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Models;
 using Snowflake.SnowConvert.Databases.Core.DriverLoading;
-using Snowflake.SnowConvert.Cli.Services.Console;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Cli.Services.Drivers;

@@ -139,4 +139,25 @@ public class TestValidateSettings : CommandSettings, ISnowflakeConnectionSetting
     [CommandOption("--source-binding-wrapper <WRAPPER>")]
     [Description("Source-side binding wrapper template with a '{name}' slot, e.g. '@{name}@' or '<{name}>'. Overrides the grammar seeded into test_config.yaml so @PARAM@-style bindings are normalized without re-seeding. Repeatable for scripts that mix grammars.")]
     public string[] SourceBindingWrappers { get; set; } = [];
+
+    /// <summary>
+    /// The options given that --schema-only leaves unused: it creates the VALIDATION schema and
+    /// exits before any test is discovered or run.
+    /// </summary>
+    public IEnumerable<string> OptionsIgnoredBySchemaOnly()
+    {
+        if (BaselineStage is not null) yield return "--baseline-stage";
+        if (Where is not null) yield return "--where";
+        if (IncludeDependencies) yield return "--include-dependencies";
+        if (Workers is not null) yield return "--workers";
+        if (OutputDir is not null) yield return "--output-dir";
+        if (Coverage) yield return "--coverage";
+        if (CoverageDebug) yield return "--coverage-debug";
+        if (DatabaseBindings is not null) yield return "--database-bindings";
+        if (RestoreFromBindings is not null) yield return "--restore-from-bindings";
+        if (IsolationStrategy is not null) yield return "--isolation-strategy";
+        if (IsolationRecovery is not null) yield return "--isolation-recovery";
+        if (OnlyCases is not null) yield return "--only-cases";
+        if (SourceBindingWrappers.Length > 0) yield return "--source-binding-wrapper";
+    }
 }

@@ -49,9 +49,9 @@ public abstract class TestbedCommandBase<TSettings>(CommandDependencies dependen
         // The base tags are set first, then the testbed run id read from the environment is added
         // to the shared common tags.
         base.InitializeTelemetryTags(settings);
-        Snowflake.SnowConvert.Testbed.TestbedRunId.Tag(
+        TestbedRunId.Tag(
             TelemetryService.CommonTags,
-            Snowflake.SnowConvert.Testbed.TestbedRunId.FromEnvironment());
+            TestbedRunId.FromEnvironment());
     }
 
     /// <summary>

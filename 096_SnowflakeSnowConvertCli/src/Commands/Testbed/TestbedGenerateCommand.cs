@@ -109,13 +109,13 @@ public sealed class TestbedGenerateCommand : TestbedCommandBase<GenerateSettings
                     {
                         switch (p.Phase)
                         {
-                            case GeneratePhase.Generating:
+                            case GeneratePhase.GeneratingValues:
                                 // Reaching the generating phase means reading has finished.
                                 readStep.Value = readStep.MaxValue;
                                 generateStep = ctx.AddTask("Generating column values",
                                     new ProgressTaskSettings { MaxValue = Math.Max(1, p.Total) });
                                 break;
-                            case GeneratePhase.Writing:
+                            case GeneratePhase.WritingTables:
                                 // Stop the progress-file reader so it cannot rewind the finished generating step.
                                 CancelReader(readerCts);
                                 if (generateStep is not null)
@@ -262,7 +262,7 @@ public sealed class TestbedGenerateCommand : TestbedCommandBase<GenerateSettings
             "INT0002",
             exception.Message,
             suggestion: null,
-            context: null,
+            details: null,
             JsonEnvelope.Warnings);
 
     private void PersistSummary(string projectRoot, string json)

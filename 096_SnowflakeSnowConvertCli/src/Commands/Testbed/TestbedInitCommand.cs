@@ -51,7 +51,7 @@ public sealed class TestbedInitCommand : TestbedCommandBase<InitSettings>
         // Empty coverage is allowed whenever a --where selector is present, because a filtered run
         // can legitimately cover only part of the project.
         var outcome = await _initializer.InitializeAsync(
-            ProjectRoot, Workspace, appVersion, codeUnits.Data, cancellationToken, allowEmptyCoverage: !string.IsNullOrWhiteSpace(settings.Where));
+            ProjectRoot, Workspace, appVersion, codeUnits.Data, cancellationToken, mergeExisting: !string.IsNullOrWhiteSpace(settings.Where));
         if (!outcome.Ok)
         {
             return Result.Failure(outcome.Error);

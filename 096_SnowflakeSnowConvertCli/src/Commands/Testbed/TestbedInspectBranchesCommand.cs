@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Cli.Commands.Abstractions;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvert.Testbed.Spec;
 using Snowflake.SnowConvert.Testbed.Spec.Models;

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Cli.Commands.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvert.Testbed.Spec;

@@ -10,7 +10,6 @@ using Snowflake.SnowConvert.Cli.Infrastructure.Platform;
 using Snowflake.SnowConvert.Cli.Services.CodeDeployment;
 using Snowflake.SnowConvert.Cli.Services.Connection;
 using Snowflake.SnowConvert.Cli.Services.Drivers;
-using Snowflake.SnowConvert.Cli.Settings.Testbed;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Utils;
@@ -95,7 +94,7 @@ public sealed class TestbedLoadCommand : TestbedCommandBase<LoadSettings>
         if (string.IsNullOrWhiteSpace(sourceConnection))
         {
             var sourceResult = await ConnectionResolver.ResolveSourceConnectionAsync(
-                connectionString: null,
+                connectionName: null,
                 sourceDialect: sourceDialect,
                 projectMetadata: metadata);
             if (!sourceResult.Ok)
@@ -103,7 +102,7 @@ public sealed class TestbedLoadCommand : TestbedCommandBase<LoadSettings>
                 return Result.Failure(sourceResult.Error);
             }
 
-            sourceConnection = sourceResult.Data.ConnectionString;
+            sourceConnection = sourceResult.Data.ConnectionId;
         }
 
         // The Snowflake connection is resolved only when rows go into Snowflake; a source
@@ -272,7 +271,7 @@ public sealed class TestbedLoadCommand : TestbedCommandBase<LoadSettings>
         }
 
         // The driver loaded, but a library it needs is missing and the connection did not open.
-        if (check.MissingPart == SourceConnectionPart.MissingLibrary)
+        if (check.MissingPart == SourceConnectionPart.Connection)
         {
             return Result.Failure(
                 "TBD0032",
@@ -288,7 +287,7 @@ public sealed class TestbedLoadCommand : TestbedCommandBase<LoadSettings>
 
         if (JsonEnvelope.IsActive)
         {
-            JsonEnvelope.WriteOrSet(new
+            JsonEnvelope.SetResult(new
             {
                 sourceConnection = sourceConnection,
                 sourceAccountReachable = true,
@@ -370,15 +369,18 @@ public sealed class TestbedLoadCommand : TestbedCommandBase<LoadSettings>
             return await _loadService.LoadSourceAsync(
                 projectRoot: projectRoot,
                 sourceDialect: sourceDialect,
-                snowflakeConnection: snowflakeConnection,
+                snowflakeConnectionId: snowflakeConnection,
                 snowflakeDatabase: snowflakeDatabase,
-                sourceConnection: sourceConnection,
-                maxSourceWorkers: maxWorkers,
+                sourceConnectionName: sourceConnection,
+                maxWorkers: maxWorkers,
                 sourceOnly: sourceOnly,
                 skipClear: skipClear,
                 whereObjectNames: whereObjectNames,
                 targetDatabaseBindings: targetDatabaseBindings,
                 sourceDatabaseBindings: sourceDatabaseBindings,
+                progress: null,
+                migrateProgress: null,
+                tableResults: null,
                 cancellationToken: cancellationToken,
                 expandFkClusters: expandFkClusters,
                 allowExistingData: allowExistingData);
@@ -403,17 +405,18 @@ public sealed class TestbedLoadCommand : TestbedCommandBase<LoadSettings>
                 var result = await _loadService.LoadSourceAsync(
                     projectRoot: projectRoot,
                     sourceDialect: sourceDialect,
-                    snowflakeConnection: snowflakeConnection,
+                    snowflakeConnectionId: snowflakeConnection,
                     snowflakeDatabase: snowflakeDatabase,
-                    sourceConnection: sourceConnection,
-                    maxSourceWorkers: maxWorkers,
+                    sourceConnectionName: sourceConnection,
+                    maxWorkers: maxWorkers,
                     sourceOnly: sourceOnly,
                     skipClear: skipClear,
                     whereObjectNames: whereObjectNames,
                     targetDatabaseBindings: targetDatabaseBindings,
                     sourceDatabaseBindings: sourceDatabaseBindings,
-                    loadProgress: renderer.Load,
+                    progress: renderer.Load,
                     migrateProgress: renderer.Migrate,
+                    tableResults: null,
                     cancellationToken: cancellationToken,
                     expandFkClusters: expandFkClusters,
                     allowExistingData: allowExistingData);
@@ -437,7 +440,7 @@ public sealed class TestbedLoadCommand : TestbedCommandBase<LoadSettings>
     {
         if (JsonEnvelope.IsActive)
         {
-            JsonEnvelope.WriteOrSet(new
+            JsonEnvelope.SetResult(new
             {
                 // Source catalog counts.
                 tables_total = summary.TablesTotal,

@@ -37,7 +37,7 @@ public sealed class TestbedProposeEnrichmentsCommand : TestbedCommandBase<Propos
         CancellationToken cancellationToken)
     {
         // Reads until end of input, so the command blocks until stdin is closed.
-        var input = Console.In.ReadToEnd();
+        var input = System.Console.In.ReadToEnd();
         // Empty or whitespace-only input is rejected before the applier runs, with code TBD0014.
         if (string.IsNullOrWhiteSpace(input))
         {

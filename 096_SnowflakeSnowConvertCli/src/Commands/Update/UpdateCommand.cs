@@ -74,7 +74,7 @@ public class UpdateCommand : SimpleCommandBase<UpdateSettings>
         // semantic version before any update work starts.
         var version = settings.Version;
 
-        if (version != null && !version.TryParseSemanticVersion(out _))
+        if (version != null && !VersionUtils.TryParseSemanticVersion(version, out _))
         {
             return Result.Failure(
                 "UPD0008",
@@ -106,18 +106,18 @@ public class UpdateCommand : SimpleCommandBase<UpdateSettings>
         // Restart is disabled here so this process can still persist the channel and sync or hand
         // off the plugin branch after the flow returns.
         var innerResult = await _updateService.RunUpdateFlowAsync(
-            restartOnSuccess: false,
-            ensurePluginBranch: true,
-            removeOldVersions: true,
+            noAutoUpdate: false,
+            skipCache: true,
+            force: true,
             version,
-            requestedChannel: requested);
+            channelOverride: requested);
 
         // Persist the channel only once the update SUCCEEDED (innerResult.Ok),
         // so a failed update never changes the saved channel. Explicit --channel wins;
         // otherwise record an environment override (SCAI_CHANNEL) that was effective,
         // so configurations without a saved channel converge on one channel.
         if (innerResult.Ok
-            && (requested ?? (channelBeforeUpdate is { Source: SettingSource.Environment } ? channelBeforeUpdate.Value : null)) is { } channelToSave)
+            && (requested ?? (channelBeforeUpdate is { Source: SettingSource.Env } ? channelBeforeUpdate.Value : null)) is { } channelToSave)
         {
             PersistChannel(channelToSave, channelBeforeUpdate);
         }
@@ -176,12 +176,11 @@ public class UpdateCommand : SimpleCommandBase<UpdateSettings>
     /// </summary>
     private Task<DataEnvironmentReport> EnsurePythonEnvironmentsAsync(CancellationToken cancellationToken)
         => _environmentSetup.EnsureAsync(
-            new WorkerEnvironmentSpec(RequirementsPath: null),
-            forceReinstall: true,
-            includeLogsFolder: false,
+            new WorkerEnvironmentSpec(PipExtras: null),
+            includeOrchestrator: true,
+            skipVenvUpgrade: false,
             cancellationToken,
-            pluginVersion: null,
-            includePreviewRuntimeSupport: true);
+            forceReinstall: true);
 
     /// <summary>
     /// The binaries moved but `channel` could not — say so and name the recovery command
@@ -259,7 +258,7 @@ public class UpdateCommand : SimpleCommandBase<UpdateSettings>
         var afterSave = _channelResolver.ResolveUpdateChannel();
         // An override equal to the requested channel needs no warning, since updates already
         // follow it.
-        if (afterSave is { Source: SettingSource.Environment, Value: { } overriding }
+        if (afterSave is { Source: SettingSource.Env, Value: { } overriding }
             && overriding != requested)
         {
             Console.Warning(

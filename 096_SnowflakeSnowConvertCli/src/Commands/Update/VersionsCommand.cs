@@ -131,7 +131,7 @@ public sealed class VersionsCommand : SimpleCommandBase<VersionsSettings>
     {
         // System-wide installs do not scan the user-local layout; only the running version is
         // reported and the list is always empty.
-        if (installType == InstallType.System)
+        if (installType == InstallType.SystemLevel)
         {
             return new VersionsListingResult(InstallRoot: null, InstallType: "system", CurrentVersion: currentVersion, Versions: Array.Empty<LocalVersion>());
         }
@@ -157,7 +157,7 @@ public sealed class VersionsCommand : SimpleCommandBase<VersionsSettings>
     /// </summary>
     private void RenderLocalConsole(InstallType installType, VersionsListingResult result)
     {
-        if (installType == InstallType.System)
+        if (installType == InstallType.SystemLevel)
         {
             _writer.WriteSystemLevelVersionInfo(result.CurrentVersion ?? string.Empty);
             return;

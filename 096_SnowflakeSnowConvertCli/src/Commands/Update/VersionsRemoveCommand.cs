@@ -61,7 +61,7 @@ public sealed class VersionsRemoveCommand : SimpleCommandBase<VersionsRemoveSett
     {
         // A dotnet-tool install is managed by the dotnet tool command, so removing a version
         // folder is refused before any other check runs.
-        if (_installLocationDetector.GetInstallType() == InstallType.DotnetTool)
+        if (_installLocationDetector.GetInstallType() == InstallType.SystemLevel)
         {
             return Task.FromResult(Results.Result.Failure("UPD0012"));
         }

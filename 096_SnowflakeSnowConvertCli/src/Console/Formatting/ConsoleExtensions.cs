@@ -69,7 +69,7 @@ public static class ConsoleExtensions
     {
         // A resolved value that is missing is shown as Alpha. The source in parentheses still
         // reports where the setting came from.
-        string channelDisplay = $"{resolved.Value.GetValueOrDefault(Channel.Alpha).ToCanonicalString()} ({resolved.Source.ToCanonicalString()})";
+        string channelDisplay = $"{resolved.Value.GetValueOrDefault(Channel.Dev).ToCanonicalString()} ({resolved.Source.ToCanonicalString()})";
 
         Table table = ConsoleFormatters.CreateTable();
         table.Title("SnowConvert AI CLI Information");
@@ -250,7 +250,7 @@ public static class ConsoleExtensions
         var headerTitle = "Error" + (!string.IsNullOrWhiteSpace(title) ? ": " + title : string.Empty);
         // The local-context suggestion takes priority, and the default one is used only when the
         // local one is null.
-        string? suggestion = error.GetSuggestion(SuggestionContext.Local) ?? error.GetSuggestion(SuggestionContext.Default);
+        string? suggestion = error.GetSuggestion(SuggestionContext.Cli) ?? error.GetSuggestion(SuggestionContext.Default);
         // Only internal errors get a support contact, since other categories are expected to be
         // fixed by the user.
         string helpCTA = error.Category == ErrorCategory.Internal ? $"\n\n{"Need help? Contact:".Dim()} support@vendor.example" : "";
@@ -384,7 +384,7 @@ public static class ConsoleExtensions
         // The operation runs inside the live display and the loop redraws at least every 120 ms,
         // or sooner once the task finishes, because Task.WhenAny returns as soon as either task
         // completes. For example, a task that ends 40 ms into a wait ends that wait at 40 ms.
-        await LiveDisplayRunner.RunAsync(console, message, showCursor: true, autoClear: false, async ctx =>
+        await LiveDisplayRunner.RunAsync(console, message, autoClear: false, swallowCancellation: false, async ctx =>
         {
             int spinnerTick = 0;
             // The operation starts only here, inside the live context, so every line it passes to

@@ -6,6 +6,7 @@ using System.Linq;
 using System.IO;
 using Spectre.Console;
 using Spectre.Console.Rendering;
+using Snowflake.SnowConvert.Jobs.Services.Doctor.Models;
 
 namespace Snowflake.SnowConvert.Cli.Console.Formatting;
 
@@ -127,7 +128,7 @@ public static class ConsoleFormatters
         }
     }
 
-    public static string TruncateText(string text, int maxLength, bool ellipsisAtStart = false)
+    public static string TruncateText(this string text, int maxLength, bool ellipsisAtStart = false)
     {
         // Null and empty text are returned unchanged.
         if (string.IsNullOrEmpty(text) || text.Length <= maxLength)
@@ -169,12 +170,12 @@ public static class ConsoleFormatters
         return "[" + color.ToString().ToLowerInvariant() + "]";
     }
 
-    public static string Highlight(string text, AnsiColor color = AnsiColor.Teal)
+    public static string Highlight(this string text, AnsiColor color = AnsiColor.Teal)
     {
         return $"{color.ToMarkupTag()}{text.EscapeMarkup()}[/]";
     }
 
-    public static string Highlight(string text, Color color)
+    public static string Highlight(this string text, Color color)
     {
         return $"{color.ToMarkupTag()}{text.EscapeMarkup()}[/]";
     }
@@ -184,7 +185,7 @@ public static class ConsoleFormatters
         return Highlight(text, AnsiColor.Green);
     }
 
-    public static string WarningColor(string text)
+    public static string WarningColor(this string text)
     {
         return Highlight(text, AnsiColor.Yellow);
     }
@@ -223,29 +224,29 @@ public static class ConsoleFormatters
         // gets a dimmed dash.
         return statusName switch
         {
-            nameof(HealthCheckStatus.Pass) => SuccessColor(Checkmark),
-            nameof(HealthCheckStatus.Warning) => WarningColor(WarningSign),
-            nameof(HealthCheckStatus.Fail) => ErrorColor(Cross),
+            nameof(DoctorCheckStatus.Pass) => SuccessColor(Checkmark),
+            nameof(DoctorCheckStatus.Warning) => WarningColor(WarningSign),
+            nameof(DoctorCheckStatus.Fail) => ErrorColor(Cross),
             _ => Dim("-"),
         };
     }
 
-    public static string Dim(string text)
+    public static string Dim(this string text)
     {
         return $"[dim]{text.EscapeMarkup()}[/]";
     }
 
-    public static string Bold(string text, bool noEscape = false)
+    public static string Bold(this string text, bool noEscape = false)
     {
         return $"[bold]{(noEscape ? text : text.EscapeMarkup())}[/]";
     }
 
-    public static string BoldColored(string text, AnsiColor color)
+    public static string BoldColored(this string text, AnsiColor color)
     {
         return $"{color.ToMarkupTag()}{Bold(text, noEscape: true)}[/]";
     }
 
-    public static string Colored(string text, AnsiColor color)
+    public static string Colored(this string text, AnsiColor color)
     {
         return $"{color.ToMarkupTag()}{text.EscapeMarkup()}[/]";
     }
@@ -290,7 +291,7 @@ public static class ConsoleFormatters
         return $"[link={url}]{hex}{t}[/][/]";
     }
 
-    public static Markup MarkupForOptionalString(string value, string placeholder = "undefined")
+    public static Markup MarkupForOptionalString(this string value, string placeholder = "undefined")
     {
         // Whitespace-only values count as missing and show the dimmed placeholder.
         return string.IsNullOrWhiteSpace(value)

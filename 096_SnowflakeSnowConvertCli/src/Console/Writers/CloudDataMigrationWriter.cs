@@ -157,13 +157,13 @@ public class CloudDataMigrationWriter : DataWorkflowWriterBase<CloudDataMigratio
             row.TableName,
             !row.HasBeenPreprocessed
                 ? ErrorColor("Not preprocessed")
-                : WarningColor($"Partial ({row.LoadedPartitions:N0}/{row.TotalPartitions:N0})"),
+                : ConsoleFormatters.WarningColor($"Partial ({row.LoadedPartitions:N0}/{row.TotalPartitions:N0})"),
             row.ExampleErrorMessage
                 ?? (row.HasBeenPreprocessed ? "No example error message available" : "Table not preprocessed—check Snowflake workflow logs")))
         .ToList();
 
     private static NextStepsCopy MigrationNextStepsCopy => new(
-        "Inspect detailed errors in the CSV report under " + Highlight("data-migration/errors.csv", AnsiColor.Teal),
+        "Inspect detailed errors in the CSV report under " + ConsoleFormatters.Highlight("data-migration/errors.csv", AnsiColor.Teal),
         "Re-run migration after addressing the failures");
 
     private void WritePartitionProgressBreakdown(CloudDataMigrationState state)
@@ -298,11 +298,11 @@ public class CloudDataMigrationWriter : DataWorkflowWriterBase<CloudDataMigratio
     {
         return status switch
         {
-            DataMigrationWorkflow.WorkflowStatus.Success => AnsiColor.Green,
+            DataMigrationWorkflow.WorkflowStatus.Finished => AnsiColor.Green,
             DataMigrationWorkflow.WorkflowStatus.Failed => AnsiColor.Red,
             DataMigrationWorkflow.WorkflowStatus.Running => AnsiColor.Blue,
-            DataMigrationWorkflow.WorkflowStatus.Suspended => AnsiColor.Yellow,
-            DataMigrationWorkflow.WorkflowStatus.Created => AnsiColor.Blue,
+            DataMigrationWorkflow.WorkflowStatus.Pending => AnsiColor.Yellow,
+            DataMigrationWorkflow.WorkflowStatus.Initializing => AnsiColor.Blue,
             _ => AnsiColor.Grey
         };
     }

@@ -189,8 +189,8 @@ public class CloudDataValidationWriter : DataWorkflowWriterBase<
         var content = validated switch
         {
             true => ConsoleFormatters.SuccessColor("Pass"),
-            false when status is TableValidationStatus.Failed
-                or TableValidationStatus.NotValidated => ConsoleFormatters.ErrorColor("Fail"),
+            false when status is TableValidationStatus.Invalid
+                or TableValidationStatus.ExecutionError => ConsoleFormatters.ErrorColor("Fail"),
             false => ConsoleFormatters.Dim("—"),
             null => ConsoleFormatters.Dim("N/A"),
         };
@@ -203,10 +203,9 @@ public class CloudDataValidationWriter : DataWorkflowWriterBase<
     // matched/mismatched signal.
     private static IReadOnlyList<TableValidationState> ResolveFailedTables(CloudDataValidationState state) =>
         state.TableStates
-            .Where(t => t.Status is TableValidationStatus.Failed
-                or TableValidationStatus.NotValidated
-                or TableValidationStatus.Skipped
-                or TableValidationStatus.NotFound)
+            .Where(t => t.Status is TableValidationStatus.Invalid
+                or TableValidationStatus.ExecutionError
+                or TableValidationStatus.Cancelled)
             .ToList();
 
     private static IReadOnlyList<FailureRow> ToFailureRows(IReadOnlyList<TableValidationState> rows) =>
@@ -215,8 +214,8 @@ public class CloudDataValidationWriter : DataWorkflowWriterBase<
             {
                 // Failed and NotValidated rows are both labelled "Failed". Skipped and NotFound
                 // rows are labelled "Not validated", shown in the warning colour.
-                var statusLabel = row.Status is TableValidationStatus.Failed
-                    or TableValidationStatus.NotValidated
+                var statusLabel = row.Status is TableValidationStatus.Invalid
+                    or TableValidationStatus.ExecutionError
                     ? ConsoleFormatters.ErrorColor("Failed")
                     : ConsoleFormatters.WarningColor("Not validated");
                 // Whitespace-only messages are treated as missing, so a row never shows an empty
@@ -242,16 +241,16 @@ public class CloudDataValidationWriter : DataWorkflowWriterBase<
 
     internal static string DescribeMissingError(TableValidationState row) => row.Status switch
     {
-        TableValidationStatus.Failed => GetFailedChecks(row) is { Count: > 0 } checks
+        TableValidationStatus.Invalid => GetFailedChecks(row) is { Count: > 0 } checks
             ? $"Data mismatch in {string.Join(", ", checks)}—see the validation report for details"
             : "Data mismatch—see the validation report for details",
-        TableValidationStatus.NotValidated => "Validation could not run and no error was recorded—check Snowflake workflow logs",
+        TableValidationStatus.ExecutionError => "Validation could not run and no error was recorded—check Snowflake workflow logs",
         _ => "Table not validated—check Snowflake workflow logs",
     };
 
     private static NextStepsCopy ValidationNextStepsCopy => new(
-        Investigation: "Inspect the per-table details above and the Snowflake workflow logs",
-        Reentry: "Re-run validation after addressing the failures"
+        DetailsBullet: "Inspect the per-table details above and the Snowflake workflow logs",
+        RerunBullet: "Re-run validation after addressing the failures"
     );
 
     /// <summary>
@@ -270,10 +269,10 @@ public class CloudDataValidationWriter : DataWorkflowWriterBase<
     private static AnsiColor GetStatusColor(DataValidationWorkflow.WorkflowStatus status) =>
         status switch
         {
-            DataValidationWorkflow.WorkflowStatus.Success => AnsiColor.Green,
+            DataValidationWorkflow.WorkflowStatus.Finished => AnsiColor.Green,
             DataValidationWorkflow.WorkflowStatus.Running => AnsiColor.Blue,
             DataValidationWorkflow.WorkflowStatus.Pending => AnsiColor.Yellow,
-            DataValidationWorkflow.WorkflowStatus.Deploying => AnsiColor.Blue,
+            DataValidationWorkflow.WorkflowStatus.Initializing => AnsiColor.Blue,
             DataValidationWorkflow.WorkflowStatus.Failed => AnsiColor.Red,
             _ => AnsiColor.Grey,
         };
@@ -361,9 +360,9 @@ public class CloudDataValidationWriter : DataWorkflowWriterBase<
                 // no escaping is applied here. Table names are still escaped.
                 var statusText = table.Status switch
                 {
-                    TableValidationStatus.Validated => $"[green]{table.Status}[/]",
-                    TableValidationStatus.Failed
-                        or TableValidationStatus.NotValidated => $"[red]{table.Status}[/]",
+                    TableValidationStatus.Valid => $"[green]{table.Status}[/]",
+                    TableValidationStatus.Invalid
+                        or TableValidationStatus.ExecutionError => $"[red]{table.Status}[/]",
                     _ => $"[dim]{table.Status}[/]",
                 };
                 statusTable.AddRow(

@@ -100,9 +100,12 @@ public class CodeConversionWriter : JobWriterBase, ICodeConversionResultWriter
                 EngineEtlSummary.Empty,
                 EnginePowerBiSummary.Empty,
                 EngineSeldavexSummary.Empty,
-                etlRequested: false,
-                powerBiRequested: false,
-                seldavexRequested: false));
+                EtlRequested: false,
+                PowerBiRequested: false,
+                SeldavexRequested: false,
+                EtlOutputPath: null,
+                PowerBiOutputPath: null,
+                SeldavexOutputPath: null));
     }
 
     /// <summary>

@@ -81,7 +81,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers
         private static string FormatTargetPlatform(DeployTarget target) => target switch
         {
             DeployTarget.Snowflake => "Snowflake",
-            DeployTarget.SourceDatabase => "Source database",
+            DeployTarget.Source => "Source database",
             _ => target.ToString()
         };
 
@@ -262,7 +262,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers
             if (failedObjects.Count > 0)
             {
                 this.Console.Separator();
-                this.Console.MarkupLine(ConsoleFormatters.Bold("Failed Deployments", underline: true));
+                this.Console.MarkupLine(ConsoleFormatters.Bold("Failed Deployments", noEscape: true));
                 this.Console.Spacing();
 
                 var failedTable = ConsoleFormatters.CreateTable()
@@ -287,7 +287,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers
             if (successfulObjects.Count > 0)
             {
                 this.Console.Separator();
-                this.Console.MarkupLine(ConsoleFormatters.Bold("Successful Deployments", underline: true));
+                this.Console.MarkupLine(ConsoleFormatters.Bold("Successful Deployments", noEscape: true));
                 this.Console.Spacing();
 
                 var successTable = ConsoleFormatters.CreateTable()
@@ -328,7 +328,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers
             }
 
             this.Console.Separator();
-            this.Console.MarkupLine(ConsoleFormatters.Bold("Unresolved Names", underline: true));
+            this.Console.MarkupLine(ConsoleFormatters.Bold("Unresolved Names", noEscape: true));
             this.Console.Spacing();
 
             var table = ConsoleFormatters.CreateTable()
@@ -358,7 +358,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers
             }
 
             this.Console.Separator();
-            this.Console.MarkupLine(ConsoleFormatters.Bold("ETL Package Deployments", underline: true));
+            this.Console.MarkupLine(ConsoleFormatters.Bold("ETL Package Deployments", noEscape: true));
             this.Console.Spacing();
 
             var etlTable = ConsoleFormatters.CreateTable()
@@ -433,7 +433,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers
                     continue;
                 }
 
-                this.Console.MarkupLine($"  Failed parts in {ConsoleFormatters.Bold(failed.Name.EscapeMarkup(), underline: true)}:");
+                this.Console.MarkupLine($"  Failed parts in {ConsoleFormatters.Bold(failed.Name.EscapeMarkup(), noEscape: true)}:");
                 foreach (var part in failedParts)
                 {
                     var formatLabel = string.IsNullOrEmpty(part.Format) ? "?" : part.Format;
@@ -453,7 +453,7 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers
         private void WriteNextSteps(CodeDeploymentResult result, int failedCount)
         {
             this.Console.Separator();
-            this.Console.MarkupLine(ConsoleFormatters.Bold("Next Steps", underline: true));
+            this.Console.MarkupLine(ConsoleFormatters.Bold("Next Steps", noEscape: true));
             this.Console.Spacing();
 
             var nextSteps = new System.Collections.Generic.List<string>();

@@ -73,8 +73,8 @@ public class SpcsServiceStatusWriter
         await LiveDisplayRunner.RunAsync(
             _console,
             $"Fetching {serviceTitle} Service status...",
-            validateConsoleMode: false,
-            showEscapeHelp: true,
+            autoClear: false,
+            swallowCancellation: true,
             action);
     }
 

@@ -56,7 +56,7 @@ public class TestEtlValidateWriter(IAnsiConsole console) : JobWriterBase(console
     public void WriteResults(TestGenerationResult result)
     {
         WriteTestGenerationStatsTable(result, "Total ETL Units",
-            "Skipped (no test YAML)", skipWriteBaselinesCount: true, includeAttempts: false);
+            "Skipped (no test YAML)", includeErrorsRow: true, warnOnNoCases: false);
 
         WriteDeploySummary(result);
     }

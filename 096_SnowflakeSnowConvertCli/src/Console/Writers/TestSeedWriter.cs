@@ -158,7 +158,7 @@ public class TestSeedWriter : JobWriterBase,
     private void WriteSeedErrors(IEnumerable<string> errors)
     {
         Console.Separator();
-        Console.MarkupLine(ConsoleFormatters.Bold("Seed Errors", highlight: true));
+        Console.MarkupLine(ConsoleFormatters.Bold("Seed Errors", noEscape: true));
         Console.Spacing();
 
         foreach (var error in errors)
@@ -174,7 +174,7 @@ public class TestSeedWriter : JobWriterBase,
     private void WriteUnmatchedProcedures(IEnumerable<string> procedures)
     {
         Console.Separator();
-        Console.MarkupLine(ConsoleFormatters.Bold("Unmatched Procedures", highlight: true));
+        Console.MarkupLine(ConsoleFormatters.Bold("Unmatched Procedures", noEscape: true));
         Console.Spacing();
 
         foreach (var procedure in procedures)
@@ -193,7 +193,7 @@ public class TestSeedWriter : JobWriterBase,
     private void WriteManualValidationOnly(IEnumerable<TestSeedNotTestableUnit> units)
     {
         Console.Separator();
-        Console.MarkupLine(ConsoleFormatters.Bold("Not Testable — Manual Validation Only", highlight: true));
+        Console.MarkupLine(ConsoleFormatters.Bold("Not Testable — Manual Validation Only", noEscape: true));
         Console.Spacing();
 
         // The whole sentence is escaped as it contains only plain text and backticks.
@@ -211,7 +211,7 @@ public class TestSeedWriter : JobWriterBase,
     private void WriteSkippedCodeUnits(IEnumerable<SkippedCodeUnitInfo> skippedCodeUnits)
     {
         Console.Separator();
-        Console.MarkupLine(ConsoleFormatters.Bold(SkippedCodeUnitsLabel, highlight: true));
+        Console.MarkupLine(ConsoleFormatters.Bold(SkippedCodeUnitsLabel, noEscape: true));
         Console.Spacing();
 
         foreach (var unit in skippedCodeUnits)
@@ -231,7 +231,7 @@ public class TestSeedWriter : JobWriterBase,
     private void WriteNeedsAttention(TestSeedJobResult result)
     {
         Console.Separator();
-        Console.MarkupLine(ConsoleFormatters.Bold("Needs attention before capture", highlight: true));
+        Console.MarkupLine(ConsoleFormatters.Bold("Needs attention before capture", noEscape: true));
         Console.Spacing();
 
         if (result.UnresolvedBindings.Count > 0)

@@ -55,8 +55,8 @@ public class TestValidateWriter : JobWriterBase,
             result,
             "Total Test Cases",
             "No Baseline",
-            includeSkipped: true,
-            includeBaseline: true);
+            includeErrorsRow: true,
+            warnOnNoCases: true);
         WriteCoverage(result.Coverage);
     }
 

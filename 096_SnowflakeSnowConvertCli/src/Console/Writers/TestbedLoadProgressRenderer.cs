@@ -142,7 +142,7 @@ internal sealed class TestbedLoadProgressRenderer
         }
 
         // Starting reports only rename the bar; every other phase counts one table as done.
-        if (m.Phase == MigratePhase.Starting)
+        if (m.Phase == MigratePhase.Running)
         {
             _migrateStep.Description = $"Loading into Snowflake — {Markup.Escape(m.Table)}";
             return;

@@ -67,7 +67,7 @@ public class UpdateNotificationWriter : IUpdateNotificationWriter
                 $"Tip: install via '{_platformUtils.GetUpdateInstallerCommand(updateInstallerCommand)}' for auto-updates"));
 
             // The PATH-shadowing hint is shown only when the install type cannot be detected.
-            if (_installLocationDetector.GetInstallType() == SelfContainedInstallType.Unknown)
+            if (_installLocationDetector.GetInstallType() == InstallType.Unknown)
             {
                 table.AddRow(ConsoleFormatters.Dim(
                     $"(If you previously installed scai via {_platformUtils.GetCommonInstallerExamples()}, " +
@@ -311,7 +311,7 @@ internal static class WorkflowFailureRenderer
             return;
         }
 
-        console.MarkupLine(ConsoleFormatters.Bold("Failed Tables", underline: true));
+        console.MarkupLine(ConsoleFormatters.Bold("Failed Tables", noEscape: true));
         console.Spacing();
 
         // Table and Status have fixed widths of 40 and 25, so the Error column gets the remaining
@@ -341,7 +341,7 @@ internal static class WorkflowFailureRenderer
 
     public static void WriteNextSteps(IAnsiConsole console, int failedCount, NextStepsCopy copy)
     {
-        console.MarkupLine(ConsoleFormatters.Bold("Next Steps", underline: true));
+        console.MarkupLine(ConsoleFormatters.Bold("Next Steps", noEscape: true));
         console.Spacing();
 
         // The step numbers are fixed, so the three bullets always print in this order. The count

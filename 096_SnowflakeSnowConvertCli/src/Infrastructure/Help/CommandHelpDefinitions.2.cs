@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using FeatureProtection;
 using Snowflake.SnowConvert.Cli.Commands;
 using Snowflake.SnowConvert.Cli.Commands.Assessment.AntiPatterns;
 using Snowflake.SnowConvert.Cli.Commands.Assessment.ConversionIssues;

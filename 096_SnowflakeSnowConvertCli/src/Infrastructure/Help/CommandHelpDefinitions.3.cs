@@ -333,7 +333,7 @@ public static partial class CommandHelpDefinitions
         string usage,
         (string Description, string Code)[] examples,
         FeatureProtection.Feature? featureProtection = null,
-        IReadOnlySet<SourceDialect>? supportedDialects = null)
+        IReadOnlySet<SourceDialect>? dialects = null)
     {
         // A null featureProtection means the command is never gated. A set flag is checked once,
         // when help is registered.
@@ -353,7 +353,7 @@ public static partial class CommandHelpDefinitions
             usage,
             examples,
             settingsType,
-            supportedDialects));
+            dialects));
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
+using Snowflake.SnowConvert.Cli.Display;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Spectre.Console;
 
@@ -118,8 +119,8 @@ public static class HelpPanelRenderer
 
         grid.AddRow(ConsoleFormatters.CreatePanel("Options", BranchOptionsContent));
 
-        var commandsContent = BuildBranchCommandsContent(branchName, branch.Commands, projectDialect);
-        var branchesContent = BuildBranchContent(branchName, branch.Branches);
+        var commandsContent = BuildBranchCommandsContent(branchName, branch.LocalCommands, projectDialect);
+        var branchesContent = BuildBranchContent(branchName, branch.BranchChildren);
         var deprecatedContent = BuildDeprecatedAliasesContent(branch.DeprecatedAliases);
 
         // An empty section is left out entirely rather than drawn as a blank panel.

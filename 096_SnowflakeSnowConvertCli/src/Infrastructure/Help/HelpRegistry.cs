@@ -31,8 +31,8 @@ public static class HelpRegistry
 
     public record BranchHelpInfo(
         string Description,
-        string[] Commands,
-        string[]? Branches = null,
+        string[] LocalCommands,
+        string[]? BranchChildren = null,
         (string OldCommand, string NewPath, bool IsBranch)[]? DeprecatedAliases = null
     );
 

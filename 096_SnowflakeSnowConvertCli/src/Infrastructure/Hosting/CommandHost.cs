@@ -1,6 +1,4 @@
 using Serilog.Events;
-using Snowflake.SnowConvert.Cli.Infrastructure.Logging;
-using Snowflake.SnowConvert.Jobs.Base.Results;
 using Snowflake.SnowConvert.Jobs.Controller;
 using Spectre.Console.Cli;
 

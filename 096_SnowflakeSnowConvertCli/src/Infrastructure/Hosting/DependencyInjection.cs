@@ -108,7 +108,9 @@ using Snowflake.SnowConvert.Jobs.Orchestrators.SyntheticTestbed;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGen.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.CSnakes;
+#if TESTGEN_PARTS // waiting for 029/090 (test generation)
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Coverage;
+#endif
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Models;
 using Snowflake.SnowConvert.Jobs.Services;
 using Snowflake.SnowConvert.Jobs.Services.CodeAdd;
@@ -219,9 +221,11 @@ public static class DependencyInjection
         services.AddSingleton<IDevChannelPipFeedPolicy, DevChannelPipFeedPolicy>();
         services.AddSingleton<IDevChannelGate, DevChannelGate>();
         services.AddSingleton<DevChannelSpcsSetupHelper>();
+#if TESTGEN_PARTS // waiting for 029/090 (test generation)
         services.AddSingleton<ICSnakesTestingInputBuilder, CSnakesTestingInputBuilder>();
         services.AddSingleton<ITestGenerationOrchestrator, CSnakesTestingOrchestrator>();
         services.AddTestCoverageServices();
+#endif
         services.AddTransient<IDewService, DewService>();
         services.AddSingleton<DataMigrationOrchestratorEnvironmentManager>();
         services.AddTransient<IOrchestratorService, OrchestratorService>();
@@ -256,6 +260,7 @@ public static class DependencyInjection
         services.AddSingleton<IObjectSelectorReader, ObjectSelectorReader>();
         services.AddSingleton<ITableSelectorResolver, TableSelectorResolver>();
         services.AddSingleton<IDatabaseBindingsFileReader, DatabaseBindingsFileReader>();
+        services.AddSingleton<INotGeneratedIssuesWriter, NotGeneratedIssuesWriter>();
         // General-purpose HTTP client factory; DI manages pooling and disposal for all registrations.
         services.AddHttpClient();
         // Named HTTP client for the connection connectivity probe.
@@ -290,7 +295,7 @@ public static class DependencyInjection
 
         // Default executor provider, resolved from its keyed registration.
         services.AddSingleton<IExecutorProvider>(sp =>
-            sp.GetRequiredKeyedService<IExecutorProvider>(DbType.OracleQueue));
+            sp.GetRequiredKeyedService<IExecutorProvider>(DbType.Snowflake));
 
         // Feature-flag service for CLI command gating.
         services.AddTransient<Cli.Services.FeatureFlags.ICliFeatureFlagService, Cli.Services.FeatureFlags.CliFeatureFlagService>();
@@ -356,10 +361,12 @@ public static class DependencyInjection
             services.AddTransient<IResultWriter<CloudDataMigrationOptions, CloudDataMigrationState>, Console.Writers.Json.JsonCloudDataMigrationWriter>();
             services.AddTransient<IResultWriter<CloudDataValidationOptions, CloudDataValidationState>, Console.Writers.Json.JsonCloudDataValidationWriter>();
             services.AddTransient<Commands.Data.Doctor.IDoctorResultWriter, Commands.Data.Doctor.JsonDoctorWriter>();
+#if TESTGEN_PARTS // waiting for 029/090 (test generation)
             services.AddTransient<IResultWriter<TestSeedJobOptions, TestSeedJobResult>, Console.Writers.Json.JsonTestSeedWriter>();
             services.AddTransient<IResultWriter<TestCaptureOptions, TestGenerationResult>, Console.Writers.Json.JsonTestCaptureWriter>();
             services.AddTransient<IResultWriter<TestValidateOptions, TestGenerationResult>, Console.Writers.Json.JsonTestValidateWriter>();
             services.AddTransient<IResultWriter<TestEtlValidateOptions, TestGenerationResult>, Console.Writers.Json.JsonTestEtlValidateWriter>();
+#endif
         }
         else
         {
@@ -374,10 +381,12 @@ public static class DependencyInjection
             services.AddTransient<IResultWriter<CloudDataMigrationOptions, CloudDataMigrationState>, Console.Writers.CloudDataMigrationWriter>();
             services.AddTransient<IResultWriter<CloudDataValidationOptions, CloudDataValidationState>, Console.Writers.CloudDataValidationWriter>();
             services.AddTransient<Commands.Data.Doctor.IDoctorResultWriter, Commands.Data.Doctor.DoctorWriter>();
+#if TESTGEN_PARTS // waiting for 029/090 (test generation)
             services.AddTransient<IResultWriter<TestSeedJobOptions, TestSeedJobResult>, Console.Writers.TestSeedWriter>();
             services.AddTransient<IResultWriter<TestCaptureOptions, TestGenerationResult>, Console.Writers.TestCaptureWriter>();
             services.AddTransient<IResultWriter<TestValidateOptions, TestGenerationResult>, Console.Writers.TestValidateWriter>();
             services.AddTransient<IResultWriter<TestEtlValidateOptions, TestGenerationResult>, Console.Writers.TestEtlValidateWriter>();
+#endif
         }
 
         // The display context is a singleton shared by everything that resolves it during the run.
@@ -394,8 +403,10 @@ public static class DependencyInjection
         services.AddTransient<ICodeDeploymentLogWriter, CodeDeploymentLogWriter>();
         services.AddTransient<ICodeAddCsvReportWriter, CodeAddCsvReportWriter>();
         services.AddTransient<ICodeAddLogWriter, CodeAddLogWriter>();
+#if TESTGEN_PARTS // waiting for 029/090 (test generation)
         services.AddTransient<ITestValidateCsvReportWriter, TestValidateCsvReportWriter>();
         services.AddTransient<ITestValidateLogWriter, TestValidateLogWriter>();
+#endif
         services.AddSingleton<IIssuesService, IssuesService>();
         services.AddSingleton<ICodeSyncService, CodeSyncService>();
         services.AddSingleton<ICodeAdoptService, CodeAdoptService>();
@@ -545,10 +556,12 @@ public static class DependencyInjection
         services.AddTransient<TermsShowCommand>();
         services.AddTransient<TermsAcceptCommand>();
         services.AddTransient<SourceQueryCommand>();
+#if TESTGEN_PARTS // waiting for 029/090 (test generation)
         services.AddTransient<TestSeedCommand>();
         services.AddTransient<TestCaptureCommand>();
         services.AddTransient<TestValidateCommand>();
         services.AddTransient<TestEtlValidateCommand>();
+#endif
         services.AddTransient<TestDoctorCommand>();
         services.AddTransient<TestLineageCommand>();
         services.AddTransient<ILineageRunner, CSnakesLineageRunner>();
@@ -557,8 +570,10 @@ public static class DependencyInjection
         // set, in this order.
         services.AddTransient<ITestDoctorCheck, BteqBinaryProbeCheck>();
         services.AddTransient<ITestDoctorCheck, BteqSetupCheck>();
+#if TESTGEN_PARTS // waiting for 029/090 (test generation)
         services.AddTransient<IIsolationDoctorRunner, CSnakesIsolationDoctorRunner>();
         services.AddTransient<ITestDoctorCheck, IsolationDoctorCheck>();
+#endif
         services.AddTransient<TestDoctorAggregator>();
         services.AddTransient<TestDoctorWriter>();
 
@@ -877,16 +892,16 @@ public static class DependencyInjection
 
     /// <summary>
     /// Registers the client-side feature gate. Its channel comes from
-    /// <see cref="IChannelResolver"/> and defaults to <see cref="Channel.Prod"/> when none is resolved.
+    /// <see cref="IChannelResolver"/> and defaults to <see cref="Channel.Stable"/> when none is resolved.
     /// </summary>
     /// <param name="services">The service collection to register into.</param>
     /// <returns>The same service collection, for chaining.</returns>
     private static IServiceCollection AddFeatureGating(this IServiceCollection services)
     {
         // The gate's channel is resolved once, when the gate is first requested. A null channel
-        // falls back to Channel.Prod, and later channel changes do not affect the existing gate.
+        // falls back to Channel.Stable, and later channel changes do not affect the existing gate.
         services.AddSingleton<IFeatureGate>(sp =>
-            new FeatureGate(sp.GetRequiredService<IChannelResolver>().ResolveGateChannel().Value ?? Channel.Prod));
+            new FeatureGate(sp.GetRequiredService<IChannelResolver>().ResolveGateChannel().Value ?? Channel.Stable));
         return services;
     }
 

@@ -34,16 +34,16 @@ public interface IPlatformUtils
     /// <summary>
     /// Returns the official installer script URL for the requested channel.
     /// When <paramref name="channel"/> is omitted, defaults to
-    /// <see cref="Channel.Release"/>.
+    /// <see cref="Channel.Stable"/>.
     /// </summary>
-    string GetUpdateInstallerScriptUrl(Channel? channel = Channel.Release);
+    string GetUpdateInstallerScriptUrl(Channel? channel = Channel.Stable);
 
     /// <summary>
     /// Returns an OS-appropriate shell command that downloads and executes the
     /// requested channel's installer script. When <paramref name="channel"/>
-    /// is omitted, defaults to <see cref="Channel.Release"/>.
+    /// is omitted, defaults to <see cref="Channel.Stable"/>.
     /// </summary>
-    string GetUpdateInstallerCommand(Channel? channel = Channel.Release);
+    string GetUpdateInstallerCommand(Channel? channel = Channel.Stable);
 
     /// <summary>
     /// Backward-compatible alias for <see cref="GetUpdateInstallerCommand"/>.

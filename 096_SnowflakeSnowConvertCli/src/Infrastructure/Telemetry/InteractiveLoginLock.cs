@@ -54,7 +54,7 @@ public sealed class FileInteractiveLoginLock : IInteractiveLoginLock
         IFileSystem? fileSystem = null)
     {
         _lockDirectory = lockDirectory;
-        _logger = logger ?? NullLogger<FileInteractiveLoginLock>.Instance;
+        _logger = logger ?? Microsoft.Extensions.Logging.Abstractions.NullLogger<FileInteractiveLoginLock>.Instance;
         _fileSystem = fileSystem ?? new FileSystem();
     }
 

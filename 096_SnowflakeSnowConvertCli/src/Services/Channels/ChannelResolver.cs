@@ -124,8 +124,8 @@ public sealed class ChannelResolver : IChannelResolver
 
         _logger.LogWarning(
             "No gate channel resolved from {BuiltIn}, {EnvVar}, or user setting. Defaulting to {Default}.",
-            AppsettingsChannelSourceLocation, "SCAI_GATE_CHANNEL", Channel.Staging);
-        return new ResolvedChannel(Channel.Staging, SettingSource.Default);
+            AppsettingsChannelSourceLocation, "SCAI_GATE_CHANNEL", Channel.Preview);
+        return new ResolvedChannel(Channel.Preview, SettingSource.Default);
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ namespace Snowflake.SnowConvert.Cli.Services.Channels;
 ///      — overrides settings because in-app migration re-launches always need to
 ///      know which channel they were spawned for.
 ///   3) <see cref="ISettings.ChannelValue"/> from settings (env override + file override)
-///   4) <see cref="Channel.Release"/> default
+///   4) <see cref="Channel.Stable"/> default
 /// </summary>
 public interface IChannelResolver
 {

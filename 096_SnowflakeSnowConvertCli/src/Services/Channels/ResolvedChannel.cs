@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.Cli.Services.Channels;
 /// supplied it, and where. Lets byte-for-byte per-tool <c>channel-info</c> reporting
 /// recover the original source string while this lib does the actual resolving.
 /// </summary>
-public sealed record ResolvedChannel(Channel? Value, SettingSource Source, string? SourceLocation)
+public sealed record ResolvedChannel(Channel? Value, SettingSource Source, string? SourceLocation = null)
 {
     /// <summary>No tier specified a channel.</summary>
     public static ResolvedChannel Unset { get; } = new(null, SettingSource.Unset, null);

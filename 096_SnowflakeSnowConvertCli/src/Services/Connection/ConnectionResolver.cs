@@ -210,7 +210,7 @@ public class ConnectionResolver : IConnectionResolver
     {
         if (!string.IsNullOrEmpty(connectionName))
         {
-            return await LoadNamedCredentialsAsync(connectionName, DbType.Snowflake, ResultCode.CNX0010, ResultCode.CNX0011);
+            return await LoadNamedCredentialsAsync(connectionName, DbType.Snowflake, ScErrors.Connection.SnowflakeConnectionNameNotFound, ScErrors.Connection.SnowflakeConnectionIdNotFound);
         }
 
         var defaultCredentialsInstance = await credentialsManager.GetDefaultCredentials(DbType.Snowflake);
@@ -222,7 +222,7 @@ public class ConnectionResolver : IConnectionResolver
             // rather than reporting that no connections are defined.
             if (snowflakeConnectionsProvider.AnyConnectionFileExists())
             {
-                return Result<DbCredentials>.Failure(ResultCode.SFA0003);
+                return Result<DbCredentials>.Failure(ScErrors.SnowflakeAuthentication.NoDefaultConnectionSelected);
             }
 
             // No connection file at all — the generic defaults failure is accurate.
@@ -233,7 +233,7 @@ public class ConnectionResolver : IConnectionResolver
             };
             // A missing record maps to CNX0010, while a record without an Id maps to CNX0011. The
             // same split is used by the source path with CNX0012 and CNX0013.
-            string connectionIdNotFoundCodeName = defaultCredentialsInstance == null ? ResultCode.CNX0010 : ResultCode.CNX0011;
+            string connectionIdNotFoundCodeName = defaultCredentialsInstance == null ? ScErrors.Connection.SnowflakeConnectionNameNotFound : ScErrors.Connection.SnowflakeConnectionIdNotFound;
             return Result<DbCredentials>.Failure(connectionIdNotFoundCodeName, connectionIdNotFoundContext);
         }
 
@@ -245,7 +245,7 @@ public class ConnectionResolver : IConnectionResolver
     {
         if (!string.IsNullOrEmpty(connectionName))
         {
-            return await LoadNamedCredentialsAsync(connectionName, dbType, ResultCode.CNX0012, ResultCode.CNX0013);
+            return await LoadNamedCredentialsAsync(connectionName, dbType, ScErrors.Connection.SourceConnectionNameNotFound, ScErrors.Connection.SourceConnectionIdNotFound);
         }
 
         var defaultCredentialsInstance = await credentialsManager.GetDefaultCredentials(dbType);
@@ -256,7 +256,7 @@ public class ConnectionResolver : IConnectionResolver
                 (ErrorContextKeyConnectionNameParam, DefaultConnectionDisplayName),
                 (ErrorContextKeyDatabaseTypeParam, dbType),
             };
-            string connectionIdNotFoundCodeName = defaultCredentialsInstance == null ? ResultCode.CNX0012 : ResultCode.CNX0013;
+            string connectionIdNotFoundCodeName = defaultCredentialsInstance == null ? ScErrors.Connection.SourceConnectionNameNotFound : ScErrors.Connection.SourceConnectionIdNotFound;
             return Result<DbCredentials>.Failure(connectionIdNotFoundCodeName, connectionIdNotFoundContext);
         }
 
@@ -350,7 +350,7 @@ public class ConnectionResolver : IConnectionResolver
         // need a concrete database type.
         if (dbType == null)
         {
-            return Result<(string, DbType)>.Failure(ResultCode.PRJ0009);
+            return Result<(string, DbType)>.Failure(ScErrors.Project.InvalidSourceLanguage);
         }
 
         // Step 4: verify the connection actually exists in the profile's section; validated here
@@ -453,11 +453,11 @@ public class ConnectionResolver : IConnectionResolver
                         (ErrorContextKeyConnectionName, credentialsId),
                         (ErrorContextKeyErrorMessage, testResult.Error ?? ConnectionTestFailedFallbackMessage),
                     };
-                    return Result.Failure(ResultCode.CNX0045, privateKeyUnreadableContext);
+                    return Result.Failure(ScErrors.Connection.SnowflakePrivateKeyUnreadable, privateKeyUnreadableContext);
                 }
             }
 
-            var genericCode = isSnowflake ? ResultCode.CNX0021 : ResultCode.CNX0025;
+            var genericCode = isSnowflake ? ScErrors.Connection.TestSnowflakeCredentialsFailed : ScErrors.Connection.TestSourceCredentialsFailed;
             var extraContext = new (string, object)[]
             {
                 (ErrorContextKeyDatabaseType, dbType),
@@ -523,7 +523,7 @@ public class ConnectionResolver : IConnectionResolver
             (ErrorContextKeyConnectionName, credentialsId),
             (ErrorContextKeyErrorMessage, driverError ?? ConnectionTestFailedFallbackMessage),
         };
-        return Result.Failure(ResultCode.CNX0038, notAuthorizedContext);
+        return Result.Failure(ScErrors.Connection.SnowflakeWarehouseNotAuthorized, notAuthorizedContext);
     }
 
     /// <summary>
@@ -751,7 +751,7 @@ public class ConnectionResolver : IConnectionResolver
         {
             // When a connection file exists, point the failure at that file (SFA0003)
             // instead of reporting that no connections are defined.
-            return Result<DbCredentials>.Failure(snowflakeConnectionsProvider.AnyConnectionFileExists() ? ResultCode.SFA0003 : ResultCode.CNX0010);
+            return Result<DbCredentials>.Failure(snowflakeConnectionsProvider.AnyConnectionFileExists() ? ScErrors.SnowflakeAuthentication.NoDefaultConnectionSelected : ScErrors.Connection.SnowflakeConnectionNameNotFound);
         }
 
         // connectionName is non-empty at this point, so this always takes the named-lookup path

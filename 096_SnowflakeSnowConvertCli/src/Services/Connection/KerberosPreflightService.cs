@@ -37,7 +37,7 @@ public class KerberosPreflightService : IKerberosPreflightService
         // Only TicketAvailable counts as success; any other status, including ones not named in
         // the reason switch, produces the CNX0027 failure.
         var status = _kerberosChecker.Check();
-        if (status == KerberosTicketStatus.TicketAvailable)
+        if (status == KerberosTicketStatus.Valid)
         {
             return Result.Success();
         }

@@ -10,7 +10,7 @@ namespace Snowflake.SnowConvert.Cli.Services.Connection;
 /// </summary>
 internal static class SnowflakeCredentialsCopy
 {
-    internal static BaseSnowflakeCredentials WithWarehouse(BaseSnowflakeCredentials source, string warehouse)
+    internal static BaseSnowflakeCredentials WithWarehouse(this BaseSnowflakeCredentials source, string warehouse)
     {
         // A JSON round trip copies the object, so only members the serializer writes and reads
         // survive into the copy.

@@ -43,11 +43,21 @@ public sealed class NetworkConnectivityChecker : INetworkConnectivityChecker
         NoResponse,
     }
 
+    /// <summary>
+    /// Settings (environment variables) that give the licensing health endpoint and the Snowflake
+    /// app host fallback. An unset or invalid variable skips that probe.
+    /// </summary>
+    internal const string PrimaryProbeUrlVariable = "SCAI_LICENSING_HEALTH_URL";
+    internal const string FallbackProbeUrlVariable = "SCAI_SNOWFLAKE_APP_URL";
+
     /// <summary>Licensing health endpoint.</summary>
-    private static readonly Uri PrimaryProbeUri = new("https://licensing.example/licensing/health");
+    private static Uri? PrimaryProbeUri => ProbeUriSetting(PrimaryProbeUrlVariable);
 
     /// <summary>Snowflake app host fallback.</summary>
-    private static readonly Uri FallbackProbeUri = new("https://app.snowflake.com/");
+    private static Uri? FallbackProbeUri => ProbeUriSetting(FallbackProbeUrlVariable);
+
+    private static Uri? ProbeUriSetting(string variable) =>
+        Uri.TryCreate(Environment.GetEnvironmentVariable(variable)?.Trim(), UriKind.Absolute, out var uri) ? uri : null;
 
     /// <summary>Per-attempt budget for the connection host only. Reachability needs the TCP
     /// handshake, not a response body, so any HTTP status other than 404 counts as reached.</summary>
@@ -184,14 +194,16 @@ public sealed class NetworkConnectivityChecker : INetworkConnectivityChecker
         // Reached when no connection host is configured or its probe was not Reachable.
         using var client = httpClientFactory.CreateClient(HttpClientName);
 
-        if (await ProbeAsync(client, PrimaryProbeUri, "licensing-health", cancellationToken) == ProbeOutcome.Reachable)
+        if (PrimaryProbeUri is { } primaryProbeUri
+            && await ProbeAsync(client, primaryProbeUri, "licensing-health", cancellationToken) == ProbeOutcome.Reachable)
         {
             return true;
         }
 
         logger.LogDebug("Primary connectivity probe did not succeed; trying fallback endpoint.");
 
-        return await ProbeAsync(client, FallbackProbeUri, "app-snowflake", cancellationToken) == ProbeOutcome.Reachable;
+        return FallbackProbeUri is { } fallbackProbeUri
+            && await ProbeAsync(client, fallbackProbeUri, "app-snowflake", cancellationToken) == ProbeOutcome.Reachable;
     }
 
     private async Task<ProbeOutcome> ProbeAsync(

@@ -2,8 +2,6 @@ using System;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
-using Snowflake.SnowConvert.Jobs.Services.Credentials.Models.Interfaces;
-using Snowflake.SnowConvert.Jobs.Services.Credentials.Models.Exceptions;
 
 namespace Snowflake.SnowConvert.Cli.Services.Connectivity;
 

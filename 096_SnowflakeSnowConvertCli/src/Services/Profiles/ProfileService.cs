@@ -1,5 +1,4 @@
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Cli.Infrastructure.ExecutionContext;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;

@@ -12,6 +12,6 @@ public interface ISandboxImageProcess
     Task<SandboxProcessResult> RunAsync(
         string fileName,
         IReadOnlyList<string> arguments,
-        string? workingDirectory,
-        CancellationToken cancellationToken);
+        string? workingDirectory = null,
+        CancellationToken cancellationToken = default);
 }

@@ -4,12 +4,10 @@ using System.Text.Json;
 using Microsoft.Extensions.Logging;
 using Snowflake.DataMigrator.Core.DbExecutors;
 using Snowflake.SnowConvert.Cli.Services.Connection;
-using Snowflake.SnowConvert.Cli.Services.Sandbox.Models;
 using Snowflake.SnowConvert.Cli.Services.Telemetry;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.SpccCommon;
 
 namespace Snowflake.SnowConvert.Cli.Services.Sandbox;
 
@@ -638,8 +636,8 @@ public sealed class SandboxInstanceService : ISandboxInstanceService
         {
             // Secondary roles are turned off before the probe. This tests whether the primary role
             // alone can use the warehouse. The session's secondary roles are not restored here.
-            await executor.ExecuteNonQueryAsync(SandboxInstanceSql.UsePrimaryRoleOnly, null!);
-            await executor.ExecuteNonQueryAsync(SandboxInstanceSql.SelectWarehouseProbe(warehouse), null!);
+            await executor.ExecuteNonQueryAsync(SandboxInstanceSql.UseSecondaryRolesNone, null!);
+            await executor.ExecuteNonQueryAsync(SandboxInstanceSql.UseWarehouse(warehouse), null!);
             return null;
         }
         catch (Exception ex) when (ex is not OperationCanceledException)
@@ -2158,22 +2156,22 @@ public sealed class SandboxInstanceService : ISandboxInstanceService
                 Database: instance.Database,
                 Schema: instance.Schema,
                 ComputePool: instance.ComputePool,
-                ComputePoolCreated: poolCreated,
+                PoolCreated: poolCreated,
                 InstanceFamily: request.InstanceFamily,
                 Kvm: false,
-                StorageMode: "container",
+                Network: "container",
                 Image: request.Image,
                 BridgeService: withBridge ? instance.BridgeFqn : string.Empty,
                 BridgeStage: withBridge ? instance.BridgeStageFqn : string.Empty,
-                BridgeJobsTable: withBridge ? instance.BridgeJobsFqn : string.Empty,
-                QueryWarehouse: withBridge ? warehouse : string.Empty,
-                DnsName: host,
+                BridgeJobs: withBridge ? instance.BridgeJobsFqn : string.Empty,
+                BridgeWarehouse: withBridge ? warehouse : string.Empty,
+                PrivateDns: host,
                 SqlSecret: instance.SqlSecretFqn,
                 ProxySecret: string.Empty,
                 SqlUser: "sandbox",
-                EngineType: RoleLinux,
+                Type: RoleLinux,
                 Port: request.Linux?.Port ?? 0,
-                Database1: null);
+                DatabaseService: null);
         }
         if (request.IsOracle)
         {
@@ -2185,22 +2183,22 @@ public sealed class SandboxInstanceService : ISandboxInstanceService
                 Database: instance.Database,
                 Schema: instance.Schema,
                 ComputePool: instance.ComputePool,
-                ComputePoolCreated: poolCreated,
+                PoolCreated: poolCreated,
                 InstanceFamily: request.InstanceFamily,
                 Kvm: false,
-                StorageMode: "container",
+                Network: "container",
                 Image: request.Image,
                 BridgeService: withBridge ? instance.BridgeFqn : string.Empty,
                 BridgeStage: withBridge ? instance.BridgeStageFqn : string.Empty,
-                BridgeJobsTable: withBridge ? instance.BridgeJobsFqn : string.Empty,
-                QueryWarehouse: withBridge ? warehouse : string.Empty,
-                DnsName: host,
+                BridgeJobs: withBridge ? instance.BridgeJobsFqn : string.Empty,
+                BridgeWarehouse: withBridge ? warehouse : string.Empty,
+                PrivateDns: host,
                 SqlSecret: instance.SqlSecretFqn,
                 ProxySecret: string.Empty,
                 SqlUser: "system",
-                EngineType: RoleOracle,
+                Type: RoleOracle,
                 Port: 1521,
-                Database1: "FREEPDB1");
+                DatabaseService: "FREEPDB1");
         }
         return new SandboxCreateOutcome(
             Action: action,
@@ -2209,22 +2207,22 @@ public sealed class SandboxInstanceService : ISandboxInstanceService
             Database: instance.Database,
             Schema: instance.Schema,
             ComputePool: instance.ComputePool,
-            ComputePoolCreated: poolCreated,
+            PoolCreated: poolCreated,
             InstanceFamily: request.InstanceFamily,
             Kvm: request.Kvm,
-            StorageMode: "passt",
+            Network: "passt",
             Image: request.Image,
             BridgeService: bridgeAvailable ? instance.BridgeFqn : string.Empty,
             BridgeStage: bridgeAvailable ? instance.BridgeStageFqn : string.Empty,
-            BridgeJobsTable: bridgeAvailable ? instance.BridgeJobsFqn : string.Empty,
-            QueryWarehouse: warehouse,
-            DnsName: host,
+            BridgeJobs: bridgeAvailable ? instance.BridgeJobsFqn : string.Empty,
+            BridgeWarehouse: warehouse,
+            PrivateDns: host,
             SqlSecret: instance.SqlSecretFqn,
             ProxySecret: request.ProxySecretFqn,
             SqlUser: "aim_sandbox",
-            EngineType: "windows-ssis",
+            Type: "windows-ssis",
             Port: 1433,
-            Database1: null);
+            DatabaseService: null);
     }
 
     /// <summary>

@@ -159,7 +159,7 @@ public static partial class SandboxInstanceSql
     }
 
     /// <summary>Extracts the database and schema holding an image's repository.</summary>
-    public static (string Database, string Repository)? ImageLocation(
+    public static (string Database, string Schema)? ImageLocation(
         string image)
     {
         var repository = image.Split(':')[0].Split(

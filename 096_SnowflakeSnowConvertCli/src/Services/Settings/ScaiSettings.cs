@@ -1,7 +1,6 @@
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Serilog.Events;
-using Snowflake.SnowConvert.Cli.Constants;
 using Snowflake.SnowConvert.Cli.Services.Telemetry;
 
 namespace Snowflake.SnowConvert.Cli.Services.Settings;

@@ -1,10 +1,8 @@
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Contracts.Controller;
-using Miberia.Common.TelemetryMonitor.Extensions;
 using Miberia.Common.TelemetryMonitor.Models;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
-using Snowflake.SnowConvert.Jobs.Services.DataProviders.Services.Exceptions;
 using System.Net;
 using System.Text;
 using System.Text.Json;

@@ -103,7 +103,7 @@ public static class SourceBindingsPreflight
             Microsoft.Extensions.Logging.Abstractions.NullLogger<DatabaseBindingsFileReader>.Instance,
             null);
         // Only the Original half of the file is read; target bindings are not loaded here.
-        var result = reader.ReadOptionalSection(path, DeployTarget.Original);
+        var result = reader.ReadOptionalSection(path, DeployTarget.Source);
         if (result is null || !result.Ok || result.Data is null)
         {
             return empty;

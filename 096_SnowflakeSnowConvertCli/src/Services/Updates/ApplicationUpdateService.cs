@@ -1683,7 +1683,7 @@ public class ApplicationUpdateService : IApplicationUpdateService, IUpdateChanne
         using var heldLock = lockAttempt.Stream;
         switch (lockAttempt.Outcome)
         {
-            case ExclusiveFileLockOutcome.UnexpectedError:
+            case ExclusiveFileLockOutcome.Unavailable:
                 _logger.LogWarning(lockAttempt.Error, "Could not open the scai update lock");
                 return DeferAutoUpdate(updateInfo, currentVersion, AutoUpdateDeferralCause.UpdateLockUnavailable, null);
 
@@ -1785,7 +1785,7 @@ public class ApplicationUpdateService : IApplicationUpdateService, IUpdateChanne
 
         if (isUserLocal)
         {
-            _notificationWriter.WritePassiveNotification(updateInfo, currentVersion, isUserLocal: true);
+            _notificationWriter.WritePassiveNotification(updateInfo, currentVersion, autoUpdateDisabled: true);
         }
         else
         {

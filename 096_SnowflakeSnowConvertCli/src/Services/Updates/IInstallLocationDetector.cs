@@ -16,7 +16,12 @@ public enum InstallType
     /// User-local installation managed by the release-channel update flow.
     /// Updates download, stage, and finalize through the channel update loop.
     /// </summary>
-    UserLocal
+    UserLocal,
+
+    /// <summary>
+    /// The installation type could not be determined.
+    /// </summary>
+    Unknown
 }
 
 /// <summary>

@@ -14,5 +14,5 @@ public interface IUpdateChannelUrlProvider
     /// <param name="channelOverride">
     /// Optional per-invocation channel override.
     /// </param>
-    Result<(Uri ChannelUrl, Channel? Channel)> GetChannelUrl(Channel? channelOverride = null);
+    Result<(Uri ChannelUrl, Channel? ResolvedChannel)> GetChannelUrl(Channel? channelOverride = null);
 }

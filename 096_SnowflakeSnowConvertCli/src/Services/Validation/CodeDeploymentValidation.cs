@@ -7,6 +7,7 @@ using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
+using Snowflake.SnowConvert.Jobs.Services;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
 using Snowflake.SnowConvert.Results;
@@ -209,7 +210,7 @@ namespace Snowflake.SnowConvert.Cli.Services.Validation
             // A WHERE filter is rejected for local projects even on a Snowflake target, since this
             // runs for every target.
             if (!string.IsNullOrWhiteSpace(settings.WhereClause) &&
-                metadata.EffectiveProjectType == ProjectType.Local)
+                metadata.EffectiveProjectType == ProjectType.CodeConversionOnly)
             {
                 return new InputCheck(
                     Result.Failure("PRJ0020", Array.Empty<(string, object)>()),

@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.Assessment.Services.PowerBi;
 /// artifacts: credential values (password=…, token: …) are masked and control characters
 /// (line breaks, tabs, escape codes) become single spaces, so one message stays on one line.
 /// </summary>
-internal static partial class PowerBiDiagnosticText
+public static partial class PowerBiDiagnosticText
 {
     private const string Mask = "***";
 

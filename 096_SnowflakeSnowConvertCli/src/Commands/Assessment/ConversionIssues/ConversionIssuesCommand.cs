@@ -73,10 +73,10 @@ namespace Snowflake.SnowConvert.Cli.Commands.Assessment.ConversionIssues
         internal static string DisplayName(SourceDialect dialect) =>
             dialect switch
             {
-                SourceDialect.TransactSql => "SQL Server",
+                SourceDialect.SqlServer => "SQL Server",
                 SourceDialect.AzureSynapse => "Azure Synapse",
                 SourceDialect.BigQuery => "BigQuery",
-                SourceDialect.Postgres => "PostgreSQL",
+                SourceDialect.Postgresql => "PostgreSQL",
                 _ => dialect.ToString(),
             };
     }

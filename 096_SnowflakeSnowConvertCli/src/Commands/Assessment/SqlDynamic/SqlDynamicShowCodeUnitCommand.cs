@@ -68,7 +68,7 @@ public sealed class SqlDynamicShowCodeUnitCommand : AssessmentCommandBase<SqlDyn
         }
 
         // Line numbers are recomputed for the code unit view, unlike the single-occurrence view.
-        _writer.WriteResults(new SqlDynamicCodeUnitView(codeUnit, recomputeLineNumbers: true));
+        _writer.WriteResults(new SqlDynamicCodeUnitView(codeUnit, IncludeCode: true));
         return Result.Success();
     }
 

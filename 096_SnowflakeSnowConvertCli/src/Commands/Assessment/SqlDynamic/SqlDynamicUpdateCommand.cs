@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Snowflake.SnowConvert.Assessment.Models.SqlDynamic;
 using Snowflake.SnowConvert.Assessment.Services.SqlDynamic;
 using Snowflake.SnowConvert.Cli.Commands.Assessment.SqlDynamic.Models;
 using Snowflake.SnowConvert.Cli.Console.Formatting;

@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.Cli.Console.Formatting;
-using Snowflake.SnowConvert.Cli.Commands.Common;
 using Snowflake.SnowConvert.Assessment.Models.Waves.Discovery;
 using Snowflake.SnowConvert.Assessment.Services.Waves;
 using Snowflake.SnowConvert.Results;

@@ -1,6 +1,5 @@
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using System;
-using Snowflake.SnowConvert.Cli.Commands.Common;
 using Snowflake.SnowConvert.Assessment.Models.Waves.UseCases;
 using Snowflake.SnowConvert.Assessment.Services.Waves;
 using Snowflake.SnowConvert.Results;

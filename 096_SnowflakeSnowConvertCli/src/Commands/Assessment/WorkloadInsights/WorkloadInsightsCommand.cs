@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Snowflake.SnowConvert.Cli.Commands.Common;
 using Snowflake.SnowConvert.Assessment.Services.WorkloadInsights;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Cli.Commands.Common;
 using Snowflake.SnowConvert.Jobs.Services.CodeAdopt;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console;

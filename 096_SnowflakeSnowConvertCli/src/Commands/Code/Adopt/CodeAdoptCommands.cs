@@ -347,7 +347,7 @@ public class CodeAdoptParamsCommand(CommandDependencies dependencies, ICodeAdopt
         // Mode choice mirrors Validate: a non-blank --out or --list-needed collects values;
         // otherwise references are resolved in place. A whitespace-only --out counts as absent and
         // falls through to resolving.
-        Result result = settings.ListNeeded || !string.IsNullOrWhiteSpace(settings.Out) ?
+        Result<CodeAdoptRun> result = settings.ListNeeded || !string.IsNullOrWhiteSpace(settings.Out) ?
             _adopt.CollectParameters(ProjectRoot, settings.ParamFile, settings.Set, settings.ListNeeded, settings.Json, settings.Out) :
             _adopt.RunParameters(ProjectRoot, settings.ParamFile, settings.Set, settings.Decisions, settings.KeepUnits, settings.DryRun);
         return Task.FromResult(CodeAdoptOutput.Write(result));

@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.Jobs.Services.Dependencies;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.Logs;
 using Spectre.Console;
 using Spectre.Console.Cli;
 

@@ -1,6 +1,5 @@
 using Snowflake.SnowConvert.Cli.Console;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
-using Snowflake.SnowConvert.Cli.Migration;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 using Snowflake.SnowConvert.Jobs.Extensions;
 using Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
@@ -37,7 +36,7 @@ public class FindCommand : SimpleCommandBase<FindCommandSettings>
         // Extraction projects reject WHERE filters up front; listing without a filter is still
         // allowed.
         if (!string.IsNullOrWhiteSpace(settings.WhereClause) &&
-            ProjectMetadata.EffectiveProjectType == ProjectType.Extraction)
+            ProjectMetadata.EffectiveProjectType == ProjectType.CodeConversionOnly)
         {
             return Task.FromResult(Result.Failure(
                 "PRJ0020"));

@@ -1,8 +1,6 @@
-using Snowflake.SnowConvert.Cli.Commands.Framework;
 using Snowflake.SnowConvert.Cli.Console;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvert.Databases.Abstractions;
-using Snowflake.SnowConvert.Databases.Validation;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
@@ -128,8 +126,8 @@ public class ListConnectionCommand : SimpleCommandBase<ListConnectionSettings>
             {
                 // Same case-insensitive rule as the source groups; a failed default lookup leaves
                 // the name null and every row shows False.
-                var isDefault = string.Equals(c.ConnectionName, snowflakeDefaultName, StringComparison.OrdinalIgnoreCase);
-                return (Name: c.ConnectionName, Source: c.SourcePath, IsDefault: isDefault);
+                var isDefault = string.Equals(c.Name, snowflakeDefaultName, StringComparison.OrdinalIgnoreCase);
+                return (Name: c.Name, Source: c.Source, IsDefault: isDefault);
             })
             .ToList();
 

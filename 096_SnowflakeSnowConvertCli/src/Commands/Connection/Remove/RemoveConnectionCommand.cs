@@ -1,7 +1,6 @@
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Core;
 using Snowflake.SnowConvert.Databases.Abstractions;
-using Snowflake.SnowConvert.Jobs.DataSources;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Etl.Platforms;
 using Snowflake.SnowConvert.Results;

@@ -1,5 +1,3 @@
-using Miberia.Common.Controller.Bootstrap.Registry;
-using Snowflake.SnowConvert.Cli.Commands.CodeDeployment.CodeBase;
 using Snowflake.SnowConvert.Cli.Commands.TestGen;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Services.CodeDeployment;
@@ -7,8 +5,8 @@ using Snowflake.SnowConvert.Cli.Services.Connection;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
-using Snowflake.SnowConvert.Jobs.Services.ConnectionResolution;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
+using Snowflake.SnowConvert.Jobs.Services;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
 using Snowflake.SnowConvert.Results;
@@ -303,7 +301,7 @@ public abstract class GenerateConfigCommandBase<TSettings, TOptions, TResult>(
 
         // The file is resolved relative to the project root when there is one. A failure here
         // aborts the command before any options are built.
-        var bindingsFileResult = DatabaseBindingsPreflight.ResolveFile(_databaseBindingsFileReader, bindingsPath, DeployTarget.Target, ProjectRoot);
+        var bindingsFileResult = DatabaseBindingsPreflight.ResolveFile(_databaseBindingsFileReader, bindingsPath, DeployTarget.Snowflake, ProjectRoot);
         if (!bindingsFileResult.Ok)
         {
             return Result.Failure(bindingsFileResult.Error);

@@ -1,10 +1,6 @@
-using Miberia.Common.Controller.Bootstrap.Registry;
-using Snowflake.SnowConvert.Cli.Commands.Data.Orchestration;
 using Snowflake.SnowConvert.Cli.Commands.TestGen;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Services.CodeDeployment;
-using Snowflake.SnowConvert.Cli.Services.Data;
-using Snowflake.SnowConvert.Cli.Services.Data.Models.Migration;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;

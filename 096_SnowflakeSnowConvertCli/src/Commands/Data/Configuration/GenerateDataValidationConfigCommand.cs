@@ -106,20 +106,20 @@ public class GenerateDataValidationConfigCommand
             Where: settings.Where,
             Output: output,
             Affinity: ProjectMetadata.ResolveEffectiveAffinity(settings.Affinity),
-            TargetDatabase: settings.Database,
-            TargetSchema: settings.Schema,
-            ConnectionName: settings.SourceConnection,
-            Dialect: settings.SourceLanguage ?? ProjectMetadata?.SourceDialect.ToString(),
-            DatabaseBindings: ResolvedTargetDatabaseBindings,
+            Database: settings.Database,
+            Schema: settings.Schema,
+            SourceConnection: settings.SourceConnection,
+            SourceLanguage: settings.SourceLanguage ?? ProjectMetadata?.SourceDialect.ToString(),
+            TargetDatabaseBindings: ResolvedTargetDatabaseBindings,
             SourceDatabaseBindings: ResolvedSourceDatabaseBindings,
-            TargetPlatform: targetPlatform,
-            ValidationName: validationName,
-            ExtractionStrategyName: settings.ExtractionStrategy,
+            DefaultTargetDatabase: targetPlatform,
+            DefaultTargetSchema: validationName,
+            ExtractionStrategy: settings.ExtractionStrategy,
             ObjectStore: settings.ObjectStore,
             ProjectRoot: ProjectRoot,
-            AddIcebergSpecParameters: settings.IsIceberg,
+            Iceberg: settings.IsIceberg,
             SyncStrategy: settings.SyncStrategy,
-            SyncOptions: settings.ToSyncOptions());
+            Sync: settings.ToSyncOptions());
     }
 
     protected override string? GetDatabaseBindingsPathFromSettings(GenerateDataValidationConfigCommandSettings settings)
@@ -198,6 +198,6 @@ public class GenerateDataValidationConfigCommand
             info.Affinity,
             IsTemplate: mode == GenerateConfigMode.Template,
             SourceConnection: info.SourceConnection,
-            FromSource: mode == GenerateConfigMode.Source,
+            IsSource: mode == GenerateConfigMode.Source,
             ViewCount: info.ViewCount);
 }

@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Cli.Commands.Base;
 using Snowflake.SnowConvert.Cli.Commands.Data.Workflow;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Infrastructure.Constants;
@@ -21,7 +20,6 @@ using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Doctor;
-using Snowflake.SnowConvert.Jobs.Services.Doctor.LocalProcess;
 using Snowflake.SnowConvert.Jobs.Services.Doctor.Models;
 using Snowflake.SnowConvert.Jobs.Services.Doctor.PhysicalKeys;
 using Snowflake.SnowConvert.Jobs.Services.Doctor.Prerequisites;
@@ -115,29 +113,29 @@ public class DataDoctorCommand(
             SourceCredentialsResolved = _sourceCredentialsResolved,
             WorkflowConnectionResolved = ResolvedSnowflakeCredentials != null,
             Checks_Total = checks.Count,
-            Checks_Passed = checks.Count(c => c.Status == DoctorCheckStatus.Ok),
+            Checks_Passed = checks.Count(c => c.Status == DoctorCheckStatus.Pass),
             Checks_Warnings = checks.Count(c => c.Status == DoctorCheckStatus.Warning),
             Checks_Failures = checks.Count(c => c.Status == DoctorCheckStatus.Fail),
             Checks_Skipped = checks.Count(c => c.Status == DoctorCheckStatus.Skipped),
             Outcome_HasFailures = _lastDoctorResult?.HasFailures ?? false,
             Outcome_HasWarnings = _lastDoctorResult?.HasWarnings ?? false,
-            Checks_Snowflake_Passed = SectionCount(checks, "Snowflake", DoctorCheckStatus.Ok),
+            Checks_Snowflake_Passed = SectionCount(checks, "Snowflake", DoctorCheckStatus.Pass),
             Checks_Snowflake_Warnings = SectionCount(checks, "Snowflake", DoctorCheckStatus.Warning),
             Checks_Snowflake_Failures = SectionCount(checks, "Snowflake", DoctorCheckStatus.Fail),
             Checks_Snowflake_Skipped = SectionCount(checks, "Snowflake", DoctorCheckStatus.Skipped),
-            Checks_DataValidation_Passed = SectionCount(checks, "Data validation", DoctorCheckStatus.Ok),
+            Checks_DataValidation_Passed = SectionCount(checks, "Data validation", DoctorCheckStatus.Pass),
             Checks_DataValidation_Warnings = SectionCount(checks, "Data validation", DoctorCheckStatus.Warning),
             Checks_DataValidation_Failures = SectionCount(checks, "Data validation", DoctorCheckStatus.Fail),
             Checks_DataValidation_Skipped = SectionCount(checks, "Data validation", DoctorCheckStatus.Skipped),
-            Checks_Dew_Passed = SectionCount(checks, "DEW", DoctorCheckStatus.Ok),
+            Checks_Dew_Passed = SectionCount(checks, "DEW", DoctorCheckStatus.Pass),
             Checks_Dew_Warnings = SectionCount(checks, "DEW", DoctorCheckStatus.Warning),
             Checks_Dew_Failures = SectionCount(checks, "DEW", DoctorCheckStatus.Fail),
             Checks_Dew_Skipped = SectionCount(checks, "DEW", DoctorCheckStatus.Skipped),
-            Checks_Orchestrator_Passed = SectionCount(checks, "Orchestrator", DoctorCheckStatus.Ok),
+            Checks_Orchestrator_Passed = SectionCount(checks, "Orchestrator", DoctorCheckStatus.Pass),
             Checks_Orchestrator_Warnings = SectionCount(checks, "Orchestrator", DoctorCheckStatus.Warning),
             Checks_Orchestrator_Failures = SectionCount(checks, "Orchestrator", DoctorCheckStatus.Fail),
             Checks_Orchestrator_Skipped = SectionCount(checks, "Orchestrator", DoctorCheckStatus.Skipped),
-            Checks_PartitionKey_Passed = SectionCount(checks, "Partition key", DoctorCheckStatus.Ok),
+            Checks_PartitionKey_Passed = SectionCount(checks, "Partition key", DoctorCheckStatus.Pass),
             Checks_PartitionKey_Warnings = SectionCount(checks, "Partition key", DoctorCheckStatus.Warning),
             Checks_PartitionKey_Failures = SectionCount(checks, "Partition key", DoctorCheckStatus.Fail),
             Checks_PartitionKey_Skipped = SectionCount(checks, "Partition key", DoctorCheckStatus.Skipped),
@@ -1346,8 +1344,8 @@ public class DataDoctorCommand(
         }
 
         var workflowFlow = detectedFlow == FlowMigrate
-            ? WorkflowConfigValidationFlow.Migrate
-            : WorkflowConfigValidationFlow.Validate;
+            ? WorkflowConfigValidationFlow.Migration
+            : WorkflowConfigValidationFlow.Validation;
 
         // The orchestrator validates first, against the rules the workflow command applies.
         Result<WorkflowConfigValidationResult> orchestratorResult;
@@ -1356,7 +1354,7 @@ public class DataDoctorCommand(
             orchestratorResult = await _orchestratorService.ValidateWorkflowConfigAsync(
                 configPath,
                 workflowFlow,
-                workflowFlow == WorkflowConfigValidationFlow.Migrate ? sourcePlatform : null,
+                workflowFlow == WorkflowConfigValidationFlow.Migration ? sourcePlatform : null,
                 cancellationToken);
         }
         catch (Exception ex)

@@ -77,7 +77,7 @@ public class DataDoctorSettings : SnowflakeConnectionSettings, ISourceConnection
     /// Returns null when the option is absent, so callers fall back to the placement --spcs-mode
     /// implies. Listing only "none" yields (false, false), which still overrides that placement.
     /// </summary>
-    internal (bool Orchestrator, bool Worker)? ParseLocalProcesses()
+    internal (bool OrchestratorLocal, bool WorkerLocal)? ParseLocalProcesses()
     {
         if (string.IsNullOrWhiteSpace(LocalProcesses)) return null;
         var names = SplitLocalProcesses(LocalProcesses);

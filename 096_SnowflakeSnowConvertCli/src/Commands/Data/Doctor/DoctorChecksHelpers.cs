@@ -45,8 +45,8 @@ internal static class DoctorChecksHelpers
         DiagnosticStatus.Pass => DoctorCheckStatus.Pass,
         DiagnosticStatus.Fail => DoctorCheckStatus.Fail,
         DiagnosticStatus.Warning => DoctorCheckStatus.Warning,
-        DiagnosticStatus.Skipped => DoctorCheckStatus.Info,
-        _ => DoctorCheckStatus.Info,
+        DiagnosticStatus.Skipped => DoctorCheckStatus.Skipped,
+        _ => DoctorCheckStatus.Skipped,
     };
 
     /// <summary>

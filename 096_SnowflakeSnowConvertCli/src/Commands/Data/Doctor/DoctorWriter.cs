@@ -78,8 +78,8 @@ public class DoctorWriter : IDoctorResultWriter
             var icon = StatusIcon(group.Worst);
             // Only Warn and Fail rows are spelled out; an all-pass group shows its icon with an
             // empty summary.
-            var summary = group.Worst is DoctorCheckStatus.Fail or DoctorCheckStatus.Warn
-                ? string.Join("\n\n", group.Checks.Where(c => c.Status is DoctorCheckStatus.Fail or DoctorCheckStatus.Warn).Select(FormatExpandedCheck))
+            var summary = group.Worst is DoctorCheckStatus.Fail or DoctorCheckStatus.Warning
+                ? string.Join("\n\n", group.Checks.Where(c => c.Status is DoctorCheckStatus.Fail or DoctorCheckStatus.Warning).Select(FormatExpandedCheck))
                 : string.Empty;
 
             table.AddRow(
@@ -95,7 +95,7 @@ public class DoctorWriter : IDoctorResultWriter
         // The verdict is taken from the flat list, not the groups, so it matches the rows above
         // even when sections are blank.
         bool anyFail = checks.Any(c => c.Status == DoctorCheckStatus.Fail);
-        bool anyWarn = checks.Any(c => c.Status == DoctorCheckStatus.Warn);
+        bool anyWarn = checks.Any(c => c.Status == DoctorCheckStatus.Warning);
         if (anyFail || anyWarn)
         {
             _console.Spacing();
@@ -154,7 +154,7 @@ public class DoctorWriter : IDoctorResultWriter
                 : 0;
 
             var visibleChecks = isPartitionKey
-                ? group.Where(c => c.Status is DoctorCheckStatus.Fail or DoctorCheckStatus.Warn).ToList()
+                ? group.Where(c => c.Status is DoctorCheckStatus.Fail or DoctorCheckStatus.Warning).ToList()
                 : group.ToList();
 
             // A Partition key group made only of such other statuses is skipped entirely, heading
@@ -242,7 +242,7 @@ public class DoctorWriter : IDoctorResultWriter
         return status switch
         {
             DoctorCheckStatus.Fail => 3,
-            DoctorCheckStatus.Warn => 2,
+            DoctorCheckStatus.Warning => 2,
             DoctorCheckStatus.Pass => 1,
             _ => 0
         };

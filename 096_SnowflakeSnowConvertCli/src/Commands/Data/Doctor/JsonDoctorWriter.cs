@@ -59,7 +59,7 @@ public sealed class JsonDoctorWriter : IDoctorResultWriter
         // leave nothing in the output.
         foreach (var check in checks)
         {
-            if (check.Status is DoctorCheckStatus.Warn or DoctorCheckStatus.Fail)
+            if (check.Status is DoctorCheckStatus.Warning or DoctorCheckStatus.Fail)
             {
                 _envelope.AddWarning(
                     PreflightCheckWarningCode(check.Status),

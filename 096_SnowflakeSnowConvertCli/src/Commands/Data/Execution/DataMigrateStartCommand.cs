@@ -3,8 +3,6 @@ using System.IO.Abstractions;
 using System.Threading;
 using System.Threading.Tasks;
 using Snowflake.SnowConvert.Cli.Commands.Data.Doctor;
-using Snowflake.SnowConvert.Cli.Commands.Data.DataMigrationServiceCommon;
-using Snowflake.SnowConvert.Cli.Commands.Data.Types;
 using Snowflake.SnowConvert.Cli.Commands.Data.Workflow;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Cli.Infrastructure.Constants;
@@ -78,9 +76,9 @@ namespace Snowflake.SnowConvert.Cli.Commands.Data.Execution
             // Only output, affinity and dialect are set; the null fields leave overwrite, log
             // level and target default to the generator's own defaults.
             var dto = new DataMigrationConfigGenerationOptions(
-                Overwrite: null, Output: output, Affinity: affinity,
-                LogLevel: null, LogLevelName: null, TargetDefault: null,
-                Dialect: projectMetadata.SourceDialect);
+                Where: null, Output: output, Affinity: affinity,
+                Database: null, Schema: null, SourceConnection: null,
+                SourceDialect: projectMetadata.SourceDialect);
 
             Result<DataMigrationConfigGenerationResult> result = _generator.Generate(
                 projectRoot, projectMetadata, dto);

@@ -161,7 +161,7 @@ public abstract class DataStartCommandBase<TSettings, TConfigDto> : SimpleComman
 
         // With the JSON envelope active, environment setup and doctor checks are skipped entirely,
         // and environmentsPrepared stays false so the workflow prepares them itself.
-        if (!Cli.Services.Envelope.JsonEnvelope.IsActive)
+        if (!JsonEnvelope.IsActive)
         {
             var environmentsResult = await EnsureEnvironmentsAsync(settings, cancellationToken);
             if (!environmentsResult.Ok)
@@ -299,13 +299,13 @@ public abstract class DataStartCommandBase<TSettings, TConfigDto> : SimpleComman
 
         // Resolve the worker config and its checks up front, but defer the worker's
         // own doctor run until the spinner below.
-        var dewConfig = _dewService.ResolveConfig();
+        var dewConfig = _dewService.ResolveConfig(null);
         // With no worker config yet, the doctor gets a null path plus a warning instead of a
         // failure, since the config will be generated for this run.
         var dewDoctor = dewConfig.Content is null
             ? new DewDoctorConfig(
                 null,
-                [DoctorCheck.Warning(WorkerConfigCheckLabel, $"No worker config at {dewConfig.Path} yet; it will be generated for this run.", source: "DEW")])
+                [DoctorCheck.Warning(WorkerConfigCheckLabel, $"No worker config at {dewConfig.Path} yet; it will be generated for this run.", suggestion: "DEW")])
             : await _dewService.PrepareConfigForDoctorAsync(dewConfig);
 
         List<DoctorCheck> allChecks;
@@ -326,7 +326,7 @@ public abstract class DataStartCommandBase<TSettings, TConfigDto> : SimpleComman
                 var orchestratorPlatform = ResolveOrchestratorDoctorSourcePlatform(settings.SourceLanguage, _credentialsManager);
                 var orchestratorReady = await _orchestratorService.RunDoctorAsync(
                     settings.Connection, workflowConfigPath, cancellationToken, SkipVenvUpgrade,
-                    sourcePlatformOverride: orchestratorPlatform);
+                    sourcePlatform: orchestratorPlatform);
                 allChecks.AddRange(orchestratorReady ?? Array.Empty<DoctorCheck>());
 
                 // Grants can only be checked against an explicitly named connection; without -c
@@ -355,8 +355,8 @@ public abstract class DataStartCommandBase<TSettings, TConfigDto> : SimpleComman
         var integrityChecks = await DewConfigIntegrityChecks.BuildAsync(
             dewConfig,
             ConnectionResolver,
-            sourceConnectionName: null,
-            workflowSnowflakeConnection: settings.Connection,
+            sourceConnectionOverride: null,
+            cliSnowflakeConnectionName: settings.Connection,
             projectMetadata: ProjectMetadata);
         allChecks.AddRange(integrityChecks);
 

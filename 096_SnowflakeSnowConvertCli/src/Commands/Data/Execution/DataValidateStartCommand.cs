@@ -9,7 +9,6 @@ using Snowflake.SnowConvert.Cli.Commands.Data.Doctor;
 using Snowflake.SnowConvert.Cli.Infrastructure.Constants;
 using Snowflake.SnowConvert.Cli.Services.Updates;
 using Snowflake.SnowConvert.Core.FeatureGating;
-using Snowflake.SnowConvert.Core.Utils.Zip;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Databases.Factory;
 
@@ -86,16 +85,10 @@ public class DataValidateStartCommand : DataStartCommandBase<
         // Only output and affinity come from the caller; the connection, credential, S3 and AWS
         // fields are left null, and DryRun is false so the file is actually written.
         var generationOptions = new DataValidationConfigGenerationOptions(
-            Targets: null,
+            Where: null,
             Output: output,
             Affinity: affinity,
-            Database: null, DatabaseUser: null, DatabasePassword: null,
-            DatabaseOptions: null, SecretEnvMap: null,
-            S3Bucket: null, S3Prefix: null,
-            AwsRegion: null, IamAccessKeyId: null, IamSecretAccessKey: null,
-            DryRun: false,
-            DscTag: null,
-            DataSync: null);
+            Database: null);
 
         var result = _generator.Generate(projectRoot, projectMetadata, generationOptions);
         if (!result.Ok)

@@ -113,8 +113,8 @@ public class DataOrchestratorSetupCommand(
             existingStatus, settings.Yes,
             new SpcsSetupContext(
                 ServiceLabel: "Data Migration Service",
-                RunningSummary: "A Data Migration Service is already deployed. Its image is fixed when the service is created, so setup will not change the running service.",
-                JsonPayload: () => new CloudDataSetupJsonResult(
+                AlreadyDeployedMessage: "A Data Migration Service is already deployed. Its image is fixed when the service is created, so setup will not change the running service.",
+                EarlyExitJson: () => new CloudDataSetupJsonResult(
                     settings.ComputePool,
                     warehouse,
                     string.IsNullOrWhiteSpace(settings.CustomImage) ? null : settings.CustomImage,
@@ -123,7 +123,7 @@ public class DataOrchestratorSetupCommand(
                     false,
                     false,
                     true,
-                    Running: true,
+                    RecreateRequired: true,
                     existingStatus.DeployedVersion,
                     existingStatus.TargetVersion)));
 
@@ -160,7 +160,7 @@ public class DataOrchestratorSetupCommand(
                 SpcsUpgradeGate.FormatRecreateStartingMessage("Data Migration Service", existingStatus),
                 () => orchestratorService.StopAsync(
                     ResolvedSnowflakeCredentials,
-                    dropService: true,
+                    drop: true,
                     cancellationToken));
             if (!dropResult.Ok)
             {
@@ -177,7 +177,7 @@ public class DataOrchestratorSetupCommand(
             devChannelSpcsSetupHelper,
             "Preparing Data Migration Service image...",
             settings.CustomImage,
-            serviceTypeName: "data-migration-orchestrator",
+            devImageName: "data-migration-orchestrator",
             ResolvedSnowflakeConnectionId,
             ResolvedSnowflakeCredentials,
             cancellationToken);
@@ -210,8 +210,8 @@ public class DataOrchestratorSetupCommand(
         var readyResult = await SpcsServiceRunningGate.WaitAsync(
             Console,
             Logger,
-            serviceLabel: "Data Migration Service",
-            errorCode: "DMG0070",
+            serviceDisplayName: "Data Migration Service",
+            notRunningError: "DMG0070",
             recreateCommand: RecreateCommand(settings),
             waitForRunning: (timeout, pollInterval, onProgress) =>
                 orchestratorService.WaitForServiceRunningAsync(
@@ -261,8 +261,8 @@ public class DataOrchestratorSetupCommand(
                 DataConnectionIdentity.For(ResolvedSnowflakeConnectionId, null, SnowConvertMetadata.MigrationSchema),
                 true,
                 Recreated: recreating,
-                Reused: false,
-                Running: false,
+                AlreadyDeployed: false,
+                RecreateRequired: false,
                 existingStatus.DeployedVersion,
                 recreatedVersion);
             JsonEnvelope.SetResult(json);

@@ -1,17 +1,16 @@
 using System.Diagnostics.CodeAnalysis;
 using Snowflake.SnowConvert.Cli.Commands.Data.Doctor;
 using Snowflake.SnowConvert.Cli.Commands.Data.Workflow.Config;
-using Snowflake.SnowConvert.Cli.Console.Repositories;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Cli.Infrastructure.Hosting;
 using Snowflake.SnowConvert.Cli.Services.Updates;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Databases.Factory;
 using Snowflake.SnowConvert.Databases.Snowflake.Operations;
-using Snowflake.SnowConvert.Databases.Snowflake.Utils;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Data.DevChannel;
 using Snowflake.SnowConvert.Jobs.Services.Doctor.Models;
+using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvertDesktop.Common.Constants;
 using Snowflake.SnowConvertDesktop.Common.Utils;
@@ -166,7 +165,7 @@ public class DataOrchestratorStartCommand : SnowflakeSimpleCommandBase<DataOrche
                     previousVersion = outcome.DeployedVersion,
                     currentVersion = outcome.TargetVersion,
                     newImageTag = outcome.CurrentVersion,
-                    connection = ResolvedDataIdentity(),
+                    connection = ResolvedDataIdentity(SnowConvertMetadata.MigrationSchema),
                 });
             }
             else
@@ -201,7 +200,7 @@ public class DataOrchestratorStartCommand : SnowflakeSimpleCommandBase<DataOrche
                 updateSkipped = outcome.UpgradeSkipped,
                 currentVersion = outcome.DeployedVersion,
                 targetVersion = outcome.TargetVersion,
-                connection = ResolvedDataIdentity(),
+                connection = ResolvedDataIdentity(SnowConvertMetadata.MigrationSchema),
             });
         }
         else
@@ -238,11 +237,11 @@ public class DataOrchestratorStartCommand : SnowflakeSimpleCommandBase<DataOrche
         // The group this instance serves: explicit affinity > project dew_configuration.toml >
         // project default affinity > none (serve every affinity).
         var affinity = LocalOrchestratorAffinity.Resolve(
-            settings.Affinity, _dewService.ResolveConfig(), ProjectMetadata);
+            settings.Affinity, _dewService.ResolveConfig(null), ProjectMetadata);
 
         Console.CliHeader("Start Local Orchestrator");
         Console.Spacing();
-        DataIdentitySection.WriteConfigTable(Console, ResolvedDataIdentity(affinity: affinity));
+        DataIdentitySection.WriteConfigTable(Console, ResolvedDataIdentity(SnowConvertMetadata.MigrationSchema, affinity: affinity));
         Console.Spacing();
 
         var setupResult = await Console.RunWithInstallActivityAsync(
@@ -266,7 +265,7 @@ public class DataOrchestratorStartCommand : SnowflakeSimpleCommandBase<DataOrche
             : await RunDoctorAsync(cancellationToken);
         // Only Failed checks stop the start. Warnings, including missing grants and the cloud
         // conflict, are shown but never block it.
-        if (checks.Any(c => c.Status == DoctorCheckStatus.Failed))
+        if (checks.Any(c => c.Status == DoctorCheckStatus.Fail))
         {
             DoctorChecksHelpers.LogFailedChecks(Logger, checks);
             return Result.Failure(
@@ -351,7 +350,7 @@ public class DataOrchestratorStartCommand : SnowflakeSimpleCommandBase<DataOrche
                 logPath = detached.LogPath,
                 pidFile = pidFilePath,
                 stopCommand = stopHint,
-                connection = ResolvedDataIdentity(affinity: affinity),
+                connection = ResolvedDataIdentity(SnowConvertMetadata.MigrationSchema, affinity: affinity),
             });
 
             return Result.Success();
@@ -372,7 +371,7 @@ public class DataOrchestratorStartCommand : SnowflakeSimpleCommandBase<DataOrche
             var allChecks = new List<DoctorCheck>();
 
             var orchestratorChecks = await _orchestratorService.RunDoctorAsync(
-                ResolvedSnowflakeConnectionId, cancellationToken: cancellationToken);
+                ResolvedSnowflakeConnectionId, null, cancellationToken: cancellationToken);
             allChecks.AddRange(orchestratorChecks ?? []);
 
             // The grants check and the cloud-conflict check need Snowflake credentials, so without

@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.Cli.Commands.SnowflakeService;
-using Snowflake.SnowConvert.Cli.Console.Repositories;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Databases.Snowflake.Models;

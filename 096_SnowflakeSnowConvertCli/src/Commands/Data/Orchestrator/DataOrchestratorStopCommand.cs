@@ -4,17 +4,15 @@ using System.IO.Abstractions;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Cli.Commands.Data.DataMigrationServiceCommon;
-using Snowflake.SnowConvert.Cli.Commands.Data.Types;
 using Snowflake.SnowConvert.Cli.Console;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Logging;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Utils;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.FileManagement;
+using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
 using Snowflake.SnowConvert.Results;
 using Snowflake.SnowConvertDesktop.Common.Constants;
@@ -97,7 +95,7 @@ namespace Snowflake.SnowConvert.Cli.Commands.Data.Orchestrator
             string connectionId = HasResolvedSnowflakeConnectionId ? ResolvedSnowflakeConnectionId : string.Empty;
             string? affinity = LocalOrchestratorAffinity.Resolve(
                 settings.Affinity,
-                _dewService.ResolveConfig(),
+                _dewService.ResolveConfig(null),
                 ProjectMetadata);
             // The requested timeout is normalized before use; the same seconds value is reused in
             // the still-running report so the message matches the actual wait.
@@ -117,7 +115,7 @@ namespace Snowflake.SnowConvert.Cli.Commands.Data.Orchestrator
                 // pid is overwritten here, so later messages report the process found through the
                 // file without affinity.
                 outcome = StopByPidFile(
-                    DewPaths.GetOrchestratorPidFilePath(connectionId, SnowConvertMetadata.DatabaseName),
+                    DewPaths.GetOrchestratorPidFilePath(connectionId, SnowConvertMetadata.DatabaseName, null),
                     exitTimeout, out pid);
             }
 
@@ -133,12 +131,12 @@ namespace Snowflake.SnowConvert.Cli.Commands.Data.Orchestrator
 
                 // The file exists but its contents could not be used, so pidFileFound is true even
                 // though no process was signaled.
-                case LocalPidFileStopOutcome.UnreadablePidFile:
+                case LocalPidFileStopOutcome.Unreadable:
                     return LocalResult(
                         "Could not read the local orchestrator PID file; the orchestrator may have already stopped.",
                         stopped: false, pidFileFound: true, advisory: true);
 
-                case LocalPidFileStopOutcome.RemovedStalePidFile:
+                case LocalPidFileStopOutcome.Stale:
                     return LocalResult(
                         "The local orchestrator is not running (removed a stale PID file).",
                         stopped: false, pidFileFound: true);
@@ -146,7 +144,7 @@ namespace Snowflake.SnowConvert.Cli.Commands.Data.Orchestrator
                 case LocalPidFileStopOutcome.Stopped:
                     return LocalResult("Stopped the local orchestrator.", stopped: true, pidFileFound: true);
 
-                case LocalPidFileStopOutcome.TimedOut:
+                case LocalPidFileStopOutcome.StillRunning:
                     // A timeout returns the still-running result rather than a plain report,
                     // naming the pid, the wait in seconds and the command to retry.
                     return LocalStopConsole.StillRunning(

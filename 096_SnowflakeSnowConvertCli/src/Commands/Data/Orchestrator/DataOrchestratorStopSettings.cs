@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Infrastructure;
-using Snowflake.SnowConvert.Cli.Infrastructure.CommandBase;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Spectre.Console;
 using Spectre.Console.Cli;

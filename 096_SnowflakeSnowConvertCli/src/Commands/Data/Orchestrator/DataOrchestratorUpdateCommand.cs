@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using System.Threading.Tasks;
-using Snowflake.SnowConvert.Cli.Commands.Data.Types;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;

@@ -3,8 +3,6 @@ using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Cli.Commands.Data.Workflow.Config;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
-using Snowflake.SnowConvert.Cli.Console.Writers.Dew;
-using Snowflake.SnowConvert.Cli.Extensions;
 using Snowflake.SnowConvert.Cli.Services.Updates;
 using Snowflake.SnowConvert.Jobs.Extensions;
 using Snowflake.SnowConvert.Jobs.Orchestrators.DataExchangeAgent;
@@ -102,7 +100,7 @@ public class DataMigrateSchemaCommand(
     /// </summary>
     private void WarnIfWorkerConfigPinsAnotherMetadataDatabase()
     {
-        var resolved = dewService.ResolveConfig();
+        var resolved = dewService.ResolveConfig(null);
         // With no worker config content there is nothing to compare, so no warning is given.
         if (resolved.Content is null)
         {

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.Cli.Commands.Data.Snowflake;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Data.Schema;

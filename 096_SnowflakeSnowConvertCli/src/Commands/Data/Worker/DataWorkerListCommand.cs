@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Spectre.Console;
 using Spectre.Console.Cli;
-using Snowflake.SnowConvert.Cli.Commands.Telemetry;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Databases.Abstractions;
@@ -65,7 +64,7 @@ public class DataWorkerListCommand : SnowflakeSimpleCommandBase<DataWorkerListSe
         // another account or database are not listed.
         IReadOnlyList<LocalProcessInfo> localWorkers = connectionIdentity != null
             ? _localProcessRegistry.GetLiveProcesses(
-                LocalProcessKind.DataWorker, connectionIdentity, metadataDatabase)
+                LocalProcessKind.Worker, connectionIdentity, metadataDatabase)
             : Array.Empty<LocalProcessInfo>();
 
         // The deployed-services inventory needs Snowflake credentials; without

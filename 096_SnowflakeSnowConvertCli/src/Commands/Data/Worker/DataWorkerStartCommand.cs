@@ -2,7 +2,6 @@ using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Cli.Commands;
 using Snowflake.SnowConvert.Cli.Commands.Data.Doctor;
 using Snowflake.SnowConvert.Cli.Commands.Data.Workflow.Config;
-using Snowflake.SnowConvert.Cli.Configuration;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Cli.Console.Writers.Json;
@@ -13,6 +12,7 @@ using Snowflake.SnowConvert.Jobs.Orchestrators.DataExchangeAgent;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Data.DevChannel;
 using Snowflake.SnowConvert.Jobs.Services.Doctor.Models;
+using Snowflake.SnowConvert.Jobs.Services.Project;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console;
 using Spectre.Console.Cli;
@@ -91,7 +91,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
             {
                 // The DEW service is disposed only on the local path, in a finally, so it is
                 // released whether the run succeeds, fails or is cancelled.
-                _dewService.Dispose();
+                (_dewService as IDisposable)?.Dispose();
             }
         }
 
@@ -139,7 +139,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
                 ResolvedSnowflakeCredentials!,
                 computePoolResult,
                 settings.ResumeComputePool,
-                ResultMessageCatalog.DMG0023,
+                ScErrors.DataMigration.WorkerServiceResumeFailed,
                 cancellationToken
             );
 
@@ -209,7 +209,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
             Logger.LogError("Failed to resume Data Exchange Worker Service: {Error}", result.Error);
 
             return Result.Failure(
-                ResultMessageCatalog.DMG0023,
+                ScErrors.DataMigration.WorkerServiceResumeFailed,
                 ("message", result.Error ?? "Unknown error")
             );
         }
@@ -227,7 +227,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
                     UpdateApplied = updateAvailable,
                     CurrentVersion = workerStatus.DeployedVersion,
                     TargetVersion = workerStatus.TargetVersion,
-                    data = ResolvedDataIdentity()
+                    data = ResolvedDataIdentity(SnowConvertMetadata.MigrationSchema)
                 }
             );
             return Result.Success();
@@ -249,7 +249,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
         // JSON result, so JSON mode requires --detach.
         if (JsonEnvelope.IsActive && !settings.Detach)
         {
-            return Result.Failure(ResultMessageCatalog.DMG0030);
+            return Result.Failure(ScErrors.DataMigration.LocalWorkerJsonNotSupported);
         }
 
         var dewConfig = _dewService.ResolveConfig(settings.ConfigFile);
@@ -330,8 +330,8 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
         var envResult = await Console.RunWithInstallActivityAsync(
             "Setting up Python environment for the data exchange worker...",
             onPipOutput => _dewService.EnsureEnvironmentAsync(
-                noUpdate: _autoUpdatePolicy.IsDisabled(),
-                runConfigPath: hydratedConfigPath,
+                skipPipUpgrade: _autoUpdatePolicy.IsDisabled(),
+                configPath: hydratedConfigPath,
                 cancellationToken: cancellationToken,
                 onPipOutput: onPipOutput
             )
@@ -352,7 +352,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
         // Only Error status blocks the start; source reachability errors are left out, as
         // described on IsSourceReachabilityCheck.
         var failedChecks = doctorChecks
-            .Where(c => c.Status == DoctorCheckStatus.Error && !IsSourceReachabilityCheck(c))
+            .Where(c => c.Status == DoctorCheckStatus.Fail && !IsSourceReachabilityCheck(c))
             .ToList();
 
         if (failedChecks.Count > 0)
@@ -360,7 +360,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
             DoctorChecksHelpers.LogFailedChecks(Logger, failedChecks);
 
             return Result.Failure(
-                ResultMessageCatalog.DR0006,
+                ScErrors.DataDoctor.DoctorChecksHaveFailures,
                 DoctorChecksHelpers.FormatFailedChecks(failedChecks)
             );
         }
@@ -415,9 +415,9 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
                     Console.Success("Data Exchange Worker started.");
                     Console.Spacing();
                 },
-                resultsDirectory: settings.LocalResultsDirectory,
+                localResultsDirectory: settings.LocalResultsDirectory,
                 pidFilePath: pidFilePath,
-                readinessReceived: () =>
+                onReady: () =>
                     Console.Success(
                         "Data Exchange Worker is ready: every worker thread is polling for tasks."
                     ),
@@ -566,7 +566,7 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
     )
     {
         // Falls back to an existing config path only when the caller passes null.
-        var doctorConfigPath = configPath ?? DoctorChecksHelpers.ResolveExistingConfigPath();
+        var doctorConfigPath = configPath ?? DoctorChecksHelpers.ResolveExistingConfigPath(null);
 
         var doctorChecks = await Console.RunWithSpinnerAsync(
             "Running data exchange worker checks...",
@@ -582,8 +582,8 @@ public class DataWorkerStartCommand : SnowflakeSimpleCommandBase<DataWorkerStart
                 ..await DewConfigIntegrityChecks.BuildAsync(
                     persistentConfig,
                     ConnectionResolver,
-                    cliConnectionName: null,
-                    selectedConnectionName: HasResolvedSnowflakeConnectionId
+                    sourceConnectionOverride: null,
+                    cliSnowflakeConnectionName: HasResolvedSnowflakeConnectionId
                         ? ResolvedSnowflakeConnectionId
                         : null,
                     ProjectMetadata

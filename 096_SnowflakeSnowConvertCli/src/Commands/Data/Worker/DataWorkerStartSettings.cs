@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Snowflake.SnowConvert.Cli.Commands;
-using Snowflake.SnowConvert.Cli.Configuration;
 using Spectre.Console;
 using Spectre.Console.Cli;
 

@@ -37,7 +37,7 @@ public sealed class DataWorkerStatusCommand : ServiceStatusCommandBase
 
     protected override async Task<SpcsServiceStatus> FetchStatusAsync(CancellationToken cancellationToken)
     {
-        var status = await _workerService.GetStatusAsync(ResolvedSnowflakeCredentials, cancellationToken: cancellationToken);
+        var status = await _workerService.GetStatusAsync(ResolvedSnowflakeCredentials, serviceName: null, cancellationToken: cancellationToken);
         // Runs the fetched status through the dev-channel helper so that a dev build is targeted
         // rather than the released image when one applies.
         return await _devChannelSpcsSetupHelper.TargetDevBuildAsync(status, cancellationToken);
@@ -45,7 +45,7 @@ public sealed class DataWorkerStatusCommand : ServiceStatusCommandBase
 
     protected override Task<SnowConvert.Databases.Snowflake.Models.SpcsOperationResult> FetchLogsAsync(
         int lines, CancellationToken cancellationToken) =>
-        _workerService.GetLogsAsync(ResolvedSnowflakeCredentials, cancellationToken: cancellationToken, lines: lines);
+        _workerService.GetLogsAsync(ResolvedSnowflakeCredentials, serviceName: null, cancellationToken: cancellationToken, lines: lines);
 
     /// <summary>
     /// Version drift is cleared for dev images so a dev build is not reported as out of date

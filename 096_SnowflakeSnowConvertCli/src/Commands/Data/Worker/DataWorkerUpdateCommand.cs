@@ -6,15 +6,12 @@ using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using System.Threading;
 using Snowflake.SnowConvert.Cli.Commands.SnowflakeService;
-using Snowflake.SnowConvert.Cli.Output.Json;
 using Snowflake.SnowConvert.Databases;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
-using Snowflake.SnowConvert.Databases.Snowflake.Errors;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Data.DevChannel;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
-using SpcsServiceReadinessTracker = Snowflake.SnowConvert.Cli.Helpers.SpcsServiceReadinessTracker;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Data.Worker;
 
@@ -72,10 +69,10 @@ public class DataWorkerUpdateCommand : SpcsServiceUpdateCommandBase<DataWorkerUp
         CancellationToken cancellationToken) =>
         await _customImageRebaser.RebaseAsync(
             new CustomImageRebaseRequest(
-                ConnectionName: ResolvedSnowflakeConnectionId,
+                SnowConnectionName: ResolvedSnowflakeConnectionId,
                 Role: ResolvedSnowflakeCredentials?.Role,
-                ImageName: customImage,
-                ServiceKind: "data-exchange-worker",
+                CustomImage: customImage,
+                ImageName: "data-exchange-worker",
                 TargetVersion: targetVersion),
             cancellationToken);
 

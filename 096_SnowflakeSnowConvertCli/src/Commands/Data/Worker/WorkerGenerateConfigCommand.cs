@@ -6,7 +6,6 @@ using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using System.Threading;
 using Snowflake.SnowConvert.Cli.Commands.SnowflakeService;
-using Snowflake.SnowConvert.Cli.Models;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;

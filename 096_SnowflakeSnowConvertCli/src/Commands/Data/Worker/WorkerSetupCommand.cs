@@ -10,7 +10,6 @@ using Snowflake.SnowConvert.Databases.Snowflake.Operations;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Cli.Services.DevChannel;
-using Snowflake.SnowConvert.Cli.Telemetry;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Orchestrators.DataExchangeAgent;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
@@ -72,19 +71,19 @@ public class WorkerSetupCommand(
     {
         if (string.IsNullOrWhiteSpace(settings.ComputePool))
         {
-            return Result.Failure(ErrorCatalog.DMG0004);
+            return Result.Failure(ScErrors.DataMigration.ComputePoolRequired);
         }
 
         var snowflakeCredentials = ResolvedSnowflakeCredentials;
         if (snowflakeCredentials is null)
         {
-            return Result.Failure(ErrorCatalog.SFA0001);
+            return Result.Failure(ScErrors.SnowflakeAuthentication.NoCredentialsFound);
         }
 
         var warehouseName = snowflakeCredentials.Warehouse;
         if (string.IsNullOrWhiteSpace(warehouseName))
         {
-            return Result.Failure(ErrorCatalog.DMG0008);
+            return Result.Failure(ScErrors.DataMigration.WarehouseRequired);
         }
 
         // Requested affinity wins; otherwise the project's metadata.
@@ -169,7 +168,7 @@ public class WorkerSetupCommand(
             if (deployed is not null && deployed.DiffersFrom(sourceInfo.EngineName, sourceInfo.Host, sourceInfo.Port, sourceInfo.Database, sourceInfo.ProjectId))
             {
                 var requested = new SpcsSourceBinding(sourceInfo.EngineName, sourceInfo.Host, sourceInfo.Port, sourceInfo.Database, sourceInfo.ProjectId);
-                return Result.Failure(ErrorCatalog.DMG0066,
+                return Result.Failure(ScErrors.DataMigration.WorkerBoundToAnotherSource,
                     ("deployedSource", deployed.ToString()),
                     ("requestedSource", requested.ToString()));
             }
@@ -191,11 +190,11 @@ public class WorkerSetupCommand(
         var gate = new SpcsSetupGate(this.Console, JsonEnvelope);
         var decision = gate.Evaluate(
             status: existingStatus,
-            autoApprove: settings.Yes,
+            yes: settings.Yes,
             context: new SpcsSetupContext(
-                ServiceKind: "Data Exchange Worker Service",
-                ExtraImmutableNotice: "A Data Exchange Worker Service is already deployed. Its affinity, source connection, and image are fixed when the service is created, so setup will not change the running service.",
-                buildConfigChecklist: () => new
+                ServiceLabel: "Data Exchange Worker Service",
+                AlreadyDeployedMessage: "A Data Exchange Worker Service is already deployed. Its affinity, source connection, and image are fixed when the service is created, so setup will not change the running service.",
+                EarlyExitJson: () => new
                 {
                     settings.ComputePool,
                     ProvisionsSourceAccess = false,
@@ -236,7 +235,7 @@ public class WorkerSetupCommand(
             snowflakeCredentials,
             settings.ComputePool,
             settings.ResumeComputePool,
-            ErrorCatalog.DMG0022,
+            ScErrors.DataMigration.WorkerServiceSetupFailed,
             cancellationToken);
         if (!resumeResult.Ok)
         {
@@ -263,7 +262,7 @@ public class WorkerSetupCommand(
             var cloudDirectRefusal = cloudDirect?.Refusal;
             if (cloudDirectRefusal is not null)
             {
-                return Result.Failure(ErrorCatalog.DMG0074, ("detail", cloudDirectRefusal));
+                return Result.Failure(ScErrors.DataMigration.CloudDirectWorkerSetupIncomplete, ("detail", cloudDirectRefusal));
             }
 
             var cloudDirectSecrets = ReadCloudDirectSecrets();
@@ -276,19 +275,19 @@ public class WorkerSetupCommand(
                 sourceInfo.Password,
                 metadataDatabase,
                 resolvedServiceName,
-                UsesKerberosAuthentication: windowsAuth,
+                WindowsAuth: windowsAuth,
                 CloudDirectSecrets: cloudDirectSecrets,
                 CloudDirectEgressHosts: cloudDirectEgressHosts,
-                CloudDirectS3Region: cloudDirect?.S3?.Region,
-                CloudDirectS3AccessKeyId: cloudDirect?.S3?.AccessKeyId,
-                CloudDirectS3SecretAccessKey: cloudDirect?.S3?.SecretAccessKey,
-                CloudDirectS3SessionToken: cloudDirect?.S3?.SessionToken,
-                CloudDirectS3BucketName: cloudDirect?.S3?.BucketName,
-                CloudDirectGcsCredentialJson: cloudDirect?.GcsCredentialJson,
-                CloudDirectGcsEgress: cloudDirect?.GcsEgress ?? false,
-                Dcp: settings.Dcp,
-                ExternalAccessIntegration: settings.ExternalAccessIntegration,
-                SourceSecret: settings.SourceSecret);
+                S3Region: cloudDirect?.S3?.Region,
+                S3AccessKeyId: cloudDirect?.S3?.AccessKeyId,
+                S3SecretAccessKey: cloudDirect?.S3?.SecretAccessKey,
+                S3SessionToken: cloudDirect?.S3?.SessionToken,
+                S3BucketName: cloudDirect?.S3?.BucketName,
+                GcsCredentialJson: cloudDirect?.GcsCredentialJson,
+                GcsEgress: cloudDirect?.GcsEgress ?? false,
+                DcpProxyName: settings.Dcp,
+                ExistingEaiName: settings.ExternalAccessIntegration,
+                ExistingSecretFqn: settings.SourceSecret);
             // A cancellation on the --dcp path is not caught here, so it propagates out of the
             // command instead of becoming DMG0037. On the other paths every exception,
             // cancellation included, is reported as a provisioning failure.
@@ -306,7 +305,7 @@ public class WorkerSetupCommand(
             catch (Exception e) when (!useDcp || e is not OperationCanceledException)
             {
                 Logger.LogError(e, "Failed to provision source-access objects");
-                return Result.Failure(ErrorCatalog.DMG0037, ("message", e.Message));
+                return Result.Failure(ScErrors.DataMigration.WorkerSourceAccessProvisioningFailed, ("message", e.Message));
             }
 
             if (!JsonEnvelope.IsActive)
@@ -384,18 +383,18 @@ public class WorkerSetupCommand(
             // new image is resolved.
             var dropResult = await this.Console.RunWithSpinnerAsync(
                 SpcsUpgradeGate.FormatRecreateStartingMessage("Data Exchange Worker Service", existingStatus),
-                () => workerSnowService.StopAsync(snowflakeCredentials, resolvedServiceName, deleteService: true, cancellationToken));
+                () => workerSnowService.StopAsync(snowflakeCredentials, resolvedServiceName, drop: true, cancellationToken));
             if (!dropResult.Ok)
             {
                 Logger.LogError("Failed to drop Data Exchange Worker Service for recreate: {Error}", dropResult.Error);
-                return Result.Failure(ErrorCatalog.DMG0022, ("message", dropResult.Error ?? "Unknown error"));
+                return Result.Failure(ScErrors.DataMigration.WorkerServiceSetupFailed, ("message", dropResult.Error ?? "Unknown error"));
             }
         }
 
         var imageResolveResult = await this.Console.ResolveCustomImageForSetupWithSpinnerAsync(
-            spcsSetupHelper, workingMessage: "Preparing Data Exchange Worker image...",
-            customImageArg: settings.CustomImage, runtimeToken: "data-exchange-worker",
-            snowflakeConnectionId: ResolvedSnowflakeConnectionId,
+            spcsSetupHelper, spinnerMessage: "Preparing Data Exchange Worker image...",
+            customImage: settings.CustomImage, devImageName: "data-exchange-worker",
+            snowConnectionName: ResolvedSnowflakeConnectionId,
             credentials: snowflakeCredentials, cancellationToken: cancellationToken);
         if (!imageResolveResult.Ok)
         {
@@ -471,7 +470,7 @@ public class WorkerSetupCommand(
         if (!setupResult.Ok)
         {
             Logger.LogError("Failed to set up Data Exchange Worker Service: {Error}", setupResult.Error);
-            return Result.Failure(ErrorCatalog.DMG0022, ("message", setupResult.Error ?? "Unknown error"));
+            return Result.Failure(ScErrors.DataMigration.WorkerServiceSetupFailed, ("message", setupResult.Error ?? "Unknown error"));
         }
 
         // Passing the recreate command lets a readiness failure (DMG0071) tell the user the exact
@@ -479,10 +478,10 @@ public class WorkerSetupCommand(
         var readinessGate = await SpcsServiceRunningGate.WaitAsync(
             this.Console,
             Logger,
-            serviceKind: "Data Exchange Worker Service",
-            readinessFailureCode: ErrorCatalog.DMG0071,
-            groomedCommand: RecreateCommand(settings),
-            pollReadiness: (timeout, pollInterval, onProgress) => workerSnowService.WaitForServiceRunningAsync(
+            serviceDisplayName: "Data Exchange Worker Service",
+            notRunningError: ScErrors.DataMigration.WorkerServiceNotRunning,
+            recreateCommand: RecreateCommand(settings),
+            waitForRunning: (timeout, pollInterval, onProgress) => workerSnowService.WaitForServiceRunningAsync(
                 snowflakeCredentials, resolvedServiceName, timeout, pollInterval, onProgress, cancellationToken));
         if (!readinessGate.Ok)
         {
@@ -598,7 +597,7 @@ public class WorkerSetupCommand(
             if (string.IsNullOrWhiteSpace(settings.SourceConnection))
             {
                 return Result<WorkerSourceConnection>.Failure(
-                    ErrorCatalog.DMG0035,
+                    ScErrors.DataMigration.WorkerSourceConnectionUnresolvable,
                     ("connectionName", "default"),
                     ("reason", "running outside a migration project requires --source-connection <source-connection>"));
             }
@@ -607,7 +606,7 @@ public class WorkerSetupCommand(
             if (sourceDialect is null)
             {
                 return Result<WorkerSourceConnection>.Failure(
-                    ErrorCatalog.DMG0035,
+                    ScErrors.DataMigration.WorkerSourceConnectionUnresolvable,
                     ("connectionName", settings.SourceConnection),
                     ("reason", "no source connection with this name is configured"));
             }
@@ -617,7 +616,7 @@ public class WorkerSetupCommand(
             if (ProjectMetadata.SourceDialect == SourceDialect.Unknown)
             {
                 return Result<WorkerSourceConnection>.Failure(
-                    ErrorCatalog.DMG0035,
+                    ScErrors.DataMigration.WorkerSourceConnectionUnresolvable,
                     ("connectionName", settings.SourceConnection ?? "default"),
                     ("reason", "source platform could not be determined; run 'scai data worker setup' inside a migration project"));
             }
@@ -629,7 +628,7 @@ public class WorkerSetupCommand(
         if (!dbType.HasValue || !SnowflakeSourceAccessSetup.HasRuntimeDriverDownloadHosts(dbType.Value.ToString()))
         {
             return Result<WorkerSourceConnection>.Failure(
-                ErrorCatalog.DMG0038,
+                ScErrors.DataMigration.WorkerSetupUnsupportedSource,
                 ("dialect", sourceDialect.Value.ToString()));
         }
 
@@ -646,7 +645,7 @@ public class WorkerSetupCommand(
             var name = connectionName ?? "default";
             Logger.LogError("Failed to resolve source connection '{Name}': {Error}", name, connection.Error?.Message);
             return Result<WorkerSourceConnection>.Failure(
-                ErrorCatalog.DMG0035,
+                ScErrors.DataMigration.WorkerSourceConnectionUnresolvable,
                 ("connectionName", name),
                 ("reason", connection.Error?.Message ?? "connection not found"));
         }
@@ -658,7 +657,7 @@ public class WorkerSetupCommand(
         if (credentials is null)
         {
             return Result<WorkerSourceConnection>.Failure(
-                ErrorCatalog.DMG0035,
+                ScErrors.DataMigration.WorkerSourceConnectionUnresolvable,
                 ("connectionName", connectionName ?? "default"),
                 ("reason", "credentials could not be loaded"));
         }
@@ -808,7 +807,7 @@ public class WorkerSetupCommand(
     }
 
     /// <summary>Raw DEW content via the single reference resolver (project lookup included).</summary>
-    private string? ReadDewContent() => dewService.ResolveConfig(explicitReference: null)?.Content;
+    private string? ReadDewContent() => dewService.ResolveConfig(userPath: null)?.Content;
 
     private SpcsCloudDirectSetup? ReadCloudDirectSetup()
     {

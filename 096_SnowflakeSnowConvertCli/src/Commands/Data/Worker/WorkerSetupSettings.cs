@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.RegularExpressions;
-using Snowflake.SnowConvert.Cli.Commands.Data.SourceDatabases;
 using Snowflake.SnowConvert.Databases.Snowflake.Operations;
 using Snowflake.SnowConvert.Jobs.Orchestrators.DataExchangeAgent;
 using Spectre.Console;

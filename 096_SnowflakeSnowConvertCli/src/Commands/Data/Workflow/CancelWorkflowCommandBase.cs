@@ -1,4 +1,5 @@
 using System.Threading;
+using Spectre.Console;
 using Spectre.Console.Cli;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
@@ -27,7 +28,7 @@ public abstract class CancelWorkflowCommandBase
 
     protected override string ActionLabel => "cancel";
     protected override string ActionLabelPastTense => "cancelled";
-    protected override string FailedErrorCode => CliErrorCodes.DMG0027;
+    protected override string FailedErrorCode => ScErrors.DataMigration.WorkflowCancelFailed;
 
     protected override async Task<Result> ExecuteCommandAsync(
         CommandContext context,

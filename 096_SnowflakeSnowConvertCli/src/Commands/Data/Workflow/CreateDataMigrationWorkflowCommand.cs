@@ -5,7 +5,7 @@ using Snowflake.SnowConvert.Cli.Infrastructure.Constants;
 using Snowflake.SnowConvert.Cli.Services.Updates;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataMigration;
-using Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataMigration.DataMigrationWorkflow;
+using static Snowflake.SnowConvert.Databases.Abstractions.Models.CloudDataMigration.DataMigrationWorkflow;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Databases.Factory;
 using Snowflake.SnowConvert.Jobs.Orchestrators.Cloud;
@@ -66,7 +66,7 @@ public class CreateDataMigrationWorkflowCommand : CreateWorkflowCommandBase<
     protected override string NoLiveCompletionMessage => "Data Migration job is finished.";
     protected override string DirectModeWaitMessage => "Running data migration...";
     protected override string DirectModeStartCommand => "scai data migrate start --direct";
-    protected override string MetadataSchema => Constants.SnowConvertMetadata.MigrationSchema;
+    protected override string MetadataSchema => SnowConvertDesktop.Common.Constants.SnowConvertMetadata.MigrationSchema;
     protected override string GenerateWorkflowName() => orchestrator.GetWorkflowName();
 
     protected override Task<Result<string>> ReadStoredWorkflowAffinityAsync(CloudDataMigrationLoadingOptions loadingOptions)
@@ -117,7 +117,7 @@ public class CreateDataMigrationWorkflowCommand : CreateWorkflowCommandBase<
     /// <summary>
     /// Only the Queued status counts as pending.
     /// </summary>
-    protected override bool IsWorkflowPending(CloudDataMigrationState state) => state.WorkflowStatus == WorkflowStatus.Queued;
+    protected override bool IsWorkflowPending(CloudDataMigrationState state) => state.WorkflowStatus == WorkflowStatus.Pending;
     protected override bool IsWorkflowSuccessful(CloudDataMigrationState state) => IsMigrationSuccessful(state);
     protected override string? DescribeFinishedWithFailures(CloudDataMigrationState state) => DescribeMigrationFailures(state);
     protected override string? DescribeFinishedWithNoTables(CloudDataMigrationState state)

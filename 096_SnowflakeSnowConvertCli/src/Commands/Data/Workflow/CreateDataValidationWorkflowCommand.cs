@@ -3,15 +3,13 @@ namespace Snowflake.SnowConvert.Cli.Commands.Data.Workflow;
 
 using Console.Formatting;
 using Console.Writers;
-using Constants;
 using Databases.Abstractions;
 using Databases.Abstractions.Models.CloudDataValidation;
-using Databases.Abstractions.Models.CloudDataValidation.DataValidationWorkflow;
+using static Databases.Abstractions.Models.CloudDataValidation.DataValidationWorkflow;
 using Databases.Factory;
 using Doctor;
 using Infrastructure.Constants;
 using Services.Updates;
-using Jobs.Orchestrators.Cloud.BuilderServices;
 using Jobs.Orchestrators.DataValidation.Cloud;
 using Jobs.Orchestrators.DataValidation.Cloud.Models;
 using Jobs.Services.Data;
@@ -20,7 +18,7 @@ using Jobs.Services.Reports;
 using Results;
 using Spectre.Console;
 using Spectre.Console.Rendering;
-using Common.Constants;
+using SnowConvertDesktop.Common.Constants;
 
 public class CreateDataValidationWorkflowCommand
     : CreateWorkflowCommandBase<
@@ -96,7 +94,7 @@ public class CreateDataValidationWorkflowCommand
     protected override WorkflowErrors Errors => ValidationErrors;
 
     protected override WorkflowConfigValidationFlow ValidationFlow =>
-        WorkflowConfigValidationFlow.DataValidation;
+        WorkflowConfigValidationFlow.Validation;
 
     protected override IReadOnlySet<SourceDialect> SupportedLanguages =>
         DatabaseCapabilities.DataValidationDialects;
@@ -213,7 +211,7 @@ public class CreateDataValidationWorkflowCommand
     /// run unsuccessful.
     /// </summary>
     internal static bool IsValidationSuccessful(CloudDataValidationState state) =>
-        state.WorkflowStatus == WorkflowStatus.FINISHED
+        state.WorkflowStatus == WorkflowStatus.Finished
         && !state.IsSkipped
         && !state.HasErrors;
 
@@ -221,7 +219,7 @@ public class CreateDataValidationWorkflowCommand
     {
         // Only a finished run with errors gets a summary. Running, skipped or clean runs return
         // null, so the caller prints no failure detail.
-        if (state.WorkflowStatus != WorkflowStatus.FINISHED || !state.HasErrors)
+        if (state.WorkflowStatus != WorkflowStatus.Finished || !state.HasErrors)
         {
             return null;
         }
@@ -239,7 +237,7 @@ public class CreateDataValidationWorkflowCommand
             parts.Add(
                 $"{state.FailedTables:N0} table(s) failed validation" +
                 ListTables(state.TableStates.Where(t =>
-                    t.Status is TableValidationStatus.FAILED or TableValidationStatus.WARNING))
+                    t.Status is TableValidationStatus.ExecutionError or TableValidationStatus.Invalid))
             );
         }
 
@@ -248,7 +246,7 @@ public class CreateDataValidationWorkflowCommand
             parts.Add(
                 $"{notValidated:N0} table(s) were not validated" +
                 ListTables(state.TableStates.Where(t =>
-                    t.Status is not (TableValidationStatus.VALIDATED or TableValidationStatus.FAILED or TableValidationStatus.WARNING)))
+                    t.Status is not (TableValidationStatus.Valid or TableValidationStatus.ExecutionError or TableValidationStatus.Invalid)))
             );
         }
 
@@ -302,7 +300,7 @@ public class CreateDataValidationWorkflowCommand
         var failedChecks = CloudDataValidationWriter.GetFailedChecks(table);
         // Failed checks are shown only for WARNING tables. Other tables without a message show
         // just their name.
-        return table.Status == TableValidationStatus.WARNING && failedChecks.Count > 0
+        return table.Status == TableValidationStatus.Invalid && failedChecks.Count > 0
             ? $"{table.TableName}: failed checks: {string.Join(", ", failedChecks)}"
             : table.TableName;
     }

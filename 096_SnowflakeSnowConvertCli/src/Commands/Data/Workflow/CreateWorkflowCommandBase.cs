@@ -4,14 +4,12 @@ using Snowflake.SnowConvert.Cli.Commands.Data.Doctor;
 using Snowflake.SnowConvert.Cli.Console;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
-using Snowflake.SnowConvert.Cli.Console.Writers.Summaries;
 using Snowflake.SnowConvert.Cli.Infrastructure.Hosting;
 using Snowflake.SnowConvert.Cli.Services.Updates;
 using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Factory;
 using Snowflake.SnowConvert.Jobs.Orchestrators.DataExchangeAgent;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Constants;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Jobs.Services.Data;
@@ -1013,7 +1011,7 @@ public abstract class CreateWorkflowCommandBase<TConfigDto, TOptions, TLoadingOp
         var configContent = await File.ReadAllTextAsync(configPath, CancellationToken.None);
 
         string? resolvedSourcePlatform = null;
-        if (ValidationFlow == WorkflowConfigValidationFlow.CloudMigration)
+        if (ValidationFlow == WorkflowConfigValidationFlow.Migration)
         {
             // sourcePlatform is peeked from the raw YAML before validation, because the schema
             // check needs it. Peek failures are logged at debug level and leave it null.
@@ -1200,7 +1198,7 @@ public abstract class CreateWorkflowCommandBase<TConfigDto, TOptions, TLoadingOp
                 preCreatedWorkflowName,
                 ResolveDirectModeSourcePlatform(jobOptions),
                 ResolvedSnowflakeConnectionId,
-                ValidationFlow == WorkflowConfigValidationFlow.TransformCloudMigration,
+                ValidationFlow == WorkflowConfigValidationFlow.Migration,
                 requiresWorker ? deaConfigPath : null,
                 orchestratorAffinity,
                 ExecutionCancellationToken);

@@ -127,6 +127,7 @@ public class DataValidationStatusCommand
             ResolvedSnowflakeConnectionId,
             outputDir,
             state,
-            EmitWarning);
+            EmitWarning,
+            CancellationToken.None);
     }
 }

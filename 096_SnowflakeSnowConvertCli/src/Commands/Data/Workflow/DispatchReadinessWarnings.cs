@@ -18,7 +18,7 @@ internal static class DispatchReadinessWarnings
     {
         foreach (var check in checks)
         {
-            if (check.Status is not (DoctorCheckStatus.Warning or DoctorCheckStatus.Error))
+            if (check.Status is not (DoctorCheckStatus.Warning or DoctorCheckStatus.Fail))
             {
                 continue;
             }

@@ -1,13 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Cli.Commands.Data.Workflow.Config;
-using Snowflake.SnowConvert.Cli.Common;
 using Snowflake.SnowConvert.Cli.Console;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Cli.Infrastructure.Hosting;
-using Snowflake.SnowConvert.Cli.Messages.Errors;
-using Snowflake.SnowConvert.Databases.Cloud;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
 using Snowflake.SnowConvert.Databases.Factory;
@@ -17,7 +14,6 @@ using Snowflake.SnowConvert.Jobs.Orchestrators.DataValidation.Cloud.Models;
 using Snowflake.SnowConvert.Jobs.Services.Data;
 using Snowflake.SnowConvert.Jobs.Services.Reports;
 using Snowflake.SnowConvert.Results;
-using Snowflake.SnowConvert.Telemetry.Events.DataMigration.Workflow;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Data.Workflow;

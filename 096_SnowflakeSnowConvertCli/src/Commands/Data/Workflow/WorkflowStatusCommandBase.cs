@@ -5,10 +5,8 @@ using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Cli.Console.Formatting;
 using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Databases.Abstractions.Operations;
-using Snowflake.SnowConvert.Jobs.Data.Orchestrators;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.Cloud;
-using Snowflake.SnowConvert.Jobs.Services.License;
 using Snowflake.SnowConvert.Results;
 
 using Spectre.Console;
@@ -120,7 +118,7 @@ public abstract class WorkflowStatusCommandBase<TOptions, TLoadingOptions, TStat
         // The console parameter captured at DI time may have identity resolved at that moment,
         // so we must re-resolve with the correct connection ID here.
         configDisplayContext.Identity = DataConnectionIdentity.For(
-            ResolvedSnowflakeConnectionId, databaseName: null, schemaName: MetadataSchema, warehouse: null);
+            ResolvedSnowflakeConnectionId, sourceConnection: null, metadataSchema: MetadataSchema, affinity: null);
 
         DoWriteStatusHeader(workflowName);
     }

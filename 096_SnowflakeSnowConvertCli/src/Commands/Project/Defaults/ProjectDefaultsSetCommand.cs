@@ -14,6 +14,7 @@ using Snowflake.SnowConvert.Databases.Abstractions;
 using Snowflake.SnowConvert.Databases.Core.DriverLoading;
 using Snowflake.SnowConvert.Jobs.Services.Project.Models;
 using Snowflake.SnowConvert.Results;
+using Spectre.Console;
 using Spectre.Console.Cli;
 
 namespace Snowflake.SnowConvert.Cli.Commands.Project.Defaults;
@@ -143,7 +144,7 @@ public class ProjectDefaultsSetCommand : SimpleCommandBase<ProjectDefaultsSetSet
         {
             // Affinity is written to the committed scope, apart from the local connection
             // defaults; if this fails, the local write above has already been applied.
-            var affinityResult = ProjectService.ApplyDefaults(ProjectRoot, DefaultsScope.Committed, target =>
+            var affinityResult = ProjectService.ApplyDefaults(ProjectRoot, DefaultsScope.Shared, target =>
             {
                 target.DefaultAffinity = settings.Affinity;
                 updated.Add($"default_affinity: {settings.Affinity}");

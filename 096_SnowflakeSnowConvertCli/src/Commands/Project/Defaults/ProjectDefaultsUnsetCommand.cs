@@ -44,7 +44,7 @@ public class ProjectDefaultsUnsetCommand : SimpleCommandBase<ProjectDefaultsUnse
         // Only true counts; a null or false flag leaves the committed affinity alone.
         if (settings.Affinity == true)
         {
-            var affinityResult = ProjectService.ApplyDefaults(ProjectRoot, DefaultsScope.Committed, target =>
+            var affinityResult = ProjectService.ApplyDefaults(ProjectRoot, DefaultsScope.Shared, target =>
             {
                 if (TryUnset(
                     () => target.DefaultAffinity,
@@ -61,7 +61,7 @@ public class ProjectDefaultsUnsetCommand : SimpleCommandBase<ProjectDefaultsUnse
 
         // Printed before the outcome line; if the summary fails the command fails, though the
         // unsets above are already saved.
-        var summaryResult = this.Console.WriteProjectConnectionDefaultsSummaryTables(ProjectService, ProjectRoot, onlyDefaults: true);
+        var summaryResult = this.Console.WriteProjectConnectionDefaultsSummaryTables(ProjectService, ProjectRoot, showLocalYamlFootnote: true);
         if (!summaryResult.Ok)
         {
             return Task.FromResult(Results.Result.Failure(summaryResult.Error));

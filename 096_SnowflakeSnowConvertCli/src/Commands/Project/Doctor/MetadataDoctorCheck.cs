@@ -27,7 +27,7 @@ public sealed class MetadataDoctorCheck : IDoctorCheck
         };
 
         // An unknown dialect is only a Warn and does not make the run fail.
-        if (metadata.SourceDialect == SourcePlatform.Unknown)
+        if (metadata.SourceDialect == Databases.Abstractions.SourceDialect.Unknown)
         {
             findings.Add(new DoctorFinding(
                 "project.metadata.sourceDialect",

@@ -92,8 +92,8 @@ public sealed class IsolationDoctorCheck : ITestDoctorCheck
 
         // Prefers the CLI-worded suggestion and falls back to the technical one; the suggestion
         // goes on its own line only when non-blank.
-        var suggestion = error.GetSuggestion(SuggestionContext.CLI)
-            ?? error.GetSuggestion(SuggestionContext.Technical);
+        var suggestion = error.GetSuggestion(SuggestionContext.Cli)
+            ?? error.GetSuggestion(SuggestionContext.Default);
 
         return string.IsNullOrWhiteSpace(suggestion) ? details : $"{details}\n{suggestion}";
     }

@@ -1,7 +1,6 @@
 namespace Snowflake.SnowConvert.Cli.Commands.TestGen.Doctor;
 
 using Snowflake.SnowConvert.Cli;
-using Snowflake.SnowConvert.Cli.Commands.Operations;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;

@@ -1,7 +1,6 @@
 using Snowflake.SnowConvert.Cli.Console.Writers.Json;
 using Snowflake.SnowConvert.Jobs.Orchestrators.EtlLineage;
 using Snowflake.SnowConvert.Jobs.Orchestrators.EtlLineage.Models;
-using Snowflake.SnowConvert.Cli.Services.Console;
 using Snowflake.SnowConvert.Results;
 using Spectre.Console;
 using Spectre.Console.Cli;

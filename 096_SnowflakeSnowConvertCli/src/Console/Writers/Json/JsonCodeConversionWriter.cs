@@ -5,7 +5,6 @@ using Snowflake.SnowConvert.Jobs.Orchestrators.CodeConversion.Models;
 using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
 using Snowflake.SnowConvert.Results.Extensions;
 using Miberia.Common.Contracts.Controller;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Contracts;
 
 namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
 {
@@ -50,9 +49,12 @@ namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
                 EngineEtlSummary.Empty,
                 EnginePowerBiSummary.Empty,
                 EngineSeldavexSummary.Empty,
-                pbiRequested: false,
-                pbiSucceeded: false,
-                seldavexRequested: false));
+                EtlRequested: false,
+                PowerBiRequested: false,
+                SeldavexRequested: false,
+                EtlOutputPath: null,
+                PowerBiOutputPath: null,
+                SeldavexOutputPath: null));
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using Snowflake.SnowConvert.Cli.Console.Writers;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
 using Snowflake.SnowConvert.Results.Extensions;
 using System.Linq;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Contracts;
 
 namespace Snowflake.SnowConvert.Cli.Console.Writers.Json
 {

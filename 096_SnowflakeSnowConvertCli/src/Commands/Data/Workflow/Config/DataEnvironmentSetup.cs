@@ -117,13 +117,13 @@ internal static class DataEnvironmentSetup
         bool skipPipUpgrade,
         CancellationToken cancellationToken)
     {
-        string pipInstallExtraGroups = DataMigrationOrchestrator
+        string pipInstallExtraGroups = Jobs.Orchestrators.DataMigrationOrchestrator
             .DirectModePipInstallExtraGroups.ForSourceDialect(sourceDialect);
 
         // A null spec together with provisionOrchestrator true asks the service for the
         // orchestrator environment as well as the worker's.
         var report = await environmentSetupService.EnsureAsync(
-            spec: null, provisionOrchestrator: true, skipPipUpgrade: skipPipUpgrade,
+            workerSpec: null, includeOrchestrator: true, skipVenvUpgrade: skipPipUpgrade,
             cancellationToken, pipInstallExtraGroups);
 
         // Records the phase timing mark only after EnsureAsync returns, whether or not the report
@@ -247,12 +247,12 @@ internal static class DataEnvironmentSetup
     {
         return async () => (await workerManager.RunBackgroundAsync(
             body,
-            onStart: () =>
+            onStarted: () =>
             {
                 console.Status(WorkerStartedMessage);
                 console.Spacing();
             },
-            onBodyCompleted: () =>
+            onStopped: () =>
             {
                 console.Spacing();
                 console.Status(WorkerStoppedMessage);
@@ -274,12 +274,12 @@ internal static class DataEnvironmentSetup
         return async () => (await orchestratorService.RunBackgroundAsync(
             snowflakeConnectionId,
             body,
-            onStart: () =>
+            onStarted: () =>
             {
                 console.Status(OrchestratorStartedMessage);
                 console.Spacing();
             },
-            onBodyCompleted: () =>
+            onStopped: () =>
             {
                 console.Spacing();
                 console.Status(OrchestratorStoppedMessage);

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Cli.Infrastructure.Issues;
+namespace Snowflake.SnowConvert.Cli.Infrastructure.Issues;
 
 public static class IssueCodeClassification
 {

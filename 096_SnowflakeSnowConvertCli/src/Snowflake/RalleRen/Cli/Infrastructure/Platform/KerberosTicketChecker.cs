@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Microsoft.Extensions.Logging;
 
-namespace Snowflake.RalleRen.Cli.Infrastructure.Platform;
+namespace Snowflake.SnowConvert.Cli.Infrastructure.Platform;
 
 /// <summary>
 /// Preflight probe for a Kerberos ticket. It shells out to the system Kerberos tools and never

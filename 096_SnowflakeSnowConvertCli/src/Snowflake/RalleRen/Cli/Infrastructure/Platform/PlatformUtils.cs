@@ -1,14 +1,14 @@
 using System.Runtime.InteropServices;
-using Snowflake.RalleRen.Cli.Services.Updates;
-using Snowflake.RalleRen.Core;
+using Snowflake.SnowConvert.Cli.Services.Updates;
+using Snowflake.SnowConvert.Core;
 
-namespace Snowflake.RalleRen.Cli.Infrastructure.Platform;
+namespace Snowflake.SnowConvert.Cli.Infrastructure.Platform;
 
 public class PlatformUtils : IPlatformUtils
 {
     private const string ScaiStorageBaseUrl = "https://updates.example/storage";
 
-    public string GetUpdateInstallerScriptUrl(Channel? channel = Channel.Release)
+    public string GetUpdateInstallerScriptUrl(Channel? channel = Channel.Stable)
     {
         // The default is Release, but a null channel is still passed through to the resolver.
         var resolved = UpdateChannelStorageResolver.Resolve(channel);
@@ -54,7 +54,7 @@ public class PlatformUtils : IPlatformUtils
      * Returns the update install script command (not the update engine itself) for the
      * current platform, set up for the given channel.
      */
-    public string GetUpdateInstallerCommand(Channel? channel = Channel.Release)
+    public string GetUpdateInstallerCommand(Channel? channel = Channel.Stable)
     {
         var resolved = UpdateChannelStorageResolver.Resolve(channel);
         var scriptUrl = GetUpdateInstallerScriptUrl(channel);

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Cli.Infrastructure.Platform;
+namespace Snowflake.SnowConvert.Cli.Infrastructure.Platform;
 
 /// <summary>
 /// Fixed names for the install layout. The binary lives at orchestrator/scai, or

@@ -1,11 +1,12 @@
 using System;
-using Snowflake.RalleRen.Assessment.Services.Etl;
-using Snowflake.RalleRen.Assessment.Services.Informatica;
-using Snowflake.RalleRen.Assessment.Services.Ssis;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Services.Etl;
+using Snowflake.SnowConvert.Assessment.Services.Informatica;
+using Snowflake.SnowConvert.Assessment.Services.Ssis;
+using Snowflake.SnowConvert.Results;
+using Spectre.Console;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.Etl;
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Etl;
 
 /// <summary>
 /// Registers an HTML summary report in the SSIS or Informatica assessment.

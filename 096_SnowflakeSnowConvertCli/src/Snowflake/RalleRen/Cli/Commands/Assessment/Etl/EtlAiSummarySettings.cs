@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.Etl;
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Etl;
 
 /// <summary>Settings for the etl ai-summary command.</summary>
 public sealed class EtlAiSummarySettings : EtlTrackingSettings

@@ -1,12 +1,12 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Snowflake.RalleRen.Assessment.Services.Etl;
-using Snowflake.RalleRen.Cli.Console.Writers;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Services.Etl;
+using Snowflake.SnowConvert.Cli.Console.Writers;
+using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.Etl;
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Etl;
 
 /// <summary>
 /// Prints the catalog path that consolidates every detected SSIS or Informatica package and workflow.

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.Etl;
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Etl;
 
 /// <summary>
 /// JSON output of <c>etl generate</c>: the path of the catalog.

@@ -1,10 +1,10 @@
 using System.ComponentModel;
 using System.Linq;
-using Snowflake.RalleRen.Assessment.Models.Ssis;
+using Snowflake.SnowConvert.Assessment.Models.Ssis;
 using Spectre.Console;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.Etl;
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Etl;
 
 /// <summary>
 /// Settings for the etl generate command.

@@ -1,14 +1,14 @@
 using System;
-using Snowflake.RalleRen.Assessment.Models.Informatica;
-using Snowflake.RalleRen.Assessment.Models.Ssis;
-using Snowflake.RalleRen.Assessment.Services.Etl;
-using Snowflake.RalleRen.Assessment.Services.Informatica;
-using Snowflake.RalleRen.Assessment.Services.Ssis;
-using Snowflake.RalleRen.Cli.Console.Writers;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Models.Informatica;
+using Snowflake.SnowConvert.Assessment.Models.Ssis;
+using Snowflake.SnowConvert.Assessment.Services.Etl;
+using Snowflake.SnowConvert.Assessment.Services.Informatica;
+using Snowflake.SnowConvert.Assessment.Services.Ssis;
+using Snowflake.SnowConvert.Cli.Console.Writers;
+using Snowflake.SnowConvert.Results;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.Etl;
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Etl;
 
 /// <summary>
 /// Writes the first pending SSIS package or Informatica workflow.

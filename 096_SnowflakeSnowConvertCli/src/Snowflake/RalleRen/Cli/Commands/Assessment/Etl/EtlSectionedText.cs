@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.Etl;
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Etl;
 
 /// <summary>
 /// Output adapter for etl commands whose stdout is sectioned human-readable text.

@@ -2,15 +2,16 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Snowflake.RalleRen.Assessment.Models;
-using Snowflake.RalleRen.Cli.Console.Formatting;
-using Snowflake.RalleRen.Assessment.Services.ObjectExclusion;
-using Snowflake.RalleRen.Assessment.Models.ObjectExclusion;
-using Snowflake.RalleRen.Cli.Console.Writers;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Models;
+using Snowflake.SnowConvert.Cli.Console.Formatting;
+using Snowflake.SnowConvert.Assessment.Services.ObjectExclusion;
+using Snowflake.SnowConvert.Assessment.Models.ObjectExclusion;
+using Snowflake.SnowConvert.Cli.Console.Writers;
+using Snowflake.SnowConvert.Results;
+using Spectre.Console;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.ObjectExclusion
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.ObjectExclusion
 {
     /// <summary>
     /// Command that analyzes objects for exclusion decisions.

@@ -1,6 +1,6 @@
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.ObjectExclusion
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.ObjectExclusion
 {
     /// <summary>
     /// Settings for the object exclusion assessment command.

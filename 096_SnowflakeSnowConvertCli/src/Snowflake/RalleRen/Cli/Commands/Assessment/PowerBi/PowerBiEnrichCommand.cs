@@ -1,13 +1,14 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Snowflake.RalleRen.Assessment.Models.PowerBi;
-using Snowflake.RalleRen.Assessment.Services.PowerBi;
-using Snowflake.RalleRen.Cli.Console.Formatting;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Models.PowerBi;
+using Snowflake.SnowConvert.Assessment.Services.PowerBi;
+using Snowflake.SnowConvert.Cli.Console.Formatting;
+using Snowflake.SnowConvert.Results;
+using Spectre.Console;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.PowerBi
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.PowerBi
 {
     /// <summary>
     /// Applies a Power BI dependency manifest to the project code unit registry.

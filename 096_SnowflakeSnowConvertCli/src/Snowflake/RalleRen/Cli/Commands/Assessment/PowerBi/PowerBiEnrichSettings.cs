@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.PowerBi
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.PowerBi
 {
     /// <summary>
     /// Settings for applying a Power BI dependency manifest to the registry.

@@ -3,13 +3,14 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
-using Snowflake.RalleRen.Assessment.Models.PowerBi;
-using Snowflake.RalleRen.Assessment.Services.PowerBi;
-using Snowflake.RalleRen.Cli.Console.Formatting;
-using Snowflake.RalleRen.Results;
+using Snowflake.SnowConvert.Assessment.Models.PowerBi;
+using Snowflake.SnowConvert.Assessment.Services.PowerBi;
+using Snowflake.SnowConvert.Cli.Console.Formatting;
+using Snowflake.SnowConvert.Results;
+using Spectre.Console;
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.PowerBi
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.PowerBi
 {
     /// <summary>
     /// Extracts Power BI user assessment inputs into the project metadata store.
@@ -57,7 +58,7 @@ namespace Snowflake.RalleRen.Cli.Commands.Assessment.PowerBi
             var extracted = output.Artifact.Reports.Count(report =>
                 report.Status == PowerBiExtractionStatus.Extracted);
             var rejected = output.Artifact.Reports.Count(report =>
-                report.Status == PowerBiExtractionStatus.Rejected);
+                report.Status == PowerBiExtractionStatus.Error);
             var unsupported = output.Artifact.Reports.Count(report =>
                 report.Status == PowerBiExtractionStatus.Unsupported);
 
@@ -74,7 +75,7 @@ namespace Snowflake.RalleRen.Cli.Commands.Assessment.PowerBi
             }
 
             foreach (var input in output.Artifact.Reports.Where(report =>
-                report.Status is PowerBiExtractionStatus.Rejected or PowerBiExtractionStatus.Unsupported))
+                report.Status is PowerBiExtractionStatus.Error or PowerBiExtractionStatus.Unsupported))
             {
                 // Paths and error text are sanitized before logging because they come from the
                 // inputs. A missing error code is logged as "none".

@@ -1,6 +1,6 @@
 using Spectre.Console.Cli;
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.PowerBi
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.PowerBi
 {
     /// <summary>
     /// Settings for extracting Power BI assessment inputs.

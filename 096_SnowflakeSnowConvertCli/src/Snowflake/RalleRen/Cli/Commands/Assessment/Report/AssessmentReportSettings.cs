@@ -2,7 +2,7 @@ using System.ComponentModel;
 using Spectre.Console.Cli;
 
 
-namespace Snowflake.RalleRen.Cli.Commands.Assessment.Report;
+namespace Snowflake.SnowConvert.Cli.Commands.Assessment.Report;
 
 /// <summary>
 /// Settings for the merged assessment report command.
@@ -29,12 +29,12 @@ public sealed class AssessmentReportSettings : CommandSettings
     /// Set only to override the registry folder that is otherwise found under the project root.
     /// </summary>
     [CommandOption("--registry-dir <PATH>")]
-    [Description("Path to RalleRen registry directory (overrides <projectRoot>/registry auto-discovery)")]
+    [Description("Path to SnowConvert registry directory (overrides <projectRoot>/registry auto-discovery)")]
     public string? RegistryDir { get; set; }
 
-    [CommandOption("--ralleren-reports-dir <PATH>")]
-    [Description("Path to RalleRen reports directory (overrides project auto-discovery)")]
-    public string? RalleRenReportsDir { get; set; }
+    [CommandOption("--snowconvert-reports-dir <PATH>")]
+    [Description("Path to SnowConvert reports directory (overrides project auto-discovery)")]
+    public string? SnowConvertReportsDir { get; set; }
 
     [CommandOption("--exclusion-json <FILE>")]
     [Description("Path to object exclusion JSON (overrides auto-discovery)")]

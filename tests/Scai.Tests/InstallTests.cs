@@ -1,0 +1,43 @@
+namespace Scai.Tests;
+
+/// <summary>`scai logs`, `scai doctor` and `scai versions`: the scai install itself, no project.</summary>
+public sealed class InstallTests
+{
+    [Fact]
+    public void Logs_shows_the_log_directory_and_the_recent_log_files()
+    {
+        using var user = new ScaiUser().AcceptTermsByEnvironment();
+
+        var run = user.Run("logs");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        Assert.Contains($"Log directory: {Path.Combine(user.ScaiHome, "logs")}", run.Output);
+        Assert.Matches(@"scai\d{8}\.log", run.Output);
+        Assert.Matches(@"Total: \d+ log file\(s\) in directory", run.Output);
+    }
+
+    [Fact]
+    public void Doctor_reports_the_missing_bundled_Python_sources_as_a_problem()
+    {
+        using var user = new ScaiUser().GoOnline();
+
+        var run = user.Run("doctor");
+
+        Assert.Equal(1, run.ExitCode);
+        Assert.Contains("Install check", run.Output);
+        Assert.Matches(@"│ Python sources\s+│ Problem", run.Output);
+        Assert.Matches(@"Summary: 1 problem\(s\)", run.Output);
+        Assert.Contains("PRJ0028", run.Output);
+    }
+
+    [Fact]
+    public void Versions_lists_the_locally_installed_versions()
+    {
+        using var user = new ScaiUser().GoOnline();
+
+        var run = user.Run("versions");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        Assert.Contains("No versions installed locally. Run scai update to install the latest.", run.Output);
+    }
+}
