@@ -8,7 +8,7 @@ namespace Miberia.AnsiSql.AST
     /// </summary>
     [CategoryAttribute("Common Clause", true, false)]
     [GrammarElementAttribute("COLLATE", true, false)]
-    public class SqlCollate : SqlCompound
+    public class SqlCollate : SqlCompound, ISqlDdlOption
     , ISqlIndexElementOption
     , ISqlColumnDefinitionOption
     , ISqlOrderSensitiveOption

@@ -25,6 +25,15 @@ public enum SqlType {
 	String = 536, Struct = 537, Table = 548, Time = 559, Timestamp = 560, 
 	Timestamptz = 562, Timestampntz = 561, Timestamp_LTZ = 563, Timestamp_NTZ = 564, 
 	Timetz = 565, Tinyint = 568, UserDefined = 609, Varbinary = 615, Varbyte = 616, 
-	Varchar = 617, Week = 624, Year = 641, Json = 281, Long = 309, Last = 310
+	Varchar = 617, Week = 624, Year = 641, Json = 281, Long = 309, Last = 310,
+	// Types the symbol tables classify (085 AnsiMappings, AnsiBinaryOperationTypeResolver) that have no
+	// keyword ordinal here; numbered from 1000 so they cast to no Keyword.
+	Serial = 1000, Oid = 1001, ShortFloat = 1002, ShortInt = 1003, NString = 1004, Varchar2 = 1005,
+	NVarChar2 = 1006, Text = 1007, NText = 1008, Char2 = 1009, Char16 = 1010, LongVarchar = 1011,
+	Money = 1012, Bchar = 1013, Bytea = 1014, RowId = 1015, Timestamp2 = 1016, Timestamp3 = 1017,
+	Timestamp4 = 1018, Timestamp5 = 1019, Time2 = 1020, Xml = 1021, TableName = 1022,
+	// Hive types (095 HvMapType, HvUniontypeType): MAP at its keyword ordinal, UNIONTYPE at the ordinal of
+	// the Hive keyword (Miberia.Hv.Sql.Ast.Keyword.Uniontype).
+	Map = 314, Uniontype = 696
 }
 } // namespace Miberia.AnsiSql.AST

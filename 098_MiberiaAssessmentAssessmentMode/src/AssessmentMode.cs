@@ -7,7 +7,6 @@ using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Assessment.AssessmentMode.Reporter;
 using Miberia.Common.AssessmentModel;
-using Miberia.Common.EFTasks;
 using Miberia.Common.Events;
 using Miberia.Common.Tasks;
 using Miberia.Common.Utils;
@@ -130,7 +129,7 @@ namespace Miberia.Assessment.AssessmentMode
             {
                 // Only compound nodes are collected; a null or non-compound node is skipped
                 // without logging.
-                if (node != null && (node.Kind & AstKinds.Compound) == AstKinds.Compound)
+                if (node != null && (node.Kind & NodeKind.Compound) == NodeKind.Compound)
                 {
                     var compound = (ICompound)node;
 
@@ -186,8 +185,8 @@ namespace Miberia.Assessment.AssessmentMode
             // A missed or failed node is marked with both flags set, unlike a transformed node,
             // which clears both.
             var status = ShouldDecorateAsEmbedded((IAssessmentContext)context) ?
-                AssessmentStatus.EmbeddedMissed :
-                AssessmentStatus.TransfromationMissed;
+                AssessmentStatus.EmbeddedNotSupported :
+                AssessmentStatus.NotSupported;
 
             node.MarkTransformation((IAssessmentContext)context, status, true, true);
             // A node's scope closes only after its status has been marked, so the status is
@@ -198,8 +197,8 @@ namespace Miberia.Assessment.AssessmentMode
         private void NodeTransformedHandler(IExtensibleAstDelegate? sender, IAst node, ISearchContext? context)
         {
             var status = ShouldDecorateAsEmbedded((IAssessmentContext)context) ?
-                   AssessmentStatus.Embedded :
-                   AssessmentStatus.Transformed;
+                   AssessmentStatus.EmbeddedMigrated :
+                   AssessmentStatus.Migrated;
 
             node.MarkTransformation((IAssessmentContext)context, status, false, false);
             CheckAndCloseScope(node, (IAssessmentContext)context);
@@ -209,7 +208,7 @@ namespace Miberia.Assessment.AssessmentMode
         {
             var status = ShouldDecorateAsEmbedded((IAssessmentContext)context) ?
                      AssessmentStatus.EmbeddedFailed :
-                     AssessmentStatus.TransfromationFailed;
+                     AssessmentStatus.Failed;
 
             node.MarkTransformation((IAssessmentContext)context, status, true, true);
             CheckAndCloseScope(node, (IAssessmentContext)context);
@@ -223,8 +222,8 @@ namespace Miberia.Assessment.AssessmentMode
         private void NodeReplacedHandler(IExtensibleAstDelegate? sender, in NodeReplacedEventArgs args)
         {
             var status = ShouldDecorateAsEmbedded((IAssessmentContext)args.Context) ?
-                        AssessmentStatus.Embedded :
-                        AssessmentStatus.Transformed;
+                        AssessmentStatus.EmbeddedMigrated :
+                        AssessmentStatus.Migrated;
 
             ((IReplaceState)args.Context).ReplaceState.OriginalNode.MarkTransformation((IAssessmentContext)args.Context, status, false, false);
             CheckAndCloseScope(((IReplaceState)args.Context).ReplaceState.OriginalNode, (IAssessmentContext)args.Context);
@@ -234,7 +233,7 @@ namespace Miberia.Assessment.AssessmentMode
         {
             var status = ShouldDecorateAsEmbedded((IAssessmentContext)context) ?
                                 AssessmentStatus.EmbeddedFailed :
-                                AssessmentStatus.TransfromationFailed;
+                                AssessmentStatus.Failed;
 
             ((IReplaceState)context).ReplaceState.OriginalNode.MarkTransformation((IAssessmentContext)context, status, true, false);
             CheckAndCloseScope(((IReplaceState)context).ReplaceState.OriginalNode, (IAssessmentContext)context);
@@ -275,7 +274,7 @@ namespace Miberia.Assessment.AssessmentMode
             // The scope closes only for compound nodes that have a scope decoration saved under
             // the same key used when the scope was initialized.
             if (originalNode != null
-                && (originalNode.Kind & AstKinds.Compound) == AstKinds.Compound
+                && (originalNode.Kind & NodeKind.Compound) == NodeKind.Compound
                 && context.CurrentItem.SourceBuilder.GetDecoration<AssessmentScope>(637357612341331741L).TryGetValue((ICompound)originalNode, out var value))
             {
                 context.AssessmentState.CloseScope(value.Id);

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 
 namespace Snowflake.SnowConvert.Json.Parser;
 /// <summary>

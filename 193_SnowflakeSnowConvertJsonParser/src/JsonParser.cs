@@ -78,11 +78,11 @@ namespace Snowflake.SnowConvert.Json.Parser
         {
             if (pendingParseErrors.Count > 0 || pendingLocationNode.Count > 0)
             {
-                var completeSourceBuilder = mainSource.ToBuilder();
+                var completeSourceBuilder = (AstSourceBuilder)mainSource.ToBuilder();
                 foreach (var parseError in pendingParseErrors)
                 {
                     var commentDecoration = completeSourceBuilder.GetCommentOutDecoration();
-                    commentDecoration.Save(parseError.Node, parseError.Message);
+                    commentDecoration.Save((ICompound)parseError.Node, parseError.Message);
                 }
 
                 foreach (var locationTuple in pendingLocationNode)
@@ -107,7 +107,7 @@ namespace Snowflake.SnowConvert.Json.Parser
         public JsonPunctuator ToAtom(Token tk, Punctuator kind)
         {
             if (tk is null) return null;
-            return new JsonPunctuator(kind, CreateAtomMetadata(tk));
+            return new JsonPunctuator(kind, ref CreateAtomMetadata(tk));
         }
         
         public JsonObject ToJsonObject(JsonPunctuator lbrace, Option<JsonMembers> members, JsonPunctuator rbrace)
@@ -205,7 +205,7 @@ namespace Snowflake.SnowConvert.Json.Parser
         private JsonComma ToComma(Token tk)
         {
             if (tk is null) return null;
-            return new JsonComma(CreateAtomMetadata(tk));
+            return new JsonComma(ref CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace Snowflake.SnowConvert.Json.Parser
         private JsonKeyword ToAtom(Token tk, Keyword kind)
         {
             if (tk is null) return null;
-            return new JsonKeyword(kind, CreateAtomMetadata(tk));
+            return new JsonKeyword(kind, ref CreateAtomMetadata(tk));
         }
 
         protected JsonDocument CreateDocument(JsonElement element)
@@ -247,15 +247,15 @@ namespace Snowflake.SnowConvert.Json.Parser
         protected JsonNumberElement CreateNumberElement(Token token)
         {
             // A null token yields null rather than an element with no atom.
-            if (token is null) return null; return new JsonNumberElement(new JsonNumber(token.val, CreateAtomMetadata(token)));
+            if (token is null) return null; return new JsonNumberElement(new JsonNumber(token.val, ref CreateAtomMetadata(token)));
         }
         protected JsonStringElement CreateStringElement(Token token)
         {
-            if (token is null) return null; return new JsonStringElement(new JsonString(token.val, CreateAtomMetadata(token)));
+            if (token is null) return null; return new JsonStringElement(new JsonString(token.val, ref CreateAtomMetadata(token)));
         }
         protected JsonArray CreateArray(Token lbracket, JsonElements elements, Token rbracket)
         {
-            return new JsonArray(ToAtom(lbracket, Punctuator.LBRACKET), elements, ToAtom(rbracket, Punctuator.RBRACKET));
+            return new JsonArray(ToAtom(lbracket, Punctuator.Lbracket), elements, ToAtom(rbracket, Punctuator.Rbracket));
         }
         protected JsonElements CreateElements(IList<JsonElement> elements, IList<Token> commas)
         {
@@ -263,7 +263,7 @@ namespace Snowflake.SnowConvert.Json.Parser
         }
         protected virtual JsonMember CreateMember(Token tokenString, Token colon, JsonElement element)
         {
-            return ToJsonMember(new JsonString(tokenString.val, CreateAtomMetadata(tokenString)), ToAtom(colon, Punctuator.COLON), element);
+            return ToJsonMember(new JsonString(tokenString.val, ref CreateAtomMetadata(tokenString)), ToAtom(colon, Punctuator.Colon), element);
         }
         protected JsonMembers CreateMembers(IList<JsonMember> members, IList<Token> commas)
         {
@@ -271,7 +271,7 @@ namespace Snowflake.SnowConvert.Json.Parser
         }
         protected virtual JsonObject CreateObject(Token lbrace, JsonMembers members, Token rbrace)
         {
-            return new JsonObject(ToAtom(lbrace, Punctuator.LBRACE), members, ToAtom(rbrace, Punctuator.RBRACE));
+            return new JsonObject(ToAtom(lbrace, Punctuator.Lbrace), members, ToAtom(rbrace, Punctuator.Rbrace));
         }
         /// <summary>
         /// Entry point for a whole document. It parses a single element and builds the document

@@ -142,7 +142,8 @@ public abstract partial class BaseParser
         var firstToken = first ?? (start < limit ? items[start] : null);
         if (firstToken == null)
             return null;
-        if (startSet != null && !startSet.IsEmpty && !startSet.Contains(firstToken.kind) && !(IsIdent(firstToken) && startSet.Contains(identKind)))
+        if (startSet != null && !startSet.IsEmpty && !startSet.Contains(firstToken.kind) && !(IsIdent(firstToken) && startSet.Contains(identKind))
+            && !startSet.StartsSequence(i => KindAfter(firstToken, first != null ? start - 1 : start, i, items, limit)))
             return null;
         int end = SkipToFollow(items, start, limit, recovery);
         if (end < start && first == null)
@@ -157,6 +158,10 @@ public abstract partial class BaseParser
         fragment.SetEnd(Math.Max(end, fragment.RootIndex));
         return node;
     }
+
+    /// <summary>The kind of the <paramref name="i"/>-th token from <paramref name="firstToken"/> (at <paramref name="firstIndex"/>); null past the limit.</summary>
+    private static int? KindAfter(Token firstToken, int firstIndex, int i, IList<Token> items, int limit)
+        => i == 0 ? firstToken.kind : firstIndex + i < limit ? items[firstIndex + i]?.kind : null;
 
     /// <summary>The index of the last token to skip from <paramref name="start"/> (start - 1 when none).</summary>
     private int SkipToFollow(IList<Token> items, int start, int limit, RecoverySetup recovery)

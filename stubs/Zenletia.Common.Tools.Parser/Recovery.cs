@@ -131,9 +131,18 @@ public class StartSet : IEnumerable<int>
 {
     private readonly ImmutableHashSet<int> kinds;
 
+    /// <summary>Starts made of a kind followed by required kinds (BEGIN TRY): the first kind alone does not start.</summary>
+    private readonly ImmutableArray<int[]> sequences = ImmutableArray<int[]>.Empty;
+
     public StartSet()
     {
         kinds = ImmutableHashSet<int>.Empty;
+    }
+
+    private StartSet(ImmutableHashSet<int> kinds, ImmutableArray<int[]> sequences)
+    {
+        this.kinds = kinds;
+        this.sequences = sequences;
     }
 
     public StartSet(params int[] kinds)
@@ -146,17 +155,34 @@ public class StartSet : IEnumerable<int>
         this.kinds = kinds?.ToImmutableHashSet() ?? ImmutableHashSet<int>.Empty;
     }
 
-    public bool IsEmpty => kinds.IsEmpty;
+    public bool IsEmpty => kinds.IsEmpty && sequences.IsEmpty;
 
     public bool Contains(int kind) => kinds.Contains(kind);
 
+    /// <summary>
+    /// Whether the text starts with one of the sequence starts: <paramref name="kindAt"/> gives the kind of
+    /// the i-th token of the text (null past its end).
+    /// </summary>
+    public bool StartsSequence(Func<int, int?> kindAt)
+    {
+        foreach (var sequence in sequences)
+        {
+            int i = 0;
+            while (i < sequence.Length && kindAt(i) == sequence[i])
+                i++;
+            if (i == sequence.Length)
+                return true;
+        }
+        return false;
+    }
+
     public static StartSet operator +(StartSet a, StartSet b)
     {
-        if (a is null || a.kinds.IsEmpty)
+        if (a is null || a.IsEmpty)
             return b ?? new StartSet();
-        if (b is null || b.kinds.IsEmpty)
+        if (b is null || b.IsEmpty)
             return a;
-        return new StartSet(a.kinds.Union(b.kinds));
+        return new StartSet(a.kinds.Union(b.kinds), a.sequences.AddRange(b.sequences));
     }
 
 
@@ -168,6 +194,7 @@ public class StartSet : IEnumerable<int>
     public struct Builder : IEnumerable<int>
     {
         private ImmutableHashSet<int>.Builder kinds;
+        private ImmutableArray<int[]>.Builder sequences;
 
         public Builder(params int[] kinds)
         {
@@ -192,7 +219,16 @@ public class StartSet : IEnumerable<int>
             return this;
         }
 
-        public readonly StartSet ToStartSet() => new StartSet(kinds?.ToImmutable() ?? ImmutableHashSet<int>.Empty);
+        /// <summary>Adds the start <paramref name="kind"/> followed by <paramref name="next"/> (all required, in order).</summary>
+        public Builder AddSequence(int kind, params int[] next)
+        {
+            sequences ??= ImmutableArray.CreateBuilder<int[]>();
+            sequences.Add(new[] { kind }.Concat(next ?? Array.Empty<int>()).ToArray());
+            return this;
+        }
+
+        public readonly StartSet ToStartSet()
+            => new StartSet(kinds?.ToImmutable() ?? ImmutableHashSet<int>.Empty, sequences?.ToImmutable() ?? ImmutableArray<int[]>.Empty);
 
         public static implicit operator StartSet(Builder builder) => builder.ToStartSet();
 

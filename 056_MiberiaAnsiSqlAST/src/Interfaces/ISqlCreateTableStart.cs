@@ -1,8 +1,10 @@
 // Added: the first commit uses this interface (in its node classes and callers) but does not hold it;
-// written from its callers.
+// written from its callers (085 CreateTableLoader reads OR REPLACE).
 namespace Miberia.AnsiSql.AST;
 
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlCreateTableStart : ISqlCompound
 {
+    /// <summary>The OR REPLACE clause, or null.</summary>
+    SqlOrReplace GetOrReplace();
 }

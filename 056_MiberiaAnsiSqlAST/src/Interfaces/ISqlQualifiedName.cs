@@ -7,4 +7,7 @@ public interface ISqlQualifiedName : ISqlCompound
 {
     /// <summary>The qualifier part of the name (left of the last dot).</summary>
     ISqlName GetLeftPart();
+
+    /// <summary>The last part of the name (right of the last dot).</summary>
+    ISqlName GetRightPart();
 }

@@ -38,11 +38,11 @@ public abstract class AnonymousStatementScopeLoader<TScope, TContext> : BaseScop
 
 	protected override IScopeSymbol CreateScope(TScope node, TContext ctx, ref ScopeData data)
 	{
-		var symbol = new StatementSymbol(ctx.SymbolTableLoader.Repository).ToBuilder();
+		var symbol = new StatementSymbol(ctx.SymbolTableLoader.Repository).ToBuilder(false);
 		// Inner symbols must be added before ToScope. The builder is passed by ref, so the
 		// subclass may replace it.
 		AddInnerScopeSymbol(node, ctx, ref symbol);
-		return symbol.ToScope();
+		return (IScopeSymbol)symbol.ToScope();
 	}
 
 	protected abstract void AddInnerScopeSymbol(TScope node, TContext ctx, ref IScopeBuilder scope);

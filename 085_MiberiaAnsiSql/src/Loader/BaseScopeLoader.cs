@@ -76,7 +76,7 @@ public abstract class BaseScopeLoader<TScope, TContext> : SearchAstDelegate<TSco
     /// </summary>
     protected sealed override void Visit(TScope node, TContext ctx)
     {
-        if (!ShouldCloseScope(node, ctx.ItemInstance))
+        if (!node.ShouldCloseScope(ctx.ItemInstance))
             return;
         if (ShouldRemoveScope(node, ctx))
         {
@@ -105,7 +105,7 @@ public abstract class BaseScopeLoader<TScope, TContext> : SearchAstDelegate<TSco
     /// </summary>
     protected sealed override void ExitNode(TScope node, TContext ctx)
     {
-        if (!ShouldCloseScope(node, ctx.ItemInstance))
+        if (!node.ShouldCloseScope(ctx.ItemInstance))
             return;
         
         node.MarkScopeStatus(ctx.ItemInstance, false);
@@ -137,9 +137,9 @@ public abstract class BaseScopeLoader<TScope, TContext> : SearchAstDelegate<TSco
         // per parameter.
         foreach (var param in node.StatementParameters ?? [])
         {
-            // A parameter whose type cannot be built is recorded as SqlType.Unknown, so positions
+            // A parameter whose type cannot be built is recorded as SqlType.DefaultType, so positions
             // still line up with the names.
-            parameterTypes.Add(ctx.TypeAnalyzer.CreateType(param.GetParameterType())?.Value ?? SqlType.Unknown);
+            parameterTypes.Add(ctx.TypeAnalyzer.CreateType(param.GetParameterType())?.Value ?? SqlType.DefaultType);
             parameterNames.Add(param.GetParameterName());
             optionaValues.Add(param.IsDefaultValue());
         }

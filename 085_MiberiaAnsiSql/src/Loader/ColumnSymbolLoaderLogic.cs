@@ -17,15 +17,15 @@ namespace Miberia.AnsiSql.Loader
         {
             // Trim strips every leading and trailing double quote, so the quoted form "select" is
             // checked as select and becomes XXX_select_XXX.
-            var value = columnName.GetName(NameFormat.Definition).Trim('"');
+            var value = columnName.GetName(NameFormat.SimpleQualified).Trim('"');
             if (isColumnNameAReservedWord is not null && isColumnNameAReservedWord(value))
 			{
 				return string.Format(ExpectedColumnNewNameFormat, value);
 			}
 			// Every triple quote is collapsed, so """col""" becomes "col".
-			if (columnName.GetName(NameFormat.Definition).StartsWith("\"\"\""))
+			if (columnName.GetName(NameFormat.SimpleQualified).StartsWith("\"\"\""))
 			{
-				return columnName.GetName(NameFormat.Definition).Replace("\"\"\"", "\"");
+				return columnName.GetName(NameFormat.SimpleQualified).Replace("\"\"\"", "\"");
 			}
 			return string.Empty;
 		}

@@ -41,7 +41,7 @@ public abstract class CreateTableLoader : TopLevelScopeLoader<SqlCreateTable, Sq
                 if (perFileSchema is not null)
                     tableSchema = perFileSchema;
             }
-            return [new ScopeData(objectName, isTemporary: true, schema: tableSchema, database: resolver.TempDatabase)];
+            return [new ScopeData(objectName, isTopLevel: true, schema: tableSchema, database: resolver.TempDatabase)];
         }
 
         return base.CreateScopeData(node, ctx);
@@ -153,18 +153,18 @@ public abstract class CreateTableLoader : TopLevelScopeLoader<SqlCreateTable, Sq
                 constraintLocalNames[references] = constraintIndex;
                 foreignKeys.Add((
                     $"#tfk{constraintIndex}",
-                    target.ParentTable,
+                    target.TableName,
                     [],
                     []));
             }
 
             var foreignKey = foreignKeys[constraintIndex];
             foreignKey.ChildColumns.Add(column);
-            foreignKey.ParentColumns.Add(target.ParentColumn);
+            foreignKey.ParentColumns.Add(target.ColumnName);
             // A column listed in several foreign keys keeps only the last one seen.
             foreignKeysByColumn[ctx.Factory.KeyFactory.CreateKey(column)] = (
-                target.ParentTable,
-                target.ParentColumn,
+                target.TableName,
+                target.ColumnName,
                 foreignKey.LocalName,
                 columnPosition
             );

@@ -22,7 +22,7 @@ public abstract class FromTableLoader<TTableFactor, TContext> : BaseScopeLoader<
         var sqlInstance = node.GetName();
         // An alias takes priority over the table's own name, so a scope for "orders o" is
         // registered under "o".
-        var tableName = node.HasAlias() ? node.GetTableAlias().GetName(NameFormat.WithoutQuotes) : Configuration.GetObjectName(sqlInstance);
+        var tableName = node.HasAlias() ? node.GetTableAlias().GetName(NameFormat.Simple) : Configuration.GetObjectName(sqlInstance);
         return new[]  { new SymbolTable.ScopeData(tableName) { PushScope = false } };
     }
 
@@ -84,7 +84,7 @@ public abstract class FromTableLoader<TTableFactor, TContext> : BaseScopeLoader<
         var aliasSymbol = new AliasSymbol(data.Key, data.Name, scope.Key);
         (aliasSymbol as IRepositoryAwareObject)?.SetRepository(ctx.SymbolTableLoader.Repository);
 
-        var scopeBuilder = aliasSymbol.ToBuilder();
+        var scopeBuilder = aliasSymbol.ToBuilder(false);
         scopeBuilder.AddSymbol(scope);
 
         return aliasSymbol;
@@ -117,7 +117,7 @@ public abstract class FromTableLoader<TTableFactor, TContext> : BaseScopeLoader<
 
     private bool IsNotCircularReference(TTableFactor node, TContext ctx)
     {
-        var key = GetTableName(node).GetName(NameFormat.INameOnly).ToKey(ctx);
+        var key = GetTableName(node).GetName(NameFormat.Simple).ToKey(ctx);
         var topLevelKey = ctx.CurrentTopLevelName.ToKey(ctx);
         // A self reference counts as circular only when both sides resolve to the same schema.
         return !HasSameParentScope(node, ctx) || !IsCircularReference(topLevelKey, key);
@@ -166,7 +166,7 @@ public abstract class FromTableLoader<TTableFactor, TContext> : BaseScopeLoader<
         var alias = new AliasSymbol(data.Key, data.Name, scope!.Key);
         (alias as IRepositoryAwareObject)?.SetRepository(ctx.SymbolTableLoader.Repository);
         
-        alias.ToBuilder().AddSymbol(scope!, scope is IDdlSymbol { IsBuiltInElement: true });
+        alias.ToBuilder(false).AddSymbol(scope!, scope is IDdlSymbol { IsBuiltInElement: true });
 
         scope = alias;
         data.ShouldCopyChildSymbols = true;
@@ -191,7 +191,7 @@ public abstract class FromTableLoader<TTableFactor, TContext> : BaseScopeLoader<
     {
         scope = null;
         hasCircularReference = false;
-        var objectName = GetTableName(node).GetName(NameFormat.INameOnly);
+        var objectName = GetTableName(node).GetName(NameFormat.Simple);
 
         // Only a single-part name that differs from the current top-level name is searched in the
         // parent context.

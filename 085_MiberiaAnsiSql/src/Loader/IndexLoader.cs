@@ -23,7 +23,7 @@ public abstract class IndexLoader<TIndex, TContext> : SymbolLoaderDelegate<TInde
     protected override Miberia.Common.SymbolTable.Interfaces.ISymbol CreateSymbol(TIndex node, TContext ctx, ref SymbolTable.SymbolData data)
     {
         var referenceConstraints = GetReferentialConstraints(node)
-            .Select(sqlName => sqlName.GetName(NameFormat.WithoutQuotes))
+            .Select(sqlName => sqlName.GetName(NameFormat.Simple))
             .ToImmutableList();
         
         return new SymbolTable.IndexSymbol(data.Key, data.Name, referenceConstraints);
@@ -40,9 +40,9 @@ public abstract class IndexLoader<TIndex, TContext> : SymbolLoaderDelegate<TInde
             return GetReferentialConstraints(node)
                 .Aggregate(
                     DefaultConstraintName, 
-                    (accumulated, next) => accumulated + ctx.Factory.KeyFactory.CreateKey(next.GetName(NameFormat.WithoutQuotes)).Key);
+                    (accumulated, next) => accumulated + ctx.Factory.KeyFactory.CreateKey(next.GetName(NameFormat.Simple)).Key);
         }
      
-        return ctx.Factory.KeyFactory.CreateKey(indexName.GetName(NameFormat.WithoutQuotes)).Key;
+        return ctx.Factory.KeyFactory.CreateKey(indexName.GetName(NameFormat.Simple)).Key;
     }
 }

@@ -1,18 +1,14 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using SqlSymbolLoader = Zenletia.Common.Tools.Symbols.Loaders.SymbolLoader<SqlSymbolLoaderContext>;
 using Miberia.AnsiSql.SymbolTable;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.AnsiSql.Contracts;
 using System.Runtime.InteropServices.ComTypes;
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Tools.Symbols.Loaders;
 using Miberia.AnsiSql.Loader;
-using Zenletia.Common.Tools.Symbols;
 namespace Miberia.AnsiSql.Loader;
 
 /// <summary>
@@ -31,7 +27,7 @@ public class MergeStatementScopeLoader : AnonymousScopeLoader<SqlMergeStatement,
         {
             // Only a target that is a plain name with an explicit correlation name gets an alias;
             // other target forms register nothing.
-            if (node.AsCorrelationName is Some<SqlAsCorrelationName> { Value.CorrelationName: Some<SqlName> correlationName })
+            if (node.AsCorrelationName is { HasValue: true, Value.CorrelationName: { HasValue: true } correlationName })
                 RegisterAlias(node.AsCorrelationName.Value, ctx, ((SqlMergeTargetName)node.Target).Name, correlationName.Value);
         }
 
@@ -52,7 +48,7 @@ public class MergeStatementScopeLoader : AnonymousScopeLoader<SqlMergeStatement,
 
     private void RegisterAlias<TOwner>(TOwner owner, SqlSymbolLoaderContext ctx, ISqlName tableName, ISqlName aliasName) where TOwner : class, ISqlCompound
     {
-        var aliasKey = aliasName.GetName(NameFormat.SQLCompatibleIdentifiers);
+        var aliasKey = aliasName.GetName(NameFormat.Simple);
         // The alias key uses SQL-compatible identifiers, so lookups must normalize names the same
         // way to find it.
         ctx.SymbolTableLoader.AddSymbol(owner, ctx, new[] { new SymbolData(aliasKey) }, (TOwner _, SqlSymbolLoaderContext context, ref SymbolData data)
@@ -81,7 +77,7 @@ public class MergeStatementScopeLoader : AnonymousScopeLoader<SqlMergeStatement,
         var aliasSymbol = new AliasSymbol(data.Key, data.Name, lazyScope.Key);
 
         (aliasSymbol as IRepositoryAwareObject)?.SetRepository(ctx.SymbolTableLoader.Repository);
-        aliasSymbol.ToBuilder(explicitTransaction: false).AddSymbol(lazyScope);
+        aliasSymbol.ToBuilder(false).AddSymbol(lazyScope);
 
         return aliasSymbol;
     }

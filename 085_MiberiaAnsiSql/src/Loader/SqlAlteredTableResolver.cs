@@ -11,7 +11,7 @@ public static class SqlAlteredTableResolver
     /// </summary>
     public static SqlTableSymbol? Resolve(ISqlName alteredName, SqlSymbolLoaderContext ctx, IObjectNameConfiguration configuration)
     {
-        var nameParts = configuration.GetObjectNames(alteredName, ctx.CurrentTopLevelDatabase, ctx.CurrentTopLevelSchema, forSymbolTableLookup: true);
+        var nameParts = configuration.GetObjectNames(alteredName, ctx.CurrentTopLevelDatabase, ctx.CurrentTopLevelSchema, includeFullObjectName: true);
         // The last name part is taken as the symbol-table key; it can be empty, which skips
         // straight to the fallback.
         var tableKey = nameParts[^1];
@@ -23,7 +23,7 @@ public static class SqlAlteredTableResolver
         }
 
         // Defensive fallback for target tables not yet loaded under the canonical symbol key.
-        var alteredFullName = alteredName.GetName(NameFormat.ActualCasingNames);
+        var alteredFullName = alteredName.GetName(NameFormat.SimpleQualified);
         return ctx.SymbolTableLoader.GetSymbol(alteredFullName, true) as SqlTableSymbol;
     }
 }

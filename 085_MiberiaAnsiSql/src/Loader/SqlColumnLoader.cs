@@ -1,15 +1,12 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using SqlSymbolLoader = Zenletia.Common.Tools.Symbols.Loaders.SymbolLoader<SqlSymbolLoaderContext>;
 using Miberia.AnsiSql.SymbolTable;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.AnsiSql.Contracts;
 using System.Runtime.InteropServices.ComTypes;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Symbols.Loaders;
 using System.Collections.Immutable;
 using Snowflake.SnowConvert.Testbed.Contracts;
 
@@ -34,7 +31,7 @@ public class SqlColumnLoader : SymbolLoaderDelegate<SqlColumnDefinition, SqlSymb
 
     protected override IEnumerable<SymbolData> CreateSymbolData(SqlColumnDefinition node, SqlSymbolLoaderContext ctx)
     {
-        yield return new SymbolData(node.ColumnName.GetName(NameFormat.ActualCasingNames));
+        yield return new SymbolData(node.ColumnName.GetName(NameFormat.SimpleQualified));
     }
 
     protected override ISymbol? CreateSymbol(SqlColumnDefinition node, SqlSymbolLoaderContext ctx, ref SymbolData data)
@@ -103,7 +100,7 @@ public class SqlColumnLoader : SymbolLoaderDelegate<SqlColumnDefinition, SqlSymb
         foreach (var option in node.ColumnOptions)
         {
             if (option is SqlCollate collate)
-                return collate.CollationName.GetName(NameFormat.ActualCasingNames);
+                return collate.CollationName.GetName(NameFormat.SimpleQualified);
         }
 
         return null;

@@ -1,16 +1,12 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using SqlSymbolLoader = Zenletia.Common.Tools.Symbols.Loaders.SymbolLoader<SqlSymbolLoaderContext>;
 using Miberia.AnsiSql.SymbolTable;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.AnsiSql.Contracts;
 using System.Runtime.InteropServices.ComTypes;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Symbols.Loaders;
-using Zenletia.Common.Tools.Symbols;
 
 namespace Miberia.AnsiSql.Loader;
 
@@ -27,7 +23,7 @@ public class SqlCommonTableExpressionLoader : BaseScopeLoader<SqlCommonTableExpr
     {
         // The current CTE name is kept in the context while the scope is built; ResetSetup and
         // ExitScope both clear it to an empty string.
-        ctx.CurrentCommonTableExpression = node.QueryName.GetName(NameFormat.ActualCasingNames);
+        ctx.CurrentCommonTableExpression = node.QueryName.GetName(NameFormat.SimpleQualified);
         return new[] { new ScopeData(ctx.CurrentCommonTableExpression) };
     }
 
@@ -43,10 +39,10 @@ public class SqlCommonTableExpressionLoader : BaseScopeLoader<SqlCommonTableExpr
 
     protected override void VisitScope(SqlCommonTableExpression node, SqlSymbolLoaderContext ctx)
     {
-        if (node.WithColumnNameList is Some<SqlColumnNameList> columnNameList)
+        if (node.WithColumnNameList is { HasValue: true } columnNameList)
         {
             string[] columnNames = [.. columnNameList.Value.ColumnNames
-                .Select(column => column.GetName(NameFormat.ActualCasingNames))];
+                .Select(column => column.GetName(NameFormat.SimpleQualified))];
 
             // An explicit column list only yields columns when the query is a plain SELECT; other
             // query forms add none.

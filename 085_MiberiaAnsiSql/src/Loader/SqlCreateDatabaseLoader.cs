@@ -1,15 +1,12 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using SqlSymbolLoader = Zenletia.Common.Tools.Symbols.Loaders.SymbolLoader<SqlSymbolLoaderContext>;
 using Miberia.AnsiSql.SymbolTable;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.AnsiSql.Contracts;
 using System.Runtime.InteropServices.ComTypes;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Symbols.Loaders;
 
 namespace Miberia.AnsiSql.Loader;
 
@@ -29,7 +26,7 @@ public class SqlCreateDatabaseLoader : BaseScopeLoader<SqlCreateDatabase, SqlSym
 
     protected override IEnumerable<ScopeData> CreateScopeData(SqlCreateDatabase node, SqlSymbolLoaderContext ctx)
     {
-        var key = node.Name.GetName(NameFormat.ActualCasingNames);
+        var key = node.Name.GetName(NameFormat.SimpleQualified);
 
         return new[] { new ScopeData(key, false, null, null, true) };
     }

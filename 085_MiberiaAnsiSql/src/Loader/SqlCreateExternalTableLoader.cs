@@ -1,15 +1,10 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Loader.Context;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.NameResolvers;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Exceptions;
-using Miberia.AnsiSql.SymbolTable.Symbols.Core2;
 namespace Miberia.AnsiSql.Loader;
 
 

@@ -1,15 +1,13 @@
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using SqlSymbolLoader = Zenletia.Common.Tools.Symbols.Loaders.SymbolLoader<SqlSymbolLoaderContext>;
 using Miberia.AnsiSql.SymbolTable;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.AnsiSql.Contracts;
 using System.Runtime.InteropServices.ComTypes;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Symbols.Loaders;
 
 namespace Miberia.AnsiSql.Loader;
 
@@ -59,7 +57,7 @@ public class SqlCreateIndexStatementLoader : TopLevelScopeLoader<SqlCreateIndex,
     protected override IScopeSymbol? CreateScope(SqlCreateIndex node, SqlSymbolLoaderContext ctx, ref ScopeData data)
     {
         var indexOverTable = (IIndexOverTable)node.IndexDefinition;
-        var name = node.IndexName.Value.GetName(NameFormat.ActualCasingNames);
+        var name = node.IndexName.Value.GetName(NameFormat.SimpleQualified);
         var referencedTable = indexOverTable.GetReferencedTable();
         var referencedColumns = indexOverTable.GetReferencedColumns();
 
@@ -85,7 +83,7 @@ public class SqlCreateIndexStatementLoader : TopLevelScopeLoader<SqlCreateIndex,
             }
         }
 
-        if (node.IndexName is Some<SqlName> && ctx.SymbolTableLoader.GetSymbol(targetTableName, true) is SqlTableSymbol table)
+        if (node.IndexName.HasValue && ctx.SymbolTableLoader.GetSymbol(targetTableName, true) is SqlTableSymbol table)
         {
             table.AddIndexName(GetIndexSymbolName(node, ctx));
             ctx.SymbolTableLoader.PersistRevision(table);
@@ -108,7 +106,7 @@ public class SqlCreateIndexStatementLoader : TopLevelScopeLoader<SqlCreateIndex,
             writeTarget,
             ctx.GlobalDatabase,
             ctx.GlobalSchema ?? ctx.SymbolResolver.DefaultSchema,
-            forSymbolTableLookup: true);
+            includeFullObjectName: true);
         var lookupName = writeTargetNames[^1];
 
         if (string.IsNullOrEmpty(lookupName))
@@ -121,7 +119,7 @@ public class SqlCreateIndexStatementLoader : TopLevelScopeLoader<SqlCreateIndex,
     {
         // Null when there is no name-scope table or no index name; callers then use the plain
         // index name.
-        if (node.GetNameScopeTable() is not { } nameScopeTableNames || node.IndexName is not Some<SqlName> _)
+        if (node.GetNameScopeTable() is not { } nameScopeTableNames || !node.IndexName.HasValue)
             return null;
 
         return Configuration.GetObjectNames(nameScopeTableNames);
@@ -137,7 +135,7 @@ public class SqlCreateIndexStatementLoader : TopLevelScopeLoader<SqlCreateIndex,
     {
         var nameScopeTableNames = GetNameScopeTableNames(node);
         if (nameScopeTableNames is null)
-            return node.IndexName.Value.GetName(NameFormat.ActualCasingNames);
+            return node.IndexName.Value.GetName(NameFormat.SimpleQualified);
 
         // The first two parts are taken as database and schema, and a missing one falls back to
         // the global or default value; empty parts are dropped from the joined name.

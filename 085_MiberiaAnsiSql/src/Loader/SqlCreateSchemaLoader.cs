@@ -27,11 +27,11 @@ public class SqlCreateSchemaLoader : BaseScopeLoader<SqlCreateSchema, SqlSymbolL
 
     protected override IEnumerable<ScopeData> CreateScopeData(SqlCreateSchema node, SqlSymbolLoaderContext ctx)
     {
-        var name = node.GetName().GetName(NameFormat.QuotedIdNoEscape);
+        var name = node.GetName().GetName(NameFormat.SimpleQualified);
 
         // One scope per statement, keyed by the quoted name without escaping, so a quoted and an
         // unquoted spelling of the same name map to one key.
-        yield return new ScopeData(name, isAlias: false, null, null, true);
+        yield return new ScopeData(name, isTopLevel: false, null, null, true);
     }
 
     /// <summary>

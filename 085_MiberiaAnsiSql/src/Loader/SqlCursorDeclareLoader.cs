@@ -23,8 +23,8 @@ public class SqlCursorDeclareLoader : BaseScopeLoader<ISqlCursor, SqlSymbolLoade
         // IdReversed ordering for the key; the cursor is a plain scope and gets no schema or
         // database parts.
         yield return new ScopeData(
-            node.GetName().GetName(NameFormat.IdReversed),
-            isAlias: false);
+            node.GetName().GetName(NameFormat.Simple),
+            isTopLevel: false);
     }
 
     /// <inheritdoc />

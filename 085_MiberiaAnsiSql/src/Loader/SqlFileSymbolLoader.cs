@@ -23,7 +23,7 @@ public class SqlFileSymbolLoader : BaseScopeLoader<IScriptUnit, SqlSymbolLoaderC
     {
         // The file scope is keyed by the parent file name, so two units sharing a file name share
         // one slot.
-        yield return new ScopeData(ctx.ParentFileName, isAlias: false);
+        yield return new ScopeData(ctx.ParentFileName, isTopLevel: false);
     }
 
     protected override ISymbolKey AddScopeToSymbolTable(IScriptUnit node, SqlSymbolLoaderContext ctx, ScopeData data, out bool wasDuplicate)

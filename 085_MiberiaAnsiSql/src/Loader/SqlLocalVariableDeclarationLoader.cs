@@ -20,7 +20,7 @@ public class SqlLocalVariableDeclarationLoader : SymbolLoaderDelegate<SqlLocalVa
         // A single DECLARE may name several variables; each one gets a symbol that shares the same
         // type and default.
         return node.VariablesNames.Names
-            .Select(name => new SymbolData(name.GetName(NameFormat.QuotedIdNoEscape)));
+            .Select(name => new SymbolData(name.GetName(NameFormat.SimpleQualified)));
     }
 
     protected override ISymbol CreateSymbol(SqlLocalVariableDeclare node, SqlSymbolLoaderContext ctx, ref SymbolData data)
@@ -30,8 +30,8 @@ public class SqlLocalVariableDeclarationLoader : SymbolLoaderDelegate<SqlLocalVa
             ? ctx.TypeAnalyzer.CreateType(dataTypeAttr.DataType)
             : ctx.Solver.GetType(
                 node.AssignExpression.Value?.Value as SqlExpr,
-                contextType: null,
-                symbolResolver: null);
+                getSymbol: null,
+                recursionContext: null);
 
         var defaultExpr = GetDefaultExpr(node);
 

@@ -31,7 +31,7 @@ public class SqlParameterDeclarationLoader : SymbolLoaderDelegate<SqlParameterDe
     protected override IEnumerable<SymbolData> CreateSymbolData(SqlParameterDeclaration node, SqlSymbolLoaderContext ctx)
     {
         // Unnamed parameters get positional names; for example, the second parameter becomes "$2".
-        var parameterName = node.Name.Value != null ? node.Name.Value.GetName(NameFormat.QuotedIdNoEscape) : $"${ctx.CurrentParameterIndex}";
+        var parameterName = node.Name.Value != null ? node.Name.Value.GetName(NameFormat.SimpleQualified) : $"${ctx.CurrentParameterIndex}";
 
         yield return new SymbolData(parameterName);
     }

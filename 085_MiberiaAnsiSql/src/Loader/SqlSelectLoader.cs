@@ -10,10 +10,8 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.AnsiSql.Tools;
-using Miberia.AnsiSql.Tools.Extensions;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.Utils.Extensions;
 
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
@@ -56,7 +54,7 @@ public class SqlSelectLoader : BaseScopeLoader<SqlSelect, SqlSymbolLoaderContext
 
         // Temporary tables are relocated only for Transact text items; other languages keep the
         // schema and database taken from the name.
-        if (ctx.CurrentItem.Source is TextItem { Language: "Transact" }
+        if (ctx.CurrentItem.Source is { Language: "Transact" }
             && tableName is not null
             && ctx.SymbolResolver.IsTemporaryTable(tableName))
         {
@@ -173,7 +171,7 @@ public class SqlSelectLoader : BaseScopeLoader<SqlSelect, SqlSymbolLoaderContext
     private void AddColumnSymbolToCurrentScope(ISqlName node, SqlSymbolLoaderContext ctx, SqlSelect? select,
         string? alias = null)
     {
-        var name = node.GetName(NameFormat.ExecuteNotationWithSchema);
+        var name = node.GetName(NameFormat.SimpleQualified);
         var currentSymbol = GetColumnSymbol(name, ctx);
 
         var targetName = alias ?? node.GetName();
@@ -423,7 +421,7 @@ public class SqlSelectLoader : BaseScopeLoader<SqlSelect, SqlSymbolLoaderContext
 
         ctx.SymbolTableLoader.DeferWildcardProjection(new DeferredWildcardProjection(
             ctx.ParentFileName,
-            ScopeDepth: 0,
+            Sequence: 0,
             scopeData.QualifiedName,
             scopeData.Name,
             tableName,
@@ -456,14 +454,14 @@ public class SqlSelectLoader : BaseScopeLoader<SqlSelect, SqlSymbolLoaderContext
 
     private static bool AliasMatches(ISqlTableReference table, string alias)
     {
-        var tableAlias = table.GetTableAlias()?.GetName(NameFormat.PlainName);
+        var tableAlias = table.GetTableAlias()?.GetName(NameFormat.Simple);
         if (!string.IsNullOrEmpty(tableAlias))
         {
             return string.Equals(tableAlias, alias, StringComparison.OrdinalIgnoreCase);
         }
 
         // Unaliased table: compare against the table's own name.
-        var tableName = ((ISqlNamedElement)table).GetName()?.GetName(NameFormat.PlainName);
+        var tableName = ((ISqlNamedElement)table).GetName()?.GetName(NameFormat.Simple);
         return string.Equals(tableName, alias, StringComparison.OrdinalIgnoreCase);
     }
 

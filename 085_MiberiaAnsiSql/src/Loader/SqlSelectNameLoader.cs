@@ -18,7 +18,7 @@ public class SqlSelectNameLoader : SearchAstDelegate<SqlDerivedTableFactor, SqlS
     {
         if (IsApplicable(node, out var child))
         {
-            var name = node.GetName().GetName(NameFormat.ExecuteNotationWithSchema);
+            var name = node.GetName().GetName(NameFormat.SimpleQualified);
             child.SetQueryName(ctx.ItemInstance, name);
         }
 

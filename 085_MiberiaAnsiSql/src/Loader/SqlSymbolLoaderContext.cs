@@ -173,7 +173,7 @@ public class SqlSymbolLoaderContext : SearchContext, ISymbolTableLoader, IExtens
 			return;
 		}
 
-		var contextName = use.GetContextName().GetName(NameFormat.Definition);
+		var contextName = use.GetContextName().GetName(NameFormat.SimpleQualified);
 		// Only one of the two globals changes. The other keeps its earlier value.
 		if (use.BehavesAsSchema)
 		{

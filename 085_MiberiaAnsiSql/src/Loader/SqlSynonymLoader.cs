@@ -28,7 +28,7 @@ public class SqlSynonymLoader : TopLevelScopeLoader<SqlCreateSynonym, SqlSymbolL
         // The synonym records its target object's name with schema, resolved by name and not bound
         // to a symbol here.
         return new SqlSynonymSymbol(data.Key, ctx.CurrentTopLevelName,
-            node.ObjectName.ObjectName.GetName(NameFormat.ExecuteNotationWithSchema),
+            node.ObjectName.ObjectName.GetName(NameFormat.SimpleQualified),
             ctx.CurrentTopLevelSchema, false, ctx.CurrentTopLevelDatabase);
     }
 }

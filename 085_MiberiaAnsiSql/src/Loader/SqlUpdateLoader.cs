@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Loader.Context;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using System.ComponentModel.Composition;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 using System.Linq;
-using Zenletia.Common.AST.Q;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
@@ -40,7 +39,7 @@ public class SqlViewLoader : TopLevelScopeLoader<SqlCreateView, SqlSymbolLoaderC
             return;
         
         var columnNames = columns.ColumnNames.Where(name => !name.IsError)
-            .Select(column => column.GetName(NameFormat.WithoutQuotes))
+            .Select(column => column.GetName(NameFormat.Simple))
             .ToArray();
         
         // This cast throws when the view query is not a plain select, for example a set operation.
@@ -52,7 +51,7 @@ public class SqlViewLoader : TopLevelScopeLoader<SqlCreateView, SqlSymbolLoaderC
     {
         return node.QueryExpression
             .Value is SqlViewQueryExpression viewQuery
-            ? GetViewQuery(viewQuery.QueryExpression)
+            ? GetViewQuery(viewQuery.QueryExpression as ISqlStatement) as ISqlQuery
             : null;
     }
 
@@ -67,6 +66,17 @@ public class SqlViewLoader : TopLevelScopeLoader<SqlCreateView, SqlSymbolLoaderC
             return null;
         
         return GetFromTableReference(selectQuery);
+    }
+
+    /// <summary>
+    /// The first table of the FROM clause of a select, qualified as written; null when it reads no
+    /// named table.
+    /// </summary>
+    private static string? GetFromTableReference(ISqlSelect select)
+    {
+        var from = (select as SqlSelect)?.SelectBody.SelectBodyClauses.OfType<SqlFromClause>().FirstOrDefault();
+        var table = from?.DescendentCompounds().OfType<SqlTableOrQueryFactor>().FirstOrDefault();
+        return table?.TableOrQuery.GetName(NameFormat.SimpleQualified);
     }
 
     private ISqlSelect? GetViewQuery(ISqlStatement node)

@@ -1,7 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Loader.Context;
-using Miberia.Common.SymbolTable.Exceptions;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Extensions;

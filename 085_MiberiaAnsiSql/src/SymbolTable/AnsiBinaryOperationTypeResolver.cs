@@ -91,7 +91,7 @@ namespace Miberia.AnsiSql.SymbolTable
             {
                 case SqlType.Varchar: // Char with varying leght
                     return SqlType.Char;
-                case SqlType.Nvarchar: // NChar with varying leght
+                case SqlType.NVarchar: // NChar with varying leght
                     return SqlType.NChar;
                 default:
                     return type;
@@ -235,10 +235,9 @@ namespace Miberia.AnsiSql.SymbolTable
                     }
                 case SqlType.Integer:
                 case SqlType.Int:
-                case SqlType.SmallInt:
-                case SqlType.BigInt:
-                case SqlType.TinyIntType:
-                case SqlType.Int64:
+                case SqlType.Smallint:
+                case SqlType.Bigint:
+                case SqlType.Tinyint:
                     // Integer kinds carry no declared size and take the (38, 0) default.
                     return true;
                 default:

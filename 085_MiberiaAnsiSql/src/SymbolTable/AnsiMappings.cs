@@ -31,7 +31,7 @@ public class AnsiMappings : ILanguageMappings
     /// <summary>
     /// This is keyed by numeric style code and is empty in the baseline.
     /// </summary>
-    public virtual IReadOnlyDictionary<int, (string Source, string Target)> ConvertStyles { get; } =
+    public virtual IReadOnlyDictionary<int, (string Format, string Culture)> ConvertStyles { get; } =
         new Dictionary<int, (string Source, string Target)>();
 
     public virtual IReadOnlySet<string> UnstyledTextTypes { get; } = new HashSet<string>();
@@ -119,7 +119,7 @@ public class AnsiMappings : ILanguageMappings
     public HashSet<string> FunctionsDependingOperand { get; } = new(StringComparer.OrdinalIgnoreCase) { "ceil", "ceiling", "floor", "max", "min", "sum", "power", "abs" };
     public HashSet<SqlType> ExactNumericTypes { get; } = [
         SqlType.Numeric, SqlType.Decimal, SqlType.Serial, SqlType.Int8,
-        SqlType.SmallInt, SqlType.BigInt, SqlType.Integer, SqlType.Oid, SqlType.Int, SqlType.Byteint,
+        SqlType.Smallint, SqlType.Bigint, SqlType.Integer, SqlType.Oid, SqlType.Int, SqlType.Byteint,
     ];
     public HashSet<SqlType> AproxNumericTypes { get; } = [
         SqlType.Float, SqlType.Real, SqlType.DoublePrecision, SqlType.Double, SqlType.Float4, SqlType.Float8, SqlType.ShortFloat,
@@ -130,7 +130,7 @@ public class AnsiMappings : ILanguageMappings
     public HashSet<SqlType> RationalNumbers { get; } = [SqlType.Decimal, SqlType.Numeric];
     public HashSet<SqlType> DateTypes { get; } = [SqlType.Date, SqlType.Datetime];
     public HashSet<SqlType> StringTypes { get; } = [
-        SqlType.Varchar, SqlType.String, SqlType.Binary, SqlType.Varbinary, SqlType.Char, SqlType.NString, SqlType.Varchar2, SqlType.NVarChar2, SqlType.Nchar, SqlType.Nvarchar, SqlType.NText, SqlType.NClob, SqlType.NChar, SqlType.Text, SqlType.Char2, SqlType.LongVarchar, SqlType.Char16, SqlType.Character,
+        SqlType.Varchar, SqlType.String, SqlType.Binary, SqlType.Varbinary, SqlType.Char, SqlType.NString, SqlType.Varchar2, SqlType.NVarChar2, SqlType.NChar, SqlType.NVarchar, SqlType.NText, SqlType.NClob, SqlType.NChar, SqlType.Text, SqlType.Char2, SqlType.LongVarchar, SqlType.Char16, SqlType.Character,
     ];
     /// <summary>
     /// This set is wider than Exact plus Aprox: Money, Number and ShortInt are numeric here but
@@ -138,14 +138,14 @@ public class AnsiMappings : ILanguageMappings
     /// RepresentableDomain.
     /// </summary>
     public HashSet<SqlType> NumericTypes { get; } = [
-        SqlType.ShortFloat, SqlType.BigInt, SqlType.Byteint,
+        SqlType.ShortFloat, SqlType.Bigint, SqlType.Byteint,
         SqlType.Serial, SqlType.Money, SqlType.Decimal, SqlType.Double,
         SqlType.DoublePrecision, SqlType.Oid, SqlType.Float, SqlType.Float4,
         SqlType.Float8, SqlType.Int, SqlType.Integer, SqlType.Int8,
-        SqlType.Numeric, SqlType.Number, SqlType.Real, SqlType.SmallInt, SqlType.ShortInt,
+        SqlType.Numeric, SqlType.Number, SqlType.Real, SqlType.Smallint, SqlType.ShortInt,
     ];
     public HashSet<SqlType> IntegerTypes { get; } = [
-        SqlType.Byteint, SqlType.SmallInt, SqlType.ShortInt, SqlType.Int, SqlType.Int8, SqlType.BigInt, SqlType.Integer,
+        SqlType.Byteint, SqlType.Smallint, SqlType.ShortInt, SqlType.Int, SqlType.Int8, SqlType.Bigint, SqlType.Integer,
     ];
     /// <summary>
     /// Binary and Varbinary also appear in StringTypes, and the coercion order and
@@ -168,7 +168,7 @@ public class AnsiMappings : ILanguageMappings
     ];
     public HashSet<SqlType> TimeOfDayTypes { get; } = [SqlType.Time, SqlType.Time2];
     public HashSet<SqlType> XmlTypes { get; } = [SqlType.Xml];
-    public HashSet<SqlType> GenericTypes { get; } = [SqlType.GenericType];
+    public HashSet<SqlType> GenericTypes { get; } = [SqlType.AnyType];
 
     /// <summary>
     /// The coercion table is built once, from the base constructor. Overridden hooks run before any
@@ -183,7 +183,7 @@ public class AnsiMappings : ILanguageMappings
     private IDictionary<SqlType, ISet<SqlType>> CompatibleTypes { get; }
 
     /// <inheritdoc/>
-    public virtual LikePatternSyntax LikePatternSyntax => LikePatternSyntax.Native;
+    public virtual LikePatternSyntax LikePatternSyntax => LikePatternSyntax.Standard;
 
     /// <inheritdoc/>
     public virtual IndexKeyByteBudget? IndexKeyByteBudget => null;
@@ -266,7 +266,7 @@ public class AnsiMappings : ILanguageMappings
         };
 
     /// <inheritdoc/>
-    public virtual (DateOnly Epoch, SqlType Type)? ImplicitIntegerDate => null;
+    public virtual (DateOnly Date, SqlType Type)? ImplicitIntegerDate => null;
 
     /// <inheritdoc/>
     public virtual string? FormatPattern(string pattern, string culture) => null;
@@ -291,13 +291,13 @@ public class AnsiMappings : ILanguageMappings
     }
 
     /// <inheritdoc/>
-    public virtual (int Precision, int Scale)? ImplicitNumericFacets(SqlType? type) => null;
+    public virtual (int, int)? ImplicitNumericFacets(SqlType? type) => null;
 
     /// <inheritdoc/>
     public virtual int? ImplicitBinaryLength(SqlType? type) => null;
 
     /// <inheritdoc/>
-    public virtual (string Low, string High)? RepresentableDomain(
+    public virtual (string Minimum, string Maximum)? RepresentableDomain(
         SqlType? type, int? precision, int? scale)
     {
         // Only non-integer numeric types have a domain derived here. Integer types, unknown or
@@ -354,7 +354,7 @@ public class AnsiMappings : ILanguageMappings
     public bool CanBeImplicitlyCast(SqlType definition, SqlType sender)
     {
         // A generic target accepts any sender, including types with no coercion entry.
-        if (definition == SqlType.GenericType) return true;
+        if (definition == SqlType.AnyType) return true;
         return CompatibleTypes.TryGetValue(definition, out var v) && v.Contains(sender);
     }
 
@@ -511,9 +511,9 @@ public class AnsiMappings : ILanguageMappings
             [">="] = [new("ge", OperandDomain.Comparable)],
             ["AND"] = [new("and", OperandDomain.Any)],
             ["OR"] = [new("or", OperandDomain.Any)],
-            ["NOT"] = [new("not", OperandDomain.Any, MaxArity: 1)],
+            ["NOT"] = [new("not", OperandDomain.Any, Arity: 1)],
             ["+"] = [new("add", OperandDomain.Numeric)],
-            ["-"] = [new("subtract", OperandDomain.Numeric), new("negate", OperandDomain.Numeric, MaxArity: 1)],
+            ["-"] = [new("subtract", OperandDomain.Numeric), new("negate", OperandDomain.Numeric, Arity: 1)],
             ["*"] = [new("multiply", OperandDomain.Numeric)],
         };
 

@@ -317,7 +317,7 @@ namespace Miberia.AnsiSql.SymbolTable
             if (node == null)
                 return default;
 
-            string nameArgument = node.GetName(NameFormat.FullUnquoted);
+            string nameArgument = node.GetName(NameFormat.SimpleQualified);
 
             // Try the simple symbol name first
             T value = this.GetSymbol<T>(nameArgument);
@@ -561,7 +561,7 @@ namespace Miberia.AnsiSql.SymbolTable
                 name :
                 $"{customSchema}.{name}";
 
-            return hasSignature ? this.KeyFactory.CreateKey(nameWithCustomSchema, [SqlType.Unresolved], new List<string>(), new List<bool>(), true) 
+            return hasSignature ? this.KeyFactory.CreateKey(nameWithCustomSchema, [SqlType.DefaultType], new List<string>(), new List<bool>(), true) 
                                 : this.KeyFactory.CreateKey(nameWithCustomSchema);
         }
 
@@ -614,7 +614,7 @@ namespace Miberia.AnsiSql.SymbolTable
         {
             // Argument types in the call are resolved through the base lookup while the key is
             // being built, so overloads can be matched by argument types.
-            var symbolKey = this.KeyFactory.CreateKey(node, scopeResolver: key => base.GetSymbol(key));
+            var symbolKey = this.KeyFactory.CreateKey(node, getSymbol: key => base.GetSymbol(key));
             ISymbol symbol = GetSymbol(symbolKey);
 
             // if it doesnt resolve, try with the current schema if it is defined

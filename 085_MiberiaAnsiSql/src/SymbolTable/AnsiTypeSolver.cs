@@ -72,7 +72,7 @@ public class AnsiTypeSolver
     {
         symbolType = null;
         functionSymbol = null;
-        string name = exprName.GetName(NameFormat.Identifier);
+        string name = exprName.GetName(NameFormat.SimpleQualified);
         var scalarFunction = SearchNoParametersFunctionCall(getSymbol, name);
         // Only scalar functions reachable through a parameterless call count.
         if (scalarFunction is IScalarFunction function)
@@ -116,7 +116,7 @@ public class AnsiTypeSolver
         // This key carries a single Void parameter type, unlike the empty list used for
         // parameterless calls. Any IFunctionSymbol counts as a match, so
         // GetUserDefinedFunctionType may still return null for a non-scalar function.
-        var key = KeyFactory.CreateKey(name, [SqlType.Void], [], [], true);
+        var key = KeyFactory.CreateKey(name, [SqlType.DefaultType], [], [], true);
         var symbol = getSymbol?.Invoke(key);
         return symbol is IFunctionSymbol;
     }
@@ -148,7 +148,7 @@ public class AnsiTypeSolver
             foreach (var field in structLiteralExpr.StructType.StructDefinition.Value.Expressions)
             {
                 // A field without a name is stored with an empty name.
-                fields.Add(new TypedFieldInfo(field.FieldName.Value?.GetName(NameFormat.Identifier) ?? string.Empty, typeAnalyzer.CreateType(field.DataType)));
+                fields.Add(new TypedFieldInfo(field.FieldName.Value?.GetName(NameFormat.SimpleQualified) ?? string.Empty, typeAnalyzer.CreateType(field.DataType)));
             }
 
             return new SqlStructSymbolType(fields);
@@ -250,13 +250,13 @@ public class AnsiTypeSolver
             return null;
         }
         var context = recursionContext ?? new LazySymbolSolverRecursionContext();
-        var nameAsString = name.GetName(NameFormat.Identifier);
+        var nameAsString = name.GetName(NameFormat.SimpleQualified);
         return GetTypeUsingName(getSymbol, nameAsString, context, forceOriginalType);
     }
 
     public bool IsType(ISqlName nameAst, Func<ISymbolKey, ISymbol> getSymbol, out ISqlSymbolType matchingSymbol, params Type[] types)
     {
-        var nameValue = nameAst.GetName(NameFormat.Identifier);
+        var nameValue = nameAst.GetName(NameFormat.SimpleQualified);
         return IsTypeSafe(nameValue, getSymbol, new LazySymbolSolverRecursionContext(), out matchingSymbol, types);
     }
 
@@ -298,7 +298,7 @@ public class AnsiTypeSolver
 
     protected virtual SqlSymbolType GetExprNameType(SqlExprName expr, Func<ISymbolKey, ISymbol> getSymbol, LazySymbolSolverRecursionContext recursionContext, bool forceOriginalType)
     {
-        var name = expr.GetName(NameFormat.Identifier);
+        var name = expr.GetName(NameFormat.SimpleQualified);
         return GetTypeUsingName(getSymbol, name, recursionContext, forceOriginalType);
     }
 
@@ -336,11 +336,11 @@ public class AnsiTypeSolver
         // DATETIME literals are typed as String, the same as quoted strings.
         return expr.Literal.Kind switch
         {
-            LiteralKind.True or LiteralKind.False => SqlPredefinedTypes.Boolean,
-            LiteralKind.Character => SqlPredefinedTypes.String,
+            LiteralKind.Bool or LiteralKind.Boolean => SqlPredefinedTypes.Boolean,
+            LiteralKind.character => SqlPredefinedTypes.String,
             LiteralKind.Decimal => SqlPredefinedTypes.ExactNumeric,
             LiteralKind.String or LiteralKind.DateTime => SqlPredefinedTypes.String,
-            LiteralKind.Float => SqlPredefinedTypes.AproxNumeric,
+            LiteralKind.Real => SqlPredefinedTypes.AproxNumeric,
             _ => null,
         };
     }
@@ -356,14 +356,14 @@ public class AnsiTypeSolver
         var type = expr.DataType as SqlSimpleDataType;
         return type?.TypeAlias.Kind switch
         {
-            Keyword.BIGINT => SqlPredefinedTypes.Bigint,
-            Keyword.FLOAT => SqlPredefinedTypes.Float,
-            Keyword.DECIMAL => SqlPredefinedTypes.Decimal,
-            Keyword.INT => SqlPredefinedTypes.Integer,
-            Keyword.INTEGER => SqlPredefinedTypes.Integer,
-            Keyword.NUMBER => SqlPredefinedTypes.Number,
-            Keyword.REAL => SqlPredefinedTypes.Real,
-            Keyword.SMALLINT => SqlPredefinedTypes.Smallint,
+            Keyword.Bigint => SqlPredefinedTypes.Bigint,
+            Keyword.Float => SqlPredefinedTypes.Float,
+            Keyword.Decimal => SqlPredefinedTypes.Decimal,
+            Keyword.Int => SqlPredefinedTypes.Integer,
+            Keyword.Integer => SqlPredefinedTypes.Integer,
+            Keyword.Number => SqlPredefinedTypes.Number,
+            Keyword.Real => SqlPredefinedTypes.Real,
+            Keyword.Smallint => SqlPredefinedTypes.Smallint,
             _ => null,
         };
     }
@@ -439,7 +439,7 @@ public class AnsiTypeSolver
             return null;
         }
 
-        var functionName = functionNameExpr.GetName(NameFormat.Identifier);
+        var functionName = functionNameExpr.GetName(NameFormat.SimpleQualified);
         // COALESCE is matched case-insensitively and checked before everything else. Its type is
         // that of the first argument whose type is known.
         if (IsCoalesceFunction(functionName))

@@ -35,7 +35,7 @@ public class BuiltInTableValuedFunction : SignatureSymbol, ITableValuedFunction
 
     public bool IsDeterministic { get; protected set; }
 
-    public override ElementKind ReferencedElementKind => ElementKind.UDTFunction;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateFunction;
 
     public override string SymbolTypeName => "FUNCTION";
 

@@ -11,26 +11,6 @@ using System.Diagnostics.CodeAnalysis;
 namespace Miberia.AnsiSql.SymbolTable;
 public partial class ColumnSymbol : IColumnSymbol
 {
-    /// <summary>
-    /// Constraint types are stored as given here; only a deserialized entry is rebuilt with
-    /// case-insensitive ordinal comparison, so lookups may differ in case sensitivity between a
-    /// fresh and a reloaded symbol.
-    /// </summary>
-    public ColumnSymbol(ISymbolKey key, string columnName, SqlSymbolType type,ImmutableHashSet<string> columnConstraintTypes, string columnTarget, IScope? parent = null, SqlExpr? defaultExpressionValue = null)
-    {
-        Key = key;
-        Name = columnName;
-        Type = type;
-        ColumnTargetName = columnTarget;
-        ColumnConstraintTypes = columnConstraintTypes;
-        Parent = parent;
-        DefaultExpressionValue = defaultExpressionValue;
-    }
-    /// <summary>
-    /// Empty constructor for the serializer, which fills every property after creation.
-    /// </summary>
-    protected ColumnSymbol() { }
-
     [Export(typeof(ISerializerDelegate))]
     [ExcludeFromCodeCoverage]
     protected class ColumnSymbolSerializer : SerializerDelegate<ColumnSymbol>

@@ -2,7 +2,6 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable.Extensions;
-using Miberia.Common.SymbolTable.AST;
 
 namespace Miberia.AnsiSql.SymbolTable;
 

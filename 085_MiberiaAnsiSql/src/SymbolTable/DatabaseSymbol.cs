@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Common;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
@@ -31,7 +29,7 @@ public class DatabaseSymbol : SqlScope, IDatabaseSymbol
 
     public string ObjectName { get; private set; }
 
-    public ElementKind ReferencedElementKind => ElementKind.Database;
+    public ElementKind ReferencedElementKind => ElementKind.CreateDatabase;
 
     /// <summary>
     /// Name slots are database, schema, object, as in DdlSymbol. A database fills only the last

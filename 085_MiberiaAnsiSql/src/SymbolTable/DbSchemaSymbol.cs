@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Common;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
@@ -35,7 +34,7 @@ public class DbSchemaSymbol : SqlScope, IDataStorageSymbol
 
     public string DatabaseName { get; private set; }
 
-    public ElementKind ReferencedElementKind => ElementKind.Schema;
+    public ElementKind ReferencedElementKind => ElementKind.CreateSchema;
     /// <summary>
     /// Return all the names that define the schema
     /// </summary>

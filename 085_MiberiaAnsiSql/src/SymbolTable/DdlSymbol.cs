@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Common;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
@@ -14,14 +13,14 @@ namespace Miberia.AnsiSql.SymbolTable;
 /// A DDL symbol represents a symbol that may be refered by several other in a SQL
 /// statement like a database, a procedure or a table
 /// </summary>
-public abstract class DdlSymbol : SqlScope, IDdlSymbol
+public abstract class DdlSymbol : SqlScope, IDdlSymbol, ISerializableSymbol
 {
     public abstract string SymbolTypeName { get; }
 
     /// <summary>
     /// Undefined until a subclass overrides or sets it.
     /// </summary>
-    public virtual ElementKind ReferencedElementKind { get; protected set; } = ElementKind.Undefined;
+    public virtual ElementKind ReferencedElementKind { get; protected set; } = ElementKind.UnknownObject;
 
     protected DdlSymbol() { }
 

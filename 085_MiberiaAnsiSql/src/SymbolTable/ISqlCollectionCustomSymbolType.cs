@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Comparers;
 
 namespace Miberia.AnsiSql.SymbolTable;
 

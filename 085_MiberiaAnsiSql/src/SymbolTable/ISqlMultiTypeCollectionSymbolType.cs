@@ -1,11 +1,8 @@
 using Zenletia.Common.AST;
 using System.Collections.Generic;
-using Miberia.Common.SymbolTable.Comparers;
-using Miberia.AnsiSql.SymbolTable.Incomplete;
 using Miberia.AnsiSql.AST;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Attributes;
 using Miberia.AnsiSql.Loader;
 using System.Collections.Immutable;
 

@@ -1,10 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Actions.Attributes;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
-using Miberia.AnsiSql.SymbolTable.Builders;
 using Miberia.Common.SymbolTable;
 
 namespace Miberia.AnsiSql.SymbolTable;

@@ -75,7 +75,7 @@ public class InlineTableValuedFunction : SignatureSymbol, IInlineTableValuedFunc
 
     public System.Collections.Immutable.ImmutableList<string> ParametersNameList { get; }
 
-    public override ElementKind ReferencedElementKind => ElementKind.FunctionKind;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateFunction;
 
     protected override ISymbol? ResolveSymbol(ISymbolKey symbolKey, SymbolResolutionContext? context, ExceptionHandler? exceptionHandler, CancellationToken cancellationToken)
     {
@@ -135,10 +135,10 @@ public class InlineTableValuedFunction : SignatureSymbol, IInlineTableValuedFunc
         protected override void DeserializeScope(InlineTableValuedFunction node, SerializerContext ctx)
         {
             // The read order must match the write order in SerializeScope exactly.
-            node.Key = ctx.Read().As<ISymbolKey>();
-            node.ObjectName = ctx.Read().As<string>();
-            node.SchemaName = ctx.Read().As<string>();
-            node.DatabaseName = ctx.Read().As<string>();
+            node.Key = ctx.Read<ISymbolKey>();
+            node.ObjectName = ctx.Read<string>();
+            node.SchemaName = ctx.Read<string>();
+            node.DatabaseName = ctx.Read<string>();
         }
 
         protected override void SerializeScope(InlineTableValuedFunction node, SerializerContext ctx)

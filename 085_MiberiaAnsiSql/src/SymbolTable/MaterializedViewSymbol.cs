@@ -40,7 +40,7 @@ public class MaterializedViewSymbol : ViewSymbol, IMaterializedViewSymbol
     {
     }
 
-    public override ElementKind ReferencedElementKind => ElementKind.MaterializedView;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateMaterializedView;
         
     /// <summary>
     /// This uses new rather than override, so code that reads SymbolTypeName through the base type
@@ -85,12 +85,12 @@ public class MaterializedViewSymbol : ViewSymbol, IMaterializedViewSymbol
         /// </summary>
         protected override void DeserializeScope(MaterializedViewSymbol node, SerializerContext ctx)
         {
-            node.Key = ctx.Read().As<ISymbolKey>();
-            node.ObjectName = ctx.Read().As<string>();
-            node.SchemaName = ctx.Read().As<string>();
-            node.ReferenceTableName = ctx.Read().As<string>();
-            node.IsBuiltInElement = ctx.Read().As<bool>();
-            node.DatabaseName = ctx.Read().As<string>();
+            node.Key = ctx.Read<ISymbolKey>();
+            node.ObjectName = ctx.Read<string>();
+            node.SchemaName = ctx.Read<string>();
+            node.ReferenceTableName = ctx.Read<string>();
+            node.IsBuiltInElement = ctx.Read<bool>();
+            node.DatabaseName = ctx.Read<string>();
         }
 
         protected override void SerializeScope(MaterializedViewSymbol node, SerializerContext ctx)

@@ -23,7 +23,7 @@ namespace Miberia.AnsiSql.SymbolTable
             string name,
             string columnReference,
             IScope parent,
-            SqlSymbolKeyFactory keyFactory) : base(key, name, type: null, constraintTypes: null, source: string.Empty,
+            SqlSymbolKeyFactory keyFactory) : base(key, name, type: null, columnConstraintTypes: null, columnTarget: string.Empty,
                                    parent: parent)
         {
             ColumnReference = columnReference;

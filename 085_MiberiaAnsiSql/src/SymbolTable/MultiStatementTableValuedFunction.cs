@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Transact.SymbolTable.Interfaces;
 
 #nullable enable
 namespace Miberia.AnsiSql.SymbolTable;
@@ -36,7 +35,7 @@ public class MultiStatementTableValuedFunction : SignatureSymbol, IMultiStatemen
     /// </summary>
     public Scope TableReference => this;
 
-    public override ElementKind ReferencedElementKind => ElementKind.FunctionKind;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateFunction;
 
     public override string SymbolTypeName => "FUNCTION";
 
@@ -73,10 +72,10 @@ public class MultiStatementTableValuedFunction : SignatureSymbol, IMultiStatemen
         {
             // The fields are read in the order SerializeScope writes them; IsBuiltInElement is not
             // stored and is false after a read.
-            node.Key = ctx.Read().As<ISymbolKey>();
-            node.ObjectName = ctx.Read().As<string>();
-            node.SchemaName = ctx.Read().As<string>();
-            node.DatabaseName = ctx.Read().As<string>();
+            node.Key = ctx.Read<ISymbolKey>();
+            node.ObjectName = ctx.Read<string>();
+            node.SchemaName = ctx.Read<string>();
+            node.DatabaseName = ctx.Read<string>();
         }
 
         protected override void SerializeScope(MultiStatementTableValuedFunction node, SerializerContext ctx)

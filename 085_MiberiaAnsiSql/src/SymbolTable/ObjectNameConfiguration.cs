@@ -140,7 +140,8 @@ namespace Miberia.AnsiSql.SymbolTable
             bool includeFullObjectName = false)
         {
             var names = new List<string>();
-            foreach (var part in GetNameParts(node, out var isEnclosedFullName))
+            var parts = GetNameParts(node, out var isEnclosedFullName);
+            foreach (var part in parts)
             {
                 // Parts beyond the limit are joined onto the last kept part: with a limit of 2,
                 // a.b.c becomes [a, b.c].

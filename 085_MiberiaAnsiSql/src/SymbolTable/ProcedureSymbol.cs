@@ -103,7 +103,7 @@ namespace Miberia.AnsiSql.SymbolTable
         public bool ContainsCommit { get; protected set; }
         public bool ProducesResultSet { get; protected set; }
 
-        public override ElementKind ReferencedElementKind => ElementKind.Procedure;
+        public override ElementKind ReferencedElementKind => ElementKind.CreateProcedure;
 
         public ProcedureSymbol(ISymbolKey key, string procedureName, string schemaName, ImmutableList<string> parametersNameList, bool isBuiltInElement = false, string databaseName = null, bool containsCommit = false, bool producesResultSet = false) :
             base(key, procedureName, schemaName, isBuiltInElement, databaseName)

@@ -76,7 +76,7 @@ namespace Miberia.AnsiSql.SymbolTable
         }
         #endregion
 
-        public override ElementKind ReferencedElementKind => ElementKind.Function;
+        public override ElementKind ReferencedElementKind => ElementKind.CreateFunction;
 
         public ScalarFunction(ISymbolKey key, string functionName, string schemaName, SqlSymbolType type, bool isBuiltInElement = false, string databaseName = null, bool requireExplicitSchema = false, bool isDeterministic = false)
             : base(key, functionName, schemaName, isBuiltInElement, databaseName)

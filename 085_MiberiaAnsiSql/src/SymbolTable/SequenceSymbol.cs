@@ -69,7 +69,7 @@ namespace Miberia.AnsiSql.SymbolTable
 
         protected internal SequenceSymbol() { }
 
-        public override Miberia.AnsiSql.AST.ElementKind ReferencedElementKind => Miberia.AnsiSql.AST.ElementKind.Sequence;
+        public override Miberia.AnsiSql.AST.ElementKind ReferencedElementKind => Miberia.AnsiSql.AST.ElementKind.CreateSequence;
 
         public override string SymbolTypeName => "SEQUENCE";
 

@@ -190,7 +190,7 @@ public class SignatureSymbolKey : Common.SymbolTable.Interfaces.ISymbolKey
     private bool IsAnyOverload()
     {
         // This method is for supporting snowconvert UDFs, in which all overloads are merged in one single empty signature (Any).
-        return parameterTypes.Count == 1 && parameterTypes[0] == SqlType.Any;
+        return parameterTypes.Count == 1 && parameterTypes[0] == SqlType.AnyType;
     }
 
     /// <summary>

@@ -97,7 +97,7 @@ namespace Miberia.AnsiSql.SymbolTable
                     $"{NameScopeTable}.{ObjectName}"
             } : base.Names;
 
-        public override ElementKind ReferencedElementKind => ElementKind.AlterCreateIndexStmt;
+        public override ElementKind ReferencedElementKind => ElementKind.CreateIndex;
 
         public override string SymbolTypeName => "INDEX";
 

@@ -1,11 +1,10 @@
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Collections;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Zenletia.Common.Serialization;
-using Miberia.Common.SymbolTable.Scope;
+using static Miberia.Common.SymbolTable.Scope;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

@@ -6,7 +6,7 @@ public abstract class SqlCustomSymbolType : SqlSymbolType
     /// <summary>
     /// All custom types report SqlCustomType as both kind and name, with no size.
     /// </summary>
-    protected SqlCustomSymbolType() : base(SqlType.SqlCustomType, SqlType.SqlCustomType.ToString(), null)
+    protected SqlCustomSymbolType() : base(SqlType.UserDefined, SqlType.UserDefined.ToString(), null)
     {
     }
 }

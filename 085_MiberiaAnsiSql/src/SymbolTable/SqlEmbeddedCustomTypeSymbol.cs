@@ -24,7 +24,7 @@ namespace Miberia.AnsiSql.SymbolTable
         {
             Key = key;
             Kind = kind;
-            Value = SqlType.EmbeddedCustomType;
+            Value = SqlType.UserDefined;
             IsBuiltInElement = isBuiltIn;
         }
 

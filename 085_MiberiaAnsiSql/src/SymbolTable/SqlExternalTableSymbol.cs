@@ -9,7 +9,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Collections.Generic;
 using Zenletia.Common.Serialization;
-using Miberia.Common.SymbolTable.Scope;
+using static Miberia.Common.SymbolTable.Scope;
 
 namespace Miberia.AnsiSql.SymbolTable
 {
@@ -45,7 +45,7 @@ namespace Miberia.AnsiSql.SymbolTable
         { }
 
         /// <inheritdoc />
-        public override ElementKind ReferencedElementKind => ElementKind.ExternalTable;
+        public override ElementKind ReferencedElementKind => ElementKind.CreateExternalTable;
 
         /// <inheritdoc />
         protected override Scope CreateClone()

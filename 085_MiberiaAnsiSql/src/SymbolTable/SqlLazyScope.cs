@@ -3,7 +3,7 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Zenletia.Common.Serialization;
-using Miberia.Common.SymbolTable.Scope;
+using static Miberia.Common.SymbolTable.Scope;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
 using System.Collections.Generic;

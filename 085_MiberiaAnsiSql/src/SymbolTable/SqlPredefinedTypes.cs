@@ -139,7 +139,7 @@ public static class SqlPredefinedTypes
     /// <summary>
     /// Represents a predefined SQL type for NCLOB (National Character Large Object).
     /// </summary>
-    public static readonly SqlSymbolType Nclob = new SqlSymbolType(SqlType.Nclob, SqlType.Nclob.ToString());
+    public static readonly SqlSymbolType Nclob = new SqlSymbolType(SqlType.NClob, SqlType.NClob.ToString());
 
     /// <summary>
     /// Represents the Blob SQL symbol type.

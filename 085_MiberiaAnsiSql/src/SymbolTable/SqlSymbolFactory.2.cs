@@ -2,9 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
-using Miberia.AnsiSql.SymbolTable.Builders;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Keys;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
 

@@ -104,7 +104,7 @@ public partial class SqlSymbolFactory : ISqlSymbolFactory
             // Unnamed parameters get a one-based positional name, so the second unnamed parameter
             // becomes "$2"; the counter also advances for named parameters, so positions stay
             // aligned with the declaration list.
-            var name = parameter.Name.Value?.GetName(NameFormat.ShortNameWithoutBrackets) ?? $"${count}";
+            var name = parameter.Name.Value?.GetName(NameFormat.Simple) ?? $"${count}";
 
             nameParameters.Add(name);
             count++;
@@ -124,7 +124,7 @@ public partial class SqlSymbolFactory : ISqlSymbolFactory
             {
                 if (element is SqlColumnDefinition { IsError: false } column)
                 {
-                    names.Add(column.ColumnName.GetName(NameFormat.ShortNameWithoutBrackets));
+                    names.Add(column.ColumnName.GetName(NameFormat.Simple));
                 }
             }
 
@@ -132,6 +132,24 @@ public partial class SqlSymbolFactory : ISqlSymbolFactory
         }
 
         return ImmutableList.Create<string>();
+    }
+
+    /// <summary>
+    /// The kind of a type created by CREATE TYPE: the data type it is declared as (AS INT), or a
+    /// structured type of its elements (AS (a INT, b CHAR)), a subtype when it is declared UNDER another
+    /// type; null when the statement declares neither.
+    /// </summary>
+    protected virtual ISqlSymbolType GetCustomTypeKind(SqlCreateType node)
+    {
+        if (node.CreateTypeBody.GetValueOrDefault() is not SqlCreateTypeBody body)
+            return null;
+        var superType = body.SubtypeClause.GetValueOrDefault()?.SuperType;
+        return body.TypeDefinition.GetValueOrDefault()?.DefinitionBody switch
+        {
+            SqlCreateTypePredefinedDefinition predefined => TypeAnalyzer.CreateType(predefined.Type),
+            SqlCreateTypeElementList elements => CreateStructuredCustomType(elements, superType),
+            _ => null,
+        };
     }
 
     /// <summary>
@@ -147,7 +165,7 @@ public partial class SqlSymbolFactory : ISqlSymbolFactory
             // Only column definitions add properties; other element kinds are ignored.
             if (element.TypeElement.Value1 is SqlColumnDefinition column)
             {
-                columnNames.Add(column.ColumnName.GetName(NameFormat.ShortNameWithoutBrackets));
+                columnNames.Add(column.ColumnName.GetName(NameFormat.Simple));
             }
         }
 
@@ -156,7 +174,7 @@ public partial class SqlSymbolFactory : ISqlSymbolFactory
         // A parent name turns the type into a subtype that records the parent's short name.
         if (parentName != null)
         {
-            return new SqlStructuredSubtypeCustomSymbolType(properties, parentName.GetName(NameFormat.ShortNameWithoutBrackets));
+            return new SqlStructuredSubtypeCustomSymbolType(properties, parentName.GetName(NameFormat.Simple));
         }
 
         return new SqlStructuredCustomSymbolType(properties);
@@ -169,7 +187,7 @@ public partial class SqlSymbolFactory : ISqlSymbolFactory
     {
         return ImmutableList.ToImmutableList(
             node.ParameterList.Value?.ParametersDeclarionList.Select(parameter =>
-                parameter.Name.Value?.GetName(NameFormat.ShortNameWithoutBrackets) ?? string.Empty)
+                parameter.Name.Value?.GetName(NameFormat.Simple) ?? string.Empty)
             ?? Enumerable.Empty<string>());
     }
 
@@ -201,10 +219,10 @@ public partial class SqlSymbolFactory : ISqlSymbolFactory
             ? referencedConstraints.Aggregate(defaultConstraintName,
                 (accumulated, next) =>
                 {
-                    var indexKey = KeyFactory.CreateKey(next.GetName(NameFormat.ShortNameWithoutBrackets));
+                    var indexKey = KeyFactory.CreateKey(next.GetName(NameFormat.Simple));
                     return string.Concat(accumulated, indexKey.Key);
 
                 })
-            : KeyFactory.CreateKey(name.GetName(NameFormat.ShortNameWithoutBrackets)).Key;
+            : KeyFactory.CreateKey(name.GetName(NameFormat.Simple)).Key;
     }
 }

@@ -102,7 +102,7 @@ public class SqlSymbolKeyFactory
             var symbolType = TypeAnalyzer.CreateType(param.GetParameterType());
             // Parameters whose type cannot be built still take a slot as Unknown, keeping types,
             // names and optional flags aligned by index.
-            parameterTypes.Add(symbolType?.Value ?? SqlType.Unknown);
+            parameterTypes.Add(symbolType?.Value ?? SqlType.DefaultType);
             parameterNames.Add(param.GetParameterName());
             optionalValue.Add(param.IsDefaultValue());
         }
@@ -119,14 +119,14 @@ public class SqlSymbolKeyFactory
     {
         var name = node.GetName()?.GetName() ?? string.Empty;
         name = string.IsNullOrEmpty(customSchema) ? name : customSchema + "." + name;
-        var parameterExpressions = node.GetParameterExpressions() ?? new List<SqlExpr>();
+        var parameterExpressions = node.GetParameterExpressions() ?? new List<IParameterExpression>();
         var parameterNames = new List<string>();
         var parameterTypes = new List<SqlType>();
 
         foreach (var parameterExpression in parameterExpressions)
         {
-            var symbolType = TypeSolver.GetType(parameterExpression.GetExpr(), localVariableLookup: getSymbol);
-            parameterTypes.Add(symbolType?.Value ?? SqlType.Unknown);
+            var symbolType = TypeSolver.GetType(parameterExpression.GetExpr(), getSymbol: getSymbol);
+            parameterTypes.Add(symbolType?.Value ?? SqlType.DefaultType);
             parameterNames.Add(parameterExpression.GetParameterName());
         }
 

@@ -5,7 +5,7 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Zenletia.Common.Serialization;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.SymbolTable.Scope;
+using static Miberia.Common.SymbolTable.Scope;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -39,7 +39,7 @@ namespace Miberia.AnsiSql.SymbolTable
 
         public string SynonymName { get; private set; }
         public string ForObjectName { get; private set; }
-        public override ElementKind ReferencedElementKind => ElementKind.Synonym;
+        public override ElementKind ReferencedElementKind => ElementKind.CreateSynonym;
 
         /// <inheritdoc />
         public override string SymbolTypeName => "SYNONYM";

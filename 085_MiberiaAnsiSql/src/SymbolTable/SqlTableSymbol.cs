@@ -7,7 +7,6 @@ using System.Threading;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.ScriptMigration.Extractor;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
@@ -399,7 +398,7 @@ namespace Miberia.AnsiSql.SymbolTable
         /// <summary>
         /// Gets the element kind of the table symbol.
         /// </summary>
-        public override ElementKind ReferencedElementKind => ElementKind.Table;
+        public override ElementKind ReferencedElementKind => ElementKind.CreateTable;
 
         /// <summary>
         /// Gets the reference of the table symbol.

@@ -22,7 +22,7 @@ public class SqlTopLevelCustomTypeSymbol : DdlSymbol, ISqlCustomTypeSymbol
         : base(key, customTypeName, schemaCustomName, isBuiltInElement, databaseName)
     {
         Kind = kind;
-        Value = SqlType.CustomType;
+        Value = SqlType.UserDefined;
     }
     
     protected internal SqlTopLevelCustomTypeSymbol()
@@ -33,7 +33,7 @@ public class SqlTopLevelCustomTypeSymbol : DdlSymbol, ISqlCustomTypeSymbol
     
     public SqlType Value { get; private set; }
     
-    public override ElementKind ReferencedElementKind => ElementKind.TopLevelCustomType;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateType;
     
     public override string SymbolTypeName => "TYPE";
 

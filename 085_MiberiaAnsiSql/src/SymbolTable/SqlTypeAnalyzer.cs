@@ -49,7 +49,7 @@ public class SqlTypeAnalyzer
     {
         // An interval with no qualifier gets null start and end types rather than none at all.
         return node.IntervalQualifier.Value != null
-            ? CreateIntervalType(node.IntervalQualifier.Value.Start, node.IntervalQualifier.Value.End)
+            ? CreateIntervalType(node.IntervalQualifier.Value.Start, node.IntervalQualifier.Value.End.GetValueOrDefault())
             : new SqlIntervalSymbolType(null, null);
     }
 
@@ -59,14 +59,14 @@ public class SqlTypeAnalyzer
         // end.
         return node?.Keyword.Value?.Kind switch
         {
-            Keyword.YEAR or Keyword.YEARS => CreateType(SqlType.Year, node.Keyword.Value.Text, node.IntervalPrecision.Value),
-            Keyword.DAYS or Keyword.DAY => CreateType(SqlType.Days, node.Keyword.Value.Text, node.IntervalPrecision.Value),
-            Keyword.HOUR or Keyword.HOURS => CreateType(SqlType.Hour, node.Keyword.Value.Text, node.IntervalPrecision.Value),
-            Keyword.MINUTES or Keyword.MINUTE => CreateType(SqlType.Minute, node.Keyword.Value.Text, node.IntervalPrecision.Value),
-            Keyword.MONTH or Keyword.MONTHS => CreateType(SqlType.Month, node.Keyword.Value.Text, node.IntervalPrecision.Value),
-            Keyword.QUARTER => CreateType(SqlType.Quarter, node.Keyword.Value.Text, node.IntervalPrecision.Value),
-            Keyword.SECONDS or Keyword.SECOND => CreateType(SqlType.Second, node.Keyword.Value.Text, node.IntervalPrecision.Value),
-            Keyword.WEEK => CreateType(SqlType.Week, node.Keyword.Value.Text, node.IntervalPrecision.Value),
+            Keyword.Year or Keyword.Years => CreateType(SqlType.Year, node.Keyword.Value.Text, node.IntervalPrecision.Value),
+            Keyword.Days or Keyword.Day => CreateType(SqlType.Day, node.Keyword.Value.Text, node.IntervalPrecision.Value),
+            Keyword.Hour or Keyword.Hours => CreateType(SqlType.Hour, node.Keyword.Value.Text, node.IntervalPrecision.Value),
+            Keyword.Minutes or Keyword.Minute => CreateType(SqlType.Minute, node.Keyword.Value.Text, node.IntervalPrecision.Value),
+            Keyword.Month or Keyword.Months => CreateType(SqlType.Month, node.Keyword.Value.Text, node.IntervalPrecision.Value),
+            Keyword.Quarter => CreateType(SqlType.Quarter, node.Keyword.Value.Text, node.IntervalPrecision.Value),
+            Keyword.Seconds or Keyword.Second => CreateType(SqlType.Second, node.Keyword.Value.Text, node.IntervalPrecision.Value),
+            Keyword.Week => CreateType(SqlType.Week, node.Keyword.Value.Text, node.IntervalPrecision.Value),
             _ => null,
         };
     }
@@ -109,7 +109,7 @@ public class SqlTypeAnalyzer
         (
             col.ColumnName?.GetName() ?? string.Empty,
             CreateType(col.ColumnType.Value)
-            ?? new SqlSymbolType(SqlType.Unknown, "UNKNOWN", null)
+            ?? new SqlSymbolType(SqlType.DefaultType, "UNKNOWN", null)
         );
     }
 
@@ -150,7 +150,7 @@ public class SqlTypeAnalyzer
         };
 
         // Only precision is taken; scale is always Undefined, so TIMESTAMP(6) gives (6, -1).
-        return new SqlTimestampSymbolType(new(typeSize?.Precision ?? Undefined, Undefined), withWithoutTZPrefixString, withWithoutTimeZone);
+        return new SqlTimestampSymbolType(new(((ITypeSize)typeSize)?.Precision ?? Undefined, Undefined), withWithoutTZPrefixString, withWithoutTimeZone);
     }
 
     protected SqlIntervalSymbolType CreateIntervalType(SqlSingleDateTimeField start, SqlSingleDateTimeField end = null)

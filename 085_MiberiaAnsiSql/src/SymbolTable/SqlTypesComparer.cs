@@ -12,7 +12,7 @@ public class SqlTypesComparer(ILanguageMappings mappings) : IEqualityComparer<Sq
     /// are checked from the definition type to the sender type.
     /// </summary>
     public bool Equals(SqlType definitionType, SqlType senderType) =>
-        senderType.Equals(SqlType.Unknown) || definitionType == senderType || mappings.CanBeImplicitlyCast(definitionType, senderType);
+        senderType.Equals(SqlType.DefaultType) || definitionType == senderType || mappings.CanBeImplicitlyCast(definitionType, senderType);
 
     /// <summary>
     /// Hashes by exact type, so two types that count as equal only through an implicit cast can

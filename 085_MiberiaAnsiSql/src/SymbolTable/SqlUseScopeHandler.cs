@@ -89,7 +89,7 @@ public class SqlUseScopeHandler : ISqlUseScopeHandler
         // Schema.
         CloseScopes();
         globalCount++;
-        var contextName = node.GetContextName().GetName(NameFormat.Fqn | NameFormat.KeepCasing | NameFormat.Prettify);
+        var contextName = node.GetContextName().GetName(NameFormat.SimpleQualified);
         if (node.BehavesAsSchema)
         {
             // A schema-like USE keeps the current Database and replaces only the schema.

@@ -11,7 +11,7 @@ namespace Miberia.AnsiSql.SymbolTable;
 public class SqlUserDefinedSymbolType : SqlSymbolType
 {
     public SqlUserDefinedSymbolType(string customType)
-            : base(SqlType.CustomType, customType)
+            : base(SqlType.UserDefined, customType)
     {
         // Kept apart from Name so it survives as its own field when serialized.
         CustomType = customType;

@@ -10,7 +10,7 @@ namespace Miberia.AnsiSql.SymbolTable;
 /// <summary>
 /// A struct scope symbol with its own key, name and type.
 /// </summary>
-public class StructSymbol : SqlScope, ISqlTypeSymbol
+public class StructSymbol : SqlScope, ISqlTypeSymbol, IScopeSymbol
 {
     internal StructSymbol(ISymbolKey key , string name , SqlSymbolType type)
             : base(name)

@@ -21,7 +21,7 @@ public class TriggerSymbol : DdlSymbol
     {
     }
 
-    public override ElementKind ReferencedElementKind => ElementKind.Trigger;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateTrigger;
 
     public override string SymbolTypeName => "TRIGGER";
 

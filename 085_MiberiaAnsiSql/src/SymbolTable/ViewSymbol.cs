@@ -45,7 +45,7 @@ public class ViewSymbol : DdlSymbol, IViewSymbol, IRequireExplicitSchema
         }
     }
 
-    public override ElementKind ReferencedElementKind => ElementKind.View;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateView;
     
     public Scope TableReference => (Scope)Query;
     

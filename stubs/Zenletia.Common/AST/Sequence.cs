@@ -114,9 +114,11 @@ public class Sequence<T> : ISequence<T>, IReadOnlyList<T>, IList<T>
     /// <summary>A builder that starts with the items of this sequence.</summary>
     public SequenceBuilder<T> ToBuilder() => new SequenceBuilder<T>(this);
 
-    public static explicit operator Sequence<T>(List<T> list) => new Sequence<T>(list);
+    // Implicit: the callers pass arrays and lists where a sequence member is taken (JSEmitExt's params
+    // overloads hand their array on to the JSEmit method of the same name, converters pass new[] { ... }).
+    public static implicit operator Sequence<T>(List<T> list) => new Sequence<T>(list);
 
-    public static explicit operator Sequence<T>(T[] array) => new Sequence<T>(array);
+    public static implicit operator Sequence<T>(T[] array) => new Sequence<T>(array);
 
     public override string ToString() => string.Join(" ", items);
 }
@@ -223,9 +225,9 @@ public class Sequence<T, TSeparator> : Sequence<T>
     /// <summary>A builder that starts with the items and separators of this sequence.</summary>
     public new SequenceBuilder<T, TSeparator> ToBuilder() => new SequenceBuilder<T, TSeparator>(this);
 
-    public static explicit operator Sequence<T, TSeparator>(List<T> list) => new Sequence<T, TSeparator>(list);
+    public static implicit operator Sequence<T, TSeparator>(List<T> list) => new Sequence<T, TSeparator>(list);
 
-    public static explicit operator Sequence<T, TSeparator>(T[] array) => new Sequence<T, TSeparator>(array);
+    public static implicit operator Sequence<T, TSeparator>(T[] array) => new Sequence<T, TSeparator>(array);
 
     public override string ToString() => string.Join(" ", Nodes());
 }

@@ -33,6 +33,13 @@ public interface IDelegatorVisitor<out TNode>
     /// EnterNode ran still get ExitNode.
     /// </summary>
     void SkipCurrent();
+
+    /// <summary>
+    /// Ends the walk: no further node is visited and nothing more is done for the nodes being visited (their
+    /// entered delegates still get ExitNode; replacements already made stay). <paramref name="inclusive"/> is
+    /// kept for the callers that name it.
+    /// </summary>
+    void Stop(bool inclusive = true);
 }
 
 /// <summary>A delegator visitor whose events give the context typed.</summary>

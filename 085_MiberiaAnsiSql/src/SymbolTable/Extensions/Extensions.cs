@@ -35,14 +35,12 @@ public static class Extensions
 
     public static ISymbolKey ToKey(this string name, ISymbolTableLoader ctx) => ctx.Factory.KeyFactory.CreateKey(name);
 
-    public static string GetQualifiedName(this ISqlName name) => name.GetName(NameFormat.Fqn |
-                                                                                  NameFormat.KeepCasing |
-                                                                                  NameFormat.Prettify).RemoveQuotes();
+    public static string GetQualifiedName(this ISqlName name) => name.GetName(NameFormat.SimpleQualified).RemoveQuotes();
 
     public static string GetQualifiedName(this IReferenceSymbol symbol) =>
         string.Join('.', symbol.Names.Where(n => !string.IsNullOrEmpty(n)));
 
-    public static string GetName(this ISqlName name) => name.GetName(NameFormat.KeepCasing | NameFormat.Prettify).RemoveQuotes();
+    public static string GetName(this ISqlName name) => name.GetName(NameFormat.Simple).RemoveQuotes();
     /// <summary>
     /// An empty string matches, because the pattern allows zero characters.
     /// </summary>
@@ -68,7 +66,7 @@ public static class Extensions
         SqlSymbolLoaderContext ctx)
     {
         var nameCount = configuration.NameCount(node);
-        var name = node.GetName(NameFormat.Fqn | NameFormat.KeepCasing | NameFormat.Prettify);
+        var name = node.GetName(NameFormat.SimpleQualified);
         // Only two-part names (schema.object) get the database prefix, e.g. dbo.T becomes
         // Db1.dbo.T; one- and three-part names are returned unchanged.
         if (nameCount == 2 && !string.IsNullOrEmpty(ctx.CurrentTopLevelDatabase))
@@ -139,7 +137,7 @@ public static class Extensions
         // A node that is not named, or has a null name, stores empty or null, and so reads back as
         // valid.
         var originalName = node is ISqlNamedElement namedElement
-            ? namedElement.GetName()?.GetName(NameFormat.Fqn | NameFormat.KeepCasing | NameFormat.Prettify)
+            ? namedElement.GetName()?.GetName(NameFormat.SimpleQualified)
             : string.Empty;
         instance.GetDecoration<string>(InvalidSemanticSyntaxKey).Save(node, originalName);
     }

@@ -1,4 +1,5 @@
 using Miberia.Common.SymbolTable;
+using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using System.Threading;

@@ -61,7 +61,7 @@ public interface IColumnSymbol :
     bool IsPrimaryKey => (ConstraintTypes & SqlConstraintType.PrimaryKey) != 0;
 
     bool IsCaseSpecific => (ConstraintTypes & SqlConstraintType.CaseSpecific) != 0;
-    bool IsUppercase => (ConstraintTypes & SqlConstraintType.Upper) != 0;
+    bool IsUppercase => (ConstraintTypes & SqlConstraintType.Uppercase) != 0;
 
     /// <summary>
     /// Name used when the symbol is serialized.

@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Names;
-using Zenletia.Common.Store.Repositories;
 using Zenletia.Common.Store;
 using Miberia.Common.SymbolTable.Interfaces;
 using System.Collections.Immutable;

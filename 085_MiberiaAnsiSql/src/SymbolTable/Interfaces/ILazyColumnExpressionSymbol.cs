@@ -1,14 +1,9 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Repositories;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
-using Miberia.AnsiSql.SymbolTable.Builders;
-using Miberia.AnsiSql.SymbolTable.Builders.ColumnSymbol;
-using Miberia.AnsiSql.SymbolTable.Keys;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Attributes;
 using System.Collections.Immutable;
 
 namespace Miberia.AnsiSql.SymbolTable.Interfaces;

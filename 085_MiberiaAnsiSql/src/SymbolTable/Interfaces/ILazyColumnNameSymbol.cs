@@ -1,11 +1,9 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Repositories;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Keys;
 using Miberia.Common.SymbolTable;
 using System.Collections.Immutable;
 

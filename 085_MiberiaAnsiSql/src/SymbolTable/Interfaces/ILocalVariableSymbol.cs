@@ -1,15 +1,11 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Repositories;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
-using Miberia.AnsiSql.SymbolTable.Builders;
-using Miberia.AnsiSql.SymbolTable.Keys;
 using Miberia.Common.SymbolTable;
 using System.Collections.Immutable;
-using Miberia.Common.SymbolTable.Attributes;
 
 namespace Miberia.AnsiSql.SymbolTable.Interfaces;
 

@@ -1,14 +1,10 @@
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Store.Repositories;
 using Zenletia.Common.Store;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
-using Miberia.AnsiSql.SymbolTable.Builders;
-using Miberia.AnsiSql.SymbolTable.Keys;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Attributes;
 
 namespace Miberia.AnsiSql.SymbolTable.Interfaces;
 

@@ -1,13 +1,9 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Store.Repositories;
 using Zenletia.Common.Store;
 using Miberia.Common.SymbolTable.Interfaces;
 using System.Collections.Immutable;
 using Miberia.Common.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Builders;
-using Miberia.AnsiSql.Names;
-using Miberia.Common.SymbolTable.Attributes;
 using System.ComponentModel.Composition;
 
 namespace Miberia.AnsiSql.SymbolTable.Interfaces;

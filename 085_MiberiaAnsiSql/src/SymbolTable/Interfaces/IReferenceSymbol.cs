@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.Store.Repositories;
 using Zenletia.Common.Store;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;

@@ -2,7 +2,6 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Interfaces.Tables;
 using Snowflake.SnowConvert.Testbed.Contracts;
 using System.Collections.Generic;
 

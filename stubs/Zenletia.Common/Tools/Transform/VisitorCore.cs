@@ -164,6 +164,21 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
         f.SkipChildren = true;
     }
 
+    private bool stopped;
+
+    public void Stop(bool inclusive = true)
+    {
+        stopped = true;
+        foreach (var f in frames)
+        {
+            f.SkipCurrent = true;
+            f.SkipChildren = true;
+        }
+    }
+
+    /// <summary>Whether <see cref="Stop"/> ended the walk.</summary>
+    public bool IsStopped => stopped;
+
     // ---- ancestors ----
 
     public Compound GetParent(int level)
@@ -186,6 +201,7 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
     protected T Run<T>(object context, ContextItem currentItem, Func<T> walk)
     {
         ctx = context;
+        stopped = false;
         ctxType = context?.GetType();
         state = context as SearchState;
         var previousVisitor = state?.Visitor;
@@ -354,8 +370,8 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
     /// </summary>
     protected WalkResult Walk(IAst node, bool replace)
     {
-        if (node == null)
-            return WalkResult.Of((IAst)null);
+        if (node == null || stopped)
+            return WalkResult.Of(node);
         var frame = new Frame { Node = node };
         Enter(frame);
         SetOriginal(node);
@@ -513,7 +529,7 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
     /// </summary>
     public bool TransformInto(IAst node, IBuilderSlot target, bool passThrough)
     {
-        if (node == null)
+        if (node == null || stopped)
             return false;
         var frame = new Frame { Node = node };
         Enter(frame);
@@ -606,7 +622,7 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
     protected List<ICompound> TransformFrom(IAst node)
     {
         var results = new List<ICompound>();
-        if (node == null)
+        if (node == null || stopped)
             return results;
         var frame = new Frame { Node = node };
         Enter(frame);

@@ -21,7 +21,7 @@ namespace Miberia.BQ.Loader
 		protected override IEnumerable<ScopeData> CreateScopeData(SqlStructBody node, SqlSymbolLoaderContext ctx)
 		{
 			// A field with no name gives an empty scope name rather than null.
-			return new[] { new ScopeData(node.FieldName.Value?.GetName(NameFormat.Definition) ?? string.Empty) };
+			return new[] { new ScopeData(node.FieldName.Value?.GetName(NameFormat.SimpleQualified) ?? string.Empty) };
 		}
 
 		protected override IScopeSymbol CreateScope(SqlStructBody node, SqlSymbolLoaderContext ctx, ref ScopeData data)

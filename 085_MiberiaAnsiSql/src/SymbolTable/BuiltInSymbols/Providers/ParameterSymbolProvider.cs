@@ -17,7 +17,7 @@ public class ParameterSymbolProvider : ISymbolProvider
         var parameterModeString = data.GetValue(ParameterMode);
         // A missing or unrecognized PARAMETERMODE falls back to None rather than failing the
         // element.
-        ParameterModeKind parameterMode = ParameterModeKind.None;
+        ParameterModeKind parameterMode = ParameterModeKind.DefaultMode;
         if (System.Enum.TryParse<ParameterModeKind>(parameterModeString, ignoreCase: true, out var parsedParameterMode))
         {
             parameterMode = parsedParameterMode;

@@ -2,16 +2,13 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Repositories;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
-using Miberia.AnsiSql.SymbolTable.Builders;
-using Miberia.AnsiSql.SymbolTable.Builders.ColumnSymbol;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Attributes;
+using Miberia.Common.SymbolTable.Interfaces;
 using System.Collections.Immutable;
 
 namespace Miberia.AnsiSql.SymbolTable.BuiltInSymbols.Providers;

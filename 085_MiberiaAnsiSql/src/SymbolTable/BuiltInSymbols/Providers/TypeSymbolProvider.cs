@@ -2,17 +2,14 @@ using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Repositories;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
-using Miberia.AnsiSql.SymbolTable.Builders;
-using Miberia.AnsiSql.SymbolTable.Builders.ColumnSymbol;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Attributes;
+using Miberia.Common.SymbolTable.Interfaces;
 
 namespace Miberia.AnsiSql.SymbolTable.BuiltInSymbols.Providers
 {
@@ -65,7 +62,7 @@ namespace Miberia.AnsiSql.SymbolTable.BuiltInSymbols.Providers
     /// </summary>
     protected override IScopeSymbol CreateSymbol(IData data, ISymbolKey key, SymbolLoader factory)
     {
-      var sqlType = factory.IsBuiltIn ? factory.CreateSqlSymbolType(TypeNameField, data) : new SqlSymbolType(Miberia.AnsiSql.AST.SqlType.Custom, data.GetSymbolName(), null);
+      var sqlType = factory.IsBuiltIn ? factory.CreateSqlSymbolType(TypeNameField, data) : new SqlSymbolType(Miberia.AnsiSql.AST.SqlType.UserDefined, data.GetSymbolName(), null);
       return new SqlTopLevelCustomTypeSymbol(key, data.GetSymbolName(), data.GetSymbolSchema(), sqlType, factory.IsBuiltIn, "");
     }
   }

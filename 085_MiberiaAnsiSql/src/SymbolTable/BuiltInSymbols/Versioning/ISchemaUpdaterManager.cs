@@ -31,5 +31,5 @@ public interface ISchemaUpdaterManager
   /// Gets or sets the logger for diagnostic messages.
   /// </summary>
   [Import(AllowDefault = true)]
-  LoggerUtils.ILogger logger { get; set; }
+  Miberia.Common.Utils.LoggerUtils.ILogger logger { get; set; }
 }

@@ -1,0 +1,6 @@
+namespace Miberia.AnsiSql.SymbolTable.Interfaces;
+
+/// <summary>A materialized view.</summary>
+public interface IMaterializedViewSymbol : IViewSymbol
+{
+}

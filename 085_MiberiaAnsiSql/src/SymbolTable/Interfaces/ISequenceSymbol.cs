@@ -1,0 +1,6 @@
+namespace Miberia.AnsiSql.SymbolTable.Interfaces;
+
+/// <summary>A sequence generator.</summary>
+public interface ISequenceSymbol : IDdlSymbol
+{
+}

@@ -1,0 +1,6 @@
+namespace Miberia.AnsiSql.SymbolTable.Interfaces;
+
+/// <summary>A function returning a table, referenced in FROM clauses.</summary>
+public interface ITableValuedFunction : IFunctionSymbol
+{
+}

@@ -1,0 +1,107 @@
+// Replaces Searcher, Searcher<T> and ReplaceSearcher of the maker's framework Zenletia.Common.Tools (not in
+// the first commit): walk a tree with the handlers of a spec (SpecDef<T>, made by Spec.New / RSpec<T>.New)
+// instead of the plug-in delegates of a contract. The walk is that of the transformation visitors
+// (Transform/VisitorCore.cs): the state gets the visitor (state.Visitor.SkipChildren(), SkipCurrent(),
+// Stop()) and the ancestors (state.Parent, GetParents()); Traversal.PostOrder visits after the children;
+// a ReplaceSearcher replaces after the children (on the node rebuilt with their replacements), before
+// them with Traversal.TopDown.
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Search;
+using Zenletia.Common.Tools.Transform;
+using Zenletia.Common.Visitor;
+
+namespace Zenletia.Common.Tools;
+
+/// <summary>Walks trees calling the handlers of <see cref="Spec"/> with walk states of type <typeparamref name="T"/>.</summary>
+public class Searcher<T>
+{
+    private static readonly EventSource NoEvents = new(null, "Spec");
+
+    /// <summary>The handlers the searcher walks with.</summary>
+    public SpecDef<T> Spec { get; set; }
+
+    /// <summary>Calls <paramref name="action"/> with this searcher (to set it up in an expression) and returns it.</summary>
+    public Searcher<T> Also(Action<Searcher<T>> action)
+    {
+        action?.Invoke(this);
+        return this;
+    }
+
+    /// <summary>
+    /// Walks <paramref name="node"/> in the order <paramref name="traversal"/> says with <paramref name="state"/>
+    /// (without one, a new state when <typeparamref name="T"/> can be made). False when a handler stopped the walk.
+    /// </summary>
+    public bool Execute<TNode>(TNode node, Traversal traversal = Traversal.Default, T state = default)
+        where TNode : IAst
+    {
+        if (node == null)
+            return true;
+        state = StateOrNew(state);
+        var walk = CreateWalk(Spec?.Table, traversal, state);
+        walk.Collect(node, state, null);
+        return !walk.IsStopped;
+    }
+
+    internal static T StateOrNew(T state)
+    {
+        if (state != null)
+            return state;
+        var type = typeof(T);
+        if (!type.IsAbstract && !type.IsInterface && type.GetConstructor(Type.EmptyTypes) != null)
+            return (T)Activator.CreateInstance(type);
+        return state;
+    }
+
+    internal static VisitorCore CreateWalk(DelegateTable table, Traversal traversal, object state)
+    {
+        table ??= new DelegateTable("Spec", null);
+        var type = typeof(DelegatorVisitor<>).MakeGenericType(state?.GetType() ?? typeof(T));
+        return (VisitorCore)Activator.CreateInstance(type, table, NoEvents, traversal);
+    }
+}
+
+/// <summary>A searcher of <see cref="SearchState"/> walks.</summary>
+public class Searcher : Searcher<SearchState>
+{
+}
+
+/// <summary>Walks trees putting the results of the handlers of <see cref="RSpec{T}"/> in place of the nodes they handle.</summary>
+public class ReplaceSearcher
+{
+    /// <summary>The handlers the searcher walks with.</summary>
+    public SpecDef<ReplaceState> Spec { get; set; }
+
+    /// <summary>Calls <paramref name="action"/> with this searcher (to set it up in an expression) and returns it.</summary>
+    public ReplaceSearcher Also(Action<ReplaceSearcher> action)
+    {
+        action?.Invoke(this);
+        return this;
+    }
+
+    /// <summary>
+    /// Walks <paramref name="node"/> replacing the nodes the handlers replace, and puts the new tree in
+    /// <paramref name="node"/> (parents of replaced nodes are rebuilt, telling the state's CopyTracker).
+    /// Returns whether anything was replaced.
+    /// </summary>
+    public bool Execute<TNode>(ref TNode node, Traversal traversal = Traversal.Default, ReplaceState state = null)
+        where TNode : class, IAst
+    {
+        if (node == null)
+            return false;
+        state ??= new ReplaceState();
+        var walk = Searcher<ReplaceState>.CreateWalk(Spec?.Table, traversal, state);
+        var (result, changed) = walk.ReplaceAll(node, state, null);
+        if (!changed)
+            return false;
+        if (result.IsMany)
+            throw new InvalidOperationException($"The root {node.GetType().Name} was replaced by {result.Many.Length} nodes.");
+        node = result.Single as TNode
+            ?? throw new InvalidOperationException($"The root {node.GetType().Name} was replaced by {result.Single?.GetType().Name ?? "nothing"}, which is not a {typeof(TNode).Name}.");
+        return true;
+    }
+
+    /// <summary>Walks <paramref name="node"/> with <paramref name="state"/> (see <see cref="Execute{TNode}(ref TNode, Traversal, ReplaceState)"/>).</summary>
+    public bool Execute<TNode>(ref TNode node, ReplaceState state)
+        where TNode : class, IAst
+        => Execute(ref node, Traversal.Default, state);
+}
