@@ -1,3 +1,4 @@
+using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
@@ -13,7 +14,7 @@ namespace Miberia.Pg.Script.Ast;
 /// <summary>
 /// The language services for Miberia.Pg.Script.Ast.
 /// </summary>
-public class PgsLanguageServices : LanguageServices
+public partial class PgsLanguageServices : LanguageServices
 {
     /// <inheritdoc />
     protected override string InitName => "Pgscripts";

@@ -5,7 +5,7 @@ namespace Miberia.AnsiSql.AST
     /// <summary>
     /// Represents a type of name in the SQL language.
     /// </summary>
-    public abstract class SqlName : SqlCompound, ISqlName, ISqlSetTarget
+    public abstract class SqlName : SqlCompound, ISqlName, ISqlSetTarget, ISqlPartitionByElement
     {
         /// <summary>
         /// Inernal name for this node. Used on debugging for visualization and class naming conventions

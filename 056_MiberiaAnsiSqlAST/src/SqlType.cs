@@ -32,8 +32,12 @@ public enum SqlType {
 	NVarChar2 = 1006, Text = 1007, NText = 1008, Char2 = 1009, Char16 = 1010, LongVarchar = 1011,
 	Money = 1012, Bchar = 1013, Bytea = 1014, RowId = 1015, Timestamp2 = 1016, Timestamp3 = 1017,
 	Timestamp4 = 1018, Timestamp5 = 1019, Time2 = 1020, Xml = 1021, TableName = 1022,
+	// The row type of a table (%ROWTYPE: 194 PgTypeAccessSymbol, 211 PgLocalVariableDeclareReplacer).
+	Rowtype = 1023,
 	// Hive types (095 HvMapType, HvUniontypeType): MAP at its keyword ordinal, UNIONTYPE at the ordinal of
 	// the Hive keyword (Miberia.Hv.Sql.Ast.Keyword.Uniontype).
-	Map = 314, Uniontype = 696
+	Map = 314, Uniontype = 696,
+	// BigQuery RANGE<T> (040 BQRangeType) at its keyword ordinal.
+	Range = 447
 }
 } // namespace Miberia.AnsiSql.AST

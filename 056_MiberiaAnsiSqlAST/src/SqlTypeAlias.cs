@@ -15,6 +15,8 @@ public enum SqlTypeAlias {
 	Char = 67, Character = 70, Clob = 77, NChar = 353, NClob = 356, NVarchar = 381, 
 	Varchar = 617, Boolean = 47, Bool = 46, Time = 559, Date = 138, Timestamp = 560, 
 	Timetz = 565, Binary = 41, Blob = 45, Varbinary = 615, Varbyte = 616, Geography = 229, 
-	Geometry = 230, LAST = 231
+	Geometry = 230, LAST = 231,
+	// TIMESTAMPTZ at its keyword ordinal (as SqlType.Timestamptz): 039 RSConvertTypeSpellings maps the spelling to it.
+	Timestamptz = 562
 }
 } // namespace Miberia.AnsiSql.AST

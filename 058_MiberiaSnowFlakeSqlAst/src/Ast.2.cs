@@ -233,7 +233,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfAtName Stage { get => stage.Value; set => stage.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Stage value can't be null."), this); }
             public TBuilder GetStageBuilder<TNode, TBuilder>(IBuilderFactory<TNode,TBuilder> factory)
                 where TNode: SfAtName
-                where TBuilder: BaseBuilder, IAstBuilder<TNode> => GetBuilder(factory, out stage);
+                where TBuilder: BaseBuilder, IAstBuilder<TNode> => GetBuilder(factory, ref stage);
             public void SetStageBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode: SfAtName => stage.SetBuilder(builder, this);
             #pragma warning disable CA2000 // CA2000: Dispose objects before losing scope
@@ -265,7 +265,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public ISfFile File { get => file.Value; set => file.SetValue(value ?? throw new ArgumentNullException(nameof(value), "File value can't be null."), this); }
             public TBuilder GetFileBuilder<TNode, TBuilder>(IBuilderFactory<TNode,TBuilder> factory)
                 where TNode: class, ISfFile
-                where TBuilder: BaseBuilder, IAstBuilder<TNode> => GetBuilder(factory, out file);
+                where TBuilder: BaseBuilder, IAstBuilder<TNode> => GetBuilder(factory, ref file);
             public void SetFileBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode: class, ISfFile => file.SetBuilder(builder, this);
             #pragma warning disable CA2000 // CA2000: Dispose objects before losing scope

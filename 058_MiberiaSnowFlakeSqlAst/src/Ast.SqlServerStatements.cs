@@ -8,8 +8,6 @@ using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using PlainAtom = Zenletia.Common.AST.PlainAtom;
 using Sequence = Zenletia.Common.AST.Sequence;
-using SequenceBuilder = Zenletia.Common.AST.SequenceBuilder;
-using Trivia = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.TriviaAtom>;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
@@ -668,9 +666,9 @@ namespace Miberia.SnowFlake.Sql.Ast
             var copy = SfEmit.Instance.CreateUsing
             (
                 Using,
-                lpar.HasValue ? (lpar.Value ? Option.New<SqlPunctuator>(Punctuator.Lpar) : Option<SqlPunctuator>.Empty) : Lpar,
+                lpar.HasValue ? (lpar.Value ? Option.New<SqlPunctuator>(global::Miberia.AnsiSql.AST.Punctuator.Lpar) : Option<SqlPunctuator>.Empty) : Lpar,
                 arguments ?? Arguments,
-                rpar.HasValue ? (rpar.Value ? Option.New<SqlPunctuator>(Punctuator.Rpar) : Option<SqlPunctuator>.Empty) : Rpar,
+                rpar.HasValue ? (rpar.Value ? Option.New<SqlPunctuator>(global::Miberia.AnsiSql.AST.Punctuator.Rpar) : Option<SqlPunctuator>.Empty) : Rpar,
                 alias.HasValue ? alias.Value : Alias
             );
             TrackCopy(copy, trackerTokenSource);

@@ -8,12 +8,8 @@ public class SfDcmAsRoutine : SfDcmClause
     /// <summary>
     /// RoutineBody.
     /// </summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage
-    ]
     public readonly Miberia.AnsiSql.AST.SqlRoutineBody RoutineBody;
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage
-    ]
     /// <summary>NodeName = DcmAsRoutine</summary>
     public const string NodeName = "DcmAsRoutine";
 
@@ -328,26 +324,18 @@ public class SfDcmAssignment : SfDcmClause
     /// <summary>
     /// Name.
     /// </summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage
-    ]
     public readonly Miberia.AnsiSql.AST.SqlName Name;
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage
-    ]
     /// <summary>
     /// Assign.
     /// </summary>
     public readonly Miberia.AnsiSql.AST.SqlOperator Assign;
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage
-    ]
     /// <summary>
     /// Value.
     /// </summary>
     public readonly Miberia.AnsiSql.AST.SqlExpr Value;
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage
-    ]
     /// <summary>NodeName = DcmAssignment</summary>
     public const string NodeName = "DcmAssignment";
 
@@ -710,8 +698,6 @@ public class SfDcmAssignment : SfDcmClause
 /// <summary>SfDcmClause class.</summary>
 public abstract class SfDcmClause : SfCompound
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage
-    ]
     /// <summary>NodeName = DcmClause</summary>
     public const string NodeName = "DcmClause";
 

@@ -135,7 +135,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         protected override int SlotCount { get { return 3; } }
         #endregion Overrides.
 
-        [ExcludeFromCodeCoverage]
         private static SfContactPurposePair.NodeFactory factory;
 
         /// <summary>
@@ -529,7 +528,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         protected override int SlotCount { get { return 5; } }
         #endregion Overrides.
 
-        [ExcludeFromCodeCoverage]
         private static SfPrivacyPolicyEntityKey.NodeFactory factory;
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
-using Zenletia.Common.Reporting;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
@@ -28,7 +27,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// <summary>
         ///  A dumb member whose purpose is to ensure that the static constructor of <see cref="SfLanguageServices"/> runs before any instance of <see cref="SfCallerOrOwner"/> is created.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static readonly Nil InitToken;
 
         /// <summary>

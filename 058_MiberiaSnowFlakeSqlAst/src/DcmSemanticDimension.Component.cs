@@ -6,23 +6,10 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using SfConstants = SnowFlake.Common.Constants;
-using Util = SnowFlake.Common.Util;
-using Constant = SnowFlake.Common.Constant;
-using Metadata = SnowFlake.Common.Metadata;
 
 using Miberia.AnsiSql.AST;
-using JsScriptingKeyword = Zenletia.JavaScript.AST.ScriptingKeyword;
-using JsIdent = Zenletia.JavaScript.AST.Ident;
-using JsRegularExpressionLiteral = Zenletia.JavaScript.AST.RegularExpressionLiteral;
-using JsScriptLiteral = Zenletia.JavaScript.AST.ScriptLiteral;
-using JsNumberLiteral = Zenletia.JavaScript.AST.NumberLiteral;
-using JsWhiteSpace = Zenletia.JavaScript.AST.WhiteSpace;
-using LineTerminator = Zenletia.JavaScript.AST.LineTerminator;
 using JsPunctuator = Zenletia.JavaScript.AST.Punctuator;
 using JsOperator = Zenletia.JavaScript.AST.Operator;
-using JsComment = Zenletia.JavaScript.AST.Comment;
-using JsToken = Zenletia.JavaScript.AST.Token;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

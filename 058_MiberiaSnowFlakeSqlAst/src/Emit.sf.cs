@@ -18,7 +18,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // A null precision becomes an empty Option, so the type prints with no size suffix.
             return CreateTimestampTZ(
-                Instance.Keyword(Keyword.Timestamp_TZ, comments),
+                Instance.Keyword(Ast.Keyword.Timestamp_TZ, comments),
                 Option.New(precision));
         }
 
@@ -94,9 +94,9 @@ namespace Miberia.SnowFlake.Sql.Ast
             // comment can be emitted up to three times.
             return CreateArrayType(
                     SqlEmit.Instance.Keyword(AnsiKeyword.Array, comments),
-                    (lpar.HasValue ? lpar.Value : arrayTypeLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments) : Option<SqlPunctuator>.Empty,
+                    (lpar.HasValue ? lpar.Value : arrayTypeLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
                     Option.New(innerType),
-                    (rpar.HasValue ? rpar.Value : arrayTypeRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments) : Option<SqlPunctuator>.Empty);
+                    (rpar.HasValue ? rpar.Value : arrayTypeRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -163,7 +163,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfBinaryType BinaryType(Comments comments = default)
         {
             return CreateBinaryType(
-                Instance.Keyword(Keyword.Binary, comments));
+                Instance.Keyword(Ast.Keyword.Binary, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -226,8 +226,8 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDefineDatabase DefineDatabase(SqlName name, bool? transient = default, Sequence<ISqlDdlOption> options = default, Comments comments = default)
         {
             return CreateDefineDatabase(
-                    Instance.Keyword(Keyword.Define, comments),
-                    (transient.HasValue ? transient.Value : defineDatabaseTransientDefaultValue) ? Instance.Keyword(Keyword.Transient, comments) : Option<SfKeyword>.Empty,
+                    Instance.Keyword(Ast.Keyword.Define, comments),
+                    (transient.HasValue ? transient.Value : defineDatabaseTransientDefaultValue) ? Instance.Keyword(Ast.Keyword.Transient, comments) : Option<SfKeyword>.Empty,
                     SqlEmit.Instance.Keyword(AnsiKeyword.Database, comments),
                     name,
                     options is null ? Sequence<ISqlDdlOption>.Empty : options);
@@ -265,12 +265,12 @@ namespace Miberia.SnowFlake.Sql.Ast
             // The keywords are built in statement order, DEFINE DYNAMIC TABLE name options AS
             // query, and the arguments to the Create method follow the same order.
             return CreateDefineDynamicTable(
-                Instance.Keyword(Keyword.Define, comments),
+                Instance.Keyword(Ast.Keyword.Define, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Dynamic, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments),
                 name,
                 dynamicTableOptions is null ? Sequence<ISqlCreateTableOption>.Empty : dynamicTableOptions,
-                SqlEmit.Instance.Keyword(AnsiKeyword.As, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments),
                 queryExpression);
         }
 
@@ -304,7 +304,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDefineFunctionStart DefineFunctionStart(Sequence<SqlStartOption> options = null, Comments comments = default)
         {
             return CreateDefineFunctionStart(
-                Instance.Keyword(Keyword.Define, comments),
+                Instance.Keyword(Ast.Keyword.Define, comments),
                 options is null ? Sequence<SqlStartOption>.Empty : options,
                 SqlEmit.Instance.Keyword(AnsiKeyword.Function, comments));
         }
@@ -328,7 +328,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDefineProcedureStart DefineProcedureStart(Sequence<SqlStartOption> startOptions = default, Comments comments = default)
         {
             return CreateDefineProcedureStart(
-                Instance.Keyword(Keyword.Define, comments),
+                Instance.Keyword(Ast.Keyword.Define, comments),
                 startOptions is null ? Sequence<SqlStartOption>.Empty : startOptions,
                 SqlEmit.Instance.Keyword(AnsiKeyword.Procedure, comments));
         }
@@ -352,8 +352,8 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDefineSchema DefineSchema(bool? transient = default, SqlSchemaNameClause name = default, Sequence<ISqlDdlOption> options = default, Comments comments = default)
         {
             return CreateDefineSchema(
-                Instance.Keyword(Keyword.Define, comments),
-                (transient.HasValue ? transient.Value : defineSchemaTransientDefaultValue) ? Instance.Keyword(Keyword.Transient, comments) : Option<SfKeyword>.Empty,
+                Instance.Keyword(Ast.Keyword.Define, comments),
+                (transient.HasValue ? transient.Value : defineSchemaTransientDefaultValue) ? Instance.Keyword(Ast.Keyword.Transient, comments) : Option<SfKeyword>.Empty,
                 SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments),
                 name ?? SqlEmit.Instance.SchemaNameClause(),
                 options is null ? Sequence<ISqlDdlOption>.Empty : options);
@@ -386,8 +386,8 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDefineSequence DefineSequence(SqlName sequenceGeneratorName, bool? with = default, Sequence<ISqlCommonSequenceGeneratorOption> options = default, SfCommentClause commentClause = default, Comments comments = default)
         {
             return CreateDefineSequence(
-                    Instance.Keyword(Keyword.Define, comments),
-                    SqlEmit.Instance.Keyword(AnsiKeyword.Sequence, comments),
+                    Instance.Keyword(Ast.Keyword.Define, comments),
+                    SqlEmit.Instance.Keyword(AnsiKeyword.Sequence_, comments),
                     sequenceGeneratorName,
                     (with.HasValue ? with.Value : defineSequenceWithDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty,
                     options is null ? Sequence<ISqlCommonSequenceGeneratorOption>.Empty : options,
@@ -422,9 +422,9 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDefineStage DefineStage(SqlName name, bool? temporary = default, Sequence<ISfStageOption> options = default, Comments comments = default)
         {
             return CreateDefineStage(
-                Instance.Keyword(Keyword.Define, comments),
+                Instance.Keyword(Ast.Keyword.Define, comments),
                 (temporary.HasValue ? temporary.Value : defineStageTemporaryDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Temporary, comments) : Option<SqlKeyword>.Empty,
-                Instance.Keyword(Keyword.Stage, comments),
+                Instance.Keyword(Ast.Keyword.Stage, comments),
                 name,
                 options is null ? Sequence<ISfStageOption>.Empty : options);
         }
@@ -461,8 +461,8 @@ namespace Miberia.SnowFlake.Sql.Ast
             Comments comments = default)
         {
             return CreateDefineStream(
-                Instance.Keyword(Keyword.Define, comments),
-                Instance.Keyword(Keyword.Stream, comments),
+                Instance.Keyword(Ast.Keyword.Define, comments),
+                Instance.Keyword(Ast.Keyword.Stream, comments),
                 name,
                 SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
                 streamSource,
@@ -500,7 +500,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDefineTableStart DefineTableStart(SqlTableScope tableScope = default, Comments comments = default)
         {
             return CreateDefineTableStart(
-                Instance.Keyword(Keyword.Define, comments),
+                Instance.Keyword(Ast.Keyword.Define, comments),
                 Option.New(tableScope),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments));
         }
@@ -523,7 +523,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDefineViewStart DefineViewStart(Sequence<SqlStartOption> optionalStart = null, Comments comments = default)
         {
             return CreateDefineViewStart(
-                Instance.Keyword(Keyword.Define, comments),
+                Instance.Keyword(Ast.Keyword.Define, comments),
                 optionalStart is null ? Sequence<SqlStartOption>.Empty : optionalStart,
                 SqlEmit.Instance.Keyword(AnsiKeyword.View, comments));
         }
@@ -559,7 +559,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments),
                 name,
                 dynamicTableOptions is null ? Sequence<ISqlCreateTableOption>.Empty : dynamicTableOptions,
-                SqlEmit.Instance.Keyword(AnsiKeyword.As, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments),
                 queryExpression);
         }
 
@@ -594,7 +594,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfDownstreamConfigurationValue DownstreamConfigurationValue(Comments comments = default)
         {
             return CreateDownstreamConfigurationValue(
-                Instance.Keyword(Keyword.Downstream, comments));
+                Instance.Keyword(Ast.Keyword.Downstream, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -645,7 +645,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments),
                 Option.New(orReplace),
                 (temporary.HasValue ? temporary.Value : createFileFormatTemporaryDefaultValue) ? SqlEmit.Instance.TempOrTemporaryKeyword(TempOrTemporaryKeyword.Temporary, comments) : Option<SqlTempOrTemporaryKeyword>.Empty,
-                Instance.Keyword(Keyword.FileUpperCase, comments),
+                Instance.Keyword(Ast.Keyword.FileUpperCase, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Format, comments),
                 Option.New(ifNotExist),
                 name,
@@ -684,7 +684,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfAggregateOption AggregateOption(Comments comments = default)
         {
             return CreateAggregateOption(
-                Instance.Keyword(Keyword.Aggregate, comments));
+                Instance.Keyword(Ast.Keyword.Aggregate, comments));
         }
 
         [ExcludeFromCodeCoverage]

@@ -68,7 +68,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
 		protected override Precedence Precedence
 		{
-			get { return Precedence.InnerJoin; }
+			get { return Precedence.Primary; }
 		}
 
 		[ExcludeFromCodeCoverage]

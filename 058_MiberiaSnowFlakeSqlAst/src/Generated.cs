@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using System.Linq;
 
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
@@ -16,6 +15,7 @@ using SnowFlake.Common.Script.Ast;
 
 #pragma warning disable IDE0022
 using LanguageServices = Zenletia.Common.AST.LanguageServices;
+using AST = Zenletia.Common.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast;
 #region SfLimit

@@ -6,13 +6,8 @@ namespace Miberia.SnowFlake.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.JavaScript.AST;
     using Miberia.AnsiSql.AST;
-    using SnowFlake.Common.Script.Ast;
+    using global::SnowFlake.Common.Script.Ast;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Visitor;
-    using Zenletia.Common.AST.Transform;
-    using Zenletia.Common.CoreAST;
-    using Zenletia.Common.AST.Lexer.Model;
-    using Zenletia.Common.AST.Analysis;
     using System.ComponentModel.Composition;
 
     [ExcludeFromCodeCoverage]

@@ -42,7 +42,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// </summary>
         public MiberiaAnsiSqlAst.ElementKind GetElementKind()
         {
-            return MiberiaAnsiSqlAst.ElementKind.Other;
+            return MiberiaAnsiSqlAst.ElementKind.UnknownObject;
         }
 
         /// <summary>

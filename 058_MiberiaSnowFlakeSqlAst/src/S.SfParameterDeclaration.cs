@@ -56,6 +56,12 @@ namespace  Miberia.SnowFlake.Sql.Ast
     /// stream is not rejected here.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal SfParameterDeclaration(Option<SqlName> name, Option<ISqlParameterMode> parameterMode, ISqlDataType dataType, Option<ISqlParameterDefaultValue> defaultClause) : this(MemberValidation(dataType) ? name : default, parameterMode, dataType, defaultClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SfParameterDeclaration(Option<SqlName> name, Option<ISqlParameterMode> parameterMode, ISqlDataType dataType, Option<ISqlParameterDefaultValue> defaultClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dataType) ? name : default, parameterMode, dataType, defaultClause) { }
+
+    [ExcludeFromCodeCoverage]
       protected SfParameterDeclaration(
         Option<SqlName> name,
         Option<ISqlParameterMode> parameterMode,
@@ -65,7 +71,7 @@ namespace  Miberia.SnowFlake.Sql.Ast
     {
       // Touching InitToken forces the language services' static initialization before any node of
       // this type exists.
-      System.Diagnostics.Debug.Assert(InitToken is not null);
+      System.Diagnostics.Debug.Assert(InitToken != null);
       _ = InitToken;
              
       ParameterMode = parameterMode;
@@ -82,7 +88,7 @@ namespace  Miberia.SnowFlake.Sql.Ast
         Option<ISqlParameterDefaultValue> defaultClause)
     : base(ref locationInfo, name)
     {
-      System.Diagnostics.Debug.Assert(InitToken is not null);
+      System.Diagnostics.Debug.Assert(InitToken != null);
       _ = InitToken;
 
       // Validation runs inside Debug.Assert, so the null check on the data type happens only in
@@ -97,7 +103,7 @@ namespace  Miberia.SnowFlake.Sql.Ast
 
     [ExcludeFromCodeCoverage]
     protected SfParameterDeclaration(ref LocationInfo locationInfo,bool isError):base(ref locationInfo, isError) {
-      System.Diagnostics.Debug.Assert(InitToken is not null);
+      System.Diagnostics.Debug.Assert(InitToken != null);
       _ = InitToken;
     }
 
@@ -108,7 +114,7 @@ namespace  Miberia.SnowFlake.Sql.Ast
     protected internal SfParameterDeclaration(Sequence<PlainAtom> text)
     : base(text)
     {
-      System.Diagnostics.Debug.Assert(InitToken is not null);
+      System.Diagnostics.Debug.Assert(InitToken != null);
       _ = InitToken;
     }
 
@@ -119,14 +125,14 @@ namespace  Miberia.SnowFlake.Sql.Ast
     [ExcludeFromCodeCoverage]
     protected internal SfParameterDeclaration(ref LocationInfo locationInfo)
       : base(ref locationInfo, true) {
-      System.Diagnostics.Debug.Assert(InitToken is not null);
+      System.Diagnostics.Debug.Assert(InitToken != null);
       _ = InitToken;
       
     }
 
     [ExcludeFromCodeCoverage]
     protected SfParameterDeclaration(PlainAtom node) : base(node) {
-      System.Diagnostics.Debug.Assert(InitToken is not null);
+      System.Diagnostics.Debug.Assert(InitToken != null);
       _ = InitToken;
     }
 

@@ -63,7 +63,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // DATA and METRIC are dialect keywords from this class's own Instance, not from
             // SqlEmit.
-            return CreateDataMetricOption(Instance.Keyword(Keyword.Data, comments), Instance.Keyword(Keyword.Metric, comments));
+            return CreateDataMetricOption(Instance.Keyword(Ast.Keyword.Data, comments), Instance.Keyword(Ast.Keyword.Metric, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -77,7 +77,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // EXECUTE and AS are ANSI keywords. The caller-or-owner part must be supplied by the
             // caller.
-            return CreateExecuteAsClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), callerOrOwner);
+            return CreateExecuteAsClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), callerOrOwner);
         }
         
         [ExcludeFromCodeCoverage]
@@ -115,7 +115,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Memoizable and MemoizableOption both wrap the single MEMOIZABLE keyword but produce
             // different node types. Pick the one the enclosing node expects.
-            return CreateMemoizable(Instance.Keyword(Keyword.Memoizable, comments));
+            return CreateMemoizable(Instance.Keyword(Ast.Keyword.Memoizable, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -127,7 +127,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfMemoizableOption MemoizableOption(Comments comments = null)
         {
-            return CreateMemoizableOption(Instance.Keyword(Keyword.Memoizable, comments));
+            return CreateMemoizableOption(Instance.Keyword(Ast.Keyword.Memoizable, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -167,7 +167,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // CALLER is built before RESTRICTED and passed in that order, which is the order the
             // node receives its tokens.
-            return CreateRestrictedCaller(Instance.Keyword(Keyword.Caller, comments), Instance.Keyword(Keyword.Restricted, comments));
+            return CreateRestrictedCaller(Instance.Keyword(Ast.Keyword.Caller, comments), Instance.Keyword(Ast.Keyword.Restricted, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -208,7 +208,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // AS is always emitted in front of the body, which is either a literal or a
             // double-dollar-sign body.
-            return CreateRoutineBody(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), routineBody);
+            return CreateRoutineBody(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), routineBody);
         }
         
         [ExcludeFromCodeCoverage]
@@ -237,7 +237,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // A null flag falls back to the per-instance default field. Each keyword is emitted
             // only when its resolved flag is true, so both flags false gives an empty node,
             // handled in CreateProcedureScopedType.
-            return CreateProcedureScopedType((procedure ?? this.procedureScopedTypeProcedureDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Procedure, comments) : Option<SqlKeyword>.Empty, (@scoped ?? this.procedureScopedTypeScopedDefaultValue) ? (Option<SfKeyword>)Instance.Keyword(Keyword.Scoped, comments) : Option<SfKeyword>.Empty);
+            return CreateProcedureScopedType((procedure ?? this.procedureScopedTypeProcedureDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Procedure, comments) : Option<SqlKeyword>.Empty, (@scoped ?? this.procedureScopedTypeScopedDefaultValue) ? (Option<SfKeyword>)Instance.Keyword(Ast.Keyword.Scoped, comments) : Option<SfKeyword>.Empty);
         }
         
         [ExcludeFromCodeCoverage]
@@ -260,7 +260,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // SESSION is always emitted, and SCOPED only when the flag, or its instance default
             // when null, is true.
-            return CreateSessionScopedType(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Session, comments), (@scoped ?? this.sessionScopedTypeScopedDefaultValue) ? (Option<SfKeyword>)Instance.Keyword(Keyword.Scoped, comments) : Option<SfKeyword>.Empty);
+            return CreateSessionScopedType(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Session, comments), (@scoped ?? this.sessionScopedTypeScopedDefaultValue) ? (Option<SfKeyword>)Instance.Keyword(Ast.Keyword.Scoped, comments) : Option<SfKeyword>.Empty);
         }
         
         [ExcludeFromCodeCoverage]
@@ -287,7 +287,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // Tokens are built in statement order: CREATE, STORAGE, INTEGRATION, the optional IF
             // NOT EXISTS, the name, then the options. A null options list becomes an empty
             // sequence.
-            return CreateCreateStorageIntegration(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Instance.Keyword(Keyword.Storage, comments), Instance.Keyword(Keyword.Integration, comments), Option.New<SqlIfNotExists>(ifNotExist), name, (options ?? Sequence<SqlNameExprValue>.Empty));
+            return CreateCreateStorageIntegration(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Instance.Keyword(Ast.Keyword.Storage, comments), Instance.Keyword(Ast.Keyword.Integration, comments), Option.New<SqlIfNotExists>(ifNotExist), name, (options ?? Sequence<SqlNameExprValue>.Empty));
         }
         
         [ExcludeFromCodeCoverage]
@@ -301,7 +301,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // The optional OR REPLACE sits between CREATE and MASKING, and IF NOT EXISTS follows
             // POLICY. AS is always emitted before the body.
-            return CreateCreateMaskingPolicy(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Option.New<SqlOrReplace>(orReplace), Instance.Keyword(Keyword.Masking, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), Option.New<SqlIfNotExists>(ifNotExists), name, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), maskingPolicyBody);
+            return CreateCreateMaskingPolicy(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Option.New<SqlOrReplace>(orReplace), Instance.Keyword(Ast.Keyword.Masking, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), Option.New<SqlIfNotExists>(ifNotExists), name, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), maskingPolicyBody);
         }
         
         [ExcludeFromCodeCoverage]
@@ -320,7 +320,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // The nameDataType list is wrapped in parentheses that are always emitted, so a null
             // list yields an empty pair "()" rather than no parentheses. Every punctuator, keyword
             // and operator receives the same comments object.
-            return CreateMaskingPolicyBody(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), (nameDataType ?? Sequence<SfNameDataType, SqlComma>.Empty), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Returns, comments), argTypeToMask, SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.ConditionalAnd, comments), exprOnArgName, Option.New<SfCommentClause>(comment));
+            return CreateMaskingPolicyBody(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (nameDataType ?? Sequence<SfNameDataType, SqlComma>.Empty), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Returns, comments), argTypeToMask, SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Deference, comments), exprOnArgName, Option.New<SfCommentClause>(comment));
         }
         
         [ExcludeFromCodeCoverage]
@@ -347,7 +347,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // WITH appears only when the flag, or the instance default when null, is true. MASKING
             // POLICY and the name are always present, and the USING clause is optional.
-            return CreateColumnWithMaskingPolicy((with ?? this.columnWithMaskingPolicyWithDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Masking, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), policyName, Option.New<SqlUsing>(usingClause));
+            return CreateColumnWithMaskingPolicy((with ?? this.columnWithMaskingPolicyWithDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Masking, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), policyName, Option.New<SqlUsing>(usingClause));
         }
         
         [ExcludeFromCodeCoverage]
@@ -361,7 +361,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Same WITH rule as the masking-policy column. A projection policy takes no USING
             // clause.
-            return CreateColumnWithProjectionPolicy((with ?? this.columnWithProjectionPolicyWithDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Projection, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), policyName);
+            return CreateColumnWithProjectionPolicy((with ?? this.columnWithProjectionPolicyWithDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Projection, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), policyName);
         }
         
         [ExcludeFromCodeCoverage]
@@ -375,7 +375,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Same WITH and USING rules as the masking-policy column, with TOKENIZATION in place
             // of MASKING.
-            return CreateColumnWithTokenizationPolicy((with ?? this.columnWithTokenizationPolicyWithDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Tokenization, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), policyName, Option.New<SqlUsing>(usingClause));
+            return CreateColumnWithTokenizationPolicy((with ?? this.columnWithTokenizationPolicyWithDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Tokenization, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), policyName, Option.New<SqlUsing>(usingClause));
         }
     }
 }

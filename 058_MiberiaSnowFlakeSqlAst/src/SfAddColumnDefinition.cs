@@ -1,9 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
-using Zenletia.Common.Indentation;
-using Zenletia.Common.Ranges;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -7,6 +7,7 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Zenletia.Common.AST.Interfaces;
+using System.ComponentModel.Composition;
 namespace Miberia.SnowFlake.Sql.Ast
 {
 /// <summary>

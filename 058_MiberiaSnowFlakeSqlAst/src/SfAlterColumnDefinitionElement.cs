@@ -43,6 +43,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// sets this overload apart from the others.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SfAlterColumnDefinitionElement(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> column, Miberia.AnsiSql.AST.SqlName columnName, Miberia.AnsiSql.AST.SqlAlterColumnAction alterColumnAction) : this(MemberValidation(columnName, alterColumnAction) ? column : default, columnName, alterColumnAction, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SfAlterColumnDefinitionElement(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> column, Miberia.AnsiSql.AST.SqlName columnName, Miberia.AnsiSql.AST.SqlAlterColumnAction alterColumnAction, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnName, alterColumnAction) ? column : default, columnName, alterColumnAction) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SfAlterColumnDefinitionElement(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> column, Miberia.AnsiSql.AST.SqlName columnName, Miberia.AnsiSql.AST.SqlAlterColumnAction alterColumnAction, int __filler)
             : base(0)
         {

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -25,7 +24,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Marks the node as dialect-specific rather than plain ANSI, unlike the base alter
         /// statement.
         /// </summary>
-        public override ElementKind GetElementKind() => ElementKind.SnowFlake;
+        public override ElementKind GetElementKind() => ElementKind.AlterSession;
 
         [ExcludeFromCodeCoverage]
         protected override Int32 AstType { get { return SfConstants.AlterSession; } }
@@ -91,7 +90,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             SqlKeyword alter,
             SqlKeyword session,
             SfAlterSessionSetOrUnset setStatement,
-            int __filler) : base()
+            int __filler) : base(0)
         {
             // Reading the static InitToken forces the language services initializer to run before
             // the node is used; every constructor repeats this read.

@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Script.Ast;
-using JFactory = Zenletia.JavaScript.AST.Factory;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

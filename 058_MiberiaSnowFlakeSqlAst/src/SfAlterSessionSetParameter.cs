@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Script.Ast;
-using JFactory = Zenletia.JavaScript.AST.Factory;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -192,7 +191,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
 			public void SetParameterNameBuilder<TNode>(IAstBuilder<TNode> builder)
 				where TNode : SqlName
-				=> this.parameterName.SetBuilder(builder, builder: this);
+				=> this.parameterName.SetBuilder(builder, this);
 
 			public MemberProxy<SqlName> GetParameterNameSlot()
 				=> CreateMemberProxy(this, (builder) => ref builder.parameterName);
@@ -210,7 +209,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
 			public void SetExpressionBuilder<TNode>(IAstBuilder<TNode> builder)
 				where TNode : SqlExpr
-				=> this.expression.SetBuilder(builder, builder: this);
+				=> this.expression.SetBuilder(builder, this);
 
 			public MemberProxy<SqlExpr> GetExpressionSlot()
 				=> CreateMemberProxy(this, (builder) => ref builder.expression);

@@ -3,7 +3,6 @@ using Miberia.SnowFlake.Sql;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Snowflake.Common.Script.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

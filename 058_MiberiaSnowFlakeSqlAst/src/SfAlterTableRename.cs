@@ -1,7 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Expressions;
-using SnowFlake.Common.Script.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfAsStringBody AsStringBody(SfProcedureBodyString body, Zenletia.Common.AST.Comments comments = default) { 
             // The body is expected to be a procedure string node. The AS keyword comes before it,
             // and only AS carries the comments.
-            return this.CreateAsStringBody(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), body); 
+            return this.CreateAsStringBody(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), body); 
         } 
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfAssignStat AssignStat(Miberia.AnsiSql.AST.ISqlSetTarget name, Miberia.AnsiSql.AST.ISqlVariableValue expr, Zenletia.Common.AST.Comments comments = default) { 
             // The shared Set operator is used as the token stored in the colonAssign slot. The
             // comments go on that operator only.
-            return this.CreateAssignStat(name, Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Set, comments), expr); 
+            return this.CreateAssignStat(name, Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.ColonAssign, comments), expr); 
         } 
 		
 		/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -249,7 +248,7 @@ namespace Miberia.SnowFlake.Sql.Ast
       
       public MemberProxy<SqlName> GetColumnNameSlot()
       {
-        return CreateMemberProxy(this, (ref Member<SqlName> member) => ref member);
+        return CreateMemberProxy(this, static (Builder b) => ref b.columnName);
       }
 
       public SqlDataType ColumnType
@@ -272,7 +271,7 @@ namespace Miberia.SnowFlake.Sql.Ast
       
       public MemberProxy<SqlDataType> GetColumnTypeSlot()
       {
-        return CreateMemberProxy(this, (ref Member<SqlDataType> member) => ref member);
+        return CreateMemberProxy(this, static (Builder b) => ref b.columnType);
       }
 
       public SqlExpr Value
@@ -295,7 +294,7 @@ namespace Miberia.SnowFlake.Sql.Ast
       
       public MemberProxy<SqlExpr> GetValueSlot()
       {
-        return CreateMemberProxy(this, (ref Member<SqlExpr> member) => ref member);
+        return CreateMemberProxy(this, static (Builder b) => ref b.value);
       }
       
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -235,7 +234,7 @@ namespace Miberia.SnowFlake.Sql.Ast
       
       public MemberProxy<SqlTableLikeClause> GetLikeSlot()
       {
-        return CreateMemberProxy(this, (ref Member<SqlTableLikeClause> member) => ref member);
+        return CreateMemberProxy(this, static (Builder b) => ref b.like);
       }
       
 

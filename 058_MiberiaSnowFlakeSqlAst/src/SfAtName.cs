@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
-using Zenletia.Common.Reporting;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
@@ -29,7 +28,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// <summary>
         ///  A dumb member whose purpose is to ensure that the static constructor of <see cref="SfLanguageServices"/> runs before any instance of <see cref="SfAtName"/> is created.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static readonly Nil InitToken;
 
         /// <summary>
@@ -72,7 +70,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Only the leaf part is ever available; any format without LeafName gets an empty
             // string rather than a qualified name.
-            if (!format.HasFlag(NameFormat.LeafName))
+            if (!format.HasFlag(NameFormat.Simple))
             {
                 return "";
             }

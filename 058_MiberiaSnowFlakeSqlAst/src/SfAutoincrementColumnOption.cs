@@ -8,7 +8,6 @@ namespace Miberia.SnowFlake.Sql.Ast
     using Miberia.AnsiSql.AST;
     using System.ComponentModel.Composition;
     using Atom = Zenletia.Common.AST.Atom;
-    using AnsiSql.AST.Extension;
 
     /// <summary>
     /// An auto-increment column option: a required keyword, an optional parenthesized start/step

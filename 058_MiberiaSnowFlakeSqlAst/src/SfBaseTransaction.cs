@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
-using Zenletia.Common.Reporting;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -25,7 +24,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// <summary>
         ///  A dumb member whose purpose is to ensure that the static constructor of <see cref="SfLanguageServices"/> runs before any instance of <see cref="SfBaseTransaction"/> is created.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static readonly Nil InitToken;
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public readonly SfKeyword Binary;
         private static NodeFactory factory;
         
-        public override SqlType Value { get { return SqlType.BinaryType; } }
+        public override SqlType Value { get { return SqlType.BinaryLargeObject; } }
         
         public override System.Collections.Generic.IEnumerable<string> Names {
             get {

@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfCaller Caller(Zenletia.Common.AST.Comments comments = default) { 
             // CALLER comes from this dialect's keywords, not the ANSI set, and it is the only
             // token in the node.
-            return this.CreateCaller(Instance.Keyword(Keyword.Caller, comments)); 
+            return this.CreateCaller(Instance.Keyword(Ast.Keyword.Caller, comments)); 
         } 
 		
 		/// <summary>

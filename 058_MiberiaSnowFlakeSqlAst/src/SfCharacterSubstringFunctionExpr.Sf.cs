@@ -12,7 +12,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
             // The same comments value is passed to every token built here, the keyword and all
             // three punctuators. A null commaLengthExpr is wrapped by Option.New, which makes it
             // the absent length form: SUBSTRING(base, start) with no third argument.
-            return this.CreateCharacterSubstringFunctionExpr(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Substring, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), baseExpr, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), startExpr, Zenletia.Common.AST.Option.New(commaLengthExpr), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments)); 
+            return this.CreateCharacterSubstringFunctionExpr(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Substring, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), baseExpr, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), startExpr, Zenletia.Common.AST.Option.New(commaLengthExpr), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)); 
         } 
 		
 		/// <summary>

@@ -11,10 +11,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.Contracts;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reporting;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using SnowFlake.Script.Ast;
 #pragma warning restore CS8019
 
 namespace Miberia.SnowFlake.Sql.Ast

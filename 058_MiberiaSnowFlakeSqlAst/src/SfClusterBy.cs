@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
-using Zenletia.Common.Indentation;
-using Zenletia.Common.Ranges;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -210,7 +207,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // For example, Copy(lpar: false, rpar: false) gives the same cluster and element list
             // without parentheses; Copy() rebuilds an equal node.
-            var result = SfEmit.Instance.CreateClusterBy(cluster != null ? cluster : this.Cluster, this.By, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LeftParenDefault : (Option<SqlPunctuator>)Option.Empty) : this.Lpar, elementList != null ? elementList : this.ElementList, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RightParenDefault : (Option<SqlPunctuator>)Option.Empty) : this.Rpar);
+            var result = SfEmit.Instance.CreateClusterBy(cluster != null ? cluster : this.Cluster, this.By, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty) : this.Lpar, elementList != null ? elementList : this.ElementList, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty) : this.Rpar);
             this.TrackCopy(result, trackerTokenSource);
 
             return result;

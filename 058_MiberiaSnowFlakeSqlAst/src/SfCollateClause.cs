@@ -29,7 +29,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Sets where this option is placed relative to the other column options when the
         /// definition is written out.
         /// </summary>
-        public OptionPriority GetOutputPriority() => OptionPriority.CollateClause;
+        public OptionPriority GetOutputPriority() => OptionPriority.Highest;
 
         public new const string NodeName = "CollateClause";
 

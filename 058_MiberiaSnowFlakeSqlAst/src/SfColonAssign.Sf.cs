@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfColonAssign ColonAssign(Zenletia.Common.AST.Comments comments = default) { 
             // The ColonAssign token comes from this dialect's own punctuators, not the ANSI ones.
             // That separates it from the Set operator used in AssignStat.
-            return this.CreateColonAssign(Instance.Punctuator(Punctuator.ColonAssign, comments)); 
+            return this.CreateColonAssign(Instance.Punctuator(Ast.Punctuator.ColonAssign, comments)); 
         } 
 		
 		/// <summary>

@@ -34,7 +34,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Any format without the LogicalName flag yields an empty string rather than
             // delegating to the wrapped name.
-            if (!format.HasFlag(NameFormat.LogicalName))
+            if (!format.HasFlag(NameFormat.Simple))
             {
                 return string.Empty;
             }
@@ -49,7 +49,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             get
             {
-                { yield return Name.GetName(NameFormat.LogicalName); }
+                { yield return Name.GetName(NameFormat.Simple); }
             }
         }
         

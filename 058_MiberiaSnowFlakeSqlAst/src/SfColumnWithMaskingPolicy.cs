@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -37,6 +36,12 @@ public class SfColumnWithMaskingPolicy : SfCompound, ISqlColumnDefinitionOption
     /// The unused int picks this unchecked overload, which the serializer uses. No constructor
     /// shown here performs validation.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal SfColumnWithMaskingPolicy(Option<SqlKeyword> @with, SfKeyword masking, SqlKeyword policy, SqlName policyName, Option<SqlUsing> usingClause) : this(MemberValidation(masking, policy, policyName) ? @with : default, masking, policy, policyName, usingClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SfColumnWithMaskingPolicy(Option<SqlKeyword> @with, SfKeyword masking, SqlKeyword policy, SqlName policyName, Option<SqlUsing> usingClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(masking, policy, policyName) ? @with : default, masking, policy, policyName, usingClause) { }
+
     [ExcludeFromCodeCoverage]
     protected SfColumnWithMaskingPolicy(Option<SqlKeyword> @with, SfKeyword masking, SqlKeyword policy, SqlName policyName, Option<SqlUsing> usingClause, int __filler)
         : base(0)
@@ -134,7 +139,7 @@ public class SfColumnWithMaskingPolicy : SfCompound, ISqlColumnDefinitionOption
         // A with of null keeps the current WITH. True inserts the WITH keyword, and false removes
         // it. Masking and Policy are always carried over unchanged. A null usingClause keeps the
         // current clause, while a supplied empty Option clears it.
-        var result = SfEmit.Instance.CreateColumnWithMaskingPolicy(with.HasValue ? with.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword)SQL.WITH : Option.Empty : this.With, this.Masking, this.Policy, policyName ?? this.PolicyName, usingClause.HasValue ? usingClause.Value : this.UsingClause);
+        var result = SfEmit.Instance.CreateColumnWithMaskingPolicy(with.HasValue ? with.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty : this.With, this.Masking, this.Policy, policyName ?? this.PolicyName, usingClause.HasValue ? usingClause.Value : this.UsingClause);
         this.TrackCopy(result, trackerTokenSource);
         return result;
     }

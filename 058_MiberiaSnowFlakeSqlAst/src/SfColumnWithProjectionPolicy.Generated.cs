@@ -46,6 +46,12 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// The unused int parameter only separates this overload from the others. The serializer's
     /// CreateObject uses it to rebuild a node directly from read members.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal SfColumnWithProjectionPolicy(Option<SqlKeyword/*!*/>/*!*/ with, SfKeyword/*!*/ projection, SqlKeyword/*!*/ policy, SqlName/*!*/ policyName) : this(MemberValidation(projection, policy, policyName) ? with : default, projection, policy, policyName, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SfColumnWithProjectionPolicy(Option<SqlKeyword/*!*/>/*!*/ with, SfKeyword/*!*/ projection, SqlKeyword/*!*/ policy, SqlName/*!*/ policyName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(projection, policy, policyName) ? with : default, projection, policy, policyName) { }
+
     protected SfColumnWithProjectionPolicy(Option<SqlKeyword/*!*/>/*!*/ with, SfKeyword/*!*/ projection, SqlKeyword/*!*/ policy, SqlName/*!*/ policyName, int __filler)
       : base(0)
     {
@@ -109,7 +115,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// </summary>
     public SfColumnWithProjectionPolicy Copy(bool? with = null, SqlName policyName = null, ICopyTrackerTokenSource/*?*/ trackerTokenSource = null)
     {
-      var newNode = SfEmit.Instance.CreateColumnWithProjectionPolicy((with != null) ? (with.Value ? new Option<SqlKeyword/*!*/>(Keyword.With) : Option.Empty) : this.With, this.Projection, this.Policy, policyName ?? this.PolicyName);
+      var newNode = SfEmit.Instance.CreateColumnWithProjectionPolicy((with != null) ? (with.Value ? new Option<SqlKeyword/*!*/>((SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With) : Option.Empty) : this.With, this.Projection, this.Policy, policyName ?? this.PolicyName);
       this.TrackCopy(newNode, trackerTokenSource);
       return newNode;
     }

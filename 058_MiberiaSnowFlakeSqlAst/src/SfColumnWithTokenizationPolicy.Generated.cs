@@ -48,6 +48,12 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// The unused int parameter only separates this overload from the others. The serializer's
     /// CreateObject uses it to rebuild a node directly from read members.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal SfColumnWithTokenizationPolicy(Option<SqlKeyword/*!*/>/*!*/ with, SfKeyword/*!*/ tokenization, SqlKeyword/*!*/ policy, SqlName/*!*/ policyName, Option<SqlUsing/*!*/>/*!*/ usingClause) : this(MemberValidation(tokenization, policy, policyName) ? with : default, tokenization, policy, policyName, usingClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SfColumnWithTokenizationPolicy(Option<SqlKeyword/*!*/>/*!*/ with, SfKeyword/*!*/ tokenization, SqlKeyword/*!*/ policy, SqlName/*!*/ policyName, Option<SqlUsing/*!*/>/*!*/ usingClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tokenization, policy, policyName) ? with : default, tokenization, policy, policyName, usingClause) { }
+
     protected SfColumnWithTokenizationPolicy(Option<SqlKeyword/*!*/>/*!*/ with, SfKeyword/*!*/ tokenization, SqlKeyword/*!*/ policy, SqlName/*!*/ policyName, Option<SqlUsing/*!*/>/*!*/ usingClause, int __filler)
       : base(0)
     {
@@ -106,7 +112,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// </summary>
     public SfColumnWithTokenizationPolicy Copy(bool? with = null, SqlName policyName = null, Option<SqlUsing/*!*/>/*!*/? usingClause = null, ICopyTrackerTokenSource/*?*/ trackerTokenSource = null)
     {
-      var newNode = SfEmit.Instance.CreateColumnWithTokenizationPolicy((with != null) ? (with.Value ? new Option<SqlKeyword/*!*/>(Keyword.With) : Option.Empty) : this.With, this.Tokenization, this.Policy, policyName ?? this.PolicyName, (usingClause != null) ? usingClause.Value : this.UsingClause);
+      var newNode = SfEmit.Instance.CreateColumnWithTokenizationPolicy((with != null) ? (with.Value ? new Option<SqlKeyword/*!*/>((SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With) : Option.Empty) : this.With, this.Tokenization, this.Policy, policyName ?? this.PolicyName, (usingClause != null) ? usingClause.Value : this.UsingClause);
       this.TrackCopy(newNode, trackerTokenSource);
       return newNode;
     }

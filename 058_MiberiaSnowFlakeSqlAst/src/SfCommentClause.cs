@@ -15,7 +15,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 	/// </summary>
 	public class SfCommentClause : SfCompound, ISfStageOption, ISqlCreateTableOption,
 		ISqlCreateTableProperty, ISqlRoutineCharacteristic, ISqlCreateSchemaOption,
-		ISfAlterColumnOption, ISqlColumnDefinitionOption, ISfCreateTaskOption
+		ISfAlterColumnOption, ISqlColumnDefinitionOption, ISfCreateTaskOption, ISqlViewSpecification
 	{
 		public readonly SfKeyword Comment;
 		/// <summary>
@@ -157,7 +157,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 			// it; a null literal keeps the current one.
 			var result = SfEmit.Instance.CreateCommentClause(
 				this.Comment
-				,assign == null ? this.Assign : ((bool)  assign ? (Option<SqlOperator>)(SqlOperator)Operator.Equal : (Option<SqlOperator>)Option.Empty)
+				,assign == null ? this.Assign : ((bool)  assign ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Equal : (Option<SqlOperator>)Option.Empty)
 				,literal ?? this.Literal
 			);
 			this.TrackCopy(result, trackerTokenSource);

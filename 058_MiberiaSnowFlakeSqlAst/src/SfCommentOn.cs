@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.SnowFlake.Script.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -397,7 +396,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // A null on keeps this node's On; true always supplies a fresh ON keyword token and
             // false drops it, so the original token text is not carried over.
-            SfCommentOn sffCommentOn = SfEmit.Instance.CreateCommentOn(Comment, ifExists.HasValue ? ifExists.Value : IfExists, on.HasValue ? (on.Value ? ((Option<SqlKeyword>)(SqlKeyword)Keyword.ON) : (Option<SqlKeyword>)Option.Empty) : On, commentedObjectType.HasValue ? commentedObjectType.Value : CommentedObjectType, asIsComment.HasValue ? asIsComment.Value : AsIsComment);
+            SfCommentOn sffCommentOn = SfEmit.Instance.CreateCommentOn(Comment, ifExists.HasValue ? ifExists.Value : IfExists, on.HasValue ? (on.Value ? ((Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.On) : (Option<SqlKeyword>)Option.Empty) : On, commentedObjectType.HasValue ? commentedObjectType.Value : CommentedObjectType, asIsComment.HasValue ? asIsComment.Value : AsIsComment);
             TrackCopy(sffCommentOn, trackerTokenSource);
             return sffCommentOn;
         }

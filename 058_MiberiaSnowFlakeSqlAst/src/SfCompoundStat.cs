@@ -6,7 +6,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 
 
 namespace Miberia.SnowFlake.Sql.Ast
@@ -75,6 +74,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// <summary>
 		/// Initializes a new instance of the <see cref="SfCompoundStat"/> class.
 		/// </summary>
+  		[ExcludeFromCodeCoverage]
+  		internal SfCompoundStat(Option<SqlDeclareStatement> declareSection, SqlKeyword begin, Option<SqlKeyword> atomic, Sequence<ISqlStatement> statements, Option<SqlExceptionHandlerSection> exception, SqlKeyword end_, Option<SqlName> endLabelName) : this(declareSection, begin, atomic, statements, exception, end_, endLabelName, 0) { }
+
+  		[ExcludeFromCodeCoverage]
+  		internal SfCompoundStat(Option<SqlDeclareStatement> declareSection, SqlKeyword begin, Option<SqlKeyword> atomic, Sequence<ISqlStatement> statements, Option<SqlExceptionHandlerSection> exception, SqlKeyword end_, Option<SqlName> endLabelName, ref LocationInfo locationInfo) : this(ref locationInfo, declareSection, begin, atomic, statements, exception, end_, endLabelName) { }
+
   		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected SfCompoundStat(
 			Option<SqlDeclareStatement> declareSection,
@@ -621,7 +626,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 			var copy = SfEmit.Instance.CreateCompoundStat(
 				declareSection != null ? declareSection.Value : DeclareSection, 
 				Begin, 
-				atomic != null ? (atomic.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Atomic : Option.Empty) : Atomic, 
+				atomic != null ? (atomic.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Atomic : Option.Empty) : Atomic, 
 				statements ?? Statements, 
 				exception != null ? exception.Value : Exception, 
 				End_, 

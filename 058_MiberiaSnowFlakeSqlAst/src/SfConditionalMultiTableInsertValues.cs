@@ -1,11 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.JavaScript.Ast;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.SnowFlake.Sql.Ast.NodeUtilities;
-using Miberia.SnowFlake.Sql.Ast.PlainText;
-using Miberia.SnowFlake.Sql.Ast.SqlNodeUtilities;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

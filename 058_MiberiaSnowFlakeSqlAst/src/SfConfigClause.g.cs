@@ -1,9 +1,6 @@
  using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections.Immutable;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.Parser;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -156,7 +153,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             private SfDollarQuotedString value;
 
             public override int TypeId { get { return SfConstants.ConfigClause; } }
-            [SafeExcludeForCodeCoverage]
+            [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public SfDollarQuotedString Value { 
                 get { return value;} 
                 set {
@@ -178,7 +175,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             #region Methods
 
-            [SafeExcludeForCodeCoverage]
+            [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             protected override SfConfigClause BuildImpl() {
                 if (Origin != null)
                     return Origin.Copy(value, this.CopyTrackerToken);

@@ -135,12 +135,12 @@ public partial class SfCopyFilesInto
     public SfCopyFilesInto Copy(SqlExpr destination = default, SqlExpr source = default, ICopyTrackerTokenSource trackerTokenSource = default)
     {
         var node = SfEmit.Instance.CreateCopyFilesInto(
-            copy_: Copy_,
-            files: Files,
-            into: Into,
-            destination: destination ?? Destination,
-            from: From,
-            source: source ?? Source);
+            Copy_,
+            Files,
+            Into,
+            destination ?? Destination,
+            From,
+            source ?? Source);
 
         // Copy tracking runs after creation so the new node is linked to this one even when no
         // member changed.

@@ -1,11 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.JavaScript.Ast;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.SnowFlake.Sql.Ast.NodeUtilities;
-using Miberia.SnowFlake.Sql.Ast.PlainText;
-using Miberia.SnowFlake.Sql.Ast.SqlNodeUtilities;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -162,7 +158,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfCopyIntoStagePath Copy(SfAtName stage = null, bool? divide = null, Option<SqlIdent>? file = null, bool? dot = null, Option<SqlIdent>? extension = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var newNode = SfEmit.Instance.CreateCopyIntoStagePath(stage ?? Stage, divide.HasValue ? divide.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Divide : Option.Empty : Divide, file.HasValue ? file.Value : File, dot.HasValue ? dot.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Dot : Option.Empty : Dot, extension.HasValue ? extension.Value : Extension);
+            var newNode = SfEmit.Instance.CreateCopyIntoStagePath(stage ?? Stage, divide.HasValue ? divide.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Divide : Option.Empty : Divide, file.HasValue ? file.Value : File, dot.HasValue ? dot.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Dot : Option.Empty : Dot, extension.HasValue ? extension.Value : Extension);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

@@ -10,7 +10,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     using System;
     using System.Linq;
     using System.ComponentModel.Composition;
-    using SnowFlake.Common.Script.Ast;
+    using global::SnowFlake.Common.Script.Ast;
 
     /// <!-- Template=MetaModel.Compound -->
     /// <summary>
@@ -194,7 +194,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfCopyTags Copy(Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = SnowFlake.Common.Script.Ast.SfEmit.Instance.CreateCopyTags(this.Copy_, this.Tags);
+            var result = SfEmit.Instance.CreateCopyTags(this.Copy_, this.Tags);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -210,7 +210,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Each member is passed through the replacer context, so unbalanced sequences below it
             // are rebuilt while this node's shape stays the same.
-            return SnowFlake.Common.Script.Ast.SfEmit.Instance.CreateCopyTags(ctx.Apply(this.Copy_), ctx.Apply(this.Tags));
+            return SfEmit.Instance.CreateCopyTags(ctx.Apply(this.Copy_), ctx.Apply(this.Tags));
         }
 
         [ExcludeFromCodeCoverage]

@@ -51,7 +51,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.DynamicTable;
+            return ElementKind.CreateTable;
         }
 
         /// <summary>

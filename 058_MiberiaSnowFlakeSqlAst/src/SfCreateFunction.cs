@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.CoreAST.ObjectSharing;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -207,7 +206,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         #endregion
         #region Node Factory
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
         /// <summary>
         /// The factory is created on first use and cached in the static field afterward.
@@ -465,7 +463,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             {
                 // Created lazily from the current Specs. Once it exists, its result takes
                 // precedence over specs in BuildImpl.
-                get => this.specsBuilder ??(this.specsBuilder = this.CreateSequenceBuilder(to: this.specs));
+                get => this.specsBuilder ??(this.specsBuilder = this.CreateSequenceBuilder(this.specs));
             }
             public Sequence<ISqlRoutineCharacteristic> Specs
             {

@@ -12,7 +12,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // The token order is CREATE, then or-replace, then table scope, then ICEBERG, then
             // TABLE, then if-not-exists. ICEBERG comes from this dialect's keywords. Each null
             // option is left out, and the keywords share the comments.
-            return this.CreateCreateIcebergTableStart(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Zenletia.Common.AST.Option.New(orReplace), Zenletia.Common.AST.Option.New(tableScope), Instance.Keyword(Keyword.Iceberg, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), Zenletia.Common.AST.Option.New(ifNotExists)); 
+            return this.CreateCreateIcebergTableStart(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Zenletia.Common.AST.Option.New(orReplace), Zenletia.Common.AST.Option.New(tableScope), Instance.Keyword(Ast.Keyword.Iceberg, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), Zenletia.Common.AST.Option.New(ifNotExists)); 
         } 
 
         /// <summary>

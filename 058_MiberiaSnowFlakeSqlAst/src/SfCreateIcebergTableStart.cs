@@ -4,7 +4,6 @@ namespace Miberia.SnowFlake.Sql.Ast
 {
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Collections.Immutable;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Text;
 	using Zenletia.Common.Tools;
@@ -163,6 +162,15 @@ namespace Miberia.SnowFlake.Sql.Ast
 		internal class Serializer : CompoundSerializer<SfCreateIcebergTableStart>
 		{
 			public override long Key { get { return uniqueKey; } }
+			protected override void WriteChildren( SfCreateIcebergTableStart node, SerializerContext ctx )
+			{
+				ctx.Write<SqlKeyword>( node.Create );
+				node.OrReplace.Serialize( ctx );
+				node.TableScope.Serialize( ctx );
+				ctx.Write<SfKeyword>( node.Iceberg );
+				ctx.Write<SqlKeyword>( node.Table );
+				node.IfNotExists.Serialize( ctx );
+			}
 			protected override SfCreateIcebergTableStart CreateObject( SerializerContext ctx )
 			{
 				// The reads must follow the same order as the slots in GetSlot: Create, OrReplace,
@@ -355,6 +363,16 @@ namespace Miberia.SnowFlake.Sql.Ast
 			private Member<SqlTableScope> tableScope;
 			private Member<SqlIfNotExists> ifNotExists;
 
+			public Builder( SfCreateIcebergTableStart origin = null ) : base( origin )
+			{
+				if( origin != null )
+				{
+					if( origin.OrReplace.HasValue ) orReplace.Value = origin.OrReplace.Value;
+					if( origin.TableScope.HasValue ) tableScope.Value = origin.TableScope.Value;
+					if( origin.IfNotExists.HasValue ) ifNotExists.Value = origin.IfNotExists.Value;
+				}
+			}
+
 			/// <summary>
 			/// Gets a value that identifies what kind of AST node this instance represents.
 			/// </summary>
@@ -509,9 +527,9 @@ namespace Miberia.SnowFlake.Sql.Ast
 					// origin's.
 					return this.Origin.Copy
 					(
-						Option.New( this.orReplace.BuilderOrValue ),
-						Option.New( this.tableScope.BuilderOrValue ),
-						Option.New( this.ifNotExists.BuilderOrValue ),
+						Option.New( this.orReplace.GetValue() ),
+						Option.New( this.tableScope.GetValue() ),
+						Option.New( this.ifNotExists.GetValue() ),
 						CopyTrackerToken );
 				}
 				try
@@ -520,9 +538,9 @@ namespace Miberia.SnowFlake.Sql.Ast
 					(
 						SfEmit.Instance.CreateIcebergTableStart
 					(
-						this.orReplace.BuilderOrValue,
-						this.tableScope.BuilderOrValue,
-						this.ifNotExists.BuilderOrValue,
+						this.orReplace.GetValue(),
+						this.tableScope.GetValue(),
+						this.ifNotExists.GetValue(),
 						Comments )
 
 					);

@@ -90,7 +90,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected SfCreateMaskingPolicy(			SqlKeyword create,			Option<SqlOrReplace> orReplace,			SfKeyword masking,			SqlKeyword policy,			Option<SqlIfNotExists> ifNotExists,			SqlName name,			SqlKeyword aas,			SfMaskingPolicyBody maskingPolicyBody,
-			int _)
+			int __filler)
 		: base(0)
 		{
 			// Reading InitToken forces the static constructor to run, which pulls

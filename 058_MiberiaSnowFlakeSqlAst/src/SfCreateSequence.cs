@@ -566,7 +566,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 				sequence_ : Sequence_,
 				ifNotExists : ifNotExists != null? ifNotExists.Value : IfNotExists,
 				sequenceGeneratorName : sequenceGeneratorName != null? sequenceGeneratorName : SequenceGeneratorName,
-				with : with != null? with.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.WITH : Option.Empty : With,
+				with : with != null? with.Value? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty : With,
 				options : options != null? options : Options,
 				commentClause : commentClause != null? commentClause.Value : CommentClause
 			);

@@ -30,7 +30,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         private static readonly Nil InitToken;
         private static NodeFactory factory;
         private const long uniqueKey = 639276724022772325L;
-        public ElementKind GetElementKind() => ElementKind.CreateFileFormat;
+        public ElementKind GetElementKind() => ElementKind.CreateExternalFileFormat;
         /// <summary>
         /// The node's name is its Name member, which is never null on a validated node.
         /// </summary>
@@ -172,7 +172,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // A null argument keeps the current member. The nullable wrappers tell "not given"
             // apart from "given as empty". A temporary of true supplies a keyword, false gives an
             // empty option, and null keeps Temporary.
-            var copy = SfEmit.Instance.CreateCreateStage(Create, orReplace.HasValue?orReplace.Value: OrReplace, temporary.HasValue?(temporary.Value?(Option<SqlKeyword>)(SqlKeyword)Keyword.EXTERNAL:Option.Empty):Temporary, Stage, ifNotExist.HasValue? ifNotExist.Value : IfNotExist,
+            var copy = SfEmit.Instance.CreateCreateStage(Create, orReplace.HasValue?orReplace.Value: OrReplace, temporary.HasValue?(temporary.Value?(Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.External:Option.Empty):Temporary, Stage, ifNotExist.HasValue? ifNotExist.Value : IfNotExist,
                 name ?? Name, options ?? Options);
             // The copy is registered with the tracker, so it can be related back to this node.
             TrackCopy(copy, trackerTokenSource);
@@ -310,7 +310,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 }
                 public TBuilder GetOrReplaceBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlOrReplace where TBuilder : BaseBuilder, IAstBuilder<TNode> => GetBuilder(factory, ref orReplace);
                 public void SetOrReplaceBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlOrReplace => orReplace.SetBuilder(builder, this);
-                public MemberProxy<SqlOrReplace> GetOrReplaceSlot() => CreateMemberProxy(member => ref member.orReplace);
+                public MemberProxy<SqlOrReplace> GetOrReplaceSlot() => CreateMemberProxy(this, static (Builder member) => ref member.orReplace);
             
                 public Nullable<bool> Temporary
                 {
@@ -339,7 +339,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 }
                 public TBuilder GetIfNotExistBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlIfNotExists where TBuilder : BaseBuilder, IAstBuilder<TNode> => GetBuilder(factory, ref ifNotExist);
                 public void SetIfNotExistBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlIfNotExists => ifNotExist.SetBuilder(builder, this);
-                public MemberProxy<SqlIfNotExists> GetIfNotExistSlot() => CreateMemberProxy(member => ref member.ifNotExist);
+                public MemberProxy<SqlIfNotExists> GetIfNotExistSlot() => CreateMemberProxy(this, static (Builder member) => ref member.ifNotExist);
             
                 public SqlName Name
                 {
@@ -355,7 +355,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 }
                 public TBuilder GetNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode> => GetBuilder(factory, ref name);
                 public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName => name.SetBuilder(builder, this);
-                public MemberProxy<SqlName> GetNameSlot() => CreateMemberProxy(member => ref member.name);
+                public MemberProxy<SqlName> GetNameSlot() => CreateMemberProxy(this, static (Builder member) => ref member.name);
             /// <summary>
             /// The sequence builder is created on first use from the current options. After that,
             /// its result takes precedence over options in BuildImpl.

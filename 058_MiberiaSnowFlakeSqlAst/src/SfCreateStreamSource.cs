@@ -203,7 +203,6 @@ public class SfCreateStreamSourceStage : SfCreateStreamSource
         }
     }
 
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276724022785343L;
 
     [ExcludeFromCodeCoverage]
@@ -295,6 +294,12 @@ public class SfCreateStreamSourceTable : SfCreateStreamSource
             throw new ArgumentNullException(exceptionMessage, "SfCreateStreamSourceTable must not contain null members.");
         return true;
     }
+    [ExcludeFromCodeCoverage]
+    internal SfCreateStreamSourceTable(Option<SqlKeyword> external, SqlKeyword table) : this(MemberValidation(table) ? external : default, table, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SfCreateStreamSourceTable(Option<SqlKeyword> external, SqlKeyword table, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(table) ? external : default, table) { }
+
     [ExcludeFromCodeCoverage]
     protected SfCreateStreamSourceTable(
          Option<SqlKeyword> external
@@ -402,7 +407,6 @@ public class SfCreateStreamSourceTable : SfCreateStreamSource
         }
     }
 
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276724022787021L;
 
     [ExcludeFromCodeCoverage]
@@ -416,7 +420,7 @@ public class SfCreateStreamSourceTable : SfCreateStreamSource
         SfCreateStreamSourceTable clone = SfEmit.Instance.CreateCreateStreamSourceTable(
         external!=null
                     ? external == true
-                    ?(Option<SqlKeyword>)(SqlKeyword)Keyword.EXTERNAL
+                    ?(Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.External
                     :(Option<SqlKeyword>)Option.Empty
         : this.External
     , this.Table);

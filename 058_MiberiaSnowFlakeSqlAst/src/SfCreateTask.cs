@@ -3,7 +3,6 @@ namespace Miberia.SnowFlake.Sql.Ast
     using System;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
-    using Zenletia.Common.Annex;
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;

@@ -221,8 +221,9 @@ namespace Miberia.SnowFlake.Sql.Ast
                 Copy_,
                 Into,
                 target ?? Target,
+                From,
                 stage ?? Stage,
-                dot.HasValue ? (dot.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Dot : Option.Empty) : Dot,
+                dot.HasValue ? (dot.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Dot : Option.Empty) : Dot,
                 qualifier ?? Qualifier);
             // Records the new node as a copy of this one when a tracker source is given.
             TrackCopy(n, trackerTokenSource);

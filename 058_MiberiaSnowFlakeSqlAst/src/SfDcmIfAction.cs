@@ -10,8 +10,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
-    using static SqlFactory;
-    using static Template;
 
     /// <summary>
     /// DcmIfAction : Compound
@@ -397,7 +395,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 this.query.SetBuilder(builder, this);
             }
 
-            public MemberProxy<SfDcmSelect> GetQuerySlot() => this.CreateMemberProxy(x => ref x.query);
+            public MemberProxy<SfDcmSelect> GetQuerySlot() => CreateMemberProxy(this, static (Builder x) => ref x.query);
             private Member<SqlCall> call;
             public SqlCall Call
             {
@@ -415,7 +413,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 this.call.SetBuilder(builder, this);
             }
 
-            public MemberProxy<SqlCall> GetCallSlot() => this.CreateMemberProxy(x => ref x.call);
+            public MemberProxy<SqlCall> GetCallSlot() => CreateMemberProxy(this, static (Builder x) => ref x.call);
 
             /// <summary>
             /// When the builder started from an existing node, it copies that node and keeps its

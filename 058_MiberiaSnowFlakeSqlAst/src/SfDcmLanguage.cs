@@ -10,8 +10,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
-    using static SqlFactory;
-    using static Template;
 
     /// <summary>
     /// DcmLanguage : Compound
@@ -218,7 +216,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 this.languageClause.SetBuilder(builder, this);
             }
 
-            public MemberProxy<SqlLanguageClause> GetLanguageClauseSlot() => this.CreateMemberProxy(x => ref x.languageClause);
+            public MemberProxy<SqlLanguageClause> GetLanguageClauseSlot() => CreateMemberProxy(this, static (Builder x) => ref x.languageClause);
 
             /// <summary>
             /// A missing clause surfaces as ArgumentNullException from the emitter and is rethrown

@@ -3,14 +3,11 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitor;
-using Zenletia.Common.Error;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitor;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 
-using SnowFlake.Script.Ast;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

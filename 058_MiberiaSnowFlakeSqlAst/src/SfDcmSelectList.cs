@@ -51,6 +51,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// pass non-null items.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal SfDcmSelectList(Option<SqlPunctuator> pointer, Sequence<SqlExpr, SqlComma> items) : this(MemberValidation(items) ? pointer : default, items, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal SfDcmSelectList(Option<SqlPunctuator> pointer, Sequence<SqlExpr, SqlComma> items, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(items) ? pointer : default, items) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected SfDcmSelectList(Option<SqlPunctuator> pointer, Sequence<SqlExpr, SqlComma> items, int __filler):
 			base(0)
 		{
@@ -114,7 +120,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public SfDcmSelectList Copy(bool? pointer = null, Sequence<SqlExpr, SqlComma> items = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var result = SfEmit.Instance.CreateDcmSelectList(pointer == null ? Pointer : pointer.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.BitAnd : Option.Empty, items ?? Items);
+			var result = SfEmit.Instance.CreateDcmSelectList(pointer == null ? Pointer : pointer.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Pointer : Option.Empty, items ?? Items);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

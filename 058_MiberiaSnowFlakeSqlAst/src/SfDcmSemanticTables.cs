@@ -124,7 +124,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         }
     }
 
-    [ExcludeFromCodeCoverage]
     partial class SfDcmSemanticTables
     {
         public class Builder : CompoundBuilder<SfDcmSemanticTables>

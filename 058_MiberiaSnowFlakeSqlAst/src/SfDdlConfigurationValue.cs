@@ -8,7 +8,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
     using System.ComponentModel.Composition;
-    using SnowFlake.Common.Script.Ast;
+    using global::SnowFlake.Common.Script.Ast;
 
     /// <!-- Template=MetaModel.Compound -->
     /// <summary>

@@ -10,7 +10,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     using System;
     using System.Linq;
     using System.ComponentModel.Composition;
-    using SnowFlake.Common.Script.Ast;
+    using global::SnowFlake.Common.Script.Ast;
 
     /// <!-- Template=MetaModel.Compound -->
     /// <summary>
@@ -175,7 +175,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Goes through SfEmit rather than the constructor, so a fresh node is created and the
             // source node is never changed.
-            var result = SnowFlake.Common.Script.Ast.SfEmit.Instance.CreateDdlIdentConfigurationValue(literal ?? this.Literal);
+            var result = SfEmit.Instance.CreateDdlIdentConfigurationValue(literal ?? this.Literal);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -191,7 +191,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // The literal goes through the replacer so any unbalanced sequence beneath it is
             // rebuilt.
-            return SnowFlake.Common.Script.Ast.SfEmit.Instance.CreateDdlIdentConfigurationValue(ctx.Apply(this.Literal));
+            return SfEmit.Instance.CreateDdlIdentConfigurationValue(ctx.Apply(this.Literal));
         }
 
         [ExcludeFromCodeCoverage]

@@ -10,7 +10,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     using System;
     using System.Linq;
     using System.ComponentModel.Composition;
-    using SnowFlake.Common.Script.Ast;
+    using global::SnowFlake.Common.Script.Ast;
 
     /// <!-- Template=MetaModel.Compound -->
     /// <summary>
@@ -168,7 +168,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfDdlIdentSequenceConfigurationValue Copy(Sequence<ISqlName, SqlComma> names = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = SnowFlake.Common.Script.Ast.SfEmit.Instance.CreateDdlIdentSequenceConfigurationValue(names ?? this.Names);
+            var result = SfEmit.Instance.CreateDdlIdentSequenceConfigurationValue(names ?? this.Names);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -184,7 +184,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Balancing is applied to the whole sequence, which can rebuild it with balanced node
             // references.
-            return SnowFlake.Common.Script.Ast.SfEmit.Instance.CreateDdlIdentSequenceConfigurationValue(ctx.Apply(this.Names));
+            return SfEmit.Instance.CreateDdlIdentSequenceConfigurationValue(ctx.Apply(this.Names));
         }
 
         [ExcludeFromCodeCoverage]

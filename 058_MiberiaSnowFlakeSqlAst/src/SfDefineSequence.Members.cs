@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections.Generic;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 
@@ -286,7 +285,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 this.Define,
                 this.Sequence_,
                 sequenceGeneratorName ?? this.SequenceGeneratorName,
-                with.HasValue ? ( with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.With : Option.Empty ) : this.With,
+                with.HasValue ? ( with.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty ) : this.With,
                 options ?? this.Options,
                 commentClause.HasValue ? commentClause.Value : this.CommentClause
             );

@@ -157,7 +157,7 @@ namespace Miberia.SnowFlake.Sql.Ast
          // Copy takes temporary as a tri-state: null keeps this.Temporary, true writes a fresh
          // Temporary keyword, false clears it to Option.Empty. Null name or options also keep the
          // current value, so Copy cannot be used to clear them.
-         var node = SfEmit.Instance.CreateDefineStage(this.Define, temporary.HasValue?temporary.Value?(Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)(Keyword.Temporary):Zenletia.Common.AST.Option.Empty:this.Temporary, this.Stage, name ?? this.Name, options ?? this.Options);
+         var node = SfEmit.Instance.CreateDefineStage(this.Define, temporary.HasValue?temporary.Value?(Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)(global::Miberia.AnsiSql.AST.Keyword.Temporary):Zenletia.Common.AST.Option.Empty:this.Temporary, this.Stage, name ?? this.Name, options ?? this.Options);
          // The new node is tied to this one for copy tracking, using the given token source.
          this.TrackCopy(node, trackerTokenSource);
          return node;

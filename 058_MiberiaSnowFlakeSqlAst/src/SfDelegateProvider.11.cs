@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
@@ -18,26 +18,26 @@ namespace Miberia.SnowFlake.Sql.Ast
 		protected virtual void BeforeChildrenTransientTableScope(
 			SfTransientTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenTableScope((SqlTableScope)node, ctx);
+			this.BeforeChildrenTableScope((SqlTableScope)node, ctx);
 		}
 
 		[DelegateRequest(1, 169, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTransientTableScope(
 			SfTransientTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenTableScope((SqlTableScope)node, ctx);
+			this.AfterChildrenTableScope((SqlTableScope)node, ctx);
 		}
 
 		[DelegateRequest(1, 169, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTransientTableScope(SfTransientTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeTableScope((SqlTableScope)node, ctx);
+			this.EnterNodeTableScope((SqlTableScope)node, ctx);
 		}
 
 		[DelegateRequest(1, 169, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTransientTableScope(SfTransientTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeTableScope((SqlTableScope)node, ctx);
+			this.ExitNodeTableScope((SqlTableScope)node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfTransientTableScope
@@ -51,33 +51,33 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitVolatileTableScope(SfVolatileTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitTableScope((SqlTableScope)node, ctx);
+			this.VisitTableScope((SqlTableScope)node, ctx);
 		}
 
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenVolatileTableScope(
 			SfVolatileTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenTableScope((SqlTableScope)node, ctx);
+			this.BeforeChildrenTableScope((SqlTableScope)node, ctx);
 		}
 
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenVolatileTableScope(
 			SfVolatileTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenTableScope((SqlTableScope)node, ctx);
+			this.AfterChildrenTableScope((SqlTableScope)node, ctx);
 		}
 
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeVolatileTableScope(SfVolatileTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeTableScope((SqlTableScope)node, ctx);
+			this.EnterNodeTableScope((SqlTableScope)node, ctx);
 		}
 
 		[DelegateRequest(1, 170, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeVolatileTableScope(SfVolatileTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeTableScope((SqlTableScope)node, ctx);
+			this.ExitNodeTableScope((SqlTableScope)node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfVolatileTableScope
@@ -505,7 +505,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitCreateTask(SfCreateTask node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+			this.VisitStat((SqlStat)node, ctx);
 		}
 
 		/// <summary>
@@ -515,25 +515,25 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCreateTask(SfCreateTask node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat((SqlStat)node, ctx);
 		}
 
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCreateTask(SfCreateTask node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat((SqlStat)node, ctx);
 		}
 
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCreateTask(SfCreateTask node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat((SqlStat)node, ctx);
 		}
 
 		[DelegateRequest(1, 182, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCreateTask(SfCreateTask node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat((SqlStat)node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfCreateTask
@@ -545,31 +545,31 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitCopyInto(SfCopyInto node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+			this.VisitStat((SqlStat)node, ctx);
 		}
 
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCopyInto(SfCopyInto node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat((SqlStat)node, ctx);
 		}
 
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCopyInto(SfCopyInto node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat((SqlStat)node, ctx);
 		}
 
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCopyInto(SfCopyInto node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat((SqlStat)node, ctx);
 		}
 
 		[DelegateRequest(1, 183, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCopyInto(SfCopyInto node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat((SqlStat)node, ctx);
 		}
 
 		#endregion DelegateProviderImplementation/SnowFlake.Sql.Ast.SfCopyInto

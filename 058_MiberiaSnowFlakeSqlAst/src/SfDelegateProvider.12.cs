@@ -1,6 +1,6 @@
 #pragma warning disable 612, 618
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -10,7 +10,6 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// Generated specialized provider for SfDelegateProvider.
     /// </summary>
     [DelegateProviderRootAttribute((byte)1, (short)335)]
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class SfDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<
             TContext>
     {

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -14,7 +14,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Before handler is declared here for it, so those requests fall to whatever the base provider
     /// does for that id, unlike every other node in this file.
     /// </summary>
-    [DelegateRequest(1, 231, VisitorRequest.After)]
+    [DelegateRequest(1, 231, VisitorRequest.AfterChildren)]
 
 
     protected virtual void AfterChildrenEmptyQuery(SfEmptyQuery node, TContext ctx)
@@ -24,14 +24,14 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         // there does not reach this node.
         base.AfterChildrenStat(node, ctx);
     }
-    [DelegateRequest(1, 231, VisitorRequest.Enter)]
+    [DelegateRequest(1, 231, VisitorRequest.EnterNode)]
 
 
     protected virtual void EnterNodeEmptyQuery(SfEmptyQuery node, TContext ctx)
     {
         base.EnterNodeStat(node, ctx);
     }
-    [DelegateRequest(1, 231, VisitorRequest.Exit)]
+    [DelegateRequest(1, 231, VisitorRequest.ExitNode)]
 
 
     protected virtual void ExitNodeEmptyQuery(SfEmptyQuery node, TContext ctx)
@@ -47,19 +47,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 232, VisitorRequest.Visit)]
     protected virtual void VisitFetch(SfFetch node, TContext ctx)
         => this.VisitFetchLimit(node, ctx);
-    [DelegateRequest(1, 232, VisitorRequest.Before)]
+    [DelegateRequest(1, 232, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenFetch(SfFetch node, TContext ctx)
         => this.BeforeChildrenFetchLimit(node, ctx);
-    [DelegateRequest(1, 232, VisitorRequest.After)]
+    [DelegateRequest(1, 232, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenFetch(SfFetch node, TContext ctx)
         => this.AfterChildrenFetchLimit(node, ctx);
-    [DelegateRequest(1, 232, VisitorRequest.Enter)]
+    [DelegateRequest(1, 232, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeFetch(SfFetch node, TContext ctx)
         => this.EnterNodeFetchLimit(node, ctx);
-    [DelegateRequest(1, 232, VisitorRequest.Exit)]
+    [DelegateRequest(1, 232, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeFetch(SfFetch node, TContext ctx)
         => this.ExitNodeFetchLimit(node, ctx);
@@ -72,19 +72,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 233, VisitorRequest.Visit)]
     protected virtual void VisitLimit(SfLimit node, TContext ctx)
         => this.VisitFetchLimit(node, ctx);
-    [DelegateRequest(1, 233, VisitorRequest.Before)]
+    [DelegateRequest(1, 233, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenLimit(SfLimit node, TContext ctx)
         => this.BeforeChildrenFetchLimit(node, ctx);
-    [DelegateRequest(1, 233, VisitorRequest.After)]
+    [DelegateRequest(1, 233, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenLimit(SfLimit node, TContext ctx)
         => this.AfterChildrenFetchLimit(node, ctx);
-    [DelegateRequest(1, 233, VisitorRequest.Enter)]
+    [DelegateRequest(1, 233, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeLimit(SfLimit node, TContext ctx)
         => this.EnterNodeFetchLimit(node, ctx);
-    [DelegateRequest(1, 233, VisitorRequest.Exit)]
+    [DelegateRequest(1, 233, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeLimit(SfLimit node, TContext ctx)
         => this.ExitNodeFetchLimit(node, ctx);
@@ -97,19 +97,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 234, VisitorRequest.Visit)]
     protected virtual void VisitNestedQuerySyntax(SfNestedQuerySyntax node, TContext ctx)
         => base.VisitQuery(node, ctx);
-    [DelegateRequest(1, 234, VisitorRequest.Before)]
+    [DelegateRequest(1, 234, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenNestedQuerySyntax(SfNestedQuerySyntax node, TContext ctx)
         => base.BeforeChildrenQuery(node, ctx);
-    [DelegateRequest(1, 234, VisitorRequest.After)]
+    [DelegateRequest(1, 234, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenNestedQuerySyntax(SfNestedQuerySyntax node, TContext ctx)
         => base.AfterChildrenQuery(node, ctx);
-    [DelegateRequest(1, 234, VisitorRequest.Enter)]
+    [DelegateRequest(1, 234, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeNestedQuerySyntax(SfNestedQuerySyntax node, TContext ctx)
         => base.EnterNodeQuery(node, ctx);
-    [DelegateRequest(1, 234, VisitorRequest.Exit)]
+    [DelegateRequest(1, 234, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeNestedQuerySyntax(SfNestedQuerySyntax node, TContext ctx)
         => base.ExitNodeQuery(node, ctx);
@@ -122,19 +122,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 235, VisitorRequest.Visit)]
     protected virtual void VisitOffset(SfOffset node, TContext ctx)
         => this.VisitCompound(node, ctx);
-    [DelegateRequest(1, 235, VisitorRequest.Before)]
+    [DelegateRequest(1, 235, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenOffset(SfOffset node, TContext ctx)
         => this.BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(1, 235, VisitorRequest.After)]
+    [DelegateRequest(1, 235, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenOffset(SfOffset node, TContext ctx)
         => this.AfterChildrenCompound(node, ctx);
-    [DelegateRequest(1, 235, VisitorRequest.Enter)]
+    [DelegateRequest(1, 235, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeOffset(SfOffset node, TContext ctx)
         => this.EnterNodeCompound(node, ctx);
-    [DelegateRequest(1, 235, VisitorRequest.Exit)]
+    [DelegateRequest(1, 235, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeOffset(SfOffset node, TContext ctx)
         => this.ExitNodeCompound(node, ctx);
@@ -146,19 +146,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 236, VisitorRequest.Visit)]
     protected virtual void VisitQuerySyntax(SfQuerySyntax node, TContext ctx)
         => this.VisitSetQuery(node, ctx);
-    [DelegateRequest(1, 236, VisitorRequest.Before)]
+    [DelegateRequest(1, 236, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenQuerySyntax(SfQuerySyntax node, TContext ctx)
         => this.BeforeChildrenSetQuery(node, ctx);
-    [DelegateRequest(1, 236, VisitorRequest.After)]
+    [DelegateRequest(1, 236, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenQuerySyntax(SfQuerySyntax node, TContext ctx)
         => this.AfterChildrenSetQuery(node, ctx);
-    [DelegateRequest(1, 236, VisitorRequest.Enter)]
+    [DelegateRequest(1, 236, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeQuerySyntax(SfQuerySyntax node, TContext ctx)
         => this.EnterNodeSetQuery(node, ctx);
-    [DelegateRequest(1, 236, VisitorRequest.Exit)]
+    [DelegateRequest(1, 236, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeQuerySyntax(SfQuerySyntax node, TContext ctx)
         => this.ExitNodeSetQuery(node, ctx);
@@ -171,19 +171,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 237, VisitorRequest.Visit)]
     protected virtual void VisitSelectBody(SfSelectBody node, TContext ctx)
         => base.VisitSelectBody(node, ctx);
-    [DelegateRequest(1, 237, VisitorRequest.Before)]
+    [DelegateRequest(1, 237, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenSelectBody(SfSelectBody node, TContext ctx)
         => base.BeforeChildrenSelectBody(node, ctx);
-    [DelegateRequest(1, 237, VisitorRequest.After)]
+    [DelegateRequest(1, 237, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenSelectBody(SfSelectBody node, TContext ctx)
         => base.AfterChildrenSelectBody(node, ctx);
-    [DelegateRequest(1, 237, VisitorRequest.Enter)]
+    [DelegateRequest(1, 237, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeSelectBody(SfSelectBody node, TContext ctx)
         => base.EnterNodeSelectBody(node, ctx);
-    [DelegateRequest(1, 237, VisitorRequest.Exit)]
+    [DelegateRequest(1, 237, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeSelectBody(SfSelectBody node, TContext ctx)
         => base.ExitNodeSelectBody(node, ctx);
@@ -195,19 +195,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 238, VisitorRequest.Visit)]
     protected virtual void VisitTop(SfTop node, TContext ctx)
         => this.VisitSelectBodyClause(node, ctx);
-    [DelegateRequest(1, 238, VisitorRequest.Before)]
+    [DelegateRequest(1, 238, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenTop(SfTop node, TContext ctx)
         => this.BeforeChildrenSelectBodyClause(node, ctx);
-    [DelegateRequest(1, 238, VisitorRequest.After)]
+    [DelegateRequest(1, 238, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenTop(SfTop node, TContext ctx)
         => this.AfterChildrenSelectBodyClause(node, ctx);
-    [DelegateRequest(1, 238, VisitorRequest.Enter)]
+    [DelegateRequest(1, 238, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeTop(SfTop node, TContext ctx)
         => this.EnterNodeSelectBodyClause(node, ctx);
-    [DelegateRequest(1, 238, VisitorRequest.Exit)]
+    [DelegateRequest(1, 238, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeTop(SfTop node, TContext ctx)
         => this.ExitNodeSelectBodyClause(node, ctx);
@@ -215,19 +215,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 239, VisitorRequest.Visit)]
     protected virtual void VisitViewQuerySyntax(SfViewQuerySyntax node, TContext ctx)
         => this.VisitViewQuery(node, ctx);
-    [DelegateRequest(1, 239, VisitorRequest.Before)]
+    [DelegateRequest(1, 239, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenViewQuerySyntax(SfViewQuerySyntax node, TContext ctx)
         => this.BeforeChildrenViewQuery(node, ctx);
-    [DelegateRequest(1, 239, VisitorRequest.After)]
+    [DelegateRequest(1, 239, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenViewQuerySyntax(SfViewQuerySyntax node, TContext ctx)
         => this.AfterChildrenViewQuery(node, ctx);
-    [DelegateRequest(1, 239, VisitorRequest.Enter)]
+    [DelegateRequest(1, 239, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeViewQuerySyntax(SfViewQuerySyntax node, TContext ctx)
         => this.EnterNodeViewQuery(node, ctx);
-    [DelegateRequest(1, 239, VisitorRequest.Exit)]
+    [DelegateRequest(1, 239, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeViewQuerySyntax(SfViewQuerySyntax node, TContext ctx)
         => this.ExitNodeViewQuery(node, ctx);
@@ -235,19 +235,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 240, VisitorRequest.Visit)]
     protected virtual void VisitWithManagedAccess(SfWithManagedAccess node, TContext ctx)
         => this.VisitCompound(node, ctx);
-    [DelegateRequest(1, 240, VisitorRequest.Before)]
+    [DelegateRequest(1, 240, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenWithManagedAccess(SfWithManagedAccess node, TContext ctx)
         => this.BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(1, 240, VisitorRequest.After)]
+    [DelegateRequest(1, 240, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenWithManagedAccess(SfWithManagedAccess node, TContext ctx)
         => this.AfterChildrenCompound(node, ctx);
-    [DelegateRequest(1, 240, VisitorRequest.Enter)]
+    [DelegateRequest(1, 240, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeWithManagedAccess(SfWithManagedAccess node, TContext ctx)
         => this.EnterNodeCompound(node, ctx);
-    [DelegateRequest(1, 240, VisitorRequest.Exit)]
+    [DelegateRequest(1, 240, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeWithManagedAccess(SfWithManagedAccess node, TContext ctx)
         => this.ExitNodeCompound(node, ctx);
@@ -260,19 +260,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 241, VisitorRequest.Visit)]
     protected virtual void VisitScriptingBlock(SfScriptingBlock node, TContext ctx)
         => base.VisitStat(node, ctx);
-    [DelegateRequest(1, 241, VisitorRequest.Before)]
+    [DelegateRequest(1, 241, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenScriptingBlock(SfScriptingBlock node, TContext ctx)
         => base.BeforeChildrenStat(node, ctx);
-    [DelegateRequest(1, 241, VisitorRequest.After)]
+    [DelegateRequest(1, 241, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenScriptingBlock(SfScriptingBlock node, TContext ctx)
         => base.AfterChildrenStat(node, ctx);
-    [DelegateRequest(1, 241, VisitorRequest.Enter)]
+    [DelegateRequest(1, 241, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeScriptingBlock(SfScriptingBlock node, TContext ctx)
         => base.EnterNodeStat(node, ctx);
-    [DelegateRequest(1, 241, VisitorRequest.Exit)]
+    [DelegateRequest(1, 241, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeScriptingBlock(SfScriptingBlock node, TContext ctx)
         => base.ExitNodeStat(node, ctx);
@@ -280,19 +280,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 242, VisitorRequest.Visit)]
     protected virtual void VisitAssignStat(SfAssignStat node, TContext ctx)
         => base.VisitStat(node, ctx);
-    [DelegateRequest(1, 242, VisitorRequest.Before)]
+    [DelegateRequest(1, 242, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenAssignStat(SfAssignStat node, TContext ctx)
         => base.BeforeChildrenStat(node, ctx);
-    [DelegateRequest(1, 242, VisitorRequest.After)]
+    [DelegateRequest(1, 242, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenAssignStat(SfAssignStat node, TContext ctx)
         => base.AfterChildrenStat(node, ctx);
-    [DelegateRequest(1, 242, VisitorRequest.Enter)]
+    [DelegateRequest(1, 242, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeAssignStat(SfAssignStat node, TContext ctx)
         => base.EnterNodeStat(node, ctx);
-    [DelegateRequest(1, 242, VisitorRequest.Exit)]
+    [DelegateRequest(1, 242, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeAssignStat(SfAssignStat node, TContext ctx)
         => base.ExitNodeStat(node, ctx);
@@ -304,19 +304,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 243, VisitorRequest.Visit)]
     protected virtual void VisitAsStringBody(SfAsStringBody node, TContext ctx)
         => base.VisitRoutineBody(node, ctx);
-    [DelegateRequest(1, 243, VisitorRequest.Before)]
+    [DelegateRequest(1, 243, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenAsStringBody(SfAsStringBody node, TContext ctx)
         => base.BeforeChildrenRoutineBody(node, ctx);
-    [DelegateRequest(1, 243, VisitorRequest.After)]
+    [DelegateRequest(1, 243, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenAsStringBody(SfAsStringBody node, TContext ctx)
         => base.AfterChildrenRoutineBody(node, ctx);
-    [DelegateRequest(1, 243, VisitorRequest.Enter)]
+    [DelegateRequest(1, 243, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeAsStringBody(SfAsStringBody node, TContext ctx)
         => base.EnterNodeRoutineBody(node, ctx);
-    [DelegateRequest(1, 243, VisitorRequest.Exit)]
+    [DelegateRequest(1, 243, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeAsStringBody(SfAsStringBody node, TContext ctx)
         => base.ExitNodeRoutineBody(node, ctx);
@@ -328,19 +328,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 244, VisitorRequest.Visit)]
     protected virtual void VisitAtName(SfAtName node, TContext ctx)
         => this.VisitName(node, ctx);
-    [DelegateRequest(1, 244, VisitorRequest.Before)]
+    [DelegateRequest(1, 244, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenAtName(SfAtName node, TContext ctx)
         => this.BeforeChildrenName(node, ctx);
-    [DelegateRequest(1, 244, VisitorRequest.After)]
+    [DelegateRequest(1, 244, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenAtName(SfAtName node, TContext ctx)
         => this.AfterChildrenName(node, ctx);
-    [DelegateRequest(1, 244, VisitorRequest.Enter)]
+    [DelegateRequest(1, 244, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeAtName(SfAtName node, TContext ctx)
         => this.EnterNodeName(node, ctx);
-    [DelegateRequest(1, 244, VisitorRequest.Exit)]
+    [DelegateRequest(1, 244, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeAtName(SfAtName node, TContext ctx)
         => this.ExitNodeName(node, ctx);
@@ -352,19 +352,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 245, VisitorRequest.Visit)]
     protected virtual void VisitBegin(SfBegin node, TContext ctx)
         => this.VisitBaseTransaction(node, ctx);
-    [DelegateRequest(1, 245, VisitorRequest.Before)]
+    [DelegateRequest(1, 245, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenBegin(SfBegin node, TContext ctx)
         => this.BeforeChildrenBaseTransaction(node, ctx);
-    [DelegateRequest(1, 245, VisitorRequest.After)]
+    [DelegateRequest(1, 245, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenBegin(SfBegin node, TContext ctx)
         => this.AfterChildrenBaseTransaction(node, ctx);
-    [DelegateRequest(1, 245, VisitorRequest.Enter)]
+    [DelegateRequest(1, 245, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeBegin(SfBegin node, TContext ctx)
         => this.EnterNodeBaseTransaction(node, ctx);
-    [DelegateRequest(1, 245, VisitorRequest.Exit)]
+    [DelegateRequest(1, 245, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeBegin(SfBegin node, TContext ctx)
         => this.ExitNodeBaseTransaction(node, ctx);
@@ -375,19 +375,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 246, VisitorRequest.Visit)]
     protected virtual void VisitCaller(SfCaller node, TContext ctx)
         => this.VisitCallerOrOwner(node, ctx);
-    [DelegateRequest(1, 246, VisitorRequest.Before)]
+    [DelegateRequest(1, 246, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenCaller(SfCaller node, TContext ctx)
         => this.BeforeChildrenCallerOrOwner(node, ctx);
-    [DelegateRequest(1, 246, VisitorRequest.After)]
+    [DelegateRequest(1, 246, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenCaller(SfCaller node, TContext ctx)
         => this.AfterChildrenCallerOrOwner(node, ctx);
-    [DelegateRequest(1, 246, VisitorRequest.Enter)]
+    [DelegateRequest(1, 246, VisitorRequest.EnterNode)]
 
     protected virtual void EnterNodeCaller(SfCaller node, TContext ctx)
         => this.EnterNodeCallerOrOwner(node, ctx);
-    [DelegateRequest(1, 246, VisitorRequest.Exit)]
+    [DelegateRequest(1, 246, VisitorRequest.ExitNode)]
 
     protected virtual void ExitNodeCaller(SfCaller node, TContext ctx)
         => this.ExitNodeCallerOrOwner(node, ctx);
@@ -399,11 +399,11 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 247, VisitorRequest.Visit)]
     protected virtual void VisitOwner(SfOwner node, TContext ctx)
         => this.VisitCallerOrOwner(node, ctx);
-    [DelegateRequest(1, 247, VisitorRequest.Before)]
+    [DelegateRequest(1, 247, VisitorRequest.BeforeChildren)]
 
     protected virtual void BeforeChildrenOwner(SfOwner node, TContext ctx)
         => this.BeforeChildrenCallerOrOwner(node, ctx);
-    [DelegateRequest(1, 247, VisitorRequest.After)]
+    [DelegateRequest(1, 247, VisitorRequest.AfterChildren)]
 
     protected virtual void AfterChildrenOwner(SfOwner node, TContext ctx)
         => this.AfterChildrenCallerOrOwner(node, ctx);

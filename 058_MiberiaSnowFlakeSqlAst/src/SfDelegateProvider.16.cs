@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.Dump;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.AnsiSql.AST;
 namespace Miberia.SnowFlake.Sql.Ast

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -11,7 +11,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Every hook for one node kind carries the same second attribute argument and differs only in
     /// the VisitorRequest value. A new kind should get its own number for all of its hooks.
     /// </summary>
-    [DelegateRequest(1, 340, VisitorRequest.Before)]
+    [DelegateRequest(1, 340, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDdlConfigurationValue(SfDdlConfigurationValue node, TContext ctx)
     {
         // SfDdlConfigurationValue hooks forward through this., so a subclass override of the
@@ -19,19 +19,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 340, VisitorRequest.After)]
+    [DelegateRequest(1, 340, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDdlConfigurationValue(SfDdlConfigurationValue node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 340, VisitorRequest.Enter)]
+    [DelegateRequest(1, 340, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDdlConfigurationValue(SfDdlConfigurationValue node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 340, VisitorRequest.Exit)]
+    [DelegateRequest(1, 340, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDdlConfigurationValue(SfDdlConfigurationValue node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -46,7 +46,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         base.VisitDataType(node, ctx);
     }
 
-    [DelegateRequest(1, 341, VisitorRequest.Before)]
+    [DelegateRequest(1, 341, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDataType(SfDataType node, TContext ctx)
     {
         // This uses base. for the same reason as VisitDataType: a this. call would resolve back to
@@ -54,19 +54,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         base.BeforeChildrenDataType(node, ctx);
     }
 
-    [DelegateRequest(1, 341, VisitorRequest.After)]
+    [DelegateRequest(1, 341, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDataType(SfDataType node, TContext ctx)
     {
         base.AfterChildrenDataType(node, ctx);
     }
 
-    [DelegateRequest(1, 341, VisitorRequest.Enter)]
+    [DelegateRequest(1, 341, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDataType(SfDataType node, TContext ctx)
     {
         base.EnterNodeDataType(node, ctx);
     }
 
-    [DelegateRequest(1, 341, VisitorRequest.Exit)]
+    [DelegateRequest(1, 341, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDataType(SfDataType node, TContext ctx)
     {
         base.ExitNodeDataType(node, ctx);
@@ -80,25 +80,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 342, VisitorRequest.Before)]
+    [DelegateRequest(1, 342, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenScopeType(SfScopeType node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 342, VisitorRequest.After)]
+    [DelegateRequest(1, 342, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenScopeType(SfScopeType node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 342, VisitorRequest.Enter)]
+    [DelegateRequest(1, 342, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeScopeType(SfScopeType node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 342, VisitorRequest.Exit)]
+    [DelegateRequest(1, 342, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeScopeType(SfScopeType node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -110,25 +110,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 343, VisitorRequest.Before)]
+    [DelegateRequest(1, 343, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterSessionSetOrUnset(SfAlterSessionSetOrUnset node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 343, VisitorRequest.After)]
+    [DelegateRequest(1, 343, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterSessionSetOrUnset(SfAlterSessionSetOrUnset node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 343, VisitorRequest.Enter)]
+    [DelegateRequest(1, 343, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterSessionSetOrUnset(SfAlterSessionSetOrUnset node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 343, VisitorRequest.Exit)]
+    [DelegateRequest(1, 343, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterSessionSetOrUnset(SfAlterSessionSetOrUnset node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -140,25 +140,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 344, VisitorRequest.Before)]
+    [DelegateRequest(1, 344, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateStreamSource(SfCreateStreamSource node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 344, VisitorRequest.After)]
+    [DelegateRequest(1, 344, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateStreamSource(SfCreateStreamSource node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 344, VisitorRequest.Enter)]
+    [DelegateRequest(1, 344, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateStreamSource(SfCreateStreamSource node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 344, VisitorRequest.Exit)]
+    [DelegateRequest(1, 344, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateStreamSource(SfCreateStreamSource node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -172,25 +172,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         base.VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 345, VisitorRequest.Before)]
+    [DelegateRequest(1, 345, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableAction(SfAlterTableAction node, TContext ctx)
     {
         base.BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 345, VisitorRequest.After)]
+    [DelegateRequest(1, 345, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableAction(SfAlterTableAction node, TContext ctx)
     {
         base.AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 345, VisitorRequest.Enter)]
+    [DelegateRequest(1, 345, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAction(SfAlterTableAction node, TContext ctx)
     {
         base.EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 345, VisitorRequest.Exit)]
+    [DelegateRequest(1, 345, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAction(SfAlterTableAction node, TContext ctx)
     {
         base.ExitNodeAlterTableAction(node, ctx);
@@ -204,25 +204,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 346, VisitorRequest.Before)]
+    [DelegateRequest(1, 346, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenColumnAction(SfColumnAction node, TContext ctx)
     {
         this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 346, VisitorRequest.After)]
+    [DelegateRequest(1, 346, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenColumnAction(SfColumnAction node, TContext ctx)
     {
         this.AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 346, VisitorRequest.Enter)]
+    [DelegateRequest(1, 346, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeColumnAction(SfColumnAction node, TContext ctx)
     {
         this.EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 346, VisitorRequest.Exit)]
+    [DelegateRequest(1, 346, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeColumnAction(SfColumnAction node, TContext ctx)
     {
         this.ExitNodeAlterTableAction(node, ctx);
@@ -236,25 +236,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 347, VisitorRequest.Before)]
+    [DelegateRequest(1, 347, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenConstraintAction(SfConstraintAction node, TContext ctx)
     {
         this.BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 347, VisitorRequest.After)]
+    [DelegateRequest(1, 347, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenConstraintAction(SfConstraintAction node, TContext ctx)
     {
         this.AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 347, VisitorRequest.Enter)]
+    [DelegateRequest(1, 347, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConstraintAction(SfConstraintAction node, TContext ctx)
     {
         this.EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(1, 347, VisitorRequest.Exit)]
+    [DelegateRequest(1, 347, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConstraintAction(SfConstraintAction node, TContext ctx)
     {
         this.ExitNodeAlterTableAction(node, ctx);
@@ -266,25 +266,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 348, VisitorRequest.Before)]
+    [DelegateRequest(1, 348, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenInlineViewConstraint(SfInlineViewConstraint node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 348, VisitorRequest.After)]
+    [DelegateRequest(1, 348, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenInlineViewConstraint(SfInlineViewConstraint node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 348, VisitorRequest.Enter)]
+    [DelegateRequest(1, 348, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInlineViewConstraint(SfInlineViewConstraint node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 348, VisitorRequest.Exit)]
+    [DelegateRequest(1, 348, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInlineViewConstraint(SfInlineViewConstraint node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -296,25 +296,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 349, VisitorRequest.Before)]
+    [DelegateRequest(1, 349, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCopyIntoSourceElement(SfCopyIntoSourceElement node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 349, VisitorRequest.After)]
+    [DelegateRequest(1, 349, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCopyIntoSourceElement(SfCopyIntoSourceElement node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 349, VisitorRequest.Enter)]
+    [DelegateRequest(1, 349, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCopyIntoSourceElement(SfCopyIntoSourceElement node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 349, VisitorRequest.Exit)]
+    [DelegateRequest(1, 349, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCopyIntoSourceElement(SfCopyIntoSourceElement node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -326,25 +326,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 350, VisitorRequest.Before)]
+    [DelegateRequest(1, 350, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMultiTableInsertValues(SfMultiTableInsertValues node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 350, VisitorRequest.After)]
+    [DelegateRequest(1, 350, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMultiTableInsertValues(SfMultiTableInsertValues node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 350, VisitorRequest.Enter)]
+    [DelegateRequest(1, 350, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMultiTableInsertValues(SfMultiTableInsertValues node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 350, VisitorRequest.Exit)]
+    [DelegateRequest(1, 350, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMultiTableInsertValues(SfMultiTableInsertValues node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -362,25 +362,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         base.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 351, VisitorRequest.Before)]
+    [DelegateRequest(1, 351, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCompound(SfCompound node, TContext ctx)
     {
         base.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 351, VisitorRequest.After)]
+    [DelegateRequest(1, 351, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCompound(SfCompound node, TContext ctx)
     {
         base.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 351, VisitorRequest.Enter)]
+    [DelegateRequest(1, 351, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCompound(SfCompound node, TContext ctx)
     {
         base.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 351, VisitorRequest.Exit)]
+    [DelegateRequest(1, 351, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCompound(SfCompound node, TContext ctx)
     {
         base.ExitNodeCompound(node, ctx);
@@ -395,25 +395,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
     }
 
-    [DelegateRequest(1, 352, VisitorRequest.Before)]
+    [DelegateRequest(1, 352, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFetchLimit(SfFetchLimit node, TContext ctx)
     {
         this.BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
     }
 
-    [DelegateRequest(1, 352, VisitorRequest.After)]
+    [DelegateRequest(1, 352, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFetchLimit(SfFetchLimit node, TContext ctx)
     {
         this.AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
     }
 
-    [DelegateRequest(1, 352, VisitorRequest.Enter)]
+    [DelegateRequest(1, 352, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFetchLimit(SfFetchLimit node, TContext ctx)
     {
         this.EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
     }
 
-    [DelegateRequest(1, 352, VisitorRequest.Exit)]
+    [DelegateRequest(1, 352, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFetchLimit(SfFetchLimit node, TContext ctx)
     {
         this.ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
@@ -427,25 +427,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitTransactionControlLanguage((SqlTransactionControlLanguage)node, ctx);
     }
 
-    [DelegateRequest(1, 353, VisitorRequest.Before)]
+    [DelegateRequest(1, 353, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBaseTransaction(SfBaseTransaction node, TContext ctx)
     {
         this.BeforeChildrenTransactionControlLanguage((SqlTransactionControlLanguage)node, ctx);
     }
 
-    [DelegateRequest(1, 353, VisitorRequest.After)]
+    [DelegateRequest(1, 353, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenBaseTransaction(SfBaseTransaction node, TContext ctx)
     {
         this.AfterChildrenTransactionControlLanguage((SqlTransactionControlLanguage)node, ctx);
     }
 
-    [DelegateRequest(1, 353, VisitorRequest.Enter)]
+    [DelegateRequest(1, 353, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBaseTransaction(SfBaseTransaction node, TContext ctx)
     {
         this.EnterNodeTransactionControlLanguage((SqlTransactionControlLanguage)node, ctx);
     }
 
-    [DelegateRequest(1, 353, VisitorRequest.Exit)]
+    [DelegateRequest(1, 353, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBaseTransaction(SfBaseTransaction node, TContext ctx)
     {
         this.ExitNodeTransactionControlLanguage((SqlTransactionControlLanguage)node, ctx);
@@ -459,7 +459,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         base.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 354, VisitorRequest.Before)]
+    [DelegateRequest(1, 354, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCallerOrOwner(SfCallerOrOwner node, TContext ctx)
     {
         // As with the Visit hook, calling base. bypasses BeforeChildrenCompound overrides for this
@@ -467,19 +467,19 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         base.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 354, VisitorRequest.After)]
+    [DelegateRequest(1, 354, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCallerOrOwner(SfCallerOrOwner node, TContext ctx)
     {
         base.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 354, VisitorRequest.Enter)]
+    [DelegateRequest(1, 354, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCallerOrOwner(SfCallerOrOwner node, TContext ctx)
     {
         base.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 354, VisitorRequest.Exit)]
+    [DelegateRequest(1, 354, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCallerOrOwner(SfCallerOrOwner node, TContext ctx)
     {
         base.ExitNodeCompound(node, ctx);
@@ -493,25 +493,25 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 355, VisitorRequest.Before)]
+    [DelegateRequest(1, 355, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenGetOption(SfGetOption node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 355, VisitorRequest.After)]
+    [DelegateRequest(1, 355, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenGetOption(SfGetOption node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 355, VisitorRequest.Enter)]
+    [DelegateRequest(1, 355, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeGetOption(SfGetOption node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 355, VisitorRequest.Exit)]
+    [DelegateRequest(1, 355, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeGetOption(SfGetOption node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -525,13 +525,13 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         base.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 356, VisitorRequest.Before)]
+    [DelegateRequest(1, 356, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenGlobalOrLocal(SfGlobalOrLocal node, TContext ctx)
     {
         base.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 356, VisitorRequest.After)]
+    [DelegateRequest(1, 356, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenGlobalOrLocal(SfGlobalOrLocal node, TContext ctx)
     {
         base.AfterChildrenCompound(node, ctx);

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -32,7 +32,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Each attribute pairs a node-kind id with one visitor event. All five handlers of a region
     /// share that id, so a new kind needs an id that no other region in this class uses.
     /// </summary>
-    [DelegateRequest(1, 357, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(1, 357, VisitorRequest.Visit)]
     protected virtual void VisitPutOption(SfPutOption node, TContext ctx) => VisitCompound(node, ctx);
 
     /// <summary>
@@ -59,7 +59,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// SfSentence is id 358 and is routed the same way as SfPutOption. All five events forward to
     /// the compound handler of the same phase.
     /// </summary>
-    [DelegateRequest(1, 358, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(1, 358, VisitorRequest.Visit)]
     protected virtual void VisitSentence(SfSentence node, TContext ctx) => VisitCompound(node, ctx);
 
     [DelegateRequest(1, 358, VisitorRequest.BeforeChildren)]
@@ -81,7 +81,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Enter and exit must stay paired with the compound enter and exit handlers. Mixing phases
     /// would unbalance any per-node state those handlers keep.
     /// </summary>
-    [DelegateRequest(1, 359, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(1, 359, VisitorRequest.Visit)]
     protected virtual void VisitVariableDeclarationMode(SfVariableDeclarationMode node, TContext ctx) =>
         VisitCompound(node, ctx);
 

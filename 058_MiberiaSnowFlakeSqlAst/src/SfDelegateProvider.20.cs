@@ -1,9 +1,8 @@
 #pragma warning disable
 using System.Collections.Immutable;
 
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;

@@ -1096,7 +1096,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             protected override void Visit(SfCreateSchema node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitCreateSchema((SqlCreateSchema)node, ctx);
+                owner.VisitCreateSchema((SqlCreateSchema)node, ctx);
             }
 
             /// <summary>
@@ -1105,7 +1105,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(SfCreateSchema node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateSchema((SqlCreateSchema)node, ctx);
+                owner.BeforeChildrenCreateSchema((SqlCreateSchema)node, ctx);
             }
 
             /// <summary>
@@ -1113,7 +1113,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             protected override void AfterChildren(SfCreateSchema node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateSchema((SqlCreateSchema)node, ctx);
+                owner.AfterChildrenCreateSchema((SqlCreateSchema)node, ctx);
             }
 
             /// <summary>
@@ -1121,7 +1121,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             protected override void EnterNode(SfCreateSchema node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateSchema((SqlCreateSchema)node, ctx);
+                owner.EnterNodeCreateSchema((SqlCreateSchema)node, ctx);
             }
 
             /// <summary>
@@ -1129,7 +1129,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// </summary>
             protected override void ExitNode(SfCreateSchema node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateSchema((SqlCreateSchema)node, ctx);
+                owner.ExitNodeCreateSchema((SqlCreateSchema)node, ctx);
             }
         }
 

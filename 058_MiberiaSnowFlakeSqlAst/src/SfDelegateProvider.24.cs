@@ -1073,7 +1073,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void Visit(SfCall node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitCall(node, ctx);
+            owner.VisitCall((SqlCall)node, ctx);
         }
 
         /// <summary>
@@ -1083,7 +1083,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void BeforeChildren(SfCall node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCall(node, ctx);
+            owner.BeforeChildrenCall((SqlCall)node, ctx);
         }
 
         /// <summary>
@@ -1093,7 +1093,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void AfterChildren(SfCall node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenCall(node, ctx);
+            owner.AfterChildrenCall((SqlCall)node, ctx);
         }
 
         /// <summary>
@@ -1101,7 +1101,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void EnterNode(SfCall node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeCall(node, ctx);
+            owner.EnterNodeCall((SqlCall)node, ctx);
         }
 
         /// <summary>
@@ -1111,7 +1111,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void ExitNode(SfCall node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeCall(node, ctx);
+            owner.ExitNodeCall((SqlCall)node, ctx);
         }
     }
 
@@ -1172,7 +1172,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void Visit(SfCreateFunction node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitCreateFunction(node, ctx);
+            owner.VisitCreateFunction((SqlCreateFunction)node, ctx);
         }
 
         /// <summary>
@@ -1181,7 +1181,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void BeforeChildren(SfCreateFunction node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateFunction(node, ctx);
+            owner.BeforeChildrenCreateFunction((SqlCreateFunction)node, ctx);
         }
 
         /// <summary>
@@ -1190,7 +1190,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void AfterChildren(SfCreateFunction node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateFunction(node, ctx);
+            owner.AfterChildrenCreateFunction((SqlCreateFunction)node, ctx);
         }
     }
 }

@@ -1,6 +1,6 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -8,8 +8,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// Use for convenience.
     /// </summary>
     /// <typeparam name="TContext">The type of the visiting context object.</typeparam>
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderRoot(DelegateProviderRootType.Abstract, delegateTreeDefaultVisitorRequest: 335)]
+    [DelegateProviderRoot(1, 335)]
     public abstract partial class SfDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
         /*  IMPORTANT NOTE

@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -605,7 +604,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void Visit(SfNameExprValue node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitNameExprValue(node, ctx);
+            owner.VisitNameExprValue((SqlNameExprValue)node, ctx);
         }
 
         /// <summary>
@@ -614,7 +613,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void BeforeChildren(SfNameExprValue node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenNameExprValue(node, ctx);
+            owner.BeforeChildrenNameExprValue((SqlNameExprValue)node, ctx);
         }
 
         /// <summary>
@@ -623,7 +622,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void AfterChildren(SfNameExprValue node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenNameExprValue(node, ctx);
+            owner.AfterChildrenNameExprValue((SqlNameExprValue)node, ctx);
         }
 
         /// <summary>
@@ -631,7 +630,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void EnterNode(SfNameExprValue node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeNameExprValue(node, ctx);
+            owner.EnterNodeNameExprValue((SqlNameExprValue)node, ctx);
         }
 
         /// <summary>
@@ -640,7 +639,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void ExitNode(SfNameExprValue node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeNameExprValue(node, ctx);
+            owner.ExitNodeNameExprValue((SqlNameExprValue)node, ctx);
         }
     }
     /// <summary>
@@ -776,7 +775,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void Visit(SfDelete node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitDelete(node, ctx);
+            owner.VisitDelete((SqlDelete)node, ctx);
         }
 
         /// <summary>
@@ -785,7 +784,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void BeforeChildren(SfDelete node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDelete(node, ctx);
+            owner.BeforeChildrenDelete((SqlDelete)node, ctx);
         }
 
         /// <summary>
@@ -793,7 +792,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void AfterChildren(SfDelete node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenDelete(node, ctx);
+            owner.AfterChildrenDelete((SqlDelete)node, ctx);
         }
 
         /// <summary>
@@ -801,7 +800,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void EnterNode(SfDelete node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeDelete(node, ctx);
+            owner.EnterNodeDelete((SqlDelete)node, ctx);
         }
 
         /// <summary>
@@ -809,7 +808,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void ExitNode(SfDelete node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeDelete(node, ctx);
+            owner.ExitNodeDelete((SqlDelete)node, ctx);
         }
     }
     /// <summary>
@@ -907,7 +906,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void Visit(SfInsertStatementStart node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitInsertStatementStart(node, ctx);
+            owner.VisitInsertStatementStart((SqlInsertStatementStart)node, ctx);
         }
 
         /// <summary>
@@ -915,7 +914,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void BeforeChildren(SfInsertStatementStart node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenInsertStatementStart(node, ctx);
+            owner.BeforeChildrenInsertStatementStart((SqlInsertStatementStart)node, ctx);
         }
 
         /// <summary>
@@ -923,7 +922,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void AfterChildren(SfInsertStatementStart node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenInsertStatementStart(node, ctx);
+            owner.AfterChildrenInsertStatementStart((SqlInsertStatementStart)node, ctx);
         }
 
         /// <summary>
@@ -931,7 +930,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void EnterNode(SfInsertStatementStart node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeInsertStatementStart(node, ctx);
+            owner.EnterNodeInsertStatementStart((SqlInsertStatementStart)node, ctx);
         }
 
         /// <summary>
@@ -939,7 +938,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void ExitNode(SfInsertStatementStart node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeInsertStatementStart(node, ctx);
+            owner.ExitNodeInsertStatementStart((SqlInsertStatementStart)node, ctx);
         }
     }
     /// <summary>
@@ -1003,7 +1002,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void Visit(SfMergeUsing node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitMergeUsing(node, ctx);
+            owner.VisitMergeUsing((SqlMergeUsing)node, ctx);
         }
 
         /// <summary>
@@ -1011,7 +1010,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void BeforeChildren(SfMergeUsing node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenMergeUsing(node, ctx);
+            owner.BeforeChildrenMergeUsing((SqlMergeUsing)node, ctx);
         }
 
         /// <summary>
@@ -1019,7 +1018,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void AfterChildren(SfMergeUsing node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenMergeUsing(node, ctx);
+            owner.AfterChildrenMergeUsing((SqlMergeUsing)node, ctx);
         }
 
         /// <summary>
@@ -1027,7 +1026,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void EnterNode(SfMergeUsing node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeMergeUsing(node, ctx);
+            owner.EnterNodeMergeUsing((SqlMergeUsing)node, ctx);
         }
     }
 }

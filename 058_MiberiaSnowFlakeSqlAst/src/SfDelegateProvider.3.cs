@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -12,7 +12,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// share one id, or the phases of a single node end up bound to different kinds. Hooks for id
     /// 38 fall back to the Compound handlers.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 38, requestType: VisitorRequest.Before)]
+    [DelegateRequest(38, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSelect(SfDcmSelect node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
@@ -21,7 +21,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Compound default, so any state pushed in Before has to be popped in an override of this
     /// hook.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 38, requestType: VisitorRequest.After)]
+    [DelegateRequest(38, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSelect(SfDcmSelect node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
@@ -29,11 +29,11 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Enter and Leave pair up the same way Before and After do. Override both together if the
     /// context keeps something per node.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 38, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(38, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSelect(SfDcmSelect node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 38, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(38, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSelect(SfDcmSelect node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
@@ -42,23 +42,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// derived provider also changes how select lists are handled unless this hook is overridden
     /// too.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 39, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(39, VisitorRequest.Visit)]
     protected virtual void VisitDcmSelectList(SfDcmSelectList node, TContext ctx)
     { this.VisitCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 39, requestType: VisitorRequest.Before)]
+    [DelegateRequest(39, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSelectList(SfDcmSelectList node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 39, requestType: VisitorRequest.After)]
+    [DelegateRequest(39, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSelectList(SfDcmSelectList node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 39, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(39, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSelectList(SfDcmSelectList node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 39, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(39, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSelectList(SfDcmSelectList node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
@@ -67,23 +67,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// handlers. Their plural containers fall back to the DcmClause handlers instead, so one
     /// clause-level override reaches the containers but not the items inside them.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 40, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(40, VisitorRequest.Visit)]
     protected virtual void VisitDcmSemanticDimension(SfDcmSemanticDimension node, TContext ctx)
     { this.VisitCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 40, requestType: VisitorRequest.Before)]
+    [DelegateRequest(40, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSemanticDimension(SfDcmSemanticDimension node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 40, requestType: VisitorRequest.After)]
+    [DelegateRequest(40, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSemanticDimension(SfDcmSemanticDimension node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 40, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(40, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSemanticDimension(SfDcmSemanticDimension node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 40, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(40, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSemanticDimension(SfDcmSemanticDimension node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
@@ -92,23 +92,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// therefore reaches this node and every other Dcm clause that routes there, which is ids 41,
     /// 43, 45, 47, 50 and 54.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 41, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(41, VisitorRequest.Visit)]
     protected virtual void VisitDcmSemanticDimensions(SfDcmSemanticDimensions node, TContext ctx)
     { this.VisitDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 41, requestType: VisitorRequest.Before)]
+    [DelegateRequest(41, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSemanticDimensions(SfDcmSemanticDimensions node, TContext ctx)
     { this.BeforeChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 41, requestType: VisitorRequest.After)]
+    [DelegateRequest(41, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSemanticDimensions(SfDcmSemanticDimensions node, TContext ctx)
     { this.AfterChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 41, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(41, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSemanticDimensions(SfDcmSemanticDimensions node, TContext ctx)
     { this.EnterNodeDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 41, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(41, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSemanticDimensions(SfDcmSemanticDimensions node, TContext ctx)
     { this.ExitNodeDcmClause(node, ctx); }
 
@@ -116,23 +116,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Id 42 pairs with 43 in the same item-and-container pattern: the item routes to Compound and
     /// the container routes to DcmClause.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 42, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(42, VisitorRequest.Visit)]
     protected virtual void VisitDcmSemanticMetric(SfDcmSemanticMetric node, TContext ctx)
     { this.VisitCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 42, requestType: VisitorRequest.Before)]
+    [DelegateRequest(42, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSemanticMetric(SfDcmSemanticMetric node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 42, requestType: VisitorRequest.After)]
+    [DelegateRequest(42, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSemanticMetric(SfDcmSemanticMetric node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 42, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(42, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSemanticMetric(SfDcmSemanticMetric node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 42, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(42, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSemanticMetric(SfDcmSemanticMetric node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
@@ -140,23 +140,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// SfDcmSemanticMetrics shares the DcmClause fallback with the other semantic containers, so
     /// all of them see the same clause-level behaviour unless they are overridden one by one.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 43, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(43, VisitorRequest.Visit)]
     protected virtual void VisitDcmSemanticMetrics(SfDcmSemanticMetrics node, TContext ctx)
     { this.VisitDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 43, requestType: VisitorRequest.Before)]
+    [DelegateRequest(43, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSemanticMetrics(SfDcmSemanticMetrics node, TContext ctx)
     { this.BeforeChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 43, requestType: VisitorRequest.After)]
+    [DelegateRequest(43, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSemanticMetrics(SfDcmSemanticMetrics node, TContext ctx)
     { this.AfterChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 43, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(43, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSemanticMetrics(SfDcmSemanticMetrics node, TContext ctx)
     { this.EnterNodeDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 43, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(43, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSemanticMetrics(SfDcmSemanticMetrics node, TContext ctx)
     { this.ExitNodeDcmClause(node, ctx); }
 
@@ -164,92 +164,92 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Id 44 is a relationship item and routes to Compound, while its container, id 45, routes to
     /// DcmClause.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 44, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(44, VisitorRequest.Visit)]
     protected virtual void VisitDcmSemanticRelationship(SfDcmSemanticRelationship node, TContext ctx)
     { this.VisitCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 44, requestType: VisitorRequest.Before)]
+    [DelegateRequest(44, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSemanticRelationship(SfDcmSemanticRelationship node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 44, requestType: VisitorRequest.After)]
+    [DelegateRequest(44, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSemanticRelationship(SfDcmSemanticRelationship node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 44, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(44, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSemanticRelationship(SfDcmSemanticRelationship node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 44, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(44, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSemanticRelationship(SfDcmSemanticRelationship node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
     /// <summary>
     /// The relationships container gets its clause-level behaviour through DcmClause.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 45, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(45, VisitorRequest.Visit)]
     protected virtual void VisitDcmSemanticRelationships(SfDcmSemanticRelationships node, TContext ctx)
     { this.VisitDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 45, requestType: VisitorRequest.Before)]
+    [DelegateRequest(45, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSemanticRelationships(SfDcmSemanticRelationships node, TContext ctx)
     { this.BeforeChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 45, requestType: VisitorRequest.After)]
+    [DelegateRequest(45, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSemanticRelationships(SfDcmSemanticRelationships node, TContext ctx)
     { this.AfterChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 45, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(45, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSemanticRelationships(SfDcmSemanticRelationships node, TContext ctx)
     { this.EnterNodeDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 45, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(45, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSemanticRelationships(SfDcmSemanticRelationships node, TContext ctx)
     { this.ExitNodeDcmClause(node, ctx); }
 
     /// <summary>
     /// A semantic table item routes to Compound and its container, id 47, routes to DcmClause.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 46, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(46, VisitorRequest.Visit)]
     protected virtual void VisitDcmSemanticTable(SfDcmSemanticTable node, TContext ctx)
     { this.VisitCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 46, requestType: VisitorRequest.Before)]
+    [DelegateRequest(46, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSemanticTable(SfDcmSemanticTable node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 46, requestType: VisitorRequest.After)]
+    [DelegateRequest(46, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSemanticTable(SfDcmSemanticTable node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 46, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(46, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSemanticTable(SfDcmSemanticTable node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 46, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(46, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSemanticTable(SfDcmSemanticTable node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
     /// <summary>
     /// This is the last of the semantic containers that route to DcmClause.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 47, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(47, VisitorRequest.Visit)]
     protected virtual void VisitDcmSemanticTables(SfDcmSemanticTables node, TContext ctx)
     { this.VisitDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 47, requestType: VisitorRequest.Before)]
+    [DelegateRequest(47, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmSemanticTables(SfDcmSemanticTables node, TContext ctx)
     { this.BeforeChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 47, requestType: VisitorRequest.After)]
+    [DelegateRequest(47, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmSemanticTables(SfDcmSemanticTables node, TContext ctx)
     { this.AfterChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 47, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(47, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmSemanticTables(SfDcmSemanticTables node, TContext ctx)
     { this.EnterNodeDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 47, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(47, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmSemanticTables(SfDcmSemanticTables node, TContext ctx)
     { this.ExitNodeDcmClause(node, ctx); }
 
@@ -257,23 +257,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// A table column routes to Compound, but the column list, id 49, routes to DcmSignature.
     /// Column lists are treated as signatures, and column items are not.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 48, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(48, VisitorRequest.Visit)]
     protected virtual void VisitDcmTableColumn(SfDcmTableColumn node, TContext ctx)
     { this.VisitCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 48, requestType: VisitorRequest.Before)]
+    [DelegateRequest(48, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmTableColumn(SfDcmTableColumn node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 48, requestType: VisitorRequest.After)]
+    [DelegateRequest(48, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmTableColumn(SfDcmTableColumn node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 48, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(48, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmTableColumn(SfDcmTableColumn node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 48, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(48, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmTableColumn(SfDcmTableColumn node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
@@ -281,23 +281,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// SfDcmTableColumns and SfDcmViewColumns, ids 49 and 52, both fall back to the DcmSignature
     /// handlers. An override there changes table and view column lists together.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 49, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(49, VisitorRequest.Visit)]
     protected virtual void VisitDcmTableColumns(SfDcmTableColumns node, TContext ctx)
     { this.VisitDcmSignature(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 49, requestType: VisitorRequest.Before)]
+    [DelegateRequest(49, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmTableColumns(SfDcmTableColumns node, TContext ctx)
     { this.BeforeChildrenDcmSignature(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 49, requestType: VisitorRequest.After)]
+    [DelegateRequest(49, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmTableColumns(SfDcmTableColumns node, TContext ctx)
     { this.AfterChildrenDcmSignature(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 49, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(49, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmTableColumns(SfDcmTableColumns node, TContext ctx)
     { this.EnterNodeDcmSignature(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 49, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(49, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmTableColumns(SfDcmTableColumns node, TContext ctx)
     { this.ExitNodeDcmSignature(node, ctx); }
 
@@ -305,69 +305,69 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// Task defaults fall back to the DcmClause handlers, the same route the semantic containers
     /// take.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 50, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(50, VisitorRequest.Visit)]
     protected virtual void VisitDcmTaskDefaults(SfDcmTaskDefaults node, TContext ctx)
     { this.VisitDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 50, requestType: VisitorRequest.Before)]
+    [DelegateRequest(50, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmTaskDefaults(SfDcmTaskDefaults node, TContext ctx)
     { this.BeforeChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 50, requestType: VisitorRequest.After)]
+    [DelegateRequest(50, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmTaskDefaults(SfDcmTaskDefaults node, TContext ctx)
     { this.AfterChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 50, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(50, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmTaskDefaults(SfDcmTaskDefaults node, TContext ctx)
     { this.EnterNodeDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 50, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(50, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmTaskDefaults(SfDcmTaskDefaults node, TContext ctx)
     { this.ExitNodeDcmClause(node, ctx); }
 
     /// <summary>
     /// A view column routes to Compound, mirroring the table column at id 48.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 51, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(51, VisitorRequest.Visit)]
     protected virtual void VisitDcmViewColumn(SfDcmViewColumn node, TContext ctx)
     { this.VisitCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 51, requestType: VisitorRequest.Before)]
+    [DelegateRequest(51, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmViewColumn(SfDcmViewColumn node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 51, requestType: VisitorRequest.After)]
+    [DelegateRequest(51, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmViewColumn(SfDcmViewColumn node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 51, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(51, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmViewColumn(SfDcmViewColumn node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 51, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(51, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmViewColumn(SfDcmViewColumn node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
     /// <summary>
     /// The view column list shares the DcmSignature fallback with the table column list, id 49.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 52, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(52, VisitorRequest.Visit)]
     protected virtual void VisitDcmViewColumns(SfDcmViewColumns node, TContext ctx)
     { this.VisitDcmSignature(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 52, requestType: VisitorRequest.Before)]
+    [DelegateRequest(52, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmViewColumns(SfDcmViewColumns node, TContext ctx)
     { this.BeforeChildrenDcmSignature(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 52, requestType: VisitorRequest.After)]
+    [DelegateRequest(52, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmViewColumns(SfDcmViewColumns node, TContext ctx)
     { this.AfterChildrenDcmSignature(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 52, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(52, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmViewColumns(SfDcmViewColumns node, TContext ctx)
     { this.EnterNodeDcmSignature(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 52, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(52, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmViewColumns(SfDcmViewColumns node, TContext ctx)
     { this.ExitNodeDcmSignature(node, ctx); }
 
@@ -375,46 +375,46 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// SfDcmWhere routes to Compound, not to DcmClause, so a clause-level override does not reach
     /// it.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 53, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(53, VisitorRequest.Visit)]
     protected virtual void VisitDcmWhere(SfDcmWhere node, TContext ctx)
     { this.VisitCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 53, requestType: VisitorRequest.Before)]
+    [DelegateRequest(53, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmWhere(SfDcmWhere node, TContext ctx)
     { this.BeforeChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 53, requestType: VisitorRequest.After)]
+    [DelegateRequest(53, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmWhere(SfDcmWhere node, TContext ctx)
     { this.AfterChildrenCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 53, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(53, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmWhere(SfDcmWhere node, TContext ctx)
     { this.EnterNodeCompound(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 53, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(53, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmWhere(SfDcmWhere node, TContext ctx)
     { this.ExitNodeCompound(node, ctx); }
 
     /// <summary>
     /// SfDcmWord falls back to the DcmClause handlers, like the semantic containers.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 54, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(54, VisitorRequest.Visit)]
     protected virtual void VisitDcmWord(SfDcmWord node, TContext ctx)
     { this.VisitDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 54, requestType: VisitorRequest.Before)]
+    [DelegateRequest(54, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDcmWord(SfDcmWord node, TContext ctx)
     { this.BeforeChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 54, requestType: VisitorRequest.After)]
+    [DelegateRequest(54, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDcmWord(SfDcmWord node, TContext ctx)
     { this.AfterChildrenDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 54, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(54, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDcmWord(SfDcmWord node, TContext ctx)
     { this.EnterNodeDcmClause(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 54, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(54, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDcmWord(SfDcmWord node, TContext ctx)
     { this.ExitNodeDcmClause(node, ctx); }
 
@@ -422,23 +422,23 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// SfGrantOwnership falls back to the DataControlLanguage handlers. Without an override here,
     /// an ownership grant is translated exactly like any other data-control statement.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 55, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(55, VisitorRequest.Visit)]
     protected virtual void VisitGrantOwnership(SfGrantOwnership node, TContext ctx)
     { this.VisitDataControlLanguage(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 55, requestType: VisitorRequest.Before)]
+    [DelegateRequest(55, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenGrantOwnership(SfGrantOwnership node, TContext ctx)
     { this.BeforeChildrenDataControlLanguage(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 55, requestType: VisitorRequest.After)]
+    [DelegateRequest(55, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenGrantOwnership(SfGrantOwnership node, TContext ctx)
     { this.AfterChildrenDataControlLanguage(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 55, requestType: VisitorRequest.Enter)]
+    [DelegateRequest(55, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeGrantOwnership(SfGrantOwnership node, TContext ctx)
     { this.EnterNodeDataControlLanguage(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 55, requestType: VisitorRequest.Leave)]
+    [DelegateRequest(55, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeGrantOwnership(SfGrantOwnership node, TContext ctx)
     { this.ExitNodeDataControlLanguage(node, ctx); }
 
@@ -447,11 +447,11 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// single-assignment behaviour unless these hooks are overridden. Only Visit, Before and After
     /// are declared for id 56.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 56, requestType: VisitorRequest.Visit)]
+    [DelegateRequest(56, VisitorRequest.Visit)]
     protected virtual void VisitSetMultipleVariables(SfSetMultipleVariables node, TContext ctx)
     { this.VisitSet(node, ctx); }
 
-    [DelegateRequest(delegateTypeId: 56, requestType: VisitorRequest.Before)]
+    [DelegateRequest(56, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSetMultipleVariables(SfSetMultipleVariables node, TContext ctx)
     { this.BeforeChildrenSet(node, ctx); }
 
@@ -459,7 +459,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
     /// After runs once all children of the assignment are done, so an override here sees every
     /// target variable and value already traversed.
     /// </summary>
-    [DelegateRequest(delegateTypeId: 56, requestType: VisitorRequest.After)]
+    [DelegateRequest(56, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSetMultipleVariables(SfSetMultipleVariables node, TContext ctx)
     { this.AfterChildrenSet(node, ctx); }
 

@@ -7,8 +7,7 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
 namespace Miberia.SnowFlake.Sql.Ast;
 
 // Auto-generated
-[ExcludeFromCodeCoverage]
-[DelegateProviderRoot(CommandFlags.ConfigureVisitResults | CommandFlags.BeforeChildrenAfterChildren, 335)]
+[DelegateProviderRoot(1, 335)]
 public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
     private partial class PivotDefaultOnNullDelegate : AstDelegate<SfPivotDefaultOnNull, TContext>
@@ -90,33 +89,33 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// handles this dialect's pivot operations.
         /// </summary>
         protected override void Visit(SfPivotOperation node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).VisitPivotOperation((SqlPivotOperation)node, ctx);
+            owner.VisitPivotOperation((SqlPivotOperation)node, ctx);
 
         /// <summary>
         /// This uses the same base routing as Visit. Keep all five callbacks on one side, base or
         /// dialect, so before/after and enter/exit pairs reach matching handlers.
         /// </summary>
         protected override void BeforeChildren(SfPivotOperation node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenPivotOperation((SqlPivotOperation)node, ctx);
+            owner.BeforeChildrenPivotOperation((SqlPivotOperation)node, ctx);
 
         /// <summary>
         /// This uses base routing to match BeforeChildren, so the pair stays on
         /// SqlDelegateProvider.
         /// </summary>
         protected override void AfterChildren(SfPivotOperation node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenPivotOperation((SqlPivotOperation)node, ctx);
+            owner.AfterChildrenPivotOperation((SqlPivotOperation)node, ctx);
             
         /// <summary>
         /// This uses base routing like the other callbacks of this delegate.
         /// </summary>
         protected override void EnterNode(SfPivotOperation node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).EnterNodePivotOperation((SqlPivotOperation)node, ctx);
+            owner.EnterNodePivotOperation((SqlPivotOperation)node, ctx);
             
         /// <summary>
         /// This uses base routing to pair with EnterNode above.
         /// </summary>
         protected override void ExitNode(SfPivotOperation node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).ExitNodePivotOperation((SqlPivotOperation)node, ctx);
+            owner.ExitNodePivotOperation((SqlPivotOperation)node, ctx);
     }
 
     /// <summary>
@@ -401,31 +400,31 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// node. A dialect-only handler is never called from this delegate.
         /// </summary>
         protected override void Visit(SfSelectBody node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).VisitSelectBody((SqlSelectBody)node, ctx);
+            owner.VisitSelectBody((SqlSelectBody)node, ctx);
 
         /// <summary>
         /// This stays on the base provider, like Visit, so the children bracket matches.
         /// </summary>
         protected override void BeforeChildren(SfSelectBody node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenSelectBody((SqlSelectBody)node, ctx);
+            owner.BeforeChildrenSelectBody((SqlSelectBody)node, ctx);
 
         /// <summary>
         /// This uses base routing, paired with BeforeChildren.
         /// </summary>
         protected override void AfterChildren(SfSelectBody node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenSelectBody((SqlSelectBody)node, ctx);
+            owner.AfterChildrenSelectBody((SqlSelectBody)node, ctx);
             
         /// <summary>
         /// This uses base routing, paired with ExitNode.
         /// </summary>
         protected override void EnterNode(SfSelectBody node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeSelectBody((SqlSelectBody)node, ctx);
+            owner.EnterNodeSelectBody((SqlSelectBody)node, ctx);
             
         /// <summary>
         /// This uses base routing, paired with EnterNode.
         /// </summary>
         protected override void ExitNode(SfSelectBody node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeSelectBody((SqlSelectBody)node, ctx);
+            owner.ExitNodeSelectBody((SqlSelectBody)node, ctx);
     }
 
     /// <summary>
@@ -795,31 +794,31 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
         /// The dynamic-table variant below stays on its own dialect callbacks.
         /// </summary>
         protected override void Visit(SfCommentOn node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).VisitCommentOn((SqlCommentOn)node, ctx);
+            owner.VisitCommentOn((SqlCommentOn)node, ctx);
 
         /// <summary>
         /// This uses base routing to match Visit.
         /// </summary>
         protected override void BeforeChildren(SfCommentOn node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCommentOn((SqlCommentOn)node, ctx);
+            owner.BeforeChildrenCommentOn((SqlCommentOn)node, ctx);
 
         /// <summary>
         /// This uses base routing, paired with BeforeChildren.
         /// </summary>
         protected override void AfterChildren(SfCommentOn node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenCommentOn((SqlCommentOn)node, ctx);
+            owner.AfterChildrenCommentOn((SqlCommentOn)node, ctx);
             
         /// <summary>
         /// This uses base routing, paired with ExitNode.
         /// </summary>
         protected override void EnterNode(SfCommentOn node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeCommentOn((SqlCommentOn)node, ctx);
+            owner.EnterNodeCommentOn((SqlCommentOn)node, ctx);
             
         /// <summary>
         /// This uses base routing, paired with EnterNode.
         /// </summary>
         protected override void ExitNode(SfCommentOn node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeCommentOn((SqlCommentOn)node, ctx);
+            owner.ExitNodeCommentOn((SqlCommentOn)node, ctx);
     }
 
     /// <summary>
@@ -884,12 +883,4 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
             owner.ExitNodeCommit(node, ctx);
     }
 
-    private partial class CompoundStatDelegate : AstDelegate<SfCompoundStat, TContext>
-    {
-        /// <summary>
-        /// This is the provider receiving forwarded callbacks for SfCompoundStat nodes. It is
-        /// readonly, so it is fixed once the delegate is built.
-        /// </summary>
-        private readonly SfDelegateProvider<TContext> owner;
-    }
 }

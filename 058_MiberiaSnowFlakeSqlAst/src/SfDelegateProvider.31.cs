@@ -35,15 +35,15 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// SfCompoundStat that is also a SqlCompoundStat, or it throws InvalidCastException.
             /// </summary>
             protected override void Visit(SfCompoundStat node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).VisitCompoundStat((SqlCompoundStat)node, ctx);
+                => owner.VisitCompoundStat((SqlCompoundStat)node, ctx);
             protected override void BeforeChildren(SfCompoundStat node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCompoundStat((SqlCompoundStat)node, ctx);
+                => owner.BeforeChildrenCompoundStat((SqlCompoundStat)node, ctx);
             protected override void AfterChildren(SfCompoundStat node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCompoundStat((SqlCompoundStat)node, ctx);
+                => owner.AfterChildrenCompoundStat((SqlCompoundStat)node, ctx);
             protected override void EnterNode(SfCompoundStat node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).EnterNodeCompoundStat((SqlCompoundStat)node, ctx);
+                => owner.EnterNodeCompoundStat((SqlCompoundStat)node, ctx);
             protected override void ExitNode(SfCompoundStat node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).ExitNodeCompoundStat((SqlCompoundStat)node, ctx);
+                => owner.ExitNodeCompoundStat((SqlCompoundStat)node, ctx);
         }
 
         /// <summary>
@@ -244,15 +244,15 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// could be chosen. The node cast throws if the node is not a SqlDropFunction.
             /// </summary>
             protected override void Visit(SfDropFunction node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).VisitDropFunction((SqlDropFunction)node, ctx);
+                => owner.VisitDropFunction((SqlDropFunction)node, ctx);
             protected override void BeforeChildren(SfDropFunction node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropFunction((SqlDropFunction)node, ctx);
+                => owner.BeforeChildrenDropFunction((SqlDropFunction)node, ctx);
             protected override void AfterChildren(SfDropFunction node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).AfterChildrenDropFunction((SqlDropFunction)node, ctx);
+                => owner.AfterChildrenDropFunction((SqlDropFunction)node, ctx);
             protected override void EnterNode(SfDropFunction node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).EnterNodeDropFunction((SqlDropFunction)node, ctx);
+                => owner.EnterNodeDropFunction((SqlDropFunction)node, ctx);
             protected override void ExitNode(SfDropFunction node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).ExitNodeDropFunction((SqlDropFunction)node, ctx);
+                => owner.ExitNodeDropFunction((SqlDropFunction)node, ctx);
         }
 
         /// <summary>
@@ -270,15 +270,15 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// The node cast throws InvalidCastException unless the node is a SqlDropProcedure.
             /// </summary>
             protected override void Visit(SfDropProcedure node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).VisitDropProcedure((SqlDropProcedure)node, ctx);
+                => owner.VisitDropProcedure((SqlDropProcedure)node, ctx);
             protected override void BeforeChildren(SfDropProcedure node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropProcedure((SqlDropProcedure)node, ctx);
+                => owner.BeforeChildrenDropProcedure((SqlDropProcedure)node, ctx);
             protected override void AfterChildren(SfDropProcedure node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).AfterChildrenDropProcedure((SqlDropProcedure)node, ctx);
+                => owner.AfterChildrenDropProcedure((SqlDropProcedure)node, ctx);
             protected override void EnterNode(SfDropProcedure node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).EnterNodeDropProcedure((SqlDropProcedure)node, ctx);
+                => owner.EnterNodeDropProcedure((SqlDropProcedure)node, ctx);
             protected override void ExitNode(SfDropProcedure node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).ExitNodeDropProcedure((SqlDropProcedure)node, ctx);
+                => owner.ExitNodeDropProcedure((SqlDropProcedure)node, ctx);
         }
 
         /// <summary>
@@ -319,15 +319,15 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// The node cast fails unless the node is a SqlElseIf.
             /// </summary>
             protected override void Visit(SfElseIf node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).VisitElseIf((SqlElseIf)node, ctx);
+                => owner.VisitElseIf((SqlElseIf)node, ctx);
             protected override void BeforeChildren(SfElseIf node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenElseIf((SqlElseIf)node, ctx);
+                => owner.BeforeChildrenElseIf((SqlElseIf)node, ctx);
             protected override void AfterChildren(SfElseIf node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).AfterChildrenElseIf((SqlElseIf)node, ctx);
+                => owner.AfterChildrenElseIf((SqlElseIf)node, ctx);
             protected override void EnterNode(SfElseIf node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).EnterNodeElseIf((SqlElseIf)node, ctx);
+                => owner.EnterNodeElseIf((SqlElseIf)node, ctx);
             protected override void ExitNode(SfElseIf node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).ExitNodeElseIf((SqlElseIf)node, ctx);
+                => owner.ExitNodeElseIf((SqlElseIf)node, ctx);
         }
 
         /// <summary>
@@ -367,15 +367,15 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// The node cast throws unless the node is a SqlErrorStateCondition.
             /// </summary>
             protected override void Visit(SfErrorStateCondition node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).VisitErrorStateCondition((SqlErrorStateCondition)node, ctx);
+                => owner.VisitErrorStateCondition((SqlErrorStateCondition)node, ctx);
             protected override void BeforeChildren(SfErrorStateCondition node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenErrorStateCondition((SqlErrorStateCondition)node, ctx);
+                => owner.BeforeChildrenErrorStateCondition((SqlErrorStateCondition)node, ctx);
             protected override void AfterChildren(SfErrorStateCondition node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).AfterChildrenErrorStateCondition((SqlErrorStateCondition)node, ctx);
+                => owner.AfterChildrenErrorStateCondition((SqlErrorStateCondition)node, ctx);
             protected override void EnterNode(SfErrorStateCondition node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).EnterNodeErrorStateCondition((SqlErrorStateCondition)node, ctx);
+                => owner.EnterNodeErrorStateCondition((SqlErrorStateCondition)node, ctx);
             protected override void ExitNode(SfErrorStateCondition node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).ExitNodeErrorStateCondition((SqlErrorStateCondition)node, ctx);
+                => owner.ExitNodeErrorStateCondition((SqlErrorStateCondition)node, ctx);
         }
 
         /// <summary>
@@ -460,15 +460,15 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// The node cast throws InvalidCastException unless the node is a SqlExceptionHandler.
             /// </summary>
             protected override void Visit(SfExceptionHandler node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).VisitExceptionHandler((SqlExceptionHandler)node, ctx);
+                => owner.VisitExceptionHandler((SqlExceptionHandler)node, ctx);
             protected override void BeforeChildren(SfExceptionHandler node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenExceptionHandler((SqlExceptionHandler)node, ctx);
+                => owner.BeforeChildrenExceptionHandler((SqlExceptionHandler)node, ctx);
             protected override void AfterChildren(SfExceptionHandler node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).AfterChildrenExceptionHandler((SqlExceptionHandler)node, ctx);
+                => owner.AfterChildrenExceptionHandler((SqlExceptionHandler)node, ctx);
             protected override void EnterNode(SfExceptionHandler node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).EnterNodeExceptionHandler((SqlExceptionHandler)node, ctx);
+                => owner.EnterNodeExceptionHandler((SqlExceptionHandler)node, ctx);
             protected override void ExitNode(SfExceptionHandler node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).ExitNodeExceptionHandler((SqlExceptionHandler)node, ctx);
+                => owner.ExitNodeExceptionHandler((SqlExceptionHandler)node, ctx);
         }
 
         /// <summary>

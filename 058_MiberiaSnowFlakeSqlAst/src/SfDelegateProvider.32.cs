@@ -5,8 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderBase.DelegateProviderRoot(DelegateOrder.File)]
+    [DelegateProviderBase.DelegateProviderRoot(1, 335)]
     public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
 
@@ -203,7 +202,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// normal dispatch.
             /// </summary>
             protected override void Visit(SfForRangeBody node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).VisitForRangeBody(node, ctx);
+                => this.owner.VisitForRangeBody((SqlForRangeBody)node, ctx);
 
             /// <summary>
             /// This cast binds to the base-class handler for the same reason as Visit. Keep all
@@ -211,27 +210,27 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// different handler sets.
             /// </summary>
             protected override void BeforeChildren(SfForRangeBody node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenForRangeBody(node, ctx);
+                => this.owner.BeforeChildrenForRangeBody((SqlForRangeBody)node, ctx);
 
             /// <summary>
             /// This hook binds to SqlDelegateProvider as well, keeping it paired with
             /// BeforeChildren on the same handler set.
             /// </summary>
             protected override void AfterChildren(SfForRangeBody node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenForRangeBody(node, ctx);
+                => this.owner.AfterChildrenForRangeBody((SqlForRangeBody)node, ctx);
 
             /// <summary>
             /// Enter binds to the base-class member, matching the other hooks of this adapter.
             /// </summary>
             protected override void EnterNode(SfForRangeBody node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).EnterNodeForRangeBody(node, ctx);
+                => this.owner.EnterNodeForRangeBody((SqlForRangeBody)node, ctx);
 
 
             /// <summary>
             /// Exit binds to the base-class member, so it pairs with the Enter handler above.
             /// </summary>
             protected override void ExitNode(SfForRangeBody node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).ExitNodeForRangeBody(node, ctx);
+                => this.owner.ExitNodeForRangeBody((SqlForRangeBody)node, ctx);
         }
 
         /// <summary>
@@ -406,27 +405,27 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// name.
             /// </summary>
             protected override void Visit(SfIfStatement node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).VisitIfStatement(node, ctx);
+                => this.owner.VisitIfStatement((SqlIfStatement)node, ctx);
 
             /// <summary>
             /// This hook binds to the base-class handler, consistent with Visit, so the before and
             /// after calls stay on one handler set.
             /// </summary>
             protected override void BeforeChildren(SfIfStatement node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenIfStatement(node, ctx);
+                => this.owner.BeforeChildrenIfStatement((SqlIfStatement)node, ctx);
 
             protected override void AfterChildren(SfIfStatement node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenIfStatement(node, ctx);
+                => this.owner.AfterChildrenIfStatement((SqlIfStatement)node, ctx);
 
             /// <summary>
             /// Enter and Exit both bind to SqlDelegateProvider so that they stay paired.
             /// </summary>
             protected override void EnterNode(SfIfStatement node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).EnterNodeIfStatement(node, ctx);
+                => this.owner.EnterNodeIfStatement((SqlIfStatement)node, ctx);
 
 
             protected override void ExitNode(SfIfStatement node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).ExitNodeIfStatement(node, ctx);
+                => this.owner.ExitNodeIfStatement((SqlIfStatement)node, ctx);
         }
 
         /// <summary>
@@ -662,27 +661,27 @@ namespace Miberia.SnowFlake.Sql.Ast
             /// it, the compiler may pick a same-named member on this class instead.
             /// </summary>
             protected override void Visit(SfParameterDeclaration node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).VisitParameterDeclaration(node, ctx);
+                => this.owner.VisitParameterDeclaration((SqlParameterDeclaration)node, ctx);
 
             /// <summary>
             /// This hook binds to the base-class handler, matching the other hooks in this adapter.
             /// </summary>
             protected override void BeforeChildren(SfParameterDeclaration node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenParameterDeclaration(node, ctx);
+                => this.owner.BeforeChildrenParameterDeclaration((SqlParameterDeclaration)node, ctx);
 
             protected override void AfterChildren(SfParameterDeclaration node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenParameterDeclaration(node, ctx);
+                => this.owner.AfterChildrenParameterDeclaration((SqlParameterDeclaration)node, ctx);
 
             /// <summary>
             /// Enter and Exit bind to the base-class members so that they stay paired with each
             /// other.
             /// </summary>
             protected override void EnterNode(SfParameterDeclaration node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).EnterNodeParameterDeclaration(node, ctx);
+                => this.owner.EnterNodeParameterDeclaration((SqlParameterDeclaration)node, ctx);
 
 
             protected override void ExitNode(SfParameterDeclaration node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)this.owner).ExitNodeParameterDeclaration(node, ctx);
+                => this.owner.ExitNodeParameterDeclaration((SqlParameterDeclaration)node, ctx);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
@@ -13,7 +13,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// every method is virtual, an override that does not call the base method drops the
         /// general handling for that node at that stage.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 56
+        [DelegateRequest(1, 56, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 56
         protected virtual void EnterNodeSetMultipleVariables(SfSetMultipleVariables node, TContext ctx)
         {
             // Only the enter and exit stages are registered for this node type in this region.
@@ -21,7 +21,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // enter and exit logic used for single-variable ones.
             this.EnterNodeSet(node, ctx);
         }
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 56
+        [DelegateRequest(1, 56, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 56
         protected virtual void ExitNodeSetMultipleVariables(SfSetMultipleVariables node, TContext ctx)
         {
             this.ExitNodeSet(node, ctx);
@@ -33,7 +33,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// one stage alone would let the enter, before-children, after-children and exit steps see
         /// the node handled in two different ways.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 57
+        [DelegateRequest(1, 57, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 57
         protected virtual void VisitSetSingleVariable(SfSetSingleVariable node, TContext ctx)
         {
             // The node is passed without a cast, so the call binds to the general set handler
@@ -42,25 +42,25 @@ namespace Miberia.SnowFlake.Sql.Ast
             this.VisitSet(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 57
+        [DelegateRequest(1, 57, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 57
         protected virtual void BeforeChildrenSetSingleVariable(SfSetSingleVariable node, TContext ctx)
         {
             this.BeforeChildrenSet(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 57
+        [DelegateRequest(1, 57, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 57
         protected virtual void AfterChildrenSetSingleVariable(SfSetSingleVariable node, TContext ctx)
         {
             this.AfterChildrenSet(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 57
+        [DelegateRequest(1, 57, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 57
         protected virtual void EnterNodeSetSingleVariable(SfSetSingleVariable node, TContext ctx)
         {
             this.EnterNodeSet(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 57
+        [DelegateRequest(1, 57, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 57
         protected virtual void ExitNodeSetSingleVariable(SfSetSingleVariable node, TContext ctx)
         {
             this.ExitNodeSet(node, ctx);
@@ -71,7 +71,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// A copy-grants clause has no handler of its own here and is treated as a plain compound
         /// node at every stage.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 58
+        [DelegateRequest(1, 58, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 58
         protected virtual void VisitCopyGrants(SfCopyGrants node, TContext ctx)
         {
             // The cast to SqlCompound makes the compiler choose the base compound overload. It
@@ -79,25 +79,25 @@ namespace Miberia.SnowFlake.Sql.Ast
             this.VisitCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 58
+        [DelegateRequest(1, 58, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 58
         protected virtual void BeforeChildrenCopyGrants(SfCopyGrants node, TContext ctx)
         {
             this.BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 58
+        [DelegateRequest(1, 58, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 58
         protected virtual void AfterChildrenCopyGrants(SfCopyGrants node, TContext ctx)
         {
             this.AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 58
+        [DelegateRequest(1, 58, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 58
         protected virtual void EnterNodeCopyGrants(SfCopyGrants node, TContext ctx)
         {
             this.EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 58
+        [DelegateRequest(1, 58, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 58
         protected virtual void ExitNodeCopyGrants(SfCopyGrants node, TContext ctx)
         {
             this.ExitNodeCompound((SqlCompound)node, ctx);
@@ -108,31 +108,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Copy-tags nodes are also handled as compounds at every stage. These calls pass the node
         /// uncast, so overload resolution picks the best VisitCompound at compile time.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 59
+        [DelegateRequest(1, 59, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 59
         protected virtual void VisitCopyTags(SfCopyTags node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 59
+        [DelegateRequest(1, 59, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 59
         protected virtual void BeforeChildrenCopyTags(SfCopyTags node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 59
+        [DelegateRequest(1, 59, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 59
         protected virtual void AfterChildrenCopyTags(SfCopyTags node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 59
+        [DelegateRequest(1, 59, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 59
         protected virtual void EnterNodeCopyTags(SfCopyTags node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 59
+        [DelegateRequest(1, 59, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 59
         protected virtual void ExitNodeCopyTags(SfCopyTags node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -144,31 +144,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// back to the one general configuration-value handler. Any difference in how they are
         /// emitted therefore has to come from overriding these methods.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 60
+        [DelegateRequest(1, 60, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 60
         protected virtual void VisitDdlIdentConfigurationValue(SfDdlIdentConfigurationValue node, TContext ctx)
         {
             this.VisitDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 60
+        [DelegateRequest(1, 60, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 60
         protected virtual void BeforeChildrenDdlIdentConfigurationValue(SfDdlIdentConfigurationValue node, TContext ctx)
         {
             this.BeforeChildrenDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 60
+        [DelegateRequest(1, 60, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 60
         protected virtual void AfterChildrenDdlIdentConfigurationValue(SfDdlIdentConfigurationValue node, TContext ctx)
         {
             this.AfterChildrenDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 60
+        [DelegateRequest(1, 60, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 60
         protected virtual void EnterNodeDdlIdentConfigurationValue(SfDdlIdentConfigurationValue node, TContext ctx)
         {
             this.EnterNodeDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 60
+        [DelegateRequest(1, 60, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 60
         protected virtual void ExitNodeDdlIdentConfigurationValue(SfDdlIdentConfigurationValue node, TContext ctx)
         {
             this.ExitNodeDdlConfigurationValue(node, ctx);
@@ -179,31 +179,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Same delegation as the identifier form. Both value kinds go through the same five
         /// configuration-value handlers.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 61
+        [DelegateRequest(1, 61, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 61
         protected virtual void VisitDdlIdentSequenceConfigurationValue(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
         {
             this.VisitDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 61
+        [DelegateRequest(1, 61, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 61
         protected virtual void BeforeChildrenDdlIdentSequenceConfigurationValue(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
         {
             this.BeforeChildrenDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 61
+        [DelegateRequest(1, 61, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 61
         protected virtual void AfterChildrenDdlIdentSequenceConfigurationValue(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
         {
             this.AfterChildrenDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 61
+        [DelegateRequest(1, 61, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 61
         protected virtual void EnterNodeDdlIdentSequenceConfigurationValue(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
         {
             this.EnterNodeDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 61
+        [DelegateRequest(1, 61, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 61
         protected virtual void ExitNodeDdlIdentSequenceConfigurationValue(SfDdlIdentSequenceConfigurationValue node, TContext ctx)
         {
             this.ExitNodeDdlConfigurationValue(node, ctx);
@@ -214,31 +214,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Literal configuration values share the general configuration-value handlers at all five
         /// stages, in the same way as the identifier forms above.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 62
+        [DelegateRequest(1, 62, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 62
         protected virtual void VisitDdlLiteralConfigurationValue(SfDdlLiteralConfigurationValue node, TContext ctx)
         {
             this.VisitDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 62
+        [DelegateRequest(1, 62, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 62
         protected virtual void BeforeChildrenDdlLiteralConfigurationValue(SfDdlLiteralConfigurationValue node, TContext ctx)
         {
             this.BeforeChildrenDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 62
+        [DelegateRequest(1, 62, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 62
         protected virtual void AfterChildrenDdlLiteralConfigurationValue(SfDdlLiteralConfigurationValue node, TContext ctx)
         {
             this.AfterChildrenDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 62
+        [DelegateRequest(1, 62, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 62
         protected virtual void EnterNodeDdlLiteralConfigurationValue(SfDdlLiteralConfigurationValue node, TContext ctx)
         {
             this.EnterNodeDdlConfigurationValue(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 62
+        [DelegateRequest(1, 62, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 62
         protected virtual void ExitNodeDdlLiteralConfigurationValue(SfDdlLiteralConfigurationValue node, TContext ctx)
         {
             this.ExitNodeDdlConfigurationValue(node, ctx);
@@ -249,31 +249,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// A simple configuration element is handled as a generic compound node. The explicit cast
         /// selects the compound overload rather than any more specific one.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 63
+        [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 63
         protected virtual void VisitSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
             this.VisitCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 63
+        [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 63
         protected virtual void BeforeChildrenSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
             this.BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 63
+        [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 63
         protected virtual void AfterChildrenSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
             this.AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 63
+        [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 63
         protected virtual void EnterNodeSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
             this.EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 63
+        [DelegateRequest(1, 63, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 63
         protected virtual void ExitNodeSimpleDdlConfigurationElement(SfSimpleDdlConfigurationElement node, TContext ctx)
         {
             this.ExitNodeCompound((SqlCompound)node, ctx);
@@ -284,31 +284,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// The provision clause is handled as a compound node at every stage, with the same pattern
         /// as copy-tags.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 64
+        [DelegateRequest(1, 64, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 64
         protected virtual void VisitWithProvision(SfWithProvision node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 64
+        [DelegateRequest(1, 64, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 64
         protected virtual void BeforeChildrenWithProvision(SfWithProvision node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 64
+        [DelegateRequest(1, 64, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 64
         protected virtual void AfterChildrenWithProvision(SfWithProvision node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 64
+        [DelegateRequest(1, 64, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 64
         protected virtual void EnterNodeWithProvision(SfWithProvision node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 64
+        [DelegateRequest(1, 64, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 64
         protected virtual void ExitNodeWithProvision(SfWithProvision node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -319,31 +319,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// The standard-database node is forwarded to the general create-database handlers. The
         /// cast fixes the call to the SqlCreateDatabase overload.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 65
+        [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 65
         protected virtual void VisitCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
             this.VisitCreateDatabase((SqlCreateDatabase)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 65
+        [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 65
         protected virtual void BeforeChildrenCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
             this.BeforeChildrenCreateDatabase((SqlCreateDatabase)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 65
+        [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 65
         protected virtual void AfterChildrenCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
             this.AfterChildrenCreateDatabase((SqlCreateDatabase)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 65
+        [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 65
         protected virtual void EnterNodeCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
             this.EnterNodeCreateDatabase((SqlCreateDatabase)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 65
+        [DelegateRequest(1, 65, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 65
         protected virtual void ExitNodeCreateStandardDatabase(SfCreateStandardDatabase node, TContext ctx)
         {
             this.ExitNodeCreateDatabase((SqlCreateDatabase)node, ctx);
@@ -355,14 +355,14 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// SqlCreateSchema is what makes overload resolution pick the base-typed method. Without
         /// the cast the call binds back to this method and recurses until the stack overflows.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 66
+        [DelegateRequest(1, 66, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 66
         protected virtual void VisitCreateSchema(SfCreateSchema node, TContext ctx)
         {
             // Keep this cast. Removing it turns the call into unbounded self-recursion.
             this.VisitCreateSchema((SqlCreateSchema)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 66
+        [DelegateRequest(1, 66, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 66
         protected virtual void BeforeChildrenCreateSchema(SfCreateSchema node, TContext ctx)
         {
             // Keep this cast for the same reason as in the visit stage: the names match, so
@@ -370,21 +370,21 @@ namespace Miberia.SnowFlake.Sql.Ast
             this.BeforeChildrenCreateSchema((SqlCreateSchema)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 66
+        [DelegateRequest(1, 66, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 66
         protected virtual void AfterChildrenCreateSchema(SfCreateSchema node, TContext ctx)
         {
             // Keep this cast. Without it this after-children handler calls itself.
             this.AfterChildrenCreateSchema((SqlCreateSchema)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 66
+        [DelegateRequest(1, 66, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 66
         protected virtual void EnterNodeCreateSchema(SfCreateSchema node, TContext ctx)
         {
             // Keep this cast. Without it this enter handler calls itself.
             this.EnterNodeCreateSchema((SqlCreateSchema)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 66
+        [DelegateRequest(1, 66, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 66
         protected virtual void ExitNodeCreateSchema(SfCreateSchema node, TContext ctx)
         {
             // Keep this cast. Without it this exit handler calls itself.
@@ -396,31 +396,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// The data-retention setting is treated as a plain compound node. Any Snowflake-specific
         /// output for it has to come from an override.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 67
+        [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 67
         protected virtual void VisitDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
             this.VisitCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 67
+        [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 67
         protected virtual void BeforeChildrenDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
             this.BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 67
+        [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 67
         protected virtual void AfterChildrenDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
             this.AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 67
+        [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 67
         protected virtual void EnterNodeDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
             this.EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 67
+        [DelegateRequest(1, 67, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 67
         protected virtual void ExitNodeDataRetentionTime(SfDataRetentionTime node, TContext ctx)
         {
             this.ExitNodeCompound((SqlCompound)node, ctx);
@@ -431,31 +431,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Dropping a schema is routed to the general DDL handlers rather than to a more specific
         /// drop handler. The cast fixes the call to the SqlDataDefinitionLanguage overload.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 68
+        [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 68
         protected virtual void VisitDropSchema(SfDropSchema node, TContext ctx)
         {
             this.VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 68
+        [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 68
         protected virtual void BeforeChildrenDropSchema(SfDropSchema node, TContext ctx)
         {
             this.BeforeChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 68
+        [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 68
         protected virtual void AfterChildrenDropSchema(SfDropSchema node, TContext ctx)
         {
             this.AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 68
+        [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 68
         protected virtual void EnterNodeDropSchema(SfDropSchema node, TContext ctx)
         {
             this.EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 68
+        [DelegateRequest(1, 68, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 68
         protected virtual void ExitNodeDropSchema(SfDropSchema node, TContext ctx)
         {
             this.ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
@@ -466,31 +466,31 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// The time-zone timestamp type is forwarded to the general timestamp-time handlers. The
         /// cast selects the SqlTimestampTime overload.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 69
+        [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 69
         protected virtual void VisitTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
             this.VisitTimestampTime((SqlTimestampTime)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 69
+        [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 69
         protected virtual void BeforeChildrenTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
             this.BeforeChildrenTimestampTime((SqlTimestampTime)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 69
+        [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 69
         protected virtual void AfterChildrenTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
             this.AfterChildrenTimestampTime((SqlTimestampTime)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 69
+        [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 69
         protected virtual void EnterNodeTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
             this.EnterNodeTimestampTime((SqlTimestampTime)node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 69
+        [DelegateRequest(1, 69, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 69
         protected virtual void ExitNodeTimestampTZ(SfTimestampTZ node, TContext ctx)
         {
             this.ExitNodeTimestampTime((SqlTimestampTime)node, ctx);
@@ -501,62 +501,62 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// The double, number and array types are all handed to the general data-type handlers with
         /// no type-specific step in between.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 70
+        [DelegateRequest(1, 70, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 70
         protected virtual void VisitDoubleType(SfDoubleType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 70
+        [DelegateRequest(1, 70, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 70
         protected virtual void BeforeChildrenDoubleType(SfDoubleType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 70
+        [DelegateRequest(1, 70, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 70
         protected virtual void AfterChildrenDoubleType(SfDoubleType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 70
+        [DelegateRequest(1, 70, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 70
         protected virtual void EnterNodeDoubleType(SfDoubleType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 70
+        [DelegateRequest(1, 70, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 70
         protected virtual void ExitNodeDoubleType(SfDoubleType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);
         }
         #endregion
         #region Visitor for NumberType
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 71
+        [DelegateRequest(1, 71, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 71
         protected virtual void VisitNumberType(SfNumberType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 71
+        [DelegateRequest(1, 71, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 71
         protected virtual void BeforeChildrenNumberType(SfNumberType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 71
+        [DelegateRequest(1, 71, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 71
         protected virtual void AfterChildrenNumberType(SfNumberType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 71
+        [DelegateRequest(1, 71, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 71
         protected virtual void EnterNodeNumberType(SfNumberType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.ExitNode)] // 71
+        [DelegateRequest(1, 71, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] // 71
         protected virtual void ExitNodeNumberType(SfNumberType node, TContext ctx)
         {
             this.ExitNodeDataType(node, ctx);
@@ -567,25 +567,25 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// This region registers only the visit, before-children, after-children and enter stages
         /// for the array type.
         /// </summary>
-        [DelegateRequestExternal(Priority.Primary, Request.LocalVisit)] // 72
+        [DelegateRequest(1, 72, Zenletia.Common.Visitor.VisitorRequest.Visit)] // 72
         protected virtual void VisitArrayType(SfArrayType node, TContext ctx)
         {
             this.VisitDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.BeforeChildren)] // 72
+        [DelegateRequest(1, 72, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)] // 72
         protected virtual void BeforeChildrenArrayType(SfArrayType node, TContext ctx)
         {
             this.BeforeChildrenDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.AfterChildren)] // 72
+        [DelegateRequest(1, 72, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)] // 72
         protected virtual void AfterChildrenArrayType(SfArrayType node, TContext ctx)
         {
             this.AfterChildrenDataType(node, ctx);
         }
 
-        [DelegateRequestExternal(Priority.Primary, Request.EnterNode)] // 72
+        [DelegateRequest(1, 72, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] // 72
         protected virtual void EnterNodeArrayType(SfArrayType node, TContext ctx)
         {
             this.EnterNodeDataType(node, ctx);

@@ -1,8 +1,7 @@
 using System.Runtime.CompilerServices;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using SnowFlake.Script.Ast.Javascript;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -19,7 +18,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 72
         /// <summary>Allows specialization of the postaction ExitNodeArrayType</summary>
-        [DelegateRequest(72, VisitorRequest.After)]
+        [DelegateRequest(72, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArrayType(SfArrayType node, TContext ctx) => ExitNodeDataType(node, ctx);
         #endregion // ArrayType
 
@@ -27,12 +26,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 73
         /// <summary>Allows specialization of the checkaction VisitObjectType</summary>
-        [DelegateRequest(73, VisitorRequest.Before)]
+        [DelegateRequest(73, VisitorRequest.Visit)]
         protected virtual void VisitObjectType(SfObjectType node, TContext ctx) =>  VisitDataType(node, ctx);
 
         /// 73
         /// <summary>Allows specialization of the preaction BeforeChildrenObjectType</summary>
-        [DelegateRequest(73, VisitorRequest.Children)]
+        [DelegateRequest(73, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenObjectType(SfObjectType node, TContext ctx) => BeforeChildrenDataType(node, ctx);
 
         /// 73
@@ -47,7 +46,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 73
         /// <summary>Allows specialization of the postaction ExitNodeObjectType</summary>
-        [DelegateRequest(73, VisitorRequest.After)]
+        [DelegateRequest(73, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeObjectType(SfObjectType node, TContext ctx) => ExitNodeDataType(node, ctx);
         #endregion // ObjectType
 
@@ -55,12 +54,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 74
         /// <summary>Allows specialization of the checkaction VisitTableDataType</summary>
-        [DelegateRequest(74, VisitorRequest.Before)]
+        [DelegateRequest(74, VisitorRequest.Visit)]
         protected virtual void VisitTableDataType(SfTableDataType node, TContext ctx) => VisitDataType(node, ctx);
 
         /// 74
         /// <summary>Allows specialization of the preaction BeforeChildrenTableDataType</summary>
-        [DelegateRequest(74, VisitorRequest.Children)]
+        [DelegateRequest(74, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableDataType(SfTableDataType node, TContext ctx) => BeforeChildrenDataType(node, ctx);
 
         /// 74
@@ -75,7 +74,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 74
         /// <summary>Allows specialization of the postaction ExitNodeTableDataType</summary>
-        [DelegateRequest(74, VisitorRequest.After)]
+        [DelegateRequest(74, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableDataType(SfTableDataType node, TContext ctx) => ExitNodeDataType(node, ctx);
         #endregion // TableDataType
 
@@ -83,12 +82,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 75
         /// <summary>Allows specialization of the checkaction VisitBinaryType</summary>
-        [DelegateRequest(75, VisitorRequest.Before)]
+        [DelegateRequest(75, VisitorRequest.Visit)]
         protected virtual void VisitBinaryType(SfBinaryType node, TContext ctx) => VisitDataType(node, ctx);
 
         /// 75
         /// <summary>Allows specialization of the preaction BeforeChildrenBinaryType</summary>
-        [DelegateRequest(75, VisitorRequest.Children)]
+        [DelegateRequest(75, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryType(SfBinaryType node, TContext ctx) => BeforeChildrenDataType(node, ctx);
 
         /// 75
@@ -103,7 +102,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 75
         /// <summary>Allows specialization of the postaction ExitNodeBinaryType</summary>
-        [DelegateRequest(75, VisitorRequest.After)]
+        [DelegateRequest(75, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryType(SfBinaryType node, TContext ctx) => ExitNodeDataType(node, ctx);
         #endregion // BinaryType
 
@@ -111,12 +110,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 76
         /// <summary>Allows specialization of the checkaction VisitStringType</summary>
-        [DelegateRequest(76, VisitorRequest.Before)]
+        [DelegateRequest(76, VisitorRequest.Visit)]
         protected virtual void VisitStringType(SfStringType node, TContext ctx) => VisitDataType(node, ctx);
 
         /// 76
         /// <summary>Allows specialization of the preaction BeforeChildrenStringType</summary>
-        [DelegateRequest(76, VisitorRequest.Children)]
+        [DelegateRequest(76, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStringType(SfStringType node, TContext ctx) => BeforeChildrenDataType(node, ctx);
 
         /// 76
@@ -131,7 +130,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 76
         /// <summary>Allows specialization of the postaction ExitNodeStringType</summary>
-        [DelegateRequest(76, VisitorRequest.After)]
+        [DelegateRequest(76, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStringType(SfStringType node, TContext ctx) => ExitNodeDataType(node, ctx);
         #endregion // StringType
 
@@ -139,12 +138,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 77
         /// <summary>Allows specialization of the checkaction VisitTextType</summary>
-        [DelegateRequest(77, VisitorRequest.Before)]
+        [DelegateRequest(77, VisitorRequest.Visit)]
         protected virtual void VisitTextType(SfTextType node, TContext ctx) => VisitDataType(node, ctx);
 
         /// 77
         /// <summary>Allows specialization of the preaction BeforeChildrenTextType</summary>
-        [DelegateRequest(77, VisitorRequest.Children)]
+        [DelegateRequest(77, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTextType(SfTextType node, TContext ctx) => BeforeChildrenDataType(node, ctx);
 
         /// 77
@@ -159,7 +158,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 77
         /// <summary>Allows specialization of the postaction ExitNodeTextType</summary>
-        [DelegateRequest(77, VisitorRequest.After)]
+        [DelegateRequest(77, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTextType(SfTextType node, TContext ctx) => ExitNodeDataType(node, ctx);
         #endregion // TextType
 
@@ -167,12 +166,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 78
         /// <summary>Allows specialization of the checkaction VisitDefineDatabase</summary>
-        [DelegateRequest(78, VisitorRequest.Before)]
+        [DelegateRequest(78, VisitorRequest.Visit)]
         protected virtual void VisitDefineDatabase(SfDefineDatabase node, TContext ctx) => VisitDataDefinitionLanguage(node, ctx);
 
         /// 78
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineDatabase</summary>
-        [DelegateRequest(78, VisitorRequest.Children)]
+        [DelegateRequest(78, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineDatabase(SfDefineDatabase node, TContext ctx) => BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         /// 78
@@ -187,7 +186,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 78
         /// <summary>Allows specialization of the postaction ExitNodeDefineDatabase</summary>
-        [DelegateRequest(78, VisitorRequest.After)]
+        [DelegateRequest(78, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineDatabase(SfDefineDatabase node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
         #endregion // DefineDatabase
 
@@ -195,12 +194,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 79
         /// <summary>Allows specialization of the checkaction VisitDefineDynamicTable</summary>
-        [DelegateRequest(79, VisitorRequest.Before)]
+        [DelegateRequest(79, VisitorRequest.Visit)]
         protected virtual void VisitDefineDynamicTable(SfDefineDynamicTable node, TContext ctx) => VisitDataDefinitionLanguage(node, ctx);
 
         /// 79
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineDynamicTable</summary>
-        [DelegateRequest(79, VisitorRequest.Children)]
+        [DelegateRequest(79, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineDynamicTable(SfDefineDynamicTable node, TContext ctx) => BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         /// 79
@@ -215,7 +214,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 79
         /// <summary>Allows specialization of the postaction ExitNodeDefineDynamicTable</summary>
-        [DelegateRequest(79, VisitorRequest.After)]
+        [DelegateRequest(79, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineDynamicTable(SfDefineDynamicTable node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
         #endregion // DefineDynamicTable
 
@@ -223,12 +222,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 80
         /// <summary>Allows specialization of the checkaction VisitDefineFunctionStart</summary>
-        [DelegateRequest(80, VisitorRequest.Before)]
+        [DelegateRequest(80, VisitorRequest.Visit)]
         protected virtual void VisitDefineFunctionStart(SfDefineFunctionStart node, TContext ctx) => VisitFunctionDefinitionStart(node, ctx);
 
         /// 80
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineFunctionStart</summary>
-        [DelegateRequest(80, VisitorRequest.Children)]
+        [DelegateRequest(80, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineFunctionStart(SfDefineFunctionStart node, TContext ctx) => BeforeChildrenFunctionDefinitionStart(node, ctx);
 
         /// 80
@@ -243,7 +242,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 80
         /// <summary>Allows specialization of the postaction ExitNodeDefineFunctionStart</summary>
-        [DelegateRequest(80, VisitorRequest.After)]
+        [DelegateRequest(80, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineFunctionStart(SfDefineFunctionStart node, TContext ctx) => ExitNodeFunctionDefinitionStart(node, ctx);
         #endregion // DefineFunctionStart
 
@@ -251,12 +250,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 81
         /// <summary>Allows specialization of the checkaction VisitDefineProcedureStart</summary>
-        [DelegateRequest(81, VisitorRequest.Before)]
+        [DelegateRequest(81, VisitorRequest.Visit)]
         protected virtual void VisitDefineProcedureStart(SfDefineProcedureStart node, TContext ctx) => VisitProcedureStart(node, ctx);
 
         /// 81
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineProcedureStart</summary>
-        [DelegateRequest(81, VisitorRequest.Children)]
+        [DelegateRequest(81, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineProcedureStart(SfDefineProcedureStart node, TContext ctx) => BeforeChildrenProcedureStart(node, ctx);
 
         /// 81
@@ -271,7 +270,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 81
         /// <summary>Allows specialization of the postaction ExitNodeDefineProcedureStart</summary>
-        [DelegateRequest(81, VisitorRequest.After)]
+        [DelegateRequest(81, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineProcedureStart(SfDefineProcedureStart node, TContext ctx) => ExitNodeProcedureStart(node, ctx);
         #endregion // DefineProcedureStart
 
@@ -279,12 +278,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 82
         /// <summary>Allows specialization of the checkaction VisitDefineSchema</summary>
-        [DelegateRequest(82, VisitorRequest.Before)]
+        [DelegateRequest(82, VisitorRequest.Visit)]
         protected virtual void VisitDefineSchema(SfDefineSchema node, TContext ctx) => VisitDataDefinitionLanguage(node, ctx);
 
         /// 82
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineSchema</summary>
-        [DelegateRequest(82, VisitorRequest.Children)]
+        [DelegateRequest(82, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineSchema(SfDefineSchema node, TContext ctx) => BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         /// 82
@@ -299,7 +298,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 82
         /// <summary>Allows specialization of the postaction ExitNodeDefineSchema</summary>
-        [DelegateRequest(82, VisitorRequest.After)]
+        [DelegateRequest(82, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineSchema(SfDefineSchema node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
         #endregion // DefineSchema
 
@@ -307,12 +306,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 83
         /// <summary>Allows specialization of the checkaction VisitDefineSequence</summary>
-        [DelegateRequest(83, VisitorRequest.Before)]
+        [DelegateRequest(83, VisitorRequest.Visit)]
         protected virtual void VisitDefineSequence(SfDefineSequence node, TContext ctx) => VisitDataDefinitionLanguage(node, ctx);
 
         /// 83
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineSequence</summary>
-        [DelegateRequest(83, VisitorRequest.Children)]
+        [DelegateRequest(83, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineSequence(SfDefineSequence node, TContext ctx) => BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         /// 83
@@ -327,7 +326,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 83
         /// <summary>Allows specialization of the postaction ExitNodeDefineSequence</summary>
-        [DelegateRequest(83, VisitorRequest.After)]
+        [DelegateRequest(83, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineSequence(SfDefineSequence node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
         #endregion // DefineSequence
 
@@ -335,12 +334,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 84
         /// <summary>Allows specialization of the checkaction VisitDefineStage</summary>
-        [DelegateRequest(84, VisitorRequest.Before)]
+        [DelegateRequest(84, VisitorRequest.Visit)]
         protected virtual void VisitDefineStage(SfDefineStage node, TContext ctx) => VisitDataDefinitionLanguage(node, ctx);
 
         /// 84
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineStage</summary>
-        [DelegateRequest(84, VisitorRequest.Children)]
+        [DelegateRequest(84, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineStage(SfDefineStage node, TContext ctx) => BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         /// 84
@@ -355,7 +354,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 84
         /// <summary>Allows specialization of the postaction ExitNodeDefineStage</summary>
-        [DelegateRequest(84, VisitorRequest.After)]
+        [DelegateRequest(84, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineStage(SfDefineStage node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
         #endregion // DefineStage
 
@@ -363,12 +362,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 85
         /// <summary>Allows specialization of the checkaction VisitDefineStream</summary>
-        [DelegateRequest(85, VisitorRequest.Before)]
+        [DelegateRequest(85, VisitorRequest.Visit)]
         protected virtual void VisitDefineStream(SfDefineStream node, TContext ctx) => VisitDataDefinitionLanguage(node, ctx);
 
         /// 85
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineStream</summary>
-        [DelegateRequest(85, VisitorRequest.Children)]
+        [DelegateRequest(85, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineStream(SfDefineStream node, TContext ctx) => BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         /// 85
@@ -383,7 +382,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 85
         /// <summary>Allows specialization of the postaction ExitNodeDefineStream</summary>
-        [DelegateRequest(85, VisitorRequest.After)]
+        [DelegateRequest(85, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineStream(SfDefineStream node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
         #endregion // DefineStream
 
@@ -391,12 +390,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 86
         /// <summary>Allows specialization of the checkaction VisitDefineTableStart</summary>
-        [DelegateRequest(86, VisitorRequest.Before)]
+        [DelegateRequest(86, VisitorRequest.Visit)]
         protected virtual void VisitDefineTableStart(SfDefineTableStart node, TContext ctx) => VisitCompound(node, ctx);
 
         /// 86
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineTableStart</summary>
-        [DelegateRequest(86, VisitorRequest.Children)]
+        [DelegateRequest(86, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineTableStart(SfDefineTableStart node, TContext ctx) => BeforeChildrenCompound(node, ctx);
 
         /// 86
@@ -411,7 +410,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 86
         /// <summary>Allows specialization of the postaction ExitNodeDefineTableStart</summary>
-        [DelegateRequest(86, VisitorRequest.After)]
+        [DelegateRequest(86, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineTableStart(SfDefineTableStart node, TContext ctx) => ExitNodeCompound(node, ctx);
         #endregion // DefineTableStart
 
@@ -419,12 +418,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 87
         /// <summary>Allows specialization of the checkaction VisitDefineViewStart</summary>
-        [DelegateRequest(87, VisitorRequest.Before)]
+        [DelegateRequest(87, VisitorRequest.Visit)]
         protected virtual void VisitDefineViewStart(SfDefineViewStart node, TContext ctx) => VisitViewStart(node, ctx);
 
         /// 87
         /// <summary>Allows specialization of the preaction BeforeChildrenDefineViewStart</summary>
-        [DelegateRequest(87, VisitorRequest.Children)]
+        [DelegateRequest(87, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineViewStart(SfDefineViewStart node, TContext ctx) => BeforeChildrenViewStart(node, ctx);
 
         /// 87
@@ -439,7 +438,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 87
         /// <summary>Allows specialization of the postaction ExitNodeDefineViewStart</summary>
-        [DelegateRequest(87, VisitorRequest.After)]
+        [DelegateRequest(87, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineViewStart(SfDefineViewStart node, TContext ctx) => ExitNodeViewStart(node, ctx);
         #endregion // DefineViewStart
 
@@ -447,12 +446,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 88
         /// <summary>Allows specialization of the checkaction VisitCreateDynamicTable</summary>
-        [DelegateRequest(88, VisitorRequest.Before)]
+        [DelegateRequest(88, VisitorRequest.Visit)]
         protected virtual void VisitCreateDynamicTable(SfCreateDynamicTable node, TContext ctx) => VisitDataDefinitionLanguage(node, ctx);
 
         /// 88
         /// <summary>Allows specialization of the preaction BeforeChildrenCreateDynamicTable</summary>
-        [DelegateRequest(88, VisitorRequest.Children)]
+        [DelegateRequest(88, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateDynamicTable(SfCreateDynamicTable node, TContext ctx) => BeforeChildrenDataDefinitionLanguage(node, ctx);
 
         /// 88
@@ -467,7 +466,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         /// 88
         /// <summary>Allows specialization of the postaction ExitNodeCreateDynamicTable</summary>
-        [DelegateRequest(88, VisitorRequest.After)]
+        [DelegateRequest(88, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateDynamicTable(SfCreateDynamicTable node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
         #endregion // CreateDynamicTable
     }

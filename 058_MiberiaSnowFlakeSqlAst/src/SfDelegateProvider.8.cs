@@ -2,17 +2,8 @@ using System.CodeDom.Compiler;
 using System.Runtime.CompilerServices;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using Zenletia.Common.Extensions;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.SFSql.SyntaxTree.SELECT;
-using Zenletia.AnsiSql.SyntaxTree.SELECT;
-using Zenletia.AnsiSql.SyntaxTree.COMMON;
-using Zenletia.SFSql.SyntaxTree.COMMON;
-using Zenletia.SFSql.SyntaxTree.DataLanguage;
-using Zenletia.SFSql.SyntaxTree.CREATE;
-using Zenletia.SFSql.SyntaxTree.ALTER;
-using Zenletia.SFSql.SyntaxTree.DECLARE;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

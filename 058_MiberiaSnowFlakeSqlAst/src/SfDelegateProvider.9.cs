@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -13,7 +13,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 138, VisitorRequest.Enter)]
+	[DelegateRequest(1, 138, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTemporaryType(SfTemporaryType node, TContext ctx)
 	{
 		// The temporary type is handled as a start option on entry. An override that does not call
@@ -27,7 +27,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 138, VisitorRequest.Exit)]
+	[DelegateRequest(1, 138, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTemporaryType(SfTemporaryType node, TContext ctx)
 	{
 		// The temporary type is handled as a start option on exit. Keep this in step with the
@@ -83,7 +83,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 139, VisitorRequest.Enter)]
+	[DelegateRequest(1, 139, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateStream(SfCreateStream node, TContext ctx)
 	{
 		// Entry into this node is forwarded to the data-definition hook.
@@ -96,7 +96,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 139, VisitorRequest.Exit)]
+	[DelegateRequest(1, 139, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateStream(SfCreateStream node, TContext ctx)
 	{
 		// Exit from this node is forwarded to the data-definition hook.
@@ -151,7 +151,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 140, VisitorRequest.Enter)]
+	[DelegateRequest(1, 140, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateStreamSourceStage(SfCreateStreamSourceStage node, TContext ctx)
 	{
 		// The node is forwarded to the shared stream-source hook.
@@ -164,7 +164,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 140, VisitorRequest.Exit)]
+	[DelegateRequest(1, 140, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateStreamSourceStage(SfCreateStreamSourceStage node, TContext ctx)
 	{
 		// The node is forwarded to the shared stream-source hook.
@@ -219,7 +219,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 141, VisitorRequest.Enter)]
+	[DelegateRequest(1, 141, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateStreamSourceTable(SfCreateStreamSourceTable node, TContext ctx)
 	{
 		// The node is forwarded to the shared stream-source hook.
@@ -232,7 +232,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 141, VisitorRequest.Exit)]
+	[DelegateRequest(1, 141, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateStreamSourceTable(SfCreateStreamSourceTable node, TContext ctx)
 	{
 		// The node is forwarded to the shared stream-source hook.
@@ -287,7 +287,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 142, VisitorRequest.Enter)]
+	[DelegateRequest(1, 142, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateSequence(SfCreateSequence node, TContext ctx)
 	{
 		// The node is forwarded to the sequence-generator hook.
@@ -300,7 +300,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 142, VisitorRequest.Exit)]
+	[DelegateRequest(1, 142, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateSequence(SfCreateSequence node, TContext ctx)
 	{
 		// The node is forwarded to the sequence-generator hook.
@@ -359,7 +359,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 143, VisitorRequest.Enter)]
+	[DelegateRequest(1, 143, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSequenceGeneratorIncrementByOption(SfSequenceGeneratorIncrementByOption node, TContext ctx)
 	{
 		// The base qualifier routes to the inherited enter hook. An unqualified call would bind to
@@ -373,7 +373,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 143, VisitorRequest.Exit)]
+	[DelegateRequest(1, 143, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSequenceGeneratorIncrementByOption(SfSequenceGeneratorIncrementByOption node, TContext ctx)
 	{
 		// The base qualifier prevents self-recursion. Enter and exit should stay paired in
@@ -431,7 +431,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 144, VisitorRequest.Enter)]
+	[DelegateRequest(1, 144, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSequenceGeneratorStartWithOption(SfSequenceGeneratorStartWithOption node, TContext ctx)
 	{
 		// The base qualifier sends the node to the inherited enter hook. Removing it turns this
@@ -445,7 +445,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 144, VisitorRequest.Exit)]
+	[DelegateRequest(1, 144, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSequenceGeneratorStartWithOption(SfSequenceGeneratorStartWithOption node, TContext ctx)
 	{
 		// The base qualifier sends the node to the inherited exit hook. Removing it turns this
@@ -502,7 +502,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 145, VisitorRequest.Enter)]
+	[DelegateRequest(1, 145, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeClusterBy(SfClusterBy node, TContext ctx)
 	{
 		// The base qualifier is needed to avoid recursion into this overload.
@@ -515,7 +515,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 145, VisitorRequest.Exit)]
+	[DelegateRequest(1, 145, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeClusterBy(SfClusterBy node, TContext ctx)
 	{
 		// The base qualifier is needed to avoid recursion into this overload.
@@ -570,7 +570,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 146, VisitorRequest.Enter)]
+	[DelegateRequest(1, 146, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAddColumnDefinition(SfAddColumnDefinition node, TContext ctx)
 	{
 		// The node is forwarded to the shared column-action hook.
@@ -583,7 +583,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 146, VisitorRequest.Exit)]
+	[DelegateRequest(1, 146, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAddColumnDefinition(SfAddColumnDefinition node, TContext ctx)
 	{
 		// The node is forwarded to the shared column-action hook.
@@ -638,7 +638,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 147, VisitorRequest.Enter)]
+	[DelegateRequest(1, 147, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAddOutOfLineConstraint(SfAddOutOfLineConstraint node, TContext ctx)
 	{
 		// The node is forwarded to the constraint-action hook.
@@ -651,7 +651,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 147, VisitorRequest.Exit)]
+	[DelegateRequest(1, 147, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAddOutOfLineConstraint(SfAddOutOfLineConstraint node, TContext ctx)
 	{
 		// The node is forwarded to the constraint-action hook.
@@ -706,7 +706,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 148, VisitorRequest.Enter)]
+	[DelegateRequest(1, 148, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAlterColumnDefinition(SfAlterColumnDefinition node, TContext ctx)
 	{
 		// The node is forwarded to the table-action hook.
@@ -719,7 +719,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 148, VisitorRequest.Exit)]
+	[DelegateRequest(1, 148, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAlterColumnDefinition(SfAlterColumnDefinition node, TContext ctx)
 	{
 		// The node is forwarded to the table-action hook.
@@ -774,7 +774,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 149, VisitorRequest.Enter)]
+	[DelegateRequest(1, 149, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAlterColumnDefinitionElement(SfAlterColumnDefinitionElement node, TContext ctx)
 	{
 		// The node is forwarded to the compound hook.
@@ -787,7 +787,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 149, VisitorRequest.Exit)]
+	[DelegateRequest(1, 149, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAlterColumnDefinitionElement(SfAlterColumnDefinitionElement node, TContext ctx)
 	{
 		// The node is forwarded to the compound hook.
@@ -841,7 +841,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 150, VisitorRequest.Enter)]
+	[DelegateRequest(1, 150, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAlterTableDropColumn(SfAlterTableDropColumn node, TContext ctx)
 	{
 		// The node is forwarded to the column-action hook.
@@ -854,7 +854,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 150, VisitorRequest.Exit)]
+	[DelegateRequest(1, 150, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAlterTableDropColumn(SfAlterTableDropColumn node, TContext ctx)
 	{
 		// The node is forwarded to the column-action hook.
@@ -909,7 +909,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 151, VisitorRequest.Enter)]
+	[DelegateRequest(1, 151, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAlterTableRename(SfAlterTableRename node, TContext ctx)
 	{
 		// The node is forwarded to the table-statement hook.
@@ -922,7 +922,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 151, VisitorRequest.Exit)]
+	[DelegateRequest(1, 151, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAlterTableRename(SfAlterTableRename node, TContext ctx)
 	{
 		// The node is forwarded to the table-statement hook.
@@ -980,7 +980,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 152, VisitorRequest.Enter)]
+	[DelegateRequest(1, 152, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAlterTableStatement(SfAlterTableStatement node, TContext ctx)
 	{
 		// The base qualifier is required to reach the inherited hook. Rename nodes also arrive
@@ -994,7 +994,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 152, VisitorRequest.Exit)]
+	[DelegateRequest(1, 152, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAlterTableStatement(SfAlterTableStatement node, TContext ctx)
 	{
 		// The base qualifier is required to reach the inherited hook. Rename nodes also arrive
@@ -1049,7 +1049,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 153, VisitorRequest.Enter)]
+	[DelegateRequest(1, 153, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAlterTableSwapAction(SfAlterTableSwapAction node, TContext ctx)
 	{
 		// The node is forwarded to the table-action hook.
@@ -1062,7 +1062,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// <param name="ctx">
 	/// Represents the context that is passed as a parameter to the visit method.
 	/// </param>
-	[DelegateRequest(1, 153, VisitorRequest.Exit)]
+	[DelegateRequest(1, 153, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAlterTableSwapAction(SfAlterTableSwapAction node, TContext ctx)
 	{
 		// The node is forwarded to the table-action hook.

@@ -1,12 +1,12 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast;
 
 [ExcludeFromCodeCoverage]
 [DelegateProviderRoot(1, 335)]
-public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
 {
     /// <summary>
     /// Uses the shared language-services instance for this dialect, so a subclass that needs no

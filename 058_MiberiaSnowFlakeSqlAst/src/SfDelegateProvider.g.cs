@@ -1,6 +1,6 @@
 namespace Miberia.SnowFlake.Sql.Ast;
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -12,7 +12,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of Owner.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 247, VisitorRequest.Enter)]
+[DelegateRequest(1, 247, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeOwner(SfOwner node, TContext ctx)
 	{
 		EnterNodeCallerOrOwner(node, ctx);
@@ -23,7 +23,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of Owner.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 247, VisitorRequest.Exit)]
+[DelegateRequest(1, 247, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeOwner(SfOwner node, TContext ctx)
 	{
 		ExitNodeCallerOrOwner(node, ctx);
@@ -67,7 +67,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CloneStatement.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 248, VisitorRequest.Enter)]
+[DelegateRequest(1, 248, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCloneStatement(SfCloneStatement node, TContext ctx)
 	{
 		base.EnterNodeCompound(node, ctx);
@@ -78,7 +78,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CloneStatement.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 248, VisitorRequest.Exit)]
+[DelegateRequest(1, 248, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCloneStatement(SfCloneStatement node, TContext ctx)
 	{
 		base.ExitNodeCompound(node, ctx);
@@ -122,7 +122,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of ColonAssign.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 249, VisitorRequest.Enter)]
+[DelegateRequest(1, 249, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeColonAssign(SfColonAssign node, TContext ctx)
 	{
 		EnterNodeVariableDeclarationMode(node, ctx);
@@ -133,7 +133,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of ColonAssign.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 249, VisitorRequest.Exit)]
+[DelegateRequest(1, 249, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeColonAssign(SfColonAssign node, TContext ctx)
 	{
 		ExitNodeVariableDeclarationMode(node, ctx);
@@ -177,7 +177,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CommentOn.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 250, VisitorRequest.Enter)]
+[DelegateRequest(1, 250, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCommentOn(SfCommentOn node, TContext ctx)
 	{
 		base.EnterNodeCommentOn(node, ctx);
@@ -188,7 +188,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CommentOn.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 250, VisitorRequest.Exit)]
+[DelegateRequest(1, 250, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCommentOn(SfCommentOn node, TContext ctx)
 	{
 		base.ExitNodeCommentOn(node, ctx);
@@ -232,7 +232,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CommentOnDynamicTable.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 251, VisitorRequest.Enter)]
+[DelegateRequest(1, 251, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCommentOnDynamicTable(SfCommentOnDynamicTable node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -243,7 +243,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CommentOnDynamicTable.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 251, VisitorRequest.Exit)]
+[DelegateRequest(1, 251, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCommentOnDynamicTable(SfCommentOnDynamicTable node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -287,7 +287,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of Commit.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 252, VisitorRequest.Enter)]
+[DelegateRequest(1, 252, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCommit(SfCommit node, TContext ctx)
 	{
 		EnterNodeBaseTransaction(node, ctx);
@@ -298,7 +298,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of Commit.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 252, VisitorRequest.Exit)]
+[DelegateRequest(1, 252, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCommit(SfCommit node, TContext ctx)
 	{
 		ExitNodeBaseTransaction(node, ctx);
@@ -342,7 +342,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CompoundStat.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 253, VisitorRequest.Enter)]
+[DelegateRequest(1, 253, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCompoundStat(SfCompoundStat node, TContext ctx)
 	{
 		base.EnterNodeCompoundStat(node, ctx);
@@ -353,7 +353,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CompoundStat.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 253, VisitorRequest.Exit)]
+[DelegateRequest(1, 253, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCompoundStat(SfCompoundStat node, TContext ctx)
 	{
 		base.ExitNodeCompoundStat(node, ctx);
@@ -397,7 +397,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of ComputedColumnDefinition.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 254, VisitorRequest.Enter)]
+[DelegateRequest(1, 254, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeComputedColumnDefinition(SfComputedColumnDefinition node, TContext ctx)
 	{
 		EnterNodeTableElement(node, ctx);
@@ -408,7 +408,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of ComputedColumnDefinition.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 254, VisitorRequest.Exit)]
+[DelegateRequest(1, 254, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeComputedColumnDefinition(SfComputedColumnDefinition node, TContext ctx)
 	{
 		ExitNodeTableElement(node, ctx);
@@ -452,7 +452,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CreateIcebergTableStart.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 255, VisitorRequest.Enter)]
+[DelegateRequest(1, 255, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateIcebergTableStart(SfCreateIcebergTableStart node, TContext ctx)
 	{
 		EnterNodeCreateTableStart(node, ctx);
@@ -463,7 +463,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CreateIcebergTableStart.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 255, VisitorRequest.Exit)]
+[DelegateRequest(1, 255, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateIcebergTableStart(SfCreateIcebergTableStart node, TContext ctx)
 	{
 		ExitNodeCreateTableStart(node, ctx);
@@ -507,7 +507,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CursorDeclaration.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 256, VisitorRequest.Enter)]
+[DelegateRequest(1, 256, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorDeclaration(SfCursorDeclaration node, TContext ctx)
 	{
 		base.EnterNodeCompound(node, ctx);
@@ -518,7 +518,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of CursorDeclaration.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 256, VisitorRequest.Exit)]
+[DelegateRequest(1, 256, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorDeclaration(SfCursorDeclaration node, TContext ctx)
 	{
 		base.ExitNodeCompound(node, ctx);
@@ -562,7 +562,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DefaultDDLCollation.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 257, VisitorRequest.Enter)]
+[DelegateRequest(1, 257, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDefaultDDLCollation(SfDefaultDDLCollation node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -573,7 +573,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DefaultDDLCollation.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 257, VisitorRequest.Exit)]
+[DelegateRequest(1, 257, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDefaultDDLCollation(SfDefaultDDLCollation node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -617,7 +617,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DefaultMode.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 258, VisitorRequest.Enter)]
+[DelegateRequest(1, 258, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDefaultMode(SfDefaultMode node, TContext ctx)
 	{
 		EnterNodeVariableDeclarationMode(node, ctx);
@@ -628,7 +628,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DefaultMode.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 258, VisitorRequest.Exit)]
+[DelegateRequest(1, 258, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDefaultMode(SfDefaultMode node, TContext ctx)
 	{
 		ExitNodeVariableDeclarationMode(node, ctx);
@@ -672,7 +672,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DefaultSequenceColumnOption.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 259, VisitorRequest.Enter)]
+[DelegateRequest(1, 259, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDefaultSequenceColumnOption(SfDefaultSequenceColumnOption node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -683,7 +683,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DefaultSequenceColumnOption.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 259, VisitorRequest.Exit)]
+[DelegateRequest(1, 259, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDefaultSequenceColumnOption(SfDefaultSequenceColumnOption node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -727,7 +727,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DollarCharacterExpression.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 260, VisitorRequest.Enter)]
+[DelegateRequest(1, 260, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDollarCharacterExpression(SfDollarCharacterExpression node, TContext ctx)
 	{
 		EnterNodeExpr(node, ctx);
@@ -738,7 +738,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DollarCharacterExpression.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 260, VisitorRequest.Exit)]
+[DelegateRequest(1, 260, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDollarCharacterExpression(SfDollarCharacterExpression node, TContext ctx)
 	{
 		ExitNodeExpr(node, ctx);
@@ -782,7 +782,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DoubleDollarSignBody.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 261, VisitorRequest.Enter)]
+[DelegateRequest(1, 261, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDoubleDollarSignBody(SfDoubleDollarSignBody node, TContext ctx)
 	{
 		base.EnterNodeRoutineBody(node, ctx);
@@ -793,7 +793,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DoubleDollarSignBody.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 261, VisitorRequest.Exit)]
+[DelegateRequest(1, 261, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDoubleDollarSignBody(SfDoubleDollarSignBody node, TContext ctx)
 	{
 		base.ExitNodeRoutineBody(node, ctx);
@@ -837,7 +837,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DropFunction.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 262, VisitorRequest.Enter)]
+[DelegateRequest(1, 262, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDropFunction(SfDropFunction node, TContext ctx)
 	{
 		base.EnterNodeDropFunction(node, ctx);
@@ -848,7 +848,7 @@ public abstract partial class SfDelegateProvider<TContext> : SqlDelegateProvider
 	/// </summary>
 	/// <param name="node">A node that correspond to the sintax of DropFunction.</param>
 	/// <param name="ctx">User defined context of the visitor.</param>
-[DelegateRequest(1, 262, VisitorRequest.Exit)]
+[DelegateRequest(1, 262, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDropFunction(SfDropFunction node, TContext ctx)
 	{
 		base.ExitNodeDropFunction(node, ctx);

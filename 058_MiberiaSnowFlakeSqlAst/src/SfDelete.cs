@@ -7,11 +7,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
-using Zenletia.Common.Utils.Messages;
 using ComponentModel = System.ComponentModel;
 using Miberia.AnsiSql.AST;
 namespace Miberia.SnowFlake.Sql.Ast

@@ -21,7 +21,7 @@ public class SfDollarQuotedString : SqlAtom, ISqlSynAtom
 
 	private SfDollarQuotedString() { }
 
-	protected override Flag Flags => (Flag)(int)AtomFlags.TriviaText.Print;
+	protected override Flag Flags => Flag.MultiLineString;
 
 	public override bool SEquals(IAst other)
 	{

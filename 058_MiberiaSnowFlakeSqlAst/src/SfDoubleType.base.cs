@@ -23,7 +23,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public readonly SqlKeyword Double;
 
         //------------ Methods to implement in SfDoubleType ------------
-        public override SqlType Value {get{ return SqlType.DoubleType;}}
+        public override SqlType Value {get{ return SqlType.Double;}}
         public override System.Collections.Generic.IEnumerable<string> Names { get { yield return string.Empty; } }
         public override string GetName(NameFormat format)
         {

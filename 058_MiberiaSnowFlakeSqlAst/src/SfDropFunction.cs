@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Providers;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 

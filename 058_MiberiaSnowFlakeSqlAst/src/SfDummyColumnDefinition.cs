@@ -4,6 +4,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
+using Miberia.AnsiSql.AST;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.SnowFlake.Sql.Ast
     {

@@ -215,7 +215,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // Passing a new THEN keyword instead of the old token means trivia attached to the old
             // THEN is not carried over when then is given.
             var _clone = SfEmit.Instance.CreateElseIf (
-                elseIfStart ?? this.ElseIfStart, this.Lpar, conditionalExpression ?? this.ConditionalExpression, this.Rpar, then != null ? (then == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.THEN : (Option<SqlKeyword>)Option.Empty) : this.Then, statements ?? this.Statements
+                elseIfStart ?? this.ElseIfStart, this.Lpar, conditionalExpression ?? this.ConditionalExpression, this.Rpar, then != null ? (then == true ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Then : (Option<SqlKeyword>)Option.Empty) : this.Then, statements ?? this.Statements
                 );
             this.TrackCopy(_clone, trackerTokenSource);
             return _clone;

@@ -50,13 +50,13 @@ namespace Miberia.SnowFlake.Sql.Ast
             #region reverse
 
             (reverse ?? forRangeBodyReverseDefaultValue) ? 
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REVERSE, comments) : 
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Reverse, comments) : 
             Option<SqlKeyword>.Empty
 
             #endregion
             ,
             leftExpr,
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TO, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.To, comments),
             rightExpr,
             
             #region byExpr
@@ -189,7 +189,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfGlobal Global(Comments comments = default(Comments))
         {
             return CreateGlobal(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.GLOBAL, comments));
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Global, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -207,7 +207,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfLocal Local(Comments comments = default(Comments))
         {
             return CreateLocal(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LOCAL, comments));
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Local, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -229,9 +229,9 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             return CreateIdentifierName(
             Miberia.SnowFlake.Sql.Ast.SfEmit.Instance.Keyword(Miberia.SnowFlake.Sql.Ast.Keyword.Identifier, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             argument,
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments)
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
             );
         }
 
@@ -264,11 +264,11 @@ namespace Miberia.SnowFlake.Sql.Ast
             // The IF keyword is built twice, once to open the statement and once after END to
             // close it. The same comments value goes to every keyword and parenthesis built here.
             return CreateIfStatement(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.IF, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.If, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             conditionalExpression,
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.THEN, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Then, comments),
             
             #region statements
 
@@ -287,8 +287,8 @@ namespace Miberia.SnowFlake.Sql.Ast
             Option.New(@else),
 
             #endregion
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.END, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.IF, comments));
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.If, comments));
         }
 
         /// <summary>
@@ -390,7 +390,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             return CreateMaxDataExtensionTime(
             Miberia.SnowFlake.Sql.Ast.SfEmit.Instance.Keyword(Miberia.SnowFlake.Sql.Ast.Keyword.MaxDataExtensionTimeInDays, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.EQUAL, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments),
             days);
         }
 
@@ -457,9 +457,9 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             return CreateObjectConstruct(
             name,
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             jsonObjectContent,
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments));
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -487,7 +487,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             return CreateObjectConstructEntry(
             key,
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.COMMA, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments),
             value);
         }
 
@@ -608,7 +608,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         Comments comments = default(Comments))
         {
             return CreateProcedureJsBody(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AS, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
             Miberia.SnowFlake.Sql.Ast.SfEmit.Instance.Punctuator(Miberia.SnowFlake.Sql.Ast.Punctuator.OpeningDoubleDollarSign, comments),
             procedureBody ?? Zenletia.JavaScript.AST.JSEmit.Instance.Program(null),
             Miberia.SnowFlake.Sql.Ast.SfEmit.Instance.Punctuator(Miberia.SnowFlake.Sql.Ast.Punctuator.ClosingDoubleDollarSign, comments)
@@ -802,15 +802,15 @@ namespace Miberia.SnowFlake.Sql.Ast
             #region with
 
             (with ?? rowAccessPolicyWithDefaultValue) ? 
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments) : 
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : 
             Option<SqlKeyword>.Empty,
 
             #endregion
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ROW, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ACCESS, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.POLICY, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Access, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments),
             policyName,
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
             
             #region columnNames
 
@@ -849,11 +849,11 @@ namespace Miberia.SnowFlake.Sql.Ast
         Comments comments = default(Comments))
         {
             return CreateShowPrimaryKeysStatement(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SHOW, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PRIMARY, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.KEYS, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.IN, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATABASE, comments)
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Show, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Primary, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Keys, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Database, comments)
             );
         }
 
@@ -883,7 +883,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         Comments comments = default(Comments))
         {
             return CreateShowStatement(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SHOW, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Show, comments),
             objectKind);
         }
 
@@ -933,7 +933,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             #region semicolon
 
             (semicolon ?? statSemicolonDefaultValue) ? 
-            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.SEMICOLON, comments) : 
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments) : 
             Option<SqlPunctuator>.Empty);
             
             #endregion
@@ -997,7 +997,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // The scope is placed before TEMPORARY, and the comments go on TEMPORARY only.
             return CreateTableScope(
             Option.New(scope),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TEMPORARY, comments));
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Temporary, comments));
         }
 
         [ExcludeFromCodeCoverage]

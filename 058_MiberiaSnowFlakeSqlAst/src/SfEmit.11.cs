@@ -34,9 +34,9 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfUnpivot Unpivot(SqlFromElement relatedQuery, SqlName valueColumn, SqlName nameColumn, SqlColumnNameList columnNamesList = null,
             Comments comments = default)
-            => CreateUnpivot(relatedQuery, Instance.Keyword(SfKeywordKind.Unpivot, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+            => CreateUnpivot(relatedQuery, Instance.Keyword(SfKeywordKind.Unpivot, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 valueColumn, SqlEmit.Instance.Keyword(AnsiKeyword.For, comments), nameColumn, SqlEmit.Instance.Keyword(AnsiKeyword.In, comments), 
-                columnNamesList ?? SqlEmit.Instance.ColumnNameList(), SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                columnNamesList ?? SqlEmit.Instance.ColumnNameList(), SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
         /// <summary>
         /// The internal Create* methods take every token explicitly. Callers such as rewriters or
         /// parsers can reuse tokens that already exist instead of fresh ones.
@@ -67,8 +67,8 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SfUsing Using(bool? lpar=null, Sequence<ISqlUsingItem, SqlComma> arguments= null, bool? rpar= null, SqlAsCorrelationName alias= null, Comments comments= default)
-            => CreateUsing(SqlEmit.Instance.Keyword(AnsiKeyword.Using, comments), (lpar ?? this.usingLparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments) : Option<SqlPunctuator>.Empty, 
-                                                                arguments ?? Sequence<ISqlUsingItem, SqlComma>.Empty, (rpar ?? this.usingRparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments) : Option<SqlPunctuator>.Empty, 
+            => CreateUsing(SqlEmit.Instance.Keyword(AnsiKeyword.Using, comments), (lpar ?? this.usingLparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, 
+                                                                arguments ?? Sequence<ISqlUsingItem, SqlComma>.Empty, (rpar ?? this.usingRparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, 
                                                                 Option.New(alias));
         [ExcludeFromCodeCoverage]
         internal SfUsing CreateUsing(SqlKeyword @using, Option<SqlPunctuator> lpar, Sequence<ISqlUsingItem, SqlComma> arguments, Option<SqlPunctuator> rpar, Option<SqlAsCorrelationName> alias)
@@ -82,7 +82,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfUsingTemplateTableSource UsingTemplateTableSource(ISqlQuery query, Comments comments= default)
             => CreateUsingTemplateTableSource(SqlEmit.Instance.Keyword(AnsiKeyword.Using, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Template, comments),
-                                               SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments), query, SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                                               SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments), query, SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
         [ExcludeFromCodeCoverage]
         internal SfUsingTemplateTableSource CreateUsingTemplateTableSource(SqlKeyword @using, SqlKeyword template, SqlPunctuator lpar, ISqlQuery query,
                                                            SqlPunctuator rpar)
@@ -120,8 +120,8 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SfWhile While(SqlExpr condition, SqlBaseLoopBody body, Comments comments= default)
-            => CreateWhile(SqlEmit.Instance.Keyword(AnsiKeyword.While, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments), 
-                            condition, SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments), body);
+            => CreateWhile(SqlEmit.Instance.Keyword(AnsiKeyword.While, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments), 
+                            condition, SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments), body);
         [ExcludeFromCodeCoverage]
         internal SfWhile CreateWhile(SqlKeyword @while, SqlPunctuator lpar, SqlExpr condition, SqlPunctuator rpar, SqlBaseLoopBody body)
             => new SfWhile(@while, lpar, condition, rpar, body);
@@ -151,30 +151,30 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SfAtBeforeKeyword AtBeforeKeyword(AtBefore kind, Comments comments = default)
-            => new SfAtBeforeKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfAtBeforeKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfCascadeRestrictKeyword CascadeRestrictKeyword(CascadeRestrict kind, Comments comments = default)
-            => new SfCascadeRestrictKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfCascadeRestrictKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfDdlConfigurationKeyword DdlConfigurationKeyword(DdlConfigurationOption kind, Comments comments = default)
-            => new SfDdlConfigurationKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfDdlConfigurationKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         /// <summary>
         /// The text is stored exactly as given. No quoting or escaping happens here.
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SfDollarQuotedString DollarQuotedString(string value, Comments comments = default)
-            => new SfDollarQuotedString(value, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfDollarQuotedString(value, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfFileTypeKeyword FileTypeKeyword(FileType kind, Comments comments = default)
-            => new SfFileTypeKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfFileTypeKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfFirstAllKeyword FirstAllKeyword(FirstAll kind, Comments comments = default)
-            => new SfFirstAllKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfFirstAllKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         /// <summary>
         /// The kind here is the dialect keyword enum, which differs from the ANSI keyword used in
@@ -182,50 +182,50 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SfKeyword Keyword(Keyword kind, Comments comments = default)
-            => new SfKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfLanguagueNameKeyword LanguagueNameKeyword(LanguageName kind, Comments comments = default)
-            => new SfLanguagueNameKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfLanguagueNameKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfMultiLineLiteral MultiLineLiteral(string value, Comments comments = default)
-            => new SfMultiLineLiteral(value, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfMultiLineLiteral(value, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfObjectConstructKeyword ObjectConstructKeyword(ObjectConstructName kind, Comments comments = default)
-            => new SfObjectConstructKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfObjectConstructKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfOperator Operator(Operator kind, Comments comments = default)
-            => new SfOperator(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfOperator(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfProcedureBodyString ProcedureBodyString(string value, Comments comments = default)
-            => new SfProcedureBodyString(value, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfProcedureBodyString(value, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfPunctuator Punctuator(Punctuator kind, Comments comments = default)
-            => new SfPunctuator(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfPunctuator(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfRefreshModeTypeKeyword RefreshModeTypeKeyword(RefreshModeType kind, Comments comments = default)
-            => new SfRefreshModeTypeKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfRefreshModeTypeKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfSystemFunctionNameKeyword SystemFunctionNameKeyword(SystemFunctionName kind, Comments comments = default)
-            => new SfSystemFunctionNameKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfSystemFunctionNameKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfTimestampOffsetStatementKeyword TimestampOffsetStatementKeyword(TimestampOffsetStatement kind, Comments comments = default)
-            => new SfTimestampOffsetStatementKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfTimestampOffsetStatementKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfShowObjectKindKeyword ShowObjectKindKeyword(ShowObjectKind kind, Comments comments = default)
-            => new SfShowObjectKindKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfShowObjectKindKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
 
         [ExcludeFromCodeCoverage]
         public SfStorageKindKeyword StorageKindKeyword(StorageKind kind, Comments comments = default)
-            => new SfStorageKindKeyword(kind, CreateEmitMetadata(SfLanguageServices.Instance, comments));
+            => new SfStorageKindKeyword(kind, ref CreateEmitMetadata(SfLanguageServices.Instance, comments, out _));
     }
 }

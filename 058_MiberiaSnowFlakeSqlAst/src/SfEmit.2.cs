@@ -15,7 +15,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	public SfWhenClause WhenClause(SqlExpr expression, Comments comments = default(Comments))
 	{
 		// The comments attach to the WHEN keyword, which is the only token this method creates.
-		var when = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.@when, comments);
+		var when = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.When, comments);
 		return CreateWhenClause(when, expression);
 	}
 
@@ -28,8 +28,8 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfCreateDcmProject CreateDcmProject(SqlIdent dcm, SqlName name, SqlOrReplace? orReplace = default(SqlOrReplace?), Sequence<SfDcmClause>? clauses = default(Sequence<SfDcmClause>?), Comments comments = default(Comments))
 	{
-		var create = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.create, comments);
-		var project = Instance.Keyword(keyword: global::Miberia.SnowFlake.Sql.Ast.Keyword.Project, comments);
+		var create = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Create, comments);
+		var project = Instance.Keyword(global::Miberia.SnowFlake.Sql.Ast.Keyword.Project, comments);
 		// CREATE comes from the ANSI keyword set and PROJECT from this dialect's set, and both
 		// receive the same comments value. A null orReplace becomes an empty option, and null
 		// clauses become an empty sequence.
@@ -47,7 +47,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	public SfDcmAfter DcmAfter(SqlName predecessor, Comments comments = default(Comments))
 	{
 		// Builds AFTER predecessor, where the predecessor is given as a name.
-		var after = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.after, comments);
+		var after = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.After, comments);
 		return CreateDcmAfter(after: after, predecessor: predecessor);
 	}
 
@@ -73,14 +73,14 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmAsCopy DcmAsCopy(SqlName target, SqlIdent stage, bool? dot = default, SqlName? qualifier = default(SqlName?), Comments comments = default(Comments))
 	{
-		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.aas, comments);
-		var copy_ = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.copy, comments);
-		var into = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.@into, comments);
-		var from = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.from, comments);
+		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Aas, comments);
+		var copy_ = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Copy_, comments);
+		var into = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Into, comments);
+		var from = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.From, comments);
 		// The dot operator is built only when the flag is true. A null flag falls back to
 		// dcmAsCopyDotDefaultValue. The qualifier is wrapped separately, so a qualifier can be
 		// present with no dot and a dot can be present with no qualifier.
-		Option<SqlOperator> dot_ = (dot ?? dcmAsCopyDotDefaultValue) ? global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(@operator: global::Miberia.AnsiSql.AST.Operator.dot, comments: comments) : Option<SqlOperator>.Empty;
+		Option<SqlOperator> dot_ = (dot ?? dcmAsCopyDotDefaultValue) ? global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Dot, comments: comments) : Option<SqlOperator>.Empty;
 		var dcmAsCopy = CreateDcmAsCopy(aas: aas, copy_: copy_, into: into, target: target, from: from, stage: stage, dot: dot_, qualifier: Option.New<SqlName>(qualifier));
 		return dcmAsCopy;
 	}
@@ -94,7 +94,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmAsQuery DcmAsQuery(SfDcmSelect? query = default(SfDcmSelect?), Comments comments = default(Comments))
 	{
-		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.aas, comments);
+		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Aas, comments);
 		// A null query is replaced with a DcmSelect built with default comments, which has an
 		// empty select list and no FROM. The comments passed here go on the AS keyword only, not
 		// on the default select.
@@ -126,7 +126,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	{
 		// The assignment uses the ANSI equal operator as its "=" token, and the comments attach to
 		// that operator.
-		var assign = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(@operator: global::Miberia.AnsiSql.AST.Operator.equal, comments);
+		var assign = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Equal, comments);
 		return CreateDcmAssignment(name: name, assign: assign, value: value);
 	}
 
@@ -154,7 +154,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmFrom DcmFrom(SqlName name, SfDcmWhere? @where = default(SfDcmWhere?), Comments comments = default(Comments))
 	{
-		var from = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.from, comments);
+		var from = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.From, comments);
 		// A null where becomes an empty option, so FROM name can stand alone.
 		return CreateDcmFrom(from: from, name: name, where: Option.New<SfDcmWhere>(@where));
 	}
@@ -169,7 +169,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	public SfDcmFromClause DcmFromClause(SqlExpr value, Comments comments = default(Comments))
 	{
 		// Unlike DcmFrom, this takes an arbitrary expression and has no WHERE part.
-		var from = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.from, comments);
+		var from = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.From, comments);
 		return CreateDcmFromClause(from: from, value: value);
 	}
 
@@ -182,13 +182,13 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmIfAction DcmIfAction(SqlCall call, SfDcmSelect? query = default(SfDcmSelect?), Comments comments = default(Comments))
 	{
-		var if_ = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.@if, comments);
-		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var exists = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.exists, comments);
-		var lpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
-		var rpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
-		var then = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.then, comments);
+		var if_ = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.If, comments);
+		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var exists = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Exists, comments);
+		var lpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
+		var rpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
+		var then = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Then, comments);
 		// The tokens end up in the order IF ( EXISTS ( query ) ) THEN call. lpar pairs with rpar2
 		// as the outer parentheses and lpar2 with rpar as the inner ones, so swapping rpar and
 		// rpar2 in this call would change which token carries which position. A null query becomes
@@ -219,11 +219,11 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmMetricParameters DcmMetricParameters(SqlName name, SqlName columnName, SqlDataType columnType, Comments comments = default(Comments))
 	{
-		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var table = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.table, comments);
-		var lpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
-		var rpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
+		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var table = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Table, comments);
+		var lpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
+		var rpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
 		// The tokens end up in the order ( name TABLE ( columnName columnType ) ). lpar and rpar2
 		// enclose the whole list, and lpar2 and rpar enclose the column pair.
 		var dcmMetricParameters = CreateDcmMetricParameters(lpar: lpar, name: name, table: table, lpar2: lpar_2, columnName: columnName, columnType: columnType, rpar: rpar, rpar2: rpar_2);
@@ -239,9 +239,9 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmOnTable DcmOnTable(SqlName name, Comments comments = default(Comments))
 	{
-		var on = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.on, comments);
+		var on = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.On, comments);
 		// Builds ON TABLE name. Both keywords come from the ANSI set and share the comments value.
-		var table = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.table, comments);
+		var table = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Table, comments);
 		var dcmOnTable = CreateDcmOnTable(on: on, table: table, name: name);
 		return dcmOnTable;
 	}
@@ -301,7 +301,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmSelect DcmSelect(SfDcmSelectList? list = default(SfDcmSelectList?), SfDcmFrom? from = default(SfDcmFrom?), Comments comments = default(Comments))
 	{
-		var select = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.select, comments);
+		var select = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Select, comments);
 		// A null list becomes an empty DcmSelectList, and a null from becomes an empty option, so
 		// the node never holds null children.
 		var dcmSelect = CreateDcmSelect(select: select, list: list ?? Instance.DcmSelectList(comments: default(Comments)), from: Option.New<SfDcmFrom>(from));
@@ -320,7 +320,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 		// A true flag yields a ".." punctuator in front of the items, and false yields an empty
 		// option. A null flag uses dcmSelectListPointerDefaultValue, so callers that pass nothing
 		// get whatever that field holds.
-		Option<SqlPunctuator> pointer_ = (pointer ?? dcmSelectListPointerDefaultValue) ? global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.dotdot, comments) : Option<SqlPunctuator>.Empty;
+		Option<SqlPunctuator> pointer_ = (pointer ?? dcmSelectListPointerDefaultValue) ? global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Pointer, comments) : Option<SqlPunctuator>.Empty;
 		var dcmSelectList = CreateDcmSelectList(pointer: pointer_, items: items ?? (Sequence<SqlExpr, SqlComma>)Sequence<SqlExpr, SqlComma>.Empty);
 		return dcmSelectList;
 	}
@@ -341,7 +341,7 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	public SfDcmSemanticDimension DcmSemanticDimension(SqlName name, SqlName source, Comments comments = default(Comments))
 	{
 		// Builds name AS source.
-		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.aas, comments);
+		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Aas, comments);
 		var dcmSemanticDimension = CreateDcmSemanticDimension(name: name, aas: aas, source: source);
 		return dcmSemanticDimension;
 	}
@@ -355,8 +355,8 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmSemanticDimensions DcmSemanticDimensions(SqlIdent dimensions, Sequence<SfDcmSemanticDimension, SqlComma>? items = default(Sequence<SfDcmSemanticDimension, SqlComma>?), Comments comments = default(Comments))
 	{
-		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
+		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
 		// Null items become an empty comma-separated sequence. The parentheses are still emitted,
 		// so an empty list prints as "( )".
 		var dcmSemanticDimensions = CreateDcmSemanticDimensions(dimensions: dimensions, lpar: lpar, items: items ?? (Sequence<SfDcmSemanticDimension, SqlComma>)Sequence<SfDcmSemanticDimension, SqlComma>.Empty, rpar: rpar);
@@ -372,9 +372,9 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmSemanticMetric DcmSemanticMetric(SqlName name, SqlIdent function, SqlName argument, Comments comments = default(Comments))
 	{
-		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.aas, comments);
-		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
+		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Aas, comments);
+		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
 		// The tokens end up in the order name AS function ( argument ), with exactly one argument.
 		var dcmSemanticMetric = CreateDcmSemanticMetric(name: name, aas: aas, function: function, lpar: lpar, argument: argument, rpar: rpar);
 		return dcmSemanticMetric;
@@ -389,8 +389,8 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmSemanticMetrics DcmSemanticMetrics(SqlIdent metrics, Sequence<SfDcmSemanticMetric, SqlComma>? items = default(Sequence<SfDcmSemanticMetric, SqlComma>?), Comments comments = default(Comments))
 	{
-		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
+		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
 		// Null items become an empty sequence, and the parentheses are emitted even when there are
 		// no metrics.
 		var dcmSemanticMetrics = CreateDcmSemanticMetrics(metrics: metrics, lpar: lpar, items: items ?? (Sequence<SfDcmSemanticMetric, SqlComma>)Sequence<SfDcmSemanticMetric, SqlComma>.Empty, rpar: rpar);
@@ -406,12 +406,12 @@ public partial class SfEmit: global::Zenletia.Common.AST.Emit
 	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public SfDcmSemanticRelationship DcmSemanticRelationship(SqlName name, SqlName leftAlias, SqlName leftColumn, SqlName rightAlias, SqlName rightColumn, Comments comments = default(Comments))
 	{
-		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.aas, comments);
-		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
-		var references = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyword: global::Miberia.AnsiSql.AST.Keyword.references, comments);
-		var lpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.lpar, comments);
-		var rpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuator: global::Miberia.AnsiSql.AST.Punctuator.rpar, comments);
+		var aas = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Aas, comments);
+		var lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
+		var references = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.References, comments);
+		var lpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
+		var rpar_2 = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
 		// The tokens end up in the order name AS leftAlias ( leftColumn ) REFERENCES rightAlias (
 		// rightColumn ). The first pair of parentheses belongs to the left column and the second
 		// pair to the right column.

@@ -25,9 +25,9 @@ namespace Miberia.SnowFlake.Sql.Ast
             Comments comments = default)
             => CreateDcmSemanticRelationships(
                 relationships,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 items ?? Sequence<SfDcmSemanticRelationship, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 
         /// <summary>
         /// Internal constructor path that takes every token ready-made; the public overload fills
@@ -57,13 +57,13 @@ namespace Miberia.SnowFlake.Sql.Ast
             Comments comments = default)
             => CreateDcmSemanticTable(
                 alias,
-                SqlEmit.Instance.Keyword(AnsiKeyword.AS, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments),
                 source,
-                SqlEmit.Instance.Keyword(AnsiKeyword.PRIMARY, comments),
-                SqlEmit.Instance.Keyword(AnsiKeyword.KEY, comments),
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Primary, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Key, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 keyColumn,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 
         [ExcludeFromCodeCoverage]
         internal SfDcmSemanticTable CreateDcmSemanticTable(
@@ -90,10 +90,10 @@ namespace Miberia.SnowFlake.Sql.Ast
             Sequence<SfDcmSemanticTable, SqlComma>? entries = null,
             Comments comments = default)
             => CreateDcmSemanticTables(
-                SqlEmit.Instance.Keyword(AnsiKeyword.TABLES, comments),
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Tables, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 entries ?? Sequence<SfDcmSemanticTable, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 
         [ExcludeFromCodeCoverage]
         internal SfDcmSemanticTables CreateDcmSemanticTables(
@@ -143,9 +143,9 @@ namespace Miberia.SnowFlake.Sql.Ast
             Sequence<SfDcmTableColumn, SqlComma>? columns = null,
             Comments comments = default)
             => CreateDcmTableColumns(
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 columns ?? Sequence<SfDcmTableColumn, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 
         [ExcludeFromCodeCoverage]
         internal SfDcmTableColumns CreateDcmTableColumns(
@@ -168,9 +168,9 @@ namespace Miberia.SnowFlake.Sql.Ast
             Comments comments = default)
             => CreateDcmTaskDefaults(
                 taskDefaults,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 assignments ?? Sequence<SfDcmAssignment, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 
         [ExcludeFromCodeCoverage]
         internal SfDcmTaskDefaults CreateDcmTaskDefaults(
@@ -208,9 +208,9 @@ namespace Miberia.SnowFlake.Sql.Ast
             Sequence<SfDcmViewColumn, SqlComma>? columns = null,
             Comments comments = default)
             => CreateDcmViewColumns(
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 columns ?? Sequence<SfDcmViewColumn, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 
         [ExcludeFromCodeCoverage]
         internal SfDcmViewColumns CreateDcmViewColumns(
@@ -231,7 +231,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             SqlExpr expr,
             Comments comments = default)
             => CreateDcmWhere(
-                SqlEmit.Instance.Keyword(AnsiKeyword.WHERE, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Where, comments),
                 expr);
 
         [ExcludeFromCodeCoverage]
@@ -270,13 +270,13 @@ namespace Miberia.SnowFlake.Sql.Ast
             SqlName roleName,
             Comments comments = default)
             => CreateGrantOwnership(
-                SqlEmit.Instance.Keyword(AnsiKeyword.GRANT, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Grant, comments),
                 ownership,
-                SqlEmit.Instance.Keyword(AnsiKeyword.ON, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
                 objectKind,
                 name,
-                SqlEmit.Instance.Keyword(AnsiKeyword.TO, comments),
-                SqlEmit.Instance.Keyword(AnsiKeyword.ROLE, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.To, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Role, comments),
                 roleName);
 
         [ExcludeFromCodeCoverage]
@@ -305,14 +305,14 @@ namespace Miberia.SnowFlake.Sql.Ast
             Sequence<SqlExpr, SqlComma>? expressions = null,
             Comments comments = default)
             => CreateSetMultipleVariables(
-                SqlEmit.Instance.Keyword(AnsiKeyword.SET, comments),
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 names ?? Sequence<SqlName, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments),
                 SqlEmit.Instance.Operator(AnsiOperator.Assign, comments),
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 expressions ?? Sequence<SqlExpr, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 
         /// <summary>
         /// lpar2 and rpar2 wrap the expression list; lpar and rpar wrap the names.
@@ -342,7 +342,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             SqlExpr expression,
             Comments comments = default)
             => CreateSetSingleVariable(
-                SqlEmit.Instance.Keyword(AnsiKeyword.SET, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments),
                 name,
                 SqlEmit.Instance.Operator(AnsiOperator.Assign, comments),
                 expression);
@@ -367,7 +367,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfCopyGrants CopyGrants(
             Comments comments = default)
             => CreateCopyGrants(
-                SqlEmit.Instance.Keyword(AnsiKeyword.COPY, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Copy_, comments),
                 Instance.Keyword(Sql.Ast.Keyword.Grants, comments));
 
         [ExcludeFromCodeCoverage]
@@ -387,7 +387,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfCopyTags CopyTags(
             Comments comments = default)
             => CreateCopyTags(
-                SqlEmit.Instance.Keyword(AnsiKeyword.COPY, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Copy_, comments),
                 Instance.Keyword(Sql.Ast.Keyword.Tags, comments));
 
         [ExcludeFromCodeCoverage]
@@ -491,7 +491,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             Comments comments = default)
             => CreateWithProvision(
                 (with ?? withProvisionWithDefaultValue)
-                ? SqlEmit.Instance.Keyword(AnsiKeyword.WITH, comments)
+                ? SqlEmit.Instance.Keyword(AnsiKeyword.With, comments)
                 : Option<SqlKeyword>.Empty,
                 properties ?? Sequence<SqlNameExprValue>.Empty);
 
@@ -528,12 +528,12 @@ namespace Miberia.SnowFlake.Sql.Ast
             Sequence<ISqlDdlOption>? options = null,
             Comments comments = default)
             => CreateCreateStandardDatabase(
-                SqlEmit.Instance.Keyword(AnsiKeyword.CREATE, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments),
                 Option.New(orReplace),
                 (transient ?? createStandardDatabaseTransientDefaultValue)
                 ? Instance.Keyword(Sql.Ast.Keyword.Transient, comments)
                 : Option<SfKeyword>.Empty,
-                SqlEmit.Instance.Keyword(AnsiKeyword.DATABASE, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Database, comments),
                 Option.New(ifNotExists),
                 name,
                 options ?? Sequence<ISqlDdlOption>.Empty);
@@ -573,12 +573,12 @@ namespace Miberia.SnowFlake.Sql.Ast
             Sequence<ISqlDdlOption>? options = null,
             Comments comments = default)
             => CreateCreateSchema(
-                SqlEmit.Instance.Keyword(AnsiKeyword.CREATE, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments),
                 Option.New(orReplace),
                 (transient ?? createSchemaTransientDefaultValue)
                 ? Instance.Keyword(Sql.Ast.Keyword.Transient, comments)
                 : Option<SfKeyword>.Empty,
-                SqlEmit.Instance.Keyword(AnsiKeyword.SCHEMA, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments),
                 Option.New(ifNotExists),
                 name ?? SqlEmit.Instance.SchemaNameClause(null),
                 options ?? Sequence<ISqlDdlOption>.Empty);
@@ -641,8 +641,8 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             Comments comments = default)
             => CreateDropSchema(
-                    SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments),
-                    SqlEmit.Instance.Keyword(AnsiKeyword.SCHEMA, comments),
+                    SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments),
+                    SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments),
                     Option.New(ifExists),
                     schemaName,
                     Option.New(cascadeRestrictKeyword));

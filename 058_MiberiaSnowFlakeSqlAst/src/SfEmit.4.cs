@@ -20,7 +20,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfContactPurposePair ContactPurposePair(SqlName purpose, SqlName contactName, Comments comments = new Comments())
+	public SfContactPurposePair ContactPurposePair(SqlName purpose, SqlName contactName, Comments comments = default)
 	{
 		// The pair is written as purpose = contactName, with the comments attached to the equals
 		// operator.
@@ -34,11 +34,11 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfPrivacyPolicyEntityKey PrivacyPolicyEntityKey(SqlName columnName, Comments comments = new Comments())
+	public SfPrivacyPolicyEntityKey PrivacyPolicyEntityKey(SqlName columnName, Comments comments = default)
 	{
 		// The same comments value is passed to all five tokens this method builds, so each token
 		// receives it.
-		return CreatePrivacyPolicyEntityKey(Instance.Keyword(Keyword.Entity, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Key, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.LParToken, comments), columnName, SqlEmit.Instance.Punctuator(AnsiPunctuator.RParToken, comments));
+		return CreatePrivacyPolicyEntityKey(Instance.Keyword(Ast.Keyword.Entity, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Key, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments), columnName, SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -48,12 +48,12 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfWithAggregationPolicy WithAggregationPolicy(SqlName policyName, bool? @with = null, Comments comments = new Comments())
+	public SfWithAggregationPolicy WithAggregationPolicy(SqlName policyName, bool? @with = null, Comments comments = default)
 	{
 		// A null with falls back to withAggregationPolicyWithDefaultValue, so only an explicit
 		// true or false overrides it; when the result is false the WITH keyword is left out
 		// entirely (an empty Option) rather than emitted.
-		return CreateWithAggregationPolicy(((!@with.HasValue) ? withAggregationPolicyWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Aggregation, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Policy, comments), policyName);
+		return CreateWithAggregationPolicy(((!@with.HasValue) ? withAggregationPolicyWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Aggregation, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Policy, comments), policyName);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -63,11 +63,11 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfWithContactClause WithContactClause(bool? @with = null, Sequence<SfContactPurposePair, SqlComma> purposePairs = null, Comments comments = new Comments())
+	public SfWithContactClause WithContactClause(bool? @with = null, Sequence<SfContactPurposePair, SqlComma> purposePairs = null, Comments comments = default)
 	{
 		// A null with falls back to withContactClauseWithDefaultValue; the parentheses are always
 		// emitted, so a null purposePairs yields an empty pair list inside CONTACT ( ).
-		return CreateWithContactClause(((!@with.HasValue) ? withContactClauseWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Contact, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.LParToken, comments), (purposePairs == null) ? Sequence<SfContactPurposePair, SqlComma>.Empty : purposePairs, SqlEmit.Instance.Punctuator(AnsiPunctuator.RParToken, comments));
+		return CreateWithContactClause(((!@with.HasValue) ? withContactClauseWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Contact, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments), (purposePairs == null) ? Sequence<SfContactPurposePair, SqlComma>.Empty : purposePairs, SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -77,7 +77,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfWithJoinPolicy WithJoinPolicy(SqlName policyName, bool? @with = null, Comments comments = new Comments())
+	public SfWithJoinPolicy WithJoinPolicy(SqlName policyName, bool? @with = null, Comments comments = default)
 	{
 		// A null with falls back to withJoinPolicyWithDefaultValue; JOIN and POLICY come from the
 		// ANSI keyword set because both are standard words.
@@ -91,11 +91,11 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfWithPrivacyDomain WithPrivacyDomain(SqlExpr property, bool? @with = null, Comments comments = new Comments())
+	public SfWithPrivacyDomain WithPrivacyDomain(SqlExpr property, bool? @with = null, Comments comments = default)
 	{
 		// A null with falls back to withPrivacyDomainWithDefaultValue; PRIVACY is a dialect
 		// keyword while DOMAIN comes from the ANSI set.
-		return CreateWithPrivacyDomain(((!@with.HasValue) ? withPrivacyDomainWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Privacy, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Domain, comments), property);
+		return CreateWithPrivacyDomain(((!@with.HasValue) ? withPrivacyDomainWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Privacy, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Domain, comments), property);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -105,11 +105,11 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfWithPrivacyPolicy WithPrivacyPolicy(SqlName policyName, bool? @with = null, SfPrivacyPolicyEntityKey entityKey = null, Comments comments = new Comments())
+	public SfWithPrivacyPolicy WithPrivacyPolicy(SqlName policyName, bool? @with = null, SfPrivacyPolicyEntityKey entityKey = null, Comments comments = default)
 	{
 		// A null entityKey gives an empty Option, so the ENTITY KEY part is omitted; a null with
 		// falls back to withPrivacyPolicyWithDefaultValue.
-		return CreateWithPrivacyPolicy(((!@with.HasValue) ? withPrivacyPolicyWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Privacy, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Policy, comments), policyName, Option.New(entityKey));
+		return CreateWithPrivacyPolicy(((!@with.HasValue) ? withPrivacyPolicyWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Privacy, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Policy, comments), policyName, Option.New(entityKey));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -119,14 +119,14 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfWithStorageLifecyclePolicy WithStorageLifecyclePolicy(SqlName policyName, bool? @with = null, SqlColumnNameList columnNames = null, Comments comments = new Comments())
+	public SfWithStorageLifecyclePolicy WithStorageLifecyclePolicy(SqlName policyName, bool? @with = null, SqlColumnNameList columnNames = null, Comments comments = default)
 	{
 		// A null with falls back to withStorageLifecyclePolicyWithDefaultValue; the ON keyword is
 		// always emitted even when no column names are given, in which case an empty column name
 		// list built from a null argument takes their place.
 		Option<SqlKeyword> withKeyword = ((!@with.HasValue) ? withStorageLifecyclePolicyWithDefaultValue : @with.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty;
-		SfKeyword storage = Instance.Keyword(Keyword.Storage, comments);
-		SfKeyword lifecycle = Instance.Keyword(Keyword.Lifecycle, comments);
+		SfKeyword storage = Instance.Keyword(Ast.Keyword.Storage, comments);
+		SfKeyword lifecycle = Instance.Keyword(Ast.Keyword.Lifecycle, comments);
 		SqlKeyword policy = SqlEmit.Instance.Keyword(AnsiKeyword.Policy, comments);
 		SqlName policyName2 = policyName;
 		SqlKeyword on = SqlEmit.Instance.Keyword(AnsiKeyword.On, comments);
@@ -141,7 +141,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfAlterSession AlterSession(SfAlterSessionSetOrUnset setStatement, Comments comments = new Comments())
+	public SfAlterSession AlterSession(SfAlterSessionSetOrUnset setStatement, Comments comments = default)
 	{
 		// Both ALTER and SESSION come from the ANSI keyword set; whether the statement sets or
 		// unsets parameters is decided entirely by setStatement.
@@ -155,7 +155,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfAlterSessionSet AlterSessionSet(Sequence<SfAlterSessionSetParameter, SqlComma> setParameters = null, Comments comments = new Comments())
+	public SfAlterSessionSet AlterSessionSet(Sequence<SfAlterSessionSetParameter, SqlComma> setParameters = null, Comments comments = default)
 	{
 		// A null setParameters becomes an empty sequence, so the result is SET followed by no
 		// parameters rather than a null list.
@@ -169,7 +169,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfAlterSessionSetParameter AlterSessionSetParameter(SqlName parameterName, SqlExpr expression, Comments comments = new Comments())
+	public SfAlterSessionSetParameter AlterSessionSetParameter(SqlName parameterName, SqlExpr expression, Comments comments = default)
 	{
 		// The parameter is written as name = expression, with the comments attached to the equals
 		// operator.
@@ -183,11 +183,11 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfAlterSessionUnset AlterSessionUnset(Sequence<SqlName, SqlComma> parameterNames = null, Comments comments = new Comments())
+	public SfAlterSessionUnset AlterSessionUnset(Sequence<SqlName, SqlComma> parameterNames = null, Comments comments = default)
 	{
 		// UNSET is a dialect keyword, unlike SET above; a null parameterNames becomes an empty
 		// sequence.
-		return CreateAlterSessionUnset(Instance.Keyword(Keyword.Unset, comments), (parameterNames == null) ? Sequence<SqlName, SqlComma>.Empty : parameterNames);
+		return CreateAlterSessionUnset(Instance.Keyword(Ast.Keyword.Unset, comments), (parameterNames == null) ? Sequence<SqlName, SqlComma>.Empty : parameterNames);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -197,11 +197,11 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfCreateTag CreateTag(SqlName name, SqlOrReplace orReplace = null, SqlIfNotExists ifNotExists = null, SfCommentClause commentClause = null, Comments comments = new Comments())
+	public SfCreateTag CreateTag(SqlName name, SqlOrReplace orReplace = null, SqlIfNotExists ifNotExists = null, SfCommentClause commentClause = null, Comments comments = default)
 	{
 		// Only CREATE and TAG are always emitted; OR REPLACE, IF NOT EXISTS and the comment clause
 		// are each omitted when passed as null.
-		return CreateCreateTag(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Option.New(orReplace), Instance.Keyword(Keyword.Tag, comments), Option.New(ifNotExists), name, Option.New(commentClause));
+		return CreateCreateTag(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Option.New(orReplace), Instance.Keyword(Ast.Keyword.Tag, comments), Option.New(ifNotExists), name, Option.New(commentClause));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -211,7 +211,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfDefaultNotNull DefaultNotNull(Comments comments = new Comments())
+	public SfDefaultNotNull DefaultNotNull(Comments comments = default)
 	{
 		// Builds the three fixed keywords DEFAULT NOT NULL, each carrying the same comments.
 		return CreateDefaultNotNull(SqlEmit.Instance.Keyword(AnsiKeyword.Default, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Not, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Null, comments));
@@ -224,11 +224,11 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfCreateStage CreateStage(SqlName name, SqlOrReplace orReplace = null, bool? temporary = null, SqlIfNotExists ifNotExist = null, Sequence<ISfStageOption> options = null, Comments comments = new Comments())
+	public SfCreateStage CreateStage(SqlName name, SqlOrReplace orReplace = null, bool? temporary = null, SqlIfNotExists ifNotExist = null, Sequence<ISfStageOption> options = null, Comments comments = default)
 	{
 		// A null temporary falls back to createStageTemporaryDefaultValue; a null options argument
 		// becomes an empty sequence, so the node never holds a null options list.
-		return CreateCreateStage(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Option.New(orReplace), ((!temporary.HasValue) ? createStageTemporaryDefaultValue : temporary.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Temporary, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Stage, comments), Option.New(ifNotExist), name, (options == null) ? Sequence<ISfStageOption>.Empty : options);
+		return CreateCreateStage(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Option.New(orReplace), ((!temporary.HasValue) ? createStageTemporaryDefaultValue : temporary.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Temporary, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Stage, comments), Option.New(ifNotExist), name, (options == null) ? Sequence<ISfStageOption>.Empty : options);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -250,7 +250,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfForce Force(Comments comments = new Comments())
+	public SfForce Force(Comments comments = default)
 	{
 		return CreateForce(SqlEmit.Instance.Keyword(AnsiKeyword.Force, comments));
 	}
@@ -262,7 +262,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfOrAlter OrAlter(Comments comments = new Comments())
+	public SfOrAlter OrAlter(Comments comments = default)
 	{
 		// OR and ALTER are built as two separate keyword tokens, in that order.
 		return CreateOrAlter(SqlEmit.Instance.Keyword(AnsiKeyword.Or, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments));
@@ -275,9 +275,9 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfSecure Secure(Comments comments = new Comments())
+	public SfSecure Secure(Comments comments = default)
 	{
-		return CreateSecure(Instance.Keyword(Keyword.Secure, comments));
+		return CreateSecure(Instance.Keyword(Ast.Keyword.Secure, comments));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -287,7 +287,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfTemporaryType TemporaryType(LocalGlobalKeyword? localOrGlobal = null, SfScopedTemporary scopedTemporary = null, Comments comments = new Comments())
+	public SfTemporaryType TemporaryType(LocalGlobalKeyword? localOrGlobal = null, SfScopedTemporary scopedTemporary = null, Comments comments = default)
 	{
 		// Without a LOCAL or GLOBAL choice the slot is an empty Option; a null scopedTemporary is
 		// replaced by a default ScopedTemporary node, so the TEMPORARY part is always present in
@@ -304,12 +304,12 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfCreateStream CreateStream(SqlName name, SfCreateStreamSource streamSource, SqlName sourceName, SqlOrReplace orReplace = null, SqlIfNotExists ifNotExists = null, SfCopyGrants copyGrants = null, SfAtBeforeTimeTravel atBeforeTimeTravel = null, Sequence<ISqlCreateTableOption> configurationElements = null, Comments comments = new Comments())
+	public SfCreateStream CreateStream(SqlName name, SfCreateStreamSource streamSource, SqlName sourceName, SqlOrReplace orReplace = null, SqlIfNotExists ifNotExists = null, SfCopyGrants copyGrants = null, SfAtBeforeTimeTravel atBeforeTimeTravel = null, Sequence<ISqlCreateTableOption> configurationElements = null, Comments comments = default)
 	{
 		// Every optional clause is wrapped with Option.New, so passing null for it leaves the
 		// clause out; ON is always emitted between the stream header and the source kind, and a
 		// null configurationElements becomes an empty sequence.
-		return CreateCreateStream(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Option.New(orReplace), Instance.Keyword(Keyword.Stream, comments), Option.New(ifNotExists), name, Option.New(copyGrants), SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), streamSource, sourceName, Option.New(atBeforeTimeTravel), (configurationElements == null) ? Sequence<ISqlCreateTableOption>.Empty : configurationElements);
+		return CreateCreateStream(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Option.New(orReplace), Instance.Keyword(Ast.Keyword.Stream, comments), Option.New(ifNotExists), name, Option.New(copyGrants), SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), streamSource, sourceName, Option.New(atBeforeTimeTravel), (configurationElements == null) ? Sequence<ISqlCreateTableOption>.Empty : configurationElements);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -319,9 +319,9 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfCreateStreamSourceStage CreateStreamSourceStage(Comments comments = new Comments())
+	public SfCreateStreamSourceStage CreateStreamSourceStage(Comments comments = default)
 	{
-		return CreateCreateStreamSourceStage(Instance.Keyword(Keyword.Stage, comments));
+		return CreateCreateStreamSourceStage(Instance.Keyword(Ast.Keyword.Stage, comments));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -331,7 +331,7 @@ public partial class SfEmit : Emit
 	}
 
 	[ExcludeFromCodeCoverage]
-	public SfCreateStreamSourceTable CreateStreamSourceTable(bool? external = null, Comments comments = new Comments())
+	public SfCreateStreamSourceTable CreateStreamSourceTable(bool? external = null, Comments comments = default)
 	{
 		// A null external falls back to createStreamSourceTableExternalDefaultValue; when the
 		// result is false only TABLE is emitted.

@@ -26,7 +26,7 @@ public partial class SfEmit : Emit
 		=> CreateCreateSequence(
             SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), 
             Option.New(startOption), 
-            SqlEmit.Instance.Keyword(AnsiKeyword.Sequence, comments), 
+            SqlEmit.Instance.Keyword(AnsiKeyword.Sequence_, comments), 
             Option.New(ifNotExists), 
             sequenceGeneratorName, 
             (@with ?? createSequenceWithDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, 
@@ -71,7 +71,7 @@ public partial class SfEmit : Emit
         => CreateSequenceGeneratorIncrementByOption(
             SqlEmit.Instance.Keyword(AnsiKeyword.Increment, comments), 
             (@by ?? sequenceGeneratorIncrementByOptionByDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.By, comments) : Option<SqlKeyword>.Empty, 
-            (@assign ?? sequenceGeneratorIncrementByOptionAssignDefaultValue) ? SqlEmit.Instance.Operator(Operator.Assign, comments) : Option<SqlOperator>.Empty, 
+            (@assign ?? sequenceGeneratorIncrementByOptionAssignDefaultValue) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments) : Option<SqlOperator>.Empty, 
             generatorIncrement);
 
     [ExcludeFromCodeCoverage]
@@ -97,9 +97,9 @@ public partial class SfEmit : Emit
         bool? assign = null, 
         Comments comments = default)
         => CreateSequenceGeneratorStartWithOption(
-            SqlEmit.Instance.Keyword(AnsiKeyword.Start, comments), 
+            SqlEmit.Instance.Keyword(AnsiKeyword.Startt, comments), 
             (@with ?? sequenceGeneratorStartWithOptionWithDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.With, comments) : Option<SqlKeyword>.Empty, 
-            (@assign ?? sequenceGeneratorStartWithOptionAssignDefaultValue) ? SqlEmit.Instance.Operator(Operator.Assign, comments) : Option<SqlOperator>.Empty, 
+            (@assign ?? sequenceGeneratorStartWithOptionAssignDefaultValue) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments) : Option<SqlOperator>.Empty, 
             generatorValue);
 
     [ExcludeFromCodeCoverage]
@@ -130,9 +130,9 @@ public partial class SfEmit : Emit
         => CreateClusterBy(
             cluster, 
             SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), 
-            (@lpar ?? clusterByLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.LPar, comments) : Option<SqlPunctuator>.Empty, 
+            (@lpar ?? clusterByLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, 
             elementList is null ? Sequence<SqlExpr, SqlComma>.Empty : elementList, 
-            (@rpar ?? clusterByRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.RPar, comments) : Option<SqlPunctuator>.Empty);
+            (@rpar ?? clusterByRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
 
     [ExcludeFromCodeCoverage]
     internal SfClusterBy CreateClusterBy(
@@ -184,9 +184,9 @@ public partial class SfEmit : Emit
     public SfAlterColumnDefinition AlterColumnDefinition(SqlAlterModifyKeyword alterModify, bool? lpar = null, Sequence<SfAlterColumnDefinitionElement, SqlComma>? columnDefinitionElements = null, bool? rpar = null, Comments comments = default)
         => CreateAlterColumnDefinition(
             alterModify, 
-            (@lpar ?? alterColumnDefinitionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.LPar, comments) : Option<SqlPunctuator>.Empty, 
+            (@lpar ?? alterColumnDefinitionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, 
             columnDefinitionElements is null ? Sequence<SfAlterColumnDefinitionElement, SqlComma>.Empty : columnDefinitionElements, 
-            (@rpar ?? alterColumnDefinitionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.RPar, comments) : Option<SqlPunctuator>.Empty);
+            (@rpar ?? alterColumnDefinitionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
 
     [ExcludeFromCodeCoverage]
     internal SfAlterColumnDefinition CreateAlterColumnDefinition(
@@ -305,9 +305,9 @@ public partial class SfEmit : Emit
         Comments comments = default)
         => CreateAtBeforeTimeTravel(
             keyword,
-            SqlEmit.Instance.Punctuator(Punctuator.LPar, comments),
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             timeTravelOption,
-            SqlEmit.Instance.Punctuator(Punctuator.RPar, comments));
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
     [ExcludeFromCodeCoverage]
     internal SfAtBeforeTimeTravel CreateAtBeforeTimeTravel(
@@ -384,7 +384,7 @@ public partial class SfEmit : Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     public SfColumnDefinitionAsValue ColumnDefinitionAsValue(SqlName columnName, SqlDataType columnType, SqlExpr value, Comments comments = default)
-        => CreateColumnDefinitionAsValue(columnName, columnType, SqlEmit.Instance.Keyword(AnsiKeyword.As, comments), value);
+        => CreateColumnDefinitionAsValue(columnName, columnType, SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments), value);
 
     [ExcludeFromCodeCoverage]
     internal SfColumnDefinitionAsValue CreateColumnDefinitionAsValue(SqlName columnName, SqlDataType columnType, SqlKeyword aas, SqlExpr value)

@@ -14,7 +14,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfReadOnlyTableType ReadOnlyTableType
         (
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // The same `comments` instance is passed to every token the factory creates.
@@ -38,7 +38,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfSearchOptimizationClause SearchOptimizationClause
         (
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // ADD and SEARCH come from the ANSI keyword set. OPTIMIZATION exists only in the
@@ -67,7 +67,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         (
             SqlName policyName,
             SqlUsing? usingClause = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // The result reads SET MASKING POLICY name [USING ...]. MASKING is a dialect keyword,
@@ -119,7 +119,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         (
             SfTimestampOffsetStatementKeyword keyword,
             SqlExpr expression,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // The arrow punctuator comes from the dialect set and sits between the caller's
@@ -169,7 +169,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfVolatileTableScope VolatileTableScope
         (
-            Comments comments = new()
+            Comments comments = default
         )
         {
             return CreateVolatileTableScope
@@ -192,7 +192,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         (
             bool? with = null,
             Sequence<SqlName, SqlComma>? objectNames = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // A null `with` uses `withPriorNamesWithDefaultValue`, so whether WITH is emitted
@@ -254,7 +254,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             bool? constraint = null,
             SqlName? constraintName = null,
             SfViewConstraintProperties? properties = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // The CONSTRAINT keyword and the constraint name are chosen separately, so either can
@@ -286,7 +286,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             bool? constraint = null,
             SqlName? constraintName = null,
             SfViewConstraintProperties? properties = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // As with the unique constraint, CONSTRAINT follows its own flag and default, and
@@ -324,7 +324,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             SqlName? columnName = null,
             bool? rpar = null,
             SfViewConstraintProperties? properties = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // The CONSTRAINT keyword, the opening parenthesis and the closing parenthesis are each
@@ -365,7 +365,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             SqlExpr constraintBody,
             bool? constraint = null,
             SqlName? constraintName = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // Only the CONSTRAINT keyword and the name are optional. The caller supplies the
@@ -456,7 +456,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             bool? disable = null,
             bool? not = null,
             bool? enforced = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // Each flag is resolved on its own: null falls back to the matching class-level
@@ -519,7 +519,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfWithTagOption WithTagOption
         (
             Sequence<SqlNameExprValue, SqlComma>? nameExprList = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // WITH TAG and both parentheses are always present. A null list yields an empty
@@ -555,7 +555,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             AnsiSql.AST.SqlOrReplace? orReplace = null,
             AnsiSql.AST.SqlIfNotExists? ifNotExists = null,
             Sequence<ISfCreateTaskOption>? options = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // The token order is CREATE [OR REPLACE] TASK [IF NOT EXISTS] name options AS
@@ -568,7 +568,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 Option.New(ifNotExists),
                 name,
                 options ?? Sequence<ISfCreateTaskOption>.Empty,
-                SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.AS, comments),
+                SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments),
                 statement
             );
         }
@@ -596,14 +596,14 @@ namespace Miberia.SnowFlake.Sql.Ast
             SfCopyIntoSourceElement source,
             SfCopyIntoColNames? colNames = null,
             Sequence<ISfCopyIntoOption>? options = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // The token order is COPY INTO target [(columns)] FROM source options. The column list
             // is optional, and a null `options` becomes an empty sequence.
             return CreateCopyInto
             (
-                SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Copy, comments),
+                SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Copy_, comments),
                 SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Into, comments),
                 targetName,
                 Option.New(colNames),
@@ -632,7 +632,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public SfCopyIntoColNames CopyIntoColNames
         (
             Sequence<SqlExpr, SqlComma>? columns = null,
-            Comments comments = new()
+            Comments comments = default
         )
         {
             // The parentheses are always emitted, so a null or empty column list gives "()".

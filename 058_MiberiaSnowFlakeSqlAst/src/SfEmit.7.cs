@@ -44,7 +44,7 @@ public partial class SfEmit
         // The keyword comes from the dialect emitter and the assign operator from the ANSI
         // emitter. Both receive the same comments argument, so any comments given here are
         // attached to each of the two tokens.
-        return this.CreateCopyIntoOnError(Instance.Keyword(Keyword.OnError, comments), SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments), value);
+        return this.CreateCopyIntoOnError(Instance.Keyword(Ast.Keyword.OnError, comments), SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments), value);
     }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
@@ -73,7 +73,7 @@ public partial class SfEmit
         // An explicit equal argument wins; when it is null the configured
         // nameExprValueEqualDefaultValue decides whether an Eq operator is emitted. A null value
         // becomes an empty Option, so "name", "name =" and "name = value" can all be built.
-        return this.CreateNameExprValue(name, ((equal ?? this.nameExprValueEqualDefaultValue) == true) ? SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Eq, comments) : Option<SqlOperator>.Empty, Option.New(value));
+        return this.CreateNameExprValue(name, ((equal ?? this.nameExprValueEqualDefaultValue) == true) ? SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Equal, comments) : Option<SqlOperator>.Empty, Option.New(value));
     }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
@@ -130,7 +130,7 @@ public partial class SfEmit
     {
         // The same comments argument is passed to all four keywords, COPY, FILES, INTO and FROM,
         // so any comments given here are repeated on each of them.
-        return this.CreateCopyFilesInto(SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Copy, comments), SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Files, comments), SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Into, comments), destination, SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.From, comments), source);
+        return this.CreateCopyFilesInto(SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Copy_, comments), SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Files, comments), SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Into, comments), destination, SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.From, comments), source);
     }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
@@ -307,7 +307,7 @@ public partial class SfEmit
     {
         // The open and close punctuators are both dialect tokens and always surround the name, and
         // the same comments are attached to each of them.
-        return this.CreateCliVariableNameExpr(Instance.Punctuator(Punctuator.CliVariableOpen, comments), name, Instance.Punctuator(Punctuator.CliVariableClose, comments));
+        return this.CreateCliVariableNameExpr(Instance.Punctuator(Ast.Punctuator.CliVariableOpen, comments), name, Instance.Punctuator(Ast.Punctuator.CliVariableClose, comments));
     }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
@@ -346,7 +346,7 @@ public partial class SfEmit
         // The two parentheses are controlled separately, so with lpar true and rpar false the
         // result has a left parenthesis and no right one. The arrow is taken from the dialect's
         // own punctuators (Instance) and the parentheses from the ANSI ones (SqlEmit.Instance).
-        return this.CreateLambdaExpression(((lpar ?? this.lambdaExpressionLparDefaultValue) == true) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, parameters ?? Sequence<SqlExpr, SqlComma>.Empty, ((rpar ?? this.lambdaExpressionRparDefaultValue) == true) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, Instance.Punctuator(Punctuator.Arrow, comments), body);
+        return this.CreateLambdaExpression(((lpar ?? this.lambdaExpressionLparDefaultValue) == true) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, parameters ?? Sequence<SqlExpr, SqlComma>.Empty, ((rpar ?? this.lambdaExpressionRparDefaultValue) == true) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, Instance.Punctuator(Ast.Punctuator.Arrow, comments), body);
     }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]

@@ -16,7 +16,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // The same comments object is passed to every token created here, so it is attached to
             // the keyword and to each parenthesis that is emitted, not only to the first token.
-            return this.CreatePeriodLiteral(period: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Period, comments), lpar: ((lpar == null) ? this.periodLiteralLparDefaultValue : lpar.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), elementType: Option.New(elementType), rpar: ((rpar == null) ? this.periodLiteralRparDefaultValue : rpar.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments), literal: literal);
+            return this.CreatePeriodLiteral(period: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Period, comments), lpar: ((lpar == null) ? this.periodLiteralLparDefaultValue : lpar.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), elementType: Option.New(elementType), rpar: ((rpar == null) ? this.periodLiteralRparDefaultValue : rpar.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), literal: literal);
         }
         
         /// <summary>
@@ -70,7 +70,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfSpreadExpression SpreadExpression(SqlExpr expression, Comments comments = null)
         {
-            return this.CreateSpreadExpression(Instance.Punctuator(Punctuator.DoubleAsterisk, comments), expression);
+            return this.CreateSpreadExpression(Instance.Punctuator(Ast.Punctuator.DoubleAsterisk, comments), expression);
         }
         
         [ExcludeFromCodeCoverage]
@@ -86,7 +86,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfValueExpressionInterval ValueExpressionInterval(SqlExpr valueExpressionPrimary, SqlIntervalQualifier intervalQualifier = null, Comments comments = null)
         {
-            return this.CreateValueExpressionInterval(valueExpressionPrimary: valueExpressionPrimary, interval: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INTERVAL, comments), intervalQualifier: intervalQualifier ?? SqlEmit.Instance.IntervalQualifier(null, null, null, null));
+            return this.CreateValueExpressionInterval(valueExpressionPrimary: valueExpressionPrimary, interval: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Interval, comments), intervalQualifier: intervalQualifier ?? SqlEmit.Instance.IntervalQualifier(null, null, null, null));
         }
         
         [ExcludeFromCodeCoverage]
@@ -117,7 +117,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // The LTRIM keyword comes from this dialect's keyword set, while the parentheses and
             // comma come from the ANSI emitter.
-            return this.CreateLtrim(ltrim: Instance.Keyword(Keyword.Ltrim, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), source: source, comma: ((comma == null) ? this.ltrimCommaDefaultValue : comma.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), character: Option.New(character), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return this.CreateLtrim(ltrim: Instance.Keyword(Ast.Keyword.Ltrim, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), source: source, comma: ((comma == null) ? this.ltrimCommaDefaultValue : comma.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), character: Option.New(character), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -132,7 +132,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfRtrim Rtrim(SqlExpr source, bool? comma = null, SqlLiteralExpr character = null, Comments comments = null)
         {
-            return this.CreateRtrim(rtrim: Instance.Keyword(Keyword.Rtrim, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), source: source, comma: ((comma == null) ? this.rtrimCommaDefaultValue : comma.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), character: Option.New(character), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return this.CreateRtrim(rtrim: Instance.Keyword(Ast.Keyword.Rtrim, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), source: source, comma: ((comma == null) ? this.rtrimCommaDefaultValue : comma.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), character: Option.New(character), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -152,7 +152,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // A null sampleValue becomes an empty SampleSequence, which still emits both
             // parentheses; the seed stays optional.
-            return this.CreateSampleClause(sample: Instance.Keyword(Keyword.Sample, comments), samplingMethod: (samplingMethod == null) ? Option<SqlBernoulliSystemKeyword>.Empty : SqlEmit.Instance.BernoulliSystemKeyword(samplingMethod.Value, comments), with: ((with == null) ? this.sampleClauseWithDefaultValue : with.Value) == false ? Option<SqlKeyword>.Empty : SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), replacement: ((replacement == null) ? this.sampleClauseReplacementDefaultValue : replacement.Value) == false ? Option<SfKeyword>.Empty : Instance.Keyword(Keyword.Replacement, comments), randomized: ((randomized == null) ? this.sampleClauseRandomizedDefaultValue : randomized.Value) == false ? Option<SfKeyword>.Empty : Instance.Keyword(Keyword.Randomized, comments), allocation: ((allocation == null) ? this.sampleClauseAllocationDefaultValue : allocation.Value) == false ? Option<SfKeyword>.Empty : Instance.Keyword(Keyword.Allocation, comments), sampleValue: sampleValue ?? Instance.SampleSequence(null, null, null), seed: Option.New(seed));
+            return this.CreateSampleClause(sample: Instance.Keyword(Ast.Keyword.Sample, comments), samplingMethod: (samplingMethod == null) ? Option<SqlBernoulliSystemKeyword>.Empty : SqlEmit.Instance.BernoulliSystemKeyword(samplingMethod.Value, comments), with: ((with == null) ? this.sampleClauseWithDefaultValue : with.Value) == false ? Option<SqlKeyword>.Empty : SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), replacement: ((replacement == null) ? this.sampleClauseReplacementDefaultValue : replacement.Value) == false ? Option<SfKeyword>.Empty : Instance.Keyword(Ast.Keyword.Replacement, comments), randomized: ((randomized == null) ? this.sampleClauseRandomizedDefaultValue : randomized.Value) == false ? Option<SfKeyword>.Empty : Instance.Keyword(Ast.Keyword.Randomized, comments), allocation: ((allocation == null) ? this.sampleClauseAllocationDefaultValue : allocation.Value) == false ? Option<SfKeyword>.Empty : Instance.Keyword(Ast.Keyword.Allocation, comments), sampleValue: sampleValue ?? Instance.SampleSequence(null, null, null), seed: Option.New(seed));
         }
         
         [ExcludeFromCodeCoverage]
@@ -167,7 +167,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfSampleSeed SampleSeed(SqlExpr value, Comments comments = null)
         {
-            return this.CreateSampleSeed(seed: Instance.Keyword(Keyword.Seed, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), value: value, rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return this.CreateSampleSeed(seed: Instance.Keyword(Ast.Keyword.Seed, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), value: value, rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -183,7 +183,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfSampleSequence SampleSequence(Sequence<SqlExpr, SqlComma> expr = null, bool? rows = null, Comments comments = null)
         {
-            return this.CreateSampleSequence(lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), expr: expr ?? Sequence<SqlExpr, SqlComma>.Empty, rows: ((rows == null) ? this.sampleSequenceRowsDefaultValue : rows.Value) == false ? Option<SqlKeyword>.Empty : SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ROWS, comments), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return this.CreateSampleSequence(lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), expr: expr ?? Sequence<SqlExpr, SqlComma>.Empty, rows: ((rows == null) ? this.sampleSequenceRowsDefaultValue : rows.Value) == false ? Option<SqlKeyword>.Empty : SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rows, comments), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -199,7 +199,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfTrim Trim(SqlTrimOperands operands, bool? comma = null, SqlLiteralExpr character = null, Comments comments = null)
         {
-            return this.CreateTrim(trim: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Trim, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), operands: operands, comma: ((comma == null) ? this.trimCommaDefaultValue : comma.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), character: Option.New(character), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return this.CreateTrim(trim: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Trim, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), operands: operands, comma: ((comma == null) ? this.trimCommaDefaultValue : comma.Value) == false ? Option<SqlPunctuator>.Empty : SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), character: Option.New(character), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -214,7 +214,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfNestedProcedureBody NestedProcedureBody(Sequence<ISqlStatement> stats = null, Comments comments = null)
         {
-            return this.CreateNestedProcedureBody(aas: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AS, comments), stats: stats ?? Sequence<ISqlStatement>.Empty);
+            return this.CreateNestedProcedureBody(aas: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), stats: stats ?? Sequence<ISqlStatement>.Empty);
         }
         
         [ExcludeFromCodeCoverage]
@@ -261,7 +261,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfPivotAnyOrderBy PivotAnyOrderBy(SqlOrderBy orderBy = null, Comments comments = null)
         {
-            return this.CreatePivotAnyOrderBy(any: Instance.Keyword(Keyword.Any, comments), orderBy: Option.New(orderBy));
+            return this.CreatePivotAnyOrderBy(any: Instance.Keyword(Ast.Keyword.Any, comments), orderBy: Option.New(orderBy));
         }
         
         [ExcludeFromCodeCoverage]
@@ -277,7 +277,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfPivotDefaultOnNull PivotDefaultOnNull(SqlExpr value, Comments comments = null)
         {
-            return this.CreatePivotDefaultOnNull(@default: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments), on: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), @null: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), value: value, rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return this.CreatePivotDefaultOnNull(@default: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments), on: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), @null: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments), lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), value: value, rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -308,7 +308,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Comments reach only the parentheses created here, because pivotUnpivot and the for
             // clause are passed in already built.
-            return this.CreatePivotOperation(pivotUnpivot: pivotUnpivot, lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), aggregateFunctionList: aggregateFunctionList ?? Sequence<SqlAggregateExpressionAs, SqlComma>.Empty, @for: @for, withAggregateFunctionList: Option.New(withAggregateFunctionList), defaultOnNull: Option.New(defaultOnNull), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments), asDerivedTableName: Option.New(asDerivedTableName), derivedColumnList: Option.New(derivedColumnList));
+            return this.CreatePivotOperation(pivotUnpivot: pivotUnpivot, lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), aggregateFunctionList: aggregateFunctionList ?? Sequence<SqlAggregateExpressionAs, SqlComma>.Empty, @for: @for, withAggregateFunctionList: Option.New(withAggregateFunctionList), defaultOnNull: Option.New(defaultOnNull), rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), asDerivedTableName: Option.New(asDerivedTableName), derivedColumnList: Option.New(derivedColumnList));
         }
         
         [ExcludeFromCodeCoverage]

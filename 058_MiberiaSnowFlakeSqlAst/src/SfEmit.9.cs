@@ -1,3 +1,6 @@
+using Miberia.AnsiSql.AST;
+using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common.AST;
 namespace Miberia.SnowFlake.Sql.Ast;
 /// <summary>
 /// Emitter for the Snowflake AST
@@ -18,7 +21,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfDefaultDDLCollation DefaultDDLCollation(SqlLiteralExpr literal, Comments comments = default)
-		=> CreateDefaultDDLCollation(Instance.Keyword(Keyword.DefaultDdlCollation, comments), SqlEmit.Instance.Operator(Operator.Assign, comments), literal);
+		=> CreateDefaultDDLCollation(Instance.Keyword(Ast.Keyword.DefaultDdlCollation, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments), literal);
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -34,7 +37,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfDefaultMode DefaultMode(Comments comments = default)
-		=> CreateDefaultMode(SqlEmit.Instance.Keyword(Keyword.Default, comments));
+		=> CreateDefaultMode(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -50,7 +53,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfDefaultSequenceColumnOption DefaultSequenceColumnOption(SqlName sequenceName, SqlGeneratedClause originalSpecification = null, Comments comments = default)
-		=> CreateDefaultSequenceColumnOption(SqlEmit.Instance.Keyword(Keyword.Default, comments), sequenceName, Option.New(originalSpecification));
+		=> CreateDefaultSequenceColumnOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments), sequenceName, Option.New(originalSpecification));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -66,7 +69,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfDollarCharacterExpression DollarCharacterExpression(Comments comments = default)
-		=> CreateDollarCharacterExpression(Instance.Punctuator(Punctuator.DollarCharacter, comments));
+		=> CreateDollarCharacterExpression(Instance.Punctuator(Ast.Punctuator.DollarCharacter, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -83,9 +86,9 @@ public partial class SfEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SfDoubleDollarSignBody DoubleDollarSignBody(Sequence<ISqlStatement> stats = null, Comments comments = default)
 		=> CreateDoubleDollarSignBody(
-			Instance.Punctuator(Punctuator.OpeningDoubleDollarSign, comments),
+			Instance.Punctuator(Ast.Punctuator.OpeningDoubleDollarSign, comments),
 			stats is null ? Sequence<ISqlStatement>.Empty : stats,
-			Instance.Punctuator(Punctuator.ClosingDoubleDollarSign, comments));
+			Instance.Punctuator(Ast.Punctuator.ClosingDoubleDollarSign, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -101,13 +104,13 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfDropFunction DropFunction(SqlIfNotExists ifExists = null, Sequence<SqlName, SqlComma> functionNames = null, Sequence<SqlDataType, SqlComma> datatypes = null, Comments comments = default)
-		=> CreateDropFunction(SqlEmit.Instance.Keyword(Keyword.Drop, comments),
-			SqlEmit.Instance.Keyword(Keyword.Function, comments),
+		=> CreateDropFunction(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments),
+			SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function, comments),
 			Option.New(ifExists),
 			functionNames is null ? Sequence<SqlName, SqlComma>.Empty : functionNames,
-			SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisOpen, comments),
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 			datatypes is null ? Sequence<SqlDataType, SqlComma>.Empty : datatypes,
-			SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisClose, comments));
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -126,9 +129,9 @@ public partial class SfEmit : Emit
 	public SfDropProcedure DropProcedure(SqlProcedureStart procedureStart, SqlIfNotExists ifExists = null, Sequence<SqlName, SqlComma> procedureNames = null, Sequence<SqlDataType, SqlComma> datatypes = null, Comments comments = default)
 		=> CreateDropProcedure(procedureStart, Option.New(ifExists),
 			procedureNames is null ? Sequence<SqlName, SqlComma>.Empty : procedureNames,
-			SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisOpen, comments),
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 			datatypes is null ? Sequence<SqlDataType, SqlComma>.Empty : datatypes,
-			SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisClose, comments));
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -145,7 +148,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfDummyColumnDefinition DummyColumnDefinition(Comments comments = default)
-		=> CreateDummyColumnDefinition(Instance.Keyword(Keyword.EmptyToken, comments));
+		=> CreateDummyColumnDefinition(Instance.Keyword(Ast.Keyword.EmptyToken, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -161,8 +164,8 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfElseIf ElseIf(ISqlElseIfStart elseIfStart, SqlExpr conditionalExpression, bool? then = default, Sequence<ISqlStatement> statements = null, Comments comments = default)
-		=> CreateElseIf(elseIfStart, SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisOpen, comments), conditionalExpression, SqlEmit.Instance
-		.Punctuator(Punctuator.PointParenthesisClose, comments), (then ?? elseIfThenDefaultValue) ? SqlEmit.Instance.Keyword(Keyword.Then,
+		=> CreateElseIf(elseIfStart, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), conditionalExpression, SqlEmit.Instance
+		.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments), (then ?? elseIfThenDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Then,
 			comments) : default,
 			statements is null ? Sequence<ISqlStatement>.Empty : statements);
 
@@ -180,7 +183,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfElseIntoStatement ElseIntoStatement(Sequence<SqlInsertIntoBody> insertIntoValues = null, Comments comments = default)
-		=> CreateElseIntoStatement(SqlEmit.Instance.Keyword(Keyword.Else, comments),
+		=> CreateElseIntoStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Else, comments),
 			insertIntoValues is null ? Sequence<SqlInsertIntoBody>.Empty : insertIntoValues);
 
 	/// <summary>
@@ -197,8 +200,8 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfErrorStateCondition ErrorStateCondition(SqlExpr stateCode, bool? sqlState = default, bool? equal = default, SqlErrorStateOptionsKeyword value = null, Comments comments = default)
-		=> CreateErrorStateCondition((sqlState ?? errorStateConditionSqlStateDefaultValue) ? SqlEmit.Instance.Keyword(Keyword.SqlState, comments) : default,
-			(equal ?? errorStateConditionEqualDefaultValue) ? SqlEmit.Instance.Operator(Operator.Equal, comments) : default, Option.New(value), stateCode);
+		=> CreateErrorStateCondition((sqlState ?? errorStateConditionSqlStateDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SqlState, comments) : default,
+			(equal ?? errorStateConditionEqualDefaultValue) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments) : default, Option.New(value), stateCode);
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -214,9 +217,9 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfErrorTableName ErrorTableName(SqlName name, Comments comments = default)
-		=> CreateErrorTableName(Instance.Keyword(Keyword.ErrorTable, comments), SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisOpen, comments), name,
+		=> CreateErrorTableName(Instance.Keyword(Ast.Keyword.ErrorTable, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), name,
 			SqlEmit.Instance.Punctuator(
-				Punctuator.PointParenthesisClose, comments));
+				global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -234,11 +237,11 @@ public partial class SfEmit : Emit
 	public SfExceptionData ExceptionData(
 		SqlLiteral code, SqlLiteral message, Comments comments = default)
 		=> CreateExceptionData(
-			SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisOpen, comments),
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 			code,
-			SqlEmit.Instance.Punctuator(Punctuator.Comma, comments),
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments),
 			message,
-			SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisClose, comments));
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -259,7 +262,7 @@ public partial class SfEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public SfExceptionDeclaration ExceptionDeclaration(SqlName name, SfExceptionData data = null, Comments comments = default)
 		=> CreateExceptionDeclaration(
-			name, SqlEmit.Instance.Keyword(Keyword.Exception, comments), Option.New(data));
+			name, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Exception, comments), Option.New(data));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -277,9 +280,9 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfExceptionHandler ExceptionHandler(bool? when = default, Sequence<SqlExceptionCondition, SqlComma> condition = null, ISqlExceptionActionHandler continueOrExit = null, bool? then = default, Sequence<ISqlStatement> statements = null, Comments comments = default)
-		=> CreateExceptionHandler((when ?? exceptionHandlerWhenDefaultValue) ? SqlEmit.Instance.Keyword(Keyword.When, comments) : default,
+		=> CreateExceptionHandler((when ?? exceptionHandlerWhenDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.When, comments) : default,
 			condition is null ? Sequence<SqlExceptionCondition, SqlComma>.Empty : condition, Option.New(continueOrExit),
-			(then ?? exceptionHandlerThenDefaultValue) ? SqlEmit.Instance.Keyword(Keyword.Then, comments) : default,
+			(then ?? exceptionHandlerThenDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Then, comments) : default,
 			statements is null ? Sequence<ISqlStatement>.Empty : statements);
 
 	/// <summary>
@@ -323,7 +326,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfExceptionOther ExceptionOther(Comments comments = default)
-		=> CreateExceptionOther(Instance.Keyword(Keyword.Other, comments));
+		=> CreateExceptionOther(Instance.Keyword(Ast.Keyword.Other, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -339,7 +342,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfExecuteDbtProjectStat ExecuteDbtProjectStat(ISqlName name, SfArgumentsClause argumentsClause, Comments comments = default)
-		=> CreateExecuteDbtProjectStat(SqlEmit.Instance.Keyword(Keyword.Execute, comments), Instance.Keyword(Keyword.Dbt, comments), Instance.Keyword(Keyword.Project, comments), name, argumentsClause);
+		=> CreateExecuteDbtProjectStat(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments), Instance.Keyword(Ast.Keyword.Dbt, comments), Instance.Keyword(Ast.Keyword.Project, comments), name, argumentsClause);
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -371,7 +374,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfExecuteImmediateFromBody ExecuteImmediateFromBody(SqlName stagePath, Sequence<SqlExecuteBodyOption> executeOptions = null, Comments comments = default)
-		=> CreateExecuteImmediateFromBody(SqlEmit.Instance.Keyword(Keyword.From, comments), stagePath, executeOptions is null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
+		=> CreateExecuteImmediateFromBody(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.From, comments), stagePath, executeOptions is null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -387,7 +390,7 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfExecuteTaskStatement ExecuteTaskStatement(ISqlName name, SfRetryLastClause retryLastClause = null, Comments comments = default)
-		=> CreateExecuteTaskStatement(SqlEmit.Instance.Keyword(Keyword.Execute, comments), Instance.Keyword(Keyword.Task, comments), name, Option.New(retryLastClause));
+		=> CreateExecuteTaskStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments), Instance.Keyword(Ast.Keyword.Task, comments), name, Option.New(retryLastClause));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -403,10 +406,10 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfExprOuterJoin ExprOuterJoin(SqlExpr expression, Comments comments = default)
-		=> CreateExprOuterJoin(expression, SqlEmit.Instance.Punctuator(Punctuator.PointParenthesisOpen, comments), SqlEmit.Instance.Operator(Operator.Plus,
+		=> CreateExprOuterJoin(expression, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Plus,
 			comments),
 			SqlEmit.Instance.Punctuator(
-				Punctuator.PointParenthesisClose, comments));
+				global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter
@@ -422,9 +425,9 @@ public partial class SfEmit : Emit
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	public SfFile File(SqlIdent filePath, Comments comments = default)
-		=> CreateFile(Instance.Keyword(Keyword.FileLowerCase, comments), SqlEmit.Instance.Punctuator(Punctuator.Colon, comments),
-			SqlEmit.Instance.Operator(Operator.Divide, comments),
-			SqlEmit.Instance.Operator(Operator.Divide, comments), filePath);
+		=> CreateFile(Instance.Keyword(Ast.Keyword.FileLowerCase, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Colon, comments),
+			SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Divide, comments),
+			SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Divide, comments), filePath);
 
 	/// <summary>
 	/// Constructor of the Snowflake AST emitter

@@ -120,9 +120,9 @@ public partial class SfEmit : Emit
     public SfLambdaExpression LambdaArrowExpression(Sequence<SqlExpr, SqlComma> parameters, SqlExpr body, Comments comments = default)
     {
         return CreateLambdaExpression(
-            SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.LeftParen, comments),
+            SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.Lpar, comments),
             parameters,
-            SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.RightParen, comments),
+            SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.Rpar, comments),
             Punctuator(Ast.Punctuator.LambdaArrow, comments),
             body);
     }
@@ -501,9 +501,9 @@ public partial class SfEmit : Emit
         return CreateFileFormatClause(
             Instance.Keyword(Ast.Keyword.FileFormat, comments),
             SqlEmit.Instance.Operator(AnsiAst.Operator.Assign, comments),
-            (lpar ?? fileFormatClauseLparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.LeftParen, comments) : Option<SqlPunctuator>.Empty,
+            (lpar ?? fileFormatClauseLparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
             formatOption,
-            (rpar ?? fileFormatClauseRparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.RightParen, comments) : Option<SqlPunctuator>.Empty);
+            (rpar ?? fileFormatClauseRparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
     }
 
     [ExcludeFromCodeCoverage]
@@ -588,8 +588,8 @@ public partial class SfEmit : Emit
     public SfStageQueryOptions StageQueryOptions(Sequence<SfStageQueryOption, SqlComma> options = default, Comments comments = default)
     {
         return CreateStageQueryOptions(
-            SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.LeftParen, comments),
+            SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.Lpar, comments),
             options == null ? Sequence<SfStageQueryOption, SqlComma>.Empty : options,
-            SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.RightParen, comments));
+            SqlEmit.Instance.Punctuator(AnsiAst.Punctuator.Rpar, comments));
     }
 }

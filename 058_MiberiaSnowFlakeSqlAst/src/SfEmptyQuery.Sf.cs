@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfEmptyQuery EmptyQuery(Zenletia.Common.AST.Comments comments = default) { 
             // The node holds only the dialect's EmptyToken keyword. Comments given here attach to
             // that token, since the node has no other token to carry them.
-            return this.CreateEmptyQuery(Instance.Keyword(Keyword.EmptyToken, comments)); 
+            return this.CreateEmptyQuery(Instance.Keyword(Ast.Keyword.EmptyToken, comments)); 
         } 
 		
 		/// <summary>

@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using SnowFlake.Common;
-using SnowFlake.Common.Collections;
-using SnowFlake.Common.Tokens;
 
 using Miberia.AnsiSql.AST;
 

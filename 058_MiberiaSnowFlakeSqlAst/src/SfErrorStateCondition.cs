@@ -41,6 +41,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SfErrorStateCondition(Option<SqlKeyword> sqlState, Option<SqlOperator> equal, Option<SqlErrorStateOptionsKeyword> value, SqlExpr stateCode) : this(MemberValidation(stateCode) ? sqlState : default, equal, value, stateCode, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SfErrorStateCondition(Option<SqlKeyword> sqlState, Option<SqlOperator> equal, Option<SqlErrorStateOptionsKeyword> value, SqlExpr stateCode, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(stateCode) ? sqlState : default, equal, value, stateCode) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         // magic prevents overload resolution to go into an infinite loop
         protected SfErrorStateCondition(Option<SqlKeyword> sqlState, Option<SqlOperator> equal, Option<SqlErrorStateOptionsKeyword> value, SqlExpr stateCode, int __filler) : base(sqlState, value, stateCode, 0) {
             _ = InitToken;
@@ -125,7 +131,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public virtual SfErrorStateCondition Copy(bool? sqlState = null, bool? equal = null, Option<SqlErrorStateOptionsKeyword>? value = null, SqlExpr stateCode = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var copy = SfEmit.Instance.CreateErrorStateCondition(sqlState.HasValue ? (sqlState.Value ? (SqlKeyword)Keyword.SqlState : Option.Empty) : this.SqlState, equal.HasValue ? (equal.Value ? (SqlOperator)Operator.Equ : Option.Empty) : this.Equal, value.HasValue ? value.Value : this.Value, stateCode ?? this.StateCode);
+            var copy = SfEmit.Instance.CreateErrorStateCondition(sqlState.HasValue ? (sqlState.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.SqlState : Option.Empty) : this.SqlState, equal.HasValue ? (equal.Value ? (SqlOperator)global::Miberia.AnsiSql.AST.Operator.Equal : Option.Empty) : this.Equal, value.HasValue ? value.Value : this.Value, stateCode ?? this.StateCode);
             TrackCopy(copy, trackerTokenSource);
             return copy;
 

@@ -176,13 +176,13 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         public override IEnumerable<string> Names
         {
-            get { yield return "ERROR_TABLE(" + Name.GetName(NameFormat.DotSql) + ")"; }
+            get { yield return "ERROR_TABLE(" + Name.GetName(NameFormat.SimpleQualified) + ")"; }
         }
 
         public override string GetName(NameFormat format)
         {
             // Formats without the Sql92 flag get an empty string rather than the wrapped form.
-            if (((int)format & (int)NameFormat.Sql92) == 0)
+            if (((int)format & (int)NameFormat.Simple) == 0)
                 return string.Empty;
 
             // A dotted inner name a.b comes out as ERROR_TABLE(a.b) here, while Names always uses

@@ -4,7 +4,7 @@ using Miberia.AnsiSql.AST;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
@@ -60,6 +60,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         // $exceptionHandler --> [[ ... when? ... ]] Condition ... continueOrExit? ... then? ... statements 
         // Filler for tail
         //
+        [ExcludeFromCodeCoverage]
+        internal SfExceptionHandler(Option<SqlKeyword> when, Sequence<SqlExceptionCondition, SqlComma> condition, Option<ISqlExceptionActionHandler> continueOrExit, Option<SqlKeyword> then, Sequence<ISqlStatement> statements) : this(MemberValidation(condition, statements) ? when : default, condition, continueOrExit, then, statements, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfExceptionHandler(Option<SqlKeyword> when, Sequence<SqlExceptionCondition, SqlComma> condition, Option<ISqlExceptionActionHandler> continueOrExit, Option<SqlKeyword> then, Sequence<ISqlStatement> statements, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(condition, statements) ? when : default, condition, continueOrExit, then, statements) { }
+
         [ExcludeFromCodeCoverage]
         protected SfExceptionHandler(
             Option<SqlKeyword> when,
@@ -262,10 +268,10 @@ namespace Miberia.SnowFlake.Sql.Ast
             // For when and then, null keeps the current keyword, true creates a fresh WHEN or THEN
             // keyword, and false drops it. The original token is not reused.
             var copy = SfEmit.Instance.CreateExceptionHandler(
-                when.HasValue ? (when.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.When : Option.Empty) : When, 
+                when.HasValue ? (when.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.When : Option.Empty) : When, 
                 condition ?? Condition, 
                 continueOrExit.HasValue ? continueOrExit.Value : ContinueOrExit, 
-                then.HasValue ? (then.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Then : Option.Empty) : Then, 
+                then.HasValue ? (then.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Then : Option.Empty) : Then, 
                 statements ?? Statements 
             );
 

@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
-using SnowFlake.Common.Collections;
-using SnowFlake.Common.IO;
-using SnowFlake.Common.Tokens;
 
 using Miberia.AnsiSql.AST;
 
@@ -40,6 +37,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal SfFetch(Option<SqlResultOffsetClause> resultOffset, SqlFetchFirstClause fetch) : this(MemberValidation(fetch) ? resultOffset : default, fetch, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SfFetch(Option<SqlResultOffsetClause> resultOffset, SqlFetchFirstClause fetch, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(fetch) ? resultOffset : default, fetch) { }
 
 		[ExcludeFromCodeCoverage]
 		protected SfFetch(Option<SqlResultOffsetClause> resultOffset, SqlFetchFirstClause fetch, int __filler)

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 
 using SnowFlake.Common;
-using SnowFlake.Common.Tokens;
 
 using Miberia.AnsiSql.AST;
 

@@ -1,9 +1,6 @@
  using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections.Immutable;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.Parser;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -163,7 +160,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             private SequenceBuilder<SqlNameExprValue> formatTypeOptionsBuilder;
 
             public override int TypeId { get { return SfConstants.FileFormat; } }
-            [SafeExcludeForCodeCoverage]
+            [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public SfFileTypeKeyword OptionType { 
                 get { return optionType;} 
                 set {
@@ -172,9 +169,9 @@ namespace Miberia.SnowFlake.Sql.Ast
                     base.SetModified();
                 }
             }
-            [SafeExcludeForCodeCoverage]
+            [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public SequenceBuilder<SqlNameExprValue> FormatTypeOptionsBuilder { get { return formatTypeOptionsBuilder ?? (formatTypeOptionsBuilder = CreateSequenceBuilder<SqlNameExprValue>(formatTypeOptions)); } }
-            [SafeExcludeForCodeCoverage]
+            [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public Sequence<SqlNameExprValue> FormatTypeOptions {
                 get { return formatTypeOptions;}
                 set {
@@ -197,7 +194,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 
             #region Methods
 
-            [SafeExcludeForCodeCoverage]
+            [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             protected override SfFileFormat BuildImpl() {
                 if (Origin != null)
                     return Origin.Copy(optionType, formatTypeOptionsBuilder?.Build() ?? formatTypeOptions, this.CopyTrackerToken);

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Attribute = Zenletia.Common.AST.Attribute;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 
@@ -184,9 +183,9 @@ namespace Miberia.SnowFlake.Sql.Ast
             var copy = SfEmit.Instance.CreateFileFormatClause(
                 FileFormat,
                 Assign,
-                lpar.HasValue ? lpar.Value ? (SqlPunctuator)Punctuator.Lpar : Option.Empty : this.Lpar,
+                lpar.HasValue ? lpar.Value ? (SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty : this.Lpar,
                 formatOption.Kind != 0 ? formatOption : this.FormatOption,
-                rpar.HasValue ? rpar.Value ? (SqlPunctuator)Punctuator.Rpar : Option.Empty : this.Rpar
+                rpar.HasValue ? rpar.Value ? (SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty : this.Rpar
             );
             TrackCopy(copy, trackerTokenSource);
             return copy;

@@ -2,14 +2,12 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using AST = Zenletia.Common.AST;
-using Zenletia.Common.Rename;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Attribute = Zenletia.Common.AST.Attribute;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 
@@ -48,6 +47,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Does not validate. The serializer uses it, and the int parameter only selects this
         /// overload.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SfFileFormatName(Option<SfKeyword> formatName, Option<SqlOperator> assign, SqlExpr literal) : this(MemberValidation(literal) ? formatName : default, assign, literal, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfFileFormatName(Option<SfKeyword> formatName, Option<SqlOperator> assign, SqlExpr literal, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literal) ? formatName : default, assign, literal) { }
+
         [ExcludeFromCodeCoverage]        protected SfFileFormatName(Option<SfKeyword> formatName, Option<SqlOperator> assign, SqlExpr literal, int __filler)
             : base (0)
         {
@@ -135,7 +140,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             var copy = SfEmit.Instance.CreateFileFormatName(
                 formatName.HasValue ? formatName.Value ? (SfKeyword)Keyword.FormatName : Option.Empty : this.FormatName,
-                assign.HasValue ? assign.Value ? (SqlOperator)Operator.Assign : Option.Empty : this.Assign,
+                assign.HasValue ? assign.Value ? (SqlOperator)global::Miberia.AnsiSql.AST.Operator.Assign : Option.Empty : this.Assign,
                 literal ?? this.Literal
             );
             TrackCopy(copy, trackerTokenSource);

@@ -1,7 +1,7 @@
 namespace Miberia.SnowFlake.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
     using System;
@@ -32,6 +32,12 @@ namespace Miberia.SnowFlake.Sql.Ast
                 throw new ArgumentNullException(paramName, @"SfForRangeBody must not contain null members.");
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal SfForRangeBody(Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlKeyword to, SqlExpr rightExpr, Option<SqlByExpr> byExpr) : this(MemberValidation(leftExpr, to, rightExpr) ? reverse : default, leftExpr, to, rightExpr, byExpr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfForRangeBody(Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlKeyword to, SqlExpr rightExpr, Option<SqlByExpr> byExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(leftExpr, to, rightExpr) ? reverse : default, leftExpr, to, rightExpr, byExpr) { }
 
         [ExcludeFromCodeCoverage]
         protected SfForRangeBody(
@@ -155,7 +161,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // A null reverse keeps the existing keyword, true builds a fresh REVERSE keyword and
             // false drops it.
             var reverseKeyword = reverse.HasValue
-                ? (reverse.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.REVERSE : (Option<SqlKeyword>)Option.Empty)
+                ? (reverse.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Reverse : (Option<SqlKeyword>)Option.Empty)
                 : Reverse;
             // The TO keyword is always taken from this node, since Copy has no parameter for it; a
             // null argument keeps the current member.

@@ -5,6 +5,7 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using AST = Zenletia.Common.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

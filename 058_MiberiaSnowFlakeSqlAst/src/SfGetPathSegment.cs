@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.ObjectModel;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -119,7 +118,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
         public SfGetPathSegment Copy(SqlIdent name = null, bool? dot = default(bool?), Option<SqlIdent>? extension = default(Option<SqlIdent>?), ICopyTrackerTokenSource trackerTokenSource = null) {
             // Passing extension as an empty Option removes it, while passing null leaves the
             // current one in place.
-            var copy = SfEmit.Instance.CreateGetPathSegment(Divide, name ?? Name, dot == null ? Dot : (dot.Value ? (Option<SqlOperator>)SqlOperator.Dot : Zenletia.Common.AST.Option.Empty), extension == null ? Extension : extension.Value);
+            var copy = SfEmit.Instance.CreateGetPathSegment(Divide, name ?? Name, dot == null ? Dot : (dot.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Dot : Zenletia.Common.AST.Option.Empty), extension == null ? Extension : extension.Value);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }

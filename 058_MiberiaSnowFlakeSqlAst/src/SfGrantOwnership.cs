@@ -4,7 +4,6 @@ namespace Miberia.SnowFlake.Sql.Ast
     using System.ComponentModel.Composition;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;

@@ -69,7 +69,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 #line 114 "Miberia.SnowFlake/SnowFlake.Core.AST/SfIdentifierName.cs"
 
 			// Returns an empty string unless the NodeName flag is set in the requested format.
-			if ((format & Miberia.AnsiSql.AST.NameFormat.NodeName) == 0) return "";
+			if ((format & Miberia.AnsiSql.AST.NameFormat.Simple) == 0) return "";
 #line 115 "Miberia.SnowFlake/SnowFlake.Core.AST/SfIdentifierName.cs"
 
 			return "IDENTIFIER(" + Identifier.Text + ")";
@@ -248,7 +248,6 @@ namespace Miberia.SnowFlake.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private static  NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

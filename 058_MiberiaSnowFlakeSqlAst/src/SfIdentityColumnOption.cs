@@ -167,8 +167,8 @@ namespace Miberia.SnowFlake.Sql.Ast
 		    // rewrite can also add or drop them.
 		    return SfEmit.Instance.CreateIdentityColumnOption(
 		        ctx.Apply<SqlKeyword>(node: Identity), 
-		        ctx.Apply<SqlParenthesizedExpr>(node: Expr), 
-		        ctx.Apply<SqlOrderIdentityOption>(node: OrderOption)				
+		        ctx.Apply(Expr), 
+		        ctx.Apply(OrderOption)				
 		    );
 		}
 

@@ -351,6 +351,20 @@ namespace Miberia.SnowFlake.Sql.Ast
             public override long Key { get; } = uniqueKey;
             private const long uniqueKey = 639276724023044400L;
 
+            protected override void WriteChildren(SfIfStatement node, SerializerContext ctx)
+            {
+                ctx.Write<SqlKeyword>(node.If);
+                ctx.Write<SqlPunctuator>(node.Lpar);
+                ctx.Write<SqlExpr>(node.ConditionalExpression);
+                ctx.Write<SqlPunctuator>(node.Rpar);
+                ctx.Write<SqlKeyword>(node.Then);
+                node.Statements.Serialize(ctx);
+                node.ElseIf.Serialize(ctx);
+                node.Else.Serialize(ctx);
+                ctx.Write<SqlKeyword>(node.End_);
+                ctx.Write<SqlKeyword>(node.If2);
+            }
+
             protected override SfIfStatement CreateObject(SerializerContext ctx)
             {
                 // Reads must follow the write order of the members, matching GetSlot order.
@@ -373,6 +387,19 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         new public partial class Builder : CompoundBuilder<SfIfStatement>
         {
+
+            public Builder(SfIfStatement origin = null)
+                : base(origin)
+            {
+                if (origin != null)
+                {
+                    conditionalExpression.Value = origin.ConditionalExpression;
+                    statements = origin.Statements;
+                    elseIf = origin.ElseIf;
+                    if (origin.Else.HasValue)
+                        @else.Value = origin.Else.Value;
+                }
+            }
 
             public override int TypeId => IfStatement;
 

@@ -46,6 +46,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// in the same way.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SfInlineViewPrimaryKeyConstraint(Option<@SqlKeyword> constraint, Option<@SqlName> constraintName, @SqlKeyword primary, @SqlKeyword key, Option<SfViewConstraintProperties> properties) : this(MemberValidation(primary, key) ? constraint : default, constraintName, primary, key, properties, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfInlineViewPrimaryKeyConstraint(Option<@SqlKeyword> constraint, Option<@SqlName> constraintName, @SqlKeyword primary, @SqlKeyword key, Option<SfViewConstraintProperties> properties, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(primary, key) ? constraint : default, constraintName, primary, key, properties) { }
+
+        [ExcludeFromCodeCoverage]
         protected SfInlineViewPrimaryKeyConstraint
         (
             Option<@SqlKeyword> constraint
@@ -244,7 +250,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // Copy(constraint: true) always emits a fresh CONSTRAINT keyword. PRIMARY and KEY are
             // always taken from this node.
             var copy = SfEmit.Instance.CreateInlineViewPrimaryKeyConstraint(
-                (constraint == null) ? Constraint : constraint.Value ? (Option<@SqlKeyword>)(@SqlKeyword)Keyword.CONSTRAINT : (Option<@SqlKeyword>)Option.Empty
+                (constraint == null) ? Constraint : constraint.Value ? (Option<@SqlKeyword>)(@SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Constraint : (Option<@SqlKeyword>)Option.Empty
                 , (constraintName == null) ? ConstraintName : constraintName.Value
                 , this.Primary
                 , this.Key

@@ -3,22 +3,16 @@ namespace Miberia.SnowFlake.Sql.Ast
 	public class SfInlineViewReferencesConstraint : global::Miberia.SnowFlake.Sql.Ast.SfInlineViewConstraint 
 	{
 		[global::Zenletia.Common.AST.Compound.AfterAttribute("ConstraintName")]
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public readonly global::Miberia.AnsiSql.AST.SqlKeyword References;
 		[global::Zenletia.Common.AST.Compound.AfterAttribute("References")]
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public readonly global::Miberia.AnsiSql.AST.SqlName TableName;
 		[global::Zenletia.Common.AST.Compound.AfterAttribute("TableName")]
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public readonly global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlPunctuator> Lpar;
 		[global::Zenletia.Common.AST.Compound.AfterAttribute("Lpar")]
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public readonly global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlName> ColumnName;
 		[global::Zenletia.Common.AST.Compound.AfterAttribute("ColumnName")]
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public readonly global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlPunctuator> Rpar;
 		[global::Zenletia.Common.AST.Compound.AfterAttribute("Rpar")]
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public readonly global::Zenletia.Common.AST.Option<global::Miberia.SnowFlake.Sql.Ast.SfViewConstraintProperties> Properties;
 
 		/// <summary>
@@ -48,6 +42,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// The unused trailing int only tells this overload apart from the one taking location
 		/// info. It assigns fields without calling MemberValidation.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal SfInlineViewReferencesConstraint(global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> constraint, global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlName> constraintName, Miberia.AnsiSql.AST.SqlKeyword references, Miberia.AnsiSql.AST.SqlName tableName, global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlName> columnName, global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar, global::Zenletia.Common.AST.Option<global::Miberia.SnowFlake.Sql.Ast.SfViewConstraintProperties> properties) : this(MemberValidation(references, tableName) ? constraint : default, constraintName, references, tableName, lpar, columnName, rpar, properties, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal SfInlineViewReferencesConstraint(global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> constraint, global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlName> constraintName, Miberia.AnsiSql.AST.SqlKeyword references, Miberia.AnsiSql.AST.SqlName tableName, global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlName> columnName, global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar, global::Zenletia.Common.AST.Option<global::Miberia.SnowFlake.Sql.Ast.SfViewConstraintProperties> properties, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(references, tableName) ? constraint : default, constraintName, references, tableName, lpar, columnName, rpar, properties) { }
+
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected SfInlineViewReferencesConstraint(
 			global::Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> constraint, 
@@ -220,7 +220,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 			// Option-typed arguments use ?? instead, so passing an explicit empty Option clears
 			// the member while passing null keeps it. References has no parameter and is always
 			// carried over unchanged.
-			var copiedNode = SfEmit.Instance.CreateInlineViewReferencesConstraint((constraint == null) ? this.Constraint : (constraint.Value ? (Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.CONSTRAINT : global::Zenletia.Common.AST.Option.Empty), constraintName ?? this.ConstraintName, this.References, tableName ?? this.TableName, (lpar == null) ? this.Lpar : (lpar.Value ? (Miberia.AnsiSql.AST.SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.LPAR : global::Zenletia.Common.AST.Option.Empty), columnName ?? this.ColumnName, (rpar == null) ? this.Rpar : (rpar.Value ? (Miberia.AnsiSql.AST.SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.RPAR : global::Zenletia.Common.AST.Option.Empty), properties ?? this.Properties);
+			var copiedNode = SfEmit.Instance.CreateInlineViewReferencesConstraint((constraint == null) ? this.Constraint : (constraint.Value ? (Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Constraint : global::Zenletia.Common.AST.Option.Empty), constraintName ?? this.ConstraintName, this.References, tableName ?? this.TableName, (lpar == null) ? this.Lpar : (lpar.Value ? (Miberia.AnsiSql.AST.SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Lpar : global::Zenletia.Common.AST.Option.Empty), columnName ?? this.ColumnName, (rpar == null) ? this.Rpar : (rpar.Value ? (Miberia.AnsiSql.AST.SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Rpar : global::Zenletia.Common.AST.Option.Empty), properties ?? this.Properties);
 			// Copy tracking links the new node to this one so that later tracking can follow the
 			// copy. The token source may be null.
 			this.TrackCopy(copiedNode, trackerTokenSource);

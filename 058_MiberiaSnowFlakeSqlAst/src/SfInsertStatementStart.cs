@@ -158,7 +158,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             var node = SfEmit.Instance.CreateInsertStatementStart(
                 this.Insert, 
-                overwrite == null ? this.Overwrite : overwrite.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.OVERWRITE : (Option<SqlKeyword>)Option.Empty
+                overwrite == null ? this.Overwrite : overwrite.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Overwrite : (Option<SqlKeyword>)Option.Empty
             );
             // Links the copy to this node so a tracker can map the original to its copy.
             this.TrackCopy(node, trackerTokenSource);

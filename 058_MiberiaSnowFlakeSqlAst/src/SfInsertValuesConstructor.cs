@@ -45,6 +45,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// they were read.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SfInsertValuesConstructor(Option<SqlInsertColumnList> columnList, SqlKeyword values, Sequence<SqlParenthesizedExpr, SqlComma> valuesSequence) : this(MemberValidation(values, valuesSequence) ? columnList : default, values, valuesSequence, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfInsertValuesConstructor(Option<SqlInsertColumnList> columnList, SqlKeyword values, Sequence<SqlParenthesizedExpr, SqlComma> valuesSequence, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(values, valuesSequence) ? columnList : default, values, valuesSequence) { }
+
+        [ExcludeFromCodeCoverage]
         protected SfInsertValuesConstructor(Option<SqlInsertColumnList> columnList, SqlKeyword values, Sequence<SqlParenthesizedExpr, SqlComma> valuesSequence, int __filler) : base(0)
         {
             _ = InitToken;

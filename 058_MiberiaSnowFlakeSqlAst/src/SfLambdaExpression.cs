@@ -33,7 +33,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
         /// Factor precedence decides when the printer wraps this lambda in parentheses as an
         /// operand of another expression.
         /// </summary>
-        protected override Precedence Precedence { get { return Precedence.Factor; } }
+        protected override Precedence Precedence { get { return Precedence.Primary; } }
     [ExcludeFromCodeCoverage]
 
         private static bool MemberValidation(Sequence<SqlExpr, SqlComma> parameters, SfPunctuator arrow, SqlExpr body)
@@ -52,6 +52,12 @@ namespace Miberia.SnowFlake.Sql.Ast {
                 throw new ArgumentNullException(param, "SfLambdaExpression must not contain null members.");
             return true;
         }
+        [ExcludeFromCodeCoverage]
+        internal SfLambdaExpression(Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> parameters, Option<SqlPunctuator> rpar, SfPunctuator arrow, SqlExpr body) : this(MemberValidation(parameters, arrow, body) ? lpar : default, parameters, rpar, arrow, body, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfLambdaExpression(Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> parameters, Option<SqlPunctuator> rpar, SfPunctuator arrow, SqlExpr body, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters, arrow, body) ? lpar : default, parameters, rpar, arrow, body) { }
+
         [ExcludeFromCodeCoverage]
         protected SfLambdaExpression(Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> parameters, Option<SqlPunctuator> rpar, SfPunctuator arrow, SqlExpr body, int __filler) : base(0) 
         {
@@ -140,7 +146,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
             // A null lpar or rpar keeps the existing parenthesis, true inserts a fresh punctuator
             // and false removes it. Arrow is always carried over, since it cannot be replaced
             // here.
-            var re = SfEmit.Instance.CreateLambdaExpression(((lpar.HasValue) ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : Option.Empty) : Lpar), (parameters ?? Parameters), ((rpar.HasValue) ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : Option.Empty) : Rpar), Arrow, (body ?? Body));
+            var re = SfEmit.Instance.CreateLambdaExpression(((lpar.HasValue) ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : Lpar), (parameters ?? Parameters), ((rpar.HasValue) ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : Rpar), Arrow, (body ?? Body));
             TrackCopy(re, trackerTokenSource);
             return re;
         }

@@ -25,7 +25,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Commented-out AST text uses "--" both for each line and before the text. After is null
         /// because a line comment ends at the end of the line and needs no closing marker.
         /// </summary>
-        protected override (string Line, string Before, string? After) InitCommentedAstMarks() => ("--", "--", null);
+        protected override (string, string, string) InitCommentedAstMarks() => ("--", "--", null);
 
         /// <summary>
         /// Line breaks recognized here are CR, LF, U+0085 (next line), U+2028 (line separator) and
@@ -1601,6 +1601,9 @@ namespace Miberia.SnowFlake.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         public override IPrettyPrinter PrettyPrinter => SfPrettyPrinter.Instance;
+
+        public static SfLanguageServices Instance;
+        internal static Nil InitToken;
 
         /// <summary>
         /// Order matters here. Instance is assigned before Init runs, so registration inside Init

@@ -175,7 +175,6 @@ namespace Miberia.SnowFlake.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private static  NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

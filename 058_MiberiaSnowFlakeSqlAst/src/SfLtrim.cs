@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Fluent;
 namespace Miberia.SnowFlake.Sql.Ast {
   public class SfLtrim : SqlStringValueFunctionExpr {
 

@@ -1,8 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using Zenletia.Common;
-using Zenletia.AST;
-using Zenletia.Common.AST.Algorithms;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;

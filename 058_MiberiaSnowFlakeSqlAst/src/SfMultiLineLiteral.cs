@@ -22,7 +22,7 @@ public class SfMultiLineLiteral : SqlAtom, ISqlSynAtom
 
 	private SfMultiLineLiteral() { }
 
-	protected override Flag Flags => (Flag)(int)AtomFlags.TriviaText.Print;
+	protected override Flag Flags => Flag.MultiLineString;
 
 	public override bool SEquals(IAst other)
 	{

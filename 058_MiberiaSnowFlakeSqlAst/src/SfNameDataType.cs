@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;

@@ -8,6 +8,7 @@ using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using AST = Zenletia.Common.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
@@ -306,18 +305,18 @@ public class SfNameExprValue : SqlNameExprValue, ISfCopyIntoOption
 	/// Creates a new instance of this class replacing the supplied members values.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public new SfNameExprValue Copy(SqlName name = null, bool? equal = null, Option<SqlExpr>? value = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+	public new SfNameExprValue Copy(SqlName name = null, bool? equal = null, Option<SqlExpr>? value = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 	{
 		// Copy arguments left null keep the current member. For equal, true yields an equals sign,
 		// false removes it, and null keeps the existing Equal.
 		var result = SfEmit.Instance.CreateNameExprValue(
-			name ?? Name, equal.HasValue ? equal.Value ? (Option<SqlOperator>)(SqlOperator)Operator.EQUALSSIGN : Option.Empty : Equal, value ?? Value);
+			name ?? Name, equal.HasValue ? equal.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Equal : Option.Empty : Equal, value ?? Value);
 		TrackCopy(result, trackerTokenSource);
 		return result;
 	}
 
 	[ExcludeFromCodeCoverage]
-	protected override Compound Replace(Tools.ReplacerContext ctx)
+	protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
 	{
 		return SfEmit.Instance.CreateNameExprValue(ctx.Apply(Name), ctx.Apply(Equal), ctx.Apply(Value));
 	}

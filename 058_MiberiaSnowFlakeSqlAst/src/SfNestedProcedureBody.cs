@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Builders;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Slots;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

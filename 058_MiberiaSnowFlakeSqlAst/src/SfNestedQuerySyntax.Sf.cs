@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfNestedQuerySyntax NestedQuerySyntax(Miberia.AnsiSql.AST.SqlQuery querySyntax, Zenletia.Common.AST.Comments comments = default) { 
             // Both parentheses take the same comments, and the inner query is stored between them.
             // Every nested query built here is always wrapped in this one pair of parentheses.
-            return this.CreateNestedQuerySyntax(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), querySyntax, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments)); 
+            return this.CreateNestedQuerySyntax(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), querySyntax, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)); 
         } 
 		
 		/// <summary>

@@ -24,7 +24,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         public readonly Option<SqlDataTypeSize> Size;
 
         //------------ Methods to implement in SfNumberType ------------
-        public override SqlType Value {get{ return SqlType.NumberType;}}
+        public override SqlType Value {get{ return SqlType.Number;}}
         public override System.Collections.Generic.IEnumerable<string> Names { get { yield return string.Empty; } }
         public override string GetName(NameFormat format)
         {

@@ -40,7 +40,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             get
             {
-                return Miberia.AnsiSql.AST.Precedence.Neutral;
+                return Miberia.AnsiSql.AST.Precedence.Atomic;
             }
         }
 

@@ -8,6 +8,8 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
+using System.ComponentModel.Composition;
+using Zenletia.Common;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -73,13 +75,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     private static readonly int nodeIndex;
     private ushort kind;
   }
-  /// <summary>
-  /// This enumeration represents the different fixed Words that can appear in
-  /// a Snowflake program text.
-  /// </summary>
-  public enum Operator : ushort
-  {
-  }
+  // The Operator enumeration is the one in DictionariesEnum.cs (a repeat of it stood here).
 
   public static class OperatorExt
   {

@@ -1,12 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Token = Zenletia.Common.AST.Token;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -41,6 +39,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// The int parameter only tells this overload apart from the others; serialization passes 0
         /// and no check runs, so the body is taken as written.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SfOutOfLineViewConstraint(Option<SqlKeyword> constraint, Option<SqlName> constraintName, SqlExpr constraintBody) : this(MemberValidation(constraintBody) ? constraint : default, constraintName, constraintBody, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfOutOfLineViewConstraint(Option<SqlKeyword> constraint, Option<SqlName> constraintName, SqlExpr constraintBody, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(constraintBody) ? constraint : default, constraintName, constraintBody) { }
+
         [ExcludeFromCodeCoverage]
         protected SfOutOfLineViewConstraint(Option<SqlKeyword> constraint, Option<SqlName> constraintName, SqlExpr constraintBody, int __filler) : base(0)
         {
@@ -111,7 +115,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfOutOfLineViewConstraint Copy(bool? constraint = null, Option<SqlName>? constraintName = null, SqlExpr constraintBody = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var __result__ = SfEmit.Instance.CreateOutOfLineViewConstraint(constraint.HasValue ? constraint.Value ? ((Option<SqlKeyword>)(SqlKeyword)Keyword.CONSTRAINT) : Option.Empty : this.Constraint, constraintName.HasValue ? constraintName.Value : this.ConstraintName, constraintBody ?? this.ConstraintBody);
+            var __result__ = SfEmit.Instance.CreateOutOfLineViewConstraint(constraint.HasValue ? constraint.Value ? ((Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Constraint) : Option.Empty : this.Constraint, constraintName.HasValue ? constraintName.Value : this.ConstraintName, constraintBody ?? this.ConstraintBody);
             this.TrackCopy(__result__, trackerTokenSource);
             return __result__;
         }

@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfOwner Owner(Zenletia.Common.AST.Comments comments = default) { 
             // OWNER comes from this dialect's keywords, and that single keyword is the node's only
             // token.
-            return this.CreateOwner(Instance.Keyword(Keyword.Owner, comments)); 
+            return this.CreateOwner(Instance.Keyword(Ast.Keyword.Owner, comments)); 
         } 
 		
 		/// <summary>

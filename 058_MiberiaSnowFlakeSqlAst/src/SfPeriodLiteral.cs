@@ -24,7 +24,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		{
 			get
 			{
-				return Precedence.NotOperator;
+				return Precedence.Atomic;
 			}
 		}
 		[ExcludeFromCodeCoverage]
@@ -159,7 +159,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public SfPeriodLiteral Copy(bool? lpar = null, Option<SqlDataType>? elementType = null, bool? rpar = null, SqlLiteral literal = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var result = SfEmit.Instance.CreatePeriodLiteral(this.Period, lpar.HasValue ? lpar.Value ? SqlPunctuator.LeftParenthesis : Option.Empty : this.Lpar, elementType.HasValue ? elementType.Value : this.ElementType, rpar.HasValue ? rpar.Value ? SqlPunctuator.RightParenthesis : Option.Empty : this.Rpar, literal == null ? this.Literal : literal);
+			var result = SfEmit.Instance.CreatePeriodLiteral(this.Period, lpar.HasValue ? lpar.Value ? (SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty : this.Lpar, elementType.HasValue ? elementType.Value : this.ElementType, rpar.HasValue ? rpar.Value ? (SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty : this.Rpar, literal == null ? this.Literal : literal);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -385,7 +385,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         }
         
         /// <include file='Doc.xml' path='Ast/Element[@name="Feature" and @fullname="SfPipeStatement.NodeName"]/*' />
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public const string NodeName = "PipeStatement";
         /// <summary>
         /// Set only by the static constructor; instance constructors read it to force that

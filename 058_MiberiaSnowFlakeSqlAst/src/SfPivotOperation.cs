@@ -213,6 +213,19 @@ namespace Miberia.SnowFlake.Sql.Ast
 				get { return uniqueKey; }
 			}
 
+			protected override void WriteChildren(SfPivotOperation node, SerializerContext ctx)
+			{
+				ctx.Write(node.PivotUnpivot);
+				ctx.Write(node.Lpar);
+				SequenceExt.Serialize(node.AggregateFunctionList, ctx);
+				ctx.Write(node.For);
+				node.WithAggregateFunctionList.Serialize(ctx);
+				node.DefaultOnNull.Serialize(ctx);
+				ctx.Write(node.Rpar);
+				node.AsDerivedTableName.Serialize(ctx);
+				node.DerivedColumnList.Serialize(ctx);
+			}
+
 			protected override SfPivotOperation CreateObject(SerializerContext ctx)
 			{
 				// The reads follow the slot order, 0 to 8. The trailing 0 selects the protected
@@ -224,6 +237,24 @@ namespace Miberia.SnowFlake.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public new partial class Builder : CompoundBuilder<SfPivotOperation>
 		{
+			public Builder(SfPivotOperation origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					pivotUnpivot = origin.PivotUnpivot;
+					aggregateFunctionList = origin.AggregateFunctionList;
+					@for.Value = origin.For;
+					if (origin.WithAggregateFunctionList.HasValue)
+						withAggregateFunctionList.Value = origin.WithAggregateFunctionList.Value;
+					if (origin.DefaultOnNull.HasValue)
+						defaultOnNull.Value = origin.DefaultOnNull.Value;
+					if (origin.AsDerivedTableName.HasValue)
+						asDerivedTableName.Value = origin.AsDerivedTableName.Value;
+					if (origin.DerivedColumnList.HasValue)
+						derivedColumnList.Value = origin.DerivedColumnList.Value;
+				}
+			}
+
 			public override int TypeId 
 			{
 				get { return SfConstants.PivotOperation; }

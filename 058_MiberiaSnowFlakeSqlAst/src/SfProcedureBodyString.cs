@@ -8,6 +8,8 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
+using System.ComponentModel.Composition;
+using Zenletia.Common;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

@@ -352,7 +352,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         }
         
         /// <include file='Doc.xml' path='Ast/Element[@name="Feature" and @fullname="SfProcedureJsBody.NodeName"]/*' />
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public const string NodeName = "ProcedureJsBody";
         /// <summary>
         /// Written only by the static constructor below.

@@ -8,6 +8,8 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
+using System.ComponentModel.Composition;
+using Zenletia.Common;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -62,27 +64,9 @@ namespace Miberia.SnowFlake.Sql.Ast
     private static readonly int nodeIndex;
     private ushort kind;
   }
-  /// <summary>
-  /// Members map to Values by position; reordering or inserting must be mirrored in the table and
-  /// the count check.
-  /// </summary>
-  public enum Punctuator : ushort
-  {
-      /// <summary>
-      /// Despite the name, this prints as "=&gt;".
-      /// </summary>
-      DollarArrow, // `=>`
-      PercentGt, // `%>`
-      LtPercent, // `<%`
-      BlockDelimiter, // `$$`
-      ColonEquals, // `:=`
-      Dollar, // `$`
-      Power, // `**`
-      DollarDollar, // `$$`
-      MinusGt, // `->`
-      MinusGtGt, // `->>`
-  }
-
+  // The Punctuator enumeration is the one in DictionariesEnum.cs (Arrow ... Pipe), which the emitter
+  // and the converters name; this file's repeat of it (DollarArrow ... MinusGtGt, another version)
+  // is dropped and the text table below follows the kept enumeration's order.
   public static class PunctuatorExt
   {
     static PunctuatorExt()
@@ -99,7 +83,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// </summary>
     private static readonly string[] Values = new string []
     {
-      "=>",
+      "->",
       "%>",
       "<%",
       "$$",
@@ -107,8 +91,8 @@ namespace Miberia.SnowFlake.Sql.Ast
       "$",
       "**",
       "$$",
-      "->",
-      "->>",
+      "=>",
+      "|",
     };
   }
 }

@@ -7,6 +7,7 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
+using System.ComponentModel.Composition;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -16,12 +17,12 @@ namespace Miberia.SnowFlake.Sql.Ast
   public  class SfRefreshModeTypeKeyword : SfKeyword
   {
       internal SfRefreshModeTypeKeyword(RefreshModeType kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Keyword)kind, ref md)
       {
       }
 
       internal SfRefreshModeTypeKeyword(string text, RefreshModeType kind, ref AtomMetadata md)
-      : base(text, kind, ref md)
+      : base(text, (Keyword)kind, ref md)
       {
       }
 

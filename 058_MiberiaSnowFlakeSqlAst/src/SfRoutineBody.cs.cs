@@ -4,12 +4,8 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.DataStructures;
-using Zenletia.Common.Dispatch;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Threading;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Transformations;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
 

@@ -12,7 +12,6 @@ using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
 using SqlName = Miberia.AnsiSql.AST.SqlName;
 using SqlColumnNameList = Miberia.AnsiSql.AST.SqlColumnNameList;
 using SqlCompound = Miberia.AnsiSql.AST.SqlCompound;
-using SqlStringLiteral = Miberia.AnsiSql.AST.SqlStringLiteral;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -74,6 +73,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// The unused trailing int only gives this constructor a signature distinct from the
 		/// others, so the serializer can rebuild a node from its members without location info.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal SfRowAccessPolicy(Option<SqlKeyword> with, SqlKeyword row, SqlKeyword access, SqlKeyword policy, SqlName policyName, SqlKeyword on, SqlColumnNameList columnNames) : this(MemberValidation(row, access, policy, policyName, on, columnNames) ? with : default, row, access, policy, policyName, on, columnNames, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SfRowAccessPolicy(Option<SqlKeyword> with, SqlKeyword row, SqlKeyword access, SqlKeyword policy, SqlName policyName, SqlKeyword on, SqlColumnNameList columnNames, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(row, access, policy, policyName, on, columnNames) ? with : default, row, access, policy, policyName, on, columnNames) { }
+
 		[SuppressMessage("Style", "IDE0060", Justification = "Dummy parameter used to differentiate constructor for dummy nodes.")]
 		[ExcludeFromCodeCoverage]
 		protected SfRowAccessPolicy(Option<SqlKeyword> with, SqlKeyword row, SqlKeyword access,
@@ -393,7 +398,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 			ICopyTrackerTokenSource trackerTokenSource = default)
 		{
 			SfRowAccessPolicy copy = SfEmit.Instance.CreateRowAccessPolicy(
-				with: with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.With : Option.Empty) : this.With,
+				with: with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty) : this.With,
 				row: Row,
 				access: Access,
 				policy: Policy,

@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 using Miberia.AnsiSql.AST;
-using Miberia.SnowFlake.Common.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast;
 
@@ -36,7 +35,7 @@ public class SfRtrim : SqlStringValueFunctionExpr
 	
     protected override Miberia.AnsiSql.AST.Precedence Precedence
     {
-        get { return Miberia.AnsiSql.AST.Precedence.Atom; }
+        get { return Miberia.AnsiSql.AST.Precedence.Atomic; }
     }
 
     static SfRtrim()
@@ -380,7 +379,7 @@ public class SfRtrim : SqlStringValueFunctionExpr
         // A null source keeps the current one. For comma, true adds the standard comma punctuator,
         // false removes it, and null keeps the existing one; a character argument, even an empty
         // Option, replaces Character.
-        var result =  SfEmit.Instance.CreateRtrim(Rtrim, Lpar, source ?? (SqlExpr)Source, comma.HasValue ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty) : Comma, character.HasValue ? character.Value : Character, Rpar);
+        var result =  SfEmit.Instance.CreateRtrim(Rtrim, Lpar, source ?? (SqlExpr)Source, comma.HasValue ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty) : Comma, character.HasValue ? character.Value : Character, Rpar);
         ((Compound)this).TrackCopy(result, trackerTokenSource);
         return result;
     }

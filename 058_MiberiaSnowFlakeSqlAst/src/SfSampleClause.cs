@@ -240,7 +240,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                     {
                         // Only the keyword kind is stored. Copy later rebuilds the keyword token
                         // from that kind.
-                        this.samplingMethod = ((SqlKeyword)origin.SamplingMethod.Value).Kind;
+                        this.samplingMethod = (BernoulliSystemKeyword)((SqlKeyword)origin.SamplingMethod.Value).Kind;
                     }
                     if (origin.With.HasValue)
                     {
@@ -444,7 +444,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                             allocation: allocation,
                             sampleValue: sampleValue.Builder?.Build() ?? sampleValue.Value,
                             seed: seed.Builder?.Build() ?? seed.Value,
-                            strayNodes: Comments
+                            comments: Comments
                         );
                     }
                     catch (ArgumentNullException argumentNullException)

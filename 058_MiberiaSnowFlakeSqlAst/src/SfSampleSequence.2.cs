@@ -148,7 +148,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                 Lpar,
                 expr ?? Expr,
                 rows.HasValue
-                    ? (rows.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ROWS : (Option<SqlKeyword>)Option.Empty)
+                    ? (rows.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Rows : (Option<SqlKeyword>)Option.Empty)
                     : Rows,
                 Rpar);
             // Links the copy to its source so trackers can follow it across rewrites.

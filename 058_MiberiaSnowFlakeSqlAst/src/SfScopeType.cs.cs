@@ -2,12 +2,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.DataStructures;
-using Zenletia.Common.Dispatch;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Threading;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Transformations;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

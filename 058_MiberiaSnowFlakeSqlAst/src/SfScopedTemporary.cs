@@ -4,12 +4,8 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.DataStructures;
-using Zenletia.Common.Dispatch;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Threading;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Transformations;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast
@@ -46,6 +42,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// The filler parameter separates this unvalidated constructor, which the deserializer
 		/// uses, from other overloads.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal SfScopedTemporary(Option<SfScopeType> scope, SqlKeyword temporary) : this(MemberValidation(temporary) ? scope : default, temporary, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SfScopedTemporary(Option<SfScopeType> scope, SqlKeyword temporary, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(temporary) ? scope : default, temporary) { }
+
 		[ExcludeFromCodeCoverage]
 		protected SfScopedTemporary
 			(

@@ -33,6 +33,6 @@ namespace Miberia.SnowFlake.Sql.Ast {
             }
         }
 
-        protected override Precedence Precedence => Precedence.PrimaryExpression;
+        protected override Precedence Precedence => Precedence.Primary;
     }
 }

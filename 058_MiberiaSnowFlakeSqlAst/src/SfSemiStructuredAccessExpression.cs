@@ -36,18 +36,18 @@ namespace Miberia.SnowFlake.Sql.Ast
 		public override string GetName(NameFormat format)
 		{
 			// The regular format works the same way
-			if ((format & NameFormat.Regular) == 0)
-				return MemberName.GetName((format & NameFormat.CodeFormat) != 0 ? format | NameFormat.Regular : format);
+			if ((format & NameFormat.Simple) == 0)
+				return MemberName.GetName((format & NameFormat.Qualified) != 0 ? format | NameFormat.Simple : format);
 
 			// In the code name format, the dot is always used
-			if ((format & NameFormat.CodeFormat) != 0)
+			if ((format & NameFormat.Qualified) != 0)
 			{
 				// In the code name format the delimitation characters are removed
 				string namesbefore = default;
 				// Only the code format reaches this point, so the prefix is built from the
 				// Expression's own name when it has one; for a.b:c this yields "a.b" + "." + "c",
 				// and a non-name Expression leaves the prefix default, giving ".c".
-				Expression.TryGetName(format, ref namesbefore);
+				Expression.TryGetName(format, out namesbefore);
 				return namesbefore + "." + MemberName.GetName(format);
 			}
 			// Otherwise output the name normally
@@ -70,14 +70,14 @@ namespace Miberia.SnowFlake.Sql.Ast
 					foreach (var nameName in name.Names)
 						yield return nameName;
 				}
-				yield return MemberName.GetName(NameFormat.Regular);
+				yield return MemberName.GetName(NameFormat.Simple);
 			}
 		}
 
 		/// <summary>
 		/// Operator Precedence Value
 		/// </summary>
-		protected override Precedence Precedence => Precedence.NameResolution;
+		protected override Precedence Precedence => Precedence.Primary;
 
 		#region Constructors and factory
 

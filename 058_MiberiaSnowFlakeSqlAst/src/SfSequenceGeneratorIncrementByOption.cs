@@ -1,11 +1,12 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
 
 namespace Miberia.SnowFlake.Sql.Ast;
 
@@ -289,8 +290,8 @@ public class SfSequenceGeneratorIncrementByOption : SqlSequenceGeneratorIncremen
     {
         var result = SfEmit.Instance.CreateSequenceGeneratorIncrementByOption(
             increment: this.Increment,
-            by: by is null ? this.By : (by.Value ? SqlKeyword.By : Option<SqlKeyword>.Empty),
-            assign: assign is null ? this.Assign : (assign.Value ? SqlOperator.Equal: Option<SqlOperator>.Empty),
+            by: by is null ? this.By : (by.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.By : Option<SqlKeyword>.Empty),
+            assign: assign is null ? this.Assign : (assign.Value ? (SqlOperator)global::Miberia.AnsiSql.AST.Operator.Equal: Option<SqlOperator>.Empty),
             generatorIncrement: generatorIncrement ?? this.GeneratorIncrement
             );
         TrackCopy(result, trackerTokenSource);

@@ -2,9 +2,8 @@ namespace Miberia.SnowFlake.Sql.Ast
 {
   using Zenletia.Common;
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Compound;
+  using static Zenletia.Common.AST.Compound;
   using Zenletia.Common.Serialization;
-  using Zenletia.Common.Visitors;
   using Zenletia.Common.Tools;
   using System;
   using Miberia.AnsiSql.AST;
@@ -264,8 +263,8 @@ namespace Miberia.SnowFlake.Sql.Ast
     {
       var result = SfEmit.Instance.CreateSequenceGeneratorStartWithOption(
                       Startt, 
-                      with.HasValue ? with.Value ? (Option<SqlKeyword>)SqlKeyword.With : Option.Empty : this.With, 
-                      assign.HasValue ? assign.Value ? (Option<SqlOperator>)SqlOperator.Assign : Option.Empty : this.Assign, 
+                      with.HasValue ? with.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty : this.With, 
+                      assign.HasValue ? assign.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Assign : Option.Empty : this.Assign, 
                       generatorValue ?? GeneratorValue
                   );
       // Links the copy to its source through the tracker token source. When none is given, null is

@@ -2,7 +2,6 @@ namespace Miberia.SnowFlake.Sql.Ast
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
 

@@ -1,8 +1,6 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Errors;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -297,12 +295,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         // With an origin the result is a copy with builder values. An unset using clause becomes
         // default, so Option.New of it can clear a clause the origin had, whereas the other
         // members keep theirs.
-        if (Origin != null) return Origin.Copy(policyName.GetValue(), Option.New(usingClause.GetValue(default)), CopyTrackerToken);
+        if (Origin != null) return Origin.Copy(policyName.GetValue(), Option.New(usingClause.GetValueOrDefault()), CopyTrackerToken);
         try
         {
             // An unset policy name ends up as ArgumentNullException, which is turned into a
             // missing-member error for this builder.
-            return SfEmit.Instance.SetMaskingPolicy(policyName.GetValue(), usingClause.GetValue(default), Comments);
+            return SfEmit.Instance.SetMaskingPolicy(policyName.GetValue(), usingClause.GetValueOrDefault(), Comments);
         } catch (ArgumentNullException anx)
         {
           throw this.GetMissingMemberException(anx);

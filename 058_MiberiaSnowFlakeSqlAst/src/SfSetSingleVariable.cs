@@ -200,7 +200,6 @@ namespace Miberia.SnowFlake.Sql.Ast
 			}
 		}
 	
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<SfSetSingleVariable, Builder> Factory

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Validation;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.SnowFlake.Sql.Ast

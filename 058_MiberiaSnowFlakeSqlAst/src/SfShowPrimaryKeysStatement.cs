@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -273,11 +272,11 @@ namespace Miberia.SnowFlake.Sql.Ast
 		{
 			// Every keyword is reused as is; Copy takes no overrides for this node.
 			var result = SfEmit.Instance.CreateShowPrimaryKeysStatement(
-				Show: Show,
-				Primary: Primary,
-				Keys: Keys,
-				In: In,
-				Database: Database
+				Show,
+				Primary,
+				Keys,
+				In,
+				Database
 			);
 			TrackCopy(result, trackerTokenSource);
 			return result;

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -261,8 +260,8 @@ objectKind,						Comments);
 			// A null argument keeps the current ObjectKind, so Copy() with no arguments duplicates
 			// the node.
 			var result = SfEmit.Instance.CreateShowStatement(
-				Show: Show,
-				ObjectKind: objectKind ?? ObjectKind
+				Show,
+				objectKind ?? ObjectKind
 			);
 			TrackCopy(result, trackerTokenSource);
 			return result;

@@ -5,6 +5,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -12,7 +13,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// Node for a "keyword = value" configuration element with three required children: keyword,
     /// the equals operator and the value.
     /// </summary>
-    public class SfSimpleDdlConfigurationElement : SqlCompound, ISfDdlConfigurationElement
+    public class SfSimpleDdlConfigurationElement : SqlCompound, ISfDdlConfigurationElement, ISqlViewSpecification
     {
         public const string  NodeName = "SimpleDdlConfigurationElement";
 

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -253,7 +252,7 @@ keyword);
 			// A null argument keeps the existing keyword, so Copy() with no arguments duplicates
 			// the node.
 			var result = SfEmit.Instance.CreateSpecificLanguague(
-				Keyword: keyword ?? Keyword
+				keyword ?? Keyword
 			);
 			TrackCopy(result, trackerTokenSource);
 			return result;

@@ -6,7 +6,6 @@ namespace Miberia.SnowFlake.Sql.Ast
     using Zenletia.Common;
     using Zenletia.Common.AST;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.Extensions;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Serialization;
     using Miberia.AnsiSql.AST;
@@ -78,6 +77,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// Like the validated constructors, this one does not call MemberValidation, so serialized
         /// data is trusted to hold a Stage.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal SfStageTableFactor(Option<SqlIdent> extension, Option<SqlOperator> dot, Option<SqlIdent> file, Option<SqlOperator> divide, SfAtName stage, Sequence<ISqlTableFactorOption> options) : this(extension, dot, file, divide, stage, options, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfStageTableFactor(Option<SqlIdent> extension, Option<SqlOperator> dot, Option<SqlIdent> file, Option<SqlOperator> divide, SfAtName stage, Sequence<ISqlTableFactorOption> options, ref LocationInfo locationInfo) : this(ref locationInfo, extension, dot, file, divide, stage, options) { }
+
         [ExcludeFromCodeCoverage]
         protected SfStageTableFactor(Option<SqlIdent> extension, Option<SqlOperator> dot, Option<SqlIdent> file, Option<SqlOperator> divide, SfAtName stage, Sequence<ISqlTableFactorOption> options, int __filler): base(options, 0)
         {
@@ -176,6 +181,16 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             public override long Key { get { return uniqueKey; } }
 
+            protected override void WriteChildren(SfStageTableFactor node, SerializerContext ctx)
+            {
+                node.Extension.Serialize(ctx);
+                node.Dot.Serialize(ctx);
+                node.File.Serialize(ctx);
+                node.Divide.Serialize(ctx);
+                ctx.Write<SfAtName>(node.Stage);
+                node.Options.Serialize(ctx);
+            }
+
             protected override SfStageTableFactor CreateObject(SerializerContext ctx)
             {
                 // The read order must mirror the slot order: extension, dot, file, divide, stage,
@@ -210,6 +225,17 @@ namespace Miberia.SnowFlake.Sql.Ast
             private Member<SfAtName> stage;
             private Sequence<ISqlTableFactorOption> options;
             private SequenceBuilder<ISqlTableFactorOption> optionsBuilder;
+
+            public Builder(SfStageTableFactor origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    extension = origin.Extension.HasValue ? origin.Extension.Value : null;
+                    file = origin.File.HasValue ? origin.File.Value : null;
+                    stage.Value = origin.Stage;
+                    options = origin.Options;
+                }
+            }
 
             public override int TypeId { get { return SfConstants.StageTableFactor; } }
 
@@ -335,9 +361,9 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             var newNode = SfEmit.Instance.CreateStageTableFactor(
                 extension.HasValue ? extension.Value : Extension,
-                dot.HasValue ? dot.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Dot : Option.Empty : Dot,
+                dot.HasValue ? dot.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Dot : Option.Empty : Dot,
                 file.HasValue ? file.Value : File,
-                divide.HasValue ? divide.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Slash : Option.Empty : Divide,
+                divide.HasValue ? divide.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Divide : Option.Empty : Divide,
                 stage ?? Stage,
                 options ?? Options);
             TrackCopy(newNode, trackerTokenSource);

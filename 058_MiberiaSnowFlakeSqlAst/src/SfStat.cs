@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Parsing;
 using SnowFlake.Common.Script.Ast;
 namespace Miberia.SnowFlake.Sql.Ast;
 /// <summary>
@@ -201,7 +200,7 @@ public class SfStat : SqlStat, ISfCompound, ISqlTopLevelStatement, ISqlStatement
 
     #endregion Error Constructors
 
-    public RelationKind RelationKind => RelationKind.DataFlow;
+    public RelationKind RelationKind => RelationKind.SqlStatement;
     #region Protected Class Attributes and Methods
 
     [ExcludeFromCodeCoverage]
@@ -290,7 +289,7 @@ public class SfStat : SqlStat, ISfCompound, ISqlTopLevelStatement, ISqlStatement
 		(
 			stat ?? Stat,
 
-			semicolon.HasValue ? semicolon.Value ? (SqlPunctuator)Punctuator.Semicolon : Option.Empty : Semicolon
+			semicolon.HasValue ? semicolon.Value ? (SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Semicolon : Option.Empty : Semicolon
 
 
 		);

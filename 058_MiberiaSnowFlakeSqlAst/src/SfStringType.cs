@@ -14,7 +14,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// </summary>
     public class SfStringType : SfDataType
     {
-        public override SqlType Value => SqlType.StringSf;
+        public override SqlType Value => SqlType.String;
 
         public const string NodeName = "StringType";
         
@@ -30,7 +30,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// </summary>
         public override string GetName(NameFormat format) => format switch
         {
-            NameFormat.TypeName => String.Text.ToUpper(),
+            NameFormat.TypeNameSuffix => String.Text.ToUpper(),
 
             _ => String.Text.ToUpper()
             

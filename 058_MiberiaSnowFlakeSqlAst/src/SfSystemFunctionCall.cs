@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Parsing;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;

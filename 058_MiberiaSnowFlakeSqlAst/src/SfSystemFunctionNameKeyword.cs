@@ -7,6 +7,7 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
+using System.ComponentModel.Composition;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -17,12 +18,12 @@ namespace Miberia.SnowFlake.Sql.Ast
   {
     protected SfSystemFunctionNameKeyword() { }
       internal SfSystemFunctionNameKeyword(SystemFunctionName kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Keyword)kind, ref md)
       {
       }
 
       internal SfSystemFunctionNameKeyword(string text, SystemFunctionName kind, ref AtomMetadata md)
-      : base(text, kind, ref md)
+      : base(text, (Keyword)kind, ref md)
       {
       }
 

@@ -152,7 +152,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         #endregion // Protected Methods
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         static Factory<SfTableContentsSourceOption, Builder> factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<SfTableContentsSourceOption, Builder> Factory
@@ -214,7 +213,6 @@ namespace Miberia.SnowFlake.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276724022833664;
         #endregion // Serializer
 

@@ -24,13 +24,13 @@ namespace Miberia.SnowFlake.Sql.Ast
         private static readonly Zenletia.Common.Nil InitToken = SfLanguageServices.InitToken;
         private static NodeFactory factory;
         
-        public override SqlType Value { get { return SqlType.TableType; } }
+        public override SqlType Value { get { return SqlType.AnyType; } }
         
         public override System.Collections.Generic.IEnumerable<string> Names {
             get {
                 // Only one name is exposed, taken from GetName, which ignores the requested format
                 // and always returns the upper-cased keyword text.
-                yield return GetName(NameFormat.AbstractNameForSerialization);
+                yield return GetName(NameFormat.Fullname);
             }
         }
         

@@ -27,6 +27,12 @@ namespace Miberia.SnowFlake.Sql.Ast
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal SfTableScope(Option<SfGlobalOrLocal> scope, SqlKeyword temporary) : this(MemberValidation(temporary) ? scope : default, temporary, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfTableScope(Option<SfGlobalOrLocal> scope, SqlKeyword temporary, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(temporary) ? scope : default, temporary) { }
+
+        [ExcludeFromCodeCoverage]
         protected SfTableScope(
             Option<SfGlobalOrLocal> scope,
             SqlKeyword temporary,

@@ -1,12 +1,9 @@
-using Zenletia.Common.Script.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Zenletia.Common.AST;
 using System.Collections.Generic;
-using Zenletia.Common.Exceptions;
 using System.IO;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Script.Ast;
 
 
 namespace Miberia.SnowFlake.Sql.Ast

@@ -67,6 +67,12 @@ namespace Miberia.SnowFlake.Sql.Ast
        }
 
        [ExcludeFromCodeCoverage]
+       internal SfTemporaryType(Option<SqlLocalGlobalKeyword> localOrGlobal, SfScopedTemporary scopedTemporary) : this(MemberValidation(scopedTemporary) ? localOrGlobal : default, scopedTemporary, 0) { }
+
+       [ExcludeFromCodeCoverage]
+       internal SfTemporaryType(Option<SqlLocalGlobalKeyword> localOrGlobal, SfScopedTemporary scopedTemporary, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(scopedTemporary) ? localOrGlobal : default, scopedTemporary) { }
+
+       [ExcludeFromCodeCoverage]
         protected SfTemporaryType(Option<SqlLocalGlobalKeyword> localOrGlobal, SfScopedTemporary scopedTemporary, int __filler)
          : base(0)
        {
@@ -247,7 +253,7 @@ namespace Miberia.SnowFlake.Sql.Ast
                if (origin != null)
                {
                   if (origin.LocalOrGlobal.HasValue)
-                      this.localOrGlobal = ((SqlKeyword)origin.LocalOrGlobal.Value).Kind;
+                      this.localOrGlobal = (LocalGlobalKeyword)((SqlKeyword)origin.LocalOrGlobal.Value).Kind;
                   this.scopedTemporary.Value = origin.ScopedTemporary;
                }
            }

@@ -139,7 +139,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         #endregion // Protected Methods
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         static Factory<SfTimeTravelOption, Builder> factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<SfTimeTravelOption, Builder> Factory
@@ -199,7 +198,6 @@ namespace Miberia.SnowFlake.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276724022835333;
         #endregion // Serializer
 

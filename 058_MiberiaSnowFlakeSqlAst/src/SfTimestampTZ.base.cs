@@ -22,7 +22,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         private static readonly Nil InitToken;
 
         //------------ Methods to implement in SfTimestampTZ ------------
-        public override SqlType Value {get{ return SqlType.TimestampTZ;}}
+        public override SqlType Value {get{ return SqlType.Timestamptz;}}
         /// <summary>
         /// Returns the wrapped precision, so callers should check Precision.HasValue first when the
         /// type may have been written without one.

@@ -11,7 +11,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
 		public SfTop Top(Miberia.AnsiSql.AST.SqlLiteralExpr n, Zenletia.Common.AST.Comments comments = default) { 
             // The row count must be a literal expression, not any expression. TOP comes from this
             // dialect's own keyword set, and only that keyword carries the comments.
-            return this.CreateTop(Instance.Keyword(Keyword.Top, comments), n); 
+            return this.CreateTop(Instance.Keyword(Ast.Keyword.Top, comments), n); 
         } 
 		
 		/// <summary>

@@ -141,7 +141,6 @@ namespace Miberia.SnowFlake.Sql.Ast
         #endregion // Protected Methods
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         static Factory<SfTransientTableScope, Builder> factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<SfTransientTableScope, Builder> Factory
@@ -203,7 +202,6 @@ namespace Miberia.SnowFlake.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276724022836658;
         #endregion // Serializer
 

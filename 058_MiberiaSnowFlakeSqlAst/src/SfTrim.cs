@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Builders;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Slots;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -187,7 +185,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		{
 			// For comma, null keeps the current comma, true puts in a fresh comma punctuator and
 			// false removes it. For character, null keeps it and an empty Option clears it.
-			var node = SfEmit.Instance.CreateTrim(Trim, Lpar, operands ?? Operands, comma != null ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : Option.Empty) : Comma, character != null ? character.Value : Character, Rpar);
+			var node = SfEmit.Instance.CreateTrim(Trim, Lpar, operands ?? Operands, comma != null ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)global::Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty) : Comma, character != null ? character.Value : Character, Rpar);
 			// Links the copy to this node so rewrites can trace where it came from.
 			TrackCopy(node, trackerTokenSource);
 			return node;

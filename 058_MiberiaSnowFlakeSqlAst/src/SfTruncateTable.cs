@@ -7,6 +7,7 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {
@@ -135,7 +136,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // table maps true to a TABLE keyword, false to an empty Option and null to the current
             // value; for the other arguments, null also keeps the current value.
-            var copy = SfEmit.Instance.CreateTruncateTable(Truncate, table switch {true => (SqlKeyword)Keyword.TABLE, false => Option.Empty, null => Table}, ifExists ?? IfExists, tableName ?? TableName);
+            var copy = SfEmit.Instance.CreateTruncateTable(Truncate, table switch {true => (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Table, false => Option.Empty, null => Table}, ifExists ?? IfExists, tableName ?? TableName);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }

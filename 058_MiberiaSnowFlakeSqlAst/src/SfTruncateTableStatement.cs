@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Visitor;
-using Zenletia.Common.CoreAST;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -9,6 +7,7 @@ using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {	
@@ -479,7 +478,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 			// keyword and false removes it.
 			var copy = SfEmit.Instance.CreateTruncateTableStatement(
 				this.Truncate,
-				table == null ? Table : table.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Table : Option.Empty,
+				table == null ? Table : table.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Table : Option.Empty,
 				ifExists == null ? IfExists : ifExists.Value,
 				names ?? this.Names,
 				options ?? this.Options);

@@ -12,7 +12,7 @@ namespace Miberia.SnowFlake.Sql.Ast {
             // TRY_CAST is taken from this dialect's own keyword set through Instance, while AS and
             // both parentheses come from the shared ANSI emitter. The same comments go on every
             // one of those tokens.
-            return this.CreateTryCastFunction(Instance.Keyword(Keyword.Try_Cast, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), instring, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), type, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments)); 
+            return this.CreateTryCastFunction(Instance.Keyword(Ast.Keyword.Try_Cast, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), instring, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), type, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)); 
         } 
 		
 		/// <summary>

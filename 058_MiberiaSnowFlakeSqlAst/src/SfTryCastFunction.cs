@@ -216,7 +216,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// Postfix precedence lets the printer place the call next to operators without adding
 		/// parentheses.
 		/// </summary>
-		protected override Precedence Precedence { get { return Precedence.Postfix; } } 
+		protected override Precedence Precedence { get { return Precedence.Primary; } } 
 
 		#region Constructors
 		/// <summary>

@@ -1,13 +1,11 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Token = Zenletia.Common.AST.Token;
 
 namespace Miberia.SnowFlake.Sql.Ast
 {

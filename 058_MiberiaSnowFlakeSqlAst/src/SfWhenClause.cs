@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.AST.Emit;
+using static Zenletia.Common.AST.Emit;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;

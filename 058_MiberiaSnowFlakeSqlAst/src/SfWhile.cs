@@ -1,5 +1,4 @@
 namespace Miberia.SnowFlake.Sql.Ast {
-  using Canvas = Miberia.AnsiSql.AST.Canvas;
   using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
   using SqlExpr = Miberia.AnsiSql.AST.SqlExpr;
   using SqlPunctuator = Miberia.AnsiSql.AST.SqlPunctuator;

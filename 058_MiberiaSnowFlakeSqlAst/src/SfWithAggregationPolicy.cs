@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.JSon;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -49,6 +47,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 					"SfWithAggregationPolicy must not contain null members.");
 			return true; 
 		} 
+
+		[ExcludeFromCodeCoverage]
+		internal SfWithAggregationPolicy(Option<SqlKeyword> with, SfKeyword aggregation, SqlKeyword policy, SqlName policyName) : this(MemberValidation(aggregation, policy, policyName) ? with : default, aggregation, policy, policyName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SfWithAggregationPolicy(Option<SqlKeyword> with, SfKeyword aggregation, SqlKeyword policy, SqlName policyName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(aggregation, policy, policyName) ? with : default, aggregation, policy, policyName) { }
 
 		protected SfWithAggregationPolicy(Option<SqlKeyword> with,
 				SfKeyword aggregation,

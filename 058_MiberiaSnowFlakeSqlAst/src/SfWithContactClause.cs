@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.JSon;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -57,6 +55,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 		/// <summary>
 		/// Deserialization constructor; members are stored as read, without validation.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal SfWithContactClause(Option<SqlKeyword> with, SfKeyword contact, SqlPunctuator lpar, Sequence<SfContactPurposePair, SqlComma> purposePairs, SqlPunctuator rpar) : this(MemberValidation(contact, lpar, purposePairs, rpar) ? with : default, contact, lpar, purposePairs, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SfWithContactClause(Option<SqlKeyword> with, SfKeyword contact, SqlPunctuator lpar, Sequence<SfContactPurposePair, SqlComma> purposePairs, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(contact, lpar, purposePairs, rpar) ? with : default, contact, lpar, purposePairs, rpar) { }
+
 		protected SfWithContactClause(Option<SqlKeyword> with,
 				SfKeyword contact,
 				SqlPunctuator lpar,

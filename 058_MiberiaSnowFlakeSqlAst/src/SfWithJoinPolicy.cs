@@ -51,6 +51,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         
         // Constructors
         [ExcludeFromCodeCoverage]
+        internal SfWithJoinPolicy(Option<SqlKeyword> with, SqlKeyword join, SqlKeyword policy, SqlName policyName) : this(MemberValidation(join, policy, policyName) ? with : default, join, policy, policyName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfWithJoinPolicy(Option<SqlKeyword> with, SqlKeyword join, SqlKeyword policy, SqlName policyName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(join, policy, policyName) ? with : default, join, policy, policyName) { }
+
+        [ExcludeFromCodeCoverage]
         protected SfWithJoinPolicy(Option<SqlKeyword> with, SqlKeyword join, SqlKeyword policy, SqlName policyName, int __filler)
             : base(0)
         {
@@ -127,7 +133,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfWithJoinPolicy Copy(bool? with = default, SqlName? policyName = default, ICopyTrackerTokenSource? trackerTokenSource = default)
         {
-            var copy = SfEmit.Instance.CreateWithJoinPolicy(with is true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.With : (with is false ? (Option<SqlKeyword>)Option.Empty : this.With), Join!, Policy!, policyName ?? PolicyName!);
+            var copy = SfEmit.Instance.CreateWithJoinPolicy(with is true ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : (with is false ? (Option<SqlKeyword>)Option.Empty : this.With), Join!, Policy!, policyName ?? PolicyName!);
             
             TrackCopy(copy, trackerTokenSource);
             

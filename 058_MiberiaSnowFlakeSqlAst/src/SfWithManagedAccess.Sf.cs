@@ -12,7 +12,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // WITH and ACCESS come from the ANSI keywords, and MANAGED from this dialect's
             // keywords. All three share the same comments, and they are stored in that fixed
             // order.
-            return this.CreateWithManagedAccess(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), Instance.Keyword(Keyword.Managed, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Access, comments)); 
+            return this.CreateWithManagedAccess(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), Instance.Keyword(Ast.Keyword.Managed, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Access, comments)); 
         } 
 
         /// <summary>

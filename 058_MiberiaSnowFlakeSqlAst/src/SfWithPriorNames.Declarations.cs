@@ -46,6 +46,12 @@ public partial class SfWithPriorNames : SfCompound
     /// The filler int only sets this overload apart; it skips null validation and is used by the
     /// serializer.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal SfWithPriorNames(Option<SqlKeyword> @with, SqlKeyword prior, SqlKeyword names, SqlPunctuator lpar, Sequence<SqlName, SqlComma> objectNames, SqlPunctuator rpar) : this(MemberValidation(prior, names, lpar, objectNames, rpar) ? @with : default, prior, names, lpar, objectNames, rpar, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SfWithPriorNames(Option<SqlKeyword> @with, SqlKeyword prior, SqlKeyword names, SqlPunctuator lpar, Sequence<SqlName, SqlComma> objectNames, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(prior, names, lpar, objectNames, rpar) ? @with : default, prior, names, lpar, objectNames, rpar) { }
+
     protected SfWithPriorNames(Option<SqlKeyword> @with, SqlKeyword prior, SqlKeyword names, SqlPunctuator lpar, Sequence<SqlName, SqlComma> objectNames, SqlPunctuator rpar, int __filler)
         : base(0)
     {
@@ -145,7 +151,7 @@ public partial class SfWithPriorNames : SfCompound
         // Only With and ObjectNames can be overridden; the keywords and parentheses are always
         // taken from this node.
         var copy = SfEmit.Instance.CreateWithPriorNames(
-            with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.WITH : Option.Empty) : this.With,
+            with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty) : this.With,
             this.Prior,
             this.Names,
             this.Lpar,

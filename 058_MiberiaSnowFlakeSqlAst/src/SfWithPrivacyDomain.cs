@@ -49,6 +49,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         
         // Constructors
         [ExcludeFromCodeCoverage]
+        internal SfWithPrivacyDomain(Option<SqlKeyword> with, SfKeyword privacy, SqlKeyword domain, SqlExpr property) : this(MemberValidation(privacy, domain, property) ? with : default, privacy, domain, property, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfWithPrivacyDomain(Option<SqlKeyword> with, SfKeyword privacy, SqlKeyword domain, SqlExpr property, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(privacy, domain, property) ? with : default, privacy, domain, property) { }
+
+        [ExcludeFromCodeCoverage]
         protected SfWithPrivacyDomain(Option<SqlKeyword> with, SfKeyword privacy, SqlKeyword domain, SqlExpr property, int __filler)
             : base(0)
         {
@@ -125,7 +131,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         [ExcludeFromCodeCoverage]
         public SfWithPrivacyDomain Copy(bool? with = default, SqlExpr? property = default, ICopyTrackerTokenSource? trackerTokenSource = default)
         {
-            var copy = SfEmit.Instance.CreateWithPrivacyDomain(with is true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.With : (with is false ? (Option<SqlKeyword>)Option.Empty : this.With), Privacy!, Domain!, property ?? Property!);
+            var copy = SfEmit.Instance.CreateWithPrivacyDomain(with is true ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : (with is false ? (Option<SqlKeyword>)Option.Empty : this.With), Privacy!, Domain!, property ?? Property!);
             
             TrackCopy(copy, trackerTokenSource);
             

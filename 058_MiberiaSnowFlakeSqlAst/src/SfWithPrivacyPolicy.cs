@@ -81,6 +81,12 @@ namespace Miberia.SnowFlake.Sql.Ast
 
 		#region Constructors
 
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal SfWithPrivacyPolicy(Option<SqlKeyword> with, SfKeyword privacy, SqlKeyword policy, SqlName policyName, Option<SfPrivacyPolicyEntityKey> entityKey) : this(MemberValidation(privacy, policy, policyName) ? with : default, privacy, policy, policyName, entityKey, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal SfWithPrivacyPolicy(Option<SqlKeyword> with, SfKeyword privacy, SqlKeyword policy, SqlName policyName, Option<SfPrivacyPolicyEntityKey> entityKey, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(privacy, policy, policyName) ? with : default, privacy, policy, policyName, entityKey) { }
+
 		/// <summary>
 		/// Constructor used by the factory.
 		/// Also used when a node needs to be created manually.
@@ -279,7 +285,7 @@ namespace Miberia.SnowFlake.Sql.Ast
 		)
 		{
 			var n = SfEmit.Instance.CreateWithPrivacyPolicy(
-				with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.With : Option.Empty) : this.With,
+				with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty) : this.With,
 				this.Privacy,
 				this.Policy,
 				policyName ?? this.PolicyName,

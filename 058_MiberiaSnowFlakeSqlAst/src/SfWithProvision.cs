@@ -37,6 +37,12 @@ namespace Miberia.SnowFlake.Sql.Ast
  
    
         [ExcludeFromCodeCoverage]
+        internal SfWithProvision(Option<SqlKeyword> with, Sequence<SqlNameExprValue> properties) : this(MemberValidation(properties) ? with : default, properties, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfWithProvision(Option<SqlKeyword> with, Sequence<SqlNameExprValue> properties, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(properties) ? with : default, properties) { }
+
+        [ExcludeFromCodeCoverage]
         protected SfWithProvision(Option<SqlKeyword> with, Sequence<SqlNameExprValue> properties, int __filler) : base(0)
         {
             this.With = with;
@@ -87,7 +93,7 @@ namespace Miberia.SnowFlake.Sql.Ast
         {
             // Null keeps the existing WITH; true makes a fresh WITH keyword, which loses any
             // location the old one had; false removes it.
-            var result = SfEmit.Instance.CreateWithProvision(with is null ? this.With : with.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.WITH : (Option<SqlKeyword>)Option.Empty, properties is null ? this.Properties : properties);
+            var result = SfEmit.Instance.CreateWithProvision(with is null ? this.With : with.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.With : (Option<SqlKeyword>)Option.Empty, properties is null ? this.Properties : properties);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -87,6 +86,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// validating overloads; it assigns members without any null checks.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal SfWithStorageLifecyclePolicy(Option<SqlKeyword> with, SfKeyword storage, SfKeyword lifecycle, SqlKeyword policy, SqlName policyName, SqlKeyword on, SqlColumnNameList columnNames) : this(with, storage, lifecycle, policy, policyName, on, columnNames, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfWithStorageLifecyclePolicy(Option<SqlKeyword> with, SfKeyword storage, SfKeyword lifecycle, SqlKeyword policy, SqlName policyName, SqlKeyword on, SqlColumnNameList columnNames, ref LocationInfo locationInfo) : this(ref locationInfo, with, storage, lifecycle, policy, policyName, on, columnNames) { }
+
+        [ExcludeFromCodeCoverage]
         protected SfWithStorageLifecyclePolicy(
             Option<SqlKeyword> with,
             SfKeyword storage,
@@ -96,7 +101,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             SqlKeyword on,
             SqlColumnNameList columnNames,
             int __filler)
-            : base()
+            : base(0)
         {
             this.With = with;
             this.Storage = storage;
@@ -171,7 +176,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             // Storage, Lifecycle, Policy and On are fixed keywords and are always carried over
             // from this node.
             var newNode = SfEmit.Instance.CreateWithStorageLifecyclePolicy(
-                with.HasValue ? with.Value ? SfAst.WITH : Option.Empty : this.With,
+                with.HasValue ? with.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty : this.With,
                 this.Storage,
                 this.Lifecycle,
                 this.Policy,

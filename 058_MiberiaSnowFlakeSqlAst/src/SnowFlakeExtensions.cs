@@ -55,6 +55,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         /// location-based one. It is not stored.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SfViewConstraintProperties(Option<SqlKeyword> rely, Option<SqlKeyword> norely, Option<SqlKeyword> disable, Option<SqlKeyword> not, Option<SqlKeyword> enforced) : this(rely, norely, disable, not, enforced, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SfViewConstraintProperties(Option<SqlKeyword> rely, Option<SqlKeyword> norely, Option<SqlKeyword> disable, Option<SqlKeyword> not, Option<SqlKeyword> enforced, ref LocationInfo locationInfo) : this(ref locationInfo, rely, norely, disable, not, enforced) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SfViewConstraintProperties(Option<SqlKeyword> rely
                                  , Option<SqlKeyword> norely
                                  , Option<SqlKeyword> disable
@@ -188,11 +194,11 @@ namespace Miberia.SnowFlake.Sql.Ast
             // holding DISABLE gives a node whose Disable is empty, with the other four flags
             // unchanged.
             var result = SfEmit.Instance.CreateViewConstraintProperties(
-                                                                        rely != null ? (rely.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.RELY) : Option.Empty) : this.Rely
-                                                                      , norely != null ? (norely.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.NORELY) : Option.Empty) : this.Norely
-                                                                      , disable != null ? (disable.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.DISABLE) : Option.Empty) : this.Disable
-                                                                      , not != null ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.NOT) : Option.Empty) : this.Not
-                                                                      , enforced != null ? (enforced.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.ENFORCED) : Option.Empty) : this.Enforced
+                                                                        rely != null ? (rely.Value ? (Option<SqlKeyword>)(SqlKeyword)(global::Miberia.AnsiSql.AST.Keyword.Rely) : Option.Empty) : this.Rely
+                                                                      , norely != null ? (norely.Value ? (Option<SqlKeyword>)(SqlKeyword)(global::Miberia.AnsiSql.AST.Keyword.Norely) : Option.Empty) : this.Norely
+                                                                      , disable != null ? (disable.Value ? (Option<SqlKeyword>)(SqlKeyword)(global::Miberia.AnsiSql.AST.Keyword.Disable) : Option.Empty) : this.Disable
+                                                                      , not != null ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)(global::Miberia.AnsiSql.AST.Keyword.Not) : Option.Empty) : this.Not
+                                                                      , enforced != null ? (enforced.Value ? (Option<SqlKeyword>)(SqlKeyword)(global::Miberia.AnsiSql.AST.Keyword.Enforced) : Option.Empty) : this.Enforced
                                                                     );
 
             TrackCopy(result, trackerTokenSource);

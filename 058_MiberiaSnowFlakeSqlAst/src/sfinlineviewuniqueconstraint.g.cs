@@ -35,6 +35,12 @@ namespace Miberia.SnowFlake.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal SfInlineViewUniqueConstraint(Option<SqlKeyword> constraint, Option<SqlName> constraintName, SqlKeyword unique, Option<SfViewConstraintProperties> properties) : this(MemberValidation(unique) ? constraint : default, constraintName, unique, properties, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SfInlineViewUniqueConstraint(Option<SqlKeyword> constraint, Option<SqlName> constraintName, SqlKeyword unique, Option<SfViewConstraintProperties> properties, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(unique) ? constraint : default, constraintName, unique, properties) { }
+
+        [ExcludeFromCodeCoverage]
         protected SfInlineViewUniqueConstraint(Option<SqlKeyword> constraint, Option<SqlName> constraintName, SqlKeyword unique, Option<SfViewConstraintProperties> properties, int __filler) : base(constraint, constraintName, 0)
         {
             this.Unique = unique;
@@ -112,7 +118,7 @@ namespace Miberia.SnowFlake.Sql.Ast
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var retNode = SfEmit.Instance.CreateInlineViewUniqueConstraint(
-                constraint.HasValue ? constraint.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Constraint : Option.Empty : this.Constraint, 
+                constraint.HasValue ? constraint.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Constraint : Option.Empty : this.Constraint, 
                 constraintName.HasValue ? constraintName.Value : this.ConstraintName, 
                 this.Unique, 
                 properties.HasValue ? properties.Value : this.Properties);

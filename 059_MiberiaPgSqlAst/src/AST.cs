@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Collections;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 
@@ -239,9 +237,9 @@ namespace Miberia.Pg.Sql.Ast {
             /// </summary>
             protected override PgArraySizeType BuildImpl() {
                 if (Origin != null)
-                    return Origin.Copy(expression.Builder.Option()?.Build() ?? expression.Value, CopyTrackerToken);
+                    return Origin.Copy(expression.Builder?.Build() ?? expression.Value, CopyTrackerToken);
                 try {
-                    return PgEmit.Instance.ArraySizeType(expression.Builder.Option()?.Build() ?? expression.Value, Comments);
+                    return PgEmit.Instance.ArraySizeType(expression.Builder?.Build() ?? expression.Value, Comments);
                 } catch (ArgumentNullException ex) { throw GetMissingMemberException(ex); }
             }
         }

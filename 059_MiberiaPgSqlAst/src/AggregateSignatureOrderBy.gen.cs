@@ -6,7 +6,6 @@ namespace Miberia.Pg.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -344,7 +343,7 @@ namespace Miberia.Pg.Sql.Ast
                         var orderByArgType_final = (this.orderByArgTypeBuilder?.Build() ?? this.orderByArgType);
                         // Without an origin, the emitter supplies the keyword tokens; a null
                         // sequence surfaces as ArgumentNullException.
-                        return PgEmit.Instance.AggregateSignatureOrderBy(argType: argType_final, orderByArgType: orderByArgType_final, trackedInfoProvider: this.Comments);
+                        return PgEmit.Instance.AggregateSignatureOrderBy(argType: argType_final, orderByArgType: orderByArgType_final, comments: this.Comments);
                     }
                     catch (ArgumentNullException ex)
                     {

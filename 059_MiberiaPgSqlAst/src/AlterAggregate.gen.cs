@@ -1,15 +1,12 @@
 using System;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Metadata;
 using Zenletia.Common.Tools;
 using AstCopy = System.Func<System.Tuple<Zenletia.Common.AST.IAst, Zenletia.Common.AST.ICompound, Zenletia.Common.AST.ICompound>, Zenletia.Common.AST.IAst>;
 using S = Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Attributes;
 using ArtAst=Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Tools;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Pg.Sql.Ast

@@ -5,7 +5,6 @@ namespace Miberia.Pg.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
@@ -304,7 +303,7 @@ namespace Miberia.Pg.Sql.Ast
                         // Without an origin, an ObjectName that was never set makes the emitter
                         // throw ArgumentNullException, which is rewrapped below as a
                         // missing-member error.
-                        return PgEmit.Instance.CommentOnAccess(objectName: objectName_final, trackedInfoProvider: this.Comments);
+                        return PgEmit.Instance.CommentOnAccess(objectName: objectName_final, comments: this.Comments);
                     }
                     catch (ArgumentNullException ex)
                     {

@@ -130,7 +130,7 @@ namespace Miberia.Pg.Sql.Ast
 			// The Null keyword is always kept from this node.
 			var result = Ast.PgEmit.Instance.CreateCopyWithNull(Null,
 				aas == null ? this.Aas :
-				aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AS : (Option<SqlKeyword>)Option.Empty, value ?? this.Value
+				aas.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Aas : (Option<SqlKeyword>)Option.Empty, value ?? this.Value
 			);
 
 			base.TrackCopy(result, trackerTokenSource);

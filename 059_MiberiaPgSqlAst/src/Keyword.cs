@@ -4,6 +4,7 @@ using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
+using Zenletia.Common.Serialization;
 
 namespace Miberia.Pg.Sql.Ast;
 

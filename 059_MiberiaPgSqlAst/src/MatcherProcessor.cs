@@ -5,14 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Miberia.Assessment;
-using Miberia.Assessment.Analysis;
-using Miberia.Assessment.AssessmentMode.Models;
-using Miberia.Assessment.AssessmentMode.Rules;
-using Miberia.Assessment.Catalog;
-using Miberia.Assessment.NotSupportedElementsMode.Models;
-using Miberia.Assessment.RecommendMode.Rules;
-using Miberia.Assessment.Translation;
-using Miberia.Pg.PlSql.Ast;
 using Miberia.Pg.Sql.Ast;
 
 

@@ -5,8 +5,6 @@ namespace Miberia.Pg.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Trees;
-    using Zenletia.Common.AST.Visitors;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -53,6 +51,12 @@ namespace Miberia.Pg.Sql.Ast
         /// The filler parameter only distinguishes this unchecked constructor from a validating
         /// overload with the same member types.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal PgForRangeBody(Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlPunctuator doubleDot, SqlExpr rightExpr, Option<SqlByExpr> byExpr) : this(MemberValidation(leftExpr, doubleDot, rightExpr) ? reverse : default, leftExpr, doubleDot, rightExpr, byExpr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgForRangeBody(Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlPunctuator doubleDot, SqlExpr rightExpr, Option<SqlByExpr> byExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(leftExpr, doubleDot, rightExpr) ? reverse : default, leftExpr, doubleDot, rightExpr, byExpr) { }
+
         [ExcludeFromCodeCoverage]
         protected PgForRangeBody(Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlPunctuator doubleDot, SqlExpr rightExpr, Option<SqlByExpr> byExpr, int __filler)
             : base(reverse, leftExpr, rightExpr, byExpr, 0)
@@ -169,7 +173,7 @@ namespace Miberia.Pg.Sql.Ast
             // A null reverse keeps the existing keyword. True creates a fresh REVERSE keyword and
             // false removes it. The DoubleDot punctuator is always carried over from this node,
             // because Copy offers no way to replace it.
-            var copy = PgEmit.Instance.CreateForRangeBody(reverse.HasValue ? (reverse.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.REVERSE : (Option<SqlKeyword>)Option.Empty) : Reverse, leftExpr ?? LeftExpr, this.DoubleDot, rightExpr ?? RightExpr, byExpr ?? ByExpr);
+            var copy = PgEmit.Instance.CreateForRangeBody(reverse.HasValue ? (reverse.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Reverse : (Option<SqlKeyword>)Option.Empty) : Reverse, leftExpr ?? LeftExpr, this.DoubleDot, rightExpr ?? RightExpr, byExpr ?? ByExpr);
 
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
@@ -402,8 +406,6 @@ namespace Miberia.Pg.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Trees;
-    using Zenletia.Common.AST.Visitors;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;

@@ -1,8 +1,7 @@
 namespace Miberia.Pg.Sql.Ast {
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Ast;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
     public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider<TContext>
@@ -149,7 +148,7 @@ using Miberia.AnsiSql.AST;
             /// </summary>
             protected override void Visit(PgAlterRoutineStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).VisitAlterRoutineStatement(node, ctx);
+                this.owner.VisitAlterRoutineStatement((SqlAlterRoutineStatement)node, ctx);
             }
             /// <summary>
             /// Cast for the same reason as in Visit. All five stages of this delegate must bind to
@@ -158,7 +157,7 @@ using Miberia.AnsiSql.AST;
             /// </summary>
             protected override void BeforeChildren(PgAlterRoutineStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenAlterRoutineStatement(node, ctx);
+                this.owner.BeforeChildrenAlterRoutineStatement((SqlAlterRoutineStatement)node, ctx);
             }
             /// <summary>
             /// Binds to the SqlDelegateProvider hook through the cast, matching the other stages of
@@ -166,7 +165,7 @@ using Miberia.AnsiSql.AST;
             /// </summary>
             protected override void AfterChildren(PgAlterRoutineStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenAlterRoutineStatement(node, ctx);
+                this.owner.AfterChildrenAlterRoutineStatement((SqlAlterRoutineStatement)node, ctx);
             }
             /// <summary>
             /// Binds to the SqlDelegateProvider hook through the cast, matching the other stages of
@@ -174,7 +173,7 @@ using Miberia.AnsiSql.AST;
             /// </summary>
             protected override void EnterNode (PgAlterRoutineStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeAlterRoutineStatement(node, ctx);
+                this.owner.EnterNodeAlterRoutineStatement((SqlAlterRoutineStatement)node, ctx);
             }
             /// <summary>
             /// Binds to the SqlDelegateProvider hook through the cast, matching the other stages of
@@ -182,7 +181,7 @@ using Miberia.AnsiSql.AST;
             /// </summary>
             protected override void ExitNode (PgAlterRoutineStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeAlterRoutineStatement(node, ctx);
+                this.owner.ExitNodeAlterRoutineStatement((SqlAlterRoutineStatement)node, ctx);
             }
             
         }
@@ -308,35 +307,35 @@ using Miberia.AnsiSql.AST;
             /// </summary>
             protected override void Visit(PgAddTableElement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).VisitAddTableElement(node, ctx);
+                this.owner.VisitAddTableElement((SqlAddTableElement)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void BeforeChildren(PgAddTableElement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenAddTableElement(node, ctx);
+                this.owner.BeforeChildrenAddTableElement((SqlAddTableElement)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void AfterChildren(PgAddTableElement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenAddTableElement(node, ctx);
+                this.owner.AfterChildrenAddTableElement((SqlAddTableElement)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void EnterNode (PgAddTableElement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeAddTableElement(node, ctx);
+                this.owner.EnterNodeAddTableElement((SqlAddTableElement)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void ExitNode (PgAddTableElement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeAddTableElement(node, ctx);
+                this.owner.ExitNodeAddTableElement((SqlAddTableElement)node, ctx);
             }
             
         }
@@ -393,35 +392,35 @@ using Miberia.AnsiSql.AST;
             /// </summary>
             protected override void Visit(PgAlterColumnDataTypeClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).VisitAlterColumnDataTypeClause(node, ctx);
+                this.owner.VisitAlterColumnDataTypeClause((SqlAlterColumnDataTypeClause)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void BeforeChildren(PgAlterColumnDataTypeClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenAlterColumnDataTypeClause(node, ctx);
+                this.owner.BeforeChildrenAlterColumnDataTypeClause((SqlAlterColumnDataTypeClause)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void AfterChildren(PgAlterColumnDataTypeClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenAlterColumnDataTypeClause(node, ctx);
+                this.owner.AfterChildrenAlterColumnDataTypeClause((SqlAlterColumnDataTypeClause)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void EnterNode (PgAlterColumnDataTypeClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeAlterColumnDataTypeClause(node, ctx);
+                this.owner.EnterNodeAlterColumnDataTypeClause((SqlAlterColumnDataTypeClause)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void ExitNode (PgAlterColumnDataTypeClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeAlterColumnDataTypeClause(node, ctx);
+                this.owner.ExitNodeAlterColumnDataTypeClause((SqlAlterColumnDataTypeClause)node, ctx);
             }
             
         }
@@ -650,35 +649,35 @@ using Miberia.AnsiSql.AST;
             /// </summary>
             protected override void Visit(PgAlterTableAttachPartition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).VisitAlterTableAttachPartition(node, ctx);
+                this.owner.VisitAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void BeforeChildren(PgAlterTableAttachPartition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenAlterTableAttachPartition(node, ctx);
+                this.owner.BeforeChildrenAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void AfterChildren(PgAlterTableAttachPartition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenAlterTableAttachPartition(node, ctx);
+                this.owner.AfterChildrenAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void EnterNode (PgAlterTableAttachPartition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeAlterTableAttachPartition(node, ctx);
+                this.owner.EnterNodeAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
             }
             /// <summary>
             /// Bound through the base type, like Visit in this delegate.
             /// </summary>
             protected override void ExitNode (PgAlterTableAttachPartition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeAlterTableAttachPartition(node, ctx);
+                this.owner.ExitNodeAlterTableAttachPartition((SqlAlterTableAttachPartition)node, ctx);
             }
             
         }

@@ -1,10 +1,7 @@
 #nullable enable
-using Artinsoft.Assessment.Model.Definition;
 using Miberia.Pg.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Origin.AST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 namespace Miberia.Pg.Sql.Ast

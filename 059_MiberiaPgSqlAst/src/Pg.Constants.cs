@@ -998,4 +998,6 @@ public class PgConstants
     /// 439 here. Any kind added at the end of the list must update this marker.
     /// </summary>
     internal const int _LastValue = _WaitOption;
+    /// <summary>Justification of the code-analysis suppressions on generated node classes.</summary>
+    internal const string AstGeneratorMessage = "Generated AST code.";
 }

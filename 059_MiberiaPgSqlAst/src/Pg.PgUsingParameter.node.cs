@@ -251,7 +251,7 @@ public class PgUsingParameter : PgIndexParameters
 				// of at build time.
 				tableSpaceClause.SetValue(
 					value: value ?? throw new ArgumentNullException(nameof(value), "TableSpaceClause value can't be null."),
-					builder: this);
+					this);
 			}
 		}
 

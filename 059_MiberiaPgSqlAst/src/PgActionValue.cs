@@ -148,7 +148,6 @@ namespace Miberia.Pg.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

@@ -1,15 +1,13 @@
 namespace Miberia.Pg.Sql.Ast
 {
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Validation;
 	using Miberia.Assessment.AssessmentMode;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;
-	using Zenletia.Common.Visitor.Query;
-	using Scopes = Zenletia.Common.AST.Scopes;
 	
 	using global::Miberia.AnsiSql.AST; 
+	using Zenletia.Common;
 	public class PgAddTableConstraintUsingIndex 
 		: SqlAlterTableAction, IPgAst, Zenletia.Common.AST.IAst, Zenletia.Common.Visitor.IVisitable<Zenletia.Common.AST.IAst>, Zenletia.Common.AST.ILocatable
 	{

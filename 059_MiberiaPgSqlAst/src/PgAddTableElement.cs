@@ -133,11 +133,11 @@ namespace Miberia.Pg.Sql.Ast
         public PgAddTableElement Copy(Nullable<bool> column = default, Nullable<Option<SqlIfNotExists>> ifExists = default, Nullable<bool> lpar = default, Sequence<SqlAddColumnElement, SqlComma> elements = null, Nullable<bool> rpar = default, ICopyTrackerTokenSource trackerTokenSource = null) {
             var copy = PgEmit.Instance.CreateAddTableElement(
                 Add,
-                column.HasValue ? (column.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.COLUMN : (Option<SqlKeyword>)Option.Empty) : Column,
+                column.HasValue ? (column.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Column : (Option<SqlKeyword>)Option.Empty) : Column,
                 ifExists.HasValue ? ifExists.Value : IfExists,
-                lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPAREN : (Option<SqlPunctuator>)Option.Empty) : Lpar,
+                lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty) : Lpar,
                 elements ?? Elements,
-                rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPAREN : (Option<SqlPunctuator>)Option.Empty) : Rpar);
+                rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty) : Rpar);
             // Records that the new node is a copy of this one, using the optional tracker token
             // source.
             TrackCopy(copy, trackerTokenSource);

@@ -151,7 +151,6 @@ namespace Miberia.Pg.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected sealed override int SlotCount => 5;
 
-        [ExcludeFromCodeCoverage]
         private static Factory<PgAddValue, PgAddValue.Builder> factory;
 
         [ExcludeFromCodeCoverage]

@@ -302,9 +302,7 @@ namespace Miberia.Pg.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723731513520L;
-        [ExcludeFromCodeCoverage]
         static private NodeFactory factory = null;
     }
 }

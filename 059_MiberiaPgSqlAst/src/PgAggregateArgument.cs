@@ -62,6 +62,12 @@ namespace Miberia.Pg.Sql.Ast
     /// calls it directly.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal PgAggregateArgument(Option<PgInOrVariadicKeyword> mode, Option<SqlName> name, SqlDataType type) : this(MemberValidation(type) ? mode : default, name, type, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal PgAggregateArgument(Option<PgInOrVariadicKeyword> mode, Option<SqlName> name, SqlDataType type, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(type) ? mode : default, name, type) { }
+
+    [ExcludeFromCodeCoverage]
     protected PgAggregateArgument(Option<PgInOrVariadicKeyword> mode, Option<SqlName> name, SqlDataType type, int __filler)
       : base(0)
     {

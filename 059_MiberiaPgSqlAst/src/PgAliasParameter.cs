@@ -169,7 +169,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // A choice of Kind None means no replacement was given and the current VariableName is
             // kept; Alias and For are always taken from this node.
-            var newNode = PgEmit.Instance.CreateAliasParameter(name ?? Name, Alias, For, variableName.Kind == Choice.None ? VariableName : variableName);
+            var newNode = PgEmit.Instance.CreateAliasParameter(name ?? Name, Alias, For, variableName.Kind == ChoiceKind.None ? VariableName : variableName);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

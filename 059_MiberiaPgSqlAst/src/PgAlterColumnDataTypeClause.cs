@@ -75,6 +75,12 @@ namespace Miberia.Pg.Sql.Ast
         /// The trailing int only picks this overload and is not used here. Reading InitToken in
         /// each constructor ensures the static constructor has run first.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal PgAlterColumnDataTypeClause(Option<SqlKeyword> @set, Option<SqlKeyword> @data, SqlKeyword @type, SqlDataType @dataType, Option<SqlCollate> collate, Option<SqlUsing> @using) : this(@set, @data, @type, @dataType, collate, @using, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgAlterColumnDataTypeClause(Option<SqlKeyword> @set, Option<SqlKeyword> @data, SqlKeyword @type, SqlDataType @dataType, Option<SqlCollate> collate, Option<SqlUsing> @using, ref LocationInfo locationInfo) : this(ref locationInfo, @set, @data, @type, @dataType, collate, @using) { }
+
         [ExcludeFromCodeCoverage]protected PgAlterColumnDataTypeClause(Option<SqlKeyword> @set, Option<SqlKeyword> @data, SqlKeyword @type, SqlDataType @dataType, Option<SqlCollate> collate, Option<SqlUsing> @using, int __filler) : base(@set, @data, @type, @dataType, 0) { _ = InitToken; Collate = collate; Using = @using;  }
         [ExcludeFromCodeCoverage]protected PgAlterColumnDataTypeClause(ref LocationInfo locationInfo, Option<SqlKeyword> @set, Option<SqlKeyword> @data, SqlKeyword @type, SqlDataType @dataType, Option<SqlCollate> collate, Option<SqlUsing> @using) : base(ref locationInfo, @set, @data, @type, @dataType) { _ = InitToken; Collate = collate; Using = @using;  }
         /// <summary>
@@ -129,7 +135,7 @@ namespace Miberia.Pg.Sql.Ast
             // For Set and Data, null keeps the current keyword, true emits the SET or DATA
             // keyword, and false removes it. For Collate and Using, null keeps the current option,
             // while a supplied empty option clears it. Type is never replaced.
-            PgAlterColumnDataTypeClause pgAlterColumnDataTypeClause = PgEmit.Instance.CreateAlterColumnDataTypeClause((@set != null) ? ((@set.Value) ? (Option<SqlKeyword>)(SqlKeyword)Keyword.SET : Option.Empty) : Set, (@data != null) ? ((@data.Value) ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DATA : Option.Empty) : Data, Type, @dataType ?? DataType, (@collate != null) ? @collate.Value : Collate, (@using != null) ? @using.Value : Using);
+            PgAlterColumnDataTypeClause pgAlterColumnDataTypeClause = PgEmit.Instance.CreateAlterColumnDataTypeClause((@set != null) ? ((@set.Value) ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Set : Option.Empty) : Set, (@data != null) ? ((@data.Value) ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Data : Option.Empty) : Data, Type, @dataType ?? DataType, (@collate != null) ? @collate.Value : Collate, (@using != null) ? @using.Value : Using);
             TrackCopy(pgAlterColumnDataTypeClause, trackerTokenSource);
             return pgAlterColumnDataTypeClause;
         }

@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.Builders;
 
 namespace Miberia.Pg.Sql.Ast;
 

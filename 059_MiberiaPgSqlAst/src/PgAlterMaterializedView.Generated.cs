@@ -116,7 +116,7 @@ namespace Miberia.Pg.Sql.Ast
     {
         public override ElementKind GetElementKind()
         {
-            return ElementKind.CreateElement;
+            return ElementKind.AlterMaterializedView;
         }
 
         public string CodeUnitCategory

@@ -10,7 +10,7 @@ namespace Miberia.Pg.Sql.Ast
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
 
     using LanguageServices = Zenletia.Common.AST.LanguageServices;

@@ -35,7 +35,7 @@ namespace Miberia.Pg.Sql.Ast
 
         public override ElementKind GetElementKind()
         {
-            return ElementKind.PGALTERSCHEMA;
+            return ElementKind.AlterSchema;
         }
 
         #region Constructors

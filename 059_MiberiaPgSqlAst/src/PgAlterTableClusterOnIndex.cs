@@ -6,7 +6,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST.IncompleteAST;
 using Zenletia.Common.Tools;
 
 
@@ -73,7 +72,7 @@ namespace Miberia.Pg.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     protected PgAlterTableClusterOnIndex(SqlKeyword cluster, SqlKeyword on, SqlName indexName, int __filler)
-      : base(default)
+      : base(0)
      {
        _ = InitToken;
         Cluster = cluster;

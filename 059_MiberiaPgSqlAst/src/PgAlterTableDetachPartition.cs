@@ -160,7 +160,6 @@ namespace Miberia.Pg.Sql.Ast
             }
         }
 
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static Factory<PgAlterTableDetachPartition, Builder> factory;
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static Factory<PgAlterTableDetachPartition, Builder> Factory

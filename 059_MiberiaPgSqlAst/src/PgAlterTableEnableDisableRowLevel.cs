@@ -152,7 +152,6 @@ namespace Miberia.Pg.Sql.Ast
             }
         }
 
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static Factory<PgAlterTableEnableDisableRowLevel, Builder> factory;
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static Factory<PgAlterTableEnableDisableRowLevel, Builder> Factory

@@ -49,6 +49,12 @@ namespace Miberia.Pg.Sql.Ast
         /// member validation, so the values read are stored as they are.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PgAlterTableForceRowLevel(Option<SqlKeyword> no, SqlKeyword force, PgRowLevelSecurity rowLevel) : this(MemberValidation(force, rowLevel) ? no : default, force, rowLevel, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgAlterTableForceRowLevel(Option<SqlKeyword> no, SqlKeyword force, PgRowLevelSecurity rowLevel, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(force, rowLevel) ? no : default, force, rowLevel) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgAlterTableForceRowLevel(Option<SqlKeyword> no, SqlKeyword force, PgRowLevelSecurity rowLevel, int __filler)
             : base(0)
         {
@@ -174,7 +180,7 @@ namespace Miberia.Pg.Sql.Ast
         public PgAlterTableForceRowLevel Copy(bool? no = default, PgRowLevelSecurity rowLevel = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var returnValue = PgEmit.Instance.CreateAlterTableForceRowLevel(
-                no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword)365 : (Option<SqlKeyword>)Option.Empty) : this.No
+                no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)(AnsiSql.AST.Keyword)365 : (Option<SqlKeyword>)Option.Empty) : this.No
                 , this.Force
                 , rowLevel ?? this.RowLevel
             );

@@ -49,6 +49,12 @@ namespace Miberia.Pg.Sql.Ast
         /// validate members.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PgAlterTableInheritTable(Option<SqlKeyword> no, PgKeyword inherit, SqlName parentTable) : this(MemberValidation(inherit, parentTable) ? no : default, inherit, parentTable, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgAlterTableInheritTable(Option<SqlKeyword> no, PgKeyword inherit, SqlName parentTable, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(inherit, parentTable) ? no : default, inherit, parentTable) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgAlterTableInheritTable(Option<SqlKeyword> no, PgKeyword inherit, SqlName parentTable, int __filler)
             : base(0)
         {
@@ -169,7 +175,7 @@ namespace Miberia.Pg.Sql.Ast
         public PgAlterTableInheritTable Copy(bool? no = default, SqlName parentTable = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var returnValue = PgEmit.Instance.CreateAlterTableInheritTable(
-                no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword)365 : (Option<SqlKeyword>)Option.Empty) : this.No
+                no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)(AnsiSql.AST.Keyword)365 : (Option<SqlKeyword>)Option.Empty) : this.No
                 , this.Inherit
                 , parentTable ?? this.ParentTable
             );

@@ -210,7 +210,7 @@ namespace Miberia.Pg.Sql.Ast
 
             public MemberProxy<SqlName> GetTypeNameSlot()
             {
-                return CreateMemberProxy(this , fieldRef: static builder => ref builder.typeName);
+                return CreateMemberProxy(this , static builder => ref builder.typeName);
             }
 
             private Member<SqlName> typeName ;

@@ -218,7 +218,7 @@ namespace Miberia.Pg.Sql.Ast
 
             public MemberProxy<PgOwnerTo> GetOwnerToSlot()
             {
-                return CreateMemberProxy(this , fieldRef: static builder => ref builder.ownerTo);
+                return CreateMemberProxy(this , static builder => ref builder.ownerTo);
             }
 
             private Member<PgOwnerTo> ownerTo ;

@@ -6,7 +6,7 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Conversors;
+using Zenletia.Common;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -209,7 +209,7 @@ namespace Miberia.Pg.Sql.Ast
             var @return = PgEmit.Instance.CreateAlterTableReplicaIdentity(
                 Replica
                 , Identity
-                , value.Kind is 0 ? Value : value);
+                , value.Kind == 0 ? Value : value);
 
             // Records the copy so the new node can be traced back to this one through the tracker
             // token source.

@@ -6,7 +6,7 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Conversors;
+using Zenletia.Common;
 
 namespace Miberia.Pg.Sql.Ast
 {

@@ -409,7 +409,7 @@ namespace Miberia.Pg.Sql.Ast
 	                    columnName: this.columnName.GetValue(),
 	                    setOrDrop: this.setOrDrop.GetValue(),
 	                    column: this.column,
-	                    comment: this.Comments);
+	                    comments: this.Comments);
 	            }
 	            catch (System.ArgumentNullException missingMemberEx)
 	            {

@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 using System.Data;
 using System.Runtime;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -201,19 +201,15 @@ namespace Miberia.Pg.Sql.Ast
         protected override int SlotCount { get { return 10; } }
 
         /// <summary>The SqlKeyword that is lexically in position 4 in the language specification.</summary>
-        [ExcludeFromCodeCoverage]
         [AfterAttribute("View")]
         public readonly SqlKeyword All;
         /// <summary>The SqlKeyword that is lexically in position 5 in the language specification.</summary>
-        [ExcludeFromCodeCoverage]
         [AfterAttribute("All")]
         public readonly SqlKeyword In;
         /// <summary>The SqlKeyword that is lexically in position 6 in the language specification.</summary>
-        [ExcludeFromCodeCoverage]
         [AfterAttribute("In")]
         public readonly SqlKeyword Tablespace;
         /// <summary>The Option that is lexically in position 9 in the language specification.</summary>
-        [ExcludeFromCodeCoverage]
         [AfterAttribute("Name")]
         public readonly Option<PgOwnedByName> Owned;
         #endregion

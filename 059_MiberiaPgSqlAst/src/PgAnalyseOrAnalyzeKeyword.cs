@@ -3,7 +3,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Utils;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 
@@ -21,9 +20,9 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         PgAnalyseOrAnalyzeKeyword() : base() { }
 
-        internal PgAnalyseOrAnalyzeKeyword(PgAnalyseOrAnalyzeKeywords kind, ref EmitMetadata md): base(kind, ref md) { }
+        internal PgAnalyseOrAnalyzeKeyword(PgAnalyseOrAnalyzeKeywords kind, ref EmitMetadata md): base((Miberia.Pg.Sql.Ast.Keyword)kind, ref md) { }
 
-        internal PgAnalyseOrAnalyzeKeyword(string text, PgAnalyseOrAnalyzeKeywords kind, ref AtomMetadata md) : base(text, kind, ref md) { }
+        internal PgAnalyseOrAnalyzeKeyword(string text, PgAnalyseOrAnalyzeKeywords kind, ref AtomMetadata md) : base(text, (Miberia.Pg.Sql.Ast.Keyword)kind, ref md) { }
 
         private static readonly Nil InitToken = PgLanguageServices.InitToken;
         /// <summary>

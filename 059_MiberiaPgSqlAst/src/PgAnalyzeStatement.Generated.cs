@@ -35,7 +35,7 @@ namespace Miberia.Pg.Sql.Ast {
         private const long uniqueKey = 639276723731541956L;
         
         public ElementKind GetElementKind() {
-            return ElementKind.Statement;
+            return ElementKind.Analyze;
         }
         
         [ExcludeFromCodeCoverage()]

@@ -4,6 +4,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -169,7 +170,7 @@ namespace Miberia.Pg.Sql.Ast
             // through Copy; the operator is always reused.
             var result = PgEmit.Instance.CreateAnyTopKeyOperator(
                 left: left ?? Left,
-                @operator: Operator,
+                anyTopKey: Operator,
                 right: right ?? Right
                 );
             // Records the original-to-copy mapping in the tracker token, which may be null.
@@ -187,7 +188,7 @@ namespace Miberia.Pg.Sql.Ast
             // be swapped.
             var nodeReplaced = PgEmit.Instance.CreateAnyTopKeyOperator(
                 left: ctx.Apply(Left),
-                @operator: ctx.Apply(Operator),
+                anyTopKey: ctx.Apply(Operator),
                 right: ctx.Apply(Right)
                 );
             return nodeReplaced;

@@ -3,12 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Template;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using static Zenletia.Common.Tools.StringExt;
-using static Zenletia.Common.AST.ExceptionHelpers;
 
 namespace Miberia.Pg.Sql.Ast
 {

@@ -3,14 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Weaving;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Pg.Sql.Ast;
 
-[CodeAnalysisStorageFormat(Format = Zenletia.CodeAnalysis.Models.FormatCode.BottomUp)]
-[LanguageNode(typeof(PgLanguageServices))]
-[Weave(Mode = WeavingMode.NoCtor)]
 public partial class PgAssignStat
     : SqlStat
         , ISqlTopLevelStatement

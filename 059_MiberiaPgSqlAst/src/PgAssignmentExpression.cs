@@ -3,12 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Template;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using static Zenletia.Common.Tools.StringExt;
-using static Zenletia.Common.AST.ExceptionHelpers;
+using Zenletia.Common;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -52,6 +50,12 @@ namespace Miberia.Pg.Sql.Ast
 		/// The unused int parameter only distinguishes this overload. It does no validation and is
 		/// used by deserialization.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal PgAssignmentExpression(Choice<SqlKeyword, SqlOperator> assignmentClause, Sequence<SqlExpr, SqlComma> expression) : this(MemberValidation(assignmentClause, expression) ? assignmentClause : default, expression, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PgAssignmentExpression(Choice<SqlKeyword, SqlOperator> assignmentClause, Sequence<SqlExpr, SqlComma> expression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(assignmentClause, expression) ? assignmentClause : default, expression) { }
+
 		[ExcludeFromCodeCoverage]
 		protected PgAssignmentExpression(Choice<SqlKeyword, SqlOperator> assignmentClause, Sequence<SqlExpr, SqlComma> expression, int __filler)
 			: base(0)

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Services;
 using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
@@ -48,6 +47,12 @@ namespace Miberia.Pg.Sql.Ast
 			return true;
 		}
 		
+		[ExcludeFromCodeCoverage]
+		internal PgBetweenPredicatePart2(Option<SqlNotKeywordBase> @not, SqlKeyword between, Option<SqlKeyword> symmetric, SqlExpr expr, SqlKeyword @and, SqlExpr expr2) : this(MemberValidation(between, expr, @and, expr2) ? @not : default, between, symmetric, expr, @and, expr2, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PgBetweenPredicatePart2(Option<SqlNotKeywordBase> @not, SqlKeyword between, Option<SqlKeyword> symmetric, SqlExpr expr, SqlKeyword @and, SqlExpr expr2, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(between, expr, @and, expr2) ? @not : default, between, symmetric, expr, @and, expr2) { }
+
 		[ExcludeFromCodeCoverage]
 		protected PgBetweenPredicatePart2(Option<SqlNotKeywordBase> @not, SqlKeyword between, Option<SqlKeyword> symmetric, SqlExpr expr, SqlKeyword @and, SqlExpr expr2, int __filler) : 
 				base(@not, between, expr, @and, expr2, 0)
@@ -146,7 +151,7 @@ namespace Miberia.Pg.Sql.Ast
 			var result = PgEmit.Instance.CreateBetweenPredicatePart2(
 				@not.HasValue ? @not.Value : Not,
 				Between,
-				symmetric.HasValue ? symmetric.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Keyword.Symmetric : (Zenletia.Common.AST.Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty : Symmetric, 
+				symmetric.HasValue ? symmetric.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Symmetric : (Zenletia.Common.AST.Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty : Symmetric, 
 				expr ?? Expr,
 				And,
 				expr2 ?? Expr2);

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.ParseTreeVisitors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -42,8 +41,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal PgBoundExpr(Choice<PgMaxvalueOrMinvalueKeyword, SqlExpr> boundExpr) : this(MemberValidation(boundExpr) ? boundExpr : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgBoundExpr(Choice<PgMaxvalueOrMinvalueKeyword, SqlExpr> boundExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(boundExpr) ? boundExpr : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgBoundExpr(Choice<PgMaxvalueOrMinvalueKeyword, SqlExpr> boundExpr, int __filler)
-            : base()
+            : base(0)
         {
             // The trailing int only separates this overload from the others; it stores the choice
             // without validating it, so deserialized data is taken as written.

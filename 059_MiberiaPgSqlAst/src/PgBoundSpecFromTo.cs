@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.ParseTreeVisitors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -98,7 +97,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected PgBoundSpecFromTo(SqlKeyword from, PgBoundSpecFromToBody body, SqlKeyword to, PgBoundSpecFromToBody body2, int __filler)
-            : base()
+            : base(0)
         {
             this.From = from;
             this.Body = body;

@@ -35,6 +35,12 @@ public partial class PgCheckColumnConstraint : Miberia.AnsiSql.AST.SqlCheckColum
         return true;
     }
     
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal PgCheckColumnConstraint(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition, Miberia.AnsiSql.AST.SqlKeyword check, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlCheckBody> body, Zenletia.Common.AST.Option<PgNoInheritOption> noInherit) : this(MemberValidation(check) ? nameDefinition : default, check, body, noInherit, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal PgCheckColumnConstraint(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition, Miberia.AnsiSql.AST.SqlKeyword check, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlCheckBody> body, Zenletia.Common.AST.Option<PgNoInheritOption> noInherit, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(check) ? nameDefinition : default, check, body, noInherit) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
     protected PgCheckColumnConstraint(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition, Miberia.AnsiSql.AST.SqlKeyword check, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlCheckBody> body, Zenletia.Common.AST.Option<PgNoInheritOption> noInherit, int __filler) : 
             base(nameDefinition, check, body, 0)
@@ -213,6 +219,16 @@ public partial class PgCheckColumnConstraint : Miberia.AnsiSql.AST.SqlCheckColum
             }
         }
         
+        // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+        // order CreateObject reads them.
+        protected override void WriteChildren(PgCheckColumnConstraint node, Zenletia.Common.Serialization.SerializerContext ctx)
+        {
+            node.NameDefinition.Serialize(ctx);
+            ctx.Write(node.Check);
+            node.Body.Serialize(ctx);
+            node.NoInherit.Serialize(ctx);
+        }
+
         protected override PgCheckColumnConstraint CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
         {
             // Members are read in slot order: name, keyword, body, NO INHERIT. The writing side
@@ -231,6 +247,17 @@ public partial class PgCheckColumnConstraint : Miberia.AnsiSql.AST.SqlCheckColum
         private Zenletia.Common.AST.BaseBuilder.Member<Miberia.AnsiSql.AST.SqlCheckBody> body;
         
         private Zenletia.Common.AST.BaseBuilder.Member<PgNoInheritOption> noInherit;
+
+        // Added: the builder of the first commit lacks its constructor; it starts from the origin's members.
+        public Builder(PgCheckColumnConstraint origin = null) : base(origin)
+        {
+            if (origin != null)
+            {
+                if (origin.NameDefinition.HasValue) this.nameDefinition.Value = origin.NameDefinition.Value;
+                if (origin.Body.HasValue) this.body.Value = origin.Body.Value;
+                if (origin.NoInherit.HasValue) this.noInherit.Value = origin.NoInherit.Value;
+            }
+        }
         
         /// <summary>
         /// Must equal AstType on the node so a builder and the node it produces agree on type.

@@ -306,7 +306,6 @@ namespace Miberia.Pg.Sql.Ast
     #endregion AstBuilder
 
     #region Public Members
-    [ExcludeFromCodeCoverage]
     public const string NodeName = "CheckTableConstraint";
     /// <summary>
     /// Attribute places NoInherit after the closing parenthesis, matching slot 4.

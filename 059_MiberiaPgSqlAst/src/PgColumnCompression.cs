@@ -1,13 +1,10 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Weaving;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Pg.Sql.Ast;
 
-[LanguageNode(typeof(PgLanguageServices))]
-[Weave(Mode = WeavingMode.NoCtor)]
 public partial class PgColumnCompression
     : SqlCompound
         , ISqlColumnDefinitionOption

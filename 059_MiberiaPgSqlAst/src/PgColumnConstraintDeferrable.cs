@@ -38,6 +38,12 @@ public class PgColumnConstraintDeferrable : PgCompound, Miberia.AnsiSql.AST.ISql
         return true;
     }
     
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal PgColumnConstraintDeferrable(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword deferrable) : this(MemberValidation(deferrable) ? not : default, deferrable, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal PgColumnConstraintDeferrable(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword deferrable, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(deferrable) ? not : default, deferrable) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
     protected PgColumnConstraintDeferrable(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword deferrable, int __filler) : 
             base(0)
@@ -128,7 +134,7 @@ public class PgColumnConstraintDeferrable : PgCompound, Miberia.AnsiSql.AST.ISql
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
     public PgColumnConstraintDeferrable Copy(bool? not = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
     {
-        PgColumnConstraintDeferrable copy = PgEmit.Instance.CreateColumnConstraintDeferrable((not.HasValue ? (not.Value ? ((Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.NOT))) : ((Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Zenletia.Common.AST.Option.Empty))) : this.Not), this.Deferrable);
+        PgColumnConstraintDeferrable copy = PgEmit.Instance.CreateColumnConstraintDeferrable((not.HasValue ? (not.Value ? ((Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.Not))) : ((Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Zenletia.Common.AST.Option.Empty))) : this.Not), this.Deferrable);
         this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }

@@ -63,6 +63,12 @@ namespace Miberia.Pg.Sql.Ast
         /// rebuild a node without validation or location info.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PgColumnConstraintGenerated(Option<SqlConstraintNameDefinition> nameDefinition, SqlGeneratedClause generatedClause) : this(MemberValidation(generatedClause) ? nameDefinition : default, generatedClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgColumnConstraintGenerated(Option<SqlConstraintNameDefinition> nameDefinition, SqlGeneratedClause generatedClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(generatedClause) ? nameDefinition : default, generatedClause) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgColumnConstraintGenerated(
             Option<SqlConstraintNameDefinition> nameDefinition,
             SqlGeneratedClause generatedClause,

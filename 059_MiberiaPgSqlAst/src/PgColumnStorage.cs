@@ -8,16 +8,11 @@ using Composition = System.ComponentModel.Composition;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Cobol.AST;
-using Zenletia.Common.Emit;
-using Zenletia.Common.Net.AST;
-using Zenletia.Common.PrettyPrinting;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
-using Zenletia.Common.Macros;
 using Miberia.Assessment.AssessmentMode;
 
 using PgSql = Miberia.Pg.Sql.Ast;
@@ -286,7 +281,7 @@ namespace Miberia.Pg.Sql.Ast
                 if (origin != null)
                 {
                     // Assumes origin has a non-null Keyword; an error-node origin throws here.
-                    this.keyword = origin.Keyword.Kind;
+                    this.keyword = (Miberia.Pg.Sql.Ast.SetStorageKeyword)origin.Keyword.Kind;
                 }
             }
 

@@ -159,7 +159,7 @@ namespace Miberia.Pg.Sql.Ast
                 this.Constraint,
                 constraintName == null ? this.ConstraintName : constraintName,
                 this.On,
-                domain == null ? this.Domain : (domain.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Domain : (Option<SqlKeyword>)Option.Empty),
+                domain == null ? this.Domain : (domain.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Domain : (Option<SqlKeyword>)Option.Empty),
                 target == null ? this.Target : target);
             TrackCopy(outNode, trackerTokenSource);
             return outNode;

@@ -55,6 +55,12 @@ namespace Miberia.Pg.Sql.Ast
 		/// serializer.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal PgCommentOnLanguage(Option<PgKeyword> procedural, PgKeyword language, SqlName objectName) : this(MemberValidation(language, objectName) ? procedural : default, language, objectName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PgCommentOnLanguage(Option<PgKeyword> procedural, PgKeyword language, SqlName objectName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(language, objectName) ? procedural : default, language, objectName) { }
+
+		[ExcludeFromCodeCoverage]
 		protected PgCommentOnLanguage(
 			Option<PgKeyword> procedural,
 			PgKeyword language,

@@ -3,7 +3,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Utils;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 
@@ -20,9 +19,9 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         PgCommentOnObjectKeyword() : base() { }
 
-        internal PgCommentOnObjectKeyword(PgCommentOnObjectKeywords kind, ref EmitMetadata md): base(kind, ref md) { }
+        internal PgCommentOnObjectKeyword(PgCommentOnObjectKeywords kind, ref EmitMetadata md): base((Miberia.Pg.Sql.Ast.Keyword)kind, ref md) { }
 
-        internal PgCommentOnObjectKeyword(string text, PgCommentOnObjectKeywords kind, ref AtomMetadata md) : base(text, kind, ref md) { }
+        internal PgCommentOnObjectKeyword(string text, PgCommentOnObjectKeywords kind, ref AtomMetadata md) : base(text, (Miberia.Pg.Sql.Ast.Keyword)kind, ref md) { }
 
         private static readonly Nil InitToken = PgLanguageServices.InitToken;
         /// <summary>

@@ -3,7 +3,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Utils;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 
@@ -21,9 +20,9 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         PgCommentOnObjectOnKeyword() : base() { }
 
-        internal PgCommentOnObjectOnKeyword(PgCommentOnObjectOnKeywords kind, ref EmitMetadata md): base(kind, ref md) { }
+        internal PgCommentOnObjectOnKeyword(PgCommentOnObjectOnKeywords kind, ref EmitMetadata md): base((Miberia.Pg.Sql.Ast.Keyword)kind, ref md) { }
 
-        internal PgCommentOnObjectOnKeyword(string text, PgCommentOnObjectOnKeywords kind, ref AtomMetadata md) : base(text, kind, ref md) { }
+        internal PgCommentOnObjectOnKeyword(string text, PgCommentOnObjectOnKeywords kind, ref AtomMetadata md) : base(text, (Miberia.Pg.Sql.Ast.Keyword)kind, ref md) { }
 
         private static readonly Nil InitToken = PgLanguageServices.InitToken;
         /// <summary>

@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -53,6 +53,12 @@ namespace Miberia.Pg.Sql.Ast
         /// The trailing int only separates this overload from the others and is never read. Callers
         /// such as the serializer pass 0, and 0 is forwarded to the base in the same way.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal PgCommonTableExpression(Option<SqlKeyword> recursive, SqlName queryName, Option<SqlColumnNameList> withColumnNameList, Option<SqlKeyword> aas, Option<PgMaterializedStatement> materialized, SqlPunctuator lpar, ISqlDml query, SqlPunctuator rpar, Option<SqlSearchClause> search, Option<SqlCycleClause> cycle) : this(MemberValidation(queryName, lpar, query, rpar) ? recursive : default, queryName, withColumnNameList, aas, materialized, lpar, query, rpar, search, cycle, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgCommonTableExpression(Option<SqlKeyword> recursive, SqlName queryName, Option<SqlColumnNameList> withColumnNameList, Option<SqlKeyword> aas, Option<PgMaterializedStatement> materialized, SqlPunctuator lpar, ISqlDml query, SqlPunctuator rpar, Option<SqlSearchClause> search, Option<SqlCycleClause> cycle, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(queryName, lpar, query, rpar) ? recursive : default, queryName, withColumnNameList, aas, materialized, lpar, query, rpar, search, cycle) { }
+
         [ExcludeFromCodeCoverage]
         protected PgCommonTableExpression(Option<SqlKeyword> recursive, SqlName queryName, Option<SqlColumnNameList> withColumnNameList, Option<SqlKeyword> aas, Option<PgMaterializedStatement> materialized, SqlPunctuator lpar, ISqlDml query, SqlPunctuator rpar, Option<SqlSearchClause> search, Option<SqlCycleClause> cycle, int __filler)
             : base(recursive, queryName, withColumnNameList, aas, lpar, query, rpar, search, cycle, 0)
@@ -158,10 +164,10 @@ namespace Miberia.Pg.Sql.Ast
                 ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var ret = PgEmit.Instance.CreateCommonTableExpression(
-                recursive.HasValue ? (recursive.Value ? (Option<SqlKeyword>)Keyword.Recursive : Option.Empty) : Recursive,
+                recursive.HasValue ? (recursive.Value ? (Option<SqlKeyword>)AnsiSql.AST.Keyword.Recursive : Option.Empty) : Recursive,
                 queryName ?? QueryName,
                 withColumnNameList.HasValue ? withColumnNameList.Value : WithColumnNameList,
-                aas.HasValue ? (aas.Value ? (Option<SqlKeyword>)Keyword.As : Option.Empty) : Aas,
+                aas.HasValue ? (aas.Value ? (Option<SqlKeyword>)AnsiSql.AST.Keyword.Aas : Option.Empty) : Aas,
                 materialized.HasValue ? materialized.Value : Materialized,
                 Lpar,
                 query ?? Query,
@@ -263,7 +269,7 @@ namespace Miberia.Pg.Sql.Ast
                     SetModified();
                 }
             }
-            BaseBuilder.Member<SqlName> queryName = null;
+            BaseBuilder.Member<SqlName> queryName = default;
             public SqlName QueryName
             {
                 get => queryName.Value;
@@ -284,7 +290,7 @@ namespace Miberia.Pg.Sql.Ast
             public MemberProxy<SqlName> GetQueryNameSlot()
                 => CreateMemberProxy(this, static (Builder builder) => ref builder.queryName);
 
-            BaseBuilder.Member<SqlColumnNameList> withColumnNameList = null;
+            BaseBuilder.Member<SqlColumnNameList> withColumnNameList = default;
             public SqlColumnNameList WithColumnNameList
             {
                 get => withColumnNameList.Value;
@@ -316,7 +322,7 @@ namespace Miberia.Pg.Sql.Ast
                     SetModified();
                 }
             }
-            BaseBuilder.Member<PgMaterializedStatement> materialized = null;
+            BaseBuilder.Member<PgMaterializedStatement> materialized = default;
             public PgMaterializedStatement Materialized
             {
                 get => materialized.Value;
@@ -335,7 +341,7 @@ namespace Miberia.Pg.Sql.Ast
             public MemberProxy<PgMaterializedStatement> GetMaterializedSlot()
                 => CreateMemberProxy(this, static (Builder builder) => ref builder.materialized);
 
-            BaseBuilder.Member<ISqlDml> query = null;
+            BaseBuilder.Member<ISqlDml> query = default;
             public ISqlDml Query
             {
                 get => query.Value;
@@ -354,7 +360,7 @@ namespace Miberia.Pg.Sql.Ast
             public MemberProxy<ISqlDml> GetQuerySlot()
                 => CreateMemberProxy(this, static (Builder builder) => ref builder.query);
 
-            BaseBuilder.Member<SqlSearchClause> search = null;
+            BaseBuilder.Member<SqlSearchClause> search = default;
             public SqlSearchClause Search
             {
                 get => search.Value;
@@ -376,7 +382,7 @@ namespace Miberia.Pg.Sql.Ast
             public MemberProxy<SqlSearchClause> GetSearchSlot()
                 => CreateMemberProxy(this, static (Builder builder) => ref builder.search);
             
-            BaseBuilder.Member<SqlCycleClause> cycle = null;
+            BaseBuilder.Member<SqlCycleClause> cycle = default;
             public SqlCycleClause Cycle
             {
                 get => cycle.Value;

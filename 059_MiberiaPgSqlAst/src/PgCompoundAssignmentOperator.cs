@@ -38,7 +38,7 @@ public class PgCompoundAssignmentOperator : PgOperator, IUnfixedAtom
     /// Lets an Operator value be used wherever this node is expected, built through PgEmit.
     /// </summary>
     public static implicit operator PgCompoundAssignmentOperator(Operator kind)
-        => PgEmit.Instance.CompoundAssignmentOperator(kind);
+        => PgEmit.Instance.CompoundAssignmentOperator((Miberia.AnsiSql.AST.Operator)kind);
 
     [ExcludeFromCodeCoverage]
     protected override int NodeIndex => nodeIndex;

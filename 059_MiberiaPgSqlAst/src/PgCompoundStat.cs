@@ -133,7 +133,7 @@ namespace Miberia.Pg.Sql.Ast {
       // the statement list but never the delimiting keywords.
       var result = global::Miberia.Pg.Sql.Ast.PgEmit.Instance.CreateCompoundStat(
           this.Begin,
-          atomic.HasValue ? (atomic.Value ? global::Zenletia.Common.AST.Option.New((global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.ATOMIC) : global::Zenletia.Common.AST.Option.Empty) : this.Atomic,
+          atomic.HasValue ? (atomic.Value ? global::Zenletia.Common.AST.Option.New((global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Atomic) : global::Zenletia.Common.AST.Option.Empty) : this.Atomic,
           statements ?? this.Statements,
           exception ?? this.Exception,
           this.End_,

@@ -9,6 +9,12 @@ namespace Miberia.Pg.Sql.Ast
     public class PgConflictTarget : PgCompound
     {
         [ExcludeFromCodeCoverage]
+        internal PgConflictTarget(Option<PgIndexExpressionName> indexExpr, Option<Miberia.AnsiSql.AST.SqlWhereClause> @where, Option<PgOnConstraintClause> onConstraintClause) : this(indexExpr, @where, onConstraintClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgConflictTarget(Option<PgIndexExpressionName> indexExpr, Option<Miberia.AnsiSql.AST.SqlWhereClause> @where, Option<PgOnConstraintClause> onConstraintClause, ref LocationInfo locationInfo) : this(ref locationInfo, indexExpr, @where, onConstraintClause) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgConflictTarget(Option<PgIndexExpressionName> indexExpr, Option<Miberia.AnsiSql.AST.SqlWhereClause> @where, Option<PgOnConstraintClause> onConstraintClause, int __filler)
             : base(0)
         {

@@ -3,8 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Imperative;
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -110,7 +108,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// Slot order must match SlotCount and the serializer order: Force, Quote, then ColumnList.
 		/// Any other index throws.
 		/// </summary>
-		protected override int GetSlot(int index, ref Slot? slot)
+		protected override int GetSlot(int index, ref Slot slot)
 		{
 			switch(index)
 			{
@@ -161,7 +159,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// A default choice, of kind __None, means keep the current list. Force and Quote are
 			// always reused from this node.
-			var copy = PgEmit.Instance.CreateCopyCsvForceQuote(Force, Quote, columnList.Kind == ChoiceKind.__None ? ColumnList : columnList);
+			var copy = PgEmit.Instance.CreateCopyCsvForceQuote(Force, Quote, columnList.Kind == ChoiceKind.None ? ColumnList : columnList);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

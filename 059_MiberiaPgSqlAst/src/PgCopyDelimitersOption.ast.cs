@@ -1,15 +1,8 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Text.Token;
-using Zenletia.Common.Text.Location;
-using Zenletia.Common.Text.Comments;
-using Zenletia.Common.VisitorGenerator;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Atomic;
-using Miberia.AnsiSql.AST.Parsing;
-using Miberia.AnsiSql.AST.Transformation;
 
 using System;
 
@@ -77,6 +70,12 @@ namespace Miberia.Pg.Sql.Ast
         // critical constructor:
         // the use of '__filler' is a hack to allow the pre-validation invocation of MemberValidation
         // before the invocation of the hidden constructor
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PgCopyDelimitersOption(Option<SqlKeyword> @using, PgKeyword delimiters, SqlExpr expr) : this(MemberValidation(delimiters, expr) ? @using : default, delimiters, expr, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PgCopyDelimitersOption(Option<SqlKeyword> @using, PgKeyword delimiters, SqlExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(delimiters, expr) ? @using : default, delimiters, expr) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected PgCopyDelimitersOption(Option<SqlKeyword> @using, PgKeyword delimiters, SqlExpr expr, int __filler)
             : base(0)
@@ -174,7 +173,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // The explicit cast to Option<SqlKeyword> lets both branches of the inner conditional
             // share one type with Option.Empty.
-            var res = PgEmit.Instance.CreateCopyDelimitersOption(@using.HasValue ? (@using.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Using : Zenletia.Common.AST.Option.Empty) : this.Using, this.Delimiters, expr ?? this.Expr);
+            var res = PgEmit.Instance.CreateCopyDelimitersOption(@using.HasValue ? (@using.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Using : Zenletia.Common.AST.Option.Empty) : this.Using, this.Delimiters, expr ?? this.Expr);
             // Records res as a copy of this node so tracking by trackerTokenSource can follow it.
             this.TrackCopy(res, trackerTokenSource);
             return res;

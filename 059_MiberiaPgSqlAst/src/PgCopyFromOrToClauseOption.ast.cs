@@ -1,15 +1,8 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Text.Token;
-using Zenletia.Common.Text.Location;
-using Zenletia.Common.Text.Comments;
-using Zenletia.Common.VisitorGenerator;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Atomic;
-using Miberia.AnsiSql.AST.Parsing;
-using Miberia.AnsiSql.AST.Transformation;
 
 using System;
 
@@ -268,7 +261,7 @@ namespace Miberia.Pg.Sql.Ast
                 // and Copy rebuilds the keyword node, even if it is unchanged.
                 if (origin != null)
                 {
-                    this.fromOrTo = origin.FromOrTo.Kind;
+                    this.fromOrTo = (Miberia.AnsiSql.AST.FromToKeyword)origin.FromOrTo.Kind;
                     // Copied as is; an empty Choice is allowed to reach Copy only when an origin
                     // exists.
                     this.targetOrSource = origin.TargetOrSource;

@@ -3,8 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Imperative;
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -101,7 +99,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// <summary>
 		/// Program is slot 0 and Command is slot 1, matching SlotCount and the serializer order.
 		/// </summary>
-		protected override int GetSlot(int index, ref Slot? slot)
+		protected override int GetSlot(int index, ref Slot slot)
 		{
 			switch(index)
 			{

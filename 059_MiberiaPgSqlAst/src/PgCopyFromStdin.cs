@@ -3,8 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Imperative;
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -96,7 +94,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// <summary>
 		/// Slot 0 is the only slot. Any other index throws.
 		/// </summary>
-		protected override int GetSlot(int index, ref Slot? slot)
+		protected override int GetSlot(int index, ref Slot slot)
 		{
 			switch(index)
 			{

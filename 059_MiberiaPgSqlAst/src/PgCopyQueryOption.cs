@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tokens.Core;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Pg.Sql.Ast

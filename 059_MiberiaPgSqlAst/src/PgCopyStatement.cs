@@ -282,7 +282,7 @@ namespace Miberia.Pg.Sql.Ast
     {
       var newCopyStatement = PgEmit.Instance.CreateCopyStatement(
         this.Copy_,
-        binary.HasValue ? (binary.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.BINARY : Option.Empty) : this.Binary,
+        binary.HasValue ? (binary.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Binary : Option.Empty) : this.Binary,
         targetOrSource ?? this.TargetOrSource,
         copyOptions ?? this.CopyOptions
         );

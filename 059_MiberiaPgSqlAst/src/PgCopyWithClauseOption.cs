@@ -53,6 +53,12 @@ namespace Miberia.Pg.Sql.Ast
 		/// Stores members without validation; used by the serializer.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal PgCopyWithClauseOption(Option<SqlKeyword> @with, SqlPunctuator lpar, Sequence<IPgCopyWithOption, SqlComma> parameters, SqlPunctuator rpar) : this(MemberValidation(lpar, parameters, rpar) ? @with : default, lpar, parameters, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PgCopyWithClauseOption(Option<SqlKeyword> @with, SqlPunctuator lpar, Sequence<IPgCopyWithOption, SqlComma> parameters, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, parameters, rpar) ? @with : default, lpar, parameters, rpar) { }
+
+		[ExcludeFromCodeCoverage]
 		protected PgCopyWithClauseOption(Option<SqlKeyword> @with, SqlPunctuator lpar, Sequence<IPgCopyWithOption, SqlComma> parameters, SqlPunctuator rpar, int __filler)
 			: base(0)
 		{
@@ -160,7 +166,7 @@ namespace Miberia.Pg.Sql.Ast
         [ExcludeFromCodeCoverage]
         public PgCopyWithClauseOption Copy(bool? with = null, Sequence<IPgCopyWithOption, SqlComma> parameters = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			PgCopyWithClauseOption copy = PgEmit.Instance.CreateCopyWithClauseOption(with.HasValue ? with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.WITH : (Option<SqlKeyword>)Option.Empty : this.With, Lpar, parameters ?? Parameters, Rpar);
+			PgCopyWithClauseOption copy = PgEmit.Instance.CreateCopyWithClauseOption(with.HasValue ? with.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.With : (Option<SqlKeyword>)Option.Empty : this.With, Lpar, parameters ?? Parameters, Rpar);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

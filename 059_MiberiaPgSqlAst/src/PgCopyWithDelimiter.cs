@@ -153,7 +153,7 @@ namespace Miberia.Pg.Sql.Ast
             // A null aas keeps the current AS; true puts in the AS keyword, and false removes it.
             // For example, Copy(false) on a node written as "DELIMITER AS ','" gives "DELIMITER
             // ','".
-            var clone = PgEmit.Instance.CreateCopyWithDelimiter(Delimiter, aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.As : Option.Empty : this.Aas, delimiterExpr ?? this.DelimiterExpr);
+            var clone = PgEmit.Instance.CreateCopyWithDelimiter(Delimiter, aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Aas : Option.Empty : this.Aas, delimiterExpr ?? this.DelimiterExpr);
             base.TrackCopy(clone, trackerTokenSource);
             return clone;
         }

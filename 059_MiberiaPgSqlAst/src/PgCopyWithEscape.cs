@@ -339,7 +339,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Aas resolves as follows: null keeps this.Aas, true gives a fresh "as" keyword, false
 			// gives an empty option. Escape is always carried over unchanged.
-			var clone = PgEmit.Instance.CreateCopyWithEscape(Escape, (aas.HasValue) ? ((aas.Value) ? (Option<SqlKeyword>)(SqlKeyword)Keyword.As : Option.Empty) : this.Aas, (escapeExpr ?? EscapeExpr));
+			var clone = PgEmit.Instance.CreateCopyWithEscape(Escape, (aas.HasValue) ? ((aas.Value) ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Aas : Option.Empty) : this.Aas, (escapeExpr ?? EscapeExpr));
 			TrackCopy(clone, trackerTokenSource);
 			return clone;
 		}

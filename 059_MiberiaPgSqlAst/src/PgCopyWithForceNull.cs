@@ -8,15 +8,11 @@ using Zenletia.Common;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Event = Zenletia.Common.Assessment.Event;
-using Zenletia.Common.AST.Members;
-using Zenletia.Common.Assessment;
 
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Pg.Sql.Ast
 {
-    using static FactoryUtils;
     
     /// <summary>
     /// PostgreSQL node for FORCE NULL option in COPY statements

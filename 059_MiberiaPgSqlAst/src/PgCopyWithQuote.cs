@@ -238,7 +238,7 @@ namespace Miberia.Pg.Sql.Ast
             var clone = PgEmit.Instance.CreateCopyWithQuote(
             this.Quote,
             aas == null ? this.Aas :
-                (true == aas ? new Option<SqlKeyword>(SqlKeyword.AS) : new Option<SqlKeyword>()),
+                (true == aas ? new Option<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Aas) : new Option<SqlKeyword>()),
                 value ?? this.Value);
             // Records the link between the clone and this node for the given tracker source so
             // that later steps can trace where the copy came from.

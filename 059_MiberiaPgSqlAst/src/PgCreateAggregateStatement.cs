@@ -4,7 +4,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Script;
 using SnowFlake.Common.Script.Ast;
 using System;
 using System.Diagnostics.CodeAnalysis;

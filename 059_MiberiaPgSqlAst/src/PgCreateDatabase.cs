@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -270,7 +270,7 @@ namespace Miberia.Pg.Sql.Ast
                 this.Database,
                 ifNotExists ?? this.IfNotExists,
                 name ?? this.Name,
-                with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.With : Option.Empty) : this.With,
+                with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.With : Option.Empty) : this.With,
                 options ?? this.Options
 
             );

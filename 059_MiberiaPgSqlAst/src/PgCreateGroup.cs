@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Modifiers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;

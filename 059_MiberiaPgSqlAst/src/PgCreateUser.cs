@@ -67,7 +67,7 @@ namespace Miberia.Pg.Sql.Ast
             SqlName name,
             Option<PgWithRoleOption> withRoleOption,
             int __filler)
-            : base(default)
+            : base(0)
         {
             this.Create = create;
             this.User = user;

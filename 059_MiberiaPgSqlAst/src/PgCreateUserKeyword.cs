@@ -8,8 +8,6 @@ namespace Miberia.Pg.Sql.Ast
   using Miberia.AnsiSql.AST;
   using Miberia.AnsiSql.AST.Enums;
   using Zenletia.Common.Tools;
-  using Zenletia.Common.AST.Visitors;
-  using PgAtom = Datasource.PG.Model.Ast.AstSqlAtom;
 
 
 /// <summary>

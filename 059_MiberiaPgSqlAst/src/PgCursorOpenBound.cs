@@ -396,6 +396,12 @@ namespace Miberia.Pg.Sql.Ast
         }
 
 		[ExcludeFromCodeCoverage]
+		internal PgCursorOpenBoundValue(Choice<PgArgumentAssignment, SqlArgumentList> expression) : this(MemberValidation(expression) ? expression : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PgCursorOpenBoundValue(Choice<PgArgumentAssignment, SqlArgumentList> expression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(expression) ? expression : default) { }
+
+		[ExcludeFromCodeCoverage]
         protected PgCursorOpenBoundValue(Choice<PgArgumentAssignment, SqlArgumentList> expression, int __filler)
             : base(0)
         {

@@ -2,18 +2,11 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
-using Zenletia.Common.AST.Traits;
-using Zenletia.Common.Objects;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.Notation;
-using static Zenletia.Common.AST.AstUtils.AccessHelpers;
 using static Zenletia.Common.AST.BaseBuilder;
-using static Miberia.AnsiSql.AST.AstUtils.AccessHelpers;
-using static Miberia.AnsiSql.AST.AstUtils.AccessEmit;
 namespace Miberia.Pg.Sql.Ast
 {
     /// <summary>

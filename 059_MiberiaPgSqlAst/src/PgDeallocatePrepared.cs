@@ -2,8 +2,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Manipulation;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -158,9 +156,9 @@ namespace Miberia.Pg.Sql.Ast
 			var result =
 				PgEmit.Instance.CreateDeallocatePrepared(
 					Deallocate, 
-					prepare.HasValue ? prepare.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.PREPARE : Option<SqlKeyword>.Empty : this.Prepare,
+					prepare.HasValue ? prepare.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Prepare : Option<SqlKeyword>.Empty : this.Prepare,
 					name ?? this.Name,
-					all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ALL : Option<SqlKeyword>.Empty : this.All);
+					all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.All : Option<SqlKeyword>.Empty : this.All);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -1,11 +1,8 @@
 namespace Miberia.Pg.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST.Annotations;
-    using Zenletia.Common.Script.Ast;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.Tools.DelegateProviderBase;
-    using Zenletia.Common.Tools.DelegateProviderBase.DelegateProvider;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using System.Diagnostics.CodeAnalysis;
     using Miberia.AnsiSql.AST;
 

@@ -1,6 +1,6 @@
 namespace Miberia.Pg.Sql.Ast;
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -231,7 +231,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -242,7 +242,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -264,7 +264,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -274,7 +274,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeCostClause(PgCostClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     // Node: PgCreateFunction
@@ -283,7 +283,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitCreateFunction(PgCreateFunction node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCreateFunction((SqlCreateFunction)node, ctx);
+        this.VisitCreateFunction((SqlCreateFunction)node, ctx);
     }
 
     /// <summary>
@@ -295,7 +295,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenCreateFunction(PgCreateFunction node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCreateFunction((SqlCreateFunction)node, ctx);
+        this.BeforeChildrenCreateFunction((SqlCreateFunction)node, ctx);
     }
 
     /// <summary>
@@ -306,7 +306,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenCreateFunction(PgCreateFunction node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCreateFunction((SqlCreateFunction)node, ctx);
+        this.AfterChildrenCreateFunction((SqlCreateFunction)node, ctx);
     }
 
     /// <summary>
@@ -317,7 +317,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeCreateFunction(PgCreateFunction node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCreateFunction((SqlCreateFunction)node, ctx);
+        this.EnterNodeCreateFunction((SqlCreateFunction)node, ctx);
     }
 
     /// <summary>
@@ -328,7 +328,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeCreateFunction(PgCreateFunction node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCreateFunction((SqlCreateFunction)node, ctx);
+        this.ExitNodeCreateFunction((SqlCreateFunction)node, ctx);
     }
 
     // Node: PgLeakProofClause
@@ -337,7 +337,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -348,7 +348,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -358,7 +358,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -368,7 +368,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -379,7 +379,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeLeakproofClause(PgLeakproofClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     // Node: PgParallelClause
@@ -388,7 +388,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -398,7 +398,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -408,7 +408,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -418,7 +418,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -428,7 +428,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeParallelClause(PgParallelClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     // Node: PgReturnBehaviorClause
@@ -437,7 +437,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -447,7 +447,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -457,7 +457,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -467,7 +467,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -477,7 +477,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeReturnBehaviorClause(PgReturnBehaviorClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     // Node: PgRoutineBodyDollarTag
@@ -538,7 +538,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -548,7 +548,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -558,7 +558,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -568,7 +568,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -578,7 +578,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeRowsClause(PgRowsClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     // Node: PgSupportFunctionClause
@@ -587,7 +587,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -597,7 +597,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -607,7 +607,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -617,7 +617,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -627,7 +627,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeSupportFunctionClause(PgSupportFunctionClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     // Node: PgWindowRoutineClause
@@ -636,7 +636,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -646,7 +646,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -656,7 +656,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -666,7 +666,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void EnterNodeWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -676,7 +676,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeWindowRoutineClause(PgWindowRoutineClause node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     // Node: create_group
@@ -734,7 +734,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void VisitCreateIndex(PgCreateIndex node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).VisitCreateIndex((SqlCreateIndex)node, ctx);
+        this.VisitCreateIndex((SqlCreateIndex)node, ctx);
     }
 
     /// <summary>
@@ -745,7 +745,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void BeforeChildrenCreateIndex(PgCreateIndex node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCreateIndex((SqlCreateIndex)node, ctx);
+        this.BeforeChildrenCreateIndex((SqlCreateIndex)node, ctx);
     }
 
     /// <summary>
@@ -756,7 +756,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void AfterChildrenCreateIndex(PgCreateIndex node, TContext ctx)
     {
         // Implement delegate action using the Data
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCreateIndex((SqlCreateIndex)node, ctx);
+        this.AfterChildrenCreateIndex((SqlCreateIndex)node, ctx);
     }
 
 }

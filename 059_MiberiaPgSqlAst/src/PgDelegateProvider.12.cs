@@ -1,8 +1,6 @@
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Runtime;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Tools.GenericAutoNodeVisitor;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using Zenletia.Common.Visitor;
 
@@ -18,14 +16,14 @@ namespace Miberia.Pg.Sql.Ast
         /// attribute, not the method name, is what binds it to Enter, Exit, Visit, BeforeChildren
         /// or AfterChildren; a new hook needs the right tag or it will sit in the wrong phase.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateIndex(PgCreateIndex node, TContext ctx)
         {
             // Calling base here reaches the generic SQL handler for the node this Pg node extends,
             // so an override that wants the generic behaviour as well must still make this call.
             base.EnterNodeCreateIndex(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateIndex(PgCreateIndex node, TContext ctx)
         {
             base.ExitNodeCreateIndex(node,ctx);
@@ -59,14 +57,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNullsDistinctOption(PgNullsDistinctOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNullsDistinctOption(PgNullsDistinctOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -97,14 +95,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOpClass(PgOpClass node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOpClass(PgOpClass node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -131,12 +129,12 @@ namespace Miberia.Pg.Sql.Ast
         {
             base.AfterChildrenTableIndexDefinition(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableIndexDefinition(PgTableIndexDefinition node, TContext ctx)
         {
             base.EnterNodeTableIndexDefinition(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableIndexDefinition(PgTableIndexDefinition node, TContext ctx)
         {
             base.ExitNodeTableIndexDefinition(node,ctx);
@@ -166,14 +164,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnloggedStartOption(PgUnloggedStartOption node, TContext ctx)
         {
             EnterNodeStartOption(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnloggedStartOption(PgUnloggedStartOption node, TContext ctx)
         {
             ExitNodeStartOption(node, ctx);
@@ -198,12 +196,12 @@ namespace Miberia.Pg.Sql.Ast
         {
             base.AfterChildrenCheckColumnConstraint(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCheckColumnConstraint(PgCheckColumnConstraint node, TContext ctx)
         {
             base.EnterNodeCheckColumnConstraint(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCheckColumnConstraint(PgCheckColumnConstraint node, TContext ctx)
         {
             base.ExitNodeCheckColumnConstraint(node,ctx);
@@ -233,14 +231,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnConstraintDeferrable(PgColumnConstraintDeferrable node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnConstraintDeferrable(PgColumnConstraintDeferrable node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -272,14 +270,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnConstraintGenerated(PgColumnConstraintGenerated node, TContext ctx)
         {
             EnterNodeColumnConstraint(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnConstraintGenerated(PgColumnConstraintGenerated node, TContext ctx)
         {
             ExitNodeColumnConstraint(node, ctx);
@@ -310,14 +308,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnConstraintInitially(PgColumnConstraintInitially node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnConstraintInitially(PgColumnConstraintInitially node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -349,14 +347,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGeneratedAsStored(PgGeneratedAsStored node, TContext ctx)
         {
             EnterNodeGeneratedClauseValue(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGeneratedAsStored(PgGeneratedAsStored node, TContext ctx)
         {
             ExitNodeGeneratedClauseValue(node, ctx);
@@ -387,14 +385,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoInheritOption(PgNoInheritOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoInheritOption(PgNoInheritOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -419,12 +417,12 @@ namespace Miberia.Pg.Sql.Ast
         {
             base.AfterChildrenUniqueColumnConstraint(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUniqueColumnConstraint(PgUniqueColumnConstraint node, TContext ctx)
         {
             base.EnterNodeUniqueColumnConstraint(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUniqueColumnConstraint(PgUniqueColumnConstraint node, TContext ctx)
         {
             base.ExitNodeUniqueColumnConstraint(node,ctx);
@@ -453,14 +451,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropCommitAction(PgDropCommitAction node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropCommitAction(PgDropCommitAction node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -493,14 +491,14 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInherits(PgInherits node, TContext ctx)
         {
             base.EnterNodeCompound(node, ctx);
         }
 
         
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInherits(PgInherits node, TContext ctx)
         {
             base.ExitNodeCompound(node, ctx);
@@ -525,12 +523,12 @@ namespace Miberia.Pg.Sql.Ast
         {
             base.AfterChildrenPartitionBy(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionBy(PgPartitionBy node, TContext ctx)
         {
             base.EnterNodePartitionBy(node,ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionBy(PgPartitionBy node, TContext ctx)
         {
             base.ExitNodePartitionBy(node,ctx);
@@ -564,7 +562,7 @@ namespace Miberia.Pg.Sql.Ast
         /// This node has a Visit, BeforeChildren, AfterChildren and Enter hook but no Exit hook in
         /// this region, so its exit phase is not routed through a Pg-specific method here.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionByElement(PgPartitionByElement node, TContext ctx)
         {
             base.EnterNodeCompound(node, ctx);

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -12,7 +12,7 @@ namespace Miberia.Pg.Sql.Ast
         /// ExitNodeCompound even if a more specific overload for this node type exists. Removing
         /// the cast could quietly send the exit step to a different base handler.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionByElement(PgPartitionByElement node, TContext ctx)
             => ExitNodeCompound((SqlCompound)node, ctx);
 
@@ -42,11 +42,11 @@ namespace Miberia.Pg.Sql.Ast
 		/// Enter and Exit must go to matching base handlers. Sending only one side elsewhere would
 		/// leave any state the base pushes on enter unbalanced on exit.
 		/// </summary>
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableSpace(PgTableSpace node, TContext ctx)
 			=> EnterNodeCompound((SqlCompound)node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableSpace(PgTableSpace node, TContext ctx)
 			=> ExitNodeCompound((SqlCompound)node, ctx);
 
@@ -66,11 +66,11 @@ namespace Miberia.Pg.Sql.Ast
 		protected virtual void AfterChildrenUsing(PgUsing node, TContext ctx)
 			=> AfterChildrenCompound((SqlCompound)node, ctx);
 
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUsing(PgUsing node, TContext ctx)
 			=> EnterNodeCompound((SqlCompound)node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUsing(PgUsing node, TContext ctx)
 			=> ExitNodeCompound((SqlCompound)node, ctx);
 
@@ -91,11 +91,11 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void AfterChildrenWithClause(PgWithClause node, TContext ctx)
             => AfterChildrenWithTableOption(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithClause(PgWithClause node, TContext ctx)
             => EnterNodeWithTableOption(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithClause(PgWithClause node, TContext ctx)
             => ExitNodeWithTableOption(node, ctx);
 
@@ -115,11 +115,11 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void AfterChildrenWithOutClause(PgWithOutClause node, TContext ctx)
             => AfterChildrenWithTableOption(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithOutClause(PgWithOutClause node, TContext ctx)
             => EnterNodeWithTableOption(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithOutClause(PgWithOutClause node, TContext ctx)
             => ExitNodeWithTableOption(node, ctx);
 
@@ -140,11 +140,11 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void AfterChildrenIncludeParameter(PgIncludeParameter node, TContext ctx)
             => AfterChildrenIndexParameters(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIncludeParameter(PgIncludeParameter node, TContext ctx)
             => EnterNodeIndexParameters(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIncludeParameter(PgIncludeParameter node, TContext ctx)
             => ExitNodeIndexParameters(node, ctx);
 
@@ -163,11 +163,11 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void AfterChildrenUsingParameter(PgUsingParameter node, TContext ctx)
             => AfterChildrenIndexParameters(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUsingParameter(PgUsingParameter node, TContext ctx)
             => EnterNodeIndexParameters(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUsingParameter(PgUsingParameter node, TContext ctx)
             => ExitNodeIndexParameters(node, ctx);
 
@@ -186,11 +186,11 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void AfterChildrenWithParameter(PgWithParameter node, TContext ctx)
             => AfterChildrenIndexParameters(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithParameter(PgWithParameter node, TContext ctx)
             => EnterNodeIndexParameters(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithParameter(PgWithParameter node, TContext ctx)
             => ExitNodeIndexParameters(node, ctx);
 
@@ -210,11 +210,11 @@ namespace Miberia.Pg.Sql.Ast
 		protected virtual void AfterChildrenAsSubqueryTableContent(PgAsSubqueryTableContent node, TContext ctx)
 			=> AfterChildrenAsSubqueryClause(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAsSubqueryTableContent(PgAsSubqueryTableContent node, TContext ctx)
 			=> EnterNodeAsSubqueryClause(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAsSubqueryTableContent(PgAsSubqueryTableContent node, TContext ctx)
 			=> ExitNodeAsSubqueryClause(node, ctx);
 
@@ -235,11 +235,11 @@ namespace Miberia.Pg.Sql.Ast
 		protected virtual void AfterChildrenBoundExpr(PgBoundExpr node, TContext ctx)
 			=> AfterChildrenCompound(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBoundExpr(PgBoundExpr node, TContext ctx)
 			=> EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBoundExpr(PgBoundExpr node, TContext ctx)
 			=> ExitNodeCompound(node, ctx);
 
@@ -259,11 +259,11 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void AfterChildrenBoundSpecFromTo(PgBoundSpecFromTo node, TContext ctx)
             => AfterChildrenPartitionBoundySpec(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBoundSpecFromTo(PgBoundSpecFromTo node, TContext ctx)
             => EnterNodePartitionBoundySpec(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBoundSpecFromTo(PgBoundSpecFromTo node, TContext ctx)
             => ExitNodePartitionBoundySpec(node, ctx);
 
@@ -283,11 +283,11 @@ namespace Miberia.Pg.Sql.Ast
 		protected virtual void AfterChildrenBoundSpecFromToBody(PgBoundSpecFromToBody node, TContext ctx)
 			=> AfterChildrenCompound(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBoundSpecFromToBody(PgBoundSpecFromToBody node, TContext ctx)
 			=> EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBoundSpecFromToBody(PgBoundSpecFromToBody node, TContext ctx)
 			=> ExitNodeCompound(node, ctx);
 
@@ -306,11 +306,11 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void AfterChildrenBoundSpecIn(PgBoundSpecIn node, TContext ctx)
             => AfterChildrenPartitionBoundySpec(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBoundSpecIn(PgBoundSpecIn node, TContext ctx)
             => EnterNodePartitionBoundySpec(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBoundSpecIn(PgBoundSpecIn node, TContext ctx)
             => ExitNodePartitionBoundySpec(node, ctx);
 
@@ -329,11 +329,11 @@ namespace Miberia.Pg.Sql.Ast
         protected virtual void AfterChildrenBoundSpecWith(PgBoundSpecWith node, TContext ctx)
             => AfterChildrenPartitionBoundySpec(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBoundSpecWith(PgBoundSpecWith node, TContext ctx)
             => EnterNodePartitionBoundySpec(node, ctx);
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBoundSpecWith(PgBoundSpecWith node, TContext ctx)
             => ExitNodePartitionBoundySpec(node, ctx);
 
@@ -353,11 +353,11 @@ namespace Miberia.Pg.Sql.Ast
 		protected virtual void AfterChildrenDefault(PgDefault node, TContext ctx)
 			=> AfterChildrenForValuesOrDefault(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDefault(PgDefault node, TContext ctx)
 			=> EnterNodeForValuesOrDefault(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDefault(PgDefault node, TContext ctx)
 			=> ExitNodeForValuesOrDefault(node, ctx);
 
@@ -377,11 +377,11 @@ namespace Miberia.Pg.Sql.Ast
 		protected virtual void AfterChildrenExcludeElement(PgExcludeElement node, TContext ctx)
 			=> AfterChildrenCompound(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeExcludeElement(PgExcludeElement node, TContext ctx)
 			=> EnterNodeCompound(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeExcludeElement(PgExcludeElement node, TContext ctx)
 			=> ExitNodeCompound(node, ctx);
 
@@ -401,11 +401,11 @@ namespace Miberia.Pg.Sql.Ast
 		protected virtual void AfterChildrenForValues(PgForValues node, TContext ctx)
 			=> AfterChildrenForValuesOrDefault(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeForValues(PgForValues node, TContext ctx)
 			=> EnterNodeForValuesOrDefault(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeForValues(PgForValues node, TContext ctx)
 			=> ExitNodeForValuesOrDefault(node, ctx);
 
@@ -425,11 +425,11 @@ namespace Miberia.Pg.Sql.Ast
 		protected virtual void AfterChildrenLikeOption(PgLikeOption node, TContext ctx)
 			=> AfterChildrenTableLikeClauseOption(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Enter)]
+		[DelegateRequest(VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLikeOption(PgLikeOption node, TContext ctx)
 			=> EnterNodeTableLikeClauseOption(node, ctx);
 
-		[DelegateRequest(VisitorRequest.Exit)]
+		[DelegateRequest(VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLikeOption(PgLikeOption node, TContext ctx)
 			=> ExitNodeTableLikeClauseOption(node, ctx);
 

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System;
@@ -18,7 +18,7 @@ public abstract partial class PgDelegateProvider<TContext>
 	/// told apart only by the VisitorRequest value. A new kind needs a number no other kind uses,
 	/// or two kinds will claim the same slot.
 	/// </summary>
-	[DelegateRequest(1, 166, VisitorRequest.After)]
+	[DelegateRequest(1, 166, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenNullsClause(PgNullsClause node, TContext ctx)
 	{
 		// Nulls clauses have no generic counterpart of their own, so they go through the compound
@@ -27,13 +27,13 @@ public abstract partial class PgDelegateProvider<TContext>
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 166, VisitorRequest.Enter)]
+	[DelegateRequest(1, 166, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeNullsClause(PgNullsClause node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 166, VisitorRequest.Exit)]
+	[DelegateRequest(1, 166, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeNullsClause(PgNullsClause node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -48,25 +48,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitTableContentsSource((SqlTableContentsSource)node, ctx);
 	}
 
-	[DelegateRequest(1, 167, VisitorRequest.Before)]
+	[DelegateRequest(1, 167, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenOfTypeName(PgOfTypeName node, TContext ctx)
 	{
 		BeforeChildrenTableContentsSource((SqlTableContentsSource)node, ctx);
 	}
 
-	[DelegateRequest(1, 167, VisitorRequest.After)]
+	[DelegateRequest(1, 167, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenOfTypeName(PgOfTypeName node, TContext ctx)
 	{
 		AfterChildrenTableContentsSource((SqlTableContentsSource)node, ctx);
 	}
 
-	[DelegateRequest(1, 167, VisitorRequest.Enter)]
+	[DelegateRequest(1, 167, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeOfTypeName(PgOfTypeName node, TContext ctx)
 	{
 		EnterNodeTableContentsSource((SqlTableContentsSource)node, ctx);
 	}
 
-	[DelegateRequest(1, 167, VisitorRequest.Exit)]
+	[DelegateRequest(1, 167, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeOfTypeName(PgOfTypeName node, TContext ctx)
 	{
 		ExitNodeTableContentsSource((SqlTableContentsSource)node, ctx);
@@ -78,25 +78,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitTableContentsSource((SqlTableContentsSource)node, ctx);
 	}
 
-	[DelegateRequest(1, 168, VisitorRequest.Before)]
+	[DelegateRequest(1, 168, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPartitionOf(PgPartitionOf node, TContext ctx)
 	{
 		BeforeChildrenTableContentsSource((SqlTableContentsSource)node, ctx);
 	}
 
-	[DelegateRequest(1, 168, VisitorRequest.After)]
+	[DelegateRequest(1, 168, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPartitionOf(PgPartitionOf node, TContext ctx)
 	{
 		AfterChildrenTableContentsSource((SqlTableContentsSource)node, ctx);
 	}
 
-	[DelegateRequest(1, 168, VisitorRequest.Enter)]
+	[DelegateRequest(1, 168, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePartitionOf(PgPartitionOf node, TContext ctx)
 	{
 		EnterNodeTableContentsSource((SqlTableContentsSource)node, ctx);
 	}
 
-	[DelegateRequest(1, 168, VisitorRequest.Exit)]
+	[DelegateRequest(1, 168, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePartitionOf(PgPartitionOf node, TContext ctx)
 	{
 		ExitNodeTableContentsSource((SqlTableContentsSource)node, ctx);
@@ -111,25 +111,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitTableScope((SqlTableScope)node, ctx);
 	}
 
-	[DelegateRequest(1, 169, VisitorRequest.Before)]
+	[DelegateRequest(1, 169, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenUnloggedTableScope(PgUnloggedTableScope node, TContext ctx)
 	{
 		BeforeChildrenTableScope((SqlTableScope)node, ctx);
 	}
 
-	[DelegateRequest(1, 169, VisitorRequest.After)]
+	[DelegateRequest(1, 169, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenUnloggedTableScope(PgUnloggedTableScope node, TContext ctx)
 	{
 		AfterChildrenTableScope((SqlTableScope)node, ctx);
 	}
 
-	[DelegateRequest(1, 169, VisitorRequest.Enter)]
+	[DelegateRequest(1, 169, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUnloggedTableScope(PgUnloggedTableScope node, TContext ctx)
 	{
 		EnterNodeTableScope((SqlTableScope)node, ctx);
 	}
 
-	[DelegateRequest(1, 169, VisitorRequest.Exit)]
+	[DelegateRequest(1, 169, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUnloggedTableScope(PgUnloggedTableScope node, TContext ctx)
 	{
 		ExitNodeTableScope((SqlTableScope)node, ctx);
@@ -144,25 +144,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 170, VisitorRequest.Before)]
+	[DelegateRequest(1, 170, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenWithOptions(PgWithOptions node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 170, VisitorRequest.After)]
+	[DelegateRequest(1, 170, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenWithOptions(PgWithOptions node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 170, VisitorRequest.Enter)]
+	[DelegateRequest(1, 170, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeWithOptions(PgWithOptions node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 170, VisitorRequest.Exit)]
+	[DelegateRequest(1, 170, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeWithOptions(PgWithOptions node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -176,25 +176,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
 	}
 
-	[DelegateRequest(1, 171, VisitorRequest.Before)]
+	[DelegateRequest(1, 171, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCheckTableConstraint(PgCheckTableConstraint node, TContext ctx)
 	{
 		BeforeChildrenCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
 	}
 
-	[DelegateRequest(1, 171, VisitorRequest.After)]
+	[DelegateRequest(1, 171, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCheckTableConstraint(PgCheckTableConstraint node, TContext ctx)
 	{
 		AfterChildrenCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
 	}
 
-	[DelegateRequest(1, 171, VisitorRequest.Enter)]
+	[DelegateRequest(1, 171, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCheckTableConstraint(PgCheckTableConstraint node, TContext ctx)
 	{
 		EnterNodeCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
 	}
 
-	[DelegateRequest(1, 171, VisitorRequest.Exit)]
+	[DelegateRequest(1, 171, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCheckTableConstraint(PgCheckTableConstraint node, TContext ctx)
 	{
 		ExitNodeCheckConstraintDefinition((SqlCheckConstraintDefinition)node, ctx);
@@ -206,25 +206,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 172, VisitorRequest.Before)]
+	[DelegateRequest(1, 172, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenExcludeBody(PgExcludeBody node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 172, VisitorRequest.After)]
+	[DelegateRequest(1, 172, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenExcludeBody(PgExcludeBody node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 172, VisitorRequest.Enter)]
+	[DelegateRequest(1, 172, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeExcludeBody(PgExcludeBody node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 172, VisitorRequest.Exit)]
+	[DelegateRequest(1, 172, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeExcludeBody(PgExcludeBody node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -238,25 +238,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitTableConstraint((SqlTableConstraint)node, ctx);
 	}
 
-	[DelegateRequest(1, 173, VisitorRequest.Before)]
+	[DelegateRequest(1, 173, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenExcludeConstraintDefinition(PgExcludeConstraintDefinition node, TContext ctx)
 	{
 		BeforeChildrenTableConstraint((SqlTableConstraint)node, ctx);
 	}
 
-	[DelegateRequest(1, 173, VisitorRequest.After)]
+	[DelegateRequest(1, 173, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenExcludeConstraintDefinition(PgExcludeConstraintDefinition node, TContext ctx)
 	{
 		AfterChildrenTableConstraint((SqlTableConstraint)node, ctx);
 	}
 
-	[DelegateRequest(1, 173, VisitorRequest.Enter)]
+	[DelegateRequest(1, 173, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeExcludeConstraintDefinition(PgExcludeConstraintDefinition node, TContext ctx)
 	{
 		EnterNodeTableConstraint((SqlTableConstraint)node, ctx);
 	}
 
-	[DelegateRequest(1, 173, VisitorRequest.Exit)]
+	[DelegateRequest(1, 173, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeExcludeConstraintDefinition(PgExcludeConstraintDefinition node, TContext ctx)
 	{
 		ExitNodeTableConstraint((SqlTableConstraint)node, ctx);
@@ -272,26 +272,26 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
 	}
 
-	[DelegateRequest(1, 174, VisitorRequest.Before)]
+	[DelegateRequest(1, 174, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenUniqueConstraintDefinition(PgUniqueConstraintDefinition node, TContext ctx)
 	{
 		// Same-name handler. The cast sends the call to the generic phase, not back to this one.
 		BeforeChildrenUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
 	}
 
-	[DelegateRequest(1, 174, VisitorRequest.After)]
+	[DelegateRequest(1, 174, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenUniqueConstraintDefinition(PgUniqueConstraintDefinition node, TContext ctx)
 	{
 		AfterChildrenUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
 	}
 
-	[DelegateRequest(1, 174, VisitorRequest.Enter)]
+	[DelegateRequest(1, 174, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUniqueConstraintDefinition(PgUniqueConstraintDefinition node, TContext ctx)
 	{
 		EnterNodeUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
 	}
 
-	[DelegateRequest(1, 174, VisitorRequest.Exit)]
+	[DelegateRequest(1, 174, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUniqueConstraintDefinition(PgUniqueConstraintDefinition node, TContext ctx)
 	{
 		ExitNodeUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
@@ -303,25 +303,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 175, VisitorRequest.Before)]
+	[DelegateRequest(1, 175, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenUsingIndexMethod(PgUsingIndexMethod node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 175, VisitorRequest.After)]
+	[DelegateRequest(1, 175, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenUsingIndexMethod(PgUsingIndexMethod node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 175, VisitorRequest.Enter)]
+	[DelegateRequest(1, 175, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUsingIndexMethod(PgUsingIndexMethod node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 175, VisitorRequest.Exit)]
+	[DelegateRequest(1, 175, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUsingIndexMethod(PgUsingIndexMethod node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -333,25 +333,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 176, VisitorRequest.Before)]
+	[DelegateRequest(1, 176, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCreateUser(PgCreateUser node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 176, VisitorRequest.After)]
+	[DelegateRequest(1, 176, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCreateUser(PgCreateUser node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 176, VisitorRequest.Enter)]
+	[DelegateRequest(1, 176, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateUser(PgCreateUser node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 176, VisitorRequest.Exit)]
+	[DelegateRequest(1, 176, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateUser(PgCreateUser node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -365,25 +365,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitViewSpecification((SqlViewSpecification)node, ctx);
 	}
 
-	[DelegateRequest(1, 177, VisitorRequest.Before)]
+	[DelegateRequest(1, 177, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenWithViewParameters(PgWithViewParameters node, TContext ctx)
 	{
 		BeforeChildrenViewSpecification((SqlViewSpecification)node, ctx);
 	}
 
-	[DelegateRequest(1, 177, VisitorRequest.After)]
+	[DelegateRequest(1, 177, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenWithViewParameters(PgWithViewParameters node, TContext ctx)
 	{
 		AfterChildrenViewSpecification((SqlViewSpecification)node, ctx);
 	}
 
-	[DelegateRequest(1, 177, VisitorRequest.Enter)]
+	[DelegateRequest(1, 177, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeWithViewParameters(PgWithViewParameters node, TContext ctx)
 	{
 		EnterNodeViewSpecification((SqlViewSpecification)node, ctx);
 	}
 
-	[DelegateRequest(1, 177, VisitorRequest.Exit)]
+	[DelegateRequest(1, 177, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeWithViewParameters(PgWithViewParameters node, TContext ctx)
 	{
 		ExitNodeViewSpecification((SqlViewSpecification)node, ctx);
@@ -398,25 +398,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitCursorDeclare((SqlCursorDeclare)node, ctx);
 	}
 
-	[DelegateRequest(1, 178, VisitorRequest.Before)]
+	[DelegateRequest(1, 178, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCursorDeclare(PgCursorDeclare node, TContext ctx)
 	{
 		BeforeChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
 	}
 
-	[DelegateRequest(1, 178, VisitorRequest.After)]
+	[DelegateRequest(1, 178, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCursorDeclare(PgCursorDeclare node, TContext ctx)
 	{
 		AfterChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
 	}
 
-	[DelegateRequest(1, 178, VisitorRequest.Enter)]
+	[DelegateRequest(1, 178, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorDeclare(PgCursorDeclare node, TContext ctx)
 	{
 		EnterNodeCursorDeclare((SqlCursorDeclare)node, ctx);
 	}
 
-	[DelegateRequest(1, 178, VisitorRequest.Exit)]
+	[DelegateRequest(1, 178, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorDeclare(PgCursorDeclare node, TContext ctx)
 	{
 		ExitNodeCursorDeclare((SqlCursorDeclare)node, ctx);
@@ -430,25 +430,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitOpenStatement((SqlOpenStatement)node, ctx);
 	}
 
-	[DelegateRequest(1, 179, VisitorRequest.Before)]
+	[DelegateRequest(1, 179, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCursorOpen(PgCursorOpen node, TContext ctx)
 	{
 		BeforeChildrenOpenStatement((SqlOpenStatement)node, ctx);
 	}
 
-	[DelegateRequest(1, 179, VisitorRequest.After)]
+	[DelegateRequest(1, 179, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCursorOpen(PgCursorOpen node, TContext ctx)
 	{
 		AfterChildrenOpenStatement((SqlOpenStatement)node, ctx);
 	}
 
-	[DelegateRequest(1, 179, VisitorRequest.Enter)]
+	[DelegateRequest(1, 179, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorOpen(PgCursorOpen node, TContext ctx)
 	{
 		EnterNodeOpenStatement((SqlOpenStatement)node, ctx);
 	}
 
-	[DelegateRequest(1, 179, VisitorRequest.Exit)]
+	[DelegateRequest(1, 179, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorOpen(PgCursorOpen node, TContext ctx)
 	{
 		ExitNodeOpenStatement((SqlOpenStatement)node, ctx);
@@ -462,25 +462,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitOpenStatement((SqlOpenStatement)node, ctx);
 	}
 
-	[DelegateRequest(1, 180, VisitorRequest.Before)]
+	[DelegateRequest(1, 180, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCursorOpenBound(PgCursorOpenBound node, TContext ctx)
 	{
 		BeforeChildrenOpenStatement((SqlOpenStatement)node, ctx);
 	}
 
-	[DelegateRequest(1, 180, VisitorRequest.After)]
+	[DelegateRequest(1, 180, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCursorOpenBound(PgCursorOpenBound node, TContext ctx)
 	{
 		AfterChildrenOpenStatement((SqlOpenStatement)node, ctx);
 	}
 
-	[DelegateRequest(1, 180, VisitorRequest.Enter)]
+	[DelegateRequest(1, 180, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorOpenBound(PgCursorOpenBound node, TContext ctx)
 	{
 		EnterNodeOpenStatement((SqlOpenStatement)node, ctx);
 	}
 
-	[DelegateRequest(1, 180, VisitorRequest.Exit)]
+	[DelegateRequest(1, 180, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorOpenBound(PgCursorOpenBound node, TContext ctx)
 	{
 		ExitNodeOpenStatement((SqlOpenStatement)node, ctx);
@@ -492,25 +492,25 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 181, VisitorRequest.Before)]
+	[DelegateRequest(1, 181, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCursorOpenBoundValue(PgCursorOpenBoundValue node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 181, VisitorRequest.After)]
+	[DelegateRequest(1, 181, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCursorOpenBoundValue(PgCursorOpenBoundValue node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 181, VisitorRequest.Enter)]
+	[DelegateRequest(1, 181, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorOpenBoundValue(PgCursorOpenBoundValue node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 181, VisitorRequest.Exit)]
+	[DelegateRequest(1, 181, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorOpenBoundValue(PgCursorOpenBoundValue node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -525,7 +525,7 @@ public abstract partial class PgDelegateProvider<TContext>
 		VisitReference((SqlReference)node, ctx);
 	}
 
-	[DelegateRequest(1, 182, VisitorRequest.Before)]
+	[DelegateRequest(1, 182, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenReference(PgReference node, TContext ctx)
 	{
 		// Same-name handler. The cast routes the call to the generic reference phase and keeps it

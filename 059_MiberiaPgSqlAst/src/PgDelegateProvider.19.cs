@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Pg.Sql.Ast
@@ -13,7 +13,7 @@ namespace Miberia.Pg.Sql.Ast
         /// and the parameter type must match the hook's role, or the method is registered under the
         /// wrong request.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNullPredicateIsOrNotNull(PgNullPredicateIsOrNotNull node, TContext ctx)
         {
             // The IS NULL and IS NOT NULL node only supplies enter and exit hooks. Visit and the
@@ -22,7 +22,7 @@ namespace Miberia.Pg.Sql.Ast
             this.EnterNodeNullPredicateOption(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNullPredicateIsOrNotNull(PgNullPredicateIsOrNotNull node, TContext ctx)
         {
             this.ExitNodeNullPredicateOption(node, ctx);
@@ -36,22 +36,22 @@ namespace Miberia.Pg.Sql.Ast
             // clause. Override the specific hook here to treat the clause differently.
             this.VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnConflictClause(PgOnConflictClause node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnConflictClause(PgOnConflictClause node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnConflictClause(PgOnConflictClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnConflictClause(PgOnConflictClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -64,22 +64,22 @@ namespace Miberia.Pg.Sql.Ast
             // clause. The ON CONSTRAINT clause is handled like the returning clause.
             this.VisitUpdateOption(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnConstraintClause(PgOnConstraintClause node, TContext ctx)
         {
             this.BeforeChildrenUpdateOption(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnConstraintClause(PgOnConstraintClause node, TContext ctx)
         {
             this.AfterChildrenUpdateOption(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnConstraintClause(PgOnConstraintClause node, TContext ctx)
         {
             this.EnterNodeUpdateOption(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnConstraintClause(PgOnConstraintClause node, TContext ctx)
         {
             this.ExitNodeUpdateOption(node, ctx);
@@ -94,7 +94,7 @@ namespace Miberia.Pg.Sql.Ast
             // it through such overrides.
             base.VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnlyTableClause(PgOnlyTableClause node, TContext ctx)
         {
             // Binds to the base Compound handler, so Compound overrides in subclasses are skipped
@@ -102,17 +102,17 @@ namespace Miberia.Pg.Sql.Ast
             // after work stays paired.
             base.BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnlyTableClause(PgOnlyTableClause node, TContext ctx)
         {
             base.AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnlyTableClause(PgOnlyTableClause node, TContext ctx)
         {
             base.EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnlyTableClause(PgOnlyTableClause node, TContext ctx)
         {
             base.ExitNodeCompound(node, ctx);
@@ -123,22 +123,22 @@ namespace Miberia.Pg.Sql.Ast
         {
             this.VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOutputExpression(PgOutputExpression node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOutputExpression(PgOutputExpression node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOutputExpression(PgOutputExpression node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOutputExpression(PgOutputExpression node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -149,22 +149,22 @@ namespace Miberia.Pg.Sql.Ast
         {
             this.VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOwnedByName(PgOwnedByName node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOwnedByName(PgOwnedByName node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOwnedByName(PgOwnedByName node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOwnedByName(PgOwnedByName node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -179,28 +179,28 @@ namespace Miberia.Pg.Sql.Ast
             // kind.
             base.VisitParameterDeclarationValue(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParameterDeclarationValue(PgParameterDeclarationValue node, TContext ctx)
         {
             // The base call is needed here for the same reason as in the visit hook. With this,
             // overload resolution would pick this method again and recurse without end.
             base.BeforeChildrenParameterDeclarationValue(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParameterDeclarationValue(PgParameterDeclarationValue node, TContext ctx)
         {
             // The base call is needed because a this call would pick this same overload and never
             // return.
             base.AfterChildrenParameterDeclarationValue(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParameterDeclarationValue(PgParameterDeclarationValue node, TContext ctx)
         {
             // The base call avoids picking this overload again, which would make the enter hook
             // call itself without end.
             base.EnterNodeParameterDeclarationValue(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParameterDeclarationValue(PgParameterDeclarationValue node, TContext ctx)
         {
             // The base call avoids picking this overload again, which would make the exit hook
@@ -213,22 +213,22 @@ namespace Miberia.Pg.Sql.Ast
         {
             this.VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParameterDefaultExpr(PgParameterDefaultExpr node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParameterDefaultExpr(PgParameterDefaultExpr node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParameterDefaultExpr(PgParameterDefaultExpr node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParameterDefaultExpr(PgParameterDefaultExpr node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -241,22 +241,22 @@ namespace Miberia.Pg.Sql.Ast
             // percent-type forms reach the same handlers, including any overrides of them.
             this.VisitTypeAttribute(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPercRowTypeOrTypeAttribute(PgPercRowTypeOrTypeAttribute node, TContext ctx)
         {
             this.BeforeChildrenTypeAttribute(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPercRowTypeOrTypeAttribute(PgPercRowTypeOrTypeAttribute node, TContext ctx)
         {
             this.AfterChildrenTypeAttribute(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodePercRowTypeOrTypeAttribute(PgPercRowTypeOrTypeAttribute node, TContext ctx)
         {
             this.EnterNodeTypeAttribute(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodePercRowTypeOrTypeAttribute(PgPercRowTypeOrTypeAttribute node, TContext ctx)
         {
             this.ExitNodeTypeAttribute(node, ctx);
@@ -270,22 +270,22 @@ namespace Miberia.Pg.Sql.Ast
             // enter, exit, before and after calls stay symmetric.
             base.VisitStat(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPerformQuery(PgPerformQuery node, TContext ctx)
         {
             base.BeforeChildrenStat(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPerformQuery(PgPerformQuery node, TContext ctx)
         {
             base.AfterChildrenStat(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodePerformQuery(PgPerformQuery node, TContext ctx)
         {
             base.EnterNodeStat(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodePerformQuery(PgPerformQuery node, TContext ctx)
         {
             base.ExitNodeStat(node, ctx);
@@ -298,22 +298,22 @@ namespace Miberia.Pg.Sql.Ast
             // override of those hooks also runs for this statement.
             this.VisitDataDefinitionLanguage(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRefreshMaterializedView(PgRefreshMaterializedView node, TContext ctx)
         {
             this.BeforeChildrenDataDefinitionLanguage(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRefreshMaterializedView(PgRefreshMaterializedView node, TContext ctx)
         {
             this.AfterChildrenDataDefinitionLanguage(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRefreshMaterializedView(PgRefreshMaterializedView node, TContext ctx)
         {
             this.EnterNodeDataDefinitionLanguage(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRefreshMaterializedView(PgRefreshMaterializedView node, TContext ctx)
         {
             this.ExitNodeDataDefinitionLanguage(node, ctx);
@@ -326,22 +326,22 @@ namespace Miberia.Pg.Sql.Ast
             // through virtual this calls.
             this.VisitUpdateOption(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenReturningClause(PgReturningClause node, TContext ctx)
         {
             this.BeforeChildrenUpdateOption(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenReturningClause(PgReturningClause node, TContext ctx)
         {
             this.AfterChildrenUpdateOption(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReturningClause(PgReturningClause node, TContext ctx)
         {
             this.EnterNodeUpdateOption(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReturningClause(PgReturningClause node, TContext ctx)
         {
             this.ExitNodeUpdateOption(node, ctx);
@@ -354,28 +354,28 @@ namespace Miberia.Pg.Sql.Ast
             // overload, which takes the more specific PostgreSQL node, and recurse forever.
             base.VisitReturnsDataType(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenReturnsDataType(PgReturnsDataType node, TContext ctx)
         {
             // The base call is needed because a this call would pick this overload again and
             // recurse.
             base.BeforeChildrenReturnsDataType(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenReturnsDataType(PgReturnsDataType node, TContext ctx)
         {
             // The base call is needed because a this call would pick this overload again and
             // recurse.
             base.AfterChildrenReturnsDataType(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReturnsDataType(PgReturnsDataType node, TContext ctx)
         {
             // The base call is needed because a this call would pick this overload again and
             // recurse.
             base.EnterNodeReturnsDataType(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReturnsDataType(PgReturnsDataType node, TContext ctx)
         {
             // The base call is needed because a this call would pick this overload again and
@@ -388,22 +388,22 @@ namespace Miberia.Pg.Sql.Ast
         {
             this.VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowLevelSecurity(PgRowLevelSecurity node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowLevelSecurity(PgRowLevelSecurity node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRowLevelSecurity(PgRowLevelSecurity node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRowLevelSecurity(PgRowLevelSecurity node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -416,22 +416,22 @@ namespace Miberia.Pg.Sql.Ast
             // overrides, sees it like any other table reference.
             this.VisitTableFactor(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowsFromStatement(PgRowsFromStatement node, TContext ctx)
         {
             this.BeforeChildrenTableFactor(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowsFromStatement(PgRowsFromStatement node, TContext ctx)
         {
             this.AfterChildrenTableFactor(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRowsFromStatement(PgRowsFromStatement node, TContext ctx)
         {
             this.EnterNodeTableFactor(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRowsFromStatement(PgRowsFromStatement node, TContext ctx)
         {
             this.ExitNodeTableFactor(node, ctx);
@@ -445,22 +445,22 @@ namespace Miberia.Pg.Sql.Ast
             // so the before and after calls and the enter and exit calls stay matched.
             base.VisitStat(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetClause(PgSetClause node, TContext ctx)
         {
             base.BeforeChildrenStat(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetClause(PgSetClause node, TContext ctx)
         {
             base.AfterChildrenStat(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetClause(PgSetClause node, TContext ctx)
         {
             base.EnterNodeStat(node, ctx);
         }
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetClause(PgSetClause node, TContext ctx)
         {
             base.ExitNodeStat(node, ctx);

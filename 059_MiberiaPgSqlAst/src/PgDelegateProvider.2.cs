@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Pg.Sql.Ast
 {

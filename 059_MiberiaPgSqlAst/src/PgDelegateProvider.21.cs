@@ -1,6 +1,6 @@
 using System;
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
 
@@ -17,13 +17,13 @@ namespace Miberia.Pg.Sql.Ast
         /// events have no handler in this class and go through whatever the base provider does for
         /// them.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeywordRoleOption(PgKeywordRoleOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeywordRoleOption(PgKeywordRoleOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -41,25 +41,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPasswordRoleOption(PgPasswordRoleOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPasswordRoleOption(PgPasswordRoleOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodePasswordRoleOption(PgPasswordRoleOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodePasswordRoleOption(PgPasswordRoleOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -72,25 +72,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSysidRoleOption(PgSysidRoleOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSysidRoleOption(PgSysidRoleOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSysidRoleOption(PgSysidRoleOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSysidRoleOption(PgSysidRoleOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -103,25 +103,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUserNameRoleOption(PgUserNameRoleOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUserNameRoleOption(PgUserNameRoleOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUserNameRoleOption(PgUserNameRoleOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUserNameRoleOption(PgUserNameRoleOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -134,25 +134,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValidUntilRoleOption(PgValidUntilRoleOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenValidUntilRoleOption(PgValidUntilRoleOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeValidUntilRoleOption(PgValidUntilRoleOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeValidUntilRoleOption(PgValidUntilRoleOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -165,25 +165,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWithRoleOption(PgWithRoleOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithRoleOption(PgWithRoleOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithRoleOption(PgWithRoleOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithRoleOption(PgWithRoleOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -199,25 +199,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAsColumnDefinition(PgAsColumnDefinition node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAsColumnDefinition(PgAsColumnDefinition node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsColumnDefinition(PgAsColumnDefinition node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsColumnDefinition(PgAsColumnDefinition node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -232,25 +232,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitInto(node as SqlInto, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIntoClause(PgIntoClause node, TContext ctx)
         {
             this.BeforeChildrenInto(node as SqlInto, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIntoClause(PgIntoClause node, TContext ctx)
         {
             this.AfterChildrenInto(node as SqlInto, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIntoClause(PgIntoClause node, TContext ctx)
         {
             this.EnterNodeInto(node as SqlInto, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIntoClause(PgIntoClause node, TContext ctx)
         {
             this.ExitNodeInto(node as SqlInto, ctx);
@@ -266,7 +266,7 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitNestedQuery(node as SqlNestedQuery, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNestedQuery(PgNestedQuery node, TContext ctx)
         {
             // Same name as the enclosing method, so the cast to SqlNestedQuery is required to
@@ -274,7 +274,7 @@ namespace Miberia.Pg.Sql.Ast
             this.BeforeChildrenNestedQuery(node as SqlNestedQuery, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNestedQuery(PgNestedQuery node, TContext ctx)
         {
             // The SqlNestedQuery cast selects the base overload; without it this call would
@@ -282,7 +282,7 @@ namespace Miberia.Pg.Sql.Ast
             this.AfterChildrenNestedQuery(node as SqlNestedQuery, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNestedQuery(PgNestedQuery node, TContext ctx)
         {
             // The cast to SqlNestedQuery keeps this from resolving to itself, since both methods
@@ -290,7 +290,7 @@ namespace Miberia.Pg.Sql.Ast
             this.EnterNodeNestedQuery(node as SqlNestedQuery, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNestedQuery(PgNestedQuery node, TContext ctx)
         {
             // As with the other nested query events, the cast is what prevents self-recursion
@@ -306,25 +306,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitCompound(node as SqlCompound, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnExpression(PgOnExpression node, TContext ctx)
         {
             this.BeforeChildrenCompound(node as SqlCompound, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnExpression(PgOnExpression node, TContext ctx)
         {
             this.AfterChildrenCompound(node as SqlCompound, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnExpression(PgOnExpression node, TContext ctx)
         {
             this.EnterNodeCompound(node as SqlCompound, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnExpression(PgOnExpression node, TContext ctx)
         {
             this.ExitNodeCompound(node as SqlCompound, ctx);
@@ -339,7 +339,7 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitSelectExpr(node as SqlSelectExpr, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelectExpr(PgSelectExpr node, TContext ctx)
         {
             // Shares its name with the base handler, so the SqlSelectExpr cast is needed to avoid
@@ -347,14 +347,14 @@ namespace Miberia.Pg.Sql.Ast
             this.BeforeChildrenSelectExpr(node as SqlSelectExpr, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelectExpr(PgSelectExpr node, TContext ctx)
         {
             // The cast selects the SqlSelectExpr overload rather than this one.
             this.AfterChildrenSelectExpr(node as SqlSelectExpr, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSelectExpr(PgSelectExpr node, TContext ctx)
         {
             // Without the SqlSelectExpr cast, overload resolution picks this method and recursion
@@ -362,7 +362,7 @@ namespace Miberia.Pg.Sql.Ast
             this.EnterNodeSelectExpr(node as SqlSelectExpr, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSelectExpr(PgSelectExpr node, TContext ctx)
         {
             // The cast chooses the generic exit handler; the uncast call would resolve to this
@@ -379,28 +379,28 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitSetQuantifierDistinct(node as SqlSetQuantifierDistinct, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetQuantifierDistinct(PgSetQuantifierDistinct node, TContext ctx)
         {
             // Same-name overload; the cast is what reaches the generic handler.
             this.BeforeChildrenSetQuantifierDistinct(node as SqlSetQuantifierDistinct, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetQuantifierDistinct(PgSetQuantifierDistinct node, TContext ctx)
         {
             // The cast avoids resolving back to this method.
             this.AfterChildrenSetQuantifierDistinct(node as SqlSetQuantifierDistinct, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetQuantifierDistinct(PgSetQuantifierDistinct node, TContext ctx)
         {
             // Overload selection relies on the SqlSetQuantifierDistinct cast.
             this.EnterNodeSetQuantifierDistinct(node as SqlSetQuantifierDistinct, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetQuantifierDistinct(PgSetQuantifierDistinct node, TContext ctx)
         {
             // The cast routes to the generic exit handler instead of this one.
@@ -416,25 +416,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitName(node as SqlName, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNameWithAsterisk(PgNameWithAsterisk node, TContext ctx)
         {
             this.BeforeChildrenName(node as SqlName, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNameWithAsterisk(PgNameWithAsterisk node, TContext ctx)
         {
             this.AfterChildrenName(node as SqlName, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameWithAsterisk(PgNameWithAsterisk node, TContext ctx)
         {
             this.EnterNodeName(node as SqlName, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameWithAsterisk(PgNameWithAsterisk node, TContext ctx)
         {
             this.ExitNodeName(node as SqlName, ctx);
@@ -449,28 +449,28 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitRevokeOperationOption(node as SqlRevokeOperationOption, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRevokeOperationOption(PgRevokeOperationOption node, TContext ctx)
         {
             // Same-name overload; the cast prevents self-recursion.
             this.BeforeChildrenRevokeOperationOption(node as SqlRevokeOperationOption, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRevokeOperationOption(PgRevokeOperationOption node, TContext ctx)
         {
             // The cast selects the generic handler over this one.
             this.AfterChildrenRevokeOperationOption(node as SqlRevokeOperationOption, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRevokeOperationOption(PgRevokeOperationOption node, TContext ctx)
         {
             // Overload resolution depends on the SqlRevokeOperationOption cast here.
             this.EnterNodeRevokeOperationOption(node as SqlRevokeOperationOption, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRevokeOperationOption(PgRevokeOperationOption node, TContext ctx)
         {
             // The cast keeps this call from resolving to itself.
@@ -486,28 +486,28 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitTruncateTableStatement(node as SqlTruncateTableStatement, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTruncateTableStatement(PgTruncateTableStatement node, TContext ctx)
         {
             // Same-name overload; the cast is what reaches the base handler.
             this.BeforeChildrenTruncateTableStatement(node as SqlTruncateTableStatement, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTruncateTableStatement(PgTruncateTableStatement node, TContext ctx)
         {
             // The cast avoids recursing into this method.
             this.AfterChildrenTruncateTableStatement(node as SqlTruncateTableStatement, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTruncateTableStatement(PgTruncateTableStatement node, TContext ctx)
         {
             // Overload selection depends on the SqlTruncateTableStatement cast.
             this.EnterNodeTruncateTableStatement(node as SqlTruncateTableStatement, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTruncateTableStatement(PgTruncateTableStatement node, TContext ctx)
         {
             // The cast routes to the generic exit handler rather than back here.
@@ -522,25 +522,25 @@ namespace Miberia.Pg.Sql.Ast
             this.VisitExpr(node as SqlExpr, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Before)]
+        [DelegateRequest(VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenArraySizeType(PgArraySizeType node, TContext ctx)
         {
             this.BeforeChildrenExpr(node as SqlExpr, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.After)]
+        [DelegateRequest(VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenArraySizeType(PgArraySizeType node, TContext ctx)
         {
             this.AfterChildrenExpr(node as SqlExpr, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Enter)]
+        [DelegateRequest(VisitorRequest.EnterNode)]
         protected virtual void EnterNodeArraySizeType(PgArraySizeType node, TContext ctx)
         {
             this.EnterNodeExpr(node as SqlExpr, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.Exit)]
+        [DelegateRequest(VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArraySizeType(PgArraySizeType node, TContext ctx)
         {
             this.ExitNodeExpr(node as SqlExpr, ctx);

@@ -195,11 +195,11 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         /// PgAlterTableStatement nodes too. Removing the cast is harmless only while the Postgres
         /// class declares no member of the same name.
         /// </summary>
-        protected override void Visit(PgAlterTableStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).VisitAlterTableStatement(node, ctx); }
-        protected override void BeforeChildren(PgAlterTableStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenAlterTableStatement(node, ctx); }
-        protected override void AfterChildren(PgAlterTableStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenAlterTableStatement(node, ctx); }
-        protected override void EnterNode(PgAlterTableStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeAlterTableStatement(node, ctx); }
-        protected override void ExitNode(PgAlterTableStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeAlterTableStatement(node, ctx); }
+        protected override void Visit(PgAlterTableStatement node, TContext ctx) { owner.VisitAlterTableStatement((SqlAlterTableStatement)node, ctx); }
+        protected override void BeforeChildren(PgAlterTableStatement node, TContext ctx) { owner.BeforeChildrenAlterTableStatement((SqlAlterTableStatement)node, ctx); }
+        protected override void AfterChildren(PgAlterTableStatement node, TContext ctx) { owner.AfterChildrenAlterTableStatement((SqlAlterTableStatement)node, ctx); }
+        protected override void EnterNode(PgAlterTableStatement node, TContext ctx) { owner.EnterNodeAlterTableStatement((SqlAlterTableStatement)node, ctx); }
+        protected override void ExitNode(PgAlterTableStatement node, TContext ctx) { owner.ExitNodeAlterTableStatement((SqlAlterTableStatement)node, ctx); }
     }
 
     /// <summary>
@@ -258,11 +258,11 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         /// subclass that wants special Postgres handling must override the SqlDelegateProvider hook
         /// and check the node type itself.
         /// </summary>
-        protected override void Visit(PgDropGenerationExpressionClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).VisitDropGenerationExpressionClause(node, ctx); }
-        protected override void BeforeChildren(PgDropGenerationExpressionClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropGenerationExpressionClause(node, ctx); }
-        protected override void AfterChildren(PgDropGenerationExpressionClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenDropGenerationExpressionClause(node, ctx); }
-        protected override void EnterNode(PgDropGenerationExpressionClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeDropGenerationExpressionClause(node, ctx); }
-        protected override void ExitNode(PgDropGenerationExpressionClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeDropGenerationExpressionClause(node, ctx); }
+        protected override void Visit(PgDropGenerationExpressionClause node, TContext ctx) { owner.VisitDropGenerationExpressionClause((SqlDropGenerationExpressionClause)node, ctx); }
+        protected override void BeforeChildren(PgDropGenerationExpressionClause node, TContext ctx) { owner.BeforeChildrenDropGenerationExpressionClause((SqlDropGenerationExpressionClause)node, ctx); }
+        protected override void AfterChildren(PgDropGenerationExpressionClause node, TContext ctx) { owner.AfterChildrenDropGenerationExpressionClause((SqlDropGenerationExpressionClause)node, ctx); }
+        protected override void EnterNode(PgDropGenerationExpressionClause node, TContext ctx) { owner.EnterNodeDropGenerationExpressionClause((SqlDropGenerationExpressionClause)node, ctx); }
+        protected override void ExitNode(PgDropGenerationExpressionClause node, TContext ctx) { owner.ExitNodeDropGenerationExpressionClause((SqlDropGenerationExpressionClause)node, ctx); }
     }
 
     /// <summary>
@@ -276,11 +276,11 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         /// As with the other drop clauses, these events reach the SqlDelegateProvider hooks. A
         /// Postgres-only override will never run for this node.
         /// </summary>
-        protected override void Visit(PgDropIdentityPropertyClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).VisitDropIdentityPropertyClause(node, ctx); }
-        protected override void BeforeChildren(PgDropIdentityPropertyClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropIdentityPropertyClause(node, ctx); }
-        protected override void AfterChildren(PgDropIdentityPropertyClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenDropIdentityPropertyClause(node, ctx); }
-        protected override void EnterNode(PgDropIdentityPropertyClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeDropIdentityPropertyClause(node, ctx); }
-        protected override void ExitNode(PgDropIdentityPropertyClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeDropIdentityPropertyClause(node, ctx); }
+        protected override void Visit(PgDropIdentityPropertyClause node, TContext ctx) { owner.VisitDropIdentityPropertyClause((SqlDropIdentityPropertyClause)node, ctx); }
+        protected override void BeforeChildren(PgDropIdentityPropertyClause node, TContext ctx) { owner.BeforeChildrenDropIdentityPropertyClause((SqlDropIdentityPropertyClause)node, ctx); }
+        protected override void AfterChildren(PgDropIdentityPropertyClause node, TContext ctx) { owner.AfterChildrenDropIdentityPropertyClause((SqlDropIdentityPropertyClause)node, ctx); }
+        protected override void EnterNode(PgDropIdentityPropertyClause node, TContext ctx) { owner.EnterNodeDropIdentityPropertyClause((SqlDropIdentityPropertyClause)node, ctx); }
+        protected override void ExitNode(PgDropIdentityPropertyClause node, TContext ctx) { owner.ExitNodeDropIdentityPropertyClause((SqlDropIdentityPropertyClause)node, ctx); }
     }
 
     /// <summary>
@@ -295,11 +295,11 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         /// method, the cast keeps the base one in use, so hiding it there changes nothing for this
         /// node.
         /// </summary>
-        protected override void Visit(PgDropTableConstraintDefinition node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).VisitDropTableConstraintDefinition(node, ctx); }
-        protected override void BeforeChildren(PgDropTableConstraintDefinition node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropTableConstraintDefinition(node, ctx); }
-        protected override void AfterChildren(PgDropTableConstraintDefinition node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenDropTableConstraintDefinition(node, ctx); }
-        protected override void EnterNode(PgDropTableConstraintDefinition node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeDropTableConstraintDefinition(node, ctx); }
-        protected override void ExitNode(PgDropTableConstraintDefinition node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeDropTableConstraintDefinition(node, ctx); }
+        protected override void Visit(PgDropTableConstraintDefinition node, TContext ctx) { owner.VisitDropTableConstraintDefinition((SqlDropTableConstraintDefinition)node, ctx); }
+        protected override void BeforeChildren(PgDropTableConstraintDefinition node, TContext ctx) { owner.BeforeChildrenDropTableConstraintDefinition((SqlDropTableConstraintDefinition)node, ctx); }
+        protected override void AfterChildren(PgDropTableConstraintDefinition node, TContext ctx) { owner.AfterChildrenDropTableConstraintDefinition((SqlDropTableConstraintDefinition)node, ctx); }
+        protected override void EnterNode(PgDropTableConstraintDefinition node, TContext ctx) { owner.EnterNodeDropTableConstraintDefinition((SqlDropTableConstraintDefinition)node, ctx); }
+        protected override void ExitNode(PgDropTableConstraintDefinition node, TContext ctx) { owner.ExitNodeDropTableConstraintDefinition((SqlDropTableConstraintDefinition)node, ctx); }
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Zenletia.Common.Visitor.Delegates;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;

@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Pg.Sql.Ast;
 
 [ExcludeFromCodeCoverage]
-[DelegateProviderBase.DelegateProviderRootAttribute(ProgrammingLanguage.PlSql, 426)]
+[DelegateProviderBase.DelegateProviderRootAttribute(1, 426)]
 public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
     /// <summary>
@@ -68,7 +68,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void Visit(PgCreateFunction node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitCreateFunction((SqlCreateFunction)node, ctx);
+            owner.VisitCreateFunction((SqlCreateFunction)node, ctx);
         }
 
         /// <summary>
@@ -77,22 +77,22 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void BeforeChildren(PgCreateFunction node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateFunction((SqlCreateFunction)node, ctx);
+            owner.BeforeChildrenCreateFunction((SqlCreateFunction)node, ctx);
         }
 
         protected override void AfterChildren(PgCreateFunction node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateFunction((SqlCreateFunction)node, ctx);
+            owner.AfterChildrenCreateFunction((SqlCreateFunction)node, ctx);
         }
 
         protected override void EnterNode(PgCreateFunction node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateFunction((SqlCreateFunction)node, ctx);
+            owner.EnterNodeCreateFunction((SqlCreateFunction)node, ctx);
         }
 
         protected override void ExitNode(PgCreateFunction node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateFunction((SqlCreateFunction)node, ctx);
+            owner.ExitNodeCreateFunction((SqlCreateFunction)node, ctx);
         }
     }
 

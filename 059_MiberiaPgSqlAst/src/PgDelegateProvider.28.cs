@@ -19,19 +19,19 @@ namespace Miberia.Pg.Sql.Ast
             /// SqlDelegateProvider makes the call bind to the SqlDelegateProvider member, even if
             /// this class declares a same-named member that hides it.
             /// </summary>
-            protected override void Visit(PgCreateIndex node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitCreateIndex((SqlCreateIndex)node, ctx);
+            protected override void Visit(PgCreateIndex node, TContext ctx) => owner.VisitCreateIndex((SqlCreateIndex)node, ctx);
 
             /// <summary>
             /// Same routing as Visit: the before-children step of a PgCreateIndex reaches the
             /// shared CreateIndex hook, not a Pg-specific one.
             /// </summary>
-            protected override void BeforeChildren(PgCreateIndex node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateIndex((SqlCreateIndex)node, ctx);
+            protected override void BeforeChildren(PgCreateIndex node, TContext ctx) => owner.BeforeChildrenCreateIndex((SqlCreateIndex)node, ctx);
 
-            protected override void AfterChildren(PgCreateIndex node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateIndex((SqlCreateIndex)node, ctx);
+            protected override void AfterChildren(PgCreateIndex node, TContext ctx) => owner.AfterChildrenCreateIndex((SqlCreateIndex)node, ctx);
 
-            protected override void EnterNode(PgCreateIndex node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateIndex((SqlCreateIndex)node, ctx);
+            protected override void EnterNode(PgCreateIndex node, TContext ctx) => owner.EnterNodeCreateIndex((SqlCreateIndex)node, ctx);
 
-            protected override void ExitNode(PgCreateIndex node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateIndex((SqlCreateIndex)node, ctx);
+            protected override void ExitNode(PgCreateIndex node, TContext ctx) => owner.ExitNodeCreateIndex((SqlCreateIndex)node, ctx);
         }
 
         /// <summary>
@@ -101,15 +101,15 @@ namespace Miberia.Pg.Sql.Ast
             /// CreateIndex, so a visitor that handles only the ANSI type still covers PostgreSQL
             /// input.
             /// </summary>
-            protected override void Visit(PgTableIndexDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
+            protected override void Visit(PgTableIndexDefinition node, TContext ctx) => owner.VisitTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
 
-            protected override void BeforeChildren(PgTableIndexDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
+            protected override void BeforeChildren(PgTableIndexDefinition node, TContext ctx) => owner.BeforeChildrenTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
 
-            protected override void AfterChildren(PgTableIndexDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
+            protected override void AfterChildren(PgTableIndexDefinition node, TContext ctx) => owner.AfterChildrenTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
 
-            protected override void EnterNode(PgTableIndexDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
+            protected override void EnterNode(PgTableIndexDefinition node, TContext ctx) => owner.EnterNodeTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
 
-            protected override void ExitNode(PgTableIndexDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
+            protected override void ExitNode(PgTableIndexDefinition node, TContext ctx) => owner.ExitNodeTableIndexDefinition((SqlTableIndexDefinition)node, ctx);
         }
 
         private class UnloggedStartOptionDelegate : AstDelegate<PgUnloggedStartOption, TContext>
@@ -145,15 +145,15 @@ namespace Miberia.Pg.Sql.Ast
             /// Check column constraints reuse the ANSI hooks through the casts. Removing the owner
             /// cast could change which overload or hiding member is bound.
             /// </summary>
-            protected override void Visit(PgCheckColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
+            protected override void Visit(PgCheckColumnConstraint node, TContext ctx) => owner.VisitCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
 
-            protected override void BeforeChildren(PgCheckColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
+            protected override void BeforeChildren(PgCheckColumnConstraint node, TContext ctx) => owner.BeforeChildrenCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
 
-            protected override void AfterChildren(PgCheckColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
+            protected override void AfterChildren(PgCheckColumnConstraint node, TContext ctx) => owner.AfterChildrenCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
 
-            protected override void EnterNode(PgCheckColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
+            protected override void EnterNode(PgCheckColumnConstraint node, TContext ctx) => owner.EnterNodeCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
 
-            protected override void ExitNode(PgCheckColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
+            protected override void ExitNode(PgCheckColumnConstraint node, TContext ctx) => owner.ExitNodeCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
         }
 
         private class ColumnConstraintDeferrableDelegate : AstDelegate<PgColumnConstraintDeferrable, TContext>
@@ -274,15 +274,15 @@ namespace Miberia.Pg.Sql.Ast
             /// A unique column constraint takes the ANSI path. A Pg-specific override would never
             /// see it unless the SqlDelegateProvider hook forwards it.
             /// </summary>
-            protected override void Visit(PgUniqueColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+            protected override void Visit(PgUniqueColumnConstraint node, TContext ctx) => owner.VisitUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
 
-            protected override void BeforeChildren(PgUniqueColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+            protected override void BeforeChildren(PgUniqueColumnConstraint node, TContext ctx) => owner.BeforeChildrenUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
 
-            protected override void AfterChildren(PgUniqueColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+            protected override void AfterChildren(PgUniqueColumnConstraint node, TContext ctx) => owner.AfterChildrenUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
 
-            protected override void EnterNode(PgUniqueColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+            protected override void EnterNode(PgUniqueColumnConstraint node, TContext ctx) => owner.EnterNodeUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
 
-            protected override void ExitNode(PgUniqueColumnConstraint node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+            protected override void ExitNode(PgUniqueColumnConstraint node, TContext ctx) => owner.ExitNodeUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
         }
 
         private class DropCommitActionDelegate : AstDelegate<PgDropCommitAction, TContext>
@@ -339,15 +339,15 @@ namespace Miberia.Pg.Sql.Ast
             /// Pg-only hooks. Handling a whole partition clause therefore needs overrides on both
             /// levels.
             /// </summary>
-            protected override void Visit(PgPartitionBy node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitPartitionBy((SqlPartitionBy)node, ctx);
+            protected override void Visit(PgPartitionBy node, TContext ctx) => owner.VisitPartitionBy((SqlPartitionBy)node, ctx);
 
-            protected override void BeforeChildren(PgPartitionBy node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenPartitionBy((SqlPartitionBy)node, ctx);
+            protected override void BeforeChildren(PgPartitionBy node, TContext ctx) => owner.BeforeChildrenPartitionBy((SqlPartitionBy)node, ctx);
 
-            protected override void AfterChildren(PgPartitionBy node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenPartitionBy((SqlPartitionBy)node, ctx);
+            protected override void AfterChildren(PgPartitionBy node, TContext ctx) => owner.AfterChildrenPartitionBy((SqlPartitionBy)node, ctx);
 
-            protected override void EnterNode(PgPartitionBy node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodePartitionBy((SqlPartitionBy)node, ctx);
+            protected override void EnterNode(PgPartitionBy node, TContext ctx) => owner.EnterNodePartitionBy((SqlPartitionBy)node, ctx);
 
-            protected override void ExitNode(PgPartitionBy node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodePartitionBy((SqlPartitionBy)node, ctx);
+            protected override void ExitNode(PgPartitionBy node, TContext ctx) => owner.ExitNodePartitionBy((SqlPartitionBy)node, ctx);
         }
 
         private class PartitionByElementDelegate : AstDelegate<PgPartitionByElement, TContext>

@@ -257,15 +257,15 @@ namespace Miberia.Pg.Sql.Ast
             /// related to the Sql one. If the type hierarchy changes, this line stops compiling or
             /// throws an InvalidCastException at run time.
             /// </summary>
-            protected override void Visit(PgUniqueConstraintDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
+            protected override void Visit(PgUniqueConstraintDefinition node, TContext ctx) => owner.VisitUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
             /// <summary>
             /// The same base-class routing as Visit applies here. All events of this node go to the
             /// ANSI handlers, so ANSI overrides see this node kind as well.
             /// </summary>
-            protected override void BeforeChildren(PgUniqueConstraintDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
-            protected override void AfterChildren(PgUniqueConstraintDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
-            protected override void EnterNode(PgUniqueConstraintDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
-            protected override void ExitNode(PgUniqueConstraintDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
+            protected override void BeforeChildren(PgUniqueConstraintDefinition node, TContext ctx) => owner.BeforeChildrenUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
+            protected override void AfterChildren(PgUniqueConstraintDefinition node, TContext ctx) => owner.AfterChildrenUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
+            protected override void EnterNode(PgUniqueConstraintDefinition node, TContext ctx) => owner.EnterNodeUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
+            protected override void ExitNode(PgUniqueConstraintDefinition node, TContext ctx) => owner.ExitNodeUniqueConstraintDefinition((SqlUniqueConstraintDefinition)node, ctx);
         }
 
         /// <summary>
@@ -322,11 +322,11 @@ namespace Miberia.Pg.Sql.Ast
             /// The node is handed over as SqlCursorDeclare through the base provider. Pg-specific
             /// members are visible there only by casting back.
             /// </summary>
-            protected override void Visit(PgCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitCursorDeclare((SqlCursorDeclare)node, ctx);
-            protected override void BeforeChildren(PgCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
-            protected override void AfterChildren(PgCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
-            protected override void EnterNode(PgCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeCursorDeclare((SqlCursorDeclare)node, ctx);
-            protected override void ExitNode(PgCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void Visit(PgCursorDeclare node, TContext ctx) => owner.VisitCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void BeforeChildren(PgCursorDeclare node, TContext ctx) => owner.BeforeChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void AfterChildren(PgCursorDeclare node, TContext ctx) => owner.AfterChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void EnterNode(PgCursorDeclare node, TContext ctx) => owner.EnterNodeCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void ExitNode(PgCursorDeclare node, TContext ctx) => owner.ExitNodeCursorDeclare((SqlCursorDeclare)node, ctx);
         }
 
         /// <summary>
@@ -385,11 +385,11 @@ namespace Miberia.Pg.Sql.Ast
             /// overload or hiding member on the Pg provider with the same name could be picked
             /// instead.
             /// </summary>
-            protected override void Visit(PgReference node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitReference((SqlReference)node, ctx);
-            protected override void BeforeChildren(PgReference node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenReference((SqlReference)node, ctx);
-            protected override void AfterChildren(PgReference node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenReference((SqlReference)node, ctx);
-            protected override void EnterNode(PgReference node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeReference((SqlReference)node, ctx);
-            protected override void ExitNode(PgReference node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeReference((SqlReference)node, ctx);
+            protected override void Visit(PgReference node, TContext ctx) => owner.VisitReference((SqlReference)node, ctx);
+            protected override void BeforeChildren(PgReference node, TContext ctx) => owner.BeforeChildrenReference((SqlReference)node, ctx);
+            protected override void AfterChildren(PgReference node, TContext ctx) => owner.AfterChildrenReference((SqlReference)node, ctx);
+            protected override void EnterNode(PgReference node, TContext ctx) => owner.EnterNodeReference((SqlReference)node, ctx);
+            protected override void ExitNode(PgReference node, TContext ctx) => owner.ExitNodeReference((SqlReference)node, ctx);
         }
 
         /// <summary>
@@ -414,10 +414,10 @@ namespace Miberia.Pg.Sql.Ast
             /// The node is passed as SqlAllPrivileges. This relies on PgAllPrivileges being
             /// convertible to that type.
             /// </summary>
-            protected override void Visit(PgAllPrivileges node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitAllPrivileges((SqlAllPrivileges)node, ctx);
-            protected override void BeforeChildren(PgAllPrivileges node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenAllPrivileges((SqlAllPrivileges)node, ctx);
-            protected override void AfterChildren(PgAllPrivileges node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenAllPrivileges((SqlAllPrivileges)node, ctx);
-            protected override void EnterNode(PgAllPrivileges node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeAllPrivileges((SqlAllPrivileges)node, ctx);
+            protected override void Visit(PgAllPrivileges node, TContext ctx) => owner.VisitAllPrivileges((SqlAllPrivileges)node, ctx);
+            protected override void BeforeChildren(PgAllPrivileges node, TContext ctx) => owner.BeforeChildrenAllPrivileges((SqlAllPrivileges)node, ctx);
+            protected override void AfterChildren(PgAllPrivileges node, TContext ctx) => owner.AfterChildrenAllPrivileges((SqlAllPrivileges)node, ctx);
+            protected override void EnterNode(PgAllPrivileges node, TContext ctx) => owner.EnterNodeAllPrivileges((SqlAllPrivileges)node, ctx);
         }
     }
 }

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Pg.Sql.Ast
@@ -15,7 +15,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
 		}
 		//----------- PgAlterTableSetLogged -----------
-		[DelegateRequestAttribute(1, 29, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 29, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableSetLogged(PgAlterTableSetLogged node, TContext ctx)
 		{
 			// Each Pg node type has five handlers, one per VisitorRequest value. All five carry
@@ -61,7 +61,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
 		}
 		//----------- PgAlterTableSetResetStorageParameter -----------
-		[DelegateRequestAttribute(1, 30, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 30, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableSetResetStorageParameter(PgAlterTableSetResetStorageParameter node, TContext ctx)
 		{
 			// Setting and resetting storage parameters share a single node type, so both forms
@@ -89,7 +89,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
 		}
 		//----------- PgAlterTableSetSchema -----------
-		[DelegateRequestAttribute(1, 31, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 31, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableSetSchema(PgAlterTableSetSchema node, TContext ctx)
 		{
 			// Schema moves are treated as ordinary alter-table actions. Code that needs to
@@ -118,7 +118,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
 		}
 		//----------- PgAlterTableSetTablespace -----------
-		[DelegateRequestAttribute(1, 32, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 32, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableSetTablespace(PgAlterTableSetTablespace node, TContext ctx)
 		{
 			// Compare the tablespace action here with PgAlterTableTablespaceStatement further
@@ -147,7 +147,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
 		}
 		//----------- PgAlterTableSetWithout -----------
-		[DelegateRequestAttribute(1, 33, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 33, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableSetWithout(PgAlterTableSetWithout node, TContext ctx)
 		{
 			// Like the other set actions, this forwards each phase unchanged. It adds no behaviour
@@ -175,7 +175,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
 		}
 		//----------- PgAlterTableStatement -----------
-		[DelegateRequestAttribute(1, 34, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 34, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableStatement(PgAlterTableStatement node, TContext ctx)
 		{
 			// The cast sets the argument's compile-time type to SqlAlterTableStatement, so
@@ -205,7 +205,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableStatement((SqlAlterTableStatement)node, ctx);
 		}
 		//----------- PgAlterTableTablespaceStatement -----------
-		[DelegateRequestAttribute(1, 35, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 35, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableTablespaceStatement(PgAlterTableTablespaceStatement node, TContext ctx)
 		{
 			// A tablespace statement is routed to the alter-table statement handlers, not to the
@@ -234,7 +234,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableStatement((SqlAlterTableStatement)node, ctx);
 		}
 		//----------- PgAlterTableValidateConstraint -----------
-		[DelegateRequestAttribute(1, 36, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 36, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableValidateConstraint(PgAlterTableValidateConstraint node, TContext ctx)
 		{
 			// Constraint validation is routed as an alter-table action, not through the
@@ -262,7 +262,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
 		}
 		//----------- PgDependsOnExtension -----------
-		[DelegateRequestAttribute(1, 37, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 37, VisitorRequest.Visit)]
 		protected virtual void VisitDependsOnExtension(PgDependsOnExtension node, TContext ctx)
 		{
 			// This extension dependency node is forwarded to the generic compound handlers, so it
@@ -290,7 +290,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeCompound((SqlCompound)node, ctx);
 		}
 		//----------- PgDropGenerationExpressionClause -----------
-		[DelegateRequestAttribute(1, 38, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 38, VisitorRequest.Visit)]
 		protected virtual void VisitDropGenerationExpressionClause(PgDropGenerationExpressionClause node, TContext ctx)
 		{
 			// The cast to SqlDropGenerationExpressionClause is what makes this call reach the
@@ -319,7 +319,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeDropGenerationExpressionClause((SqlDropGenerationExpressionClause)node, ctx);
 		}
 		//----------- PgDropIdentityPropertyClause -----------
-		[DelegateRequestAttribute(1, 39, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 39, VisitorRequest.Visit)]
 		protected virtual void VisitDropIdentityPropertyClause(PgDropIdentityPropertyClause node, TContext ctx)
 		{
 			// The cast to SqlDropIdentityPropertyClause selects the generic overload. Removing it
@@ -347,7 +347,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeDropIdentityPropertyClause((SqlDropIdentityPropertyClause)node, ctx);
 		}
 		//----------- PgDropTableConstraintDefinition -----------
-		[DelegateRequestAttribute(1, 40, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 40, VisitorRequest.Visit)]
 		protected virtual void VisitDropTableConstraintDefinition(PgDropTableConstraintDefinition node, TContext ctx)
 		{
 			// The cast to SqlDropTableConstraintDefinition selects the generic overload. Without
@@ -376,7 +376,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeDropTableConstraintDefinition((SqlDropTableConstraintDefinition)node, ctx);
 		}
 		//----------- PgEnableDisableReplicaAlways -----------
-		[DelegateRequestAttribute(1, 41, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 41, VisitorRequest.Visit)]
 		protected virtual void VisitEnableDisableReplicaAlways(PgEnableDisableReplicaAlways node, TContext ctx)
 		{
 			// Enabling and disabling replica or always behaviour is one node type, so every
@@ -404,7 +404,7 @@ namespace Miberia.Pg.Sql.Ast
 			ExitNodeAlterTableAction((SqlAlterTableAction)node, ctx);
 		}
 		//----------- PgOwnerTo -----------
-		[DelegateRequestAttribute(1, 42, VisitorRequest.NodePhase)]
+		[DelegateRequestAttribute(1, 42, VisitorRequest.Visit)]
 		protected virtual void VisitOwnerTo(PgOwnerTo node, TContext ctx)
 		{
 			// Owner changes are also forwarded to the compound handler, not to the alter-table

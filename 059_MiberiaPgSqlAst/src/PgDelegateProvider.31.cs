@@ -1108,11 +1108,6 @@ namespace Miberia.Pg.Sql.Ast
 
 		private partial class IsBelowOperatorDelegate : AstDelegate<PgIsBelowOperator, TContext>
         {
-			/// <summary>
-			/// Holds the provider that receives this node's callbacks; it is readonly, so it is
-			/// fixed once assigned.
-			/// </summary>
-			private readonly PgDelegateProvider<TContext> owner;
 		}
 	}
 }

@@ -3,8 +3,7 @@ using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Pg.Sql.Ast
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    [DelegateProviderBase.DelegateProviderRootAttribute(GenerationType.AssessmentOnly, 426)]
+    [DelegateProviderBase.DelegateProviderRootAttribute(1, 426)]
     public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
         /// <summary>
@@ -12,7 +11,7 @@ namespace Miberia.Pg.Sql.Ast
         /// per-node logic lives on the provider and can be overridden there. This class holds no
         /// state of its own beyond the owner reference.
         /// </summary>
-        private class IsBelowOperatorDelegate : AstDelegate<PgIsBelowOperator, TContext>
+        private partial class IsBelowOperatorDelegate : AstDelegate<PgIsBelowOperator, TContext>
         {
             /// <summary>
             /// Set once in the constructor and never reassigned. A null owner is not rejected here;

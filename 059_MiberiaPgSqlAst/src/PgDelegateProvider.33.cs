@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -205,23 +205,23 @@ namespace Miberia.Pg.Sql.Ast
 			/// </summary>
 			protected override void Visit(PgCommonTableExpression node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitCommonTableExpression((SqlCommonTableExpression)node, ctx);
+				owner.VisitCommonTableExpression((SqlCommonTableExpression)node, ctx);
 			}
 			protected override void BeforeChildren(PgCommonTableExpression node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenCommonTableExpression((SqlCommonTableExpression)node, ctx);
+				owner.BeforeChildrenCommonTableExpression((SqlCommonTableExpression)node, ctx);
 			}
 			protected override void AfterChildren(PgCommonTableExpression node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenCommonTableExpression((SqlCommonTableExpression)node, ctx);
+				owner.AfterChildrenCommonTableExpression((SqlCommonTableExpression)node, ctx);
 			}
 			protected override void EnterNode(PgCommonTableExpression node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeCommonTableExpression((SqlCommonTableExpression)node, ctx);
+				owner.EnterNodeCommonTableExpression((SqlCommonTableExpression)node, ctx);
 			}
 			protected override void ExitNode(PgCommonTableExpression node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeCommonTableExpression((SqlCommonTableExpression)node, ctx);
+				owner.ExitNodeCommonTableExpression((SqlCommonTableExpression)node, ctx);
 			}
 		}
 		/// <summary>
@@ -370,23 +370,23 @@ namespace Miberia.Pg.Sql.Ast
 			/// </summary>
 			protected override void Visit(PgCreateDatabase node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitCreateDatabase((SqlCreateDatabase)node, ctx);
+				owner.VisitCreateDatabase((SqlCreateDatabase)node, ctx);
 			}
 			protected override void BeforeChildren(PgCreateDatabase node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateDatabase((SqlCreateDatabase)node, ctx);
+				owner.BeforeChildrenCreateDatabase((SqlCreateDatabase)node, ctx);
 			}
 			protected override void AfterChildren(PgCreateDatabase node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateDatabase((SqlCreateDatabase)node, ctx);
+				owner.AfterChildrenCreateDatabase((SqlCreateDatabase)node, ctx);
 			}
 			protected override void EnterNode(PgCreateDatabase node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeCreateDatabase((SqlCreateDatabase)node, ctx);
+				owner.EnterNodeCreateDatabase((SqlCreateDatabase)node, ctx);
 			}
 			protected override void ExitNode(PgCreateDatabase node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeCreateDatabase((SqlCreateDatabase)node, ctx);
+				owner.ExitNodeCreateDatabase((SqlCreateDatabase)node, ctx);
 			}
 		}
 		/// <summary>
@@ -469,23 +469,23 @@ namespace Miberia.Pg.Sql.Ast
 			/// </summary>
 			protected override void Visit(PgDropFunction node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitDropFunction((SqlDropFunction)node, ctx);
+				owner.VisitDropFunction((SqlDropFunction)node, ctx);
 			}
 			protected override void BeforeChildren(PgDropFunction node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropFunction((SqlDropFunction)node, ctx);
+				owner.BeforeChildrenDropFunction((SqlDropFunction)node, ctx);
 			}
 			protected override void AfterChildren(PgDropFunction node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenDropFunction((SqlDropFunction)node, ctx);
+				owner.AfterChildrenDropFunction((SqlDropFunction)node, ctx);
 			}
 			protected override void EnterNode(PgDropFunction node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeDropFunction((SqlDropFunction)node, ctx);
+				owner.EnterNodeDropFunction((SqlDropFunction)node, ctx);
 			}
 			protected override void ExitNode(PgDropFunction node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeDropFunction((SqlDropFunction)node, ctx);
+				owner.ExitNodeDropFunction((SqlDropFunction)node, ctx);
 			}
 		}
 		/// <summary>
@@ -501,23 +501,23 @@ namespace Miberia.Pg.Sql.Ast
 			}
 			protected override void Visit(PgDropIndex node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitDropIndex((SqlDropIndex)node, ctx);
+				owner.VisitDropIndex((SqlDropIndex)node, ctx);
 			}
 			protected override void BeforeChildren(PgDropIndex node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropIndex((SqlDropIndex)node, ctx);
+				owner.BeforeChildrenDropIndex((SqlDropIndex)node, ctx);
 			}
 			protected override void AfterChildren(PgDropIndex node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenDropIndex((SqlDropIndex)node, ctx);
+				owner.AfterChildrenDropIndex((SqlDropIndex)node, ctx);
 			}
 			protected override void EnterNode(PgDropIndex node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeDropIndex((SqlDropIndex)node, ctx);
+				owner.EnterNodeDropIndex((SqlDropIndex)node, ctx);
 			}
 			protected override void ExitNode(PgDropIndex node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeDropIndex((SqlDropIndex)node, ctx);
+				owner.ExitNodeDropIndex((SqlDropIndex)node, ctx);
 			}
 		}
 		/// <summary>
@@ -533,23 +533,23 @@ namespace Miberia.Pg.Sql.Ast
 			}
 			protected override void Visit(PgDropProcedure node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitDropProcedure((SqlDropProcedure)node, ctx);
+				owner.VisitDropProcedure((SqlDropProcedure)node, ctx);
 			}
 			protected override void BeforeChildren(PgDropProcedure node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropProcedure((SqlDropProcedure)node, ctx);
+				owner.BeforeChildrenDropProcedure((SqlDropProcedure)node, ctx);
 			}
 			protected override void AfterChildren(PgDropProcedure node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenDropProcedure((SqlDropProcedure)node, ctx);
+				owner.AfterChildrenDropProcedure((SqlDropProcedure)node, ctx);
 			}
 			protected override void EnterNode(PgDropProcedure node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeDropProcedure((SqlDropProcedure)node, ctx);
+				owner.EnterNodeDropProcedure((SqlDropProcedure)node, ctx);
 			}
 			protected override void ExitNode(PgDropProcedure node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeDropProcedure((SqlDropProcedure)node, ctx);
+				owner.ExitNodeDropProcedure((SqlDropProcedure)node, ctx);
 			}
 		}
 		/// <summary>
@@ -565,23 +565,23 @@ namespace Miberia.Pg.Sql.Ast
 			}
 			protected override void Visit(PgExprByQuery node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitExprByQuery((SqlExprByQuery)node, ctx);
+				owner.VisitExprByQuery((SqlExprByQuery)node, ctx);
 			}
 			protected override void BeforeChildren(PgExprByQuery node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenExprByQuery((SqlExprByQuery)node, ctx);
+				owner.BeforeChildrenExprByQuery((SqlExprByQuery)node, ctx);
 			}
 			protected override void AfterChildren(PgExprByQuery node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenExprByQuery((SqlExprByQuery)node, ctx);
+				owner.AfterChildrenExprByQuery((SqlExprByQuery)node, ctx);
 			}
 			protected override void EnterNode(PgExprByQuery node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeExprByQuery((SqlExprByQuery)node, ctx);
+				owner.EnterNodeExprByQuery((SqlExprByQuery)node, ctx);
 			}
 			protected override void ExitNode(PgExprByQuery node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeExprByQuery((SqlExprByQuery)node, ctx);
+				owner.ExitNodeExprByQuery((SqlExprByQuery)node, ctx);
 			}
 		}
 		/// <summary>
@@ -661,23 +661,23 @@ namespace Miberia.Pg.Sql.Ast
 			}
 			protected override void Visit(PgForRangeBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitForRangeBody((SqlForRangeBody)node, ctx);
+				owner.VisitForRangeBody((SqlForRangeBody)node, ctx);
 			}
 			protected override void BeforeChildren(PgForRangeBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenForRangeBody((SqlForRangeBody)node, ctx);
+				owner.BeforeChildrenForRangeBody((SqlForRangeBody)node, ctx);
 			}
 			protected override void AfterChildren(PgForRangeBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenForRangeBody((SqlForRangeBody)node, ctx);
+				owner.AfterChildrenForRangeBody((SqlForRangeBody)node, ctx);
 			}
 			protected override void EnterNode(PgForRangeBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeForRangeBody((SqlForRangeBody)node, ctx);
+				owner.EnterNodeForRangeBody((SqlForRangeBody)node, ctx);
 			}
 			protected override void ExitNode(PgForRangeBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeForRangeBody((SqlForRangeBody)node, ctx);
+				owner.ExitNodeForRangeBody((SqlForRangeBody)node, ctx);
 			}
 		}
 		/// <summary>
@@ -794,19 +794,19 @@ namespace Miberia.Pg.Sql.Ast
 			/// </summary>
 			protected override void Visit(PgInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.VisitInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 			protected override void BeforeChildren(PgInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.BeforeChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 			protected override void AfterChildren(PgInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.AfterChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 			protected override void EnterNode(PgInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.EnterNodeInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 		}
     }

@@ -186,23 +186,23 @@ namespace Miberia.Pg.Sql.Ast
       }
       protected override void Visit(PgStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).VisitStat((SqlStat)node, ctx);
+        owner.VisitStat((SqlStat)node, ctx);
       }
       protected override void BeforeChildren(PgStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).BeforeChildrenStat((SqlStat)node, ctx);
+        owner.BeforeChildrenStat((SqlStat)node, ctx);
       }
       protected override void AfterChildren(PgStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).AfterChildrenStat((SqlStat)node, ctx);
+        owner.AfterChildrenStat((SqlStat)node, ctx);
       }
       protected override void EnterNode(PgStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).EnterNodeStat((SqlStat)node, ctx);
+        owner.EnterNodeStat((SqlStat)node, ctx);
       }
       protected override void ExitNode(PgStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).ExitNodeStat((SqlStat)node, ctx);
+        owner.ExitNodeStat((SqlStat)node, ctx);
       }
     }
     /// <summary>
@@ -250,23 +250,23 @@ namespace Miberia.Pg.Sql.Ast
       /// </summary>
       protected override void Visit(PgTimestampLiteral node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).VisitTimestampLiteral((SqlTimestampLiteral)node, ctx);
+        owner.VisitTimestampLiteral((SqlTimestampLiteral)node, ctx);
       }
       protected override void BeforeChildren(PgTimestampLiteral node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).BeforeChildrenTimestampLiteral((SqlTimestampLiteral)node, ctx);
+        owner.BeforeChildrenTimestampLiteral((SqlTimestampLiteral)node, ctx);
       }
       protected override void AfterChildren(PgTimestampLiteral node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).AfterChildrenTimestampLiteral((SqlTimestampLiteral)node, ctx);
+        owner.AfterChildrenTimestampLiteral((SqlTimestampLiteral)node, ctx);
       }
       protected override void EnterNode(PgTimestampLiteral node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).EnterNodeTimestampLiteral((SqlTimestampLiteral)node, ctx);
+        owner.EnterNodeTimestampLiteral((SqlTimestampLiteral)node, ctx);
       }
       protected override void ExitNode(PgTimestampLiteral node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).ExitNodeTimestampLiteral((SqlTimestampLiteral)node, ctx);
+        owner.ExitNodeTimestampLiteral((SqlTimestampLiteral)node, ctx);
       }
     }
     /// <summary>
@@ -346,23 +346,23 @@ namespace Miberia.Pg.Sql.Ast
       /// </summary>
       protected override void Visit(PgUsingItem node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).VisitUsingItem((SqlUsingItem)node, ctx);
+        owner.VisitUsingItem((SqlUsingItem)node, ctx);
       }
       protected override void BeforeChildren(PgUsingItem node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).BeforeChildrenUsingItem((SqlUsingItem)node, ctx);
+        owner.BeforeChildrenUsingItem((SqlUsingItem)node, ctx);
       }
       protected override void AfterChildren(PgUsingItem node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).AfterChildrenUsingItem((SqlUsingItem)node, ctx);
+        owner.AfterChildrenUsingItem((SqlUsingItem)node, ctx);
       }
       protected override void EnterNode(PgUsingItem node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).EnterNodeUsingItem((SqlUsingItem)node, ctx);
+        owner.EnterNodeUsingItem((SqlUsingItem)node, ctx);
       }
       protected override void ExitNode(PgUsingItem node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).ExitNodeUsingItem((SqlUsingItem)node, ctx);
+        owner.ExitNodeUsingItem((SqlUsingItem)node, ctx);
       }
     }
     private class UsingOperatorDelegate : AstDelegate<PgUsingOperator, TContext>
@@ -533,23 +533,23 @@ namespace Miberia.Pg.Sql.Ast
       /// </summary>
       protected override void Visit(PgBetweenPredicatePart2 node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).VisitBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
+        owner.VisitBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
       }
       protected override void BeforeChildren(PgBetweenPredicatePart2 node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).BeforeChildrenBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
+        owner.BeforeChildrenBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
       }
       protected override void AfterChildren(PgBetweenPredicatePart2 node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).AfterChildrenBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
+        owner.AfterChildrenBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
       }
       protected override void EnterNode(PgBetweenPredicatePart2 node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).EnterNodeBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
+        owner.EnterNodeBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
       }
       protected override void ExitNode(PgBetweenPredicatePart2 node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).ExitNodeBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
+        owner.ExitNodeBetweenPredicatePart2((SqlBetweenPredicatePart2)node, ctx);
       }
     }
     /// <summary>
@@ -596,23 +596,23 @@ namespace Miberia.Pg.Sql.Ast
       /// </summary>
       protected override void Visit(PgPredicate node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).VisitPredicate((SqlPredicate)node, ctx);
+        owner.VisitPredicate((SqlPredicate)node, ctx);
       }
       protected override void BeforeChildren(PgPredicate node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).BeforeChildrenPredicate((SqlPredicate)node, ctx);
+        owner.BeforeChildrenPredicate((SqlPredicate)node, ctx);
       }
       protected override void AfterChildren(PgPredicate node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).AfterChildrenPredicate((SqlPredicate)node, ctx);
+        owner.AfterChildrenPredicate((SqlPredicate)node, ctx);
       }
       protected override void EnterNode(PgPredicate node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).EnterNodePredicate((SqlPredicate)node, ctx);
+        owner.EnterNodePredicate((SqlPredicate)node, ctx);
       }
       protected override void ExitNode(PgPredicate node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).ExitNodePredicate((SqlPredicate)node, ctx);
+        owner.ExitNodePredicate((SqlPredicate)node, ctx);
       }
     }
 
@@ -660,23 +660,23 @@ namespace Miberia.Pg.Sql.Ast
       /// </summary>
       protected override void Visit(PgCompoundStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).VisitCompoundStat((SqlCompoundStat)node, ctx);
+        owner.VisitCompoundStat((SqlCompoundStat)node, ctx);
       }
       protected override void BeforeChildren(PgCompoundStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCompoundStat((SqlCompoundStat)node, ctx);
+        owner.BeforeChildrenCompoundStat((SqlCompoundStat)node, ctx);
       }
       protected override void AfterChildren(PgCompoundStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).AfterChildrenCompoundStat((SqlCompoundStat)node, ctx);
+        owner.AfterChildrenCompoundStat((SqlCompoundStat)node, ctx);
       }
       protected override void EnterNode(PgCompoundStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).EnterNodeCompoundStat((SqlCompoundStat)node, ctx);
+        owner.EnterNodeCompoundStat((SqlCompoundStat)node, ctx);
       }
       protected override void ExitNode(PgCompoundStat node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).ExitNodeCompoundStat((SqlCompoundStat)node, ctx);
+        owner.ExitNodeCompoundStat((SqlCompoundStat)node, ctx);
       }
     }
     private class CreateProcedureDelegate : AstDelegate<PgCreateProcedure, TContext>
@@ -693,23 +693,23 @@ namespace Miberia.Pg.Sql.Ast
       /// </summary>
       protected override void Visit(PgCreateProcedure node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).VisitCreateProcedure((SqlCreateProcedure)node, ctx);
+        owner.VisitCreateProcedure((SqlCreateProcedure)node, ctx);
       }
       protected override void BeforeChildren(PgCreateProcedure node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateProcedure((SqlCreateProcedure)node, ctx);
+        owner.BeforeChildrenCreateProcedure((SqlCreateProcedure)node, ctx);
       }
       protected override void AfterChildren(PgCreateProcedure node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateProcedure((SqlCreateProcedure)node, ctx);
+        owner.AfterChildrenCreateProcedure((SqlCreateProcedure)node, ctx);
       }
       protected override void EnterNode(PgCreateProcedure node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateProcedure((SqlCreateProcedure)node, ctx);
+        owner.EnterNodeCreateProcedure((SqlCreateProcedure)node, ctx);
       }
       protected override void ExitNode(PgCreateProcedure node, TContext ctx)
       {
-        ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateProcedure((SqlCreateProcedure)node, ctx);
+        owner.ExitNodeCreateProcedure((SqlCreateProcedure)node, ctx);
       }
     }
     /// <summary>

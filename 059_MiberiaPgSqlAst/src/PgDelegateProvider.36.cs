@@ -25,7 +25,7 @@ namespace Miberia.Pg.Sql.Ast
             /// context unchanged to the matching RaiseStat handler on the owning provider, so a
             /// subclass changes RAISE handling by overriding those handlers rather than this class.
             /// </summary>
-            public RaiseStatDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public RaiseStatDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 // The owner is stored so every later event reaches the same provider instance that
@@ -84,7 +84,7 @@ namespace Miberia.Pg.Sql.Ast
             /// The request may be null. It is only handed to the base class, and this constructor
             /// neither reads nor checks it.
             /// </summary>
-            public ReturnExecuteCommandDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public ReturnExecuteCommandDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -139,7 +139,7 @@ namespace Miberia.Pg.Sql.Ast
             /// <summary>
             /// The request is passed through to AstDelegate. The owner is kept for forwarding.
             /// </summary>
-            public ReturnNextExpressionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public ReturnNextExpressionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -193,7 +193,7 @@ namespace Miberia.Pg.Sql.Ast
             /// This constructor follows the same pattern as the other statement delegates: the
             /// request goes to the base and the owner is stored.
             /// </summary>
-            public ReturnQueryDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public ReturnQueryDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -248,7 +248,7 @@ namespace Miberia.Pg.Sql.Ast
             /// The request is handed to AstDelegate. The owner receives every event for
             /// PgAdminRoleOption nodes.
             /// </summary>
-            public AdminRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public AdminRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -297,7 +297,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public ConnectionLimitOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public ConnectionLimitOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -347,7 +347,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public InGroupRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public InGroupRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -396,7 +396,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public InRoleRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public InRoleRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -446,7 +446,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public KeywordRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public KeywordRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -496,7 +496,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public PasswordRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public PasswordRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -546,7 +546,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public SysidRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public SysidRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -595,7 +595,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public UserNameRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public UserNameRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -644,7 +644,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public ValidUntilRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public ValidUntilRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -693,7 +693,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public WithRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public WithRoleOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -743,7 +743,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public AsColumnDefinitionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public AsColumnDefinitionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -792,7 +792,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public IntoClauseDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public IntoClauseDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -846,7 +846,7 @@ namespace Miberia.Pg.Sql.Ast
             /// The constructor stores the owner typed as PgDelegateProvider. The upcast happens at
             /// each call site below.
             /// </summary>
-            public NestedQueryDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public NestedQueryDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -861,7 +861,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void Visit(PgNestedQuery node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitNestedQuery(node, ctx);
+                owner.VisitNestedQuery((SqlNestedQuery)node, ctx);
             }
 
             /// <summary>
@@ -870,7 +870,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(PgNestedQuery node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenNestedQuery(node, ctx);
+                owner.BeforeChildrenNestedQuery((SqlNestedQuery)node, ctx);
             }
 
             /// <summary>
@@ -879,7 +879,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void AfterChildren(PgNestedQuery node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenNestedQuery(node, ctx);
+                owner.AfterChildrenNestedQuery((SqlNestedQuery)node, ctx);
             }
 
             /// <summary>
@@ -888,7 +888,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void EnterNode(PgNestedQuery node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeNestedQuery(node, ctx);
+                owner.EnterNodeNestedQuery((SqlNestedQuery)node, ctx);
             }
 
             /// <summary>
@@ -897,7 +897,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void ExitNode(PgNestedQuery node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeNestedQuery(node, ctx);
+                owner.ExitNodeNestedQuery((SqlNestedQuery)node, ctx);
             }
         }
 
@@ -916,7 +916,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public OnExpressionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public OnExpressionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -966,7 +966,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public SelectExprDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public SelectExprDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -979,7 +979,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void Visit(PgSelectExpr node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitSelectExpr(node, ctx);
+                owner.VisitSelectExpr((SqlSelectExpr)node, ctx);
             }
 
             /// <summary>
@@ -987,22 +987,22 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(PgSelectExpr node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenSelectExpr(node, ctx);
+                owner.BeforeChildrenSelectExpr((SqlSelectExpr)node, ctx);
             }
 
             protected override void AfterChildren(PgSelectExpr node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenSelectExpr(node, ctx);
+                owner.AfterChildrenSelectExpr((SqlSelectExpr)node, ctx);
             }
 
             protected override void EnterNode(PgSelectExpr node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeSelectExpr(node, ctx);
+                owner.EnterNodeSelectExpr((SqlSelectExpr)node, ctx);
             }
 
             protected override void ExitNode(PgSelectExpr node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeSelectExpr(node, ctx);
+                owner.ExitNodeSelectExpr((SqlSelectExpr)node, ctx);
             }
         }
 
@@ -1020,7 +1020,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public SetQuantifierDistinctDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public SetQuantifierDistinctDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -1032,7 +1032,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void Visit(PgSetQuantifierDistinct node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitSetQuantifierDistinct(node, ctx);
+                owner.VisitSetQuantifierDistinct((SqlSetQuantifierDistinct)node, ctx);
             }
 
             /// <summary>
@@ -1040,22 +1040,22 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(PgSetQuantifierDistinct node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenSetQuantifierDistinct(node, ctx);
+                owner.BeforeChildrenSetQuantifierDistinct((SqlSetQuantifierDistinct)node, ctx);
             }
 
             protected override void AfterChildren(PgSetQuantifierDistinct node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenSetQuantifierDistinct(node, ctx);
+                owner.AfterChildrenSetQuantifierDistinct((SqlSetQuantifierDistinct)node, ctx);
             }
 
             protected override void EnterNode(PgSetQuantifierDistinct node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeSetQuantifierDistinct(node, ctx);
+                owner.EnterNodeSetQuantifierDistinct((SqlSetQuantifierDistinct)node, ctx);
             }
 
             protected override void ExitNode(PgSetQuantifierDistinct node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeSetQuantifierDistinct(node, ctx);
+                owner.ExitNodeSetQuantifierDistinct((SqlSetQuantifierDistinct)node, ctx);
             }
         }
 
@@ -1074,7 +1074,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public NameWithAsteriskDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public NameWithAsteriskDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -1123,7 +1123,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public RevokeOperationOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public RevokeOperationOptionDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -1135,27 +1135,27 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void Visit(PgRevokeOperationOption node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitRevokeOperationOption(node, ctx);
+                owner.VisitRevokeOperationOption((SqlRevokeOperationOption)node, ctx);
             }
 
             protected override void BeforeChildren(PgRevokeOperationOption node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenRevokeOperationOption(node, ctx);
+                owner.BeforeChildrenRevokeOperationOption((SqlRevokeOperationOption)node, ctx);
             }
 
             protected override void AfterChildren(PgRevokeOperationOption node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenRevokeOperationOption(node, ctx);
+                owner.AfterChildrenRevokeOperationOption((SqlRevokeOperationOption)node, ctx);
             }
 
             protected override void EnterNode(PgRevokeOperationOption node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeRevokeOperationOption(node, ctx);
+                owner.EnterNodeRevokeOperationOption((SqlRevokeOperationOption)node, ctx);
             }
 
             protected override void ExitNode(PgRevokeOperationOption node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeRevokeOperationOption(node, ctx);
+                owner.ExitNodeRevokeOperationOption((SqlRevokeOperationOption)node, ctx);
             }
         }
 
@@ -1174,7 +1174,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public TruncateTableStatementDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public TruncateTableStatementDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -1187,7 +1187,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void Visit(PgTruncateTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitTruncateTableStatement(node, ctx);
+                owner.VisitTruncateTableStatement((SqlTruncateTableStatement)node, ctx);
             }
 
             /// <summary>
@@ -1195,22 +1195,22 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(PgTruncateTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenTruncateTableStatement(node, ctx);
+                owner.BeforeChildrenTruncateTableStatement((SqlTruncateTableStatement)node, ctx);
             }
 
             protected override void AfterChildren(PgTruncateTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenTruncateTableStatement(node, ctx);
+                owner.AfterChildrenTruncateTableStatement((SqlTruncateTableStatement)node, ctx);
             }
 
             protected override void EnterNode(PgTruncateTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeTruncateTableStatement(node, ctx);
+                owner.EnterNodeTruncateTableStatement((SqlTruncateTableStatement)node, ctx);
             }
 
             protected override void ExitNode(PgTruncateTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeTruncateTableStatement(node, ctx);
+                owner.ExitNodeTruncateTableStatement((SqlTruncateTableStatement)node, ctx);
             }
         }
 
@@ -1228,7 +1228,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public ArraySizeTypeDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public ArraySizeTypeDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;
@@ -1278,7 +1278,7 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             private readonly PgDelegateProvider<TContext> owner;
 
-            public ArrayTypeDelegate(PgDelegateProvider<TContext> owner, VisitorRequest? request)
+            public ArrayTypeDelegate(PgDelegateProvider<TContext> owner, VisitorRequest request)
                  : base(request)
             {
                 this.owner = owner;

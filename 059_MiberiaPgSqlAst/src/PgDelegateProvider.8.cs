@@ -3,18 +3,12 @@
 #pragma warning disable 642
 namespace Miberia.Pg.Sql.Ast
 {
-	using Zenletia.Common.Tools.DelegateProviderBase;
-	using Zenletia.Common.Tools.Base;
-	using Zenletia.Common.Stream;
-	using Zenletia.Common.Stream.Tokens.Filter;
-	using Zenletia.Common.Source;
+	using static Zenletia.Common.Tools.DelegateProviderBase;
 	using Zenletia.Common.Visitor;
 	using System.Collections.Immutable;
-	using Zenletia.Common.Tools.Exceptions;
     using System.Diagnostics.CodeAnalysis;
     [SuppressMessage("Microsoft.StyleCop.CSharp.OrderingRules", "SA1201:Elements must appear in the correct order")]
-	[DelegateProviderRoot(DelegateProviderType.Concrete, 426)]
-    [ExcludeFromCodeCoverage]
+	[DelegateProviderRoot(1, 426)]
 	public abstract partial class PgDelegateProvider<TContext> : global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	{
 		#region PgUserDefinedOperator methods
@@ -25,7 +19,7 @@ namespace Miberia.Pg.Sql.Ast
         /// all more specific kinds that do not override their own. An override that skips the base
         /// call stops the chain for that node at this level.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 420, VisitorRequest.Accept)]
+        [DelegateRequest(1, 420, VisitorRequest.Visit)]
 		protected virtual void VisitUserDefinedOperator(PgUserDefinedOperator node, TContext ctx)
 		{ VisitOperator(node, ctx); }
 
@@ -34,7 +28,7 @@ namespace Miberia.Pg.Sql.Ast
         /// the request kind differs. When adding or moving a hook, keep the number matching its
         /// siblings so all five stay tied to the same node kind.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 420, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 420, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenUserDefinedOperator(PgUserDefinedOperator node, TContext ctx)
 		{ BeforeChildrenOperator(node, ctx); }
 
@@ -43,7 +37,7 @@ namespace Miberia.Pg.Sql.Ast
         /// BeforeChildren can be popped here, and pushes and pops should stay paired across
         /// overrides.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 420, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 420, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenUserDefinedOperator(PgUserDefinedOperator node, TContext ctx)
 		{ AfterChildrenOperator(node, ctx); }
 
@@ -52,7 +46,7 @@ namespace Miberia.Pg.Sql.Ast
         /// on entry should undo that change in the matching ExitNode override so sibling nodes see
         /// the original context.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 420, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 420, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUserDefinedOperator(PgUserDefinedOperator node, TContext ctx)
 		{ EnterNodeOperator(node, ctx); }
 
@@ -60,7 +54,7 @@ namespace Miberia.Pg.Sql.Ast
         /// Exit forwards to the general exit hook. Overrides that call base after their own work
         /// make the general cleanup run last, which mirrors entry when base was called first there.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 420, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 420, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUserDefinedOperator(PgUserDefinedOperator node, TContext ctx)
 		{ ExitNodeOperator(node, ctx); }
 
@@ -73,23 +67,23 @@ namespace Miberia.Pg.Sql.Ast
         /// Code that treats them alike can override the general hook once. Code that must tell them
         /// apart overrides these.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 65, VisitorRequest.Accept)]
+        [DelegateRequest(1, 65, VisitorRequest.Visit)]
 		protected virtual void VisitAggregateSignatureAll(PgAggregateSignatureAll node, TContext ctx)
 		{ VisitAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 65, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 65, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAggregateSignatureAll(PgAggregateSignatureAll node, TContext ctx)
 		{ BeforeChildrenAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 65, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 65, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAggregateSignatureAll(PgAggregateSignatureAll node, TContext ctx)
 		{ AfterChildrenAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 65, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 65, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAggregateSignatureAll(PgAggregateSignatureAll node, TContext ctx)
 		{ EnterNodeAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 65, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 65, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAggregateSignatureAll(PgAggregateSignatureAll node, TContext ctx)
 		{ ExitNodeAggregateSignature(node, ctx); }
 
@@ -100,23 +94,23 @@ namespace Miberia.Pg.Sql.Ast
         /// <summary>
         /// The argument-type signature form defaults to the general aggregate-signature handling.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 66, VisitorRequest.Accept)]
+        [DelegateRequest(1, 66, VisitorRequest.Visit)]
 		protected virtual void VisitAggregateSignatureArgType(PgAggregateSignatureArgType node, TContext ctx)
 		{ VisitAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 66, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 66, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAggregateSignatureArgType(PgAggregateSignatureArgType node, TContext ctx)
 		{ BeforeChildrenAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 66, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 66, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAggregateSignatureArgType(PgAggregateSignatureArgType node, TContext ctx)
 		{ AfterChildrenAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 66, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 66, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAggregateSignatureArgType(PgAggregateSignatureArgType node, TContext ctx)
 		{ EnterNodeAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 66, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 66, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAggregateSignatureArgType(PgAggregateSignatureArgType node, TContext ctx)
 		{ ExitNodeAggregateSignature(node, ctx); }
 
@@ -128,23 +122,23 @@ namespace Miberia.Pg.Sql.Ast
         /// The order-by signature form defaults to the general aggregate-signature handling, as the
         /// other two forms do.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 67, VisitorRequest.Accept)]
+        [DelegateRequest(1, 67, VisitorRequest.Visit)]
 		protected virtual void VisitAggregateSignatureOrderBy(PgAggregateSignatureOrderBy node, TContext ctx)
 		{ VisitAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 67, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 67, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAggregateSignatureOrderBy(PgAggregateSignatureOrderBy node, TContext ctx)
 		{ BeforeChildrenAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 67, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 67, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAggregateSignatureOrderBy(PgAggregateSignatureOrderBy node, TContext ctx)
 		{ AfterChildrenAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 67, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 67, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAggregateSignatureOrderBy(PgAggregateSignatureOrderBy node, TContext ctx)
 		{ EnterNodeAggregateSignature(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 67, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 67, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAggregateSignatureOrderBy(PgAggregateSignatureOrderBy node, TContext ctx)
 		{ ExitNodeAggregateSignature(node, ctx); }
 
@@ -157,23 +151,23 @@ namespace Miberia.Pg.Sql.Ast
         /// Overriding a Compound hook affects every one of them, plus any other compound node
         /// handled by the base provider.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 68, VisitorRequest.Accept)]
+        [DelegateRequest(1, 68, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnAccess(PgCommentOnAccess node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 68, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 68, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnAccess(PgCommentOnAccess node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 68, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 68, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnAccess(PgCommentOnAccess node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 68, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 68, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnAccess(PgCommentOnAccess node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 68, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 68, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnAccess(PgCommentOnAccess node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -181,23 +175,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnAggregate methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 69, VisitorRequest.Accept)]
+        [DelegateRequest(1, 69, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnAggregate(PgCommentOnAggregate node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 69, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 69, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnAggregate(PgCommentOnAggregate node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 69, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 69, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnAggregate(PgCommentOnAggregate node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 69, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 69, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnAggregate(PgCommentOnAggregate node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 69, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 69, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnAggregate(PgCommentOnAggregate node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -205,23 +199,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnCast methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 70, VisitorRequest.Accept)]
+        [DelegateRequest(1, 70, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnCast(PgCommentOnCast node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 70, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 70, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnCast(PgCommentOnCast node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 70, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 70, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnCast(PgCommentOnCast node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 70, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 70, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnCast(PgCommentOnCast node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 70, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 70, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnCast(PgCommentOnCast node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -229,23 +223,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnConstraint methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 71, VisitorRequest.Accept)]
+        [DelegateRequest(1, 71, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnConstraint(PgCommentOnConstraint node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 71, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 71, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnConstraint(PgCommentOnConstraint node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 71, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 71, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnConstraint(PgCommentOnConstraint node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 71, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 71, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnConstraint(PgCommentOnConstraint node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 71, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 71, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnConstraint(PgCommentOnConstraint node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -253,23 +247,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnEvent methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 72, VisitorRequest.Accept)]
+        [DelegateRequest(1, 72, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnEvent(PgCommentOnEvent node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 72, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 72, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnEvent(PgCommentOnEvent node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 72, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 72, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnEvent(PgCommentOnEvent node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 72, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 72, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnEvent(PgCommentOnEvent node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 72, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 72, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnEvent(PgCommentOnEvent node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -277,23 +271,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnForeign methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 73, VisitorRequest.Accept)]
+        [DelegateRequest(1, 73, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnForeign(PgCommentOnForeign node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 73, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 73, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnForeign(PgCommentOnForeign node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 73, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 73, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnForeign(PgCommentOnForeign node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 73, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 73, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnForeign(PgCommentOnForeign node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 73, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 73, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnForeign(PgCommentOnForeign node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -301,23 +295,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnLanguage methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 74, VisitorRequest.Accept)]
+        [DelegateRequest(1, 74, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnLanguage(PgCommentOnLanguage node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 74, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 74, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnLanguage(PgCommentOnLanguage node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 74, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 74, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnLanguage(PgCommentOnLanguage node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 74, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 74, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnLanguage(PgCommentOnLanguage node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 74, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 74, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnLanguage(PgCommentOnLanguage node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -325,23 +319,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnLargeObject methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 75, VisitorRequest.Accept)]
+        [DelegateRequest(1, 75, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnLargeObject(PgCommentOnLargeObject node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 75, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 75, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnLargeObject(PgCommentOnLargeObject node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 75, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 75, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnLargeObject(PgCommentOnLargeObject node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 75, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 75, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnLargeObject(PgCommentOnLargeObject node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 75, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 75, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnLargeObject(PgCommentOnLargeObject node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -349,23 +343,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnObject methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 76, VisitorRequest.Accept)]
+        [DelegateRequest(1, 76, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnObject(PgCommentOnObject node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 76, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 76, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnObject(PgCommentOnObject node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 76, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 76, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnObject(PgCommentOnObject node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 76, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 76, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnObject(PgCommentOnObject node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 76, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 76, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnObject(PgCommentOnObject node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -373,23 +367,23 @@ namespace Miberia.Pg.Sql.Ast
 
 		#region PgCommentOnObjectOn methods
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 77, VisitorRequest.Accept)]
+        [DelegateRequest(1, 77, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnObjectOn(PgCommentOnObjectOn node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 77, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 77, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnObjectOn(PgCommentOnObjectOn node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 77, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 77, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnObjectOn(PgCommentOnObjectOn node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 77, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 77, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnObjectOn(PgCommentOnObjectOn node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 77, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 77, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnObjectOn(PgCommentOnObjectOn node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -401,23 +395,23 @@ namespace Miberia.Pg.Sql.Ast
         /// This is the middle layer for the operator comment kinds. Overrides here apply to
         /// PgCommentOnOperator and, by default, to its Function and Using variants.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 78, VisitorRequest.Accept)]
+        [DelegateRequest(1, 78, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnOperator(PgCommentOnOperator node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 78, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 78, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnOperator(PgCommentOnOperator node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 78, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 78, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnOperator(PgCommentOnOperator node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 78, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 78, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnOperator(PgCommentOnOperator node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 78, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 78, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnOperator(PgCommentOnOperator node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -431,7 +425,7 @@ namespace Miberia.Pg.Sql.Ast
         /// therefore also runs for this node unless this method is overridden too. Only calling
         /// base here keeps both layers active.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 79, VisitorRequest.Accept)]
+        [DelegateRequest(1, 79, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnOperatorFunction(PgCommentOnOperatorFunction node, TContext ctx)
 		{ VisitCommentOnOperator(node, ctx); }
 
@@ -440,19 +434,19 @@ namespace Miberia.Pg.Sql.Ast
         /// BeforeChildrenCommentOnOperator. Any work done in that intermediate hook is applied
         /// first.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 79, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 79, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnOperatorFunction(PgCommentOnOperatorFunction node, TContext ctx)
 		{ BeforeChildrenCommentOnOperator(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 79, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 79, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnOperatorFunction(PgCommentOnOperatorFunction node, TContext ctx)
 		{ AfterChildrenCommentOnOperator(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 79, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 79, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnOperatorFunction(PgCommentOnOperatorFunction node, TContext ctx)
 		{ EnterNodeCommentOnOperator(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 79, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 79, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnOperatorFunction(PgCommentOnOperatorFunction node, TContext ctx)
 		{ ExitNodeCommentOnOperator(node, ctx); }
 
@@ -466,7 +460,7 @@ namespace Miberia.Pg.Sql.Ast
         /// that wants different handling for the using form must override this hook and decide
         /// whether to call base.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 80, VisitorRequest.Accept)]
+        [DelegateRequest(1, 80, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnOperatorUsing(PgCommentOnOperatorUsing node, TContext ctx)
 		{ VisitCommentOnOperator(node, ctx); }
 
@@ -474,19 +468,19 @@ namespace Miberia.Pg.Sql.Ast
         /// Same chain as the Function variant: before-children handling goes through the
         /// CommentOnOperator layer before reaching Compound.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 80, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 80, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnOperatorUsing(PgCommentOnOperatorUsing node, TContext ctx)
 		{ BeforeChildrenCommentOnOperator(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 80, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 80, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnOperatorUsing(PgCommentOnOperatorUsing node, TContext ctx)
 		{ AfterChildrenCommentOnOperator(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 80, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 80, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnOperatorUsing(PgCommentOnOperatorUsing node, TContext ctx)
 		{ EnterNodeCommentOnOperator(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 80, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 80, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnOperatorUsing(PgCommentOnOperatorUsing node, TContext ctx)
 		{ ExitNodeCommentOnOperator(node, ctx); }
 
@@ -498,23 +492,23 @@ namespace Miberia.Pg.Sql.Ast
         /// Default handling for comment text is the generic compound handling. Text-specific
         /// behaviour must be added in an override here.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 81, VisitorRequest.Accept)]
+        [DelegateRequest(1, 81, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnText(PgCommentOnText node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 81, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 81, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnText(PgCommentOnText node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 81, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 81, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnText(PgCommentOnText node, TContext ctx)
 		{ AfterChildrenCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 81, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 81, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnText(PgCommentOnText node, TContext ctx)
 		{ EnterNodeCompound(node, ctx); }
 
-        [DelegateRequest(DelegateProviderRule.Concrete, 81, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 81, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnText(PgCommentOnText node, TContext ctx)
 		{ ExitNodeCompound(node, ctx); }
 
@@ -526,14 +520,14 @@ namespace Miberia.Pg.Sql.Ast
         /// Only the Visit and BeforeChildren hooks are declared for this kind in this class. Both
         /// forward to the Compound hooks like the other comment-on kinds.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 82, VisitorRequest.Accept)]
+        [DelegateRequest(1, 82, VisitorRequest.Visit)]
 		protected virtual void VisitCommentOnTransform(PgCommentOnTransform node, TContext ctx)
 		{ VisitCompound(node, ctx); }
 
         /// <summary>
         /// Before-children for this kind goes straight to BeforeChildrenCompound.
         /// </summary>
-        [DelegateRequest(DelegateProviderRule.Concrete, 82, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 82, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnTransform(PgCommentOnTransform node, TContext ctx)
 		{ BeforeChildrenCompound(node, ctx); }
 		#endregion

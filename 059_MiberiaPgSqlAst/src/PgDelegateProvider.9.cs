@@ -1,7 +1,7 @@
 #pragma warning disable CS8618
 namespace Miberia.Pg.Sql.Ast
 {
-  using Zenletia.Common.Tools.DelegateProviderBase;
+  using static Zenletia.Common.Tools.DelegateProviderBase;
   using Zenletia.Common.Visitor;
   public abstract partial class PgDelegateProvider<TContext> : global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
   {

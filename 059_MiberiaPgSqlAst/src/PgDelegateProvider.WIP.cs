@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -43,7 +43,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// Expr handlers. A rule written against only one of them misses the other form of the same
     /// literal.
     /// </summary>
-    [DelegateRequest(423, VisitorRequest.VisitNode)]
+    [DelegateRequest(423, VisitorRequest.Visit)]
     protected virtual void VisitBitStringLiteral(PgBitStringLiteral node, TContext ctx)
     {
         VisitAtom(node, ctx);
@@ -77,7 +77,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// This is the expression wrapper of the bit-string literal, so it is routed as an Expr rather
     /// than as an Atom.
     /// </summary>
-    [DelegateRequest(360, VisitorRequest.VisitNode)]
+    [DelegateRequest(360, VisitorRequest.Visit)]
     protected virtual void VisitBitStringLiteralExpr(PgBitStringLiteralExpr node, TContext ctx)
     {
         VisitExpr(node, ctx);
@@ -111,7 +111,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// Bit-varying and varbit types are two separate nodes with separate numbers. Both forward to
     /// DataType, so an override on one does not affect the other.
     /// </summary>
-    [DelegateRequest(361, VisitorRequest.VisitNode)]
+    [DelegateRequest(361, VisitorRequest.Visit)]
     protected virtual void VisitBitVaryingType(PgBitVaryingType node, TContext ctx)
     {
         VisitDataType(node, ctx);
@@ -145,7 +145,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// Dollar-quoted literals are handled as Atom, and their expression form under number 362 as
     /// Expr. Both need covering when dollar strings are treated specially.
     /// </summary>
-    [DelegateRequest(424, VisitorRequest.VisitNode)]
+    [DelegateRequest(424, VisitorRequest.Visit)]
     protected virtual void VisitDollarStringLiteral(PgDollarStringLiteral node, TContext ctx)
     {
         VisitAtom(node, ctx);
@@ -175,7 +175,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         ExitNodeAtom(node, ctx);
     }
 
-    [DelegateRequest(362, VisitorRequest.VisitNode)]
+    [DelegateRequest(362, VisitorRequest.Visit)]
     protected virtual void VisitDollarStringLiteralExpr(PgDollarStringLiteralExpr node, TContext ctx)
     {
         VisitExpr(node, ctx);
@@ -209,7 +209,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// E-string literals follow the same split: the literal goes through the Atom handlers, and
     /// PgEStringLiteralExpr goes through the Expr handlers.
     /// </summary>
-    [DelegateRequest(425, VisitorRequest.VisitNode)]
+    [DelegateRequest(425, VisitorRequest.Visit)]
     protected virtual void VisitEStringLiteral(PgEStringLiteral node, TContext ctx)
     {
         VisitAtom(node, ctx);
@@ -239,7 +239,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         ExitNodeAtom(node, ctx);
     }
 
-    [DelegateRequest(363, VisitorRequest.VisitNode)]
+    [DelegateRequest(363, VisitorRequest.Visit)]
     protected virtual void VisitEStringLiteralExpr(PgEStringLiteralExpr node, TContext ctx)
     {
         VisitExpr(node, ctx);
@@ -273,7 +273,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// Geometry types go through the DataType handlers. Their parameters are visited as a separate
     /// Compound node.
     /// </summary>
-    [DelegateRequest(364, VisitorRequest.VisitNode)]
+    [DelegateRequest(364, VisitorRequest.Visit)]
     protected virtual void VisitGeometryType(PgGeometryType node, TContext ctx)
     {
         VisitDataType(node, ctx);
@@ -307,7 +307,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// Geometry type parameters are routed as a Compound, not as a DataType, even though they
     /// belong to PgGeometryType.
     /// </summary>
-    [DelegateRequest(365, VisitorRequest.VisitNode)]
+    [DelegateRequest(365, VisitorRequest.Visit)]
     protected virtual void VisitGeometryTypeParameters(PgGeometryTypeParameters node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -340,7 +340,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// <summary>
     /// Object-identifier types have no handling of their own here and reach the DataType handlers.
     /// </summary>
-    [DelegateRequest(366, VisitorRequest.VisitNode)]
+    [DelegateRequest(366, VisitorRequest.Visit)]
     protected virtual void VisitObjectIdentifierType(PgObjectIdentifierType node, TContext ctx)
     {
         VisitDataType(node, ctx);
@@ -373,7 +373,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// <summary>
     /// Pseudo-types are treated as ordinary data types by default.
     /// </summary>
-    [DelegateRequest(367, VisitorRequest.VisitNode)]
+    [DelegateRequest(367, VisitorRequest.Visit)]
     protected virtual void VisitPseudoTypes(PgPseudoTypes node, TContext ctx)
     {
         VisitDataType(node, ctx);
@@ -403,7 +403,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         ExitNodeDataType(node, ctx);
     }
 
-    [DelegateRequest(368, VisitorRequest.VisitNode)]
+    [DelegateRequest(368, VisitorRequest.Visit)]
     protected virtual void VisitSimpleDataType(PgSimpleDataType node, TContext ctx)
     {
         // The cast to SqlSimpleDataType is what routes this to the general SQL handler. Without
@@ -444,7 +444,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// <summary>
     /// This forwards to DataType just like PgBitVaryingType. Number 369 keeps it distinct.
     /// </summary>
-    [DelegateRequest(369, VisitorRequest.VisitNode)]
+    [DelegateRequest(369, VisitorRequest.Visit)]
     protected virtual void VisitVarbitType(PgVarbitType node, TContext ctx)
     {
         VisitDataType(node, ctx);
@@ -478,7 +478,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// The update row clause is routed through the Expr handlers. Overriding one step here without
     /// calling base drops the Expr handling for that step only.
     /// </summary>
-    [DelegateRequest(370, VisitorRequest.VisitNode)]
+    [DelegateRequest(370, VisitorRequest.Visit)]
     protected virtual void VisitUpdateRowClause(PgUpdateRowClause node, TContext ctx)
     {
         VisitExpr(node, ctx);
@@ -508,7 +508,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
         ExitNodeExpr(node, ctx);
     }
 
-    [DelegateRequest(371, VisitorRequest.VisitNode)]
+    [DelegateRequest(371, VisitorRequest.Visit)]
     protected virtual void VisitUpdateTargetName(PgUpdateTargetName node, TContext ctx)
     {
         // The cast is required. Without it, C# overload resolution would pick this same method

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -46,7 +46,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// number, and no two types in this file share one. Give any new operator type an id that no
     /// hook already uses.
     /// </summary>
-    [DelegateRequest(1, 233, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 233, VisitorRequest.Visit)]
     protected virtual void VisitExtractSubObjectOperator(PgExtractSubObjectOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -71,7 +71,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// The two node types can therefore be handled differently even though both default to the same
     /// base handling.
     /// </summary>
-    [DelegateRequest(1, 234, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 234, VisitorRequest.Visit)]
     protected virtual void VisitExtractSubObjectTextOperator(PgExtractSubObjectTextOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -96,7 +96,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// own id, so IsAbove (235) and StrictAbove (248) can be told apart by overriding just one of
     /// them.
     /// </summary>
-    [DelegateRequest(1, 235, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 235, VisitorRequest.Visit)]
     protected virtual void VisitIsAboveOperator(PgIsAboveOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -116,7 +116,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeIsAboveOperator(PgIsAboveOperator node, TContext ctx)
         => ExitNodeBinaryOperatorBase(node, ctx);
         
-    [DelegateRequest(1, 236, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 236, VisitorRequest.Visit)]
     protected virtual void VisitIsBelowOperator(PgIsBelowOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -139,7 +139,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// <summary>
     /// Id 237 is shared only by the PgIsTopKeyOperator hooks.
     /// </summary>
-    [DelegateRequest(1, 237, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 237, VisitorRequest.Visit)]
     protected virtual void VisitIsTopKeyOperator(PgIsTopKeyOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -163,7 +163,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// The left and right containment operators (238, 247) are separate types. Operand order is
     /// encoded in the type, and the base handling sees only a generic left and right operand.
     /// </summary>
-    [DelegateRequest(1, 238, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 238, VisitorRequest.Visit)]
     protected virtual void VisitLeftContainedOperator(PgLeftContainedOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -188,7 +188,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// type and id. Case sensitivity and negation are therefore fixed by which hook fires, not read
     /// from the node inside a shared handler.
     /// </summary>
-    [DelegateRequest(1, 239, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 239, VisitorRequest.Visit)]
     protected virtual void VisitMatchInsensitiveOperator(PgMatchInsensitiveOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -211,7 +211,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// <summary>
     /// Id 240 is shared only by the PgMatchQueryOperator hooks.
     /// </summary>
-    [DelegateRequest(1, 240, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 240, VisitorRequest.Visit)]
     protected virtual void VisitMatchQueryOperator(PgMatchQueryOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -231,7 +231,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeMatchQueryOperator(PgMatchQueryOperator node, TContext ctx)
         => ExitNodeBinaryOperatorBase(node, ctx);
         
-    [DelegateRequest(1, 241, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 241, VisitorRequest.Visit)]
     protected virtual void VisitMatchSensitiveOperator(PgMatchSensitiveOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -256,7 +256,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// positive match hooks, it must override these separately too, because they do not route
     /// through the positive ones.
     /// </summary>
-    [DelegateRequest(1, 242, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 242, VisitorRequest.Visit)]
     protected virtual void VisitNotMatchInsensitiveOperator(PgNotMatchInsensitiveOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -276,7 +276,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeNotMatchInsensitiveOperator(PgNotMatchInsensitiveOperator node, TContext ctx)
         => ExitNodeBinaryOperatorBase(node, ctx);
         
-    [DelegateRequest(1, 243, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 243, VisitorRequest.Visit)]
     protected virtual void VisitNotMatchSensitiveOperator(PgNotMatchSensitiveOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -299,7 +299,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// <summary>
     /// Id 244 is shared only by the PgObjectIntersectOperator hooks.
     /// </summary>
-    [DelegateRequest(1, 244, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 244, VisitorRequest.Visit)]
     protected virtual void VisitObjectIntersectOperator(PgObjectIntersectOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -319,7 +319,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeObjectIntersectOperator(PgObjectIntersectOperator node, TContext ctx)
         => ExitNodeBinaryOperatorBase(node, ctx);
         
-    [DelegateRequest(1, 245, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 245, VisitorRequest.Visit)]
     protected virtual void VisitPathAnyItemOperator(PgPathAnyItemOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -343,7 +343,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// The path operators (245, 246) default to plain binary-operator handling, so both operands
     /// are visited as ordinary children.
     /// </summary>
-    [DelegateRequest(1, 246, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 246, VisitorRequest.Visit)]
     protected virtual void VisitPathCheckOperator(PgPathCheckOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -363,7 +363,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodePathCheckOperator(PgPathCheckOperator node, TContext ctx)
         => ExitNodeBinaryOperatorBase(node, ctx);
         
-    [DelegateRequest(1, 247, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 247, VisitorRequest.Visit)]
     protected virtual void VisitRightContainedOperator(PgRightContainedOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -387,7 +387,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     /// The strict position operators (248, 249) follow the same forwarding pattern as their
     /// non-strict forms at 235 and 236.
     /// </summary>
-    [DelegateRequest(1, 248, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 248, VisitorRequest.Visit)]
     protected virtual void VisitStrictAboveOperator(PgStrictAboveOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 
@@ -407,7 +407,7 @@ public abstract partial class PgDelegateProvider<TContext> : SqlDelegateProvider
     protected virtual void ExitNodeStrictAboveOperator(PgStrictAboveOperator node, TContext ctx)
         => ExitNodeBinaryOperatorBase(node, ctx);
         
-    [DelegateRequest(1, 249, VisitorRequest.Visitor)]
+    [DelegateRequest(1, 249, VisitorRequest.Visit)]
     protected virtual void VisitStrictBelowOperator(PgStrictBelowOperator node, TContext ctx)
         => VisitBinaryOperatorBase(node, ctx);
 

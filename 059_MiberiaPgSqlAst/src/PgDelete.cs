@@ -182,6 +182,19 @@ namespace Miberia.Pg.Sql.Ast
                 get { return uniqueKey; }
             }
 
+            // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+            // order CreateObject reads them.
+            protected override void WriteChildren(PgDelete node, SerializerContext ctx)
+            {
+                ctx.Write(node.Delete);
+                node.FromClause.Serialize(ctx);
+                node.UsingClause.Serialize(ctx);
+                node.WhereClause.Serialize(ctx);
+                node.Returning.Serialize(ctx);
+                node.Where.Serialize(ctx);
+                node.Using.Serialize(ctx);
+            }
+
             protected override PgDelete CreateObject(SerializerContext ctx)
             {
                 // The read order must match the slot order in GetSlot: Delete, FromClause,
@@ -227,6 +240,20 @@ namespace Miberia.Pg.Sql.Ast
             private Member<SqlWhereClause> where;
 
             private Member<SqlUsing> @using;
+
+            // Added: the builder of the first commit lacks its constructor; it starts from the origin's members.
+            public Builder(PgDelete origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    if (origin.FromClause.HasValue) this.fromClause.Value = origin.FromClause.Value;
+                    if (origin.UsingClause.HasValue) this.usingClause.Value = origin.UsingClause.Value;
+                    if (origin.WhereClause.HasValue) this.whereClause.Value = origin.WhereClause.Value;
+                    if (origin.Returning.HasValue) this.returning.Value = origin.Returning.Value;
+                    if (origin.Where.HasValue) this.where.Value = origin.Where.Value;
+                    if (origin.Using.HasValue) this.@using.Value = origin.Using.Value;
+                }
+            }
 
             #region // Builder members
 

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -82,6 +81,12 @@ public partial class PgDependsOnExtension : SqlCompound, ISqlRoutineCharacterist
         }
         return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal PgDependsOnExtension(Option<SqlKeyword> no, PgKeyword depends, SqlKeyword on, PgKeyword extension, SqlName extensionName) : this(no, depends, on, extension, extensionName, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal PgDependsOnExtension(Option<SqlKeyword> no, PgKeyword depends, SqlKeyword on, PgKeyword extension, SqlName extensionName, ref LocationInfo locationInfo) : this(ref locationInfo, no, depends, on, extension, extensionName) { }
 
     [ExcludeFromCodeCoverage]
     protected PgDependsOnExtension(Option<SqlKeyword> no, PgKeyword depends, SqlKeyword on, PgKeyword extension, SqlName extensionName, int __filler) : base(0)
@@ -174,7 +179,7 @@ public partial class PgDependsOnExtension : SqlCompound, ISqlRoutineCharacterist
         // The bool? has three states. Null keeps the current No. True puts a NO keyword in. False
         // leaves No empty. For example, Copy(false) on "NO DEPENDS ON EXTENSION x" gives "DEPENDS
         // ON EXTENSION x". A null extension name keeps the current one.
-        var copy = PgEmit.Instance.CreateDependsOnExtension(no.HasValue? no.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.NO: Option.Empty: this.No, this.Depends, this.On, this.Extension, extensionName ?? this.ExtensionName);
+        var copy = PgEmit.Instance.CreateDependsOnExtension(no.HasValue? no.Value? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.No: Option.Empty: this.No, this.Depends, this.On, this.Extension, extensionName ?? this.ExtensionName);
         this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }

@@ -7,6 +7,7 @@ namespace Miberia.Pg.Sql.Ast {
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using System.ComponentModel.Composition;
+    using static Zenletia.Common.AST.Compound;
     
     /// <summary>
     ///  Generated from: PgDistanceBetweenOperator

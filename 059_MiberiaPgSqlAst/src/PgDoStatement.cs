@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using CommonSqlAst = Miberia.AnsiSql.AST;
-using Core = Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;

@@ -14,7 +14,7 @@ namespace Miberia.Pg.Sql.Ast
     public readonly PgDollarStringLiteral LiteralValue;
     public const string NodeName = "DollarStringLiteralExpr";
 
-    protected override Precedence Precedence => Precedence.Literal;
+    protected override Precedence Precedence => Precedence.Atomic;
 
     public IExpressionEvalResult Eval(IExpressionEvaluationContext context)
       => context.FromLiteral(UnquoteDollarString(LiteralValue.Text));

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Immutable;
-using Microsoft.CodeAnalysis.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common;
 
-using StQl = Miberia.AnsiSql.AST.StQl;
-using u32 = System.UInt32;
 using u64 = System.UInt64;
 using u128 = System.Numerics.BigInteger;
 using i32 = System.Int32;

@@ -1,7 +1,7 @@
 using System.CodeDom.Compiler;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -249,7 +249,7 @@ namespace Miberia.Pg.Sql.Ast
 					if(origin.CascadeOrRestrict.HasValue) {
 						// Only the keyword kind is kept. Building again creates a new keyword from
 						// that kind.
-						this.cascadeOrRestrict = origin.CascadeOrRestrict.Value.Kind;
+						this.cascadeOrRestrict = (Miberia.AnsiSql.AST.CascadeRestrictKeyword?)origin.CascadeOrRestrict.Value.Kind;
 					}
 				}
 			}

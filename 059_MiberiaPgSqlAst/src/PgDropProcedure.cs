@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using C = System.Collections.IEnumerable;
@@ -28,7 +28,7 @@ using M = System.ComponentModel.Composition;
 namespace Miberia.Pg.Sql.Ast
 {
 	using System.Diagnostics.CodeAnalysis;
-	using Zenletia.Common.AST.Compound;
+	using static Zenletia.Common.AST.Compound;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Serialization;
 	using Miberia.AnsiSql.AST;

@@ -35,7 +35,7 @@ namespace Miberia.Pg.Sql.Ast
     }
     #endregion
 
-    protected override Flag Flags { get { return Flag.AsKeyword; } }
+    protected override Flag Flags { get { return Flag.Unfixed; } }
 
     #region Node implementation
 

@@ -14,7 +14,7 @@ namespace Miberia.Pg.Sql.Ast
     public readonly PgEStringLiteral LiteralValue;
     public const string NodeName = "EStringLiteralExpr";
 
-    protected override Precedence Precedence => Precedence.Literal;
+    protected override Precedence Precedence => Precedence.Atomic;
 
     #region Node constructors
 

@@ -285,7 +285,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // Both parentheses are always emitted around the name and the assignment, and they
             // share the comments value.
-            return CreateArgumentAssignment(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), name, variableAssigment, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateArgumentAssignment(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), name, variableAssigment, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -361,7 +361,7 @@ namespace Miberia.Pg.Sql.Ast
             // AS. The parentheses around the query are always emitted, even when AS is left out.
             // The same comments value is attached to RECURSIVE, AS and both parentheses, so
             // anything passed in shows up on every one of those tokens.
-            return CreateCommonTableExpression(recursive ?? commonTableExpressionRecursiveDefaultValue == true ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Recursive, comments) : Option<SqlKeyword>.Empty, queryName, Option.New(withColumnNameList), aas ?? commonTableExpressionAasDefaultValue == true ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, Option.New(materialized), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), query, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments), Option.New(search), Option.New(cycle));
+            return CreateCommonTableExpression(recursive ?? commonTableExpressionRecursiveDefaultValue == true ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Recursive, comments) : Option<SqlKeyword>.Empty, queryName, Option.New(withColumnNameList), aas ?? commonTableExpressionAasDefaultValue == true ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(materialized), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), query, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New(search), Option.New(cycle));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

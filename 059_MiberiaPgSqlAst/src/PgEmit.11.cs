@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Pg.Sql.Ast
@@ -59,9 +58,9 @@ namespace Miberia.Pg.Sql.Ast
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments),
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function, comments),
                 Option.New(ifExists), functionNames ?? Sequence<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlComma>.Empty,
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 arguments ?? Sequence<Miberia.AnsiSql.AST.SqlParameterDeclarationValue, Miberia.AnsiSql.AST.SqlComma>.Empty,
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
                 Option.New(dropBehavior));
         }
 
@@ -100,9 +99,9 @@ namespace Miberia.Pg.Sql.Ast
             return CreateDropProcedure(
                 procedureStart, Option.New(ifExists),
                 procedureNames ?? Sequence<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlComma>.Empty,
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 arguments ?? Sequence<Miberia.AnsiSql.AST.SqlParameterDeclarationValue, Miberia.AnsiSql.AST.SqlComma>.Empty,
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
                 Option.New(dropBehavior));
         }
 

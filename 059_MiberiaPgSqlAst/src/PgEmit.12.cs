@@ -123,7 +123,7 @@ namespace Miberia.Pg.Sql.Ast
 			=> CreateOnlyTableClause(
 				only: (only ?? onlyTableClauseOnlyDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Only, comments) : Option<SqlKeyword>.Empty,
 				referenceName: referenceName,
-				multiply: (multiply ?? onlyTableClauseMultiplyDefaultValue) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Mul, comments) : Option<SqlOperator>.Empty
+				multiply: (multiply ?? onlyTableClauseMultiplyDefaultValue) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Multiply, comments) : Option<SqlOperator>.Empty
 				);
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -378,9 +378,9 @@ namespace Miberia.Pg.Sql.Ast
 				lateral: (lateral ?? rowsFromStatementLateralDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Lateral, comments) : Option<SqlKeyword>.Empty,
 				rows: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rows, comments),
 				from: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.From, comments),
-				lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.OpenParen, comments),
+				lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				tableValuedFunctionCall,
-				rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.CloseParen, comments),
+				rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
 				options: options is null ? Sequence<ISqlTableFactorOption>.Empty : options
 				);
 

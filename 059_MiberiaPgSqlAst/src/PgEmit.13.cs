@@ -274,7 +274,7 @@ public partial class PgEmit : Emit
                 : Option<SqlKeyword>.Empty,
             statements ?? Sequence<ISqlStatement>.Empty,
             Option.New<SqlExceptionHandlerSection>(exception),
-            SqlEmit.Instance.Keyword(SqlKeywordKind.End, comments),
+            SqlEmit.Instance.Keyword(SqlKeywordKind.End_, comments),
             Option.New<SqlName>(endLabelName));
 
     /// <summary>

@@ -93,7 +93,7 @@ namespace Miberia.Pg.Sql.Ast
 			// Only the select is wrapped in "(" and ")". ORDER BY, OFFSET and FETCH FIRST sit
 			// inside the parentheses, while orderBy2 is an ordering placed after ")". Each null
 			// clause becomes an empty Option.
-			return CreateNestedQuery(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParent, comments), select, (Option<SqlOrderBy>)Option.New(orderBy), (Option<global::Miberia.AnsiSql.AST.SqlResultOffsetClause>)Option.New(resultOffset), (Option<global::Miberia.AnsiSql.AST.SqlFetchFirstClause>)Option.New(fetchFirstClause), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParent, comments), (Option<SqlOrderBy>)Option.New(orderBy2));
+			return CreateNestedQuery(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), select, (Option<SqlOrderBy>)Option.New(orderBy), (Option<global::Miberia.AnsiSql.AST.SqlResultOffsetClause>)Option.New(resultOffset), (Option<global::Miberia.AnsiSql.AST.SqlFetchFirstClause>)Option.New(fetchFirstClause), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments), (Option<SqlOrderBy>)Option.New(orderBy2));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -107,7 +107,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Builds "ON ( expr, ... )". Both parentheses are always emitted, so a null list gives
 			// "ON ()" rather than dropping the clause.
-			return CreateOnExpression(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.On, comments), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParent, comments), expr == null ? Sequence<global::Miberia.AnsiSql.AST.SqlExpr, SqlComma>.Empty : expr, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParent, comments));
+			return CreateOnExpression(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.On, comments), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), expr == null ? Sequence<global::Miberia.AnsiSql.AST.SqlExpr, SqlComma>.Empty : expr, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -121,9 +121,9 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Unlike NestedQuery, a missing ORDER BY here is not an empty Option. It is replaced
 			// by an OrderBy node built with no items, so the node always holds a non-null order.
-			SqlPunctuator lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParent, comments);
+			SqlPunctuator lpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments);
 			ISqlSetQuery query = select;
-			SqlPunctuator rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParent, comments);
+			SqlPunctuator rpar = global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments);
 			SqlOrderBy order = orderBy;
 			if ((object)orderBy == null)
 			{
@@ -187,7 +187,7 @@ namespace Miberia.Pg.Sql.Ast
 			// matching truncateTableStatement*DefaultValue field. Nothing here ties lpar to rpar,
 			// so a caller asking for one parenthesis but not the other gets an unbalanced node.
 			// Null names or options become empty sequences.
-			return CreateTruncateTableStatement(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Truncate, comments), (!table.HasValue ? this.truncateTableStatementTableDefaultValue : table.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Table, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty), (!only.HasValue ? this.truncateTableStatementOnlyDefaultValue : only.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Only, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty), (!lpar.HasValue ? this.truncateTableStatementLparDefaultValue : lpar.Value) ? ((Option<SqlPunctuator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParent, comments)) : ((Option<SqlPunctuator>)Option<SqlPunctuator>.Empty), names == null ? Sequence<global::Miberia.AnsiSql.AST.SqlName, SqlComma>.Empty : names, (!rpar.HasValue ? this.truncateTableStatementRparDefaultValue : rpar.Value) ? ((Option<SqlPunctuator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParent, comments)) : ((Option<SqlPunctuator>)Option<SqlPunctuator>.Empty), options == null ? Sequence<ISqlTruncateTableOption>.Empty : options);
+			return CreateTruncateTableStatement(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Truncate, comments), (!table.HasValue ? this.truncateTableStatementTableDefaultValue : table.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Table, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty), (!only.HasValue ? this.truncateTableStatementOnlyDefaultValue : only.Value) ? ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Only, comments)) : ((Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty), (!lpar.HasValue ? this.truncateTableStatementLparDefaultValue : lpar.Value) ? ((Option<SqlPunctuator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)) : ((Option<SqlPunctuator>)Option<SqlPunctuator>.Empty), names == null ? Sequence<global::Miberia.AnsiSql.AST.SqlName, SqlComma>.Empty : names, (!rpar.HasValue ? this.truncateTableStatementRparDefaultValue : rpar.Value) ? ((Option<SqlPunctuator>)global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)) : ((Option<SqlPunctuator>)Option<SqlPunctuator>.Empty), options == null ? Sequence<ISqlTruncateTableOption>.Empty : options);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -200,7 +200,7 @@ namespace Miberia.Pg.Sql.Ast
 		public PgArraySizeType ArraySizeType(global::Miberia.AnsiSql.AST.SqlExpr expression = null, Comments comments = default(Comments))
 		{
 			// An empty size expression gives "[]", and a present expression gives "[n]".
-			return CreateArraySizeType(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LBracket, comments), (Option<global::Miberia.AnsiSql.AST.SqlExpr>)Option.New(expression), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RBracket, comments));
+			return CreateArraySizeType(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lbracket, comments), (Option<global::Miberia.AnsiSql.AST.SqlExpr>)Option.New(expression), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rbracket, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -295,7 +295,7 @@ namespace Miberia.Pg.Sql.Ast
         {
 			// Emits "(type, srid)". The comma is a punctuator token here, not a sequence
 			// separator, so both parts are required.
-			return CreateGeometryTypeParameters(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParent, comments), type, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), srid, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParent, comments));
+			return CreateGeometryTypeParameters(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), type, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments), srid, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
 		[ExcludeFromCodeCoverage]
@@ -333,7 +333,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// The type alias is placed between "[" and "]" tokens, with the optional size after
 			// them. An empty size is an empty Option, not a placeholder node.
-			return CreateSimpleDataType(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LBracket, comments), typeAlias, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RBracket, comments), (Option<global::Miberia.AnsiSql.AST.SqlDataTypeSize>)Option.New(dataTypeSize));
+			return CreateSimpleDataType(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lbracket, comments), typeAlias, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rbracket, comments), (Option<global::Miberia.AnsiSql.AST.SqlDataTypeSize>)Option.New(dataTypeSize));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -361,7 +361,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Builds "ROW ( expr, ... )". The brackets are always present, so a null list gives
 			// "ROW ()".
-			return CreateUpdateRowClause(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Row, comments), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParent, comments), expr == null ? Sequence<global::Miberia.AnsiSql.AST.SqlExpr, SqlComma>.Empty : expr, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParent, comments));
+			return CreateUpdateRowClause(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Row, comments), global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), expr == null ? Sequence<global::Miberia.AnsiSql.AST.SqlExpr, SqlComma>.Empty : expr, global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]

@@ -4,7 +4,6 @@ namespace Miberia.Pg.Sql.Ast
     using Miberia.AnsiSql.AST;
     using Miberia.Pg.Sql.Ast.Enum;
     using System.Diagnostics.CodeAnalysis;
-    using Operator = AnsiSql.AST.Operator;
 
     public partial class PgEmit : Zenletia.Common.AST.Emit
     {
@@ -26,7 +25,7 @@ namespace Miberia.Pg.Sql.Ast
             // language's services would attach the wrong dialect to the node.
             return new PgOperator(
                     text,
-                    kind,
+                    (Miberia.Pg.Sql.Ast.Operator)kind,
                     ref CreateEmitMetadata(PgLanguageServices.Instance, comments, ref emitMetadata)
             );
         }
@@ -521,7 +520,7 @@ text,
             EmitMetadata emitMetadata = default;
 
             return new PgCompoundAssignmentOperator(
-kind,
+(Miberia.Pg.Sql.Ast.Operator)kind,
                                     ref CreateEmitMetadata(PgLanguageServices.Instance, comments, ref emitMetadata)
             );
         }
@@ -605,7 +604,7 @@ kind,
                 // ANSI SQL operator type and the metadata SqlEmit assigns rather than PostgreSQL
                 // metadata. The caller's comments are attached to this operator, not to the
                 // target-name node.
-                asterisk = SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Asterisk, comments);
+                asterisk = SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Multiply, comments);
             }
             else
             {

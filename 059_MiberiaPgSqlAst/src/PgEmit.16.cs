@@ -32,21 +32,30 @@ namespace Miberia.Pg.Sql.Ast
         /// Creates a new bit string literal.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public PgBitStringLiteral BitStringLiteral(LiteralValue value, Comments comments = default) =>
-            new(value, CreateEmitMetadata(PgLanguageServices.Instance, comments));
+        public PgBitStringLiteral BitStringLiteral(LiteralValue value, Comments comments = default) 
+        {
+            EmitMetadata emitMetadata = default;
+            return new(value, ref CreateEmitMetadata(PgLanguageServices.Instance, comments, ref emitMetadata));
+        }
 
         /// <summary>
         /// Creates a new dollar-quoted string literal.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public PgDollarStringLiteral DollarStringLiteral(LiteralValue value, Comments comments = default) =>
-            new(value, CreateEmitMetadata(PgLanguageServices.Instance, comments));
+        public PgDollarStringLiteral DollarStringLiteral(LiteralValue value, Comments comments = default) 
+        {
+            EmitMetadata emitMetadata = default;
+            return new(value, ref CreateEmitMetadata(PgLanguageServices.Instance, comments, ref emitMetadata));
+        }
 
         /// <summary>
         /// Creates a new E-string (escape string) literal.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public PgEStringLiteral EStringLiteral(LiteralValue value, Comments comments = default) =>
-            new(value, CreateEmitMetadata(PgLanguageServices.Instance, comments));
+        public PgEStringLiteral EStringLiteral(LiteralValue value, Comments comments = default) 
+        {
+            EmitMetadata emitMetadata = default;
+            return new(value, ref CreateEmitMetadata(PgLanguageServices.Instance, comments, ref emitMetadata));
+        }
     }
 }

@@ -53,7 +53,7 @@ public partial class PgEmit : Emit
         // A null replicaAlways becomes an empty option rather than a keyword node, so no REPLICA
         // or ALWAYS token is emitted. The same comments object is attached to both the replica
         // keyword and the RULE keyword.
-        return this.CreateAlterTableEnableDisableRule(enableDisable, replicaAlways == null ? Option<PgReplicaAlwaysKeyword>.Empty : Instance.ReplicaAlwaysKeyword(replicaAlways.Value, comments), Instance.Keyword(Keyword.Rule, comments), ruleName);
+        return this.CreateAlterTableEnableDisableRule(enableDisable, replicaAlways == null ? Option<PgReplicaAlwaysKeyword>.Empty : Instance.ReplicaAlwaysKeyword(replicaAlways.Value, comments), Instance.Keyword(Ast.Keyword.Rule, comments), ruleName);
     }
 
     [ExcludeFromCodeCoverage]
@@ -114,7 +114,7 @@ public partial class PgEmit : Emit
     {
         // A null flag falls back to alterTableInheritTableNoDefaultValue. True puts NO before
         // INHERIT, which gives NO INHERIT for the parent table.
-        return this.CreateAlterTableInheritTable((no ?? alterTableInheritTableNoDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.No, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Inherit, comments), parentTable);
+        return this.CreateAlterTableInheritTable((no ?? alterTableInheritTableNoDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.No, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Inherit, comments), parentTable);
     }
 
     [ExcludeFromCodeCoverage]
@@ -162,7 +162,7 @@ public partial class PgEmit : Emit
     [ExcludeFromCodeCoverage]
     public PgAlterTableReplicaIdentity AlterTableReplicaIdentity(Choice<PgUsingIndex, PgDefaultFullNothingKeyword> value, Comments comments = default)
     {
-        return this.CreateAlterTableReplicaIdentity(Instance.Keyword(Keyword.Replica, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Identity, comments), value);
+        return this.CreateAlterTableReplicaIdentity(Instance.Keyword(Ast.Keyword.Replica, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Identity, comments), value);
     }
 
     [ExcludeFromCodeCoverage]
@@ -246,7 +246,7 @@ public partial class PgEmit : Emit
         // the names, an optional asterisk, then the actions. A null only or pointer falls back to
         // the class default fields, and a null name or action list becomes an empty sequence, so
         // the node never holds null lists.
-        return this.CreateAlterTableStatement(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments), Option.New(ifExists), (only ?? alterTableStatementOnlyDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Only, comments) : Option<SqlKeyword>.Empty, tableName ?? Sequence<SqlName, SqlComma>.Empty, (pointer ?? alterTableStatementPointerDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.Asterisc, comments) : Option<SqlPunctuator>.Empty, alterTableAction ?? Sequence<SqlAlterTableAction>.Empty);
+        return this.CreateAlterTableStatement(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments), Option.New(ifExists), (only ?? alterTableStatementOnlyDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Only, comments) : Option<SqlKeyword>.Empty, tableName ?? Sequence<SqlName, SqlComma>.Empty, (pointer ?? alterTableStatementPointerDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Pointer, comments) : Option<SqlPunctuator>.Empty, alterTableAction ?? Sequence<SqlAlterTableAction>.Empty);
     }
 
     [ExcludeFromCodeCoverage]
@@ -272,7 +272,7 @@ public partial class PgEmit : Emit
     [ExcludeFromCodeCoverage]
     public PgAlterTableValidateConstraint AlterTableValidateConstraint(SqlConstraintNameDefinition constraintName, Comments comments = default)
     {
-        return this.CreateAlterTableValidateConstraint(Instance.Keyword(Keyword.Validate, comments), constraintName);
+        return this.CreateAlterTableValidateConstraint(Instance.Keyword(Ast.Keyword.Validate, comments), constraintName);
     }
 
     [ExcludeFromCodeCoverage]
@@ -286,7 +286,7 @@ public partial class PgEmit : Emit
     {
         // A null flag falls back to dependsOnExtensionNoDefaultValue. The tokens are then emitted
         // in order: optional NO, DEPENDS, ON, EXTENSION, and the extension name.
-        return this.CreateDependsOnExtension((no ?? dependsOnExtensionNoDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.No, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Depends, comments), SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), Instance.Keyword(Keyword.Extension, comments), extensionName);
+        return this.CreateDependsOnExtension((no ?? dependsOnExtensionNoDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.No, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Depends, comments), SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), Instance.Keyword(Ast.Keyword.Extension, comments), extensionName);
     }
 
     [ExcludeFromCodeCoverage]

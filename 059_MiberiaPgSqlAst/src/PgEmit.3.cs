@@ -52,7 +52,7 @@ namespace Miberia.Pg.Sql.Ast
             // RESET is taken from the PostgreSQL keyword set, unlike the ANSI keywords used by the
             // neighbouring options; the value may be either a keyword or an expression.
             return CreateResetOption(
-                Instance.Keyword(Keyword.Reset, comments),
+                Instance.Keyword(Ast.Keyword.Reset, comments),
                 value);
         }
 
@@ -240,9 +240,9 @@ namespace Miberia.Pg.Sql.Ast
             // alterViewAlterColumnColumnDefaultValue when column is null; ALTER itself is always
             // emitted.
             return CreateAlterViewAlterColumn(
-                Instance.Keyword(Keyword.Alter, comments),
+                Instance.Keyword(Ast.Keyword.Alter, comments),
                 (column ?? alterViewAlterColumnColumnDefaultValue)
-                    ? Instance.Keyword(Keyword.Column, comments)
+                    ? Instance.Keyword(Ast.Keyword.Column, comments)
                     : Option<PgKeyword>.Empty,
                 columnName,
                 setOrDrop);
@@ -342,7 +342,7 @@ namespace Miberia.Pg.Sql.Ast
         public PgAnalyzeSkipLocked AnalyzeSkipLocked(Comments comments = default)
         {
             return CreateAnalyzeSkipLocked(
-                Instance.Keyword(Keyword.Skip_locked, comments));
+                Instance.Keyword(Ast.Keyword.Skip_locked, comments));
         }
 
         [ExcludeFromCodeCoverage]        
@@ -359,9 +359,9 @@ namespace Miberia.Pg.Sql.Ast
             // The parentheses are always emitted, even when options is null and becomes the empty
             // sequence, which gives an empty "( )" list.
             return CreateAnalyzeSpecification(
-                SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 options ?? Sequence<IPgAnalyzeOption, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]        
@@ -417,7 +417,7 @@ namespace Miberia.Pg.Sql.Ast
         public PgAnalyzeVerbose AnalyzeVerbose(Comments comments = default)
         {
             return CreateAnalyzeVerbose(
-                Instance.Keyword(Keyword.Verbose, comments));
+                Instance.Keyword(Ast.Keyword.Verbose, comments));
         }
 
         [ExcludeFromCodeCoverage]        
@@ -522,11 +522,11 @@ namespace Miberia.Pg.Sql.Ast
             // The signature is always wrapped in parentheses after the aggregate name, whatever
             // kind of signature is passed.
             return CreateCommentOnAggregate(
-                Instance.Keyword(Keyword.Aggregate, comments),
+                Instance.Keyword(Ast.Keyword.Aggregate, comments),
                 aggregateName,
-                SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 aggregateSignature,
-                SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -590,7 +590,7 @@ namespace Miberia.Pg.Sql.Ast
             // EVENT comes from the PostgreSQL keyword set and TRIGGER from the ANSI set; both are
             // needed to spell EVENT TRIGGER.
             return CreateCommentOnEvent(
-                Instance.Keyword(Keyword.Event, comments),
+                Instance.Keyword(Ast.Keyword.Event, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Trigger, comments),
                 objectName);
         }

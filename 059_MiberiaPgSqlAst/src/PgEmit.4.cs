@@ -29,7 +29,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCommentOnLanguage CommentOnLanguage(SqlName objectName, bool? procedural = null, Comments comments = null) =>
-            CreateCommentOnLanguage((procedural ?? commentOnLanguageProceduralDefaultValue) ? Instance.Keyword(Keyword.Procedural, comments) : Option<PgKeyword>.Empty, Instance.Keyword(Keyword.Language, comments), objectName);
+            CreateCommentOnLanguage((procedural ?? commentOnLanguageProceduralDefaultValue) ? Instance.Keyword(Ast.Keyword.Procedural, comments) : Option<PgKeyword>.Empty, Instance.Keyword(Ast.Keyword.Language, comments), objectName);
         [ExcludeFromCodeCoverage]
         internal PgCommentOnLanguage CreateCommentOnLanguage(Option<PgKeyword> procedural, PgKeyword language, SqlName objectName) =>
             new PgCommentOnLanguage(procedural, language, objectName);
@@ -65,7 +65,7 @@ namespace Miberia.Pg.Sql.Ast
             new PgCommentOnObjectOn(keyword, objectName, on, tableName);
         [ExcludeFromCodeCoverage]
         public PgCommentOnOperator CommentOnOperator(Comments comments = null) =>
-            CreateCommentOnOperator(Instance.Keyword(Keyword.Operator, comments));
+            CreateCommentOnOperator(Instance.Keyword(Ast.Keyword.Operator, comments));
         [ExcludeFromCodeCoverage]
         internal PgCommentOnOperator CreateCommentOnOperator(PgKeyword @operator) =>
             new PgCommentOnOperator(@operator);
@@ -76,7 +76,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCommentOnOperatorFunction CommentOnOperatorFunction(Choice<SqlName, PgOperator> objectName, Choice<SqlDataType, SqlKeyword> typeOrNone, Choice<SqlDataType, SqlKeyword> typeOrNone2, Comments comments = null) =>
-            CreateCommentOnOperatorFunction(Instance.Keyword(Keyword.Operator, comments), objectName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), typeOrNone, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), typeOrNone2, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+            CreateCommentOnOperatorFunction(Instance.Keyword(Ast.Keyword.Operator, comments), objectName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), typeOrNone, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), typeOrNone2, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         [ExcludeFromCodeCoverage]
         internal PgCommentOnOperatorFunction CreateCommentOnOperatorFunction(PgKeyword @operator, Choice<SqlName, PgOperator> objectName, SqlPunctuator lpar, Choice<SqlDataType, SqlKeyword> typeOrNone, SqlPunctuator comma, Choice<SqlDataType, SqlKeyword> typeOrNone2, SqlPunctuator rpar) =>
             new PgCommentOnOperatorFunction(@operator, objectName, lpar, typeOrNone, comma, typeOrNone2, rpar);
@@ -86,7 +86,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCommentOnOperatorUsing CommentOnOperatorUsing(PgClassFamilyKeyword keyword, SqlName objectName, SqlName indexMethod, Comments comments = null) =>
-            CreateCommentOnOperatorUsing(Instance.Keyword(Keyword.Operator, comments), keyword, objectName, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), indexMethod);
+            CreateCommentOnOperatorUsing(Instance.Keyword(Ast.Keyword.Operator, comments), keyword, objectName, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), indexMethod);
         [ExcludeFromCodeCoverage]
         internal PgCommentOnOperatorUsing CreateCommentOnOperatorUsing(PgKeyword @operator, PgClassFamilyKeyword keyword, SqlName objectName, SqlKeyword @using, SqlName indexMethod) =>
             new PgCommentOnOperatorUsing(@operator, keyword, objectName, @using, indexMethod);
@@ -105,7 +105,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCommentOnTransform CommentOnTransform(SqlName typeName, SqlName langName, Comments comments = null) =>
-            CreateCommentOnTransform(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Transform, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), typeName, Instance.Keyword(Keyword.Language, comments), langName);
+            CreateCommentOnTransform(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Transform, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), typeName, Instance.Keyword(Ast.Keyword.Language, comments), langName);
         [ExcludeFromCodeCoverage]
         internal PgCommentOnTransform CreateCommentOnTransform(SqlKeyword transform, SqlKeyword @for, SqlName typeName, PgKeyword language, SqlName langName) =>
             new PgCommentOnTransform(transform, @for, typeName, language, langName);
@@ -126,25 +126,25 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyCsvForceQuote CopyCsvForceQuote(Choice<SqlOperator, SqlNameList> columnList, Comments comments = null) =>
-            CreateCopyCsvForceQuote(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Force, comments), Instance.Keyword(Keyword.Quote, comments), columnList);
+            CreateCopyCsvForceQuote(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Force, comments), Instance.Keyword(Ast.Keyword.Quote, comments), columnList);
         [ExcludeFromCodeCoverage]
         internal PgCopyCsvForceQuote CreateCopyCsvForceQuote(SqlKeyword force, PgKeyword quote, Choice<SqlOperator, SqlNameList> columnList) =>
             new PgCopyCsvForceQuote(force, quote, columnList);
         [ExcludeFromCodeCoverage]
         public PgCopyFromProgram CopyFromProgram(SqlExpr command, Comments comments = null) =>
-            CreateCopyFromProgram(Instance.Keyword(Keyword.Program, comments), command);
+            CreateCopyFromProgram(Instance.Keyword(Ast.Keyword.Program, comments), command);
         [ExcludeFromCodeCoverage]
         internal PgCopyFromProgram CreateCopyFromProgram(PgKeyword program, SqlExpr command) =>
             new PgCopyFromProgram(program, command);
         [ExcludeFromCodeCoverage]
         public PgCopyFromStdin CopyFromStdin(Comments comments = null) =>
-            CreateCopyFromStdin(Instance.Keyword(Keyword.Stdin, comments));
+            CreateCopyFromStdin(Instance.Keyword(Ast.Keyword.Stdin, comments));
         [ExcludeFromCodeCoverage]
         internal PgCopyFromStdin CreateCopyFromStdin(PgKeyword stdin) =>
             new PgCopyFromStdin(stdin);
         [ExcludeFromCodeCoverage]
         public PgCopyFromStdout CopyFromStdout(Comments comments = null) =>
-            CreateCopyFromStdout(Instance.Keyword(Keyword.Stdout, comments));
+            CreateCopyFromStdout(Instance.Keyword(Ast.Keyword.Stdout, comments));
         [ExcludeFromCodeCoverage]
         internal PgCopyFromStdout CreateCopyFromStdout(PgKeyword stdout) =>
             new PgCopyFromStdout(stdout);
@@ -155,13 +155,13 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithDelimiter CopyWithDelimiter(SqlExpr delimiterExpr, bool? aas = null, Comments comments = null) =>
-            CreateCopyWithDelimiter(Instance.Keyword(Keyword.Delimiter, comments), (aas ?? copyWithDelimiterAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, delimiterExpr);
+            CreateCopyWithDelimiter(Instance.Keyword(Ast.Keyword.Delimiter, comments), (aas ?? copyWithDelimiterAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, delimiterExpr);
         [ExcludeFromCodeCoverage]
         internal PgCopyWithDelimiter CreateCopyWithDelimiter(PgKeyword delimiter, Option<SqlKeyword> aas, SqlExpr delimiterExpr) =>
             new PgCopyWithDelimiter(delimiter, aas, delimiterExpr);
         [ExcludeFromCodeCoverage]
         public PgCopyWithEncoding CopyWithEncoding(SqlExpr encodingExpr, Comments comments = null) =>
-            CreateCopyWithEncoding(Instance.Keyword(Keyword.Encoding, comments), encodingExpr);
+            CreateCopyWithEncoding(Instance.Keyword(Ast.Keyword.Encoding, comments), encodingExpr);
         [ExcludeFromCodeCoverage]
         internal PgCopyWithEncoding CreateCopyWithEncoding(PgKeyword encoding, SqlExpr encodingExpr) =>
             new PgCopyWithEncoding(encoding, encodingExpr);
@@ -171,7 +171,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithEscape CopyWithEscape(SqlExpr escapeExpr, bool? aas = null, Comments comments = null) =>
-            CreateCopyWithEscape(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Escape, comments), (aas ?? copyWithEscapeAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, escapeExpr);
+            CreateCopyWithEscape(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Escape, comments), (aas ?? copyWithEscapeAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, escapeExpr);
         [ExcludeFromCodeCoverage]
         internal PgCopyWithEscape CreateCopyWithEscape(SqlKeyword escape, Option<SqlKeyword> aas, SqlExpr escapeExpr) =>
             new PgCopyWithEscape(escape, aas, escapeExpr);
@@ -181,7 +181,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithForceNotNull CopyWithForceNotNull(SqlColumnNameList columnList = null, Comments comments = null) =>
-            CreateCopyWithForceNotNull(Instance.Keyword(Keyword.Force_not_null, comments), columnList ?? SqlEmit.Instance.ColumnNameList(default));
+            CreateCopyWithForceNotNull(Instance.Keyword(Ast.Keyword.Force_not_null, comments), columnList ?? SqlEmit.Instance.ColumnNameList(default));
         [ExcludeFromCodeCoverage]
         internal PgCopyWithForceNotNull CreateCopyWithForceNotNull(PgKeyword force_not_null, SqlColumnNameList columnList) =>
             new PgCopyWithForceNotNull(force_not_null, columnList);
@@ -191,7 +191,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithForceNull CopyWithForceNull(SqlColumnNameList columnList = null, Comments comments = null) =>
-            CreateCopyWithForceNull(Instance.Keyword(Keyword.Force_null, comments), columnList ?? SqlEmit.Instance.ColumnNameList(default));
+            CreateCopyWithForceNull(Instance.Keyword(Ast.Keyword.Force_null, comments), columnList ?? SqlEmit.Instance.ColumnNameList(default));
         [ExcludeFromCodeCoverage]
         internal PgCopyWithForceNull CreateCopyWithForceNull(PgKeyword force_null, SqlColumnNameList columnList) =>
             new PgCopyWithForceNull(force_null, columnList);
@@ -201,7 +201,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithForceQuote CopyWithForceQuote(Choice<SqlOperator, SqlColumnNameList> operatorOrColumn, Comments comments = null) =>
-            CreateCopyWithForceQuote(Instance.Keyword(Keyword.Force_quote, comments), operatorOrColumn);
+            CreateCopyWithForceQuote(Instance.Keyword(Ast.Keyword.Force_quote, comments), operatorOrColumn);
         [ExcludeFromCodeCoverage]
         internal PgCopyWithForceQuote CreateCopyWithForceQuote(PgKeyword force_quote, Choice<SqlOperator, SqlColumnNameList> operatorOrColumn) =>
             new PgCopyWithForceQuote(force_quote, operatorOrColumn);
@@ -217,13 +217,13 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithFreeze CopyWithFreeze(SqlExpr value = null, Comments comments = null) =>
-            CreateCopyWithFreeze(Instance.Keyword(Keyword.Freeze, comments), Option.New(value));
+            CreateCopyWithFreeze(Instance.Keyword(Ast.Keyword.Freeze, comments), Option.New(value));
         [ExcludeFromCodeCoverage]
         internal PgCopyWithFreeze CreateCopyWithFreeze(PgKeyword freeze, Option<SqlExpr> value) =>
             new PgCopyWithFreeze(freeze, value);
         [ExcludeFromCodeCoverage]
         public PgCopyWithHeader CopyWithHeader(Comments comments = null) =>
-            CreateCopyWithHeader(Instance.Keyword(Keyword.Header, comments));
+            CreateCopyWithHeader(Instance.Keyword(Ast.Keyword.Header, comments));
         [ExcludeFromCodeCoverage]
         internal PgCopyWithHeader CreateCopyWithHeader(PgKeyword header) =>
             new PgCopyWithHeader(header);
@@ -233,7 +233,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithHeaderExpr CopyWithHeaderExpr(Choice<SqlLiteralExpr, SqlKeyword> exprOrKeyword, Comments comments = null) =>
-            CreateCopyWithHeaderExpr(Instance.Keyword(Keyword.Header, comments), exprOrKeyword);
+            CreateCopyWithHeaderExpr(Instance.Keyword(Ast.Keyword.Header, comments), exprOrKeyword);
         [ExcludeFromCodeCoverage]
         internal PgCopyWithHeaderExpr CreateCopyWithHeaderExpr(PgKeyword header, Choice<SqlLiteralExpr, SqlKeyword> exprOrKeyword) =>
             new PgCopyWithHeaderExpr(header, exprOrKeyword);
@@ -243,7 +243,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithNull CopyWithNull(SqlExpr value, bool? aas = null, Comments comments = null) =>
-            CreateCopyWithNull(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments), (aas ?? copyWithNullAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, value);
+            CreateCopyWithNull(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments), (aas ?? copyWithNullAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, value);
         [ExcludeFromCodeCoverage]
         internal PgCopyWithNull CreateCopyWithNull(SqlKeyword @null, Option<SqlKeyword> aas, SqlExpr value) =>
             new PgCopyWithNull(@null, aas, value);
@@ -253,7 +253,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyWithQuote CopyWithQuote(SqlExpr value, bool? aas = null, Comments comments = null) =>
-            CreateCopyWithQuote(Instance.Keyword(Keyword.Quote, comments), (aas ?? copyWithQuoteAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, value);
+            CreateCopyWithQuote(Instance.Keyword(Ast.Keyword.Quote, comments), (aas ?? copyWithQuoteAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, value);
         [ExcludeFromCodeCoverage]
         internal PgCopyWithQuote CreateCopyWithQuote(PgKeyword quote, Option<SqlKeyword> aas, SqlExpr value) =>
             new PgCopyWithQuote(quote, aas, value);
@@ -279,7 +279,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public PgCopyDelimitersOption CopyDelimitersOption(SqlExpr expr, bool? @using = null, Comments comments = null) =>
-            CreateCopyDelimitersOption((@using ?? copyDelimitersOptionUsingDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Delimiters, comments), expr);
+            CreateCopyDelimitersOption((@using ?? copyDelimitersOptionUsingDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Delimiters, comments), expr);
         [ExcludeFromCodeCoverage]
         internal PgCopyDelimitersOption CreateCopyDelimitersOption(Option<SqlKeyword> @using, PgKeyword delimiters, SqlExpr expr) =>
             new PgCopyDelimitersOption(@using, delimiters, expr);

@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Support;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using System.Collections.Immutable;
-using SyntaxKind = Miberia.AnsiSql.AST.SqlSyntaxKind;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Pg.Sql.Ast {        
@@ -29,7 +27,7 @@ namespace Miberia.Pg.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public PgCopyWhereClauseOption CopyWhereClauseOption(SqlExpr condition, Comments comments = default(Comments)) {
           // WHERE is always emitted ahead of the condition and carries the comments.
-          return this.CreateCopyWhereClauseOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WHERE, comments), condition);
+          return this.CreateCopyWhereClauseOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Where, comments), condition);
         }
 
         [ExcludeFromCodeCoverage]
@@ -44,7 +42,7 @@ namespace Miberia.Pg.Sql.Ast {
           // without any caller change. A null parameter list becomes an empty sequence, so the
           // minimal result is a bare "()" with or without WITH. The same comments value is handed
           // to every token built here.
-          return this.CreateCopyWithClauseOption( (with ?? this.copyWithClauseOptionWithDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LEFT_PARENTHESIS, comments), (parameters == null ? Sequence<IPgCopyWithOption, SqlComma>.Empty : parameters), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RIGHT_PARENTHESIS, comments));
+          return this.CreateCopyWithClauseOption( (with ?? this.copyWithClauseOptionWithDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (parameters == null ? Sequence<IPgCopyWithOption, SqlComma>.Empty : parameters), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -55,7 +53,7 @@ namespace Miberia.Pg.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public PgCopyWithOption CopyWithOption(Comments comments = default(Comments)) {
           // This option consists of nothing but the WITH keyword.
-          return this.CreateCopyWithOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments));
+          return this.CreateCopyWithOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -78,7 +76,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgCopyQueryOption CopyQueryOption(Sequence<ISqlQuery> query = default(Sequence<ISqlQuery>), Comments comments = default(Comments)) {
           // The parentheses are always built around the query. A null query sequence becomes an
           // empty one, which gives "()".
-          return this.CreateCopyQueryOption(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LEFT_PARENTHESIS, comments), (query == null ? Sequence<ISqlQuery>.Empty : query), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RIGHT_PARENTHESIS, comments));
+          return this.CreateCopyQueryOption(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (query == null ? Sequence<ISqlQuery>.Empty : query), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -92,7 +90,7 @@ namespace Miberia.Pg.Sql.Ast {
           // copyStatementBinaryDefaultValue if binary is null, is true. The same comments value
           // goes to both keywords. A null copyOptions becomes an empty sequence, so the node never
           // holds a null list.
-          return this.CreateCopyStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.COPY, comments), (binary ?? this.copyStatementBinaryDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BINARY, comments) : Option<SqlKeyword>.Empty, targetOrSource, (copyOptions == null ? Sequence<IPgCopyOption>.Empty : copyOptions));
+          return this.CreateCopyStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Copy_, comments), (binary ?? this.copyStatementBinaryDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Binary, comments) : Option<SqlKeyword>.Empty, targetOrSource, (copyOptions == null ? Sequence<IPgCopyOption>.Empty : copyOptions));
         }
 
         [ExcludeFromCodeCoverage]
@@ -117,7 +115,7 @@ namespace Miberia.Pg.Sql.Ast {
           // The parentheses are always built. A null argument list becomes an empty sequence, so
           // "()" is the minimum output. The ORDER BY part sits inside the parentheses, after the
           // arguments.
-          return this.CreateAggregateArgumentListClause(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LEFT_PARENTHESIS, comments), (argument == null ? Sequence<PgAggregateArgument, SqlComma>.Empty : argument), Option.New<PgAggregateOrderBy>(orderBy), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RIGHT_PARENTHESIS, comments));
+          return this.CreateAggregateArgumentListClause(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (argument == null ? Sequence<PgAggregateArgument, SqlComma>.Empty : argument), Option.New<PgAggregateOrderBy>(orderBy), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -204,7 +202,7 @@ namespace Miberia.Pg.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public PgAggregateOptionClause AggregateOptionClause(Sequence<IPgAggregateOption, SqlComma> aggregateOption = default(Sequence<IPgAggregateOption, SqlComma>), Comments comments = default(Comments)) {
           // The parentheses are always built. A null option list becomes an empty sequence.
-          return this.CreateAggregateOptionClause(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LEFT_PARENTHESIS, comments), (aggregateOption == null ? Sequence<IPgAggregateOption, SqlComma>.Empty : aggregateOption), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RIGHT_PARENTHESIS, comments));
+          return this.CreateAggregateOptionClause(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (aggregateOption == null ? Sequence<IPgAggregateOption, SqlComma>.Empty : aggregateOption), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -216,7 +214,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgAggregateOrderBy AggregateOrderBy(Sequence<PgAggregateArgument, SqlComma> argument = default(Sequence<PgAggregateArgument, SqlComma>), Comments comments = default(Comments)) {
           // ORDER and BY are always emitted together. A null argument list becomes an empty
           // sequence, which would leave "ORDER BY" with nothing after it.
-          return this.CreateAggregateOrderBy(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ORDER, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BY, comments), (argument == null ? Sequence<PgAggregateArgument, SqlComma>.Empty : argument));
+          return this.CreateAggregateOrderBy(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Order, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), (argument == null ? Sequence<PgAggregateArgument, SqlComma>.Empty : argument));
         }
 
         [ExcludeFromCodeCoverage]
@@ -228,7 +226,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgCreateAggregateStatement CreateAggregateStatement(SqlName name, SqlOrReplace orReplace = default(SqlOrReplace), PgAggregateArgumentListClause argumentList = default(PgAggregateArgumentListClause), PgAggregateOptionClause aggregateOptions = default(PgAggregateOptionClause), Comments comments = default(Comments)) {
           // CREATE and AGGREGATE are always emitted, with the same comments value. OR REPLACE, the
           // argument list and the option clause are each wrapped with Option.New as passed.
-          return this.CreateCreateAggregateStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CREATE, comments), Option.New<SqlOrReplace>(orReplace), PgEmit.Instance.Keyword(Ast.Keyword.Aggregate, comments), name, Option.New<PgAggregateArgumentListClause>(argumentList), Option.New<PgAggregateOptionClause>(aggregateOptions));
+          return this.CreateCreateAggregateStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Option.New<SqlOrReplace>(orReplace), PgEmit.Instance.Keyword(Ast.Keyword.Aggregate, comments), name, Option.New<PgAggregateArgumentListClause>(argumentList), Option.New<PgAggregateOptionClause>(aggregateOptions));
         }
 
         [ExcludeFromCodeCoverage]
@@ -252,7 +250,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgOwnerAttribute OwnerAttribute(SqlName name, bool? equal = default(bool?), Comments comments = default(Comments)) {
           // OWNER is always emitted. The "=" sign depends on equal, or
           // ownerAttributeEqualDefaultValue when equal is null.
-          return this.CreateOwnerAttribute(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OWNER, comments), (equal ?? this.ownerAttributeEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, name);
+          return this.CreateOwnerAttribute(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Owner, comments), (equal ?? this.ownerAttributeEqualDefaultValue) ? (PgOperator)PgEmit.Instance.Operator(Ast.Operator.Equal, comments) : Option<PgOperator>.Empty, name);
         }
 
         [ExcludeFromCodeCoverage]
@@ -263,7 +261,7 @@ namespace Miberia.Pg.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public PgCostClause CostClause(SqlSignedNumericLiteral executionCost, Comments comments = default(Comments)) {
           // COST is always emitted, and the signed literal is stored as given.
-          return this.CreateCostClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.COST, comments), executionCost);
+          return this.CreateCostClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cost, comments), executionCost);
         }
 
         [ExcludeFromCodeCoverage]
@@ -289,7 +287,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgLeakproofClause LeakproofClause(bool? not = default(bool?), Comments comments = default(Comments)) {
           // NOT comes before LEAKPROOF and is included only when not, or
           // leakproofClauseNotDefaultValue, is true. LEAKPROOF itself is always emitted.
-          return this.CreateLeakproofClause((not ?? this.leakproofClauseNotDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NOT, comments) : Option<SqlKeyword>.Empty, PgEmit.Instance.Keyword(Ast.Keyword.Leakproof, comments));
+          return this.CreateLeakproofClause((not ?? this.leakproofClauseNotDefaultValue) ? (SqlKeyword)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments) : Option<SqlKeyword>.Empty, PgEmit.Instance.Keyword(Ast.Keyword.Leakproof, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -301,7 +299,7 @@ namespace Miberia.Pg.Sql.Ast {
         public PgParallelClause ParallelClause(PgParallelKeyword parallelMode = default(PgParallelKeyword), Comments comments = default(Comments)) {
           // PARALLEL is always emitted. The mode is wrapped as an option, so the keyword can stand
           // alone.
-          return this.CreateParallelClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PARALLEL, comments), Zenletia.Common.AST.Option.New<PgParallelKeyword>(parallelMode));
+          return this.CreateParallelClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Parallel, comments), Zenletia.Common.AST.Option.New<PgParallelKeyword>(parallelMode));
         }
 
         [ExcludeFromCodeCoverage]
@@ -336,7 +334,7 @@ namespace Miberia.Pg.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public PgRowsClause RowsClause(SqlSignedNumericLiteral resultRows, Comments comments = default(Comments)) {
           // ROWS is always emitted ahead of the signed literal.
-          return this.CreateRowsClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ROWS, comments), resultRows);
+          return this.CreateRowsClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rows, comments), resultRows);
         }
         #endregion
     }

@@ -32,7 +32,7 @@ public partial class PgEmit
         Comments? comments = null)
         =>
         CreateSupportFunctionClause(
-            Instance.Keyword(Keyword.Support, comments), 
+            Instance.Keyword(Ast.Keyword.Support, comments), 
             functioName);
 
     [ExcludeFromCodeCoverage]
@@ -119,7 +119,7 @@ public partial class PgEmit
             Option.New(properties),
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments),
             (concurrently ?? createIndexConcurrentlyDefaultValue) 
-                ? Instance.Keyword(Keyword.Concurrently, comments) 
+                ? Instance.Keyword(Ast.Keyword.Concurrently, comments) 
                 : Option<PgKeyword>.Empty,
             Option.New(ifNotExists),
             Option.New(indexName),
@@ -228,11 +228,11 @@ public partial class PgEmit
             tableName, 
             Option.New(@using),
             (lpar ?? tableIndexDefinitionLparDefaultValue)
-                ? SqlEmit.Instance.Punctuator(Punctuator.LeftParens, comments)
+                ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                 : Option<SqlPunctuator>.Empty,
             elementList ?? Sequence<SqlIndexElement, SqlComma>.Empty,
             (rpar ?? tableIndexDefinitionRparDefaultValue)
-                ? SqlEmit.Instance.Punctuator(Punctuator.RightParens, comments)
+                ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                 : Option<SqlPunctuator>.Empty);
 
     [ExcludeFromCodeCoverage]
@@ -260,7 +260,7 @@ public partial class PgEmit
         Comments? comments = null)
         =>
         CreateUnloggedStartOption(
-            Instance.LoggedUnloggedKeyword(LoggedUnloggedKeyword.Unlogged, comments));
+            Instance.LoggedUnloggedKeyword(Ast.LoggedUnloggedKeyword.Unlogged, comments));
 
     [ExcludeFromCodeCoverage]
     internal
@@ -386,9 +386,9 @@ public partial class PgEmit
         Comments? comments = null)
         =>
         CreateGeneratedAsStored(
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
             expr ?? SqlEmit.Instance.ParenthesizedExpr(null),
-            Instance.Keyword(Keyword.Stored, comments));
+            Instance.Keyword(Ast.Keyword.Stored, comments));
 
     [ExcludeFromCodeCoverage]
     internal
@@ -413,7 +413,7 @@ public partial class PgEmit
         =>
         CreateNoInheritOption(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments),
-            Instance.Keyword(Keyword.Inherit, comments));
+            Instance.Keyword(Ast.Keyword.Inherit, comments));
 
     [ExcludeFromCodeCoverage]
     internal
@@ -484,10 +484,10 @@ public partial class PgEmit
         Comments? comments = null)
         =>
         CreateInherits(
-            Instance.Keyword(Keyword.Inherits, comments),
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParens,comments),
+            Instance.Keyword(Ast.Keyword.Inherits, comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments),
             tableNames ?? Sequence<SqlName, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(Punctuator.RightParens,comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments));
 
     [ExcludeFromCodeCoverage]
     internal
@@ -519,9 +519,9 @@ public partial class PgEmit
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments),
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
             byOption,
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParens, comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
             elements ?? Sequence<ISqlPartitionByElement, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(Punctuator.RightParens, comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
     [ExcludeFromCodeCoverage]
     internal
@@ -626,9 +626,9 @@ public partial class PgEmit
         =>
         CreateWithClause(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParens,comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments),
             storageParameters ?? Sequence<SqlNameExprValue, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(Punctuator.RightParens,comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments));
 
     [ExcludeFromCodeCoverage]
     internal
@@ -655,7 +655,7 @@ public partial class PgEmit
         =>
         CreateWithOutClause(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Without, comments),
-            Instance.Keyword(Keyword.Oids, comments));
+            Instance.Keyword(Ast.Keyword.Oids, comments));
 
     [ExcludeFromCodeCoverage]
     internal
@@ -677,10 +677,10 @@ public partial class PgEmit
         Comments? comments = null)
         =>
         CreateIncludeParameter(
-            Instance.Keyword(Keyword.Include, comments), 
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParens, comments),
+            Instance.Keyword(Ast.Keyword.Include, comments), 
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
             columnName ?? Sequence<SqlName, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(Punctuator.RightParens, comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
     [ExcludeFromCodeCoverage]
     internal

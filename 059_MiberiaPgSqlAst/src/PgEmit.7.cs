@@ -28,7 +28,7 @@ namespace Miberia.Pg.Sql.Ast
             (
                 Option.New<SqlColumnNameList>(columnNameList),
                 (tableOptions == null ? Sequence<ISqlCreateTableOption>.Empty : tableOptions),
-                ((aas.HasValue ? aas.Value : asSubqueryTableContentAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty),
+                ((aas.HasValue ? aas.Value : asSubqueryTableContentAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty),
                 tableSubquery,
                 Option.New<SqlDataFillingOption>(withOrWithoutData)
             );

@@ -1,9 +1,6 @@
 namespace Miberia.Pg.Sql.Ast;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Extensions;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
 using SqlKeywordKind = Miberia.AnsiSql.AST.Keyword;
@@ -325,7 +322,7 @@ public partial class PgEmit : Emit
     {
         var with = SqlEmit.Instance.Keyword( SqlKeywordKind.With, comments);
         var admin = SqlEmit.Instance.Keyword( SqlKeywordKind.Admin, comments);
-        var option_ = SqlEmit.Instance.Keyword( SqlKeywordKind.Option, comments);
+        var option_ = SqlEmit.Instance.Keyword( SqlKeywordKind.Option_, comments);
 
         return CreateWithAdminOption(with, admin, option_);
     }
@@ -386,7 +383,7 @@ public partial class PgEmit : Emit
         // FROM and AS are each toggled separately from their own defaults; with both defaults
         // false and no arguments, neither keyword appears.
         var from_ = (from ?? this.prepareStatementFromDefaultValue) ? SqlEmit.Instance.Keyword( SqlKeywordKind.From, comments) : Option<SqlKeyword>.Empty;
-        var aas_ = (aas ?? this.prepareStatementAasDefaultValue) ? SqlEmit.Instance.Keyword( SqlKeywordKind.As, comments) : Option<SqlKeyword>.Empty;
+        var aas_ = (aas ?? this.prepareStatementAasDefaultValue) ? SqlEmit.Instance.Keyword( SqlKeywordKind.Aas, comments) : Option<SqlKeyword>.Empty;
 
         // The argument order differs from the public signature: the statement is passed last,
         // after the optional keywords, matching the token order of the node.
@@ -410,10 +407,10 @@ public partial class PgEmit : Emit
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public PgFunctionCast FunctionCast(SqlTypeAliasKeywordBase type, SqlExpr expr, Comments comments = default)
     {
-        var lpar = SqlEmit.Instance.Punctuator( SqlPunctuatorKind.LeftParen, comments);
+        var lpar = SqlEmit.Instance.Punctuator( SqlPunctuatorKind.Lpar, comments);
         // The same comments are attached to both parentheses, so a non-empty comments value
         // appears before each of them.
-        var rpar = SqlEmit.Instance.Punctuator( SqlPunctuatorKind.RightParen, comments);
+        var rpar = SqlEmit.Instance.Punctuator( SqlPunctuatorKind.Rpar, comments);
 
         return CreateFunctionCast(type, lpar, expr, rpar);
     }
@@ -567,7 +564,7 @@ public partial class PgEmit : Emit
         var only_ = (only ?? this.tableOrQueryFactorOnlyDefaultValue) ? SqlEmit.Instance.Keyword( SqlKeywordKind.Only, comments) : Option<SqlKeyword>.Empty;
         // The asterisk is built as an operator token, not a punctuator, so the Option type here is
         // SqlOperator.
-        var multiply_ = (multiply ?? this.tableOrQueryFactorMultiplyDefaultValue) ? SqlEmit.Instance.Operator( SqlOperatorKind.Asterisk, comments) : Option<SqlOperator>.Empty;
+        var multiply_ = (multiply ?? this.tableOrQueryFactorMultiplyDefaultValue) ? SqlEmit.Instance.Operator( SqlOperatorKind.Multiply, comments) : Option<SqlOperator>.Empty;
 
         // The cast to object forces a reference null check, so a null options argument becomes the
         // empty sequence and any given sequence, even an empty one, is passed through unchanged.

@@ -122,9 +122,9 @@ public partial class PgEmit : Zenletia.Common.AST.Emit
             alter: Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments),
             aggregate: Instance.Keyword(Miberia.Pg.Sql.Ast.Keyword.Aggregate, comments),
             name: name,
-            lpar: Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Left, comments),
+            lpar: Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             aggregateSignature: aggregateSignature,
-            rpar: Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Right, comments),
+            rpar: Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
             alterStatementAction: alterStatementAction
         );
     }
@@ -428,9 +428,9 @@ public partial class PgEmit : Zenletia.Common.AST.Emit
             add: Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments),
             column: ((!column.HasValue ? this.addTableElementColumnDefaultValue : column.Value) ? Zenletia.Common.AST.Option.New(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Column, comments)) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty),
             ifExists: Zenletia.Common.AST.Option.New(ifExists),
-            lpar: ((!lpar.HasValue ? this.addTableElementLparDefaultValue : lpar.Value) ? Zenletia.Common.AST.Option.New(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Left, comments)) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty),
+            lpar: ((!lpar.HasValue ? this.addTableElementLparDefaultValue : lpar.Value) ? Zenletia.Common.AST.Option.New(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments)) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty),
             elements: elements == null ? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlAddColumnElement, Miberia.AnsiSql.AST.SqlComma>.Empty : elements,
-            rpar: ((!rpar.HasValue ? this.addTableElementRparDefaultValue : rpar.Value) ? Zenletia.Common.AST.Option.New(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Right, comments)) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty)
+            rpar: ((!rpar.HasValue ? this.addTableElementRparDefaultValue : rpar.Value) ? Zenletia.Common.AST.Option.New(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty)
         );
     }
 

@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensions;
 using Miberia.AnsiSql;
 
 namespace Miberia.Pg.Sql.Ast 

@@ -42,7 +42,7 @@ namespace Miberia.Pg.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected PgExcludeBody(PgExcludeElement excludeElement, SqlKeyword with, PgExcludeOperatorProcessor @operator, int __filler) : base(default)
+        protected PgExcludeBody(PgExcludeElement excludeElement, SqlKeyword with, PgExcludeOperatorProcessor @operator, int __filler) : base(0)
         {
             ExcludeElement = excludeElement;
             With = with;

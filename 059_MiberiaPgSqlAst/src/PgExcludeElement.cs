@@ -2,9 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Symbols;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
@@ -73,6 +71,12 @@ namespace Miberia.Pg.Sql.Ast
         /// <summary>
         /// Do not use directly.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PgExcludeElement(Choice<SqlName, SqlExpr> excludeElementOption, Option<SqlName> opclass, Option<SqlDirection> ascOrDesc, Option<PgNullsClause> nulls) : this(MemberValidation(excludeElementOption) ? excludeElementOption : default, opclass, ascOrDesc, nulls, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PgExcludeElement(Choice<SqlName, SqlExpr> excludeElementOption, Option<SqlName> opclass, Option<SqlDirection> ascOrDesc, Option<PgNullsClause> nulls, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(excludeElementOption) ? excludeElementOption : default, opclass, ascOrDesc, nulls) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected PgExcludeElement(
             Choice<SqlName, SqlExpr> excludeElementOption,
@@ -192,7 +196,7 @@ namespace Miberia.Pg.Sql.Ast
             // A choice whose Kind is None means "keep the current value"; for the Options, a null
             // nullable means keep, while a supplied empty Option clears the member.
             var result = PgEmit.Instance.CreateExcludeElement(
-                excludeElementOption.Kind != Choice.Kind.None ? excludeElementOption : this.ExcludeElementOption,
+                excludeElementOption.Kind != ChoiceKind.None ? excludeElementOption : this.ExcludeElementOption,
                 opclass.HasValue ? opclass.Value : this.Opclass,
                 ascOrDesc.HasValue ? ascOrDesc.Value : this.AscOrDesc,
                 nulls.HasValue ? nulls.Value : this.Nulls

@@ -4,13 +4,9 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Outcomes;
-using Zenletia.Common.Translation.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using EvaluationContext = Zenletia.Common.Diagnostics.IEvaluationContext;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -34,6 +30,12 @@ namespace Miberia.Pg.Sql.Ast
 
         public const string NodeName = "ExternalSecurityClause";
         static readonly Nil InitToken;
+        [ExcludeFromCodeCoverage]
+        internal PgExternalSecurityClause(Option<SqlKeyword> external, SqlSecurityClause securityClause) : this(MemberValidation(securityClause) ? external : default, securityClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgExternalSecurityClause(Option<SqlKeyword> external, SqlSecurityClause securityClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(securityClause) ? external : default, securityClause) { }
+
         [ExcludeFromCodeCoverage]
         protected PgExternalSecurityClause(Option<SqlKeyword> external, SqlSecurityClause securityClause, int __filler)
             : base(0)
@@ -148,7 +150,7 @@ namespace Miberia.Pg.Sql.Ast
         public PgExternalSecurityClause Copy(bool? external = null, SqlSecurityClause securityClause = null, ICopyTrackerTokenSource trackerTokenSource = null) {
             var copy = PgEmit.Instance.CreateExternalSecurityClause(
                                        (external != null ?
-                                           external.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.EXTERNAL : (Option<SqlKeyword>)Option.Empty :
+                                           external.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.External : (Option<SqlKeyword>)Option.Empty :
                                            this.External),
                                        securityClause ?? this.SecurityClause);
             // Records the link from this node to the copy for whoever supplied trackerTokenSource.

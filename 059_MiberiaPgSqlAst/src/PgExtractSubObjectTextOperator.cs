@@ -4,6 +4,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast;
 
@@ -37,7 +38,7 @@ public class PgExtractSubObjectTextOperator : PgBinaryOperatorBase
     /// <summary>
     /// Binary-operator precedence.
     /// </summary>
-    protected override Precedence Precedence => Precedence.Typecast;
+    protected override Precedence Precedence => Precedence.Primary;
 
     #region CodeDom Constructors
     /// <summary>

@@ -169,7 +169,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// </summary>
 		public PgForLockingClause Copy(SqlLockStrengthBase lockStrength = null, bool? of = null, Option<SqlExpr>? expr = null, Sequence<SqlName, SqlComma> nameSequence = null, Option<PgWaitOption>? waitOption = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var result = PgEmit.Instance.CreateForLockingClause(For, lockStrength ?? LockStrength, of == null ? Of : of.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.OF : (Option<SqlKeyword>)Option.Empty, expr != null ? expr.Value : Expr, nameSequence ?? NameSequence, waitOption != null ? waitOption.Value : WaitOption);
+			var result = PgEmit.Instance.CreateForLockingClause(For, lockStrength ?? LockStrength, of == null ? Of : of.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Of : (Option<SqlKeyword>)Option.Empty, expr != null ? expr.Value : Expr, nameSequence ?? NameSequence, waitOption != null ? waitOption.Value : WaitOption);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

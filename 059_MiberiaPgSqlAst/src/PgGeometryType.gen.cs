@@ -9,6 +9,7 @@ namespace Miberia.Pg.Sql.Ast
 	using System;
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;
+	using Zenletia.Common;
 
 	///	<summary>
 	///	<c>GeometryType :== (Public)? (Dot)? ('Geometry') (GeometryTypeParameters)?</c>
@@ -20,13 +21,13 @@ namespace Miberia.Pg.Sql.Ast
 		/// any node of this type exists. Every constructor touches it so that no construction path
 		/// skips that setup.
 		/// </summary>
-		[ExcludeFromCodeCoverage] private static readonly Nil initToken = PgLanguageServices.InitToken;
+		 private static readonly Nil initToken = PgLanguageServices.InitToken;
 		public readonly Option<SqlKeyword> Public;
 		public readonly Option<SqlOperator> Dot;
 		public readonly SqlKeyword Geometry;
 		public readonly Option<PgGeometryTypeParameters> Parameters;
 
-		public override SqlType Value { get { return SqlType.DataType; } }
+		public override SqlType Value { get { return SqlType.Geometry; } }
 		public const string NodeName = "GeometryType";
 		public override string GetName(NameFormat format) { return "Geometry"; }
 
@@ -38,6 +39,12 @@ namespace Miberia.Pg.Sql.Ast
 			if (geometry == null) throw new ArgumentNullException("Geometry", "PgGeometryType must not contain null members.");
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal PgGeometryType(Option<SqlKeyword> @public, Option<SqlOperator> dot, SqlKeyword geometry, Option<PgGeometryTypeParameters> parameters) : this(MemberValidation(geometry) ? @public : default, dot, geometry, parameters, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PgGeometryType(Option<SqlKeyword> @public, Option<SqlOperator> dot, SqlKeyword geometry, Option<PgGeometryTypeParameters> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(geometry) ? @public : default, dot, geometry, parameters) { }
+
 		[ExcludeFromCodeCoverage]
 		protected PgGeometryType(Option<SqlKeyword> @public, Option<SqlOperator> dot, SqlKeyword geometry, Option<PgGeometryTypeParameters> parameters, int __filler)
 			: base(0)
@@ -92,7 +99,6 @@ namespace Miberia.Pg.Sql.Ast
 		}
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 4; } }
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory? factory = null;
 		[ExcludeFromCodeCoverage]
 		public static Factory<PgGeometryType, Builder> Factory
@@ -105,8 +111,8 @@ namespace Miberia.Pg.Sql.Ast
 		public PgGeometryType Copy(bool? @public = null, bool? dot = null, Option<PgGeometryTypeParameters>? parameters = null, ICopyTrackerTokenSource? trackerTokenSource = null)
 		{
 			var copy = PgEmit.Instance.CreateGeometryType(
-				@public: @public == true ? SqlKeyword.Public : @public == false ? Option.Empty : this.Public,
-				dot: dot == true ? SqlOperator.Dot : dot == false ? Option.Empty : this.Dot,
+				@public: @public == true ? (SqlKeyword)AnsiSql.AST.Keyword.Public : @public == false ? Option.Empty : this.Public,
+				dot: dot == true ? (SqlOperator)AnsiSql.AST.Operator.Dot : dot == false ? Option.Empty : this.Dot,
 				geometry: this.Geometry,
 				parameters: parameters ?? this.Parameters);
 			// Records the new node against its source so that copy tracking can relate the two.

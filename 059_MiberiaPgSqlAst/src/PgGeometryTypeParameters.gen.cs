@@ -9,6 +9,7 @@ namespace Miberia.Pg.Sql.Ast
 	using System;
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;
+	using Zenletia.Common;
 
 	///	<summary>
 	///	<c>GeometryTypeParameters :== '(' GeometryTypeKeyword ',' <see cref="SqlSignedNumericLiteral"/> ')'</c>
@@ -19,7 +20,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// Reading the shared init token forces PgLanguageServices static setup before
 		/// construction. Each constructor touches it for that reason.
 		/// </summary>
-		[ExcludeFromCodeCoverage] private static readonly Nil initToken = PgLanguageServices.InitToken;
+		 private static readonly Nil initToken = PgLanguageServices.InitToken;
 		public readonly SqlPunctuator Lpar;
 		public readonly PgGeometryTypeKeyword Type;
 		public readonly SqlPunctuator Comma;
@@ -64,15 +65,7 @@ namespace Miberia.Pg.Sql.Ast
 		}
 		[ExcludeFromCodeCoverage]
 		internal PgGeometryTypeParameters(SqlPunctuator lpar, PgGeometryTypeKeyword type, SqlPunctuator comma, SqlSignedNumericLiteral srid, SqlPunctuator rpar, ref LocationInfo locationInfo)
-			: this
-			(
-				locationInfo: ref locationInfo,
-				lpar: MemberValidation(lpar, type, comma, srid, rpar) ? lpar : null,
-				type: type,
-				comma: comma,
-				srid: srid,
-				rpar: rpar
-			)
+			: this(ref locationInfo, MemberValidation(lpar, type, comma, srid, rpar) ? lpar : null, type, comma, srid, rpar)
 		{
 		}
 		[ExcludeFromCodeCoverage]
@@ -121,7 +114,6 @@ namespace Miberia.Pg.Sql.Ast
 		}
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 5; } }
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory? factory = null;
 		[ExcludeFromCodeCoverage]
 		public static Factory<PgGeometryTypeParameters, Builder> Factory

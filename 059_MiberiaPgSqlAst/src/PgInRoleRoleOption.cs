@@ -6,14 +6,9 @@ using System.Diagnostics.Contracts;
 using System.Runtime.CompilerServices;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.InterfaceAdapters;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.ExceptionServices;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Transformations;
-using Zenletia.Common.Resources;
-using CommentFactory = Miberia.AnsiSql.AST.SqlCommentCompoundFactory;
 namespace Miberia.Pg.Sql.Ast
 {
 #region Node
@@ -55,6 +50,12 @@ namespace Miberia.Pg.Sql.Ast
     /// The trailing int only separates this overload from the others. It skips MemberValidation, so
     /// the deserializer can rebuild nodes without the null checks.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal PgInRoleRoleOption(Option<SqlKeyword> @in, SqlKeyword role, SqlNameList nameList) : this(MemberValidation(role, nameList) ? @in : default, role, nameList, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal PgInRoleRoleOption(Option<SqlKeyword> @in, SqlKeyword role, SqlNameList nameList, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(role, nameList) ? @in : default, role, nameList) { }
+
     protected
     PgInRoleRoleOption(Option<SqlKeyword> @in, SqlKeyword role, SqlNameList nameList, int __filler)
       : base(0)
@@ -252,7 +253,7 @@ namespace Miberia.Pg.Sql.Ast
       // A null @in keeps the current IN option, true forces a fresh IN keyword and false removes
       // it. Role is always taken from this node because the builder has no way to change it.
       var copy = PgEmit.Instance.CreateInRoleRoleOption(
-                      @in.HasValue ? @in.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.In : (Option<SqlKeyword>)Option.Empty : this.In,
+                      @in.HasValue ? @in.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.In : (Option<SqlKeyword>)Option.Empty : this.In,
                       Role,
                       nameList ?? this.NameList);
     this.TrackCopy(copy, trackerTokenSource);

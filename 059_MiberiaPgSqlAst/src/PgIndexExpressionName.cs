@@ -98,7 +98,6 @@ namespace Miberia.Pg.Sql.Ast
         protected override int SlotCount => 2;
 
         /// <internalonly/>
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
         /// <internalonly/>
         [ExcludeFromCodeCoverage]

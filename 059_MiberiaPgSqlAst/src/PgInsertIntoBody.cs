@@ -49,6 +49,12 @@ public class PgInsertIntoBody : SqlInsertIntoBody
     /// receives 0 the same way.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal PgInsertIntoBody(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<SqlAsCorrelationName> correlationName, Option<SqlInsertIntoValues> insertBody, Option<PgOnConflictClause> onConflictClause, Option<PgReturningClause> returning) : this(MemberValidation(insertionTarget) ? into : default, insertionTarget, correlationName, insertBody, onConflictClause, returning, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal PgInsertIntoBody(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<SqlAsCorrelationName> correlationName, Option<SqlInsertIntoValues> insertBody, Option<PgOnConflictClause> onConflictClause, Option<PgReturningClause> returning, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(insertionTarget) ? into : default, insertionTarget, correlationName, insertBody, onConflictClause, returning) { }
+
+    [ExcludeFromCodeCoverage]
     protected PgInsertIntoBody(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<SqlAsCorrelationName> correlationName, Option<SqlInsertIntoValues> insertBody, Option<PgOnConflictClause> onConflictClause, Option<PgReturningClause> returning, int __filler) 
         : base(into, insertionTarget, insertBody, 0) 
     {
@@ -148,7 +154,7 @@ public class PgInsertIntoBody : SqlInsertIntoBody
         if (into.HasValue)
         {
             if (into.Value)
-                intoKeyword = (Option<SqlKeyword>)(SqlKeyword)Keyword.INTO;
+                intoKeyword = (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Into;
             else
                 intoKeyword = (Option<SqlKeyword>)Option.Empty;
         }

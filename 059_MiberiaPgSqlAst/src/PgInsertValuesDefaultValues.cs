@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -53,7 +53,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// either returns true or throws.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		internal PgInsertValuesDefaultValues(Option<SqlInsertColumnList> columnList, SqlKeyword @default, SqlKeyword values) : this(MemberValidation(@default, values) ? columnList : null, @default, values, 0)
+		internal PgInsertValuesDefaultValues(Option<SqlInsertColumnList> columnList, SqlKeyword @default, SqlKeyword values) : this(MemberValidation(@default, values) ? columnList : default, @default, values, 0)
 		{
 		}
 
@@ -91,7 +91,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// reference.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		internal PgInsertValuesDefaultValues(Option<SqlInsertColumnList> columnList, SqlKeyword @default, SqlKeyword values, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@default, values) ? columnList : null, @default, values)
+		internal PgInsertValuesDefaultValues(Option<SqlInsertColumnList> columnList, SqlKeyword @default, SqlKeyword values, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@default, values) ? columnList : default, @default, values)
 		{
 		}
 

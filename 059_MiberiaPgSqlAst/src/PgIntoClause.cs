@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.PseudoParser;
 using Zenletia.Common.Serialization;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
@@ -161,7 +160,7 @@ namespace Miberia.Pg.Sql.Ast
 				table == null
 					? Table
 					: table.Value
-						? (Option<SqlKeyword>)(SqlKeyword)Keyword.Table
+						? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Table
 						: Option.Empty,
 				arguments ?? Arguments
 				);

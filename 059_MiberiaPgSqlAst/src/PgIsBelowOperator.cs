@@ -5,6 +5,7 @@ using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -38,7 +39,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// Shares the Namespace precedence level; changing it alters where parentheses are
 			// needed when the node is printed next to other operators.
-			get { return AnsiSql.AST.Precedence.Namespace; }
+			get { return AnsiSql.AST.Precedence.RelationalAndTypeTesting; }
 		}
 
 		/// <summary>

@@ -1,9 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Annotations;
-using Zenletia.Common.Code;
-using Zenletia.Common.Code.NameBuilders;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -183,7 +179,7 @@ namespace Miberia.Pg.Sql.Ast
 			var result = PgEmit.Instance.CreateIsDistinctFrom
 			(
 				this.Is,
-				not.HasValue ? (not.Value ? (Option<SqlKeyword>)Keyword.NOT : ((Option<SqlKeyword>)Option.Empty)) : this.Not,
+				not.HasValue ? (not.Value ? (Option<SqlKeyword>)AnsiSql.AST.Keyword.Not : ((Option<SqlKeyword>)Option.Empty)) : this.Not,
 				this.Distinct,
 				this.From,
 				expression ?? this.Expression

@@ -6,6 +6,7 @@ using Zenletia.Common.Tools;
 
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -20,7 +21,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         public PgOperator QuestionMark => Operator;
 
-        protected override AnsiSql.AST.Precedence Precedence => AnsiSql.AST.Precedence.DistinctOperator;
+        protected override AnsiSql.AST.Precedence Precedence => AnsiSql.AST.Precedence.RelationalAndTypeTesting;
 
         /// <summary>
         /// Validates before chaining. MemberValidation either throws or returns true, so the

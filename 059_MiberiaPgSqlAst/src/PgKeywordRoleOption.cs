@@ -6,14 +6,9 @@ using System.Diagnostics.Contracts;
 using System.Runtime.CompilerServices;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.InterfaceAdapters;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.ExceptionServices;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Transformations;
-using Zenletia.Common.Resources;
-using CommentFactory = Miberia.AnsiSql.AST.SqlCommentCompoundFactory;
 namespace Miberia.Pg.Sql.Ast
 {
 #region Node

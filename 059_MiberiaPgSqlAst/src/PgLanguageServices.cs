@@ -32,14 +32,14 @@ namespace Miberia.Pg.Sql.Ast
 		/// <summary>
 		/// Block comments use a single open/close pair.
 		/// </summary>
-		protected override ImmutableArray<(string open, string close)> InitBlockCommentMarks()
+		protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
 			=> ImmutableArray.Create<(string, string)>(("/*", "*/"));
 
 		/// <summary>
 		/// Commented-out tree nodes are wrapped in "--" on both sides. No closing marker is used,
 		/// so such a comment ends at the end of the line.
 		/// </summary>
-		protected override (string Open, string Close, string EndsClosure) InitCommentedAstMarks()
+		protected override (string, string, string) InitCommentedAstMarks()
 			=> ("--", "--", null);
 
 		/// <summary>
@@ -48,9 +48,9 @@ namespace Miberia.Pg.Sql.Ast
 		/// treated as a line end.
 		/// </summary>
 		protected override EolFinder CreateEolFinder() => new(
-			nestingComments: true,
-			paragraphSeparator: true,
-			eols: '\r', '\n', '\u0085', '\u2028', '\u2029');
+			true,
+			true,
+			'\r', '\n', '\u0085', '\u2028', '\u2029');
 
 		/// <summary>
 		/// Builds the whole node-kind description in one step and writes it into the caller's out
@@ -151,7 +151,7 @@ namespace Miberia.Pg.Sql.Ast
 			new int[] { ReturningClause }, new int[] { ReturnsDataType }, new int[] { RowLevelSecurity }, new int[] { RowsFromStatement }, 
 			new int[] { SetClause }, new int[] { SetData }, new int[] { SetResetExpression }, new int[] { SkipLocked }, new int[] { Stat }, 
 			new int[] { TableClause }, new int[] { TimestampLiteral }, new int[] { TriggerExecuteFunction }, new int[] { UsingIndex }, 
-			new int[] { UsingItem }, new int[] { UsingOperator }, new int[] { ValuesQuery }, new int[] { VariadicParameterMode }, 
+			new int[] { UsingItem }, new int[] { PgTaggedConstants.UsingOperator }, new int[] { ValuesQuery }, new int[] { VariadicParameterMode }, 
 			new int[] { WhenClause }, new int[] { BetweenPredicatePart2 }, new int[] { LikePredicate }, new int[] { Predicate }, 
 			new int[] { AtomicProcedureBody }, new int[] { CompoundStat }, new int[] { CreateProcedure }, 
 			new int[] { ExternalSecurityClause }, new int[] { SetClauseRoutineCharacteristic }, new int[] { TransformClause }, 
@@ -166,17 +166,17 @@ namespace Miberia.Pg.Sql.Ast
 			new int[] { PseudoTypes }, new int[] { SimpleDataType }, new int[] { VarbitType }, new int[] { UpdateRowClause }, new int[] { UpdateTargetName }, 
 			new int[] { UpdateTargetOnly },
 
-			new int[] { ActionKeyword }, new int[] { AfterOrBeforeKeyword }, new int[] { AggregateOptionKeyword }, new int[] { AllSchemaObjectKeyword }, new int[] { AllUserKeyword },
-			new int[] { AnalyseOrAnalyzeKeyword }, new int[] { ClassFamilyKeyword }, new int[] { ClusterOidsKeyword }, new int[] { CommentOnObjectKeyword },
+			new int[] { ActionKeyword }, new int[] { AfterOrBeforeKeyword }, new int[] { AggregateOptionKeyword }, new int[] { AllSchemaObjectKeyword }, new int[] { PgTaggedConstants.AllUserKeyword },
+			new int[] { AnalyseOrAnalyzeKeyword }, new int[] { ClassFamilyKeyword }, new int[] { PgTaggedConstants.ClusterOidsKeyword }, new int[] { CommentOnObjectKeyword },
 			new int[] { CommentOnObjectOnKeyword }, new int[] { CommentOnTextKeyword }, new int[] { ConcurrentlyFinalizeKeyword }, new int[] { CreateUserKeyword }, 
-			new int[] { DataTableKeyword }, new int[] { DefaultFullNothingKeyword }, new int[] { DeferredOrImmediateKeyword }, new int[] { DeleteOrPreserveKeyword }, 
+			new int[] { DataTableKeyword }, new int[] { PgTaggedConstants.DefaultFullNothingKeyword }, new int[] { DeferredOrImmediateKeyword }, new int[] { DeleteOrPreserveKeyword }, 
 			new int[] { ExcludeOperatorProcessor }, new int[] { FinalFuncModifyKeyword }, new int[] { FirstOrLastKeyword }, new int[] { GeometryTypeKeyword }, 
-			new int[] { GlobalOrLocalKeyword }, new int[] { InOrVariadicKeyword }, new int[] { IsOrNotKeyword }, new int[] { Keyword }, new int[] { LanguageNameKeyword }, 
-			new int[] { LikeOperator }, new int[] { LikeOptionKeyword }, new int[] { LoggedUnloggedKeyword }, new int[] { MaxvalueOrMinvalueKeyword }, 
-			new int[] { ObjectIdentifierTypeKeyword }, new int[] { Operator }, new int[] { OwnerToKeyword }, new int[] { ParallelKeyword }, 
-			new int[] { PredicateKeyword }, new int[] { PseudoTypeKeyword }, new int[] { Punctuator }, new int[] { RaiseLevelKeyword }, 
-			new int[] { RangeOrListOrHashKeyword }, new int[] { ReferenceKeyword }, new int[] { ReplicaAlwaysKeyword }, new int[] { RoleSpecificationKeyword }, 
-			new int[] { RowTypeOrTypeKeyword }, new int[] { SelectIntoKeyword }, new int[] { SetResetKeyword }, new int[] { SetStorageKeyword }, new int[] { TypeAliasKeyword }, 
+			new int[] { GlobalOrLocalKeyword }, new int[] { InOrVariadicKeyword }, new int[] { PgTaggedConstants.IsOrNotKeyword }, new int[] { PgTaggedConstants.Keyword }, new int[] { LanguageNameKeyword }, 
+			new int[] { LikeOperator }, new int[] { LikeOptionKeyword }, new int[] { PgTaggedConstants.LoggedUnloggedKeyword }, new int[] { MaxvalueOrMinvalueKeyword }, 
+			new int[] { ObjectIdentifierTypeKeyword }, new int[] { PgTaggedConstants.Operator }, new int[] { PgTaggedConstants.OwnerToKeyword }, new int[] { ParallelKeyword }, 
+			new int[] { PredicateKeyword }, new int[] { PseudoTypeKeyword }, new int[] { PgTaggedConstants.Punctuator }, new int[] { RaiseLevelKeyword }, 
+			new int[] { RangeOrListOrHashKeyword }, new int[] { ReferenceKeyword }, new int[] { PgTaggedConstants.ReplicaAlwaysKeyword }, new int[] { RoleSpecificationKeyword }, 
+			new int[] { RowTypeOrTypeKeyword }, new int[] { SelectIntoKeyword }, new int[] { SetResetKeyword }, new int[] { PgTaggedConstants.SetStorageKeyword }, new int[] { TypeAliasKeyword }, 
 			new int[] { UserDefinedOperator }, new int[] { CompoundAssignmentOperator }, new int[] { UsingOperatorProcessor }, 
 			new int[] { BitStringLiteral }, new int[] { DollarStringLiteral }, new int[] { EStringLiteral }, 
 
@@ -265,12 +265,12 @@ namespace Miberia.Pg.Sql.Ast
 			ExprByQuery, ForLockingClause, ForQueryOrExecute, ForRangeBody, InsertIntoBody, LimitClauseAll, LocalVariableDeclare, 
 			NullPredicateIsOrNotNull, OnConstraintClause, OnlyTableClause, ParameterDeclarationValue, PercRowTypeOrTypeAttribute, PerformQuery, 
 			RefreshMaterializedView, ReturningClause, ReturnsDataType, RowsFromStatement, SetClause, Stat, TableClause, TimestampLiteral, 
-			TriggerExecuteFunction, UsingItem, UsingOperator, VariadicParameterMode, BetweenPredicatePart2, LikePredicate, Predicate, AtomicProcedureBody, 
+			TriggerExecuteFunction, UsingItem, PgTaggedConstants.UsingOperator, VariadicParameterMode, BetweenPredicatePart2, LikePredicate, Predicate, AtomicProcedureBody, 
 			CompoundStat, CreateProcedure, ExternalSecurityClause, SetClauseRoutineCharacteristic, TransformClause, RaiseStat, IntoClause, 
 			NestedQuery, OnExpression, SelectExpr, SetQuantifierDistinct, NameWithAsterisk, RevokeOperationOption, TruncateTableStatement, 
 			ArraySizeType, ArrayType, BitStringLiteralExpr, BitVaryingType, DollarStringLiteralExpr, EStringLiteralExpr, GeometryType, GeometryTypeParameters, 
 			ObjectIdentifierType, PseudoTypes, SimpleDataType, VarbitType, UpdateRowClause, UpdateTargetName, UpdateTargetOnly, 
-			WithTableOption, BinaryOperatorBase, UnaryExpr, Compound, LanguageName, LockStrength, SetQuery, WaitOption,
+			WithTableOption, BinaryOperatorBase, UnaryExpr, PgTaggedConstants.Compound, PgTaggedConstants.LanguageName, LockStrength, SetQuery, WaitOption,
 
 			SqlTaggedConstants.AlterRoutineStatement, 1, AlterRoutineStatement,
 			SqlTaggedConstants.AddColumnElement, 1, AddColumnTableConstraint,
@@ -291,7 +291,7 @@ namespace Miberia.Pg.Sql.Ast
 			SqlTaggedConstants.DropTableElement, 1, DropTableConstraintDefinition,
 			SqlTaggedConstants.Query, 3, AnalyzeStatement, NestedQuery, SetQuery,
 			SqlTaggedConstants.DataManipulationLanguage, 6, AnalyzeStatement, LockTable, Delete, NestedQuery, TruncateTableStatement, SetQuery,
-			SqlTaggedConstants.Atom, 7, Keyword, Operator, Punctuator, TypeAliasKeyword, BitStringLiteral, DollarStringLiteral, EStringLiteral,
+			SqlTaggedConstants.Atom, 7, PgTaggedConstants.Keyword, PgTaggedConstants.Operator, PgTaggedConstants.Punctuator, TypeAliasKeyword, BitStringLiteral, DollarStringLiteral, EStringLiteral,
 			SqlTaggedConstants.TypeAliasKeywordBase, 1, TypeAliasKeyword, 
 			SqlTaggedConstants.Keyword, 1, TypeAliasKeyword, 
 			SqlTaggedConstants.WhereClause, 1, CopyWhereClauseOption,
@@ -363,7 +363,7 @@ namespace Miberia.Pg.Sql.Ast
 			SqlTaggedConstants.LiteralExpr, 1, TimestampLiteral,
 			SqlTaggedConstants.TriggeredStatement, 1, TriggerExecuteFunction,
 			SqlTaggedConstants.UsingItem, 1, UsingItem,
-			SqlTaggedConstants.Direction, 1, UsingOperator,
+			SqlTaggedConstants.Direction, 1, PgTaggedConstants.UsingOperator,
 			SqlTaggedConstants.BaseParameterMode, 1, VariadicParameterMode,
 			SqlTaggedConstants.BetweenPredicatePart2, 1, BetweenPredicatePart2,
 			SqlTaggedConstants.Predicate, 2, LikePredicate, Predicate,
@@ -385,7 +385,7 @@ namespace Miberia.Pg.Sql.Ast
 			SqlTaggedConstants.SimpleDataType, 1, SimpleDataType,
 			SqlTaggedConstants.UpdateTargetName, 1, UpdateTargetName,
 			SqlTaggedConstants.UpdateTarget, 2, UpdateTargetName, UpdateTargetOnly, 
-			SqlTaggedConstants.LanguageName, 1, LanguageName,
+			SqlTaggedConstants.LanguageName, 1, PgTaggedConstants.LanguageName,
 			SqlTaggedConstants.LockStrengthBase, 1, LockStrength
 			
 			
@@ -586,6 +586,9 @@ namespace Miberia.Pg.Sql.Ast
 		/// singleton exists. The returned token is stored only to force Init to run inside the type
 		/// initializer.
 		/// </summary>
+		public static PgLanguageServices Instance;
+		internal static Nil InitToken;
+
 		static PgLanguageServices() { Instance = new(); InitToken = Init(); }
 	}
 }

@@ -4,6 +4,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -31,6 +32,12 @@ namespace Miberia.Pg.Sql.Ast
 			if (leakproof == null) throw new ArgumentNullException("Leakproof", "PgLeakproofClause must not contain null members.");
 			return true;
 		}
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal PgLeakproofClause(Option<SqlKeyword> not, PgKeyword leakproof) : this(MemberValidation(leakproof) ? not : default, leakproof, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal PgLeakproofClause(Option<SqlKeyword> not, PgKeyword leakproof, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(leakproof) ? not : default, leakproof) { }
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected PgLeakproofClause(Option<SqlKeyword> not, PgKeyword leakproof, int __filler)
@@ -119,7 +126,6 @@ namespace Miberia.Pg.Sql.Ast
 			}
 		}
 
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		/// <summary>
@@ -169,7 +175,7 @@ namespace Miberia.Pg.Sql.Ast
 		{
 			// A null argument keeps the current NOT; true forces a NOT keyword and false removes
 			// it.
-			PgLeakproofClause copy = PgEmit.Instance.CreateLeakproofClause(not.HasValue ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NOT : (Option<SqlKeyword>)Option.Empty) : this.Not, this.Leakproof);
+			PgLeakproofClause copy = PgEmit.Instance.CreateLeakproofClause(not.HasValue ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>)Option.Empty) : this.Not, this.Leakproof);
 			this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

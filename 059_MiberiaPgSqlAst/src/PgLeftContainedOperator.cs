@@ -6,6 +6,7 @@ using Zenletia.Common.Tools;
 
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -24,7 +25,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         public PgOperator LeftContained => Operator;
 
-        protected override AnsiSql.AST.Precedence Precedence => AnsiSql.AST.Precedence.LeftContainedOperator;
+        protected override AnsiSql.AST.Precedence Precedence => AnsiSql.AST.Precedence.RelationalAndTypeTesting;
 
         /// <summary>
         /// MemberValidation throws on any null member or returns true, so the left operand always

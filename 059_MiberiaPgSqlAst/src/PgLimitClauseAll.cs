@@ -39,7 +39,7 @@ namespace Miberia.Pg.Sql.Ast
         /// Gives this node additive or numeric precedence, which affects how it is parenthesized
         /// among other expressions.
         /// </summary>
-        protected override Precedence Precedence { get { return Precedence.AdditiveOrNumeric; } } 
+        protected override Precedence Precedence { get { return Precedence.Additive; } } 
         #region Constructor (with parameter validation)
 
         [ExcludeFromCodeCoverage]

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System;
@@ -7,7 +7,6 @@ using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
-using Zenletia.Common.Coverage;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Pg.Sql.Ast

@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System;
@@ -8,7 +8,6 @@ using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
-using Zenletia.Common.Coverage;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Pg.Sql.Ast
@@ -257,7 +256,7 @@ namespace Miberia.Pg.Sql.Ast
 			ICopyTrackerTokenSource trackerTokenSource = default)
 		{
 			var result = PgEmit.Instance.CreateLocalVariableDeclare(variablesNames == null ? this.VariablesNames: variablesNames,
-				constant.HasValue ? (constant.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Constant : Option.Empty): this.Constant,
+				constant.HasValue ? (constant.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Constant : Option.Empty): this.Constant,
 				dataType.HasValue ? dataType.Value : this.DataType,
 				collate.HasValue ? collate.Value : this.Collate,
 				notNull.HasValue ? notNull.Value : this.NotNull,

@@ -15,8 +15,6 @@ using global::Zenletia.Common.Serialization;
 using global::Zenletia.Common.Tools;
 
 using global::Miberia.AnsiSql.AST;
-using global::Miberia.AnsiSql.AST.Visitors;
-using global::Miberia.Pg.Sql.Ast.Visitors;
 
 /// <summary>
 /// Lock strength node for the SHARE clause, with the single keyword child Share.

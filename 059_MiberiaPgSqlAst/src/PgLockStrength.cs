@@ -12,8 +12,6 @@ using global::Zenletia.Common.AST;
 using global::Zenletia.Common.Tools;
 
 using global::Miberia.AnsiSql.AST;
-using global::Miberia.AnsiSql.AST.Visitors;
-using global::Miberia.Pg.Sql.Ast.Visitors;
 
 /// <summary>
 /// Shared base for the PostgreSQL lock strength nodes; every constructor touches InitToken to make

@@ -28,7 +28,7 @@ namespace Miberia.Pg.Sql.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.PgLockTable;
+            return ElementKind.LockTable;
         }
 
         public const string NodeName = "LockTable";

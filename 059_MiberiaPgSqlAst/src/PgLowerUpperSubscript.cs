@@ -45,7 +45,7 @@ namespace Miberia.Pg.Sql.Ast
 				throw new System.ArgumentNullException(whatIfNull, "PgLowerUpperSubscript must not contain null members.");
 			return true;
 		}
-		protected override Precedence Precedence => Precedence.Postfix;
+		protected override Precedence Precedence => Precedence.Primary;
 		
 		[ExcludeFromCodeCoverage]
 		protected PgLowerUpperSubscript(SqlExpr lowerSubcript, SqlPunctuator colon, SqlExpr upperSubcript, int __filler)

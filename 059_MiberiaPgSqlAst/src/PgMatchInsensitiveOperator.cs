@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 
@@ -40,7 +40,7 @@ namespace Miberia.Pg.Sql.Ast
         /// <summary>
         /// Get the operand precedence
         /// </summary>
-        protected override Precedence Precedence => Precedence.BetweenSimilarQuantifiedComparison;
+        protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 
         #endregion // Protected properties
 

@@ -15,8 +15,6 @@ using global::Zenletia.Common.Serialization;
 using global::Zenletia.Common.Tools;
 
 using global::Miberia.AnsiSql.AST;
-using global::Miberia.AnsiSql.AST.Visitors;
-using global::Miberia.Pg.Sql.Ast.Visitors;
 
 /// <summary>
 /// Node for the optional NOT keyword followed by MATERIALIZED; Not may be empty, while Materialized
@@ -41,6 +39,12 @@ public class PgMaterializedStatement : PgCompound
     }
     return true;
   }
+
+  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+  internal PgMaterializedStatement(Option<PgKeyword> not, SqlKeyword materialized) : this(MemberValidation(materialized) ? not : default, materialized, 0) { }
+
+  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+  internal PgMaterializedStatement(Option<PgKeyword> not, SqlKeyword materialized, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(materialized) ? not : default, materialized) { }
 
   [ExcludeFromCodeCoverage]
   protected PgMaterializedStatement(Option<PgKeyword> not, SqlKeyword materialized, int __filler)

@@ -20,7 +20,7 @@ namespace Miberia.Pg.Sql.Ast
         public readonly SqlKeyword Do;
         public readonly PgKeyword Nothing;
 
-        public override MergeAction Type { get { return MergeAction.DoNothing; } }
+        public override MergeAction Type { get { return MergeAction.DO_NOTHING; } }
 
         public const string NodeName = "MergeDoNothingSpecification";
 

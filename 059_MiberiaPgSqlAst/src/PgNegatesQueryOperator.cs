@@ -108,7 +108,6 @@ namespace Miberia.Pg.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 2;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -137,7 +136,6 @@ namespace Miberia.Pg.Sql.Ast
         /// Identifies this node type in serialized data, so changing it breaks reading data written
         /// earlier; it must differ from every other node's key, including the vertical-test node's.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723731999344L;
 
         [ExcludeFromCodeCoverage]

@@ -259,6 +259,19 @@ namespace Miberia.Pg.Sql.Ast
         {
             public override long Key { get { return uniqueKey; } }
 
+            // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+            // order CreateObject reads them.
+            protected override void WriteChildren(PgNestedQuery node, SerializerContext ctx)
+            {
+                ctx.Write(node.Lpar);
+                ctx.Write(node.Select);
+                node.OrderBy.Serialize(ctx);
+                node.ResultOffset.Serialize(ctx);
+                node.FetchFirstClause.Serialize(ctx);
+                ctx.Write(node.Rpar);
+                node.OrderBy2.Serialize(ctx);
+            }
+
             protected override PgNestedQuery CreateObject(SerializerContext ctx)
             {
                 // Uses the unchecked constructor, so a stream holding null for a required member
@@ -297,6 +310,19 @@ namespace Miberia.Pg.Sql.Ast
             Member<SqlResultOffsetClause> resultOffset;
             Member<SqlFetchFirstClause> fetchFirstClause;
             Member<SqlOrderBy> orderBy2;
+
+            // Added: the builder of the first commit lacks its constructor; it starts from the origin's members.
+            public Builder(PgNestedQuery origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    this.select.Value = origin.Select;
+                    if (origin.OrderBy.HasValue) this.orderBy.Value = origin.OrderBy.Value;
+                    if (origin.ResultOffset.HasValue) this.resultOffset.Value = origin.ResultOffset.Value;
+                    if (origin.FetchFirstClause.HasValue) this.fetchFirstClause.Value = origin.FetchFirstClause.Value;
+                    if (origin.OrderBy2.HasValue) this.orderBy2.Value = origin.OrderBy2.Value;
+                }
+            }
 
             public override int TypeId
             {

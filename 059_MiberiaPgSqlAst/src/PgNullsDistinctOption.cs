@@ -3,19 +3,11 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
-using Zenletia.Common.Monads;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Output;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Diagnostic;
-using Zenletia.Common.Helpers;
 using Zenletia.Common.Tools;
-using Miberia.TSql.Visitor;
-using Miberia.TSql.Impl;
-using Miberia.USql.Extensions;
 using Miberia.AnsiSql.AST;
-using Miberia.PgSql.Visitor;
 
 #region 'PgNullsDistinctOption' Node System
 
@@ -59,7 +51,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected PgNullsDistinctOption(SqlKeyword nulls, Option<SqlKeyword> not, SqlKeyword distinct, int __filler)
-            : base(default)
+            : base(0)
         {
             Nulls = nulls;
             Not = not;
@@ -204,7 +196,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             var ret = PgEmit.Instance.CreateNullsDistinctOption(
                 this.Nulls,
-                not.HasValue ? not.Value ? Option.New<SqlKeyword>(Keyword.NOT) : Option.Empty : this.Not,
+                not.HasValue ? not.Value ? Option.New<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Not) : Option.Empty : this.Not,
                 this.Distinct
             );
             TrackCopy(ret, trackerTokenSource);

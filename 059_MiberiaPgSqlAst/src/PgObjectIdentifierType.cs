@@ -39,7 +39,7 @@ namespace Miberia.Pg.Sql.Ast {
         /// The node's SQL type is the keyword's kind itself, so two nodes with the same keyword
         /// kind report the same Value.
         /// </summary>
-        public override SqlType Value { get { return this.Alias.Kind; } }
+        public override SqlType Value { get { return (Miberia.AnsiSql.AST.SqlType)this.Alias.Kind; } }
         #endregion
 
         #endregion

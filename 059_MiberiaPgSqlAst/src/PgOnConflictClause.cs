@@ -6,11 +6,8 @@ using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Serializer = Zenletia.Common.AST.SerializerExtensions;
 using Zenletia.Common.Tools;
 using static Zenletia.Common.AST.BaseBuilder;
-using Zenletia.Common.CoreAST;
-using static Zenletia.Common.CoreAST.Composition;
 
 namespace Miberia.Pg.Sql.Ast {
 	/// <summary>

@@ -7,11 +7,8 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Serializer = Zenletia.Common.AST.SerializerExtensions;
 using Zenletia.Common.Tools;
 using static Zenletia.Common.AST.BaseBuilder;
-using Zenletia.Common.CoreAST;
-using static Zenletia.Common.CoreAST.Composition;
 
 namespace Miberia.Pg.Sql.Ast {
 	/// <summary>

@@ -10,8 +10,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Assessment.AssessmentMode.AST;
-using Snowflake.Common.Script.Ast;
 
 namespace Miberia.Pg.Sql.Ast
 {

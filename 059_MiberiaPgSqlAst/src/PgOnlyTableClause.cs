@@ -58,6 +58,12 @@ namespace Miberia.Pg.Sql.Ast
         /// others.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PgOnlyTableClause(Option<SqlKeyword> only, SqlName referenceName, Option<SqlOperator> multiply) : this(MemberValidation(referenceName) ? only : default, referenceName, multiply, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgOnlyTableClause(Option<SqlKeyword> only, SqlName referenceName, Option<SqlOperator> multiply, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(referenceName) ? only : default, referenceName, multiply) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgOnlyTableClause(Option<SqlKeyword> only, SqlName referenceName, Option<SqlOperator> multiply, int __filler)
             : base(0)
         {
@@ -168,9 +174,9 @@ namespace Miberia.Pg.Sql.Ast
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
             PgOnlyTableClause copy = PgEmit.Instance.CreateOnlyTableClause(
-                only == null ? this.Only : (only.Value ? (SqlKeyword)PgToken.ONLY : (Option<SqlKeyword>)Option.Empty),
+                only == null ? this.Only : (only.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Only : (Option<SqlKeyword>)Option.Empty),
                 referenceName ?? this.ReferenceName,
-                multiply == null ? this.Multiply : (multiply.Value ? (SqlOperator)SqlToken.MULTIPLY : (Option<SqlOperator>)Option.Empty));
+                multiply == null ? this.Multiply : (multiply.Value ? (SqlOperator)AnsiSql.AST.Operator.Multiply : (Option<SqlOperator>)Option.Empty));
             // This links the copy to its source so that tracking by trackerTokenSource can follow
             // the node across rewrites.
             this.TrackCopy(copy, trackerTokenSource);

@@ -2,19 +2,11 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
-using Zenletia.Common.Monads;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Output;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Diagnostic;
-using Zenletia.Common.Helpers;
 using Zenletia.Common.Tools;
-using Miberia.TSql.Visitor;
-using Miberia.TSql.Impl;
-using Miberia.USql.Extensions;
 using Miberia.AnsiSql.AST;
-using Miberia.PgSql.Visitor;
 
 #region 'PgOpClass' Node System
 
@@ -56,7 +48,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected PgOpClass(SqlName name, Option<SqlArgumentList> arguments, int __filler)
-            : base(default)
+            : base(0)
         {
             Name = name;
             Arguments = arguments;

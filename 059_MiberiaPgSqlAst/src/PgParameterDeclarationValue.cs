@@ -5,7 +5,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.Collections.Immutable;
@@ -62,6 +62,12 @@ namespace Miberia.Pg.Sql.Ast
          if (argumentName != null) throw new ArgumentNullException(argumentName, "PgParameterDeclarationValue must not contain null members.");
          return true;
       }
+
+      [ExcludeFromCodeCoverage]
+      internal PgParameterDeclarationValue(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, Option<SqlBaseParameterMode> parameterMode2, SqlDataType columnType, Option<PgParameterDefaultExpr> defaultValue) : this(parameterMode, name, parameterMode2, columnType, defaultValue, 0) { }
+
+      [ExcludeFromCodeCoverage]
+      internal PgParameterDeclarationValue(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, Option<SqlBaseParameterMode> parameterMode2, SqlDataType columnType, Option<PgParameterDefaultExpr> defaultValue, ref LocationInfo locationInfo) : this(ref locationInfo, parameterMode, name, parameterMode2, columnType, defaultValue) { }
 
       [ExcludeFromCodeCoverage]
       protected PgParameterDeclarationValue(
@@ -177,6 +183,17 @@ namespace Miberia.Pg.Sql.Ast
          public override Int64 Key => uniqueKey;
 
          [ExcludeFromCodeCoverage]
+         // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+         // order CreateObject reads them.
+         protected override void WriteChildren(PgParameterDeclarationValue node, SerializerContext ctx)
+         {
+             node.ParameterMode.Serialize(ctx);
+             node.Name.Serialize(ctx);
+             node.ParameterMode2.Serialize(ctx);
+             ctx.Write(node.ColumnType);
+             node.DefaultValue.Serialize(ctx);
+         }
+
          protected override PgParameterDeclarationValue CreateObject(SerializerContext ctx)
          {
             // Reads must stay in the slot order, because the stream holds members positionally; a
@@ -246,6 +263,19 @@ namespace Miberia.Pg.Sql.Ast
          private Member<SqlBaseParameterMode> parameterMode2;
          private Member<SqlDataType> columnType;
          private Member<PgParameterDefaultExpr> defaultValue;
+
+         // Added: the builder of the first commit lacks its constructor; it starts from the origin's members.
+         public Builder(PgParameterDeclarationValue origin = null) : base(origin)
+         {
+             if (origin != null)
+             {
+                 if (origin.ParameterMode.HasValue) this.parameterMode.Value = origin.ParameterMode.Value;
+                 if (origin.Name.HasValue) this.name.Value = origin.Name.Value;
+                 if (origin.ParameterMode2.HasValue) this.parameterMode2.Value = origin.ParameterMode2.Value;
+                 this.columnType.Value = origin.ColumnType;
+                 if (origin.DefaultValue.HasValue) this.defaultValue.Value = origin.DefaultValue.Value;
+             }
+         }
 
          public override Int32 TypeId => PgConstants.ParameterDeclarationValue;
 

@@ -66,6 +66,12 @@ namespace Miberia.Pg.Sql.Ast
         /// <param name="default">Must not be null.</param>
         /// <param name="expression">Must not be null.</param>
         [ExcludeFromCodeCoverage]
+        internal PgParameterDefaultExpr(Choice<SqlOperator, SqlKeyword> @default, SqlExpr expression) : this(MemberValidation(@default, expression) ? @default : default, expression, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgParameterDefaultExpr(Choice<SqlOperator, SqlKeyword> @default, SqlExpr expression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@default, expression) ? @default : default, expression) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgParameterDefaultExpr(Choice<SqlOperator, SqlKeyword> @default, SqlExpr expression, int __filler)
             : base(0)
         {

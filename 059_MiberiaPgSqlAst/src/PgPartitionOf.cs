@@ -3,12 +3,8 @@ namespace Miberia.Pg.Sql.Ast
     using Miberia.AnsiSql.AST;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CodeAnalysis;
-    using Zenletia.Common.Collections;
-    using Zenletia.Common.Independent.TSQL;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Sdk;
     using Zenletia.Common.Visitor;
     using System;
     using System.ComponentModel.Composition;

@@ -30,6 +30,12 @@ namespace Miberia.Pg.Sql.Ast
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal PgPasswordRoleOption(Option<PgKeyword> encrypted, PgKeyword password, Choice<Miberia.AnsiSql.AST.SqlKeyword, Miberia.AnsiSql.AST.SqlLiteralExpr> nullOrLiteral) : this(MemberValidation(password, nullOrLiteral) ? encrypted : default, password, nullOrLiteral, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgPasswordRoleOption(Option<PgKeyword> encrypted, PgKeyword password, Choice<Miberia.AnsiSql.AST.SqlKeyword, Miberia.AnsiSql.AST.SqlLiteralExpr> nullOrLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(password, nullOrLiteral) ? encrypted : default, password, nullOrLiteral) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgPasswordRoleOption(Option<PgKeyword> encrypted, PgKeyword password, Choice<Miberia.AnsiSql.AST.SqlKeyword, Miberia.AnsiSql.AST.SqlLiteralExpr> nullOrLiteral, int __filler) : base(0)
         {
             this.Encrypted = encrypted;

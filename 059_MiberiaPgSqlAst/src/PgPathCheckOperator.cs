@@ -5,8 +5,8 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Analysis;
 using Miberia.AnsiSql.AST;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -31,7 +31,7 @@ namespace Miberia.Pg.Sql.Ast
 		/// <summary>
 		/// Parenthesization treats this operator like the relational operators.
 		/// </summary>
-		protected override Precedence Precedence => Precedence.RelationalOps;
+		protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 		#endregion
 
 		#region Constructors and Factory

@@ -226,7 +226,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         public override string GetTypeName()
         {
-            return Name.GetName() + Percent.Text + Type.Text;
+            return Name.GetName(NameFormat.Fullname) + Percent.Text + Type.Text;
         }
 
         /// <summary>

@@ -125,7 +125,7 @@ namespace Miberia.Pg.Sql.Ast
     {
       // A default choice has Kind Unknown, so calling Copy with no argument keeps the current
       // PerformValue while always reusing the existing Perform keyword.
-      var result = PgEmit.Instance.CreatePerformQuery(Perform, performValue.Kind != Choice.Kind.Unknown?performValue:PerformValue);
+      var result = PgEmit.Instance.CreatePerformQuery(Perform, performValue.Kind != ChoiceKind.None?performValue:PerformValue);
       TrackCopy(result, trackerTokenSource);
       return result;
     }

@@ -261,10 +261,10 @@ namespace Miberia.Pg.Sql.Ast
             var copy = PgEmit.Instance.CreatePrepareStatement(
                 this.Prepare,
                 statementName != null ? statementName : this.StatementName,
-                from != null ? (from.Value ? SqlKeyword.From : Option<SqlKeyword>.Empty) : this.From,
+                from != null ? (from.Value ? (SqlKeyword)AnsiSql.AST.Keyword.From : Option<SqlKeyword>.Empty) : this.From,
                 statementVariable.HasValue ? statementVariable.Value : this.StatementVariable,
                 dataTypes.HasValue ? dataTypes.Value : this.DataTypes,
-                aas != null ? (aas.Value ? SqlKeyword.As : Option<SqlKeyword>.Empty) : this.Aas,
+                aas != null ? (aas.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Aas : Option<SqlKeyword>.Empty) : this.Aas,
                 statement != null ? statement : this.Statement);
             // Registers the copy relationship with the given token source, or with the default
             // when it is null.

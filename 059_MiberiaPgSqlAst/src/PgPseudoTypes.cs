@@ -38,7 +38,7 @@ namespace Miberia.Pg.Sql.Ast {
         /// <summary>
         /// The node's SQL type is the keyword's kind itself.
         /// </summary>
-        public override SqlType Value { get { return this.Alias.Kind; } }
+        public override SqlType Value { get { return (Miberia.AnsiSql.AST.SqlType)this.Alias.Kind; } }
         #endregion
 
         #endregion

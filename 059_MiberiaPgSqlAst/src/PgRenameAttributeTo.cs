@@ -259,7 +259,7 @@ namespace Miberia.Pg.Sql.Ast
                         // Only the keyword kind is kept. Copy casts the kind back to a
                         // SqlCascadeRestrictKeyword, so the build does not reuse the origin's
                         // keyword node unless the option is left unset.
-                        this.cascadeOrRestrict = origin.CascadeOrRestrict.Value.Kind;
+                        this.cascadeOrRestrict = (Miberia.AnsiSql.AST.CascadeRestrictKeyword?)origin.CascadeOrRestrict.Value.Kind;
                     }
                 }
             }

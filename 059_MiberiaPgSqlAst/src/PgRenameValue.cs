@@ -112,7 +112,6 @@ namespace Miberia.Pg.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static Factory<PgRenameValue, Builder> Factory => factory ?? (factory = new NodeFactory());
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory = null;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

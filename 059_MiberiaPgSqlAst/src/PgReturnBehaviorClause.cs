@@ -4,6 +4,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -119,7 +120,6 @@ namespace Miberia.Pg.Sql.Ast
 			}
 		}
 
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		/// <summary>

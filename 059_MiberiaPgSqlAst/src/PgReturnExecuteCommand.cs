@@ -224,7 +224,7 @@ namespace Miberia.Pg.Sql.Ast
       {
          // Example: using = false on a node with USING gives an empty option, while the Parameters
          // are still taken from this node unless replaced.
-         var result = PgEmit.Instance.CreateReturnExecuteCommand(this.Query, this.Execute, command ?? this.Command, @using.HasValue ? @using.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Using : Option.Empty : this.Using, parameters ?? this.Parameters);
+         var result = PgEmit.Instance.CreateReturnExecuteCommand(this.Query, this.Execute, command ?? this.Command, @using.HasValue ? @using.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Using : Option.Empty : this.Using, parameters ?? this.Parameters);
          this.TrackCopy(result, trackerTokenSource);
          return result;
       }

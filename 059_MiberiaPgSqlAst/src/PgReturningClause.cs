@@ -1,4 +1,12 @@
+using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
+using Miberia.AnsiSql.AST;
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
+using static Zenletia.Common.AST.BaseBuilder;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast;
 

@@ -1,4 +1,12 @@
+using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
+using Miberia.AnsiSql.AST;
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
+using static Zenletia.Common.AST.BaseBuilder;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast;
 
@@ -35,6 +43,12 @@ public class PgReturnsDataType : SqlReturnsDataType
 
 		return true; //always valid
 	}
+
+	[ExcludeFromCodeCoverage]
+	internal PgReturnsDataType(Option<PgKeyword> setOf, SqlDataType dataType, Option<SqlLocatorIndication> locatorIndication) : this(MemberValidation(dataType) ? setOf : default, dataType, locatorIndication, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal PgReturnsDataType(Option<PgKeyword> setOf, SqlDataType dataType, Option<SqlLocatorIndication> locatorIndication, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dataType) ? setOf : default, dataType, locatorIndication) { }
 
 	[ExcludeFromCodeCoverage]
 	protected PgReturnsDataType(Option<PgKeyword> setOf, SqlDataType dataType, Option<SqlLocatorIndication> locatorIndication, int __filler__)

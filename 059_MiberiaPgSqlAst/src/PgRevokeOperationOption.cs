@@ -4,14 +4,12 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Compound;
-using Miberia.AnsiSql.AST.SemanticAnnotations;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -221,7 +219,7 @@ namespace Miberia.Pg.Sql.Ast
 		        {
 		            // Only the keyword kind is kept, so a builder with no origin starts from the
 		            // enum's default kind.
-		            revokeOperation = ((SqlKeyword) origin.RevokeOperation).Kind;
+		            revokeOperation = (Miberia.AnsiSql.AST.CascadeRestrictKeyword)((SqlKeyword) origin.RevokeOperation).Kind;
 		        }
 		    }
 

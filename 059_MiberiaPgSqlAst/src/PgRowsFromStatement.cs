@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -79,6 +77,12 @@ namespace Miberia.Pg.Sql.Ast
 		/// The unused int keeps this unvalidated overload apart from others with the same member
 		/// parameters; the serializer uses it.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal PgRowsFromStatement(Option<SqlKeyword> lateral, SqlKeyword rows, SqlKeyword from, SqlPunctuator lpar, SqlTableValuedFunctionCall tableValuedFunctionCall, SqlPunctuator rpar, Sequence<ISqlTableFactorOption> options) : this(MemberValidation(rows, from, lpar, tableValuedFunctionCall, rpar, options) ? lateral : default, rows, from, lpar, tableValuedFunctionCall, rpar, options, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal PgRowsFromStatement(Option<SqlKeyword> lateral, SqlKeyword rows, SqlKeyword from, SqlPunctuator lpar, SqlTableValuedFunctionCall tableValuedFunctionCall, SqlPunctuator rpar, Sequence<ISqlTableFactorOption> options, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(rows, from, lpar, tableValuedFunctionCall, rpar, options) ? lateral : default, rows, from, lpar, tableValuedFunctionCall, rpar, options) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected PgRowsFromStatement( Option<SqlKeyword> lateral, SqlKeyword rows, SqlKeyword from, SqlPunctuator lpar, SqlTableValuedFunctionCall tableValuedFunctionCall, SqlPunctuator rpar, Sequence<ISqlTableFactorOption> options, int __filler )
 		: base( options, 0 )
@@ -220,7 +224,7 @@ namespace Miberia.Pg.Sql.Ast
 			// false drops it. The call and options fall back to the current members when null.
 			PgRowsFromStatement __result = PgEmit.Instance.CreateRowsFromStatement(
 					lateral.HasValue ?
-						lateral.Value ? ( Option<SqlKeyword> )( SqlKeyword ) Keyword.LATERAL :
+						lateral.Value ? ( Option<SqlKeyword> )( SqlKeyword ) AnsiSql.AST.Keyword.Lateral :
 						Option.Empty :
 						Lateral,
 					Rows,

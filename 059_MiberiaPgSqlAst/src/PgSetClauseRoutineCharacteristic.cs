@@ -4,13 +4,9 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Outcomes;
-using Zenletia.Common.Translation.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using EvaluationContext = Zenletia.Common.Diagnostics.IEvaluationContext;
 
 namespace Miberia.Pg.Sql.Ast
 {

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.SourceMap;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;

@@ -151,7 +151,6 @@ namespace Miberia.Pg.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected sealed override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         private static Factory<PgSetSchemaOption, PgSetSchemaOption.Builder> factory;
 
         [ExcludeFromCodeCoverage]

@@ -48,6 +48,12 @@ namespace Miberia.Pg.Sql.Ast
         /// location-based one. Serializer.CreateObject passes default for it.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PgForeach(Option<SqlName> firstLabel, PgKeyword @foreach, SqlName target, Option<PgSliceClause> sliceClause, SqlKeyword @in, SqlKeyword array, SqlExpr expression, SqlLoop loop) : this(MemberValidation(@foreach, target, @in, array, expression, loop) ? firstLabel : default, @foreach, target, sliceClause, @in, array, expression, loop, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgForeach(Option<SqlName> firstLabel, PgKeyword @foreach, SqlName target, Option<PgSliceClause> sliceClause, SqlKeyword @in, SqlKeyword array, SqlExpr expression, SqlLoop loop, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@foreach, target, @in, array, expression, loop) ? firstLabel : default, @foreach, target, sliceClause, @in, array, expression, loop) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgForeach(Option<SqlName> firstLabel, PgKeyword @foreach, SqlName target, Option<PgSliceClause> sliceClause, SqlKeyword @in, SqlKeyword array, SqlExpr expression, SqlLoop loop, int __filler) : base(0)
         {
             // Reading InitToken forces the static constructor to run, so

@@ -2,12 +2,12 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serializer;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Text;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
+using Zenletia.Common;
 using AST = Zenletia.Common.AST;
 
 namespace Miberia.Pg.Sql.Ast
@@ -26,7 +26,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723732135529L;
 
-        public RelationKind RelationKind => RelationKind.StatementWrapper;
+        public RelationKind RelationKind => RelationKind.SqlStatement;
 
         public ISqlStatement GetStatement() => Stat;
 
@@ -132,7 +132,7 @@ namespace Miberia.Pg.Sql.Ast
             // Example: on a node without a semicolon, Copy(semicolon: true) yields a node with a
             // DotComma punctuator, Copy(semicolon: false) yields Option.Empty, and Copy() keeps
             // Option.Empty.
-            var node = PgEmit.Instance.CreateStat(stat ?? Stat, semicolon.HasValue ? (semicolon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.DotComma : Option.Empty) : Semicolon);
+            var node = PgEmit.Instance.CreateStat(stat ?? Stat, semicolon.HasValue ? (semicolon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Semicolon : Option.Empty) : Semicolon);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

@@ -5,6 +5,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -25,7 +26,7 @@ namespace Miberia.Pg.Sql.Ast
 
 		public PgOperator SubNetRightEqual => Operator;
 
-		protected override Precedence Precedence => Precedence.Equality;
+		protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 
 		#region constructors
 

@@ -148,7 +148,6 @@ namespace Miberia.Pg.Sql.Ast {
 		}
 		private static NodeFactory factory;
 
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723731696281L;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -379,7 +378,6 @@ namespace Miberia.Pg.Sql.Ast {
 		}
 		private static NodeFactory factory;
 
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723731698075L;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

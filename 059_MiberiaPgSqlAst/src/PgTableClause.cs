@@ -2,12 +2,12 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serializer;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Text;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
+using Zenletia.Common;
 using AST = Zenletia.Common.AST;
 
 namespace Miberia.Pg.Sql.Ast

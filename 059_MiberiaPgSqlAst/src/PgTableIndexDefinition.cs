@@ -2,7 +2,7 @@ namespace Miberia.Pg.Sql.Ast
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -142,7 +142,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             // Building through PgEmit rather than calling a constructor means the copy gets the
             // same validation as any other new node.
-            PgTableIndexDefinition pgTableIndexDefinition = PgEmit.Instance.CreateTableIndexDefinition(tableName ?? TableName, @using.HasValue ? @using.Value : this.Using, lpar.HasValue ? (lpar.Value ? ((SqlPunctuator)Punctuator.Lpar) : Option.Empty) : this.Lpar, elementList ?? ElementList, rpar.HasValue ? (rpar.Value ? ((SqlPunctuator)Punctuator.Rpar) : Option.Empty) : this.Rpar);
+            PgTableIndexDefinition pgTableIndexDefinition = PgEmit.Instance.CreateTableIndexDefinition(tableName ?? TableName, @using.HasValue ? @using.Value : this.Using, lpar.HasValue ? (lpar.Value ? ((SqlPunctuator)AnsiSql.AST.Punctuator.Lpar) : Option.Empty) : this.Lpar, elementList ?? ElementList, rpar.HasValue ? (rpar.Value ? ((SqlPunctuator)AnsiSql.AST.Punctuator.Rpar) : Option.Empty) : this.Rpar);
             TrackCopy(pgTableIndexDefinition, trackerTokenSource);
             return pgTableIndexDefinition;
         }

@@ -45,6 +45,12 @@ namespace Miberia.Pg.Sql.Ast {
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PgTableOrQueryFactor(Option<SqlKeyword> only, SqlName tableOrQuery, Option<SqlOperator> multiply, Sequence<ISqlTableFactorOption> options) : this(MemberValidation(tableOrQuery, options) ? only : default, tableOrQuery, multiply, options, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PgTableOrQueryFactor(Option<SqlKeyword> only, SqlName tableOrQuery, Option<SqlOperator> multiply, Sequence<ISqlTableFactorOption> options, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableOrQuery, options) ? only : default, tableOrQuery, multiply, options) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected PgTableOrQueryFactor(Option<SqlKeyword> only, SqlName tableOrQuery, Option<SqlOperator> multiply, Sequence<ISqlTableFactorOption> options, int __filler) : base(tableOrQuery, options, 0) {
             _ = InitToken;
             Only = only;
@@ -127,6 +133,16 @@ namespace Miberia.Pg.Sql.Ast {
             /// No WriteChildren override appears here, so reading depends on the base serializer
             /// writing the four members in slot order.
             /// </summary>
+            // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+            // order CreateObject reads them.
+            protected override void WriteChildren(PgTableOrQueryFactor node, SerializerContext ctx)
+            {
+                node.Only.Serialize(ctx);
+                ctx.Write(node.TableOrQuery);
+                node.Multiply.Serialize(ctx);
+                node.Options.Serialize(ctx);
+            }
+
             protected override PgTableOrQueryFactor CreateObject(SerializerContext ctx) {
                 return new PgTableOrQueryFactor(Option<SqlKeyword>.Read(ctx), (SqlName)ctx.Read(), Option<SqlOperator>.Read(ctx), Sequence<ISqlTableFactorOption>.Read(ctx), 0);
             }
@@ -144,9 +160,9 @@ namespace Miberia.Pg.Sql.Ast {
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public PgTableOrQueryFactor Copy(bool? only = null, SqlName tableOrQuery = default, bool? multiply = null, Sequence<ISqlTableFactorOption> options = default, ICopyTrackerTokenSource trackerTokenSource = null) {
             var result = PgEmit.Instance.CreateTableOrQueryFactor(
-                only.HasValue ? only.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Only : Option.Empty : Only,
+                only.HasValue ? only.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Only : Option.Empty : Only,
                 tableOrQuery ?? this.TableOrQuery,
-                multiply.HasValue ? multiply.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Multiply : Option.Empty : Multiply,
+                multiply.HasValue ? multiply.Value ? (Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Multiply : Option.Empty : Multiply,
                 options ?? this.Options
                 );
             TrackCopy(result, trackerTokenSource);
@@ -180,6 +196,18 @@ namespace Miberia.Pg.Sql.Ast {
             private bool? multiply;
             private Sequence<ISqlTableFactorOption> options;
             private SequenceBuilder<ISqlTableFactorOption> optionsBuilder;
+
+            // Added: the builder of the first commit lacks its constructor; it starts from the origin's members.
+            public Builder(PgTableOrQueryFactor origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    this.only = origin.Only.HasValue;
+                    this.tableOrQuery.Value = origin.TableOrQuery;
+                    this.multiply = origin.Multiply.HasValue;
+                    this.options = origin.Options;
+                }
+            }
             public override int TypeId => PgConstants.TableOrQueryFactor;
 
             public bool? Only {

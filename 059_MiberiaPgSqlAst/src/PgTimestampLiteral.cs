@@ -5,8 +5,7 @@ namespace Miberia.Pg.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.AST.Writing;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -305,6 +304,15 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             /// <param name="ctx">The seriailization context.</param>
             /// <returns>The node created.</returns>
+            // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+            // order CreateObject reads them.
+            protected override void WriteChildren(PgTimestampLiteral node, SerializerContext ctx)
+            {
+                ctx.Write(node.Timestamp);
+                ctx.Write(node.WithWithoutTimeZone);
+                ctx.Write(node.Literal);
+            }
+
             protected override PgTimestampLiteral CreateObject(SerializerContext ctx)
             {
                 // Read order must equal the write order of the member slots: keyword, annotation,
@@ -333,6 +341,16 @@ namespace Miberia.Pg.Sql.Ast
             /// Plain field: unlike WithWithoutTimeZone it cannot hold a nested builder.
             /// </summary>
             private SqlLiteral literal;
+
+            // Added: the builder of the first commit lacks its constructor; it starts from the origin's members.
+            public Builder(PgTimestampLiteral origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    this.withWithoutTimeZone.Value = origin.WithWithoutTimeZone;
+                    this.literal = origin.Literal;
+                }
+            }
 
             /// <inheritdoc/>
             public override int TypeId => PgConstants.TimestampLiteral;

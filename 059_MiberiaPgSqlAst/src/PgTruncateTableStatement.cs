@@ -4,14 +4,12 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Compound;
-using Miberia.AnsiSql.AST.SemanticAnnotations;
 
 namespace Miberia.Pg.Sql.Ast
 {
@@ -156,7 +154,7 @@ namespace Miberia.Pg.Sql.Ast
             // Each bool? argument works the same way. Null keeps the current child, true creates
             // the fixed token (for example true for only gives ONLY), and false leaves it empty. A
             // null names or options keeps the current sequence.
-            PgTruncateTableStatement copy = PgEmit.Instance.CreateTruncateTableStatement(Truncate, (!table.HasValue) ? Table : (table.Value ? ((Option<SqlKeyword>) ((SqlKeyword) Keyword.TABLE)) : Option.Empty), (!only.HasValue) ? Only : (only.Value ? ((Option<SqlKeyword>) ((SqlKeyword) Keyword.ONLY)) : Option.Empty), (!lpar.HasValue) ? Lpar : (lpar.Value ? ((Option<SqlPunctuator>) ((SqlPunctuator) Punctuator.LEFT_PAREN)) : Option.Empty), names ?? Names, (!rpar.HasValue) ? Rpar : (rpar.Value ? ((Option<SqlPunctuator>) ((SqlPunctuator) Punctuator.RIGHT_PAREN)) : Option.Empty), options ?? Options);
+            PgTruncateTableStatement copy = PgEmit.Instance.CreateTruncateTableStatement(Truncate, (!table.HasValue) ? Table : (table.Value ? ((Option<SqlKeyword>) ((SqlKeyword) AnsiSql.AST.Keyword.Table)) : Option.Empty), (!only.HasValue) ? Only : (only.Value ? ((Option<SqlKeyword>) ((SqlKeyword) AnsiSql.AST.Keyword.Only)) : Option.Empty), (!lpar.HasValue) ? Lpar : (lpar.Value ? ((Option<SqlPunctuator>) ((SqlPunctuator) AnsiSql.AST.Punctuator.Lpar)) : Option.Empty), names ?? Names, (!rpar.HasValue) ? Rpar : (rpar.Value ? ((Option<SqlPunctuator>) ((SqlPunctuator) AnsiSql.AST.Punctuator.Rpar)) : Option.Empty), options ?? Options);
             TrackCopy(copy, trackerTokenSource);
             return copy;
 		}

@@ -28,12 +28,12 @@ namespace Miberia.Pg.Sql.Ast
 		}
 
 		internal PgTypeAliasKeyword(PgTypeAlias kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Miberia.AnsiSql.AST.Keyword)kind, ref md)
 		{
 		}
 
 		internal PgTypeAliasKeyword(string text, PgTypeAlias kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md)
 		{
 		}
 		

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Microsoft.CodeAnalysis.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common;
 
-using StQl = Miberia.AnsiSql.AST.StQl;
-using u32 = System.UInt32;
 using u64 = System.UInt64;
 using u128 = System.Numerics.BigInteger;
 using i32 = System.Int32;
@@ -67,6 +64,12 @@ namespace Miberia.Pg.Sql.Ast
         /// The filler argument only makes this signature differ from the others; it skips
         /// MemberValidation, so the serializer can rebuild a node without the null check.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PgUniqueColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, Option<PgIndexParameters> indexParameter) : this(MemberValidation(unique) ? nameDefinition : default, unique, indexParameter, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PgUniqueColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, Option<PgIndexParameters> indexParameter, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(unique) ? nameDefinition : default, unique, indexParameter) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected PgUniqueColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, Option<PgIndexParameters> indexParameter, Int32 __filler) : base(nameDefinition, unique, 0)
         {
@@ -265,6 +268,15 @@ namespace Miberia.Pg.Sql.Ast
                 }
             }
 
+            // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+            // order CreateObject reads them.
+            protected override void WriteChildren(PgUniqueColumnConstraint node, SerializerContext ctx)
+            {
+                node.NameDefinition.Serialize(ctx);
+                ctx.Write(node.Unique);
+                node.IndexParameter.Serialize(ctx);
+            }
+
             protected override PgUniqueColumnConstraint CreateObject(SerializerContext ctx)
             {
                 // The read order must be name definition, unique, index parameters, the same order
@@ -282,6 +294,17 @@ namespace Miberia.Pg.Sql.Ast
             Member<SqlConstraintNameDefinition> nameDefinition = default;
             Member<SqlUniqueSpecification> unique = default;
             Member<PgIndexParameters> indexParameter = default;
+
+            // Added: the builder of the first commit lacks its constructor; it starts from the origin's members.
+            public Builder(PgUniqueColumnConstraint origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    if (origin.NameDefinition.HasValue) this.nameDefinition.Value = origin.NameDefinition.Value;
+                    this.unique.Value = origin.Unique;
+                    if (origin.IndexParameter.HasValue) this.indexParameter.Value = origin.IndexParameter.Value;
+                }
+            }
 
             public override int TypeId
             {

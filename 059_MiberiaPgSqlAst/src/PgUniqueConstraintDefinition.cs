@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
@@ -143,7 +143,7 @@ public class PgUniqueConstraintDefinition : SqlUniqueConstraintDefinition
 		// Each argument left null keeps this node's current member. For lpar and rpar, true
 		// inserts a fresh opening or closing parenthesis and false removes it, so callers pass a
 		// flag rather than a punctuator.
-		PgUniqueConstraintDefinition obj = PgEmit.Instance.CreateUniqueConstraintDefinition(unique ?? Unique, lpar.HasValue ? (lpar.Value ? ((Option<SqlPunctuator>)(SqlPunctuator)(Punctuator.OpenParen)) : ((Option<SqlPunctuator>)Option.Empty)) : Lpar, columnList ?? ColumnList, overlapsSpecification.HasValue ? overlapsSpecification.Value : OverlapsSpecification, rpar.HasValue ? (rpar.Value ? ((Option<SqlPunctuator>)(SqlPunctuator)(Punctuator.CloseParen)) : ((Option<SqlPunctuator>)Option.Empty)) : Rpar, indexParameter.HasValue ? indexParameter.Value : IndexParameter);
+		PgUniqueConstraintDefinition obj = PgEmit.Instance.CreateUniqueConstraintDefinition(unique ?? Unique, lpar.HasValue ? (lpar.Value ? ((Option<SqlPunctuator>)(SqlPunctuator)(AnsiSql.AST.Punctuator.Lpar)) : ((Option<SqlPunctuator>)Option.Empty)) : Lpar, columnList ?? ColumnList, overlapsSpecification.HasValue ? overlapsSpecification.Value : OverlapsSpecification, rpar.HasValue ? (rpar.Value ? ((Option<SqlPunctuator>)(SqlPunctuator)(AnsiSql.AST.Punctuator.Rpar)) : ((Option<SqlPunctuator>)Option.Empty)) : Rpar, indexParameter.HasValue ? indexParameter.Value : IndexParameter);
 		TrackCopy(obj, trackerTokenSource);
 		return obj;
 	}

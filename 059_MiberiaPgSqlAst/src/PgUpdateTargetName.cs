@@ -134,6 +134,15 @@ namespace Miberia.Pg.Sql.Ast
             /// </summary>
             public override long Key => uniqueKey;
 
+            // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+            // order CreateObject reads them.
+            protected override void WriteChildren(PgUpdateTargetName node, SerializerContext ctx)
+            {
+                ctx.Write(node.NameTarget);
+                node.Multiply.Serialize(ctx);
+                node.AsCorrelationName.Serialize(ctx);
+            }
+
             protected override PgUpdateTargetName CreateObject(SerializerContext ctx)
             {
                 return new PgUpdateTargetName(

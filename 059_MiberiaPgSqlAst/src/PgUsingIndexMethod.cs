@@ -58,7 +58,7 @@ namespace Miberia.Pg.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected PgUsingIndexMethod(SqlKeyword @using, SqlName indexMethod, int __filler)
-            : base(default)
+            : base(0)
         {
             this.Using = @using;
             this.IndexMethod = indexMethod;

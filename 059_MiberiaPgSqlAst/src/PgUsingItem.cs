@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Language.Strings;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 

@@ -1,8 +1,7 @@
 #nullable enable
 namespace Miberia.Pg.Sql.Ast {
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Compound;
-	using Zenletia.Common.CoreAST;
+	using static Zenletia.Common.AST.Compound;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;

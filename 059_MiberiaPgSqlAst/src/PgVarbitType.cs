@@ -22,7 +22,7 @@ namespace Miberia.Pg.Sql.Ast
         [NonSerialized]
         private static readonly Nil InitToken = PgLanguageServices.InitToken;
 
-        public override SqlType Value => SqlType.Varbit;
+        public override SqlType Value => SqlType.Bit;
         /// <summary>
         /// Reads Size.Value directly, so the result when no size is present depends on how Option
         /// handles an empty value.

@@ -42,7 +42,7 @@ namespace Miberia.Pg.Sql.Ast
 				throw new System.ArgumentNullException(whatIfNull, "PgVariadicFunctionExpr must not contain null members.");
 			return true;
 		}
-		protected override Precedence Precedence => Precedence.Postfix;
+		protected override Precedence Precedence => Precedence.Primary;
 		
 		[ExcludeFromCodeCoverage]
 		protected PgVariadicFunctionExpr(PgKeyword variadic, SqlArrayExpression array, int __filler)

@@ -188,7 +188,6 @@ namespace Miberia.Pg.Sql.Ast
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory? factory;
         [ExcludeFromCodeCoverage]
         public static Factory<PgVariadicParameterMode, Builder> Factory =>
@@ -210,7 +209,6 @@ namespace Miberia.Pg.Sql.Ast
             return PgEmit.Instance.CreateVariadicParameterMode(
                 ctx.Apply(Variadic));
         }
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723732152901L; // Hash code for ::Miberia.Pg.Sql.Ast.PgVariadicParameterMode::NodeName
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]

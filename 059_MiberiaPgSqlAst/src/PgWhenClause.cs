@@ -168,7 +168,6 @@ namespace Miberia.Pg.Sql.Ast
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory? factory;
         [ExcludeFromCodeCoverage]
         public static Factory<PgWhenClause, Builder> Factory =>
@@ -191,7 +190,6 @@ namespace Miberia.Pg.Sql.Ast
                 ctx.Apply(When),
                 ctx.Apply(BooleanExpression));
         }
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723732155186L; // Hash code for ::Miberia.Pg.Sql.Ast.PgWhenClause::NodeName
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]

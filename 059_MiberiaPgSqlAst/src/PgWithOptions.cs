@@ -201,7 +201,6 @@ namespace Miberia.Pg.Sql.Ast
     #endregion AstBuilder
 
     #region Public Members
-    [ExcludeFromCodeCoverage]
     public const string NodeName = "WithOptions";
     public readonly SqlKeyword With;
     public readonly PgKeyword Options;

@@ -49,6 +49,12 @@ namespace Miberia.Pg.Sql.Ast
         /// supply non-null members themselves.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PgWithRoleOption(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> with, Zenletia.Common.AST.Sequence<IPgRoleOption> roleOption) : this(MemberValidation(roleOption) ? with : default, roleOption, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PgWithRoleOption(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> with, Zenletia.Common.AST.Sequence<IPgRoleOption> roleOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(roleOption) ? with : default, roleOption) { }
+
+        [ExcludeFromCodeCoverage]
         protected PgWithRoleOption(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> with, Zenletia.Common.AST.Sequence<IPgRoleOption> roleOption, int __filler) : base(0)
         {
             this.With = with;
@@ -141,7 +147,7 @@ namespace Miberia.Pg.Sql.Ast
         {
             PgWithRoleOption copy = PgEmit.Instance.CreateWithRoleOption(
                 with.HasValue
-                    ? (with.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.WITH : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty)
+                    ? (with.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.With : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty)
                     : With,
                 roleOption ?? RoleOption);
             // Records the copy against the source node so later passes can link the two through

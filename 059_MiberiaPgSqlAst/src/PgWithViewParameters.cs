@@ -5,6 +5,7 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
 namespace Miberia.Pg.Sql.Ast
 {
     public class PgWithViewParameters : SqlViewSpecification, IPgAst, ISqlCreateIndexOption

@@ -128,8 +128,8 @@ namespace Miberia.Pg.Sql.Ast {
 		/// DISABLE maps to EVENT, and every other EnableDisable kind maps to ENTITY.
 		/// </summary>
 		public ElementKind GetElementKind() {
-			return ((SqlKeyword)EnableDisable).Kind == SqlKeyword.Kind.DISABLE ? 
-				ElementKind.EVENT : ElementKind.ENTITY;
+			return ((SqlKeyword)EnableDisable).Kind == AnsiSql.AST.Keyword.Disable ? 
+				ElementKind.Disable : ElementKind.Enable;
 		}
 
 		/// <summary>
@@ -433,6 +433,12 @@ namespace Miberia.Pg.Sql.Ast {
 		}
 
 		///<remarks>Do not use directly!</remarks>
+		[ExcludeFromCodeCoverage]
+		internal PgAlterTableEnableDisableTriggerValue(Choice<SqlName, PgAllUserKeyword> value) : this(MemberValidation(value) ? value : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PgAlterTableEnableDisableTriggerValue(Choice<SqlName, PgAllUserKeyword> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? value : default) { }
+
 		[Obsolete("Explicit support for processor overloading")]
 		protected PgAlterTableEnableDisableTriggerValue(Choice<SqlName, PgAllUserKeyword> value, int __filler)
 				: base(0) {

@@ -1,6 +1,5 @@
 namespace Miberia.Pg.Sql.Ast
 {
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	[Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute((byte)1, 426)]
 	public abstract partial class PgDelegateProvider<TContext>
 		: Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>

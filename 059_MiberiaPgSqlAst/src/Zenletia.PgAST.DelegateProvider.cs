@@ -2,7 +2,6 @@ namespace Miberia.Pg.Sql.Ast {
 	using System.Collections.Immutable;
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;
 	using Miberia.AnsiSql.AST;
@@ -402,7 +401,7 @@ namespace Miberia.Pg.Sql.Ast {
 			/// changes binding only when the Pg provider declares a member with the same name.
 			/// </summary>
 			protected override void Visit(PgSimpleDataType node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).VisitSimpleDataType(node, ctx);
+				this.owner.VisitSimpleDataType((SqlSimpleDataType)node, ctx);
 			}
 
 			/// <summary>
@@ -411,28 +410,28 @@ namespace Miberia.Pg.Sql.Ast {
 			/// handlers within a walk.
 			/// </summary>
 			protected override void BeforeChildren(PgSimpleDataType node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenSimpleDataType(node, ctx);
+				this.owner.BeforeChildrenSimpleDataType((SqlSimpleDataType)node, ctx);
 			}
 
 			/// <summary>
 			/// Bound to the generic SQL provider's handler, like the other steps of this delegate.
 			/// </summary>
 			protected override void AfterChildren(PgSimpleDataType node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).AfterChildrenSimpleDataType(node, ctx);
+				this.owner.AfterChildrenSimpleDataType((SqlSimpleDataType)node, ctx);
 			}
 
 			/// <summary>
 			/// Bound to the generic SQL provider's handler, like the other steps of this delegate.
 			/// </summary>
 			protected override void EnterNode(PgSimpleDataType node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).EnterNodeSimpleDataType(node, ctx);
+				this.owner.EnterNodeSimpleDataType((SqlSimpleDataType)node, ctx);
 			}
 
 			/// <summary>
 			/// Bound to the generic SQL provider's handler, like the other steps of this delegate.
 			/// </summary>
 			protected override void ExitNode(PgSimpleDataType node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).ExitNodeSimpleDataType(node, ctx);
+				this.owner.ExitNodeSimpleDataType((SqlSimpleDataType)node, ctx);
 			}
 		}
 
@@ -522,35 +521,35 @@ namespace Miberia.Pg.Sql.Ast {
 			/// UpdateTargetOnly delegates call the Pg provider directly.
 			/// </summary>
 			protected override void Visit(PgUpdateTargetName node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).VisitUpdateTargetName(node, ctx);
+				this.owner.VisitUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 
 			/// <summary>
 			/// Bound to the generic SQL provider's handler, matching Visit.
 			/// </summary>
 			protected override void BeforeChildren(PgUpdateTargetName node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenUpdateTargetName(node, ctx);
+				this.owner.BeforeChildrenUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 
 			/// <summary>
 			/// Bound to the generic SQL provider's handler, matching Visit.
 			/// </summary>
 			protected override void AfterChildren(PgUpdateTargetName node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).AfterChildrenUpdateTargetName(node, ctx);
+				this.owner.AfterChildrenUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 
 			/// <summary>
 			/// Bound to the generic SQL provider's handler, matching Visit.
 			/// </summary>
 			protected override void EnterNode(PgUpdateTargetName node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).EnterNodeUpdateTargetName(node, ctx);
+				this.owner.EnterNodeUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 
 			/// <summary>
 			/// Bound to the generic SQL provider's handler, matching Visit.
 			/// </summary>
 			protected override void ExitNode(PgUpdateTargetName node, TContext ctx) {
-				((SqlDelegateProvider<TContext>)this.owner).ExitNodeUpdateTargetName(node, ctx);
+				this.owner.ExitNodeUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 		}
 

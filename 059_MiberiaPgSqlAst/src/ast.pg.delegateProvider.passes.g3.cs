@@ -2,7 +2,7 @@ namespace Miberia.Pg.Sql.Ast;
 
 #pragma warning disable CS0108 // member hides inherited member
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 

@@ -3,9 +3,8 @@ using System.Collections.Immutable;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Pg.Sql.Ast
@@ -65,7 +64,7 @@ namespace Miberia.Pg.Sql.Ast
     {
       // Reading InitToken in every constructor ties each instance to the static initialization
       // above.
-      InitToken.IgnoreValue();
+      _ = InitToken;
 
       this.IfExists = ifExists;
       this.Only = only;
@@ -84,7 +83,7 @@ namespace Miberia.Pg.Sql.Ast
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected PgAlterTableStatement(ref LocationInfo locationInfo, SqlKeyword alter, SqlKeyword table, Option<SqlIfNotExists> ifExists, Option<SqlKeyword> only, Sequence<SqlName, SqlComma> tableName, Option<SqlPunctuator> pointer, Sequence<SqlAlterTableAction> alterTableAction) : base( ref locationInfo, alter, table, tableName, alterTableAction)
     {
-      InitToken.IgnoreValue();
+      _ = InitToken;
 
       this.IfExists = ifExists;
       this.Only = only;
@@ -94,13 +93,13 @@ namespace Miberia.Pg.Sql.Ast
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected PgAlterTableStatement(ref LocationInfo locationInfo, bool isError) : base( ref locationInfo, isError)
     {
-      InitToken.IgnoreValue();
+      _ = InitToken;
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected internal PgAlterTableStatement(Sequence<PlainAtom> text) : base(text)
     {
-      InitToken.IgnoreValue();
+      _ = InitToken;
     }
 
     /// <summary>
@@ -109,13 +108,13 @@ namespace Miberia.Pg.Sql.Ast
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected internal PgAlterTableStatement(ref LocationInfo locationInfo) : base( ref locationInfo, true)
     {
-      InitToken.IgnoreValue();
+      _ = InitToken;
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected PgAlterTableStatement(PlainAtom node): base(node)
     {
-      InitToken.IgnoreValue();
+      _ = InitToken;
 
     }
 
@@ -169,7 +168,7 @@ namespace Miberia.Pg.Sql.Ast
       // For only and pointer, null keeps the current part, true inserts the ONLY keyword or the
       // POINT punctuator, and false clears the part. For the other members, null keeps the current
       // value.
-      var copy = PgEmit.Instance.CreateAlterTableStatement(this.Alter, this.Table, ifExists?? this.IfExists, only== null? this.Only: only.Value? PgKeywords.ONLY: Option.Empty, (tableName) ?? this.TableName, pointer== null? this.Pointer: pointer.Value? PgPunctuators.POINT: Option.Empty, (alterTableAction) ?? this.AlterTableAction);
+      var copy = PgEmit.Instance.CreateAlterTableStatement(this.Alter, this.Table, ifExists?? this.IfExists, only== null? this.Only: only.Value? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Only: Option.Empty, (tableName) ?? this.TableName, pointer== null? this.Pointer: pointer.Value? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Pointer: Option.Empty, (alterTableAction) ?? this.AlterTableAction);
       // Records the link between this node and the copy, for the given tracker source.
       this.TrackCopy(copy, trackerTokenSource);
       return copy;

@@ -27,7 +27,7 @@ namespace Miberia.SnowFlake.Script.Parser
             return [comments.ToCmtSeq(0, comments.Count), n, n, n];
         }
 
-        protected override bool FilterTokens(ref Token tk, Scanner scanner)
+        protected override bool FilterTokens(ref Token tk, Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             ArrayList<IComment> Comments()
             {
@@ -64,12 +64,15 @@ namespace Miberia.SnowFlake.Script.Parser
                     case 13:
                         {
                             var li = CreateLocationInfo(tk, out _);
-                            Comments().Add(CreateLineComment(tk.val, in li));
+                            Comments().Add(CreateLineComment(tk.val, li));
                             break;
                         }
                     case 14:
-                        Comments().Add(new SfsWhitespace(SpecialWhitespace.NormalizeToAscii(tk.val), CreateLocationInfo(tk, out _)));
-                        break;
+                        {
+                            var li = CreateLocationInfo(tk, out _);
+                            Comments().Add(new SfsWhitespace(SpecialWhitespace.NormalizeToAscii(tk.val), ref li));
+                            break;
+                        }
                     default:
                         // Any other kind is a real token, so tk is left on it for the parser.
                         return true;

@@ -124,12 +124,12 @@ public class SfsParser
       : new(CreateSourceMetadata(unit), unit);
   }
 
-  protected override CommentsFilter CreateCommentsFilter(Scanner scanner)
+  protected override Zenletia.Common.Tools.Parser.CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner)
   {
     return new CommentsFilter(this);
   }
 
-  protected override Scanner CreateScanner(Buffer buffer)
+  protected override Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
   {
     return new Scanner(buffer);
   }
@@ -175,13 +175,13 @@ public class SfsParser
     {
       // The fragment is parsed by the shared nested SfParser; any exception turns into null so
       // Statement falls back to recovery.
-      return this.Nest(ref cursor, this, string.Empty,
+      return Nest(ref cursor, this, string.Empty,
         static (in Fragment<Token> tokens, SfsParser host, out Miberia.SnowFlake.Parser.SfParser nested) =>
         {
           var _ = nested = host.nested ??= new(host.parsingErrorMessageCustomizer, host.isDynamicSqlContext);
           return InitializeNestedParser(in tokens, nested, validateStart: true);
         },
-        static (nested, in tokens, ctx) => nested.Parse(in tokens)
+        static (nested, in tokens, ctx) => nested.Parse(in tokens, default)
       ) as IScriptTopLevelElement;
     }
     catch (System.Exception e)
@@ -195,7 +195,7 @@ public class SfsParser
   {
     return new SfsStatWithTermination(
       stat,
-      ToPunctuator(terminator, Punctuator.Semi));
+      ToPunctuator(terminator, Punctuator.Semicolon));
   }
 
   SfsUnit CreateUnit(IList<IScriptStat> stats)
@@ -205,24 +205,24 @@ public class SfsParser
 
   protected SfsStatementTermination CreateStatementTermination(StatementTerminationEnum kind, Token referent)
   {
-    return SfsStatementTermination.Create(referent.val, kind, CreateAtomMetadata(referent));
+    return new SfsStatementTermination(referent.val, kind, ref CreateAtomMetadata(referent));
   }
 
   /// <summary>
-  /// Only the default Punctuator.Error maps the token kind through punctuatorMap; any other
-  /// explicit punctuator returns null, and a null token gives null.
+  /// The default Punctuator.LAST maps the token kind through punctuatorMap; an explicit
+  /// punctuator is taken as given, and a null token gives null.
   /// </summary>
-  SfsPunctuator? ToPunctuator(Token tk, Punctuator punctuator = Punctuator.Error)
+  SfsPunctuator? ToPunctuator(Token tk, Punctuator punctuator = Punctuator.LAST)
   {
     if (tk is null) return null;
-    if (punctuator == Punctuator.Error)
+    if (punctuator == Punctuator.LAST)
     {
       if (!punctuatorMap.TryGetValue(tk.kind, out Punctuator convert))
         throw new System.InvalidOperationException($"Unknown punctuator token with kind {tk.kind}.");
 
-      return SfsPunctuator.Create(tk.val, convert, CreateAtomMetadata(tk));
+      return new SfsPunctuator(tk.val, convert, ref CreateAtomMetadata(tk));
     }
-    return null;
+    return new SfsPunctuator(tk.val, punctuator, ref CreateAtomMetadata(tk));
   }
 
   /// <summary>
@@ -232,11 +232,11 @@ public class SfsParser
   {
     if (sc.kind == Tokens._SEMICOLON)
     {
-      return new SfsEmptyStat(CreateStatementTermination(StatementTerminationEnum.Semi, sc));
+      return new SfsEmptyStat(CreateStatementTermination(StatementTerminationEnum.Semicolon, sc));
     }
     if (sc.kind == Tokens._SLASH)
     {
-      return new SfsEmptyStat(CreateStatementTermination(StatementTerminationEnum.Slash, sc));
+      return new SfsEmptyStat(CreateStatementTermination(StatementTerminationEnum.SlashLine, sc));
     }
     return null;
   }
@@ -250,9 +250,9 @@ public class SfsParser
     {
       { Tokens._COMMA, Punctuator.Comma },
       { Tokens._SLASH, Punctuator.Slash },
-      { Tokens._LPAR, Punctuator.LPar },
-      { Tokens._RPAR, Punctuator.RPar },
-      { Tokens._SEMICOLON, Punctuator.Semi }
+      { Tokens._LPAR, Punctuator.Lpar },
+      { Tokens._RPAR, Punctuator.Rpar },
+      { Tokens._SEMICOLON, Punctuator.Semicolon }
     };
 
   /// <summary>

@@ -1,9 +1,4 @@
 #pragma warning disable
-using Artinsoft.Matchine.Runtime.Parsers.LR;
-using Zenletia.Common.CoreAST;
-using Artinsoft.Matchine.Runtime.Parsers;
-using Artinsoft.Matchine.Runtime.Parsers.LL;
-using LRParser = Artinsoft.Matchine.Runtime.Parsers.LR.Parser;
 
 
 namespace Miberia.Pg.Script.Parser;

@@ -8,7 +8,6 @@ namespace Miberia.SnowFlake.Parser
 {
   using Zenletia.Parsers.Coco;
   using Zenletia.Parsers.Coco.Buffers;
-  using Zenletia.Parsers.Coco.Exceptions;
   using System.Text;
 
   /// <summary>

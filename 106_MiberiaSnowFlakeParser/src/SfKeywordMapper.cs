@@ -4,7 +4,6 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.Parser.KeywordMapping;
-using Miberia.AnsiSql.Parser.Utilities;
 using Zenletia.Common.Tools;
 
 namespace Miberia.SnowFlake.Parser
@@ -24,15 +23,15 @@ namespace Miberia.SnowFlake.Parser
     /// Keyed by token kind and enum name together, so one keyword can feed several enums. A pair
     /// with no entry makes GetKeyword return default(E).
     /// </summary>
-    protected override Dictionary<(int TokenKind, string EnumName), Enum> TokenToKeyword { get; } = new Dictionary<(int TokenKind, string EnumName), Enum>()
+    protected override Dictionary<(int tokenKind, string enumName), Enum> TokenToKeyword { get; } = new Dictionary<(int tokenKind, string enumName), Enum>()
     {
-      { (Tokens._SYSTEMDOLLAR_LOG, nameof(SystemFunctionName)), SystemFunctionName.SystemDollarLog },
-      { (Tokens._SYSTEMDOLLAR_LOG_INFO, nameof(SystemFunctionName)), SystemFunctionName.SystemDollarLogInfo },
-      { (Tokens._SYSTEMDOLLAR_LOG_ERROR, nameof(SystemFunctionName)), SystemFunctionName.SystemDollarLogError },
-      { (Tokens._SYSTEMDOLLAR_LOG_WARN, nameof(SystemFunctionName)), SystemFunctionName.SystemDollarLogWarn },
-      { (Tokens._SYSTEMDOLLAR_LOG_DEBUG, nameof(SystemFunctionName)), SystemFunctionName.SystemDollarLogDebug },
-      { (Tokens._SYSTEMDOLLAR_LOG_TRACE, nameof(SystemFunctionName)), SystemFunctionName.SystemDollarLogTrace },
-      { (Tokens._SYSTEMDOLLAR_LOG_FATAL, nameof(SystemFunctionName)), SystemFunctionName.SystemDollarLogFatal },
+      { (Tokens._SYSTEMDOLLAR_LOG, nameof(SystemFunctionName)), SystemFunctionName.Log },
+      { (Tokens._SYSTEMDOLLAR_LOG_INFO, nameof(SystemFunctionName)), SystemFunctionName.LogInfo },
+      { (Tokens._SYSTEMDOLLAR_LOG_ERROR, nameof(SystemFunctionName)), SystemFunctionName.LogError },
+      { (Tokens._SYSTEMDOLLAR_LOG_WARN, nameof(SystemFunctionName)), SystemFunctionName.LogWarn },
+      { (Tokens._SYSTEMDOLLAR_LOG_DEBUG, nameof(SystemFunctionName)), SystemFunctionName.LogDebug },
+      { (Tokens._SYSTEMDOLLAR_LOG_TRACE, nameof(SystemFunctionName)), SystemFunctionName.LogTrace },
+      { (Tokens._SYSTEMDOLLAR_LOG_FATAL, nameof(SystemFunctionName)), SystemFunctionName.LogFatal },
       { (AnsiSql.Parser.Tokens._TIMESTAMP, nameof(TimestampOffsetStatement)), TimestampOffsetStatement.Timestamp },
       { (AnsiSql.Parser.Tokens._OFFSET, nameof(TimestampOffsetStatement)), TimestampOffsetStatement.Offset },
       { (AnsiSql.Parser.Tokens._STATEMENT, nameof(TimestampOffsetStatement)), TimestampOffsetStatement.Statement },

@@ -145,7 +145,7 @@ namespace Miberia.SnowFlake.Parser
                 // Each list element is a full expression; the separator is a comma and the list
                 // needs from 1 up to int.MaxValue elements.
                 return p.Expression(s0);
-            }), Miberia.AnsiSql.Parser.Tokens._COMMA, out expressions, out commas, false, 1, int.MaxValue)))
+            }), Miberia.AnsiSql.Parser.Tokens._COMMA, ref expressions, ref commas, false, 1, int.MaxValue)))
             {
                 @_s_.c.Rollback();
                 goto noMatch;
@@ -571,7 +571,7 @@ namespace Miberia.SnowFlake.Parser
             goto baseFailed;
             baseMatched:
             ;
-            @_s_.c.SyncParent();
+            // The base rule already reported its end to s (the local cursor stands one token in).
             return baseResult;
             baseFailed:
             ;

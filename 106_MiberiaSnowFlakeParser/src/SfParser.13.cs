@@ -3,31 +3,12 @@ using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;
-using SnowFlake.Common.Script.AST;
 using System.Collections.Generic;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Expressions.Literals;
-using Miberia.AnsiSql.AST.Expressions.Operators.Binary;
-using Miberia.AnsiSql.AST.Expressions.Operators.Exist;
-using Miberia.AnsiSql.AST.Expressions.Operators.In;
-using Miberia.AnsiSql.AST.Expressions.Operators.Like;
-using Miberia.AnsiSql.AST.Expressions.Operators.Sign;
-using Miberia.AnsiSql.AST.Expressions.Operators.Unary;
-using Miberia.AnsiSql.AST.Queries;
-using Miberia.AnsiSql.AST.Queries.Clauses;
-using Miberia.AnsiSql.AST.Queries.SetOperators;
-using Miberia.AnsiSql.AST.Queries.TableSource;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Matchine.Engines.Common;
-using Zenletia.Matchine.Model.Common;
-using Zenletia.Matchine.Model.Public;
-using Zenletia.Matchine.Runtime.PseudoGC;
 namespace Miberia.SnowFlake.Parser {
     using System.Diagnostics.CodeAnalysis;
-    using btl = Zenletia.Common.BaseTypes.Logging;
-    using terf = Miberia.SnowFlake.Sql.Ast.ElementRemoved;
 
     public partial class SfParser : Miberia.AnsiSql.Parser.SqlParser
     {

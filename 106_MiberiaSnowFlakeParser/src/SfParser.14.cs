@@ -1,4 +1,3 @@
-using Zenletia.Matchine.Operators.Of.FragmentSet;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;

@@ -1,8 +1,6 @@
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Chunk;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Ignore;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;

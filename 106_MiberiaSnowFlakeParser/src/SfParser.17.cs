@@ -1,12 +1,12 @@
-using Artinsoft.Parsers;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers;
+using Zenletia.Parsers.Coco;
 using System.Collections.Immutable;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.Tools;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using SnowFlake.Common.Script.Ast;
 namespace Miberia.SnowFlake.Parser
 {
@@ -17,10 +17,10 @@ namespace Miberia.SnowFlake.Parser
         /// zero or more stage options. On a match, the cursor is synced to the parent and a node is
         /// built. On failure, the cursor is reset to where it started and null is returned.
         /// </summary>
-        private Miberia.SnowFlake.Sql.Ast.SfCreateStage CreateStage(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Miberia.SnowFlake.Sql.Ast.SfCreateStage CreateStage(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             // Backtracking flags. Bit 8 means the branch without OR REPLACE has been tried. Bit 2
             // means TEMPORARY has been tried after TEMP failed. Bit 4 means the branch without a
             // TEMP/TEMPORARY keyword has been tried. Bit 1 means the branch without IF NOT EXISTS
@@ -28,11 +28,11 @@ namespace Miberia.SnowFlake.Parser
             // choice instead of looping.
             uint i = 0;
             int l = 0;
-            Artinsoft.Parsers.Coco.Token p = null;
+            Zenletia.Parsers.Coco.Token p = null;
             Miberia.AnsiSql.AST.SqlOrReplace r = null;
             Miberia.AnsiSql.AST.SqlOrReplace t = null;
-            Artinsoft.Parsers.Coco.Token @as = null;
-            Artinsoft.Parsers.Coco.Token by = null;
+            Zenletia.Parsers.Coco.Token @as = null;
+            Zenletia.Parsers.Coco.Token by = null;
             Miberia.AnsiSql.AST.SqlIfNotExists ch = null;
             Miberia.AnsiSql.AST.SqlIfNotExists cl = null;
             Miberia.AnsiSql.AST.SqlName ct = null;
@@ -43,7 +43,7 @@ namespace Miberia.SnowFlake.Parser
             // These hold each optional result's value from before its attempt. A backtrack
             // restores the value, so a failed branch leaves nothing bound.
             Miberia.AnsiSql.AST.SqlIfNotExists dy = cl;
-            Artinsoft.Parsers.Coco.Token dz = @as;
+            Zenletia.Parsers.Coco.Token dz = @as;
             Miberia.AnsiSql.AST.SqlOrReplace ea = t;
             // If the fragment cannot be allocated, control enters the backtracking chain at L4.
             // All bits are clear at that point.
@@ -67,7 +67,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                eg = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CREATE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                eg = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CREATE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!eg)
             {
@@ -87,9 +87,9 @@ namespace Miberia.SnowFlake.Parser
             // roll back on its own.
             c.c.Save();
             SfParser eh = this;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> ec = c.c.CreateFragment();
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> ec = c.c.CreateFragment();
             r = eh.OrReplace(in ec);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlOrReplace>(r))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlOrReplace>(r))
             {
                 c.c.Rollback();
                 goto L7;
@@ -120,7 +120,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                el = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEMP, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                el = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEMP, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!el)
             {
@@ -147,7 +147,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                ep = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._STAGE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                ep = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._STAGE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!ep)
             {
@@ -167,7 +167,7 @@ namespace Miberia.SnowFlake.Parser
             SfParser eq = this;
             ec = c.c.CreateFragment();
             ch = eq.IfNotExists(in ec);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlIfNotExists>(ch))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlIfNotExists>(ch))
             {
                 c.c.Rollback();
                 goto L4;
@@ -180,7 +180,7 @@ namespace Miberia.SnowFlake.Parser
             SfParser er = this;
             ec = c.c.CreateFragment();
             ct = er.Name(in ec);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(ct))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(ct))
             {
                 // A missing name does not fail here directly. Control falls into L4, which retries
                 // without IF NOT EXISTS before giving up on the outer choices.
@@ -201,17 +201,17 @@ namespace Miberia.SnowFlake.Parser
                     c.c.Save();
                     ec = c.c.CreateFragment();
                     dv = StageConfigurationElement(in ec);
-                    if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.ISfStageOption>(dv))
+                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.ISfStageOption>(dv))
                     {
                         c.c.Rollback();
                         break;
                     }
                     c.c.Sync();
                     c.c.Commit();
-                    Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Miberia.SnowFlake.Sql.Ast.ISfStageOption, Miberia.SnowFlake.Sql.Ast.ISfStageOption>(ref dw, dv);
+                    Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Miberia.SnowFlake.Sql.Ast.ISfStageOption, Miberia.SnowFlake.Sql.Ast.ISfStageOption>(ref dw, dv);
                     dx = dw == null ? 0 : dw.Count;
                 }
-                Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Miberia.SnowFlake.Sql.Ast.ISfStageOption>(dw, dx);
+                Zenletia.Matchine.Runtime.MatcherOps.SetLength<Miberia.SnowFlake.Sql.Ast.ISfStageOption>(dw, dx);
                 goto L9;
             }
         L4:
@@ -244,7 +244,7 @@ namespace Miberia.SnowFlake.Parser
                 }
                 else
                 {
-                    ey = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEMPORARY, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    ey = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TEMPORARY, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                 }
                 if (ey)
                 {
@@ -287,16 +287,16 @@ namespace Miberia.SnowFlake.Parser
         /// value options. The three keywords are mandatory and have no backtracking. Only IF NOT
         /// EXISTS is optional.
         /// </summary>
-        private Miberia.SnowFlake.Sql.Ast.SfCreateStorageIntegration CreateStorageIntegration(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Miberia.SnowFlake.Sql.Ast.SfCreateStorageIntegration CreateStorageIntegration(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             // Bit 1 means the branch without IF NOT EXISTS has been tried.
             uint i = 0;
             int l = 0;
-            Artinsoft.Parsers.Coco.Token p = null;
-            Artinsoft.Parsers.Coco.Token r = null;
-            Artinsoft.Parsers.Coco.Token t = null;
+            Zenletia.Parsers.Coco.Token p = null;
+            Zenletia.Parsers.Coco.Token r = null;
+            Zenletia.Parsers.Coco.Token t = null;
             Miberia.AnsiSql.AST.SqlIfNotExists @as = null;
             Miberia.AnsiSql.AST.SqlIfNotExists by = null;
             Miberia.AnsiSql.AST.SqlName ch = null;
@@ -322,7 +322,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                ec = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CREATE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                ec = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CREATE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!ec)
             {
@@ -343,7 +343,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                eg = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._STORAGE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                eg = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._STORAGE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!eg)
             {
@@ -364,7 +364,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                ek = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._INTEGRATION, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                ek = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._INTEGRATION, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!ek)
             {
@@ -380,9 +380,9 @@ namespace Miberia.SnowFlake.Parser
             dw = by;
             c.c.Save();
             SfParser el = this;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> dy = c.c.CreateFragment();
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> dy = c.c.CreateFragment();
             @as = el.IfNotExists(in dy);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlIfNotExists>(@as))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlIfNotExists>(@as))
             {
                 c.c.Rollback();
                 goto L1;
@@ -395,7 +395,7 @@ namespace Miberia.SnowFlake.Parser
             SfParser em = this;
             dy = c.c.CreateFragment();
             ch = em.Name(in dy);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(ch))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(ch))
             {
                 c.c.Rollback();
             }
@@ -412,17 +412,17 @@ namespace Miberia.SnowFlake.Parser
                     c.c.Save();
                     dy = c.c.CreateFragment();
                     ct = StorageIntegrationOption(in dy);
-                    if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlNameExprValue>(ct))
+                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlNameExprValue>(ct))
                     {
                         c.c.Rollback();
                         break;
                     }
                     c.c.Sync();
                     c.c.Commit();
-                    Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.SqlNameExprValue, Miberia.AnsiSql.AST.SqlNameExprValue>(ref @do, ct);
+                    Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.SqlNameExprValue, Miberia.AnsiSql.AST.SqlNameExprValue>(ref @do, ct);
                     dv = @do == null ? 0 : @do.Count;
                 }
-                Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Miberia.AnsiSql.AST.SqlNameExprValue>(@do, dv);
+                Zenletia.Matchine.Runtime.MatcherOps.SetLength<Miberia.AnsiSql.AST.SqlNameExprValue>(@do, dv);
                 goto L3;
             }
         L1:
@@ -448,13 +448,13 @@ namespace Miberia.SnowFlake.Parser
         /// Parses one option of the form IDENT = expression. Every part is required, and any miss
         /// resets the cursor to its start and returns null.
         /// </summary>
-        private Miberia.AnsiSql.AST.SqlNameExprValue StorageIntegrationOption(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Miberia.AnsiSql.AST.SqlNameExprValue StorageIntegrationOption(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int i = 0;
-            Artinsoft.Parsers.Coco.Token l = null;
-            Artinsoft.Parsers.Coco.Token p = null;
+            Zenletia.Parsers.Coco.Token l = null;
+            Zenletia.Parsers.Coco.Token p = null;
             Miberia.AnsiSql.AST.SqlExpr r = null;
             Miberia.AnsiSql.AST.SqlExpr t = null;
             if (s.MλAlloc(ref c))
@@ -470,7 +470,7 @@ namespace Miberia.SnowFlake.Parser
                     }
                     else
                     {
-                        @do = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._IDENT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                        @do = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._IDENT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     }
                     if (!@do)
                     {
@@ -490,7 +490,7 @@ namespace Miberia.SnowFlake.Parser
                             }
                             else
                             {
-                                dy = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._EQ, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                                dy = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._EQ, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                             }
                             if (!dy)
                             {
@@ -502,9 +502,9 @@ namespace Miberia.SnowFlake.Parser
                                 p = c.c.Value;
                                 c.c.Save();
                                 SfParser dz = this;
-                                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> by = c.c.CreateFragment();
+                                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> by = c.c.CreateFragment();
                                 r = dz.Expression(in by);
-                                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlExpr>(r))
+                                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlExpr>(r))
                                 {
                                     c.c.Rollback();
                                 }
@@ -533,27 +533,27 @@ namespace Miberia.SnowFlake.Parser
         /// Parses CREATE [OR REPLACE] STREAM [IF NOT EXISTS] name [COPY GRANTS] ON source name
         /// [AT/BEFORE clause], followed by zero or more configuration elements.
         /// </summary>
-        private Miberia.SnowFlake.Sql.Ast.SfCreateStream CreateStream(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Miberia.SnowFlake.Sql.Ast.SfCreateStream CreateStream(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             // Backtracking flags, from innermost to outermost. Bit 1 covers the time-travel
             // clause, bit 2 covers COPY GRANTS, bit 4 covers IF NOT EXISTS, and bit 8 covers OR
             // REPLACE. A failure walks outward through L4 to L7, and each step retries its
             // optional part as absent once.
             uint i = 0;
             int l = 0;
-            Artinsoft.Parsers.Coco.Token p = null;
+            Zenletia.Parsers.Coco.Token p = null;
             Miberia.AnsiSql.AST.SqlOrReplace r = null;
             Miberia.AnsiSql.AST.SqlOrReplace t = null;
-            Artinsoft.Parsers.Coco.Token @as = null;
+            Zenletia.Parsers.Coco.Token @as = null;
             Miberia.AnsiSql.AST.SqlIfNotExists by = null;
             Miberia.AnsiSql.AST.SqlIfNotExists ch = null;
             Miberia.AnsiSql.AST.SqlName cl = null;
             Miberia.AnsiSql.AST.SqlName ct = null;
             Miberia.SnowFlake.Sql.Ast.SfCopyGrants @do = null;
             Miberia.SnowFlake.Sql.Ast.SfCopyGrants dv = null;
-            Artinsoft.Parsers.Coco.Token dw = null;
+            Zenletia.Parsers.Coco.Token dw = null;
             Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource dx = null;
             Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource dy = null;
             Miberia.AnsiSql.AST.SqlName dz = null;
@@ -587,7 +587,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                ep = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CREATE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                ep = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CREATE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!ep)
             {
@@ -601,9 +601,9 @@ namespace Miberia.SnowFlake.Parser
             ej = t;
             c.c.Save();
             SfParser eq = this;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> el = c.c.CreateFragment();
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> el = c.c.CreateFragment();
             r = eq.OrReplace(in el);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlOrReplace>(r))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlOrReplace>(r))
             {
                 c.c.Rollback();
                 goto L7;
@@ -624,7 +624,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                eu = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._STREAM, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                eu = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._STREAM, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!eu)
             {
@@ -640,7 +640,7 @@ namespace Miberia.SnowFlake.Parser
             SfParser ev = this;
             el = c.c.CreateFragment();
             by = ev.IfNotExists(in el);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlIfNotExists>(by))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlIfNotExists>(by))
             {
                 c.c.Rollback();
                 goto L6;
@@ -653,7 +653,7 @@ namespace Miberia.SnowFlake.Parser
             SfParser ew = this;
             el = c.c.CreateFragment();
             cl = ew.Name(in el);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(cl))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(cl))
             {
                 c.c.Rollback();
                 // A missing stream name sends control back to retry without IF NOT EXISTS. It does
@@ -670,7 +670,7 @@ namespace Miberia.SnowFlake.Parser
             c.c.Save();
             el = c.c.CreateFragment();
             @do = CopyGrants(in el);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfCopyGrants>(@do))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfCopyGrants>(@do))
             {
                 c.c.Rollback();
                 goto L5;
@@ -693,7 +693,7 @@ namespace Miberia.SnowFlake.Parser
             }
             else
             {
-                fb = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._ON, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                fb = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._ON, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             }
             if (!fb)
             {
@@ -705,7 +705,7 @@ namespace Miberia.SnowFlake.Parser
             c.c.Save();
             el = c.c.CreateFragment();
             dx = StreamSource(in el);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource>(dx))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource>(dx))
             {
                 c.c.Rollback();
                 goto L5;
@@ -717,7 +717,7 @@ namespace Miberia.SnowFlake.Parser
             SfParser fd = this;
             el = c.c.CreateFragment();
             dz = fd.Name(in el);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(dz))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.SqlName>(dz))
             {
                 c.c.Rollback();
                 goto L5;
@@ -733,7 +733,7 @@ namespace Miberia.SnowFlake.Parser
             c.c.Save();
             el = c.c.CreateFragment();
             eb = AtBeforeTimeTravel(in el);
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfAtBeforeTimeTravel>(eb))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfAtBeforeTimeTravel>(eb))
             {
                 c.c.Rollback();
                 goto L4;
@@ -749,17 +749,17 @@ namespace Miberia.SnowFlake.Parser
                 c.c.Save();
                 el = c.c.CreateFragment();
                 ed = StreamDdlConfigurationElement(in el);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.ISqlCreateTableOption>(ed))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.AnsiSql.AST.ISqlCreateTableOption>(ed))
                 {
                     c.c.Rollback();
                     break;
                 }
                 c.c.Sync();
                 c.c.Commit();
-                Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.ISqlCreateTableOption, Miberia.AnsiSql.AST.ISqlCreateTableOption>(ref ee, ed);
+                Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Miberia.AnsiSql.AST.ISqlCreateTableOption, Miberia.AnsiSql.AST.ISqlCreateTableOption>(ref ee, ed);
                 ef = ee == null ? 0 : ee.Count;
             }
-            Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Miberia.AnsiSql.AST.ISqlCreateTableOption>(ee, ef);
+            Zenletia.Matchine.Runtime.MatcherOps.SetLength<Miberia.AnsiSql.AST.ISqlCreateTableOption>(ee, ef);
             goto L9;
         L4:
             if ((i & 1u) == 0)
@@ -811,21 +811,21 @@ namespace Miberia.SnowFlake.Parser
         /// Tries a table source first and falls back to a stage source. Each attempt allocates its
         /// own cursor from the same fragment, so the stage attempt starts at the original position.
         /// </summary>
-        private Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource StreamSource(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource StreamSource(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int i = 0;
             Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource l = null;
             Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource p = null;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> r;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> r;
             if (s.MλAlloc(ref c))
             {
                 i = c.c.RootIndex;
                 c.c.Save();
                 r = c.c.CreateFragment();
                 l = StreamSourceTable(in r);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource>(l))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource>(l))
                 {
                     c.c.Rollback();
                 }
@@ -852,7 +852,7 @@ namespace Miberia.SnowFlake.Parser
                 c.c.Save();
                 r = c.c.CreateFragment();
                 t = StreamSourceStage(in r);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource>(t))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource>(t))
                 {
                     c.c.Rollback();
                 }
@@ -877,17 +877,17 @@ namespace Miberia.SnowFlake.Parser
         /// Parses [EXTERNAL] TABLE and returns both tokens. The EXTERNAL token is null when the
         /// keyword is absent.
         /// </summary>
-        private Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource StreamSourceTable(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Miberia.SnowFlake.Sql.Ast.SfCreateStreamSource StreamSourceTable(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             // Bit 1 means the branch without EXTERNAL has been tried, or that no token was
             // available for it.
             uint i = 0;
             int l = 0;
-            Artinsoft.Parsers.Coco.Token p = null;
-            Artinsoft.Parsers.Coco.Token r = null;
-            Artinsoft.Parsers.Coco.Token t = p;
+            Zenletia.Parsers.Coco.Token p = null;
+            Zenletia.Parsers.Coco.Token r = null;
+            Zenletia.Parsers.Coco.Token t = p;
             if (!s.MλAlloc(ref c))
             {
                 goto L1;
@@ -912,7 +912,7 @@ namespace Miberia.SnowFlake.Parser
                 }
                 else
                 {
-                    ct = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._EXTERNAL, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    ct = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._EXTERNAL, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                 }
                 if (!ct)
                 {
@@ -933,7 +933,7 @@ namespace Miberia.SnowFlake.Parser
                 }
                 else
                 {
-                    dx = c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    dx = c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                 }
                 if (!dx)
                 {

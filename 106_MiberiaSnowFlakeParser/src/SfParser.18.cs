@@ -7,7 +7,6 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.SnowFlake.Sql.Ast;
-using SqlScript.Common.Script.Ast;
 using static Miberia.AnsiSql.Parser.Tokens;
 using static Miberia.SnowFlake.Parser.Tokens;
 
@@ -24,7 +23,7 @@ namespace Miberia.SnowFlake.Parser
 			var c = new CursorForFragment<Token>();
 			var choice = 0;
 			Token type = null;
-			if (s.MλAlloc(in c))
+			if (s.MλAlloc(ref c))
 			{
 				choice = c.RootIndex;
 				if (c.MoveNext()) {
@@ -70,7 +69,7 @@ LNLN_DEBU111_31_fail:
 			SfMaskingPolicyBody bodyTemp = null;
 			SqlIfNotExists ifNotExistsTemp_base = ifNotExistsTemp;
 			SqlOrReplace orReplaceTemp_base = orReplaceTemp;
-			if (!s.MλAlloc(in c))
+			if (!s.MλAlloc(ref c))
 				goto LNLN_DEBU325_259_fail;
 			choice = c.RootIndex;
 			if (!c.MoveNext())
@@ -221,7 +220,7 @@ LNLN_DEBU331_251_fail:
 			SfCommentClause comment = null;
 			SfCommentClause commentTemp = null;
 			SfCommentClause commentTempBase = commentTemp;
-			if (s.MλAlloc(in c))
+			if (s.MλAlloc(ref c))
 			{
 				choice = c.RootIndex;
 				if (!c.MoveNext())
@@ -342,7 +341,7 @@ LNLN_DEBU280_176_fail:
 			SqlName nameTemp = null;
 			SqlDataType type = null;
 			SqlDataType typeTemp = null;
-			if (s.MλAlloc(in c))
+			if (s.MλAlloc(ref c))
 			{
 				choice = c.RootIndex;
 				c.Save();
@@ -388,7 +387,7 @@ LNLN_DEBU322_354_fail:
 			Token appendOnly = null;
 			Token equals = null;
 			Token value = null;
-			if (!s.MλAlloc(in c))
+			if (!s.MλAlloc(ref c))
 				goto LNLN_DEBU736_750_fail;
 			choice = c.RootIndex;
 			if (!c.MoveNext())
@@ -485,7 +484,7 @@ LNLN_DEBU736_700_ok:
 LNLN_DEBU921_128_fail:
 			SfCommentClause comment = null;
 			SfCommentClause result = null;
-			if (s.MλAlloc(in c))
+			if (s.MλAlloc(ref c))
 			{
 				choice = c.RootIndex;
 				c.Save();
@@ -517,7 +516,7 @@ LNLN_DEBU933_185_fail:
 			var choice = 0;
 			SfCommentClause comment = null;
 			SfCommentClause result = null;
-			if (s.MλAlloc(in c))
+			if (s.MλAlloc(ref c))
 			{
 				choice = c.RootIndex;
 				c.Save();
@@ -552,7 +551,7 @@ LNLN_DEBU369_185_fail:
 			Token add = null;
 			Token search = null;
 			Token optimization = null;
-			if (s.MλAlloc(in c))
+			if (s.MλAlloc(ref c))
 			{
 				choice = c.RootIndex;
 				if (c.MoveNext()) {

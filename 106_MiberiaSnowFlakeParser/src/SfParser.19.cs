@@ -1,18 +1,17 @@
 namespace Miberia.SnowFlake.Parser
 {
     using System.CodeDom.Compiler;
-    using Zenletia.Common.Tools.Lexer;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using Zenletia.Matchine.Runtime.Lexer;
     using Zenletia.Matchine.Runtime.Matcher;
     using Miberia.AnsiSql.AST;
     using Miberia.AnsiSql.Parser;
     using Miberia.SnowFlake.Sql.Ast;
     using Zenletia.Parsers.Coco;
     using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
+    using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
     
     public partial class SfParser : SqlParser
     {

@@ -8,6 +8,7 @@ namespace Miberia.SnowFlake.Parser {
 	using System.Collections.Generic;
 	using Miberia.SnowFlake.Sql.Ast;
 	using Zenletia.Parsers.Coco;
+	using Zenletia.Matchine.Runtime.Collections;
 	
 	using MλBool = System.Boolean;
 	using MλInt = System.Int32;
@@ -73,7 +74,7 @@ namespace Miberia.SnowFlake.Parser {
 									c.c.@Save();
 									SfParser ef = this;
 									cl = c.c.@CreateFragment();
-									if (!ef.SeqTableFactorOption(in cl, ref by).@MλIsFail()) {
+									if (!ef.SeqTableFactorOption(in cl, out by).@MλIsFail()) {
 										c.c.@Sync();
 										c.c.@Commit();
 										goto L0;
@@ -149,7 +150,7 @@ namespace Miberia.SnowFlake.Parser {
 											c.c.@Save();
 											SfParser ep = this;
 											cl = c.c.@CreateFragment();
-											if (!ep.SeqTableFactorOption(in cl, ref dx).@MλIsFail()) {
+											if (!ep.SeqTableFactorOption(in cl, out dx).@MλIsFail()) {
 												c.c.@Sync();
 												c.c.@Commit();
 												goto L2;

@@ -52,9 +52,9 @@ namespace Miberia.SnowFlake.Parser
             // A null CONSTRAINT token gives a null atom, so an unnamed constraint keeps no
             // CONSTRAINT keyword and no name.
             return new SfInlineViewUniqueConstraint(
-                                     ToAtom(constraintKw, Keyword.CONSTRAINT),
+                                     ToAtom(constraintKw, Keyword.Constraint),
                                      constraintName,
-                                     ToAtom(uniqueKw, Keyword.UNIQUE),
+                                     ToAtom(uniqueKw, Keyword.Unique),
                                      props);
         }
 
@@ -71,10 +71,10 @@ namespace Miberia.SnowFlake.Parser
             Token primaryKw, Token keyKw, SfViewConstraintProperties props)
         {
             return new SfInlineViewPrimaryKeyConstraint(
-                                     ToAtom(constraintKw, Keyword.CONSTRAINT),
+                                     ToAtom(constraintKw, Keyword.Constraint),
                                      constraintName,
-                                     ToAtom(primaryKw, Keyword.PRIMARY),
-                                     ToAtom(keyKw, Keyword.KEY),
+                                     ToAtom(primaryKw, Keyword.Primary),
+                                     ToAtom(keyKw, Keyword.Key),
                                      props);
         }
 
@@ -99,13 +99,13 @@ namespace Miberia.SnowFlake.Parser
             // The opening and closing parentheses around the referenced column are kept as
             // punctuator atoms, so the source text can be rebuilt exactly.
             return new SfInlineViewReferencesConstraint(
-                                     ToAtom(constraintKw, Keyword.CONSTRAINT),
+                                     ToAtom(constraintKw, Keyword.Constraint),
                                      constraintName,
-                                     ToAtom(referencesKw, Keyword.REFERENCES),
+                                     ToAtom(referencesKw, Keyword.References),
                                      tableName,
-                                     ToAtom(lpar, Punctuator.LPAREN),
+                                     ToAtom(lpar, Punctuator.Lpar),
                                      columnName,
-                                     ToAtom(rpar, Punctuator.RPAREN),
+                                     ToAtom(rpar, Punctuator.Rpar),
                                      props);
         }
 
@@ -124,11 +124,11 @@ namespace Miberia.SnowFlake.Parser
             // Each keyword is optional; an absent token gives a null atom, so the node records
             // which of RELY, NORELY, DISABLE, NOT and ENFORCED were actually written.
             return new SfViewConstraintProperties(
-                                     ToAtom(rely, Keyword.RELY),
-                                     ToAtom(norely, Keyword.NORELY),
-                                     ToAtom(disable, Keyword.DISABLE),
-                                     ToAtom(not, Keyword.NOT),
-                                     ToAtom(enforced, Keyword.ENFORCED));
+                                     ToAtom(rely, Keyword.Rely),
+                                     ToAtom(norely, Keyword.Norely),
+                                     ToAtom(disable, Keyword.Disable),
+                                     ToAtom(not, Keyword.Not),
+                                     ToAtom(enforced, Keyword.Enforced));
         }
 
         /// <summary>
@@ -157,17 +157,17 @@ namespace Miberia.SnowFlake.Parser
             // Only AT and BEFORE map to an AtBefore value; any other token kind throws before an
             // atom is built, so the grammar must only route those two keywords here.
             if (atBeforeToken.kind == Miberia.AnsiSql.Parser.Tokens._AT)
-                atBefore = AtBefore.AT;
+                atBefore = AtBefore.At;
             else if (atBeforeToken.kind == Miberia.AnsiSql.Parser.Tokens._BEFORE)
-                atBefore = AtBefore.BEFORE;
+                atBefore = AtBefore.Before;
             else
                 throw new NotImplementedException($"AtBefore {atBeforeToken.kind} is not supported.");
 
             // The keyword atom keeps the token's text together with the AtBefore value resolved
             // above.
             SfAtBeforeKeyword newAtBefore = ToAtom(atBeforeToken, atBefore);
-            SqlPunctuator lpar = ToAtom(lparToken, Punctuator.LPAREN);
-            SqlPunctuator rpar = ToAtom(rparToken, Punctuator.RPAREN);
+            SqlPunctuator lpar = ToAtom(lparToken, Punctuator.Lpar);
+            SqlPunctuator rpar = ToAtom(rparToken, Punctuator.Rpar);
 
             return new SfAtBeforeTimeTravel(newAtBefore, lpar, timeTravel, rpar);
         }
@@ -185,7 +185,7 @@ namespace Miberia.SnowFlake.Parser
             // string names the keyword family being looked up.
             TimestampOffsetStatement statement = mapper.GetKeyword<TimestampOffsetStatement>(timestampOffsetStatementToken, "TimestampOffsetStatement");
             SfTimestampOffsetStatementKeyword newStatement = ToAtom(timestampOffsetStatementToken, statement);
-            SfPunctuator arrow = ToAtom(arrowToken, SfAst.Punctuator.ARROW);
+            SfPunctuator arrow = ToAtom(arrowToken, SfAst.Punctuator.Arrow);
             return new SfTimeTravelOption(newStatement, arrow, expression);
         }
         /// <summary>
@@ -249,7 +249,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>A routine body clause that encapsulates the AS keyword and the routine body expression.</returns>
         private SqlRoutineBody CreateRoutineBody(Token asToken, Token routineBody)
         {
-            SqlKeyword asKeyword = ToAtom(asToken, Miberia.AnsiSql.AST.Keyword.AS);
+            SqlKeyword asKeyword = ToAtom(asToken, Miberia.AnsiSql.AST.Keyword.Aas);
             // A token of kind _ROUTINEBODY is turned into an NL string, while any other token,
             // such as a string literal, goes through CreateLiteral; both results are wrapped in a
             // literal expression.
@@ -266,7 +266,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SqlDataType instance representing the specified Snowflake NUMBER type.</returns>
         private SqlDataType CreateNumberType(Token numberToken, SqlDataTypeSize dataTypeSize)
         {
-            return new SfNumberType(ToAtom(numberToken, Keyword.NUMBER), dataTypeSize);
+            return new SfNumberType(ToAtom(numberToken, Keyword.Number), dataTypeSize);
         }
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SqlDataType instance representing a double-precision numeric type.</returns>
         private SqlDataType CreateDoubleType(Token doubleToken)
         {
-            return new SfDoubleType(ToAtom(doubleToken, Keyword.DOUBLE));
+            return new SfDoubleType(ToAtom(doubleToken, Keyword.Double));
         }
 
         /// <summary>
@@ -291,8 +291,8 @@ namespace Miberia.SnowFlake.Parser
         {            
             // The inner type is stored between its parentheses so that nested ARRAY types stay
             // nested in the tree.
-            return new SfArrayType(ToAtom(arrayToken, Keyword.ARRAY), ToAtom(lpar, Punctuator.LPAREN),
-                innerType, ToAtom(rpar, Punctuator.RPAREN));
+            return new SfArrayType(ToAtom(arrayToken, Keyword.Array), ToAtom(lpar, Punctuator.Lpar),
+                innerType, ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -310,8 +310,8 @@ namespace Miberia.SnowFlake.Parser
         {
             // The period's literal value is built with CreateLiteral, separate from the element
             // type given in the parentheses.
-            return new SfPeriodLiteral(ToAtom(period, Keyword.PERIOD), ToAtom(lpar, Punctuator.LPAREN),
-                elementType, ToAtom(rpar, Punctuator.RPAREN), CreateLiteral(literal));
+            return new SfPeriodLiteral(ToAtom(period, Keyword.Period), ToAtom(lpar, Punctuator.Lpar),
+                elementType, ToAtom(rpar, Punctuator.Rpar), CreateLiteral(literal));
         }
 
         /// <summary>
@@ -322,7 +322,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SqlDataType instance representing the object type defined by the tokens and parameter list.</returns>
         private SqlDataType CreateObjectType(Token objectToken, SqlParameterList fields)
         {
-            return new SfObjectType(ToAtom(objectToken, Keyword.OBJECT), fields);
+            return new SfObjectType(ToAtom(objectToken, Keyword.Object), fields);
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SqlDataType instance representing a string type with the specified size.</returns>
         private SqlDataType CreateStringType(Token stringToken, SqlDataTypeSize dataTypeSize)
         {
-            return new SfStringType(ToAtom(stringToken, Keyword.STRING), dataTypeSize);
+            return new SfStringType(ToAtom(stringToken, Keyword.String), dataTypeSize);
         }
 
         /// <summary>
@@ -344,7 +344,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SqlDataType instance representing the specified TEXT type.</returns>
         private SqlDataType CreateTextType(Token textToken, SqlDataTypeSize dataTypeSize)
         {
-            return new SfTextType(ToAtom(textToken, Keyword.TEXT), dataTypeSize);
+            return new SfTextType(ToAtom(textToken, Keyword.Text), dataTypeSize);
         }
 
         /// <summary>
@@ -355,7 +355,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SqlDateTime instance representing the constructed timestamp with time zone expression.</returns>
         private SqlDateTime CreateTimestampTz(Token timestampTzToken, SqlDataTypeSize precision)
         {
-            return new SfTimestampTZ(ToAtom(timestampTzToken, SfAst.Keyword.TIMESTAMP_TZ), precision);
+            return new SfTimestampTZ(ToAtom(timestampTzToken, SfAst.Keyword.Timestamp_TZ), precision);
         }
         /// <summary>
         /// Creates a specific language name object representing the given language token.
@@ -369,13 +369,13 @@ namespace Miberia.SnowFlake.Parser
             LanguageName? language = null;
 
             if (languageToken.kind == Tokens._JAVA)
-                language = LanguageName.JAVA;
+                language = LanguageName.Java;
             else if (languageToken.kind == Tokens._JAVASCRIPT)
-                language = LanguageName.JAVASCRIPT;
+                language = LanguageName.Javascript;
             else if (languageToken.kind == Tokens._PYTHON)
-                language = LanguageName.PYTHON;
+                language = LanguageName.Python;
             else if (languageToken.kind == Tokens._SCALA)
-                language = LanguageName.SCALA;
+                language = LanguageName.Scala;
             else if (languageToken.kind == Miberia.AnsiSql.Parser.Tokens._SQL)
                 language = LanguageName.SQL;
 
@@ -392,8 +392,8 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SfExecuteAsClause instance that encapsulates the specified execute, as, and caller or owner tokens as SQL atoms.</returns>
         private SfExecuteAsClause CreateExecuteAs(Token execute, Token asToken, Token callerOwner)
         {
-            SqlKeyword newExecute = ToAtom(execute, Keyword.EXECUTE);
-            SqlKeyword newAs = ToAtom(asToken, Keyword.AS);
+            SqlKeyword newExecute = ToAtom(execute, Keyword.Execute);
+            SqlKeyword newAs = ToAtom(asToken, Keyword.Aas);
             // CALLER or OWNER is chosen from the token kind inside CreateCallerOrOwner.
             SfCallerOrOwner newCallerOwner = CreateCallerOrOwner(callerOwner);
 
@@ -413,11 +413,11 @@ namespace Miberia.SnowFlake.Parser
             // Each keyword gets its own metadata local because the atom keeps a reference to
             // metadata filled in place.
             if (tk.kind == Tokens._CALLER)
-                return new SfCaller(new SfKeyword(tk.val, SfAst.Keyword.CALLER, ref this.CreateAtomMetadata(tk, ref atomMetadata, false)));
+                return new SfCaller(new SfKeyword(tk.val, SfAst.Keyword.Caller, ref this.CreateAtomMetadata(tk, ref atomMetadata, false)));
 
             // A separate local keeps the OWNER atom's metadata apart from the CALLER branch.
             AtomMetadata atomMetadata2 = default;
-            return new SfOwner(new SfKeyword(tk.val, SfAst.Keyword.OWNER, ref this.CreateAtomMetadata(tk, ref atomMetadata2, false)));
+            return new SfOwner(new SfKeyword(tk.val, SfAst.Keyword.Owner, ref this.CreateAtomMetadata(tk, ref atomMetadata2, false)));
         }
         /// <summary>
         /// Creates an SfNotNull instance representing a "NOT NULL" constraint using the specified tokens.
@@ -427,8 +427,8 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SfNotNull instance that combines the specified NOT and NULL tokens.</returns>
         private SfNotNull CreateNotNull(Token not, Token nullToken)
         {
-            SqlKeyword notAtom = ToAtom(not, Keyword.NOT);
-            SqlKeyword nullAtom = ToAtom(nullToken, Keyword.NULL);
+            SqlKeyword notAtom = ToAtom(not, Keyword.Not);
+            SqlKeyword nullAtom = ToAtom(nullToken, Keyword.Null);
 
             return new SfNotNull(notAtom, nullAtom);
         }
@@ -439,7 +439,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SfAggregateOption instance that represents the converted aggregate option.</returns>
         private SfAggregateOption CreateAggregateOption(Token aggregateToken)
         {
-            return new SfAggregateOption(ToAtom(aggregateToken, SfAst.Keyword.AGGREGATE));
+            return new SfAggregateOption(ToAtom(aggregateToken, SfAst.Keyword.Aggregate));
         }
 
         /// <summary>
@@ -449,7 +449,7 @@ namespace Miberia.SnowFlake.Parser
         /// <returns>An SfExternalOption instance that encapsulates the specified EXTERNAL keyword token.</returns>
         private SfExternalOption CreateExternalOption(Token externalToken)
         {
-            return new SfExternalOption(ToAtom(externalToken, Keyword.EXTERNAL));
+            return new SfExternalOption(ToAtom(externalToken, Keyword.External));
         }
 
         /// <summary>
@@ -458,8 +458,8 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         private SfDataMetricOption CreateDataMetricOption(Token dataToken, Token metricToken)
         {
-            SfKeyword dataKeyword = ToAtom(dataToken, SfAst.Keyword.DATA);
-            SfKeyword metricKeyword = ToAtom(metricToken, SfAst.Keyword.METRIC);
+            SfKeyword dataKeyword = ToAtom(dataToken, SfAst.Keyword.Data);
+            SfKeyword metricKeyword = ToAtom(metricToken, SfAst.Keyword.Metric);
             return new SfDataMetricOption(dataKeyword, metricKeyword);
         }
 
@@ -468,7 +468,7 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         private SfMemoizable CreateMemoizable(Token memoizableToken)
         {
-            return new SfMemoizable(ToAtom(memoizableToken, SfAst.Keyword.MEMOIZABLE));
+            return new SfMemoizable(ToAtom(memoizableToken, SfAst.Keyword.Memoizable));
         }
 /// <summary>
 /// Creates an SfExecuteAsClause that represents EXECUTE AS RESTRICTED CALLER using the specified tokens.
@@ -480,19 +480,19 @@ namespace Miberia.SnowFlake.Parser
 /// <returns>An SfExecuteAsClause instance configured as EXECUTE AS RESTRICTED CALLER with the specified tokens.</returns>
         private SfExecuteAsClause CreateExecuteAsRestrictedCaller(Token execute, Token asToken, Token restricted, Token caller)
         {
-            SqlKeyword newExecute = ToAtom(execute, Keyword.EXECUTE);
-            SqlKeyword newAs = ToAtom(asToken, Keyword.AS);
+            SqlKeyword newExecute = ToAtom(execute, Keyword.Execute);
+            SqlKeyword newAs = ToAtom(asToken, Keyword.Aas);
 
             // RESTRICTED and CALLER each get their own metadata local, because each atom keeps a
             // reference to metadata filled in place.
             AtomMetadata atomMetadataRestricted = default;
-            SfKeyword newRestricted = new SfKeyword(restricted.val, SfAst.Keyword.RESTRICTED,
+            SfKeyword newRestricted = new SfKeyword(restricted.val, SfAst.Keyword.Restricted,
                 ref this.CreateAtomMetadata(restricted, ref atomMetadataRestricted, false));
 
             AtomMetadata atomMetadataCaller = default;
             // The CALLER keyword and the RESTRICTED keyword are held together in one
             // SfRestrictedCaller, which takes the place of a plain caller or owner in the clause.
-            SfRestrictedCaller newRestrictedCaller = new SfRestrictedCaller(new SfKeyword(caller.val, SfAst.Keyword.CALLER,
+            SfRestrictedCaller newRestrictedCaller = new SfRestrictedCaller(new SfKeyword(caller.val, SfAst.Keyword.Caller,
                 ref this.CreateAtomMetadata(caller, ref atomMetadataCaller, false)), newRestricted);
             return new SfExecuteAsClause(newExecute, newAs, newRestrictedCaller);
         }

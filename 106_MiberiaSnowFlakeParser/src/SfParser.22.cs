@@ -202,7 +202,7 @@ public partial class SfParser : SqlParser
             SqlDataType? elementType1_38064 = null;
             Token? rpar1_38065 = null;
             Token? stringStringtoken1_38066 = null;
-            n<Token?,SqlDataType?,Token?>? @switch = null;
+            (Token? rpar, SqlDataType? elementType, Token? lpar) @switch = default;
             if (!s.MλAlloc(ref c))
             {
                 goto L11;
@@ -232,7 +232,7 @@ public partial class SfParser : SqlParser
                 // Snapshots the group's captures before filling them, so a failed group attempt
                 // restores the values held before it and the period literal is built with null
                 // parenthesis and type tokens.
-                @switch = new n<Token?,SqlDataType?,Token?>(rpar1_38065,elementType1_38064,lpar1_38062);
+                @switch = (rpar1_38065,elementType1_38064,lpar1_38062);
                 if (!c.c.Value.MλMatch(Tokens._LPAR, this))
                 {
                     MλFailed(c.c.Value);
@@ -330,7 +330,8 @@ public partial class SfParser : SqlParser
             goto L16;
         L15:
             {
-                c.c.SyncParent();
+                // The base rule already reported its end to s; the local cursor stands only one
+                // token in, so it does not report its own position.
                 return lpar3_38069;
             }
         L16:

@@ -120,7 +120,8 @@ public partial class SfParser : SqlParser
                 r = base.SubQuery(in s);
                 if (!FailOps.MλIsFail(r))
                 {
-                    c.c.SyncParent();
+                    // The base rule already reported its end to s (the local cursor stands one
+                    // token in).
                     return r;
                 }
             }

@@ -128,7 +128,7 @@ namespace Miberia.SnowFlake.Parser
                     // Peeks one token past the name. A colon there means the name is a label for
                     // what follows, not this loop's end name, so the name is given back and not
                     // bound. Any other token keeps the name and returns at once.
-                    if (MatcherOps.GetRelativeItem(ref c.c, 1, out _cLon4))
+                    if (MatcherOps.GetRelativeItem(ref c.c, 1, ref _cLon4))
                     {
                         if (!ReferenceEquals(_cLon4, null) && _cLon4.MλMatch<RObjectType>(Tokens._COLON, this, default))
                             MλMatched(_cLon4);
@@ -375,7 +375,7 @@ namespace Miberia.SnowFlake.Parser
                             // BEGIN followed by TRANSACTION or WORK starts a transaction, not a
                             // block, so those are rejected here. BEGIN with no token after it is
                             // rejected too.
-                            if (MatcherOps.GetRelativeItem(ref c.c, 1, out _tRansaction3))
+                            if (MatcherOps.GetRelativeItem(ref c.c, 1, ref _tRansaction3))
                             {
                                 if (!ReferenceEquals(_tRansaction3, null) && _tRansaction3.MλMatch<RObjectType>(Tokens._TRANSACTION, this, default))
                                     MλMatched(_tRansaction3);
@@ -470,7 +470,7 @@ namespace Miberia.SnowFlake.Parser
                                             _outer_name = _name;
                                             // Same colon rule as for loops: a name followed by a
                                             // colon is given back and not bound.
-                                            if (MatcherOps.GetRelativeItem(ref c.c, 1, out _cLon9))
+                                            if (MatcherOps.GetRelativeItem(ref c.c, 1, ref _cLon9))
                                             {
                                                 if (!ReferenceEquals(_cLon9, null) && _cLon9.MλMatch<RObjectType>(Tokens._COLON, this, default))
                                                     MλMatched(_cLon9);
@@ -645,7 +645,7 @@ namespace Miberia.SnowFlake.Parser
                 // At least one condition and no upper bound, separated by commas. The separator
                 // tokens are kept and passed on to CreateSfExceptionHandler.
                 if (NullableFailTest.MλIsFail(Seq(
-                    this, in f0, new SequenceElementParser<SqlExceptionCondition, SfParser>(static (p, s2) => p.ExceptionCondition(in s2)), Tokens._COMMA, out _exc_cond1, out __seqDelimiter2, false, 1, int.MaxValue
+                    this, in f0, new SequenceElementParser<SqlExceptionCondition, SfParser>(static (p, s2) => p.ExceptionCondition(in s2)), Tokens._COMMA, ref _exc_cond1, ref __seqDelimiter2, false, 1, int.MaxValue
                     )))
                 {
                     c.c.Rollback();

@@ -1,21 +1,13 @@
 using System.Linq;
-using Zenletia.Common.erroringQueue;
-using Zenletia.Common.IO.Streams;
-using Zenletia.Common.Misc.Errors;
-using Zenletia.Common.Misc.Errors.ParserErrors;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Definitions.Parser;
 using Miberia.AnsiSql.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
-using static Zenletia.Matchine.Runtime.Matcher.Macros;
-using static Miberia.SnowFlake.Sql.Ast.SfStaticBuilders;
 using Miberia.SnowFlake.Sql.Ast;
 using Zenletia.Matchine.Runtime.Collections;
-using SnowFlake.Common.Definitions.Tokens.Sourceless;
 
 namespace Miberia.SnowFlake.Parser;
 
@@ -95,7 +87,7 @@ public partial class SfParser : SqlParser
             return assign;
         // The cast selects the base parser's statement rule with the extra argument true, not this
         // two-argument overload.
-        if ((TryRule(in s, (in Fragment<Token> f) => ((SqlParser)this).Statement(in f, true))) is { } topLevel && !topLevel.MλIsFail())
+        if ((TryRule(in s, (in Fragment<Token> f) => this.Statement(in f, true))) is ISqlStatement topLevel && !topLevel.MλIsFail())
             return topLevel;
         if ((TryRule(in s, (in Fragment<Token> f) => CreateInlineDeclaration(in f))) is { } inlineDeclaration && !inlineDeclaration.MλIsFail())
             return inlineDeclaration;
@@ -103,7 +95,7 @@ public partial class SfParser : SqlParser
         // When no alternative fits, error PRS0064 is reported and tokens are skipped from a
         // statement start up to the follow set, giving a terminated placeholder statement so
         // parsing can go on. Returns null only when recovery also fails.
-        var recovered = TryRecover<SqlStatementWithTermination>(in s, new RecoverySetup(ErrorCode.PRS0064,
+        var recovered = TryRecover<SqlStatementWithTermination>(in s, new RecoverySetup(RecoveryErrorCodes._STATEMENT_RECOVERY,
                     "STATEMENT",
                     StatementStart, follow, StandardNesting, false), SqlStatementWithTermination.Factory);
 

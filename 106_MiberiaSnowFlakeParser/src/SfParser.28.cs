@@ -13,7 +13,7 @@ using FailTest = Zenletia.Matchine.Runtime.FailTest;
 namespace Miberia.SnowFlake.Parser
 {
 
-    public class SfParser : SqlParser
+    public partial class SfParser : SqlParser
     {
         /// <summary>
         /// Parses LET followed by either a cursor declaration or a local variable declaration. The
@@ -484,7 +484,7 @@ namespace Miberia.SnowFlake.Parser
                 p.c.Save();
                 {
                 var palpablerex2 = p.c.CreateFragment();
-                if(!FailTest.Nullable.MatcherOps.MλIsFail<bool>(this.NameSeq(in palpablerex2, ref a, ref o, this.InvalidUdtTypes))) { p.c.Sync();
+                if(!FailTest.Nullable.MatcherOps.MλIsFail<bool>(this.NameSeq(in palpablerex2, out a, out o, this.InvalidUdtTypes))) { p.c.Sync();
                     p.c.Commit();
                     goto r1;}}
                 p.c.Rollback();}

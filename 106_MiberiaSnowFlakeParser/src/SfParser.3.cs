@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.MatchineRuntime.Internal;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -7,7 +6,6 @@ using Miberia.SnowFlake.Sql.Ast;
 using SnowFlake.Common;
 using SnowFlake.Common.Script;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Parser.Sql.Ast;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,27 +25,27 @@ namespace Miberia.SnowFlake.Parser
         private SfWithAggregationPolicy CreateWithAggregationPolicy(Token @with, Token aggregation, Token policy, SqlName policyName)
         {
             return new SfWithAggregationPolicy(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(aggregation, Keyword.AGGREGATION),
-                @ToAtom(policy, AnsiKeyword.POLICY),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(aggregation, Keyword.Aggregation),
+                @ToAtom(policy, AnsiKeyword.Policy),
                 policyName);
         }
 
         private SfWithJoinPolicy CreateWithJoinPolicy(Token @with, Token join, Token policy, SqlName policyName)
         {
             return new SfWithJoinPolicy(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(join, AnsiKeyword.JOIN),
-                @ToAtom(policy, AnsiKeyword.POLICY),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(join, AnsiKeyword.Join),
+                @ToAtom(policy, AnsiKeyword.Policy),
                 policyName);
         }
 
         private SfWithPrivacyPolicy CreateWithPrivacyPolicy(Token @with, Token privacy, Token policy, SqlName policyName, SfPrivacyPolicyEntityKey entityKey)
         {
             return new SfWithPrivacyPolicy(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(privacy, Keyword.PRIVACY),
-                @ToAtom(policy, AnsiKeyword.POLICY),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(privacy, Keyword.Privacy),
+                @ToAtom(policy, AnsiKeyword.Policy),
                 policyName, entityKey);
         }
 
@@ -59,11 +57,11 @@ namespace Miberia.SnowFlake.Parser
         {
             return
                 new SfPrivacyPolicyEntityKey(
-                    @ToAtom(entity, Keyword.ENTITY),
-                    @ToAtom(key, AnsiKeyword.KEY),
-                    @ToAtom(lpar, Punctuator.OPEN_PAR),
+                    @ToAtom(entity, Keyword.Entity),
+                    @ToAtom(key, AnsiKeyword.Key),
+                    @ToAtom(lpar, Punctuator.Lpar),
                     columnName,
-                    @ToAtom(rpar, Punctuator.CLOSE_PAR));
+                    @ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfWithStorageLifecyclePolicy CreateWithStorageLifecyclePolicy(
@@ -79,12 +77,12 @@ namespace Miberia.SnowFlake.Parser
         )
         {
             return new SfWithStorageLifecyclePolicy(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(storage, Keyword.STORAGE),
-                @ToAtom(lifecycle, Keyword.LIFECYCLE),
-                @ToAtom(policy, AnsiKeyword.POLICY),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(storage, Keyword.Storage),
+                @ToAtom(lifecycle, Keyword.Lifecycle),
+                @ToAtom(policy, AnsiKeyword.Policy),
                 policyName,
-                @ToAtom(on, AnsiKeyword.ON),
+                @ToAtom(on, AnsiKeyword.On),
                 columnNames
             );
         }
@@ -100,11 +98,11 @@ namespace Miberia.SnowFlake.Parser
             // The contact pairs and their commas are joined into one sequence, so for k pairs k -
             // 1 commas are expected.
             return new SfWithContactClause(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(contact, Keyword.CONTACT),
-                @ToAtom(lpar, Punctuator.OPEN_PAR),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(contact, Keyword.Contact),
+                @ToAtom(lpar, Punctuator.Lpar),
                 this.ToCommaSeq(pairs, commas),
-                @ToAtom(rpar, Punctuator.CLOSE_PAR)
+                @ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -114,7 +112,7 @@ namespace Miberia.SnowFlake.Parser
             // an operator atom.
             return new SfContactPurposePair(
                 purpose,
-                @ToAtom(assign, Operator.EQUALS),
+                @ToAtom(assign, Operator.Equals),
                 contactName
             );
         }
@@ -130,11 +128,11 @@ namespace Miberia.SnowFlake.Parser
             // Tag name and value pairs are joined with their commas in the same way as the contact
             // pairs.
             return new SfWithTagOption(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(tag, Keyword.TAG),
-                @ToAtom(lpar, Punctuator.OPEN_PAR),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(tag, Keyword.Tag),
+                @ToAtom(lpar, Punctuator.Lpar),
                 this.ToCommaSeq(pairs, commas),
-                @ToAtom(rpar, Punctuator.CLOSE_PAR)
+                @ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -149,12 +147,12 @@ namespace Miberia.SnowFlake.Parser
         {
             // The earlier object names are joined with their commas between the parentheses.
             return new SfWithPriorNames(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(prior, AnsiKeyword.PRIOR),
-                @ToAtom(names, AnsiKeyword.NAMES),
-                @ToAtom(lpar, Punctuator.OPEN_PAR),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(prior, AnsiKeyword.Prior),
+                @ToAtom(names, AnsiKeyword.Names),
+                @ToAtom(lpar, Punctuator.Lpar),
                 this.ToCommaSeq(objectNames, commas),
-                @ToAtom(rpar, Punctuator.CLOSE_PAR)
+                @ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -164,9 +162,9 @@ namespace Miberia.SnowFlake.Parser
             // Masking and tokenization policies both carry an optional USING clause, while
             // projection, aggregation and join policies have none.
             return new SfColumnWithMaskingPolicy(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(masking, Keyword.MASKING),
-                @ToAtom(policy, AnsiKeyword.POLICY),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(masking, Keyword.Masking),
+                @ToAtom(policy, AnsiKeyword.Policy),
                 policyName,
                 usingClause
             );
@@ -176,9 +174,9 @@ namespace Miberia.SnowFlake.Parser
             Token @with, Token projection, Token policy, SqlName policyName)
         {
             return new SfColumnWithProjectionPolicy(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(projection, Keyword.PROJECTION),
-                @ToAtom(policy, AnsiKeyword.POLICY),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(projection, Keyword.Projection),
+                @ToAtom(policy, AnsiKeyword.Policy),
                 policyName
             );
         }
@@ -187,9 +185,9 @@ namespace Miberia.SnowFlake.Parser
             Token @with, Token tokenization, Token policy, SqlName policyName, SqlUsing usingClause)
         {
             return new SfColumnWithTokenizationPolicy(
-                @ToAtom(@with, AnsiKeyword.WITH),
-                @ToAtom(tokenization, Keyword.TOKENIZATION),
-                @ToAtom(policy, AnsiKeyword.POLICY),
+                @ToAtom(@with, AnsiKeyword.With),
+                @ToAtom(tokenization, Keyword.Tokenization),
+                @ToAtom(policy, AnsiKeyword.Policy),
                 policyName,
                 usingClause
             );
@@ -201,9 +199,9 @@ namespace Miberia.SnowFlake.Parser
         private SfWithPrivacyDomain CreateColumnPrivacyDomain(Token @with, Token privacy, Token domain, SqlExpr property)
         {
             return new SfWithPrivacyDomain(
-               @ToAtom(@with, AnsiKeyword.WITH),
-               @ToAtom(privacy, Keyword.PRIVACY),
-               @ToAtom(domain, AnsiKeyword.DOMAIN),
+               @ToAtom(@with, AnsiKeyword.With),
+               @ToAtom(privacy, Keyword.Privacy),
+               @ToAtom(domain, AnsiKeyword.Domain),
                property
            );
         }
@@ -211,8 +209,8 @@ namespace Miberia.SnowFlake.Parser
         private SfDropSchema CreateDropSchemaStatement(
             Token drop, Token schema, SqlIfNotExists ifExists, SqlName schemaName, Token cascadeRestrict)
         {
-            var sqlDropToken = @ToAtom(drop, AnsiKeyword.DROP);
-            var schemaToken = @ToAtom(schema, AnsiKeyword.SCHEMA);
+            var sqlDropToken = @ToAtom(drop, AnsiKeyword.Drop);
+            var schemaToken = @ToAtom(schema, AnsiKeyword.Schema);
             // The trailing CASCADE or RESTRICT is optional. A null token yields a null atom
             // instead of a lookup, which would otherwise dereference the null token inside
             // GetCascadeRestrictKind.
@@ -254,7 +252,7 @@ namespace Miberia.SnowFlake.Parser
             // The out value is not used here; only the metadata returned by CreateAtomMetadata is
             // stored on the atom.
             AtomMetadata metadata;
-            return new SfCascadeRestrictKeyword(tk.val, kind, CreateAtomMetadata(tk, out metadata));
+            return new SfCascadeRestrictKeyword(tk.val, kind, ref CreateAtomMetadata(tk, out metadata));
         }
 
         private SqlDropFunction CreateDropFunction(Token drop, Token functionToken, SqlIfNotExists ifExists,
@@ -265,9 +263,9 @@ namespace Miberia.SnowFlake.Parser
             // commas. For n names the grammar is expected to supply n - 1 commas, for example
             // three names and two commas. The argument data types are paired with their own
             // separate comma list.
-            return new SfDropFunction(@ToAtom(drop, AnsiKeyword.DROP), ToAtom(functionToken, AnsiKeyword.FUNCTION), ifExists,
-                ToCommaSeq(procedureNames.Select(ToReferencedName).ToList(), commas), ToAtom(lpar, Punctuator.OPEN_PAR),
-                ToCommaSeq(datatypes, commas2), ToAtom(rpar, Punctuator.CLOSE_PAR));
+            return new SfDropFunction(@ToAtom(drop, AnsiKeyword.Drop), ToAtom(functionToken, AnsiKeyword.Function), ifExists,
+                ToCommaSeq(procedureNames.Select(ToReferencedName).ToList(), commas), ToAtom(lpar, Punctuator.Lpar),
+                ToCommaSeq(datatypes, commas2), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SqlDropProcedure CreateDropProcedure(Token drop, Token procedureToken, SqlIfNotExists ifExists, IList<SqlName> procedureNames, IList<Token> commas, Token lpar, IList<SqlDataType> datatypes, IList<Token> commas2, Token rpar)
@@ -276,22 +274,22 @@ namespace Miberia.SnowFlake.Parser
             // into one start node by CreateDropProcedureStart.
             return new SfDropProcedure(
                 CreateDropProcedureStart(drop, procedureToken),
-                ifExists, ToCommaSeq(procedureNames.Select(ToReferencedName).ToList(), commas), ToAtom(lpar, Punctuator.OPEN_PAR),
-                ToCommaSeq(datatypes, commas2), ToAtom(rpar, Punctuator.CLOSE_PAR));
+                ifExists, ToCommaSeq(procedureNames.Select(ToReferencedName).ToList(), commas), ToAtom(lpar, Punctuator.Lpar),
+                ToCommaSeq(datatypes, commas2), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SqlCommentOn CreateSfCommentOnStatement(Token comment, SqlIfNotExists ifExists, Token on, ISqlCommentType commentedObjectType, SqlAsIsComment asIsComment)
         {
             // The commented object type is passed through New() rather than stored directly, so
             // the tree receives the instance that New() returns.
-            return new SfCommentOn(ToAtom(comment, AnsiKeyword.COMMENT), ifExists, ToAtom(on, AnsiKeyword.ON), commentedObjectType.New(), asIsComment);
+            return new SfCommentOn(ToAtom(comment, AnsiKeyword.Comment), ifExists, ToAtom(on, AnsiKeyword.On), Option.New(commentedObjectType), asIsComment);
         }
 
         public ISqlDml CreateDelete(Token deleteToken, SqlFromClause from, SqlUsing @using, SqlWhereClause @where)
         {
             // The Snowflake DELETE takes no trailing option here, so the last slot is always
             // Option.Empty.
-            return new SfDelete(ToAtom(deleteToken, AnsiKeyword.DELETE), from, @using, @where, Option.Empty);
+            return new SfDelete(ToAtom(deleteToken, AnsiKeyword.Delete), from, @using, @where, Option.Empty);
         }
 
         /// <summary>
@@ -300,13 +298,13 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         private SfUsing CreateDeleteUsing(Token tk, Token lpar, IList<ISqlUsingItem> expr, IList<Token> commas, Token rpar, SqlAsCorrelationName alias)
         {
-            return new SfUsing(ToAtom(tk, AnsiKeyword.USING), ToAtom(lpar, Punctuator.OPEN_PAR), ToCommaSeq(expr, commas), ToAtom(rpar, Punctuator.CLOSE_PAR), alias);
+            return new SfUsing(ToAtom(tk, AnsiKeyword.Using), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(expr, commas), ToAtom(rpar, Punctuator.Rpar), alias);
         }
 
         private SqlTruncateTableStatement CreateTruncateTableStatement(Token truncateToken, Token tableToken, SqlIfNotExists ifExists, IList<SqlName> names, IList<Token> commas, IList<ISqlTruncateTableOption> options)
         {
-            var truncateTK = ToAtom(truncateToken, AnsiKeyword.TRUNCATE);
-            Option<SqlKeyword> tableTK = ToAtom(tableToken, AnsiKeyword.TABLE);
+            var truncateTK = ToAtom(truncateToken, AnsiKeyword.Truncate);
+            Option<SqlKeyword> tableTK = ToAtom(tableToken, AnsiKeyword.Table);
 
             // When no IF EXISTS was parsed, building is handed to the overload without that
             // argument, so the dialect-specific truncate node is only produced when IF EXISTS is
@@ -321,8 +319,8 @@ namespace Miberia.SnowFlake.Parser
 
         private SfAlterTableStatement CreateSfAlterTableStatement(Token alterToken, Token tableToken, SqlIfNotExists ifExists, SqlName tableName, IList<SqlAlterTableAction> actions)
         {
-            var alterTableToken = ToAtom(alterToken, AnsiKeyword.ALTER);
-            var tableTK = ToAtom(tableToken, AnsiKeyword.TABLE);
+            var alterTableToken = ToAtom(alterToken, AnsiKeyword.Alter);
+            var tableTK = ToAtom(tableToken, AnsiKeyword.Table);
             // ALTER TABLE names exactly one table, so the list has a single entry and no separator
             // tokens are passed to ToCommaSeq.
             var refTableNames = new List<SqlName>() { ToReferencedName(tableName) };

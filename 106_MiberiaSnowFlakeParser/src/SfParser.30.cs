@@ -475,13 +475,13 @@ namespace Miberia.SnowFlake.Parser
       Miberia.AnsiSql.AST.SqlOrderBy orderBy = null;
       // ANY is accepted only for PIVOT. With isUnpivot true, it goes straight to the expression
       // form.
-      if (!MatchOps.MλMatch<bool, SfParser>(isUnpivot, false, this, default(RStructType)))
+      if (!MatchOps.MλMatch(isUnpivot, false, this, default(RStructType)))
       {
-        MatchOps.MλFailed<SfParser, bool>(this, isUnpivot);
+        MatchOps.MλFailed(this, isUnpivot);
       }
       else
       {
-        MatchOps.MλMatched<SfParser, bool>(this, isUnpivot);
+        MatchOps.MλMatched(this, isUnpivot);
         if (s.MλAlloc(ref cursor))
         {
           marker = cursor.c.RootIndex;

@@ -94,8 +94,8 @@ namespace Miberia.SnowFlake.Parser
                     cursor.c.CreateFragment(),
                     (p, fragment) => p.AggregateExpressionAs(fragment),
                     Tokens._COMMA,
-                    out aggregates,
-                    out aggregateSeparators,
+                    ref aggregates,
+                    ref aggregateSeparators,
                     false,
                     1,
                     int.MaxValue));

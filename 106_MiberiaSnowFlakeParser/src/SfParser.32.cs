@@ -5,8 +5,6 @@ using Zenletia.Parsers.Coco;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.Ast;
-using Miberia.AnsiSql.Parser.Ast.Exp;
 using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
 
 namespace Miberia.SnowFlake.Parser

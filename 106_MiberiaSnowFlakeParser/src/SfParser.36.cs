@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using System.Collections;
 using Zenletia.Common;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.AnsiSql.AST.Ast;
 
 namespace Miberia.SnowFlake.Parser
 {

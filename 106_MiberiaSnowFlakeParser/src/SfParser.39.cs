@@ -1,15 +1,9 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Kernel;
-using Zenletia.Common.Logging;
 using Zenletia.Common.Text;
-using Zenletia.Common.Tools.CommandLine;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Tools;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Errors;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Scanner;
 using Miberia.SnowFlake.Sql.Ast;
 
 namespace Miberia.SnowFlake.Parser

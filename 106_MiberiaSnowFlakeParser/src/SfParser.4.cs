@@ -19,8 +19,8 @@ public partial class SfParser : SqlParser
   private SfAlterSession CreateSfAlterSession(Token alterToken, Token sessionToken, SfAlterSessionSetOrUnset setStatement)
   {
 
-    var alter = ToAtom(alterToken, Avalone.Keyword.ALTER);
-    var session = ToAtom(sessionToken, Avalone.Keyword.SESSION);
+    var alter = ToAtom(alterToken, Avalone.Keyword.Alter);
+    var session = ToAtom(sessionToken, Avalone.Keyword.Session);
 
     return new SfAlterSession(alter, session, setStatement);
   }
@@ -29,13 +29,13 @@ public partial class SfParser : SqlParser
   {
 
     // The comma tokens are paired with the parameters to keep the source punctuation in the tree.
-    return new SfAlterSessionSet(ToAtom(setToken, Avalone.Keyword.SET), this.ToCommaSeq(parameters, commas));
+    return new SfAlterSessionSet(ToAtom(setToken, Avalone.Keyword.Set), this.ToCommaSeq(parameters, commas));
   }
 
   private SfAlterSessionSetParameter CreateSfAlterSessionSetParameter(SqlName parameterName, Token assignToken, SqlExpr expression)
   {
 
-    var assign = ToAtom(assignToken, Operator.EqualToOrAssign);
+    var assign = ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
 
     return new SfAlterSessionSetParameter(parameterName, assign, expression);
   }
@@ -44,14 +44,14 @@ public partial class SfParser : SqlParser
   {
     // UNSET takes names only, with no values, so only the names and their separating commas are
     // kept.
-    return new SfAlterSessionUnset(ToAtom(unsetToken, SfKeywordKind.UNSET), this.ToCommaSeq(parameterNames, commas));
+    return new SfAlterSessionUnset(ToAtom(unsetToken, SfKeywordKind.Unset), this.ToCommaSeq(parameterNames, commas));
   }
 
   private SfErrorTableName CreateSfErrorTableName(Token errorTableToken, Token lparToken, Avalone.SqlName errName, Token rparToken)
   {
-    var errorTable = ToAtom(errorTableToken, SfKeywordKind.ERROR_TABLE);
-    var lpar = ToAtom(lparToken, Punctuator.LeftParenthesis);
-    var rpar = ToAtom(rparToken, Punctuator.RightParenthesis);
+    var errorTable = ToAtom(errorTableToken, SfKeywordKind.ErrorTable);
+    var lpar = ToAtom(lparToken, global::Miberia.AnsiSql.AST.Punctuator.Lpar);
+    var rpar = ToAtom(rparToken, global::Miberia.AnsiSql.AST.Punctuator.Rpar);
 
     return new SfErrorTableName(errorTable, lpar, errName, rpar);
   }
@@ -64,8 +64,8 @@ public partial class SfParser : SqlParser
                Token overwriteToken)
   {
 
-    var insert = ToAtom(insertToken, Avalone.Keyword.INSERT);
-    var overwrite = ToAtom(overwriteToken, Avalone.Keyword.OVERWRITE);
+    var insert = ToAtom(insertToken, Avalone.Keyword.Insert);
+    var overwrite = ToAtom(overwriteToken, Avalone.Keyword.Overwrite);
 
     return new SfInsertStatementStart(insert, overwrite);
   }
@@ -75,7 +75,7 @@ public partial class SfParser : SqlParser
     Token tkv, IList<SqlParenthesizedExpr> valuesSeq, IList<Token> commas)
   {
 
-    var vals = ToAtom(tkv, Avalone.Keyword.VALUES);
+    var vals = ToAtom(tkv, Avalone.Keyword.Values);
 
     return new SfInsertValuesConstructor(cl, vals, this.ToCommaSeq(valuesSeq, commas));
   }
@@ -97,10 +97,10 @@ public partial class SfParser : SqlParser
                                           IList<ISqlCreateTableOption> dynamicTableConfig,
                                           Token aasToken, SqlViewQuery queryExpression)
   {
-    var create = ToAtom(createToken, Avalone.Keyword.CREATE);
-    var dynamic = ToAtom(dynamicToken, Avalone.Keyword.DYNAMIC);
-    var table = ToAtom(tableToken, Avalone.Keyword.TABLE);
-    var aas = ToAtom(aasToken, Avalone.Keyword.AS);
+    var create = ToAtom(createToken, Avalone.Keyword.Create);
+    var dynamic = ToAtom(dynamicToken, Avalone.Keyword.Dynamic);
+    var table = ToAtom(tableToken, Avalone.Keyword.Table);
+    var aas = ToAtom(aasToken, Avalone.Keyword.Aas);
 
     // The option list is turned into a sequence as is; an empty list gives an empty sequence.
     return new SfCreateDynamicTable(create, orReplace, dynamic, table, name, dynamicTableConfig.ToSeq(), aas, queryExpression);
@@ -159,20 +159,20 @@ public partial class SfParser : SqlParser
 
   private SfWhenIntoStatement CreateWhenIntoStatement(Token whenToken, SqlExpr condition, Token thenToken, IList<SqlInsertIntoBody> insertIntoValues)
   {
-    var when = ToAtom(whenToken, Avalone.Keyword.WHEN);
-    var then = ToAtom(thenToken, Avalone.Keyword.THEN);
+    var when = ToAtom(whenToken, Avalone.Keyword.When);
+    var then = ToAtom(thenToken, Avalone.Keyword.Then);
 
     return new SfWhenIntoStatement(when, condition, then, insertIntoValues.ToSeq());
   }
 
   private SfElseIntoStatement CreateElseIntoStatement(Token elseToken, IList<SqlInsertIntoBody> insertIntoValues)
   {
-    return new SfElseIntoStatement(ToAtom(elseToken, Avalone.Keyword.ELSE), insertIntoValues.ToSeq());
+    return new SfElseIntoStatement(ToAtom(elseToken, Avalone.Keyword.Else), insertIntoValues.ToSeq());
   }
 
   protected virtual SfUseStatement CreateUseStatement(Token useToken, Token storageKindToken, SqlName name)
   {
-    var use = ToAtom(useToken, SfKeywordKind.USE);
+    var use = ToAtom(useToken, SfKeywordKind.Use);
 
     // Stays null when USE names no DATABASE, SCHEMA or WAREHOUSE keyword; only the name is stored
     // then.
@@ -182,15 +182,15 @@ public partial class SfParser : SqlParser
       StorageKind kind;
       if (storageKindToken.kind == Miberia.AnsiSql.Parser.Tokens._DATABASE)
       {
-        kind = StorageKind.DATABASE;
+        kind = StorageKind.Database;
       }
       else if (storageKindToken.kind == Miberia.AnsiSql.Parser.Tokens._SCHEMA)
       {
-        kind = StorageKind.SCHEMA;
+        kind = StorageKind.Schema;
       }
       else if (storageKindToken.kind == Tokens._WAREHOUSE)
       {
-        kind = StorageKind.WAREHOUSE;
+        kind = StorageKind.Warehouse;
       }
       else
       {
@@ -241,9 +241,9 @@ public partial class SfParser : SqlParser
   private SfCopyInto CreateCopyIntoStatement(Token copyToken, Token intoToken, SqlName targetName, SfCopyIntoColNames? colNames, 
                                              Token fromToken, SfCopyIntoSourceElement source, IList<ISfCopyIntoOption> options)
   {
-    var copyKw = ToAtom(copyToken, Avalone.Keyword.COPY);
-    var into = ToAtom(intoToken, Avalone.Keyword.INTO);
-    var fromKw = ToAtom(fromToken, Avalone.Keyword.FROM);
+    var copyKw = ToAtom(copyToken, Avalone.Keyword.Copy_);
+    var into = ToAtom(intoToken, Avalone.Keyword.Into);
+    var fromKw = ToAtom(fromToken, Avalone.Keyword.From);
 
     return new SfCopyInto(copyKw, into, targetName, colNames, fromKw, source, options.ToSeq());
   }
@@ -256,10 +256,10 @@ public partial class SfParser : SqlParser
                                                                 Token? fileToken, Token? dotToken, Token? extToken)
   {
     // The path-start token is stored as an Operator.Modulo atom.
-    var tk = ToAtom(pathStartToken, Operator.Modulo);
+    var tk = ToAtom(pathStartToken, global::Miberia.AnsiSql.AST.Operator.Modulo);
 
     var file = ToAtom(fileToken);
-    var dot = ToAtom(dotToken, Operator.Dot);
+    var dot = ToAtom(dotToken, global::Miberia.AnsiSql.AST.Operator.Dot);
     var ext = ToAtom(extToken);
 
     return new SfCopyIntoStagePath(stage, tk, file, dot, ext);
@@ -268,10 +268,10 @@ public partial class SfParser : SqlParser
   private SfStageTableFactor CreateStageTableFactor(SfAtName stage, Token slash, Token file, Token dot, Token ext, IList<ISqlTableFactorOption> options)
   {
     // The slash token is stored as an Operator.Modulo atom.
-    var tk = ToAtom(slash, Operator.Modulo);
+    var tk = ToAtom(slash, global::Miberia.AnsiSql.AST.Operator.Modulo);
 
     var name = ToAtom(file);
-    var dotOp = ToAtom(dot, Operator.Dot);
+    var dotOp = ToAtom(dot, global::Miberia.AnsiSql.AST.Operator.Dot);
 
     // Arguments are passed extension first and stage last, the reverse of their order in the text,
     // to match the constructor's parameter order.
@@ -287,9 +287,9 @@ public partial class SfParser : SqlParser
   private SfCopyIntoColNames CreateCopyIntoColNames(Token lpar, IList<SqlExpr> exprs, 
                                                     IList<Token> commas, Token rpar)
   {
-    return new SfCopyIntoColNames(ToAtom(lpar, Punctuator.LeftParenthesis), 
+    return new SfCopyIntoColNames(ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), 
                                   ToCommaSeq(exprs, commas),
-                                  ToAtom(rpar, Punctuator.RightParenthesis));
+                                  ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar));
   }
   private SfCopyIntoFromClause CreateCopyIntoFromClause(SqlSubQuery subQuery)
   {
@@ -306,20 +306,20 @@ public partial class SfParser : SqlParser
   private SfGet CreateSfGet(Token getToken, Token stageToken, IList<SfGetPathSegment> pathSegments, Token fileKw,
       Token colon)
   {
-    var get = ToAtom(getToken, SfKeywordKind.GET);
+    var get = ToAtom(getToken, SfKeywordKind.Get);
     var stageName = CreateAtName(stageToken);
     var path = Sequence.Create(pathSegments);
     // When no file token is given, the GET token stands in as the literal's source.
-    var filename = new SfFileLiteral(ToAtom(fileKw ?? getToken, LiteralKind.StringLiteral));
+    var filename = new SfFileLiteral(ToAtom(fileKw ?? getToken, LiteralKind.String));
 
     return new SfGet(get, stageName, path, filename, Sequence<SfGetOption>.Empty);
   }
 
   private SfGetPathSegment CreateSfGetPathSegment(Token slash, Token name, Token dot, Token ext)
   {
-    var slashOp = ToAtom(slash, Operator.Modulo);
+    var slashOp = ToAtom(slash, global::Miberia.AnsiSql.AST.Operator.Modulo);
     var idName = ToAtom(name);
-    var dotOp = ToAtom(dot, Operator.Dot);
+    var dotOp = ToAtom(dot, global::Miberia.AnsiSql.AST.Operator.Dot);
     var idExt = ToAtom(ext);
 
     return new SfGetPathSegment(slashOp, idName, dotOp, idExt);
@@ -329,7 +329,7 @@ public partial class SfParser : SqlParser
   /// </summary>
   private SfPut CreateSfPut(Token putToken, Token fileToken, SfAtName stage)
   {
-    var put = ToAtom(putToken, SfKeywordKind.PUT);
+    var put = ToAtom(putToken, SfKeywordKind.Put);
     var file = new SfFileUri(ToAtom(fileToken));
 
     return new SfPut(put, file, stage, Sequence<SfPutOption>.Empty);
@@ -341,8 +341,8 @@ public partial class SfParser : SqlParser
   private Choice<SfFileFormatName, SfFileFormat> CreateFileFormatName(Token formatNameToken, Token assignToken, SqlExpr expr)
   {
     // The FORMAT_NAME token is tagged with the FILE_FORMAT keyword kind.
-    var format = ToAtom(formatNameToken, SfKeywordKind.FILE_FORMAT);
-    var assign = ToAtom(assignToken, Operator.EqualToOrAssign);
+    var format = ToAtom(formatNameToken, SfKeywordKind.FileFormat);
+    var assign = ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
 
     return new SfFileFormatName(format, assign, expr);
   }
@@ -350,10 +350,10 @@ public partial class SfParser : SqlParser
                                                       Token lpar, Choice<SfFileFormatName, SfFileFormat> formatOption, 
                                                       Token rpar)
   {
-    var fileFmt = ToAtom(fileFormatToken, SfKeywordKind.FILE_FORMAT);
-    var assign = ToAtom(assignToken, Operator.EqualToOrAssign);
-    var lparOp = ToAtom(lpar, Punctuator.LeftParenthesis);
-    var rparOp = ToAtom(rpar, Punctuator.RightParenthesis);
+    var fileFmt = ToAtom(fileFormatToken, SfKeywordKind.FileFormat);
+    var assign = ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
+    var lparOp = ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar);
+    var rparOp = ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar);
     
     return new SfFileFormatClause(fileFmt, assign, lparOp, formatOption, rparOp);
   }
@@ -367,8 +367,8 @@ public partial class SfParser : SqlParser
       Token fileTypeToken, 
       IList<SqlNameExprValue> formatTypeOptions)
   {
-    var type = ToAtom(typeToken, Avalone.Keyword.TYPE);
-    var assign = ToAtom(assignToken, Operator.EqualToOrAssign);
+    var type = ToAtom(typeToken, Avalone.Keyword.Type);
+    var assign = ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
     // The file type kind comes from ToFileType applied to the same token, so the atom text and its
     // kind always come from one token.
     var fileType = ToAtom(fileTypeToken, ToFileType(fileTypeToken));

@@ -24,17 +24,17 @@ namespace Miberia.SnowFlake.Parser
         {
             return tk?.val?.ToUpperInvariant() switch
             {
-                nameof(FileType.AVRO) => FileType.AVRO,
-                nameof(FileType.JSON) => FileType.JSON,
-                nameof(FileType.ORC) => FileType.ORC,
-                nameof(FileType.PARQUET) => FileType.PARQUET,
-                nameof(FileType.XML) => FileType.XML,
-                _ => FileType.CSV
+                nameof(FileType.Avro) => FileType.Avro,
+                nameof(FileType.Json) => FileType.Json,
+                nameof(FileType.Orc) => FileType.Orc,
+                nameof(FileType.Parquet) => FileType.Parquet,
+                nameof(FileType.Xml) => FileType.Xml,
+                _ => FileType.Csv
             };
         }
         SfCopyIntoOnError CreateCopyIntoOnError(Token onErrorToken, Token assignToken, SqlExpr value)
         {
-            var onError = ToAtom(onErrorToken, SfKeywords.ON_ERROR);
+            var onError = ToAtom(onErrorToken, SfKeywords.OnError);
             var assignAtom = ToAtom(assignToken, Operator.Equal);
             return new SfCopyIntoOnError(onError, assignAtom, value);
         }
@@ -48,8 +48,8 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         protected virtual SfSampleClause CreateSampleClause(Token tks, Token tkSamplingMethod, Token tkw, Token tkr, Token tkra, Token tka, SfSampleSequence ss)
         {
-            return new SfSampleClause(ToAtom(tks, SfKeywords.TABLESAMPLE), ToBernoulliSystemKeyword(tkSamplingMethod),
-                ToAtom(tkw, Keyword.WITH), ToAtom(tkr, SfKeywords.REPEATABLE), ToAtom(tkra, SfKeywords.ROW), ToAtom(tka, SfKeywords.SAMPLE),
+            return new SfSampleClause(ToAtom(tks, SfKeywords.Sample), ToBernoulliSystemKeyword(tkSamplingMethod),
+                ToAtom(tkw, Keyword.With), ToAtom(tkr, SfKeywords.Replacement), ToAtom(tkra, SfKeywords.Randomized), ToAtom(tka, SfKeywords.Allocation),
                 ss, Option<SfSampleSeed>.Empty);
         }
         /// <summary>
@@ -59,12 +59,12 @@ namespace Miberia.SnowFlake.Parser
         SfSampleSequence CreateSampleSequence(Token lPar, IList<SqlExpr> expr, IList<Token> c, Token rPar, Token? rowsToken = null)
         {
             return new SfSampleSequence(
-                ToAtom(lPar, Punctuator.LeftParenthesis), ToCommaSeq(expr, c),
-                ToAtom(rowsToken, Keyword.ROWS), ToAtom(rPar, Punctuator.RightParenthesis));
+                ToAtom(lPar, Punctuator.Lpar), ToCommaSeq(expr, c),
+                ToAtom(rowsToken, Keyword.Rows), ToAtom(rPar, Punctuator.Rpar));
         }
         SfTop CreateTop(Token topToken, Token numberToken)
         {
-            var fromKeyword = ToAtom(topToken, SfKeywords.TOP);
+            var fromKeyword = ToAtom(topToken, SfKeywords.Top);
             // The number token is used both for its position and for its literal value.
             var literal = ToAtom(numberToken, ToLiteral(numberToken));
             var literalExpression = CreateLiteralExpression(literal);
@@ -78,7 +78,7 @@ namespace Miberia.SnowFlake.Parser
         {
             var parameters = new List<SqlExpr> { param };
             var commas = new List<Token>();
-            var arrowAtom = ToAtom(arrow, SfPunctuators.EqualGreaterThan);
+            var arrowAtom = ToAtom(arrow, SfPunctuators.LambdaArrow);
             return new SfLambdaExpression(
                 Option.Empty,
                 ToCommaSeq(parameters, commas),
@@ -100,11 +100,11 @@ namespace Miberia.SnowFlake.Parser
             SqlExpr body
         )
         {
-            var arrowAtom = ToAtom(arrow, SfPunctuators.EqualGreaterThan);
+            var arrowAtom = ToAtom(arrow, SfPunctuators.LambdaArrow);
             return new SfLambdaExpression(
-                ToAtom(lpar, Punctuator.LeftParenthesis),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(parameters, commas),
-                ToAtom(rpar, Punctuator.RightParenthesis),
+                ToAtom(rpar, Punctuator.Rpar),
                 arrowAtom,
                 body
             );
@@ -119,7 +119,7 @@ namespace Miberia.SnowFlake.Parser
         }
         SfSpreadExpression CreateSpreadExpression(Token doubleAsterisk, SqlExpr expression)
         {
-            return new SfSpreadExpression(ToAtom(doubleAsterisk, SfPunctuators.Asterisk2), expression);
+            return new SfSpreadExpression(ToAtom(doubleAsterisk, SfPunctuators.DoubleAsterisk), expression);
         }
         SfValueExpressionInterval CreateSfValueExpressionInterval(SqlExpr left, Token interval, SqlIntervalQualifier intq)
         {
@@ -127,11 +127,11 @@ namespace Miberia.SnowFlake.Parser
         }
         SfTryCastFunction CreateSfTryCastFunction(Token tryCast, Token lpar, SqlExpr expr, Token aas, SqlDataType dataType, Token rpar)
         {
-            return new SfTryCastFunction(ToAtom(tryCast, SfKeywords.TRY_CAST), ToAtom(lpar, Punctuator.LeftParenthesis), expr, ToAtom(aas, Keyword.AS), dataType, ToAtom(rpar, Punctuator.RightParenthesis));
+            return new SfTryCastFunction(ToAtom(tryCast, SfKeywords.Try_Cast), ToAtom(lpar, Punctuator.Lpar), expr, ToAtom(aas, Keyword.Aas), dataType, ToAtom(rpar, Punctuator.Rpar));
         }
         SqlStat CreateInLineDeclaration(Token let, ISqlDeclarationItem declarationItem)
         {
-            return new SfInlineDeclaration(ToAtom(let, SfKeywords.LET), declarationItem);
+            return new SfInlineDeclaration(ToAtom(let, SfKeywords.Let), declarationItem);
         }
 
         /// <summary>
@@ -148,33 +148,33 @@ namespace Miberia.SnowFlake.Parser
         {
             // RAISE always stores the name as present; callers pass the exception name being
             // raised.
-            return new SfRaise(ToAtom(raise, SfKeywords.RAISE), Option.New(name));
+            return new SfRaise(ToAtom(raise, SfKeywords.Raise), Option.New(name));
         }
         SfAssignStat CreateAssignStat(SqlName variable, Token tkColonAssign, SqlExpr expr)
         {
-            return new SfAssignStat(variable, ToAtom(tkColonAssign, Operator.ColonEqual), expr);
+            return new SfAssignStat(variable, ToAtom(tkColonAssign, Operator.ColonAssign), expr);
         }
         SfCursorDeclaration CreateCursorDeclarationItem(SqlName name, Token cursorToken, SqlArgumentList args, Token forToken, SqlCursorSetQueryOrName queryOrName)
         {
-            return new SfCursorDeclaration(name, ToAtom(cursorToken, Keyword.CURSOR), args, ToAtom(forToken, Keyword.FOR), queryOrName);
+            return new SfCursorDeclaration(name, ToAtom(cursorToken, Keyword.Cursor), args, ToAtom(forToken, Keyword.For), queryOrName);
         }
         SfExceptionDeclaration CreateExceptionDeclarationItem(SqlName name, Token exceptionToken, SfExceptionData data)
         {
-            return new SfExceptionDeclaration(name, ToAtom(exceptionToken, Keyword.EXCEPTION), data);
+            return new SfExceptionDeclaration(name, ToAtom(exceptionToken, Keyword.Exception), data);
         }
         SfExceptionData CreateExceptionData(Token lpar, SqlLiteralExpr code, Token comma, SqlLiteral message, Token rpar)
         {
             // Only the literal is taken from the code expression; the wrapping expression node is
             // dropped.
-            return new SfExceptionData(ToAtom(lpar, Punctuator.LeftParenthesis), code.Literal, ToAtom(comma, Punctuator.Comma), message, ToAtom(rpar, Punctuator.RightParenthesis));
+            return new SfExceptionData(ToAtom(lpar, Punctuator.Lpar), code.Literal, ToAtom(comma, Punctuator.Comma), message, ToAtom(rpar, Punctuator.Rpar));
         }
         SfInlineOption CreateInlineOption(Token inline)
         {
-            return new SfInlineOption(ToAtom(inline, Keyword.INLINE));
+            return new SfInlineOption(ToAtom(inline, Keyword.Inline));
         }
         SfTableDataType CreateFunctionReturnsTable(Token table, SqlParameterList tableSignature)
         {
-            return new SfTableDataType(ToAtom(table, Keyword.TABLE), tableSignature);
+            return new SfTableDataType(ToAtom(table, Keyword.Table), tableSignature);
         }
         SfNestedProcedureDefinition CreateNestedProcedureDefinition(SfNestedProcedureHeading heading, SqlReturnsClause returnsClause, Token asToken, SqlDeclareStatement declareStatement, SqlCompoundStat compoundStat)
         {
@@ -186,7 +186,7 @@ namespace Miberia.SnowFlake.Parser
                 statements.Add(declareStatement);
             }
             statements.Add(compoundStat);
-            var body = new SfNestedProcedureBody(ToAtom(asToken, Keyword.AS), statements);
+            var body = new SfNestedProcedureBody(ToAtom(asToken, Keyword.Aas), statements.ToSeq());
             return new SfNestedProcedureDefinition(heading, returnsClause, body);
         }
         /// <summary>
@@ -195,7 +195,7 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SfNestedProcedureDefinition CreateNestedFunctionDefinition(SqlName name, Token functionToken, SqlParameterList parameterList, SqlReturnsClause returnsClause, Token asToken, Token body)
         {
-            var heading = new SfNestedProcedureHeading(name, ToAtom(functionToken, Keyword.FUNCTION), parameterList);
+            var heading = new SfNestedProcedureHeading(name, ToAtom(functionToken, Keyword.Function), parameterList);
             // The body token is handed whole to the shared routine-body builder instead of being
             // parsed into statements as a nested procedure's body is.
             var definition = CreateRoutineBody(asToken, body);
@@ -203,7 +203,7 @@ namespace Miberia.SnowFlake.Parser
         }
         SfNestedProcedureHeading CreateNestedProcedureHeading(SqlName name, Token procedure, SqlParameterList parameterList)
         {
-            return new SfNestedProcedureHeading(name, ToAtom(procedure, Keyword.PROCEDURE), parameterList);
+            return new SfNestedProcedureHeading(name, ToAtom(procedure, Keyword.Procedure), parameterList);
         }
         SfForCursorBody CreateForCursorBody(SqlName cursorName)
         {
@@ -211,7 +211,7 @@ namespace Miberia.SnowFlake.Parser
         }
         SfForRangeBody CreateForRangeBody(Token tkReverse, SqlExpr leftExpr, Token tkTo, SqlExpr rightExpr, SqlByExpr byExpr)
         {
-            return new SfForRangeBody(ToAtom(tkReverse, Keyword.REVERSE), leftExpr, ToAtom(tkTo, Keyword.TO), rightExpr, byExpr);
+            return new SfForRangeBody(ToAtom(tkReverse, Keyword.Reverse), leftExpr, ToAtom(tkTo, Keyword.To), rightExpr, byExpr);
         }
         SqlCall CreateSnowCallStatement(Token call, SqlRoutineInvocation ri, Token into, IList<SqlExpr> targets, IList<Token> commas)
         {
@@ -223,7 +223,7 @@ namespace Miberia.SnowFlake.Parser
             }
             // Targets and commas are paired by position, so commas must hold the separators
             // between the INTO targets.
-            return new SfCall(ToAtom(call, Keyword.CALL), ri, ToAtom(into, Keyword.INTO), ToCommaSeq(targets, commas));
+            return new SfCall(ToAtom(call, Keyword.Call), ri, ToAtom(into, Keyword.Into), ToCommaSeq(targets, commas));
         }
         /// <summary>
         /// The opening token maps to the doubled-dollar punctuator while the closing token maps to
@@ -232,16 +232,16 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SqlRoutineBody CreateDoubleDollarBody(Token asToken, Token openDollar, IList<ISqlStatement> stats, Token closeDollar)
         {
-            var asAtom = ToAtom(asToken, Keyword.AS);
-            var open = ToAtom(openDollar, SfPunctuators.Dollar2);
-            var close = ToAtom(closeDollar, SfPunctuators.Dollar);
+            var asAtom = ToAtom(asToken, Keyword.Aas);
+            var open = ToAtom(openDollar, SfPunctuators.OpeningDoubleDollarSign);
+            var close = ToAtom(closeDollar, SfPunctuators.ClosingDoubleDollarSign);
             var body = new SfDoubleDollarSignBody(open, stats.ToSeq(), close);
             return new SfRoutineBody(asAtom, body);
         }
         SfExecuteDollarSignBody CreateSfExecuteDollarSignBody(Token openDollar, IList<ISqlStatement> stats, Token closeDollar)
         {
-            var open = ToAtom(openDollar, SfPunctuators.Dollar2);
-            var close = ToAtom(closeDollar, SfPunctuators.Dollar);
+            var open = ToAtom(openDollar, SfPunctuators.OpeningDoubleDollarSign);
+            var close = ToAtom(closeDollar, SfPunctuators.ClosingDoubleDollarSign);
             var doubleDollar = new SfDoubleDollarSignBody(open, stats.ToSeq(), close);
             // An EXECUTE body built here never carries extra body options.
             return new SfExecuteDollarSignBody(doubleDollar, Sequence<SqlExecuteBodyOption>.Empty);
@@ -257,9 +257,9 @@ namespace Miberia.SnowFlake.Parser
             // The slot after BEGIN is always empty here; blocks built by this parser never fill
             // it.
             return new SfCompoundStat(
-                Option.New(declareSection), ToAtom(begin, Keyword.BEGIN),
+                Option.New(declareSection), ToAtom(begin, Keyword.Begin),
                 Option<SqlKeyword>.Empty, stats.ToSeq(),
-                exception, ToAtom(end, Keyword.END), endLabelName);
+                exception, ToAtom(end, Keyword.End_), endLabelName);
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace Miberia.SnowFlake.Parser
         protected override ConditionHandlerValue ToConditionHandlerValueKind(Token tk)
         {
             if (tk.kind == Tokens._OTHER)
-                return ConditionHandlerValue.OTHER;
+                return ConditionHandlerValue.Other;
             return base.ToConditionHandlerValueKind(tk);
         }
         protected virtual SqlExceptionHandler CreateSfExceptionHandler(Token tkwhen, IList<SqlExceptionCondition> values, IList<Token> commas, Token handlerType, Token tkthen, IList<ISqlStatement> stat)
@@ -296,12 +296,12 @@ namespace Miberia.SnowFlake.Parser
             // node.
             var handlerAction = Option.New((ISqlExceptionActionHandler)CreateContinueOrExitHandler(handlerType, null));
             return new SfExceptionHandler(
-                ToAtom(tkwhen, Keyword.WHEN), ToCommaSeq(values, commas),
-                handlerAction, ToAtom(tkthen, Keyword.THEN), stat.ToSeq());
+                ToAtom(tkwhen, Keyword.When), ToCommaSeq(values, commas),
+                handlerAction, ToAtom(tkthen, Keyword.Then), stat.ToSeq());
         }
         protected virtual SfPivotAnyOrderBy CreateSfPivotAnyOrderBy(Token any, SqlOrderBy orderBy)
         {
-            return new SfPivotAnyOrderBy(ToAtom(any, SfKeywords.ANY), orderBy);
+            return new SfPivotAnyOrderBy(ToAtom(any, SfKeywords.Any), orderBy);
         }
     }
 }

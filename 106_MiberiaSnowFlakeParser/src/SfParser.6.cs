@@ -23,9 +23,9 @@ namespace Miberia.SnowFlake.Parser
                 ToAtom(def, Keyword.Default),
                 ToAtom(on, Keyword.On),
                 ToAtom(nul, Keyword.Null),
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 value,
-                ToAtom(rpar, Punctuator.RParen));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Miberia.SnowFlake.Parser
             // The aggregate list and its commas are handed to ToCommaSeq as the parser collected
             // them. The FOR clause, the WITH list, the default-on-null clause, the alias and the
             // column list are passed through unchanged.
-            return new SfPivotOperation(ToPivotUnpivotKeyword(pivotUnpivot), ToAtom(lpar, Punctuator.LParen), ToCommaSeq(aggregateFunction, commas), forClause, withAggregateFunctionList, defaultOnNull, ToAtom(rpar, Punctuator.RParen), asClause, derivedColumnList);
+            return new SfPivotOperation(ToPivotUnpivotKeyword(pivotUnpivot), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(aggregateFunction, commas), forClause, withAggregateFunctionList, defaultOnNull, ToAtom(rpar, Punctuator.Rpar), asClause, derivedColumnList);
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace Miberia.SnowFlake.Parser
         {
             // The IDENTIFIER word is tagged SfKeyword.Identifier, and the argument stays an
             // expression because the name may be computed, as in a concatenation.
-            return new SfIdentifierName(ToAtom(identifier, SfKeyword.Identifier), ToAtom(lpar, Punctuator.LParen), argument, ToAtom(rpar, Punctuator.RParen));
+            return new SfIdentifierName(ToAtom(identifier, SfKeyword.Identifier), ToAtom(lpar, Punctuator.Lpar), argument, ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Miberia.SnowFlake.Parser
         {
             // Names and expressions are separate lists with their own commas. This method does not
             // compare their counts, so a mismatch passes through unchanged.
-            return new SfSetMultipleVariables(ToAtom(@set, Keyword.Set), ToAtom(lpar, Punctuator.LParen), ToCommaSeq(names, nameCommas), ToAtom(rpar, Punctuator.RParen), ToAtom(assign, Operator.Assign), ToAtom(lpar2, Punctuator.LParen), ToCommaSeq(expressions, exprCommas), ToAtom(rpar2, Punctuator.RParen));
+            return new SfSetMultipleVariables(ToAtom(@set, Keyword.Set), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(names, nameCommas), ToAtom(rpar, Punctuator.Rpar), ToAtom(assign, Operator.Assign), ToAtom(lpar2, Punctuator.Lpar), ToCommaSeq(expressions, exprCommas), ToAtom(rpar2, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -81,8 +81,8 @@ namespace Miberia.SnowFlake.Parser
         /// A null token gives false, so lookahead tokens can be tested directly. Recognition is
         /// left to Scanner.IsJinjaWord, not to a plain text compare.
         /// </summary>
-        private static bool IsDcmRawOpen(Token token) { return token != null && Scanner.IsJinjaWord(token.val, "raw"); }
-        private static bool IsDcmRawClose(Token token) { return token != null && Scanner.IsJinjaWord(token.val, "endraw"); }
+        private static bool IsDcmRawOpen(Token token) { return token != null && Miberia.SnowFlake.Parser.Scanner.IsJinjaWord(token.val, "raw"); }
+        private static bool IsDcmRawClose(Token token) { return token != null && Miberia.SnowFlake.Parser.Scanner.IsJinjaWord(token.val, "endraw"); }
         /// <summary>
         /// The comparison is ordinal and ignores case, so "tables" and "TABLES" both match, and the
         /// result does not depend on the current culture.
@@ -178,12 +178,12 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         private SfDcmMetricParameters CreateDcmMetricParameters(Token lpar, SqlName name, Token table, Token lpar2, SqlName columnName, SqlDataType columnType, Token rpar, Token rpar2)
         {
-            return new SfDcmMetricParameters(ToAtom(lpar, Punctuator.LParen), name, ToAtom(table, Keyword.Table), ToAtom(lpar2, Punctuator.LParen), columnName, columnType, ToAtom(rpar, Punctuator.RParen), ToAtom(rpar2, Punctuator.RParen));
+            return new SfDcmMetricParameters(ToAtom(lpar, Punctuator.Lpar), name, ToAtom(table, Keyword.Table), ToAtom(lpar2, Punctuator.Lpar), columnName, columnType, ToAtom(rpar, Punctuator.Rpar), ToAtom(rpar2, Punctuator.Rpar));
         }
 
         private SfDcmViewColumns CreateDcmViewColumns(Token lpar, IList<SfDcmViewColumn> columns, IList<Token> commas, Token rpar)
         {
-            return new SfDcmViewColumns(ToAtom(lpar, Punctuator.LParen), ToCommaSeq(columns, commas), ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmViewColumns(ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(columns, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmViewColumn CreateDcmViewColumn(SqlName name, SfCommentClause comment)
@@ -193,7 +193,7 @@ namespace Miberia.SnowFlake.Parser
 
         private SfDcmTableColumns CreateDcmTableColumns(Token lpar, IList<SfDcmTableColumn> columns, IList<Token> commas, Token rpar)
         {
-            return new SfDcmTableColumns(ToAtom(lpar, Punctuator.LParen), ToCommaSeq(columns, commas), ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmTableColumns(ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(columns, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmTableColumn CreateDcmTableColumn(SqlName name, SqlDataType dataType, SqlDefaultClause defaultClause, SfCommentClause comment)
@@ -234,55 +234,55 @@ namespace Miberia.SnowFlake.Parser
 
         private SfDcmTaskDefaults CreateDcmTaskDefaults(Token taskDefaults, Token lpar, IList<SfDcmAssignment> assignments, IList<Token> commas, Token rpar)
         {
-            return new SfDcmTaskDefaults(ToAtom(taskDefaults), ToAtom(lpar, Punctuator.LParen), ToCommaSeq(assignments, commas), ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmTaskDefaults(ToAtom(taskDefaults), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(assignments, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmSemanticTable CreateDcmSemanticTable(SqlName alias, Token asToken, SqlName source, Token primary, Token key, Token lpar, SqlName keyColumn, Token rpar)
         {
-            return new SfDcmSemanticTable(alias, ToAtom(asToken, Keyword.As), source, ToAtom(primary, Keyword.Primary), ToAtom(key, Keyword.Key), ToAtom(lpar, Punctuator.LParen), keyColumn, ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmSemanticTable(alias, ToAtom(asToken, Keyword.Aas), source, ToAtom(primary, Keyword.Primary), ToAtom(key, Keyword.Key), ToAtom(lpar, Punctuator.Lpar), keyColumn, ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmSemanticTables CreateDcmSemanticTables(Token tables, Token lpar, IList<SfDcmSemanticTable> entries, IList<Token> commas, Token rpar)
         {
-            return new SfDcmSemanticTables(ToAtom(tables, Keyword.Tables), ToAtom(lpar, Punctuator.LParen), ToCommaSeq(entries, commas), ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmSemanticTables(ToAtom(tables, Keyword.Tables), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(entries, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmSemanticRelationship CreateDcmSemanticRelationship(SqlName name, Token asToken, SqlName leftAlias, Token lpar, SqlName leftColumn, Token rpar, Token references, SqlName rightAlias, Token lpar2, SqlName rightColumn, Token rpar2)
         {
             // Each side keeps its own parentheses, so the left column and the right column keep
             // their own source positions.
-            return new SfDcmSemanticRelationship(name, ToAtom(asToken, Keyword.As), leftAlias, ToAtom(lpar, Punctuator.LParen), leftColumn, ToAtom(rpar, Punctuator.RParen), ToAtom(references, Keyword.References), rightAlias, ToAtom(lpar2, Punctuator.LParen), rightColumn, ToAtom(rpar2, Punctuator.RParen));
+            return new SfDcmSemanticRelationship(name, ToAtom(asToken, Keyword.Aas), leftAlias, ToAtom(lpar, Punctuator.Lpar), leftColumn, ToAtom(rpar, Punctuator.Rpar), ToAtom(references, Keyword.References), rightAlias, ToAtom(lpar2, Punctuator.Lpar), rightColumn, ToAtom(rpar2, Punctuator.Rpar));
         }
 
         private SfDcmSemanticRelationships CreateDcmSemanticRelationships(Token relationships, Token lpar, IList<SfDcmSemanticRelationship> items, IList<Token> commas, Token rpar)
         {
             // The RELATIONSHIPS head word has no keyword tag, unlike TABLES in
             // CreateDcmSemanticTables.
-            return new SfDcmSemanticRelationships(ToAtom(relationships), ToAtom(lpar, Punctuator.LParen), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmSemanticRelationships(ToAtom(relationships), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmSemanticDimension CreateDcmSemanticDimension(SqlName name, Token asToken, SqlName source)
         {
-            return new SfDcmSemanticDimension(name, ToAtom(asToken, Keyword.As), source);
+            return new SfDcmSemanticDimension(name, ToAtom(asToken, Keyword.Aas), source);
         }
 
         private SfDcmSemanticDimensions CreateDcmSemanticDimensions(Token dimensions, Token lpar, IList<SfDcmSemanticDimension> items, IList<Token> commas, Token rpar)
         {
             // The DIMENSIONS head word is stored as an untagged atom.
-            return new SfDcmSemanticDimensions(ToAtom(dimensions), ToAtom(lpar, Punctuator.LParen), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmSemanticDimensions(ToAtom(dimensions), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmSemanticMetric CreateDcmSemanticMetric(SqlName name, Token asToken, Token function, Token lpar, SqlName argument, Token rpar)
         {
             // The function token is an untagged atom, so any aggregate name the grammar accepts is
             // kept as written.
-            return new SfDcmSemanticMetric(name, ToAtom(asToken, Keyword.As), ToAtom(function), ToAtom(lpar, Punctuator.LParen), argument, ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmSemanticMetric(name, ToAtom(asToken, Keyword.Aas), ToAtom(function), ToAtom(lpar, Punctuator.Lpar), argument, ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmSemanticMetrics CreateDcmSemanticMetrics(Token metrics, Token lpar, IList<SfDcmSemanticMetric> items, IList<Token> commas, Token rpar)
         {
             // The METRICS head word is stored as an untagged atom.
-            return new SfDcmSemanticMetrics(ToAtom(metrics), ToAtom(lpar, Punctuator.LParen), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RParen));
+            return new SfDcmSemanticMetrics(ToAtom(metrics), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         private SfDcmAfter CreateDcmAfter(Token after, SqlName predecessor)

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.SnowFlake.Sql.Ast;
@@ -16,19 +16,19 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         private SfDcmIfAction CreateDcmIfAction(Token ifToken, Token lpar, Token exists, Token lpar2, SfDcmSelect query, Token rpar, Token rpar2, Token thenToken, SqlCall call)
         {
-            return new SfDcmIfAction(ToAtom(ifToken, Keyword._IF), ToAtom(lpar, Punctuator._LPAR), ToAtom(exists, Keyword._EXISTS), ToAtom(lpar2, Punctuator._LPAR), query, ToAtom(rpar, Punctuator._RPAR), ToAtom(rpar2, Punctuator._RPAR), ToAtom(thenToken, Keyword._THEN), call);
+            return new SfDcmIfAction(ToAtom(ifToken, global::Miberia.AnsiSql.AST.Keyword.If), ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), ToAtom(exists, global::Miberia.AnsiSql.AST.Keyword.Exists), ToAtom(lpar2, global::Miberia.AnsiSql.AST.Punctuator.Lpar), query, ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar), ToAtom(rpar2, global::Miberia.AnsiSql.AST.Punctuator.Rpar), ToAtom(thenToken, global::Miberia.AnsiSql.AST.Keyword.Then), call);
         }
 
         private SfDcmAsCopy CreateDcmAsCopy(Token asToken, Token copy, Token intoToken, SqlName target, Token fromToken, Token stage, Token dot, SqlName qualifier)
         {
             // The stage token is wrapped without an expected kind, unlike the other tokens, so any
             // token accepted there by the grammar is kept as is.
-            return new SfDcmAsCopy(ToAtom(asToken, Keyword._AS), ToAtom(copy, Keyword._COPY), ToAtom(intoToken, Keyword._INTO), target, ToAtom(fromToken, Keyword._FROM), ToAtom(stage), ToAtom(dot, Operator._DOT), qualifier);
+            return new SfDcmAsCopy(ToAtom(asToken, global::Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(copy, global::Miberia.AnsiSql.AST.Keyword.Copy_), ToAtom(intoToken, global::Miberia.AnsiSql.AST.Keyword.Into), target, ToAtom(fromToken, global::Miberia.AnsiSql.AST.Keyword.From), ToAtom(stage), ToAtom(dot, global::Miberia.AnsiSql.AST.Operator.Dot), qualifier);
         }
 
         private SfDcmAsQuery CreateDcmAsQuery(Token asToken, SfDcmSelect query)
         {
-            return new SfDcmAsQuery(ToAtom(asToken, Keyword._AS), query);
+            return new SfDcmAsQuery(ToAtom(asToken, global::Miberia.AnsiSql.AST.Keyword.Aas), query);
         }
 
         private SfDcmAsRoutine CreateDcmAsRoutine(SqlRoutineBody routineBody)
@@ -38,32 +38,32 @@ namespace Miberia.SnowFlake.Parser
 
         private SfDcmAssignment CreateDcmAssignment(SqlName name, Token eq, SqlExpr value)
         {
-            return new SfDcmAssignment(name, ToAtom(eq, Operator._EQ), value);
+            return new SfDcmAssignment(name, ToAtom(eq, global::Miberia.AnsiSql.AST.Operator.Equal), value);
         }
 
         private SfDcmAssignment CreateDcmStartAssignment(Token start, Token eq, SqlExpr value)
         {
             // Builds the assignment's target name from the single start token with no separators,
             // so the node has the same shape as a named assignment.
-            return new SfDcmAssignment(CreateName([start], []), ToAtom(eq, Operator._EQ), value);
+            return new SfDcmAssignment(CreateName([start], []), ToAtom(eq, global::Miberia.AnsiSql.AST.Operator.Equal), value);
         }
 
         private SfDcmSelect CreateDcmSelect(Token select, Token star, IList<SqlExpr> items, IList<Token> commas, SfDcmFrom from)
         {
             // Null item or comma lists become empty, so a select with only a star still yields a
             // well-formed comma sequence instead of failing on null.
-            return new SfDcmSelect(ToAtom(select, Keyword._SELECT), new SfDcmSelectList(ToAtom(star, Punctuator._STAR), ToCommaSeq(items ?? [], commas ?? [])), from);
+            return new SfDcmSelect(ToAtom(select, global::Miberia.AnsiSql.AST.Keyword.Select), new SfDcmSelectList(ToAtom(star, global::Miberia.AnsiSql.AST.Punctuator.Pointer), ToCommaSeq(items ?? [], commas ?? [])), from);
         }
 
         private SfDcmFrom CreateDcmFrom(Token from, SqlName name, SfDcmWhere? where)
         {
             // The where clause may be null; a from clause without it is kept as is.
-            return new SfDcmFrom(ToAtom(from, Keyword._FROM), name, where);
+            return new SfDcmFrom(ToAtom(from, global::Miberia.AnsiSql.AST.Keyword.From), name, where);
         }
 
         private SfDcmWhere CreateDcmWhere(Token where, SqlExpr expr)
         {
-            return new SfDcmWhere(ToAtom(where, Keyword._WHERE), expr);
+            return new SfDcmWhere(ToAtom(where, global::Miberia.AnsiSql.AST.Keyword.Where), expr);
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Miberia.SnowFlake.Parser
         {
             // The raw block rule is tried before every other dialect rule, so its input is never
             // offered to the statement rules below.
-            if (s.λAlloc<RRawBlock>(out var λc1))
+            if (s.λAlloc(out var λc1))
             {
                 // Records the cursor position before the attempt so a failed alternative can be
                 // undone and the next rule starts from the same tokens.
@@ -93,7 +93,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RDcmDefine>(out var λc2))
+            if (s.λAlloc(out var λc2))
             {
                 var δo2 = λc2.RootIndex; λc2.Save();
                 var δ2 = λc2.CreateFragment();
@@ -104,7 +104,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RDcmProject>(out var λc3))
+            if (s.λAlloc(out var λc3))
             {
                 var δo3 = λc3.RootIndex; λc3.Save();
                 var δ3 = λc3.CreateFragment();
@@ -115,7 +115,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RGrantOwnershipStatement>(out var λc4))
+            if (s.λAlloc(out var λc4))
             {
                 var δo4 = λc4.RootIndex; λc4.Save();
                 var δ4 = λc4.CreateFragment();
@@ -128,7 +128,7 @@ namespace Miberia.SnowFlake.Parser
 
             // This rule takes its fragment by reference, unlike the others, so it may move the
             // fragment itself; the reset below still restores the saved index on failure.
-            if (s.λAlloc<RCompoundStat>(out var λc5))
+            if (s.λAlloc(out var λc5))
             {
                 var δo5 = λc5.RootIndex; λc5.Save();
                 var δ5 = λc5.CreateFragment();
@@ -139,7 +139,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RSystemDollarFunctionQuery>(out var λc6))
+            if (s.λAlloc(out var λc6))
             {
                 var δo6 = λc6.RootIndex; λc6.Save();
                 var δ6 = λc6.CreateFragment();
@@ -150,7 +150,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RMultitableInsert>(out var λc7))
+            if (s.λAlloc(out var λc7))
             {
                 var δo7 = λc7.RootIndex; λc7.Save();
                 var δ7 = λc7.CreateFragment();
@@ -161,7 +161,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RCreateDynamicTable>(out var λc8))
+            if (s.λAlloc(out var λc8))
             {
                 var δo8 = λc8.RootIndex; λc8.Save();
                 var δ8 = λc8.CreateFragment();
@@ -172,7 +172,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RCreateStream>(out var λc9))
+            if (s.λAlloc(out var λc9))
             {
                 var δo9 = λc9.RootIndex; λc9.Save();
                 var δ9 = λc9.CreateFragment();
@@ -183,7 +183,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RCreateStage>(out var λc10))
+            if (s.λAlloc(out var λc10))
             {
                 var δo10 = λc10.RootIndex; λc10.Save();
                 var δ10 = λc10.CreateFragment();
@@ -194,7 +194,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RCreateStorageIntegration>(out var λc11))
+            if (s.λAlloc(out var λc11))
             {
                 var δo11 = λc11.RootIndex; λc11.Save();
                 var δ11 = λc11.CreateFragment();
@@ -205,7 +205,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RCreateMaskingPolicy>(out var λc12))
+            if (s.λAlloc(out var λc12))
             {
                 var δo12 = λc12.RootIndex; λc12.Save();
                 var δ12 = λc12.CreateFragment();
@@ -216,7 +216,7 @@ namespace Miberia.SnowFlake.Parser
                 
             }
 
-            if (s.λAlloc<RCopyInto>(out var λc13))
+            if (s.λAlloc(out var λc13))
             {
                 var δo13 = λc13.RootIndex; λc13.Save();
                 var δ13 = λc13.CreateFragment();
@@ -227,7 +227,7 @@ namespace Miberia.SnowFlake.Parser
 
             }
 
-            if (s.λAlloc<RUseStatement>(out var λc14))
+            if (s.λAlloc(out var λc14))
             {
                 var δo14 = λc14.RootIndex; λc14.Save();
                 var δ14 = λc14.CreateFragment();
@@ -238,7 +238,7 @@ namespace Miberia.SnowFlake.Parser
 
             }
 
-            if (s.λAlloc<RGet>(out var λc15))
+            if (s.λAlloc(out var λc15))
             {
                 var δo15 = λc15.RootIndex; λc15.Save();
                 var δ15 = λc15.CreateFragment();
@@ -249,7 +249,7 @@ namespace Miberia.SnowFlake.Parser
 
             }
 
-            if (s.λAlloc<RPut>(out var λc16))
+            if (s.λAlloc(out var λc16))
             {
                 var δo16 = λc16.RootIndex; λc16.Save();
                 var δ16 = λc16.CreateFragment();
@@ -260,7 +260,7 @@ namespace Miberia.SnowFlake.Parser
 
             }
 
-            if (s.λAlloc<RNullStatement>(out var λc17))
+            if (s.λAlloc(out var λc17))
             {
                 var δo17 = λc17.RootIndex; λc17.Save();
                 var δ17 = λc17.CreateFragment();
@@ -271,7 +271,7 @@ namespace Miberia.SnowFlake.Parser
 
             }
 
-            if (s.λAlloc<RCommentOnStatement>(out var λc18))
+            if (s.λAlloc(out var λc18))
             {
                 var δo18 = λc18.RootIndex; λc18.Save();
                 var δ18 = λc18.CreateFragment();
@@ -297,7 +297,7 @@ namespace Miberia.SnowFlake.Parser
             // Starts at zero so the reset after the block is defined even when the cursor cannot
             // be allocated.
             int δo1 = 0;
-            if (s.λAlloc<RIdentifierParensExpression>(out var λc1))
+            if (s.λAlloc(out var λc1))
             {
                 δo1 = λc1.RootIndex;
                 if (λc1.MoveNext())
@@ -305,14 +305,14 @@ namespace Miberia.SnowFlake.Parser
                     // A null current value counts as a mismatch, so the rule fails instead of
                     // matching against nothing.
                     if (λc1.Value != null
-                        && Tokens._IDENTIFIER.ℳMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(λc1.Value, this))
+                        && Tokens._IDENTIFIER.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(λc1.Value, this))
                     {
                         MλMatched(λc1.Value);
                         var δ3 = λc1.Value; // IDENTIFIER
                         if (λc1.MoveNext())
                         {
                             if (λc1.Value != null
-                                && Miberia.AnsiSql.Parser.Tokens._LPAR.ℳMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(λc1.Value, this))
+                                && Miberia.AnsiSql.Parser.Tokens._LPAR.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(λc1.Value, this))
                             {
                                 MλMatched(λc1.Value);
                                 var δ5 = λc1.Value; // LPAR
@@ -329,7 +329,7 @@ namespace Miberia.SnowFlake.Parser
                                     if (λc1.MoveNext())
                                     {
                                         if (λc1.Value != null
-                                            && Miberia.AnsiSql.Parser.Tokens._RPAR.ℳMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(λc1.Value, this))
+                                            && Miberia.AnsiSql.Parser.Tokens._RPAR.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(λc1.Value, this))
                                         {
                                             MλMatched(λc1.Value);
                                             var δ8 = λc1.Value; // RPAR
@@ -367,13 +367,13 @@ namespace Miberia.SnowFlake.Parser
 
             // Starts at zero for the same reason as the first alternative's saved index.
             int δo2 = 0;
-            if (s.λAlloc<RNameReplacement>(out var λc2))
+            if (s.λAlloc(out var λc2))
             {
                 δo2 = λc2.RootIndex;
                 if (λc2.MoveNext())
                 {
                     if (λc2.Value != null
-                        && Tokens._LTPERCENTIDENT.ℳMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(λc2.Value, this))
+                        && Tokens._LTPERCENTIDENT.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(λc2.Value, this))
                     {
                         MλMatched(λc2.Value);
                         var δ10 = λc2.Value; // LTPERCENTIDENT

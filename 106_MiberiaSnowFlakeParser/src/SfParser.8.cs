@@ -1,8 +1,6 @@
 using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Extensions;
 using Miberia.AnsiSql.Parser;
-using Miberia.SnowFlake.Extensions;
 using Miberia.SnowFlake.Sql.Ast;
 
 namespace Miberia.SnowFlake.Parser
@@ -596,7 +594,7 @@ namespace Miberia.SnowFlake.Parser
 
       Zenletia.Parsers.Coco.Token formatNameToken = default;
       Zenletia.Parsers.Coco.Token assignToken = default;
-      d<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token> snapshot = default;
+      (Zenletia.Parsers.Coco.Token assignFormatNameToken, Zenletia.Parsers.Coco.Token formatNameToken) snapshot = default;
       var allocated = s.MλAlloc(ref cursor);
       var retryWithoutName = !allocated;
       var tryLiteral = false;
@@ -617,7 +615,7 @@ namespace Miberia.SnowFlake.Parser
           retryWithoutName = true;
           // Captures the token values as they were before FORMAT_NAME was read, so the retry can
           // put them back.
-          snapshot = new d<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token>(assignToken, formatNameToken);
+          snapshot = (assignToken, formatNameToken);
           if (cursor.c.Value?.MλMatch(Tokens._FORMAT_NAME, this) ?? false)
           {
             MλMatched(cursor.c.Value);

@@ -8,13 +8,9 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Common.Lang;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Matchine.Runtime.RME;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Matcher.Attributes;
-using Zenletia.Matchine.Runtime.Matcher.Operators;
 using Zenletia.Parsers.Coco;
 
 namespace Miberia.SnowFlake.Parser {

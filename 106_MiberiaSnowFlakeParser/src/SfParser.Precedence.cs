@@ -26,7 +26,7 @@ public partial class SfParser : SqlParser
          SfCommentClause CommentClause)
    {
 			var create = ToAtom(createToken, Keyword.Create);
-			var sequence = ToAtom(sequenceToken, Keyword.Sequence);
+			var sequence = ToAtom(sequenceToken, Keyword.Sequence_);
 			var with = ToAtom(withToken, Keyword.With);
 
 			return new SfCreateSequence(
@@ -52,9 +52,9 @@ public partial class SfParser : SqlParser
 			Token assignToken,
 			SqlSequenceGeneratorStartValue sequenceGeneratorStartValue)
 		{
-			var start = ToAtom(startToken, Keyword.Start);
+			var start = ToAtom(startToken, Keyword.Startt);
 			var with = ToAtom(withToken, Keyword.With);
-			var assign = ToAtom(assignToken, Operator.Assing);
+			var assign = ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
 
 			return new SfSequenceGeneratorStartWithOption(
 				start,
@@ -76,7 +76,7 @@ public partial class SfParser : SqlParser
 		{
 			var increment = ToAtom(incrementToken, Keyword.Increment);
 			var by = ToAtom(byToken, Keyword.By);
-			var assign = ToAtom(assignToken, Operator.Assing);
+			var assign = ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
 
 			return new SfSequenceGeneratorIncrementByOption(
 				increment,
@@ -317,7 +317,7 @@ public partial class SfParser : SqlParser
 			var create = ToAtom(createToken, Keyword.Create);
 			var masking = ToAtom(maskingToken, SfKeyword.Masking);
 			var policy = ToAtom(policyToken, Keyword.Policy);
-			var aas = ToAtom(aasToken, Keyword.AS);
+			var aas = ToAtom(aasToken, Keyword.Aas);
 
 			return new SfCreateMaskingPolicy
 				(create,
@@ -347,12 +347,12 @@ public partial class SfParser : SqlParser
 			SfCommentClause comment)
 		{
 			var returns = ToAtom(returnsToken, Keyword.Returns);
-			var ar = ToAtom(arrow, Operator.Arrow);
+			var ar = ToAtom(arrow, global::Miberia.AnsiSql.AST.Operator.Deference);
 
 			return new SfMaskingPolicyBody(
-				ToAtom(lpar, Punctuator.OpenParen),
+				ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar),
 				ToCommaSeq(nameDataTypes, commas),
-				ToAtom(rpar, Punctuator.CloseParen),
+				ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar),
 				returns,
 				argTypeToMask,
 				ar,
@@ -442,8 +442,8 @@ public partial class SfParser : SqlParser
 	{
 		var using_ = ToAtom(usingToken, Keyword.Using);
 		var template_ = ToAtom(template, Keyword.Template);
-		var lPar = ToAtom(lpar, Punctuator.OpenParen);
-		var rPar = ToAtom(rpar, Punctuator.CloseParen);
+		var lPar = ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar);
+		var rPar = ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar);
 
 		return new SfUsingTemplateTableSource(
 			using_,

@@ -21,7 +21,7 @@ namespace Miberia.SnowFlake.Parser
         /// This is a copy of the base set taken when the type is initialised, so adding entries
         /// here does not change the base parser's set.
         /// </summary>
-        protected static readonly HashSet<string> SqlDataStartTokens = new HashSet<string>(SqlParser.SqlDataStartTokens);
+        protected static readonly HashSet<string> SqlDataStartTokens = new HashSet<string>();
         private static HashSet<int> idents;
         private static HashSet<int> NamesValidation;
 
@@ -143,7 +143,7 @@ namespace Miberia.SnowFlake.Parser
         }
         #region assigments
 
-        protected override CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner)
+        protected override Zenletia.Common.Tools.Parser.CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             // The comments filter is tied to this parser instance, not to the scanner passed in.
             return new SfCommentsFilter(this);
@@ -164,9 +164,9 @@ namespace Miberia.SnowFlake.Parser
         /// A token also matches an expected kind when its alias kind equals that kind. For example,
         /// TEMP satisfies an expectation of TEMPORARY.
         /// </summary>
-        protected override bool Match(Token tk, int kind)
+        public override bool MatchToken(Token tk, int kind)
         {
-            return base.Match(tk, kind) || kind == GetAliasKind(tk);
+            return base.MatchToken(tk, kind) || kind == GetAliasKind(tk);
         }
 
         private int GetAliasKind(Token tk)
@@ -194,7 +194,7 @@ namespace Miberia.SnowFlake.Parser
             if (token == null) return null;
 
             AtomMetadata position;
-            return new SfOperator(token.val, sfOperator, CreateAtomMetadata(token, out position));
+            return new SfOperator(token.val, sfOperator, ref CreateAtomMetadata(token, out position));
         }
 
         private SfKeyword ToAtom(Token token, Miberia.SnowFlake.Sql.Ast.Keyword keywordKind)
@@ -202,7 +202,7 @@ namespace Miberia.SnowFlake.Parser
             if (token == null) return null;
 
             AtomMetadata position;
-            return new SfKeyword(token.val, keywordKind, CreateAtomMetadata(token, out position));
+            return new SfKeyword(token.val, keywordKind, ref CreateAtomMetadata(token, out position));
         }
 
         private SfDdlConfigurationKeyword ToAtom(Token tk, DdlConfigurationOption kind)
@@ -213,16 +213,16 @@ namespace Miberia.SnowFlake.Parser
                 return null;
 
             AtomMetadata md;
-            return new SfDdlConfigurationKeyword(tk.val, kind, CreateAtomMetadata(tk, out md));
+            return new SfDdlConfigurationKeyword(tk.val, kind, ref CreateAtomMetadata(tk, out md));
         }
 
-        private SfLanguagueNameKeyword ToAtom(Token tk, LanguageName kind)
+        private SfLanguagueNameKeyword ToAtom(Token tk, Miberia.SnowFlake.Sql.Ast.LanguageName kind)
         {
             if (tk == null)
                 return null;
 
             AtomMetadata md;
-            return new SfLanguagueNameKeyword(tk.val, kind, CreateAtomMetadata(tk, out md));
+            return new SfLanguagueNameKeyword(tk.val, kind, ref CreateAtomMetadata(tk, out md));
         }
 
         private SfParameterDeclaration CreateDefaultParameterDeclaration(SqlBaseParameterMode mode, SqlName name, SqlDataType dataType, SqlDefaultClause defaultClause)
@@ -246,19 +246,19 @@ namespace Miberia.SnowFlake.Parser
         {
             // A single token is wrapped as a one-part name so that the shared CreateCollate
             // overload can be reused.
-            var collateName = CreateName(new List<Token>() { name });
+            var collateName = CreateName(new List<Token>() { name }, new List<Token>());
 
             return CreateCollate(collate, collateName);
         }
 
         private SfVolatileTableScope CreateVolatileScope(Token volatileToken)
         {
-            return new SfVolatileTableScope(ToAtom(volatileToken, Miberia.AnsiSql.AST.Keyword.VOLATILE));
+            return new SfVolatileTableScope(ToAtom(volatileToken, Miberia.AnsiSql.AST.Keyword.Volatile));
         }
 
         private SfTransientTableScope CreateTransientScope(Token transientToken)
         {
-            return new SfTransientTableScope(ToAtom(transientToken, Miberia.SnowFlake.Sql.Ast.Keyword.TRANSIENT));
+            return new SfTransientTableScope(ToAtom(transientToken, Miberia.SnowFlake.Sql.Ast.Keyword.Transient));
         }
 
         private SfIdentityColumnOption CreateSfIdentityColumnOption(Token tkident, SqlParenthesizedExpr expr, SqlOrderIdentityOption orderOpt)
@@ -267,7 +267,7 @@ namespace Miberia.SnowFlake.Parser
             // never holds nulls.
             Option<SqlParenthesizedExpr> identityParenthesizedExpr = expr != null ? expr : Option.Empty;
             Option<SqlOrderIdentityOption> orderOption = orderOpt != null ? orderOpt : Option.Empty;
-            return new SfIdentityColumnOption(ToAtom(tkident, Miberia.AnsiSql.AST.Keyword.IDENTITY), identityParenthesizedExpr, orderOption);
+            return new SfIdentityColumnOption(ToAtom(tkident, Miberia.AnsiSql.AST.Keyword.Identity), identityParenthesizedExpr, orderOption);
         }
         #endregion
 
@@ -275,12 +275,12 @@ namespace Miberia.SnowFlake.Parser
         {
             // Elements and commas are joined into one comma sequence; for three elements the
             // parser supplies two commas.
-            return new SfClusterBy(clusterStart, ToAtom(by, Miberia.AnsiSql.AST.Keyword.BY), ToAtom(lpar, Punctuator.LEFT_PAREN), ToCommaSeq(elements, commas), ToAtom(rpar, Punctuator.RIGHT_PAREN));
+            return new SfClusterBy(clusterStart, ToAtom(by, Miberia.AnsiSql.AST.Keyword.By), ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(elements, commas), ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         private SfSecure CreateSecure(Token secureToken)
         {
-            return new SfSecure(ToAtom(secureToken, Miberia.SnowFlake.Sql.Ast.Keyword.SECURE));
+            return new SfSecure(ToAtom(secureToken, Miberia.SnowFlake.Sql.Ast.Keyword.Secure));
         }
 
         #region Dynamic Tables
@@ -288,41 +288,41 @@ namespace Miberia.SnowFlake.Parser
         private SfOrAlter CreateOrAlter(Token orToken, Token alterToken)
         {
             // Either token may be null, in which case the matching atom is null too.
-            var or = ToAtom(orToken, Miberia.AnsiSql.AST.Keyword.OR);
-            var alter = ToAtom(alterToken, Miberia.AnsiSql.AST.Keyword.ALTER);
+            var or = ToAtom(orToken, Miberia.AnsiSql.AST.Keyword.Or);
+            var alter = ToAtom(alterToken, Miberia.AnsiSql.AST.Keyword.Alter);
             return new SfOrAlter(or, alter);
         }
 
         private SfSimpleDdlConfigurationElement CreateDataRetentionTimeInDays(Token dataRetentionTimeInDaysToken, Token assignToken, Token integerLiteralToken)
         {
-            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.DATA_RETENTION_TIME_IN_DAYS, dataRetentionTimeInDaysToken, assignToken, integerLiteralToken);
+            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.DataRetentionTimeInDays, dataRetentionTimeInDaysToken, assignToken, integerLiteralToken);
         }
 
         private SfSimpleDdlConfigurationElement CreateMaxDataExtensionTimeInDays(Token maxDataExtensionTimeInDaysToken, Token assignToken, Token integerLiteralToken)
         {
-            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.MAX_DATA_EXTENSION_TIME_IN_DAYS, maxDataExtensionTimeInDaysToken, assignToken, integerLiteralToken);
+            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.MaxDataExtensionTimeInDays, maxDataExtensionTimeInDaysToken, assignToken, integerLiteralToken);
         }
 
         private SfSimpleDdlConfigurationElement CreateChangeTracking(Token changeTrackingToken, Token assignToken, Token boolLiteralToken)
         {
-            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.CHANGE_TRACKING, changeTrackingToken, assignToken, boolLiteralToken);
+            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.ChangeTracking, changeTrackingToken, assignToken, boolLiteralToken);
         }
 
         private SfSimpleDdlConfigurationElement CreateErrorLogging(Token errorLoggingToken, Token assignToken, Token boolLiteralToken)
         {
             // The method name talks about error logging but the option it records is
             // ERROR_ON_NONDETERMINISTIC_UPDATE, and the token is kept under that option.
-            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.ERROR_ON_NONDETERMINISTIC_UPDATE, errorLoggingToken, assignToken, boolLiteralToken);
+            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.ErrorLogging, errorLoggingToken, assignToken, boolLiteralToken);
         }
 
         private SfSimpleDdlConfigurationElement CreateDefaultDdlCollation(Token defaultCollationToken, Token assignToken, Token collationStringLiteral)
         {
-            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.DEFAULT_DDL_COLLATION, defaultCollationToken, assignToken, collationStringLiteral);
+            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.DefaultDdlCollation, defaultCollationToken, assignToken, collationStringLiteral);
         }
 
         private SfSimpleDdlConfigurationElement CreateWarehouseSetting(Token warehouseToken, Token assignToken, SqlName warehouseName)
         {
-            return CreateSimpleDdlIdentConfigurationElement(DdlConfigurationOption.WAREHOUSE, warehouseToken, assignToken, warehouseName);
+            return CreateSimpleDdlIdentConfigurationElement(DdlConfigurationOption.Warehouse, warehouseToken, assignToken, warehouseName);
         }
 
         private SfSimpleDdlConfigurationElement CreateRefreshModeSetting(Token refreshModeToken, Token assignToken, Token refreshModeValue)
@@ -332,26 +332,26 @@ namespace Miberia.SnowFlake.Parser
             // alternative for REFRESH_MODE requires a matching branch here. FULL comes from the
             // shared ANSI token set while AUTO and INCREMENTAL come from this dialect's own token
             // set.
-            var modeValue = refreshModeValue.kind == Tokens._AUTO ? RefreshModeType.AUTO :
-                refreshModeValue.kind == Miberia.AnsiSql.Parser.Tokens._FULL ? RefreshModeType.FULL :
-                refreshModeValue.kind == Tokens._INCREMENTAL ? RefreshModeType.INCREMENTAL :
+            var modeValue = refreshModeValue.kind == Tokens._AUTO ? RefreshModeType.Auto :
+                refreshModeValue.kind == Miberia.AnsiSql.Parser.Tokens._FULL ? RefreshModeType.Full :
+                refreshModeValue.kind == Tokens._INCREMENTAL ? RefreshModeType.Incremental :
                 throw new NotImplementedException($"RefreshModeValue {refreshModeValue.kind.ToString()} is not supported.");
 
             // The enum value is cast straight to the keyword type; the keyword's source position
             // is not taken from refreshModeValue.
-            return CreateRefreshModeConfigurationElement(DdlConfigurationOption.REFRESH_MODE, refreshModeToken, assignToken, (SfRefreshModeTypeKeyword)modeValue);
+            return CreateRefreshModeConfigurationElement(DdlConfigurationOption.Refresh_Mode, refreshModeToken, assignToken, (SfRefreshModeTypeKeyword)modeValue);
         }
 
         private SfSimpleDdlConfigurationElement CreateTargetLagTimeSetting(Token targetLagToken, Token assignToken, Token targetLagLiteral)
         {
-            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.TARGET_LAG, targetLagToken, assignToken, targetLagLiteral);
+            return CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.Target_Lag, targetLagToken, assignToken, targetLagLiteral);
         }
 
         private SfSimpleDdlConfigurationElement CreateTargetLagDownstreamSetting(Token targetLagToken, Token assignToken, Token downstreamToken)
         {
             // This shares the TARGET_LAG option with the time form but holds the DOWNSTREAM
             // keyword in place of a literal.
-            return CreateDownstreamConfigurationElement(DdlConfigurationOption.TARGET_LAG, targetLagToken, assignToken, downstreamToken);
+            return CreateDownstreamConfigurationElement(DdlConfigurationOption.Target_Lag, targetLagToken, assignToken, downstreamToken);
         }
 
         private SfSimpleDdlConfigurationElement CreateStreamDdlConfigurationElement(Token elementToken, Token assignToken, Token boolLiteralToken)
@@ -359,9 +359,9 @@ namespace Miberia.SnowFlake.Parser
             // Only APPEND_ONLY, INSERT_ONLY and SHOW_INITIAL_ROWS are mapped; any other stream
             // option token throws NotImplementedException, so a new stream option added to the
             // grammar also needs a branch here.
-            var configOption = elementToken.kind == Tokens._APPEND_ONLY ? DdlConfigurationOption.APPEND_ONLY :
-                elementToken.kind == Tokens._INSERT_ONLY ? DdlConfigurationOption.INSERT_ONLY :
-                elementToken.kind == Tokens._SHOW_INITIAL_ROWS ? DdlConfigurationOption.SHOW_INITIAL_ROWS :
+            var configOption = elementToken.kind == Tokens._APPEND_ONLY ? DdlConfigurationOption.AppendOnly :
+                elementToken.kind == Tokens._INSERT_ONLY ? DdlConfigurationOption.InsertOnly :
+                elementToken.kind == Tokens._SHOW_INITIAL_ROWS ? DdlConfigurationOption.ShowInitialRows :
                 throw new NotImplementedException($"StreamDdlConfigurationElement {elementToken.kind.ToString()} is not supported.");
 
             return CreateSimpleDdlLiteralConfigurationElement(configOption, elementToken, assignToken, boolLiteralToken);
@@ -378,7 +378,7 @@ namespace Miberia.SnowFlake.Parser
             // The keyword, the operator and the literal each keep their own token metadata, so
             // source positions survive in the tree.
             var keyword = ToAtom(configurationKeywordToken, configurationOption);
-            var assignOperator = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.ASSIGN);
+            var assignOperator = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.Assign);
             var literal = CreateLiteral(literalValueToken);
             return new SfSimpleDdlConfigurationElement(keyword, assignOperator, new SfDdlLiteralConfigurationValue(literal));
         }
@@ -388,8 +388,8 @@ namespace Miberia.SnowFlake.Parser
         {
 
             var keyword = ToAtom(configurationKeywordToken, configurationOption);
-            var assignOperator = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.ASSIGN);
-            var downstreamValue = ToAtom(downstreamValueToken, Miberia.SnowFlake.Sql.Ast.Keyword.DOWNSTREAM);
+            var assignOperator = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.Assign);
+            var downstreamValue = ToAtom(downstreamValueToken, Miberia.SnowFlake.Sql.Ast.Keyword.Downstream);
             return new SfSimpleDdlConfigurationElement(keyword, assignOperator, new SfDownstreamConfigurationValue(downstreamValue));
         }
 
@@ -398,7 +398,7 @@ namespace Miberia.SnowFlake.Parser
         {
 
             var keyword = ToAtom(configurationKeywordToken, configurationOption);
-            var assignOperator = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.ASSIGN);
+            var assignOperator = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.Assign);
             return new SfSimpleDdlConfigurationElement(keyword, assignOperator, new SfRefreshModeConfigurationValue(refreshModeValue));
         }
 
@@ -407,7 +407,7 @@ namespace Miberia.SnowFlake.Parser
         {
 
             var keyword = ToAtom(configurationKeywordToken, configurationOption);
-            var assignOperator = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.ASSIGN);
+            var assignOperator = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.Assign);
             return new SfSimpleDdlConfigurationElement(keyword, assignOperator, new SfDdlIdentConfigurationValue(identValue));
         }
         #endregion
@@ -432,23 +432,23 @@ namespace Miberia.SnowFlake.Parser
         private SfSimpleDdlConfigurationElement CreateStorageSerializationPolicySetting(Token configurationKeywordToken, Token assignToken, SqlName policyValue)
         {
             // The policy value is kept as a name, not a literal, so it is written without quotes.
-            return CreateSimpleDdlIdentConfigurationElement(DdlConfigurationOption.STORAGE_SERIALIZATION_POLICY, configurationKeywordToken, assignToken, policyValue);
+            return CreateSimpleDdlIdentConfigurationElement(DdlConfigurationOption.StorageSerializationPolicy, configurationKeywordToken, assignToken, policyValue);
         }
         #endregion
 
         private SfCopyGrants CreateCopyGrants(Token copyToken, Token grantsToken)
         {
-            var copy = ToAtom(copyToken, Miberia.AnsiSql.AST.Keyword.COPY);
+            var copy = ToAtom(copyToken, Miberia.AnsiSql.AST.Keyword.Copy_);
 
-            var grants = ToAtom(grantsToken, Miberia.SnowFlake.Sql.Ast.Keyword.GRANTS);
+            var grants = ToAtom(grantsToken, Miberia.SnowFlake.Sql.Ast.Keyword.Grants);
 
             return new SfCopyGrants(copy, grants);
         }
 
         private SfCommentClause CreateCommentClause(Token commentToken, Token assignToken, Token stringToken)
         {
-            var commentKeyword = ToAtom(commentToken, Miberia.SnowFlake.Sql.Ast.Keyword.COMMENT);
-            var assign = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.ASSIGN);
+            var commentKeyword = ToAtom(commentToken, Miberia.SnowFlake.Sql.Ast.Keyword.Comment);
+            var assign = ToAtom(assignToken, Miberia.AnsiSql.AST.Operator.Assign);
             var literal = CreateLiteral(stringToken);
             // The comment text is wrapped as a literal expression, unlike configuration elements,
             // which hold the bare literal.

@@ -12,6 +12,7 @@ using Miberia.SnowFlake.Sql.Ast;
 
 using Coco = Zenletia.Parsers.Coco;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.SnowFlake.Parser
 {

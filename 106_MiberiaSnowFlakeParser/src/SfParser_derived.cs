@@ -3,6 +3,7 @@ using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
+using Zenletia.Matchine.Runtime.Collections;
 
 namespace Miberia.SnowFlake.Parser;
 
@@ -42,7 +43,7 @@ public partial class SfParser : Miberia.AnsiSql.Parser.SqlParser
                             // The list is comma-separated, needs at least one name and has no
                             // upper bound; sep__12 receives the comma tokens, so a list of three
                             // names carries two separators.
-                            if(base.Seq<Miberia.AnsiSql.AST.SqlName, SfParser>(this, ref __ES, (SfParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> ss2) => p.Name(in ss2), Miberia.AnsiSql.Parser.Tokens._COMMA, out lst__12, out sep__12, false, 1, int.MaxValue).MλIsFail()) goto MλL4; /* (command.seq) */
+                            if(base.Seq<Miberia.AnsiSql.AST.SqlName, SfParser>(this, ref __ES, (SfParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> ss2) => p.Name(in ss2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref lst__12, ref sep__12, false, 1, int.MaxValue).MλIsFail()) goto MλL4; /* (command.seq) */
                         }
                         c.c.Sync();
                         c.c.Commit();
@@ -64,7 +65,7 @@ public partial class SfParser : Miberia.AnsiSql.Parser.SqlParser
                                         // The value list uses the same rule with expressions. The
                                         // counts of names and values are not compared here, so
                                         // "(a, b) = (1)" still parses.
-                                        if(base.Seq<Miberia.AnsiSql.AST.SqlExpr, SfParser>(this, ref __ES, (SfParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> ss2) => p.Expression(in ss2), Miberia.AnsiSql.Parser.Tokens._COMMA, out lst__19, out sep__19, false, 1, int.MaxValue).MλIsFail()) goto MλL5; /* (command.seq) */
+                                        if(base.Seq<Miberia.AnsiSql.AST.SqlExpr, SfParser>(this, ref __ES, (SfParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> ss2) => p.Expression(in ss2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref lst__19, ref sep__19, false, 1, int.MaxValue).MλIsFail()) goto MλL5; /* (command.seq) */
                                     }
                                     c.c.Sync();
                                     c.c.Commit();

@@ -24,18 +24,18 @@ namespace Miberia.SnowFlake.Parser
             // complaint.
             if (tk.kind == Tokens._CALLER)
             {
-                return new SfCaller(new SfKeyword(tk.val, SnowKeyword.CALLER, ref base.CreateAtomMetadata(tk, out var metadata, false)));
+                return new SfCaller(new SfKeyword(tk.val, SnowKeyword.Caller, ref base.CreateAtomMetadata(tk, ref var metadata, false)));
             }
             else
             {
-                return new SfOwner(new SfKeyword(tk.val, SnowKeyword.OWNER, ref base.CreateAtomMetadata(tk, out var metadata, false)));
+                return new SfOwner(new SfKeyword(tk.val, SnowKeyword.Owner, ref base.CreateAtomMetadata(tk, ref var metadata, false)));
             }
         }
 
         SfNotNull CreateNotNull(Token not, Token nullToken)
         {
-            var _not = ToAtom(not, Keyword.NOT);
-            var _null = ToAtom(nullToken, Keyword.NULL_);
+            var _not = ToAtom(not, Keyword.Not);
+            var _null = ToAtom(nullToken, Keyword.Null);
             return new SfNotNull(_not, _null);
         }
 
@@ -73,6 +73,7 @@ namespace Miberia.SnowFlake.Parser
                 , Zenletia.Common.AST.SequenceExt.ToSeq(characteristics)
                 , Option.Lift(CommentClause)   //CommentClause
                 , Option.Empty
+                , Option.Empty
                 , Option.Lift(body)
                 );
         }
@@ -83,9 +84,9 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SqlSequenceGeneratorDefinition CreateSequenceGeneratorDefinition(Token createToken, SqlStartOption startOption, Token sequenceToken, SqlIfNotExists ifNotExists, SqlName name, Token withToken, IList<ISqlCommonSequenceGeneratorOption> sequenceGeneratorOptions, SfCommentClause CommentClause)
         {
-            var _createToken = ToAtom(createToken, Keyword.CREATE_);
-            var _sequenceToken = ToAtom(sequenceToken, Keyword.SEQUENCE);
-            var _withToken = ToAtom(withToken, Keyword.WITH);
+            var _createToken = ToAtom(createToken, Keyword.Create);
+            var _sequenceToken = ToAtom(sequenceToken, Keyword.Sequence_);
+            var _withToken = ToAtom(withToken, Keyword.With);
             return new SfCreateSequence(_createToken, Option.Lift(startOption), _sequenceToken, Option.Lift(ifNotExists), name, Option.Lift(_withToken), sequenceGeneratorOptions.ToSeq(), Option.Lift(CommentClause));
         }
         /// <summary>
@@ -94,9 +95,9 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SqlSequenceGeneratorStartWithOption CreateSequenceGeneratorStartWithOption(Token startToken, Token withToken, Token assignToken, SqlSequenceGeneratorStartValue sequenceGeneratorStartValue)
         {
-            var _startToken = ToAtom(startToken, Keyword.START);
-            var _withToken = ToAtom(withToken, Keyword.WITH);
-            var _assignToken = ToAtom(assignToken, Operator.ASSIGN);
+            var _startToken = ToAtom(startToken, Keyword.Startt);
+            var _withToken = ToAtom(withToken, Keyword.With);
+            var _assignToken = ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
             return new SfSequenceGeneratorStartWithOption(_startToken, Option.Lift(_withToken), Option.Lift(_assignToken), sequenceGeneratorStartValue);
         }
         /// <summary>
@@ -105,9 +106,9 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SqlSequenceGeneratorIncrementByOption CreateSequenceGeneratorIncrementByOption(Token incrementToken, Token byToken, Token assignToken, SqlSequenceGeneratorIncrement sequenceGeneratorIncrement)
         {
-            var _incrementToken = ToAtom(incrementToken, Keyword.INCREMENT);
-            var _byToken = ToAtom(byToken, Keyword.BY);
-            var _assignToken = ToAtom(assignToken, Operator.ASSIGN);
+            var _incrementToken = ToAtom(incrementToken, Keyword.Increment);
+            var _byToken = ToAtom(byToken, Keyword.By);
+            var _assignToken = ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
             return new SfSequenceGeneratorIncrementByOption(_incrementToken, Option.Lift(_byToken), Option.Lift(_assignToken), sequenceGeneratorIncrement);
         }
 
@@ -134,7 +135,7 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SfCloneStatement CreateCloneStatement(Token cloneToken, SqlName sourceName, Option<SfAtBeforeTimeTravel> atBeforeTimeTravel)
         {
-            SqlKeyword _cloneToken = ToAtom(cloneToken, Keyword.CLONE);
+            SqlKeyword _cloneToken = ToAtom(cloneToken, Keyword.Clone);
             return new SfCloneStatement(_cloneToken, sourceName, atBeforeTimeTravel);
         }
         /// <summary>
@@ -143,9 +144,9 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SfCreateStandardDatabase CreateStandardDatabase(Token createToken, SqlOrReplace orReplace, Token transientToken, Token databaseToken, SqlIfNotExists ifNotExists, SqlName databaseName, IList<ISqlDdlOption> configurationElements)
         {
-            var _createToken = ToAtom(createToken, Keyword.CREATE_);
-            var _transientToken = ToAtom(transientToken, SnowKeyword.TRANSIENT);
-            var _databaseToken = ToAtom(databaseToken, Keyword.DATABASE);
+            var _createToken = ToAtom(createToken, Keyword.Create);
+            var _transientToken = ToAtom(transientToken, SnowKeyword.Transient);
+            var _databaseToken = ToAtom(databaseToken, Keyword.Database);
             return new SfCreateStandardDatabase(_createToken, Option.Lift(orReplace), Option.Lift(_transientToken), _databaseToken, Option.Lift(ifNotExists), databaseName, Zenletia.Common.AST.SequenceExt.ToSeq(configurationElements));
         }
 
@@ -155,18 +156,18 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SfCreateSchema CreateCreateSchema(Token createToken, SqlOrReplace orReplace, Token transientToken, Token schemaToken, SqlIfNotExists ifNotExists, SqlSchemaNameClause schemaName, IList<ISqlDdlOption> configurationElements)
         {            
-            var _createToken = ToAtom(createToken, Keyword.CREATE_);
-            var _transientToken = ToAtom(transientToken, SnowKeyword.TRANSIENT);
-            var _schemaToken = ToAtom(schemaToken, Keyword.SCHEMA);
+            var _createToken = ToAtom(createToken, Keyword.Create);
+            var _transientToken = ToAtom(transientToken, SnowKeyword.Transient);
+            var _schemaToken = ToAtom(schemaToken, Keyword.Schema);
             return new SfCreateSchema(_createToken, Option.Lift(orReplace), Option.Lift(_transientToken), _schemaToken, Option.Lift(ifNotExists), schemaName, Zenletia.Common.AST.SequenceExt.ToSeq(configurationElements));
         }
     
 
         SfWithManagedAccess CreateWithManagedAccess(Token withToken, Token managedToken, Token accessToken)
         {
-            var _withToken = ToAtom(withToken, Keyword.WITH);
-            var _managedToken = ToAtom(managedToken, SnowKeyword.MANAGED);
-            var _accessToken = ToAtom(accessToken, Keyword.ACCESS);
+            var _withToken = ToAtom(withToken, Keyword.With);
+            var _managedToken = ToAtom(managedToken, SnowKeyword.Managed);
+            var _accessToken = ToAtom(accessToken, Keyword.Access);
             return new SfWithManagedAccess(_withToken, _managedToken, _accessToken);
         }
 
@@ -179,9 +180,9 @@ namespace Miberia.SnowFlake.Parser
             SfCreateStreamSource streamSource, SqlName sourceName, SfAtBeforeTimeTravel atBeforeTimeTravel,
             IList<ISqlCreateTableOption> configurationElements)
         {
-            SqlKeyword _createToken = ToAtom(createToken, Keyword.CREATE_);
-            SfKeyword _streamToken = ToAtom(streamToken, SnowKeyword.STREAM);
-            SqlKeyword _onToken = ToAtom(onToken, Keyword.ON);
+            SqlKeyword _createToken = ToAtom(createToken, Keyword.Create);
+            SfKeyword _streamToken = ToAtom(streamToken, SnowKeyword.Stream);
+            SqlKeyword _onToken = ToAtom(onToken, Keyword.On);
             return new SfCreateStream(_createToken, Option.Lift(orReplace),
             _streamToken, Option.Lift(ifNotExists), name, Option.Lift(copyGrants),
             _onToken, streamSource, sourceName, Option.Lift(atBeforeTimeTravel), SequenceExt.ToSeq(configurationElements));
@@ -194,9 +195,9 @@ namespace Miberia.SnowFlake.Parser
         SfCreateStage CreateCreateStage(Token createToken, SqlOrReplace orReplace,
             Token temporary,  Token stageToken, SqlIfNotExists ifNotExists, SqlName name, IList<ISfStageOption> configurationElements)
         {
-            SqlKeyword _createToken = ToAtom(createToken, Keyword.CREATE_);
-            SfKeyword _stageToken = ToAtom(stageToken, SnowKeyword.STAGE);
-            SqlKeyword _temporary = ToAtom(temporary, Keyword.TEMPORARY);
+            SqlKeyword _createToken = ToAtom(createToken, Keyword.Create);
+            SfKeyword _stageToken = ToAtom(stageToken, SnowKeyword.Stage);
+            SqlKeyword _temporary = ToAtom(temporary, Keyword.Temporary);
             return new SfCreateStage(_createToken, Option.Lift(orReplace), Option.Lift(_temporary), _stageToken, Option.Lift(ifNotExists), name, SequenceExt.ToSeq(configurationElements));
         }
 
@@ -205,14 +206,14 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         SfCreateStreamSource CreateCreateStreamSourceTable(Token externalToken, Token tableToken)
         {
-            SqlKeyword _externalToken = ToAtom(externalToken, Keyword.EXTERNAL);
-            SqlKeyword _tableToken = ToAtom(tableToken, Keyword.TABLE);
+            SqlKeyword _externalToken = ToAtom(externalToken, Keyword.External);
+            SqlKeyword _tableToken = ToAtom(tableToken, Keyword.Table);
             return new SfCreateStreamSourceTable(Option.Lift(_externalToken), _tableToken);
         }
 
         SfCreateStreamSource CreateCreateStreamSourceStage(Token stageToken)
         {
-            return new SfCreateStreamSourceStage(ToAtom(stageToken, SnowKeyword.STAGE));
+            return new SfCreateStreamSourceStage(ToAtom(stageToken, SnowKeyword.Stage));
         }
 
 
@@ -220,8 +221,8 @@ namespace Miberia.SnowFlake.Parser
 
         SfDropSchema CreateDropSchemaStatement(Token drop, Token schema, SqlIfNotExists ifExists, SqlName schemaName, Token cascadeRestrict)
         {
-            var _drop = ToAtom(drop, Keyword.DROP);
-            var _schema = ToAtom(schema, Keyword.SCHEMA);
+            var _drop = ToAtom(drop, Keyword.Drop);
+            var _schema = ToAtom(schema, Keyword.Schema);
             // CASCADE or RESTRICT is optional. The kind is looked up only when a token is present,
             // because GetCascadeRestrictKind reads the token's kind and cannot take null.
             var _cascadeRestrict = cascadeRestrict != null ? ToAtom(cascadeRestrict, GetCascadeRestrictKind(cascadeRestrict)) : null;
@@ -238,11 +239,11 @@ namespace Miberia.SnowFlake.Parser
             CascadeRestrict returnValue;
             if (cascadeRestrictKeyword.kind == Miberia.AnsiSql.Parser.Tokens._CASCADE)
             {
-                returnValue = CascadeRestrict.CASCADE;
+                returnValue = CascadeRestrict.Cascade;
             }
             else if (cascadeRestrictKeyword.kind == Miberia.AnsiSql.Parser.Tokens._RESTRICT)
             {
-                returnValue = CascadeRestrict.RESTRICT;
+                returnValue = CascadeRestrict.Restrict;
             }
             else
             {
@@ -259,7 +260,7 @@ namespace Miberia.SnowFlake.Parser
         SfCascadeRestrictKeyword ToAtom(Token tk, Miberia.SnowFlake.Sql.Ast.CascadeRestrict kind)
         {
             if (tk is null) return null;
-            return new SfCascadeRestrictKeyword(tk.val, kind, ref base.CreateAtomMetadata(tk, out var metadata, false));
+            return new SfCascadeRestrictKeyword(tk.val, kind, ref base.CreateAtomMetadata(tk, ref var metadata, false));
         }
 
         /// <summary>
@@ -269,13 +270,13 @@ namespace Miberia.SnowFlake.Parser
         SqlDropFunction CreateDropFunction(Token drop, Token functionToken, SqlIfNotExists ifExists, IList<SqlName> procedureNames, IList<Token> commas, Token lpar, IList<SqlDataType> datatypes, IList<Token> commas2, Token rpar)
         {
             return new SfDropFunction(
-                ToAtom(drop, Keyword.DROP),
-                ToAtom(functionToken, Keyword.FUNCTION),
+                ToAtom(drop, Keyword.Drop),
+                ToAtom(functionToken, Keyword.Function),
                 Option.Lift(ifExists),
                 ToCommaSeq(procedureNames.Select(ToReferencedName).ToList(), commas),
-                ToAtom(lpar, Punctuator.L_PAR),
+                ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(datatypes, commas2),
-                ToAtom(rpar, Punctuator.R_PAR)
+                ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
@@ -289,9 +290,9 @@ namespace Miberia.SnowFlake.Parser
                 CreateDropProcedureStart(drop, procedureToken),
                 Option.Lift(ifExists),
                 ToCommaSeq(procedureNames.Select(ToReferencedName).ToList(), commas),
-                ToAtom(lpar, Punctuator.L_PAR),
+                ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(datatypes, commas2),
-                ToAtom(rpar, Punctuator.R_PAR)
+                ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
@@ -301,15 +302,15 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         public ISqlDml CreateDelete(Token deleteToken, SqlFromClause from, SqlUsing @using, SqlWhereClause where)
         {
-            var _deleteToken = ToAtom(deleteToken, Keyword.DELETE);
+            var _deleteToken = ToAtom(deleteToken, Keyword.Delete);
             return new SfDelete(_deleteToken, from, Option.Lift(@using), Option.Lift(where), Option.Empty);
         }
         SqlTruncateTableStatement CreateTruncateTableStatement(Token truncateToken, Token tableToken, SqlIfNotExists ifExists, IList<SqlName> names, IList<Token> commas, IList<ISqlTruncateTableOption> options)
         {
-            var _truncateToken = ToAtom(truncateToken, Keyword.TRUNCATE);
+            var _truncateToken = ToAtom(truncateToken, Keyword.Truncate);
             // The TABLE keyword is optional here, so the atom is wrapped in an option. The atoms
             // made on these two lines are discarded when the early return below is taken.
-            var _tableToken = Option.Lift(ToAtom(tableToken, Keyword.TABLE));
+            var _tableToken = Option.Lift(ToAtom(tableToken, Keyword.Table));
 
             // Without IF EXISTS the base-class overload builds the node, and this method returns
             // before creating its own. Only a statement that carries IF EXISTS becomes an
@@ -327,8 +328,8 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         protected virtual SqlInsertStatementStart CreateInsertStatementStart(Token insertToken, Token overwriteToken)
         {
-            var _insertToken = ToAtom(insertToken, Keyword.INSERT);
-            var _overwriteToken = ToAtom(overwriteToken, Keyword.OVERWRITE);
+            var _insertToken = ToAtom(insertToken, Keyword.Insert);
+            var _overwriteToken = ToAtom(overwriteToken, Keyword.Overwrite);
             return new SfInsertStatementStart(_insertToken, Option.Lift(_overwriteToken));
         }
     }

@@ -92,7 +92,7 @@ namespace Miberia.SnowFlake.Parser
 
         protected virtual SfInsertValuesConstructor CreateInsertValuesConstructor(SqlInsertColumnList? cl, Token tkv, IList<SqlParenthesizedExpr> valuesSeq, IList<Token> commas)
         {
-            var valuesAtom = this.ToAtom(tkv, Keyword._VALUES);
+            var valuesAtom = this.ToAtom(tkv, Keyword.Values);
             // VALUES rows are paired with their separating commas. The column list may be null
             // when the insert names no columns.
             return new SfInsertValuesConstructor(cl, valuesAtom, this.ToCommaSeq(valuesSeq, commas));
@@ -144,10 +144,10 @@ namespace Miberia.SnowFlake.Parser
                                                               Token aasToken,
                                                               SqlViewQuery queryExpression)
         {
-            var createKwd = this.ToAtom(createToken, Keyword._CREATE);
-            var dynamicKwd = this.ToAtom(dynamicToken, Keyword._DYNAMIC);
-            var tableKwd = this.ToAtom(tableToken, Keyword._TABLE);
-            var aasKwd = this.ToAtom(aasToken, Keyword._AS);
+            var createKwd = this.ToAtom(createToken, Keyword.Create);
+            var dynamicKwd = this.ToAtom(dynamicToken, Keyword.Dynamic);
+            var tableKwd = this.ToAtom(tableToken, Keyword.Table);
+            var aasKwd = this.ToAtom(aasToken, Keyword.Aas);
 
             return new SfCreateDynamicTable(createKwd, orReplace, dynamicKwd, tableKwd, name, dynamicTableConfig.ToSeq(), aasKwd, queryExpression);
         }
@@ -161,7 +161,7 @@ namespace Miberia.SnowFlake.Parser
                 return null;
             }
 
-            var atom = new SfFirstAllKeyword(tk.val, kind, CreateAtomMetadata(tk, out AtomMetadata atomMetadata));
+            var atom = new SfFirstAllKeyword(tk.val, kind, ref CreateAtomMetadata(tk, out AtomMetadata atomMetadata));
             return atom;
         }
 
@@ -171,11 +171,11 @@ namespace Miberia.SnowFlake.Parser
 
             if (firstAllKeyword.kind == Tokens._FIRST)
             {
-                kind = FirstAll._FIRST;
+                kind = FirstAll.First;
             }
             else if (firstAllKeyword.kind == Tokens._ALL)
             {
-                kind = FirstAll._ALL;
+                kind = FirstAll.All;
             }
             else
             {
@@ -210,15 +210,15 @@ namespace Miberia.SnowFlake.Parser
                                                             Token thenToken,
                                                             IList<SqlInsertIntoBody> insertIntoValues)
         {
-            var whenKwd = this.ToAtom(whenToken, Keyword._WHEN);
-            var thenKwd = this.ToAtom(thenToken, Keyword._THEN);
+            var whenKwd = this.ToAtom(whenToken, Keyword.When);
+            var thenKwd = this.ToAtom(thenToken, Keyword.Then);
 
             return new SfWhenIntoStatement(whenKwd, condition, thenKwd, insertIntoValues.ToSeq());
         }
 
         private SfElseIntoStatement CreateElseIntoStatement(Token elseToken, IList<SqlInsertIntoBody> insertIntoValues)
         {
-            return new SfElseIntoStatement(this.ToAtom(elseToken, Keyword._ELSE), insertIntoValues.ToSeq());
+            return new SfElseIntoStatement(this.ToAtom(elseToken, Keyword.Else), insertIntoValues.ToSeq());
         }
 
         private SfCopyInto CreateCopyIntoStatement(Token copyToken,
@@ -229,9 +229,9 @@ namespace Miberia.SnowFlake.Parser
                                                    SfCopyIntoSourceElement source,
                                                    IList<ISfCopyIntoOption> options)
         {
-            var copyKwd = this.ToAtom(copyToken, Keyword._COPY);
-            var intoKwd = this.ToAtom(intoToken, Keyword._INTO);
-            var fromKwd = this.ToAtom(fromToken, Keyword._FROM);
+            var copyKwd = this.ToAtom(copyToken, Keyword.Copy_);
+            var intoKwd = this.ToAtom(intoToken, Keyword.Into);
+            var fromKwd = this.ToAtom(fromToken, Keyword.From);
 
             return new SfCopyInto(copyKwd, intoKwd, targetName, colNames, fromKwd, source, options.ToSeq());
         }
@@ -252,9 +252,9 @@ namespace Miberia.SnowFlake.Parser
                                                                   IList<Token> commas,
                                                                   Token rpar)
         {
-            return new SfCopyIntoColNames(this.ToAtom(lpar, Punctuator._P_LPAREN),
+            return new SfCopyIntoColNames(this.ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar),
                                           this.ToCommaSeq(exprs, commas),
-                                          this.ToAtom(rpar, Punctuator._P_RPAREN));
+                                          this.ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         private SfCopyIntoFromClause CreateCopyIntoFromClause(SqlSubQuery subQuery)
@@ -269,8 +269,8 @@ namespace Miberia.SnowFlake.Parser
 
         private Choice<SfFileFormatName, SfFileFormat> CreateFileFormatName(Token formatNameToken, Token assignToken, SqlExpr expr)
         {
-            var formatNameKwd = this.ToAtom(formatNameToken, SfKeyword._FILE_FORMAT);
-            var assignOp = this.ToAtom(assignToken, Operator._ASSIGN);
+            var formatNameKwd = this.ToAtom(formatNameToken, SfKeyword.FileFormat);
+            var assignOp = this.ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
 
             // Only the named-format alternative of the Choice is built here.
             return new SfFileFormatName(formatNameKwd, assignOp, expr);
@@ -282,10 +282,10 @@ namespace Miberia.SnowFlake.Parser
                                                                     Choice<SfFileFormatName, SfFileFormat> formatOption,
                                                                     Token rpar)
         {
-            var fileFormatKwd = this.ToAtom(fileFormatToken, SfKeyword._FILE_FORMAT);
-            var assignOp = this.ToAtom(assignToken, Operator._ASSIGN);
-            var options = this.ToAtom(lpar, Punctuator._P_LPAREN);
-            var endOptions = this.ToAtom(rpar, Punctuator._P_RPAREN);
+            var fileFormatKwd = this.ToAtom(fileFormatToken, SfKeyword.FileFormat);
+            var assignOp = this.ToAtom(assignToken, global::Miberia.AnsiSql.AST.Operator.Assign);
+            var options = this.ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar);
+            var endOptions = this.ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar);
 
             // The parentheses are kept as their own atoms so the tree keeps the exact source
             // layout around the format option.
@@ -332,19 +332,19 @@ namespace Miberia.SnowFlake.Parser
         {
             // Each sampling keyword gets its own atom. BERNOULLI uses the ANSI keyword set, while
             // SAMPLE, ROW, ROWS and ALL use the dialect set.
-            return new SfSampleClause(ToAtom(tks, SfKeyword._SAMPLE), this.ToAtom(tkw, Keyword._BERNOULLI), ToAtom(tkr, SfKeyword._ROW), ToAtom(tkra, SfKeyword._ROWS), ToAtom(tka, SfKeyword._ALL), ss);
+            return new SfSampleClause(ToAtom(tks, SfKeyword.Sample), this.ToAtom(tkw, Keyword.Bernoulli), ToAtom(tkr, global::Miberia.AnsiSql.AST.Keyword.Row), ToAtom(tkra, SfKeyword.Rows), ToAtom(tka, SfKeyword.All), ss);
         }
 
         private SfSampleSequence CreateSampleSequence(Token lPar, IList<SqlExpr> expr, IList<Token> c, Token rPar, Token? rowsToken = null)
         {
             // The ROWS token is optional and defaults to null, so a sample size written without
             // ROWS still builds a sequence.
-            return new SfSampleSequence(this.ToAtom(lPar, Punctuator._P_LPAREN), this.ToCommaSeq(expr, c), this.ToAtom(rowsToken, Keyword._ROWS), this.ToAtom(rPar, Punctuator._P_RPAREN));
+            return new SfSampleSequence(this.ToAtom(lPar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), this.ToCommaSeq(expr, c), this.ToAtom(rowsToken, Keyword.Rows), this.ToAtom(rPar, global::Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         private SfTop CreateTop(Token topToken, Token numberToken)
         {
-            var topKeyword = this.ToAtom(topToken, SfKeyword._TOP);
+            var topKeyword = this.ToAtom(topToken, SfKeyword.Top);
             // The TOP count is taken from a single number token and turned into a literal
             // expression. For example, TOP 10 becomes the literal 10, not a general expression.
             var number = this.ToAtom(numberToken, ToLiteral(numberToken));
@@ -359,7 +359,7 @@ namespace Miberia.SnowFlake.Parser
             // The OFFSET part is optional and nested inside LIMIT, matching the LIMIT n OFFSET m
             // order.
             return new SfLimit(
-                this.ToAtom(limit, Keyword._LIMIT),
+                this.ToAtom(limit, Keyword.Limit),
                 expression,
                 offset
             );
@@ -369,7 +369,7 @@ namespace Miberia.SnowFlake.Parser
                                       SqlExpr expression)
         {
             return new SfOffset(
-                this.ToAtom(offset, Keyword._OFFSET),
+                this.ToAtom(offset, Keyword.Offset),
                 expression
             );
         }
@@ -384,7 +384,7 @@ namespace Miberia.SnowFlake.Parser
         private SqlStat CreateInLineDeclaration(Token let, ISqlDeclarationItem? declarationItem)
         {
             // A LET with no declaration item still builds a node, holding only the keyword.
-            return new SfInlineDeclaration(ToAtom(let, SfKeyword._LET), declarationItem);
+            return new SfInlineDeclaration(ToAtom(let, SfKeyword.Let), declarationItem);
         }
 
         private ISqlTopLevelStatement CreateScriptingBlock(IList<ISqlStatement> stats)
@@ -397,7 +397,7 @@ namespace Miberia.SnowFlake.Parser
         {
             // The semicolon becomes its own atom so statement terminators are preserved in the
             // tree.
-            var semicolonAtom = this.ToAtom(semicolon, Punctuator._P_SEMICOLON);
+            var semicolonAtom = this.ToAtom(semicolon, global::Miberia.AnsiSql.AST.Punctuator.Semicolon);
 
             return new SfStat(stat, semicolonAtom);
         }

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Common;
 using Miberia.AnsiSql.Parser;
 using Miberia.SnowFlake.Sql.Ast;
 using Zenletia.Parsers.Coco;

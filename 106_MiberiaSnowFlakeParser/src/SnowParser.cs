@@ -135,10 +135,10 @@ namespace Miberia.SnowFlake.Parser
         /// keyword kind.
         /// </summary>
         private SfVolatileTableScope CreateVolatileScope(Token volatileToken)
-            => new SfVolatileTableScope(ToAtom(volatileToken, AnsiKeyword._VOLATILE));
+            => new SfVolatileTableScope(ToAtom(volatileToken, AnsiKeyword.Volatile));
 
         private SfTransientTableScope CreateTransientScope(Token transientToken)
-            => new SfTransientTableScope(ToAtom(transientToken, Keyword._TRANSIENT));
+            => new SfTransientTableScope(ToAtom(transientToken, Keyword.Transient));
 
         /// <summary>
         /// Overrides the base factory so CLUSTER BY yields the dialect node; elements and commas
@@ -147,42 +147,42 @@ namespace Miberia.SnowFlake.Parser
         protected override SqlClusterBy CreateClusterBy(SqlClusterStart clusterStart, Token by, Token lpar, IList<SqlExpr> elements, IList<Token> commas, Token rpar)
             => new SfClusterBy(
                 clusterStart,
-                ToAtom(by, AnsiKeyword._BY),
-                ToAtom(lpar, AnsiPunctuator._lpar),
+                ToAtom(by, AnsiKeyword.By),
+                ToAtom(lpar, AnsiPunctuator.Lpar),
                 ToCommaSeq <SqlExpr> (elements, commas),
-                ToAtom(rpar, AnsiPunctuator._rpar)
+                ToAtom(rpar, AnsiPunctuator.Rpar)
             );
 
         private SfSecure CreateSecure(Token secureToken)
-            => new SfSecure(ToAtom(secureToken, Keyword._SECURE));
+            => new SfSecure(ToAtom(secureToken, Keyword.Secure));
 
         /// <summary>
         /// Only the option kind differs between these setters; each one becomes keyword, assign
         /// operator and literal value.
         /// </summary>
         private SfSimpleDdlConfigurationElement CreateDataRetentionTimeInDays(Token dataRetentionTimeInDaysToken, Token assignToken, Token integerLiteralToken)
-            => CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption._DATA_RETENTION_TIME_IN_DAYS, dataRetentionTimeInDaysToken, assignToken, integerLiteralToken);
+            => CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.DataRetentionTimeInDays, dataRetentionTimeInDaysToken, assignToken, integerLiteralToken);
 
         private SfSimpleDdlConfigurationElement CreateMaxDataExtensionTimeInDays(Token maxDataExtensionTimeInDaysToken, Token assignToken, Token integerLiteralToken)
                => CreateSimpleDdlLiteralConfigurationElement(
-                    DdlConfigurationOption._MAX_DATA_EXTENSION_TIME_IN_DAYS,
+                    DdlConfigurationOption.MaxDataExtensionTimeInDays,
                     maxDataExtensionTimeInDaysToken,
                     assignToken,
                     integerLiteralToken
                 );
 
         private SfSimpleDdlConfigurationElement CreateChangeTracking(Token changeTrackingToken, Token assignToken, Token boolLiteralToken)
-            => CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption._CHANGE_TRACKING, changeTrackingToken, assignToken, boolLiteralToken);
+            => CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.ChangeTracking, changeTrackingToken, assignToken, boolLiteralToken);
 
         private SfSimpleDdlConfigurationElement CreateDefaultDdlCollation(Token defaultCollationToken, Token assignToken, Token collationStringLiteral)
-            => CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption._DEFAULT_DDL_COLLATION, defaultCollationToken, assignToken, collationStringLiteral);
+            => CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.DefaultDdlCollation, defaultCollationToken, assignToken, collationStringLiteral);
 
         /// <summary>
         /// WAREHOUSE takes an identifier rather than a literal, so it goes through the ident
         /// builder.
         /// </summary>
         private SfSimpleDdlConfigurationElement CreateWarehouseSetting(Token warehouseToken, Token assignToken, SqlName warehouseName)
-            => CreateSimpleDdlIdentConfigurationElement(DdlConfigurationOption._WAREHOUSE, warehouseToken, assignToken, warehouseName);
+            => CreateSimpleDdlIdentConfigurationElement(DdlConfigurationOption.Warehouse, warehouseToken, assignToken, warehouseName);
 
         private SfSimpleDdlConfigurationElement CreateRefreshModeSetting(Token refreshModeToken, Token assignToken, Token refreshModeValue)
         {
@@ -190,15 +190,15 @@ namespace Miberia.SnowFlake.Parser
                 // kind throws NotImplementedException instead of producing a node, so a new
                 // refresh mode in the grammar needs a matching branch here.
                 var refreshMode = refreshModeValue.kind == Tokens._AUTO
-                    ? RefreshModeType._AUTO
+                    ? RefreshModeType.Auto
                     : refreshModeValue.kind == Tokens._FULL
-                        ? RefreshModeType._FULL
+                        ? RefreshModeType.Full
                         : refreshModeValue.kind == Tokens._INCREMENTAL
-                            ? RefreshModeType._INCREMENTAL
+                            ? RefreshModeType.Incremental
                             : throw new NotImplementedException($"RefreshModeValue {refreshModeValue.kind} is not supported.");
 
                 return CreateRefreshModeConfigurationElement(
-                    DdlConfigurationOption._REFRESH_MODE,
+                    DdlConfigurationOption.Refresh_Mode,
                     refreshModeToken,
                     assignToken,
                     refreshMode
@@ -210,10 +210,10 @@ namespace Miberia.SnowFlake.Parser
         /// method; both use the same option kind.
         /// </summary>
         private SfSimpleDdlConfigurationElement CreateTargetLagTimeSetting(Token targetLagToken, Token assignToken, Token targetLagLiteral)
-                => CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption._TARGET_LAG, targetLagToken, assignToken, targetLagLiteral);
+                => CreateSimpleDdlLiteralConfigurationElement(DdlConfigurationOption.Target_Lag, targetLagToken, assignToken, targetLagLiteral);
 
         private SfSimpleDdlConfigurationElement CreateTargetLagDownstreamSetting(Token targetLagToken, Token assignToken, Token downstreamToken)
-                => CreateDownstreamConfigurationElement(DdlConfigurationOption._TARGET_LAG, targetLagToken, assignToken, downstreamToken);
+                => CreateDownstreamConfigurationElement(DdlConfigurationOption.Target_Lag, targetLagToken, assignToken, downstreamToken);
 
         private SfSimpleDdlConfigurationElement CreateStreamDdlConfigurationElement(Token elementToken, Token assignToken, Token boolLiteralToken)
         {
@@ -221,11 +221,11 @@ namespace Miberia.SnowFlake.Parser
                 // chooses the option, and the same token is also stored as the keyword atom, so
                 // both always agree.
                 var elementType = elementToken.kind == Tokens._APPEND_ONLY
-                    ? DdlConfigurationOption._APPEND_ONLY
+                    ? DdlConfigurationOption.AppendOnly
                     : elementToken.kind == Tokens._INSERT_ONLY
-                        ? DdlConfigurationOption._INSERT_ONLY
+                        ? DdlConfigurationOption.InsertOnly
                         : elementToken.kind == Tokens._SHOW_INITIAL_ROWS
-                            ? DdlConfigurationOption._SHOW_INITIAL_ROWS
+                            ? DdlConfigurationOption.ShowInitialRows
                             : throw new NotImplementedException($"StreamDdlConfigurationElement {elementToken.kind} is not supported.");
 
                 return CreateSimpleDdlLiteralConfigurationElement(
@@ -244,7 +244,7 @@ namespace Miberia.SnowFlake.Parser
              (DdlConfigurationOption configurationOption, Token configurationKeywordToken, Token assignToken, Token literalValueToken)
         {
                 var configurationKeyword = ToAtom(configurationKeywordToken, configurationOption);
-                var assignOperator = ToAtom(assignToken, AnsiOperator._assign);
+                var assignOperator = ToAtom(assignToken, AnsiOperator.Assign);
                 var literalValue = CreateLiteral(literalValueToken);
                 var literalConfiguration = new SfDdlLiteralConfigurationValue(literalValue);
 
@@ -258,8 +258,8 @@ namespace Miberia.SnowFlake.Parser
             (DdlConfigurationOption configurationOption, Token configurationKeywordToken, Token assignToken, Token downstreamValueToken)
         {
                 var configurationKeyword = ToAtom(configurationKeywordToken, configurationOption);
-                var assignOperator = ToAtom(assignToken, AnsiOperator._assign);
-                var downstreamKeyword = ToAtom(downstreamValueToken, Keyword._DOWNSTREAM);
+                var assignOperator = ToAtom(assignToken, AnsiOperator.Assign);
+                var downstreamKeyword = ToAtom(downstreamValueToken, Keyword.Downstream);
                 var downstreamConfiguration = new SfDownstreamConfigurationValue(downstreamKeyword);
 
                 return new SfSimpleDdlConfigurationElement(configurationKeyword, assignOperator, downstreamConfiguration);
@@ -273,7 +273,7 @@ namespace Miberia.SnowFlake.Parser
             (DdlConfigurationOption configurationOption, Token configurationKeywordToken, Token assignToken, SfRefreshModeTypeKeyword refreshModeValue)
         {
                 var configurationKeyword = ToAtom(configurationKeywordToken, configurationOption);
-                var assignOperator = ToAtom(assignToken, AnsiOperator._assign);
+                var assignOperator = ToAtom(assignToken, AnsiOperator.Assign);
                 var configuration = new SfRefreshModeConfigurationValue(refreshModeValue);
 
                 return new SfSimpleDdlConfigurationElement(configurationKeyword, assignOperator, configuration);
@@ -283,7 +283,7 @@ namespace Miberia.SnowFlake.Parser
             (DdlConfigurationOption configurationOption, Token configurationKeywordToken, Token assignToken, SqlName identValue)
         {
                 var configurationKeyword = ToAtom(configurationKeywordToken, configurationOption);
-                var assignOperator = ToAtom(assignToken, AnsiOperator._assign);
+                var assignOperator = ToAtom(assignToken, AnsiOperator.Assign);
                 var identConfiguration = new SfDdlIdentConfigurationValue(identValue);
 
                 return new SfSimpleDdlConfigurationElement(configurationKeyword, assignOperator, identConfiguration);
@@ -291,8 +291,8 @@ namespace Miberia.SnowFlake.Parser
 
         private SfCopyGrants CreateCopyGrants(Token copyToken, Token grantsToken)
         {
-            var copyKeyword = ToAtom(copyToken, AnsiKeyword._COPY);
-            var grantsKeyword = ToAtom(grantsToken, Keyword._GRANTS);
+            var copyKeyword = ToAtom(copyToken, AnsiKeyword.Copy_);
+            var grantsKeyword = ToAtom(grantsToken, Keyword.Grants);
             return new SfCopyGrants(copyKeyword, grantsKeyword);
         }
 
@@ -302,8 +302,8 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         private SfCommentClause CreateCommentClause(Token commentToken, Token assignToken, Token stringToken)
         {
-            var commentKeyword = ToAtom(commentToken, Keyword._COMMENT);
-            var assignOp = ToAtom(assignToken, AnsiOperator._assign);
+            var commentKeyword = ToAtom(commentToken, Keyword.Comment);
+            var assignOp = ToAtom(assignToken, AnsiOperator.Assign);
             var stringLiteral = CreateLiteral(stringToken);
             var stringLiteralExpression = CreateLiteralExpression(stringLiteral);
 
@@ -321,14 +321,14 @@ namespace Miberia.SnowFlake.Parser
             // AT and BEFORE are the only accepted kinds; any other token kind throws rather than
             // defaulting, so the keyword atom always carries the matching AtBefore value.
             var atBeforeKind = atBeforeToken.kind == Tokens._AT
-                ? AtBefore._AT
+                ? AtBefore.At
                 : atBeforeToken.kind == Tokens._BEFORE
-                    ? AtBefore._BEFORE
+                    ? AtBefore.Before
                     : throw new NotImplementedException($"AtBefore {atBeforeToken.kind} is not supported.");
 
             var atBefore = ToAtom(atBeforeToken, atBeforeKind);
-            var lpar = ToAtom(lparToken, AnsiPunctuator._lpar);
-            var rpar = ToAtom(rparToken, AnsiPunctuator._rpar);
+            var lpar = ToAtom(lparToken, AnsiPunctuator.Lpar);
+            var rpar = ToAtom(rparToken, AnsiPunctuator.Rpar);
 
             return new SfAtBeforeTimeTravel(atBefore, lpar, timeTravel, rpar);
         }
@@ -338,15 +338,15 @@ namespace Miberia.SnowFlake.Parser
             // Maps the time-travel selector to TIMESTAMP, OFFSET or STATEMENT; an unexpected token
             // kind throws, and the value expression after the arrow is passed through unchanged.
             var timestampOffsetStatementKind = timestampOffsetStatementToken.kind == Tokens._TIMESTAMP
-                ? TimestampOffsetStatement._TIMESTAMP
+                ? TimestampOffsetStatement.Timestamp
                 : timestampOffsetStatementToken.kind == Tokens._OFFSET
-                    ? TimestampOffsetStatement._OFFSET
+                    ? TimestampOffsetStatement.Offset
                     : timestampOffsetStatementToken.kind == Tokens._STATEMENT
-                        ? TimestampOffsetStatement._STATEMENT
+                        ? TimestampOffsetStatement.Statement
                         : throw new NotImplementedException($"TimestampOffsetStatement {timestampOffsetStatementToken.kind} is not supported.");
 
             var timestampOffsetStatement = ToAtom(timestampOffsetStatementToken, timestampOffsetStatementKind);
-            var arrow = ToAtom(arrowToken, Punctuator._arrow);
+            var arrow = ToAtom(arrowToken, Punctuator.Arrow);
 
             return new SfTimeTravelOption(timestampOffsetStatement, arrow, expression);
         }
@@ -380,7 +380,7 @@ namespace Miberia.SnowFlake.Parser
 
         private SqlRoutineBody CreateRoutineBody(Token asToken, Token routineBody)
         {
-            var asKeyword = ToAtom(asToken, AnsiKeyword._AS);
+            var asKeyword = ToAtom(asToken, AnsiKeyword.Aas);
 
             // A ROUTINEBODY token becomes a literal through ToNlString, and any other token
             // through CreateLiteral; either way the body is wrapped as a literal expression after
@@ -394,25 +394,25 @@ namespace Miberia.SnowFlake.Parser
         }
 
         private SqlDataType CreateNumberType(Token numberToken, SqlDataTypeSize dataTypeSize)
-                => new SfNumberType(ToAtom(numberToken, AnsiKeyword._NUMBER), dataTypeSize);
+                => new SfNumberType(ToAtom(numberToken, AnsiKeyword.Number), dataTypeSize);
 
         private SqlDataType CreateDoubleType(Token doubleToken)
-                => new SfDoubleType(ToAtom(doubleToken, AnsiKeyword._DOUBLE));
+                => new SfDoubleType(ToAtom(doubleToken, AnsiKeyword.Double));
 
         private SqlDataType CreateArrayType(Token arrayToken)
-                => new SfArrayType(ToAtom(arrayToken, AnsiKeyword._ARRAY));
+                => new SfArrayType(ToAtom(arrayToken, AnsiKeyword.Array));
 
         private SqlDataType CreateStringType(Token stringToken, SqlDataTypeSize dataTypeSize)
-                => new SfStringType(ToAtom(stringToken, AnsiKeyword._STRING), dataTypeSize);
+                => new SfStringType(ToAtom(stringToken, AnsiKeyword.String), dataTypeSize);
 
         private SqlDataType CreateTextType(Token textToken, SqlDataTypeSize dataTypeSize)
-                => new SfTextType(ToAtom(textToken, AnsiKeyword._TEXT), dataTypeSize);
+                => new SfTextType(ToAtom(textToken, AnsiKeyword.Text), dataTypeSize);
 
         /// <summary>
         /// The precision is the optional size part of TIMESTAMP_TZ and is passed through unchanged.
         /// </summary>
         private SqlDateTime CreateTimestampTz(Token timestampTzToken, SqlDataTypeSize precision)
-            => new SfTimestampTZ(ToAtom(timestampTzToken, Keyword._TIMESTAMP_TZ), precision);
+            => new SfTimestampTZ(ToAtom(timestampTzToken, Keyword.Timestamp_TZ), precision);
 
         private SqlLanguageName CreateSpecificLanguage(Token languageToken)
         {
@@ -423,15 +423,15 @@ namespace Miberia.SnowFlake.Parser
 
             if (languageToken.kind == Tokens._JAVA)
             {
-                sfLanguague = LanguageName._JAVA;
+                sfLanguague = LanguageName.Java;
             }
             else if (languageToken.kind == Tokens._JAVASCRIPT)
             {
-                sfLanguague = LanguageName._JAVASCRIPT;
+                sfLanguague = LanguageName.Javascript;
             }
             else if (languageToken.kind == Tokens._SQL)
             {
-                sfLanguague = LanguageName._SQL;
+                sfLanguague = LanguageName.SQL;
             }
 
             return new SfSpecificLanguague(ToAtom(languageToken, sfLanguague.Value));
@@ -443,8 +443,8 @@ namespace Miberia.SnowFlake.Parser
         /// </summary>
         private SfExecuteAsClause CreateExecuteAs(Token execute, Token asToken, Token callerOwner)
         {
-            var executeToken = ToAtom(execute, AnsiKeyword._EXECUTE);
-            var asTokenConverted = ToAtom(asToken, AnsiKeyword._AS);
+            var executeToken = ToAtom(execute, AnsiKeyword.Execute);
+            var asTokenConverted = ToAtom(asToken, AnsiKeyword.Aas);
             var callerOrOwner = CreateCallerOrOwner(callerOwner);
             return new SfExecuteAsClause(executeToken, asTokenConverted, callerOrOwner);
         }

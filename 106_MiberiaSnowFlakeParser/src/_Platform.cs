@@ -78,7 +78,7 @@ namespace Miberia.SnowFlake.Parser
                     global::Zenletia.Parsers.Coco.Token _into___t3 = default;
                     IList<global::Miberia.AnsiSql.AST.SqlExpr> targets_1 = default;
                     IList<global::Zenletia.Parsers.Coco.Token> commas_1 = default;
-                    q<IList<global::Zenletia.Parsers.Coco.Token>, IList<global::Miberia.AnsiSql.AST.SqlExpr>, global::Zenletia.Parsers.Coco.Token> λ2__226__backtrack_3 = default;
+                    (IList<global::Zenletia.Parsers.Coco.Token> commas, IList<global::Miberia.AnsiSql.AST.SqlExpr> targets, global::Zenletia.Parsers.Coco.Token into) λ2__226__backtrack_3 = default;
                     if (s.MλAlloc(ref c))
                     {
                         rootIdx_2 = c.c.RootIndex;
@@ -116,7 +116,7 @@ namespace Miberia.SnowFlake.Parser
                             λ2__219__atomState &= 4294967294u;
                             // Snapshots the INTO token, targets and commas before the optional
                             // clause is tried, so a partial match can be undone by restoring them.
-                            λ2__226__backtrack_3 = new q<IList<global::Zenletia.Parsers.Coco.Token>, IList<global::Miberia.AnsiSql.AST.SqlExpr>, global::Zenletia.Parsers.Coco.Token>(commas_1, targets_1, _into___t3);
+                            λ2__226__backtrack_3 = (commas_1, targets_1, _into___t3);
 {
                                 if (!(c.c.Value is not null && c.c.Value.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._INTO, (global::Zenletia.Common.Tools.Parser.BaseParser)this, default)))
                                 {

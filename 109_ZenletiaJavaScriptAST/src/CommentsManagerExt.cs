@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sequence;
+using static Zenletia.Common.AST.Sequence;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using static Zenletia.Common.Tools.CommentsManager;

@@ -46,7 +46,7 @@ namespace Zenletia.JavaScript.AST {
 			// Reports only the first null member, in slot order, so one call names only one
 			// missing child.
 			string nullMember = ownerExpr is null ? nameof(OwnerExpr) : lindex is null ? nameof(Lindex) : indexExpr is null ? nameof(IndexExpr) : rindex is null ? nameof(Rindex) : null;
-			if (nullMember != null) throw new ArgumentNullException(nullMember, "{0} must not contain null members.".FormatWith("JSExprElementAccess"));
+			if (nullMember != null) throw new ArgumentNullException(nullMember, string.Format("{0} must not contain null members.", "JSExprElementAccess"));
 			return true;
 		}
 		/// <summary>

@@ -43,7 +43,7 @@ namespace Zenletia.JavaScript.AST {
 		private static bool MemberValidation(JSExpr expr) {
 			// Only Expr is checked; a missing semicolon is a valid empty Option, not an error.
 			string nullMember = expr is null ? nameof(Expr) : null;
-			if (nullMember != null) throw new ArgumentNullException(nullMember, "{0} must not contain null members.".FormatWith("JSExpressionStat"));
+			if (nullMember != null) throw new ArgumentNullException(nullMember, string.Format("{0} must not contain null members.", "JSExpressionStat"));
 			return true;
 		}
 		/// <summary>

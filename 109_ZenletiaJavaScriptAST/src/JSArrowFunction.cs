@@ -34,6 +34,12 @@ namespace Zenletia.JavaScript.AST
         }
 
         [ExcludeFromCodeCoverage]
+        internal JSArrowFunction(Option<JSKeyword> async, JSArgumentList arguments, JSOperator arrow, Choice<JSExpr, JSBlock> body) : this(MemberValidation(arguments, arrow, body) ? async : default, arguments, arrow, body, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal JSArrowFunction(Option<JSKeyword> async, JSArgumentList arguments, JSOperator arrow, Choice<JSExpr, JSBlock> body, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(arguments, arrow, body) ? async : default, arguments, arrow, body) { }
+
+        [ExcludeFromCodeCoverage]
         protected JSArrowFunction(Option<JSKeyword> async, JSArgumentList arguments, JSOperator arrow, Choice<JSExpr, JSBlock> body, int __filler)
             : base (0)
         {

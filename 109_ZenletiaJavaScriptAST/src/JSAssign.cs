@@ -106,7 +106,7 @@ namespace Zenletia.JavaScript.AST
         #region Copying
 
         [ExcludeFromCodeCoverage]
-        protected override JSBinaryOperation<JSAsgOperator> CopyGenericBinaryOperation(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource) => Copy(left, null, right, trackerTokenSource);
+        protected override JSBinaryOperation<JSAsgOperator> CopyBinaryOperationʾ1(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource) => Copy(left, null, right, trackerTokenSource);
 
         [ExcludeFromCodeCoverage]
         public JSAssign Copy(JSExpr left = null, AsgOperator? @operator = null, JSExpr right = null, ICopyTrackerTokenSource trackerTokenSource = null)

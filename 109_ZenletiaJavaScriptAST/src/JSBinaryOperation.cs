@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
@@ -50,9 +49,9 @@ namespace Zenletia.JavaScript.AST
 		#region Copying
 
     	[ExcludeFromCodeCoverage]
-    	protected abstract JSBinaryOperation<TOperator> CopyGenericBinaryOperation(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource);
+    	protected abstract JSBinaryOperation<TOperator> CopyBinaryOperationʾ1(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource);
 
-		[ExcludeFromCodeCoverage] public JSBinaryOperation<TOperator> Copy (JSExpr left = null, JSExpr right = null, ICopyTrackerTokenSource trackerTokenSource = null) => CopyGenericBinaryOperation(left, right, trackerTokenSource);
+		[ExcludeFromCodeCoverage] public JSBinaryOperation<TOperator> Copy (JSExpr left = null, JSExpr right = null, ICopyTrackerTokenSource trackerTokenSource = null) => CopyBinaryOperationʾ1(left, right, trackerTokenSource);
 		#endregion
 	}
 

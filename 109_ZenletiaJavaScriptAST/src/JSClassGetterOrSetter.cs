@@ -62,6 +62,12 @@ namespace Zenletia.JavaScript.AST
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal JSClassGetterOrSetter(Option<JSKeyword> @static, Choice<JSGetterPropertyAssignment, JSSetterPropertyAssignment> property, Option<JSPunctuator> semicolon) : this(@static, property, semicolon, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal JSClassGetterOrSetter(Option<JSKeyword> @static, Choice<JSGetterPropertyAssignment, JSSetterPropertyAssignment> property, Option<JSPunctuator> semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, @static, property, semicolon) { }
+
+        [ExcludeFromCodeCoverage]
         protected JSClassGetterOrSetter(Option<JSKeyword> @static, Choice<JSGetterPropertyAssignment, JSSetterPropertyAssignment> property, Option<JSPunctuator> semicolon, int __filler) : base(semicolon, 0)
         {
             Static = @static;

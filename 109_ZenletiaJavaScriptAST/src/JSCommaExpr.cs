@@ -4,7 +4,6 @@ using System;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 
 namespace Zenletia.JavaScript.AST
 {
@@ -114,7 +113,7 @@ namespace Zenletia.JavaScript.AST
     	protected override JSBinaryOperation CopyBinaryOperation(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource) => Copy(left, right, trackerTokenSource);
     	
     	[ExcludeFromCodeCoverage]
-		protected override JSBinaryOperation<JSOperator> CopyGenericBinaryOperation(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource) => Copy(left, right, trackerTokenSource);
+		protected override JSBinaryOperation<JSOperator> CopyBinaryOperationʾ1(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource) => Copy(left, right, trackerTokenSource);
 
 		[ExcludeFromCodeCoverage]
 		public JSCommaExpr Copy(JSExpr left = null, JSExpr right = null, ICopyTrackerTokenSource trackerTokenSource = null)

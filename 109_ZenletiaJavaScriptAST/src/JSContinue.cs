@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.LexerUtils;
-using Zenletia.Common.LexerUtils.Lexing;
 using Zenletia.Common.Serialization;
 
 namespace Zenletia.JavaScript.AST

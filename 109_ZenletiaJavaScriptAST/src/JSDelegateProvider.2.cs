@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Zenletia.JavaScript.AST;
@@ -26,7 +26,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// NotEql uses the next key, 18. Keys rise by one per node type through this file, so a new
     /// type must take an unused value rather than shift the existing ones.
     /// </summary>
-    [DelegateRequest(0, 18, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 18, VisitorRequest.Visit)]
     protected virtual void VisitNotEql(JSNotEql node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 18, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenNotEql(JSNotEql node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -41,7 +41,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// Eql hooks never sees strict comparisons. Code that should treat both alike belongs in the
     /// binary-operation hook or in both overrides.
     /// </summary>
-    [DelegateRequest(0, 19, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 19, VisitorRequest.Visit)]
     protected virtual void VisitExactEql(JSExactEql node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 19, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenExactEql(JSExactEql node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -51,7 +51,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     protected virtual void EnterNodeExactEql(JSExactEql node, TContext ctx) => EnterNodeBinaryOperation(node, ctx);
     [DelegateRequest(0, 19, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExactEql(JSExactEql node, TContext ctx) => ExitNodeBinaryOperation(node, ctx);
-    [DelegateRequest(0, 20, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 20, VisitorRequest.Visit)]
     protected virtual void VisitNotExactEql(JSNotExactEql node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 20, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenNotExactEql(JSNotExactEql node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -65,7 +65,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// InstanceOf and In share the binary-operation category with the arithmetic-style operators,
     /// so a category override must not assume numeric operands.
     /// </summary>
-    [DelegateRequest(0, 21, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 21, VisitorRequest.Visit)]
     protected virtual void VisitInstanceOf(JSInstanceOf node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 21, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenInstanceOf(JSInstanceOf node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -75,7 +75,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     protected virtual void EnterNodeInstanceOf(JSInstanceOf node, TContext ctx) => EnterNodeBinaryOperation(node, ctx);
     [DelegateRequest(0, 21, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInstanceOf(JSInstanceOf node, TContext ctx) => ExitNodeBinaryOperation(node, ctx);
-    [DelegateRequest(0, 22, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 22, VisitorRequest.Visit)]
     protected virtual void VisitIn(JSIn node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 22, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenIn(JSIn node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -89,7 +89,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// The bitwise operators BitOr, BitAnd and BitXor (keys 23 to 25) forward to the same category
     /// as the logical And and Or (26 and 27). Only the per-type hooks tell the two groups apart.
     /// </summary>
-    [DelegateRequest(0, 23, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 23, VisitorRequest.Visit)]
     protected virtual void VisitBitOr(JSBitOr node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 23, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBitOr(JSBitOr node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -99,7 +99,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     protected virtual void EnterNodeBitOr(JSBitOr node, TContext ctx) => EnterNodeBinaryOperation(node, ctx);
     [DelegateRequest(0, 23, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBitOr(JSBitOr node, TContext ctx) => ExitNodeBinaryOperation(node, ctx);
-    [DelegateRequest(0, 24, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 24, VisitorRequest.Visit)]
     protected virtual void VisitBitAnd(JSBitAnd node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 24, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBitAnd(JSBitAnd node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -109,7 +109,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     protected virtual void EnterNodeBitAnd(JSBitAnd node, TContext ctx) => EnterNodeBinaryOperation(node, ctx);
     [DelegateRequest(0, 24, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBitAnd(JSBitAnd node, TContext ctx) => ExitNodeBinaryOperation(node, ctx);
-    [DelegateRequest(0, 25, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 25, VisitorRequest.Visit)]
     protected virtual void VisitBitXor(JSBitXor node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 25, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBitXor(JSBitXor node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -123,7 +123,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// And and Or also fall into the binary-operation category, so a category override applies to
     /// them with no special handling of short-circuit evaluation.
     /// </summary>
-    [DelegateRequest(0, 26, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 26, VisitorRequest.Visit)]
     protected virtual void VisitAnd(JSAnd node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 26, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAnd(JSAnd node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -133,7 +133,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     protected virtual void EnterNodeAnd(JSAnd node, TContext ctx) => EnterNodeBinaryOperation(node, ctx);
     [DelegateRequest(0, 26, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAnd(JSAnd node, TContext ctx) => ExitNodeBinaryOperation(node, ctx);
-    [DelegateRequest(0, 27, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 27, VisitorRequest.Visit)]
     protected virtual void VisitOr(JSOr node, TContext ctx) => VisitBinaryOperation(node, ctx);
     [DelegateRequest(0, 27, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOr(JSOr node, TContext ctx) => BeforeChildrenBinaryOperation(node, ctx);
@@ -148,7 +148,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// The category a type forwards to must match the kind of node, because each forwarding call
     /// passes the node as the category's parameter type.
     /// </summary>
-    [DelegateRequest(0, 28, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 28, VisitorRequest.Visit)]
     protected virtual void VisitBlock(JSBlock node, TContext ctx) => VisitStat(node, ctx);
     [DelegateRequest(0, 28, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBlock(JSBlock node, TContext ctx) => BeforeChildrenStat(node, ctx);
@@ -162,7 +162,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// Break forwards to the statement hooks even though it has no body, so a statement-level
     /// override will also see leaf statements such as this one.
     /// </summary>
-    [DelegateRequest(0, 29, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 29, VisitorRequest.Visit)]
     protected virtual void VisitBreak(JSBreak node, TContext ctx) => VisitStat(node, ctx);
     [DelegateRequest(0, 29, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBreak(JSBreak node, TContext ctx) => BeforeChildrenStat(node, ctx);
@@ -176,7 +176,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// Call is an expression, not a statement, so its defaults reach the expression hooks. A call
     /// used as a whole statement still arrives here under key 30.
     /// </summary>
-    [DelegateRequest(0, 30, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 30, VisitorRequest.Visit)]
     protected virtual void VisitCall(JSCall node, TContext ctx) => VisitExpr(node, ctx);
     [DelegateRequest(0, 30, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCall(JSCall node, TContext ctx) => BeforeChildrenExpr(node, ctx);
@@ -191,7 +191,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// ClassExpr to the expression hooks. Code that handles every class must override both, or else
     /// it must hook ClassBody, which both share.
     /// </summary>
-    [DelegateRequest(0, 31, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 31, VisitorRequest.Visit)]
     protected virtual void VisitClass(JSClass node, TContext ctx) => VisitStat(node, ctx);
     [DelegateRequest(0, 31, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenClass(JSClass node, TContext ctx) => BeforeChildrenStat(node, ctx);
@@ -205,7 +205,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// ClassBody forwards to the compound category rather than to statement, so a statement
     /// override does not fire for the body itself, only for the Class node around it.
     /// </summary>
-    [DelegateRequest(0, 32, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 32, VisitorRequest.Visit)]
     protected virtual void VisitClassBody(JSClassBody node, TContext ctx) => VisitCompound(node, ctx);
     [DelegateRequest(0, 32, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenClassBody(JSClassBody node, TContext ctx) => BeforeChildrenCompound(node, ctx);
@@ -215,7 +215,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     protected virtual void EnterNodeClassBody(JSClassBody node, TContext ctx) => EnterNodeCompound(node, ctx);
     [DelegateRequest(0, 32, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeClassBody(JSClassBody node, TContext ctx) => ExitNodeCompound(node, ctx);
-    [DelegateRequest(0, 33, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 33, VisitorRequest.Visit)]
     protected virtual void VisitClassExpr(JSClassExpr node, TContext ctx) => VisitExpr(node, ctx);
     [DelegateRequest(0, 33, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenClassExpr(JSClassExpr node, TContext ctx) => BeforeChildrenExpr(node, ctx);
@@ -230,7 +230,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// therefore easiest in ClassMember, and GetterOrSetter needs its own override only where it
     /// differs from other members.
     /// </summary>
-    [DelegateRequest(0, 34, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 34, VisitorRequest.Visit)]
     protected virtual void VisitClassGetterOrSetter(JSClassGetterOrSetter node, TContext ctx) => VisitClassMember(node, ctx);
     [DelegateRequest(0, 34, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenClassGetterOrSetter(JSClassGetterOrSetter node, TContext ctx) => BeforeChildrenClassMember(node, ctx);
@@ -245,7 +245,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// this node type and not to its place in the file, so reordering the members changes nothing,
     /// but renumbering it to follow the sequence would break the pairing.
     /// </summary>
-    [DelegateRequest(0, 102, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 102, VisitorRequest.Visit)]
     protected virtual void VisitComma(JSComma node, TContext ctx) => VisitPunctuator(node, ctx);
     [DelegateRequest(0, 102, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenComma(JSComma node, TContext ctx) => BeforeChildrenPunctuator(node, ctx);
@@ -259,7 +259,7 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// Cond forwards to the expression hooks like Call. Its branches are children, so Before and
     /// After hooks run around them, while Enter and Exit frame the whole conditional.
     /// </summary>
-    [DelegateRequest(0, 35, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 35, VisitorRequest.Visit)]
     protected virtual void VisitCond(JSCond node, TContext ctx) => VisitExpr(node, ctx);
     [DelegateRequest(0, 35, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCond(JSCond node, TContext ctx) => BeforeChildrenExpr(node, ctx);
@@ -274,6 +274,6 @@ public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBas
     /// to the statement category like Break. Its other four stages must reuse key 36 wherever they
     /// are declared.
     /// </summary>
-    [DelegateRequest(0, 36, VisitorRequest.VisitNode)]
+    [DelegateRequest(0, 36, VisitorRequest.Visit)]
     protected virtual void VisitContinue(JSContinue node, TContext ctx) => VisitStat(node, ctx);
 }

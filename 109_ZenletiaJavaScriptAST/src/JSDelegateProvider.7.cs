@@ -23,7 +23,7 @@ public abstract partial class JSDelegateProvider<TContext>: DelegateProviderBase
 	{
 		// Only the JS extent is handled. The extent is compared as an int, so the caller's value
 		// must be the same underlying number as JSLanguageExtent.JS.
-		if (languageExtent == (int) JSLanguageExtent.JS)
+		if (languageExtent == 0)
 		{
 			// Each case casts the kind's own ASTTypes member to int. The numbers must be distinct
 			// across all the node classes, or the C# compiler rejects the switch for duplicate
@@ -33,231 +33,231 @@ public abstract partial class JSDelegateProvider<TContext>: DelegateProviderBase
 			// Every case follows the same pattern: the node class's ASTTypes value maps to the
 			// delegate named after it. The delegate gets this provider as its owner so its
 			// overrides can reach the provider's protected hooks.
-			case (int)Ast.JSAccessorKind.ASTTypes.AccessorKind:
+			case JSConstants._AccessorKind:
 				return new AccessorKindDelegate(this,request);
-			case (int)Ast.JSArgList.ASTTypes.ArgList:
+			case JSConstants._ArgList:
 				return new ArgListDelegate(this,request);
-			case (int)Ast.JSArrayLiteral.ASTTypes.ArrayLiteral:
+			case JSConstants._ArrayLiteral:
 				return new ArrayLiteralDelegate(this,request);
-			case (int)Ast.JSArrowFunction.ASTTypes.ArrowFunction:
+			case JSConstants._ArrowFunction:
 				return new ArrowFunctionDelegate(this,request);
-			case (int)Ast.JSAssign.ASTTypes.Assign:
+			case JSConstants._Assign:
 				return new AssignDelegate(this,request);
-			case (int)Ast.JSAsgOperator.ASTTypes.AsgOperator:
+			case JSConstants._AsgOperator:
 				return new AsgOperatorDelegate(this,request);
-			case (int)Ast.JSCommaExpr.ASTTypes.CommaExpr:
+			case JSConstants._CommaExpr:
 				return new CommaExprDelegate(this,request);
-			case (int)Ast.JSMult.ASTTypes.Mult:
+			case JSConstants._Mult:
 				return new MultDelegate(this,request);
-			case (int)Ast.JSDiv.ASTTypes.Div:
+			case JSConstants._Div:
 				return new DivDelegate(this,request);
-			case (int)Ast.JSMod.ASTTypes.Mod:
+			case JSConstants._Mod:
 				return new ModDelegate(this,request);
-			case (int)Ast.JSPlus.ASTTypes.Plus:
+			case JSConstants._Plus:
 				return new PlusDelegate(this,request);
-			case (int)Ast.JSMinus.ASTTypes.Minus:
+			case JSConstants._Minus:
 				return new MinusDelegate(this,request);
-			case (int)Ast.JSLeftShift.ASTTypes.LeftShift:
+			case JSConstants._LeftShift:
 				return new LeftShiftDelegate(this,request);
-			case (int)Ast.JSRightShift.ASTTypes.RightShift:
+			case JSConstants._RightShift:
 				return new RightShiftDelegate(this,request);
-			case (int)Ast.JSUnsignedRightShift.ASTTypes.UnsignedRightShift:
+			case JSConstants._UnsignedRightShift:
 				return new UnsignedRightShiftDelegate(this,request);
-			case (int)Ast.JSGt.ASTTypes.Gt:
+			case JSConstants._Gt:
 				return new GtDelegate(this,request);
-			case (int)Ast.JSGtEq.ASTTypes.GtEq:
+			case JSConstants._GtEq:
 				return new GtEqDelegate(this,request);
-			case (int)Ast.JSLt.ASTTypes.Lt:
+			case JSConstants._Lt:
 				return new LtDelegate(this,request);
-			case (int)Ast.JSLtEq.ASTTypes.LtEq:
+			case JSConstants._LtEq:
 				return new LtEqDelegate(this,request);
-			case (int)Ast.JSEql.ASTTypes.Eql:
+			case JSConstants._Eql:
 				return new EqlDelegate(this,request);
-			case (int)Ast.JSNotEql.ASTTypes.NotEql:
+			case JSConstants._NotEql:
 				return new NotEqlDelegate(this,request);
-			case (int)Ast.JSExactEql.ASTTypes.ExactEql:
+			case JSConstants._ExactEql:
 				return new ExactEqlDelegate(this,request);
-			case (int)Ast.JSNotExactEql.ASTTypes.NotExactEql:
+			case JSConstants._NotExactEql:
 				return new NotExactEqlDelegate(this,request);
-			case (int)Ast.JSInstanceOf.ASTTypes.InstanceOf:
+			case JSConstants._InstanceOf:
 				return new InstanceOfDelegate(this,request);
-			case (int)Ast.JSIn.ASTTypes.In:
+			case JSConstants._In:
 				return new InDelegate(this,request);
-			case (int)Ast.JSBitOr.ASTTypes.BitOr:
+			case JSConstants._BitOr:
 				return new BitOrDelegate(this,request);
-			case (int)Ast.JSBitAnd.ASTTypes.BitAnd:
+			case JSConstants._BitAnd:
 				return new BitAndDelegate(this,request);
-			case (int)Ast.JSBitXor.ASTTypes.BitXor:
+			case JSConstants._BitXor:
 				return new BitXorDelegate(this,request);
-			case (int)Ast.JSAnd.ASTTypes.And:
+			case JSConstants._And:
 				return new AndDelegate(this,request);
-			case (int)Ast.JSOr.ASTTypes.Or:
+			case JSConstants._Or:
 				return new OrDelegate(this,request);
-			case (int)Ast.JSBlock.ASTTypes.Block:
+			case JSConstants._Block:
 				return new BlockDelegate(this,request);
-			case (int)Ast.JSBreak.ASTTypes.Break:
+			case JSConstants._Break:
 				return new BreakDelegate(this,request);
-			case (int)Ast.JSCall.ASTTypes.Call:
+			case JSConstants._Call:
 				return new CallDelegate(this,request);
-			case (int)Ast.JSClass.ASTTypes.Class:
+			case JSConstants._Class:
 				return new ClassDelegate(this,request);
-			case (int)Ast.JSClassBody.ASTTypes.ClassBody:
+			case JSConstants._ClassBody:
 				return new ClassBodyDelegate(this,request);
-			case (int)Ast.JSClassExpr.ASTTypes.ClassExpr:
+			case JSConstants._ClassExpr:
 				return new ClassExprDelegate(this,request);
-			case (int)Ast.JSClassGetterOrSetter.ASTTypes.ClassGetterOrSetter:
+			case JSConstants._ClassGetterOrSetter:
 				return new ClassGetterOrSetterDelegate(this,request);
-			case (int)Ast.JSComma.ASTTypes.Comma:
+			case JSConstants._Comma:
 				return new CommaDelegate(this,request);
-			case (int)Ast.JSCond.ASTTypes.Cond:
+			case JSConstants._Cond:
 				return new CondDelegate(this,request);
-			case (int)Ast.JSContinue.ASTTypes.Continue:
+			case JSConstants._Continue:
 				return new ContinueDelegate(this,request);
-			case (int)Ast.JSDebuggerStat.ASTTypes.DebuggerStat:
+			case JSConstants._DebuggerStat:
 				return new DebuggerStatDelegate(this,request);
-			case (int)Ast.JSDeleteExpr.ASTTypes.DeleteExpr:
+			case JSConstants._DeleteExpr:
 				return new DeleteExprDelegate(this,request);
-			case (int)Ast.JSDo.ASTTypes.Do:
+			case JSConstants._Do:
 				return new DoDelegate(this,request);
-			case (int)Ast.JSEmptyStat.ASTTypes.EmptyStat:
+			case JSConstants._EmptyStat:
 				return new EmptyStatDelegate(this,request);
-			case (int)Ast.JSExprElementAccess.ASTTypes.ExprElementAccess:
+			case JSConstants._ExprElementAccess:
 				return new ExprElementAccessDelegate(this,request);
-			case (int)Ast.JSExpressionStat.ASTTypes.ExpressionStat:
+			case JSConstants._ExpressionStat:
 				return new ExpressionStatDelegate(this,request);
-			case (int)Ast.JSExprMemberAccess.ASTTypes.ExprMemberAccess:
+			case JSConstants._ExprMemberAccess:
 				return new ExprMemberAccessDelegate(this,request);
-			case (int)Ast.JSExtends.ASTTypes.Extends:
+			case JSConstants._Extends:
 				return new ExtendsDelegate(this,request);
-			case (int)Ast.JSField.ASTTypes.Field:
+			case JSConstants._Field:
 				return new FieldDelegate(this,request);
-			case (int)Ast.JSFor.ASTTypes.For:
+			case JSConstants._For:
 				return new ForDelegate(this,request);
-			case (int)Ast.JSForIn.ASTTypes.ForIn:
+			case JSConstants._ForIn:
 				return new ForInDelegate(this,request);
-			case (int)Ast.JSForVarIn.ASTTypes.ForVarIn:
+			case JSConstants._ForVarIn:
 				return new ForVarInDelegate(this,request);
-			case (int)Ast.JSForOf.ASTTypes.ForOf:
+			case JSConstants._ForOf:
 				return new ForOfDelegate(this,request);
-			case (int)Ast.JSForVarOf.ASTTypes.ForVarOf:
+			case JSConstants._ForVarOf:
 				return new ForVarOfDelegate(this,request);
-			case (int)Ast.JSForVar.ASTTypes.ForVar:
+			case JSConstants._ForVar:
 				return new ForVarDelegate(this,request);
-			case (int)Ast.JSFunction.ASTTypes.Function:
+			case JSConstants._Function:
 				return new FunctionDelegate(this,request);
-			case (int)Ast.JSFunctionExpr.ASTTypes.FunctionExpr:
+			case JSConstants._FunctionExpr:
 				return new FunctionExprDelegate(this,request);
-			case (int)Ast.JSGetterPropertyAssignment.ASTTypes.GetterPropertyAssignment:
+			case JSConstants._GetterPropertyAssignment:
 				return new GetterPropertyAssignmentDelegate(this,request);
-			case (int)Ast.JSIdent.ASTTypes.Ident:
+			case JSConstants._Ident:
 				return new IdentDelegate(this,request);
-			case (int)Ast.JSIf.ASTTypes.If:
+			case JSConstants._If:
 				return new IfDelegate(this,request);
-			case (int)Ast.JSElse.ASTTypes.Else:
+			case JSConstants._Else:
 				return new ElseDelegate(this,request);
-			case (int)Ast.JSKeyword.ASTTypes.Keyword:
+			case JSConstants._Keyword:
 				return new KeywordDelegate(this,request);
-			case (int)Ast.JSLabeledStat.ASTTypes.LabeledStat:
+			case JSConstants._LabeledStat:
 				return new LabeledStatDelegate(this,request);
-			case (int)Ast.JSMethod.ASTTypes.Method:
+			case JSConstants._Method:
 				return new MethodDelegate(this,request);
-			case (int)Ast.JSNameValuePropertyAssignment.ASTTypes.NameValuePropertyAssignment:
+			case JSConstants._NameValuePropertyAssignment:
 				return new NameValuePropertyAssignmentDelegate(this,request);
-			case (int)Ast.JSNested.ASTTypes.Nested:
+			case JSConstants._Nested:
 				return new NestedDelegate(this,request);
-			case (int)Ast.JSNewObject.ASTTypes.NewObject:
+			case JSConstants._NewObject:
 				return new NewObjectDelegate(this,request);
-			case (int)Ast.JSObjectLiteral.ASTTypes.ObjectLiteral:
+			case JSConstants._ObjectLiteral:
 				return new ObjectLiteralDelegate(this,request);
-			case (int)Ast.JSOperator.ASTTypes.Operator:
+			case JSConstants._Operator:
 				return new OperatorDelegate(this,request);
-			case (int)Ast.JSParam.ASTTypes.Param:
+			case JSConstants._Param:
 				return new ParamDelegate(this,request);
-			case (int)Ast.JSParamList.ASTTypes.ParamList:
+			case JSConstants._ParamList:
 				return new ParamListDelegate(this,request);
-			case (int)Ast.JSProgram.ASTTypes.Program:
+			case JSConstants._Program:
 				return new ProgramDelegate(this,request);
-			case (int)Ast.JSPropertyName.ASTTypes.PropertyName:
+			case JSConstants._PropertyName:
 				return new PropertyNameDelegate(this,request);
-			case (int)Ast.JSPunctuator.ASTTypes.Punctuator:
+			case JSConstants._Punctuator:
 				return new PunctuatorDelegate(this,request);
-			case (int)Ast.JSReturn.ASTTypes.Return:
+			case JSConstants._Return:
 				return new ReturnDelegate(this,request);
-			case (int)Ast.JSSetterPropertyAssignment.ASTTypes.SetterPropertyAssignment:
+			case JSConstants._SetterPropertyAssignment:
 				return new SetterPropertyAssignmentDelegate(this,request);
-			case (int)Ast.JSSimpleLiteral.ASTTypes.SimpleLiteral:
+			case JSConstants._SimpleLiteral:
 				return new SimpleLiteralDelegate(this,request);
-			case (int)Ast.JSBtickLiteral.ASTTypes.BtickLiteral:
+			case JSConstants._BtickLiteral:
 				return new BtickLiteralDelegate(this,request);
-			case (int)Ast.JSSimpleLiteralExpr.ASTTypes.SimpleLiteralExpr:
+			case JSConstants._SimpleLiteralExpr:
 				// SimpleLiteralExpr is a separate kind from SimpleLiteral, with its own delegate
 				// and its own set of hooks.
 				return new SimpleLiteralExprDelegate(this,request);
-			case (int)Ast.JSSingleAccess.ASTTypes.SingleAccess:
+			case JSConstants._SingleAccess:
 				return new SingleAccessDelegate(this,request);
-			case (int)Ast.JSSuper.ASTTypes.Super:
+			case JSConstants._Super:
 				return new SuperDelegate(this,request);
-			case (int)Ast.JSSwitch.ASTTypes.Switch:
+			case JSConstants._Switch:
 				return new SwitchDelegate(this,request);
-			case (int)Ast.JSSwitchSection.ASTTypes.SwitchSection:
+			case JSConstants._SwitchSection:
 				return new SwitchSectionDelegate(this,request);
-			case (int)Ast.JSCase.ASTTypes.Case:
+			case JSConstants._Case:
 				return new CaseDelegate(this,request);
-			case (int)Ast.JSDefaultCase.ASTTypes.DefaultCase:
+			case JSConstants._DefaultCase:
 				return new DefaultCaseDelegate(this,request);
-			case (int)Ast.JSTemplateLiteral.ASTTypes.TemplateLiteral:
+			case JSConstants._TemplateLiteral:
 				return new TemplateLiteralDelegate(this,request);
-			case (int)Ast.JSInterpolatedText.ASTTypes.InterpolatedText:
+			case JSConstants._InterpolatedText:
 				return new InterpolatedTextDelegate(this,request);
-			case (int)Ast.JSInterpolatedExpression.ASTTypes.InterpolatedExpression:
+			case JSConstants._InterpolatedExpression:
 				return new InterpolatedExpressionDelegate(this,request);
-			case (int)Ast.JSTemplateText.ASTTypes.TemplateText:
+			case JSConstants._TemplateText:
 				return new TemplateTextDelegate(this,request);
-			case (int)Ast.JSThis.ASTTypes.This:
+			case JSConstants._This:
 				return new ThisDelegate(this,request);
-			case (int)Ast.JSThrow.ASTTypes.Throw:
+			case JSConstants._Throw:
 				return new ThrowDelegate(this,request);
-			case (int)Ast.JSTry.ASTTypes.Try:
+			case JSConstants._Try:
 				return new TryDelegate(this,request);
-			case (int)Ast.JSCatch.ASTTypes.Catch:
+			case JSConstants._Catch:
 				return new CatchDelegate(this,request);
-			case (int)Ast.JSFinally.ASTTypes.Finally:
+			case JSConstants._Finally:
 				return new FinallyDelegate(this,request);
-			case (int)Ast.JSTypeOf.ASTTypes.TypeOf:
+			case JSConstants._TypeOf:
 				return new TypeOfDelegate(this,request);
-			case (int)Ast.JSInc.ASTTypes.Inc:
+			case JSConstants._Inc:
 				return new IncDelegate(this,request);
-			case (int)Ast.JSDec.ASTTypes.Dec:
+			case JSConstants._Dec:
 				return new DecDelegate(this,request);
-			case (int)Ast.JSPreDec.ASTTypes.PreDec:
+			case JSConstants._PreDec:
 				return new PreDecDelegate(this,request);
-			case (int)Ast.JSPreInc.ASTTypes.PreInc:
+			case JSConstants._PreInc:
 				return new PreIncDelegate(this,request);
-			case (int)Ast.JSNegate.ASTTypes.Negate:
+			case JSConstants._Negate:
 				return new NegateDelegate(this,request);
-			case (int)Ast.JSPositive.ASTTypes.Positive:
+			case JSConstants._Positive:
 				return new PositiveDelegate(this,request);
-			case (int)Ast.JSNot.ASTTypes.Not:
+			case JSConstants._Not:
 				return new NotDelegate(this,request);
-			case (int)Ast.JSBitNot.ASTTypes.BitNot:
+			case JSConstants._BitNot:
 				return new BitNotDelegate(this,request);
-			case (int)Ast.JSSpread.ASTTypes.Spread:
+			case JSConstants._Spread:
 				return new SpreadDelegate(this,request);
-			case (int)Ast.JSVarDeclarationKeyword.ASTTypes.VarDeclarationKeyword:
+			case JSConstants._VarDeclarationKeyword:
 				return new VarDeclarationKeywordDelegate(this,request);
-			case (int)Ast.JSVarDeclarator.ASTTypes.VarDeclarator:
+			case JSConstants._VarDeclarator:
 				return new VarDeclaratorDelegate(this,request);
-			case (int)Ast.JSVarInit.ASTTypes.VarInit:
+			case JSConstants._VarInit:
 				return new VarInitDelegate(this,request);
-			case (int)Ast.JSVarStat.ASTTypes.VarStat:
+			case JSConstants._VarStat:
 				return new VarStatDelegate(this,request);
-			case (int)Ast.JSVoidExpr.ASTTypes.VoidExpr:
+			case JSConstants._VoidExpr:
 				return new VoidExprDelegate(this,request);
-			case (int)Ast.JSWhile.ASTTypes.While:
+			case JSConstants._While:
 				return new WhileDelegate(this,request);
-			case (int)Ast.JSWith.ASTTypes.With:
+			case JSConstants._With:
 				return new WithDelegate(this,request);
-			case (int)Ast.JSYieldStat.ASTTypes.YieldStat:
+			case JSConstants._YieldStat:
 				return new YieldStatDelegate(this,request);
 			// Any JS node kind without a case above ends here. A new kind added to the AST needs
 			// its own case and delegate class, or the first request for it throws.
@@ -642,8 +642,7 @@ private partial class CommaExprDelegate : AstDelegate<Ast.JSCommaExpr, TContext>
 	/// each family hook passes the node up to its broader parent's hook, so a subclass can override
 	/// at whichever level it needs.
 	/// </summary>
-	[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.EXPR,
-											VisitorRequest.OnEnter)]
+	[DelegateRequest(0, 118, VisitorRequest.EnterNode)]
 protected virtual void EnterNodeExpr(JSExpr node,TContext ctx)
 {
 	// Expressions on entry fall back to the Compound hook. Overriding EnterNodeCompound therefore
@@ -654,8 +653,7 @@ protected virtual void EnterNodeExpr(JSExpr node,TContext ctx)
 /// <summary>
 /// Exit for expressions mirrors entry and falls back to ExitNodeCompound.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.EXPR,
-											VisitorRequest.OnExit)]
+[DelegateRequest(0, 118, VisitorRequest.ExitNode)]
 protected virtual void ExitNodeExpr(JSExpr node, TContext ctx)
 {
 	ExitNodeCompound(node, ctx);
@@ -665,36 +663,31 @@ protected virtual void ExitNodeExpr(JSExpr node, TContext ctx)
 /// For-loop families sit under statements, so the chain is BaseFor, then Stat, then Compound.
 /// Overriding VisitStat therefore changes for-loops too, unless VisitBaseFor is overridden itself.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS,JSCommonAstType.BASEFOR,
-											VisitorRequest.OnVisit)]
+[DelegateRequest(0, 119, VisitorRequest.Visit)]
 protected virtual void VisitBaseFor(JSBaseFor node, TContext ctx)
 {
 	VisitStat(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.BASEFOR,
-											VisitorRequest.OnBeforeChildren)]
+[DelegateRequest(0, 119, VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenBaseFor(JSBaseFor node, TContext ctx)
 {
 	BeforeChildrenStat(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.BASEFOR,
-											VisitorRequest.OnAfterChildren)]
+[DelegateRequest(0, 119, VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenBaseFor(JSBaseFor node, TContext ctx)
 {
 	AfterChildrenStat(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.BASEFOR,
-											VisitorRequest.OnEnter)]
+[DelegateRequest(0, 119, VisitorRequest.EnterNode)]
 protected virtual void EnterNodeBaseFor(JSBaseFor node, TContext ctx)
 {
 	EnterNodeStat(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.BASEFOR,
-											VisitorRequest.OnExit)]
+[DelegateRequest(0, 119, VisitorRequest.ExitNode)]
 protected virtual void ExitNodeBaseFor(JSBaseFor node, TContext ctx)
 {
 	ExitNodeStat(node, ctx);
@@ -703,40 +696,35 @@ protected virtual void ExitNodeBaseFor(JSBaseFor node, TContext ctx)
 /// <summary>
 /// Property assignments skip any intermediate family and go straight to the Compound hooks.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS,JSCommonAstType.PROPERTYASSIGNMENT,
-											VisitorRequest.OnVisit)]
+[DelegateRequest(0, 120, VisitorRequest.Visit)]
 protected virtual void VisitPropertyAssignment(JSPropertyAssignment node,
 TContext ctx)
 {
 	VisitCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.PROPERTYASSIGNMENT,
-											VisitorRequest.OnBeforeChildren)]
+[DelegateRequest(0, 120, VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenPropertyAssignment(
 					JSPropertyAssignment node, TContext ctx)
 {
 	BeforeChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.PROPERTYASSIGNMENT,
-											VisitorRequest.OnAfterChildren)]
+[DelegateRequest(0, 120, VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenPropertyAssignment(
 					JSPropertyAssignment node, TContext ctx)
 {
 	AfterChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.PROPERTYASSIGNMENT,
-											VisitorRequest.OnEnter)]
+[DelegateRequest(0, 120, VisitorRequest.EnterNode)]
 protected virtual void EnterNodePropertyAssignment(JSPropertyAssignment node,
 						TContext ctx)
 {
 	EnterNodeCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.PROPERTYASSIGNMENT,
-											VisitorRequest.OnExit)]
+[DelegateRequest(0, 120, VisitorRequest.ExitNode)]
 protected virtual void ExitNodePropertyAssignment(
 				JSPropertyAssignment node, TContext ctx)
 {
@@ -747,36 +735,31 @@ protected virtual void ExitNodePropertyAssignment(
 /// The statement family is the middle level. BaseFor forwards here, and this level forwards to
 /// Compound.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.STAT,
-											VisitorRequest.OnVisit)]
+[DelegateRequest(0, 121, VisitorRequest.Visit)]
 protected virtual void VisitStat(JSStat node, TContext ctx)
 {
 	VisitCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.STAT,
-											VisitorRequest.OnBeforeChildren)]
+[DelegateRequest(0, 121, VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenStat(JSStat node, TContext ctx)
 {
 	BeforeChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.STAT,
-											VisitorRequest.OnAfterChildren)]
+[DelegateRequest(0, 121, VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenStat(JSStat node, TContext ctx)
 {
 	AfterChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.STAT,
-											VisitorRequest.OnEnter)]
+[DelegateRequest(0, 121, VisitorRequest.EnterNode)]
 protected virtual void EnterNodeStat(JSStat node, TContext ctx)
 {
 	EnterNodeCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.STAT,
-											VisitorRequest.OnExit)]
+[DelegateRequest(0, 121, VisitorRequest.ExitNode)]
 protected virtual void ExitNodeStat(JSStat node, TContext ctx)
 {
 	ExitNodeCompound(node, ctx);
@@ -785,36 +768,31 @@ protected virtual void ExitNodeStat(JSStat node, TContext ctx)
 /// <summary>
 /// Switch labels go straight to Compound.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS,JSCommonAstType.SWITCHLABEL,
-											VisitorRequest.OnVisit)]
+[DelegateRequest(0, 122, VisitorRequest.Visit)]
 protected virtual void VisitSwitchLabel(JSSwitchLabel node, TContext ctx)
 {
 	VisitCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.SWITCHLABEL,
-											VisitorRequest.OnBeforeChildren)]
+[DelegateRequest(0, 122, VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenSwitchLabel(JSSwitchLabel node, TContext ctx)
 {
 	BeforeChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.SWITCHLABEL,
-											VisitorRequest.OnAfterChildren)]
+[DelegateRequest(0, 122, VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenSwitchLabel(JSSwitchLabel node, TContext ctx)
 {
 	AfterChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.SWITCHLABEL,
-											VisitorRequest.OnEnter)]
+[DelegateRequest(0, 122, VisitorRequest.EnterNode)]
 protected virtual void EnterNodeSwitchLabel(JSSwitchLabel node, TContext ctx)
 {
 	EnterNodeCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.SWITCHLABEL,
-											VisitorRequest.OnExit)]
+[DelegateRequest(0, 122, VisitorRequest.ExitNode)]
 protected virtual void ExitNodeSwitchLabel(JSSwitchLabel node, TContext ctx)
 {
 	ExitNodeCompound(node, ctx);
@@ -823,40 +801,35 @@ protected virtual void ExitNodeSwitchLabel(JSSwitchLabel node, TContext ctx)
 /// <summary>
 /// Interpolated content inside template literals goes straight to Compound.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS,JSCommonAstType.INTERPOLATEDCONTENT,
-											VisitorRequest.OnVisit)]
+[DelegateRequest(0, 123, VisitorRequest.Visit)]
 protected virtual void VisitInterpolatedContent(
 			JSInterpolatedContent node, TContext ctx)
 {
 	VisitCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.INTERPOLATEDCONTENT,
-											VisitorRequest.OnBeforeChildren)]
+[DelegateRequest(0, 123, VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenInterpolatedContent(
 			JSInterpolatedContent node, TContext ctx)
 {
 	BeforeChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.INTERPOLATEDCONTENT,
-											VisitorRequest.OnAfterChildren)]
+[DelegateRequest(0, 123, VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenInterpolatedContent(
 			JSInterpolatedContent node, TContext ctx)
 {
 	AfterChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.INTERPOLATEDCONTENT,
-											VisitorRequest.OnEnter)]
+[DelegateRequest(0, 123, VisitorRequest.EnterNode)]
 protected virtual void EnterNodeInterpolatedContent(
 			JSInterpolatedContent node, TContext ctx)
 {
 	EnterNodeCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.INTERPOLATEDCONTENT,
-											VisitorRequest.OnExit)]
+[DelegateRequest(0, 123, VisitorRequest.ExitNode)]
 protected virtual void ExitNodeInterpolatedContent(
 			JSInterpolatedContent node, TContext ctx)
 {
@@ -868,36 +841,31 @@ protected virtual void ExitNodeInterpolatedContent(
 /// in this file; VisitExpr, BeforeChildrenExpr and AfterChildrenExpr are reached through the same
 /// name pattern.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS,JSCommonAstType.BASEUNARYEXPR,
-											VisitorRequest.OnVisit)]
+[DelegateRequest(0, 124, VisitorRequest.Visit)]
 protected virtual void VisitUnaryExpr(JSUnaryExpr node, TContext ctx)
 {
 	VisitExpr(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.BASEUNARYEXPR,
-											VisitorRequest.OnBeforeChildren)]
+[DelegateRequest(0, 124, VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenUnaryExpr(JSUnaryExpr node, TContext ctx)
 {
 	BeforeChildrenExpr(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.BASEUNARYEXPR,
-											VisitorRequest.OnAfterChildren)]
+[DelegateRequest(0, 124, VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenUnaryExpr(JSUnaryExpr node, TContext ctx)
 {
 	AfterChildrenExpr(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.BASEUNARYEXPR,
-											VisitorRequest.OnEnter)]
+[DelegateRequest(0, 124, VisitorRequest.EnterNode)]
 protected virtual void EnterNodeUnaryExpr(JSUnaryExpr node, TContext ctx)
 {
 	EnterNodeExpr(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.BASEUNARYEXPR,
-											VisitorRequest.OnExit)]
+[DelegateRequest(0, 124, VisitorRequest.ExitNode)]
 protected virtual void ExitNodeUnaryExpr(JSUnaryExpr node, TContext ctx)
 {
 	ExitNodeExpr(node, ctx);
@@ -907,40 +875,35 @@ protected virtual void ExitNodeUnaryExpr(JSUnaryExpr node, TContext ctx)
 /// Operator unary expressions form the deepest chain here: OperatorUnaryExpr, then UnaryExpr, then
 /// Expr, then Compound. An override at any level cuts off the levels above it unless it calls base.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.OPERATORUNARYEXPR,
-											VisitorRequest.OnVisit)]
+[DelegateRequest(0, 125, VisitorRequest.Visit)]
 protected virtual void VisitOperatorUnaryExpr(JSOperatorUnaryExpr node,
 						TContext ctx)
 {
 	VisitUnaryExpr(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.OPERATORUNARYEXPR,
-											VisitorRequest.OnBeforeChildren)]
+[DelegateRequest(0, 125, VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenOperatorUnaryExpr(
 				JSOperatorUnaryExpr node, TContext ctx)
 {
 	BeforeChildrenUnaryExpr(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.OPERATORUNARYEXPR,
-											VisitorRequest.OnAfterChildren)]
+[DelegateRequest(0, 125, VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenOperatorUnaryExpr(
 				JSOperatorUnaryExpr node, TContext ctx)
 {
 	AfterChildrenUnaryExpr(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.OPERATORUNARYEXPR,
-											VisitorRequest.OnEnter)]
+[DelegateRequest(0, 125, VisitorRequest.EnterNode)]
 protected virtual void EnterNodeOperatorUnaryExpr(
 				JSOperatorUnaryExpr node, TContext ctx)
 {
 	EnterNodeUnaryExpr(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.OPERATORUNARYEXPR,
-											VisitorRequest.OnExit)]
+[DelegateRequest(0, 125, VisitorRequest.ExitNode)]
 protected virtual void ExitNodeOperatorUnaryExpr(
 			JSOperatorUnaryExpr node, TContext ctx)
 {
@@ -950,36 +913,31 @@ protected virtual void ExitNodeOperatorUnaryExpr(
 /// <summary>
 /// Variable declarations go straight to Compound.
 /// </summary>
-[DelegateRequest(JSLanguageExtent.JS,JSCommonAstType.VARDECL,
-											VisitorRequest.OnVisit)]
+[DelegateRequest(0, 126, VisitorRequest.Visit)]
 protected virtual void VisitVarDecl(JSVarDecl node, TContext ctx)
 {
 	VisitCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.VARDECL,
-											VisitorRequest.OnBeforeChildren)]
+[DelegateRequest(0, 126, VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenVarDecl(JSVarDecl node, TContext ctx)
 {
 	BeforeChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.VARDECL,
-											VisitorRequest.OnAfterChildren)]
+[DelegateRequest(0, 126, VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenVarDecl(JSVarDecl node, TContext ctx)
 {
 	AfterChildrenCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.VARDECL,
-											VisitorRequest.OnEnter)]
+[DelegateRequest(0, 126, VisitorRequest.EnterNode)]
 protected virtual void EnterNodeVarDecl(JSVarDecl node, TContext ctx)
 {
 	EnterNodeCompound(node, ctx);
 }
 
-[DelegateRequest(JSLanguageExtent.JS, JSCommonAstType.VARDECL,
-										VisitorRequest.OnExit)]
+[DelegateRequest(0, 126, VisitorRequest.ExitNode)]
 protected virtual void ExitNodeVarDecl(JSVarDecl node, TContext ctx)
 {
 	ExitNodeCompound(node, ctx);

@@ -1,11 +1,8 @@
-using Zenletia.Common.CST;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 
 namespace Zenletia.JavaScript.AST
 {
-    using CSTDomain = JSCSTDomain;
-    using ASTDomain = JSASTDomain;
 
     /// This class declares the visitor delegates for the JavaScript AST language structures.
     public abstract partial class JSDelegateProvider<TContext> : DelegateProviderBase<TContext>{

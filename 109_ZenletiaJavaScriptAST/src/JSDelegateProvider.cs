@@ -30,22 +30,22 @@ namespace Zenletia.JavaScript.AST
         {
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAccessorKind(JSAccessorKind node, TContext ctx)
         {
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAccessorKind(JSAccessorKind node, TContext ctx)
         {
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAccessorKind(JSAccessorKind node, TContext ctx)
         {
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAccessorKind(JSAccessorKind node, TContext ctx)
         {
         }
@@ -65,7 +65,7 @@ namespace Zenletia.JavaScript.AST
             VisitArgumentList(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 0, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 0, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenArgList(JSArgList node, TContext ctx)
         {
             // The Before and After hooks bracket the children of a node, and the Enter and Exit
@@ -74,19 +74,19 @@ namespace Zenletia.JavaScript.AST
             BeforeChildrenArgumentList(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 0, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 0, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenArgList(JSArgList node, TContext ctx)
         {
             AfterChildrenArgumentList(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 0, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 0, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeArgList(JSArgList node, TContext ctx)
         {
             EnterNodeArgumentList(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 0, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 0, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArgList(JSArgList node, TContext ctx)
         {
             ExitNodeArgumentList(node, ctx);
@@ -101,7 +101,7 @@ namespace Zenletia.JavaScript.AST
             VisitExpr(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 1, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 1, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenArrayLiteral(JSArrayLiteral node, TContext ctx)
         {
             // If an override of a specific hook does not call the general hook it replaces, the
@@ -110,19 +110,19 @@ namespace Zenletia.JavaScript.AST
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 1, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 1, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenArrayLiteral(JSArrayLiteral node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 1, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 1, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeArrayLiteral(JSArrayLiteral node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 1, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 1, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArrayLiteral(JSArrayLiteral node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -134,25 +134,25 @@ namespace Zenletia.JavaScript.AST
             VisitExpr(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 2, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 2, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenArrowFunction(JSArrowFunction node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 2, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 2, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenArrowFunction(JSArrowFunction node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 2, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 2, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeArrowFunction(JSArrowFunction node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 2, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 2, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArrowFunction(JSArrowFunction node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -168,25 +168,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation1<JSAsgOperator>(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 3, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 3, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAssign(JSAssign node, TContext ctx)
         {
             BeforeChildrenBinaryOperation1<JSAsgOperator>(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 3, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 3, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAssign(JSAssign node, TContext ctx)
         {
             AfterChildrenBinaryOperation1<JSAsgOperator>(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 3, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 3, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAssign(JSAssign node, TContext ctx)
         {
             EnterNodeBinaryOperation1<JSAsgOperator>(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 3, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 3, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAssign(JSAssign node, TContext ctx)
         {
             ExitNodeBinaryOperation1<JSAsgOperator>(node, ctx);
@@ -205,25 +205,25 @@ namespace Zenletia.JavaScript.AST
             VisitOperator(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAsgOperator(JSAsgOperator node, TContext ctx)
         {
             BeforeChildrenOperator(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAsgOperator(JSAsgOperator node, TContext ctx)
         {
             AfterChildrenOperator(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsgOperator(JSAsgOperator node, TContext ctx)
         {
             EnterNodeOperator(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsgOperator(JSAsgOperator node, TContext ctx)
         {
             ExitNodeOperator(node, ctx);
@@ -238,25 +238,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 4, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 4, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCommaExpr(JSCommaExpr node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 4, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 4, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCommaExpr(JSCommaExpr node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 4, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 4, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCommaExpr(JSCommaExpr node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 4, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 4, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCommaExpr(JSCommaExpr node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -270,25 +270,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 5, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 5, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMult(JSMult node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 5, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 5, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMult(JSMult node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 5, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 5, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMult(JSMult node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 5, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 5, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMult(JSMult node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -300,25 +300,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 6, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 6, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDiv(JSDiv node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 6, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 6, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDiv(JSDiv node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 6, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 6, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDiv(JSDiv node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 6, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 6, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDiv(JSDiv node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -330,25 +330,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 7, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 7, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMod(JSMod node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 7, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 7, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMod(JSMod node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 7, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 7, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMod(JSMod node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 7, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 7, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMod(JSMod node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -360,25 +360,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 8, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 8, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlus(JSPlus node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 8, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 8, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlus(JSPlus node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 8, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 8, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlus(JSPlus node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 8, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 8, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlus(JSPlus node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -390,25 +390,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 9, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 9, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMinus(JSMinus node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 9, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 9, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMinus(JSMinus node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 9, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 9, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMinus(JSMinus node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 9, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 9, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMinus(JSMinus node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -423,25 +423,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 10, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 10, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLeftShift(JSLeftShift node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 10, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 10, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLeftShift(JSLeftShift node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 10, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 10, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLeftShift(JSLeftShift node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 10, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 10, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLeftShift(JSLeftShift node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -453,25 +453,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 11, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 11, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRightShift(JSRightShift node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 11, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 11, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRightShift(JSRightShift node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 11, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 11, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRightShift(JSRightShift node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 11, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 11, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRightShift(JSRightShift node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -483,25 +483,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 12, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 12, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnsignedRightShift(JSUnsignedRightShift node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 12, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 12, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnsignedRightShift(JSUnsignedRightShift node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 12, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 12, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnsignedRightShift(JSUnsignedRightShift node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 12, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 12, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnsignedRightShift(JSUnsignedRightShift node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -515,25 +515,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 13, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 13, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGt(JSGt node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 13, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 13, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGt(JSGt node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 13, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 13, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGt(JSGt node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 13, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 13, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGt(JSGt node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -545,25 +545,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 14, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 14, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGtEq(JSGtEq node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 14, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 14, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGtEq(JSGtEq node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 14, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 14, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGtEq(JSGtEq node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 14, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 14, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGtEq(JSGtEq node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -575,25 +575,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 15, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 15, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLt(JSLt node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 15, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 15, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLt(JSLt node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 15, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 15, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLt(JSLt node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 15, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 15, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLt(JSLt node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -605,25 +605,25 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 16, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 16, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLtEq(JSLtEq node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 16, Zenletia.Common.Visitor.VisitorRequest.After)]
+        [DelegateProviderBase.DelegateRequest(0, 16, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLtEq(JSLtEq node, TContext ctx)
         {
             AfterChildrenBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 16, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateProviderBase.DelegateRequest(0, 16, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLtEq(JSLtEq node, TContext ctx)
         {
             EnterNodeBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 16, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateProviderBase.DelegateRequest(0, 16, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLtEq(JSLtEq node, TContext ctx)
         {
             ExitNodeBinaryOperation(node, ctx);
@@ -637,7 +637,7 @@ namespace Zenletia.JavaScript.AST
             VisitBinaryOperation(node, ctx);
         }
 
-        [DelegateProviderBase.DelegateRequest(0, 17, Zenletia.Common.Visitor.VisitorRequest.Before)]
+        [DelegateProviderBase.DelegateRequest(0, 17, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEql(JSEql node, TContext ctx)
         {
             BeforeChildrenBinaryOperation(node, ctx);

@@ -138,20 +138,20 @@ namespace Zenletia.JavaScript.AST
         /// Each section holds exactly one case label; more labels need the underlying overload.
         /// </summary>
         public static JSSwitchSection SwitchSection(this JSEmit js, JSExpr label, params JSStat[] stats)
-            => js.SwitchSection(new[] { js.Case(label) }, stats);
+            => js.SwitchSection(Sequence.Create<JSSwitchLabel>(js.Case(label)), Sequence.Create(stats));
 
         public static JSSwitchSection DefaultSwitchSection(this JSEmit js, params JSStat[] stats)
-            => js.SwitchSection(new[] { js.DefaultCase() }, stats);
+            => js.SwitchSection(Sequence.Create<JSSwitchLabel>(js.DefaultCase()), Sequence.Create(stats));
 
         /// <summary>
         /// The loop head declares exactly one variable, initialized to initValue, with the Var
         /// keyword.
         /// </summary>
         public static JSForVar ForVar(this JSEmit js, JSIdent iterationVar, JSExpr initValue, JSExpr condition, JSExpr increment, JSStat body)
-            => js.ForVar(VarDeclarationKeyword.Var, body, new[] { js.VarDeclarator(iterationVar, js.VarInit(initValue)) }, condition, increment);
+            => js.ForVar(VarDeclarationKeyword.Var, body, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator(iterationVar, js.VarInit(initValue))), condition, increment);
 
         public static JSForVar ForVar(this JSEmit js, VarDeclarationKeyword varDeclarationKeyword, JSIdent iterationVar, JSExpr initValue, JSExpr condition, JSExpr increment, JSStat body)
-           => js.ForVar(varDeclarationKeyword, body, new[] { js.VarDeclarator(iterationVar, js.VarInit(initValue)) }, condition, increment);
+           => js.ForVar(varDeclarationKeyword, body, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator(iterationVar, js.VarInit(initValue))), condition, increment);
 
         public static JSForVar ForVar(this JSEmit js, JSStat body, Sequence<JSVarDecl, JSComma> initDeclarators = null, JSExpr condition = null, JSExpr increment = null, Comments comments = default(Comments))
             => js.ForVar(VarDeclarationKeyword.Var, body, initDeclarators, condition, increment, comments);

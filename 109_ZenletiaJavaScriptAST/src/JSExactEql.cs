@@ -172,6 +172,7 @@ namespace Zenletia.JavaScript.AST
                 /// </summary>
                 [ExcludeFromCodeCoverage]
           protected override JSBinaryOperation CopyBinaryOperation(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource) => Copy(left, right, trackerTokenSource);
+          protected override JSBinaryOperation<JSOperator> CopyBinaryOperationʾ1(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource) => Copy(left, right, trackerTokenSource);
     
                 /// <summary>
                 /// A null argument keeps the current operand, so Copy() with no arguments

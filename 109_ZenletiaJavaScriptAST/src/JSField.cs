@@ -36,6 +36,12 @@ namespace Zenletia.JavaScript.AST
             return true;
         }
 
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal JSField(Option<JSKeyword> @static, JSPropertyName name, Option<JSVarInit> init, Option<JSPunctuator> semicolon) : this(MemberValidation(name) ? @static : default, name, init, semicolon, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal JSField(Option<JSKeyword> @static, JSPropertyName name, Option<JSVarInit> init, Option<JSPunctuator> semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? @static : default, name, init, semicolon) { }
+
         protected JSField(Option<JSKeyword> @static, JSPropertyName name, Option<JSVarInit> init, Option<JSPunctuator> semicolon, int __filler)
             : base(semicolon, 0)
         {

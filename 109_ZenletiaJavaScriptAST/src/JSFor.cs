@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 #pragma warning disable 1591
@@ -209,7 +209,7 @@ namespace Zenletia.JavaScript.AST
         {
             // A null nullable argument keeps the current member. Passing a present Option that
             // holds no value clears that part instead, so "keep" and "remove" are different calls.
-            var rvalue  = JSEmit.Instance.CreateFor(For:For, Lpar:Lpar, Init:init.HasValue?init.Value:Init, Semicolon1:Semicolon1, Condition:condition.HasValue?condition.Value:Condition, Semicolon2:Semicolon2, Increment:increment.HasValue?increment.Value:Increment, Rpar:Rpar, Body:body ?? Body);
+            var rvalue  = JSEmit.Instance.CreateFor(For, Lpar, init.HasValue?init.Value:Init, Semicolon1, condition.HasValue?condition.Value:Condition, Semicolon2, increment.HasValue?increment.Value:Increment, Rpar, body ?? Body);
 			// The copy is recorded so that trackers can relate it to this node.
 			TrackCopy(rvalue, trackerTokenSource);
 			return rvalue;
@@ -220,7 +220,7 @@ namespace Zenletia.JavaScript.AST
         {
                 // Every member, tokens included, goes through the replacer, so a rewrite may swap
                 // any part, not only the expressions.
-                return JSEmit.Instance.CreateFor(For:ctx.Apply(For), Lpar:ctx.Apply(Lpar), Init:ctx.Apply(Init), Semicolon1:ctx.Apply(Semicolon1), Condition:ctx.Apply(Condition), Semicolon2:ctx.Apply(Semicolon2), Increment:ctx.Apply(Increment), Rpar:ctx.Apply(Rpar), Body:ctx.Apply(Body));
+                return JSEmit.Instance.CreateFor(ctx.Apply(For), ctx.Apply(Lpar), ctx.Apply(Init), ctx.Apply(Semicolon1), ctx.Apply(Condition), ctx.Apply(Semicolon2), ctx.Apply(Increment), ctx.Apply(Rpar), ctx.Apply(Body));
         }
 
         [ExcludeFromCodeCoverage]

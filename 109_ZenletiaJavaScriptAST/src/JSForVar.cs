@@ -1,11 +1,10 @@
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Definitions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 
 namespace Zenletia.JavaScript.AST
 {

@@ -1,5 +1,5 @@
 using System.ComponentModel.Composition;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 
 namespace Zenletia.JavaScript.AST;

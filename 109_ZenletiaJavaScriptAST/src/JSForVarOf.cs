@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System;
-using Zenletia.Common.AST.Attributes;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Tools = Zenletia.Common.Tools;
@@ -173,7 +172,7 @@ namespace Zenletia.JavaScript.AST
 		/// kept as it is.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		protected override JSBaseFor CopyBaseFor (JSStat body, Tools.ICopyTrackerTokenSource trackerTokenSource)
+		protected override JSBaseFor CopyBaseFor (JSStat body, Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
 		{
 			return Copy (body: body, trackerTokenSource: trackerTokenSource);
 		}
@@ -184,7 +183,7 @@ namespace Zenletia.JavaScript.AST
 		/// are always reused from this node.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public JSForVarOf Copy(VarDeclarationKeyword? varDeclarationKeyword = null, JSVarDecl iterationVar = null, JSExpr collectionExpr = null, JSStat body = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+		public JSForVarOf Copy(VarDeclarationKeyword? varDeclarationKeyword = null, JSVarDecl iterationVar = null, JSExpr collectionExpr = null, JSStat body = null, Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			JSForVarOf copy = JSEmit.Instance.CreateForVarOf(this.For, this.Lpar,
 			    varDeclarationKeyword == null ? this.VarDeclarationKeyword : JSEmit.Instance.VarDeclarationKeyword(varDeclarationKeyword.Value),
@@ -197,7 +196,7 @@ namespace Zenletia.JavaScript.AST
 		}
 
 		[ExcludeFromCodeCoverage]
-		protected override Compound Replace(Tools.ReplacerContext ctx) =>
+		protected override Compound Replace(Common.Tools.ReplacerContext ctx) =>
 			JSEmit.Instance.CreateForVarOf(ctx.Apply(this.For), ctx.Apply(this.Lpar), ctx.Apply(this.VarDeclarationKeyword), 
 			    ctx.Apply(this.IterationVar), ctx.Apply(this.Of), ctx.Apply(this.CollectionExpr), ctx.Apply(this.Rpar), ctx.Apply(this.Body));
 

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
-using Zenletia.JavaScript.Code;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.JavaScript.Code;
-using Zenletia.Common.Localization;
 
 namespace Zenletia.JavaScript.AST
 {

@@ -108,7 +108,6 @@ namespace Zenletia.JavaScript.AST
         [ExcludeFromCodeCoverage]
         public static Factory<JSInterpolatedExpression, Builder> Factory => factory ?? (factory = new NodeFactory());
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -158,7 +157,6 @@ namespace Zenletia.JavaScript.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637602146692102300L;
 
         #endregion Serializers
@@ -208,7 +206,6 @@ namespace Zenletia.JavaScript.AST
             [ExcludeFromCodeCoverage]
             public MemberProxy<JSExpr> GetExprSlot() => CreateMemberProxy(this, exprAccessor ?? (exprAccessor = new MemberAccessor<JSExpr, Builder>(GetExprMember)));
 
-            [ExcludeFromCodeCoverage]
             private static MemberAccessor<JSExpr, Builder> exprAccessor;
 
             [ExcludeFromCodeCoverage]

@@ -109,7 +109,6 @@ namespace Zenletia.JavaScript.AST
         [ExcludeFromCodeCoverage]
         public static Factory<JSInterpolatedText, Builder> Factory => factory ?? (factory = new NodeFactory());
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -155,7 +154,6 @@ namespace Zenletia.JavaScript.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637602130715811854L;
 
         #endregion Serializers

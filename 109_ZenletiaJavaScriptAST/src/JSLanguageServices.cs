@@ -24,7 +24,7 @@ namespace Zenletia.JavaScript.AST
         /// Commented-out tree text uses "//" as both the start and the alternative start. The end
         /// is null because a line comment ends at the end of the line and has no closing mark.
         /// </summary>
-        protected override (string start, string startAlt, string end) InitCommentedAstMarks() => ("//", "//", null);
+        protected override (string, string, string) InitCommentedAstMarks() => ("//", "//", null);
 
         /// <summary>
         /// Both '\r' and '\n' count as line ends. Because checkForCrLf is set, a "\r\n" pair is
@@ -747,6 +747,9 @@ namespace Zenletia.JavaScript.AST
         /// The instance is assigned before Init runs, so the registration in Init happens after
         /// Instance already exists. Both run once, on first use of the type.
         /// </summary>
+        public static JSLanguageServices Instance;
+        internal static Zenletia.Common.Nil InitToken;
+
         static JSLanguageServices() 
         {
             Instance = new JSLanguageServices();

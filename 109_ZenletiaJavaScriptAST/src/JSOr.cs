@@ -96,6 +96,7 @@ namespace Zenletia.JavaScript.AST
             /// </summary>
             [ExcludeFromCodeCoverage]
             protected override JSBinaryOperation CopyBinaryOperation(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource)=> Copy(left, right,trackerTokenSource);
+            protected override JSBinaryOperation<JSOperator> CopyBinaryOperationʾ1(JSExpr left, JSExpr right, ICopyTrackerTokenSource trackerTokenSource)=> Copy(left, right,trackerTokenSource);
             [ExcludeFromCodeCoverage]
             public JSOr Copy(JSExpr left = null, JSExpr right = null, ICopyTrackerTokenSource trackerTokenSource = null)
             {

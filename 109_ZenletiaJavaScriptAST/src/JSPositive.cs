@@ -195,7 +195,7 @@ namespace Zenletia.JavaScript.AST
 
             public override int TypeId { get { return JSConstants.Positive; } }
 
-            Member<JSExpr> expr = new Member<JSExpr>("Expr");
+            Member<JSExpr> expr = new Member<JSExpr>();
             public JSExpr Expr
             {
                 get { return expr.Value; }

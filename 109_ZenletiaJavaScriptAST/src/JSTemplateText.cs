@@ -97,7 +97,6 @@ namespace Zenletia.JavaScript.AST
         [ExcludeFromCodeCoverage]
         protected override int NodeIndex => nodeIndex;
 
-        [ExcludeFromCodeCoverage]
         private static readonly int nodeIndex = Atom.GetNodeIndex();
 
         #region Serializer

@@ -83,7 +83,6 @@ return Precedence.Atomic;
         [ExcludeFromCodeCoverage]
         public static Factory<JSThis, Builder> Factory => factory ?? (factory = new NodeFactory());
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -129,7 +128,6 @@ return Precedence.Atomic;
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 635931956090415239L;
 
         #endregion Serializers

@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
 
-using Zenletia.Common.Validation;
 
 using System;
 
-using Zenletia.Common.Modifiers;
 
 using System.Linq.Expressions;
 
@@ -14,7 +12,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 
 
-using Zenletia.Common.CoreAST;
 
 using Zenletia.Common;
 

@@ -232,7 +232,7 @@ namespace Zenletia.JavaScript.AST {
           // A null Name makes creation throw ArgumentNullException, which is turned into the
           // builder's missing-member error.
           try {
-            return JSEmit.Instance.VarDeclarator(
+            return JSEmit.Instance.CreateVarDeclarator(
               name
               , init.Builder == null ? init.Value : Option.New<JSVarInit>(init.Builder.Build())
             );

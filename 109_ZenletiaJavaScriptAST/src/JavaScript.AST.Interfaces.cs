@@ -1,8 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.QualifiedName;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST.Extensions.Expressions;
 using Zenletia.Common.Tools;
 
 namespace Zenletia.JavaScript.AST

@@ -39,6 +39,12 @@ namespace Zenletia.JavaScript.AST
 			return true;
 		}
 
+		[ExcludeFromCodeCoverage]
+		internal JSMethod(Option<JSKeyword> @static, Option<JSKeyword> @async, JSIdent name, JSParamList @params, JSBlock body, Option<JSPunctuator> semicolon) : this(MemberValidation(name, @params, body) ? @static : default, @async, name, @params, body, semicolon, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal JSMethod(Option<JSKeyword> @static, Option<JSKeyword> @async, JSIdent name, JSParamList @params, JSBlock body, Option<JSPunctuator> semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name, @params, body) ? @static : default, @async, name, @params, body, semicolon) { }
+
 		/// <summary>
 		/// Used by deserialization: takes members as read and skips MemberValidation. The unused
 		/// int only tells this overload apart from the others.

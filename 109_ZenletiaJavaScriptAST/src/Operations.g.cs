@@ -4,18 +4,15 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Internal;
 using StreamCallback = System.Action<System.IO.Stream>;
 namespace Zenletia.JavaScript.AST
 {
 #line 1 "AST/Operations.t4"
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.JavaScript.AST;
 using Zenletia.Common.Text;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Parsing;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Services;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.Transact.Sql.Ast

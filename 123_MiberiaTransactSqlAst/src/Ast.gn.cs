@@ -3,24 +3,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
-using Zenletia.Common.AST.Cached;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using boolean = System.Boolean;
-using CE = Zenletia.Common.AST.Compound.CompoundExtensions;
-using LNI = Zenletia.Common.AST.Node.LocationNodeInfo;
-using N = Zenletia.Common.AST.Node;
-using NET = Zenletia.Common.AST.Node.ErrorTokenNodeInfo;
-using NFT = Zenletia.Common.AST.Node.FloatTokenNodeInfo;
-using NIT = Zenletia.Common.AST.Node.IntTokenNodeInfo;
-using NLT = Zenletia.Common.AST.Node.LongTokenNodeInfo;
-using NO = Zenletia.Common.AST.Node.NodeOption;
-using NS = Zenletia.Common.AST.Node.StringTokenNodeInfo;
-using NT = Zenletia.Common.AST.Node.TokenNodeInfo;
-using NTO = Zenletia.Common.AST.Node.TokenOption;
 
 namespace Miberia.Transact.Sql.Ast
 {

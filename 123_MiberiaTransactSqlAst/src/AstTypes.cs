@@ -152,7 +152,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Only the enum kind is kept, not the keyword node. Building again emits a new
                     // keyword node.
-                    onOff = origin.OnOff.Kind;
+                    onOff = (Miberia.AnsiSql.AST.OnOffKeyword)origin.OnOff.Kind;
                 }
 
             }
@@ -371,7 +371,7 @@ namespace Miberia.Transact.Sql.Ast
             public void SetValueBuilder<TNode>(IAstBuilder<TNode> builder)where TNode : Miberia.AnsiSql.AST.SqlName
             {
                 // After this call, Value comes from the given builder when this builder is built.
-                SetBuilder(builder, ref value, this);
+                SetBuilder(builder, ref value);
             }
 
             public MemberProxy<Miberia.AnsiSql.AST.SqlName> GetValueSlot()

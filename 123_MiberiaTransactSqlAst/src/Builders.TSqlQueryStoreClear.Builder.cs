@@ -17,7 +17,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // All is set only when origin has ALL, so an origin without ALL leaves the
                     // flag null rather than false.
-                    if (((global::Zenletia.Common.AST.IOption)origin.All).HasValue)
+                    if (origin.All.HasValue)
                     {
                         this.all = new System.Nullable<bool>(origin.All.HasValue);
                     }

@@ -8,11 +8,6 @@ namespace Miberia.Transact.Sql.Ast
 {
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// A shared instance is used by the factory methods themselves, for example to create T-SQL
-        /// keywords and operators.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new TSqlEmit();
 
         #region InsertIntoValues
         [ExcludeFromCodeCoverage]
@@ -140,7 +135,7 @@ namespace Miberia.Transact.Sql.Ast
         /// FILESTREAM and both parentheses are always emitted around the directory-name pair.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public TSqlFilestreamWithOption FilestreamWithOption(TSqlKeywordEqualsExpr directoryName, TSqlRestoreRecoveryOption recoveryOption = null, Comments comments = null) => CreateFilestreamWithOption(Instance.Keyword(Transact.Sql.Ast.Keyword.Filestream, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.LParen, comments), directoryName, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.RParen, comments), Option.New(recoveryOption)); 
+        public TSqlFilestreamWithOption FilestreamWithOption(TSqlKeywordEqualsExpr directoryName, TSqlRestoreRecoveryOption recoveryOption = null, Comments comments = null) => CreateFilestreamWithOption(Instance.Keyword(Transact.Sql.Ast.Keyword.Filestream, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), directoryName, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments), Option.New(recoveryOption)); 
         [ExcludeFromCodeCoverage]
         internal TSqlFilestreamWithOption CreateFilestreamWithOption(TSqlKeyword filestream, SqlPunctuator lpar, TSqlKeywordEqualsExpr directoryName, SqlPunctuator rpar, Option<TSqlRestoreRecoveryOption>  recoveryOption) => new TSqlFilestreamWithOption(filestream, lpar, directoryName, rpar, recoveryOption); 
 
@@ -180,7 +175,8 @@ namespace Miberia.Transact.Sql.Ast
                 // position from, so the node is given a fresh LocationInfo explicitly; the other
                 // branch leaves location to the constructor. The repeated IsEmpty test has the
                 // same effect as a single one.
-                return new TSqlMoveToSequence(moveTo, recoveryOption, new LocationInfo());
+                LocationInfo locationInfo = new LocationInfo();
+                return new TSqlMoveToSequence(moveTo, recoveryOption, ref locationInfo);
             }
 
             return new TSqlMoveToSequence(moveTo, recoveryOption); 
@@ -216,7 +212,8 @@ namespace Miberia.Transact.Sql.Ast
                 // A body with neither a FROM device nor a WITH option has no children, so it gets
                 // an explicit empty LocationInfo; RestoreVerifyOnly relies on this when it builds
                 // an empty body by default.
-                return new TSqlRestoreBody(fromBackupDevice, withRestoreOption, new LocationInfo());
+                LocationInfo locationInfo = new LocationInfo();
+                return new TSqlRestoreBody(fromBackupDevice, withRestoreOption, ref locationInfo);
             }
 
             return new TSqlRestoreBody(fromBackupDevice, withRestoreOption); 
@@ -251,7 +248,8 @@ namespace Miberia.Transact.Sql.Ast
             {
                 // When the recovery option is absent the node has no children, so an explicit
                 // LocationInfo is passed rather than leaving the constructor to derive one.
-                return new TSqlRestoreOption(recoveryOption, new LocationInfo());
+                LocationInfo locationInfo = new LocationInfo();
+                return new TSqlRestoreOption(recoveryOption, ref locationInfo);
             }
 
             return new TSqlRestoreOption(recoveryOption); 

@@ -131,7 +131,7 @@ namespace Miberia.Transact.Sql.Ast
 
         #region Unique Key
 
-        public override long UniqueKey { get { return uniqueKey; } }
+        public long UniqueKey { get { return uniqueKey; } }
         /// <summary>
         /// Identifies this node type in serialized data; changing it makes data written earlier
         /// unreadable as this type.

@@ -121,7 +121,7 @@ namespace Miberia.Transact.Sql.Ast
 
         #region Unique Key
 
-        public override long UniqueKey { get { return uniqueKey; } }
+        public long UniqueKey { get { return uniqueKey; } }
         /// <summary>
         /// Identifies this node type in serialized data; it must stay stable for stored data to
         /// read back.
@@ -215,7 +215,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A default choice has Kind NONE and means "keep the current value", so a copy cannot
             // clear Value.
-            var result = TSqlEmit.Instance.CreateExternalFileFormatType(this.Format_Type, this.Equals, value.Kind == ChoiceKind.NONE ? this.Value : value);
+            var result = TSqlEmit.Instance.CreateExternalFileFormatType(this.Format_Type, this.Equals, value.Kind == ChoiceKind.None ? this.Value : value);
             base.TrackCopy(result, trackerTokenSource);
             return result;
         }

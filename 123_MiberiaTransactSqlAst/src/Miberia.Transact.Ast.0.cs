@@ -8,12 +8,8 @@ namespace Miberia.Transact.Sql.Ast
     using Zenletia.Common.Tools;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
-    using Miberia.AssessmentMode;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.Ast;
-    using Common.Script.Ast;
     using Snowflake.SnowConvert.Testbed.Contracts;
     public class TSqlOrderBulkOption : TSqlBulkOption
     {

@@ -79,6 +79,12 @@ namespace Miberia.Transact.Sql.Ast
 		/// </summary>
 		#region Constructors
 		[ExcludeFromCodeCoverage]
+		internal TSqlMergeStatement(Option<TSqlWithExprSequence> withCommonTableExpressions, SqlKeyword merge, Option<TSqlTopClause> topClause, Option<SqlKeyword> into, SqlMergeTarget target, Option<TSqlWithMergeHint> withMergeHint, Option<SqlAsCorrelationName> asCorrelationName, SqlKeyword @using, SqlMergeUsing mergeUsing, SqlKeyword on, SqlExpr searchCondition, Sequence<ISqlMergeMatchOperation> mergeOperation, Option<SqlOutputClause> outputClause, Option<TSqlOptionClause> optionClause) : this(withCommonTableExpressions, merge, topClause, into, target, withMergeHint, asCorrelationName, @using, mergeUsing, on, searchCondition, mergeOperation, outputClause, optionClause, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlMergeStatement(Option<TSqlWithExprSequence> withCommonTableExpressions, SqlKeyword merge, Option<TSqlTopClause> topClause, Option<SqlKeyword> into, SqlMergeTarget target, Option<TSqlWithMergeHint> withMergeHint, Option<SqlAsCorrelationName> asCorrelationName, SqlKeyword @using, SqlMergeUsing mergeUsing, SqlKeyword on, SqlExpr searchCondition, Sequence<ISqlMergeMatchOperation> mergeOperation, Option<SqlOutputClause> outputClause, Option<TSqlOptionClause> optionClause, ref LocationInfo locationInfo) : this(ref locationInfo, withCommonTableExpressions, merge, topClause, into, target, withMergeHint, asCorrelationName, @using, mergeUsing, on, searchCondition, mergeOperation, outputClause, optionClause) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TSqlMergeStatement(
 			  Option<TSqlWithExprSequence> withCommonTableExpressions
 			, SqlKeyword merge
@@ -322,7 +328,7 @@ namespace Miberia.Transact.Sql.Ast
 				  withCommonTableExpressions.HasValue? (Option<TSqlWithExprSequence>)withCommonTableExpressions.Value : this.WithCommonTableExpressions
 				, Merge
 				, topClause.HasValue? (Option<TSqlTopClause>)topClause.Value : this.TopClause
-				, into.HasValue? (into.Value == true? (Option<SqlKeyword>)(SqlKeyword)Keyword.Into : (Option<SqlKeyword>)Option.Empty) : this.Into
+				, into.HasValue? (into.Value == true? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Into : (Option<SqlKeyword>)Option.Empty) : this.Into
 				, target ?? this.Target
 				, withMergeHint.HasValue? (Option<TSqlWithMergeHint>)withMergeHint.Value : this.WithMergeHint
 				, asCorrelationName.HasValue? (Option<SqlAsCorrelationName>)asCorrelationName.Value : this.AsCorrelationName

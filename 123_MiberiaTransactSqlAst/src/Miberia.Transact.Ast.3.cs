@@ -10,7 +10,6 @@ namespace Miberia.Transact.Sql.Ast
     using global::System.Text;
     using global::Zenletia.Common;
     using global::Zenletia.Common.AST;
-    using global::Zenletia.Common.AST.Compound;
     using global::Zenletia.Common.Serialization;
     using global::Zenletia.Common.Tools;
     using global::Zenletia.Common.Visitor;

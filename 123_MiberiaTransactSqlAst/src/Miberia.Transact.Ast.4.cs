@@ -132,7 +132,7 @@ namespace Miberia.Transact.Sql.Ast {
 				// first, then the optional persist clause. Reordering either side breaks
 				// round-tripping. This uses the filler constructor, so a deserialized node skips
 				// MemberValidation.
-				return new Miberia.Transact.Sql.Ast.TSqlFullscanPersist(((Miberia.Transact.Sql.Ast.TSqlKeyword) (Zenletia.Common.Serialization.SerializerContextExtensionClass.Read(ctx))), Zenletia.Common.AST.Option<Miberia.Transact.Sql.Ast.TSqlPersistSamplePercent>.Read(ctx), 0);
+				return new Miberia.Transact.Sql.Ast.TSqlFullscanPersist(((Miberia.Transact.Sql.Ast.TSqlKeyword) (ctx.Read())), Zenletia.Common.AST.Option<Miberia.Transact.Sql.Ast.TSqlPersistSamplePercent>.Read(ctx), 0);
 			}
 		}
 		/// <summary>A node builder for the TSqlFullscanPersist class.</summary>
@@ -220,6 +220,12 @@ namespace Miberia.Transact.Sql.Ast {
 			}
 			return true;
 		}
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlPersistSamplePercent(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Miberia.Transact.Sql.Ast.TSqlKeyword persist_sample_percent, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.AnsiSql.AST.SqlOnOffKeyword keyword) : this(MemberValidation(persist_sample_percent, equal, keyword) ? comma : default, persist_sample_percent, equal, keyword, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlPersistSamplePercent(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Miberia.Transact.Sql.Ast.TSqlKeyword persist_sample_percent, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.AnsiSql.AST.SqlOnOffKeyword keyword, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(persist_sample_percent, equal, keyword) ? comma : default, persist_sample_percent, equal, keyword) { }
+
 		protected TSqlPersistSamplePercent(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Miberia.Transact.Sql.Ast.TSqlKeyword persist_sample_percent, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.AnsiSql.AST.SqlOnOffKeyword keyword, int __filler) : base(0) {
 			this.Comma = comma;
 			this.Persist_sample_percent = persist_sample_percent;
@@ -319,7 +325,7 @@ namespace Miberia.Transact.Sql.Ast {
 			protected override Miberia.Transact.Sql.Ast.TSqlPersistSamplePercent CreateObject(Zenletia.Common.Serialization.SerializerContext ctx) {
 				// Reads in WriteChildren order: optional comma, keyword, operator, then ON/OFF
 				// value. It uses the non-validating constructor.
-				return new Miberia.Transact.Sql.Ast.TSqlPersistSamplePercent(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Read(ctx), ((Miberia.Transact.Sql.Ast.TSqlKeyword) (Zenletia.Common.Serialization.SerializerContextExtensionClass.Read(ctx))), ((Miberia.AnsiSql.AST.SqlOperator) (Zenletia.Common.Serialization.SerializerContextExtensionClass.Read(ctx))), ((Miberia.AnsiSql.AST.SqlOnOffKeyword) (Zenletia.Common.Serialization.SerializerContextExtensionClass.Read(ctx))), 0);
+				return new Miberia.Transact.Sql.Ast.TSqlPersistSamplePercent(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Read(ctx), ((Miberia.Transact.Sql.Ast.TSqlKeyword) (ctx.Read())), ((Miberia.AnsiSql.AST.SqlOperator) (ctx.Read())), ((Miberia.AnsiSql.AST.SqlOnOffKeyword) (ctx.Read())), 0);
 			}
 		}
 		/// <summary>A node builder for the TSqlPersistSamplePercent class.</summary>
@@ -337,7 +343,7 @@ namespace Miberia.Transact.Sql.Ast {
 					}
 					// Only the ON/OFF kind is kept. The keyword's own node and its comments are
 					// not held by the builder.
-					this.keyword = origin.Keyword.Kind;
+					this.keyword = (Miberia.AnsiSql.AST.OnOffKeyword)origin.Keyword.Kind;
 				}
 			}
 			public override int TypeId {

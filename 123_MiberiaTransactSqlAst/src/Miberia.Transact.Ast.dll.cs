@@ -1,8 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Choice;
-using Zenletia.Common.AST.Extensions;
-using Zenletia.Common.AST.Sequences;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -37,6 +34,12 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
       throw new ArgumentNullException(paramName, "TSqlCheckColumnConstraint must not contain null members.");
     return true;
   }
+
+  [ExcludeFromCodeCoverage]
+  internal TSqlCheckColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlKeyword check, Option<TSqlNotForReplicationOption> notForReplication, Option<SqlCheckBody> body) : this(MemberValidation(check) ? nameDefinition : default, check, notForReplication, body, 0) { }
+
+  [ExcludeFromCodeCoverage]
+  internal TSqlCheckColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlKeyword check, Option<TSqlNotForReplicationOption> notForReplication, Option<SqlCheckBody> body, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(check) ? nameDefinition : default, check, notForReplication, body) { }
 
   [ExcludeFromCodeCoverage]
   protected TSqlCheckColumnConstraint(
@@ -208,6 +211,25 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
     /// </summary>
     public override long Key => 639276723842159250;
 
+    // Added: the first commit's serializer lacks WriteChildren; it writes the members in slot
+
+    // order, as CreateObject reads them back.
+
+    protected override void WriteChildren(TSqlCheckColumnConstraint node, SerializerContext ctx)
+
+    {
+
+      node.NameDefinition.Serialize(ctx);
+
+      ctx.Write(node.Check);
+
+      node.NotForReplication.Serialize(ctx);
+
+      node.Body.Serialize(ctx);
+
+    }
+
+
     protected override TSqlCheckColumnConstraint CreateObject(SerializerContext ctx)
     {
       // Members are read in slot order; this must match the order the serializer writes them, or
@@ -230,6 +252,18 @@ public class TSqlCheckColumnConstraint : SqlCheckColumnConstraint, ITSqlAst, glo
     private static BaseBuilder.MemberAccessor<SqlConstraintNameDefinition, TSqlCheckColumnConstraint.Builder> nameDefinitionAccessor;
     private static BaseBuilder.MemberAccessor<TSqlNotForReplicationOption, TSqlCheckColumnConstraint.Builder> notForReplicationAccessor;
     private static BaseBuilder.MemberAccessor<SqlCheckBody, TSqlCheckColumnConstraint.Builder> bodyAccessor;
+
+    // Added: the first commit's builder lacks its constructor; it takes the members of the node
+    // it edits.
+    public Builder(TSqlCheckColumnConstraint origin = null) : base(origin)
+    {
+      if (origin != null)
+      {
+        if (origin.NameDefinition.HasValue) nameDefinition.Value = origin.NameDefinition.Value;
+        if (origin.NotForReplication.HasValue) notForReplication.Value = origin.NotForReplication.Value;
+        if (origin.Body.HasValue) body.Value = origin.Body.Value;
+      }
+    }
 
     public override int TypeId => TSqlConstants.CheckColumnConstraint;
 

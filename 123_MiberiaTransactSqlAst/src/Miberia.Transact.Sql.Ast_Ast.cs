@@ -6,13 +6,11 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Languages.Sql;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.Testbed.Contracts;
-using Snowflake.SnowConvert.Testbed.Contracts.Validation;
 using Miberia.Transact.Sql.Ast;
 namespace Miberia.Transact.Sql.Ast {
 	public class TSqlExecuteAtBody: SqlExecuteBody, ITSqlAst, 

@@ -7,11 +7,7 @@ using Zenletia.Common.Tools;
 
 using AltDataType = Miberia.AnsiSql.AST.SqlDataType;
 using AltDeleteFrom = Miberia.AnsiSql.AST.SqlDelete;
-using AltInsertInto = Miberia.AnsiSql.AST.SqlInsert;
 using AltQueryStatement = Miberia.AnsiSql.AST.SqlQuery;
-using AltSimpleName = Miberia.AnsiSql.AST.SqlIdentifier;
-using AltStatement = Miberia.AnsiSql.AST.SqlStmt;
-using AltValueList = Miberia.AnsiSql.AST.SqlValuesList;
 
 
 namespace Miberia.Transact.Sql.Ast

@@ -1,8 +1,7 @@
 namespace Miberia.Transact.Sql.Ast
 {
 	using System.Diagnostics.CodeAnalysis;
-	using Zenletia.Common.Tools.DelegateProviderBase;
-	using Zenletia.Common.SQL.AST;
+	using static Zenletia.Common.Tools.DelegateProviderBase;
 	using Miberia.AnsiSql.AST;
 
 	/// <summary>
@@ -71,7 +70,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 244, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 244, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCreateTypeFromBody(TSqlCreateTypeFromBody node, TContext ctx)
 		{
 			// The enter chain climbs one level per call, so an override at any level sees every
@@ -87,7 +86,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 244, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 244, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCreateTypeFromBody(TSqlCreateTypeFromBody node, TContext ctx)
 		{
 			// Exit mirrors Enter. If an override drops the base call here but keeps it in Enter,
@@ -153,7 +152,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 245, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 245, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAllowEncryptedValue(TSqlAllowEncryptedValue node, TContext ctx)
 		{
 			// Entering this option counts as entering a LimitedOptionsList, the same path
@@ -169,7 +168,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 245, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 245, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAllowEncryptedValue(TSqlAllowEncryptedValue node, TContext ctx)
 		{
 			// Keep this in step with Enter so paired state kept at the LimitedOptionsList level
@@ -234,7 +233,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 246, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 246, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCreateUser(TSqlCreateUser node, TContext ctx)
 		{
 			// Enter for CREATE USER reaches the shared DataDefinitionLanguage enter hook, which
@@ -250,7 +249,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 246, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 246, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCreateUser(TSqlCreateUser node, TContext ctx)
 		{
 			// Exit must keep forwarding if Enter does, or DDL-level bookkeeping stays open for
@@ -314,7 +313,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 247, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 247, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDefaultLanguage(TSqlDefaultLanguage node, TContext ctx)
 		{
 			// Enter chain: DefaultLanguage, then LimitedOptionsList, then anything that hook
@@ -330,7 +329,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 247, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 247, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDefaultLanguage(TSqlDefaultLanguage node, TContext ctx)
 		{
 			// Keep this forwarding paired with the Enter call.
@@ -393,7 +392,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 248, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 248, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDefaultSchemaName(TSqlDefaultSchemaName node, TContext ctx)
 		{
 			// Enter reaches the LimitedOptionsList handler unless an override stops the chain.
@@ -408,7 +407,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 248, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 248, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDefaultSchemaName(TSqlDefaultSchemaName node, TContext ctx)
 		{
 			// Balanced with Enter; dropping only one side unbalances paired handling at the
@@ -471,7 +470,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 249, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 249, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeExternalProvider(TSqlExternalProvider node, TContext ctx)
 		{
 			// Enter climbs directly to Compound.
@@ -486,7 +485,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 249, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 249, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeExternalProvider(TSqlExternalProvider node, TContext ctx)
 		{
 			// Must stay paired with the Compound Enter call above.
@@ -547,7 +546,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 250, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 250, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeForOrFromLogin(TSqlForOrFromLogin node, TContext ctx)
 		{
 			// Enter forwards to the Compound hook.
@@ -562,7 +561,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 250, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 250, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeForOrFromLogin(TSqlForOrFromLogin node, TContext ctx)
 		{
 			// Kept paired with the Enter forwarding.
@@ -624,7 +623,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 251, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 251, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithLimitedOptions(TSqlWithLimitedOptions node, TContext ctx)
 		{
 			// Enter forwards directly to Compound.
@@ -639,7 +638,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 251, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 251, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithLimitedOptions(TSqlWithLimitedOptions node, TContext ctx)
 		{
 			// Paired with the Enter forwarding above.
@@ -700,7 +699,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 252, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 252, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithoutLogin(TSqlWithoutLogin node, TContext ctx)
 		{
 			// Enter forwards directly to Compound.
@@ -715,7 +714,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 252, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 252, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithoutLogin(TSqlWithoutLogin node, TContext ctx)
 		{
 			// Kept paired with the Enter forwarding.
@@ -777,7 +776,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 253, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 253, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOrAlter(TSqlOrAlter node, TContext ctx)
 		{
 			// Enter climbs to StartOption.
@@ -792,7 +791,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 253, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 253, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOrAlter(TSqlOrAlter node, TContext ctx)
 		{
 			// Paired with the StartOption Enter call.
@@ -853,7 +852,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 254, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 254, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeViewAttributeItem(TSqlViewAttributeItem node, TContext ctx)
 		{
 			// Enter forwards directly to Compound.
@@ -868,7 +867,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 254, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 254, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeViewAttributeItem(TSqlViewAttributeItem node, TContext ctx)
 		{
 			// Kept paired with the Enter forwarding.
@@ -930,7 +929,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 255, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 255, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeViewWithClause(TSqlViewWithClause node, TContext ctx)
 		{
 			// Enter climbs to ViewSpecification.
@@ -945,7 +944,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 255, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 255, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeViewWithClause(TSqlViewWithClause node, TContext ctx)
 		{
 			// Paired with the ViewSpecification Enter call.
@@ -1007,7 +1006,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 256, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 256, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCreateXmlSchemaCollection(TSqlCreateXmlSchemaCollection node, TContext ctx)
 		{
 			// Enter forwards to the DataDefinitionLanguage hook.
@@ -1022,7 +1021,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 256, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 256, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCreateXmlSchemaCollection(TSqlCreateXmlSchemaCollection node, TContext ctx)
 		{
 			// Paired with the DDL Enter call.
@@ -1075,7 +1074,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 257, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 257, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCursorDynamism(TSqlCursorDynamism node, TContext ctx)
 		{
 			// Enter forwards to CursorOption.
@@ -1088,7 +1087,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 257, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 257, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCursorDynamism(TSqlCursorDynamism node, TContext ctx)
 		{
 			// Paired with the CursorOption Enter call.
@@ -1141,7 +1140,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 258, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 258, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCursorForwardScroll(TSqlCursorForwardScroll node, TContext ctx)
 		{
 			// Enter forwards to CursorOption.
@@ -1154,7 +1153,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 258, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 258, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCursorForwardScroll(TSqlCursorForwardScroll node, TContext ctx)
 		{
 			// Paired with the Enter forwarding above.
@@ -1208,7 +1207,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 259, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 259, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCursorGlobal(TSqlCursorGlobal node, TContext ctx)
 		{
 			// Enter forwards to CursorLocalGlobal.
@@ -1221,7 +1220,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal after node children visits.
 		/// </summary>
-		[DelegateRequest(1, 259, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+		[DelegateRequest(1, 259, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCursorGlobal(TSqlCursorGlobal node, TContext ctx)
 		{
 			// Paired with the CursorLocalGlobal Enter call.
@@ -1275,7 +1274,7 @@ namespace Miberia.Transact.Sql.Ast
 		///
 		/// Called in traversal before node children visits.
 		/// </summary>
-		[DelegateRequest(1, 260, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+		[DelegateRequest(1, 260, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCursorLocal(TSqlCursorLocal node, TContext ctx)
 		{
 			// Enter forwards to CursorLocalGlobal, as for CursorGlobal.

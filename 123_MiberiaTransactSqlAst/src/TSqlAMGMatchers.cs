@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.Matching;using Zenletia.Common.AST;using Zenletia.Common.Tools.Conversion;using Zenletia.Common.CoreAST;using System;using System.Collections.Generic;using System.Text;namespace Miberia.Transact.Sql.Ast.AMG{
+using Zenletia.Common.Tools.Matching;using Zenletia.Common.AST;using System;using System.Collections.Generic;using System.Text;namespace Miberia.Transact.Sql.Ast.AMG{
 public abstract partial class MatcherProcessor:BaseMatcherProcessor{
 public partial class TSqlWithAppendMatcher:BaseTypeMatcher
 {

@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -50,7 +49,7 @@ namespace Miberia.Transact.Sql.Ast
         }
         [ExcludeFromCodeCoverage]
         protected TSqlAddDropCredential(TSqlAddDropKeyword keyword, TSqlKeyword credential, SqlName credentialName, int __filler = default)
-            : base(default)
+            : base(0)
         {
             Keyword = keyword;
             Credential = credential;

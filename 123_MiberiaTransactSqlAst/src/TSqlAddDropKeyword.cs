@@ -44,7 +44,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         public static implicit operator TSqlAddDropKeyword(TSqlAddDropKeywordEnum kind)
         {
-            return TSqlEmit.Instance.AddDropKeyword(kind, Comments.Empty);
+            return TSqlEmit.Instance.AddDropKeyword(kind, Comments.Empty());
         }
         
         /// <summary>

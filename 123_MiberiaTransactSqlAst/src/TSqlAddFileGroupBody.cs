@@ -52,6 +52,12 @@ namespace Miberia.Transact.Sql.Ast
         /// overload from the location-based one.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlAddFileGroupBody(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered, Miberia.AnsiSql.AST.SqlPunctuator lpar, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnNameElement, Miberia.AnsiSql.AST.SqlComma> columns, Miberia.AnsiSql.AST.SqlPunctuator rpar, Zenletia.Common.AST.Option<TSqlOnFileGroupDefault> filegroupDefault) : this(MemberValidation(lpar, columns, rpar) ? nonclustered : default, lpar, columns, rpar, filegroupDefault, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlAddFileGroupBody(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered, Miberia.AnsiSql.AST.SqlPunctuator lpar, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnNameElement, Miberia.AnsiSql.AST.SqlComma> columns, Miberia.AnsiSql.AST.SqlPunctuator rpar, Zenletia.Common.AST.Option<TSqlOnFileGroupDefault> filegroupDefault, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, columns, rpar) ? nonclustered : default, lpar, columns, rpar, filegroupDefault) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlAddFileGroupBody(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered, Miberia.AnsiSql.AST.SqlPunctuator lpar, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnNameElement, Miberia.AnsiSql.AST.SqlComma> columns, Miberia.AnsiSql.AST.SqlPunctuator rpar, Zenletia.Common.AST.Option<TSqlOnFileGroupDefault> filegroupDefault, int __filler)
           : base(0)
         {

@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
-using Zenletia.Common.Introspection;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast {

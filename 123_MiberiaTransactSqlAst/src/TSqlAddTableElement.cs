@@ -49,6 +49,12 @@ namespace Miberia.Transact.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TSqlAddTableElement(Option<TSqlWithCheckNoCheck> withCheckNoCheck, SqlKeyword @add, Option<SqlKeyword> column, Option<SqlPunctuator> lpar, Sequence<SqlAddColumnElement, SqlComma> elements, Option<SqlPunctuator> rpar) : this(withCheckNoCheck, @add, column, lpar, elements, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlAddTableElement(Option<TSqlWithCheckNoCheck> withCheckNoCheck, SqlKeyword @add, Option<SqlKeyword> column, Option<SqlPunctuator> lpar, Sequence<SqlAddColumnElement, SqlComma> elements, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, withCheckNoCheck, @add, column, lpar, elements, rpar) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TSqlAddTableElement(Option<TSqlWithCheckNoCheck> withCheckNoCheck, SqlKeyword @add, Option<SqlKeyword> column, Option<SqlPunctuator> lpar, Sequence<SqlAddColumnElement, SqlComma> elements, Option<SqlPunctuator> rpar, int __filler)
 			: base(@add, column, lpar, elements, rpar, 0)
 		{
@@ -152,19 +158,19 @@ namespace Miberia.Transact.Sql.Ast
 			{
 				// True inserts a fresh COLUMN keyword, false removes it and null keeps the current
 				// token; Lpar and Rpar below follow the same three-way rule.
-				newColumn = column.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.COLUMN : Option.Empty;
+				newColumn = column.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : Option.Empty;
 			}
 
 			Option<SqlPunctuator> newLpar = Lpar;
 			if (lpar.HasValue)
 			{
-				newLpar = lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPAR : Option.Empty;
+				newLpar = lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty;
 			}
 
 			Option<SqlPunctuator> newRpar = Rpar;
 			if (rpar.HasValue)
 			{
-				newRpar = rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPAR : Option.Empty;
+				newRpar = rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty;
 			}
 
 			// Add is always reused from this node, and a null elements argument keeps the current

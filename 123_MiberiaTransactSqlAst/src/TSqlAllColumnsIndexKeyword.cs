@@ -43,7 +43,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         public static implicit operator TSqlAllColumnsIndexKeyword(TSqlAllColumnsIndex kind)
         {
-            return TSqlEmit.Instance.AllColumnsIndexKeyword(kind, Comments.Empty);
+            return TSqlEmit.Instance.AllColumnsIndexKeyword(kind, Comments.Empty());
         }
         
         /// <summary>

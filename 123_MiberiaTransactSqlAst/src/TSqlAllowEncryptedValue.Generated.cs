@@ -108,7 +108,6 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 3;
-        [ExcludeFromCodeCoverage]
         private static Factory<TSqlAllowEncryptedValue, Builder> factory;
         /// <summary>
         /// Lazy, unsynchronized creation; a race at most builds an extra NodeFactory.
@@ -201,7 +200,7 @@ namespace Miberia.Transact.Sql.Ast
                     {
                         // Assumes the origin's OnOrOff is non-null; an error-node origin would
                         // throw here.
-                        onOrOff = origin.OnOrOff.Kind;
+                        onOrOff = (OnOffKeyword)origin.OnOrOff.Kind;
                     }
                 }
             }

@@ -144,7 +144,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             var result = TSqlEmit.Instance.CreateAlterColumnDefinition(
                 alterModify: alterModify == null ? this.AlterModify : alterModify,
-                column: column == null ? this.Column : column == true ? (SqlKeyword)Keyword.COLUMN : (Option<SqlKeyword>)Option.Empty,
+                column: column == null ? this.Column : column == true ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : (Option<SqlKeyword>)Option.Empty,
                 columnName: columnName ?? this.ColumnName,
                 alterColumnAction: alterColumnAction ?? this.AlterColumnAction,
                 online: online == null ? this.Online : online.Value

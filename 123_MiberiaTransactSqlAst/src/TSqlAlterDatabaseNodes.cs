@@ -44,8 +44,8 @@ namespace Miberia.Transact.Sql.Ast
         }
     }
 
-    [Category("Statement", unsupported: false)]
-    [GrammarElement("ALTER DATABASE", visible: true, unsupported: false)]
+    [Category("Statement", false)]
+    [GrammarElement("ALTER DATABASE", true, false)]
     public partial class TSqlAlterDatabaseStatement { }
 
     /*

@@ -43,7 +43,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         public static implicit operator TSqlAlterDatabaseScopedKeyword(TSqlAlterDatabaseScopedEnum kind)
         {
-            return TSqlEmit.Instance.AlterDatabaseScopedKeyword(kind, Comments.Empty);
+            return TSqlEmit.Instance.AlterDatabaseScopedKeyword(kind, Comments.Empty());
         }
         
         /// <summary>

@@ -190,7 +190,7 @@ namespace Miberia.Transact.Sql.Ast
         #region IAst.Copy.
         [ExcludeFromCodeCoverage]
         public TSqlAlterIndex Copy(Option<SqlName>? indexName = null, bool? all = null, SqlName objectName = null, ISqlAlterStatementAction action = null, ICopyTrackerTokenSource trackerTokenSource = null)
-        { TSqlAlterIndex copy = TSqlEmit.Instance.CreateAlterIndex(Alter, Index, indexName.HasValue ? indexName.Value : IndexName, all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.All : Option.Empty : All, On, objectName ?? ObjectName, action ?? Action);
+        { TSqlAlterIndex copy = TSqlEmit.Instance.CreateAlterIndex(Alter, Index, indexName.HasValue ? indexName.Value : IndexName, all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.All : Option.Empty : All, On, objectName ?? ObjectName, action ?? Action);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -51,7 +51,7 @@ public class TSqlAlterLoginStatement : SqlDataDefinitionLanguage , ITSqlAst , IS
 
         public ISqlName GetName() => LoginName;
 
-        public ElementKind GetElementKind() => ElementKind.TSqlAlterLoginStatement;
+        public ElementKind GetElementKind() => ElementKind.AlterLogin;
 
 
         #region Constructors

@@ -17,9 +17,7 @@ namespace Miberia.Transact.Sql.Ast{
     using Atom = Zenletia.Common.AST.Atom;
     using Bool = System.Boolean;
     using BaseBuilder = Zenletia.Common.AST.BaseBuilder;
-    using Factory = Zenletia.Common.AST.Factory;
     using FactoryAttribute = Zenletia.Common.AST.FactoryAttribute;
-    using FactoryBase = Zenletia.Common.AST.FactoryBase;
     using Hash = System.Int32;
     using IAst = Zenletia.Common.AST.IAst;
     using ILocatable = Zenletia.Common.AST.ILocatable;
@@ -27,26 +25,13 @@ namespace Miberia.Transact.Sql.Ast{
     using Int64 = System.Int64;
     using LanguageServices = Zenletia.Common.AST.LanguageServices;
     using LocationInfo = Zenletia.Common.AST.LocationInfo;
-    using Map = Zenletia.Common.AST.Map;
     using NonterminalKey = System.Int32;
     using Nil = Zenletia.Common.Nil;
-    using NoneToken = Zenletia.Common.NoneToken;
     using NotSupportedException = System.NotSupportedException;
-    using Queue = Zenletia.Common.Utils.Queue;
     using Sequence = Zenletia.Common.AST.Sequence;
-    using Stack = Zenletia.Common.Utils.Stack;
     using String = System.String;
     using StringBuilder = System.Text.StringBuilder;
-    using Symbol = Zenletia.Common.AST.Symbol;
-    using Token = Zenletia.Common.AST.Token;
-    using VisitResult = Zenletia.Common.Visitor.VisitResult;
-    using Visitor = Zenletia.Common.Visitor.Visitor;
-    using WhiteSpaceFragment = Zenletia.Common.AST.WhiteSpaceFragment;
-    using IBuilderFactory = Zenletia.Common.AST.IBuilderFactory;
-    using IAstBuilder = Zenletia.Common.AST.IAstBuilder;
     using Compound = Zenletia.Common.AST.Compound;
-    using CompoundBuilder = Zenletia.Common.AST.CompoundBuilder;
-    using CompoundSerializer = Zenletia.Common.AST.Compound.CompoundSerializer;
     
     ///<summary>
     ///Represents a AST node for alter partition function.
@@ -145,15 +130,15 @@ namespace Miberia.Transact.Sql.Ast{
             // and RangeOption have no default and throw, so every node built here has a name and a
             // range option.
             if (alter == null)
-                alter = new SqlKeyword(0);
+                alter = SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter);
             if (partition == null)
-                partition = new SqlKeyword(0);
+                partition = SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition);
             if (function == null)
-                function = new SqlKeyword(0);
+                function = SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function);
             if (name == null)
                 throw new global::System.ArgumentNullException("name");
             if (agumentList == null)
-                agumentList = new SqlArgumentList(0);
+                agumentList = SqlEmit.Instance.ArgumentList();
             if (rangeOption == null)
                 throw new global::System.ArgumentNullException("rangeOption");
             this.Alter = alter;
@@ -180,15 +165,15 @@ namespace Miberia.Transact.Sql.Ast{
             // Same defaulting rules as the non-located constructor. The two bodies must stay in
             // step so a node has the same members whether or not location info is supplied.
             if (alter == null)
-                alter = new SqlKeyword(0);
+                alter = SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter);
             if (partition == null)
-                partition = new SqlKeyword(0);
+                partition = SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition);
             if (function == null)
-                function = new SqlKeyword(0);
+                function = SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function);
             if (name == null)
                 throw new global::System.ArgumentNullException("name");
             if (agumentList == null)
-                agumentList = new SqlArgumentList(0);
+                agumentList = SqlEmit.Instance.ArgumentList();
             if (rangeOption == null)
                 throw new global::System.ArgumentNullException("rangeOption");
             this.Alter = alter;

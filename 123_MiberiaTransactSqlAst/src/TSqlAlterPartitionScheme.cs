@@ -2,7 +2,6 @@ namespace Miberia.Transact.Sql.Ast
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CodeAnalysis;
     using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;

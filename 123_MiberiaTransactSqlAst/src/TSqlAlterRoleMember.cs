@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Transact.Sql.Ast

@@ -341,6 +341,12 @@ public class TSqlCheckConstraintAction : SqlAlterTableAction
     }
 
     [ExcludeFromCodeCoverage]
+    internal TSqlCheckConstraintAction(Option<TSqlWithCheckNoCheck> withCheckNoCheck, TSqlCheckNoCheckKeyword checkNoCheck, SqlKeyword constraint, Choice<SqlKeyword, TSqlNameSequence> allOrNames) : this(MemberValidation(checkNoCheck, constraint, allOrNames) ? withCheckNoCheck : default, checkNoCheck, constraint, allOrNames, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlCheckConstraintAction(Option<TSqlWithCheckNoCheck> withCheckNoCheck, TSqlCheckNoCheckKeyword checkNoCheck, SqlKeyword constraint, Choice<SqlKeyword, TSqlNameSequence> allOrNames, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(checkNoCheck, constraint, allOrNames) ? withCheckNoCheck : default, checkNoCheck, constraint, allOrNames) { }
+
+    [ExcludeFromCodeCoverage]
     protected TSqlCheckConstraintAction(Option<TSqlWithCheckNoCheck> withCheckNoCheck, TSqlCheckNoCheckKeyword checkNoCheck, SqlKeyword constraint, Choice<SqlKeyword, TSqlNameSequence> allOrNames, int __filler)
         : base(0)
     {

@@ -3,13 +3,10 @@ using System.CodeDom.Compiler;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Assessment.AssessmentMode;
 
@@ -126,7 +123,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			TSqlAssemblyFile copy = TSqlEmit.Instance.CreateAssemblyFile(
 				source ?? this.Source,
-				aas.HasValue ? (aas.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.AS : (Option<Miberia.AnsiSql.AST.SqlKeyword>)Option.Empty) : this.Aas,
+				aas.HasValue ? (aas.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : (Option<Miberia.AnsiSql.AST.SqlKeyword>)Option.Empty) : this.Aas,
 				fileName.HasValue ? fileName.Value : this.FileName);
 			this.TrackCopy(copy, trackerTokenSource);
 			return copy;
@@ -284,7 +281,7 @@ namespace Miberia.Transact.Sql.Ast
 				try
 				{
 					return 
-					TSqlEmit.Instance.AssemblyFile(source: this.source.GetValue(), aas: this.aas, fileName: this.fileName.GetValue(Option.New), comments: this.Comments);
+					TSqlEmit.Instance.AssemblyFile(source: this.source.GetValue(), aas: this.aas, fileName: this.fileName.GetValue(), comments: this.Comments);
 				}
 				catch (ArgumentNullException e)
 				{

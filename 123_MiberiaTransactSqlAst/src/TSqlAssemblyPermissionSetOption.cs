@@ -3,13 +3,10 @@ using System.CodeDom.Compiler;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Assessment.AssessmentMode;
 

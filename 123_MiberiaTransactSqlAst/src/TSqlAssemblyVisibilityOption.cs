@@ -229,7 +229,7 @@ public class TSqlAssemblyVisibilityOption : TSqlCompound, ITSqlAssemblyOption
             // changed.
             if ((origin != null)) {
                 // Type: OnOffKeyword 
-                this.onOff = (OnOffKeyword)(OnOffKeywordHelper.GetValue(((SqlKeyword)(origin.OnOff))));
+                this.onOff = (OnOffKeyword)(((SqlKeyword)(origin.OnOff)).Kind);
             }
         }
         

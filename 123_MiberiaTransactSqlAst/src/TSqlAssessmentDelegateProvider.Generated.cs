@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Transact.Sql.Ast
@@ -13,7 +13,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// Any override of EnterNodeCompound in this class or a subclass is skipped for this
 			/// node kind, unlike kinds that call the compound hook without the prefix.
 			/// </summary>
-			[DelegateRequest(Order = 87, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(87, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeWithAlterLoginOption(TSqlWithAlterLoginOption node, TContext ctx)
 			{
 				base.EnterNodeCompound(node, ctx);
@@ -24,7 +24,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// sees this node. Keep it paired with the enter hook above so enter and exit handling
 			/// stay symmetric.
 			/// </summary>
-			[DelegateRequest(Order = 87, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(87, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeWithAlterLoginOption(TSqlWithAlterLoginOption node, TContext ctx)
 			{
 				base.ExitNodeCompound(node, ctx);
@@ -35,7 +35,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// children, enter and exit. Each hook only forwards to the matching hook of the more
 			/// general kind, so an override changes behaviour for this kind alone.
 			/// </summary>
-			[DelegateRequest(Order = 88, Request = VisitorRequest.Visit)]
+			[DelegateRequest(88, VisitorRequest.Visit)]
 			protected virtual void VisitAlterRoleMember(TSqlAlterRoleMember node, TContext ctx)
 			{
 				VisitCompound(node, ctx);
@@ -45,7 +45,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// Runs before the member's child nodes are walked. By default it defers to the
 			/// compound hook.
 			/// </summary>
-			[DelegateRequest(Order = 88, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(88, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAlterRoleMember(TSqlAlterRoleMember node, TContext ctx)
 			{
 				BeforeChildrenCompound(node, ctx);
@@ -54,19 +54,19 @@ namespace Miberia.Transact.Sql.Ast
 			/// <summary>
 			/// Runs after the child nodes; it defers to the compound hook unless overridden.
 			/// </summary>
-			[DelegateRequest(Order = 88, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(88, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAlterRoleMember(TSqlAlterRoleMember node, TContext ctx)
 			{
 				AfterChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 88, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(88, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAlterRoleMember(TSqlAlterRoleMember node, TContext ctx)
 			{
 				EnterNodeCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 88, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(88, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAlterRoleMember(TSqlAlterRoleMember node, TContext ctx)
 			{
 				ExitNodeCompound(node, ctx);
@@ -76,31 +76,31 @@ namespace Miberia.Transact.Sql.Ast
 			/// Same fallback pattern as the role member hooks: every hook defers to the matching
 			/// compound hook.
 			/// </summary>
-			[DelegateRequest(Order = 89, Request = VisitorRequest.Visit)]
+			[DelegateRequest(89, VisitorRequest.Visit)]
 			protected virtual void VisitAlterRoleWithName(TSqlAlterRoleWithName node, TContext ctx)
 			{
 				VisitCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 89, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(89, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAlterRoleWithName(TSqlAlterRoleWithName node, TContext ctx)
 			{
 				BeforeChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 89, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(89, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAlterRoleWithName(TSqlAlterRoleWithName node, TContext ctx)
 			{
 				AfterChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 89, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(89, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAlterRoleWithName(TSqlAlterRoleWithName node, TContext ctx)
 			{
 				EnterNodeCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 89, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(89, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAlterRoleWithName(TSqlAlterRoleWithName node, TContext ctx)
 			{
 				ExitNodeCompound(node, ctx);
@@ -110,61 +110,61 @@ namespace Miberia.Transact.Sql.Ast
 			/// The clustered, file group and non-clustered index bodies all fall back to the
 			/// add-index-body hooks. Overriding those covers all three at once.
 			/// </summary>
-			[DelegateRequest(Order = 90, Request = VisitorRequest.Visit)]
+			[DelegateRequest(90, VisitorRequest.Visit)]
 			protected virtual void VisitAddClusteredBody(TSqlAddClusteredBody node, TContext ctx)
 			{
 				VisitAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 90, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(90, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAddClusteredBody(TSqlAddClusteredBody node, TContext ctx)
 			{
 				BeforeChildrenAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 90, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(90, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAddClusteredBody(TSqlAddClusteredBody node, TContext ctx)
 			{
 				AfterChildrenAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 90, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(90, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAddClusteredBody(TSqlAddClusteredBody node, TContext ctx)
 			{
 				EnterNodeAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 90, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(90, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAddClusteredBody(TSqlAddClusteredBody node, TContext ctx)
 			{
 				ExitNodeAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 91, Request = VisitorRequest.Visit)]
+			[DelegateRequest(91, VisitorRequest.Visit)]
 			protected virtual void VisitAddFileGroupBody(TSqlAddFileGroupBody node, TContext ctx)
 			{
 				VisitAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 91, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(91, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAddFileGroupBody(TSqlAddFileGroupBody node, TContext ctx)
 			{
 				BeforeChildrenAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 91, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(91, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAddFileGroupBody(TSqlAddFileGroupBody node, TContext ctx)
 			{
 				AfterChildrenAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 91, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(91, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAddFileGroupBody(TSqlAddFileGroupBody node, TContext ctx)
 			{
 				EnterNodeAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 91, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(91, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAddFileGroupBody(TSqlAddFileGroupBody node, TContext ctx)
 			{
 				ExitNodeAddIndexBody(node, ctx);
@@ -174,61 +174,61 @@ namespace Miberia.Transact.Sql.Ast
 			/// The add-index clause is treated as an alter-table action. Logic shared by every such
 			/// action goes in the alter-table action hooks; logic for this clause alone goes here.
 			/// </summary>
-			[DelegateRequest(Order = 92, Request = VisitorRequest.Visit)]
+			[DelegateRequest(92, VisitorRequest.Visit)]
 			protected virtual void VisitAddIndexClause(TSqlAddIndexClause node, TContext ctx)
 			{
 				VisitAlterTableAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 92, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(92, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAddIndexClause(TSqlAddIndexClause node, TContext ctx)
 			{
 				BeforeChildrenAlterTableAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 92, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(92, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAddIndexClause(TSqlAddIndexClause node, TContext ctx)
 			{
 				AfterChildrenAlterTableAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 92, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(92, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAddIndexClause(TSqlAddIndexClause node, TContext ctx)
 			{
 				EnterNodeAlterTableAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 92, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(92, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAddIndexClause(TSqlAddIndexClause node, TContext ctx)
 			{
 				ExitNodeAlterTableAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 93, Request = VisitorRequest.Visit)]
+			[DelegateRequest(93, VisitorRequest.Visit)]
 			protected virtual void VisitAddNonClusteredBody(TSqlAddNonClusteredBody node, TContext ctx)
 			{
 				VisitAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 93, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(93, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAddNonClusteredBody(TSqlAddNonClusteredBody node, TContext ctx)
 			{
 				BeforeChildrenAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 93, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(93, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAddNonClusteredBody(TSqlAddNonClusteredBody node, TContext ctx)
 			{
 				AfterChildrenAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 93, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(93, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAddNonClusteredBody(TSqlAddNonClusteredBody node, TContext ctx)
 			{
 				EnterNodeAddIndexBody(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 93, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(93, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAddNonClusteredBody(TSqlAddNonClusteredBody node, TContext ctx)
 			{
 				ExitNodeAddIndexBody(node, ctx);
@@ -238,31 +238,31 @@ namespace Miberia.Transact.Sql.Ast
 			/// The bucket clause hooks default to the compound hooks. The hash-bucket variants do
 			/// not route through these.
 			/// </summary>
-			[DelegateRequest(Order = 94, Request = VisitorRequest.Visit)]
+			[DelegateRequest(94, VisitorRequest.Visit)]
 			protected virtual void VisitBucketClause(TSqlBucketClause node, TContext ctx)
 			{
 				VisitCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 94, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(94, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenBucketClause(TSqlBucketClause node, TContext ctx)
 			{
 				BeforeChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 94, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(94, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenBucketClause(TSqlBucketClause node, TContext ctx)
 			{
 				AfterChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 94, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(94, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeBucketClause(TSqlBucketClause node, TContext ctx)
 			{
 				EnterNodeCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 94, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(94, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeBucketClause(TSqlBucketClause node, TContext ctx)
 			{
 				ExitNodeCompound(node, ctx);
@@ -272,31 +272,31 @@ namespace Miberia.Transact.Sql.Ast
 			/// This clause falls back straight to the compound hooks; it does not pass through the
 			/// bucket clause hooks, so overriding the bucket clause hooks does not affect it.
 			/// </summary>
-			[DelegateRequest(Order = 95, Request = VisitorRequest.Visit)]
+			[DelegateRequest(95, VisitorRequest.Visit)]
 			protected virtual void VisitHashBucketClause(TSqlHashBucketClause node, TContext ctx)
 			{
 				VisitCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 95, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(95, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenHashBucketClause(TSqlHashBucketClause node, TContext ctx)
 			{
 				BeforeChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 95, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(95, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenHashBucketClause(TSqlHashBucketClause node, TContext ctx)
 			{
 				AfterChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 95, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(95, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeHashBucketClause(TSqlHashBucketClause node, TContext ctx)
 			{
 				EnterNodeCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 95, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(95, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeHashBucketClause(TSqlHashBucketClause node, TContext ctx)
 			{
 				ExitNodeCompound(node, ctx);
@@ -306,31 +306,31 @@ namespace Miberia.Transact.Sql.Ast
 			/// Base of the non-clustered hash-bucket clause chain. Whatever an override does here
 			/// also applies to that derived clause by default.
 			/// </summary>
-			[DelegateRequest(Order = 96, Request = VisitorRequest.Visit)]
+			[DelegateRequest(96, VisitorRequest.Visit)]
 			protected virtual void VisitNonClusteredClause(TSqlNonClusteredClause node, TContext ctx)
 			{
 				VisitCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 96, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(96, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenNonClusteredClause(TSqlNonClusteredClause node, TContext ctx)
 			{
 				BeforeChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 96, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(96, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenNonClusteredClause(TSqlNonClusteredClause node, TContext ctx)
 			{
 				AfterChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 96, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(96, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeNonClusteredClause(TSqlNonClusteredClause node, TContext ctx)
 			{
 				EnterNodeCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 96, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(96, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeNonClusteredClause(TSqlNonClusteredClause node, TContext ctx)
 			{
 				ExitNodeCompound(node, ctx);
@@ -341,31 +341,31 @@ namespace Miberia.Transact.Sql.Ast
 			/// not to the bucket or hash-bucket ones. An override of VisitNonClusteredClause
 			/// therefore also runs for this node unless this hook is overridden too.
 			/// </summary>
-			[DelegateRequest(Order = 97, Request = VisitorRequest.Visit)]
+			[DelegateRequest(97, VisitorRequest.Visit)]
 			protected virtual void VisitNonClusteredHashBucketClause(TSqlNonClusteredHashBucketClause node, TContext ctx)
 			{
 				VisitNonClusteredClause(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 97, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(97, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenNonClusteredHashBucketClause(TSqlNonClusteredHashBucketClause node, TContext ctx)
 			{
 				BeforeChildrenNonClusteredClause(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 97, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(97, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenNonClusteredHashBucketClause(TSqlNonClusteredHashBucketClause node, TContext ctx)
 			{
 				AfterChildrenNonClusteredClause(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 97, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(97, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeNonClusteredHashBucketClause(TSqlNonClusteredHashBucketClause node, TContext ctx)
 			{
 				EnterNodeNonClusteredClause(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 97, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(97, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeNonClusteredHashBucketClause(TSqlNonClusteredHashBucketClause node, TContext ctx)
 			{
 				ExitNodeNonClusteredClause(node, ctx);
@@ -376,31 +376,31 @@ namespace Miberia.Transact.Sql.Ast
 			/// alter-column action hooks. Override those for shared handling, or these for a single
 			/// kind.
 			/// </summary>
-			[DelegateRequest(Order = 98, Request = VisitorRequest.Visit)]
+			[DelegateRequest(98, VisitorRequest.Visit)]
 			protected virtual void VisitAlterColumnAddDropColumnMaskedOption(TSqlAlterColumnAddDropColumnMaskedOption node, TContext ctx)
 			{
 				VisitAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 98, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(98, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAlterColumnAddDropColumnMaskedOption(TSqlAlterColumnAddDropColumnMaskedOption node, TContext ctx)
 			{
 				BeforeChildrenAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 98, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(98, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAlterColumnAddDropColumnMaskedOption(TSqlAlterColumnAddDropColumnMaskedOption node, TContext ctx)
 			{
 				AfterChildrenAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 98, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(98, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAlterColumnAddDropColumnMaskedOption(TSqlAlterColumnAddDropColumnMaskedOption node, TContext ctx)
 			{
 				EnterNodeAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 98, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(98, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAlterColumnAddDropColumnMaskedOption(TSqlAlterColumnAddDropColumnMaskedOption node, TContext ctx)
 			{
 				ExitNodeAlterColumnAction(node, ctx);
@@ -409,31 +409,31 @@ namespace Miberia.Transact.Sql.Ast
 			/// <summary>
 			/// Falls back to the alter-column action hooks like the other alter-column kinds.
 			/// </summary>
-			[DelegateRequest(Order = 99, Request = VisitorRequest.Visit)]
+			[DelegateRequest(99, VisitorRequest.Visit)]
 			protected virtual void VisitAlterColumnAddDropColumnProperty(TSqlAlterColumnAddDropColumnProperty node, TContext ctx)
 			{
 				VisitAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 99, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(99, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAlterColumnAddDropColumnProperty(TSqlAlterColumnAddDropColumnProperty node, TContext ctx)
 			{
 				BeforeChildrenAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 99, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(99, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAlterColumnAddDropColumnProperty(TSqlAlterColumnAddDropColumnProperty node, TContext ctx)
 			{
 				AfterChildrenAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 99, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(99, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAlterColumnAddDropColumnProperty(TSqlAlterColumnAddDropColumnProperty node, TContext ctx)
 			{
 				EnterNodeAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 99, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(99, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAlterColumnAddDropColumnProperty(TSqlAlterColumnAddDropColumnProperty node, TContext ctx)
 			{
 				ExitNodeAlterColumnAction(node, ctx);
@@ -443,37 +443,37 @@ namespace Miberia.Transact.Sql.Ast
 			/// Data type changes share the alter-column action fallback. Override this hook to
 			/// treat them apart from other column alterations.
 			/// </summary>
-			[DelegateRequest(Order = 100, Request = VisitorRequest.Visit)]
+			[DelegateRequest(100, VisitorRequest.Visit)]
 			protected virtual void VisitAlterColumnDataType(TSqlAlterColumnDataType node, TContext ctx)
 			{
 				VisitAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 100, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(100, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAlterColumnDataType(TSqlAlterColumnDataType node, TContext ctx)
 			{
 				BeforeChildrenAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 100, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(100, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAlterColumnDataType(TSqlAlterColumnDataType node, TContext ctx)
 			{
 				AfterChildrenAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 100, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(100, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAlterColumnDataType(TSqlAlterColumnDataType node, TContext ctx)
 			{
 				EnterNodeAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 100, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(100, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAlterColumnDataType(TSqlAlterColumnDataType node, TContext ctx)
 			{
 				ExitNodeAlterColumnAction(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 101, Request = VisitorRequest.Visit)]
+			[DelegateRequest(101, VisitorRequest.Visit)]
 			protected virtual void VisitAlterColumnDefinition(TSqlAlterColumnDefinition node, TContext ctx)
 			{
 				base.VisitAlterColumnDefinition(node, ctx);
@@ -483,7 +483,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// Goes to the base definition hook for the same reason as the visit hook: without the
 			/// base prefix the call would resolve to this method again.
 			/// </summary>
-			[DelegateRequest(Order = 101, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(101, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenAlterColumnDefinition(TSqlAlterColumnDefinition node, TContext ctx)
 			{
 				base.BeforeChildrenAlterColumnDefinition(node, ctx);
@@ -493,7 +493,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// Must keep the base prefix; an unqualified call would resolve to this override and
 			/// recurse.
 			/// </summary>
-			[DelegateRequest(Order = 101, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(101, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenAlterColumnDefinition(TSqlAlterColumnDefinition node, TContext ctx)
 			{
 				base.AfterChildrenAlterColumnDefinition(node, ctx);
@@ -503,7 +503,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// Forwards to the ANSI SQL provider's hook of the same name; the base prefix prevents
 			/// self-recursion.
 			/// </summary>
-			[DelegateRequest(Order = 101, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(101, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeAlterColumnDefinition(TSqlAlterColumnDefinition node, TContext ctx)
 			{
 				base.EnterNodeAlterColumnDefinition(node, ctx);
@@ -513,7 +513,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// Same rule as the other definition hooks; the base prefix keeps the call out of this
 			/// method.
 			/// </summary>
-			[DelegateRequest(Order = 101, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(101, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeAlterColumnDefinition(TSqlAlterColumnDefinition node, TContext ctx)
 			{
 				base.ExitNodeAlterColumnDefinition(node, ctx);
@@ -524,31 +524,31 @@ namespace Miberia.Transact.Sql.Ast
 			/// of the compound hooks do not apply to it. To handle it, override these hooks
 			/// themselves.
 			/// </summary>
-			[DelegateRequest(Order = 102, Request = VisitorRequest.Visit)]
+			[DelegateRequest(102, VisitorRequest.Visit)]
 			protected virtual void VisitWithOnlineClause(TSqlWithOnlineClause node, TContext ctx)
 			{
 				base.VisitCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 102, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(102, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenWithOnlineClause(TSqlWithOnlineClause node, TContext ctx)
 			{
 				base.BeforeChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 102, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(102, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenWithOnlineClause(TSqlWithOnlineClause node, TContext ctx)
 			{
 				base.AfterChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 102, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(102, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeWithOnlineClause(TSqlWithOnlineClause node, TContext ctx)
 			{
 				base.EnterNodeCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 102, Request = VisitorRequest.ExitNode)]
+			[DelegateRequest(102, VisitorRequest.ExitNode)]
 			protected virtual void ExitNodeWithOnlineClause(TSqlWithOnlineClause node, TContext ctx)
 			{
 				base.ExitNodeCompound(node, ctx);
@@ -558,7 +558,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// The data deletion body defaults to the compound hooks without the base prefix, so
 			/// overrides of the compound hooks do apply to it.
 			/// </summary>
-			[DelegateRequest(Order = 103, Request = VisitorRequest.Visit)]
+			[DelegateRequest(103, VisitorRequest.Visit)]
 			protected virtual void VisitDataDeletionBody(TSqlDataDeletionBody node, TContext ctx)
 			{
 				VisitCompound(node, ctx);
@@ -567,13 +567,13 @@ namespace Miberia.Transact.Sql.Ast
 			/// <summary>
 			/// Runs before the deletion body's children; it defers to the compound hook.
 			/// </summary>
-			[DelegateRequest(Order = 103, Request = VisitorRequest.BeforeChildren)]
+			[DelegateRequest(103, VisitorRequest.BeforeChildren)]
 			protected virtual void BeforeChildrenDataDeletionBody(TSqlDataDeletionBody node, TContext ctx)
 			{
 				BeforeChildrenCompound(node, ctx);
 			}
 			
-			[DelegateRequest(Order = 103, Request = VisitorRequest.AfterChildren)]
+			[DelegateRequest(103, VisitorRequest.AfterChildren)]
 			protected virtual void AfterChildrenDataDeletionBody(TSqlDataDeletionBody node, TContext ctx)
 			{
 				AfterChildrenCompound(node, ctx);
@@ -583,7 +583,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// Enter hook for the deletion body. It defers to the compound enter hook, which is
 			/// resolved virtually.
 			/// </summary>
-			[DelegateRequest(Order = 103, Request = VisitorRequest.EnterNode)]
+			[DelegateRequest(103, VisitorRequest.EnterNode)]
 			protected virtual void EnterNodeDataDeletionBody(TSqlDataDeletionBody node, TContext ctx)
 			{
 				EnterNodeCompound(node, ctx);

@@ -6,9 +6,7 @@ using System.Linq;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Validation;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -220,7 +218,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			TSqlAtName replacement = TSqlEmit.Instance.CreateAtName(
 				((object) name != null) ? name : this.Name,
-				dot.HasValue ? dot.Value ? (Option< SqlOperator >)(SqlOperator)Operator.Dot : Option.Empty : this.Dot,
+				dot.HasValue ? dot.Value ? (Option< SqlOperator >)(SqlOperator)Miberia.AnsiSql.AST.Operator.Dot : Option.Empty : this.Dot,
 				rightName.HasValue ? rightName.Value : this.RightName
 				);
 			// Links the replacement to this node so copy tracking can map the old node to the new

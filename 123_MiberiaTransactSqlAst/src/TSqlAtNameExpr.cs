@@ -11,7 +11,7 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 
 /// <summary>Represents an instance of ``AtNameExpr``.</summary>
-[Category("Functions & Expressions", isAssessmentApplicable: true, isMicrosoftVerified: false)]
+[Category("Functions & Expressions", true, false)]
 public class TSqlAtNameExpr : SqlExprName, ITSqlAst, IDynamicGrammarElement
 {
     /// <summary>Specifies this node's ``Name`` slot.</summary>
@@ -37,7 +37,7 @@ public class TSqlAtNameExpr : SqlExprName, ITSqlAst, IDynamicGrammarElement
     {
         // Every name part is requested, but GetName only reads the BasicName bit, so the result is
         // the bare text, such as @@rowcount, in upper case.
-        var grammarElement = GetName(NameFormat.ExtendedName | NameFormat.WithSchema | NameFormat.WithServer | NameFormat.WithDatabase).ToUpper();
+        var grammarElement = GetName(NameFormat.Fullname).ToUpper();
         // Any name outside the list comes back as "IGNORE_GRAMMAR_ELEMENT", so assessment counts
         // only known system variables. For example, @@ROWCOUNT is reported, while @@FOO is
         // ignored.
@@ -49,7 +49,7 @@ public class TSqlAtNameExpr : SqlExprName, ITSqlAst, IDynamicGrammarElement
     {
         // Only the BasicName flag yields text; any format without it returns an empty string, so
         // qualified forms add nothing to the name.
-        return (format & NameFormat.BasicName) != 0 ? Name.Text : string.Empty;
+        return (format & NameFormat.Simple) != 0 ? Name.Text : string.Empty;
     }
 
     /// <summary>Returns the list of names that comprise this reference (in order).</summary> 

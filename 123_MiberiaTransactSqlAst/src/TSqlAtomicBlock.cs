@@ -33,6 +33,12 @@ namespace Miberia.Transact.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TSqlAtomicBlock(Option<SqlKeyword> atomic, Option<TSqlAtomicBlockWith> settings) : this(MemberValidation() ? atomic : default, settings, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlAtomicBlock(Option<SqlKeyword> atomic, Option<TSqlAtomicBlockWith> settings, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? atomic : default, settings) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlAtomicBlock(Option<SqlKeyword> atomic, Option<TSqlAtomicBlockWith> settings, int __filler) : base(0)
         {
             _ = InitToken;
@@ -117,7 +123,7 @@ namespace Miberia.Transact.Sql.Ast
             var nodeCopy = TSqlEmit.Instance.CreateAtomicBlock(
                 !atomic.HasValue
                     ? this.Atomic 
-                    : atomic.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Atomic : Option.Empty,
+                    : atomic.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Atomic : Option.Empty,
                 !settings.HasValue
                     ? this.Settings 
                     : settings.Value
@@ -277,7 +283,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     return this.Origin.Copy(
                         this.atomic,
-                        Option.New(GetMember(this.settings)),
+                        Option.New(this.settings.GetValue()),
                         trackerTokenSource: this.CopyTrackerToken
                     );
                 }
@@ -287,7 +293,7 @@ namespace Miberia.Transact.Sql.Ast
                     {
                         return TSqlEmit.Instance.AtomicBlock(
                             this.atomic, 
-                            GetMember(this.settings), 
+                            this.settings.GetValue(), 
                             this.Comments
                         );
                     }

@@ -17,7 +17,7 @@ using Miberia.AnsiSql.AST;
 /// parts are required.
 /// </summary>
 [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-public class TSqlAutoCleanup : TSqlCompound, ITSqlChangeTrackingOption {
+public class TSqlAutoCleanup : TSqlCompound, ITSqlChangeTrackingOption, ITSqlChangeTrackingOptionList {
   public readonly TSqlKeyword Auto_Cleanup;
   public readonly SqlOperator Equal;
   public readonly SqlOnOffKeyword Keyword;
@@ -179,7 +179,7 @@ public class TSqlAutoCleanup : TSqlCompound, ITSqlChangeTrackingOption {
     public Builder(TSqlAutoCleanup? origin = default) : base(origin) {
       if(origin is not null) {
         // Keeps only the ON/OFF kind; the token is rebuilt on Build.
-        this.keyword = ((SqlKeyword)origin.Keyword).Kind;
+        this.keyword = (OnOffKeyword)((SqlKeyword)origin.Keyword).Kind;
       }
     }
     #endregion

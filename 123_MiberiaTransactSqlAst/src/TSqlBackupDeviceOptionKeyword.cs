@@ -43,7 +43,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         public static implicit operator TSqlBackupDeviceOptionKeyword(TSqlBackupDeviceOption kind)
         {
-            return TSqlEmit.Instance.BackupDeviceOptionKeyword(kind, Comments.Empty);
+            return TSqlEmit.Instance.BackupDeviceOptionKeyword(kind, Comments.Empty());
         }
         
         /// <summary>

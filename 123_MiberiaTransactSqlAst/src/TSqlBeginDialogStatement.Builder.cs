@@ -174,8 +174,8 @@ public partial class TSqlBeginDialogStatement
                     serviceName: serviceName.GetValue(),
                     toService: toService.GetValue(),
                     conversation: conversation,
-                    onContract: AST::Option.New<TSqlOnContract>((onContract.Builder as AST::IBuilder<TSqlOnContract>)?.Build() ?? onContract.Value),
-                    beginDialogWith: AST::Option.New<TSqlBeginDialogWith>((beginDialogWith.Builder as AST::IBuilder<TSqlBeginDialogWith>)?.Build() ?? beginDialogWith.Value),
+                    onContract: (onContract.Builder as AST::IBuilder<TSqlOnContract>)?.Build() ?? onContract.Value,
+                    beginDialogWith: (beginDialogWith.Builder as AST::IBuilder<TSqlBeginDialogWith>)?.Build() ?? beginDialogWith.Value,
                     comments: Comments);
             }
             catch (ArgumentNullException e)

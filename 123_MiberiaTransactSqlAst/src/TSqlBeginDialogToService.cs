@@ -175,7 +175,7 @@ namespace Miberia.Transact.Sql.Ast
 				this.To,
 				this.Service,
 				firstLiteral ?? this.FirstLiteral,
-				comma.HasValue ? comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : Option.Empty : this.Comma,
+				comma.HasValue ? comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty : this.Comma,
 				secondLiteral.HasValue ? secondLiteral.Value : this.SecondLiteral); 
 			TrackCopy(node, trackerTokenSource);
 			return node;

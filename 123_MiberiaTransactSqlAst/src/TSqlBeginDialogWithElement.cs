@@ -190,6 +190,12 @@ namespace Miberia.Transact.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlBeginDialogWithElement(Option<SqlPunctuator> comma, SqlName keyword, SqlOperator equal, Choice<SqlExpr, SqlOnOffKeyword> leftValue) : this(comma, keyword, equal, leftValue, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlBeginDialogWithElement(Option<SqlPunctuator> comma, SqlName keyword, SqlOperator equal, Choice<SqlExpr, SqlOnOffKeyword> leftValue, ref LocationInfo locationInfo) : this(ref locationInfo, comma, keyword, equal, leftValue) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TSqlBeginDialogWithElement(Option<SqlPunctuator> comma, SqlName keyword, SqlOperator equal, Choice<SqlExpr, SqlOnOffKeyword> leftValue, int __filler)
 			: base(0)
 		{
@@ -264,7 +270,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// A null comma keeps this node's comma, true forces a comma punctuator and false
 			// removes it. Equal is always taken from this node, since it cannot be passed in.
-			var result = TSqlEmit.Instance.CreateBeginDialogWithElement(comma: comma == null ? this.Comma : (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : Option.Empty), keyword: keyword ?? this.Keyword, equal: this.Equal, leftValue: leftValue.Kind == ChoiceKind.None ? this.LeftValue:  leftValue);
+			var result = TSqlEmit.Instance.CreateBeginDialogWithElement(comma: comma == null ? this.Comma : (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty), keyword: keyword ?? this.Keyword, equal: this.Equal, leftValue: leftValue.Kind == ChoiceKind.None ? this.LeftValue:  leftValue);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -520,7 +520,7 @@ namespace Miberia.Transact.Sql.Ast
                     // comes back from emit as ArgumentNullException.
                     try
                     {
-                        return TSqlEmit.Instance.BeginTransaction(this.distributed, this.transaction, Option.New((SqlName)this.transactionName.Builder?.Build() ?? this.transactionName.Value), this.with, this.mark, Option.New((SqlExpr)this.description.Builder?.Build() ?? this.description.Value), Comments);
+                        return TSqlEmit.Instance.BeginTransaction(this.distributed, this.transaction, (SqlName)this.transactionName.Builder?.Build() ?? this.transactionName.Value, this.with, this.mark, (SqlExpr)this.description.Builder?.Build() ?? this.description.Value, Comments);
                     }
                     catch (ArgumentNullException ex)
                     {

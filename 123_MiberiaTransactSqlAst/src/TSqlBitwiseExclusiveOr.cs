@@ -5,7 +5,6 @@ namespace Miberia.Transact.Sql.Ast
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes;
-    using Miberia.Transact.Sql.Ast.Extensions;
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
@@ -13,8 +12,8 @@ namespace Miberia.Transact.Sql.Ast
     /// <summary>
     /// Marks the node as an operator whose grammar token is "^".
     /// </summary>
-    [Category("Operator", emitByDefault: true, emitSourceSubstitution: false)]
-    [GrammarElement("^", emitSourceSubstitution: false, emitByDefault: true)]
+    [Category("Operator", true, false)]
+    [GrammarElement("^", false, true)]
     /// <summary>
     /// Node defining: BitwiseExclusiveOr
     /// </summary>
@@ -334,7 +333,7 @@ namespace Miberia.Transact.Sql.Ast
                         return TSqlEmit.Instance.BitwiseExclusiveOr(
 														left.GetValue(),
 														right.GetValue(),
-														Comments: Comments
+														comments: Comments
 												);
                     }
                     catch (ArgumentNullException e)

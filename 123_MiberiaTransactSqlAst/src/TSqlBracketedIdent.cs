@@ -3,10 +3,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Validation;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast

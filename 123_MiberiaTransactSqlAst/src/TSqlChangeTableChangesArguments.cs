@@ -307,7 +307,7 @@ namespace Miberia.Transact.Sql.Ast
 				}
 				try
 				{
-					return TSqlEmit.Instance.ChangeTableChangesArguments(this.tableName.GetValue(), this.lastSyncVersion.GetValue(), Comments: this.Comments);
+					return TSqlEmit.Instance.ChangeTableChangesArguments(this.tableName.GetValue(), this.lastSyncVersion.GetValue(), comments: this.Comments);
 				}
 				catch(ArgumentNullException _e)
 				{

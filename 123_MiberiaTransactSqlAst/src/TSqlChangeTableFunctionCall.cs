@@ -257,7 +257,7 @@ public readonly SqlPunctuator Rpar;
         // Only arguments and options can be replaced; the keyword and both parentheses always come
         // from this node. An unspecified choice (Kind == Unspecified) and a null options sequence
         // mean "keep the current value", so Copy() with no arguments rebuilds an equal node.
-        var result = TSqlEmit.Instance.CreateChangeTableFunctionCall(Changetable, Lpar, arguments.Kind == ChoiceKind.Unspecified ? Arguments : arguments, Rpar, options ?? Options);
+        var result = TSqlEmit.Instance.CreateChangeTableFunctionCall(Changetable, Lpar, arguments.Kind == ChoiceKind.None ? Arguments : arguments, Rpar, options ?? Options);
         TrackCopy(result, trackerTokenSource);
         return result;
     }

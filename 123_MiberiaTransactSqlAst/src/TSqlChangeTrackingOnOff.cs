@@ -216,7 +216,7 @@ namespace Miberia.Transact.Sql.Ast
 				{
 					// Only the keyword kind is kept, so the original keyword token is rebuilt as a
 					// new node on build.
-					this.keyword = origin.Keyword.Kind;
+					this.keyword = (OnOffKeyword)origin.Keyword.Kind;
 					if (origin.OptionList.HasValue) this.optionList.Value = origin.OptionList.Value;
 				}
 			}

@@ -15,7 +15,7 @@ namespace Miberia.Transact.Sql.Ast
 	/// Node for a comma-separated list of change-tracking options. OptionList is never null when
 	/// built through the validating constructors.
 	/// </summary>
-	public class TSqlChangeTrackingOptionList : TSqlCompound, ITSqlChangeTrackingOptionList
+	public class TSqlChangeTrackingOptionList : TSqlCompound, ITSqlChangeTrackingOptionList, ITSqlChangeTrackingOption
 	{
 		#region Constructors
 		

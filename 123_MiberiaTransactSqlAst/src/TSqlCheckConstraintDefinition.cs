@@ -7,8 +7,6 @@ namespace Miberia.Transact.Sql.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using static Constants.TokenType;
-    using static TSqlParser;
     using Node = Zenletia.Common.AST.IAst;
 
     public class TSqlCheckConstraintDefinition : SqlCheckConstraintDefinition,

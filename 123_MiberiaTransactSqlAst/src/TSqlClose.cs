@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -209,7 +209,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlClose node = TSqlEmit.Instance.CreateClose(
                 this.Close,
                 global == null ? this.Global
-                               : global.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Global : Option.Empty,
+                               : global.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Global : Option.Empty,
                 value ?? this.Value
                 );
             // Records the link from this node to its copy under the given tracker token.

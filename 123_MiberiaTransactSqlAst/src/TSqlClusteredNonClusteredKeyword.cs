@@ -6,7 +6,6 @@ namespace Miberia.Transact.Sql.Ast
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Serialization;
-	using Zenletia.Common.Strings;
 	using Miberia.Transact.Sql.Ast;
 
 	/// <summary>

@@ -4,7 +4,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
-using AnsiSql = Miberia.AnsiSql.AST;
 
 using Miberia.AnsiSql.AST;
 
@@ -15,6 +14,7 @@ using System.Linq;
 
 namespace Miberia.Transact.Sql.Ast
 {
+    using AnsiSql = Miberia.AnsiSql.AST;
     /// <summary>
     /// TSql AST class TSqlColumnEncryptedOption.
     /// </summary>

@@ -39,7 +39,7 @@ namespace Miberia.Transact.Sql.Ast
       bool isClustered = Keyword.HasValue && Keyword.Value.IsClustered;
       // The column list always holds exactly the enclosing column, and the third argument is
       // always false here.
-      return new SqlInlineIndexInfo(IndexName.GetName(), new List<string> { enclosingColumn.GetName() }, false, isClustered);
+      return new SqlInlineIndexInfo(IndexName.GetName(NameFormat.Simple), new List<string> { enclosingColumn.GetName(NameFormat.Simple) }, false, isClustered);
     }
 
     [ExcludeFromCodeCoverage]

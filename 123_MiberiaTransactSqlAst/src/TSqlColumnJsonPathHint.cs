@@ -288,7 +288,7 @@ public class TSqlColumnJsonPathHint
                     path: this.path.Builder?.Build() ?? this.path.Value,
                     aas: this.aas,
                     json: this.json,
-                    membersComments: this.Comments);
+                    comments: this.Comments);
             }
             catch(System.ArgumentNullException anex)
             {
@@ -521,7 +521,7 @@ public class TSqlColumnJsonPathHint
         // An argument left null keeps this node's member. For aas and json, true puts in the
         // keyword and false clears it. A path wrapped as an empty Option clears Path, so null and
         // "none" can be told apart.
-        var result = Instance.CreateColumnJsonPathHint(columnName ?? this.ColumnName, columnType ?? this.ColumnType, ((Zenletia.Common.AST.Option<SqlExpr>)(path.HasValue ? path.Value : this.Path)), ((Zenletia.Common.AST.Option<SqlKeyword>)(aas.HasValue ? (aas.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.AAS : Option.Empty) : this.Aas)), ((Zenletia.Common.AST.Option<SqlKeyword>)(json.HasValue ? (json.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.JSON : Option.Empty) : this.Json)));
+        var result = Instance.CreateColumnJsonPathHint(columnName ?? this.ColumnName, columnType ?? this.ColumnType, ((Zenletia.Common.AST.Option<SqlExpr>)(path.HasValue ? path.Value : this.Path)), ((Zenletia.Common.AST.Option<SqlKeyword>)(aas.HasValue ? (aas.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty) : this.Aas)), ((Zenletia.Common.AST.Option<SqlKeyword>)(json.HasValue ? (json.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Json : Option.Empty) : this.Json)));
         ((Zenletia.Common.AST.Compound)this).TrackCopy(result, trackerTokenSource);
         return result;
     }

@@ -135,7 +135,7 @@ public class TSqlColumnMaskedOption : TSqlCompound , ISqlColumnDefinitionOption 
 
 	public TSqlColumnMaskedOption Copy(bool? with= null,bool? lpar= null,bool? function= null,bool? equal= null,Option<SqlExpr>? maskFunction= null,bool? rpar= null,Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource= null) 
 	{
-		var copy = TSqlEmit.Instance.CreateColumnMaskedOption(Masked,with!=null? (with.Value? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.With:Option.Empty):With,lpar!=null? (lpar.Value? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar:Option.Empty):Lpar,function!=null? (function.Value? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Function:Option.Empty):Function,equal!=null? (equal.Value? (Option<SqlOperator>)(SqlOperator)Operator.Equal:Option.Empty):Equal,maskFunction!=null? maskFunction.Value:MaskFunction,rpar!=null? (rpar.Value? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar:Option.Empty):Rpar);
+		var copy = TSqlEmit.Instance.CreateColumnMaskedOption(Masked,with!=null? (with.Value? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.With:Option.Empty):With,lpar!=null? (lpar.Value? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar:Option.Empty):Lpar,function!=null? (function.Value? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Function:Option.Empty):Function,equal!=null? (equal.Value? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Equal:Option.Empty):Equal,maskFunction!=null? maskFunction.Value:MaskFunction,rpar!=null? (rpar.Value? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar:Option.Empty):Rpar);
 		TrackCopy(copy,trackerTokenSource);
 		return copy;
 	}

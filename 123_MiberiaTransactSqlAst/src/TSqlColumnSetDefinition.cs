@@ -168,11 +168,11 @@ public class TSqlColumnSetDefinition : SqlTableElement, ITSqlAst {
         // Only the name can change; a null argument keeps the existing name, and the fixed
         // keywords are reused.
         var copy = TSqlEmit.Instance.CreateColumnSetDefinition( 
-            ColumnSetName: columnSetName ?? ColumnSetName,
-            Xml: Xml,
-            Column_Set: Column_Set,
-            For: For,
-            All_Sparse_Columns: All_Sparse_Columns
+            columnSetName ?? ColumnSetName,
+            Xml,
+            Column_Set,
+            For,
+            All_Sparse_Columns
             );
         TrackCopy(copy, trackerTokenSource); 
         return copy;
@@ -183,11 +183,11 @@ public class TSqlColumnSetDefinition : SqlTableElement, ITSqlAst {
         // Every child goes through the replacer, and the node is rebuilt through the validating
         // factory.
         return TSqlEmit.Instance.CreateColumnSetDefinition( 
-            ColumnSetName: ctx.Apply(ColumnSetName),
-            Xml: ctx.Apply(Xml),
-            Column_Set: ctx.Apply(Column_Set),
-            For: ctx.Apply(For),
-            All_Sparse_Columns: ctx.Apply(All_Sparse_Columns)
+            ctx.Apply(ColumnSetName),
+            ctx.Apply(Xml),
+            ctx.Apply(Column_Set),
+            ctx.Apply(For),
+            ctx.Apply(All_Sparse_Columns)
             ); 
     }
 
@@ -225,10 +225,10 @@ public class TSqlColumnSetDefinition : SqlTableElement, ITSqlAst {
         protected override TSqlColumnSetDefinition CreateObject(SerializerContext ctx) {
             return new TSqlColumnSetDefinition(
                 (SqlName)ctx.Read(), 
-                (SqlKeyword)((PlainAtom)ctx.Read()), 
-                (TSqlKeyword)((PlainAtom)ctx.Read()), 
-                (SqlKeyword)((PlainAtom)ctx.Read()), 
-                (TSqlKeyword)((PlainAtom)ctx.Read()),
+                (SqlKeyword)ctx.Read(), 
+                (TSqlKeyword)ctx.Read(), 
+                (SqlKeyword)ctx.Read(), 
+                (TSqlKeyword)ctx.Read(),
                 0);
         }
     }
@@ -285,7 +285,7 @@ public class TSqlColumnSetDefinition : SqlTableElement, ITSqlAst {
                     trackerTokenSource: CopyTrackerToken);
             try {
                 return TSqlEmit.Instance.ColumnSetDefinition(
-                    ColumnSetName: columnSetName.GetValue(),
+                    columnSetName.GetValue(),
                     comments: Comments);
             } catch (System.ArgumentNullException e) {
                 // A missing name, as on a new builder whose name was never set, becomes the

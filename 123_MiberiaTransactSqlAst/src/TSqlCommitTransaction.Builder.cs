@@ -8,9 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Replacement;
-using static Miberia.AnsiSql.AST.SqlPreDefined;
-using static Miberia.Transact.Sql.Ast.TSqlPreDefined;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -67,7 +64,7 @@ namespace Miberia.Transact.Sql.Ast
 					}
 					if (origin.OnOff.HasValue)
 					{
-						this.onOff = origin.OnOff.Value.Kind;
+						this.onOff = (OnOffKeyword)origin.OnOff.Value.Kind;
 					}
 				}
 			}

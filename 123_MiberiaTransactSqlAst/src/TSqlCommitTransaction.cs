@@ -6,6 +6,7 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 using SnowFlake.Common.Script.Ast;
 using System;
 using System.Diagnostics.CodeAnalysis;
+using Model = Miberia.Assessment.AssessmentMode.Model;
 namespace Miberia.Transact.Sql.Ast
 {
   /// <summary>
@@ -35,7 +36,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// </summary>
 		public string GetGrammarElement(Model.IElementsContext elementsContext)
 		{
-			if (GetElementKind() == ElementKind.Transaction_CommitWork)
+			if (GetElementKind() == ElementKind.CommitWork)
 			{
 				return "COMMIT WORK";
 			}
@@ -52,9 +53,9 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			if (!Transaction.HasValue)
 			{
-				return ElementKind.Transaction_CommitWork;
+				return ElementKind.CommitWork;
 			}
-			return Transaction.Value.Kind == CoreSqlKeyword.NoTransparentKeyword ? ElementKind.Transaction_CommitWork : ElementKind.Transaction_Commit;
+			return (WorkTransaction)Transaction.Value.Kind == WorkTransaction.Work ? ElementKind.CommitWork : ElementKind.CommitTransaction;
 		}
 
 		/// <summary>

@@ -2,9 +2,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Replacement;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
 
 namespace Miberia.Transact.Sql.Ast
 {

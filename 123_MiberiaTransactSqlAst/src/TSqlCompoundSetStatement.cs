@@ -3,25 +3,15 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Attribute = Miberia.AnsiSql.AST.Attribute;
 using SqlKeyword = global::Miberia.AnsiSql.AST.SqlKeyword;
-using SqlAccess = global::Miberia.AnsiSql.AST.SqlAccess;
 using SqlColumnConstraint = global::Miberia.AnsiSql.AST.SqlColumnConstraint;
 using SqlColumnDefinition = global::Miberia.AnsiSql.AST.SqlColumnDefinition;
 using SqlComma = global::Miberia.AnsiSql.AST.SqlComma;
-using SqlConstraint = global::Miberia.AnsiSql.AST.SqlConstraint;
 using SqlDataType = global::Miberia.AnsiSql.AST.SqlDataType;
 using SqlExpr = global::Miberia.AnsiSql.AST.SqlExpr;
-using SqlFragment = global::Miberia.AnsiSql.AST.SqlFragment;
-using SqlFunctionBody = global::Miberia.AnsiSql.AST.SqlFunctionBody;
 using SqlName = global::Miberia.AnsiSql.AST.SqlName;
-using SqlNamePart = global::Miberia.AnsiSql.AST.SqlNamePart;
 using SqlSimpleName = global::Miberia.AnsiSql.AST.SqlSimpleName;
 using SqlTableConstraint = global::Miberia.AnsiSql.AST.SqlTableConstraint;
-using SqlValue = global::Miberia.AnsiSql.AST.SqlValue;
-using SqlParameter = global::Miberia.AnsiSql.AST.SqlParameter;
-using SqlReturnParameter = global::Miberia.AnsiSql.AST.SqlReturnParameter;
-using TSqlExec = global::Miberia.Transact.Sql.Ast.TSqlExec;
 
 /// <summary>
 /// T-SQL "Compound" SET statement that sets output variable to the evaluated result of an (expr) expression.

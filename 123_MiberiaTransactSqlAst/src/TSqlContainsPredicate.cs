@@ -19,7 +19,7 @@ namespace Miberia.Transact.Sql.Ast
 		public const string NodeName = "ContainsPredicate";
 
 		protected override Precedence Precedence
-			=> Precedence.ContainsPredicate;
+			=> Precedence.RelationalAndTypeTesting;
 
 		#endregion
 		#region Factory

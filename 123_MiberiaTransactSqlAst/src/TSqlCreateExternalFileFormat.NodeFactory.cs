@@ -1,14 +1,11 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Compilation;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.Ansi.SqlServer;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Zenletia.Common.AST.Visitor;
 
 namespace Miberia.Transact.Sql.Ast
 {

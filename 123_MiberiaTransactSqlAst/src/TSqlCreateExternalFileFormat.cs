@@ -1,14 +1,11 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Compilation;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.Ansi.SqlServer;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Zenletia.Common.AST.Visitor;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -41,7 +38,7 @@ namespace Miberia.Transact.Sql.Ast
         public const string NodeName = "CreateExternalFileFormat";
 
 
-        public ElementKind GetElementKind() => ElementKind.FileFormatId;
+        public ElementKind GetElementKind() => ElementKind.CreateExternalFileFormat;
 
         /// <summary>
         /// Exposes the format name so the node can act as a named code unit.

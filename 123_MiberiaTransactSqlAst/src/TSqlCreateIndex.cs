@@ -10,8 +10,8 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.Transact.Sql.Ast
 {
-    [CategoryAttribute(category: "DDL", supported: true, deprecated: false)]
-    [GrammarElementAttribute(grammarElement: "CREATE INDEX", supported: true, deprecated: false)]
+    [CategoryAttribute(category: "DDL", true, false)]
+    [GrammarElementAttribute(grammarElement: "CREATE INDEX", true, false)]
     public class TSqlCreateIndex : SqlCreateIndex
     {
         // field(s)

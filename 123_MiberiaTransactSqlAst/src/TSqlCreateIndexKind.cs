@@ -4,9 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Zenletia.Common;
-using Zenletia.Common.Annotations;
 using Zenletia.Common.AST;
-using Zenletia.Common.Comments;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
@@ -47,6 +45,12 @@ namespace Miberia.Transact.Sql.Ast
     /// Raw constructor used by the serializer and emitter; the trailing int only tells its
     /// signature apart and is not used.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TSqlCreateIndexKind(Option<Miberia.AnsiSql.AST.SqlKeyword> primary, Option<Miberia.AnsiSql.AST.SqlKeyword> xml, Option<TSqlKeyword> spatial) : this(primary, xml, spatial, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlCreateIndexKind(Option<Miberia.AnsiSql.AST.SqlKeyword> primary, Option<Miberia.AnsiSql.AST.SqlKeyword> xml, Option<TSqlKeyword> spatial, ref LocationInfo locationInfo) : this(ref locationInfo, primary, xml, spatial) { }
+
     [ExcludeFromCodeCoverage]
     protected TSqlCreateIndexKind(Option<Miberia.AnsiSql.AST.SqlKeyword> primary,Option<Miberia.AnsiSql.AST.SqlKeyword> xml,Option<TSqlKeyword> spatial,Int32 __filler) : base(0)
     {

@@ -9,6 +9,7 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using SnowFlake.Common.Script.Ast;
+using Zenletia.Common;
 using blg = Zenletia.Common.AST;
 
 namespace Miberia.Transact.Sql.Ast
@@ -30,7 +31,7 @@ namespace Miberia.Transact.Sql.Ast
             => this.LoginName;
 
         public ElementKind GetElementKind()
-            => ElementKind.Login;
+            => ElementKind.CreateLogin;
 
         [ExcludeFromCodeCoverage]
         internal TSqlCreateLoginStatement(SqlKeyword create, TSqlKeyword login, SqlName loginName, Option<TSqlWithAlterLoginOption> withOption, Option<TSqlExternalProvider> externalProvider)
@@ -163,7 +164,6 @@ namespace Miberia.Transact.Sql.Ast
                 => new Builder(node);
         }
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -226,7 +226,6 @@ namespace Miberia.Transact.Sql.Ast
                 => new TSqlCreateLoginStatement((SqlKeyword)ctx.Read(), (TSqlKeyword)ctx.Read(), (SqlName)ctx.Read(), Option<TSqlWithAlterLoginOption>.Read(ctx), Option<TSqlExternalProvider>.Read(ctx), 0);
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723842143280L;
 
         private readonly static Nil InitToken = TSqlLanguageServices.InitToken;

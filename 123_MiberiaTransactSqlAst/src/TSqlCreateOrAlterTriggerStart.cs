@@ -9,7 +9,6 @@ using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 using Builder = Miberia.Transact.Sql.Ast.TSqlCreateOrAlterTriggerStart.Builder;
-using Builders = Zenletia.Common.AST.Builders;
 using Constants = Miberia.Transact.Sql.Ast.TSqlConstants;
 using NodeSerializer = Miberia.Transact.Sql.Ast.TSqlCreateOrAlterTriggerStart.Serializer;
 
@@ -283,6 +282,17 @@ namespace Miberia.Transact.Sql.Ast
                 }
             }
 
+            // Added: the first commit's serializer lacks WriteChildren; it writes the members in slot
+            // order, as CreateObject reads them back.
+            protected override void WriteChildren(TSqlCreateOrAlterTriggerStart node, SerializerContext ctx)
+            {
+                ctx.Write(node.Create);
+                ctx.Write(node.Or);
+                ctx.Write(node.Alter);
+                ctx.Write(node.Trigger);
+                ctx.Write(node.Name);
+            }
+
             protected override TSqlCreateOrAlterTriggerStart CreateObject(SerializerContext ctx)
             {
                 // Reads in slot order: Create, Or, Alter, Trigger, Name.
@@ -300,6 +310,16 @@ namespace Miberia.Transact.Sql.Ast
         public class Builder : CompoundBuilder<TSqlCreateOrAlterTriggerStart>
         {
             Member<SqlName> name;
+
+            // Added: the first commit's builder lacks its constructor; it takes the name of the
+            // node it edits.
+            public Builder(TSqlCreateOrAlterTriggerStart origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    name.Value = origin.Name;
+                }
+            }
 
             public override int TypeId
             {

@@ -204,7 +204,7 @@ namespace Miberia.Transact.Sql.Ast
 				Aas,
 				Partition2,
 				functionName ?? FunctionName,
-				all.HasValue ? (all.Value ? ((SqlKeyword)Keyword.All) : Option.Empty) : All,
+				all.HasValue ? (all.Value ? ((SqlKeyword)Miberia.AnsiSql.AST.Keyword.All) : Option.Empty) : All,
 				To,
 				Lpar,
 				fileGroups ?? FileGroups,

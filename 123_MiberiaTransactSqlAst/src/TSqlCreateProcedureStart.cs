@@ -202,7 +202,7 @@ namespace Miberia.Transact.Sql.Ast {
                 startOptions: startOptions ?? this.StartOptions,
                 procedureOrProc: procedureOrProc ?? this.ProcedureOrProc,
                 semicolon: semicolon switch {
-                     true => (SqlPunctuator)Punctuator.SemiColon,
+                     true => (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Semicolon,
                      false => Option.Empty,
                      null => this.Semicolon,
                 },

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Interpretation;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;

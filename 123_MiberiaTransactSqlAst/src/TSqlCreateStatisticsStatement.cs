@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.PatternMatching;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Patterns;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.Transact.Sql.Ast

@@ -130,7 +130,6 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 3;
-        [ExcludeFromCodeCoverage]
         private static Factory<TSqlCreateTypeFromBody, Builder> factory;
         /// <summary>
         /// Lazily created without locking; concurrent first calls may each build a NodeFactory, and

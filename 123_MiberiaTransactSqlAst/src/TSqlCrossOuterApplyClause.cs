@@ -11,7 +11,6 @@ using Miberia.Transact.Sql.Ast;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Model;
-using Zenletia.Common.CoreAST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 /// <summary>
@@ -202,6 +201,17 @@ public class TSqlCrossOuterApplyClause : SqlCrossOuterApplyClause, ITSqlAst, IDy
         public override long Key { get { return uniqueKey; } }
 
          [ExcludeFromCodeCoverage]
+        // Added: the first commit's serializer lacks WriteChildren; it writes the members in slot
+        // order, as CreateObject reads them back.
+        protected override void WriteChildren(TSqlCrossOuterApplyClause node, SerializerContext ctx)
+        {
+            ctx.Write(node.CrossOuter);
+            ctx.Write(node.Apply);
+            node.TableReference2.Serialize(ctx);
+            node.RightNode.Serialize(ctx);
+            node.AsReferenceClause.Serialize(ctx);
+        }
+
         protected override TSqlCrossOuterApplyClause CreateObject(SerializerContext ctx)
         {
             // Fields are read in slot order. Changing the order or the count breaks reading data
@@ -221,6 +231,19 @@ public class TSqlCrossOuterApplyClause : SqlCrossOuterApplyClause, ITSqlAst, IDy
     {
          [ExcludeFromCodeCoverage]
         public override int TypeId => TSqlConstants.CrossOuterApplyClause;
+
+        // Added: the first commit's builder lacks its constructor; it takes the members of the
+        // node it edits.
+        public Builder(TSqlCrossOuterApplyClause origin = null) : base(origin)
+        {
+            if (origin != null)
+            {
+                crossOuter = origin.CrossOuter;
+                if (origin.TableReference2.HasValue) tableReference2.Value = origin.TableReference2.Value;
+                if (origin.RightNode.HasValue) rightNode.Value = origin.RightNode.Value;
+                if (origin.AsReferenceClause.HasValue) asReferenceClause.Value = origin.AsReferenceClause.Value;
+            }
+        }
         SqlCrossOuterKeyword crossOuter;
         /// <summary>
         /// Gets or sets <see cref="TSqlCrossOuterApplyClause.CrossOuter"/>.

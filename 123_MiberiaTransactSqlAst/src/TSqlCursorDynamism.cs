@@ -36,6 +36,12 @@ namespace Miberia.Transact.Sql.Ast
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal TSqlCursorDynamism(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @static, Zenletia.Common.AST.Option<TSqlKeyword> keyset, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @dynamic, Zenletia.Common.AST.Option<TSqlKeyword> fast_Forward) : this(MemberValidation() ? @static : default, keyset, @dynamic, fast_Forward, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlCursorDynamism(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @static, Zenletia.Common.AST.Option<TSqlKeyword> keyset, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @dynamic, Zenletia.Common.AST.Option<TSqlKeyword> fast_Forward, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? @static : default, keyset, @dynamic, fast_Forward) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlCursorDynamism(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @static, Zenletia.Common.AST.Option<TSqlKeyword> keyset, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @dynamic, Zenletia.Common.AST.Option<TSqlKeyword> fast_Forward, int __filler)
         : base(0)
         {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
@@ -49,6 +48,12 @@ namespace Miberia.Transact.Sql.Ast
 		/// The unused int parameter only separates this overload from the others; the serializer
 		/// passes 0.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TSqlCursorForwardScroll(Option<TSqlKeyword> forward_Only, Option<SqlKeyword> scroll) : this(MemberValidation() ? forward_Only : default, scroll, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlCursorForwardScroll(Option<TSqlKeyword> forward_Only, Option<SqlKeyword> scroll, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? forward_Only : default, scroll) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TSqlCursorForwardScroll(Option<TSqlKeyword> forward_Only, Option<SqlKeyword> scroll, int __filler) : base(0)
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;

@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Builders;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -14,7 +12,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Transact.Sql.Ast;
-using Miberia.AnsiSql.Parser;
 
 #region generated. Do not edit
 
@@ -44,6 +41,12 @@ namespace Miberia.Transact.Sql.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlCursorProperties(Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions, Option<TSqlKeyword> type_Warning) : this(MemberValidation(cursor, cursorOptions) ? sensitivity : default, scrollability, cursor, cursorOptions, type_Warning, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlCursorProperties(Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions, Option<TSqlKeyword> type_Warning, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cursor, cursorOptions) ? sensitivity : default, scrollability, cursor, cursorOptions, type_Warning) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TSqlCursorProperties(Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions, Option<TSqlKeyword> type_Warning, int __filler) : base(sensitivity, scrollability, cursor, cursorOptions, 0)

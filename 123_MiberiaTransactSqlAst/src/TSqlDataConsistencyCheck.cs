@@ -285,7 +285,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Stores the kind rather than the node, so a rebuilt node gets a freshly
                     // emitted ON/OFF keyword.
-                    this.onOff = origin.OnOff.Kind;
+                    this.onOff = (OnOffKeyword)origin.OnOff.Kind;
                 }
             }
 
@@ -346,7 +346,6 @@ namespace Miberia.Transact.Sql.Ast
         /// Identifies this type in serialized data; it must stay distinct from the keys of other
         /// node types and must not change.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723842209227L;
 
 

@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Builders;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -14,7 +12,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Transact.Sql.Ast;
-using Miberia.AnsiSql.Parser;
 
 #region generated. Do not edit
 
@@ -31,7 +28,7 @@ namespace Miberia.Transact.Sql.Ast
 
 		private const long uniqueKey = 639276723842476861L;
 
-		protected override Precedence Precedence => TSqlPrecedence.Highest;
+		protected override Precedence Precedence => Precedence.Atomic;
 
 		public SqlDataType GetDataType()
 		{

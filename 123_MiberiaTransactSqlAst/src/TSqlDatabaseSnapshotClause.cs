@@ -1,4 +1,3 @@
-#if DEBUG
 //------------------------------------------------------------------------------
 // This file contains the syntactic tree node definitions for
 // Transact language.
@@ -338,4 +337,3 @@ public class Builder : Zenletia.Common.AST.CompoundBuilder<global::Miberia.Trans
 }
 }
 }
-#endif

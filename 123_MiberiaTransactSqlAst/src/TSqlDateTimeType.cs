@@ -33,7 +33,7 @@ namespace Miberia.Transact.Sql.Ast
 
         public string GetGrammarElement(IElementsContext elementsContext)
         {
-            return GetName(NameFormat.Manual);
+            return GetName(NameFormat.Simple);
         }
 
         public override string GetName(NameFormat format)

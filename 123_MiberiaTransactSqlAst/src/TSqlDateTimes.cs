@@ -39,7 +39,7 @@ namespace Miberia.Transact.Sql.Ast
         /// <summary>
         /// The SQL type is taken from the keyword's Kind, not from the brackets or the size.
         /// </summary>
-        public override SqlType Value => Alias.Kind;
+        public override SqlType Value => (SqlType)Alias.Kind;
 
         /// <summary>
         /// This reads Offset.Value without checking HasValue, so the result for a type written
@@ -58,6 +58,12 @@ namespace Miberia.Transact.Sql.Ast
 
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlDateTimes(Option<SqlPunctuator> lbracket, TSqlDateTimeKeyword alias, Option<SqlPunctuator> rbracket, Option<SqlDataTypeSize> offset) : this(MemberValidation(alias) ? lbracket : default, alias, rbracket, offset, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlDateTimes(Option<SqlPunctuator> lbracket, TSqlDateTimeKeyword alias, Option<SqlPunctuator> rbracket, Option<SqlDataTypeSize> offset, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(alias) ? lbracket : default, alias, rbracket, offset) { }
 
         [ExcludeFromCodeCoverage]
         protected TSqlDateTimes(Option<SqlPunctuator> lbracket, TSqlDateTimeKeyword alias, Option<SqlPunctuator> rbracket, Option<SqlDataTypeSize> offset, int __filler)
@@ -154,13 +160,13 @@ namespace Miberia.Transact.Sql.Ast
             {
                 // A new bracket is a fresh punctuator, so the original token and anything attached
                 // to it are not carried over.
-                newLbracket = lbracket.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LBracket : (Option<SqlPunctuator>)Option.Empty;
+                newLbracket = lbracket.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lbracket : (Option<SqlPunctuator>)Option.Empty;
             }
 
             Option<SqlPunctuator> newRbracket = Rbracket;
             if (rbracket.HasValue)
             {
-                newRbracket = rbracket.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RBracket : (Option<SqlPunctuator>)Option.Empty;
+                newRbracket = rbracket.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rbracket : (Option<SqlPunctuator>)Option.Empty;
             }
 
             // A null alias keeps the current keyword, so Copy cannot produce a node without one.

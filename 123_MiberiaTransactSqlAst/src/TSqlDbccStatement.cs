@@ -32,7 +32,7 @@ namespace Miberia.Transact.Sql.Ast
         /// For a command named CHECKDB this yields "DBCC CHECKDB", which is the label used in
         /// assessment reports.
         /// </summary>
-        public string GetGrammarElement(IElementsContext elementsContext) => $"DBCC {this.CommandName.GetName()}";
+        public string GetGrammarElement(IElementsContext elementsContext) => $"DBCC {this.CommandName.GetName(NameFormat.Simple)}";
 
         /// <summary>
         /// Only Dbcc and CommandName are checked. The two Option members may be empty.

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -225,7 +225,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlDeallocate node = TSqlEmit.Instance.CreateDeallocate(
                 this.Deallocate,
                 global == null ? this.Global
-                               : global.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Global : Option.Empty,
+                               : global.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Global : Option.Empty,
                 cursorName ?? this.CursorName
                 );
             TrackCopy(node, trackerTokenSource);

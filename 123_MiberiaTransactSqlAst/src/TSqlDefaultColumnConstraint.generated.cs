@@ -5,8 +5,6 @@ namespace Miberia.Transact.Sql.Ast
 	using System.Diagnostics.CodeAnalysis;
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Expressions;
-	using Zenletia.Common.RegularExpressions;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;
@@ -38,6 +36,12 @@ namespace Miberia.Transact.Sql.Ast
 				throw new ArgumentNullException("DefaultClause", "TSqlDefaultColumnConstraint must not contain null members.");
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlDefaultColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlDefaultClause defaultClause, Option<TSqlWithValues> withValues) : this(MemberValidation(defaultClause) ? nameDefinition : default, defaultClause, withValues, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlDefaultColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlDefaultClause defaultClause, Option<TSqlWithValues> withValues, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(defaultClause) ? nameDefinition : default, defaultClause, withValues) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TSqlDefaultColumnConstraint(
@@ -177,6 +181,23 @@ namespace Miberia.Transact.Sql.Ast
 				get { return TSqlDefaultColumnConstraint.uniqueKey; }
 			}
 
+			// Added: the first commit's serializer lacks WriteChildren; it writes the members in slot
+
+			// order, as CreateObject reads them back.
+
+			protected override void WriteChildren(TSqlDefaultColumnConstraint node, SerializerContext ctx)
+
+			{
+
+				node.NameDefinition.Serialize(ctx);
+
+				ctx.Write(node.DefaultClause);
+
+				node.WithValues.Serialize(ctx);
+
+			}
+
+
 			protected override TSqlDefaultColumnConstraint CreateObject(SerializerContext ctx)
 			{
 				// Fields are read in slot order: name, clause, WITH VALUES. The writer has to emit
@@ -236,6 +257,18 @@ namespace Miberia.Transact.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public class Builder : CompoundBuilder<TSqlDefaultColumnConstraint>
 		{
+			// Added: the first commit's builder lacks its constructor; it takes the members of the
+			// node it edits.
+			public Builder(TSqlDefaultColumnConstraint origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					if (origin.NameDefinition.HasValue) nameDefinition.Value = origin.NameDefinition.Value;
+					defaultClause.Value = origin.DefaultClause;
+					if (origin.WithValues.HasValue) withValues.Value = origin.WithValues.Value;
+				}
+			}
+
 			public override int TypeId
 			{
 				get { return TSqlConstants.DefaultColumnConstraint; }

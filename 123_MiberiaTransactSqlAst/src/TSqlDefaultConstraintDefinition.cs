@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Builder = Miberia.Transact.Sql.Ast.TSqlDefaultConstraintDefinition.Builder;
-using Builders = Zenletia.Common.AST.Builders;
 using Constants = Miberia.Transact.Sql.Ast.TSqlConstants;
 using NodeSerializer = Miberia.Transact.Sql.Ast.TSqlDefaultConstraintDefinition.Serializer;
 

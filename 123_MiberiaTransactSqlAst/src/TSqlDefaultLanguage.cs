@@ -11,7 +11,6 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitor;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -162,7 +161,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// A NotSpecified choice means "keep the current value", so passing no argument copies
 			// the node unchanged. Keyword and operator are always reused from this node.
-			var copy = TSqlEmit.Instance.CreateDefaultLanguage(this.Default_Language, this.Equals, noneOrLanguageName.Kind == BaseBuilder.MemberKind.NotSpecified ? this.NoneOrLanguageName : noneOrLanguageName);
+			var copy = TSqlEmit.Instance.CreateDefaultLanguage(this.Default_Language, this.Equals, noneOrLanguageName.Kind == ChoiceKind.None ? this.NoneOrLanguageName : noneOrLanguageName);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

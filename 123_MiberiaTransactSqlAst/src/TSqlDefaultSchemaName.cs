@@ -11,7 +11,6 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitor;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -31,9 +31,6 @@ namespace Miberia.Transact.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal TSqlDelayedDurability(Miberia.Transact.Sql.Ast.TSqlKeyword delayed_Durability, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.Transact.Sql.Ast.TSqlDelayedDurabilityKeyword keyword, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(delayed_Durability, equal, keyword) ? delayed_Durability : null, equal, keyword) { }
-
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TSqlDelayedDurability(ref Zenletia.Common.AST.LocationInfo locationInfo, Miberia.Transact.Sql.Ast.TSqlKeyword delayed_Durability, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.Transact.Sql.Ast.TSqlDelayedDurabilityKeyword keyword) : base(ref locationInfo, false)
         {
             this.Delayed_Durability = delayed_Durability;

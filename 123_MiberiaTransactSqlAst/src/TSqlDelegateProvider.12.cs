@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -366,7 +366,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlCheckColumnConstraint node,
             TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).VisitCheckColumnConstraint(node, ctx);
+            this.VisitCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
         }
         
         /// <summary>
@@ -378,7 +378,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlCheckColumnConstraint node,
             TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).BeforeChildrenCheckColumnConstraint(node, ctx);
+            this.BeforeChildrenCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
         }
         
         /// <summary>
@@ -390,7 +390,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlCheckColumnConstraint node,
             TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).AfterChildrenCheckColumnConstraint(node, ctx);
+            this.AfterChildrenCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
         }
         
         /// <summary>
@@ -402,7 +402,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlCheckColumnConstraint node,
             TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).EnterNodeCheckColumnConstraint(node, ctx);
+            this.EnterNodeCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
         }
         
         /// <summary>
@@ -414,7 +414,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlCheckColumnConstraint node,
             TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).ExitNodeCheckColumnConstraint(node, ctx);
+            this.ExitNodeCheckColumnConstraint((SqlCheckColumnConstraint)node, ctx);
         }
         
         #endregion
@@ -816,7 +816,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlGeneratedAsRow node,
             TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).VisitGeneratedAsRow(node, ctx);
+            this.VisitGeneratedAsRow((SqlGeneratedAsRow)node, ctx);
         }
         
         /// <summary>
@@ -827,7 +827,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlGeneratedAsRow node,
             TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).BeforeChildrenGeneratedAsRow(node, ctx);
+            this.BeforeChildrenGeneratedAsRow((SqlGeneratedAsRow)node, ctx);
         }
         
         #endregion

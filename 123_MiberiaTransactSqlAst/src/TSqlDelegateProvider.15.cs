@@ -1,7 +1,7 @@
 namespace Miberia.Transact.Sql.Ast
 {
     using System;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
     using Zenletia.Common;

@@ -1,6 +1,6 @@
 namespace Miberia.Transact.Sql.Ast
 {
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
     public abstract partial class TSqlDelegateProvider<TContext>
         : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
@@ -9,7 +9,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 308, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 308, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExprAlias(TSqlExprAlias node, TContext ctx)
         {
             // Every handler here forwards to the general SQL handler for the node's base type, so
@@ -25,7 +25,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 308, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 308, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExprAlias(TSqlExprAlias node, TContext ctx)
         {
             // Exit of an alias reaches the same general alias handler as the other alias phases,
@@ -79,7 +79,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 309, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 309, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQualifiedNameExpr(TSqlQualifiedNameExpr node, TContext ctx)
         {
             // Enter for a qualified name goes to the general base handler, the same as every other
@@ -92,7 +92,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 309, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 309, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQualifiedNameExpr(TSqlQualifiedNameExpr node, TContext ctx)
         {
             // Exit for a qualified name goes to the general base handler, so an override of that
@@ -143,7 +143,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 310, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 310, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSingleNameExpr(TSqlSingleNameExpr node, TContext ctx)
         {
             // Enter for a single name reaches the general SqlExprName handler.
@@ -155,7 +155,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 310, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 310, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSingleNameExpr(TSqlSingleNameExpr node, TContext ctx)
         {
             // Exit for a single name reaches the general SqlExprName handler.
@@ -204,7 +204,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 311, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 311, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDmlTableFactor(TSqlDmlTableFactor node, TContext ctx)
         {
             // Enter for a DML table factor goes to the general table-factor handler.
@@ -216,7 +216,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 311, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 311, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDmlTableFactor(TSqlDmlTableFactor node, TContext ctx)
         {
             // Exit for a DML table factor goes to the general table-factor handler.
@@ -267,7 +267,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 312, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 312, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDmlTableFactorSource(TSqlDmlTableFactorSource node, TContext ctx)
         {
             // Enter for this node falls through to the Compound handler.
@@ -279,7 +279,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 312, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 312, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDmlTableFactorSource(TSqlDmlTableFactorSource node, TContext ctx)
         {
             // Exit for this node falls through to the Compound handler.
@@ -328,7 +328,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 313, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 313, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableSampleClause(TSqlTableSampleClause node, TContext ctx)
         {
             // Enter for a table sample clause falls through to the Compound handler.
@@ -340,7 +340,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 313, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 313, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableSampleClause(TSqlTableSampleClause node, TContext ctx)
         {
             // Exit for a table sample clause falls through to the Compound handler.
@@ -390,7 +390,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 314, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 314, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConnectSqlPermission(TSqlConnectSqlPermission node, TContext ctx)
         {
             // Enter for this permission reaches the shared permission-keyword handler.
@@ -402,7 +402,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 314, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 314, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConnectSqlPermission(TSqlConnectSqlPermission node, TContext ctx)
         {
             // Exit for this permission reaches the shared permission-keyword handler.
@@ -453,7 +453,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 315, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 315, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDenyStatement(TSqlDenyStatement node, TContext ctx)
         {
             // Enter for DENY goes to the data-control-privileges handler.
@@ -465,7 +465,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 315, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 315, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDenyStatement(TSqlDenyStatement node, TContext ctx)
         {
             // Exit for DENY goes to the data-control-privileges handler.
@@ -514,7 +514,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 316, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 316, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeObjectNamePrivileges(TSqlObjectNamePrivileges node, TContext ctx)
         {
             // Enter for object-name privileges falls through to the Compound handler.
@@ -526,7 +526,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 316, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 316, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeObjectNamePrivileges(TSqlObjectNamePrivileges node, TContext ctx)
         {
             // Exit for object-name privileges falls through to the Compound handler.
@@ -575,7 +575,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 317, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 317, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePermissionValue(TSqlPermissionValue node, TContext ctx)
         {
             // Enter for a permission value falls through to the Compound handler.
@@ -587,7 +587,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 317, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 317, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePermissionValue(TSqlPermissionValue node, TContext ctx)
         {
             // Exit for a permission value falls through to the Compound handler.
@@ -636,7 +636,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 318, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 318, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSinglePermissionKeyword(TSqlSinglePermissionKeyword node, TContext ctx)
         {
             // Enter for a single permission keyword reaches the shared permission-keyword handler.
@@ -648,7 +648,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 318, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 318, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSinglePermissionKeyword(TSqlSinglePermissionKeyword node, TContext ctx)
         {
             // Exit for a single permission keyword reaches the shared permission-keyword handler.
@@ -696,7 +696,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 319, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 319, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTakeOwnerShipPermission(TSqlTakeOwnerShipPermission node, TContext ctx)
         {
             // Enter for take-ownership permission reaches the shared permission-keyword handler.
@@ -708,7 +708,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 319, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 319, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTakeOwnerShipPermission(TSqlTakeOwnerShipPermission node, TContext ctx)
         {
             // Exit for take-ownership permission reaches the shared permission-keyword handler.
@@ -756,7 +756,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 320, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 320, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeViewChangeTrackingPermission(TSqlViewChangeTrackingPermission node, TContext ctx)
         {
             // Enter for view-change-tracking permission reaches the shared permission-keyword
@@ -769,7 +769,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 320, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 320, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeViewChangeTrackingPermission(TSqlViewChangeTrackingPermission node, TContext ctx)
         {
             // Exit for view-change-tracking permission reaches the shared permission-keyword
@@ -818,7 +818,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 321, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 321, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeViewDefinitionPermission(TSqlViewDefinitionPermission node, TContext ctx)
         {
             // Enter for view-definition permission reaches the shared permission-keyword handler.
@@ -830,7 +830,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 321, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 321, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeViewDefinitionPermission(TSqlViewDefinitionPermission node, TContext ctx)
         {
             // Exit for view-definition permission reaches the shared permission-keyword handler.
@@ -880,7 +880,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 322, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 322, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForceSeekHint(TSqlForceSeekHint node, TContext ctx)
         {
             // Enter for a force-seek hint reaches the general table-hint handler.
@@ -892,7 +892,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 322, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 322, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForceSeekHint(TSqlForceSeekHint node, TContext ctx)
         {
             // Exit for a force-seek hint reaches the general table-hint handler.
@@ -941,7 +941,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 323, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 323, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexHint(TSqlIndexHint node, TContext ctx)
         {
             // Enter for an index hint reaches the general table-hint handler.
@@ -953,7 +953,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 323, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 323, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexHint(TSqlIndexHint node, TContext ctx)
         {
             // Exit for an index hint reaches the general table-hint handler.
@@ -1002,7 +1002,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 324, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 324, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameExprTableHint(TSqlNameExprTableHint node, TContext ctx)
         {
             // Enter for a name-expression hint reaches the general table-hint handler.
@@ -1014,7 +1014,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 324, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+        [DelegateRequest(1, 324, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameExprTableHint(TSqlNameExprTableHint node, TContext ctx)
         {
             // Exit for a name-expression hint reaches the general table-hint handler.
@@ -1062,7 +1062,7 @@ using Zenletia.Common.Tools.DelegateProviderBase;
         /// </summary>
         /// <param name="node">The parse tree.</param>
         /// <param name="ctx">The context.</param>
-        [DelegateRequest(1, 325, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [DelegateRequest(1, 325, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoExpandHint(TSqlNoExpandHint node, TContext ctx)
         {
             // Enter for a no-expand hint reaches the general table-hint handler.

@@ -1,6 +1,6 @@
 namespace Miberia.Transact.Sql.Ast
 {
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
     using System.Diagnostics.CodeAnalysis;
@@ -8,7 +8,6 @@ namespace Miberia.Transact.Sql.Ast
     /// <summary>
     /// A base class used to create AST traversals.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(1, 609)]
     public abstract partial class TSqlDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
@@ -19,7 +18,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The TableHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 325, VisitorRequest.Exit)]
+        [DelegateRequest(1, 325, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoExpandHint(TSqlNoExpandHint node, TContext ctx)
         {
             // The NoExpandHint Exit hook defaults to the general TableHint Exit hook. Overriding
@@ -74,7 +73,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The Compound being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 326, VisitorRequest.Enter)]
+        [DelegateRequest(1, 326, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoExpandValue(TSqlNoExpandValue node, TContext ctx)
         {
             // Entering this node defaults to the Compound Enter hook.
@@ -86,7 +85,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The Compound being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 326, VisitorRequest.Exit)]
+        [DelegateRequest(1, 326, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoExpandValue(TSqlNoExpandValue node, TContext ctx)
         {
             // Exiting this node defaults to the Compound Exit hook.
@@ -138,7 +137,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The TableHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 327, VisitorRequest.Enter)]
+        [DelegateRequest(1, 327, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStandAloneTableHint(TSqlStandAloneTableHint node, TContext ctx)
         {
             // The node falls back to the TableHint Enter hook.
@@ -150,7 +149,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The TableHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 327, VisitorRequest.Exit)]
+        [DelegateRequest(1, 327, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStandAloneTableHint(TSqlStandAloneTableHint node, TContext ctx)
         {
             // The node falls back to the TableHint Exit hook.
@@ -202,7 +201,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 328, VisitorRequest.Enter)]
+        [DelegateRequest(1, 328, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGroupHint(TSqlGroupHint node, TContext ctx)
         {
             // The node defaults to the QueryHint Enter hook.
@@ -214,7 +213,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 328, VisitorRequest.Exit)]
+        [DelegateRequest(1, 328, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGroupHint(TSqlGroupHint node, TContext ctx)
         {
             // The node defaults to the QueryHint Exit hook.
@@ -266,7 +265,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 329, VisitorRequest.Enter)]
+        [DelegateRequest(1, 329, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameExprQueryHint(TSqlNameExprQueryHint node, TContext ctx)
         {
             // The node forwards to the QueryHint Enter hook.
@@ -278,7 +277,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 329, VisitorRequest.Exit)]
+        [DelegateRequest(1, 329, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameExprQueryHint(TSqlNameExprQueryHint node, TContext ctx)
         {
             // The node forwards to the QueryHint Exit hook.
@@ -330,7 +329,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 330, VisitorRequest.Enter)]
+        [DelegateRequest(1, 330, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOptimizeForQueryHint(TSqlOptimizeForQueryHint node, TContext ctx)
         {
             // The node forwards to the QueryHint Enter hook.
@@ -342,7 +341,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 330, VisitorRequest.Exit)]
+        [DelegateRequest(1, 330, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOptimizeForQueryHint(TSqlOptimizeForQueryHint node, TContext ctx)
         {
             // The node forwards to the QueryHint Exit hook.
@@ -394,7 +393,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The OptimizeForValue being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 331, VisitorRequest.Enter)]
+        [DelegateRequest(1, 331, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOptimizeForUnknown(TSqlOptimizeForUnknown node, TContext ctx)
         {
             // The node forwards to the OptimizeForValue Enter hook.
@@ -406,7 +405,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The OptimizeForValue being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 331, VisitorRequest.Exit)]
+        [DelegateRequest(1, 331, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOptimizeForUnknown(TSqlOptimizeForUnknown node, TContext ctx)
         {
             // The node forwards to the OptimizeForValue Exit hook.
@@ -457,7 +456,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The OptimizeForValue being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 332, VisitorRequest.Enter)]
+        [DelegateRequest(1, 332, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOptimizeForVariable(TSqlOptimizeForVariable node, TContext ctx)
         {
             // The node forwards to the OptimizeForValue Enter hook.
@@ -469,7 +468,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The OptimizeForValue being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 332, VisitorRequest.Exit)]
+        [DelegateRequest(1, 332, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOptimizeForVariable(TSqlOptimizeForVariable node, TContext ctx)
         {
             // The node forwards to the OptimizeForValue Exit hook.
@@ -521,7 +520,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The Compound being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 333, VisitorRequest.Enter)]
+        [DelegateRequest(1, 333, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOptimizeForVariableItem(TSqlOptimizeForVariableItem node, TContext ctx)
         {
             // The node forwards to the Compound Enter hook.
@@ -533,7 +532,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The Compound being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 333, VisitorRequest.Exit)]
+        [DelegateRequest(1, 333, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOptimizeForVariableItem(TSqlOptimizeForVariableItem node, TContext ctx)
         {
             // The node forwards to the Compound Exit hook.
@@ -585,7 +584,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 334, VisitorRequest.Enter)]
+        [DelegateRequest(1, 334, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableQueryHint(TSqlTableQueryHint node, TContext ctx)
         {
             // The node forwards to the QueryHint Enter hook.
@@ -597,7 +596,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 334, VisitorRequest.Exit)]
+        [DelegateRequest(1, 334, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableQueryHint(TSqlTableQueryHint node, TContext ctx)
         {
             // The node forwards to the QueryHint Exit hook.
@@ -648,7 +647,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 335, VisitorRequest.Enter)]
+        [DelegateRequest(1, 335, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnionJoinHint(TSqlUnionJoinHint node, TContext ctx)
         {
             // The node forwards to the QueryHint Enter hook.
@@ -660,7 +659,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 335, VisitorRequest.Exit)]
+        [DelegateRequest(1, 335, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnionJoinHint(TSqlUnionJoinHint node, TContext ctx)
         {
             // The node forwards to the QueryHint Exit hook.
@@ -711,7 +710,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 336, VisitorRequest.Enter)]
+        [DelegateRequest(1, 336, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUseHintName(TSqlUseHintName node, TContext ctx)
         {
             // The node forwards to the QueryHint Enter hook.
@@ -723,7 +722,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 336, VisitorRequest.Exit)]
+        [DelegateRequest(1, 336, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUseHintName(TSqlUseHintName node, TContext ctx)
         {
             // The node forwards to the QueryHint Exit hook.
@@ -774,7 +773,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 337, VisitorRequest.Enter)]
+        [DelegateRequest(1, 337, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUsePlanN(TSqlUsePlanN node, TContext ctx)
         {
             // The node forwards to the QueryHint Enter hook.
@@ -786,7 +785,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 337, VisitorRequest.Exit)]
+        [DelegateRequest(1, 337, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUsePlanN(TSqlUsePlanN node, TContext ctx)
         {
             // The node forwards to the QueryHint Exit hook.
@@ -837,7 +836,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 338, VisitorRequest.Enter)]
+        [DelegateRequest(1, 338, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQueryHintOption(TSqlQueryHintOption node, TContext ctx)
         {
             // The node forwards to the QueryHint Enter hook.
@@ -849,7 +848,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The QueryHint being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 338, VisitorRequest.Exit)]
+        [DelegateRequest(1, 338, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQueryHintOption(TSqlQueryHintOption node, TContext ctx)
         {
             // The node forwards to the QueryHint Exit hook.
@@ -902,7 +901,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The InsertStatementBody being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 339, VisitorRequest.Enter)]
+        [DelegateRequest(1, 339, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInsertBodyStatement(TSqlInsertBodyStatement node, TContext ctx)
         {
             // The node forwards to the InsertStatementBody Enter hook.
@@ -914,7 +913,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The InsertStatementBody being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 339, VisitorRequest.Exit)]
+        [DelegateRequest(1, 339, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsertBodyStatement(TSqlInsertBodyStatement node, TContext ctx)
         {
             // The node forwards to the InsertStatementBody Exit hook.
@@ -966,7 +965,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The InsertIntoBody being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 340, VisitorRequest.Enter)]
+        [DelegateRequest(1, 340, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInsertIntoBodyStatement(TSqlInsertIntoBodyStatement node, TContext ctx)
         {
             // The node forwards to the InsertIntoBody Enter hook.
@@ -978,7 +977,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The InsertIntoBody being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 340, VisitorRequest.Exit)]
+        [DelegateRequest(1, 340, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsertIntoBodyStatement(TSqlInsertIntoBodyStatement node, TContext ctx)
         {
             // The node forwards to the InsertIntoBody Exit hook.
@@ -1034,7 +1033,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The InsertIntoValues being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 341, VisitorRequest.Enter)]
+        [DelegateRequest(1, 341, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInsertIntoExecute(TSqlInsertIntoExecute node, TContext ctx)
         {
             // The cast to SqlInsertIntoValues routes the Enter hook to the base-dialect overload,
@@ -1047,7 +1046,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The InsertIntoValues being exited.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 341, VisitorRequest.Exit)]
+        [DelegateRequest(1, 341, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsertIntoExecute(TSqlInsertIntoExecute node, TContext ctx)
         {
             // The cast to SqlInsertIntoValues binds this to the base-dialect Exit hook, so
@@ -1106,7 +1105,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         /// <param name="node">The InsertIntoValues being entered.</param>
         /// <param name="ctx">Context being passed as the traversal is done.</param>
-        [DelegateRequest(1, 342, VisitorRequest.Enter)]
+        [DelegateRequest(1, 342, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInsertIntoValues(TSqlInsertIntoValues node, TContext ctx)
         {
             // The cast to SqlInsertIntoValues is what stops this method from calling itself.

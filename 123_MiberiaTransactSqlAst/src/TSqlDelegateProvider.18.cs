@@ -1,6 +1,6 @@
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -16,7 +16,7 @@ namespace Miberia.Transact.Sql.Ast
         /// node kind, and the VisitorRequest value picks the phase: Visit, Enter, BeforeChildren,
         /// AfterChildren or Exit.
         /// </summary>
-        [DelegateRequest(1, 342, VisitorRequest.Exit)]
+        [DelegateRequest(1, 342, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsertIntoValues(TSqlInsertIntoValues node, TContext ctx)
         {
             // Unlike the other hooks here, this one calls the base class hook of the same name
@@ -56,14 +56,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 343, VisitorRequest.Enter)]
+        [DelegateRequest(1, 343, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInsertionTargetVariable(TSqlInsertionTargetVariable node, TContext ctx)
         {
             EnterNodeInsertionTarget((SqlInsertionTarget)node, ctx);
         }
 
 
-        [DelegateRequest(1, 343, VisitorRequest.Exit)]
+        [DelegateRequest(1, 343, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInsertionTargetVariable(TSqlInsertionTargetVariable node, TContext ctx)
         {
             ExitNodeInsertionTarget((SqlInsertionTarget)node, ctx);
@@ -97,14 +97,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 344, VisitorRequest.Enter)]
+        [DelegateRequest(1, 344, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtName(TSqlAtName node, TContext ctx)
         {
             EnterNodeName((SqlName)node, ctx);
         }
 
 
-        [DelegateRequest(1, 344, VisitorRequest.Exit)]
+        [DelegateRequest(1, 344, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtName(TSqlAtName node, TContext ctx)
         {
             ExitNodeName((SqlName)node, ctx);
@@ -137,14 +137,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 601, VisitorRequest.Enter)]
+        [DelegateRequest(1, 601, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBracketedIdent(TSqlBracketedIdent node, TContext ctx)
         {
             EnterNodeIdent((SqlIdent)node, ctx);
         }
 
 
-        [DelegateRequest(1, 601, VisitorRequest.Exit)]
+        [DelegateRequest(1, 601, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBracketedIdent(TSqlBracketedIdent node, TContext ctx)
         {
             ExitNodeIdent((SqlIdent)node, ctx);
@@ -176,14 +176,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 345, VisitorRequest.Enter)]
+        [DelegateRequest(1, 345, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDotSimpleName(TSqlDotSimpleName node, TContext ctx)
         {
             EnterNodeName((SqlName)node, ctx);
         }
 
 
-        [DelegateRequest(1, 345, VisitorRequest.Exit)]
+        [DelegateRequest(1, 345, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDotSimpleName(TSqlDotSimpleName node, TContext ctx)
         {
             ExitNodeName((SqlName)node, ctx);
@@ -215,14 +215,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 602, VisitorRequest.Enter)]
+        [DelegateRequest(1, 602, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStringLiteralAliasIdent(TSqlStringLiteralAliasIdent node, TContext ctx)
         {
             EnterNodeIdent((SqlIdent)node, ctx);
         }
 
 
-        [DelegateRequest(1, 602, VisitorRequest.Exit)]
+        [DelegateRequest(1, 602, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStringLiteralAliasIdent(TSqlStringLiteralAliasIdent node, TContext ctx)
         {
             ExitNodeIdent((SqlIdent)node, ctx);
@@ -254,14 +254,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 346, VisitorRequest.Enter)]
+        [DelegateRequest(1, 346, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSysName(TSqlSysName node, TContext ctx)
         {
             EnterNodeName((SqlName)node, ctx);
         }
 
 
-        [DelegateRequest(1, 346, VisitorRequest.Exit)]
+        [DelegateRequest(1, 346, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSysName(TSqlSysName node, TContext ctx)
         {
             ExitNodeName((SqlName)node, ctx);
@@ -296,14 +296,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 603, VisitorRequest.Enter)]
+        [DelegateRequest(1, 603, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompoundAssignmentOperator(TSqlCompoundAssignmentOperator node, TContext ctx)
         {
             EnterNodeOperator(node, ctx);
         }
 
 
-        [DelegateRequest(1, 603, VisitorRequest.Exit)]
+        [DelegateRequest(1, 603, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompoundAssignmentOperator(TSqlCompoundAssignmentOperator node, TContext ctx)
         {
             ExitNodeOperator(node, ctx);
@@ -336,14 +336,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 347, VisitorRequest.Enter)]
+        [DelegateRequest(1, 347, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLegacyNotGt(TSqlLegacyNotGt node, TContext ctx)
         {
             EnterNodeNotGreaterThan(node, ctx);
         }
 
 
-        [DelegateRequest(1, 347, VisitorRequest.Exit)]
+        [DelegateRequest(1, 347, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLegacyNotGt(TSqlLegacyNotGt node, TContext ctx)
         {
             ExitNodeNotGreaterThan(node, ctx);
@@ -375,14 +375,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 348, VisitorRequest.Enter)]
+        [DelegateRequest(1, 348, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLegacyNotLt(TSqlLegacyNotLt node, TContext ctx)
         {
             EnterNodeNotLessThan(node, ctx);
         }
 
 
-        [DelegateRequest(1, 348, VisitorRequest.Exit)]
+        [DelegateRequest(1, 348, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLegacyNotLt(TSqlLegacyNotLt node, TContext ctx)
         {
             ExitNodeNotLessThan(node, ctx);
@@ -414,14 +414,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 349, VisitorRequest.Enter)]
+        [DelegateRequest(1, 349, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNotGreaterThan(TSqlNotGreaterThan node, TContext ctx)
         {
             EnterNodeEvaluationOperation(node, ctx);
         }
 
 
-        [DelegateRequest(1, 349, VisitorRequest.Exit)]
+        [DelegateRequest(1, 349, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNotGreaterThan(TSqlNotGreaterThan node, TContext ctx)
         {
             ExitNodeEvaluationOperation(node, ctx);
@@ -453,14 +453,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 350, VisitorRequest.Enter)]
+        [DelegateRequest(1, 350, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNotLessThan(TSqlNotLessThan node, TContext ctx)
         {
             EnterNodeEvaluationOperation(node, ctx);
         }
 
 
-        [DelegateRequest(1, 350, VisitorRequest.Exit)]
+        [DelegateRequest(1, 350, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNotLessThan(TSqlNotLessThan node, TContext ctx)
         {
             ExitNodeEvaluationOperation(node, ctx);
@@ -493,14 +493,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 604, VisitorRequest.Enter)]
+        [DelegateRequest(1, 604, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOperator(TSqlOperator node, TContext ctx)
         {
             EnterNodeAtom((SqlAtom)node, ctx);
         }
 
 
-        [DelegateRequest(1, 604, VisitorRequest.Exit)]
+        [DelegateRequest(1, 604, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(TSqlOperator node, TContext ctx)
         {
             ExitNodeAtom((SqlAtom)node, ctx);
@@ -532,14 +532,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 351, VisitorRequest.Enter)]
+        [DelegateRequest(1, 351, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeScopeResolution(TSqlScopeResolution node, TContext ctx)
         {
             EnterNodeCalculationOperation(node, ctx);
         }
 
 
-        [DelegateRequest(1, 351, VisitorRequest.Exit)]
+        [DelegateRequest(1, 351, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeScopeResolution(TSqlScopeResolution node, TContext ctx)
         {
             ExitNodeCalculationOperation(node, ctx);
@@ -571,14 +571,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 352, VisitorRequest.Enter)]
+        [DelegateRequest(1, 352, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFileFilegroupOption(TSqlFileFilegroupOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(1, 352, VisitorRequest.Exit)]
+        [DelegateRequest(1, 352, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFileFilegroupOption(TSqlFileFilegroupOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -610,14 +610,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 353, VisitorRequest.Enter)]
+        [DelegateRequest(1, 353, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFileOrFilegroups(TSqlFileOrFilegroups node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(1, 353, VisitorRequest.Exit)]
+        [DelegateRequest(1, 353, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFileOrFilegroups(TSqlFileOrFilegroups node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -649,14 +649,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 354, VisitorRequest.Enter)]
+        [DelegateRequest(1, 354, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFilePasswordRestoreOption(TSqlFilePasswordRestoreOption node, TContext ctx)
         {
             EnterNodeRestoreOption(node, ctx);
         }
 
 
-        [DelegateRequest(1, 354, VisitorRequest.Exit)]
+        [DelegateRequest(1, 354, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFilePasswordRestoreOption(TSqlFilePasswordRestoreOption node, TContext ctx)
         {
             ExitNodeRestoreOption(node, ctx);
@@ -688,14 +688,14 @@ namespace Miberia.Transact.Sql.Ast
         }
 
 
-        [DelegateRequest(1, 355, VisitorRequest.Enter)]
+        [DelegateRequest(1, 355, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFilestreamWithOption(TSqlFilestreamWithOption node, TContext ctx)
         {
             EnterNodeRestoreOption(node, ctx);
         }
 
 
-        [DelegateRequest(1, 355, VisitorRequest.Exit)]
+        [DelegateRequest(1, 355, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFilestreamWithOption(TSqlFilestreamWithOption node, TContext ctx)
         {
             ExitNodeRestoreOption(node, ctx);

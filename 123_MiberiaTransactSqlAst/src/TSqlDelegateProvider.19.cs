@@ -1,14 +1,13 @@
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast
 {
     // These attributes just prevent the code coverage tool to read this file
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     [DelegateProviderRootAttribute(1, 609)]
-    public abstract class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
         /// <summary>
         /// Each hook only forwards to the hook of the parent node kind. A subclass that overrides

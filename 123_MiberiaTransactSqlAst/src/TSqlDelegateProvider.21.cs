@@ -1,11 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Transact.Sql.Ast;
 
-[ExcludeFromCodeCoverage]
 [DelegateProviderRootAttribute(1, 609)]
 public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
@@ -54,7 +53,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// context. A derived rewriter can override one hook for one node kind and leave the others to
     /// fall through.
     /// </summary>
-    [DelegateRequest(1, 405, VisitorRequest.Accept)]
+    [DelegateRequest(1, 405, VisitorRequest.Visit)]
     protected virtual void VisitWithAppend(TSqlWithAppend node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -90,10 +89,10 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// a same-named member in this class or below hides the base one with new. Keep the cast if
     /// such a member is ever added, or the call will bind to it.
     /// </summary>
-    [DelegateRequest(1, 406, VisitorRequest.Accept)]
+    [DelegateRequest(1, 406, VisitorRequest.Visit)]
     protected virtual void VisitAsDataTypePostArgument(TSqlAsDataTypePostArgument node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitCompound(node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -102,19 +101,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     [DelegateRequest(1, 406, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAsDataTypePostArgument(TSqlAsDataTypePostArgument node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 406, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAsDataTypePostArgument(TSqlAsDataTypePostArgument node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 406, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAsDataTypePostArgument(TSqlAsDataTypePostArgument node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -123,14 +122,14 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     [DelegateRequest(1, 406, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAsDataTypePostArgument(TSqlAsDataTypePostArgument node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
     /// An assignment is treated as a plain compound node. An override here needs to call the
     /// compound handler itself if that behaviour should still run.
     /// </summary>
-    [DelegateRequest(1, 407, VisitorRequest.Accept)]
+    [DelegateRequest(1, 407, VisitorRequest.Visit)]
     protected virtual void VisitAssignment(TSqlAssignment node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -164,71 +163,71 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// An atomic block goes to the compound handler as well, through the cast. Its setting nodes
     /// are routed apart, to the required-setting handlers.
     /// </summary>
-    [DelegateRequest(1, 408, VisitorRequest.Accept)]
+    [DelegateRequest(1, 408, VisitorRequest.Visit)]
     protected virtual void VisitAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitCompound(node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 408, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 408, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 408, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 408, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAtomicBlock(TSqlAtomicBlock node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
-    [DelegateRequest(1, 409, VisitorRequest.Accept)]
+    [DelegateRequest(1, 409, VisitorRequest.Visit)]
     protected virtual void VisitAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitCompound(node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 409, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAtomicBlockWith(TSqlAtomicBlockWith node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
     /// A language setting goes to the required atomic-block setting handler, not to the compound
     /// one. A rewriter that handles required settings therefore also sees this node.
     /// </summary>
-    [DelegateRequest(1, 410, VisitorRequest.Accept)]
+    [DelegateRequest(1, 410, VisitorRequest.Visit)]
     protected virtual void VisitAtomicLanguageSetting(TSqlAtomicLanguageSetting node, TContext ctx)
     {
         VisitRequiredAtomicBlockSetting(node, ctx);
@@ -258,34 +257,34 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         ExitNodeRequiredAtomicBlockSetting(node, ctx);
     }
 
-    [DelegateRequest(1, 411, VisitorRequest.Accept)]
+    [DelegateRequest(1, 411, VisitorRequest.Visit)]
     protected virtual void VisitAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitCompound(node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 411, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 411, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 411, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 411, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAuthorizationName(TSqlAuthorizationName node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(node, ctx);
+        this.ExitNodeCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -293,40 +292,40 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// for SqlStat therefore see it along with other statements. The cast works here as it does
     /// above.
     /// </summary>
-    [DelegateRequest(1, 412, VisitorRequest.Accept)]
+    [DelegateRequest(1, 412, VisitorRequest.Visit)]
     protected virtual void VisitBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitStat(node, ctx);
+        this.VisitStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 412, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat(node, ctx);
+        this.BeforeChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 412, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenStat(node, ctx);
+        this.AfterChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 412, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeStat(node, ctx);
+        this.EnterNodeStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 412, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBeginDialogStatement(TSqlBeginDialogStatement node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeStat(node, ctx);
+        this.ExitNodeStat((SqlStat)node, ctx);
     }
 
     /// <summary>
     /// The to-service part of a begin dialog is a compound of its own, apart from the statement.
     /// </summary>
-    [DelegateRequest(1, 413, VisitorRequest.Accept)]
+    [DelegateRequest(1, 413, VisitorRequest.Visit)]
     protected virtual void VisitBeginDialogToService(TSqlBeginDialogToService node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -360,7 +359,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The with part and each of its elements are visited as separate compounds. The element hooks
     /// run once for each element.
     /// </summary>
-    [DelegateRequest(1, 414, VisitorRequest.Accept)]
+    [DelegateRequest(1, 414, VisitorRequest.Visit)]
     protected virtual void VisitBeginDialogWith(TSqlBeginDialogWith node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -390,7 +389,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 415, VisitorRequest.Accept)]
+    [DelegateRequest(1, 415, VisitorRequest.Visit)]
     protected virtual void VisitBeginDialogWithElement(TSqlBeginDialogWithElement node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -424,7 +423,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Begin transaction is handed to the generic transaction handler. Handlers written for
     /// transactions cover it without knowing the T-SQL kind.
     /// </summary>
-    [DelegateRequest(1, 416, VisitorRequest.Accept)]
+    [DelegateRequest(1, 416, VisitorRequest.Visit)]
     protected virtual void VisitBeginTransaction(TSqlBeginTransaction node, TContext ctx)
     {
         VisitTransaction(node, ctx);
@@ -458,7 +457,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The change-table argument nodes are compounds, while the call that holds them is a table
     /// factor. An override on the table factor does not see these arguments.
     /// </summary>
-    [DelegateRequest(1, 417, VisitorRequest.Accept)]
+    [DelegateRequest(1, 417, VisitorRequest.Visit)]
     protected virtual void VisitChangeTableChangesArguments(TSqlChangeTableChangesArguments node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -488,7 +487,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 418, VisitorRequest.Accept)]
+    [DelegateRequest(1, 418, VisitorRequest.Visit)]
     protected virtual void VisitChangeTableFunctionCall(TSqlChangeTableFunctionCall node, TContext ctx)
     {
         // The cast to SqlTableFactor picks the overload that takes a table factor. Without it, the
@@ -524,7 +523,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// The version arguments follow the same compound routing as the changes arguments above.
     /// </summary>
-    [DelegateRequest(1, 419, VisitorRequest.Accept)]
+    [DelegateRequest(1, 419, VisitorRequest.Visit)]
     protected virtual void VisitChangeTableVersionArguments(TSqlChangeTableVersionArguments node, TContext ctx)
     {
         VisitCompound(node, ctx);

@@ -1,5 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.Transact.Sql.Ast
@@ -30,7 +30,7 @@ namespace Miberia.Transact.Sql.Ast
         /// goes to the plain statement handlers, so a converter that changes statement handling
         /// also affects these nodes unless it overrides them here.
         /// </summary>
-        [DelegateRequest(1, 451, VisitorRequest.Default)]
+        [DelegateRequest(1, 451, VisitorRequest.Visit)]
         protected virtual void VisitLinenoStatement(TSqlLinenoStatement node, TContext ctx)
         => VisitStat(node, ctx);
 
@@ -55,7 +55,7 @@ namespace Miberia.Transact.Sql.Ast
         /// Assigning a local variable is handled as a plain expression at every stage. The call
         /// needs no cast because the target method has a different name.
         /// </summary>
-        [DelegateRequest(1, 452, VisitorRequest.Default)]
+        [DelegateRequest(1, 452, VisitorRequest.Visit)]
         protected virtual void VisitLocalVariableAssignExpression(TSqlLocalVariableAssignExpression node, TContext ctx)
         => VisitExpr(node, ctx);
 
@@ -81,7 +81,7 @@ namespace Miberia.Transact.Sql.Ast
         /// this more specific TSqlLocalVariableDeclare overload again, and the call recurses until
         /// the stack overflows. The cast makes it bind to the general handler with the same name.
         /// </summary>
-        [DelegateRequest(1, 453, VisitorRequest.Default)]
+        [DelegateRequest(1, 453, VisitorRequest.Visit)]
         protected virtual void VisitLocalVariableDeclare(TSqlLocalVariableDeclare node, TContext ctx)
         => VisitLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
 
@@ -122,7 +122,7 @@ namespace Miberia.Transact.Sql.Ast
         /// The merge hint is forwarded to the compound handlers at every stage. Overriding the
         /// compound handlers therefore also changes how merge hints are treated.
         /// </summary>
-        [DelegateRequest(1, 454, VisitorRequest.Default)]
+        [DelegateRequest(1, 454, VisitorRequest.Visit)]
         protected virtual void VisitMergeHint(TSqlMergeHint node, TContext ctx)
         => VisitCompound(node, ctx);
 
@@ -146,7 +146,7 @@ namespace Miberia.Transact.Sql.Ast
         /// <summary>
         /// The set query inside a MERGE is handled as an ordinary set query at every stage.
         /// </summary>
-        [DelegateRequest(1, 455, VisitorRequest.Default)]
+        [DelegateRequest(1, 455, VisitorRequest.Visit)]
         protected virtual void VisitMergeSetQuery(TSqlMergeSetQuery node, TContext ctx)
         => VisitSetQuery(node, ctx);
 
@@ -172,7 +172,7 @@ namespace Miberia.Transact.Sql.Ast
         /// SqlMergeStatement is needed to reach it. Removing the cast turns each of these five
         /// forwarders into endless self-recursion.
         /// </summary>
-        [DelegateRequest(1, 456, VisitorRequest.Default)]
+        [DelegateRequest(1, 456, VisitorRequest.Visit)]
         protected virtual void VisitMergeStatement(TSqlMergeStatement node, TContext ctx)
         => VisitMergeStatement((SqlMergeStatement)node, ctx);
 
@@ -209,7 +209,7 @@ namespace Miberia.Transact.Sql.Ast
         /// The general join handler shares this name, so the cast to SqlNaturalQualifiedJoin is
         /// what keeps the five stages from calling themselves.
         /// </summary>
-        [DelegateRequest(1, 457, VisitorRequest.Default)]
+        [DelegateRequest(1, 457, VisitorRequest.Visit)]
         protected virtual void VisitNaturalQualifiedJoin(TSqlNaturalQualifiedJoin node, TContext ctx)
         => VisitNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
 
@@ -234,7 +234,7 @@ namespace Miberia.Transact.Sql.Ast
         /// The general handler shares this name, so the cast to SqlNextValueExpr is needed on every
         /// stage to avoid self-recursion.
         /// </summary>
-        [DelegateRequest(1, 458, VisitorRequest.Default)]
+        [DelegateRequest(1, 458, VisitorRequest.Visit)]
         protected virtual void VisitNextValueExpr(TSqlNextValueExpr node, TContext ctx)
         => VisitNextValueExpr((SqlNextValueExpr)node, ctx);
 
@@ -259,7 +259,7 @@ namespace Miberia.Transact.Sql.Ast
         /// The ODBC escape specifier reuses the general escape specifier handlers. No cast is
         /// needed, because the target name differs from this method's name.
         /// </summary>
-        [DelegateRequest(1, 459, VisitorRequest.Default)]
+        [DelegateRequest(1, 459, VisitorRequest.Visit)]
         protected virtual void VisitOdbcEscapeSpecifier(TSqlOdbcEscapeSpecifier node, TContext ctx)
         => VisitEscapeSpecifier(node, ctx);
 
@@ -284,7 +284,7 @@ namespace Miberia.Transact.Sql.Ast
         /// An ODBC scalar function reaches only the generic expression handlers. Any
         /// function-specific conversion has to be added by overriding these methods.
         /// </summary>
-        [DelegateRequest(1, 460, VisitorRequest.Default)]
+        [DelegateRequest(1, 460, VisitorRequest.Visit)]
         protected virtual void VisitOdbcScalarFunction(TSqlOdbcScalarFunction node, TContext ctx)
         => VisitExpr(node, ctx);
 
@@ -309,7 +309,7 @@ namespace Miberia.Transact.Sql.Ast
         /// The ON CONTRACT node is forwarded to the compound handlers, in the same way as the merge
         /// hint.
         /// </summary>
-        [DelegateRequest(1, 461, VisitorRequest.Default)]
+        [DelegateRequest(1, 461, VisitorRequest.Visit)]
         protected virtual void VisitOnContract(TSqlOnContract node, TContext ctx)
         => VisitCompound(node, ctx);
 
@@ -333,7 +333,7 @@ namespace Miberia.Transact.Sql.Ast
         /// <summary>
         /// OPENDATASOURCE is handled as an ordinary table factor at every stage.
         /// </summary>
-        [DelegateRequest(1, 462, VisitorRequest.Default)]
+        [DelegateRequest(1, 462, VisitorRequest.Visit)]
         protected virtual void VisitOpenDataSourceTableFactor(TSqlOpenDataSourceTableFactor node, TContext ctx)
         => VisitTableFactor(node, ctx);
 
@@ -358,7 +358,7 @@ namespace Miberia.Transact.Sql.Ast
         /// The bulk OPENROWSET call is handled as an ordinary table factor. Overriding the table
         /// factor handlers therefore changes it along with every other table source.
         /// </summary>
-        [DelegateRequest(1, 463, VisitorRequest.Default)]
+        [DelegateRequest(1, 463, VisitorRequest.Visit)]
         protected virtual void VisitOpenRowsetBulkFunctionCall(TSqlOpenRowsetBulkFunctionCall node, TContext ctx)
         => VisitTableFactor(node, ctx);
 
@@ -383,7 +383,7 @@ namespace Miberia.Transact.Sql.Ast
         /// The OPTION clause is forwarded to the general select body clause handlers. Its stages
         /// share the number 464.
         /// </summary>
-        [DelegateRequest(1, 464, VisitorRequest.Default)]
+        [DelegateRequest(1, 464, VisitorRequest.Visit)]
         protected virtual void VisitOptionClause(TSqlOptionClause node, TContext ctx)
         => VisitSelectBodyClause(node, ctx);
 

@@ -11,7 +11,7 @@ namespace Miberia.Transact.Sql.Ast
         /// only in the request kind. New methods for a kind must reuse that kind's number so the
         /// provider can group them.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 479, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 479, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelectBody(Miberia.Transact.Sql.Ast.TSqlSelectBody node, TContext ctx)
         {
             // This forwards to the AnsiSql handler for select bodies. Overriding that base handler
@@ -20,7 +20,7 @@ namespace Miberia.Transact.Sql.Ast
             this.AfterChildrenSelectBody((Miberia.AnsiSql.AST.SqlSelectBody)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 479, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 479, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSelectBody(Miberia.Transact.Sql.Ast.TSqlSelectBody node, TContext ctx)
         {
             // Enter forwards to the base select-body handler through the cast. Without the cast
@@ -28,7 +28,7 @@ namespace Miberia.Transact.Sql.Ast
             this.EnterNodeSelectBody((Miberia.AnsiSql.AST.SqlSelectBody)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 479, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 479, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSelectBody(Miberia.Transact.Sql.Ast.TSqlSelectBody node, TContext ctx)
         {
             // Exit mirrors enter and also goes to the SqlSelectBody overload. Keep the two on the
@@ -36,7 +36,7 @@ namespace Miberia.Transact.Sql.Ast
             this.ExitNodeSelectBody((Miberia.AnsiSql.AST.SqlSelectBody)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSendStatement(Miberia.Transact.Sql.Ast.TSqlSendStatement node, TContext ctx)
         {
             // A send statement is handled as a plain SqlStat. The explicit cast selects the base
@@ -44,31 +44,31 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSendStatement(Miberia.Transact.Sql.Ast.TSqlSendStatement node, TContext ctx)
         {
             this.BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSendStatement(Miberia.Transact.Sql.Ast.TSqlSendStatement node, TContext ctx)
         {
             this.AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSendStatement(Miberia.Transact.Sql.Ast.TSqlSendStatement node, TContext ctx)
         {
             this.EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 480, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSendStatement(Miberia.Transact.Sql.Ast.TSqlSendStatement node, TContext ctx)
         {
             this.ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSessionSettings(Miberia.Transact.Sql.Ast.TSqlSessionSettings node, TContext ctx)
         {
             // Session settings are walked as SqlCompound nodes. The explicit cast fixes the target
@@ -76,31 +76,31 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSessionSettings(Miberia.Transact.Sql.Ast.TSqlSessionSettings node, TContext ctx)
         {
             this.BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSessionSettings(Miberia.Transact.Sql.Ast.TSqlSessionSettings node, TContext ctx)
         {
             this.AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSessionSettings(Miberia.Transact.Sql.Ast.TSqlSessionSettings node, TContext ctx)
         {
             this.EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 481, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSessionSettings(Miberia.Transact.Sql.Ast.TSqlSessionSettings node, TContext ctx)
         {
             this.ExitNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSessionSettingsArgument(Miberia.Transact.Sql.Ast.TSqlSessionSettingsArgument node, TContext ctx)
         {
             // Session settings arguments share the compound path with the settings node.
@@ -108,31 +108,31 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSessionSettingsArgument(Miberia.Transact.Sql.Ast.TSqlSessionSettingsArgument node, TContext ctx)
         {
             this.BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSessionSettingsArgument(Miberia.Transact.Sql.Ast.TSqlSessionSettingsArgument node, TContext ctx)
         {
             this.AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSessionSettingsArgument(Miberia.Transact.Sql.Ast.TSqlSessionSettingsArgument node, TContext ctx)
         {
             this.EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 482, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSessionSettingsArgument(Miberia.Transact.Sql.Ast.TSqlSessionSettingsArgument node, TContext ctx)
         {
             this.ExitNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSetDateformatStatement(Miberia.Transact.Sql.Ast.TSqlSetDateformatStatement node, TContext ctx)
         {
             // No cast is written here, so the compiler chooses the SetStatement overload from the
@@ -141,31 +141,31 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetDateformatStatement(Miberia.Transact.Sql.Ast.TSqlSetDateformatStatement node, TContext ctx)
         {
             this.BeforeChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetDateformatStatement(Miberia.Transact.Sql.Ast.TSqlSetDateformatStatement node, TContext ctx)
         {
             this.AfterChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetDateformatStatement(Miberia.Transact.Sql.Ast.TSqlSetDateformatStatement node, TContext ctx)
         {
             this.EnterNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 483, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetDateformatStatement(Miberia.Transact.Sql.Ast.TSqlSetDateformatStatement node, TContext ctx)
         {
             this.ExitNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSetDeadlockPriority(Miberia.Transact.Sql.Ast.TSqlSetDeadlockPriority node, TContext ctx)
         {
             // This forward follows the same pattern as the other set-statement kinds. To give one
@@ -174,61 +174,61 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetDeadlockPriority(Miberia.Transact.Sql.Ast.TSqlSetDeadlockPriority node, TContext ctx)
         {
             this.BeforeChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetDeadlockPriority(Miberia.Transact.Sql.Ast.TSqlSetDeadlockPriority node, TContext ctx)
         {
             this.AfterChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetDeadlockPriority(Miberia.Transact.Sql.Ast.TSqlSetDeadlockPriority node, TContext ctx)
         {
             this.EnterNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 484, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetDeadlockPriority(Miberia.Transact.Sql.Ast.TSqlSetDeadlockPriority node, TContext ctx)
         {
             this.ExitNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSetIdentityInsertStatement(Miberia.Transact.Sql.Ast.TSqlSetIdentityInsertStatement node, TContext ctx)
         {
             this.VisitSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetIdentityInsertStatement(Miberia.Transact.Sql.Ast.TSqlSetIdentityInsertStatement node, TContext ctx)
         {
             this.BeforeChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetIdentityInsertStatement(Miberia.Transact.Sql.Ast.TSqlSetIdentityInsertStatement node, TContext ctx)
         {
             this.AfterChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetIdentityInsertStatement(Miberia.Transact.Sql.Ast.TSqlSetIdentityInsertStatement node, TContext ctx)
         {
             this.EnterNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 485, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetIdentityInsertStatement(Miberia.Transact.Sql.Ast.TSqlSetIdentityInsertStatement node, TContext ctx)
         {
             this.ExitNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSetIsolationLevelStatement(Miberia.Transact.Sql.Ast.TSqlSetIsolationLevelStatement node, TContext ctx)
         {
             // Isolation-level statements reach the set-statement dispatch, and from there whatever
@@ -236,31 +236,31 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetIsolationLevelStatement(Miberia.Transact.Sql.Ast.TSqlSetIsolationLevelStatement node, TContext ctx)
         {
             this.BeforeChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetIsolationLevelStatement(Miberia.Transact.Sql.Ast.TSqlSetIsolationLevelStatement node, TContext ctx)
         {
             this.AfterChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetIsolationLevelStatement(Miberia.Transact.Sql.Ast.TSqlSetIsolationLevelStatement node, TContext ctx)
         {
             this.EnterNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 486, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetIsolationLevelStatement(Miberia.Transact.Sql.Ast.TSqlSetIsolationLevelStatement node, TContext ctx)
         {
             this.ExitNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSetLocalVariableStatement(Miberia.Transact.Sql.Ast.TSqlSetLocalVariableStatement node, TContext ctx)
         {
             // Local-variable SET forwards to the shared set-statement dispatch without a cast, so
@@ -268,61 +268,61 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetLocalVariableStatement(Miberia.Transact.Sql.Ast.TSqlSetLocalVariableStatement node, TContext ctx)
         {
             this.BeforeChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetLocalVariableStatement(Miberia.Transact.Sql.Ast.TSqlSetLocalVariableStatement node, TContext ctx)
         {
             this.AfterChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetLocalVariableStatement(Miberia.Transact.Sql.Ast.TSqlSetLocalVariableStatement node, TContext ctx)
         {
             this.EnterNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 487, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetLocalVariableStatement(Miberia.Transact.Sql.Ast.TSqlSetLocalVariableStatement node, TContext ctx)
         {
             this.ExitNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSetStatisticsStatement(Miberia.Transact.Sql.Ast.TSqlSetStatisticsStatement node, TContext ctx)
         {
             this.VisitSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetStatisticsStatement(Miberia.Transact.Sql.Ast.TSqlSetStatisticsStatement node, TContext ctx)
         {
             this.BeforeChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetStatisticsStatement(Miberia.Transact.Sql.Ast.TSqlSetStatisticsStatement node, TContext ctx)
         {
             this.AfterChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetStatisticsStatement(Miberia.Transact.Sql.Ast.TSqlSetStatisticsStatement node, TContext ctx)
         {
             this.EnterNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 488, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetStatisticsStatement(Miberia.Transact.Sql.Ast.TSqlSetStatisticsStatement node, TContext ctx)
         {
             this.ExitNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSetUserStatement(Miberia.Transact.Sql.Ast.TSqlSetUserStatement node, TContext ctx)
         {
             // The set-user statement forwards to the general statement handlers, not to the
@@ -331,7 +331,7 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetUserStatement(Miberia.Transact.Sql.Ast.TSqlSetUserStatement node, TContext ctx)
         {
             // The child pass goes to the statement handlers, matching the dispatch above. Keep all
@@ -339,25 +339,25 @@ namespace Miberia.Transact.Sql.Ast
             this.BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetUserStatement(Miberia.Transact.Sql.Ast.TSqlSetUserStatement node, TContext ctx)
         {
             this.AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetUserStatement(Miberia.Transact.Sql.Ast.TSqlSetUserStatement node, TContext ctx)
         {
             this.EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 489, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetUserStatement(Miberia.Transact.Sql.Ast.TSqlSetUserStatement node, TContext ctx)
         {
             this.ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSetVariableMethod(Miberia.Transact.Sql.Ast.TSqlSetVariableMethod node, TContext ctx)
         {
             // The variable method kind uses the set-statement group even though its name does not
@@ -365,31 +365,31 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetVariableMethod(Miberia.Transact.Sql.Ast.TSqlSetVariableMethod node, TContext ctx)
         {
             this.BeforeChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetVariableMethod(Miberia.Transact.Sql.Ast.TSqlSetVariableMethod node, TContext ctx)
         {
             this.AfterChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetVariableMethod(Miberia.Transact.Sql.Ast.TSqlSetVariableMethod node, TContext ctx)
         {
             this.EnterNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 490, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetVariableMethod(Miberia.Transact.Sql.Ast.TSqlSetVariableMethod node, TContext ctx)
         {
             this.ExitNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSignedNumericELiteral(Miberia.Transact.Sql.Ast.TSqlSignedNumericELiteral node, TContext ctx)
         {
             // The Transact-SQL signed numeric literal is treated as its AnsiSql counterpart. The
@@ -397,7 +397,7 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitSignedNumericLiteral((Miberia.AnsiSql.AST.SqlSignedNumericLiteral)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSignedNumericELiteral(Miberia.Transact.Sql.Ast.TSqlSignedNumericELiteral node, TContext ctx)
         {
             // The child pass forwards to the base literal handler, just as dispatch does, so all
@@ -405,25 +405,25 @@ namespace Miberia.Transact.Sql.Ast
             this.BeforeChildrenSignedNumericLiteral((Miberia.AnsiSql.AST.SqlSignedNumericLiteral)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSignedNumericELiteral(Miberia.Transact.Sql.Ast.TSqlSignedNumericELiteral node, TContext ctx)
         {
             this.AfterChildrenSignedNumericLiteral((Miberia.AnsiSql.AST.SqlSignedNumericLiteral)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSignedNumericELiteral(Miberia.Transact.Sql.Ast.TSqlSignedNumericELiteral node, TContext ctx)
         {
             this.EnterNodeSignedNumericLiteral((Miberia.AnsiSql.AST.SqlSignedNumericLiteral)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 491, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSignedNumericELiteral(Miberia.Transact.Sql.Ast.TSqlSignedNumericELiteral node, TContext ctx)
         {
             this.ExitNodeSignedNumericLiteral((Miberia.AnsiSql.AST.SqlSignedNumericLiteral)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSimpleSetStatement(Miberia.Transact.Sql.Ast.TSqlSimpleSetStatement node, TContext ctx)
         {
             // Simple SET statements join the shared set-statement group along with dateformat,
@@ -432,31 +432,31 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleSetStatement(Miberia.Transact.Sql.Ast.TSqlSimpleSetStatement node, TContext ctx)
         {
             this.BeforeChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleSetStatement(Miberia.Transact.Sql.Ast.TSqlSimpleSetStatement node, TContext ctx)
         {
             this.AfterChildrenSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSimpleSetStatement(Miberia.Transact.Sql.Ast.TSqlSimpleSetStatement node, TContext ctx)
         {
             this.EnterNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 492, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSimpleSetStatement(Miberia.Transact.Sql.Ast.TSqlSimpleSetStatement node, TContext ctx)
         {
             this.ExitNodeSetStatement(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitStat(Miberia.Transact.Sql.Ast.TSqlStat node, TContext ctx)
         {
             // The cast to the AnsiSql base type is what makes this call reach the inherited
@@ -466,7 +466,7 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStat(Miberia.Transact.Sql.Ast.TSqlStat node, TContext ctx)
         {
             // Casting to SqlStat routes this to the base overload rather than back into this
@@ -474,7 +474,7 @@ namespace Miberia.Transact.Sql.Ast
             this.BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStat(Miberia.Transact.Sql.Ast.TSqlStat node, TContext ctx)
         {
             // The SqlStat cast keeps this from calling itself. The same cast is needed in every
@@ -482,7 +482,7 @@ namespace Miberia.Transact.Sql.Ast
             this.AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStat(Miberia.Transact.Sql.Ast.TSqlStat node, TContext ctx)
         {
             // As in the other TSqlStat forwards, the cast picks the inherited SqlStat overload.
@@ -490,7 +490,7 @@ namespace Miberia.Transact.Sql.Ast
             this.EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 493, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStat(Miberia.Transact.Sql.Ast.TSqlStat node, TContext ctx)
         {
             // The cast to SqlStat is needed here as well, or the call resolves back to this method
@@ -498,7 +498,7 @@ namespace Miberia.Transact.Sql.Ast
             this.ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitTableHintLimited(Miberia.Transact.Sql.Ast.TSqlTableHintLimited node, TContext ctx)
         {
             // Like the set-statement forwards, this one has no cast and depends on overload
@@ -507,7 +507,7 @@ namespace Miberia.Transact.Sql.Ast
             this.VisitCompound(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.VisitIterative)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableHintLimited(Miberia.Transact.Sql.Ast.TSqlTableHintLimited node, TContext ctx)
         {
             // The child pass for limited table hints forwards to the compound handler, matching
@@ -515,13 +515,13 @@ namespace Miberia.Transact.Sql.Ast
             this.BeforeChildrenCompound(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.VisitIterativeAfterChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableHintLimited(Miberia.Transact.Sql.Ast.TSqlTableHintLimited node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.VisitEnter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableHintLimited(Miberia.Transact.Sql.Ast.TSqlTableHintLimited node, TContext ctx)
         {
             // Enter and exit for limited table hints both go to the compound handlers, so any
@@ -529,13 +529,13 @@ namespace Miberia.Transact.Sql.Ast
             this.EnterNodeCompound(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.VisitExit)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 494, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableHintLimited(Miberia.Transact.Sql.Ast.TSqlTableHintLimited node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
         
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 495, Zenletia.Common.Visitor.VisitorRequest.VisitDispatch)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 495, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitTableValueConstructor(Miberia.Transact.Sql.Ast.TSqlTableValueConstructor node, TContext ctx)
         {
             // This is the dispatch entry for the table value constructor and relies on overload

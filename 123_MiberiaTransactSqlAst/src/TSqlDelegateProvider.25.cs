@@ -1,5 +1,5 @@
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast
@@ -71,27 +71,27 @@ namespace Miberia.Transact.Sql.Ast
       [DelegateRequestAttribute(1, 497, VisitorRequest.Visit)]
       protected virtual void VisitThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+         this.VisitStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 497, VisitorRequest.BeforeChildren)]
       protected virtual void BeforeChildrenThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+         this.BeforeChildrenStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 497, VisitorRequest.AfterChildren)]
       protected virtual void AfterChildrenThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+         this.AfterChildrenStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 497, VisitorRequest.EnterNode)]
       protected virtual void EnterNodeThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+         this.EnterNodeStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 497, VisitorRequest.ExitNode)]
       protected virtual void ExitNodeThrowStatement(TSqlThrowStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+         this.ExitNodeStat((SqlStat)node, ctx);
       }
       /// <summary>
       /// A TOP clause has no handler of its own kind above it, so it falls back to the generic
@@ -190,27 +190,27 @@ namespace Miberia.Transact.Sql.Ast
       [DelegateRequestAttribute(1, 501, VisitorRequest.Visit)]
       protected virtual void VisitTryCatchStatement(TSqlTryCatchStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+         this.VisitStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 501, VisitorRequest.BeforeChildren)]
       protected virtual void BeforeChildrenTryCatchStatement(TSqlTryCatchStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+         this.BeforeChildrenStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 501, VisitorRequest.AfterChildren)]
       protected virtual void AfterChildrenTryCatchStatement(TSqlTryCatchStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+         this.AfterChildrenStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 501, VisitorRequest.EnterNode)]
       protected virtual void EnterNodeTryCatchStatement(TSqlTryCatchStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+         this.EnterNodeStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 501, VisitorRequest.ExitNode)]
       protected virtual void ExitNodeTryCatchStatement(TSqlTryCatchStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+         this.ExitNodeStat((SqlStat)node, ctx);
       }
       /// <summary>
       /// A table valued function call used as an UPDATE target shares the update target hooks. Code
@@ -248,27 +248,27 @@ namespace Miberia.Transact.Sql.Ast
       [DelegateRequestAttribute(1, 503, VisitorRequest.Visit)]
       protected virtual void VisitUpdatetext(TSqlUpdatetext node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+         this.VisitStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 503, VisitorRequest.BeforeChildren)]
       protected virtual void BeforeChildrenUpdatetext(TSqlUpdatetext node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+         this.BeforeChildrenStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 503, VisitorRequest.AfterChildren)]
       protected virtual void AfterChildrenUpdatetext(TSqlUpdatetext node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+         this.AfterChildrenStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 503, VisitorRequest.EnterNode)]
       protected virtual void EnterNodeUpdatetext(TSqlUpdatetext node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+         this.EnterNodeStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 503, VisitorRequest.ExitNode)]
       protected virtual void ExitNodeUpdatetext(TSqlUpdatetext node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+         this.ExitNodeStat((SqlStat)node, ctx);
       }
       /// <summary>
       /// A USE statement gets only the generic statement handling. Any change of database context
@@ -277,27 +277,27 @@ namespace Miberia.Transact.Sql.Ast
       [DelegateRequestAttribute(1, 504, VisitorRequest.Visit)]
       protected virtual void VisitUseStatement(TSqlUseStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+         this.VisitStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 504, VisitorRequest.BeforeChildren)]
       protected virtual void BeforeChildrenUseStatement(TSqlUseStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+         this.BeforeChildrenStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 504, VisitorRequest.AfterChildren)]
       protected virtual void AfterChildrenUseStatement(TSqlUseStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+         this.AfterChildrenStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 504, VisitorRequest.EnterNode)]
       protected virtual void EnterNodeUseStatement(TSqlUseStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+         this.EnterNodeStat((SqlStat)node, ctx);
       }
       [DelegateRequestAttribute(1, 504, VisitorRequest.ExitNode)]
       protected virtual void ExitNodeUseStatement(TSqlUseStatement node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+         this.ExitNodeStat((SqlStat)node, ctx);
       }
       /// <summary>
       /// A table variable in a FROM clause is handled as a table factor, like a named table, unless
@@ -443,22 +443,22 @@ namespace Miberia.Transact.Sql.Ast
       [DelegateRequestAttribute(1, 510, VisitorRequest.Visit)]
       protected virtual void VisitWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+         this.VisitCompound((SqlCompound)node, ctx);
       }
       [DelegateRequestAttribute(1, 510, VisitorRequest.BeforeChildren)]
       protected virtual void BeforeChildrenWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+         this.BeforeChildrenCompound((SqlCompound)node, ctx);
       }
       [DelegateRequestAttribute(1, 510, VisitorRequest.AfterChildren)]
       protected virtual void AfterChildrenWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+         this.AfterChildrenCompound((SqlCompound)node, ctx);
       }
       [DelegateRequestAttribute(1, 510, VisitorRequest.EnterNode)]
       protected virtual void EnterNodeWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
       {
-         ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+         this.EnterNodeCompound((SqlCompound)node, ctx);
       }
    }
 }

@@ -15,7 +15,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: WITH PARTITIONS clause - Depth: 0
         //	self.ExitNodeCompound(((Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
         //
-        [DelegateRequest(1, 510, ExitNode)]
+        [DelegateRequest(1, 510, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithPartitionsClause(TSqlWithPartitionsClause node, TContext ctx)
         {
             // This clause is treated as a plain compound node. The WITH table hint clause also
@@ -29,7 +29,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML namespaces CTE - Depth: 0
         //	self.VisitWithElement(((Miberia.AnsiSql.AST.SqlWithElement)(node)), ctx);
         //
-        [DelegateRequest(1, 511, Visit)]
+        [DelegateRequest(1, 511, VisitorRequest.Visit)]
         protected virtual void VisitXmlNameSpaceCTE(TSqlXmlNameSpaceCTE node, TContext ctx)
         {
             // No cast is needed here because the general handler has a different name,
@@ -45,7 +45,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML namespaces CTE - Depth: 0
         //	self.BeforeChildrenWithElement(((Miberia.AnsiSql.AST.SqlWithElement)(node)), ctx);
         //
-        [DelegateRequest(1, 511, BeforeChildren)]
+        [DelegateRequest(1, 511, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlNameSpaceCTE(TSqlXmlNameSpaceCTE node, TContext ctx)
         {
             // The handler name differs, so the implicit conversion to SqlWithElement suffices.
@@ -60,7 +60,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML namespaces CTE - Depth: 0
         //	self.AfterChildrenWithElement(((Miberia.AnsiSql.AST.SqlWithElement)(node)), ctx);
         //
-        [DelegateRequest(1, 511, AfterChildren)]
+        [DelegateRequest(1, 511, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlNameSpaceCTE(TSqlXmlNameSpaceCTE node, TContext ctx)
         {
             // The call forwards to the general WITH element handler, so any override of
@@ -74,7 +74,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML namespaces CTE - Depth: 0
         //	self.EnterNodeWithElement(((Miberia.AnsiSql.AST.SqlWithElement)(node)), ctx);
         //
-        [DelegateRequest(1, 511, EnterNode)]
+        [DelegateRequest(1, 511, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlNameSpaceCTE(TSqlXmlNameSpaceCTE node, TContext ctx)
         {
             // The call forwards to the general WITH element handler, so any override of
@@ -88,7 +88,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML namespaces CTE - Depth: 0
         //	self.ExitNodeWithElement(((Miberia.AnsiSql.AST.SqlWithElement)(node)), ctx);
         //
-        [DelegateRequest(1, 511, ExitNode)]
+        [DelegateRequest(1, 511, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlNameSpaceCTE(TSqlXmlNameSpaceCTE node, TContext ctx)
         {
             // The call forwards to the general WITH element handler, so any override of
@@ -102,7 +102,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date times - Depth: 0
         //	self.VisitDateTime(((Miberia.AnsiSql.AST.SqlDateTime)(node)), ctx);
         //
-        [DelegateRequest(1, 512, Visit)]
+        [DelegateRequest(1, 512, VisitorRequest.Visit)]
         protected virtual void VisitDateTimes(TSqlDateTimes node, TContext ctx)
         {
             // The T-SQL date times node is handled as the general SqlDateTime. The name differs,
@@ -116,7 +116,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date times - Depth: 0
         //	self.BeforeChildrenDateTime(((Miberia.AnsiSql.AST.SqlDateTime)(node)), ctx);
         //
-        [DelegateRequest(1, 512, BeforeChildren)]
+        [DelegateRequest(1, 512, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDateTimes(TSqlDateTimes node, TContext ctx)
         {
             // The call forwards to the general date time handler. Override this method to change
@@ -130,7 +130,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date times - Depth: 0
         //	self.AfterChildrenDateTime(((Miberia.AnsiSql.AST.SqlDateTime)(node)), ctx);
         //
-        [DelegateRequest(1, 512, AfterChildren)]
+        [DelegateRequest(1, 512, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDateTimes(TSqlDateTimes node, TContext ctx)
         {
             // The call forwards to the general date time handler. Override this method to change
@@ -144,7 +144,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date times - Depth: 0
         //	self.EnterNodeDateTime(((Miberia.AnsiSql.AST.SqlDateTime)(node)), ctx);
         //
-        [DelegateRequest(1, 512, EnterNode)]
+        [DelegateRequest(1, 512, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDateTimes(TSqlDateTimes node, TContext ctx)
         {
             // The call forwards to the general date time handler. Override this method to change
@@ -158,7 +158,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date times - Depth: 0
         //	self.ExitNodeDateTime(((Miberia.AnsiSql.AST.SqlDateTime)(node)), ctx);
         //
-        [DelegateRequest(1, 512, ExitNode)]
+        [DelegateRequest(1, 512, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDateTimes(TSqlDateTimes node, TContext ctx)
         {
             // The call forwards to the general date time handler. Override this method to change
@@ -172,7 +172,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date time - Depth: 0
         //	self.VisitDateTimeType(((Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
         //
-        [DelegateRequest(1, 513, Visit)]
+        [DelegateRequest(1, 513, VisitorRequest.Visit)]
         protected virtual void VisitDateTimeType(TSqlDateTimeType node, TContext ctx)
         {
             // The cast to SqlDateTimeType is what keeps this from calling itself. Both overloads
@@ -188,7 +188,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date time - Depth: 0
         //	self.BeforeChildrenDateTimeType(((Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
         //
-        [DelegateRequest(1, 513, BeforeChildren)]
+        [DelegateRequest(1, 513, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDateTimeType(TSqlDateTimeType node, TContext ctx)
         {
             // The cast sends the call to the general SqlDateTimeType overload. Without it, the
@@ -202,7 +202,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date time - Depth: 0
         //	self.AfterChildrenDateTimeType(((Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
         //
-        [DelegateRequest(1, 513, AfterChildren)]
+        [DelegateRequest(1, 513, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDateTimeType(TSqlDateTimeType node, TContext ctx)
         {
             // The cast is needed because the general handler has the same name. Removing it turns
@@ -216,7 +216,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date time - Depth: 0
         //	self.EnterNodeDateTimeType(((Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
         //
-        [DelegateRequest(1, 513, EnterNode)]
+        [DelegateRequest(1, 513, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDateTimeType(TSqlDateTimeType node, TContext ctx)
         {
             // The cast picks the SqlDateTimeType overload. Without it, the call binds to this
@@ -230,7 +230,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Date time - Depth: 0
         //	self.ExitNodeDateTimeType(((Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
         //
-        [DelegateRequest(1, 513, ExitNode)]
+        [DelegateRequest(1, 513, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDateTimeType(TSqlDateTimeType node, TContext ctx)
         {
             // The cast is needed because this method and the general handler share a name. An
@@ -244,7 +244,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Simple data type - Depth: 0
         //	self.VisitSimpleDataType(((Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 514, Visit)]
+        [DelegateRequest(1, 514, VisitorRequest.Visit)]
         protected virtual void VisitSimpleDataType(TSqlSimpleDataType node, TContext ctx)
         {
             // The cast to SqlSimpleDataType keeps overload resolution from choosing this more
@@ -258,7 +258,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Simple data type - Depth: 0
         //	self.BeforeChildrenSimpleDataType(((Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 514, BeforeChildren)]
+        [DelegateRequest(1, 514, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleDataType(TSqlSimpleDataType node, TContext ctx)
         {
             // The cast is needed because the names match. Without it, this method calls itself
@@ -272,7 +272,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Simple data type - Depth: 0
         //	self.AfterChildrenSimpleDataType(((Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 514, AfterChildren)]
+        [DelegateRequest(1, 514, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleDataType(TSqlSimpleDataType node, TContext ctx)
         {
             // The cast selects the general SqlSimpleDataType handler and not this same-named
@@ -286,7 +286,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Simple data type - Depth: 0
         //	self.EnterNodeSimpleDataType(((Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 514, EnterNode)]
+        [DelegateRequest(1, 514, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSimpleDataType(TSqlSimpleDataType node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -299,7 +299,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Simple data type - Depth: 0
         //	self.ExitNodeSimpleDataType(((Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 514, ExitNode)]
+        [DelegateRequest(1, 514, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSimpleDataType(TSqlSimpleDataType node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -312,7 +312,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: [Type Alias] data type - Depth: 0
         //	self.VisitTypeAliasKeywordBase(((Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)(node)), ctx);
         //
-        [DelegateRequest(1, 608, Visit)]
+        [DelegateRequest(1, 608, VisitorRequest.Visit)]
         protected virtual void VisitTypeAliasKeyword(TSqlTypeAliasKeyword node, TContext ctx)
         {
             // The type alias keyword is handled by the general base-keyword handler. Its name ends
@@ -326,7 +326,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: [Type Alias] data type - Depth: 0
         //	self.BeforeChildrenTypeAliasKeywordBase(((Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)(node)), ctx);
         //
-        [DelegateRequest(1, 608, BeforeChildren)]
+        [DelegateRequest(1, 608, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeAliasKeyword(TSqlTypeAliasKeyword node, TContext ctx)
         {
             // The call forwards to the general type alias keyword handler.
@@ -339,7 +339,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: [Type Alias] data type - Depth: 0
         //	self.AfterChildrenTypeAliasKeywordBase(((Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)(node)), ctx);
         //
-        [DelegateRequest(1, 608, AfterChildren)]
+        [DelegateRequest(1, 608, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeAliasKeyword(TSqlTypeAliasKeyword node, TContext ctx)
         {
             // The call forwards to the general type alias keyword handler.
@@ -352,7 +352,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: [Type Alias] data type - Depth: 0
         //	self.EnterNodeTypeAliasKeywordBase(((Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)(node)), ctx);
         //
-        [DelegateRequest(1, 608, EnterNode)]
+        [DelegateRequest(1, 608, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTypeAliasKeyword(TSqlTypeAliasKeyword node, TContext ctx)
         {
             // The call forwards to the general type alias keyword handler.
@@ -365,7 +365,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: [Type Alias] data type - Depth: 0
         //	self.ExitNodeTypeAliasKeywordBase(((Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase)(node)), ctx);
         //
-        [DelegateRequest(1, 608, ExitNode)]
+        [DelegateRequest(1, 608, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTypeAliasKeyword(TSqlTypeAliasKeyword node, TContext ctx)
         {
             // The call forwards to the general type alias keyword handler.
@@ -378,7 +378,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: User defined type - Depth: 0
         //	self.VisitUserDefinedType(((Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
         //
-        [DelegateRequest(1, 515, Visit)]
+        [DelegateRequest(1, 515, VisitorRequest.Visit)]
         protected virtual void VisitUserDefinedType(TSqlUserDefinedType node, TContext ctx)
         {
             // The cast to SqlUserDefinedType is needed because the general and T-SQL overloads
@@ -392,7 +392,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: User defined type - Depth: 0
         //	self.BeforeChildrenUserDefinedType(((Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
         //
-        [DelegateRequest(1, 515, BeforeChildren)]
+        [DelegateRequest(1, 515, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUserDefinedType(TSqlUserDefinedType node, TContext ctx)
         {
             // The cast avoids binding back to this same-named overload.
@@ -405,7 +405,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: User defined type - Depth: 0
         //	self.AfterChildrenUserDefinedType(((Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
         //
-        [DelegateRequest(1, 515, AfterChildren)]
+        [DelegateRequest(1, 515, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUserDefinedType(TSqlUserDefinedType node, TContext ctx)
         {
             // The cast avoids binding back to this same-named overload.
@@ -418,7 +418,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: User defined type - Depth: 0
         //	self.EnterNodeUserDefinedType(((Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
         //
-        [DelegateRequest(1, 515, EnterNode)]
+        [DelegateRequest(1, 515, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUserDefinedType(TSqlUserDefinedType node, TContext ctx)
         {
             // The cast avoids binding back to this same-named overload.
@@ -431,7 +431,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: User defined type - Depth: 0
         //	self.ExitNodeUserDefinedType(((Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
         //
-        [DelegateRequest(1, 515, ExitNode)]
+        [DelegateRequest(1, 515, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUserDefinedType(TSqlUserDefinedType node, TContext ctx)
         {
             // The cast avoids binding back to this same-named overload.
@@ -444,7 +444,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML data type - Depth: 0
         //	self.VisitDataType(((Miberia.AnsiSql.AST.SqlDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 516, Visit)]
+        [DelegateRequest(1, 516, VisitorRequest.Visit)]
         protected virtual void VisitXmlType(TSqlXmlType node, TContext ctx)
         {
             // The XML data type has no dedicated general handler and falls through to
@@ -458,7 +458,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML data type - Depth: 0
         //	self.BeforeChildrenDataType(((Miberia.AnsiSql.AST.SqlDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 516, BeforeChildren)]
+        [DelegateRequest(1, 516, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlType(TSqlXmlType node, TContext ctx)
         {
             // The call falls through to the general data type handler shared by other data types.
@@ -471,7 +471,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML data type - Depth: 0
         //	self.AfterChildrenDataType(((Miberia.AnsiSql.AST.SqlDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 516, AfterChildren)]
+        [DelegateRequest(1, 516, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlType(TSqlXmlType node, TContext ctx)
         {
             // The call falls through to the general data type handler shared by other data types.
@@ -484,7 +484,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML data type - Depth: 0
         //	self.EnterNodeDataType(((Miberia.AnsiSql.AST.SqlDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 516, EnterNode)]
+        [DelegateRequest(1, 516, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlType(TSqlXmlType node, TContext ctx)
         {
             // The call falls through to the general data type handler shared by other data types.
@@ -497,7 +497,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: XML data type - Depth: 0
         //	self.ExitNodeDataType(((Miberia.AnsiSql.AST.SqlDataType)(node)), ctx);
         //
-        [DelegateRequest(1, 516, ExitNode)]
+        [DelegateRequest(1, 516, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlType(TSqlXmlType node, TContext ctx)
         {
             // The call falls through to the general data type handler shared by other data types.
@@ -510,7 +510,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set element with operator - Depth: 0
         //	self.VisitUpdateSetElement(((Miberia.AnsiSql.AST.SqlUpdateSetElement)(node)), ctx);
         //
-        [DelegateRequest(1, 517, Visit)]
+        [DelegateRequest(1, 517, VisitorRequest.Visit)]
         protected virtual void VisitUpdateSetArgumentElement(TSqlUpdateSetArgumentElement node, TContext ctx)
         {
             // An update set element with an operator is handled as a plain SqlUpdateSetElement.
@@ -524,7 +524,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set element with operator - Depth: 0
         //	self.BeforeChildrenUpdateSetElement(((Miberia.AnsiSql.AST.SqlUpdateSetElement)(node)), ctx);
         //
-        [DelegateRequest(1, 517, BeforeChildren)]
+        [DelegateRequest(1, 517, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateSetArgumentElement(TSqlUpdateSetArgumentElement node, TContext ctx)
         {
             // The call forwards to the general update set element handler.
@@ -537,7 +537,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set element with operator - Depth: 0
         //	self.AfterChildrenUpdateSetElement(((Miberia.AnsiSql.AST.SqlUpdateSetElement)(node)), ctx);
         //
-        [DelegateRequest(1, 517, AfterChildren)]
+        [DelegateRequest(1, 517, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateSetArgumentElement(TSqlUpdateSetArgumentElement node, TContext ctx)
         {
             // The call forwards to the general update set element handler.
@@ -550,7 +550,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set element with operator - Depth: 0
         //	self.EnterNodeUpdateSetElement(((Miberia.AnsiSql.AST.SqlUpdateSetElement)(node)), ctx);
         //
-        [DelegateRequest(1, 517, EnterNode)]
+        [DelegateRequest(1, 517, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateSetArgumentElement(TSqlUpdateSetArgumentElement node, TContext ctx)
         {
             // The call forwards to the general update set element handler.
@@ -563,7 +563,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set element with operator - Depth: 0
         //	self.ExitNodeUpdateSetElement(((Miberia.AnsiSql.AST.SqlUpdateSetElement)(node)), ctx);
         //
-        [DelegateRequest(1, 517, ExitNode)]
+        [DelegateRequest(1, 517, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateSetArgumentElement(TSqlUpdateSetArgumentElement node, TContext ctx)
         {
             // The call forwards to the general update set element handler.
@@ -576,7 +576,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set expression element - Depth: 0
         //	self.VisitUpdateSetExprElement(((Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
         //
-        [DelegateRequest(1, 518, Visit)]
+        [DelegateRequest(1, 518, VisitorRequest.Visit)]
         protected virtual void VisitUpdateSetExprElement(TSqlUpdateSetExprElement node, TContext ctx)
         {
             // The cast to SqlUpdateSetExprElement is needed because both overloads are named
@@ -590,7 +590,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set expression element - Depth: 0
         //	self.BeforeChildrenUpdateSetExprElement(((Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
         //
-        [DelegateRequest(1, 518, BeforeChildren)]
+        [DelegateRequest(1, 518, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateSetExprElement(TSqlUpdateSetExprElement node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -603,7 +603,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set expression element - Depth: 0
         //	self.AfterChildrenUpdateSetExprElement(((Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
         //
-        [DelegateRequest(1, 518, AfterChildren)]
+        [DelegateRequest(1, 518, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateSetExprElement(TSqlUpdateSetExprElement node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -616,7 +616,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set expression element - Depth: 0
         //	self.EnterNodeUpdateSetExprElement(((Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
         //
-        [DelegateRequest(1, 518, EnterNode)]
+        [DelegateRequest(1, 518, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateSetExprElement(TSqlUpdateSetExprElement node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -629,7 +629,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update set expression element - Depth: 0
         //	self.ExitNodeUpdateSetExprElement(((Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
         //
-        [DelegateRequest(1, 518, ExitNode)]
+        [DelegateRequest(1, 518, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateSetExprElement(TSqlUpdateSetExprElement node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -642,7 +642,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update statement - Depth: 0
         //	self.VisitUpdateStatement(((Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
         //
-        [DelegateRequest(1, 519, Visit)]
+        [DelegateRequest(1, 519, VisitorRequest.Visit)]
         protected virtual void VisitUpdateStatement(TSqlUpdateStatement node, TContext ctx)
         {
             // The cast to SqlUpdateStatement is needed because both overloads are named
@@ -656,7 +656,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update statement - Depth: 0
         //	self.BeforeChildrenUpdateStatement(((Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
         //
-        [DelegateRequest(1, 519, BeforeChildren)]
+        [DelegateRequest(1, 519, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateStatement(TSqlUpdateStatement node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -669,7 +669,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update statement - Depth: 0
         //	self.AfterChildrenUpdateStatement(((Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
         //
-        [DelegateRequest(1, 519, AfterChildren)]
+        [DelegateRequest(1, 519, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateStatement(TSqlUpdateStatement node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -682,7 +682,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update statement - Depth: 0
         //	self.EnterNodeUpdateStatement(((Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
         //
-        [DelegateRequest(1, 519, EnterNode)]
+        [DelegateRequest(1, 519, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateStatement(TSqlUpdateStatement node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -695,7 +695,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update statement - Depth: 0
         //	self.ExitNodeUpdateStatement(((Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
         //
-        [DelegateRequest(1, 519, ExitNode)]
+        [DelegateRequest(1, 519, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateStatement(TSqlUpdateStatement node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -708,7 +708,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update target name - Depth: 0
         //	self.VisitUpdateTargetName(((Miberia.AnsiSql.AST.SqlUpdateTargetName)(node)), ctx);
         //
-        [DelegateRequest(1, 520, Visit)]
+        [DelegateRequest(1, 520, VisitorRequest.Visit)]
         protected virtual void VisitUpdateTargetName(TSqlUpdateTargetName node, TContext ctx)
         {
             // The cast to SqlUpdateTargetName is needed because both overloads are named
@@ -722,7 +722,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update target name - Depth: 0
         //	self.BeforeChildrenUpdateTargetName(((Miberia.AnsiSql.AST.SqlUpdateTargetName)(node)), ctx);
         //
-        [DelegateRequest(1, 520, BeforeChildren)]
+        [DelegateRequest(1, 520, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateTargetName(TSqlUpdateTargetName node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -735,7 +735,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update target name - Depth: 0
         //	self.AfterChildrenUpdateTargetName(((Miberia.AnsiSql.AST.SqlUpdateTargetName)(node)), ctx);
         //
-        [DelegateRequest(1, 520, AfterChildren)]
+        [DelegateRequest(1, 520, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateTargetName(TSqlUpdateTargetName node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -748,7 +748,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update target name - Depth: 0
         //	self.EnterNodeUpdateTargetName(((Miberia.AnsiSql.AST.SqlUpdateTargetName)(node)), ctx);
         //
-        [DelegateRequest(1, 520, EnterNode)]
+        [DelegateRequest(1, 520, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateTargetName(TSqlUpdateTargetName node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -761,7 +761,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update target name - Depth: 0
         //	self.ExitNodeUpdateTargetName(((Miberia.AnsiSql.AST.SqlUpdateTargetName)(node)), ctx);
         //
-        [DelegateRequest(1, 520, ExitNode)]
+        [DelegateRequest(1, 520, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateTargetName(TSqlUpdateTargetName node, TContext ctx)
         {
             // The cast avoids self-recursion through the same-named overload.
@@ -774,7 +774,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update table hint limited clause - Depth: 0
         //	self.VisitCompound(((Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
         //
-        [DelegateRequest(1, 521, Visit)]
+        [DelegateRequest(1, 521, VisitorRequest.Visit)]
         protected virtual void VisitWithTableHintLimitedClause(TSqlWithTableHintLimitedClause node, TContext ctx)
         {
             // The table hint clause is treated as a generic compound node. Override these methods
@@ -788,7 +788,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update table hint limited clause - Depth: 0
         //	self.BeforeChildrenCompound(((Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
         //
-        [DelegateRequest(1, 521, BeforeChildren)]
+        [DelegateRequest(1, 521, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWithTableHintLimitedClause(TSqlWithTableHintLimitedClause node, TContext ctx)
         {
             // The call forwards to the shared compound handler.
@@ -801,7 +801,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update table hint limited clause - Depth: 0
         //	self.AfterChildrenCompound(((Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
         //
-        [DelegateRequest(1, 521, AfterChildren)]
+        [DelegateRequest(1, 521, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithTableHintLimitedClause(TSqlWithTableHintLimitedClause node, TContext ctx)
         {
             // The call forwards to the shared compound handler.
@@ -814,7 +814,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update table hint limited clause - Depth: 0
         //	self.EnterNodeCompound(((Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
         //
-        [DelegateRequest(1, 521, EnterNode)]
+        [DelegateRequest(1, 521, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithTableHintLimitedClause(TSqlWithTableHintLimitedClause node, TContext ctx)
         {
             // The call forwards to the shared compound handler.
@@ -827,7 +827,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update table hint limited clause - Depth: 0
         //	self.ExitNodeCompound(((Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
         //
-        [DelegateRequest(1, 521, ExitNode)]
+        [DelegateRequest(1, 521, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithTableHintLimitedClause(TSqlWithTableHintLimitedClause node, TContext ctx)
         {
             // The call forwards to the shared compound handler, which also receives the WITH
@@ -841,7 +841,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update option - Depth: 0
         //	self.VisitUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 522, Visit)]
+        [DelegateRequest(1, 522, VisitorRequest.Visit)]
         protected virtual void VisitUpdateOptionsClauseOption(TSqlUpdateOptionsClauseOption node, TContext ctx)
         {
             // Both the options clause option (522) and the output clause option (523) forward to
@@ -856,7 +856,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update option - Depth: 0
         //	self.BeforeChildrenUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 522, BeforeChildren)]
+        [DelegateRequest(1, 522, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateOptionsClauseOption(TSqlUpdateOptionsClauseOption node, TContext ctx)
         {
             // The call forwards to the general handler, which is shared with the output clause
@@ -870,7 +870,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update option - Depth: 0
         //	self.AfterChildrenUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 522, AfterChildren)]
+        [DelegateRequest(1, 522, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateOptionsClauseOption(TSqlUpdateOptionsClauseOption node, TContext ctx)
         {
             // The call forwards to the general handler, which is shared with the output clause
@@ -884,7 +884,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update option - Depth: 0
         //	self.EnterNodeUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 522, EnterNode)]
+        [DelegateRequest(1, 522, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateOptionsClauseOption(TSqlUpdateOptionsClauseOption node, TContext ctx)
         {
             // The call forwards to the general handler, which is shared with the output clause
@@ -898,7 +898,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update option - Depth: 0
         //	self.ExitNodeUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 522, ExitNode)]
+        [DelegateRequest(1, 522, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateOptionsClauseOption(TSqlUpdateOptionsClauseOption node, TContext ctx)
         {
             // The call forwards to the general handler, which is shared with the output clause
@@ -912,7 +912,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update output option - Depth: 0
         //	self.VisitUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 523, Visit)]
+        [DelegateRequest(1, 523, VisitorRequest.Visit)]
         protected virtual void VisitUpdateOutputClauseOption(TSqlUpdateOutputClauseOption node, TContext ctx)
         {
             // The output clause option is handled as a generic update option, the same as the
@@ -926,7 +926,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update output option - Depth: 0
         //	self.BeforeChildrenUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 523, BeforeChildren)]
+        [DelegateRequest(1, 523, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateOutputClauseOption(TSqlUpdateOutputClauseOption node, TContext ctx)
         {
             // The call forwards to the general update option handler.
@@ -939,7 +939,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update output option - Depth: 0
         //	self.AfterChildrenUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 523, AfterChildren)]
+        [DelegateRequest(1, 523, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateOutputClauseOption(TSqlUpdateOutputClauseOption node, TContext ctx)
         {
             // The call forwards to the general update option handler.
@@ -952,7 +952,7 @@ namespace Miberia.Transact.Sql.Ast
         //	Rule: Update output option - Depth: 0
         //	self.EnterNodeUpdateOption(((Miberia.AnsiSql.AST.SqlUpdateOption)(node)), ctx);
         //
-        [DelegateRequest(1, 523, EnterNode)]
+        [DelegateRequest(1, 523, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateOutputClauseOption(TSqlUpdateOutputClauseOption node, TContext ctx)
         {
             // The call forwards to the general update option handler.

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -24,7 +24,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// AfterChildren*, and EnterNode and ExitNode go to the matching EnterNode and ExitNode
     /// handlers. The same mapping holds for every node type in this file.
     /// </summary>
-    [DelegateRequest(1, 524, VisitorRequest.Compile)]
+    [DelegateRequest(1, 524, VisitorRequest.Visit)]
     protected virtual void VisitFullscanPersist(TSqlFullscanPersist node, TContext ctx)
     {
         // FULLSCAN PERSIST is handled like any other statistics WITH option that carries a value.
@@ -32,13 +32,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.VisitUpdateStatisticsWithValue(node, ctx);
     }
 
-    [DelegateRequest(1, 524, VisitorRequest.Visit)]
+    [DelegateRequest(1, 524, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFullscanPersist(TSqlFullscanPersist node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsWithValue(node, ctx);
     }
 
-    [DelegateRequest(1, 524, VisitorRequest.Leave)]
+    [DelegateRequest(1, 524, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFullscanPersist(TSqlFullscanPersist node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsWithValue(node, ctx);
@@ -60,7 +60,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Number 525 goes to the Compound handlers, not the WithValue ones. Sample-percent nodes get
     /// the generic treatment for nodes with children.
     /// </summary>
-    [DelegateRequest(1, 525, VisitorRequest.Compile)]
+    [DelegateRequest(1, 525, VisitorRequest.Visit)]
     protected virtual void VisitPersistSamplePercent(TSqlPersistSamplePercent node, TContext ctx)
     {
         // This forwards to the general Compound handler. Any Compound override in a subclass also
@@ -68,13 +68,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 525, VisitorRequest.Visit)]
+    [DelegateRequest(1, 525, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPersistSamplePercent(TSqlPersistSamplePercent node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 525, VisitorRequest.Leave)]
+    [DelegateRequest(1, 525, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPersistSamplePercent(TSqlPersistSamplePercent node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -96,19 +96,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// RESAMPLE ON PARTITIONS takes the same path as the other value-carrying statistics options,
     /// 524, 527 and 536.
     /// </summary>
-    [DelegateRequest(1, 526, VisitorRequest.Compile)]
+    [DelegateRequest(1, 526, VisitorRequest.Visit)]
     protected virtual void VisitResampleOnPartitions(TSqlResampleOnPartitions node, TContext ctx)
     {
         this.VisitUpdateStatisticsWithValue(node, ctx);
     }
 
-    [DelegateRequest(1, 526, VisitorRequest.Visit)]
+    [DelegateRequest(1, 526, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenResampleOnPartitions(TSqlResampleOnPartitions node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsWithValue(node, ctx);
     }
 
-    [DelegateRequest(1, 526, VisitorRequest.Leave)]
+    [DelegateRequest(1, 526, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenResampleOnPartitions(TSqlResampleOnPartitions node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsWithValue(node, ctx);
@@ -129,19 +129,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// Number 527 is for SAMPLE PERSIST and also forwards to the WithValue handlers.
     /// </summary>
-    [DelegateRequest(1, 527, VisitorRequest.Compile)]
+    [DelegateRequest(1, 527, VisitorRequest.Visit)]
     protected virtual void VisitSamplePersist(TSqlSamplePersist node, TContext ctx)
     {
         this.VisitUpdateStatisticsWithValue(node, ctx);
     }
 
-    [DelegateRequest(1, 527, VisitorRequest.Visit)]
+    [DelegateRequest(1, 527, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSamplePersist(TSqlSamplePersist node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsWithValue(node, ctx);
     }
 
-    [DelegateRequest(1, 527, VisitorRequest.Leave)]
+    [DelegateRequest(1, 527, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSamplePersist(TSqlSamplePersist node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsWithValue(node, ctx);
@@ -163,19 +163,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// 528 and 529 both go to the UpdateStatisticsAfterName handlers. A plain name and a sequence
     /// name are then processed the same way unless one of them is overridden.
     /// </summary>
-    [DelegateRequest(1, 528, VisitorRequest.Compile)]
+    [DelegateRequest(1, 528, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsName(TSqlUpdateStatisticsName node, TContext ctx)
     {
         this.VisitUpdateStatisticsAfterName(node, ctx);
     }
 
-    [DelegateRequest(1, 528, VisitorRequest.Visit)]
+    [DelegateRequest(1, 528, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatisticsName(TSqlUpdateStatisticsName node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsAfterName(node, ctx);
     }
 
-    [DelegateRequest(1, 528, VisitorRequest.Leave)]
+    [DelegateRequest(1, 528, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatisticsName(TSqlUpdateStatisticsName node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsAfterName(node, ctx);
@@ -196,19 +196,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// The sequence-name form shares its handlers with 528.
     /// </summary>
-    [DelegateRequest(1, 529, VisitorRequest.Compile)]
+    [DelegateRequest(1, 529, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsSeqName(TSqlUpdateStatisticsSeqName node, TContext ctx)
     {
         this.VisitUpdateStatisticsAfterName(node, ctx);
     }
 
-    [DelegateRequest(1, 529, VisitorRequest.Visit)]
+    [DelegateRequest(1, 529, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatisticsSeqName(TSqlUpdateStatisticsSeqName node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsAfterName(node, ctx);
     }
 
-    [DelegateRequest(1, 529, VisitorRequest.Leave)]
+    [DelegateRequest(1, 529, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatisticsSeqName(TSqlUpdateStatisticsSeqName node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsAfterName(node, ctx);
@@ -230,7 +230,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The UPDATE STATISTICS statement is routed as a data-manipulation statement. Every DML-level
     /// hook in the base class therefore also fires for it.
     /// </summary>
-    [DelegateRequest(1, 530, VisitorRequest.Compile)]
+    [DelegateRequest(1, 530, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsStatement(TSqlUpdateStatisticsStatement node, TContext ctx)
     {
         // The cast picks the overload that takes SqlDataManipulationLanguage. The other four hooks
@@ -238,7 +238,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.VisitDataManipulationLanguage((SqlDataManipulationLanguage)node, ctx);
     }
 
-    [DelegateRequest(1, 530, VisitorRequest.Visit)]
+    [DelegateRequest(1, 530, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatisticsStatement(TSqlUpdateStatisticsStatement node, TContext ctx)
     {
         // The cast matches the one in the Compile hook, so the before-children step reaches the
@@ -246,7 +246,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.BeforeChildrenDataManipulationLanguage((SqlDataManipulationLanguage)node, ctx);
     }
 
-    [DelegateRequest(1, 530, VisitorRequest.Leave)]
+    [DelegateRequest(1, 530, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatisticsStatement(TSqlUpdateStatisticsStatement node, TContext ctx)
     {
         // The cast keeps the after-children step on the DML handler, like the other hooks for 530.
@@ -271,19 +271,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The WITH clause itself is a Compound node. Its individual options, 532 to 535, go to the
     /// WithOptions handlers instead.
     /// </summary>
-    [DelegateRequest(1, 531, VisitorRequest.Compile)]
+    [DelegateRequest(1, 531, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsWith(TSqlUpdateStatisticsWith node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 531, VisitorRequest.Visit)]
+    [DelegateRequest(1, 531, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatisticsWith(TSqlUpdateStatisticsWith node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 531, VisitorRequest.Leave)]
+    [DelegateRequest(1, 531, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatisticsWith(TSqlUpdateStatisticsWith node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -305,19 +305,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// 532 to 535 all share the UpdateStatisticsWithOptions handlers. Changing that base behaviour
     /// affects INCREMENTAL, keyword, MAXDOP-style and NORECOMPUTE options together.
     /// </summary>
-    [DelegateRequest(1, 532, VisitorRequest.Compile)]
+    [DelegateRequest(1, 532, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsWithIncremental(TSqlUpdateStatisticsWithIncremental node, TContext ctx)
     {
         this.VisitUpdateStatisticsWithOptions(node, ctx);
     }
 
-    [DelegateRequest(1, 532, VisitorRequest.Visit)]
+    [DelegateRequest(1, 532, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatisticsWithIncremental(TSqlUpdateStatisticsWithIncremental node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsWithOptions(node, ctx);
     }
 
-    [DelegateRequest(1, 532, VisitorRequest.Leave)]
+    [DelegateRequest(1, 532, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatisticsWithIncremental(TSqlUpdateStatisticsWithIncremental node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsWithOptions(node, ctx);
@@ -338,19 +338,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// Keyword options share the WithOptions handlers with 532, 534 and 535.
     /// </summary>
-    [DelegateRequest(1, 533, VisitorRequest.Compile)]
+    [DelegateRequest(1, 533, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsWithKeyword(TSqlUpdateStatisticsWithKeyword node, TContext ctx)
     {
         this.VisitUpdateStatisticsWithOptions(node, ctx);
     }
 
-    [DelegateRequest(1, 533, VisitorRequest.Visit)]
+    [DelegateRequest(1, 533, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatisticsWithKeyword(TSqlUpdateStatisticsWithKeyword node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsWithOptions(node, ctx);
     }
 
-    [DelegateRequest(1, 533, VisitorRequest.Leave)]
+    [DelegateRequest(1, 533, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatisticsWithKeyword(TSqlUpdateStatisticsWithKeyword node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsWithOptions(node, ctx);
@@ -371,19 +371,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// The Maxop option shares the WithOptions handlers with 532, 533 and 535.
     /// </summary>
-    [DelegateRequest(1, 534, VisitorRequest.Compile)]
+    [DelegateRequest(1, 534, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsWithMaxop(TSqlUpdateStatisticsWithMaxop node, TContext ctx)
     {
         this.VisitUpdateStatisticsWithOptions(node, ctx);
     }
 
-    [DelegateRequest(1, 534, VisitorRequest.Visit)]
+    [DelegateRequest(1, 534, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatisticsWithMaxop(TSqlUpdateStatisticsWithMaxop node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsWithOptions(node, ctx);
     }
 
-    [DelegateRequest(1, 534, VisitorRequest.Leave)]
+    [DelegateRequest(1, 534, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatisticsWithMaxop(TSqlUpdateStatisticsWithMaxop node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsWithOptions(node, ctx);
@@ -404,19 +404,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// NORECOMPUTE shares the WithOptions handlers with 532 to 534.
     /// </summary>
-    [DelegateRequest(1, 535, VisitorRequest.Compile)]
+    [DelegateRequest(1, 535, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsWithNorecompute(TSqlUpdateStatisticsWithNorecompute node, TContext ctx)
     {
         this.VisitUpdateStatisticsWithOptions(node, ctx);
     }
 
-    [DelegateRequest(1, 535, VisitorRequest.Visit)]
+    [DelegateRequest(1, 535, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatisticsWithNorecompute(TSqlUpdateStatisticsWithNorecompute node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsWithOptions(node, ctx);
     }
 
-    [DelegateRequest(1, 535, VisitorRequest.Leave)]
+    [DelegateRequest(1, 535, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatisticsWithNorecompute(TSqlUpdateStatisticsWithNorecompute node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsWithOptions(node, ctx);
@@ -438,19 +438,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The stream option counts as a value-carrying statistics option, the same as 524, 526 and
     /// 527.
     /// </summary>
-    [DelegateRequest(1, 536, VisitorRequest.Compile)]
+    [DelegateRequest(1, 536, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatsStreamOption(TSqlUpdateStatsStreamOption node, TContext ctx)
     {
         this.VisitUpdateStatisticsWithValue(node, ctx);
     }
 
-    [DelegateRequest(1, 536, VisitorRequest.Visit)]
+    [DelegateRequest(1, 536, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateStatsStreamOption(TSqlUpdateStatsStreamOption node, TContext ctx)
     {
         this.BeforeChildrenUpdateStatisticsWithValue(node, ctx);
     }
 
-    [DelegateRequest(1, 536, VisitorRequest.Leave)]
+    [DelegateRequest(1, 536, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateStatsStreamOption(TSqlUpdateStatsStreamOption node, TContext ctx)
     {
         this.AfterChildrenUpdateStatisticsWithValue(node, ctx);
@@ -472,19 +472,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// A comma-separated hint list is a Compound node. Each hint inside it is visited through its
     /// own node type, such as 538.
     /// </summary>
-    [DelegateRequest(1, 537, VisitorRequest.Compile)]
+    [DelegateRequest(1, 537, VisitorRequest.Visit)]
     protected virtual void VisitCommaSeparatedTableHints(TSqlCommaSeparatedTableHints node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 537, VisitorRequest.Visit)]
+    [DelegateRequest(1, 537, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommaSeparatedTableHints(TSqlCommaSeparatedTableHints node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 537, VisitorRequest.Leave)]
+    [DelegateRequest(1, 537, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommaSeparatedTableHints(TSqlCommaSeparatedTableHints node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -506,19 +506,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// A keyword hint goes to the general TableHint handlers. TableHint overrides therefore apply
     /// to it too.
     /// </summary>
-    [DelegateRequest(1, 538, VisitorRequest.Compile)]
+    [DelegateRequest(1, 538, VisitorRequest.Visit)]
     protected virtual void VisitKeywordTableHint(TSqlKeywordTableHint node, TContext ctx)
     {
         this.VisitTableHint(node, ctx);
     }
 
-    [DelegateRequest(1, 538, VisitorRequest.Visit)]
+    [DelegateRequest(1, 538, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenKeywordTableHint(TSqlKeywordTableHint node, TContext ctx)
     {
         this.BeforeChildrenTableHint(node, ctx);
     }
 
-    [DelegateRequest(1, 538, VisitorRequest.Leave)]
+    [DelegateRequest(1, 538, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenKeywordTableHint(TSqlKeywordTableHint node, TContext ctx)
     {
         this.AfterChildrenTableHint(node, ctx);
@@ -540,19 +540,19 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The OPENXML WITH table-name clause has no more specific base here and falls back to
     /// Compound.
     /// </summary>
-    [DelegateRequest(1, 539, VisitorRequest.Compile)]
+    [DelegateRequest(1, 539, VisitorRequest.Visit)]
     protected virtual void VisitOpenXmlWithTableNameClause(TSqlOpenXmlWithTableNameClause node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 539, VisitorRequest.Visit)]
+    [DelegateRequest(1, 539, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOpenXmlWithTableNameClause(TSqlOpenXmlWithTableNameClause node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 539, VisitorRequest.Leave)]
+    [DelegateRequest(1, 539, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOpenXmlWithTableNameClause(TSqlOpenXmlWithTableNameClause node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -573,7 +573,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// Number 540 is for the table-hints container, which is routed to Compound like 537.
     /// </summary>
-    [DelegateRequest(1, 540, VisitorRequest.Compile)]
+    [DelegateRequest(1, 540, VisitorRequest.Visit)]
     protected virtual void VisitTableHints(TSqlTableHints node, TContext ctx)
     {
         // This forwards to the Compound Visit handler. The container's own hints are reached when
@@ -581,13 +581,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 540, VisitorRequest.Visit)]
+    [DelegateRequest(1, 540, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableHints(TSqlTableHints node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 540, VisitorRequest.Leave)]
+    [DelegateRequest(1, 540, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableHints(TSqlTableHints node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);

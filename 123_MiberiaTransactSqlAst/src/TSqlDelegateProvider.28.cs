@@ -1,14 +1,13 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Transact.Sql.Ast;
 
-[ExcludeFromCodeCoverage]
-[DelegateProviderRoot(609)]
+[DelegateProviderRoot(1, 609)]
 public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 {
-	[DelegateRequest(540, VisitorRequest.Enter)]
+	[DelegateRequest(540, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTableHints(TSqlTableHints node, TContext ctx)
 	{
 		// Every hook in this class passes the node on unchanged to the general handler of the same
@@ -16,7 +15,7 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 		// kind only.
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(540, VisitorRequest.Exit)]
+	[DelegateRequest(540, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTableHints(TSqlTableHints node, TContext ctx)
 	{
 		// Exit pairs with EnterNodeCompound above. Anything an override sets up on enter should be
@@ -45,12 +44,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 		// collected can be read here. It also runs for a node with no children.
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(541, VisitorRequest.Enter)]
+	[DelegateRequest(541, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeWithTableHintClause(TSqlWithTableHintClause node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(541, VisitorRequest.Exit)]
+	[DelegateRequest(541, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeWithTableHintClause(TSqlWithTableHintClause node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -72,12 +71,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(609, VisitorRequest.Enter)]
+	[DelegateRequest(609, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSetPasswordOption(TSqlSetPasswordOption node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(609, VisitorRequest.Exit)]
+	[DelegateRequest(609, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSetPasswordOption(TSqlSetPasswordOption node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -99,12 +98,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(610, VisitorRequest.Enter)]
+	[DelegateRequest(610, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAddIndexBody(TSqlAddIndexBody node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(610, VisitorRequest.Exit)]
+	[DelegateRequest(610, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAddIndexBody(TSqlAddIndexBody node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -124,12 +123,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(611, VisitorRequest.Enter)]
+	[DelegateRequest(611, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDataDeletionOption(TSqlDataDeletionOption node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(611, VisitorRequest.Exit)]
+	[DelegateRequest(611, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDataDeletionOption(TSqlDataDeletionOption node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -149,12 +148,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(612, VisitorRequest.Enter)]
+	[DelegateRequest(612, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeHistoryTableOption(TSqlHistoryTableOption node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(612, VisitorRequest.Exit)]
+	[DelegateRequest(612, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeHistoryTableOption(TSqlHistoryTableOption node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -174,12 +173,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(613, VisitorRequest.Enter)]
+	[DelegateRequest(613, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeBulkOption(TSqlBulkOption node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(613, VisitorRequest.Exit)]
+	[DelegateRequest(613, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeBulkOption(TSqlBulkOption node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -202,12 +201,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(614, VisitorRequest.Enter)]
+	[DelegateRequest(614, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeIndexOption(TSqlIndexOption node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(614, VisitorRequest.Exit)]
+	[DelegateRequest(614, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeIndexOption(TSqlIndexOption node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -227,12 +226,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(615, VisitorRequest.Enter)]
+	[DelegateRequest(615, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUniqueColumnConstraintWith(TSqlUniqueColumnConstraintWith node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(615, VisitorRequest.Exit)]
+	[DelegateRequest(615, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUniqueColumnConstraintWith(TSqlUniqueColumnConstraintWith node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -252,12 +251,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(616, VisitorRequest.Enter)]
+	[DelegateRequest(616, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeOnPartitionOrExpr(TSqlOnPartitionOrExpr node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(616, VisitorRequest.Exit)]
+	[DelegateRequest(616, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeOnPartitionOrExpr(TSqlOnPartitionOrExpr node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -279,12 +278,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(617, VisitorRequest.Enter)]
+	[DelegateRequest(617, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTableOption(TSqlTableOption node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(617, VisitorRequest.Exit)]
+	[DelegateRequest(617, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTableOption(TSqlTableOption node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -304,12 +303,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(618, VisitorRequest.Enter)]
+	[DelegateRequest(618, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLimitedOptionsList(TSqlLimitedOptionsList node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(618, VisitorRequest.Exit)]
+	[DelegateRequest(618, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLimitedOptionsList(TSqlLimitedOptionsList node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -334,7 +333,7 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCursorOption(node, ctx);
 	}
-	[DelegateRequest(619, VisitorRequest.Enter)]
+	[DelegateRequest(619, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorLocalGlobal(TSqlCursorLocalGlobal node, TContext ctx)
 	{
 		// Enter and Exit for this node must go to the matching cursor-option pair. Any state
@@ -342,7 +341,7 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 		// node.
 		EnterNodeCursorOption(node, ctx);
 	}
-	[DelegateRequest(619, VisitorRequest.Exit)]
+	[DelegateRequest(619, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorLocalGlobal(TSqlCursorLocalGlobal node, TContext ctx)
 	{
 		// This pairs with EnterNodeCursorOption above. Routing it to ExitNodeCompound instead
@@ -367,12 +366,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCursorOption(node, ctx);
 	}
-	[DelegateRequest(620, VisitorRequest.Enter)]
+	[DelegateRequest(620, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCursorReadScroll(TSqlCursorReadScroll node, TContext ctx)
 	{
 		EnterNodeCursorOption(node, ctx);
 	}
-	[DelegateRequest(620, VisitorRequest.Exit)]
+	[DelegateRequest(620, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCursorReadScroll(TSqlCursorReadScroll node, TContext ctx)
 	{
 		ExitNodeCursorOption(node, ctx);
@@ -394,12 +393,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(621, VisitorRequest.Enter)]
+	[DelegateRequest(621, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeContextSpecificationWithClause(TSqlContextSpecificationWithClause node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(621, VisitorRequest.Exit)]
+	[DelegateRequest(621, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeContextSpecificationWithClause(TSqlContextSpecificationWithClause node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -421,12 +420,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(622, VisitorRequest.Enter)]
+	[DelegateRequest(622, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeExecuteArg(TSqlExecuteArg node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(622, VisitorRequest.Exit)]
+	[DelegateRequest(622, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeExecuteArg(TSqlExecuteArg node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -446,12 +445,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(623, VisitorRequest.Enter)]
+	[DelegateRequest(623, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeExecuteWithOption(TSqlExecuteWithOption node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(623, VisitorRequest.Exit)]
+	[DelegateRequest(623, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeExecuteWithOption(TSqlExecuteWithOption node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -474,12 +473,12 @@ public abstract partial class TSqlDelegateProvider<TContext>: Miberia.AnsiSql.AS
 	{
 		AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(624, VisitorRequest.Enter)]
+	[DelegateRequest(624, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeResulSetsItem(TSqlResulSetsItem node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(624, VisitorRequest.Exit)]
+	[DelegateRequest(624, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeResulSetsItem(TSqlResulSetsItem node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);

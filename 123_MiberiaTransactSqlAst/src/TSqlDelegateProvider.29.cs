@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
 
@@ -17,7 +17,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// number, running from 625 to 642. A new kind needs its own number used on all of its hooks.
     /// Here only AfterChildren, EnterNode and ExitNode are declared for this kind.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 625, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 625, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenResultSetsDefinitionItem(TSqlResultSetsDefinitionItem node, TContext ctx) 
         => this.AfterChildrenCompound(node, ctx);
 
@@ -25,7 +25,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 625, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 625, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeResultSetsDefinitionItem(TSqlResultSetsDefinitionItem node, TContext ctx) 
         => this.EnterNodeCompound(node, ctx);
 
@@ -33,7 +33,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 625, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 625, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeResultSetsDefinitionItem(TSqlResultSetsDefinitionItem node, TContext ctx) 
         => this.ExitNodeCompound(node, ctx);
 
@@ -45,7 +45,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Visit
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 626, VisitorRequest.Visit)]
+    [DelegateRequest(1, 626, VisitorRequest.Visit)]
     protected virtual void VisitPermissionKeywordValue(TSqlPermissionKeywordValue node, TContext ctx) 
         => this.VisitCompound(node, ctx);
 
@@ -53,7 +53,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 626, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 626, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPermissionKeywordValue(TSqlPermissionKeywordValue node, TContext ctx) 
         => this.BeforeChildrenCompound(node, ctx);
 
@@ -61,7 +61,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 626, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 626, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPermissionKeywordValue(TSqlPermissionKeywordValue node, TContext ctx) 
         => this.AfterChildrenCompound(node, ctx);
 
@@ -69,7 +69,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 626, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 626, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePermissionKeywordValue(TSqlPermissionKeywordValue node, TContext ctx) 
         => this.EnterNodeCompound(node, ctx);
 
@@ -77,7 +77,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 626, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 626, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePermissionKeywordValue(TSqlPermissionKeywordValue node, TContext ctx) 
         => this.ExitNodeCompound(node, ctx);
 
@@ -93,7 +93,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Table hints go through the TSqlCompound hooks, so a Compound override also changes how they
     /// are handled.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 627, VisitorRequest.Visit)]
+    [DelegateRequest(1, 627, VisitorRequest.Visit)]
     protected virtual void VisitTableHint(TSqlTableHint node, TContext ctx) 
         => this.VisitCompound(node, ctx);
 
@@ -101,7 +101,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 627, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 627, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableHint(TSqlTableHint node, TContext ctx) 
         => this.BeforeChildrenCompound(node, ctx);
 
@@ -109,7 +109,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 627, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 627, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableHint(TSqlTableHint node, TContext ctx) 
         => this.AfterChildrenCompound(node, ctx);
 
@@ -117,7 +117,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 627, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 627, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTableHint(TSqlTableHint node, TContext ctx) 
         => this.EnterNodeCompound(node, ctx);
 
@@ -125,7 +125,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 627, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 627, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTableHint(TSqlTableHint node, TContext ctx) 
         => this.ExitNodeCompound(node, ctx);
 
@@ -137,7 +137,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Visit
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 628, VisitorRequest.Visit)]
+    [DelegateRequest(1, 628, VisitorRequest.Visit)]
     protected virtual void VisitOptimizeForValue(TSqlOptimizeForValue node, TContext ctx) 
         => this.VisitCompound(node, ctx);
 
@@ -145,7 +145,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 628, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 628, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOptimizeForValue(TSqlOptimizeForValue node, TContext ctx) 
         => this.BeforeChildrenCompound(node, ctx);
 
@@ -153,7 +153,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 628, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 628, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOptimizeForValue(TSqlOptimizeForValue node, TContext ctx) 
         => this.AfterChildrenCompound(node, ctx);
 
@@ -161,7 +161,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 628, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 628, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOptimizeForValue(TSqlOptimizeForValue node, TContext ctx) 
         => this.EnterNodeCompound(node, ctx);
 
@@ -169,7 +169,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 628, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 628, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOptimizeForValue(TSqlOptimizeForValue node, TContext ctx) 
         => this.ExitNodeCompound(node, ctx);
 
@@ -185,7 +185,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Query hints go through the TSqlCompound hooks, so a Compound override also changes how they
     /// are handled.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 629, VisitorRequest.Visit)]
+    [DelegateRequest(1, 629, VisitorRequest.Visit)]
     protected virtual void VisitQueryHint(TSqlQueryHint node, TContext ctx) 
         => this.VisitCompound(node, ctx);
 
@@ -193,7 +193,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 629, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 629, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenQueryHint(TSqlQueryHint node, TContext ctx) 
         => this.BeforeChildrenCompound(node, ctx);
 
@@ -201,7 +201,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 629, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 629, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenQueryHint(TSqlQueryHint node, TContext ctx) 
         => this.AfterChildrenCompound(node, ctx);
 
@@ -209,7 +209,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 629, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 629, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeQueryHint(TSqlQueryHint node, TContext ctx) 
         => this.EnterNodeCompound(node, ctx);
 
@@ -217,7 +217,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 629, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 629, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeQueryHint(TSqlQueryHint node, TContext ctx) 
         => this.ExitNodeCompound(node, ctx);
 
@@ -234,7 +234,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// SqlExpr, whatever more specific overloads exist. Calculation and evaluation operations reach
     /// this point through VisitBinaryOperation, so a change here affects all three kinds.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 630, VisitorRequest.Visit)]
+    [DelegateRequest(1, 630, VisitorRequest.Visit)]
     protected virtual void VisitBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
         => this.VisitExpr((SqlExpr)node, ctx);
 
@@ -246,7 +246,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The SqlExpr cast pins the BeforeChildrenExpr overload. CalculationOperation and
     /// EvaluationOperation also pass through this hook.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 630, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 630, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
         => this.BeforeChildrenExpr((SqlExpr)node, ctx);
 
@@ -258,7 +258,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The SqlExpr cast pins the AfterChildrenExpr overload. CalculationOperation and
     /// EvaluationOperation also pass through this hook.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 630, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 630, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
         => this.AfterChildrenExpr((SqlExpr)node, ctx);
 
@@ -270,7 +270,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The SqlExpr cast pins the EnterNodeExpr overload. CalculationOperation and
     /// EvaluationOperation also pass through this hook.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 630, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 630, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
         => this.EnterNodeExpr((SqlExpr)node, ctx);
 
@@ -282,7 +282,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The SqlExpr cast pins the ExitNodeExpr overload. CalculationOperation and
     /// EvaluationOperation also pass through this hook.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 630, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 630, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBinaryOperation(TSqlBinaryOperation node, TContext ctx) 
         => this.ExitNodeExpr((SqlExpr)node, ctx);
 
@@ -299,7 +299,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// override of VisitBinaryOperation therefore also applies to calculation operations unless
     /// this hook is overridden too.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 631, VisitorRequest.Visit)]
+    [DelegateRequest(1, 631, VisitorRequest.Visit)]
     protected virtual void VisitCalculationOperation(TSqlCalculationOperation node, TContext ctx) 
         => this.VisitBinaryOperation(node, ctx);
 
@@ -307,7 +307,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 631, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 631, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCalculationOperation(TSqlCalculationOperation node, TContext ctx) 
         => this.BeforeChildrenBinaryOperation(node, ctx);
 
@@ -315,7 +315,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 631, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 631, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCalculationOperation(TSqlCalculationOperation node, TContext ctx) 
         => this.AfterChildrenBinaryOperation(node, ctx);
 
@@ -323,7 +323,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 631, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 631, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCalculationOperation(TSqlCalculationOperation node, TContext ctx) 
         => this.EnterNodeBinaryOperation(node, ctx);
 
@@ -331,7 +331,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 631, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 631, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCalculationOperation(TSqlCalculationOperation node, TContext ctx) 
         => this.ExitNodeBinaryOperation(node, ctx);
 
@@ -347,7 +347,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This forwards through the virtual BinaryOperation hook, so an override of
     /// VisitBinaryOperation also applies to evaluation operations.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 632, VisitorRequest.Visit)]
+    [DelegateRequest(1, 632, VisitorRequest.Visit)]
     protected virtual void VisitEvaluationOperation(TSqlEvaluationOperation node, TContext ctx) 
         => this.VisitBinaryOperation(node, ctx);
 
@@ -355,7 +355,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 632, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 632, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenEvaluationOperation(TSqlEvaluationOperation node, TContext ctx) 
         => this.BeforeChildrenBinaryOperation(node, ctx);
 
@@ -363,7 +363,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 632, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 632, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenEvaluationOperation(TSqlEvaluationOperation node, TContext ctx) 
         => this.AfterChildrenBinaryOperation(node, ctx);
 
@@ -371,7 +371,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 632, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 632, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeEvaluationOperation(TSqlEvaluationOperation node, TContext ctx) 
         => this.EnterNodeBinaryOperation(node, ctx);
 
@@ -379,7 +379,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 632, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 632, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeEvaluationOperation(TSqlEvaluationOperation node, TContext ctx) 
         => this.ExitNodeBinaryOperation(node, ctx);
 
@@ -395,7 +395,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The SqlExpr cast fixes the VisitExpr overload that is chosen, in the same way as for
     /// BinaryOperation.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 633, VisitorRequest.Visit)]
+    [DelegateRequest(1, 633, VisitorRequest.Visit)]
     protected virtual void VisitUnaryExpr(TSqlUnaryExpr node, TContext ctx) 
         => this.VisitExpr((SqlExpr)node, ctx);
 
@@ -406,7 +406,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// The SqlExpr cast pins the BeforeChildrenExpr overload that is chosen.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 633, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 633, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUnaryExpr(TSqlUnaryExpr node, TContext ctx) 
         => this.BeforeChildrenExpr((SqlExpr)node, ctx);
 
@@ -417,7 +417,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// The SqlExpr cast pins the AfterChildrenExpr overload that is chosen.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 633, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 633, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUnaryExpr(TSqlUnaryExpr node, TContext ctx) 
         => this.AfterChildrenExpr((SqlExpr)node, ctx);
 
@@ -428,7 +428,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// The SqlExpr cast pins the EnterNodeExpr overload that is chosen.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 633, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 633, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUnaryExpr(TSqlUnaryExpr node, TContext ctx) 
         => this.EnterNodeExpr((SqlExpr)node, ctx);
 
@@ -439,7 +439,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// <summary>
     /// The SqlExpr cast pins the ExitNodeExpr overload that is chosen.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 633, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 633, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUnaryExpr(TSqlUnaryExpr node, TContext ctx) 
         => this.ExitNodeExpr((SqlExpr)node, ctx);
 
@@ -455,7 +455,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// The call goes through the virtual RestoreOption hook, so an override of VisitRestoreOption
     /// also applies to recovery options.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 634, VisitorRequest.Visit)]
+    [DelegateRequest(1, 634, VisitorRequest.Visit)]
     protected virtual void VisitRestoreRecoveryOption(TSqlRestoreRecoveryOption node, TContext ctx) 
         => this.VisitRestoreOption(node, ctx);
 
@@ -463,7 +463,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 634, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 634, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRestoreRecoveryOption(TSqlRestoreRecoveryOption node, TContext ctx) 
         => this.BeforeChildrenRestoreOption(node, ctx);
 
@@ -471,7 +471,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 634, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 634, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRestoreRecoveryOption(TSqlRestoreRecoveryOption node, TContext ctx) 
         => this.AfterChildrenRestoreOption(node, ctx);
 
@@ -479,7 +479,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 634, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 634, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRestoreRecoveryOption(TSqlRestoreRecoveryOption node, TContext ctx) 
         => this.EnterNodeRestoreOption(node, ctx);
 
@@ -487,7 +487,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 634, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 634, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRestoreRecoveryOption(TSqlRestoreRecoveryOption node, TContext ctx) 
         => this.ExitNodeRestoreOption(node, ctx);
 
@@ -503,7 +503,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// WaitForStatement nodes also arrive here through VisitWaitForStatement, so code added to this
     /// hook runs for both kinds.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 635, VisitorRequest.Visit)]
+    [DelegateRequest(1, 635, VisitorRequest.Visit)]
     protected virtual void VisitWaitForItem(TSqlWaitForItem node, TContext ctx) 
         => this.VisitCompound(node, ctx);
 
@@ -511,7 +511,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 635, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 635, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenWaitForItem(TSqlWaitForItem node, TContext ctx) 
         => this.BeforeChildrenCompound(node, ctx);
 
@@ -519,7 +519,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 635, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 635, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenWaitForItem(TSqlWaitForItem node, TContext ctx) 
         => this.AfterChildrenCompound(node, ctx);
 
@@ -527,7 +527,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 635, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 635, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWaitForItem(TSqlWaitForItem node, TContext ctx) 
         => this.EnterNodeCompound(node, ctx);
 
@@ -535,7 +535,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 635, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 635, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWaitForItem(TSqlWaitForItem node, TContext ctx) 
         => this.ExitNodeCompound(node, ctx);
 
@@ -551,7 +551,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// A wait-for statement is handled as a WaitForItem first. Overrides of the WaitForItem hooks
     /// therefore also apply here, and the chain then continues to the Compound hook.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 636, VisitorRequest.Visit)]
+    [DelegateRequest(1, 636, VisitorRequest.Visit)]
     protected virtual void VisitWaitForStatement(TSqlWaitForStatement node, TContext ctx) 
         => this.VisitWaitForItem(node, ctx);
 
@@ -559,7 +559,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 636, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 636, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenWaitForStatement(TSqlWaitForStatement node, TContext ctx) 
         => this.BeforeChildrenWaitForItem(node, ctx);
 
@@ -567,7 +567,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 636, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 636, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenWaitForStatement(TSqlWaitForStatement node, TContext ctx) 
         => this.AfterChildrenWaitForItem(node, ctx);
 
@@ -575,7 +575,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 636, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 636, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWaitForStatement(TSqlWaitForStatement node, TContext ctx) 
         => this.EnterNodeWaitForItem(node, ctx);
 
@@ -583,7 +583,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 636, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 636, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWaitForStatement(TSqlWaitForStatement node, TContext ctx) 
         => this.ExitNodeWaitForItem(node, ctx);
 
@@ -601,7 +601,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Compound hook through this ends up here, so code added to this method runs for all of those
     /// node kinds.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 637, VisitorRequest.Visit)]
+    [DelegateRequest(1, 637, VisitorRequest.Visit)]
     protected virtual void VisitCompound(TSqlCompound node, TContext ctx) 
         => base.VisitCompound(node, ctx);
 
@@ -614,7 +614,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// overload and never return. Node kinds that forward through this.BeforeChildrenCompound pass
     /// through here on their way to the base class.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 637, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 637, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCompound(TSqlCompound node, TContext ctx) 
         => base.BeforeChildrenCompound(node, ctx);
 
@@ -627,7 +627,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// ResultSetsDefinitionItem, PermissionKeywordValue, TableHint, OptimizeForValue, QueryHint,
     /// WaitForItem, WaitForStatement and RequiredAtomicBlockSetting.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 637, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 637, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCompound(TSqlCompound node, TContext ctx) 
         => base.AfterChildrenCompound(node, ctx);
 
@@ -639,7 +639,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This uses base to avoid calling itself. Overriding it changes EnterNode for every node kind
     /// in this file that forwards through this.EnterNodeCompound.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 637, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 637, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCompound(TSqlCompound node, TContext ctx) 
         => base.EnterNodeCompound(node, ctx);
 
@@ -651,7 +651,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This uses base to avoid calling itself. Overriding it changes ExitNode for every node kind
     /// in this file that forwards through this.ExitNodeCompound.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 637, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 637, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCompound(TSqlCompound node, TContext ctx) 
         => base.ExitNodeCompound(node, ctx);
 
@@ -668,7 +668,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// An override of VisitCompound in a derived provider therefore does not run for
     /// ForArgumentsMode nodes. Override this method instead to change how these nodes are handled.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 638, VisitorRequest.Visit)]
+    [DelegateRequest(1, 638, VisitorRequest.Visit)]
     protected virtual void VisitForArgumentsMode(TSqlForArgumentsMode node, TContext ctx)
         => base.VisitCompound(node, ctx);
 
@@ -680,7 +680,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Like VisitForArgumentsMode, this goes straight to the base class. Overrides of
     /// BeforeChildrenCompound in this hierarchy are not reached for this node kind.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 638, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 638, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenForArgumentsMode(TSqlForArgumentsMode node, TContext ctx)
         => base.BeforeChildrenCompound(node, ctx);
 
@@ -692,7 +692,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This goes straight to the base class. Overrides of AfterChildrenCompound in this hierarchy
     /// are not reached for ForArgumentsMode nodes.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 638, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 638, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenForArgumentsMode(TSqlForArgumentsMode node, TContext ctx)
         => base.AfterChildrenCompound(node, ctx);
 
@@ -704,7 +704,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This goes straight to the base class. Overrides of EnterNodeCompound in this hierarchy are
     /// not reached for ForArgumentsMode nodes.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 638, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 638, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeForArgumentsMode(TSqlForArgumentsMode node, TContext ctx)
         => base.EnterNodeCompound(node, ctx);
 
@@ -716,7 +716,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This goes straight to the base class. Overrides of ExitNodeCompound in this hierarchy are
     /// not reached for ForArgumentsMode nodes.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 638, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 638, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeForArgumentsMode(TSqlForArgumentsMode node, TContext ctx)
         => base.ExitNodeCompound(node, ctx);
 
@@ -732,7 +732,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This forwards to the TSqlCompound hooks through this. It differs from ForArgumentsMode, so
     /// overrides of the Compound hooks do apply to this kind.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 639, VisitorRequest.Visit)]
+    [DelegateRequest(1, 639, VisitorRequest.Visit)]
     protected virtual void VisitRequiredAtomicBlockSetting(TSqlRequiredAtomicBlockSetting node, TContext ctx) 
         => this.VisitCompound(node, ctx);
 
@@ -740,7 +740,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Before_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 639, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 639, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRequiredAtomicBlockSetting(TSqlRequiredAtomicBlockSetting node, TContext ctx) 
         => this.BeforeChildrenCompound(node, ctx);
 
@@ -748,7 +748,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region After_Children
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 639, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 639, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRequiredAtomicBlockSetting(TSqlRequiredAtomicBlockSetting node, TContext ctx) 
         => this.AfterChildrenCompound(node, ctx);
 
@@ -756,7 +756,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Enter_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 639, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 639, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRequiredAtomicBlockSetting(TSqlRequiredAtomicBlockSetting node, TContext ctx) 
         => this.EnterNodeCompound(node, ctx);
 
@@ -764,7 +764,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 
     #region Exit_Node
 
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 639, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 639, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRequiredAtomicBlockSetting(TSqlRequiredAtomicBlockSetting node, TContext ctx) 
         => this.ExitNodeCompound(node, ctx);
 
@@ -781,7 +781,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// VisitStat. A derived provider that overrides VisitStat will not see SET statements through
     /// that override; it has to override this hook.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 640, VisitorRequest.Visit)]
+    [DelegateRequest(1, 640, VisitorRequest.Visit)]
     protected virtual void VisitSetStatement(TSqlSetStatement node, TContext ctx) 
         => base.VisitStat(node, ctx);
 
@@ -793,7 +793,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Because this is a non-virtual base call, overrides of BeforeChildrenStat below this class
     /// are skipped for SET statements.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 640, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 640, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSetStatement(TSqlSetStatement node, TContext ctx) 
         => base.BeforeChildrenStat(node, ctx);
 
@@ -805,7 +805,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Because this is a non-virtual base call, overrides of AfterChildrenStat below this class are
     /// skipped for SET statements.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 640, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 640, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSetStatement(TSqlSetStatement node, TContext ctx) 
         => base.AfterChildrenStat(node, ctx);
 
@@ -817,7 +817,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Because this is a non-virtual base call, overrides of EnterNodeStat below this class are
     /// skipped for SET statements.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 640, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 640, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSetStatement(TSqlSetStatement node, TContext ctx) 
         => base.EnterNodeStat(node, ctx);
 
@@ -829,7 +829,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Because this is a non-virtual base call, overrides of ExitNodeStat below this class are
     /// skipped for SET statements.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 640, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 640, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSetStatement(TSqlSetStatement node, TContext ctx) 
         => base.ExitNodeStat(node, ctx);
 
@@ -845,7 +845,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// As with SetStatement, this is a non-virtual base call. A derived override of VisitStat is
     /// not reached for transaction nodes.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 641, VisitorRequest.Visit)]
+    [DelegateRequest(1, 641, VisitorRequest.Visit)]
     protected virtual void VisitTransaction(TSqlTransaction node, TContext ctx) 
         => base.VisitStat(node, ctx);
 
@@ -857,7 +857,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This is a non-virtual base call, so derived overrides of BeforeChildrenStat are skipped for
     /// transaction nodes.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 641, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 641, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTransaction(TSqlTransaction node, TContext ctx) 
         => base.BeforeChildrenStat(node, ctx);
 
@@ -869,7 +869,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This is a non-virtual base call, so derived overrides of AfterChildrenStat are skipped for
     /// transaction nodes.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 641, VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 641, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTransaction(TSqlTransaction node, TContext ctx) 
         => base.AfterChildrenStat(node, ctx);
 
@@ -881,7 +881,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This is a non-virtual base call, so derived overrides of EnterNodeStat are skipped for
     /// transaction nodes.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 641, VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 641, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTransaction(TSqlTransaction node, TContext ctx) 
         => base.EnterNodeStat(node, ctx);
 
@@ -893,7 +893,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// This is a non-virtual base call, so derived overrides of ExitNodeStat are skipped for
     /// transaction nodes.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 641, VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 641, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTransaction(TSqlTransaction node, TContext ctx) 
         => base.ExitNodeStat(node, ctx);
 
@@ -909,7 +909,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Only the Visit hook is declared for this kind. It forwards through this class's Compound
     /// hook.
     /// </summary>
-    [DelegateRequest(DelegateProviderRootKind.TSqlDelegateProvider, 642, VisitorRequest.Visit)]
+    [DelegateRequest(1, 642, VisitorRequest.Visit)]
     protected virtual void VisitUpdateStatisticsAfterName(TSqlUpdateStatisticsAfterName node, TContext ctx) 
         => this.VisitCompound(node, ctx);
 

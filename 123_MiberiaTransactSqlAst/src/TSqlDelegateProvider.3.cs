@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -15,7 +15,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 51, VisitorRequest.Exit)]
+    [DelegateRequest(1, 51, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeQueryStoreOn(TSqlQueryStoreOn node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -47,7 +47,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 52, VisitorRequest.Enter)]
+    [DelegateRequest(1, 52, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeQueryStoreOption(TSqlQueryStoreOption node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -55,7 +55,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 52, VisitorRequest.Exit)]
+    [DelegateRequest(1, 52, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeQueryStoreOption(TSqlQueryStoreOption node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -87,7 +87,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 53, VisitorRequest.Enter)]
+    [DelegateRequest(1, 53, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRecoveryOption(TSqlRecoveryOption node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -95,7 +95,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 53, VisitorRequest.Exit)]
+    [DelegateRequest(1, 53, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRecoveryOption(TSqlRecoveryOption node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -127,7 +127,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 54, VisitorRequest.Enter)]
+    [DelegateRequest(1, 54, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRemoteDataArchiveOption(TSqlRemoteDataArchiveOption node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -135,7 +135,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 54, VisitorRequest.Exit)]
+    [DelegateRequest(1, 54, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRemoteDataArchiveOption(TSqlRemoteDataArchiveOption node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -167,7 +167,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 55, VisitorRequest.Enter)]
+    [DelegateRequest(1, 55, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRemoteDataArchiveServer(TSqlRemoteDataArchiveServer node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -175,7 +175,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 55, VisitorRequest.Exit)]
+    [DelegateRequest(1, 55, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRemoteDataArchiveServer(TSqlRemoteDataArchiveServer node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -207,7 +207,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 56, VisitorRequest.Enter)]
+    [DelegateRequest(1, 56, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeServerCredential(TSqlServerCredential node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -215,7 +215,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 56, VisitorRequest.Exit)]
+    [DelegateRequest(1, 56, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeServerCredential(TSqlServerCredential node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -247,7 +247,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 57, VisitorRequest.Enter)]
+    [DelegateRequest(1, 57, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSetEncryptionOption(TSqlSetEncryptionOption node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -255,7 +255,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 57, VisitorRequest.Exit)]
+    [DelegateRequest(1, 57, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSetEncryptionOption(TSqlSetEncryptionOption node, TContext ctx) => ExitNodeCompound(node, ctx);
     
     /// <summary>
@@ -287,7 +287,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 58, VisitorRequest.Enter)]
+    [DelegateRequest(1, 58, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSetKeywordOnOff(TSqlSetKeywordOnOff node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -295,7 +295,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 58, VisitorRequest.Exit)]
+    [DelegateRequest(1, 58, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSetKeywordOnOff(TSqlSetKeywordOnOff node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -327,7 +327,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 59, VisitorRequest.Enter)]
+    [DelegateRequest(1, 59, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSetKeywordOption(TSqlSetKeywordOption node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -335,7 +335,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 59, VisitorRequest.Exit)]
+    [DelegateRequest(1, 59, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSetKeywordOption(TSqlSetKeywordOption node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -367,7 +367,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 60, VisitorRequest.Enter)]
+    [DelegateRequest(1, 60, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSuspendForSnapshot(TSqlSuspendForSnapshot node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -375,7 +375,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 60, VisitorRequest.Exit)]
+    [DelegateRequest(1, 60, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSuspendForSnapshot(TSqlSuspendForSnapshot node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -407,7 +407,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 61, VisitorRequest.Enter)]
+    [DelegateRequest(1, 61, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTargetRecoveryTime(TSqlTargetRecoveryTime node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -415,7 +415,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 61, VisitorRequest.Exit)]
+    [DelegateRequest(1, 61, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTargetRecoveryTime(TSqlTargetRecoveryTime node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -447,7 +447,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 62, VisitorRequest.Enter)]
+    [DelegateRequest(1, 62, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTwoDigitYear(TSqlTwoDigitYear node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -455,7 +455,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 62, VisitorRequest.Exit)]
+    [DelegateRequest(1, 62, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTwoDigitYear(TSqlTwoDigitYear node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -487,7 +487,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 63, VisitorRequest.Enter)]
+    [DelegateRequest(1, 63, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterDatabase(TSqlAlterDatabase node, TContext ctx) => EnterNodeDataDefinitionLanguage(node, ctx);
 
     /// <summary>
@@ -495,7 +495,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 63, VisitorRequest.Exit)]
+    [DelegateRequest(1, 63, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterDatabase(TSqlAlterDatabase node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
     
     /// <summary>
@@ -527,7 +527,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 64, VisitorRequest.Enter)]
+    [DelegateRequest(1, 64, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterDatabaseCollateName(TSqlAlterDatabaseCollateName node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -535,7 +535,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 64, VisitorRequest.Exit)]
+    [DelegateRequest(1, 64, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterDatabaseCollateName(TSqlAlterDatabaseCollateName node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -567,7 +567,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 65, VisitorRequest.Enter)]
+    [DelegateRequest(1, 65, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterDatabaseScoped(TSqlAlterDatabaseScoped node, TContext ctx) => EnterNodeDataDefinitionLanguage(node, ctx);
 
     /// <summary>
@@ -575,7 +575,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 65, VisitorRequest.Exit)]
+    [DelegateRequest(1, 65, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterDatabaseScoped(TSqlAlterDatabaseScoped node, TContext ctx) => ExitNodeDataDefinitionLanguage(node, ctx);
 
     /// <summary>
@@ -607,7 +607,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 66, VisitorRequest.Enter)]
+    [DelegateRequest(1, 66, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterScopedSetValue(TSqlAlterScopedSetValue node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -615,7 +615,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 66, VisitorRequest.Exit)]
+    [DelegateRequest(1, 66, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterScopedSetValue(TSqlAlterScopedSetValue node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -647,7 +647,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 67, VisitorRequest.Enter)]
+    [DelegateRequest(1, 67, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeClearProcedureCache(TSqlClearProcedureCache node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -655,7 +655,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 67, VisitorRequest.Exit)]
+    [DelegateRequest(1, 67, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeClearProcedureCache(TSqlClearProcedureCache node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
@@ -687,7 +687,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 68, VisitorRequest.Enter)]
+    [DelegateRequest(1, 68, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDbUserAccessOption(TSqlDbUserAccessOption node, TContext ctx) => EnterNodeCompound(node, ctx);
 
     /// <summary>
@@ -695,7 +695,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// </summary>
     /// <param name="node">The node to visit.</param>
     /// <param name="ctx">The context being handled.</param>
-    [DelegateRequest(1, 68, VisitorRequest.Exit)]
+    [DelegateRequest(1, 68, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDbUserAccessOption(TSqlDbUserAccessOption node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>

@@ -2,7 +2,6 @@ namespace Miberia.Transact.Sql.Ast;
 
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Languages.CoreAST;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using global::Miberia.AnsiSql.AST;

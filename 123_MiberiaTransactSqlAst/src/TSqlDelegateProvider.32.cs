@@ -335,7 +335,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 		/// </summary>
 		protected override void Visit(TSqlAlterIndex node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)owner).VisitAlterIndex(node, ctx);
+			owner.VisitAlterIndex((SqlAlterIndex)node, ctx);
 		}
 
 		/// <summary>
@@ -344,7 +344,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 		/// </summary>
 		protected override void BeforeChildren(TSqlAlterIndex node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)owner).BeforeChildrenAlterIndex(node, ctx);
+			owner.BeforeChildrenAlterIndex((SqlAlterIndex)node, ctx);
 		}
 
 		/// <summary>
@@ -353,7 +353,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 		/// </summary>
 		protected override void AfterChildren(TSqlAlterIndex node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)owner).AfterChildrenAlterIndex(node, ctx);
+			owner.AfterChildrenAlterIndex((SqlAlterIndex)node, ctx);
 		}
 
 		/// <summary>
@@ -362,7 +362,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 		/// </summary>
 		protected override void EnterNode(TSqlAlterIndex node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)owner).EnterNodeAlterIndex(node, ctx);
+			owner.EnterNodeAlterIndex((SqlAlterIndex)node, ctx);
 		}
 
 		/// <summary>
@@ -371,7 +371,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
 		/// </summary>
 		protected override void ExitNode(TSqlAlterIndex node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)owner).ExitNodeAlterIndex(node, ctx);
+			owner.ExitNodeAlterIndex((SqlAlterIndex)node, ctx);
 		}
 	}
 

@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Services;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Digraph;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 

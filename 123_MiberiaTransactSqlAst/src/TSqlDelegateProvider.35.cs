@@ -900,7 +900,7 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void Visit(TSqlAlterColumnDefinition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitAlterColumnDefinition((SqlAlterColumnDefinition)node, ctx);
+                owner.VisitAlterColumnDefinition((SqlAlterColumnDefinition)node, ctx);
             }
 
 
@@ -911,7 +911,7 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(TSqlAlterColumnDefinition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenAlterColumnDefinition((SqlAlterColumnDefinition)node,ctx);
+                owner.BeforeChildrenAlterColumnDefinition((SqlAlterColumnDefinition)node,ctx);
             }
 
             /// <summary>
@@ -919,7 +919,7 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void AfterChildren(TSqlAlterColumnDefinition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenAlterColumnDefinition((SqlAlterColumnDefinition)node,ctx);
+                owner.AfterChildrenAlterColumnDefinition((SqlAlterColumnDefinition)node,ctx);
             }
 
             /// <summary>
@@ -927,7 +927,7 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void EnterNode(TSqlAlterColumnDefinition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeAlterColumnDefinition((SqlAlterColumnDefinition)node,ctx);
+                owner.EnterNodeAlterColumnDefinition((SqlAlterColumnDefinition)node,ctx);
             }
 
             /// <summary>
@@ -935,7 +935,7 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void ExitNode(TSqlAlterColumnDefinition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeAlterColumnDefinition((SqlAlterColumnDefinition)node,ctx);
+                owner.ExitNodeAlterColumnDefinition((SqlAlterColumnDefinition)node,ctx);
             }
         }
         /// <summary>

@@ -123,27 +123,27 @@ namespace Miberia.Transact.Sql.Ast
 
 			protected override void Visit(TSqlAddTableElement node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).VisitAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
+				this.owner.VisitAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
 			}
 
 			protected override void BeforeChildren(TSqlAddTableElement node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).BeforeChildrenAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
+				this.owner.BeforeChildrenAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
 			}
 
 			protected override void AfterChildren(TSqlAddTableElement node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).AfterChildrenAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
+				this.owner.AfterChildrenAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
 			}
 
 			protected override void EnterNode(TSqlAddTableElement node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).EnterNodeAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
+				this.owner.EnterNodeAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
 			}
 
 			protected override void ExitNode(TSqlAddTableElement node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).ExitNodeAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
+				this.owner.ExitNodeAddTableElement((Miberia.AnsiSql.AST.SqlAddTableElement)node, ctx);
 			}
 		}
 
@@ -225,27 +225,27 @@ namespace Miberia.Transact.Sql.Ast
 
 			protected override void Visit(TSqlDefaultColumnConstraint node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).VisitDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
+				this.owner.VisitDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
 			}
 
 			protected override void BeforeChildren(TSqlDefaultColumnConstraint node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).BeforeChildrenDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
+				this.owner.BeforeChildrenDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
 			}
 
 			protected override void AfterChildren(TSqlDefaultColumnConstraint node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).AfterChildrenDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
+				this.owner.AfterChildrenDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
 			}
 
 			protected override void EnterNode(TSqlDefaultColumnConstraint node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).EnterNodeDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
+				this.owner.EnterNodeDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
 			}
 
 			protected override void ExitNode(TSqlDefaultColumnConstraint node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).ExitNodeDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
+				this.owner.ExitNodeDefaultColumnConstraint((Miberia.AnsiSql.AST.SqlDefaultColumnConstraint)node, ctx);
 			}
 		}
 
@@ -259,27 +259,27 @@ namespace Miberia.Transact.Sql.Ast
 
 			protected override void Visit(TSqlDropColumnDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).VisitDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
+				this.owner.VisitDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
 			}
 
 			protected override void BeforeChildren(TSqlDropColumnDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).BeforeChildrenDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
+				this.owner.BeforeChildrenDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
 			}
 
 			protected override void AfterChildren(TSqlDropColumnDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).AfterChildrenDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
+				this.owner.AfterChildrenDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
 			}
 
 			protected override void EnterNode(TSqlDropColumnDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).EnterNodeDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
+				this.owner.EnterNodeDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
 			}
 
 			protected override void ExitNode(TSqlDropColumnDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).ExitNodeDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
+				this.owner.ExitNodeDropColumnDefinition((Miberia.AnsiSql.AST.SqlDropColumnDefinition)node, ctx);
 			}
 		}
 
@@ -293,27 +293,27 @@ namespace Miberia.Transact.Sql.Ast
 
 			protected override void Visit(TSqlDropTableConstraintDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).VisitDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
+				this.owner.VisitDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
 			}
 
 			protected override void BeforeChildren(TSqlDropTableConstraintDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).BeforeChildrenDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
+				this.owner.BeforeChildrenDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
 			}
 
 			protected override void AfterChildren(TSqlDropTableConstraintDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).AfterChildrenDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
+				this.owner.AfterChildrenDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
 			}
 
 			protected override void EnterNode(TSqlDropTableConstraintDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).EnterNodeDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
+				this.owner.EnterNodeDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
 			}
 
 			protected override void ExitNode(TSqlDropTableConstraintDefinition node, TContext ctx)
 			{
-				((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this.owner).ExitNodeDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
+				this.owner.ExitNodeDropTableConstraintDefinition((Miberia.AnsiSql.AST.SqlDropTableConstraintDefinition)node, ctx);
 			}
 		}
 

@@ -12,7 +12,6 @@ namespace Miberia.Transact.Sql.Ast
     /// Enhances the TSqlDelegateProvider to overwrite methods, for situations
     /// dissimilar to SqlSyntax
     /// </summary>
-    [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(1, 609)]
     public abstract partial class TSqlDelegateProvider<TContext> : AnsiSql.AST.SqlDelegateProvider<TContext>
     {

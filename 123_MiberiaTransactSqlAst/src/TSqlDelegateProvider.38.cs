@@ -3,43 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Utils.ContextApply;
-using Zenletia.Common.Diagnostics.Logging;
-using Miberia.AnsiSql.AST.Statements;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Statements.DataDefinition;
-using Miberia.AnsiSql.AST.Statements.Reports;
-using Miberia.AnsiSql.AST.Statements.StoredProcedures;
-using Miberia.AnsiSql.AST.Statements.Cursors;
-using Miberia.AnsiSql.AST.Statements.Triggers;
-using Miberia.AnsiSql.AST.Statements.Transactions;
-using Miberia.AnsiSql.AST.Statements.StoredProcedures.Execution;
-using Miberia.AnsiSql.AST.Statements.Adhoc;
-using Miberia.AnsiSql.AST.Statements.Functions;
-using Miberia.AnsiSql.AST.Statements.VariableOperations;
-using Miberia.AnsiSql.AST.Statements.ControlFlow;
-using Miberia.AnsiSql.AST.Statements.UserDefinedTypes;
-using Miberia.AnsiSql.AST.Statements.Collations;
-using Miberia.AnsiSql.AST.Statements.Configurations;
-using Miberia.AnsiSql.AST.Statements.Cryptographics;
-using Miberia.AnsiSql.AST.Statements.FileStreams;
-using Miberia.AnsiSql.AST.Statements.FullTextSearchs;
-using Miberia.AnsiSql.AST.Statements.Sequences;
-using Miberia.AnsiSql.AST.Statements.TemporalTables;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions.BinaryExpressions;
-using Miberia.AnsiSql.AST.Expressions.Literals;
-using Miberia.AnsiSql.AST.Expressions.RowConstructors;
-using Miberia.AnsiSql.AST.Expressions.Subqueries;
-using Miberia.AnsiSql.AST.Expressions.TableExpression;
-using Miberia.AnsiSql.AST.Expressions.UnaryExpressions;
-using Miberia.Transact.Sql.Ast.Expressions;
-using Miberia.Transact.Sql.Ast.Expressions.BinaryExpressions;
-using Miberia.Transact.Sql.Ast.Expressions.ScalarExpressions;
-using Miberia.Transact.Sql.Ast.Expressions.Scripts;
-using Miberia.Transact.Sql.Ast.Statements;
-using SchemaName = Miberia.AnsiSql.AST.SchemaName;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -3,7 +3,6 @@
 
 namespace Miberia.Transact.Sql.Ast
 {
-    using global::Zenletia.Common.Tools.DelegateProviderBase;
     using global::Zenletia.Common.Visitor;
     using global::Miberia.AnsiSql.AST;
 
@@ -452,33 +451,33 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 82, (VisitorRequest)2)]
         protected virtual void VisitOldPassword(TSqlOldPassword node, TContext ctx)
         {
-            // The cast must stay SqlSetPasswordOption. Casting to SqlCompound would bypass the
+            // The cast must stay TSqlSetPasswordOption. Casting to SqlCompound would bypass the
             // password option hooks for this node.
-            VisitSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            VisitSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         [DelegateRequest(1, 82, (VisitorRequest)1)]
         protected virtual void BeforeChildrenOldPassword(TSqlOldPassword node, TContext ctx)
         {
-            BeforeChildrenSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            BeforeChildrenSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         [DelegateRequest(1, 82, (VisitorRequest)4)]
         protected virtual void AfterChildrenOldPassword(TSqlOldPassword node, TContext ctx)
         {
-            AfterChildrenSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            AfterChildrenSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         [DelegateRequest(1, 82, (VisitorRequest)8)]
         protected virtual void EnterNodeOldPassword(TSqlOldPassword node, TContext ctx)
         {
-            EnterNodeSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            EnterNodeSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         [DelegateRequest(1, 82, (VisitorRequest)16)]
         protected virtual void ExitNodeOldPassword(TSqlOldPassword node, TContext ctx)
         {
-            ExitNodeSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            ExitNodeSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         /// <summary>
@@ -487,31 +486,31 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 83, (VisitorRequest)2)]
         protected virtual void VisitPasswordOption(TSqlPasswordOption node, TContext ctx)
         {
-            VisitSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            VisitSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         [DelegateRequest(1, 83, (VisitorRequest)1)]
         protected virtual void BeforeChildrenPasswordOption(TSqlPasswordOption node, TContext ctx)
         {
-            BeforeChildrenSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            BeforeChildrenSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         [DelegateRequest(1, 83, (VisitorRequest)4)]
         protected virtual void AfterChildrenPasswordOption(TSqlPasswordOption node, TContext ctx)
         {
-            AfterChildrenSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            AfterChildrenSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         [DelegateRequest(1, 83, (VisitorRequest)8)]
         protected virtual void EnterNodePasswordOption(TSqlPasswordOption node, TContext ctx)
         {
-            EnterNodeSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            EnterNodeSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         [DelegateRequest(1, 83, (VisitorRequest)16)]
         protected virtual void ExitNodePasswordOption(TSqlPasswordOption node, TContext ctx)
         {
-            ExitNodeSetPasswordOption((SqlSetPasswordOption)node, ctx);
+            ExitNodeSetPasswordOption((TSqlSetPasswordOption)node, ctx);
         }
 
         /// <summary>

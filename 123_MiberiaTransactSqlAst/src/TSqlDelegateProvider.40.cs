@@ -537,33 +537,33 @@ namespace Miberia.Transact.Sql.Ast
             /// compiler picks for a TSqlCreateIndex argument.
             /// </summary>
             protected override void Visit(TSqlCreateIndex node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).VisitCreateIndex(node, ctx);
+                => owner.VisitCreateIndex((SqlCreateIndex)node, ctx);
 
             /// <summary>
             /// Cast for the same reason as Visit. All five CreateIndex events must bind to the same
             /// member set, or before/after handlers can be split across two hierarchies.
             /// </summary>
             protected override void BeforeChildren(TSqlCreateIndex node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateIndex(node, ctx);
+                => owner.BeforeChildrenCreateIndex((SqlCreateIndex)node, ctx);
             /// <summary>
             /// Keep in step with BeforeChildren above. Handlers that push state there expect the
             /// matching pop to reach the same provider member set.
             /// </summary>
             protected override void AfterChildren(TSqlCreateIndex node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateIndex(node, ctx);
+                => owner.AfterChildrenCreateIndex((SqlCreateIndex)node, ctx);
             /// <summary>
             /// Bound through the SqlDelegateProvider&lt;TContext&gt; view like the other
             /// CreateIndex events.
             /// </summary>
             protected override void EnterNode(TSqlCreateIndex node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateIndex(node, ctx);
+                => owner.EnterNodeCreateIndex((SqlCreateIndex)node, ctx);
 
             /// <summary>
             /// Bound through the SqlDelegateProvider&lt;TContext&gt; view like EnterNode. Changing
             /// only one of the pair splits enter and exit handling.
             /// </summary>
             protected override void ExitNode(TSqlCreateIndex node, TContext ctx)
-                => ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateIndex(node, ctx);
+                => owner.ExitNodeCreateIndex((SqlCreateIndex)node, ctx);
         }
         /// <summary>
         /// Dispatcher for TSqlCreateIndexKind. Unlike CreateIndexDelegate, it calls the owner

@@ -1,16 +1,14 @@
 namespace Miberia.Transact.Sql.Ast
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute((byte)1, 609)]
-    public abstract class TSqlDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
+    public abstract partial class TSqlDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
         /// <summary>
         /// Forwards only the exit step of an include-columns node to the provider. No other step is
         /// routed here.
         /// </summary>
-        private class IncludeColumnsDelegate : Zenletia.Common.Tools.AstDelegate<TSqlIncludeColumns, TContext>
+        private partial class IncludeColumnsDelegate : Zenletia.Common.Tools.AstDelegate<TSqlIncludeColumns, TContext>
         {
-            private readonly TSqlDelegateProvider<TContext> owner;
             /// <summary>
             /// Runs when the walk leaves the node, so the handler sees the node after its children
             /// have been processed.
@@ -614,27 +612,27 @@ namespace Miberia.Transact.Sql.Ast
             }
             protected override void Visit(TSqlCheckColumnConstraint node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
+                owner.VisitCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
                 return;
             }
             protected override void BeforeChildren(TSqlCheckColumnConstraint node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
+                owner.BeforeChildrenCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
                 return;
             }
             protected override void AfterChildren(TSqlCheckColumnConstraint node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
+                owner.AfterChildrenCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
                 return;
             }
             protected override void EnterNode(TSqlCheckColumnConstraint node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
+                owner.EnterNodeCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
                 return;
             }
             protected override void ExitNode(TSqlCheckColumnConstraint node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
+                owner.ExitNodeCheckColumnConstraint((Miberia.AnsiSql.AST.SqlCheckColumnConstraint)node, ctx);
                 return;
             }
         }
@@ -954,27 +952,27 @@ namespace Miberia.Transact.Sql.Ast
             }
             protected override void Visit(TSqlGeneratedAsRow node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
+                owner.VisitGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
                 return;
             }
             protected override void BeforeChildren(TSqlGeneratedAsRow node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
+                owner.BeforeChildrenGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
                 return;
             }
             protected override void AfterChildren(TSqlGeneratedAsRow node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
+                owner.AfterChildrenGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
                 return;
             }
             protected override void EnterNode(TSqlGeneratedAsRow node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
+                owner.EnterNodeGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
                 return;
             }
             protected override void ExitNode(TSqlGeneratedAsRow node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
+                owner.ExitNodeGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
                 return;
             }
         }
@@ -983,7 +981,7 @@ namespace Miberia.Transact.Sql.Ast
         /// before/after-children keep whatever AstDelegate does by default, so overriding those
         /// handlers on the provider has no effect for this node.
         /// </summary>
-        private class IndexOptionCompressionDelayDelegate : Zenletia.Common.Tools.AstDelegate<TSqlIndexOptionCompressionDelay, TContext>
+        private partial class IndexOptionCompressionDelayDelegate : Zenletia.Common.Tools.AstDelegate<TSqlIndexOptionCompressionDelay, TContext>
         {
             private readonly TSqlDelegateProvider<TContext> owner;
             public IndexOptionCompressionDelayDelegate(TSqlDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request)

@@ -586,7 +586,7 @@ namespace Miberia.Transact.Sql.Ast
 		    /// </summary>
 		    protected override void Visit(TSqlUniqueColumnConstraint node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).VisitUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+                this.owner.VisitUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
             }
 		    /// <summary>
 		    /// Uses the same upcast as Visit, so the before-children event reaches the base-class
@@ -594,7 +594,7 @@ namespace Miberia.Transact.Sql.Ast
 		    /// </summary>
 		    protected override void BeforeChildren(TSqlUniqueColumnConstraint node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+                this.owner.BeforeChildrenUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
             }
 		    /// <summary>
 		    /// Uses the same upcast as Visit, so after-children pairs with the base-class
@@ -602,7 +602,7 @@ namespace Miberia.Transact.Sql.Ast
 		    /// </summary>
 		    protected override void AfterChildren(TSqlUniqueColumnConstraint node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+                this.owner.AfterChildrenUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
             }
 		    /// <summary>
 		    /// Enter and exit also go to the base-class handlers, keeping all five events of this
@@ -610,12 +610,12 @@ namespace Miberia.Transact.Sql.Ast
 		    /// </summary>
 		    protected override void EnterNode(TSqlUniqueColumnConstraint node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+                this.owner.EnterNodeUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
             }
 
 		    protected override void ExitNode(TSqlUniqueColumnConstraint node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
+                this.owner.ExitNodeUniqueColumnConstraint((SqlUniqueColumnConstraint)node, ctx);
             }
 		}
 

@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 namespace Miberia.Transact.Sql.Ast;
 
-[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot(1, 609)]
 
 public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext>

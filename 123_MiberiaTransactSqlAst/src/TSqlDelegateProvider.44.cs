@@ -17,7 +17,7 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void Visit(TSqlDropIndex node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitDropIndex((SqlDropIndex)node, ctx);
+                owner.VisitDropIndex((SqlDropIndex)node, ctx);
             }
             /// <summary>
             /// The before-children event takes the same base route as Visit. All five events must
@@ -25,19 +25,19 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(TSqlDropIndex node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropIndex((SqlDropIndex)node, ctx);
+                owner.BeforeChildrenDropIndex((SqlDropIndex)node, ctx);
             }
             protected override void AfterChildren(TSqlDropIndex node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenDropIndex((SqlDropIndex)node, ctx);
+                owner.AfterChildrenDropIndex((SqlDropIndex)node, ctx);
             }
             protected override void EnterNode(TSqlDropIndex node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeDropIndex((SqlDropIndex)node, ctx);
+                owner.EnterNodeDropIndex((SqlDropIndex)node, ctx);
             }
             protected override void ExitNode(TSqlDropIndex node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeDropIndex((SqlDropIndex)node, ctx);
+                owner.ExitNodeDropIndex((SqlDropIndex)node, ctx);
             }
         }
         
@@ -134,23 +134,23 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void Visit(TSqlDropSynonym node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitDropSynonym((SqlDropSynonym)node, ctx);
+                owner.VisitDropSynonym((SqlDropSynonym)node, ctx);
             }
             protected override void BeforeChildren(TSqlDropSynonym node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropSynonym((SqlDropSynonym)node, ctx);
+                owner.BeforeChildrenDropSynonym((SqlDropSynonym)node, ctx);
             }
             protected override void AfterChildren(TSqlDropSynonym node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenDropSynonym((SqlDropSynonym)node, ctx);
+                owner.AfterChildrenDropSynonym((SqlDropSynonym)node, ctx);
             }
             protected override void EnterNode(TSqlDropSynonym node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeDropSynonym((SqlDropSynonym)node, ctx);
+                owner.EnterNodeDropSynonym((SqlDropSynonym)node, ctx);
             }
             protected override void ExitNode(TSqlDropSynonym node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeDropSynonym((SqlDropSynonym)node, ctx);
+                owner.ExitNodeDropSynonym((SqlDropSynonym)node, ctx);
             }
         }
         
@@ -170,23 +170,23 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void Visit(TSqlDropTrigger node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitDropTrigger((SqlDropTrigger)node, ctx);
+                owner.VisitDropTrigger((SqlDropTrigger)node, ctx);
             }
             protected override void BeforeChildren(TSqlDropTrigger node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDropTrigger((SqlDropTrigger)node, ctx);
+                owner.BeforeChildrenDropTrigger((SqlDropTrigger)node, ctx);
             }
             protected override void AfterChildren(TSqlDropTrigger node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenDropTrigger((SqlDropTrigger)node, ctx);
+                owner.AfterChildrenDropTrigger((SqlDropTrigger)node, ctx);
             }
             protected override void EnterNode(TSqlDropTrigger node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeDropTrigger((SqlDropTrigger)node, ctx);
+                owner.EnterNodeDropTrigger((SqlDropTrigger)node, ctx);
             }
             protected override void ExitNode(TSqlDropTrigger node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeDropTrigger((SqlDropTrigger)node, ctx);
+                owner.ExitNodeDropTrigger((SqlDropTrigger)node, ctx);
             }
         }
         
@@ -237,23 +237,23 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void Visit(TSqlIndexOnObject node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitIndexOnObject((SqlIndexOnObject)node, ctx);
+                owner.VisitIndexOnObject((SqlIndexOnObject)node, ctx);
             }
             protected override void BeforeChildren(TSqlIndexOnObject node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenIndexOnObject((SqlIndexOnObject)node, ctx);
+                owner.BeforeChildrenIndexOnObject((SqlIndexOnObject)node, ctx);
             }
             protected override void AfterChildren(TSqlIndexOnObject node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenIndexOnObject((SqlIndexOnObject)node, ctx);
+                owner.AfterChildrenIndexOnObject((SqlIndexOnObject)node, ctx);
             }
             protected override void EnterNode(TSqlIndexOnObject node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeIndexOnObject((SqlIndexOnObject)node, ctx);
+                owner.EnterNodeIndexOnObject((SqlIndexOnObject)node, ctx);
             }
             protected override void ExitNode(TSqlIndexOnObject node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeIndexOnObject((SqlIndexOnObject)node, ctx);
+                owner.ExitNodeIndexOnObject((SqlIndexOnObject)node, ctx);
             }
         }
         
@@ -401,23 +401,23 @@ namespace Miberia.Transact.Sql.Ast
             /// </summary>
             protected override void Visit(TSqlExecuteBody node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitExecuteBody((SqlExecuteBody)node, ctx);
+                owner.VisitExecuteBody((SqlExecuteBody)node, ctx);
             }
             protected override void BeforeChildren(TSqlExecuteBody node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenExecuteBody((SqlExecuteBody)node, ctx);
+                owner.BeforeChildrenExecuteBody((SqlExecuteBody)node, ctx);
             }
             protected override void AfterChildren(TSqlExecuteBody node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenExecuteBody((SqlExecuteBody)node, ctx);
+                owner.AfterChildrenExecuteBody((SqlExecuteBody)node, ctx);
             }
             protected override void EnterNode(TSqlExecuteBody node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeExecuteBody((SqlExecuteBody)node, ctx);
+                owner.EnterNodeExecuteBody((SqlExecuteBody)node, ctx);
             }
             protected override void ExitNode(TSqlExecuteBody node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeExecuteBody((SqlExecuteBody)node, ctx);
+                owner.ExitNodeExecuteBody((SqlExecuteBody)node, ctx);
             }
         }
         

@@ -1,9 +1,5 @@
 #nullable disable
 
-using Zenletia.Common.UPath;
-using Miberia.Transact.Sql.Ast.Delays;
-using Miberia.AnsiSql.AST.Delays;
-using Miberia.AnsiSql.AST.Declarations;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

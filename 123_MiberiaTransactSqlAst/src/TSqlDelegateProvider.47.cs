@@ -2,8 +2,7 @@ namespace Miberia.Transact.Sql.Ast
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
-    using Zenletia.Common.TSql.AST;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
     using System.Diagnostics.CodeAnalysis;

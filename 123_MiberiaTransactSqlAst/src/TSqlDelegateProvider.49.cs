@@ -490,34 +490,34 @@ namespace Miberia.Transact.Sql.Ast
             /// provider type so the call binds to that type's hook. The node is cast to the ANSI
             /// check-constraint node type so the same hook serves both dialects.
             /// </summary>
-            protected override void Visit(TSqlCheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
+            protected override void Visit(TSqlCheckConstraintDefinition node, TContext ctx) => owner.VisitCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
 
             /// <summary>
             /// This step casts the same way as the visit step, so an override of the base
             /// provider's hook also sees T-SQL check constraints. Keep all five steps casting
             /// alike, or one phase of a constraint would reach a different hook than the others.
             /// </summary>
-            protected override void BeforeChildren(TSqlCheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
+            protected override void BeforeChildren(TSqlCheckConstraintDefinition node, TContext ctx) => owner.BeforeChildrenCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
 
             /// <summary>
             /// This step must stay routed to the base provider like the other check-constraint
             /// steps, so before-children and after-children hooks pair up on the same provider
             /// type.
             /// </summary>
-            protected override void AfterChildren(TSqlCheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
+            protected override void AfterChildren(TSqlCheckConstraintDefinition node, TContext ctx) => owner.AfterChildrenCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
 
             /// <summary>
             /// This enter step goes to the base provider's hook through the same double cast. Any
             /// state an override opens here is closed by the matching base exit hook below.
             /// </summary>
-            protected override void EnterNode(TSqlCheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
+            protected override void EnterNode(TSqlCheckConstraintDefinition node, TContext ctx) => owner.EnterNodeCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
 
             /// <summary>
             /// This exit step pairs with the enter step above and also goes to the base provider's
             /// hook. Changing only one of the two to a T-SQL-specific hook would split enter and
             /// exit across different methods.
             /// </summary>
-            protected override void ExitNode(TSqlCheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
+            protected override void ExitNode(TSqlCheckConstraintDefinition node, TContext ctx) => owner.ExitNodeCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using Zenletia.Common.Visitor;
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Interfaces;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 
@@ -147,20 +146,20 @@ namespace Miberia.Transact.Sql.Ast
             /// apply clauses in the same place as generic ones. Changing the casts would move these
             /// visits to a different handler and silently skip existing overrides.
             /// </summary>
-            protected override void Visit(TSqlCrossOuterApplyClause node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
+            protected override void Visit(TSqlCrossOuterApplyClause node, TContext ctx) => owner.VisitCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
             /// <summary>
             /// BeforeChildren uses the same base-layer routing as Visit. Every step for this node
             /// kind must go to the generic handlers together, or a subclass would get matching
             /// enter/exit calls from two different handler sets.
             /// </summary>
-            protected override void BeforeChildren(TSqlCrossOuterApplyClause node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
-            protected override void AfterChildren(TSqlCrossOuterApplyClause node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
-            protected override void EnterNode(TSqlCrossOuterApplyClause node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
+            protected override void BeforeChildren(TSqlCrossOuterApplyClause node, TContext ctx) => owner.BeforeChildrenCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
+            protected override void AfterChildren(TSqlCrossOuterApplyClause node, TContext ctx) => owner.AfterChildrenCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
+            protected override void EnterNode(TSqlCrossOuterApplyClause node, TContext ctx) => owner.EnterNodeCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
             /// <summary>
             /// ExitNode must target the same layer as EnterNode above, so any state a handler
             /// pushes on enter is popped by its own exit.
             /// </summary>
-            protected override void ExitNode(TSqlCrossOuterApplyClause node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
+            protected override void ExitNode(TSqlCrossOuterApplyClause node, TContext ctx) => owner.ExitNodeCrossOuterApplyClause((SqlCrossOuterApplyClause)node, ctx);
         }
 
         /// <summary>
@@ -179,15 +178,15 @@ namespace Miberia.Transact.Sql.Ast
             /// Both casts are needed. The owner cast selects the base-layer handler name, and the
             /// node cast matches its SqlCursorProperties parameter.
             /// </summary>
-            protected override void Visit(TSqlCursorProperties node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitCursorProperties((SqlCursorProperties)node, ctx);
-            protected override void BeforeChildren(TSqlCursorProperties node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCursorProperties((SqlCursorProperties)node, ctx);
-            protected override void AfterChildren(TSqlCursorProperties node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCursorProperties((SqlCursorProperties)node, ctx);
-            protected override void EnterNode(TSqlCursorProperties node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeCursorProperties((SqlCursorProperties)node, ctx);
+            protected override void Visit(TSqlCursorProperties node, TContext ctx) => owner.VisitCursorProperties((SqlCursorProperties)node, ctx);
+            protected override void BeforeChildren(TSqlCursorProperties node, TContext ctx) => owner.BeforeChildrenCursorProperties((SqlCursorProperties)node, ctx);
+            protected override void AfterChildren(TSqlCursorProperties node, TContext ctx) => owner.AfterChildrenCursorProperties((SqlCursorProperties)node, ctx);
+            protected override void EnterNode(TSqlCursorProperties node, TContext ctx) => owner.EnterNodeCursorProperties((SqlCursorProperties)node, ctx);
             /// <summary>
             /// Keep all five steps on the base layer so enter/exit and before/after-children stay
             /// paired within one handler set.
             /// </summary>
-            protected override void ExitNode(TSqlCursorProperties node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeCursorProperties((SqlCursorProperties)node, ctx);
+            protected override void ExitNode(TSqlCursorProperties node, TContext ctx) => owner.ExitNodeCursorProperties((SqlCursorProperties)node, ctx);
         }
 
         /// <summary>

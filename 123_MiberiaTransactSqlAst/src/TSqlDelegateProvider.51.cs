@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -208,7 +207,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlLocalVariableDeclare node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
+            owner.VisitLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
         }
 
         /// <summary>
@@ -217,7 +216,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void BeforeChildren(TSqlLocalVariableDeclare node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
+            owner.BeforeChildrenLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
         }
 
         /// <summary>
@@ -226,7 +225,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void AfterChildren(TSqlLocalVariableDeclare node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
+            owner.AfterChildrenLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
         }
 
         /// <summary>
@@ -234,7 +233,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void EnterNode(TSqlLocalVariableDeclare node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
+            owner.EnterNodeLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
         }
 
         /// <summary>
@@ -243,7 +242,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void ExitNode(TSqlLocalVariableDeclare node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
+            owner.ExitNodeLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
         }
     }
 
@@ -342,7 +341,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlMergeStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitMergeStatement((SqlMergeStatement)node, ctx);
+            owner.VisitMergeStatement((SqlMergeStatement)node, ctx);
         }
 
         /// <summary>
@@ -350,7 +349,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void BeforeChildren(TSqlMergeStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenMergeStatement((SqlMergeStatement)node, ctx);
+            owner.BeforeChildrenMergeStatement((SqlMergeStatement)node, ctx);
         }
 
         /// <summary>
@@ -358,7 +357,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void AfterChildren(TSqlMergeStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenMergeStatement((SqlMergeStatement)node, ctx);
+            owner.AfterChildrenMergeStatement((SqlMergeStatement)node, ctx);
         }
 
         /// <summary>
@@ -366,7 +365,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void EnterNode(TSqlMergeStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeMergeStatement((SqlMergeStatement)node, ctx);
+            owner.EnterNodeMergeStatement((SqlMergeStatement)node, ctx);
         }
 
         /// <summary>
@@ -374,7 +373,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void ExitNode(TSqlMergeStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeMergeStatement((SqlMergeStatement)node, ctx);
+            owner.ExitNodeMergeStatement((SqlMergeStatement)node, ctx);
         }
     }
 
@@ -396,7 +395,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlNaturalQualifiedJoin node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
+            owner.VisitNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
         }
 
         /// <summary>
@@ -404,7 +403,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void BeforeChildren(TSqlNaturalQualifiedJoin node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
+            owner.BeforeChildrenNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
         }
 
         /// <summary>
@@ -412,7 +411,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void AfterChildren(TSqlNaturalQualifiedJoin node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
+            owner.AfterChildrenNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
         }
 
         /// <summary>
@@ -420,7 +419,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void EnterNode(TSqlNaturalQualifiedJoin node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
+            owner.EnterNodeNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
         }
 
         /// <summary>
@@ -428,7 +427,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void ExitNode(TSqlNaturalQualifiedJoin node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
+            owner.ExitNodeNaturalQualifiedJoin((SqlNaturalQualifiedJoin)node, ctx);
         }
     }
 
@@ -450,7 +449,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlNextValueExpr node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitNextValueExpr((SqlNextValueExpr)node, ctx);
+            owner.VisitNextValueExpr((SqlNextValueExpr)node, ctx);
         }
 
         /// <summary>
@@ -458,7 +457,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void BeforeChildren(TSqlNextValueExpr node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenNextValueExpr((SqlNextValueExpr)node, ctx);
+            owner.BeforeChildrenNextValueExpr((SqlNextValueExpr)node, ctx);
         }
 
         /// <summary>
@@ -466,7 +465,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void AfterChildren(TSqlNextValueExpr node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenNextValueExpr((SqlNextValueExpr)node, ctx);
+            owner.AfterChildrenNextValueExpr((SqlNextValueExpr)node, ctx);
         }
 
         /// <summary>
@@ -474,7 +473,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void EnterNode(TSqlNextValueExpr node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeNextValueExpr((SqlNextValueExpr)node, ctx);
+            owner.EnterNodeNextValueExpr((SqlNextValueExpr)node, ctx);
         }
 
         /// <summary>
@@ -482,7 +481,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void ExitNode(TSqlNextValueExpr node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeNextValueExpr((SqlNextValueExpr)node, ctx);
+            owner.ExitNodeNextValueExpr((SqlNextValueExpr)node, ctx);
         }
     }
 
@@ -734,7 +733,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlOrderBy node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitOrderBy((SqlOrderBy)node, ctx);
+            owner.VisitOrderBy((SqlOrderBy)node, ctx);
         }
 
         /// <summary>
@@ -742,7 +741,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void BeforeChildren(TSqlOrderBy node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenOrderBy((SqlOrderBy)node, ctx);
+            owner.BeforeChildrenOrderBy((SqlOrderBy)node, ctx);
         }
 
         /// <summary>
@@ -750,7 +749,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void AfterChildren(TSqlOrderBy node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenOrderBy((SqlOrderBy)node, ctx);
+            owner.AfterChildrenOrderBy((SqlOrderBy)node, ctx);
         }
 
         /// <summary>
@@ -758,7 +757,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void EnterNode(TSqlOrderBy node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeOrderBy((SqlOrderBy)node, ctx);
+            owner.EnterNodeOrderBy((SqlOrderBy)node, ctx);
         }
 
         /// <summary>
@@ -766,7 +765,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void ExitNode(TSqlOrderBy node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeOrderBy((SqlOrderBy)node, ctx);
+            owner.ExitNodeOrderBy((SqlOrderBy)node, ctx);
         }
     }
 

@@ -1,16 +1,12 @@
 using Zenletia.Common;
-using Zenletia.Common.Contracts;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Statements;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Transact.Sql.Ast;
 
-[ExcludeFromCodeCoverage]
 [DelegateProviderRoot(1, 609)]
 public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
@@ -219,7 +215,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlRoutineBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitRoutineBody((SqlRoutineBody)node, ctx);
+            owner.VisitRoutineBody((SqlRoutineBody)node, ctx);
         }
 
         /// <summary>
@@ -228,7 +224,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void BeforeChildren(TSqlRoutineBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenRoutineBody((SqlRoutineBody)node, ctx);
+            owner.BeforeChildrenRoutineBody((SqlRoutineBody)node, ctx);
         }
 
         /// <summary>
@@ -237,7 +233,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void AfterChildren(TSqlRoutineBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenRoutineBody((SqlRoutineBody)node, ctx);
+            owner.AfterChildrenRoutineBody((SqlRoutineBody)node, ctx);
         }
 
         /// <summary>
@@ -246,7 +242,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void EnterNode(TSqlRoutineBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeRoutineBody((SqlRoutineBody)node, ctx);
+            owner.EnterNodeRoutineBody((SqlRoutineBody)node, ctx);
         }
 
         /// <summary>
@@ -255,7 +251,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void ExitNode(TSqlRoutineBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeRoutineBody((SqlRoutineBody)node, ctx);
+            owner.ExitNodeRoutineBody((SqlRoutineBody)node, ctx);
         }
     }
 
@@ -302,7 +298,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlSelectBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitSelectBody((SqlSelectBody)node, ctx);
+            owner.VisitSelectBody((SqlSelectBody)node, ctx);
         }
 
         /// <summary>
@@ -310,7 +306,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void BeforeChildren(TSqlSelectBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenSelectBody((SqlSelectBody)node, ctx);
+            owner.BeforeChildrenSelectBody((SqlSelectBody)node, ctx);
         }
 
         /// <summary>
@@ -318,7 +314,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void AfterChildren(TSqlSelectBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenSelectBody((SqlSelectBody)node, ctx);
+            owner.AfterChildrenSelectBody((SqlSelectBody)node, ctx);
         }
 
         /// <summary>
@@ -326,7 +322,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void EnterNode(TSqlSelectBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeSelectBody((SqlSelectBody)node, ctx);
+            owner.EnterNodeSelectBody((SqlSelectBody)node, ctx);
         }
 
         /// <summary>
@@ -335,7 +331,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void ExitNode(TSqlSelectBody node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeSelectBody((SqlSelectBody)node, ctx);
+            owner.ExitNodeSelectBody((SqlSelectBody)node, ctx);
         }
     }
 
@@ -756,7 +752,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlStat node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitStat((SqlStat)node, ctx);
+            owner.VisitStat((SqlStat)node, ctx);
         }
 
         /// <summary>
@@ -764,7 +760,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void BeforeChildren(TSqlStat node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenStat((SqlStat)node, ctx);
+            owner.BeforeChildrenStat((SqlStat)node, ctx);
         }
 
         /// <summary>
@@ -772,7 +768,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void AfterChildren(TSqlStat node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenStat((SqlStat)node, ctx);
+            owner.AfterChildrenStat((SqlStat)node, ctx);
         }
 
         /// <summary>
@@ -780,7 +776,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void EnterNode(TSqlStat node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeStat((SqlStat)node, ctx);
+            owner.EnterNodeStat((SqlStat)node, ctx);
         }
 
         /// <summary>
@@ -788,7 +784,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void ExitNode(TSqlStat node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeStat((SqlStat)node, ctx);
+            owner.ExitNodeStat((SqlStat)node, ctx);
         }
     }
 

@@ -1,7 +1,6 @@
 using System.Runtime;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Model;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Transact.Sql.Ast {
@@ -452,23 +451,23 @@ namespace Miberia.Transact.Sql.Ast {
             /// TSqlDateTimeType deriving from SqlDateTimeType.
             /// </summary>
             protected override void Visit (TSqlDateTimeType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).VisitDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
+                owner.VisitDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
             }
             /// <summary>
             /// The same casts apply to every hook of this delegate, so all five phases reach the
             /// ANSI DateTimeType hooks consistently.
             /// </summary>
             protected override void BeforeChildren (TSqlDateTimeType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).BeforeChildrenDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
+                owner.BeforeChildrenDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
             }
             protected override void AfterChildren (TSqlDateTimeType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).AfterChildrenDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
+                owner.AfterChildrenDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
             }
             protected override void EnterNode (TSqlDateTimeType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).EnterNodeDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
+                owner.EnterNodeDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
             }
             protected override void ExitNode (TSqlDateTimeType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).ExitNodeDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
+                owner.ExitNodeDateTimeType(((global::Miberia.AnsiSql.AST.SqlDateTimeType)(node)), ctx);
             }
         }
         ///<seealso cref="global::Miberia.Transact.Sql.Ast.TSqlSimpleDataType"/>
@@ -486,19 +485,19 @@ namespace Miberia.Transact.Sql.Ast {
             /// node's static type is the ANSI type, so T-SQL-only members need a downcast there.
             /// </summary>
             protected override void Visit (TSqlSimpleDataType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).VisitSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
+                owner.VisitSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
             }
             protected override void BeforeChildren (TSqlSimpleDataType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).BeforeChildrenSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
+                owner.BeforeChildrenSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
             }
             protected override void AfterChildren (TSqlSimpleDataType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).AfterChildrenSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
+                owner.AfterChildrenSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
             }
             protected override void EnterNode (TSqlSimpleDataType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).EnterNodeSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
+                owner.EnterNodeSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
             }
             protected override void ExitNode (TSqlSimpleDataType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).ExitNodeSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
+                owner.ExitNodeSimpleDataType(((global::Miberia.AnsiSql.AST.SqlSimpleDataType)(node)), ctx);
             }
         }
         ///<seealso cref="global::Miberia.Transact.Sql.Ast.TSqlTypeAliasKeyword"/>
@@ -542,19 +541,19 @@ namespace Miberia.Transact.Sql.Ast {
             /// This relies on TSqlUserDefinedType deriving from that type.
             /// </summary>
             protected override void Visit (TSqlUserDefinedType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).VisitUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
+                owner.VisitUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
             }
             protected override void BeforeChildren (TSqlUserDefinedType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).BeforeChildrenUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
+                owner.BeforeChildrenUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
             }
             protected override void AfterChildren (TSqlUserDefinedType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).AfterChildrenUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
+                owner.AfterChildrenUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
             }
             protected override void EnterNode (TSqlUserDefinedType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).EnterNodeUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
+                owner.EnterNodeUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
             }
             protected override void ExitNode (TSqlUserDefinedType node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).ExitNodeUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
+                owner.ExitNodeUserDefinedType(((global::Miberia.AnsiSql.AST.SqlUserDefinedType)(node)), ctx);
             }
         }
         ///<seealso cref="global::Miberia.Transact.Sql.Ast.TSqlXmlType"/>
@@ -623,19 +622,19 @@ namespace Miberia.Transact.Sql.Ast {
             /// The casts bind to the base hook that takes SqlUpdateSetExprElement.
             /// </summary>
             protected override void Visit (TSqlUpdateSetExprElement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).VisitUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
+                owner.VisitUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
             }
             protected override void BeforeChildren (TSqlUpdateSetExprElement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).BeforeChildrenUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
+                owner.BeforeChildrenUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
             }
             protected override void AfterChildren (TSqlUpdateSetExprElement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).AfterChildrenUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
+                owner.AfterChildrenUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
             }
             protected override void EnterNode (TSqlUpdateSetExprElement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).EnterNodeUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
+                owner.EnterNodeUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
             }
             protected override void ExitNode (TSqlUpdateSetExprElement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).ExitNodeUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
+                owner.ExitNodeUpdateSetExprElement(((global::Miberia.AnsiSql.AST.SqlUpdateSetExprElement)(node)), ctx);
             }
         }
         ///<seealso cref="global::Miberia.Transact.Sql.Ast.TSqlUpdateStatement"/>
@@ -654,19 +653,19 @@ namespace Miberia.Transact.Sql.Ast {
             /// on TSqlUpdateStatement deriving from SqlUpdateStatement.
             /// </summary>
             protected override void Visit (TSqlUpdateStatement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).VisitUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
+                owner.VisitUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
             }
             protected override void BeforeChildren (TSqlUpdateStatement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).BeforeChildrenUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
+                owner.BeforeChildrenUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
             }
             protected override void AfterChildren (TSqlUpdateStatement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).AfterChildrenUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
+                owner.AfterChildrenUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
             }
             protected override void EnterNode (TSqlUpdateStatement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).EnterNodeUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
+                owner.EnterNodeUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
             }
             protected override void ExitNode (TSqlUpdateStatement node, TContext ctx) {
-                ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(owner)).ExitNodeUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
+                owner.ExitNodeUpdateStatement(((global::Miberia.AnsiSql.AST.SqlUpdateStatement)(node)), ctx);
             }
         }
         ///<seealso cref="global::Miberia.Transact.Sql.Ast.TSqlUpdateTargetName"/>

@@ -36,25 +36,25 @@ namespace Miberia.Transact.Sql.Ast
 			/// </summary>
 			protected override void Visit(TSqlUpdateTargetName node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitUpdateTargetName(node, ctx);
+				owner.VisitUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 
 			protected override void BeforeChildren(TSqlUpdateTargetName node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenUpdateTargetName(node, ctx);
+				owner.BeforeChildrenUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 
 			protected override void AfterChildren(TSqlUpdateTargetName node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenUpdateTargetName(node, ctx);
+				owner.AfterChildrenUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 			protected override void EnterNode(TSqlUpdateTargetName node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeUpdateTargetName(node, ctx);
+				owner.EnterNodeUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 			protected override void ExitNode(TSqlUpdateTargetName node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeUpdateTargetName(node, ctx);
+				owner.ExitNodeUpdateTargetName((SqlUpdateTargetName)node, ctx);
 			}
 		} 
 

@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Transact.Sql.Ast
@@ -17,9 +17,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// value 118 and forward to the Compound hooks, so an override here changes entry and exit
 		/// handling for this node kind only.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 118)]
+		[DelegateRequest(118, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeGeneratedAlwaysColumnData(TSqlGeneratedAlwaysColumnData node
 			, TContext ctx)
 		{
@@ -34,9 +32,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// The exit hook shares value 118 with the enter hook. Keep the two numbers equal so both
 		/// phases stay tied to one node kind.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 118)]
+		[DelegateRequest(118, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeGeneratedAlwaysColumnData(TSqlGeneratedAlwaysColumnData node
 			, TContext ctx)
 		{
@@ -55,9 +51,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Every hook of GeneratedAlwaysColumnValues carries value 119. The same number must appear
 		/// on all five phases of one node kind, and no other kind may reuse it.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 119)]
+		[DelegateRequest(119, VisitorRequest.Visit)]
 		protected virtual void VisitGeneratedAlwaysColumnValues(TSqlGeneratedAlwaysColumnValues node
 			, TContext ctx)
 		{
@@ -72,9 +66,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Before-children runs after visit and before the node's children. This default keeps the
 		/// compound before-children handling.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 119)]
+		[DelegateRequest(119, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenGeneratedAlwaysColumnValues(TSqlGeneratedAlwaysColumnValues node
 			, TContext ctx)
 		{
@@ -86,9 +78,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Uses the same value 119 as the other phases of this node kind.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 119)]
+		[DelegateRequest(119, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenGeneratedAlwaysColumnValues(TSqlGeneratedAlwaysColumnValues node
 			, TContext ctx)
 		{
@@ -97,9 +87,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 119)]
+		[DelegateRequest(119, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeGeneratedAlwaysColumnValues(TSqlGeneratedAlwaysColumnValues node
 			, TContext ctx)
 		{
@@ -108,9 +96,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 119)]
+		[DelegateRequest(119, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeGeneratedAlwaysColumnValues(TSqlGeneratedAlwaysColumnValues node
 			, TContext ctx)
 		{
@@ -127,9 +113,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// NameSequence takes value 120 across all its phases, and each phase defaults to the
 		/// matching Compound hook.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 120)]
+		[DelegateRequest(120, VisitorRequest.Visit)]
 		protected virtual void VisitNameSequence(TSqlNameSequence node
 			, TContext ctx)
 		{
@@ -138,9 +122,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 120)]
+		[DelegateRequest(120, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNameSequence(TSqlNameSequence node
 			, TContext ctx)
 		{
@@ -149,9 +131,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 120)]
+		[DelegateRequest(120, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNameSequence(TSqlNameSequence node
 			, TContext ctx)
 		{
@@ -160,9 +140,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 120)]
+		[DelegateRequest(120, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNameSequence(TSqlNameSequence node
 			, TContext ctx)
 		{
@@ -171,9 +149,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 120)]
+		[DelegateRequest(120, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNameSequence(TSqlNameSequence node
 			, TContext ctx)
 		{
@@ -190,9 +166,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// PartitionAlterTableClause takes value 121. Although the name suggests an alter-table
 		/// part, it falls back to Compound, not to AlterTableAction.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 121)]
+		[DelegateRequest(121, VisitorRequest.Visit)]
 		protected virtual void VisitPartitionAlterTableClause(TSqlPartitionAlterTableClause node
 			, TContext ctx)
 		{
@@ -203,9 +177,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 121)]
+		[DelegateRequest(121, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPartitionAlterTableClause(TSqlPartitionAlterTableClause node
 			, TContext ctx)
 		{
@@ -214,9 +186,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 121)]
+		[DelegateRequest(121, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPartitionAlterTableClause(TSqlPartitionAlterTableClause node
 			, TContext ctx)
 		{
@@ -225,9 +195,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 121)]
+		[DelegateRequest(121, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePartitionAlterTableClause(TSqlPartitionAlterTableClause node
 			, TContext ctx)
 		{
@@ -236,9 +204,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 121)]
+		[DelegateRequest(121, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePartitionAlterTableClause(TSqlPartitionAlterTableClause node
 			, TContext ctx)
 		{
@@ -253,9 +219,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// RebuildAlterCompound takes value 122 and falls back to the Compound hooks.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 122)]
+		[DelegateRequest(122, VisitorRequest.Visit)]
 		protected virtual void VisitRebuildAlterCompound(TSqlRebuildAlterCompound node
 			, TContext ctx)
 		{
@@ -264,9 +228,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 122)]
+		[DelegateRequest(122, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRebuildAlterCompound(TSqlRebuildAlterCompound node
 			, TContext ctx)
 		{
@@ -275,9 +237,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 122)]
+		[DelegateRequest(122, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRebuildAlterCompound(TSqlRebuildAlterCompound node
 			, TContext ctx)
 		{
@@ -286,9 +246,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 122)]
+		[DelegateRequest(122, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRebuildAlterCompound(TSqlRebuildAlterCompound node
 			, TContext ctx)
 		{
@@ -297,9 +255,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 122)]
+		[DelegateRequest(122, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRebuildAlterCompound(TSqlRebuildAlterCompound node
 			, TContext ctx)
 		{
@@ -316,9 +272,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// RebuildAlterTableAction takes value 123. Unlike RebuildAlterCompound, it falls back to
 		/// the AlterTableAction hooks.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 123)]
+		[DelegateRequest(123, VisitorRequest.Visit)]
 		protected virtual void VisitRebuildAlterTableAction(TSqlRebuildAlterTableAction node
 			, TContext ctx)
 		{
@@ -330,9 +284,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 123)]
+		[DelegateRequest(123, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRebuildAlterTableAction(TSqlRebuildAlterTableAction node
 			, TContext ctx)
 		{
@@ -341,9 +293,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 123)]
+		[DelegateRequest(123, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRebuildAlterTableAction(TSqlRebuildAlterTableAction node
 			, TContext ctx)
 		{
@@ -352,9 +302,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 123)]
+		[DelegateRequest(123, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRebuildAlterTableAction(TSqlRebuildAlterTableAction node
 			, TContext ctx)
 		{
@@ -363,9 +311,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 123)]
+		[DelegateRequest(123, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRebuildAlterTableAction(TSqlRebuildAlterTableAction node
 			, TContext ctx)
 		{
@@ -380,9 +326,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// SetAlterTableAction takes value 124 and falls back to the AlterTableAction hooks.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 124)]
+		[DelegateRequest(124, VisitorRequest.Visit)]
 		protected virtual void VisitSetAlterTableAction(TSqlSetAlterTableAction node
 			, TContext ctx)
 		{
@@ -393,9 +337,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 124)]
+		[DelegateRequest(124, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSetAlterTableAction(TSqlSetAlterTableAction node
 			, TContext ctx)
 		{
@@ -404,9 +346,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 124)]
+		[DelegateRequest(124, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSetAlterTableAction(TSqlSetAlterTableAction node
 			, TContext ctx)
 		{
@@ -415,9 +355,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 124)]
+		[DelegateRequest(124, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSetAlterTableAction(TSqlSetAlterTableAction node
 			, TContext ctx)
 		{
@@ -426,9 +364,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 124)]
+		[DelegateRequest(124, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSetAlterTableAction(TSqlSetAlterTableAction node
 			, TContext ctx)
 		{
@@ -444,9 +380,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// SwitchAlterTableAction takes value 125 and falls back to the AlterTableAction hooks.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 125)]
+		[DelegateRequest(125, VisitorRequest.Visit)]
 		protected virtual void VisitSwitchAlterTableAction(TSqlSwitchAlterTableAction node
 			, TContext ctx)
 		{
@@ -455,9 +389,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 125)]
+		[DelegateRequest(125, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSwitchAlterTableAction(TSqlSwitchAlterTableAction node
 			, TContext ctx)
 		{
@@ -466,9 +398,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 125)]
+		[DelegateRequest(125, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSwitchAlterTableAction(TSqlSwitchAlterTableAction node
 			, TContext ctx)
 		{
@@ -477,9 +407,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 125)]
+		[DelegateRequest(125, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSwitchAlterTableAction(TSqlSwitchAlterTableAction node
 			, TContext ctx)
 		{
@@ -488,9 +416,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 125)]
+		[DelegateRequest(125, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSwitchAlterTableAction(TSqlSwitchAlterTableAction node
 			, TContext ctx)
 		{
@@ -506,9 +432,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// TableOptionLockEscalation takes value 126. Its hooks forward to the TableOption hooks,
 		/// so general table-option handling applies to it by default.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 126)]
+		[DelegateRequest(126, VisitorRequest.Visit)]
 		protected virtual void VisitTableOptionLockEscalation(TSqlTableOptionLockEscalation node
 			, TContext ctx)
 		{
@@ -519,9 +443,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 126)]
+		[DelegateRequest(126, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTableOptionLockEscalation(TSqlTableOptionLockEscalation node
 			, TContext ctx)
 		{
@@ -530,9 +452,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 126)]
+		[DelegateRequest(126, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTableOptionLockEscalation(TSqlTableOptionLockEscalation node
 			, TContext ctx)
 		{
@@ -541,9 +461,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 126)]
+		[DelegateRequest(126, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableOptionLockEscalation(TSqlTableOptionLockEscalation node
 			, TContext ctx)
 		{
@@ -552,9 +470,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 126)]
+		[DelegateRequest(126, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableOptionLockEscalation(TSqlTableOptionLockEscalation node
 			, TContext ctx)
 		{
@@ -570,9 +486,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// WaitAtLowPriority takes value 127 and falls back to the IndexOption hooks, not to
 		/// Compound.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 127)]
+		[DelegateRequest(127, VisitorRequest.Visit)]
 		protected virtual void VisitWaitAtLowPriority(TSqlWaitAtLowPriority node
 			, TContext ctx)
 		{
@@ -582,9 +496,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 127)]
+		[DelegateRequest(127, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWaitAtLowPriority(TSqlWaitAtLowPriority node
 			, TContext ctx)
 		{
@@ -593,9 +505,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 127)]
+		[DelegateRequest(127, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWaitAtLowPriority(TSqlWaitAtLowPriority node
 			, TContext ctx)
 		{
@@ -604,9 +514,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 127)]
+		[DelegateRequest(127, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWaitAtLowPriority(TSqlWaitAtLowPriority node
 			, TContext ctx)
 		{
@@ -615,9 +523,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 127)]
+		[DelegateRequest(127, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWaitAtLowPriority(TSqlWaitAtLowPriority node
 			, TContext ctx)
 		{
@@ -633,9 +539,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// WithCheckNoCheck takes value 128 and falls back to the Compound hooks.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 128)]
+		[DelegateRequest(128, VisitorRequest.Visit)]
 		protected virtual void VisitWithCheckNoCheck(TSqlWithCheckNoCheck node
 			, TContext ctx)
 		{
@@ -644,9 +548,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 128)]
+		[DelegateRequest(128, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithCheckNoCheck(TSqlWithCheckNoCheck node
 			, TContext ctx)
 		{
@@ -655,9 +557,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 128)]
+		[DelegateRequest(128, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithCheckNoCheck(TSqlWithCheckNoCheck node
 			, TContext ctx)
 		{
@@ -666,9 +566,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 128)]
+		[DelegateRequest(128, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithCheckNoCheck(TSqlWithCheckNoCheck node
 			, TContext ctx)
 		{
@@ -677,9 +575,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 128)]
+		[DelegateRequest(128, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithCheckNoCheck(TSqlWithCheckNoCheck node
 			, TContext ctx)
 		{
@@ -696,9 +592,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// WithLowPriorityLockWait takes value 129. It falls back to Compound, unlike
 		/// WaitAtLowPriority, which falls back to IndexOption.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 129)]
+		[DelegateRequest(129, VisitorRequest.Visit)]
 		protected virtual void VisitWithLowPriorityLockWait(TSqlWithLowPriorityLockWait node
 			, TContext ctx)
 		{
@@ -707,9 +601,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 129)]
+		[DelegateRequest(129, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithLowPriorityLockWait(TSqlWithLowPriorityLockWait node
 			, TContext ctx)
 		{
@@ -718,9 +610,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 129)]
+		[DelegateRequest(129, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithLowPriorityLockWait(TSqlWithLowPriorityLockWait node
 			, TContext ctx)
 		{
@@ -729,9 +619,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 129)]
+		[DelegateRequest(129, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithLowPriorityLockWait(TSqlWithLowPriorityLockWait node
 			, TContext ctx)
 		{
@@ -740,9 +628,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 129)]
+		[DelegateRequest(129, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithLowPriorityLockWait(TSqlWithLowPriorityLockWait node
 			, TContext ctx)
 		{
@@ -758,9 +644,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// WithTrackColumnsClause takes value 130 and falls back to the Compound hooks.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 130)]
+		[DelegateRequest(130, VisitorRequest.Visit)]
 		protected virtual void VisitWithTrackColumnsClause(TSqlWithTrackColumnsClause node
 			, TContext ctx)
 		{
@@ -769,9 +653,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 130)]
+		[DelegateRequest(130, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithTrackColumnsClause(TSqlWithTrackColumnsClause node
 			, TContext ctx)
 		{
@@ -780,9 +662,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 130)]
+		[DelegateRequest(130, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithTrackColumnsClause(TSqlWithTrackColumnsClause node
 			, TContext ctx)
 		{
@@ -791,9 +671,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 130)]
+		[DelegateRequest(130, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithTrackColumnsClause(TSqlWithTrackColumnsClause node
 			, TContext ctx)
 		{
@@ -802,9 +680,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 130)]
+		[DelegateRequest(130, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithTrackColumnsClause(TSqlWithTrackColumnsClause node
 			, TContext ctx)
 		{
@@ -820,9 +696,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// WithValues takes value 131 and falls back to the Compound hooks.
 		/// </summary>
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Visit,
-			value: 131)]
+		[DelegateRequest(131, VisitorRequest.Visit)]
 		protected virtual void VisitWithValues(TSqlWithValues node
 			, TContext ctx)
 		{
@@ -831,9 +705,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.BeforeChildren,
-			value: 131)]
+		[DelegateRequest(131, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithValues(TSqlWithValues node
 			, TContext ctx)
 		{
@@ -842,9 +714,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.AfterChildren,
-			value: 131)]
+		[DelegateRequest(131, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithValues(TSqlWithValues node
 			, TContext ctx)
 		{
@@ -853,9 +723,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Enter,
-			value: 131)]
+		[DelegateRequest(131, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithValues(TSqlWithValues node
 			, TContext ctx)
 		{
@@ -864,9 +732,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			lifeCyclePhase: VisitorRequest.Exit,
-			value: 131)]
+		[DelegateRequest(131, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithValues(TSqlWithValues node
 			, TContext ctx)
 		{
@@ -883,9 +749,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// The keyword node kinds use values from 542 upward. AddDropKeyword takes 542 for every
 		/// phase and falls back to the Keyword hooks.
 		/// </summary>
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Visit,
-			 value: 542)]
+		[DelegateRequest(542, VisitorRequest.Visit)]
 		protected virtual void VisitAddDropKeyword(TSqlAddDropKeyword node
 			, TContext ctx)
 		{
@@ -896,9 +760,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.BeforeChildren,
-			 value: 542)]
+		[DelegateRequest(542, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAddDropKeyword(TSqlAddDropKeyword node
 			, TContext ctx)
 		{
@@ -907,9 +769,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.AfterChildren,
-			 value: 542)]
+		[DelegateRequest(542, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAddDropKeyword(TSqlAddDropKeyword node
 			, TContext ctx)
 		{
@@ -918,9 +778,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Enter,
-			 value: 542)]
+		[DelegateRequest(542, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAddDropKeyword(TSqlAddDropKeyword node
 			, TContext ctx)
 		{
@@ -929,9 +787,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Exit,
-			 value: 542)]
+		[DelegateRequest(542, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAddDropKeyword(TSqlAddDropKeyword node
 			, TContext ctx)
 		{
@@ -947,9 +803,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// AllColumnsIndexKeyword takes value 543 for all phases.
 		/// </summary>
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Visit,
-			 value: 543)]
+		[DelegateRequest(543, VisitorRequest.Visit)]
 		protected virtual void VisitAllColumnsIndexKeyword(TSqlAllColumnsIndexKeyword node
 			, TContext ctx)
 		{
@@ -958,9 +812,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.BeforeChildren,
-			 value: 543)]
+		[DelegateRequest(543, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAllColumnsIndexKeyword(TSqlAllColumnsIndexKeyword node
 			, TContext ctx)
 		{
@@ -969,9 +821,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.AfterChildren,
-			 value: 543)]
+		[DelegateRequest(543, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAllColumnsIndexKeyword(TSqlAllColumnsIndexKeyword node
 			, TContext ctx)
 		{
@@ -980,9 +830,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Enter,
-			 value: 543)]
+		[DelegateRequest(543, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAllColumnsIndexKeyword(TSqlAllColumnsIndexKeyword node
 			, TContext ctx)
 		{
@@ -991,9 +839,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Exit,
-			 value: 543)]
+		[DelegateRequest(543, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAllColumnsIndexKeyword(TSqlAllColumnsIndexKeyword node
 			, TContext ctx)
 		{
@@ -1009,9 +855,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// AlterDatabaseScopedKeyword takes value 544 for all phases.
 		/// </summary>
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Visit,
-			 value: 544)]
+		[DelegateRequest(544, VisitorRequest.Visit)]
 		protected virtual void VisitAlterDatabaseScopedKeyword(TSqlAlterDatabaseScopedKeyword node
 			, TContext ctx)
 		{
@@ -1020,9 +864,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.BeforeChildren,
-			 value: 544)]
+		[DelegateRequest(544, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterDatabaseScopedKeyword(TSqlAlterDatabaseScopedKeyword node
 			, TContext ctx)
 		{
@@ -1031,9 +873,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.AfterChildren,
-			 value: 544)]
+		[DelegateRequest(544, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterDatabaseScopedKeyword(TSqlAlterDatabaseScopedKeyword node
 			, TContext ctx)
 		{
@@ -1042,9 +882,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region EnterMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Enter,
-			 value: 544)]
+		[DelegateRequest(544, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterDatabaseScopedKeyword(TSqlAlterDatabaseScopedKeyword node
 			, TContext ctx)
 		{
@@ -1053,9 +891,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region ExitMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Exit,
-			 value: 544)]
+		[DelegateRequest(544, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterDatabaseScopedKeyword(TSqlAlterDatabaseScopedKeyword node
 			, TContext ctx)
 		{
@@ -1072,9 +908,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Visit, before-children and after-children are declared for BackupDeviceOptionKeyword,
 		/// all with value 545 and all forwarding to the Keyword hooks.
 		/// </summary>
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.Visit,
-			 value: 545)]
+		[DelegateRequest(545, VisitorRequest.Visit)]
 		protected virtual void VisitBackupDeviceOptionKeyword(TSqlBackupDeviceOptionKeyword node
 			, TContext ctx)
 		{
@@ -1084,9 +918,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region BeforeMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.BeforeChildren,
-			 value: 545)]
+		[DelegateRequest(545, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenBackupDeviceOptionKeyword(TSqlBackupDeviceOptionKeyword node
 			, TContext ctx)
 		{
@@ -1096,9 +928,7 @@ namespace Miberia.Transact.Sql.Ast
 		#endregion
 
 		#region AfterMethod
-		[DelegateRequest(
-			 lifeCyclePhase: VisitorRequest.AfterChildren,
-			 value: 545)]
+		[DelegateRequest(545, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenBackupDeviceOptionKeyword(TSqlBackupDeviceOptionKeyword node
 			, TContext ctx)
 		{

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -11,7 +11,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// share and other types do not. A new hook for a type already listed must reuse that type's
     /// number and pick its own VisitorRequest value.
     /// </summary>
-    [DelegateRequest(1, 545, VisitorRequest.Enter)]
+    [DelegateRequest(1, 545, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBackupDeviceOptionKeyword(
         TSqlBackupDeviceOptionKeyword node,
         TContext ctx
@@ -26,7 +26,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Exit forwards to ExitNodeKeyword on its own, so overriding only
     /// EnterNodeBackupDeviceOptionKeyword leaves the exit side on the shared handler.
     /// </summary>
-    [DelegateRequest(1, 545, VisitorRequest.Exit)]
+    [DelegateRequest(1, 545, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBackupDeviceOptionKeyword(
         TSqlBackupDeviceOptionKeyword node,
         TContext ctx
@@ -67,13 +67,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 546, VisitorRequest.Enter)]
+    [DelegateRequest(1, 546, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCheckNoCheckKeyword(TSqlCheckNoCheckKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 546, VisitorRequest.Exit)]
+    [DelegateRequest(1, 546, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCheckNoCheckKeyword(TSqlCheckNoCheckKeyword node, TContext ctx)
     {
         // The node and context go on unchanged. Any behaviour in the shared handler that depends
@@ -113,7 +113,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 547, VisitorRequest.Enter)]
+    [DelegateRequest(1, 547, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCheckPolicyExpirationKeyword(
         TSqlCheckPolicyExpirationKeyword node,
         TContext ctx
@@ -122,7 +122,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 547, VisitorRequest.Exit)]
+    [DelegateRequest(1, 547, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCheckPolicyExpirationKeyword(
         TSqlCheckPolicyExpirationKeyword node,
         TContext ctx
@@ -162,7 +162,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 548, VisitorRequest.Enter)]
+    [DelegateRequest(1, 548, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeClusteredNonClusteredKeywords(
         TSqlClusteredNonClusteredKeywords node,
         TContext ctx
@@ -171,7 +171,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 548, VisitorRequest.Exit)]
+    [DelegateRequest(1, 548, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeClusteredNonClusteredKeywords(
         TSqlClusteredNonClusteredKeywords node,
         TContext ctx
@@ -208,13 +208,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 549, VisitorRequest.Enter)]
+    [DelegateRequest(1, 549, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeColumnOptionKeywords(TSqlColumnOptionKeywords node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 549, VisitorRequest.Exit)]
+    [DelegateRequest(1, 549, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeColumnOptionKeywords(TSqlColumnOptionKeywords node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -251,7 +251,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 550, VisitorRequest.Enter)]
+    [DelegateRequest(1, 550, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConcatLoopHashMergeRemoteKeyword(
         TSqlConcatLoopHashMergeRemoteKeyword node,
         TContext ctx
@@ -260,7 +260,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 550, VisitorRequest.Exit)]
+    [DelegateRequest(1, 550, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConcatLoopHashMergeRemoteKeyword(
         TSqlConcatLoopHashMergeRemoteKeyword node,
         TContext ctx
@@ -293,13 +293,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 551, VisitorRequest.Enter)]
+    [DelegateRequest(1, 551, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCrossOrOuterKeyword(TSqlCrossOrOuterKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 551, VisitorRequest.Exit)]
+    [DelegateRequest(1, 551, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCrossOrOuterKeyword(TSqlCrossOrOuterKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -327,13 +327,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 552, VisitorRequest.Enter)]
+    [DelegateRequest(1, 552, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDatabaseLogKeyword(TSqlDatabaseLogKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 552, VisitorRequest.Exit)]
+    [DelegateRequest(1, 552, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDatabaseLogKeyword(TSqlDatabaseLogKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -363,13 +363,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 553, VisitorRequest.Enter)]
+    [DelegateRequest(1, 553, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDataCompressionKeyword(TSqlDataCompressionKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 553, VisitorRequest.Exit)]
+    [DelegateRequest(1, 553, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDataCompressionKeyword(TSqlDataCompressionKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -397,13 +397,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 554, VisitorRequest.Enter)]
+    [DelegateRequest(1, 554, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDateTimeKeyword(TSqlDateTimeKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 554, VisitorRequest.Exit)]
+    [DelegateRequest(1, 554, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDateTimeKeyword(TSqlDateTimeKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -433,7 +433,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 555, VisitorRequest.Enter)]
+    [DelegateRequest(1, 555, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDayWeekMonthYearKeyword(
         TSqlDayWeekMonthYearKeyword node,
         TContext ctx
@@ -446,7 +446,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
     /// Exit mirrors EnterNodeDayWeekMonthYearKeyword. State that an override sets up on enter is
     /// not cleared by the shared exit handler unless that handler does so.
     /// </summary>
-    [DelegateRequest(1, 555, VisitorRequest.Exit)]
+    [DelegateRequest(1, 555, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDayWeekMonthYearKeyword(TSqlDayWeekMonthYearKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -470,13 +470,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 556, VisitorRequest.Enter)]
+    [DelegateRequest(1, 556, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDbUserAccessKeyword(TSqlDbUserAccessKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 556, VisitorRequest.Exit)]
+    [DelegateRequest(1, 556, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDbUserAccessKeyword(TSqlDbUserAccessKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -506,7 +506,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 557, VisitorRequest.Enter)]
+    [DelegateRequest(1, 557, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDefaultLanguageKeyword(
         TSqlDefaultLanguageKeyword node,
         TContext ctx
@@ -515,7 +515,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 557, VisitorRequest.Exit)]
+    [DelegateRequest(1, 557, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDefaultLanguageKeyword(TSqlDefaultLanguageKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -552,7 +552,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 558, VisitorRequest.Enter)]
+    [DelegateRequest(1, 558, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDelayedDurabilityKeyword(
         TSqlDelayedDurabilityKeyword node,
         TContext ctx
@@ -561,7 +561,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 558, VisitorRequest.Exit)]
+    [DelegateRequest(1, 558, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDelayedDurabilityKeyword(
         TSqlDelayedDurabilityKeyword node,
         TContext ctx
@@ -594,7 +594,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 559, VisitorRequest.Enter)]
+    [DelegateRequest(1, 559, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeEncryptionOptionKeyword(
         TSqlEncryptionOptionKeyword node,
         TContext ctx
@@ -603,7 +603,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 559, VisitorRequest.Exit)]
+    [DelegateRequest(1, 559, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeEncryptionOptionKeyword(
         TSqlEncryptionOptionKeyword node,
         TContext ctx
@@ -640,7 +640,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 560, VisitorRequest.Enter)]
+    [DelegateRequest(1, 560, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExactNumericTypeKeyword(
         TSqlExactNumericTypeKeyword node,
         TContext ctx
@@ -649,7 +649,7 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 560, VisitorRequest.Exit)]
+    [DelegateRequest(1, 560, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExactNumericTypeKeyword(
         TSqlExactNumericTypeKeyword node,
         TContext ctx
@@ -676,13 +676,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 561, VisitorRequest.Enter)]
+    [DelegateRequest(1, 561, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFileFilegroupKeyword(TSqlFileFilegroupKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 561, VisitorRequest.Exit)]
+    [DelegateRequest(1, 561, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFileFilegroupKeyword(TSqlFileFilegroupKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -710,13 +710,13 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 562, VisitorRequest.Enter)]
+    [DelegateRequest(1, 562, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFilePasswordKeyword(TSqlFilePasswordKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 562, VisitorRequest.Exit)]
+    [DelegateRequest(1, 562, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFilePasswordKeyword(TSqlFilePasswordKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);

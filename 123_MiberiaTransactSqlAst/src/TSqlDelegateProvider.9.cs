@@ -1,6 +1,6 @@
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -51,7 +51,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlUnionJoinKeyword"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 598, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 598, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUnionJoinKeyword(TSqlUnionJoinKeyword node, TContext ctx)
     {
         // Enter and exit stages are separate from visit and children stages. An override here does
@@ -64,7 +64,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlUnionJoinKeyword"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 598, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 598, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUnionJoinKeyword(TSqlUnionJoinKeyword node, TContext ctx)
     {
         // Mirrors the enter stage above. Enter and exit overrides should stay paired so context
@@ -115,7 +115,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlViewAttributeKeyword"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 599, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 599, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeViewAttributeKeyword(TSqlViewAttributeKeyword node, TContext ctx)
     {
         // Forwards to the keyword enter stage.
@@ -127,7 +127,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlViewAttributeKeyword"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 599, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 599, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeViewAttributeKeyword(TSqlViewAttributeKeyword node, TContext ctx)
     {
         // Forwards to the keyword exit stage.
@@ -176,7 +176,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlXmlFacetArgumentKeyword"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 600, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 600, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeXmlFacetArgumentKeyword(TSqlXmlFacetArgumentKeyword node, TContext ctx)
     {
         // Forwards to the keyword enter stage.
@@ -188,7 +188,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlXmlFacetArgumentKeyword"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 600, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 600, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeXmlFacetArgumentKeyword(TSqlXmlFacetArgumentKeyword node, TContext ctx)
     {
         // Forwards to the keyword exit stage.
@@ -242,7 +242,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBackupDatabase"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 132, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 132, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBackupDatabase(TSqlBackupDatabase node, TContext ctx)
     {
         // Statement-level enter fallback.
@@ -254,7 +254,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBackupDatabase"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 132, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 132, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBackupDatabase(TSqlBackupDatabase node, TContext ctx)
     {
         // Statement-level exit fallback.
@@ -304,7 +304,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBackupWithClause"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 133, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 133, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBackupWithClause(TSqlBackupWithClause node, TContext ctx)
     {
         // Compound enter fallback.
@@ -316,7 +316,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBackupWithClause"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 133, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 133, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBackupWithClause(TSqlBackupWithClause node, TContext ctx)
     {
         // Compound exit fallback.
@@ -366,7 +366,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlMirrorToClause"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 134, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 134, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMirrorToClause(TSqlMirrorToClause node, TContext ctx)
     {
         // Compound enter fallback.
@@ -378,7 +378,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlMirrorToClause"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 134, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 134, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMirrorToClause(TSqlMirrorToClause node, TContext ctx)
     {
         // Compound exit fallback.
@@ -427,7 +427,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlToBackupDevice"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 135, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 135, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeToBackupDevice(TSqlToBackupDevice node, TContext ctx)
     {
         // Compound enter fallback.
@@ -439,7 +439,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlToBackupDevice"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 135, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 135, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeToBackupDevice(TSqlToBackupDevice node, TContext ctx)
     {
         // Compound exit fallback.
@@ -488,7 +488,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlWithDifferential"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 136, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 136, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWithDifferential(TSqlWithDifferential node, TContext ctx)
     {
         // Compound enter fallback.
@@ -500,7 +500,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlWithDifferential"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 136, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 136, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWithDifferential(TSqlWithDifferential node, TContext ctx)
     {
         // Compound exit fallback.
@@ -552,7 +552,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBitwiseExclusiveOr"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 137, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 137, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBitwiseExclusiveOr(TSqlBitwiseExclusiveOr node, TContext ctx)
     {
         // Calculation-operation enter fallback.
@@ -564,7 +564,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBitwiseExclusiveOr"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 137, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 137, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBitwiseExclusiveOr(TSqlBitwiseExclusiveOr node, TContext ctx)
     {
         // Calculation-operation exit fallback.
@@ -615,7 +615,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlIs"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 138, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 138, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIs(TSqlIs node, TContext ctx)
     {
         // Evaluation-operation enter fallback.
@@ -627,7 +627,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlIs"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 138, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 138, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIs(TSqlIs node, TContext ctx)
     {
         // Evaluation-operation exit fallback.
@@ -680,7 +680,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBulkInsert"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 139, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 139, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBulkInsert(TSqlBulkInsert node, TContext ctx)
     {
         // Data manipulation enter fallback.
@@ -692,7 +692,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBulkInsert"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 139, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 139, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBulkInsert(TSqlBulkInsert node, TContext ctx)
     {
         // Data manipulation exit fallback.
@@ -742,7 +742,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBulkWith"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 140, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 140, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBulkWith(TSqlBulkWith node, TContext ctx)
     {
         // Compound enter fallback.
@@ -754,7 +754,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlBulkWith"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 140, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 140, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBulkWith(TSqlBulkWith node, TContext ctx)
     {
         // Compound exit fallback.
@@ -804,7 +804,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlNameExprBulkOption"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 141, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 141, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNameExprBulkOption(TSqlNameExprBulkOption node, TContext ctx)
     {
         // Bulk option enter fallback.
@@ -816,7 +816,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlNameExprBulkOption"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 141, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 141, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNameExprBulkOption(TSqlNameExprBulkOption node, TContext ctx)
     {
         // Bulk option exit fallback.
@@ -866,7 +866,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlOrderBulkOption"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 142, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 142, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOrderBulkOption(TSqlOrderBulkOption node, TContext ctx)
     {
         // Bulk option enter fallback.
@@ -878,7 +878,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlOrderBulkOption"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 142, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 142, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOrderBulkOption(TSqlOrderBulkOption node, TContext ctx)
     {
         // Bulk option exit fallback.
@@ -930,7 +930,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlAssemblyPermissionSet"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 143, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 143, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAssemblyPermissionSet(TSqlAssemblyPermissionSet node, TContext ctx)
     {
         // Compound enter fallback.
@@ -942,7 +942,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlAssemblyPermissionSet"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 143, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 143, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAssemblyPermissionSet(TSqlAssemblyPermissionSet node, TContext ctx)
     {
         // Compound exit fallback.
@@ -993,7 +993,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlCreateAssembly"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 144, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 144, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateAssembly(TSqlCreateAssembly node, TContext ctx)
     {
         // Data definition enter fallback.
@@ -1005,7 +1005,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlCreateAssembly"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 144, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 144, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateAssembly(TSqlCreateAssembly node, TContext ctx)
     {
         // Data definition exit fallback.
@@ -1056,7 +1056,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlDatabaseFileSpec"/> the visitor is currently entering.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 145, VisitorRequest.EnterNodeVisit)]
+    [DelegateRequest(1, 145, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDatabaseFileSpec(TSqlDatabaseFileSpec node, TContext ctx)
     {
         // Compound enter fallback.
@@ -1068,7 +1068,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     /// <param name="node">the <see cref="TSqlDatabaseFileSpec"/> the visitor is currently exiting.</param>
     /// <param name="ctx">the current context of the visitor.</param>
-    [DelegateRequest(1, 145, VisitorRequest.ExitNodeVisit)]
+    [DelegateRequest(1, 145, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDatabaseFileSpec(TSqlDatabaseFileSpec node, TContext ctx)
     {
         // Compound exit fallback.

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
@@ -6,12 +6,11 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Transact.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(
         1,
         609
     )]
-    public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
     {
         /// <summary>
         /// Subclasses built with this constructor get TSqlLanguageServices.Instance, so they all

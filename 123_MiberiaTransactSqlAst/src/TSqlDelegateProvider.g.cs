@@ -1,5 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
@@ -17,7 +17,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlElseIfStartDefinition" /> node.
 		/// </summary>
-		[DelegateRequest(1, 373, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 373, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenElseIfStartDefinition(TSqlElseIfStartDefinition node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -25,7 +25,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlElseIfStartDefinition" /> node.
 		/// </summary>
-		[DelegateRequest(1, 373, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 373, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenElseIfStartDefinition(TSqlElseIfStartDefinition node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -53,7 +53,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlAllSymmetricKeys" />.
 		/// </summary>
-		[DelegateRequest(1, 374, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 374, VisitorRequest.Visit)]
 		protected virtual void VisitAllSymmetricKeys(TSqlAllSymmetricKeys node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -61,7 +61,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlAllSymmetricKeys" /> node.
 		/// </summary>
-		[DelegateRequest(1, 374, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 374, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAllSymmetricKeys(TSqlAllSymmetricKeys node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -69,7 +69,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlAllSymmetricKeys" /> node.
 		/// </summary>
-		[DelegateRequest(1, 374, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 374, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAllSymmetricKeys(TSqlAllSymmetricKeys node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -97,7 +97,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlCertificateDecryptionMechanism" />.
 		/// </summary>
-		[DelegateRequest(1, 375, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 375, VisitorRequest.Visit)]
 		protected virtual void VisitCertificateDecryptionMechanism(TSqlCertificateDecryptionMechanism node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -105,7 +105,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlCertificateDecryptionMechanism" /> node.
 		/// </summary>
-		[DelegateRequest(1, 375, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 375, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCertificateDecryptionMechanism(TSqlCertificateDecryptionMechanism node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -113,7 +113,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlCertificateDecryptionMechanism" /> node.
 		/// </summary>
-		[DelegateRequest(1, 375, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 375, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCertificateDecryptionMechanism(TSqlCertificateDecryptionMechanism node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -141,26 +141,26 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlCloseMasterKey" />.
 		/// </summary>
-		[DelegateRequest(1, 376, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 376, VisitorRequest.Visit)]
 		protected virtual void VisitCloseMasterKey(TSqlCloseMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+			this.VisitStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlCloseMasterKey" /> node.
 		/// </summary>
-		[DelegateRequest(1, 376, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 376, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCloseMasterKey(TSqlCloseMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlCloseMasterKey" /> node.
 		/// </summary>
-		[DelegateRequest(1, 376, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 376, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCloseMasterKey(TSqlCloseMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the node <see cref="TSqlCloseMasterKey" />.
@@ -168,7 +168,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 376, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCloseMasterKey(TSqlCloseMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the node <see cref="TSqlCloseMasterKey" />.
@@ -176,7 +176,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 376, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCloseMasterKey(TSqlCloseMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat((SqlStat)node, ctx);
 		}
 
 		#endregion
@@ -185,26 +185,26 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlCloseSymmetricKey" />.
 		/// </summary>
-		[DelegateRequest(1, 377, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 377, VisitorRequest.Visit)]
 		protected virtual void VisitCloseSymmetricKey(TSqlCloseSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+			this.VisitStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlCloseSymmetricKey" /> node.
 		/// </summary>
-		[DelegateRequest(1, 377, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 377, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCloseSymmetricKey(TSqlCloseSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlCloseSymmetricKey" /> node.
 		/// </summary>
-		[DelegateRequest(1, 377, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 377, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCloseSymmetricKey(TSqlCloseSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the node <see cref="TSqlCloseSymmetricKey" />.
@@ -212,7 +212,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 377, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCloseSymmetricKey(TSqlCloseSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the node <see cref="TSqlCloseSymmetricKey" />.
@@ -220,7 +220,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 377, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCloseSymmetricKey(TSqlCloseSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat((SqlStat)node, ctx);
 		}
 
 		#endregion
@@ -229,26 +229,26 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlOpenMasterKey" />.
 		/// </summary>
-		[DelegateRequest(1, 378, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 378, VisitorRequest.Visit)]
 		protected virtual void VisitOpenMasterKey(TSqlOpenMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+			this.VisitStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlOpenMasterKey" /> node.
 		/// </summary>
-		[DelegateRequest(1, 378, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 378, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOpenMasterKey(TSqlOpenMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlOpenMasterKey" /> node.
 		/// </summary>
-		[DelegateRequest(1, 378, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 378, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOpenMasterKey(TSqlOpenMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the node <see cref="TSqlOpenMasterKey" />.
@@ -256,7 +256,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 378, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOpenMasterKey(TSqlOpenMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the node <see cref="TSqlOpenMasterKey" />.
@@ -264,7 +264,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 378, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOpenMasterKey(TSqlOpenMasterKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat((SqlStat)node, ctx);
 		}
 
 		#endregion
@@ -273,26 +273,26 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlOpenSymmetricKey" />.
 		/// </summary>
-		[DelegateRequest(1, 379, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 379, VisitorRequest.Visit)]
 		protected virtual void VisitOpenSymmetricKey(TSqlOpenSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+			this.VisitStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlOpenSymmetricKey" /> node.
 		/// </summary>
-		[DelegateRequest(1, 379, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 379, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOpenSymmetricKey(TSqlOpenSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlOpenSymmetricKey" /> node.
 		/// </summary>
-		[DelegateRequest(1, 379, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 379, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOpenSymmetricKey(TSqlOpenSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the node <see cref="TSqlOpenSymmetricKey" />.
@@ -300,7 +300,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 379, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOpenSymmetricKey(TSqlOpenSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the node <see cref="TSqlOpenSymmetricKey" />.
@@ -308,7 +308,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 379, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOpenSymmetricKey(TSqlOpenSymmetricKey node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat((SqlStat)node, ctx);
 		}
 
 		#endregion
@@ -317,7 +317,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlPasswordDecryptionMechanism" />.
 		/// </summary>
-		[DelegateRequest(1, 380, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 380, VisitorRequest.Visit)]
 		protected virtual void VisitPasswordDecryptionMechanism(TSqlPasswordDecryptionMechanism node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -325,7 +325,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlPasswordDecryptionMechanism" /> node.
 		/// </summary>
-		[DelegateRequest(1, 380, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 380, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPasswordDecryptionMechanism(TSqlPasswordDecryptionMechanism node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -333,7 +333,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlPasswordDecryptionMechanism" /> node.
 		/// </summary>
-		[DelegateRequest(1, 380, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 380, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPasswordDecryptionMechanism(TSqlPasswordDecryptionMechanism node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -361,7 +361,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlSymmetricKeyDecryptionMechanism" />.
 		/// </summary>
-		[DelegateRequest(1, 381, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 381, VisitorRequest.Visit)]
 		protected virtual void VisitSymmetricKeyDecryptionMechanism(TSqlSymmetricKeyDecryptionMechanism node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -369,7 +369,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlSymmetricKeyDecryptionMechanism" /> node.
 		/// </summary>
-		[DelegateRequest(1, 381, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 381, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSymmetricKeyDecryptionMechanism(TSqlSymmetricKeyDecryptionMechanism node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -377,7 +377,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlSymmetricKeyDecryptionMechanism" /> node.
 		/// </summary>
-		[DelegateRequest(1, 381, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 381, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSymmetricKeyDecryptionMechanism(TSqlSymmetricKeyDecryptionMechanism node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -405,7 +405,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlWithPassword" />.
 		/// </summary>
-		[DelegateRequest(1, 382, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 382, VisitorRequest.Visit)]
 		protected virtual void VisitWithPassword(TSqlWithPassword node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -413,7 +413,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlWithPassword" /> node.
 		/// </summary>
-		[DelegateRequest(1, 382, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 382, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithPassword(TSqlWithPassword node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -421,7 +421,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlWithPassword" /> node.
 		/// </summary>
-		[DelegateRequest(1, 382, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 382, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithPassword(TSqlWithPassword node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -449,26 +449,26 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlRaiserrorStatement" />.
 		/// </summary>
-		[DelegateRequest(1, 383, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 383, VisitorRequest.Visit)]
 		protected virtual void VisitRaiserrorStatement(TSqlRaiserrorStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+			this.VisitStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlRaiserrorStatement" /> node.
 		/// </summary>
-		[DelegateRequest(1, 383, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 383, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRaiserrorStatement(TSqlRaiserrorStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlRaiserrorStatement" /> node.
 		/// </summary>
-		[DelegateRequest(1, 383, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 383, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRaiserrorStatement(TSqlRaiserrorStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the node <see cref="TSqlRaiserrorStatement" />.
@@ -476,7 +476,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 383, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRaiserrorStatement(TSqlRaiserrorStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the node <see cref="TSqlRaiserrorStatement" />.
@@ -484,7 +484,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 383, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRaiserrorStatement(TSqlRaiserrorStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat((SqlStat)node, ctx);
 		}
 
 		#endregion
@@ -493,7 +493,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlWithRaiserrorOption" />.
 		/// </summary>
-		[DelegateRequest(1, 384, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 384, VisitorRequest.Visit)]
 		protected virtual void VisitWithRaiserrorOption(TSqlWithRaiserrorOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -501,7 +501,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlWithRaiserrorOption" /> node.
 		/// </summary>
-		[DelegateRequest(1, 384, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 384, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithRaiserrorOption(TSqlWithRaiserrorOption node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -509,7 +509,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlWithRaiserrorOption" /> node.
 		/// </summary>
-		[DelegateRequest(1, 384, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 384, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithRaiserrorOption(TSqlWithRaiserrorOption node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -537,7 +537,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlRevokeClassType" />.
 		/// </summary>
-		[DelegateRequest(1, 385, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 385, VisitorRequest.Visit)]
 		protected virtual void VisitRevokeClassType(TSqlRevokeClassType node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -545,7 +545,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlRevokeClassType" /> node.
 		/// </summary>
-		[DelegateRequest(1, 385, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 385, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRevokeClassType(TSqlRevokeClassType node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -553,7 +553,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlRevokeClassType" /> node.
 		/// </summary>
-		[DelegateRequest(1, 385, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 385, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRevokeClassType(TSqlRevokeClassType node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -581,26 +581,26 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlEndConversationStatement" />.
 		/// </summary>
-		[DelegateRequest(1, 386, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 386, VisitorRequest.Visit)]
 		protected virtual void VisitEndConversationStatement(TSqlEndConversationStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+			this.VisitStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlEndConversationStatement" /> node.
 		/// </summary>
-		[DelegateRequest(1, 386, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 386, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenEndConversationStatement(TSqlEndConversationStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+			this.BeforeChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlEndConversationStatement" /> node.
 		/// </summary>
-		[DelegateRequest(1, 386, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 386, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenEndConversationStatement(TSqlEndConversationStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+			this.AfterChildrenStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked before visiting the node <see cref="TSqlEndConversationStatement" />.
@@ -608,7 +608,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 386, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeEndConversationStatement(TSqlEndConversationStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+			this.EnterNodeStat((SqlStat)node, ctx);
 		}
 		/// <summary>
 		/// Delegate that will be invoked after visiting the node <see cref="TSqlEndConversationStatement" />.
@@ -616,7 +616,7 @@ namespace Miberia.Transact.Sql.Ast
 		[DelegateRequest(1, 386, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeEndConversationStatement(TSqlEndConversationStatement node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+			this.ExitNodeStat((SqlStat)node, ctx);
 		}
 
 		#endregion
@@ -625,7 +625,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlEndConversationWith" />.
 		/// </summary>
-		[DelegateRequest(1, 387, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 387, VisitorRequest.Visit)]
 		protected virtual void VisitEndConversationWith(TSqlEndConversationWith node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -633,7 +633,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlEndConversationWith" /> node.
 		/// </summary>
-		[DelegateRequest(1, 387, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 387, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenEndConversationWith(TSqlEndConversationWith node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -641,7 +641,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlEndConversationWith" /> node.
 		/// </summary>
-		[DelegateRequest(1, 387, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 387, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenEndConversationWith(TSqlEndConversationWith node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
@@ -669,7 +669,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked for visiting only the node <see cref="TSqlErrorDescription" />.
 		/// </summary>
-		[DelegateRequest(1, 388, VisitorRequest.VisitOnly)]
+		[DelegateRequest(1, 388, VisitorRequest.Visit)]
 		protected virtual void VisitErrorDescription(TSqlErrorDescription node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -677,7 +677,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked before visiting the children elements of <see cref="TSqlErrorDescription" /> node.
 		/// </summary>
-		[DelegateRequest(1, 388, VisitorRequest.VisitBeforeChildren)]
+		[DelegateRequest(1, 388, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenErrorDescription(TSqlErrorDescription node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
@@ -685,7 +685,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// Delegate that will be invoked after visiting the children elements of <see cref="TSqlErrorDescription" /> node.
 		/// </summary>
-		[DelegateRequest(1, 388, VisitorRequest.VisitAfterChildren)]
+		[DelegateRequest(1, 388, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenErrorDescription(TSqlErrorDescription node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 namespace Miberia.Transact.Sql.Ast
 {
 	public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext>
@@ -25,7 +25,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Runs before the children of the node are visited; the default passes the call up the
 		/// chain keyword, then atom, and stops there unless an override breaks it.
 		/// </summary>
-		[DelegateRequest(1, 563, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 563, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenForArgumentOptionKeyword(TSqlForArgumentOptionKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
@@ -36,7 +36,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// when the context holds state pushed before the children, or that state is not popped
 		/// after them.
 		/// </summary>
-		[DelegateRequest(1, 563, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 563, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenForArgumentOptionKeyword(TSqlForArgumentOptionKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -72,13 +72,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 564, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 564, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenForClauseKeyword(TSqlForClauseKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 564, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 564, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenForClauseKeyword(TSqlForClauseKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -106,13 +106,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 565, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 565, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenForOptionsModesKeyword(TSqlForOptionsModesKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 565, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 565, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenForOptionsModesKeyword(TSqlForOptionsModesKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -139,13 +139,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 566, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 566, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenForOrFromKeyword(TSqlForOrFromKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 566, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 566, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenForOrFromKeyword(TSqlForOrFromKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -173,13 +173,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 567, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 567, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenGeneratedAlwaysKindKeyword(TSqlGeneratedAlwaysKindKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 567, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 567, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenGeneratedAlwaysKindKeyword(TSqlGeneratedAlwaysKindKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -206,13 +206,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 568, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 568, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenHashOrderKeyword(TSqlHashOrderKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 568, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 568, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenHashOrderKeyword(TSqlHashOrderKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -243,13 +243,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitAtom(node, ctx);
 		}
 
-		[DelegateRequest(1, 569, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 569, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenKeyword(TSqlKeyword node, TContext ctx)
 		{
 			BeforeChildrenAtom(node, ctx);
 		}
 
-		[DelegateRequest(1, 569, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 569, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenKeyword(TSqlKeyword node, TContext ctx)
 		{
 			AfterChildrenAtom(node, ctx);
@@ -281,13 +281,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 570, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 570, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLockEscalationMethodKeyword(TSqlLockEscalationMethodKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 570, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 570, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLockEscalationMethodKeyword(TSqlLockEscalationMethodKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -314,13 +314,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 571, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 571, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLowNormalHighKeyword(TSqlLowNormalHighKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 571, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 571, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLowNormalHighKeyword(TSqlLowNormalHighKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -348,13 +348,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 572, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 572, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMustChangeUnlockKeyword(TSqlMustChangeUnlockKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 572, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 572, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMustChangeUnlockKeyword(TSqlMustChangeUnlockKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -381,13 +381,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 573, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 573, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNonePartialKeyword(TSqlNonePartialKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 573, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 573, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNonePartialKeyword(TSqlNonePartialKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -415,13 +415,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 574, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 574, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNonTransactedAccessKeyword(TSqlNonTransactedAccessKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 574, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 574, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNonTransactedAccessKeyword(TSqlNonTransactedAccessKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -449,13 +449,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 575, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 575, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOffWithoutDataRecoveryKeywords(TSqlOffWithoutDataRecoveryKeywords node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 575, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 575, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOffWithoutDataRecoveryKeywords(TSqlOffWithoutDataRecoveryKeywords node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -482,13 +482,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 576, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 576, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPercentRowsKeyword(TSqlPercentRowsKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 576, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 576, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPercentRowsKeyword(TSqlPercentRowsKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -515,13 +515,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 577, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 577, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPermissionsKeyword(TSqlPermissionsKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 577, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 577, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPermissionsKeyword(TSqlPermissionsKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -548,13 +548,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 578, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 578, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenProcedureOrProcKeyword(TSqlProcedureOrProcKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 578, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 578, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenProcedureOrProcKeyword(TSqlProcedureOrProcKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -581,13 +581,13 @@ namespace Miberia.Transact.Sql.Ast
 			VisitKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 579, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 579, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPropertyKeyword(TSqlPropertyKeyword node, TContext ctx)
 		{
 			BeforeChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1, 579, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 579, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPropertyKeyword(TSqlPropertyKeyword node, TContext ctx)
 		{
 			AfterChildrenKeyword(node, ctx);
@@ -617,7 +617,7 @@ namespace Miberia.Transact.Sql.Ast
 			VisitAtom(node, ctx);
 		}
 
-		[DelegateRequest(1, 580, VisitorRequest.BeforeChildrenVisit)]
+		[DelegateRequest(1, 580, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPunctuator(TSqlPunctuator node, TContext ctx)
 		{
 			BeforeChildrenAtom(node, ctx);
@@ -627,7 +627,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Only the visit and children hooks for punctuators appear here; the entry and exit hooks
 		/// of this type are not declared in this file.
 		/// </summary>
-		[DelegateRequest(1, 580, VisitorRequest.AfterChildrenVisit)]
+		[DelegateRequest(1, 580, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPunctuator(TSqlPunctuator node, TContext ctx)
 		{
 			AfterChildrenAtom(node, ctx);

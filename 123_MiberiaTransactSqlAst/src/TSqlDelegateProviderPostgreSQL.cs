@@ -1,5 +1,5 @@
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -21,7 +21,7 @@ namespace Miberia.Transact.Sql.Ast
         /// cast. Keep the cast if the signature changes, so the call still reaches the base
         /// overload and not this one.
         /// </summary>
-        [DelegateRequest(1, 194, VisitorRequest.Enter)]
+        [DelegateRequest(1, 194, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGeneratedAsRow(TSqlGeneratedAsRow node, TContext ctx) => this.EnterNodeGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace Miberia.Transact.Sql.Ast
         /// must stay paired with the Enter overload above, so that both ends of the node reach the
         /// same handler family.
         /// </summary>
-        [DelegateRequest(1, 194, VisitorRequest.Exit)]
+        [DelegateRequest(1, 194, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGeneratedAsRow(TSqlGeneratedAsRow node, TContext ctx) => this.ExitNodeGeneratedAsRow((Miberia.AnsiSql.AST.SqlGeneratedAsRow)node, ctx);
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Miberia.Transact.Sql.Ast
         /// one. All index-option kinds forward to the IndexOption handlers, so one override there
         /// covers every option type below.
         /// </summary>
-        [DelegateRequest(1, 195, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 195, VisitorRequest.Visit)]
         protected virtual void VisitIndexOptionCompressionDelay(TSqlIndexOptionCompressionDelay node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         /// <summary>
@@ -53,17 +53,17 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 195, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexOptionCompressionDelay(TSqlIndexOptionCompressionDelay node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 195, VisitorRequest.Enter)]
+        [DelegateRequest(1, 195, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexOptionCompressionDelay(TSqlIndexOptionCompressionDelay node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 195, VisitorRequest.Exit)]
+        [DelegateRequest(1, 195, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexOptionCompressionDelay(TSqlIndexOptionCompressionDelay node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
         /// <summary>
         /// Data compression options share number 196 across all five steps. Like the other index
         /// options, each step falls through to the matching IndexOption handler unless overridden.
         /// </summary>
-        [DelegateRequest(1, 196, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 196, VisitorRequest.Visit)]
         protected virtual void VisitIndexOptionDataCompression(TSqlIndexOptionDataCompression node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 196, VisitorRequest.BeforeChildren)]
@@ -72,13 +72,13 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 196, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexOptionDataCompression(TSqlIndexOptionDataCompression node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 196, VisitorRequest.Enter)]
+        [DelegateRequest(1, 196, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexOptionDataCompression(TSqlIndexOptionDataCompression node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 196, VisitorRequest.Exit)]
+        [DelegateRequest(1, 196, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexOptionDataCompression(TSqlIndexOptionDataCompression node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 197, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 197, VisitorRequest.Visit)]
         protected virtual void VisitIndexOptionFillfactor(TSqlIndexOptionFillfactor node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 197, VisitorRequest.BeforeChildren)]
@@ -87,13 +87,13 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 197, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexOptionFillfactor(TSqlIndexOptionFillfactor node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 197, VisitorRequest.Enter)]
+        [DelegateRequest(1, 197, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexOptionFillfactor(TSqlIndexOptionFillfactor node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 197, VisitorRequest.Exit)]
+        [DelegateRequest(1, 197, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexOptionFillfactor(TSqlIndexOptionFillfactor node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 198, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 198, VisitorRequest.Visit)]
         protected virtual void VisitIndexOptionOnOff(TSqlIndexOptionOnOff node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 198, VisitorRequest.BeforeChildren)]
@@ -102,13 +102,13 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 198, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexOptionOnOff(TSqlIndexOptionOnOff node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 198, VisitorRequest.Enter)]
+        [DelegateRequest(1, 198, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexOptionOnOff(TSqlIndexOptionOnOff node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 198, VisitorRequest.Exit)]
+        [DelegateRequest(1, 198, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexOptionOnOff(TSqlIndexOptionOnOff node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 199, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 199, VisitorRequest.Visit)]
         protected virtual void VisitIndexOptionValue(TSqlIndexOptionValue node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 199, VisitorRequest.BeforeChildren)]
@@ -117,13 +117,13 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 199, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexOptionValue(TSqlIndexOptionValue node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 199, VisitorRequest.Enter)]
+        [DelegateRequest(1, 199, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexOptionValue(TSqlIndexOptionValue node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 199, VisitorRequest.Exit)]
+        [DelegateRequest(1, 199, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexOptionValue(TSqlIndexOptionValue node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 200, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 200, VisitorRequest.Visit)]
         protected virtual void VisitIndexOptionValueList(TSqlIndexOptionValueList node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 200, VisitorRequest.BeforeChildren)]
@@ -132,13 +132,13 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 200, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexOptionValueList(TSqlIndexOptionValueList node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 200, VisitorRequest.Enter)]
+        [DelegateRequest(1, 200, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexOptionValueList(TSqlIndexOptionValueList node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 200, VisitorRequest.Exit)]
+        [DelegateRequest(1, 200, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexOptionValueList(TSqlIndexOptionValueList node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 201, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 201, VisitorRequest.Visit)]
         protected virtual void VisitIndexOptionXMLCompression(TSqlIndexOptionXMLCompression node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 201, VisitorRequest.BeforeChildren)]
@@ -147,17 +147,17 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 201, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexOptionXMLCompression(TSqlIndexOptionXMLCompression node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 201, VisitorRequest.Enter)]
+        [DelegateRequest(1, 201, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexOptionXMLCompression(TSqlIndexOptionXMLCompression node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 201, VisitorRequest.Exit)]
+        [DelegateRequest(1, 201, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexOptionXMLCompression(TSqlIndexOptionXMLCompression node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
         /// <summary>
         /// Maxdop is grouped with the index options even though its name does not start with
         /// IndexOption. It reaches the IndexOption handlers like the rest.
         /// </summary>
-        [DelegateRequest(1, 202, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 202, VisitorRequest.Visit)]
         protected virtual void VisitMaxdopIndexOption(TSqlMaxdopIndexOption node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 202, VisitorRequest.BeforeChildren)]
@@ -166,16 +166,16 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 202, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMaxdopIndexOption(TSqlMaxdopIndexOption node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 202, VisitorRequest.Enter)]
+        [DelegateRequest(1, 202, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMaxdopIndexOption(TSqlMaxdopIndexOption node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 202, VisitorRequest.Exit)]
+        [DelegateRequest(1, 202, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMaxdopIndexOption(TSqlMaxdopIndexOption node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
         /// <summary>
         /// Max duration is routed as an index option too, so any IndexOption override also sees it.
         /// </summary>
-        [DelegateRequest(1, 203, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 203, VisitorRequest.Visit)]
         protected virtual void VisitMaxDurationOption(TSqlMaxDurationOption node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 203, VisitorRequest.BeforeChildren)]
@@ -184,17 +184,17 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 203, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMaxDurationOption(TSqlMaxDurationOption node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 203, VisitorRequest.Enter)]
+        [DelegateRequest(1, 203, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMaxDurationOption(TSqlMaxDurationOption node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 203, VisitorRequest.Exit)]
+        [DelegateRequest(1, 203, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMaxDurationOption(TSqlMaxDurationOption node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
         /// <summary>
         /// Move-to is treated as an index option, so logic in the IndexOption handlers will run for
         /// it as well.
         /// </summary>
-        [DelegateRequest(1, 204, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 204, VisitorRequest.Visit)]
         protected virtual void VisitMoveToIndexOption(TSqlMoveToIndexOption node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 204, VisitorRequest.BeforeChildren)]
@@ -203,10 +203,10 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 204, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMoveToIndexOption(TSqlMoveToIndexOption node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 204, VisitorRequest.Enter)]
+        [DelegateRequest(1, 204, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMoveToIndexOption(TSqlMoveToIndexOption node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 204, VisitorRequest.Exit)]
+        [DelegateRequest(1, 204, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMoveToIndexOption(TSqlMoveToIndexOption node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace Miberia.Transact.Sql.Ast
         /// generic Compound handlers, so a subclass that only overrides IndexOption handlers will
         /// not see it.
         /// </summary>
-        [DelegateRequest(1, 205, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 205, VisitorRequest.Visit)]
         protected virtual void VisitNotForReplicationOption(TSqlNotForReplicationOption node, TContext ctx) => this.VisitCompound(node, ctx);
 
         [DelegateRequest(1, 205, VisitorRequest.BeforeChildren)]
@@ -223,10 +223,10 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 205, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNotForReplicationOption(TSqlNotForReplicationOption node, TContext ctx) => this.AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest(1, 205, VisitorRequest.Enter)]
+        [DelegateRequest(1, 205, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNotForReplicationOption(TSqlNotForReplicationOption node, TContext ctx) => this.EnterNodeCompound(node, ctx);
 
-        [DelegateRequest(1, 205, VisitorRequest.Exit)]
+        [DelegateRequest(1, 205, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNotForReplicationOption(TSqlNotForReplicationOption node, TContext ctx) => this.ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace Miberia.Transact.Sql.Ast
         /// the OnPartitionOrExpr handlers. An override there covers both kinds of storage placement
         /// clause.
         /// </summary>
-        [DelegateRequest(1, 206, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 206, VisitorRequest.Visit)]
         protected virtual void VisitOnFileGroupDefault(TSqlOnFileGroupDefault node, TContext ctx) => this.VisitOnPartitionOrExpr(node, ctx);
 
         [DelegateRequest(1, 206, VisitorRequest.BeforeChildren)]
@@ -243,17 +243,17 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 206, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnFileGroupDefault(TSqlOnFileGroupDefault node, TContext ctx) => this.AfterChildrenOnPartitionOrExpr(node, ctx);
 
-        [DelegateRequest(1, 206, VisitorRequest.Enter)]
+        [DelegateRequest(1, 206, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnFileGroupDefault(TSqlOnFileGroupDefault node, TContext ctx) => this.EnterNodeOnPartitionOrExpr(node, ctx);
 
-        [DelegateRequest(1, 206, VisitorRequest.Exit)]
+        [DelegateRequest(1, 206, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnFileGroupDefault(TSqlOnFileGroupDefault node, TContext ctx) => this.ExitNodeOnPartitionOrExpr(node, ctx);
 
         /// <summary>
         /// Online is again routed to the IndexOption handlers, keeping it in line with the other
         /// option kinds.
         /// </summary>
-        [DelegateRequest(1, 207, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 207, VisitorRequest.Visit)]
         protected virtual void VisitOnlineIndexOption(TSqlOnlineIndexOption node, TContext ctx) => this.VisitIndexOption(node, ctx);
 
         [DelegateRequest(1, 207, VisitorRequest.BeforeChildren)]
@@ -262,17 +262,17 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 207, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnlineIndexOption(TSqlOnlineIndexOption node, TContext ctx) => this.AfterChildrenIndexOption(node, ctx);
 
-        [DelegateRequest(1, 207, VisitorRequest.Enter)]
+        [DelegateRequest(1, 207, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnlineIndexOption(TSqlOnlineIndexOption node, TContext ctx) => this.EnterNodeIndexOption(node, ctx);
 
-        [DelegateRequest(1, 207, VisitorRequest.Exit)]
+        [DelegateRequest(1, 207, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnlineIndexOption(TSqlOnlineIndexOption node, TContext ctx) => this.ExitNodeIndexOption(node, ctx);
 
         /// <summary>
         /// The partitions clause and its items, 208 and 210, go to the Compound handlers, not to
         /// OnPartitionOrExpr. Code that handles storage placement must override these on their own.
         /// </summary>
-        [DelegateRequest(1, 208, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 208, VisitorRequest.Visit)]
         protected virtual void VisitOnPartitions(TSqlOnPartitions node, TContext ctx) => this.VisitCompound(node, ctx);
 
         [DelegateRequest(1, 208, VisitorRequest.BeforeChildren)]
@@ -281,17 +281,17 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 208, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnPartitions(TSqlOnPartitions node, TContext ctx) => this.AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest(1, 208, VisitorRequest.Enter)]
+        [DelegateRequest(1, 208, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnPartitions(TSqlOnPartitions node, TContext ctx) => this.EnterNodeCompound(node, ctx);
 
-        [DelegateRequest(1, 208, VisitorRequest.Exit)]
+        [DelegateRequest(1, 208, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnPartitions(TSqlOnPartitions node, TContext ctx) => this.ExitNodeCompound(node, ctx);
 
         /// <summary>
         /// Partition scheme placement shares its handlers with default filegroup placement, number
         /// 206.
         /// </summary>
-        [DelegateRequest(1, 209, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 209, VisitorRequest.Visit)]
         protected virtual void VisitOnPartitionSchema(TSqlOnPartitionSchema node, TContext ctx) => this.VisitOnPartitionOrExpr(node, ctx);
 
         [DelegateRequest(1, 209, VisitorRequest.BeforeChildren)]
@@ -300,17 +300,17 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 209, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnPartitionSchema(TSqlOnPartitionSchema node, TContext ctx) => this.AfterChildrenOnPartitionOrExpr(node, ctx);
 
-        [DelegateRequest(1, 209, VisitorRequest.Enter)]
+        [DelegateRequest(1, 209, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnPartitionSchema(TSqlOnPartitionSchema node, TContext ctx) => this.EnterNodeOnPartitionOrExpr(node, ctx);
 
-        [DelegateRequest(1, 209, VisitorRequest.Exit)]
+        [DelegateRequest(1, 209, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnPartitionSchema(TSqlOnPartitionSchema node, TContext ctx) => this.ExitNodeOnPartitionOrExpr(node, ctx);
 
         /// <summary>
         /// A single item inside a partitions clause. It forwards to the Compound handlers like its
         /// parent clause.
         /// </summary>
-        [DelegateRequest(1, 210, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 210, VisitorRequest.Visit)]
         protected virtual void VisitPartitionsItem(TSqlPartitionsItem node, TContext ctx) => this.VisitCompound(node, ctx);
 
         [DelegateRequest(1, 210, VisitorRequest.BeforeChildren)]
@@ -319,17 +319,17 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 210, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionsItem(TSqlPartitionsItem node, TContext ctx) => this.AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest(1, 210, VisitorRequest.Enter)]
+        [DelegateRequest(1, 210, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionsItem(TSqlPartitionsItem node, TContext ctx) => this.EnterNodeCompound(node, ctx);
 
-        [DelegateRequest(1, 210, VisitorRequest.Exit)]
+        [DelegateRequest(1, 210, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionsItem(TSqlPartitionsItem node, TContext ctx) => this.ExitNodeCompound(node, ctx);
 
         /// <summary>
         /// Persisted column options fall through to the Compound handlers. This is the last number,
         /// 211, used in this part of the class.
         /// </summary>
-        [DelegateRequest(1, 211, VisitorRequest.Visiting)]
+        [DelegateRequest(1, 211, VisitorRequest.Visit)]
         protected virtual void VisitPersistedColumnOption(TSqlPersistedColumnOption node, TContext ctx) => this.VisitCompound(node, ctx);
 
         [DelegateRequest(1, 211, VisitorRequest.BeforeChildren)]
@@ -338,10 +338,10 @@ namespace Miberia.Transact.Sql.Ast
         [DelegateRequest(1, 211, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPersistedColumnOption(TSqlPersistedColumnOption node, TContext ctx) => this.AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest(1, 211, VisitorRequest.Enter)]
+        [DelegateRequest(1, 211, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePersistedColumnOption(TSqlPersistedColumnOption node, TContext ctx) => this.EnterNodeCompound(node, ctx);
 
-        [DelegateRequest(1, 211, VisitorRequest.Exit)]
+        [DelegateRequest(1, 211, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePersistedColumnOption(TSqlPersistedColumnOption node, TContext ctx) => this.ExitNodeCompound(node, ctx);
     }
 }

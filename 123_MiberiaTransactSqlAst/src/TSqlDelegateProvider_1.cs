@@ -5,8 +5,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast;
 
-[ExcludeFromCodeCoverage]
-[DelegateProviderBase.DelegateProviderRoot(DelegateProviderKind.TSql, 609)]
+[DelegateProviderBase.DelegateProviderRoot(1, 609)]
 public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
     #region Delegate classes declarations
@@ -801,27 +800,27 @@ public abstract partial class TSqlDelegateProvider<TContext> : SqlDelegateProvid
         /// </summary>
         protected override void Visit(TSqlFetchStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitFetchStatement(node, ctx);
+            owner.VisitFetchStatement((SqlFetchStatement)node, ctx);
         }
 
         protected override void BeforeChildren(TSqlFetchStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenFetchStatement(node, ctx);
+            owner.BeforeChildrenFetchStatement((SqlFetchStatement)node, ctx);
         }
 
         protected override void AfterChildren(TSqlFetchStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenFetchStatement(node, ctx);
+            owner.AfterChildrenFetchStatement((SqlFetchStatement)node, ctx);
         }
 
         protected override void EnterNode(TSqlFetchStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeFetchStatement(node, ctx);
+            owner.EnterNodeFetchStatement((SqlFetchStatement)node, ctx);
         }
 
         protected override void ExitNode(TSqlFetchStatement node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeFetchStatement(node, ctx);
+            owner.ExitNodeFetchStatement((SqlFetchStatement)node, ctx);
         }
 
         #endregion

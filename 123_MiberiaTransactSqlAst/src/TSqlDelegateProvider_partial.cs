@@ -11,7 +11,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// node type in this file, so it must stay the same across those five and must not be
 		/// reused when a node type is added.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 15, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 15, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAlterAssemblyFrom( TSqlAlterAssemblyFrom node, TContext ctx)
 		{
 			// Every hook in this class only forwards to the matching Compound handler with the
@@ -53,7 +53,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// BeforeChildren and AfterChildren. Both pairs fall back to their own Compound
 		/// counterpart.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 15, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 15, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterAssemblyFrom(TSqlAlterAssemblyFrom node, TContext ctx)
 		{
 			// Work on ctx here sees the node before the generic enter handling has run only if the
@@ -64,7 +64,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// NodeExit with pair (1, 15) closes the set of five hooks for TSqlAlterAssemblyFrom.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 15, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 15, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterAssemblyFrom(TSqlAlterAssemblyFrom node, TContext ctx)
 		{
 			// This should mirror EnterNodeCompound. Changing only one side of the enter/exit pair
@@ -77,7 +77,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// type without changing it would bind two node types to the same key, so the number is
 		/// what keeps TSqlAlterAssemblyWith's hooks apart from TSqlAlterAssemblyFrom's.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 16, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 16, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAlterAssemblyWith( TSqlAlterAssemblyWith node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -95,13 +95,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 16, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 16, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterAssemblyWith(TSqlAlterAssemblyWith node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 16, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 16, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterAssemblyWith(TSqlAlterAssemblyWith node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -111,7 +111,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// TSqlAssemblyFile uses pair (1, 17). Its five hooks below all repeat that pair, each with
 		/// a different request kind.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 17, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 17, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAssemblyFile( TSqlAssemblyFile node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -129,13 +129,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 17, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 17, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAssemblyFile(TSqlAssemblyFile node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 17, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 17, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAssemblyFile(TSqlAssemblyFile node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -145,7 +145,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// TSqlAssemblyPermissionSetOption uses pair (1, 18). Like every option node here, it gets
 		/// no special handling beyond the compound default.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 18, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 18, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAssemblyPermissionSetOption( TSqlAssemblyPermissionSetOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -163,13 +163,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 18, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 18, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAssemblyPermissionSetOption(TSqlAssemblyPermissionSetOption node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 18, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 18, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAssemblyPermissionSetOption(TSqlAssemblyPermissionSetOption node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -178,7 +178,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlAssemblyUncheckedDataOption uses pair (1, 19).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 19, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 19, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAssemblyUncheckedDataOption( TSqlAssemblyUncheckedDataOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -196,13 +196,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 19, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 19, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAssemblyUncheckedDataOption(TSqlAssemblyUncheckedDataOption node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 19, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 19, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAssemblyUncheckedDataOption(TSqlAssemblyUncheckedDataOption node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -212,7 +212,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// TSqlAssemblyVisibilityOption uses pair (1, 20). It is the last assembly-related type
 		/// before the database option types begin.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 20, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 20, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAssemblyVisibilityOption( TSqlAssemblyVisibilityOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -230,13 +230,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 20, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 20, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAssemblyVisibilityOption(TSqlAssemblyVisibilityOption node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 20, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 20, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAssemblyVisibilityOption(TSqlAssemblyVisibilityOption node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -246,7 +246,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Database option node types start at pair (1, 21) with TSqlAcceleratedRecovery, and the
 		/// second number keeps counting up by one from the assembly types.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 21, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 21, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAcceleratedRecovery( TSqlAcceleratedRecovery node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -264,13 +264,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 21, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 21, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAcceleratedRecovery(TSqlAcceleratedRecovery node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 21, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 21, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAcceleratedRecovery(TSqlAcceleratedRecovery node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -279,7 +279,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlAutoCleanup uses pair (1, 22).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 22, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 22, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAutoCleanup( TSqlAutoCleanup node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -297,13 +297,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 22, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 22, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAutoCleanup(TSqlAutoCleanup node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 22, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 22, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAutoCleanup(TSqlAutoCleanup node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -312,7 +312,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlAutoCreateStatistics uses pair (1, 23).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 23, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 23, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAutoCreateStatistics( TSqlAutoCreateStatistics node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -330,13 +330,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 23, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 23, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAutoCreateStatistics(TSqlAutoCreateStatistics node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 23, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 23, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAutoCreateStatistics(TSqlAutoCreateStatistics node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -345,7 +345,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlAutomaticTuning uses pair (1, 24).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 24, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 24, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitAutomaticTuning( TSqlAutomaticTuning node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -363,13 +363,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 24, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 24, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAutomaticTuning(TSqlAutomaticTuning node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 24, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 24, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAutomaticTuning(TSqlAutomaticTuning node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -378,7 +378,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlChangeRetention uses pair (1, 25).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 25, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 25, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitChangeRetention( TSqlChangeRetention node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -396,13 +396,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 25, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 25, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeChangeRetention(TSqlChangeRetention node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 25, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 25, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeChangeRetention(TSqlChangeRetention node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -413,7 +413,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// TSqlChangeTrackingOptionList, which follow, are separate node types with their own
 		/// pairs, so overriding this set does not reach them.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 26, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 26, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitChangeTracking( TSqlChangeTracking node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -431,13 +431,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 26, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 26, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeChangeTracking(TSqlChangeTracking node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 26, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 26, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeChangeTracking(TSqlChangeTracking node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -446,7 +446,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlChangeTrackingOnOff uses pair (1, 27).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 27, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 27, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitChangeTrackingOnOff( TSqlChangeTrackingOnOff node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -464,13 +464,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 27, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 27, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeChangeTrackingOnOff(TSqlChangeTrackingOnOff node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 27, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 27, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeChangeTrackingOnOff(TSqlChangeTrackingOnOff node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -480,7 +480,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// TSqlChangeTrackingOptionList uses pair (1, 28). Being a list node, its children are the
 		/// parts reached between the BeforeChildren and AfterChildren hooks.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 28, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 28, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitChangeTrackingOptionList( TSqlChangeTrackingOptionList node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -498,13 +498,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 28, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 28, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeChangeTrackingOptionList(TSqlChangeTrackingOptionList node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 28, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 28, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeChangeTrackingOptionList(TSqlChangeTrackingOptionList node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -513,7 +513,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlCleanupPolicy uses pair (1, 29).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 29, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 29, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitCleanupPolicy( TSqlCleanupPolicy node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -531,13 +531,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 29, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 29, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCleanupPolicy(TSqlCleanupPolicy node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 29, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 29, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCleanupPolicy(TSqlCleanupPolicy node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -546,7 +546,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlCompatibilityLevelOption uses pair (1, 30).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 30, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 30, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitCompatibilityLevelOption( TSqlCompatibilityLevelOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -564,13 +564,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 30, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 30, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompatibilityLevelOption(TSqlCompatibilityLevelOption node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 30, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 30, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompatibilityLevelOption(TSqlCompatibilityLevelOption node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -579,7 +579,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlContainment uses pair (1, 31).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 31, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 31, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitContainment( TSqlContainment node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -597,13 +597,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 31, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 31, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeContainment(TSqlContainment node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 31, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 31, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeContainment(TSqlContainment node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -612,7 +612,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// <summary>
 		/// TSqlCursorDefault uses pair (1, 32).
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 32, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 32, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitCursorDefault( TSqlCursorDefault node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
@@ -630,13 +630,13 @@ namespace Miberia.Transact.Sql.Ast
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 32, Zenletia.Common.Visitor.VisitorRequest.NodeEnter)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 32, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCursorDefault(TSqlCursorDefault node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 32, Zenletia.Common.Visitor.VisitorRequest.NodeExit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 32, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCursorDefault(TSqlCursorDefault node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -647,7 +647,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// BeforeChildren hooks are declared, so any hook of this type that is not declared here
 		/// cannot be overridden from this part of the class.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 33, Zenletia.Common.Visitor.VisitorRequest.VisitSelf)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 33, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitDefaultLanguageOption( TSqlDefaultLanguageOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System;
@@ -247,6 +247,22 @@ namespace Miberia.Transact.Sql.Ast
                 get { return TSqlDelete.uniqueKey; }
             }
 
+            // Added: the first commit's serializer lacks WriteChildren; it writes the members in the
+            // order CreateObject reads them back.
+            protected override void WriteChildren(TSqlDelete node, SerializerContext ctx)
+            {
+                ctx.Write(node.Delete);
+                node.TopClause.Serialize(ctx);
+                node.From.Serialize(ctx);
+                node.TableName.Serialize(ctx);
+                node.WithHint.Serialize(ctx);
+                node.OutputClause.Serialize(ctx);
+                node.FromClause.Serialize(ctx);
+                node.Where.Serialize(ctx);
+                node.OptionClause.Serialize(ctx);
+                node.Using.Serialize(ctx);
+            }
+
             /// <summary>
             /// Members are read back in slot order. The protected constructor with the filler
             /// argument skips MemberValidation, so a stream holding a null Delete keyword is not
@@ -269,6 +285,24 @@ namespace Miberia.Transact.Sql.Ast
         {
             [ExcludeFromCodeCoverage]
             public override int TypeId { get { return TSqlConstants.Delete; } }
+
+            // Added: the first commit's builder lacks its constructor; it takes the members of the
+            // node it edits (BuildImpl copies that node), the FROM keyword as a flag.
+            public Builder(TSqlDelete origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    if (origin.TopClause.HasValue) this.topClause.Value = origin.TopClause.Value;
+                    if (origin.From.HasValue) this.@from = true;
+                    if (origin.TableName.HasValue) this.tableName.Value = origin.TableName.Value;
+                    if (origin.WithHint.HasValue) this.withHint.Value = origin.WithHint.Value;
+                    if (origin.OutputClause.HasValue) this.outputClause.Value = origin.OutputClause.Value;
+                    if (origin.FromClause.HasValue) this.fromClause.Value = origin.FromClause.Value;
+                    if (origin.Where.HasValue) this.@where.Value = origin.Where.Value;
+                    if (origin.OptionClause.HasValue) this.optionClause.Value = origin.OptionClause.Value;
+                    if (origin.Using.HasValue) this.@using.Value = origin.Using.Value;
+                }
+            }
             /// <summary>
             /// Each member slot holds either a finished value or a child builder. When building,
             /// the child builder wins.
@@ -572,7 +606,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // from maps as follows: true gives SqlKeyword.From, false gives an empty Option, and
             // null keeps this.From.
-            var result = TSqlEmit.Instance.CreateDelete(this.Delete, topClause ?? this.TopClause, from.HasValue ? (from.Value ? SqlKeyword.From : Option.Empty) : this.From, tableName ?? this.TableName, withHint ?? this.WithHint, outputClause ?? this.OutputClause, fromClause ?? this.FromClause, where ?? this.Where, optionClause ?? this.OptionClause, @using ?? this.Using);
+            var result = TSqlEmit.Instance.CreateDelete(this.Delete, topClause ?? this.TopClause, from.HasValue ? (from.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.From : Option.Empty) : this.From, tableName ?? this.TableName, withHint ?? this.WithHint, outputClause ?? this.OutputClause, fromClause ?? this.FromClause, where ?? this.Where, optionClause ?? this.OptionClause, @using ?? this.Using);
             // Links the copy to this node through the tracker token source, so later passes can
             // relate the copy back to its source.
             TrackCopy(result, trackerTokenSource);

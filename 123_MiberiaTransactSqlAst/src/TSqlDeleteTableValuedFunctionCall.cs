@@ -356,7 +356,7 @@ public class TSqlDeleteTableValuedFunctionCall : global::Miberia.AnsiSql.AST.Sql
                     Option<global::Miberia.AnsiSql.AST.SqlUsing> arg_using = (this.@using.Builder is IBuilder<global::Miberia.AnsiSql.AST.SqlUsing> arg_using_builder) ? arg_using_builder.Build() : this.@using.Value;
                     // The argument order differs from the constructor: TableValued comes first,
                     // and comments from the builder are passed along.
-                    return TSqlEmit.Instance.DeleteTableValuedFunctionCall(arg_tableValued, arg_topClause, arg_from, arg_where, arg_using, base.Comments);
+                    return TSqlEmit.Instance.DeleteTableValuedFunctionCall(arg_tableValued, arg_topClause.GetValueOrDefault(), arg_from, arg_where.GetValueOrDefault(), arg_using.GetValueOrDefault(), base.Comments);
                 } catch (ArgumentNullException ex) {
                     // A missing required member turns the null argument error into a missing
                     // member error for the builder.

@@ -11,17 +11,11 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.NET;
-using Zenletia.Common.Parsing;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.WAST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parsing;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.Assessment.AssessmentMode.AssessmentResult;
 using SnowFlake.Common.Script.Ast;
 
 
@@ -29,7 +23,6 @@ using SnowFlake.Common.Script.Ast;
 namespace Miberia.Transact.Sql.Ast
 {
 	using static TSqlLanguageServices;
-	using static TSqlLanguageServices.TSqlLanguageEmit;
 
 	#region TSqlDenyStatement
 	[CategoryAttribute("DCL", true, false)]
@@ -41,7 +34,7 @@ namespace Miberia.Transact.Sql.Ast
 
 		public ElementKind GetElementKind()
 		{
-			return TSqlElementKind.DenyStatement;
+			return ElementKind.Deny;
 		}
 		
 		#region Children declaration
@@ -240,7 +233,7 @@ namespace Miberia.Transact.Sql.Ast
 				if(origin != null) 
 				{
 					this.privileges.Value = origin.Privileges;
-					this.fromTo = origin.FromTo.Kind;
+					this.fromTo = (FromToKeyword)origin.FromTo.Kind;
 					this.role = origin.Role;
 					this.options = origin.Options;
 				}

@@ -31,9 +31,6 @@ namespace Miberia.Transact.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal TSqlDirectoryNameOption(Miberia.Transact.Sql.Ast.TSqlKeyword directory_name, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.AnsiSql.AST.SqlName directoryName, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(directory_name, equal, directoryName) ? directory_name : null, equal, directoryName) { }
-
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TSqlDirectoryNameOption(ref Zenletia.Common.AST.LocationInfo locationInfo, Miberia.Transact.Sql.Ast.TSqlKeyword directory_name, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.AnsiSql.AST.SqlName directoryName) : base(ref locationInfo, false)
         {
             this.Directory_name = directory_name;

@@ -1,12 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Compound.Builder;
-using Zenletia.Common.AST.Factory;
-using Zenletia.Common.AST.Statements;
-using Zenletia.Common.ASTDescriptors;
-using Zenletia.Common.ASTDescriptors.Attributes;
-using Zenletia.Common.ASTDescriptors.Enums;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -14,7 +8,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Collections.Immutable;
-using Zenletia.Common.AST.Globalization;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 

@@ -21,7 +21,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 // Each present Left contributes its own names first, so "srv..t" yields srv, dbo,
                 // t and "..t" yields dbo, t.
-                if (this.Left)
+                if (this.Left.HasValue)
                     foreach (var name in this.Left.Value.Names)
                         yield return name;
                 // The schema is never written in the source for this form, so the default is
@@ -35,14 +35,14 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Unqualified names drop both the prefix and the implied schema; an unquoted request
             // gets Fixed added before going to Right.
-            if (format.IsUnqualified())
-                return this.Right.GetName(format.IsUnquoted() ? format | NameFormat.Fixed : format);
+            if ((format & NameFormat.Qualified) == 0)
+                return this.Right.GetName(format);
 
-            else if (format.IsFull())
+            else if ((format & NameFormat.Fullname) == NameFormat.Fullname)
             {
                 // With no Left the prefix is empty, so a full name for "..t" comes out as "dbo.t"
                 // instead of ".dbo.t".
-                string prefixName = !this.Left
+                string prefixName = !this.Left.HasValue
                     ? string.Empty
                     : this.Left.Value.GetName(format);
                 return prefixName
@@ -80,6 +80,12 @@ namespace Miberia.Transact.Sql.Ast
                 throw new ArgumentNullException(fails, "TSqlDoubleDotIdentifier must not contain null members.");
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlDoubleDotIdentifier(Option<SqlSimpleName> left, SqlOperator doubleDot, SqlSimpleName right) : this(MemberValidation(doubleDot, right) ? left : default, doubleDot, right, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlDoubleDotIdentifier(Option<SqlSimpleName> left, SqlOperator doubleDot, SqlSimpleName right, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(doubleDot, right) ? left : default, doubleDot, right) { }
 
         [ExcludeFromCodeCoverage()]
         protected TSqlDoubleDotIdentifier(Option<SqlSimpleName> left, SqlOperator doubleDot, SqlSimpleName right, int __filler)

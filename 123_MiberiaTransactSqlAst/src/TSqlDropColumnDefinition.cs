@@ -46,6 +46,12 @@ namespace Miberia.Transact.Sql.Ast
         /// parameter lists.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior) : this(MemberValidation(columnName) ? column : default, ifExists, columnName, dropBehavior, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnName) ? column : default, ifExists, columnName, dropBehavior) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior, Int32 __filler) : base(column, ifExists, columnName, dropBehavior, default)
         {
             // Touching InitToken forces the static constructor to run before the instance is used.
@@ -117,7 +123,7 @@ namespace Miberia.Transact.Sql.Ast
             // A null column argument keeps the existing keyword, true emits a fresh COLUMN keyword
             // and false drops it. The other optional members follow the same rule: null means keep
             // the current value.
-            var newNode = TSqlEmit.Instance.CreateDropColumnDefinition(column == null ? Column : column.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.COLUMN : Option.Empty, ifExists != null ? ifExists.Value : IfExists, columnName ?? ColumnName, dropBehavior != null ? dropBehavior.Value : DropBehavior);
+            var newNode = TSqlEmit.Instance.CreateDropColumnDefinition(column == null ? Column : column.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : Option.Empty, ifExists != null ? ifExists.Value : IfExists, columnName ?? ColumnName, dropBehavior != null ? dropBehavior.Value : DropBehavior);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

@@ -7,11 +7,6 @@ namespace Miberia.Transact.Sql.Ast
 {
 public partial class TSqlEmit : Emit
 {
-    /// <summary>
-    /// Shared instance used by every factory here to build T-SQL keywords; ANSI tokens come from
-    /// SqlEmit.Instance.
-    /// </summary>
-    public static readonly TSqlEmit Instance = new TSqlEmit();
 
     [ExcludeFromCodeCoverage]
     public TSqlPersistentVersion PersistentVersion(
@@ -21,11 +16,11 @@ public partial class TSqlEmit : Emit
             // Emits "( PERSISTENT_VERSION_STORE_FILEGROUP = name )". The parentheses are part of
             // this node, so a caller must not wrap it in parentheses again.
             return CreatePersistentVersion(
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LPar, comments),
-Instance.Keyword(Keyword.Persistent_Version_Store_Filegroup, comments), 
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
+Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Persistent_Version_Store_Filegroup, comments), 
 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), 
 fileGroupName, 
-Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
 );
         }
 
@@ -52,11 +47,11 @@ public TSqlQueryCapturePolicy QueryCapturePolicy(Sequence<TSqlQueryCapturePolicy
             // null list gives "()" rather than dropping the clause; a null list becomes the empty
             // sequence so the node never holds null.
             return CreateQueryCapturePolicy(
-                Instance.Keyword(Keyword.Query_Capture_Policy, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Query_Capture_Policy, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), 
-Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LPar, comments), 
+Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
 list == null? Sequence<TSqlQueryCapturePolicyOptionList, SqlComma>.Empty : list, 
-Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
 );
         }
 
@@ -101,7 +96,7 @@ public TSqlQueryStoreClear QueryStoreClear(
             // queryStoreClearAllDefaultValue when the argument is null, is true. Passing false
             // always drops ALL, whatever the default.
             return CreateQueryStoreClear(
-                Instance.Keyword(Keyword.Clear, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Clear, comments),
 (all ?? queryStoreClearAllDefaultValue)  ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.All, comments) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty);
         }
 
@@ -146,9 +141,9 @@ public TSqlQueryStoreList QueryStoreList(Sequence<ITSqlQueryStoreOptionList, Sql
             // Parentheses are always emitted; a null optionList is stored as the empty sequence,
             // giving "()".
             return CreateQueryStoreList(
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 optionList == null? Sequence<ITSqlQueryStoreOptionList, SqlComma>.Empty : optionList, 
-Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
 );
         }
 
@@ -190,7 +185,7 @@ public TSqlQueryStoreOff QueryStoreOff(
             return CreateQueryStoreOff(
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Off, comments), 
-(forced ?? queryStoreOffForcedDefaultValue)  ? Instance.Keyword(Keyword.Forced, comments) : Option<TSqlKeyword>.Empty);
+(forced ?? queryStoreOffForcedDefaultValue)  ? Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Forced, comments) : Option<TSqlKeyword>.Empty);
         }
 
 [ExcludeFromCodeCoverage]
@@ -235,7 +230,7 @@ public TSqlQueryStoreOption QueryStoreOption(
             // Prefixes an ON or OFF node, which begin with "=", with QUERY_STORE to complete the
             // option.
             return CreateQueryStoreOption(
-                Instance.Keyword(Keyword.Query_Store, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Query_Store, comments),
 value);
         }
 
@@ -276,7 +271,7 @@ public TSqlRemoteDataArchiveOption RemoteDataArchiveOption(
             // Emits "REMOTE_DATA_ARCHIVE = ON|OFF" followed by the server clause only when
             // serverValue is not null.
             return CreateRemoteDataArchiveOption(
-                Instance.Keyword(Keyword.Remote_Data_Archive, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Remote_Data_Archive, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), 
 Miberia.AnsiSql.AST.SqlEmit.Instance.OnOffKeyword(onOff, comments), 
 Option.New(serverValue)
@@ -300,13 +295,13 @@ public TSqlRemoteDataArchiveServer RemoteDataArchiveServer(SqlName serverName, I
             // Emits "( SERVER = name , value )". Both the comma and the value are required, so
             // there is no form with only a server name.
             return CreateRemoteDataArchiveServer(
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Server, comments), 
 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), 
 serverName, 
-Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), 
+Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), 
 value, 
-Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
 );
         }
 
@@ -328,7 +323,7 @@ public TSqlServerCredential ServerCredential(
         {
             // Emits "CREDENTIAL = name"; the name is a SqlName and is not checked.
             return CreateServerCredential(
-                Instance.Keyword(Keyword.Credential, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Credential, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), 
 credentialName);
         }
@@ -349,7 +344,7 @@ public TSqlSetEncryptionOption SetEncryptionOption(
         Comments comments = default)
         {
             return CreateSetEncryptionOption(
-                Instance.Keyword(Keyword.Encryption, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Encryption, comments),
 keyword);
         }
 
@@ -411,7 +406,7 @@ public TSqlSuspendForSnapshot SuspendForSnapshot(
             // A null mode becomes an empty Option, so only "SUSPEND_FOR_SNAPSHOT_BACKUP = ON|OFF"
             // is emitted.
             return CreateSuspendForSnapshot(
-                Instance.Keyword(Keyword.Suspend_For_Snapshot_Backup, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Suspend_For_Snapshot_Backup, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), 
 Miberia.AnsiSql.AST.SqlEmit.Instance.OnOffKeyword(keyword, comments), 
 Option.New(mode));
@@ -434,7 +429,7 @@ public TSqlTargetRecoveryTime TargetRecoveryTime(
         {
             // A null unit keyword is left out, emitting the bare number after the equals sign.
             return CreateTargetRecoveryTime(
-                Instance.Keyword(Keyword.Target_Recovery_Time, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Target_Recovery_Time, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), 
 recoveryTime, 
 Option.New(keyword));
@@ -457,7 +452,7 @@ public TSqlTwoDigitYear TwoDigitYear(Sequence<SqlExpr, SqlComma> valueSeq = null
             // A null valueSeq is stored as the empty sequence, which leaves "TWO_DIGIT_YEAR_CUTOFF
             // =" with no value after it.
             return CreateTwoDigitYear(
-                Instance.Keyword(Keyword.Two_Digit_Year_Cutoff, comments),
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Two_Digit_Year_Cutoff, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), 
 valueSeq == null? Sequence<SqlExpr, SqlComma>.Empty : valueSeq);
         }
@@ -524,8 +519,8 @@ public TSqlAlterDatabaseScoped AlterDatabaseScoped(
             return CreateAlterDatabaseScoped(
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Database, comments), 
-Instance.Keyword(Keyword.Scoped, comments), 
-Instance.Keyword(Keyword.Configuration, comments), 
+Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Scoped, comments), 
+Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Configuration, comments), 
 body);
         }
 
@@ -569,8 +564,8 @@ public TSqlClearProcedureCache ClearProcedureCache(SqlExpr planHandle = null,
             // A null planHandle leaves out the handle, so the whole procedure cache is meant
             // rather than one plan.
             return CreateClearProcedureCache(
-                Instance.Keyword(Keyword.Clear, comments),
-Instance.Keyword(Keyword.Procedure_Cache, comments), 
+                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Clear, comments),
+Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Procedure_Cache, comments), 
 Option.New(planHandle));
         }
 
@@ -609,7 +604,7 @@ public TSqlForSecondary ForSecondary(
             // T-SQL set.
             return CreateForSecondary(
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
-Instance.Keyword(Keyword.Secondary, comments)
+Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Secondary, comments)
 );
         }
 
@@ -653,7 +648,7 @@ public TSqlNoWait NoWait(
         {
             // Emits the single NO_WAIT keyword token.
             return CreateNoWait(
-Instance.Keyword(Keyword.No_Wait, comments));
+Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.No_Wait, comments));
         }
 
 [ExcludeFromCodeCoverage]
@@ -676,7 +671,7 @@ public TSqlRollbackAfterValue RollbackAfterValue(
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rollback, comments),
 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.After, comments), 
 number, 
-(seconds ?? rollbackAfterValueSecondsDefaultValue)  ? Instance.Keyword(Keyword.Seconds, comments) : Option<TSqlKeyword>.Empty);
+(seconds ?? rollbackAfterValueSecondsDefaultValue)  ? Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Seconds, comments) : Option<TSqlKeyword>.Empty);
         }
 }
 }

@@ -1,19 +1,15 @@
 using Zenletia.Common.AST;
-using AnsiSql = Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Transact.Sql.Ast
 {
+    using AnsiSql = Miberia.AnsiSql.AST;
     /// <summary>
     /// AST Element EmitClass
     /// </summary>
 
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// Shared instance through which the factory methods build TSql keywords.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new TSqlEmit();
 
         [ExcludeFromCodeCoverage]
         public TSqlAlterColumnDataType AlterColumnDataType(AnsiSql.SqlDataType type, AnsiSql.SqlCollate collation = default(AnsiSql.SqlCollate), bool? not = default(bool?), bool? @null = default(bool?), bool? sparse = default(bool?), Comments comments = default(Comments))
@@ -105,7 +101,7 @@ namespace Miberia.Transact.Sql.Ast
             // This uses the Assignment operator, while DeletionRetentionPeriod and FilterColumn
             // use Equal; the two retention clauses therefore carry different operator nodes
             // between the keyword and the value.
-            return CreateHistoryRetentionPeriod(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.History_Retention_Period, comments), AnsiSql.SqlEmit.Instance.Operator(AnsiSql.Operator.Assignment, comments), retentionValue);
+            return CreateHistoryRetentionPeriod(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.History_Retention_Period, comments), AnsiSql.SqlEmit.Instance.Operator(AnsiSql.Operator.Assign, comments), retentionValue);
         }
 
         [ExcludeFromCodeCoverage]
@@ -293,7 +289,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The parts are built in the order AS, GENERATED, ALWAYS, then the kind keyword and
             // START or END; the creator receives them in that order.
-            return CreateGeneratedAlwaysColumnData(columnName, dataType, AnsiSql.SqlEmit.Instance.Keyword(AnsiSql.Keyword.As, comments), AnsiSql.SqlEmit.Instance.Keyword(AnsiSql.Keyword.Generated, comments), AnsiSql.SqlEmit.Instance.Keyword(AnsiSql.Keyword.Always, comments), generatedAlwaysAssKeyword, AnsiSql.SqlEmit.Instance.StartEndKeyword(startEndKeyword, comments));
+            return CreateGeneratedAlwaysColumnData(columnName, dataType, AnsiSql.SqlEmit.Instance.Keyword(AnsiSql.Keyword.Aas, comments), AnsiSql.SqlEmit.Instance.Keyword(AnsiSql.Keyword.Generated, comments), AnsiSql.SqlEmit.Instance.Keyword(AnsiSql.Keyword.Always, comments), generatedAlwaysAssKeyword, AnsiSql.SqlEmit.Instance.StartEndKeyword(startEndKeyword, comments));
         }
     }
 }

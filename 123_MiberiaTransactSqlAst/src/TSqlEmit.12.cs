@@ -7,11 +7,6 @@ namespace Miberia.Transact.Sql.Ast
 {
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// Shared instance; the public factories call through Instance and SqlEmit.Instance rather
-        /// than creating new emitters.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new();
 
 [ExcludeFromCodeCoverage]
         internal TSqlGeneratedAlwaysColumnData CreateGeneratedAlwaysColumnData(SqlName columnName, SqlDataType dataType, SqlKeyword generated, SqlKeyword always, SqlKeyword aas, TSqlGeneratedAlwaysKindKeyword generatedAlwaysAssKeyword, SqlStartEndKeyword startEndKeyword)
@@ -89,7 +84,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // SET wraps exactly one table option in parentheses; each punctuator gets the same
             // comments.
-            return CreateSetAlterTableAction(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), alterOption, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateSetAlterTableAction(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), alterOption, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 [ExcludeFromCodeCoverage]
         internal TSqlSetAlterTableAction CreateSetAlterTableAction(SqlKeyword @set, SqlPunctuator lpar, TSqlTableOption alterOption, SqlPunctuator rpar)
@@ -125,7 +120,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The wait node always holds both the max duration and the abort-after-wait value with
             // a comma between them; neither part is optional here.
-            return CreateWaitAtLowPriority(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Wait_At_Low_Priority, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), maxDuration, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), abortAfterWait, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateWaitAtLowPriority(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Wait_At_Low_Priority, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), maxDuration, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), abortAfterWait, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 [ExcludeFromCodeCoverage]
         internal TSqlWaitAtLowPriority CreateWaitAtLowPriority(TSqlKeyword wait_At_Low_Priority, SqlPunctuator lpar, TSqlMaxDurationOption maxDuration, SqlPunctuator comma, SqlNameExprValue abortAfterWait, SqlPunctuator rpar)
@@ -147,7 +142,7 @@ namespace Miberia.Transact.Sql.Ast
 [ExcludeFromCodeCoverage]
         public TSqlWithLowPriorityLockWait WithLowPriorityLockWait(TSqlWaitAtLowPriority waitAtLowPriority, Comments comments = default)
         {
-            return CreateWithLowPriorityLockWait(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), waitAtLowPriority, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateWithLowPriorityLockWait(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), waitAtLowPriority, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 [ExcludeFromCodeCoverage]
         internal TSqlWithLowPriorityLockWait CreateWithLowPriorityLockWait(SqlKeyword @with, SqlPunctuator lpar, TSqlWaitAtLowPriority waitAtLowPriority, SqlPunctuator rpar)
@@ -159,7 +154,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The ON/OFF choice is passed through SqlEmit so it becomes a keyword token carrying
             // the same comments as the rest of the clause.
-            return CreateWithTrackColumnsClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Track_Columns_Updated, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equals, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateWithTrackColumnsClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Track_Columns_Updated, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equals, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 [ExcludeFromCodeCoverage]
         internal TSqlWithTrackColumnsClause CreateWithTrackColumnsClause(SqlKeyword @with, SqlPunctuator lpar, TSqlKeyword track_Columns_Updated, SqlOperator equals, SqlOnOffKeyword onOff, SqlPunctuator rpar)
@@ -275,7 +270,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Null options become an empty sequence while the parentheses are still emitted, so
             // WITH () is what an empty option list produces.
-            return CreateBulkWith(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), options is null ? Sequence<TSqlBulkOption, SqlComma>.Empty : options, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateBulkWith(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), options is null ? Sequence<TSqlBulkOption, SqlComma>.Empty : options, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 [ExcludeFromCodeCoverage]
         internal TSqlBulkWith CreateBulkWith(SqlKeyword @with, SqlPunctuator lpar, Sequence<TSqlBulkOption, SqlComma> options, SqlPunctuator rpar)
@@ -298,7 +293,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Like the bulk WITH clause, a null column list gives ORDER followed by empty
             // parentheses.
-            return CreateOrderBulkOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Order, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), options is null ? Sequence<SqlColumnNameElement, SqlComma>.Empty : options, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateOrderBulkOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Order, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), options is null ? Sequence<SqlColumnNameElement, SqlComma>.Empty : options, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 [ExcludeFromCodeCoverage]
         internal TSqlOrderBulkOption CreateOrderBulkOption(SqlKeyword order, SqlPunctuator lpar, Sequence<SqlColumnNameElement, SqlComma> options, SqlPunctuator rpar)

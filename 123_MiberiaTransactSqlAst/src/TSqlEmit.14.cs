@@ -1,13 +1,11 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Sql.Ast.Visitor;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Transact.Sql.Ast
 {
     public partial class TSqlEmit : Emit
     {
-        public static readonly TSqlEmit Instance;
 
 #region WITH PROCEDURE OPTION
 [ExcludeFromCodeCoverage]
@@ -47,7 +45,7 @@ SqlExpr computedColumnExpr,
 Comments comments = default)
 {
 return CreateAsExpressionColumnOption(
-SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
 computedColumnExpr
 );
 }
@@ -115,13 +113,13 @@ Comments comments = default)
 return CreateColumnEncryptedOption(
 TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Encrypted, comments),
 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
-SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments),
+SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
  columnEquals,
  SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments),
  encryptionEquals,
  SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments),
  algorithmEquals,
- SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments)
+ SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
 );
 }
 
@@ -213,11 +211,11 @@ Comments comments = default)
 return CreateColumnMaskedOption(
 TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Masked, comments),
 (@with ?? columnMaskedOptionWithDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty,
-(lpar ?? columnMaskedOptionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments) : Option<SqlPunctuator>.Empty,
+(lpar ?? columnMaskedOptionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
 (function ?? columnMaskedOptionFunctionDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function, comments) : Option<SqlKeyword>.Empty,
 (equal ?? columnMaskedOptionEqualDefaultValue) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments) : Option<SqlOperator>.Empty,
 Option.New<SqlExpr>(maskFunction),
-(rpar ?? columnMaskedOptionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments) : Option<SqlPunctuator>.Empty
+(rpar ?? columnMaskedOptionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty
 );
 }
 
@@ -387,7 +385,7 @@ Comments comments = default)
 // when the result is true. The start or end keyword is built through SqlEmit from the
 // StartEndKeyword value given.
 return CreateGeneratedAsRow(
-SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments),
 SqlEmit.Instance.StartEndKeyword(keyword, comments),
 (hidden ?? generatedAsRowHiddenDefaultValue) ? TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Hidden, comments) : Option<TSqlKeyword>.Empty
@@ -564,9 +562,9 @@ Comments comments = default)
 return CreateIndexOptionValueList(
 indexOption,
 SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments),
-SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments),
+SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 values ?? Sequence<SqlExpr, SqlComma>.Empty,
-SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments)
+SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
 );
 }
 
@@ -778,9 +776,9 @@ return CreateOnlineIndexOption(
 TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Online, comments),
 SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments),
 SqlEmit.Instance.OnOffKeyword(onOff, comments),
-(lpar ?? onlineIndexOptionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments) : Option<SqlPunctuator>.Empty,
+(lpar ?? onlineIndexOptionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
 Option.New<TSqlWaitAtLowPriority>(waitAtLowPriority),
-(rpar ?? onlineIndexOptionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments) : Option<SqlPunctuator>.Empty
+(rpar ?? onlineIndexOptionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty
 );
 }
 #endregion TSqlOnlineIndexOption Builder

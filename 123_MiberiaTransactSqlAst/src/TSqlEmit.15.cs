@@ -7,11 +7,6 @@ namespace Miberia.Transact.Sql.Ast
 {
     public partial class TSqlEmit:Emit
     {
-/// <summary>
-/// Shared instance, used the same way SqlEmit.Instance is used for the ANSI keywords, operators and
-/// punctuators below.
-/// </summary>
-public static readonly TSqlEmit Instance=new TSqlEmit();
 [ExcludeFromCodeCoverage]
 internal TSqlOnlineIndexOption CreateOnlineIndexOption(TSqlKeyword online,SqlOperator equal,SqlOnOffKeyword onOff,Option<SqlPunctuator> lpar,Option<TSqlWaitAtLowPriority> waitAtLowPriority,Option<SqlPunctuator> rpar)
 {
@@ -26,7 +21,7 @@ public TSqlOnPartitions OnPartitions(Sequence<TSqlPartitionsItem,SqlComma> parti
             // The same comments object is passed to every keyword and punctuator built here. A
             // null partition list is replaced by the empty sequence, so the node always holds a
             // sequence and renders an empty pair of parentheses rather than dropping them.
-            return CreateOnPartitions(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On,comments),SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partitions,comments),SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis,comments),partitionsValue == null ? Sequence<TSqlPartitionsItem,SqlComma>.Empty : partitionsValue,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis,comments));
+            return CreateOnPartitions(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On,comments),SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partitions,comments),SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments),partitionsValue == null ? Sequence<TSqlPartitionsItem,SqlComma>.Empty : partitionsValue,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -40,7 +35,7 @@ internal TSqlOnPartitions CreateOnPartitions(SqlKeyword on,SqlKeyword partitions
 public TSqlOnPartitionSchema OnPartitionSchema(SqlName partitionSchemaName,SqlName partitionColumnName,Comments comments=null)
 {
 
-            return CreateOnPartitionSchema(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On,comments),partitionSchemaName,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis,comments),partitionColumnName,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis,comments));
+            return CreateOnPartitionSchema(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On,comments),partitionSchemaName,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments),partitionColumnName,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -139,7 +134,7 @@ public TSqlWithIndexOption WithIndexOption(Sequence<TSqlIndexOption,SqlComma> in
 
             // A null option list becomes the empty sequence, so WITH and both parentheses are
             // still emitted around nothing.
-            return CreateWithIndexOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With,comments),SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis,comments),indexOption == null ? Sequence<TSqlIndexOption,SqlComma>.Empty : indexOption,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis,comments));
+            return CreateWithIndexOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With,comments),SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments),indexOption == null ? Sequence<TSqlIndexOption,SqlComma>.Empty : indexOption,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -218,7 +213,7 @@ public TSqlWithTableOption WithTableOption(Sequence<ISqlCreateTableOption,SqlCom
 
             // As with index options, a null table option list is stored as the empty sequence
             // while WITH and the parentheses stay in place.
-            return CreateWithTableOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With,comments),SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis,comments),tableOption == null ? Sequence<ISqlCreateTableOption,SqlComma>.Empty : tableOption,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis,comments));
+            return CreateWithTableOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With,comments),SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments),tableOption == null ? Sequence<ISqlCreateTableOption,SqlComma>.Empty : tableOption,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -236,7 +231,7 @@ public TSqlTableIndex TableIndex(SqlName indexName,bool? unique=null,TSqlCluster
             // falling back to a per-token default field when the flag is null. The parentheses are
             // not tied to whether the column sequence has items, and a null sequence becomes the
             // empty sequence instead of staying null.
-            return CreateTableIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index,comments),indexName,(unique ?? tableIndexUniqueDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Unique,comments) : Option<SqlKeyword>.Empty,Option.New<TSqlClusteredNonClusteredKeyword>(clusteredNonClustered),(columnstore ?? tableIndexColumnstoreDefaultValue) ? (Option<TSqlKeyword>)Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Columnstore,comments) : Option<TSqlKeyword>.Empty,(lpar ?? tableIndexLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis,comments) : Option<SqlPunctuator>.Empty,tableIndexSequence == null ? Sequence<SqlColumnNameElement,SqlComma>.Empty : tableIndexSequence,(rpar ?? tableIndexRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis,comments) : Option<SqlPunctuator>.Empty,Option.New<TSqlWithIndexOption>(withIndexOption),Option.New<TSqlOnPartitionOrExpr>(value),Option.New<TSqlFileStreamOn>(fileStreamOn));
+            return CreateTableIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index,comments),indexName,(unique ?? tableIndexUniqueDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Unique,comments) : Option<SqlKeyword>.Empty,Option.New<TSqlClusteredNonClusteredKeyword>(clusteredNonClustered),(columnstore ?? tableIndexColumnstoreDefaultValue) ? (Option<TSqlKeyword>)Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Columnstore,comments) : Option<TSqlKeyword>.Empty,(lpar ?? tableIndexLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments) : Option<SqlPunctuator>.Empty,tableIndexSequence == null ? Sequence<SqlColumnNameElement,SqlComma>.Empty : tableIndexSequence,(rpar ?? tableIndexRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments) : Option<SqlPunctuator>.Empty,Option.New<TSqlWithIndexOption>(withIndexOption),Option.New<TSqlOnPartitionOrExpr>(value),Option.New<TSqlFileStreamOn>(fileStreamOn));
 }
 
 [ExcludeFromCodeCoverage]
@@ -297,7 +292,7 @@ public TSqlOffMigrationState OffMigrationState(TSqlOffWithoutDataRecoveryKeyword
 
             // Both parentheses are always emitted around the migration state. Only the keyword
             // sequence before them comes from the caller.
-            return CreateOffMigrationState(off,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis,comments),migrationState,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis,comments));
+            return CreateOffMigrationState(off,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments),migrationState,SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -314,7 +309,7 @@ public TSqlOnTableStretchOptions OnTableStretchOptions(bool? on=null,bool? lpar=
   // token while passing nothing defers to that field. The ON keyword, the left parenthesis and the
   // right parenthesis are decided separately, so a caller can produce a clause with one
   // parenthesis and not the other.
-  return CreateOnTableStretchOptions((on ?? onTableStretchOptionsOnDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On,comments) : Option<SqlKeyword>.Empty,(lpar ?? onTableStretchOptionsLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis,comments) : Option<SqlPunctuator>.Empty,tableStretchOptions == null ? Sequence<TSqlTableStretchOptions,SqlComma>.Empty : tableStretchOptions,(rpar ?? onTableStretchOptionsRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis,comments) : Option<SqlPunctuator>.Empty);
+  return CreateOnTableStretchOptions((on ?? onTableStretchOptionsOnDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On,comments) : Option<SqlKeyword>.Empty,(lpar ?? onTableStretchOptionsLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments) : Option<SqlPunctuator>.Empty,tableStretchOptions == null ? Sequence<TSqlTableStretchOptions,SqlComma>.Empty : tableStretchOptions,(rpar ?? onTableStretchOptionsRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments) : Option<SqlPunctuator>.Empty);
 }
 
 [ExcludeFromCodeCoverage]

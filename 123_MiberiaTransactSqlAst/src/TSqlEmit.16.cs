@@ -6,11 +6,6 @@ namespace Miberia.Transact.Sql.Ast
 {
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// Shared instance that the factory methods below use to build their keyword tokens,
-        /// instead of calling through this.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new TSqlEmit();
 
         [ExcludeFromCodeCoverage]
         public TSqlTableOptionClusteredIndex TableOptionClusteredIndex(bool? columnstore = null, bool? order = null, bool? lpar = null, Sequence<SqlColumnNameElement, SqlComma>? tableIndexSequence = null, bool? rpar = null, Comments comments = default)
@@ -19,7 +14,7 @@ namespace Miberia.Transact.Sql.Ast
             // CLUSTERED, COLUMNSTORE, INDEX, ORDER and both parentheses at once. Each bool? flag
             // left null falls back to its DefaultValue field. When the result is false, an empty
             // Option goes in and that token is left out of the node.
-            return CreateTableOptionClusteredIndex(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Clustered, comments), (columnstore ?? tableOptionClusteredIndexColumnstoreDefaultValue) ? TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Columnstore, comments) : Option<TSqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments), (order ?? tableOptionClusteredIndexOrderDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Order, comments) : Option<SqlKeyword>.Empty, (lpar ?? tableOptionClusteredIndexLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments) : Option<SqlPunctuator>.Empty, tableIndexSequence ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, (rpar ?? tableOptionClusteredIndexRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments) : Option<SqlPunctuator>.Empty);
+            return CreateTableOptionClusteredIndex(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Clustered, comments), (columnstore ?? tableOptionClusteredIndexColumnstoreDefaultValue) ? TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Columnstore, comments) : Option<TSqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments), (order ?? tableOptionClusteredIndexOrderDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Order, comments) : Option<SqlKeyword>.Empty, (lpar ?? tableOptionClusteredIndexLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, tableIndexSequence ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, (rpar ?? tableOptionClusteredIndexRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -61,7 +56,7 @@ namespace Miberia.Transact.Sql.Ast
             // value = HASH with lpar and rpar true and one name gives DISTRIBUTION = HASH ( col ).
             // Leaving all three unset keeps only DISTRIBUTION = value, as far as the DefaultValue
             // fields allow.
-            return CreateTableOptionDistribution(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Distribution, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), value, (lpar ?? tableOptionDistributionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments) : Option<SqlPunctuator>.Empty, distributionColumnName ?? Sequence<SqlName, SqlComma>.Empty, (rpar ?? tableOptionDistributionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments) : Option<SqlPunctuator>.Empty);
+            return CreateTableOptionDistribution(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Distribution, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), value, (lpar ?? tableOptionDistributionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, distributionColumnName ?? Sequence<SqlName, SqlComma>.Empty, (rpar ?? tableOptionDistributionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -118,7 +113,7 @@ namespace Miberia.Transact.Sql.Ast
             // rpar, rpar2, matching PARTITION ( col RANGE [LEFT|RIGHT] FOR VALUES ( ... ) ). With
             // no boundaryValue, the empty sequence still keeps both inner parentheses, giving FOR
             // VALUES ( ).
-            return CreateTableOptionPartition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), partitionColumnName, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments), Option.New(leftRight), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), boundaryValue ?? Sequence<SqlExpr, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateTableOptionPartition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), partitionColumnName, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments), Option.New(leftRight), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), boundaryValue ?? Sequence<SqlExpr, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -175,7 +170,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Always AS FILETABLE, with the two keywords coming from the ANSI and T-SQL keyword
             // sets respectively.
-            return CreateAsFileTable(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Filetable, comments));
+            return CreateAsFileTable(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Filetable, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -189,7 +184,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Every token of PERIOD FOR SYSTEM_TIME ( start , end ) is required. Only the two
             // column names come from the caller, and they are stored in the order given.
-            return CreatePeriodSystemTime(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Period, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.System_Time, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), systemStartTimeColumn, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), systemEndTimeColumn, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreatePeriodSystemTime(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Period, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SystemTime, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), systemStartTimeColumn, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), systemEndTimeColumn, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -203,7 +198,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Element and constraint lists are kept as two separate sequences inside a single pair
             // of parentheses. Either one may be empty, and with both null the result is ( ).
-            return CreateTableElementList(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), tableElements ?? Sequence<ISqlTableElement, SqlComma>.Empty, tableConstraints ?? Sequence<ISqlTableElement, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return CreateTableElementList(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), tableElements ?? Sequence<ISqlTableElement, SqlComma>.Empty, tableConstraints ?? Sequence<ISqlTableElement, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -217,7 +212,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Every optional part that is null becomes an empty Option. The parentheses come from
             // flags and their DefaultValue fields, independent of whether columnList is empty.
-            return CreateUniqueConstraintDefinition(unique, Option.New(keyword), (lpar ?? uniqueConstraintDefinitionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments) : Option<SqlPunctuator>.Empty, columnList ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, Option.New(overlapsSpecification), (rpar ?? uniqueConstraintDefinitionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments) : Option<SqlPunctuator>.Empty, Option.New(uniqueColumnConstraintWith), Option.New(onPartitionOrExpr));
+            return CreateUniqueConstraintDefinition(unique, Option.New(keyword), (lpar ?? uniqueConstraintDefinitionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, columnList ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, Option.New(overlapsSpecification), (rpar ?? uniqueConstraintDefinitionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, Option.New(uniqueColumnConstraintWith), Option.New(onPartitionOrExpr));
         }
 
         [ExcludeFromCodeCoverage]
@@ -232,7 +227,7 @@ namespace Miberia.Transact.Sql.Ast
             // HASH and NONCLUSTERED are always inserted, so this form cannot produce a clustered
             // unique index. WITH is always emitted before the bucket clause, which is why that
             // clause is required.
-            return CreateUniqueIndexConstraintDefinition(unique, TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Hash, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Nonclustered, comments), (lpar ?? uniqueIndexConstraintDefinitionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments) : Option<SqlPunctuator>.Empty, columnList ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, Option.New(overlapsSpecification), (rpar ?? uniqueIndexConstraintDefinitionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments) : Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), bucketClause);
+            return CreateUniqueIndexConstraintDefinition(unique, TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Hash, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Nonclustered, comments), (lpar ?? uniqueIndexConstraintDefinitionLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, columnList ?? Sequence<SqlColumnNameElement, SqlComma>.Empty, Option.New(overlapsSpecification), (rpar ?? uniqueIndexConstraintDefinitionRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), bucketClause);
         }
 
         [ExcludeFromCodeCoverage]

@@ -6,11 +6,6 @@ namespace Miberia.Transact.Sql.Ast
 	public partial class TSqlEmit : Emit
 
 	{
-		/// <summary>
-		/// This is the shared emitter instance. The calls to Instance.Keyword in this class resolve
-		/// to T-SQL-specific keywords, while calls through SqlEmit.Instance produce ANSI keywords.
-		/// </summary>
-		public static readonly TSqlEmit Instance = new TSqlEmit();
 		[ExcludeFromCodeCoverage]
 		internal TSqlAllowEncryptedValue CreateAllowEncryptedValue(TSqlKeyword allow_Encrypted_Value_Modifications, Miberia.AnsiSql.AST.SqlOperator equals, Miberia.AnsiSql.AST.SqlOnOffKeyword onOrOff)
 		{
@@ -40,7 +35,7 @@ var user = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Key
 		{
 // DEFAULT_LANGUAGE comes from this class's own keyword table, while the equals operator comes from
 // the ANSI emitter. Mixing the two emitters is why the parameter types differ.
-var default_Language = Instance.Keyword( Keyword.Default_Language
+var default_Language = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Default_Language
 				,comments);
 var equals = Miberia.AnsiSql.AST.SqlEmit.Instance.Operator( Miberia.AnsiSql.AST.Operator.Equals
 				,comments);
@@ -54,7 +49,7 @@ var equals = Miberia.AnsiSql.AST.SqlEmit.Instance.Operator( Miberia.AnsiSql.AST.
 		[ExcludeFromCodeCoverage]
 		public TSqlDefaultSchemaName DefaultSchemaName(Miberia.AnsiSql.AST.SqlName schemaName, Comments comments = default(Comments))
 		{
-var default_Schema = Instance.Keyword( Keyword.Default_Schema
+var default_Schema = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Default_Schema
 				,comments);
 var equals = Miberia.AnsiSql.AST.SqlEmit.Instance.Operator( Miberia.AnsiSql.AST.Operator.Equals
 				,comments);
@@ -72,7 +67,7 @@ var equals = Miberia.AnsiSql.AST.SqlEmit.Instance.Operator( Miberia.AnsiSql.AST.
 // caller's FOR or FROM keyword first.
 var external = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyword.External
 				,comments);
-var provider = Instance.Keyword( Keyword.Provider
+var provider = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Provider
 				,comments);
 			return CreateExternalProvider(forOrFrom,external,provider);
 		}
@@ -86,7 +81,7 @@ var provider = Instance.Keyword( Keyword.Provider
 		{
 // The FOR or FROM keyword is supplied by the caller, not built here. Only LOGIN is created in this
 // method.
-var login = Instance.Keyword( Keyword.Login
+var login = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Login
 				,comments);
 			return CreateForOrFromLogin(forOrFrom,login,loginName);
 		}
@@ -114,7 +109,7 @@ var with = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Key
 		{
 var without = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyword.Without
 				,comments);
-var login = Instance.Keyword( Keyword.Login
+var login = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Login
 				,comments);
 			return CreateWithoutLogin(without,login);
 		}
@@ -179,11 +174,11 @@ var xml = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyw
 				,comments);
 var schema = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyword.Schema
 				,comments);
-var collection = Instance.Keyword( Keyword.Collection
+var collection = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Collection
 				,comments);
 // The local is named aas because "as" is a C# keyword. It becomes the AS token placed between the
 // collection name and the schema content.
-var aas = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyword.As
+var aas = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyword.Aas
 				,comments);
 			// Token order is CREATE XML SCHEMA COLLECTION name AS content, matching the
 			// constructor argument order.
@@ -203,11 +198,11 @@ var aas = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyw
 			// true still emits KEYSET.
 			var tmpStatic = @static ?? cursorDynamismStaticDefaultValue ? Option.New(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Static
 				,comments)) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty;
-			var tmpKeyset = keyset ?? cursorDynamismKeysetDefaultValue ? Option.New(Instance.Keyword(Keyword.Keyset
+			var tmpKeyset = keyset ?? cursorDynamismKeysetDefaultValue ? Option.New(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Keyset
 				,comments)) : Option<TSqlKeyword>.Empty;
 			var tmpDynamic = @dynamic ?? cursorDynamismDynamicDefaultValue ? Option.New(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Dynamic
 				,comments)) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty;
-			var tmpFast_Forward = fast_Forward ?? cursorDynamismFast_ForwardDefaultValue ? Option.New(Instance.Keyword(Keyword.Fast_Forward
+			var tmpFast_Forward = fast_Forward ?? cursorDynamismFast_ForwardDefaultValue ? Option.New(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Fast_Forward
 				,comments)) : Option<TSqlKeyword>.Empty;
 			return CreateCursorDynamism(tmpStatic,tmpKeyset,tmpDynamic,tmpFast_Forward);	
 		}
@@ -230,7 +225,7 @@ var aas = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyw
 		{
 			// FORWARD_ONLY and SCROLL are decided independently here. Setting both to true
 			// produces both keywords, and nothing in this method rejects that.
-			var tmpForward_Only = forward_Only ?? cursorForwardScrollForward_OnlyDefaultValue ? Option.New(Instance.Keyword(Keyword.Forward_Only
+			var tmpForward_Only = forward_Only ?? cursorForwardScrollForward_OnlyDefaultValue ? Option.New(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Forward_Only
 				,comments)) : Option<TSqlKeyword>.Empty;
 			var tmpScroll = scroll ?? cursorForwardScrollScrollDefaultValue ? Option.New(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Scroll
 				,comments)) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty;
@@ -275,7 +270,7 @@ var local = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Ke
 		[ExcludeFromCodeCoverage]
 		public TSqlCursorOptimistic CursorOptimistic(Comments comments = default(Comments))
 		{
-var optimistic = Instance.Keyword( Keyword.Optimistic
+var optimistic = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Optimistic
 				,comments);
 			return CreateCursorOptimistic(optimistic);	
 		}
@@ -287,7 +282,7 @@ var optimistic = Instance.Keyword( Keyword.Optimistic
 		[ExcludeFromCodeCoverage]
 		public TSqlCursorReadOnly CursorReadOnly(Comments comments = default(Comments))
 		{
-var read_Only = Instance.Keyword( Keyword.Read_Only
+var read_Only = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Read_Only
 				,comments);
 			return CreateCursorReadOnly(read_Only);	
 		}
@@ -299,7 +294,7 @@ var read_Only = Instance.Keyword( Keyword.Read_Only
 		[ExcludeFromCodeCoverage]
 		public TSqlCursorScroll CursorScroll(Comments comments = default(Comments))
 		{
-var scroll_Locks = Instance.Keyword( Keyword.Scroll_Locks
+var scroll_Locks = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Scroll_Locks
 				,comments);
 			return CreateCursorScroll(scroll_Locks);	
 		}
@@ -315,7 +310,7 @@ var set = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyw
 				,comments);
 // This uses Operator.equal (lower case). That member is distinct from the Operator.Equals used by
 // DEFAULT_LANGUAGE and DEFAULT_SCHEMA.
-var equal = Miberia.AnsiSql.AST.SqlEmit.Instance.Operator( Miberia.AnsiSql.AST.Operator.equal
+var equal = Miberia.AnsiSql.AST.SqlEmit.Instance.Operator( Miberia.AnsiSql.AST.Operator.Equal
 				,comments);
 var @for = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Keyword.For
 				,comments);
@@ -396,7 +391,7 @@ var open = Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword( Miberia.AnsiSql.AST.Key
 		[ExcludeFromCodeCoverage]
 		public TSqlDbccStatement DbccStatement(Miberia.AnsiSql.AST.SqlExprName commandName, Miberia.AnsiSql.AST.SqlArgumentList commandArgumentList = null, TSqlDbccWithClause withClause = null, Comments comments = default(Comments))
 		{
-var dbcc = Instance.Keyword( Keyword.Dbcc
+var dbcc = Instance.Keyword( Miberia.Transact.Sql.Ast.Keyword.Dbcc
 				,comments);
 			// The argument list and WITH clause are both optional and wrapped in options. Only
 			// DBCC and the command name are always present.

@@ -10,16 +10,11 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// Shared instance used by the factories below for T-SQL specific keywords, in the same way
-        /// SqlEmit.Instance supplies the ANSI keywords and punctuators.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new TSqlEmit();
         [ExcludeFromCodeCoverage]
         public TSqlDbccWithClause DbccWithClause(Sequence<SqlName,SqlComma> withElements = null, Comments comments = default(Comments))
         {
             // A null withElements becomes the empty sequence, so the node never holds a null list.
-            return CreateDbccWithClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments), withElements == null ? Sequence<SqlName,SqlComma>.Empty : withElements);
+            return CreateDbccWithClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), withElements == null ? Sequence<SqlName,SqlComma>.Empty : withElements);
         }
         
         /// <summary>
@@ -40,7 +35,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The same comments value is given to DROP and ASSEMBLY, so it is attached to both
             // keyword tokens.
-            return CreateDropAssembly(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Assembly, comments), Option.New(ifExists), assemblyNames == null ? Sequence<SqlName,SqlComma>.Empty : assemblyNames, Option.New(withNoDependents));
+            return CreateDropAssembly(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Assembly, comments), Option.New(ifExists), assemblyNames == null ? Sequence<SqlName,SqlComma>.Empty : assemblyNames, Option.New(withNoDependents));
         }
         
         /// <summary>
@@ -56,7 +51,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlDropDatabase DropDatabase(SqlIfNotExists ifExists = null, Sequence<SqlName,SqlComma> databaseNames = null, Comments comments = default(Comments))
         {
             // A null databaseNames becomes the empty sequence rather than null.
-            return CreateDropDatabase(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATABASE, comments), Option.New(ifExists), databaseNames == null ? Sequence<SqlName,SqlComma>.Empty : databaseNames);
+            return CreateDropDatabase(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Database, comments), Option.New(ifExists), databaseNames == null ? Sequence<SqlName,SqlComma>.Empty : databaseNames);
         }
         
         /// <summary>
@@ -73,7 +68,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Index targets use IndexOnObject items, not plain names, so each can carry its own ON
             // object and options.
-            return CreateDropIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INDEX, comments), Option.New(ifExists), indexNames == null ? Sequence<SqlIndexOnObject,SqlComma>.Empty : indexNames);
+            return CreateDropIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments), Option.New(ifExists), indexNames == null ? Sequence<SqlIndexOnObject,SqlComma>.Empty : indexNames);
         }
         
         /// <summary>
@@ -90,7 +85,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // PROCEDURE or PROC comes from the caller, so the short and long forms keep their
             // written spelling.
-            return CreateDropProcedureStart(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), procedureOrProc);
+            return CreateDropProcedureStart(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), procedureOrProc);
         }
         
         /// <summary>
@@ -106,7 +101,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlDropRoute DropRoute(SqlName routeName, Comments comments = default(Comments))
         {
             // DROP ROUTE has no IF EXISTS slot here; routeName is required.
-            return CreateDropRoute(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Route, comments), routeName);
+            return CreateDropRoute(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Route, comments), routeName);
         }
         
         /// <summary>
@@ -123,7 +118,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The constructor takes IF EXISTS before the synonym name, though the public parameter
             // order puts the name first.
-            return CreateDropSynonym(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SYNONYM, comments), Option.New(ifExists), synonymName);
+            return CreateDropSynonym(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Synonym, comments), Option.New(ifExists), synonymName);
         }
         
         /// <summary>
@@ -139,7 +134,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlDropTrigger DropTrigger(SqlIfNotExists ifExists = null, Sequence<SqlName,SqlComma> triggerNames = null, Comments comments = default(Comments))
         {
             // A null triggerNames becomes the empty sequence.
-            return CreateDropTrigger(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TRIGGER, comments), Option.New(ifExists), triggerNames == null ? Sequence<SqlName,SqlComma>.Empty : triggerNames);
+            return CreateDropTrigger(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Trigger, comments), Option.New(ifExists), triggerNames == null ? Sequence<SqlName,SqlComma>.Empty : triggerNames);
         }
         
         /// <summary>
@@ -156,7 +151,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The constructor takes IF EXISTS before the type name, though the public parameter
             // order puts the name first.
-            return CreateDropType(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TYPE, comments), Option.New(ifExists), typeName);
+            return CreateDropType(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments), Option.New(ifExists), typeName);
         }
         
         /// <summary>
@@ -173,7 +168,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null on uses indexOnObjectOnDefaultValue. ON is added independently of objectName,
             // so on true with a null objectName gives ON with no object after it.
-            return CreateIndexOnObject(indexName, (on == null ? indexOnObjectOnDefaultValue : ((bool)on)) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments) : Option<SqlKeyword>.Empty, Option.New(objectName), Option.New(withIndexOption));
+            return CreateIndexOnObject(indexName, (on == null ? indexOnObjectOnDefaultValue : ((bool)on)) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments) : Option<SqlKeyword>.Empty, Option.New(objectName), Option.New(withIndexOption));
         }
         
         /// <summary>
@@ -206,7 +201,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlCookieInto CookieInto(SqlExpr varbinaryVariable, Comments comments = default(Comments))
         {
             // WITH, COOKIE and INTO are always created together, each with the same comments.
-            return CreateCookieInto(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Cookie, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INTO, comments), varbinaryVariable);
+            return CreateCookieInto(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Cookie, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Into, comments), varbinaryVariable);
         }
         
         /// <summary>
@@ -223,7 +218,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // contextSpecification is either a full specification or a bare expression; AS is
             // always added before it.
-            return CreateExecuteAsBody(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AS, comments), contextSpecification, executeOptions == null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
+            return CreateExecuteAsBody(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), contextSpecification, executeOptions == null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
         }
         
         /// <summary>
@@ -240,7 +235,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The parentheses and AT are always created even when argument is null, so an empty
             // argument list still prints "() AT server".
-            return CreateExecuteAtBody(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments), argument == null ? Sequence<TSqlExecuteArg>.Empty : argument, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AT, comments), serverName, executeOptions == null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
+            return CreateExecuteAtBody(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), argument == null ? Sequence<TSqlExecuteArg>.Empty : argument, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.At, comments), serverName, executeOptions == null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
         }
         
         /// <summary>
@@ -258,7 +253,7 @@ namespace Miberia.Transact.Sql.Ast
             // When assign is null, executeBodyAssignDefaultValue decides whether the '=' operator
             // is created. Passing a return status name with assign false yields a name with no '='
             // before the module name.
-            return CreateExecuteBody(Option.New(returnStatusName), (assign == null ? executeBodyAssignDefaultValue : ((bool)assign)) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.ASSIGN, comments) : Option<SqlOperator>.Empty, moduleName, parameters == null ? Sequence<TSqlExecuteArg>.Empty : parameters, Option.New(withClause), executeOptions == null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
+            return CreateExecuteBody(Option.New(returnStatusName), (assign == null ? executeBodyAssignDefaultValue : ((bool)assign)) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments) : Option<SqlOperator>.Empty, moduleName, parameters == null ? Sequence<TSqlExecuteArg>.Empty : parameters, Option.New(withClause), executeOptions == null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
         }
         
         /// <summary>
@@ -277,7 +272,7 @@ namespace Miberia.Transact.Sql.Ast
             // source order: optional return status and '=', keyword, '(', provider, ',', init
             // string, ')', '.', procedure name, then arguments and options. Reordering these
             // arguments changes the text the node prints.
-            return CreateExecuteOpenDataSourceBody(Option.New(returnStatusName), (assign == null ? executeOpenDataSourceBodyAssignDefaultValue : ((bool)assign)) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.ASSIGN, comments) : Option<SqlOperator>.Empty, Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Opendatasource, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments), providerName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.COMMA, comments), initString, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.DOT, comments), procedureName, parameters == null ? Sequence<TSqlExecuteArg>.Empty : parameters, executeOptions == null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
+            return CreateExecuteOpenDataSourceBody(Option.New(returnStatusName), (assign == null ? executeOpenDataSourceBodyAssignDefaultValue : ((bool)assign)) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments) : Option<SqlOperator>.Empty, Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Opendatasource, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), providerName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), initString, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments), procedureName, parameters == null ? Sequence<TSqlExecuteArg>.Empty : parameters, executeOptions == null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
         }
         
         /// <summary>
@@ -296,7 +291,7 @@ namespace Miberia.Transact.Sql.Ast
             // flags; null falls back to the executeProcedureArg*DefaultValue fields. The comma
             // belongs to this argument, so the caller must set it false on the last argument or
             // the list prints a dangling comma.
-            return CreateExecuteProcedureArg(Option.New(name), (assign == null ? executeProcedureArgAssignDefaultValue : ((bool)assign)) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.ASSIGN, comments) : Option<SqlOperator>.Empty, value, Option.New(output), (comma == null ? executeProcedureArgCommaDefaultValue : ((bool)comma)) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.COMMA, comments) : Option<SqlPunctuator>.Empty);
+            return CreateExecuteProcedureArg(Option.New(name), (assign == null ? executeProcedureArgAssignDefaultValue : ((bool)assign)) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments) : Option<SqlOperator>.Empty, value, Option.New(output), (comma == null ? executeProcedureArgCommaDefaultValue : ((bool)comma)) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty);
         }
         
         /// <summary>
@@ -330,7 +325,7 @@ namespace Miberia.Transact.Sql.Ast
             // RESULT and SETS are always emitted, while each parenthesis is controlled separately,
             // with null using its default field. Setting lpar and rpar differently produces
             // unbalanced parentheses, so they should agree.
-            return CreateExecuteResultSetOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.RESULT, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SETS, comments), (lpar == null ? executeResultSetOptionLparDefaultValue : ((bool)lpar)) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments) : Option<SqlPunctuator>.Empty, resultSetsItems == null ? Sequence<TSqlResultSetsDefinitionItem,SqlComma>.Empty : resultSetsItems, (rpar == null ? executeResultSetOptionRparDefaultValue : ((bool)rpar)) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments) : Option<SqlPunctuator>.Empty);
+            return CreateExecuteResultSetOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Result, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sets, comments), (lpar == null ? executeResultSetOptionLparDefaultValue : ((bool)lpar)) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, resultSetsItems == null ? Sequence<TSqlResultSetsDefinitionItem,SqlComma>.Empty : resultSetsItems, (rpar == null ? executeResultSetOptionRparDefaultValue : ((bool)rpar)) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
         }
         
         /// <summary>

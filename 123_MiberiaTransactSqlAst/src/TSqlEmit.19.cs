@@ -7,11 +7,6 @@ namespace Miberia.Transact.Sql.Ast
 {
     public partial class TSqlEmit : Zenletia.Common.AST.Emit
     {
-        /// <summary>
-        /// Shared instance used for the T-SQL-specific keywords (Revert, Undefined, Property),
-        /// while ANSI keywords and punctuation come from SqlEmit.Instance.
-        /// </summary>
-        public static readonly TSqlEmit Instance;
 
 
         /// <summary>
@@ -28,7 +23,7 @@ namespace Miberia.Transact.Sql.Ast
             // also set is not checked, so assign true with no name still yields "=".
             return CreateExecuteSpExecSqlBody(Option.New<SqlName>(returnStatusName), 
                     (assign is null ? this.executeSpExecSqlBodyAssignDefaultValue : assign.Value)
-                     ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.Equal, comments) : Option<SqlOperator>.Empty, 
+                     ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments) : Option<SqlOperator>.Empty, 
                     moduleName, 
                     parameters is null ? Sequence<TSqlExecuteArg>.Empty : parameters, 
                     Option.New<TSqlWithExecuteClause>(withClause), 
@@ -51,11 +46,11 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Parentheses and the optional AS keyword all receive the same comments object.
             // Passing comments here therefore repeats them on each token.
-            return CreateExecuteStringBody(SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), 
+            return CreateExecuteStringBody(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
                     argument is null ? Sequence<TSqlExecuteArg>.Empty : argument, 
-                    SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), 
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), 
                     (aas is null ? this.executeStringBodyAasDefaultValue : aas.Value)
-                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, 
+                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, 
                     Option.New<TSqlKeywordEqualsExpr>(loginOrUser), 
                     executeOptions is null ? Sequence<SqlExecuteBodyOption>.Empty : executeOptions);
         }
@@ -73,7 +68,7 @@ namespace Miberia.Transact.Sql.Ast
             // moduleNameSemicolonDefaultValue. A null number becomes an empty option through
             // Option.New.
             return CreateModuleName(name, (semicolon is null ? this.moduleNameSemicolonDefaultValue : semicolon.Value)
-                     ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty, 
+                     ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty, 
                     Option.New<SqlLiteralExpr>(number));
         }
 
@@ -88,7 +83,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // All three keywords are always present and share one comments value. WITH and NO come
             // from the ANSI emitter, REVERT from this dialect's emitter.
-            return CreateNoRevert(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments), Instance.Keyword(Keyword.Revert, comments));
+            return CreateNoRevert(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Revert, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -104,10 +99,10 @@ namespace Miberia.Transact.Sql.Ast
             // per-type default field, so each variant's default can differ. An empty column
             // sequence still emits both parentheses.
             return CreateResultSetsDefinitionColumn((aas is null ? this.resultSetsDefinitionColumnAasDefaultValue : aas.Value)
-                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, 
-                    SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), 
+                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, 
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
                     column is null ? Sequence<SqlColumnDefinition, SqlComma>.Empty : column, 
-                    SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -120,7 +115,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlResultSetsDefinitionForXml ResultSetsDefinitionForXml(bool? aas = default, Comments comments = default)
         {
             return CreateResultSetsDefinitionForXml((aas is null ? this.resultSetsDefinitionForXmlAasDefaultValue : aas.Value)
-                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, 
+                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, 
                     SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), 
                     SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Xml, comments));
         }
@@ -135,7 +130,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlResultSetsDefinitionObject ResultSetsDefinitionObject(SqlName name, bool? aas = default, Comments comments = default)
         {
             return CreateResultSetsDefinitionObject((aas is null ? this.resultSetsDefinitionObjectAasDefaultValue : aas.Value)
-                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, 
+                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, 
                     SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Object, comments), 
                     name);
         }
@@ -150,7 +145,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlResultSetsDefinitionType ResultSetsDefinitionType(SqlName name, bool? aas = default, Comments comments = default)
         {
             return CreateResultSetsDefinitionType((aas is null ? this.resultSetsDefinitionTypeAasDefaultValue : aas.Value)
-                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, 
+                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, 
                     SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments), 
                     name);
         }
@@ -165,7 +160,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlResultSetsNone ResultSetsNone(bool? aas = default, Comments comments = default)
         {
             return CreateResultSetsNone((aas is null ? this.resultSetsNoneAasDefaultValue : aas.Value)
-                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, 
+                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, 
                     SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.None, comments));
         }
 
@@ -181,8 +176,8 @@ namespace Miberia.Transact.Sql.Ast
             // UNDEFINED is a T-SQL keyword, so it comes from Instance rather than
             // SqlEmit.Instance.
             return CreateResultSetsUndefined((aas is null ? this.resultSetsUndefinedAasDefaultValue : aas.Value)
-                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, 
-                    Instance.Keyword(Keyword.Undefined, comments));
+                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, 
+                    Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Undefined, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -222,7 +217,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Punctuator.Pointer is taken as the token for the all-columns form; no other token is
             // produced.
-            return CreateContainsAllColumns(SqlEmit.Instance.Punctuator(Punctuator.Pointer, comments));
+            return CreateContainsAllColumns(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Pointer, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -247,7 +242,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlContainsColumnList ContainsColumnList(Sequence<SqlName, SqlComma> columns = null, Comments comments = default)
         {
             // A null columns argument gives an empty list, but both parentheses are still created.
-            return CreateContainsColumnList(SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), columns is null ? Sequence<SqlName, SqlComma>.Empty : columns, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            return CreateContainsColumnList(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columns is null ? Sequence<SqlName, SqlComma>.Empty : columns, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -262,7 +257,7 @@ namespace Miberia.Transact.Sql.Ast
             // The comma that separates LANGUAGE from the preceding search condition is owned by
             // this node. ContainsPredicate adds only its own comma between the column spec and the
             // condition.
-            return CreateContainsLanguage(SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Language, comments), term);
+            return CreateContainsLanguage(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Language, comments), term);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -277,7 +272,7 @@ namespace Miberia.Transact.Sql.Ast
             // Tokens are passed in source order: CONTAINS, "(", columns, ",", condition, optional
             // language, ")". A null language becomes an empty option, so no LANGUAGE clause is
             // emitted.
-            return CreateContainsPredicate(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Contains, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), columns, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), searchCondition, Option.New<TSqlContainsLanguage>(language), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            return CreateContainsPredicate(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Contains, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columns, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), searchCondition, Option.New<TSqlContainsLanguage>(language), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -291,7 +286,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // PROPERTY is a T-SQL keyword taken from Instance; the parentheses and comma come from
             // the ANSI emitter.
-            return CreateContainsProperty(Instance.Keyword(Keyword.Property, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), column, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), propertyName, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            return CreateContainsProperty(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Property, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), column, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), propertyName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -304,7 +299,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlDotSingleNameExpr DotSingleNameExpr(SqlIdent name, Comments comments = default)
         {
             // The dot operator is created here, so callers supply only the identifier.
-            return CreateDotSingleNameExpr(SqlEmit.Instance.Operator(Operator.Dot, comments), name);
+            return CreateDotSingleNameExpr(SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments), name);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -318,7 +313,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Alias comes first and the equals operator sits between alias and expression. This is
             // the "alias = expr" form, not "expr AS alias".
-            return CreateExprAlias(alias, SqlEmit.Instance.Operator(Operator.Eq, comments), expr);
+            return CreateExprAlias(alias, SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), expr);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -373,7 +368,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The DML statement is always wrapped in parentheses created here, and both share the
             // comments value.
-            return CreateDmlTableFactorSource(SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), dml, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            return CreateDmlTableFactorSource(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), dml, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -388,7 +383,7 @@ namespace Miberia.Transact.Sql.Ast
             // sampleMethod null gives an empty method slot, so the clause carries no BERNOULLI or
             // SYSTEM keyword. Unit and REPEATABLE come through Option.New, so their nulls also
             // become empty options. TABLESAMPLE and both parentheses are always produced.
-            return CreateTableSampleClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TableSample, comments), sampleMethod is null ? Option<SqlBernoulliSystemKeyword>.Empty : (Option<SqlBernoulliSystemKeyword>)SqlEmit.Instance.BernoulliSystemKeyword(sampleMethod.Value, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), sampleNumber, Option.New<TSqlPercentRowsKeyword>(unit), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), Option.New<SqlRepeatableClause>(repeatableClause));
+            return CreateTableSampleClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Tablesample, comments), sampleMethod is null ? Option<SqlBernoulliSystemKeyword>.Empty : (Option<SqlBernoulliSystemKeyword>)SqlEmit.Instance.BernoulliSystemKeyword(sampleMethod.Value, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), sampleNumber, Option.New<TSqlPercentRowsKeyword>(unit), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New<SqlRepeatableClause>(repeatableClause));
         }
 
     }

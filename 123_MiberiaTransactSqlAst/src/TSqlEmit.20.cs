@@ -9,11 +9,6 @@ namespace Miberia.Transact.Sql.Ast;
 
 public partial class TSqlEmit : Zenletia.Common.AST.Emit
 {
-    /// <summary>
-    /// Shared instance used by the factory methods below to build dialect keywords; ANSI keywords
-    /// and punctuation come from the ANSI emitter's shared instance.
-    /// </summary>
-    public static readonly TSqlEmit Instance = new TSqlEmit();
 
     [ExcludeFromCodeCoverage]
     internal TSqlTableSampleClause CreateTableSampleClause(
@@ -111,7 +106,7 @@ public partial class TSqlEmit : Zenletia.Common.AST.Emit
                 : Option<SqlKeyword>.Empty,
             (doubleColon ?? objectNamePrivilegesDoubleColonDefaultValue)
                 ? (Option<SqlOperator>)
-                    SqlEmit.Instance.Operator(Operator.DoubleColon, comments)
+                    SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.DoubleColon, comments)
                 : Option<SqlOperator>.Empty,
             objectName
         );
@@ -256,7 +251,7 @@ public partial class TSqlEmit : Zenletia.Common.AST.Emit
         return CreateIndexHint(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments),
             (equal ?? indexHintEqualDefaultValue)
-                ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.Equal, comments)
+                ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments)
                 : Option<SqlOperator>.Empty,
             expr
         );
@@ -318,7 +313,7 @@ public partial class TSqlEmit : Zenletia.Common.AST.Emit
         return CreateNoExpandValue(
             (comma ?? noExpandValueCommaDefaultValue)
                 ? (Option<SqlPunctuator>)
-                    SqlEmit.Instance.Punctuator(Punctuator.Comma, comments)
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments)
                 : Option<SqlPunctuator>.Empty,
             indexHint
         );
@@ -417,9 +412,9 @@ public partial class TSqlEmit : Zenletia.Common.AST.Emit
         // The parentheses are always emitted, even for an empty list; a null item list becomes an
         // empty sequence, which yields a pair of empty parentheses.
         return CreateOptimizeForVariable(
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             variableItem == null ? Sequence<TSqlOptimizeForVariableItem, SqlComma>.Empty : variableItem,
-            SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
         );
     }
 
@@ -446,7 +441,7 @@ public partial class TSqlEmit : Zenletia.Common.AST.Emit
         return CreateOptimizeForVariableItem(
             variable,
             (equal ?? optimizeForVariableItemEqualDefaultValue)
-                ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.Equal, comments)
+                ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments)
                 : Option<SqlOperator>.Empty,
             value
         );
@@ -476,16 +471,16 @@ public partial class TSqlEmit : Zenletia.Common.AST.Emit
         return CreateTableQueryHint(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments),
             Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Hint, comments),
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             exposedObjectName,
             (comma ?? tableQueryHintCommaDefaultValue)
                 ? (Option<SqlPunctuator>)
-                    SqlEmit.Instance.Punctuator(Punctuator.Comma, comments)
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments)
                 : Option<SqlPunctuator>.Empty,
             tableHintSequence == null
                 ? Sequence<TSqlTableHint, SqlComma>.Empty
                 : tableHintSequence,
-            SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
         );
     }
 

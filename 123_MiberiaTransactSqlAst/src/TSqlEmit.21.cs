@@ -10,11 +10,6 @@ namespace Miberia.Transact.Sql.Ast
 {
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// This is the shared instance that the factory methods use when they build dialect
-        /// keywords and operators, and that the default RECEIVE body is built through.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new TSqlEmit();
 
         /// <summary>
         /// Create TSqlWithRestoreOption
@@ -104,7 +99,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // CERTIFICATE is a dialect keyword, so it comes from this class's own instance rather
             // than the ANSI factory. The password clause is optional and is absent when null.
-            return CreateCertificateDecryptionMechanism(certificate: Instance.Keyword(Keyword.Certificate, comments), certificateName: certificateName, withPasswordSet: Option.New(withPasswordSet));;
+            return CreateCertificateDecryptionMechanism(certificate: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Certificate, comments), certificateName: certificateName, withPasswordSet: Option.New(withPasswordSet));;
         }
 
         [ExcludeFromCodeCoverage]
@@ -165,7 +160,7 @@ namespace Miberia.Transact.Sql.Ast
             // PASSWORD come from this dialect factory. All of them carry the same comments. The
             // constructor takes the tokens in source order, so the argument order here must follow
             // it.
-            return CreateOpenMasterKey(open: SqlEmit.Instance.Keyword(AnsiKeyword.Open, comments), master: SqlEmit.Instance.Keyword(AnsiKeyword.Master, comments), key: SqlEmit.Instance.Keyword(AnsiKeyword.Key, comments), decryption: Instance.Keyword(Keyword.Decryption, comments), by: SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), password: Instance.Keyword(Keyword.Password, comments), equal: SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), passwordValue: passwordValue);;
+            return CreateOpenMasterKey(open: SqlEmit.Instance.Keyword(AnsiKeyword.Open, comments), master: SqlEmit.Instance.Keyword(AnsiKeyword.Master, comments), key: SqlEmit.Instance.Keyword(AnsiKeyword.Key, comments), decryption: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Decryption, comments), by: SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), password: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Password, comments), equal: SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), passwordValue: passwordValue);;
         }
 
         [ExcludeFromCodeCoverage]
@@ -187,7 +182,7 @@ namespace Miberia.Transact.Sql.Ast
             // DECRYPTION is the only dialect keyword in this statement, and every other token
             // comes from the ANSI factory. The key name sits between KEY and DECRYPTION, which
             // matches the constructor's parameter order.
-            return CreateOpenSymmetricKey(open: SqlEmit.Instance.Keyword(AnsiKeyword.Open, comments), symmetric: SqlEmit.Instance.Keyword(AnsiKeyword.Symmetric, comments), key: SqlEmit.Instance.Keyword(AnsiKeyword.Key, comments), keyName: keyName, decryption: Instance.Keyword(Keyword.Decryption, comments), by: SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), decryptionMechanism: decryptionMechanism);;
+            return CreateOpenSymmetricKey(open: SqlEmit.Instance.Keyword(AnsiKeyword.Open, comments), symmetric: SqlEmit.Instance.Keyword(AnsiKeyword.Symmetric, comments), key: SqlEmit.Instance.Keyword(AnsiKeyword.Key, comments), keyName: keyName, decryption: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Decryption, comments), by: SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), decryptionMechanism: decryptionMechanism);;
         }
 
         [ExcludeFromCodeCoverage]
@@ -207,7 +202,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The password value must be a literal expression. PASSWORD comes from the dialect
             // factory and = comes from the ANSI factory.
-            return CreatePasswordDecryptionMechanism(password: Instance.Keyword(Keyword.Password, comments), equal: SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), passwordValue: passwordValue);;
+            return CreatePasswordDecryptionMechanism(password: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Password, comments), equal: SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), passwordValue: passwordValue);;
         }
 
         [ExcludeFromCodeCoverage]
@@ -249,7 +244,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // WITH and = come from the ANSI factory, and PASSWORD comes from the dialect factory.
             // The password must be a literal, not a general expression.
-            return CreateWithPassword(with: SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), password: Instance.Keyword(Keyword.Password, comments), equal: SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), passwordValue: passwordValue);;
+            return CreateWithPassword(with: SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), password: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Password, comments), equal: SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), passwordValue: passwordValue);;
         }
 
         [ExcludeFromCodeCoverage]
@@ -271,7 +266,7 @@ namespace Miberia.Transact.Sql.Ast
             // A null argument list is replaced by an empty list from the shared ANSI factory,
             // because the statement always holds an argument list. The WITH option part stays
             // optional and is absent when null.
-            return CreateRaiserrorStatement(raiserror: Instance.Keyword(Keyword.Raiserror, comments), arguments: arguments is null ? SqlEmit.Instance.ArgumentList(arguments: null) : arguments, withRaiserrorOption: Option.New(withRaiserrorOption));;
+            return CreateRaiserrorStatement(raiserror: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Raiserror, comments), arguments: arguments is null ? SqlEmit.Instance.ArgumentList(arguments: null) : arguments, withRaiserrorOption: Option.New(withRaiserrorOption));;
         }
 
         [ExcludeFromCodeCoverage]
@@ -315,7 +310,7 @@ namespace Miberia.Transact.Sql.Ast
             // the scope resolution operator is emitted, and when it is false the part is left
             // absent. The securable class is optional and is absent when null. The securable name
             // is passed through as given.
-            return CreateRevokeClassType(@class: Option.New(@class), scopeResolution: (scopeResolution ?? revokeClassTypeScopeResolutionDefaultValue)? Instance.Operator(Operator.ScopeResolution, comments) : Option<TSqlOperator>.Empty, securable: securable);;
+            return CreateRevokeClassType(@class: Option.New(@class), scopeResolution: (scopeResolution ?? revokeClassTypeScopeResolutionDefaultValue)? Instance.Operator(Miberia.Transact.Sql.Ast.Operator.ScopeResolution, comments) : Option<TSqlOperator>.Empty, securable: securable);;
         }
 
         [ExcludeFromCodeCoverage]
@@ -338,7 +333,7 @@ namespace Miberia.Transact.Sql.Ast
             // The END parameter is named with a trailing underscore. The conversation handle is
             // passed through as given. The WITH part and the cleanup part are independent optional
             // pieces, and each one is absent when null.
-            return CreateEndConversationStatement(@end_: SqlEmit.Instance.Keyword(AnsiKeyword.End, comments), conversation: Instance.Keyword(Keyword.Conversation, comments), conversationHandle: conversationHandle, endConversationWith: Option.New(endConversationWith), withCleanup: Option.New(withCleanup));;
+            return CreateEndConversationStatement(@end_: SqlEmit.Instance.Keyword(AnsiKeyword.End_, comments), conversation: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Conversation, comments), conversationHandle: conversationHandle, endConversationWith: Option.New(endConversationWith), withCleanup: Option.New(withCleanup));;
         }
 
         [ExcludeFromCodeCoverage]
@@ -427,7 +422,7 @@ namespace Miberia.Transact.Sql.Ast
             // dialect keyword. The expression stays absent when null. Each optional piece is
             // decided on its own, so a timeout expression can be present without the TIMEOUT
             // keyword.
-            return CreateWaitFor(waitfor: Instance.Keyword(Keyword.Waitfor, comments), item: item, comma: (comma ?? waitForCommaDefaultValue)? SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, timeout: (timeout ?? waitForTimeoutDefaultValue)? Instance.Keyword(Keyword.Timeout, comments) : Option<TSqlKeyword>.Empty, expression: Option.New(expression));;
+            return CreateWaitFor(waitfor: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Waitfor, comments), item: item, comma: (comma ?? waitForCommaDefaultValue)? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, timeout: (timeout ?? waitForTimeoutDefaultValue)? Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Timeout, comments) : Option<TSqlKeyword>.Empty, expression: Option.New(expression));;
         }
 
         [ExcludeFromCodeCoverage]
@@ -452,7 +447,7 @@ namespace Miberia.Transact.Sql.Ast
             // set without the other. A null fromClause is replaced by an empty FROM clause built
             // with no ONLY keyword and no invalid tokens, because the node's FROM part is never
             // optional. The keywords are built in the order GET, CONVERSATION, GROUP.
-            return CreateWaitForStatementGetConversationGroup(lpar: (lpar ?? waitForStatementGetConversationGroupLparDefaultValue)? SqlEmit.Instance.Punctuator(Punctuator.LParen, comments) : Option<SqlPunctuator>.Empty, @get: SqlEmit.Instance.Keyword(AnsiKeyword.Get, comments), conversation: Instance.Keyword(Keyword.Conversation, comments), group: SqlEmit.Instance.Keyword(AnsiKeyword.Group, comments), groupId: groupId, fromClause: fromClause is null ? SqlEmit.Instance.FromClause(onlyKeyword: default, invalidTokens: null) : fromClause, rpar: (rpar ?? waitForStatementGetConversationGroupRparDefaultValue)? SqlEmit.Instance.Punctuator(Punctuator.RParen, comments) : Option<SqlPunctuator>.Empty);;
+            return CreateWaitForStatementGetConversationGroup(lpar: (lpar ?? waitForStatementGetConversationGroupLparDefaultValue)? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, @get: SqlEmit.Instance.Keyword(AnsiKeyword.Get, comments), conversation: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Conversation, comments), group: SqlEmit.Instance.Keyword(AnsiKeyword.Group, comments), groupId: groupId, fromClause: fromClause is null ? SqlEmit.Instance.FromClause() : fromClause, rpar: (rpar ?? waitForStatementGetConversationGroupRparDefaultValue)? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);;
         }
 
         [ExcludeFromCodeCoverage]
@@ -479,7 +474,7 @@ namespace Miberia.Transact.Sql.Ast
             // being left out, because the node always holds one. A null column list becomes an
             // empty sequence. The top, into and where clauses stay optional and are absent when
             // null.
-            return CreateWaitForStatementReceive(lpar: (lpar ?? waitForStatementReceiveLparDefaultValue)? SqlEmit.Instance.Punctuator(Punctuator.LParen, comments) : Option<SqlPunctuator>.Empty, receive: Instance.Keyword(Keyword.Receive, comments), topClause: Option.New(topClause), columns: columns is null ? Sequence<SqlExpr, SqlComma>.Empty : columns, fromClause: fromClause is null ? SqlEmit.Instance.FromClause(onlyKeyword: default, invalidTokens: null) : fromClause, intoClause: Option.New(intoClause), whereClause: Option.New(whereClause), rpar: (rpar ?? waitForStatementReceiveRparDefaultValue)? SqlEmit.Instance.Punctuator(Punctuator.RParen, comments) : Option<SqlPunctuator>.Empty);;
+            return CreateWaitForStatementReceive(lpar: (lpar ?? waitForStatementReceiveLparDefaultValue)? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, receive: Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Receive, comments), topClause: Option.New(topClause), columns: columns is null ? Sequence<SqlExpr, SqlComma>.Empty : columns, fromClause: fromClause is null ? SqlEmit.Instance.FromClause() : fromClause, intoClause: Option.New(intoClause), whereClause: Option.New(whereClause), rpar: (rpar ?? waitForStatementReceiveRparDefaultValue)? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);;
         }
 
         [ExcludeFromCodeCoverage]

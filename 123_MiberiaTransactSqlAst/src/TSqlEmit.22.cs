@@ -12,26 +12,10 @@ namespace Miberia.Transact.Sql.Ast
 	public partial class TSqlEmit : Emit
 	{
 		
-		/// <summary>
-		/// A single shared factory instance. The public builders below call through Instance for
-		/// this dialect's keywords and through SqlEmit.Instance for standard keywords, punctuation
-		/// and operators.
-		/// </summary>
-		public static readonly TSqlEmit Instance = new TSqlEmit();
 		
 	
 	
 	
-		/// <summary>
-		/// This member is internal only, with no public wrapper in this part. Its options are
-		/// passed through unchanged, so callers build the optional parentheses and clauses
-		/// themselves.
-		/// </summary>
-		[ExcludeFromCodeCoverage]
-		internal TSqlWaitForStatementReceive CreateWaitForStatementReceive( Option<SqlPunctuator> lpar, TSqlKeyword receive, Option<TSqlTopClause> topClause, Sequence<SqlExpr, SqlComma> columns, SqlFromClause fromClause, Option<SqlInto> intoClause, Option<SqlWhereClause> whereClause, Option<SqlPunctuator> rpar)
-        {
-			return new TSqlWaitForStatementReceive( lpar, receive, topClause, columns, fromClause, intoClause, whereClause, rpar );
-		}
 	
 	
 		[ExcludeFromCodeCoverage]
@@ -87,7 +71,7 @@ namespace Miberia.Transact.Sql.Ast
 			// A null connections argument becomes the empty sequence, so CONNECTION ( ) is still
 			// emitted with both parentheses. The same comments instance is attached to the keyword
 			// and to both parentheses, and a null onDelete yields an empty option.
-			return CreateConnectionConstraint( /*connection*/SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Connection, comments), /*lpar*/SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.LPar, comments ), connections == null ? Sequence<TSqlConnectionClause, SqlComma>.Empty : connections, /*rpar*/SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.RPar, comments ), Option.New<SqlUpdateDeleteRule>(onDelete) );
+			return CreateConnectionConstraint( /*connection*/SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Connection, comments), /*lpar*/SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Lpar, comments ), connections == null ? Sequence<TSqlConnectionClause, SqlComma>.Empty : connections, /*rpar*/SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Rpar, comments ), Option.New<SqlUpdateDeleteRule>(onDelete) );
 		}
 		
 		
@@ -258,7 +242,7 @@ namespace Miberia.Transact.Sql.Ast
 		public TSqlAsDataTypePostArgument AsDataTypePostArgument(SqlDataType type,
 			                                                       Comments comments = default(Comments))
         {
-			return CreateAsDataTypePostArgument( /*as*/SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments), type );
+			return CreateAsDataTypePostArgument( /*as*/SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments), type );
 		}
 		
 		

@@ -5,18 +5,13 @@ namespace Miberia.Transact.Sql.Ast;
 
 public partial class TSqlEmit : Emit
 {
-    /// <summary>
-    /// Shared instance; the public builders route keyword creation through it rather than through
-    /// this, so subclass overrides of Keyword on other instances are not used by these helpers.
-    /// </summary>
-    public static readonly TSqlEmit Instance = new TSqlEmit();
 
     /// <summary>
     /// Null options become an empty sequence, so the node never holds a null options list; the
     /// parentheses are always emitted around the arguments.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public TSqlChangeTableFunctionCall ChangeTableFunctionCall(Choice<TSqlChangeTableChangesArguments,TSqlChangeTableVersionArguments> arguments, Sequence<ISqlTableFactorOption> options = null, Comments comments = default) => CreateChangeTableFunctionCall(Instance.Keyword(Keyword.Changetable, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), arguments, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), options == null ? Sequence<ISqlTableFactorOption>.Empty : options);
+    public TSqlChangeTableFunctionCall ChangeTableFunctionCall(Choice<TSqlChangeTableChangesArguments,TSqlChangeTableVersionArguments> arguments, Sequence<ISqlTableFactorOption> options = null, Comments comments = default) => CreateChangeTableFunctionCall(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Changetable, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), arguments, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), options == null ? Sequence<ISqlTableFactorOption>.Empty : options);
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TSqlChangeTableFunctionCall CreateChangeTableFunctionCall(TSqlKeyword changetable, SqlPunctuator lpar, Choice<TSqlChangeTableChangesArguments,TSqlChangeTableVersionArguments> arguments, SqlPunctuator rpar, Sequence<ISqlTableFactorOption> options) => new TSqlChangeTableFunctionCall(changetable, lpar, arguments, rpar, options);
@@ -28,7 +23,7 @@ public partial class TSqlEmit : Emit
     /// than omitting the lists.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public TSqlChangeTableVersionArguments ChangeTableVersionArguments(SqlName tableName, Sequence<SqlName,SqlComma> columns = null, Sequence<SqlExpr,SqlComma> values = null, Comments comments = default) => CreateChangeTableVersionArguments(Instance.Keyword(Keyword.Version, comments), tableName, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), columns == null ? Sequence<SqlName,SqlComma>.Empty : columns, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), values == null ? Sequence<SqlExpr,SqlComma>.Empty : values, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+    public TSqlChangeTableVersionArguments ChangeTableVersionArguments(SqlName tableName, Sequence<SqlName,SqlComma> columns = null, Sequence<SqlExpr,SqlComma> values = null, Comments comments = default) => CreateChangeTableVersionArguments(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Version, comments), tableName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columns == null ? Sequence<SqlName,SqlComma>.Empty : columns, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), values == null ? Sequence<SqlExpr,SqlComma>.Empty : values, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
     /// <summary>
     /// Argument order mirrors the printed order, VERSION name, (columns), (values); the two commas
@@ -43,7 +38,7 @@ public partial class TSqlEmit : Emit
     /// omitting the condition still prints "CHECK ()".
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public TSqlCheckConstraintDefinition CheckConstraintDefinition(TSqlNotForReplicationOption notforReplication = null, SqlSearchCondition searchCondition = null, TSqlCheckEnableNoValidate enableNoValidate = null, Comments comments = default) => CreateCheckConstraintDefinition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Check, comments), Option.New<TSqlNotForReplicationOption>(notforReplication), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), Option.New<SqlSearchCondition>(searchCondition), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), Option.New<TSqlCheckEnableNoValidate>(enableNoValidate));
+    public TSqlCheckConstraintDefinition CheckConstraintDefinition(TSqlNotForReplicationOption notforReplication = null, SqlSearchCondition searchCondition = null, TSqlCheckEnableNoValidate enableNoValidate = null, Comments comments = default) => CreateCheckConstraintDefinition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Check, comments), Option.New<TSqlNotForReplicationOption>(notforReplication), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), Option.New<SqlSearchCondition>(searchCondition), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New<TSqlCheckEnableNoValidate>(enableNoValidate));
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TSqlCheckConstraintDefinition CreateCheckConstraintDefinition(SqlKeyword check, Option<TSqlNotForReplicationOption> notforReplication, SqlPunctuator lpar, Option<SqlSearchCondition> searchCondition, SqlPunctuator rpar, Option<TSqlCheckEnableNoValidate> enableNoValidate) => new TSqlCheckConstraintDefinition(check, notforReplication, lpar, searchCondition, rpar, enableNoValidate);
@@ -62,7 +57,7 @@ public partial class TSqlEmit : Emit
     /// A null duration leaves the option empty, printing a bare CHECKPOINT.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public TSqlCheckpointStat CheckpointStat(SqlExpr duration = null, Comments comments = default) => CreateCheckpointStat(Instance.Keyword(Keyword.Checkpoint, comments), Option.New<SqlExpr>(duration));
+    public TSqlCheckpointStat CheckpointStat(SqlExpr duration = null, Comments comments = default) => CreateCheckpointStat(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Checkpoint, comments), Option.New<SqlExpr>(duration));
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TSqlCheckpointStat CreateCheckpointStat(TSqlKeyword checkpoint, Option<SqlExpr> duration) => new TSqlCheckpointStat(checkpoint, duration);
@@ -85,7 +80,7 @@ public partial class TSqlEmit : Emit
     /// keyword even when the default would emit it.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public TSqlColumnJsonPathHint ColumnJsonPathHint(SqlExpr columnName, SqlDataType columnType, SqlExpr path = null, bool? aas = default, bool? json = default, Comments comments = default) => CreateColumnJsonPathHint(columnName, columnType, Option.New<SqlExpr>(path), (aas ?? columnJsonPathHintAasDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, (json ?? columnJsonPathHintJsonDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Json, comments) : Option<SqlKeyword>.Empty);
+    public TSqlColumnJsonPathHint ColumnJsonPathHint(SqlExpr columnName, SqlDataType columnType, SqlExpr path = null, bool? aas = default, bool? json = default, Comments comments = default) => CreateColumnJsonPathHint(columnName, columnType, Option.New<SqlExpr>(path), (aas ?? columnJsonPathHintAasDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, (json ?? columnJsonPathHintJsonDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Json, comments) : Option<SqlKeyword>.Empty);
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TSqlColumnJsonPathHint CreateColumnJsonPathHint(SqlExpr columnName, SqlDataType columnType, Option<SqlExpr> path, Option<SqlKeyword> aas, Option<SqlKeyword> json) => new TSqlColumnJsonPathHint(columnName, columnType, path, aas, json);
@@ -103,7 +98,7 @@ public partial class TSqlEmit : Emit
     /// must set all four together to get the full option.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public TSqlCommitTransaction CommitTransaction(SqlWorkTransactionKeyword transaction = null, SqlName transactionName = null, bool? with = default, bool? delayed_Durability = default, bool? equal = default, OnOffKeyword? onOff = default, Comments comments = default) => CreateCommitTransaction(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Commit, comments), Option.New<SqlWorkTransactionKeyword>(transaction), Option.New<SqlName>(transactionName), (with ?? commitTransactionWithDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, (delayed_Durability ?? commitTransactionDelayed_DurabilityDefaultValue) ? (Option<TSqlKeyword>)Instance.Keyword(Keyword.Delayed_Durability, comments) : Option<TSqlKeyword>.Empty, (equal ?? commitTransactionEqualDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.Equal, comments) : Option<SqlOperator>.Empty, !onOff.HasValue ? Option<SqlOnOffKeyword>.Empty : (Option<SqlOnOffKeyword>)SqlEmit.Instance.OnOffKeyword(onOff.Value, comments));
+    public TSqlCommitTransaction CommitTransaction(SqlWorkTransactionKeyword transaction = null, SqlName transactionName = null, bool? with = default, bool? delayed_Durability = default, bool? equal = default, OnOffKeyword? onOff = default, Comments comments = default) => CreateCommitTransaction(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Commit, comments), Option.New<SqlWorkTransactionKeyword>(transaction), Option.New<SqlName>(transactionName), (with ?? commitTransactionWithDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty, (delayed_Durability ?? commitTransactionDelayed_DurabilityDefaultValue) ? (Option<TSqlKeyword>)Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Delayed_Durability, comments) : Option<TSqlKeyword>.Empty, (equal ?? commitTransactionEqualDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments) : Option<SqlOperator>.Empty, !onOff.HasValue ? Option<SqlOnOffKeyword>.Empty : (Option<SqlOnOffKeyword>)SqlEmit.Instance.OnOffKeyword(onOff.Value, comments));
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TSqlCommitTransaction CreateCommitTransaction(SqlKeyword commit, Option<SqlWorkTransactionKeyword> transaction, Option<SqlName> transactionName, Option<SqlKeyword> with, Option<TSqlKeyword> delayed_Durability, Option<SqlOperator> equal, Option<SqlOnOffKeyword> onOff) => new TSqlCommitTransaction(commit, transaction, transactionName, with, delayed_Durability, equal, onOff);
@@ -144,7 +139,7 @@ public partial class TSqlEmit : Emit
     /// type_Warning falls back to cursorPropertiesType_WarningDefaultValue when null.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public TSqlCursorProperties CursorProperties(SqlCursorSensitivity sensitivity = null, SqlCursorScrollability scrollability = null, Sequence<SqlCursorOption> cursorOptions = null, bool? type_Warning = default, Comments comments = default) => CreateCursorProperties(Option.New<SqlCursorSensitivity>(sensitivity), Option.New<SqlCursorScrollability>(scrollability), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cursor, comments), cursorOptions == null ? Sequence<SqlCursorOption>.Empty : cursorOptions, (type_Warning ?? cursorPropertiesType_WarningDefaultValue) ? (Option<TSqlKeyword>)Instance.Keyword(Keyword.Type_Warning, comments) : Option<TSqlKeyword>.Empty);
+    public TSqlCursorProperties CursorProperties(SqlCursorSensitivity sensitivity = null, SqlCursorScrollability scrollability = null, Sequence<SqlCursorOption> cursorOptions = null, bool? type_Warning = default, Comments comments = default) => CreateCursorProperties(Option.New<SqlCursorSensitivity>(sensitivity), Option.New<SqlCursorScrollability>(scrollability), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cursor, comments), cursorOptions == null ? Sequence<SqlCursorOption>.Empty : cursorOptions, (type_Warning ?? cursorPropertiesType_WarningDefaultValue) ? (Option<TSqlKeyword>)Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Type_Warning, comments) : Option<TSqlKeyword>.Empty);
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TSqlCursorProperties CreateCursorProperties(Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions, Option<TSqlKeyword> type_Warning) => new TSqlCursorProperties(sensitivity, scrollability, cursor, cursorOptions, type_Warning);
@@ -181,5 +176,5 @@ public partial class TSqlEmit : Emit
     /// precedes the dot in the node despite being the second parameter.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public TSqlDoubleDotIdentifier DoubleDotIdentifier(SqlSimpleName right, SqlSimpleName left = null, Comments comments = default) => CreateDoubleDotIdentifier(Option.New<SqlSimpleName>(left), SqlEmit.Instance.Operator(Operator.Dot, comments), right);
+    public TSqlDoubleDotIdentifier DoubleDotIdentifier(SqlSimpleName right, SqlSimpleName left = null, Comments comments = default) => CreateDoubleDotIdentifier(Option.New<SqlSimpleName>(left), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments), right);
 }

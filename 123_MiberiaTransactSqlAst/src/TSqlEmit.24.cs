@@ -13,10 +13,6 @@ namespace Miberia.Transact.Sql.Ast
 {
    public partial class TSqlEmit:Emit
    {
-      /// <summary>
-      /// Shared instance used by the factories below, for example to make this dialect's keywords.
-      /// </summary>
-      public static readonly TSqlEmit Instance = new TSqlEmit();
       [ExcludeFromCodeCoverage]
       internal TSqlDoubleDotIdentifier CreateDoubleDotIdentifier(Option<SqlSimpleName> left, SqlOperator doubleDot, SqlSimpleName right)
     
@@ -28,7 +24,7 @@ namespace Miberia.Transact.Sql.Ast
       public TSqlEmptyStat EmptyStat(Comments comments = default) 
       {
          // The only token of an empty statement is a semicolon, which also carries the comments.
-         return CreateEmptyStat(SqlEmit.Instance.Punctuator(Punctuator.Semicolon, comments));
+         return CreateEmptyStat(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments));
       }
 
       [ExcludeFromCodeCoverage]
@@ -42,7 +38,7 @@ namespace Miberia.Transact.Sql.Ast
       public TSqlEqualDefault EqualDefault(SqlExpr @default, Comments comments = default) 
       {
          // The = operator carries the comments; the default expression is used unchanged.
-         return CreateEqualDefault(SqlEmit.Instance.Operator(Operator.Assign, comments), @default);
+         return CreateEqualDefault(SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments), @default);
       }
 
       [ExcludeFromCodeCoverage]
@@ -86,7 +82,7 @@ namespace Miberia.Transact.Sql.Ast
          // A null lpar or rpar falls back to the configured default, so passing false is the only
          // way to drop a parenthesis the default would add. Both parentheses carry the same
          // comments.
-         return CreateForArgumentsCallsOptions(Option.New(auto), (lpar ?? forArgumentsCallsOptionsLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.OpenParenthesis, comments) : Option<SqlPunctuator>.Empty, Option.New(name), (rpar ?? forArgumentsCallsOptionsRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.CloseParenthesis, comments) : Option<SqlPunctuator>.Empty);
+         return CreateForArgumentsCallsOptions(Option.New(auto), (lpar ?? forArgumentsCallsOptionsLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, Option.New(name), (rpar ?? forArgumentsCallsOptionsRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
       }
 
       [ExcludeFromCodeCoverage]
@@ -96,7 +92,8 @@ namespace Miberia.Transact.Sql.Ast
          // When auto, lpar, name and rpar are all absent the node gets an explicit new
          // LocationInfo, because it has no tokens to take a position from; any other mix uses the
          // constructor that takes position from its children.
-         return (!auto.HasValue && !lpar.HasValue && !name.HasValue && !rpar.HasValue) ? new TSqlForArgumentsCallsOptions(auto, lpar, name, rpar, new LocationInfo()) : new TSqlForArgumentsCallsOptions(auto, lpar, name, rpar);
+         LocationInfo locationInfo = new LocationInfo();
+         return (!auto.HasValue && !lpar.HasValue && !name.HasValue && !rpar.HasValue) ? new TSqlForArgumentsCallsOptions(auto, lpar, name, rpar, ref locationInfo) : new TSqlForArgumentsCallsOptions(auto, lpar, name, rpar);
       }
 
       [ExcludeFromCodeCoverage]
@@ -111,7 +108,8 @@ namespace Miberia.Transact.Sql.Ast
       {
          // With neither binary nor mode present there is no child to take a position from, so an
          // explicit new LocationInfo is passed; otherwise the position comes from the children.
-         return (!binary.HasValue && !mode.HasValue) ? new TSqlForArgumentsOption(binary, mode, new LocationInfo()) : new TSqlForArgumentsOption(binary, mode);
+         LocationInfo locationInfo = new LocationInfo();
+         return (!binary.HasValue && !mode.HasValue) ? new TSqlForArgumentsOption(binary, mode, ref locationInfo) : new TSqlForArgumentsOption(binary, mode);
       }
 
       [ExcludeFromCodeCoverage]
@@ -132,7 +130,7 @@ namespace Miberia.Transact.Sql.Ast
       {
          // FOR, the period keyword and ALL are all built here, so the caller passes only which
          // time period to use.
-         return CreateForSystemTimeAll(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), SqlEmit.Instance.SystemBusinessTimeKeyword(systemTime, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AllInPredicate, comments));
+         return CreateForSystemTimeAll(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), SqlEmit.Instance.SystemBusinessTimeKeyword(systemTime, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.All, comments));
       }
 
       [ExcludeFromCodeCoverage]
@@ -148,7 +146,7 @@ namespace Miberia.Transact.Sql.Ast
          // When dates is null an empty ParenthesizedExpr stands in, so the node always has a dates
          // child. CONTAINED comes from this dialect's keyword set, while FOR and IN come from the
          // ANSI set.
-         return CreateForSystemTimeContainedIn(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), SqlEmit.Instance.SystemBusinessTimeKeyword(systemTime, comments), Instance.Keyword(Keyword.Contained, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), dates == null ? SqlEmit.Instance.ParenthesizedExpr(null) : dates);
+         return CreateForSystemTimeContainedIn(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), SqlEmit.Instance.SystemBusinessTimeKeyword(systemTime, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Contained, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), dates == null ? SqlEmit.Instance.ParenthesizedExpr(null) : dates);
       }
 
       [ExcludeFromCodeCoverage]
@@ -161,7 +159,7 @@ namespace Miberia.Transact.Sql.Ast
       [ExcludeFromCodeCoverage]
       public TSqlIfExists IfExists(Comments comments = default) 
       {
-         return CreateIfExists(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.If, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ExistsInPredicate, comments));
+         return CreateIfExists(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.If, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Exists, comments));
       }
 
       [ExcludeFromCodeCoverage]
@@ -176,7 +174,7 @@ namespace Miberia.Transact.Sql.Ast
       {
          // PARTITION and = are generated here; value is either a literal partition number or the
          // ALL form.
-         return CreateIndexPartition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments), SqlEmit.Instance.Operator(Operator.Equal, comments), value);
+         return CreateIndexPartition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), value);
       }
 
       [ExcludeFromCodeCoverage]
@@ -202,7 +200,7 @@ namespace Miberia.Transact.Sql.Ast
       [ExcludeFromCodeCoverage]
       public TSqlKeywordEqualsExpr KeywordEqualsExpr(SqlName keyword, SqlExpr expr, Comments comments = default) 
       {
-         return CreateKeywordEqualsExpr(keyword, SqlEmit.Instance.Operator(Operator.Equal, comments), expr);
+         return CreateKeywordEqualsExpr(keyword, SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), expr);
       }
 
       [ExcludeFromCodeCoverage]
@@ -245,7 +243,7 @@ namespace Miberia.Transact.Sql.Ast
       {
          // LINENO is a keyword of this dialect, so it comes from this class's own Keyword factory
          // rather than from SqlEmit.
-         return CreateLinenoStatement(Instance.Keyword(Keyword.Lineno, comments), line);
+         return CreateLinenoStatement(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Lineno, comments), line);
       }
 
       [ExcludeFromCodeCoverage]
@@ -276,7 +274,7 @@ namespace Miberia.Transact.Sql.Ast
          // A null name list becomes an empty NameList, never null, which keeps the GetStart check
          // in CreateLocalVariableDeclare valid. AS follows localVariableDeclareAasDefaultValue
          // unless aas is given.
-         return CreateLocalVariableDeclare(variablesNames ?? SqlEmit.Instance.NameList(null), (aas ?? localVariableDeclareAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, Option.New(dataType), Option.New(assignExpression));
+         return CreateLocalVariableDeclare(variablesNames ?? SqlEmit.Instance.NameList(null), (aas ?? localVariableDeclareAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(dataType), Option.New(assignExpression));
       }
 
       [ExcludeFromCodeCoverage]
@@ -287,7 +285,8 @@ namespace Miberia.Transact.Sql.Ast
          // itself, since the public overload always supplies a list, an empty one when none is
          // given. Only when that list has no start token and every option is absent does the node
          // get its own LocationInfo.
-         return (variablesNames.GetStart() == null && !aas.HasValue && !dataType.HasValue && !assignExpression.HasValue) ? new TSqlLocalVariableDeclare(variablesNames, aas, dataType, assignExpression, new LocationInfo()) : new TSqlLocalVariableDeclare(variablesNames, aas, dataType, assignExpression);
+         LocationInfo locationInfo = new LocationInfo();
+         return (variablesNames.GetStart() == null && !aas.HasValue && !dataType.HasValue && !assignExpression.HasValue) ? new TSqlLocalVariableDeclare(variablesNames, aas, dataType, assignExpression, ref locationInfo) : new TSqlLocalVariableDeclare(variablesNames, aas, dataType, assignExpression);
       }
 
       [ExcludeFromCodeCoverage]
@@ -296,7 +295,7 @@ namespace Miberia.Transact.Sql.Ast
          // Each null sequence becomes Empty so CreateMergeHint never sees null. Each null flag
          // takes its configured default, so a hint built with no arguments may still hold comma,
          // INDEX or parenthesis tokens if those defaults are true.
-         return CreateMergeHint(tableHintLimitedSequence == null ? Sequence<TSqlTableHintLimited, SqlComma>.Empty : tableHintLimitedSequence, (comma ?? mergeHintCommaDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, (index ?? mergeHintIndexDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments) : Option<SqlKeyword>.Empty, (lpar ?? mergeHintLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.OpenParenthesis, comments) : Option<SqlPunctuator>.Empty, indexValSequence == null ? Sequence<SqlExpr, SqlComma>.Empty : indexValSequence, (rpar ?? mergeHintRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.CloseParenthesis, comments) : Option<SqlPunctuator>.Empty);
+         return CreateMergeHint(tableHintLimitedSequence == null ? Sequence<TSqlTableHintLimited, SqlComma>.Empty : tableHintLimitedSequence, (comma ?? mergeHintCommaDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, (index ?? mergeHintIndexDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments) : Option<SqlKeyword>.Empty, (lpar ?? mergeHintLparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, indexValSequence == null ? Sequence<SqlExpr, SqlComma>.Empty : indexValSequence, (rpar ?? mergeHintRparDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
       }
 
       [ExcludeFromCodeCoverage]
@@ -306,7 +305,8 @@ namespace Miberia.Transact.Sql.Ast
          // A fresh LocationInfo is used only when both sequences are empty and no comma, INDEX, or
          // parenthesis token exists. Each sequence appears twice in the test; the repeat does not
          // change the result.
-         return (tableHintLimitedSequence.IsEmpty && tableHintLimitedSequence.IsEmpty && !comma.HasValue && !index.HasValue && !lpar.HasValue && indexValSequence.IsEmpty && indexValSequence.IsEmpty && !rpar.HasValue) ? new TSqlMergeHint(tableHintLimitedSequence, comma, index, lpar, indexValSequence, rpar, new LocationInfo()) : new TSqlMergeHint(tableHintLimitedSequence, comma, index, lpar, indexValSequence, rpar);
+         LocationInfo locationInfo = new LocationInfo();
+         return (tableHintLimitedSequence.IsEmpty && tableHintLimitedSequence.IsEmpty && !comma.HasValue && !index.HasValue && !lpar.HasValue && indexValSequence.IsEmpty && indexValSequence.IsEmpty && !rpar.HasValue) ? new TSqlMergeHint(tableHintLimitedSequence, comma, index, lpar, indexValSequence, rpar, ref locationInfo) : new TSqlMergeHint(tableHintLimitedSequence, comma, index, lpar, indexValSequence, rpar);
       }
 
       [ExcludeFromCodeCoverage]

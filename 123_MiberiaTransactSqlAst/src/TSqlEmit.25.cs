@@ -8,18 +8,12 @@ namespace Miberia.Transact.Sql.Ast
     public partial class TSqlEmit : Emit
     {
         /// <summary>
-        /// Shared emitter; the public factories below call Instance.Keyword for T-SQL-only keywords
-        /// and SqlEmit.Instance for ANSI keywords and punctuators, so both singletons must be set
-        /// before any factory runs.
-        /// </summary>
-        public static readonly TSqlEmit Instance;
-        /// <summary>
         /// When natural is null, naturalQualifiedJoinNaturalDefaultValue decides whether NATURAL is
         /// emitted; the JOIN keyword is always present and every other part stays optional.
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TSqlNaturalQualifiedJoin NaturalQualifiedJoin(SqlPartitionedJoinTable? partitionBy = null, bool? natural = null, SqlJoinType? type = null, TSqlConcatLoopHashMergeRemoteKeyword? firstKeyword = null, SqlTableReference? tableReference2 = null, SqlPartitionedJoinTable? partitionBy2 = null, SqlJoinSpecification? specification = null, Comments comments = default)
-            => CreateNaturalQualifiedJoin(Option.New(partitionBy), (natural ?? naturalQualifiedJoinNaturalDefaultValue) ? Option.New<SqlKeyword>(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Natural_ansi, comments)) : Option<SqlKeyword>.Empty, Option.New(type), Option.New(firstKeyword), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Join, comments), Option.New(tableReference2), Option.New(partitionBy2), Option.New(specification));
+            => CreateNaturalQualifiedJoin(Option.New(partitionBy), (natural ?? naturalQualifiedJoinNaturalDefaultValue) ? Option.New<SqlKeyword>(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Natural, comments)) : Option<SqlKeyword>.Empty, Option.New(type), Option.New(firstKeyword), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Join, comments), Option.New(tableReference2), Option.New(partitionBy2), Option.New(specification));
         /// <summary>
         /// The internal Create methods take fully built tokens and options and pass them on
         /// unchanged, in the same order as the constructor.
@@ -35,13 +29,13 @@ namespace Miberia.Transact.Sql.Ast
             => new(next, value, @for, qualifiedName, overClause);
         [ExcludeFromCodeCoverage]
         public TSqlOdbcEscapeSpecifier OdbcEscapeSpecifier(SqlExpr characterValueExpression, Comments comments = default)
-            => CreateOdbcEscapeSpecifier(SqlEmit.Instance.Punctuator(Punctuator.LeftBrace, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Escape, comments), characterValueExpression, SqlEmit.Instance.Punctuator(Punctuator.RightBrace, comments));
+            => CreateOdbcEscapeSpecifier(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lbrace, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Escape, comments), characterValueExpression, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rbrace, comments));
         [ExcludeFromCodeCoverage]
         internal TSqlOdbcEscapeSpecifier CreateOdbcEscapeSpecifier(SqlPunctuator lbrace, SqlKeyword escape, SqlExpr characterValueExpression, SqlPunctuator rbrace)
             => new(lbrace, escape, characterValueExpression, rbrace);
         [ExcludeFromCodeCoverage]
         public TSqlOdbcScalarFunction OdbcScalarFunction(SqlName name, SqlExpr function, Comments comments = default)
-            => CreateOdbcScalarFunction(SqlEmit.Instance.Punctuator(Punctuator.LeftBrace, comments), name, function, SqlEmit.Instance.Punctuator(Punctuator.RightBrace, comments));
+            => CreateOdbcScalarFunction(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lbrace, comments), name, function, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rbrace, comments));
         [ExcludeFromCodeCoverage]
         internal TSqlOdbcScalarFunction CreateOdbcScalarFunction(SqlPunctuator lbrace, SqlName name, SqlExpr function, SqlPunctuator rbrace)
             => new(lbrace, name, function, rbrace);
@@ -58,7 +52,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TSqlOpenDataSourceTableFactor OpenDataSourceTableFactor(SqlLiteralExpr providerName, SqlLiteralExpr initString, SqlName objectName, Sequence<ISqlTableFactorOption>? options = null, Comments comments = default)
-            => CreateOpenDataSourceTableFactor(Instance.Keyword(Ast.Keyword.Opendatasource, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesisSpecial, comments), providerName, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), initString, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesisSpecial, comments), SqlEmit.Instance.Operator(Operator.Period, comments), objectName, options ?? Sequence<ISqlTableFactorOption>.Empty);
+            => CreateOpenDataSourceTableFactor(Instance.Keyword(Ast.Keyword.Opendatasource, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar2, comments), providerName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), initString, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar2, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments), objectName, options ?? Sequence<ISqlTableFactorOption>.Empty);
         [ExcludeFromCodeCoverage]
         internal TSqlOpenDataSourceTableFactor CreateOpenDataSourceTableFactor(TSqlKeyword opendatasource, SqlPunctuator lpar, SqlLiteralExpr providerName, SqlPunctuator comma, SqlLiteralExpr initString, SqlPunctuator rpar, SqlOperator dot, SqlName objectName, Sequence<ISqlTableFactorOption> options)
             => new(opendatasource, lpar, providerName, comma, initString, rpar, dot, objectName, options);
@@ -69,7 +63,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TSqlOpenRowsetBulkFunctionCall OpenRowsetBulkFunctionCall(SqlLiteralExpr path, bool? comma = null, Sequence<SqlNameExprValue, SqlComma>? bulkOptions = null, Sequence<ISqlTableFactorOption>? options = null, Comments comments = default)
-            => CreateOpenRowsetBulkFunctionCall(Instance.Keyword(Ast.Keyword.Openrowset, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesisSpecial, comments), Instance.Keyword(Ast.Keyword.Bulk, comments), path, (comma ?? openRowsetBulkFunctionCallCommaDefaultValue) ? Option.New<SqlPunctuator>(SqlEmit.Instance.Punctuator(Punctuator.Comma, comments)) : Option<SqlPunctuator>.Empty, bulkOptions ?? Sequence<SqlNameExprValue, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesisSpecial, comments), options ?? Sequence<ISqlTableFactorOption>.Empty);
+            => CreateOpenRowsetBulkFunctionCall(Instance.Keyword(Ast.Keyword.Openrowset, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar2, comments), Instance.Keyword(Ast.Keyword.Bulk, comments), path, (comma ?? openRowsetBulkFunctionCallCommaDefaultValue) ? Option.New<SqlPunctuator>(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments)) : Option<SqlPunctuator>.Empty, bulkOptions ?? Sequence<SqlNameExprValue, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar2, comments), options ?? Sequence<ISqlTableFactorOption>.Empty);
         [ExcludeFromCodeCoverage]
         internal TSqlOpenRowsetBulkFunctionCall CreateOpenRowsetBulkFunctionCall(TSqlKeyword openrowset, SqlPunctuator lpar, TSqlKeyword bulk, SqlLiteralExpr path, Option<SqlPunctuator> comma, Sequence<SqlNameExprValue, SqlComma> bulkOptions, SqlPunctuator rpar, Sequence<ISqlTableFactorOption> options)
             => new(openrowset, lpar, bulk, path, comma, bulkOptions, rpar, options);
@@ -79,7 +73,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TSqlOptionClause OptionClause(Sequence<TSqlQueryHint, SqlComma>? queryHints = null, Comments comments = default)
-            => CreateOptionClause(Instance.Keyword(Ast.Keyword.Option_, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesisSpecial, comments), queryHints ?? Sequence<TSqlQueryHint, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesisSpecial, comments));
+            => CreateOptionClause(Instance.Keyword(Ast.Keyword.Option_, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar2, comments), queryHints ?? Sequence<TSqlQueryHint, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar2, comments));
         [ExcludeFromCodeCoverage]
         internal TSqlOptionClause CreateOptionClause(TSqlKeyword option_, SqlPunctuator lpar, Sequence<TSqlQueryHint, SqlComma> queryHints, SqlPunctuator rpar)
             => new(option_, lpar, queryHints, rpar);
@@ -99,13 +93,13 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TSqlOverClause OverClause(SqlOrderBy? orderBy = null, Comments comments = default)
-            => CreateOverClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Over, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesisSpecial, comments), orderBy ?? SqlEmit.Instance.OrderBy(), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesisSpecial, comments));
+            => CreateOverClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Over, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar2, comments), orderBy ?? SqlEmit.Instance.OrderBy(), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar2, comments));
         [ExcludeFromCodeCoverage]
         internal TSqlOverClause CreateOverClause(SqlKeyword over, SqlPunctuator lpar, SqlOrderBy orderBy, SqlPunctuator rpar)
             => new(over, lpar, orderBy, rpar);
         [ExcludeFromCodeCoverage]
         public TSqlParenthesizedSelect ParenthesizedSelect(ISqlSetQuery setQuery, SqlOrderBy? orderBy = null, SqlResultOffsetClause? resultOffset = null, SqlFetchFirstClause? fetchFirstClause = null, Comments comments = default)
-            => CreateParenthesizedSelect(SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesisSpecial, comments), setQuery, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesisSpecial, comments), Option.New(orderBy), Option.New(resultOffset), Option.New(fetchFirstClause));
+            => CreateParenthesizedSelect(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar2, comments), setQuery, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar2, comments), Option.New(orderBy), Option.New(resultOffset), Option.New(fetchFirstClause));
         [ExcludeFromCodeCoverage]
         internal TSqlParenthesizedSelect CreateParenthesizedSelect(SqlPunctuator lpar, ISqlSetQuery setQuery, SqlPunctuator rpar, Option<SqlOrderBy> orderBy, Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirstClause)
             => new(lpar, setQuery, rpar, orderBy, resultOffset, fetchFirstClause);

@@ -11,10 +11,6 @@ namespace Miberia.Transact.Sql.Ast
   /// </summary>
   public partial class TSqlEmit : Emit
   {
-    /// <summary>
-    /// Singleton instance on which the "Emit" methods can be called.
-    /// </summary>
-    public static readonly TSqlEmit Instance = new TSqlEmit();
 
     /// <summary>
     /// Builds a routine body from optional AS, BEGIN, EXTERNAL NAME, atomic block, statements and
@@ -27,7 +23,7 @@ namespace Miberia.Transact.Sql.Ast
       // Each bool? follows one rule: true adds the keyword, false leaves it out, and null falls
       // back to the stored default for that slot. For example, RoutineBody() with
       // routineBodyBeginDefaultValue set yields BEGIN but no AS unless that default is also set.
-      return CreateRoutineBody(aas.HasValue ? (aas.Value ? AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty) : (this.routineBodyAasDefaultValue ? (Option<SqlKeyword>)AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty), begin.HasValue ? (begin.Value ? AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Begin, comments) : Option<SqlKeyword>.Empty) : (this.routineBodyBeginDefaultValue ? (Option<SqlKeyword>)AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Begin, comments) : Option<SqlKeyword>.Empty), Option.New<TSqlExternalNameOption>(externalName), Option.New<TSqlAtomicBlock>(atomicBlock), statements == null ? Sequence<ISqlStatement>.Empty : statements, end_.HasValue ? (end_.Value ? AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.End, comments) : Option<SqlKeyword>.Empty) : (this.routineBodyEnd_DefaultValue ? (Option<SqlKeyword>)AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.End, comments) : Option<SqlKeyword>.Empty));
+      return CreateRoutineBody(aas.HasValue ? (aas.Value ? AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty) : (this.routineBodyAasDefaultValue ? (Option<SqlKeyword>)AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty), begin.HasValue ? (begin.Value ? AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Begin, comments) : Option<SqlKeyword>.Empty) : (this.routineBodyBeginDefaultValue ? (Option<SqlKeyword>)AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Begin, comments) : Option<SqlKeyword>.Empty), Option.New<TSqlExternalNameOption>(externalName), Option.New<TSqlAtomicBlock>(atomicBlock), statements == null ? Sequence<ISqlStatement>.Empty : statements, end_.HasValue ? (end_.Value ? AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.End_, comments) : Option<SqlKeyword>.Empty) : (this.routineBodyEnd_DefaultValue ? (Option<SqlKeyword>)AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.End_, comments) : Option<SqlKeyword>.Empty));
     }
 
     [ExcludeFromCodeCoverage]
@@ -102,7 +98,7 @@ namespace Miberia.Transact.Sql.Ast
       // keywords are each optional and use their own stored defaults when the argument is null.
       // Because lpar and rpar are chosen independently, one parenthesis can be present without the
       // other.
-      return CreateSendStatement(Instance.Keyword(Transact.Sql.Ast.Keyword.Send, comments), Instance.Keyword(Transact.Sql.Ast.Keyword.On, comments), Instance.Keyword(Transact.Sql.Ast.Keyword.Conversation, comments), lpar.HasValue ? (lpar.Value ? AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParen, comments) : Option<SqlPunctuator>.Empty) : (this.sendStatementLparDefaultValue ? (Option<SqlPunctuator>)AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParen, comments) : Option<SqlPunctuator>.Empty), arguments == null ? Sequence<SqlExpr, SqlComma>.Empty : arguments, rpar.HasValue ? (rpar.Value ? AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParen, comments) : Option<SqlPunctuator>.Empty) : (this.sendStatementRparDefaultValue ? (Option<SqlPunctuator>)AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParen, comments) : Option<SqlPunctuator>.Empty), message.HasValue ? (message.Value ? (Option<TSqlKeyword>)Instance.Keyword(Transact.Sql.Ast.Keyword.Message, comments) : Option<TSqlKeyword>.Empty) : (this.sendStatementMessageDefaultValue ? (Option<TSqlKeyword>)Instance.Keyword(Transact.Sql.Ast.Keyword.Message, comments) : Option<TSqlKeyword>.Empty), type.HasValue ? (type.Value ? (Option<TSqlKeyword>)Instance.Keyword(Transact.Sql.Ast.Keyword.Type, comments) : Option<TSqlKeyword>.Empty) : (this.sendStatementTypeDefaultValue ? (Option<TSqlKeyword>)Instance.Keyword(Transact.Sql.Ast.Keyword.Type, comments) : Option<TSqlKeyword>.Empty), Option.New<SqlName>(name), Option.New<SqlParenthesizedExpr>(expression));
+      return CreateSendStatement(Instance.Keyword(Transact.Sql.Ast.Keyword.Send, comments), Instance.Keyword(Transact.Sql.Ast.Keyword.On, comments), Instance.Keyword(Transact.Sql.Ast.Keyword.Conversation, comments), lpar.HasValue ? (lpar.Value ? AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty) : (this.sendStatementLparDefaultValue ? (Option<SqlPunctuator>)AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty), arguments == null ? Sequence<SqlExpr, SqlComma>.Empty : arguments, rpar.HasValue ? (rpar.Value ? AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty) : (this.sendStatementRparDefaultValue ? (Option<SqlPunctuator>)AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty), message.HasValue ? (message.Value ? (Option<TSqlKeyword>)Instance.Keyword(Transact.Sql.Ast.Keyword.Message, comments) : Option<TSqlKeyword>.Empty) : (this.sendStatementMessageDefaultValue ? (Option<TSqlKeyword>)Instance.Keyword(Transact.Sql.Ast.Keyword.Message, comments) : Option<TSqlKeyword>.Empty), type.HasValue ? (type.Value ? (Option<TSqlKeyword>)Instance.Keyword(Transact.Sql.Ast.Keyword.Type, comments) : Option<TSqlKeyword>.Empty) : (this.sendStatementTypeDefaultValue ? (Option<TSqlKeyword>)Instance.Keyword(Transact.Sql.Ast.Keyword.Type, comments) : Option<TSqlKeyword>.Empty), Option.New<SqlName>(name), Option.New<SqlParenthesizedExpr>(expression));
     }
 
     [ExcludeFromCodeCoverage]
@@ -116,7 +112,7 @@ namespace Miberia.Transact.Sql.Ast
     {
       // Both parentheses are always emitted here, even when the settings list is null and replaced
       // with an empty sequence.
-      return CreateSessionSettings(AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LParen, comments), sessionSettings == null ? Sequence<TSqlSessionSettingsArgument, SqlComma>.Empty : sessionSettings, AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RParen, comments));
+      return CreateSessionSettings(AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), sessionSettings == null ? Sequence<TSqlSessionSettingsArgument, SqlComma>.Empty : sessionSettings, AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -130,7 +126,7 @@ namespace Miberia.Transact.Sql.Ast
     {
       // The equals operator is always inserted between the setting and its expression, and it
       // carries the supplied comments.
-      return CreateSessionSettingsArgument(requiredSetting, AnsiSql.AST.SqlEmit.Instance.Operator(AnsiSql.AST.Operator.EqualsToken, comments), expression);
+      return CreateSessionSettingsArgument(requiredSetting, AnsiSql.AST.SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Equal, comments), expression);
     }
 
     [ExcludeFromCodeCoverage]
@@ -274,7 +270,7 @@ namespace Miberia.Transact.Sql.Ast
     {
       // The semicolon ending the statement follows the same true/false/null-to-default rule as the
       // optional keywords.
-      return CreateStat(stat, semicolon.HasValue ? (semicolon.Value ? AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty) : (this.statSemicolonDefaultValue ? (Option<SqlPunctuator>)AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty));
+      return CreateStat(stat, semicolon.HasValue ? (semicolon.Value ? AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty) : (this.statSemicolonDefaultValue ? (Option<SqlPunctuator>)AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty));
     }
 
     [ExcludeFromCodeCoverage]
@@ -289,7 +285,7 @@ namespace Miberia.Transact.Sql.Ast
       // The leading comma is chosen on its own from the argument or
       // tableHintLimitedCommaDefaultValue, so a hint can be built with or without a separator in
       // front of it.
-      return CreateTableHintLimited(comma.HasValue ? (comma.Value ? AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty) : (this.tableHintLimitedCommaDefaultValue ? (Option<SqlPunctuator>)AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty), hint);
+      return CreateTableHintLimited(comma.HasValue ? (comma.Value ? AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty) : (this.tableHintLimitedCommaDefaultValue ? (Option<SqlPunctuator>)AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty), hint);
     }
 
     [ExcludeFromCodeCoverage]

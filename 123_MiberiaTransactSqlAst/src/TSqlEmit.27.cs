@@ -4,11 +4,6 @@ namespace Miberia.Transact.Sql.Ast
     using Zenletia.Common.AST;
     public partial class TSqlEmit : Zenletia.Common.AST.Emit
     {
-        /// <summary>
-        /// A single shared instance. Factory methods in this class call it directly when building
-        /// keyword and sub-nodes.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new TSqlEmit();
         [ExcludeFromCodeCoverage]
         internal TSqlTopClause CreateTopClause(TSqlKeyword top, Miberia.AnsiSql.AST.SqlExpr expression, Option<Miberia.AnsiSql.AST.SqlKeyword> percent, Option<Miberia.AnsiSql.AST.SqlWithTies> withTies)
         {
@@ -81,7 +76,7 @@ namespace Miberia.Transact.Sql.Ast
             // Omitted try or catch bodies become empty sequences, so the node never holds a null
             // list; the BEGIN TRY ... END TRY BEGIN CATCH ... END CATCH keywords are always
             // created here, in that order, and all ten take the same comments value.
-            return this.CreateTryCatchStatement(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Try, comments), tryStatement == null ? Sequence<Miberia.AnsiSql.AST.ISqlStatement>.Empty : tryStatement, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Try, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Catch, comments), catchStatement == null ? Sequence<Miberia.AnsiSql.AST.ISqlStatement>.Empty : catchStatement, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Catch, comments));
+            return this.CreateTryCatchStatement(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Try, comments), tryStatement == null ? Sequence<Miberia.AnsiSql.AST.ISqlStatement>.Empty : tryStatement, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Try, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Catch, comments), catchStatement == null ? Sequence<Miberia.AnsiSql.AST.ISqlStatement>.Empty : catchStatement, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Catch, comments));
         }
         
         /// <summary>
@@ -265,7 +260,7 @@ namespace Miberia.Transact.Sql.Ast
             // When no merge hint is given, a default one is built through MergeHint with every
             // optional part left null. This means the node always holds a hint between its
             // parentheses and never holds a null.
-            return this.CreateWithMergeHint(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParentheses, comments), mergeHint == null ? Instance.MergeHint(null, default(bool?), default(bool?), default(bool?), null, default(bool?)) : mergeHint, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParentheses, comments));
+            return this.CreateWithMergeHint(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), mergeHint == null ? Instance.MergeHint(null, default(bool?), default(bool?), default(bool?), null, default(bool?)) : mergeHint, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         /// <summary>
@@ -318,7 +313,7 @@ namespace Miberia.Transact.Sql.Ast
             // Two opening and two closing parentheses are created because the clause nests, as in
             // WITH ( PARTITIONS ( items ) ). The closing pair is passed as rpar then rpar2, with
             // the inner one first, and a null item list becomes an empty sequence.
-            return this.CreateWithPartitionsClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParentheses, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partitions, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParentheses, comments), expressionSequence == null ? Sequence<TSqlPartitionsItem, Miberia.AnsiSql.AST.SqlComma>.Empty : expressionSequence, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParentheses, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParentheses, comments));
+            return this.CreateWithPartitionsClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partitions, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), expressionSequence == null ? Sequence<TSqlPartitionsItem, Miberia.AnsiSql.AST.SqlComma>.Empty : expressionSequence, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         /// <summary>
@@ -374,7 +369,7 @@ namespace Miberia.Transact.Sql.Ast
             // matching dateTimes default field decides. The left and right brackets are resolved
             // independently, so a caller can produce an unbalanced pair if only one flag is passed
             // as true.
-            return this.CreateDateTimes((lbracket == null ? this.dateTimesLbracketDefaultValue : lbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftBracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, alias, (rbracket == null ? this.dateTimesRbracketDefaultValue : rbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightBracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, Option.New(offset));
+            return this.CreateDateTimes((lbracket == null ? this.dateTimesLbracketDefaultValue : lbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lbracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, alias, (rbracket == null ? this.dateTimesRbracketDefaultValue : rbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rbracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, Option.New(offset));
         }
         
         /// <summary>
@@ -425,7 +420,7 @@ namespace Miberia.Transact.Sql.Ast
             // The schema dot and both brackets are separate optional tokens resolved from their
             // flags or the simpleDataType default fields. Nothing here ties the dot to the
             // presence of schemaName, so the caller must keep them consistent.
-            return this.CreateSimpleDataType(Option.New(schemaName), (dot == null ? this.simpleDataTypeDotDefaultValue : dot.Value) ? (Option<Miberia.AnsiSql.AST.SqlOperator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments) : Option<Miberia.AnsiSql.AST.SqlOperator>.Empty, (lbracket == null ? this.simpleDataTypeLbracketDefaultValue : lbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftBracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, typeAlias, (rbracket == null ? this.simpleDataTypeRbracketDefaultValue : rbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightBracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, Option.New(dataTypeSize));
+            return this.CreateSimpleDataType(Option.New(schemaName), (dot == null ? this.simpleDataTypeDotDefaultValue : dot.Value) ? (Option<Miberia.AnsiSql.AST.SqlOperator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments) : Option<Miberia.AnsiSql.AST.SqlOperator>.Empty, (lbracket == null ? this.simpleDataTypeLbracketDefaultValue : lbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lbracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, typeAlias, (rbracket == null ? this.simpleDataTypeRbracketDefaultValue : rbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rbracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, Option.New(dataTypeSize));
         }
         
         /// <summary>
@@ -477,7 +472,7 @@ namespace Miberia.Transact.Sql.Ast
             // The brackets around the type alias are optional and follow their flags or the
             // xmlType defaults. The parentheses around the schema collection are always created,
             // so every XML type node carries them. The schema facet keyword is optional.
-            return this.CreateXmlType((lbracket == null ? this.xmlTypeLbracketDefaultValue : lbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftBracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, typeAlias, (rbracket == null ? this.xmlTypeRbracketDefaultValue : rbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightBracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParentheses, comments), Option.New(schema), xmlSchemaCollection, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParentheses, comments));
+            return this.CreateXmlType((lbracket == null ? this.xmlTypeLbracketDefaultValue : lbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lbracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, typeAlias, (rbracket == null ? this.xmlTypeRbracketDefaultValue : rbracket.Value) ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rbracket, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), Option.New(schema), xmlSchemaCollection, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         /// <summary>

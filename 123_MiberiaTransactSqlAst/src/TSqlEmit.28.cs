@@ -7,11 +7,6 @@ namespace Miberia.Transact.Sql.Ast
 {
 	public partial class TSqlEmit : Emit
 	{
-		/// <summary>
-		/// Shared instance that the factory methods use when they call Instance.Keyword or
-		/// Instance.OptionClause.
-		/// </summary>
-		public static readonly TSqlEmit Instance = new TSqlEmit();
 
 		#region Factory Methods
 
@@ -45,10 +40,10 @@ namespace Miberia.Transact.Sql.Ast
 			// here appears on all three tokens. A null hint list becomes an empty sequence, giving
 			// WITH ( ).
 			return this.CreateWithTableHintLimitedClause(
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword._WITH, comments), 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._LPAR, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), 
 				hints == null ? Sequence<TSqlTableHintLimited>.Empty : hints, 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._RPAR, comments));
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -84,11 +79,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// A null output clause is replaced by an OutputClause built with every part null, so
 			// the wrapper always holds a clause object.
-			var outputClauseOption = outputClause ?? Miberia.AnsiSql.AST.SqlEmit.Instance.OutputClause(
-				null, 
-				computedNamesImplicit: null, 
-				identityName: null, 
-				intoClause: null);
+			var outputClauseOption = outputClause ?? Miberia.AnsiSql.AST.SqlEmit.Instance.OutputClause();
 
 			return this.CreateUpdateOutputClauseOption(
 				outputClauseOption);
@@ -128,10 +119,10 @@ namespace Miberia.Transact.Sql.Ast
 			return this.CreatePersistSamplePercent(((comma == null) 
 					? this.persistSamplePercentCommaDefaultValue
 					: comma == true)
-				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._COMMA, comments)
+				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
 				: Option.Empty, 
 				Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Persist_sample_percent, comments), 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(AnsiSql.AST.Operator._EQUAL, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Equal, comments), 
 				Miberia.AnsiSql.AST.SqlEmit.Instance.OnOffKeyword(keyword, comments));
 		}
 		[ExcludeFromCodeCoverage]
@@ -203,9 +194,9 @@ namespace Miberia.Transact.Sql.Ast
 			// A null names list becomes an empty sequence, so the result renders as a bare pair of
 			// parentheses.
 			return this.CreateUpdateStatisticsSeqName(
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._LPAR, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), 
 				names == null ? Sequence<SqlName, SqlComma>.Empty: names, 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._RPAR, comments));
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TSqlUpdateStatisticsSeqName CreateUpdateStatisticsSeqName(SqlPunctuator lpar, 
@@ -226,8 +217,8 @@ namespace Miberia.Transact.Sql.Ast
 			// UPDATE and STATISTICS are built as two separate keywords that share the comments
 			// value; absent afterName or with become empty Options.
 			return this.CreateUpdateStatisticsStatement(
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.UPDATE, comments), 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.STATISTICS, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Update, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Statistics, comments), 
 				name, 
 				afterName == null ? Option.Empty : Option.New(afterName),
 				with == null ? Option.Empty : Option.New(with));
@@ -255,7 +246,7 @@ namespace Miberia.Transact.Sql.Ast
 			// With no value and no options the clause is just the WITH keyword followed by an
 			// empty options sequence.
 			return this.CreateUpdateStatisticsWith(
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword._WITH, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments), 
 				value == null ? Option.Empty : Option.New(value),
 				options == null ? Sequence<TSqlUpdateStatisticsWithOptions>.Empty : options);
 		}
@@ -281,10 +272,10 @@ namespace Miberia.Transact.Sql.Ast
 			return this.CreateUpdateStatisticsWithIncremental(((comma == null) 
 					? this.updateStatisticsWithIncrementalCommaDefaultValue
 					: comma == true)
-				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._COMMA, comments)
+				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
 				: Option.Empty, 
 				Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Incremental, comments), 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(AnsiSql.AST.Operator._EQUAL, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Equal, comments), 
 				Miberia.AnsiSql.AST.SqlEmit.Instance.OnOffKeyword(keyword, comments));
 		}
 		[ExcludeFromCodeCoverage]
@@ -307,7 +298,7 @@ namespace Miberia.Transact.Sql.Ast
 			return this.CreateUpdateStatisticsWithKeyword(((comma == null) 
 					? this.updateStatisticsWithKeywordCommaDefaultValue
 					: comma == true)
-				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._COMMA, comments)
+				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
 				: Option.Empty,
 				keyword == null ? Option.Empty : Option.New(keyword));
 		}
@@ -336,10 +327,10 @@ namespace Miberia.Transact.Sql.Ast
 			return this.CreateUpdateStatisticsWithMaxop(((comma == null) 
 					? this.updateStatisticsWithMaxopCommaDefaultValue
 					: comma == true)
-				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._COMMA, comments)
+				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
 				: Option.Empty, 
 				Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Maxdop, comments), 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(AnsiSql.AST.Operator._EQUAL, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Equal, comments), 
 				expr);
 		}
 		[ExcludeFromCodeCoverage]
@@ -363,7 +354,7 @@ namespace Miberia.Transact.Sql.Ast
 			return this.CreateUpdateStatisticsWithNorecompute(((comma == null) 
 					? this.updateStatisticsWithNorecomputeCommaDefaultValue
 					: comma == true)
-				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._COMMA, comments)
+				? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
 				: Option.Empty, 
 				Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Norecompute, comments));
 		}
@@ -435,7 +426,7 @@ namespace Miberia.Transact.Sql.Ast
 			Comments comments = default(Comments))
 		{
 			return this.CreateOpenXmlWithTableNameClause(
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword._WITH, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments), 
 				tableName);
 		}
 		[ExcludeFromCodeCoverage]
@@ -476,11 +467,11 @@ namespace Miberia.Transact.Sql.Ast
 			return this.CreateWithTableHintClause(((with == null) 
 					? this.withTableHintClauseWithDefaultValue
 					: with == true)
-				? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword._WITH, comments)
+				? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments)
 				: Option.Empty, 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._LPAR, comments), 
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), 
 				tableHints, 
-				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator._RPAR, comments));
+				Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TSqlWithTableHintClause CreateWithTableHintClause(Option<SqlKeyword> with, 

@@ -5,12 +5,6 @@ namespace Miberia.Transact.Sql.Ast
 
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// A shared instance for callers that need no instance of their own. The class holds no
-        /// fields in this file, so every factory method gives the same result whichever instance is
-        /// used.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new TSqlEmit();
 
         /// <summary>
         /// Coverage tools skip every factory method marked this way. Each one only builds metadata

@@ -4,13 +4,13 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.Transact.Sql.Ast;
 public partial class TSqlEmit : Emit
 {
-    public static readonly TSqlEmit Instance = new TSqlEmit();
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public TSqlTypeAliasKeyword TypeAliasKeyword(TSqlTypeAlias kind, Comments? comments = null)
     {
         // Metadata is tied to the T-SQL language services, with the optional comments attached.
-        return new TSqlTypeAliasKeyword(kind, CreateEmitMetadata(TSqlLanguageServices.Instance, comments));
+        var md = CreateEmitMetadata(TSqlLanguageServices.Instance, comments);
+        return new TSqlTypeAliasKeyword(kind, ref md);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     TSqlEmit() : base()

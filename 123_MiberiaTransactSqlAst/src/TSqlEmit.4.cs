@@ -16,7 +16,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null fileName goes through Option.New, so callers may omit the AS target; comments
             // go only on AS, which is dropped when AS is absent.
-            return this.CreateAssemblyFile(source, (!aas.HasValue ? assemblyFileAasDefaultValue : aas.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, Option.New<SqlExpr>(fileName));
+            return this.CreateAssemblyFile(source, (!aas.HasValue ? assemblyFileAasDefaultValue : aas.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, Option.New<SqlExpr>(fileName));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlAssemblyFile CreateAssemblyFile(SqlExpr source, Option<SqlKeyword> aas, Option<SqlExpr> fileName)

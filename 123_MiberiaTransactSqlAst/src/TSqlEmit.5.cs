@@ -16,7 +16,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The same comments go on both the keyword and the operator, so one comment set may
             // print twice.
-            return this.CreateAssemblyPermissionSetOption(TSqlEmit.Instance.Keyword(Keyword.Permission_Set, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), level);
+            return this.CreateAssemblyPermissionSetOption(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Permission_Set, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), level);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlAssemblyPermissionSetOption CreateAssemblyPermissionSetOption(TSqlKeyword permission_Set, SqlOperator equal, SqlName level)

@@ -15,7 +15,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // UNCHECKED comes from the T-SQL keyword set and DATA from the ANSI set, which
             // suggests DATA is already an ANSI keyword.
-            return this.CreateAssemblyUncheckedDataOption(TSqlEmit.Instance.Keyword(Keyword.Unchecked, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments));
+            return this.CreateAssemblyUncheckedDataOption(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Unchecked, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlAssemblyUncheckedDataOption CreateAssemblyUncheckedDataOption(TSqlKeyword @unchecked, SqlKeyword data)

@@ -14,7 +14,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlAssemblyVisibilityOption AssemblyVisibilityOption(OnOffKeyword onOff, Comments comments = default(Comments))
         {
             // The comments are passed to every generated token, so they may repeat in the output.
-            return this.CreateAssemblyVisibilityOption(TSqlEmit.Instance.Keyword(Keyword.Visibility, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments));
+            return this.CreateAssemblyVisibilityOption(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Visibility, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlAssemblyVisibilityOption CreateAssemblyVisibilityOption(TSqlKeyword visibility, SqlOperator equal, SqlOnOffKeyword onOff)

@@ -14,7 +14,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlAcceleratedRecovery AcceleratedRecovery(OnOffKeyword onOff, TSqlPersistentVersion persistentVersion = default(TSqlPersistentVersion), Comments comments = default(Comments))
         {
-            return this.CreateAcceleratedRecovery(TSqlEmit.Instance.Keyword(Keyword.Accelerated_Database_Recovery, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments), Option.New<TSqlPersistentVersion>(persistentVersion));
+            return this.CreateAcceleratedRecovery(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Accelerated_Database_Recovery, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments), Option.New<TSqlPersistentVersion>(persistentVersion));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlAcceleratedRecovery CreateAcceleratedRecovery(TSqlKeyword accelerated_Database_Recovery, SqlOperator equal, SqlOnOffKeyword onOff, Option<TSqlPersistentVersion> persistentVersion)
@@ -23,7 +23,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlAutoCleanup AutoCleanup(OnOffKeyword keyword, Comments comments = default(Comments))
         {
-            return this.CreateAutoCleanup(TSqlEmit.Instance.Keyword(Keyword.Auto_Cleanup, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(keyword, comments));
+            return this.CreateAutoCleanup(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Auto_Cleanup, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(keyword, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlAutoCleanup CreateAutoCleanup(TSqlKeyword auto_Cleanup, SqlOperator equal, SqlOnOffKeyword keyword)
@@ -36,7 +36,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlAutoCreateStatistics AutoCreateStatistics(OnOffKeyword onOff, TSqlIncrementalOnOff incremental = default(TSqlIncrementalOnOff), Comments comments = default(Comments))
         {
-            return this.CreateAutoCreateStatistics(TSqlEmit.Instance.Keyword(Keyword.Auto_Create_Statistics, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments), Option.New<TSqlIncrementalOnOff>(incremental));
+            return this.CreateAutoCreateStatistics(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Auto_Create_Statistics, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments), Option.New<TSqlIncrementalOnOff>(incremental));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlAutoCreateStatistics CreateAutoCreateStatistics(TSqlKeyword auto_Create_Statistics, SqlOnOffKeyword onOff, Option<TSqlIncrementalOnOff> incremental)
@@ -49,7 +49,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlAutomaticTuning AutomaticTuning(Choice<SqlKeyword, SqlOnOffKeyword> keywordValue, Comments comments = default(Comments))
         {
-            return this.CreateAutomaticTuning(TSqlEmit.Instance.Keyword(Keyword.Automatic_Tuning, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), TSqlEmit.Instance.Keyword(Keyword.Force_Last_Good_Plan, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), keywordValue, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+            return this.CreateAutomaticTuning(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Automatic_Tuning, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Force_Last_Good_Plan, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), keywordValue, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlAutomaticTuning CreateAutomaticTuning(TSqlKeyword automatic_Tuning, SqlPunctuator lpar, TSqlKeyword force_Last_Good_Plan, SqlOperator equal, Choice<SqlKeyword, SqlOnOffKeyword> keywordValue, SqlPunctuator rpar)
@@ -62,7 +62,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlChangeRetention ChangeRetention(SqlLiteralExpr retentionPeriod, TSqlRetentionPeriodKeyword keyword, Comments comments = default(Comments))
         {
-            return this.CreateChangeRetention(TSqlEmit.Instance.Keyword(Keyword.Change_Retention, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), retentionPeriod, keyword);
+            return this.CreateChangeRetention(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Change_Retention, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), retentionPeriod, keyword);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlChangeRetention CreateChangeRetention(TSqlKeyword change_Retention, SqlOperator equal, SqlLiteralExpr retentionPeriod, TSqlRetentionPeriodKeyword keyword)
@@ -121,7 +121,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlCleanupPolicy CleanupPolicy(SqlLiteralExpr numberValue, Comments comments = default(Comments))
         {
-            return this.CreateCleanupPolicy(TSqlEmit.Instance.Keyword(Keyword.Cleanup_Policy, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), TSqlEmit.Instance.Keyword(Keyword.Stale_Query_Threshold_Days, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), numberValue, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+            return this.CreateCleanupPolicy(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Cleanup_Policy, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Stale_Query_Threshold_Days, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), numberValue, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlCleanupPolicy CreateCleanupPolicy(TSqlKeyword cleanup_Policy, SqlOperator equal, SqlPunctuator lpar, TSqlKeyword stale_Query_Threshold_Days, SqlOperator equal2, SqlLiteralExpr numberValue, SqlPunctuator rpar)
@@ -133,7 +133,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlCompatibilityLevelOption CompatibilityLevelOption(SqlLiteralExpr optionValue, Comments comments = default(Comments))
         {
-            return this.CreateCompatibilityLevelOption(TSqlEmit.Instance.Keyword(Keyword.Compatibility_Level, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), optionValue);
+            return this.CreateCompatibilityLevelOption(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Compatibility_Level, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), optionValue);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlCompatibilityLevelOption CreateCompatibilityLevelOption(TSqlKeyword compatibility_Level, SqlOperator equal, SqlLiteralExpr optionValue)
@@ -142,7 +142,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlContainment Containment(TSqlNonePartialKeyword keyword, Comments comments = default(Comments))
         {
-            return this.CreateContainment(TSqlEmit.Instance.Keyword(Keyword.Containment, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), keyword);
+            return this.CreateContainment(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Containment, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), keyword);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlContainment CreateContainment(TSqlKeyword containment, SqlOperator equal, TSqlNonePartialKeyword keyword)
@@ -154,7 +154,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlCursorDefault CursorDefault(SqlScopeOptionKeyword keyword, Comments comments = default(Comments))
         {
-            return this.CreateCursorDefault(TSqlEmit.Instance.Keyword(Keyword.Cursor_Default, comments), keyword);
+            return this.CreateCursorDefault(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Cursor_Default, comments), keyword);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlCursorDefault CreateCursorDefault(TSqlKeyword cursor_Default, SqlScopeOptionKeyword keyword)
@@ -176,7 +176,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlDelayedDurability DelayedDurability(TSqlDelayedDurabilityKeyword keyword, Comments comments = default(Comments))
         {
-            return this.CreateDelayedDurability(TSqlEmit.Instance.Keyword(Keyword.Delayed_Durability, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), keyword);
+            return this.CreateDelayedDurability(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Delayed_Durability, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), keyword);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlDelayedDurability CreateDelayedDurability(TSqlKeyword delayed_Durability, SqlOperator equal, TSqlDelayedDurabilityKeyword keyword)
@@ -185,7 +185,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlDirectoryNameOption DirectoryNameOption(SqlName directoryName, Comments comments = default(Comments))
         {
-            return this.CreateDirectoryNameOption(TSqlEmit.Instance.Keyword(Keyword.Directory_name, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), directoryName);
+            return this.CreateDirectoryNameOption(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Directory_name, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), directoryName);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlDirectoryNameOption CreateDirectoryNameOption(TSqlKeyword directory_name, SqlOperator equal, SqlName directoryName)
@@ -194,7 +194,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlFederatedService FederatedService(OnOffKeyword onOff, Comments comments = default(Comments))
         {
-            return this.CreateFederatedService(TSqlEmit.Instance.Keyword(Keyword.Federated_Service_Account, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments));
+            return this.CreateFederatedService(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Federated_Service_Account, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlFederatedService CreateFederatedService(TSqlKeyword federated_Service_Account, SqlOperator equal, SqlOnOffKeyword onOff)
@@ -206,7 +206,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlFileStreamOption FileStreamOption(ITSqlFilestreamOption optionValue, Comments comments = default(Comments))
         {
-            return this.CreateFileStreamOption(TSqlEmit.Instance.Keyword(Keyword.Filestream, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), optionValue, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+            return this.CreateFileStreamOption(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Filestream, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), optionValue, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlFileStreamOption CreateFileStreamOption(TSqlKeyword filestream, SqlPunctuator lpar, ITSqlFilestreamOption optionValue, SqlPunctuator rpar)
@@ -218,7 +218,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlIncrementalOnOff IncrementalOnOff(OnOffKeyword onOff, Comments comments = default(Comments))
         {
-            return this.CreateIncrementalOnOff(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), TSqlEmit.Instance.Keyword(Keyword.Incremental, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+            return this.CreateIncrementalOnOff(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Incremental, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlIncrementalOnOff CreateIncrementalOnOff(SqlPunctuator lpar, TSqlKeyword incremental, SqlOperator equal, SqlOnOffKeyword onOff, SqlPunctuator rpar)
@@ -243,7 +243,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlModeCopyOnly ModeCopyOnly(Comments comments = default(Comments))
         {
-            return this.CreateModeCopyOnly(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), TSqlEmit.Instance.Keyword(Keyword.Mode, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), TSqlEmit.Instance.Keyword(Keyword.Copy_only, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+            return this.CreateModeCopyOnly(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Mode, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Copy_only, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal TSqlModeCopyOnly CreateModeCopyOnly(SqlPunctuator lpar, TSqlKeyword mode, SqlOperator equal, TSqlKeyword copy_only, SqlPunctuator rpar)
@@ -252,7 +252,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlNonTransactedAccess NonTransactedAccess(TSqlNonTransactedAccessKeyword keyword, Comments comments = default(Comments))
         {
-            return this.CreateNonTransactedAccess(TSqlEmit.Instance.Keyword(Keyword.Non_Transacted_Access, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), keyword);
+            return this.CreateNonTransactedAccess(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Non_Transacted_Access, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), keyword);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlNonTransactedAccess CreateNonTransactedAccess(TSqlKeyword non_Transacted_Access, SqlOperator equal, TSqlNonTransactedAccessKeyword keyword)
@@ -264,7 +264,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlParameterizationOption ParameterizationOption(TSqlSimpleForcedKeyword keyword, Comments comments = default(Comments))
         {
-            return this.CreateParameterizationOption(TSqlEmit.Instance.Keyword(Keyword.Parameterization, comments), keyword);
+            return this.CreateParameterizationOption(TSqlEmit.Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Parameterization, comments), keyword);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlParameterizationOption CreateParameterizationOption(TSqlKeyword parameterization, TSqlSimpleForcedKeyword keyword)

@@ -7,11 +7,6 @@ namespace Miberia.Transact.Sql.Ast
 {
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// Shared instance that the option factories call when they build T-SQL specific keywords
-        /// for their nodes.
-        /// </summary>
-        public static readonly TSqlEmit Instance;
 
         /// <summary>
         /// Takes already built tokens and does no null or empty check; an absent ALL is passed as

@@ -5,12 +5,6 @@ namespace Miberia.Transact.Sql.Ast
 
     public partial class TSqlEmit : Emit
     {
-        /// <summary>
-        /// Shared instance used for T-SQL-only keywords via Instance.Keyword. Keywords shared with
-        /// ANSI SQL are built through AnsiSql.AST.SqlEmit.Instance instead, and the two sources are
-        /// mixed inside a single node.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new();
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TSqlRollbackAfterValue CreateRollbackAfterValue(SqlKeyword rollback, SqlKeyword after, SqlLiteral number, Option<TSqlKeyword> seconds)
@@ -23,7 +17,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Both ROLLBACK and IMMEDIATE receive the same comments object, so any comments given
             // are attached to each keyword.
-            return this.CreateRollbackImmediate(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.ROLLBACK, comments), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.IMMEDIATE, comments));
+            return this.CreateRollbackImmediate(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Rollback, comments), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Immediate, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -37,7 +31,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The optional FOR SECONDARY part is passed first but is separate from SET. The
             // comments go only to the SET keyword.
-            return this.CreateScopedConfigurationSetOption(Option.New(forSecondary), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.SET, comments), value);
+            return this.CreateScopedConfigurationSetOption(Option.New(forSecondary), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Set, comments), value);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -51,7 +45,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The value is either a keyword or a literal expression. The = operator is always
             // inserted between the name and the value.
-            return this.CreateSetOptionKeywordExpr(keyword, AnsiSql.AST.SqlEmit.Instance.Operator(Operator.EQUAL, comments), setValue);
+            return this.CreateSetOptionKeywordExpr(keyword, AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), setValue);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -65,7 +59,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null optionSpecs becomes the empty sequence, so the node never holds a null list.
             // SET is always emitted, even with no specs.
-            return this.CreateSetOptionSpecWithTermination(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.SET, comments), (optionSpecs is null) ? Sequence<ITSqlOptionSpec, SqlComma>.Empty : optionSpecs, Option.New(withTermination));
+            return this.CreateSetOptionSpecWithTermination(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Set, comments), (optionSpecs is null) ? Sequence<ITSqlOptionSpec, SqlComma>.Empty : optionSpecs, Option.New(withTermination));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -77,7 +71,7 @@ namespace Miberia.Transact.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public TSqlWithTermination WithTermination(ITSqlTermination termination, Comments comments = default)
         {
-            return this.CreateWithTermination(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.WITH, comments), termination);
+            return this.CreateWithTermination(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments), termination);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -91,7 +85,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Only the CREDENTIAL keyword is created here. The add or drop keyword comes in
             // already built, so comments passed here do not reach it.
-            return this.CreateAddDropCredential(keyword, Instance.Keyword(Keyword.Credential, comments), credentialName);
+            return this.CreateAddDropCredential(keyword, Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Credential, comments), credentialName);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -105,7 +99,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // ALTER comes from the ANSI set and LOGIN from the T-SQL set, and both receive the
             // same comments.
-            return this.CreateAlterLoginStatement(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.ALTER, comments), Instance.Keyword(Keyword.Login, comments), loginName, body);
+            return this.CreateAlterLoginStatement(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Alter, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Login, comments), loginName, body);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -119,7 +113,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The on/off value is wrapped into a keyword token here with the same comments as the
             // = operator.
-            return this.CreateCheckOnOff(keyword, AnsiSql.AST.SqlEmit.Instance.Operator(Operator.EQUAL, comments), AnsiSql.AST.SqlEmit.Instance.OnOffKeyword(onOffKeyword, comments));
+            return this.CreateCheckOnOff(keyword, AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), AnsiSql.AST.SqlEmit.Instance.OnOffKeyword(onOffKeyword, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -132,7 +126,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlNoCredential NoCredential(Comments comments = default)
         {
             // NO and CREDENTIAL each receive the same comments.
-            return this.CreateNoCredential(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.NO, comments), Instance.Keyword(Keyword.Credential, comments));
+            return this.CreateNoCredential(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.No, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Credential, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -145,7 +139,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlOldPassword OldPassword(AnsiSql.AST.SqlLiteralExpr value, Comments comments = default)
         {
             // Token order is OLD_PASSWORD, =, value.
-            return this.CreateOldPassword(Instance.Keyword(Keyword.Old_password, comments), AnsiSql.AST.SqlEmit.Instance.Operator(Operator.EQUAL, comments), value);
+            return this.CreateOldPassword(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Old_password, comments), AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), value);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -171,7 +165,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlSetOptionAssign SetOptionAssign(TSqlSetOptionAssignKeyword keyword, AnsiSql.AST.SqlName value, Comments comments = default)
         {
             // The = operator is always placed between the keyword and the name value.
-            return this.CreateSetOptionAssign(keyword, AnsiSql.AST.SqlEmit.Instance.Operator(Operator.EQUAL, comments), value);
+            return this.CreateSetOptionAssign(keyword, AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), value);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -187,7 +181,7 @@ namespace Miberia.Transact.Sql.Ast
             // inserts the HASHED keyword after the value. Token order is PASSWORD, =, value, then
             // optional HASHED, then the optional password option. The same comments are passed to
             // both PASSWORD and HASHED.
-            return this.CreateSetPassword(Instance.Keyword(Keyword.Password, comments), AnsiSql.AST.SqlEmit.Instance.Operator(Operator.EQUAL, comments), value, (hashed ?? this.setPasswordHashedDefaultValue) ? Instance.Keyword(Keyword.Hashed, comments) : Option<TSqlKeyword>.Empty, Option.New(passwordOption));
+            return this.CreateSetPassword(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Password, comments), AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), value, (hashed ?? this.setPasswordHashedDefaultValue) ? Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Hashed, comments) : Option<TSqlKeyword>.Empty, Option.New(passwordOption));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -215,7 +209,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null setOption becomes the empty sequence, so WITH is emitted with an empty option
             // list rather than a null one.
-            return this.CreateWithAlterLoginOption(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.WITH, comments), (setOption is null) ? Sequence<AnsiSql.AST.ISqlSetOption, SqlComma>.Empty : setOption);
+            return this.CreateWithAlterLoginOption(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments), (setOption is null) ? Sequence<AnsiSql.AST.ISqlSetOption, SqlComma>.Empty : setOption);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -228,7 +222,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlAlterRoleMember AlterRoleMember(TSqlAddDropKeyword addOrDrop, AnsiSql.AST.ISqlName databasePrincipal, Comments comments = default)
         {
             // Only MEMBER is created here. The add or drop keyword arrives already built.
-            return this.CreateAlterRoleMember(addOrDrop, AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.MEMBER, comments), databasePrincipal);
+            return this.CreateAlterRoleMember(addOrDrop, AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Member, comments), databasePrincipal);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -242,7 +236,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Token order is WITH, NAME, =, new name, and all three created tokens share the given
             // comments.
-            return this.CreateAlterRoleWithName(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.WITH, comments), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.NAME, comments), AnsiSql.AST.SqlEmit.Instance.Operator(Operator.EQUAL, comments), newName);
+            return this.CreateAlterRoleWithName(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Name, comments), AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), newName);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -256,7 +250,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // CLUSTERED and COLUMNSTORE are always emitted. The delay option and the filegroup
             // default are each optional and independent.
-            return this.CreateAddClusteredBody(Instance.Keyword(Keyword.Clustered, comments), Instance.Keyword(Keyword.Columnstore, comments), Option.New(delay), Option.New(fileGroupDefault));
+            return this.CreateAddClusteredBody(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Clustered, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Columnstore, comments), Option.New(delay), Option.New(fileGroupDefault));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -271,7 +265,7 @@ namespace Miberia.Transact.Sql.Ast
             // A null nonclustered falls back to addFileGroupBodyNonclusteredDefaultValue. The
             // parentheses are always emitted, even when columns is null and the list is replaced
             // by an empty sequence, so the result can read "()".
-            return this.CreateAddFileGroupBody((nonclustered ?? this.addFileGroupBodyNonclusteredDefaultValue) ? Instance.Keyword(Keyword.Nonclustered, comments) : Option<TSqlKeyword>.Empty, AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LPAREN, comments), (columns is null) ? Sequence<AnsiSql.AST.SqlColumnNameElement, SqlComma>.Empty : columns, AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RPAREN, comments), Option.New(filegroupDefault));
+            return this.CreateAddFileGroupBody((nonclustered ?? this.addFileGroupBodyNonclusteredDefaultValue) ? Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Nonclustered, comments) : Option<TSqlKeyword>.Empty, AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (columns is null) ? Sequence<AnsiSql.AST.SqlColumnNameElement, SqlComma>.Empty : columns, AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New(filegroupDefault));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -284,7 +278,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlAddIndexClause AddIndexClause(AnsiSql.AST.SqlName indexName, TSqlAddIndexBody indexBody = default, Comments comments = default)
         {
             // The index body is optional, so ADD INDEX name is a complete node on its own.
-            return this.CreateAddIndexClause(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.ADD, comments), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.INDEX, comments), indexName, Option.New(indexBody));
+            return this.CreateAddIndexClause(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Add, comments), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Index, comments), indexName, Option.New(indexBody));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -313,7 +307,7 @@ namespace Miberia.Transact.Sql.Ast
             if (nonClusteredClause.GetStart() is null)
             {
                 LocationInfo location = default(LocationInfo);
-                return new TSqlAddNonClusteredBody(nonClusteredClause, location);
+                return new TSqlAddNonClusteredBody(nonClusteredClause, ref location);
             }
             else
             {
@@ -326,7 +320,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Token order is (, BUCKET_COUNT, count, ). Both parentheses and the keyword receive
             // the same comments.
-            return this.CreateBucketClause(AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.LPAREN, comments), Instance.Keyword(Keyword.Bucket_Count, comments), count, AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.RPAREN, comments));
+            return this.CreateBucketClause(AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Bucket_Count, comments), count, AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -340,7 +334,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The column list is optional and sits between HASH and WITH, giving HASH [(cols)]
             // WITH (BUCKET_COUNT ...).
-            return this.CreateHashBucketClause(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.HASH, comments), Option.New(columns), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.WITH, comments), bucketCount);
+            return this.CreateHashBucketClause(AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Hash, comments), Option.New(columns), AnsiSql.AST.SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments), bucketCount);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -355,7 +349,7 @@ namespace Miberia.Transact.Sql.Ast
             // A null flag falls back to nonClusteredClauseNonclusteredDefaultValue. True adds a
             // NONCLUSTERED keyword and false leaves the option empty, so NonClusteredClause() and
             // NonClusteredClause(false) differ only when that default is true.
-            return this.CreateNonClusteredClause((nonclustered ?? this.nonClusteredClauseNonclusteredDefaultValue) ? Instance.Keyword(Keyword.Nonclustered, comments) : Option<TSqlKeyword>.Empty);
+            return this.CreateNonClusteredClause((nonclustered ?? this.nonClusteredClauseNonclusteredDefaultValue) ? Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Nonclustered, comments) : Option<TSqlKeyword>.Empty);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -367,7 +361,7 @@ namespace Miberia.Transact.Sql.Ast
             if (!nonclustered.HasValue)
             {
                 LocationInfo location = default(LocationInfo);
-                return new TSqlNonClusteredClause(nonclustered, location);
+                return new TSqlNonClusteredClause(nonclustered, ref location);
             }
             else
             {
@@ -381,7 +375,7 @@ namespace Miberia.Transact.Sql.Ast
             // A null flag falls back to nonClusteredHashBucketClauseNonclusteredDefaultValue. The
             // keyword is emitted only when the resolved value is true. With that default false and
             // no hash clause, this yields the fully empty node handled below.
-            return this.CreateNonClusteredHashBucketClause((nonclustered ?? this.nonClusteredHashBucketClauseNonclusteredDefaultValue) ? Instance.Keyword(Keyword.Nonclustered, comments) : Option<TSqlKeyword>.Empty, Option.New(hashBucketClause));
+            return this.CreateNonClusteredHashBucketClause((nonclustered ?? this.nonClusteredHashBucketClauseNonclusteredDefaultValue) ? Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Nonclustered, comments) : Option<TSqlKeyword>.Empty, Option.New(hashBucketClause));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -393,7 +387,7 @@ namespace Miberia.Transact.Sql.Ast
             if (!nonclustered.HasValue && !hashBucketClause.HasValue)
             {
                 LocationInfo location = default(LocationInfo);
-                return new TSqlNonClusteredHashBucketClause(nonclustered, hashBucketClause, location);
+                return new TSqlNonClusteredHashBucketClause(nonclustered, hashBucketClause, ref location);
             }
             else
             {

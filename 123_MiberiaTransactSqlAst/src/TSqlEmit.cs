@@ -201,7 +201,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Each one-keyword alter action (ABORT, DISABLE, PAUSE) wraps a single T-SQL keyword
             // that carries the caller's comments.
-            return CreateAbortAlterAction(Instance.Keyword(Keyword.Abort, comments));
+            return CreateAbortAlterAction(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Abort, comments));
         }
 
         /// <summary>
@@ -218,7 +218,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlDisableAlterAction DisableAlterAction(Comments comments = null)
         {
-            return CreateDisableAlterAction(Instance.Keyword(Keyword.Disable, comments));
+            return CreateDisableAlterAction(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Disable, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -230,7 +230,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlPauseAlterAction PauseAlterAction(Comments comments = null)
         {
-            return CreatePauseAlterAction(Instance.Keyword(Keyword.Pause, comments));
+            return CreatePauseAlterAction(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Pause, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -259,7 +259,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Partition and WITH options are both optional and are wrapped in Option.New, so
             // passing null for either leaves that slot empty and gives a bare REORGANIZE.
-            return CreateReorganizeAlterAction(Instance.Keyword(Keyword.Reorganize, comments), Option.New(partition), Option.New(with));
+            return CreateReorganizeAlterAction(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Reorganize, comments), Option.New(partition), Option.New(with));
         }
 
         [ExcludeFromCodeCoverage]
@@ -272,7 +272,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlResumeAlterAction ResumeAlterAction(TSqlWithIndexOption with = null, Comments comments = null)
         {
             // The WITH options are optional; a null argument yields RESUME with no WITH clause.
-            return CreateResumeAlterAction(Instance.Keyword(Keyword.Resume, comments), Option.New(with));
+            return CreateResumeAlterAction(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Resume, comments), Option.New(with));
         }
 
         [ExcludeFromCodeCoverage]
@@ -357,7 +357,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // NEXT and USED are always emitted; only the filegroup name is optional, so omitting
             // it yields ALTER PARTITION SCHEME name NEXT USED with nothing after USED.
-            return CreateAlterPartitionScheme(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Partition, comments), Instance.Keyword(Keyword.Scheme, comments), schemeName, SqlEmit.Instance.Keyword(AnsiKeyword.Next, comments), Instance.Keyword(Keyword.Used, comments), Option.New(fileGroupName));
+            return CreateAlterPartitionScheme(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Partition, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Scheme, comments), schemeName, SqlEmit.Instance.Keyword(AnsiKeyword.Next, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Used, comments), Option.New(fileGroupName));
         }
 
         [ExcludeFromCodeCoverage]
@@ -371,7 +371,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Argument order differs from the token order: entityType is placed between TRANSFER
             // and securableName, giving ALTER SCHEMA schemaName TRANSFER [entity::]securableName.
-            return CreateAlterSchemaTransfer(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments), schemaName, Instance.Keyword(Keyword.Transfer, comments), Option.New(entityType), securableName);
+            return CreateAlterSchemaTransfer(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments), schemaName, Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Transfer, comments), Option.New(entityType), securableName);
         }
 
         [ExcludeFromCodeCoverage]
@@ -392,7 +392,7 @@ namespace Miberia.Transact.Sql.Ast
             // of them, including none or all five, can be set at once. The scope-resolution
             // operator is always created, so with every flag false the node holds only that
             // operator.
-            return CreateTransferEntityType((@object ?? transferEntityTypeObjectDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Object, comments) : Option<SqlKeyword>.Empty, (type ?? transferEntityTypeTypeDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Type, comments) : Option<SqlKeyword>.Empty, (xml ?? transferEntityTypeXmlDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Xml, comments) : Option<SqlKeyword>.Empty, (schema ?? transferEntityTypeSchemaDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments) : Option<SqlKeyword>.Empty, (collection ?? transferEntityTypeCollectionDefaultValue) ? Instance.Keyword(Keyword.Collection, comments) : Option<TSqlKeyword>.Empty, Instance.Operator(Operator.ScopeResolution, comments));
+            return CreateTransferEntityType((@object ?? transferEntityTypeObjectDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Object, comments) : Option<SqlKeyword>.Empty, (type ?? transferEntityTypeTypeDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Type, comments) : Option<SqlKeyword>.Empty, (xml ?? transferEntityTypeXmlDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Xml, comments) : Option<SqlKeyword>.Empty, (schema ?? transferEntityTypeSchemaDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments) : Option<SqlKeyword>.Empty, (collection ?? transferEntityTypeCollectionDefaultValue) ? Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Collection, comments) : Option<TSqlKeyword>.Empty, Instance.Operator(Miberia.Transact.Sql.Ast.Operator.ScopeResolution, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -406,7 +406,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Every clause after the name is wrapped in an Option, so with all four left null the
             // node holds only ALTER ASSEMBLY name. Nothing here checks which clauses are combined.
-            return CreateAlterAssembly(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), Instance.Keyword(Keyword.Assembly, comments), name, Option.New(from), Option.New(with), Option.New(dropFile), Option.New(addFile));
+            return CreateAlterAssembly(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Assembly, comments), name, Option.New(from), Option.New(with), Option.New(dropFile), Option.New(addFile));
         }
 
         [ExcludeFromCodeCoverage]

@@ -1,7 +1,6 @@
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
@@ -44,7 +43,7 @@ public class TSqlEnableDisableTrigger : SqlAlterTableAction, ISqlCodeUnit, IScri
   public ElementKind GetElementKind() {
     // Anything other than the Enable keyword counts as Disable. Actions must therefore be non-null
     // here, which error nodes do not guarantee.
-    if (((SqlKeyword)Actions).Kind != SqlKeywordKind.Enable) {
+    if (((SqlKeyword)Actions).Kind != Miberia.AnsiSql.AST.Keyword.Enable) {
       return ElementKind.Disable;
     }
 

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -10,7 +10,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast
 {
-  public class TSqlEnableDisableTriggerStatement : TSqlEnableDisableTrigger
+  public class TSqlEnableDisableTriggerStatement : TSqlEnableDisableTrigger, ISqlStatement
   {
     /// <summary>
     /// Name under which this node kind is identified; kept separate from the numeric AstType id.

@@ -1,7 +1,6 @@
 namespace Miberia.Transact.Sql.Ast {
   using Zenletia.Common;
   using Zenletia.Common.AST;
-  using Zenletia.Common.Reflection;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Visitor;
   using Zenletia.Common.Tools;

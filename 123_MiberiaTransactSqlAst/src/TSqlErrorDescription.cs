@@ -3,6 +3,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
+using Serialization = Zenletia.Common.Serialization;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -224,7 +224,7 @@ namespace Miberia.Transact.Sql.Ast
       // Kind Unknown marks an omitted argument, so the current context specification is kept; an
       // explicit choice replaces it. A null executeOptions likewise keeps the current sequence, so
       // Copy cannot clear the options to null.
-      var result = TSqlFactory.Instance.CreateExecuteAsBody(this.Aas, contextSpecification.Kind == ChoiceKind.Unknown ? this.ContextSpecification : contextSpecification, executeOptions ?? this.ExecuteOptions);
+      var result = TSqlFactory.Instance.CreateExecuteAsBody(this.Aas, contextSpecification.Kind == ChoiceKind.None ? this.ContextSpecification : contextSpecification, executeOptions ?? this.ExecuteOptions);
       this.TrackCopy(result, trackerTokenSource);
       return result;
     }

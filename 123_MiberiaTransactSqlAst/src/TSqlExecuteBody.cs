@@ -1,17 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Miberia.Transact.Sql.Ast.AlterCommands;
-using Miberia.Transact.Sql.Ast.LoopCommands;
-using Miberia.Transact.Sql.Ast.ConfigurationCommands;
-using Miberia.Transact.Sql.Ast.ErrorHandlingAndMessages;
-using Miberia.Transact.Sql.Ast.InsertBulking;
-using Miberia.Transact.Sql.Ast.MergeCommands;
-using Miberia.Transact.Sql.Ast.SecurityCommands;
-using Miberia.Transact.Sql.Ast.SetCommands;
-using Miberia.Transact.Sql.Ast.SqlServerControlFlowLanguage;
-using Miberia.Transact.Sql.Ast.SqlServerDataTypes;
-using Miberia.Transact.Sql.Ast.TransactionsDistributedTransactions;
-using Miberia.Transact.Sql.Ast.TriggersAndEventsInSqlServer;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
@@ -60,6 +48,12 @@ namespace Miberia.Transact.Sql.Ast
         /// The int parameter exists only to tell this overload apart from the others, and its value
         /// is ignored. The base receives 0 in its place.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TSqlExecuteBody(Option<SqlName> returnStatusName, Option<SqlOperator> assign, TSqlModuleName moduleName, Sequence<TSqlExecuteArg> parameters, Option<TSqlWithExecuteClause> withClause, Sequence<SqlExecuteBodyOption> executeOptions) : this(MemberValidation(moduleName, parameters, executeOptions) ? returnStatusName : default, assign, moduleName, parameters, withClause, executeOptions, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlExecuteBody(Option<SqlName> returnStatusName, Option<SqlOperator> assign, TSqlModuleName moduleName, Sequence<TSqlExecuteArg> parameters, Option<TSqlWithExecuteClause> withClause, Sequence<SqlExecuteBodyOption> executeOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(moduleName, parameters, executeOptions) ? returnStatusName : default, assign, moduleName, parameters, withClause, executeOptions) { }
+
         [ExcludeFromCodeCoverage]
         protected TSqlExecuteBody(
             Option<SqlName> returnStatusName,
@@ -230,7 +224,7 @@ namespace Miberia.Transact.Sql.Ast
             // passing Option.Empty clears the return status or WITH clause.
             var result = TSqlEmit.Instance.CreateExecuteBody(
                 returnStatusName is null ? this.ReturnStatusName : returnStatusName.Value,
-                assign is null ? this.Assign : (assign.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Assign : Option.Empty),
+                assign is null ? this.Assign : (assign.Value ? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Assign : Option.Empty),
                 moduleName ?? this.ModuleName,
                 parameters ?? this.Parameters,
                 withClause is null ? this.WithClause : withClause.Value,

@@ -45,6 +45,12 @@ namespace Miberia.Transact.Sql.Ast
     /// __filler is ignored. Base location info is passed as 0.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TSqlExecuteOpenDataSourceBody(Option<SqlName> returnStatusName, Option<SqlOperator> assign, TSqlKeyword opendatasource, SqlPunctuator lpar, SqlLiteralExpr providerName, SqlPunctuator comma, SqlLiteralExpr initString, SqlPunctuator rpar, SqlOperator dot, SqlName procedureName, Sequence<TSqlExecuteArg> parameters, Sequence<SqlExecuteBodyOption> executeOptions) : this(MemberValidation(opendatasource, lpar, providerName, comma, initString, rpar, dot, procedureName, parameters, executeOptions) ? returnStatusName : default, assign, opendatasource, lpar, providerName, comma, initString, rpar, dot, procedureName, parameters, executeOptions, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlExecuteOpenDataSourceBody(Option<SqlName> returnStatusName, Option<SqlOperator> assign, TSqlKeyword opendatasource, SqlPunctuator lpar, SqlLiteralExpr providerName, SqlPunctuator comma, SqlLiteralExpr initString, SqlPunctuator rpar, SqlOperator dot, SqlName procedureName, Sequence<TSqlExecuteArg> parameters, Sequence<SqlExecuteBodyOption> executeOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(opendatasource, lpar, providerName, comma, initString, rpar, dot, procedureName, parameters, executeOptions) ? returnStatusName : default, assign, opendatasource, lpar, providerName, comma, initString, rpar, dot, procedureName, parameters, executeOptions) { }
+
+    [ExcludeFromCodeCoverage]
     protected TSqlExecuteOpenDataSourceBody(Option<SqlName> returnStatusName, Option<SqlOperator> assign, TSqlKeyword opendatasource, SqlPunctuator lpar, SqlLiteralExpr providerName, SqlPunctuator comma, SqlLiteralExpr initString, SqlPunctuator rpar, SqlOperator dot, SqlName procedureName, Sequence<TSqlExecuteArg> parameters, Sequence<SqlExecuteBodyOption> executeOptions, int __filler)
       : base(executeOptions, 0)
     {
@@ -197,7 +203,7 @@ namespace Miberia.Transact.Sql.Ast
       // A null argument keeps this node's value. For assign, true puts in an '=' operator, false
       // drops it, and null keeps the current one. The OPENDATASOURCE keyword, the parentheses, the
       // comma and the dot always carry over unchanged.
-      TSqlExecuteOpenDataSourceBody executeBody = TSqlEmit.Instance.CreateExecuteOpenDataSourceBody(returnStatusName.HasValue ? returnStatusName.Value : this.ReturnStatusName, assign.HasValue ? (assign.Value ? (Option<SqlOperator>) (SqlOperator) Operator.Assign : Option.Empty) : this.Assign, this.Opendatasource, this.Lpar, providerName ?? this.ProviderName, this.Comma, initString ?? this.InitString, this.Rpar, this.Dot, procedureName ?? this.ProcedureName, parameters ?? this.Parameters, executeOptions ?? this.ExecuteOptions);
+      TSqlExecuteOpenDataSourceBody executeBody = TSqlEmit.Instance.CreateExecuteOpenDataSourceBody(returnStatusName.HasValue ? returnStatusName.Value : this.ReturnStatusName, assign.HasValue ? (assign.Value ? (Option<SqlOperator>) (SqlOperator) Miberia.AnsiSql.AST.Operator.Assign : Option.Empty) : this.Assign, this.Opendatasource, this.Lpar, providerName ?? this.ProviderName, this.Comma, initString ?? this.InitString, this.Rpar, this.Dot, procedureName ?? this.ProcedureName, parameters ?? this.Parameters, executeOptions ?? this.ExecuteOptions);
       this.TrackCopy((Compound) executeBody, trackerTokenSource);
       return executeBody;
     }

@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.Util;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -15,8 +14,8 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.Transact.Sql.Ast
 {
-    [CategoryAttribute("Common Clause",containsSubElements :true, containsOnlyOneElement:false)]
-    [GrammarElementAttribute("EXECUTE AS CLAUSE",containsSubElements :true, containsOnlyOneElement:false)]
+    [CategoryAttribute("Common Clause",true, false)]
+    [GrammarElementAttribute("EXECUTE AS CLAUSE",true, false)]
     public class TSqlExecuteOption : SqlCompound, ISqlRoutineCharacteristic, ITSqlAst, ISqlCodeUnit
     {
         public const string NodeName = "ExecuteOption";
@@ -30,7 +29,7 @@ namespace Miberia.Transact.Sql.Ast
 
 		public ElementKind GetElementKind()
 		{
-			return ElementKind.ExecuteOption;
+			return ElementKind.Execute;
 		}
 
 

@@ -25,7 +25,7 @@ public class TSqlExecuteProcedureArg : TSqlExecuteArg, ITSqlAst, IAst, IVisitabl
         // An argument given by position has no name, so this yields an empty string rather than
         // null.
         if (!Name.HasValue) return string.Empty;
-        return Name.Value.GetName(NameFormat.PlainName);
+        return Name.Value.GetName(NameFormat.Simple);
     }
 
     public override SqlExpr GetExpr()
@@ -43,6 +43,12 @@ public class TSqlExecuteProcedureArg : TSqlExecuteArg, ITSqlAst, IAst, IVisitabl
       if (e != null) throw new System.ArgumentNullException(e, "TSqlExecuteProcedureArg must not contain null members.");
       return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlExecuteProcedureArg(Option<SqlName> name, Option<SqlOperator> assign, SqlExpr value, Option<TSqlOutOrOutput> output, Option<SqlPunctuator> comma) : this(MemberValidation(value) ? name : default, assign, value, output, comma, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlExecuteProcedureArg(Option<SqlName> name, Option<SqlOperator> assign, SqlExpr value, Option<TSqlOutOrOutput> output, Option<SqlPunctuator> comma, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? name : default, assign, value, output, comma) { }
 
     [ExcludeFromCodeCoverage]
     protected TSqlExecuteProcedureArg(Option<SqlName> name, Option<SqlOperator> assign, SqlExpr value, Option<TSqlOutOrOutput> output, Option<SqlPunctuator> comma, int __filler)
@@ -158,7 +164,7 @@ public class TSqlExecuteProcedureArg : TSqlExecuteArg, ITSqlAst, IAst, IVisitabl
     {
       // For assign and comma, null keeps the current member, true makes a fresh "=" or ",", and
       // false removes it. A name of null keeps Name, while an explicitly empty Option clears it.
-      var copiedNode = TSqlEmit.Instance.CreateExecuteProcedureArg((name.HasValue ? name.Value : Name), (assign.HasValue ? assign.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Equal : Option.Empty : Assign), (value ?? Value), (output.HasValue ? output.Value : Output), (comma.HasValue ? comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : Option.Empty : Comma));
+      var copiedNode = TSqlEmit.Instance.CreateExecuteProcedureArg((name.HasValue ? name.Value : Name), (assign.HasValue ? assign.Value ? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Equal : Option.Empty : Assign), (value ?? Value), (output.HasValue ? output.Value : Output), (comma.HasValue ? comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty : Comma));
       TrackCopy(copiedNode, trackerTokenSource);
       return copiedNode;
     }

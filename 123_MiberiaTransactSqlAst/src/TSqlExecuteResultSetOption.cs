@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using static Miberia.AnsiSql.AST.Extensions;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -177,7 +176,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // For lpar and rpar, null keeps the current token, true inserts a fresh parenthesis
             // and false removes it; a null resultSetsItems keeps the current list.
-            var node = TSqlEmit.Instance.CreateExecuteResultSetOption(this.Result, this.Sets, lpar == null ? this.Lpar : lpar.Value ? Zenletia.Common.AST.Extensions.With(SqlPunctuator.LeftParenthesis) : Option.Empty, resultSetsItems ?? this.ResultSetsItems, rpar == null ? this.Rpar : rpar.Value ? Zenletia.Common.AST.Extensions.With(SqlPunctuator.RightParenthesis) : Option.Empty);
+            var node = TSqlEmit.Instance.CreateExecuteResultSetOption(this.Result, this.Sets, lpar == null ? this.Lpar : lpar.Value ? Option.New((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar) : Option.Empty, resultSetsItems ?? this.ResultSetsItems, rpar == null ? this.Rpar : rpar.Value ? Option.New((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar) : Option.Empty);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

@@ -42,9 +42,9 @@ namespace Miberia.Transact.Sql.Ast
 					// A binding counts as output whenever an Output marker is present, whatever
 					// its value.
 					result.Add(new DynamicSqlParameterBinding(
-					   bindingPath: procArg.Name,
-					   value: procArg.Value,
-					   isOutputBinding: procArg.Output.HasValue));
+					   procArg.Name,
+					   procArg.Value,
+					   procArg.Output.HasValue));
 				}
 			}
 			return result;
@@ -76,6 +76,12 @@ namespace Miberia.Transact.Sql.Ast
 
 			return true;
 		}
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlExecuteSpExecSqlBody(Option<SqlName> returnStatusName, Option<SqlOperator> assign, TSqlModuleName moduleName, Sequence<TSqlExecuteArg> parameters, Option<TSqlWithExecuteClause> withClause, Sequence<SqlExecuteBodyOption> executeOptions) : this(MemberValidation(moduleName, parameters, executeOptions) ? returnStatusName : default, assign, moduleName, parameters, withClause, executeOptions, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlExecuteSpExecSqlBody(Option<SqlName> returnStatusName, Option<SqlOperator> assign, TSqlModuleName moduleName, Sequence<TSqlExecuteArg> parameters, Option<TSqlWithExecuteClause> withClause, Sequence<SqlExecuteBodyOption> executeOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(moduleName, parameters, executeOptions) ? returnStatusName : default, assign, moduleName, parameters, withClause, executeOptions) { }
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TSqlExecuteSpExecSqlBody(
@@ -186,7 +192,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			var result = TSqlEmit.Instance.CreateExecuteSpExecSqlBody(
 				returnStatusName: returnStatusName ?? ReturnStatusName,
-				assign: assign.HasValue ? (assign.Value ? Option.New<SqlOperator>(Operator.Equal) : Option.Empty) : Assign,
+				assign: assign.HasValue ? (assign.Value ? Option.New<SqlOperator>(Miberia.AnsiSql.AST.Operator.Equal) : Option.Empty) : Assign,
 				moduleName: moduleName ?? ModuleName,
 				parameters: parameters ?? Parameters,
 				withClause: withClause ?? WithClause,

@@ -374,7 +374,7 @@ namespace Miberia.Transact.Sql.Ast
                 this.Lpar,
                 argument ?? this.Argument,
                 this.Rpar,
-                aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Aas : Option.Empty : this.Aas,
+                aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty : this.Aas,
                 loginOrUser.HasValue ? loginOrUser.Value : this.LoginOrUser,
                 executeOptions ?? this.ExecuteOptions);
             // Records the copy against the tracker token source so later passes can relate the new

@@ -42,7 +42,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 return tsqlStringLiteralAliasIdent.GetIdentifierText();
             }
-            return this.Alias.GetName();
+            return this.Alias.GetName(Miberia.AnsiSql.AST.NameFormat.Simple);
         }
 
         /// <summary>

@@ -40,6 +40,12 @@ namespace Miberia.Transact.Sql.Ast
     /// Performs no validation; the serializer calls this constructor when rebuilding a node.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TSqlExprOrColumnPointer(Choice<SqlExpr, TSqlColumnPointer> data) : this(data, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlExprOrColumnPointer(Choice<SqlExpr, TSqlColumnPointer> data, ref LocationInfo locationInfo) : this(ref locationInfo, data) { }
+
+    [ExcludeFromCodeCoverage]
     protected TSqlExprOrColumnPointer(Choice<SqlExpr, TSqlColumnPointer> data, int __filler)
       : base(0)
     {

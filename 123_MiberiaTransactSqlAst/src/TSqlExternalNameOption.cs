@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.Util;
 using Miberia.AnsiSql.AST;
 
 

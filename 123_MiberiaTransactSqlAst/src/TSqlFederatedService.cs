@@ -31,9 +31,6 @@ namespace Miberia.Transact.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        internal TSqlFederatedService(Miberia.Transact.Sql.Ast.TSqlKeyword federated_Service_Account, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.AnsiSql.AST.SqlOnOffKeyword onOff, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(federated_Service_Account, equal, onOff) ? federated_Service_Account : null, equal, onOff) { }
-
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TSqlFederatedService(ref Zenletia.Common.AST.LocationInfo locationInfo, Miberia.Transact.Sql.Ast.TSqlKeyword federated_Service_Account, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.AnsiSql.AST.SqlOnOffKeyword onOff) : base(ref locationInfo, false)
         {
             this.Federated_Service_Account = federated_Service_Account;
@@ -122,7 +119,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Stores only the keyword kind, so the builder holds a plain enum rather than
                     // the origin's keyword node.
-                    this.onOff = ((Miberia.AnsiSql.AST.SqlKeyword)origin.OnOff).Kind;
+                    this.onOff = (Miberia.AnsiSql.AST.OnOffKeyword)((Miberia.AnsiSql.AST.SqlKeyword)origin.OnOff).Kind;
                 }
             }
             public override int TypeId { get { return TSqlConstants.FederatedService; } }

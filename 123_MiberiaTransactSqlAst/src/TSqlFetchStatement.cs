@@ -160,7 +160,7 @@ namespace Miberia.Transact.Sql.Ast
             var result = TSqlEmit.Instance.CreateFetchStatement(
                 Fetch
                 , orientationFrom.HasValue ? orientationFrom.Value : OrientationFrom
-                , global.HasValue ? (global.Value ? (AST::Option<SqlKeyword>)(SqlKeyword)Keyword.Global : (AST::Option<SqlKeyword>)AST::Option.Empty) : Global 
+                , global.HasValue ? (global.Value ? (AST::Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Global : (AST::Option<SqlKeyword>)AST::Option.Empty) : Global 
                 , fetchTarget ?? FetchTarget 
                 , action.HasValue ? action.Value : Action 
             );

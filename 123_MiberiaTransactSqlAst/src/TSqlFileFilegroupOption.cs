@@ -1,21 +1,12 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Parsing;
-using Zenletia.Common.CommonEnumerable;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CodeDOM.CS.Visitors;
-using Zenletia.Common.CodeDOM.CS.Statements;
-using Zenletia.Common.CodeDOM.CS.Expressions;
-using Zenletia.Common.CodeDOM.CS.Declarations;
-using Zenletia.Common.CodeDOM.CS.References;
 using System.ComponentModel.Composition;
-using Attached = Zenletia.Common.AST.Attached;
 
 using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Factories;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -1,7 +1,6 @@
 namespace Miberia.Transact.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -96,6 +95,12 @@ namespace Miberia.Transact.Sql.Ast
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal TSqlFileOrFilegroups(Choice<TSqlRestoreDatabaseOptionKeyword, TSqlFileFilegroupOption> fileOrFileGroup) : this(fileOrFileGroup, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlFileOrFilegroups(Choice<TSqlRestoreDatabaseOptionKeyword, TSqlFileFilegroupOption> fileOrFileGroup, ref LocationInfo locationInfo) : this(ref locationInfo, fileOrFileGroup) { }
+
         [ExcludeFromCodeCoverage]
         protected TSqlFileOrFilegroups(Choice<TSqlRestoreDatabaseOptionKeyword, TSqlFileFilegroupOption> fileOrFileGroup, int __filler)
             : base(0)

@@ -1,7 +1,6 @@
 namespace Miberia.Transact.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -130,9 +129,9 @@ namespace Miberia.Transact.Sql.Ast
         internal TSqlFilePasswordRestoreOption(TSqlFilePasswordKeyword fileOrPasswordKeyword, SqlOperator equal, SqlExpr value, Option<TSqlRestoreRecoveryOption> recoveryOption, ref
                                                LocationInfo locationInfo)
                 : this(
-                    locationInfo: ref locationInfo,
-                    fileOrPasswordKeyword: (MemberValidation(fileOrPasswordKeyword, equal, value) ? fileOrPasswordKeyword : null), equal: equal, value: value,
-                    recoveryOption: recoveryOption)
+                    ref locationInfo,
+                    (MemberValidation(fileOrPasswordKeyword, equal, value) ? fileOrPasswordKeyword : null), equal, value,
+                    recoveryOption)
         { }
 
         [ExcludeFromCodeCoverage]

@@ -43,8 +43,14 @@ namespace Miberia.Transact.Sql.Ast
 		/// 0.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TSqlForArgumentsCallsOptions(Option<TSqlForOptionsModesKeyword> auto, Option<SqlPunctuator> lpar, Option<SqlExpr> name, Option<SqlPunctuator> rpar) : this(MemberValidation() ? auto : default, lpar, name, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlForArgumentsCallsOptions(Option<TSqlForOptionsModesKeyword> auto, Option<SqlPunctuator> lpar, Option<SqlExpr> name, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? auto : default, lpar, name, rpar) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TSqlForArgumentsCallsOptions(Option<TSqlForOptionsModesKeyword> auto, Option<SqlPunctuator> lpar, Option<SqlExpr> name, Option<SqlPunctuator> rpar, int __filler)
-			: base(default)
+			: base(0)
 		{
 			Auto = auto;
 			Lpar = lpar;
@@ -113,7 +119,7 @@ namespace Miberia.Transact.Sql.Ast
 			// For the parentheses, true builds a fresh punctuator, false makes it empty, and null
 			// keeps the current one. The other members take the given Option, or the current value
 			// when null.
-			TSqlForArgumentsCallsOptions result = TSqlEmit.Instance.CreateForArgumentsCallsOptions(auto ?? Auto, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : Option.Empty : Lpar, name ?? Name, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : Option.Empty : Rpar);
+			TSqlForArgumentsCallsOptions result = TSqlEmit.Instance.CreateForArgumentsCallsOptions(auto ?? Auto, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty : Lpar, name ?? Name, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty : Rpar);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

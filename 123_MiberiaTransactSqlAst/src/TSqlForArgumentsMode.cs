@@ -20,7 +20,7 @@ namespace Miberia.Transact.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		protected TSqlForArgumentsMode(int __filler)
-			: base(default)
+			: base(0)
 		{
 			// Reading the static field forces the static constructor to run before any instance is
 			// used. That makes sure the language services have been initialized.

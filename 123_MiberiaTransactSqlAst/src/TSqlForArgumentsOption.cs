@@ -35,8 +35,14 @@ namespace Miberia.Transact.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TSqlForArgumentsOption(Option<TSqlForOptionsModesKeyword> binary, Option<SqlExpr> mode) : this(MemberValidation() ? binary : default, mode, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlForArgumentsOption(Option<TSqlForOptionsModesKeyword> binary, Option<SqlExpr> mode, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? binary : default, mode) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TSqlForArgumentsOption(Option<TSqlForOptionsModesKeyword> binary, Option<SqlExpr> mode, int __filler)
-			: base(default)
+			: base(0)
 		{
 			Binary = binary;
 			Mode = mode;
@@ -179,7 +185,6 @@ namespace Miberia.Transact.Sql.Ast
 				{
 					return TSqlEmit.Instance.ForArgumentsOption(
 						binary, mode.Builder?.Build() ?? mode.Value
-						, this.Comments
 					);
 				}
 				catch(System.ArgumentNullException exc)

@@ -4,16 +4,14 @@ using System.Collections.Immutable;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using AnsiSql = Miberia.AnsiSql.AST;
-using Zenletia = Zenletia;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.XML;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Transact.Sql.Ast {
+    using AnsiSql = Miberia.AnsiSql.AST;
 	[Category("Query", true, false)]
 	[GrammarElement("FOR", true, false)]
 	public class TSqlForClause

@@ -4,11 +4,8 @@ using System.Collections.Immutable;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using AnsiSql = Miberia.AnsiSql.AST;
-using Zenletia = Zenletia;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.XML;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -16,6 +13,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Transact.Sql.Ast {
+    using AnsiSql = Miberia.AnsiSql.AST;
 	public class TSqlForSystemTimeAll
 		: AnsiSql.SqlForKeywordTime {
 		public readonly AnsiSql.SqlKeyword All;
@@ -152,7 +150,7 @@ namespace Miberia.Transact.Sql.Ast {
 				if (origin != null) {
 					// Rebuilding from this kind makes Copy create a fresh SystemTime keyword node
 					// even when the value is unchanged.
-					systemTime = origin.SystemTime.Kind;
+					systemTime = (SystemBusinessTimeKeyword)origin.SystemTime.Kind;
 				}
 			}
 			public override int TypeId { get { return TSqlConstants.ForSystemTimeAll; } }

@@ -4,11 +4,9 @@ namespace Miberia.Transact.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Interfaces;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using static TSqlAnalysis;
 #region Non-terminals
 #region DefaultTypes
     public class TSqlForSystemTimeContainedIn: SqlForKeywordTime {
@@ -55,8 +53,6 @@ namespace Miberia.Transact.Sql.Ast {
             #region CustomConstructorAssignments
             #endregion
         }
-        [ExcludeFromCodeCoverage]
-        internal TSqlForSystemTimeContainedIn(SqlKeyword @for, SqlSystemBusinessTimeKeyword systemTime, TSqlKeyword contained, SqlKeyword @in,  SqlParenthesizedExpr dates, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@for, systemTime, contained, @in, dates) ? @for : null, systemTime, contained, @in, dates) { }
         [ExcludeFromCodeCoverage]
         protected TSqlForSystemTimeContainedIn(ref LocationInfo locationInfo, SqlKeyword @for, SqlSystemBusinessTimeKeyword systemTime, TSqlKeyword contained, SqlKeyword @in, SqlParenthesizedExpr dates) : base(ref locationInfo, @for, systemTime) {
             _ = InitToken; // CheckInit 
@@ -137,7 +133,7 @@ namespace Miberia.Transact.Sql.Ast {
                 if(origin != null) {
                     // Stores the keyword kind rather than the token, so a rebuild creates a fresh
                     // keyword from the kind.
-                    this.systemTime = origin.SystemTime.Kind;
+                    this.systemTime = (SystemBusinessTimeKeyword)origin.SystemTime.Kind;
                     this.dates.Value = origin.Dates;
                 }
             }

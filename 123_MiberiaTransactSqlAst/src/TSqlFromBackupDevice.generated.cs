@@ -151,7 +151,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlFromBackupDevice Copy(Option<TSqlBackupDeviceOptionKeyword>? backupDeviceOption = default(Option<TSqlBackupDeviceOptionKeyword>?), bool? equal = default(bool?), SqlExpr expr = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // From is always reused from this node. A null expr keeps the current Expr.
-            var result = TSqlEmit.Instance.CreateFromBackupDevice(From, backupDeviceOption.HasValue ? backupDeviceOption.Value : BackupDeviceOption, equal.HasValue ? equal.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Equal : (Option<SqlOperator>)Option.Empty : Equal, expr ?? Expr);
+            var result = TSqlEmit.Instance.CreateFromBackupDevice(From, backupDeviceOption.HasValue ? backupDeviceOption.Value : BackupDeviceOption, equal.HasValue ? equal.Value ? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Equal : (Option<SqlOperator>)Option.Empty : Equal, expr ?? Expr);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

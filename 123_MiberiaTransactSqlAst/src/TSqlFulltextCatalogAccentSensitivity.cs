@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Sql.Parser;
-using Miberia.Transact.Sql.Emitter;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Parser;
 
 namespace Miberia.Transact.Sql.Ast{
 	/// <summary>
@@ -164,7 +161,7 @@ namespace Miberia.Transact.Sql.Ast{
 				if ((object)origin != null) {
 					// Seeding from the origin means an unchanged builder copies back the same
 					// on/off kind.
-					onOff = origin.OnOff.Kind;
+					onOff = (OnOffKeyword)origin.OnOff.Kind;
 				}
 			}
 

@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Sql.Parser;
-using Miberia.Transact.Sql.Emitter;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Parser;
 
 namespace Miberia.Transact.Sql.Ast{
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -45,6 +44,12 @@ namespace Miberia.Transact.Sql.Ast
 
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlGeneratedAlwaysColumnConstraints(Option<TSqlKeyword> hidden, Option<SqlNullColumnConstraint> nullColumnConstraint, Option<SqlKeyword> constraint, Option<SqlName> constraintName) : this(MemberValidation() ? hidden : default, nullColumnConstraint, constraint, constraintName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlGeneratedAlwaysColumnConstraints(Option<TSqlKeyword> hidden, Option<SqlNullColumnConstraint> nullColumnConstraint, Option<SqlKeyword> constraint, Option<SqlName> constraintName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? hidden : default, nullColumnConstraint, constraint, constraintName) { }
 
         [ExcludeFromCodeCoverage()]
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -361,7 +366,6 @@ namespace Miberia.Transact.Sql.Ast
                 this.nullColumnConstraint.SetBuilder(builder, this);
             }
 
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             [EditorBrowsable(EditorBrowsableState.Never)]
             public MemberProxy<SqlNullColumnConstraint> GetNullColumnConstraintSlot()
             {
@@ -409,7 +413,6 @@ namespace Miberia.Transact.Sql.Ast
                 this.constraintName.SetBuilder(builder, this);
             }
 
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             [EditorBrowsable(EditorBrowsableState.Never)]
             public MemberProxy<SqlName> GetConstraintNameSlot()
             {

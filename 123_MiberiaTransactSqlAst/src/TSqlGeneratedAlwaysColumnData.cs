@@ -230,7 +230,7 @@ namespace Miberia.Transact.Sql.Ast
                     generatedAlwaysAssKeyword = origin.GeneratedAlwaysAssKeyword;
                     // Reading Kind needs a non-null StartEndKeyword. An error-node origin, which
                     // has none, fails here.
-                    startEndKeyword = origin.StartEndKeyword.Kind;
+                    startEndKeyword = (StartEndKeyword)origin.StartEndKeyword.Kind;
                 }
             }
 

@@ -118,7 +118,7 @@ namespace Miberia.Transact.Sql.Ast
 			// A null argument keeps the current member. For with and values, true puts in a fresh
 			// keyword and false removes it with Option.Empty. Default is always reused from this
 			// node.
-			var result = TSqlEmit.Instance.CreateGeneratedAlwaysColumnValues(@Default, constantExpression ?? ConstantExpression, @with != null ? @with.Value ? (SqlKeyword) Keyword.With : Option.Empty : With, values != null ? values.Value ? (SqlKeyword) Keyword.Values : Option.Empty : Values);
+			var result = TSqlEmit.Instance.CreateGeneratedAlwaysColumnValues(@Default, constantExpression ?? ConstantExpression, @with != null ? @with.Value ? (SqlKeyword) Miberia.AnsiSql.AST.Keyword.With : Option.Empty : With, values != null ? values.Value ? (SqlKeyword) Miberia.AnsiSql.AST.Keyword.Values : Option.Empty : Values);
 			// Links the copy to its source through the tracker, so the caller can trace which node
 			// the copy came from.
 			TrackCopy(result, trackerTokenSource);
@@ -126,7 +126,7 @@ namespace Miberia.Transact.Sql.Ast
 		}
 
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override Compound Replace(Tools.ReplacerContext ctx)
+		protected override Compound Replace(ReplacerContext ctx)
 		{
 			return TSqlEmit.Instance.CreateGeneratedAlwaysColumnValues(ctx.Apply(@Default), ctx.Apply(@ConstantExpression), ctx.Apply(@With), ctx.Apply(@Values));
 		}

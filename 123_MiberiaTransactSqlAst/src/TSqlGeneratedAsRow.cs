@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Language = Zenletia.Common.AST.LanguageServices;
 using System.Diagnostics.CodeAnalysis;
-using CompoundSerializer = Zenletia.Common.AST.Compound.CompoundSerializer;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Transact.Sql.Ast
@@ -187,7 +186,7 @@ namespace Miberia.Transact.Sql.Ast
 				this.Aas,
 				this.Row,
 				(keyword.HasValue
-					? SqlEmit.Instance.StartEndKeyword(keyword: keyword.Value)
+					? SqlEmit.Instance.StartEndKeyword(keyword.Value)
 					: this.Keyword),
 				(hidden.HasValue
 					? (hidden.Value
@@ -227,7 +226,7 @@ namespace Miberia.Transact.Sql.Ast
 				// null, which Copy reads as "unchanged".
 				if (origin != null)
 				{
-					this.keyword = origin.Keyword.Kind;
+					this.keyword = (StartEndKeyword)origin.Keyword.Kind;
 					if (origin.Hidden.HasValue)
 					{
 						this.hidden = origin.Hidden.HasValue;

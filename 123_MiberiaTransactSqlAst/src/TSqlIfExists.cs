@@ -4,11 +4,9 @@ namespace Miberia.Transact.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Interfaces;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using static TSqlAnalysis;
 #region Non-terminals
 #region DefaultTypes
     public class TSqlIfExists: TSqlCompound {

@@ -38,7 +38,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Assumes origin.OnOff is not null; an error-node origin has null members and
                     // would throw here.
-                    this.onOff=origin.OnOff.Kind;
+                    this.onOff=(OnOffKeyword)origin.OnOff.Kind;
                 }
             }
 

@@ -158,7 +158,7 @@ namespace Miberia.Transact.Sql.Ast
             // forces the "=" operator and false empties it. A null expr keeps the current Expr.
             var result = TSqlEmit.Instance.CreateIndexHint(
                 Index,
-                equal.HasValue ? equal.Value ? (ValueType)(SqlOperator)Operator.Eq : (ValueType)Option.Empty : Equal,
+                equal.HasValue ? equal.Value ? (ValueType)(SqlOperator)Miberia.AnsiSql.AST.Operator.Equal : (ValueType)Option.Empty : Equal,
                 expr ?? Expr
             );
             ((Compound)this).TrackCopy((Compound)result, trackerTokenSource);

@@ -6,7 +6,6 @@ namespace Miberia.Transact.Sql.Ast
 	using System.Collections.Immutable;
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;
@@ -229,7 +228,7 @@ namespace Miberia.Transact.Sql.Ast
 			// false yields no keyword.
 			var copy = TSqlEmit.Instance.CreateIndexOnObject(
 					((indexName != null)?indexName: this.IndexName), 
-					((on != null)? ( ((bool)on)?((Option<SqlKeyword>)(SqlKeyword)((Keyword.@ON))): (Option<SqlKeyword>)Option.Empty): this.On), 
+					((on != null)? ( ((bool)on)?((Option<SqlKeyword>)(SqlKeyword)((Miberia.AnsiSql.AST.Keyword.On))): (Option<SqlKeyword>)Option.Empty): this.On), 
 					(((objectName != null))? ((Option<SqlName>)objectName): this.ObjectName), 
 					(((withIndexOption != null))? ((Option<TSqlWithIndexOption>)withIndexOption): this.WithIndexOption));
 			
@@ -485,13 +484,13 @@ namespace Miberia.Transact.Sql.Ast
 				{
 					// With an origin, the node is rebuilt through Copy so that copy tracking is
 					// kept. A nested builder takes precedence over a directly set value.
-					return Origin.Copy((indexName.GetValue()), @on, (Option.New((objectName.Builder?.Build()) ?? GetModelElement<SqlName>(objectName.Value))), (Option.New((withIndexOption.Builder?.Build()) ?? GetModelElement<TSqlWithIndexOption>(withIndexOption.Value))), base.CopyTrackerToken);
+					return Origin.Copy((indexName.GetValue()), @on, (Option.New((objectName.Builder?.Build()) ?? objectName.Value)), (Option.New((withIndexOption.Builder?.Build()) ?? withIndexOption.Value)), base.CopyTrackerToken);
 				}
 
 				try
 				{
 					// With no origin, a new node is created along with the builder's comments.
-					return TSqlEmit.Instance.IndexOnObject((indexName.GetValue()), @on, (objectName.Builder?.Build()) ?? GetModelElement<SqlName>(objectName.Value), (withIndexOption.Builder?.Build()) ?? GetModelElement<TSqlWithIndexOption>(withIndexOption.Value), base.Comments);
+					return TSqlEmit.Instance.IndexOnObject((indexName.GetValue()), @on, (objectName.Builder?.Build()) ?? objectName.Value, (withIndexOption.Builder?.Build()) ?? withIndexOption.Value, base.Comments);
 				}
 				catch (System.ArgumentNullException ex)
 				{

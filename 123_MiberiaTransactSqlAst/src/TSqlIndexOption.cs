@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Language = Zenletia.Common.AST.LanguageServices;
 using System.Diagnostics.CodeAnalysis;
-using CompoundSerializer = Zenletia.Common.AST.Compound.CompoundSerializer;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Miberia.Transact.Sql.Ast;

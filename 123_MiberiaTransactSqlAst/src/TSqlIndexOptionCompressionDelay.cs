@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Language = Zenletia.Common.AST.LanguageServices;
 using System.Diagnostics.CodeAnalysis;
-using CompoundSerializer = Zenletia.Common.AST.Compound.CompoundSerializer;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Transact.Sql.Ast

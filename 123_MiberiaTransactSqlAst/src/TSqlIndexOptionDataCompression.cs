@@ -14,9 +14,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Class = Miberia.Transact.Sql.Ast;
-using Constants2 = Miberia.Assessment.AssessmentMode.AssessmentConstants;
-using Constants3 = Miberia.AnsiSql.AST.AnsiSqlConstants;
-using Constants4 = SnowFlake.Common.Script.Ast.SfScriptConstants;
 
 /// <summary>
 /// Syntax-tree node for the DATA_COMPRESSION index option, holding exactly one required child;
@@ -142,7 +139,6 @@ public class TSqlIndexOptionDataCompression : TSqlIndexOption
 
     #region Factory
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// Created lazily without locking, so two threads may each build a NodeFactory; only one is

@@ -14,9 +14,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Class = Miberia.Transact.Sql.Ast;
-using Constants2 = Miberia.Assessment.AssessmentMode.AssessmentConstants;
-using Constants3 = Miberia.AnsiSql.AST.AnsiSqlConstants;
-using Constants4 = SnowFlake.Common.Script.Ast.SfScriptConstants;
 
 /// <summary>
 /// Syntax-tree node for the FILLFACTOR index option, holding exactly one required child; error
@@ -140,7 +137,6 @@ public class TSqlIndexOptionFillfactor : TSqlIndexOption
 
     #region Factory
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// Lazy creation without locking; a race can create more than one factory, but only one is

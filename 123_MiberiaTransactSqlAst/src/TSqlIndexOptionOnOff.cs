@@ -113,7 +113,6 @@ namespace Miberia.Transact.Sql.Ast
         #endregion
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -222,7 +221,7 @@ namespace Miberia.Transact.Sql.Ast
                 if (origin != null)
                 {
                     indexOption.Value = origin.IndexOption;
-                    this.keywordOnOff = origin.KeywordOnOff.Kind;
+                    this.keywordOnOff = (OnOffKeyword)origin.KeywordOnOff.Kind;
                 }
             }
 

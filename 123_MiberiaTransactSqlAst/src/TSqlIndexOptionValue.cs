@@ -112,7 +112,6 @@ namespace Miberia.Transact.Sql.Ast
         #endregion
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

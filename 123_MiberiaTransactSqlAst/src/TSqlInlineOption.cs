@@ -7,7 +7,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Traversal;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 
@@ -242,7 +241,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 if (origin != null)
                 {
-                    this.keyword = origin.Keyword.Kind;
+                    this.keyword = (OnOffKeyword)origin.Keyword.Kind;
                 }
             }
 

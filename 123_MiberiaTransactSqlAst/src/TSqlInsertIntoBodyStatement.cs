@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -52,6 +52,12 @@ namespace Miberia.Transact.Sql.Ast
 			return true;
 		}
 		
+		[ExcludeFromCodeCoverage]
+		internal TSqlInsertIntoBodyStatement(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<TSqlWithTableHintClause> withTableHint, Option<SqlParenthesizedExpr> columnList, Option<SqlOutputClause> outputClause, Option<SqlInsertValuesDefaultValues> defaultValues, Option<SqlInsertIntoValues> insertBody) : this(into, insertionTarget, withTableHint, columnList, outputClause, defaultValues, insertBody, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlInsertIntoBodyStatement(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<TSqlWithTableHintClause> withTableHint, Option<SqlParenthesizedExpr> columnList, Option<SqlOutputClause> outputClause, Option<SqlInsertValuesDefaultValues> defaultValues, Option<SqlInsertIntoValues> insertBody, ref LocationInfo locationInfo) : this(ref locationInfo, into, insertionTarget, withTableHint, columnList, outputClause, defaultValues, insertBody) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TSqlInsertIntoBodyStatement(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<TSqlWithTableHintClause> withTableHint, Option<SqlParenthesizedExpr> columnList, Option<SqlOutputClause> outputClause, Option<SqlInsertValuesDefaultValues> defaultValues, Option<SqlInsertIntoValues> insertBody, int __filler)
 			: base(into, insertionTarget, insertBody, 0)
@@ -190,7 +196,7 @@ namespace Miberia.Transact.Sql.Ast
 			// For each optional argument, null keeps the current member and any supplied value
 			// replaces it, including an explicitly empty Option. For into, true inserts the INTO
 			// keyword, false drops it, and null keeps the current one.
-			var copy = TSqlEmit.Instance.CreateInsertIntoBodyStatement(into.HasValue ? (into.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Into : (Option<SqlKeyword>)Option.Empty) : Into, insertionTarget ?? InsertionTarget, withTableHint.HasValue ? withTableHint.Value : WithTableHint, columnList.HasValue ? columnList.Value : ColumnList, outputClause.HasValue ? outputClause.Value : OutputClause, defaultValues.HasValue ? defaultValues.Value : DefaultValues, insertBody.HasValue ? insertBody.Value : InsertBody);
+			var copy = TSqlEmit.Instance.CreateInsertIntoBodyStatement(into.HasValue ? (into.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Into : (Option<SqlKeyword>)Option.Empty) : Into, insertionTarget ?? InsertionTarget, withTableHint.HasValue ? withTableHint.Value : WithTableHint, columnList.HasValue ? columnList.Value : ColumnList, outputClause.HasValue ? outputClause.Value : OutputClause, defaultValues.HasValue ? defaultValues.Value : DefaultValues, insertBody.HasValue ? insertBody.Value : InsertBody);
 			// Registers the copy with the tracker so later passes can relate it to this node.
 			TrackCopy(copy, trackerTokenSource);
 			return copy;

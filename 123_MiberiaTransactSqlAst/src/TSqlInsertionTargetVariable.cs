@@ -6,7 +6,6 @@ using System.Linq;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Validation;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

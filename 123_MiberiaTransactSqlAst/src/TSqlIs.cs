@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -41,7 +41,7 @@ namespace Miberia.Transact.Sql.Ast
         /// The node binds at predicate level, which decides where parentheses are needed when it is
         /// nested.
         /// </summary>
-        protected override Precedence Precedence => Precedence.Predicate;
+        protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 
         #endregion
 
@@ -261,7 +261,7 @@ namespace Miberia.Transact.Sql.Ast
             // A null left or right keeps this node's operand, so Copy can never clear an operand.
             // For not, null keeps the current Not, true writes the NOT keyword, and false gives an
             // empty option. The operator is always taken from this node.
-            TSqlIs tSqlIs = TSqlEmit.Instance.CreateIs(left ?? this.Left, this.Operator, not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Not : (Option<SqlKeyword>)Option.Empty : this.Not, right ?? this.Right);
+            TSqlIs tSqlIs = TSqlEmit.Instance.CreateIs(left ?? this.Left, this.Operator, not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>)Option.Empty : this.Not, right ?? this.Right);
             TrackCopy(tSqlIs, trackerTokenSource);
             return tSqlIs;
         }

@@ -25,7 +25,7 @@ namespace Miberia.Transact.Sql.Ast
 
     public string GetKeywordValue()
     {
-      return Keyword.GetName(NameFormat.ReadableIdentifier);
+      return Keyword.GetName(NameFormat.Simple);
     }
 
     [ExcludeFromCodeCoverage]

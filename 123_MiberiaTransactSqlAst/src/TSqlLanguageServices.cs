@@ -930,14 +930,14 @@ public partial class TSqlLanguageServices : LanguageServices
     /// </summary>
     protected override ImmutableArray<string> InitLineCommentMarks() => ImmutableArray.Create("--");
 
-    protected override ImmutableArray<(string open, string close)> InitBlockCommentMarks() =>
+    protected override ImmutableArray<(string, string)> InitBlockCommentMarks() =>
         ImmutableArray.Create(("/*", "*/"));
 
     /// <summary>
     /// next and start both use the line-comment mark. finish is null because a "--" comment runs to
     /// the end of the line and has no closing mark.
     /// </summary>
-    protected override (string next, string start, string finish) InitCommentedAstMarks() =>
+    protected override (string, string, string) InitCommentedAstMarks() =>
         ("--", "--", null);
 
     /// <summary>
@@ -998,6 +998,11 @@ public partial class TSqlLanguageServices : LanguageServices
     /// serializes it across threads. Declaring it also keeps the type from being marked
     /// beforefieldinit, so this code does not run earlier than that first use.
     /// </summary>
+    // Added: the callers (node classes, TSqlEmit, the parser) read Instance and InitToken, which the
+    // first commit's halves of this class assign but do not declare (the form of SqlLanguageServices).
+    public static TSqlLanguageServices Instance;
+    internal static Nil InitToken;
+
     static TSqlLanguageServices()
     {
         // Instance is assigned before Init runs, so it is already set when

@@ -26,7 +26,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         private static readonly Zenletia.Common.Nil InitToken = TSqlLanguageServices.InitToken;
 
-        protected override Precedence Precedence => Precedence.UNARY_PLUS_MINUS;
+        protected override Precedence Precedence => Precedence.Unary;
 
         public string GetGrammarElement(IElementsContext elementsContext)
         {
@@ -138,7 +138,6 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 3;
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>

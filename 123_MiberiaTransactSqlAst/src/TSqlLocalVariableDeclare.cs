@@ -1,4 +1,3 @@
-using Miberia.AnsiSql.AST.Iso;
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common;
@@ -9,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.AST.Iso2016;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -180,7 +178,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null argument keeps this node's current value. For aas, true yields the AS
             // keyword, false removes it, and null keeps the current Aas.
-            var result = Miberia.Transact.Sql.Ast.TSqlEmit.Instance.CreateLocalVariableDeclare((variablesNames ?? this.VariablesNames), aas != null? (aas.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.Keyword.AS) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty) : this.Aas, dataType != null? dataType.Value : this.DataType, assignExpression != null? assignExpression.Value : this.AssignExpression);
+            var result = Miberia.Transact.Sql.Ast.TSqlEmit.Instance.CreateLocalVariableDeclare((variablesNames ?? this.VariablesNames), aas != null? (aas.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.Keyword.Aas) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty) : this.Aas, dataType != null? dataType.Value : this.DataType, assignExpression != null? assignExpression.Value : this.AssignExpression);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -28,7 +28,7 @@ namespace Miberia.Transact.Sql.Ast
 		public override string GetName (NameFormat format)
 		{
 			// Without the NameIdentifier flag the empty string is returned rather than null.
-			if ((format & NameFormat.NameIdentifier) == 0)
+			if ((format & NameFormat.Simple) == 0)
 				return "";
 			return Name.Text;
 		}
@@ -336,7 +336,7 @@ namespace Miberia.Transact.Sql.Ast
 		
 		public override string GetName (NameFormat format)
 		{
-			if ((format & NameFormat.NameIdentifier) == 0)
+			if ((format & NameFormat.Simple) == 0)
 				return "";
 			return Name.Text;
 		}

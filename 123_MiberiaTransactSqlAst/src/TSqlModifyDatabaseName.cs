@@ -6,7 +6,6 @@ using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
-using Evaluable = Zenletia.Common.AST.Evaluable;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast {

@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitor;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using ZenleTia.Utilities;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast

@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using Pair=System.Tuple;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Utils;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;

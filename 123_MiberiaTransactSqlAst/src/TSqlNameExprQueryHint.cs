@@ -1,6 +1,7 @@
 using System;
 
 using System.Diagnostics.CodeAnalysis;
+using Serialization = Zenletia.Common.Serialization;
 namespace Miberia.Transact.Sql.Ast
 {
     using System;
@@ -13,8 +14,8 @@ namespace Miberia.Transact.Sql.Ast
     /// Single-child hint whose slot 0 holds a name/expression value, which must be non-null in a
     /// non-error node.
     /// </summary>
-    [Category("Query", isWhitelist: true, isAggregating: false)]
-    [GrammarElement("QUERY HINT", isAccessible: true, isStoring: false)]
+    [Category("Query", true, false)]
+    [GrammarElement("QUERY HINT", true, false)]
     public class TSqlNameExprQueryHint : TSqlQueryHint
     {
         public readonly SqlNameExprValue Value;

@@ -104,7 +104,7 @@ namespace Miberia.Transact.Sql.Ast
 		}
 
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override Compound Replace(Tools.ReplacerContext ctx)
+		protected override Compound Replace(ReplacerContext ctx)
 		{
 			return TSqlEmit.Instance.CreateNameSequence(ctx.Apply(@Names));
 		}

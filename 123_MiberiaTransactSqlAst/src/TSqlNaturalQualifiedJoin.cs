@@ -2,7 +2,7 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
@@ -34,6 +34,12 @@ namespace Miberia.Transact.Sql.Ast
 				throw new System.ArgumentNullException(name, "TSqlNaturalQualifiedJoin must not contain null members.");
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlNaturalQualifiedJoin(Option<SqlPartitionedJoinTable> partitionBy, Option<SqlKeyword> natural, Option<SqlJoinType> type, Option<TSqlConcatLoopHashMergeRemoteKeyword> firstKeyword, SqlKeyword join, Option<SqlTableReference> tableReference2, Option<SqlPartitionedJoinTable> partitionBy2, Option<SqlJoinSpecification> specification) : this(MemberValidation(join) ? partitionBy : default, natural, type, firstKeyword, join, tableReference2, partitionBy2, specification, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlNaturalQualifiedJoin(Option<SqlPartitionedJoinTable> partitionBy, Option<SqlKeyword> natural, Option<SqlJoinType> type, Option<TSqlConcatLoopHashMergeRemoteKeyword> firstKeyword, SqlKeyword join, Option<SqlTableReference> tableReference2, Option<SqlPartitionedJoinTable> partitionBy2, Option<SqlJoinSpecification> specification, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(join) ? partitionBy : default, natural, type, firstKeyword, join, tableReference2, partitionBy2, specification) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TSqlNaturalQualifiedJoin(Option<SqlPartitionedJoinTable> partitionBy, Option<SqlKeyword> natural, Option<SqlJoinType> type, Option<TSqlConcatLoopHashMergeRemoteKeyword> firstKeyword, SqlKeyword join, Option<SqlTableReference> tableReference2, Option<SqlPartitionedJoinTable> partitionBy2, Option<SqlJoinSpecification> specification, int __filler) :
@@ -175,6 +181,22 @@ namespace Miberia.Transact.Sql.Ast
 			BaseBuilder.Member<SqlJoinSpecification> specification;
 
 			public override int TypeId { get { return TSqlConstants.NaturalQualifiedJoin; } }
+
+			// Added: the first commit's builder lacks its constructor; it takes the members of the
+			// node it edits (BuildImpl copies that node), NATURAL as a flag.
+			public Builder(TSqlNaturalQualifiedJoin origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					if (origin.PartitionBy.HasValue) partitionBy.Value = origin.PartitionBy.Value;
+					if (origin.Natural.HasValue) natural = true;
+					if (origin.Type.HasValue) type.Value = origin.Type.Value;
+					if (origin.FirstKeyword.HasValue) firstKeyword = origin.FirstKeyword.Value;
+					if (origin.TableReference2.HasValue) tableReference2.Value = origin.TableReference2.Value;
+					if (origin.PartitionBy2.HasValue) partitionBy2.Value = origin.PartitionBy2.Value;
+					if (origin.Specification.HasValue) specification.Value = origin.Specification.Value;
+				}
+			}
 
 			public SqlPartitionedJoinTable PartitionBy
 			{
@@ -382,6 +404,20 @@ namespace Miberia.Transact.Sql.Ast
 
 			public override long Key { get { return uniqueKey; } }
 
+			// Added: the first commit's serializer lacks WriteChildren; it writes the members in
+			// slot order, as CreateObject reads them back.
+			protected override void WriteChildren(TSqlNaturalQualifiedJoin node, SerializerContext ctx)
+			{
+				node.PartitionBy.Serialize(ctx);
+				node.Natural.Serialize(ctx);
+				node.Type.Serialize(ctx);
+				node.FirstKeyword.Serialize(ctx);
+				ctx.Write(node.Join);
+				node.TableReference2.Serialize(ctx);
+				node.PartitionBy2.Serialize(ctx);
+				node.Specification.Serialize(ctx);
+			}
+
 			protected override TSqlNaturalQualifiedJoin CreateObject(SerializerContext ctx)
 			{
 				// Arguments are read in exactly the order they were written, and Join is read bare
@@ -414,7 +450,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			TSqlNaturalQualifiedJoin result = TSqlEmit.Instance.CreateNaturalQualifiedJoin(
 				partitionBy.HasValue ? partitionBy.Value : this.PartitionBy,
-				natural.HasValue ? natural.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Natural : Option.Empty : this.Natural,
+				natural.HasValue ? natural.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Natural : Option.Empty : this.Natural,
 				type.HasValue ? type.Value : this.Type,
 				firstKeyword.HasValue ? firstKeyword.Value : this.FirstKeyword,
 				this.Join,

@@ -6,6 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.Tools;
 
 
 

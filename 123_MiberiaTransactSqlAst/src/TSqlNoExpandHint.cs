@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Miberia.Transact.Sql.Serialization;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Miberia.Transact.Sql.Serialization;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -46,6 +45,12 @@ namespace Miberia.Transact.Sql.Ast
         /// Unvalidated constructor used by the serializer. The dummy int only separates the
         /// overloads.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TSqlNoExpandValue(Option<SqlPunctuator> comma, TSqlIndexHint indexHint) : this(MemberValidation(indexHint) ? comma : default, indexHint, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlNoExpandValue(Option<SqlPunctuator> comma, TSqlIndexHint indexHint, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(indexHint) ? comma : default, indexHint) { }
+
         [ExcludeFromCodeCoverage]
         protected TSqlNoExpandValue(Option<SqlPunctuator> comma, TSqlIndexHint indexHint, int __filler)
                 : base(0)
@@ -140,7 +145,7 @@ namespace Miberia.Transact.Sql.Ast
             TSqlNoExpandValue copy = TSqlEmit.Instance.CreateNoExpandValue(
                 comma.HasValue
                     ? (comma.Value
-                        ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma
+                        ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma
                         : (Option<SqlPunctuator>)Option.Empty)
                     : Comma,
                 indexHint ?? IndexHint);

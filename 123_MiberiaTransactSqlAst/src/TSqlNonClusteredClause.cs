@@ -28,6 +28,12 @@ namespace Miberia.Transact.Sql.Ast
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TSqlNonClusteredClause(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered) : this(MemberValidation() ? nonclustered : default, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TSqlNonClusteredClause(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? nonclustered : default) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TSqlNonClusteredClause(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered, int __filler) : base(0)
     {
       this.Nonclustered = nonclustered;

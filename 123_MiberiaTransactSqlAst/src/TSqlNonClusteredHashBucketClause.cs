@@ -28,6 +28,12 @@ namespace Miberia.Transact.Sql.Ast
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TSqlNonClusteredHashBucketClause(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered, Zenletia.Common.AST.Option<TSqlHashBucketClause> hashBucketClause) : this(MemberValidation() ? nonclustered : default, hashBucketClause, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TSqlNonClusteredHashBucketClause(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered, Zenletia.Common.AST.Option<TSqlHashBucketClause> hashBucketClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? nonclustered : default, hashBucketClause) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TSqlNonClusteredHashBucketClause(Zenletia.Common.AST.Option<TSqlKeyword> nonclustered, Zenletia.Common.AST.Option<TSqlHashBucketClause> hashBucketClause, int __filler) : base(nonclustered, 0)
     {
       this.HashBucketClause = hashBucketClause;

@@ -8,8 +8,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Sql.Ast.Aggregates;
-using SyntaxFunctionKeyword = Miberia.Assessment.Framework.SyntaxFunctionKeyword;
 
 namespace Miberia.Transact.Sql.Ast
 {

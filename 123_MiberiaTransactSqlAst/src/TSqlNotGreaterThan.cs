@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -30,7 +30,7 @@ namespace Miberia.Transact.Sql.Ast
 		/// Binds with comparison precedence, which decides where parentheses are needed when the
 		/// tree is printed.
 		/// </summary>
-		protected override Precedence Precedence => Precedence.Comparison;
+		protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 
 		[ExcludeFromCodeCoverage]
 		protected override TSqlEvaluationOperation CopyEvaluationOperation(Miberia.AnsiSql.AST.SqlExpr left, Miberia.AnsiSql.AST.SqlExpr right, ICopyTrackerTokenSource trackerTokenSource)

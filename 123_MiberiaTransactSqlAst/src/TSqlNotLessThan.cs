@@ -50,7 +50,7 @@ public class TSqlNotLessThan: TSqlEvaluationOperation {
 		{ 
 			get 
 			{ 
-				return Miberia.AnsiSql.AST.Precedence.Eval; 
+				return Miberia.AnsiSql.AST.Precedence.RelationalAndTypeTesting; 
 			} 
 		}	
 	[ExcludeFromCodeCoverage]
@@ -236,7 +236,6 @@ public class TSqlNotLessThan: TSqlEvaluationOperation {
 			return new Builder(node);
 		}
 	}
-	[ExcludeFromCodeCoverage]
 	private static NodeFactory factory;
 
 	[ExcludeFromCodeCoverage]

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Concrete;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -42,6 +41,12 @@ namespace Miberia.Transact.Sql.Ast
         /// Skips null validation; the serializer uses it because a stored node was already checked
         /// when it was built. The filler argument only tells this overload apart from the others.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TSqlObjectNamePrivileges(Option<SqlKeyword> @object, Option<SqlOperator> doubleColon, SqlName objectName) : this(MemberValidation(objectName) ? @object : default, doubleColon, objectName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlObjectNamePrivileges(Option<SqlKeyword> @object, Option<SqlOperator> doubleColon, SqlName objectName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(objectName) ? @object : default, doubleColon, objectName) { }
+
         protected TSqlObjectNamePrivileges(Option<SqlKeyword> @object, Option<SqlOperator> doubleColon, SqlName objectName, int __filler)
             : base(0)
         {
@@ -148,7 +153,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         public TSqlObjectNamePrivileges Copy(bool? @object = null, bool? doubleColon = null, SqlName objectName = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var clone = TSqlEmit.Instance.CreateObjectNamePrivileges(@object == null ? this.Object : @object == true ?SqlKeyword.Object : Option.Empty, doubleColon == null ? this.DoubleColon : doubleColon == true ?SqlOperator.DoubleColon : Option.Empty, objectName ?? this.ObjectName);
+            var clone = TSqlEmit.Instance.CreateObjectNamePrivileges(@object == null ? this.Object : @object == true ?(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Object : Option.Empty, doubleColon == null ? this.DoubleColon : doubleColon == true ?(SqlOperator)Miberia.AnsiSql.AST.Operator.DoubleColon : Option.Empty, objectName ?? this.ObjectName);
             TrackCopy(clone, trackerTokenSource);
             return clone;
         }

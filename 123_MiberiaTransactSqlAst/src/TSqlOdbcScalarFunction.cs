@@ -5,10 +5,8 @@ using Zenletia.Common.Visitor;
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Visitor;
 using T = Miberia.Transact.Sql.Ast.TSqlEmit;
 using M = Miberia.AnsiSql.AST;
 

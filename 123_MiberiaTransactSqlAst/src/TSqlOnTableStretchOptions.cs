@@ -57,6 +57,12 @@ namespace Miberia.Transact.Sql.Ast
         /// unused int only keeps its signature apart from the others.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlOnTableStretchOptions(Option<SqlKeyword> on, Option<SqlPunctuator> lpar, Sequence<TSqlTableStretchOptions, SqlComma> tableStretchOptions, Option<SqlPunctuator> rpar) : this(MemberValidation(tableStretchOptions) ? on : default, lpar, tableStretchOptions, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlOnTableStretchOptions(Option<SqlKeyword> on, Option<SqlPunctuator> lpar, Sequence<TSqlTableStretchOptions, SqlComma> tableStretchOptions, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableStretchOptions) ? on : default, lpar, tableStretchOptions, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlOnTableStretchOptions(
                 Option<SqlKeyword> on,
                 Option<SqlPunctuator> lpar,
@@ -164,10 +170,10 @@ namespace Miberia.Transact.Sql.Ast
                 ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var result = TSqlEmit.Instance.CreateOnTableStretchOptions(
-                on.HasValue ? on.Value ? SqlKeyword.On : Option<SqlKeyword>.Empty : this.On,
-                lpar.HasValue ? lpar.Value ? TSqlPunctuator.Lpar : Option<SqlPunctuator>.Empty : this.Lpar,
+                on.HasValue ? on.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.On : Option<SqlKeyword>.Empty : this.On,
+                lpar.HasValue ? lpar.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option<SqlPunctuator>.Empty : this.Lpar,
                 tableStretchOptions ?? this.TableStretchOptions,
-                rpar.HasValue ? rpar.Value ? TSqlPunctuator.Rpar : Option<SqlPunctuator>.Empty : this.Rpar);
+                rpar.HasValue ? rpar.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option<SqlPunctuator>.Empty : this.Rpar);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

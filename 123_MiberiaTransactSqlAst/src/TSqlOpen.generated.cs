@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -157,7 +157,7 @@ namespace Miberia.Transact.Sql.Ast
 			TSqlOpen copy = TSqlEmit.Instance.CreateOpen(
 				Open, @global == null
 					? Global : @global.Value
-						? (Option<SqlKeyword>)(SqlKeyword)Keyword.Global
+						? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Global
 						: Option.Empty,
 				cursorName ?? CursorName, @using == null
 					? Using : @using.Value);

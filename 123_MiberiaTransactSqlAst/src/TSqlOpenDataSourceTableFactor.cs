@@ -4,6 +4,7 @@
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
+using Zenletia.Common;
 
 
 namespace Miberia.Transact.Sql.Ast
@@ -432,7 +433,7 @@ namespace Miberia.Transact.Sql.Ast
 						// Without an origin, the keyword and punctuation are produced by the
 						// emitter, and a null member surfaces as ArgumentNullException, which is
 						// turned into a missing-member error naming the unset part.
-						return TSqlEmit.Instance.OpenDataSourceTableFactor(providerName: this.providerName.GetValue(), initString: this.initString.GetValue(), objectName: this.objectName.GetValue(), options: this.optionsBuilder?.Build() ?? this.options, comment: this.Comments);
+						return TSqlEmit.Instance.OpenDataSourceTableFactor(providerName: this.providerName.GetValue(), initString: this.initString.GetValue(), objectName: this.objectName.GetValue(), options: this.optionsBuilder?.Build() ?? this.options, comments: this.Comments);
 					}
 					catch(System.ArgumentNullException e)
 					{

@@ -3,11 +3,9 @@ using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
-using Miberia.AnsiSql.Resources;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
 

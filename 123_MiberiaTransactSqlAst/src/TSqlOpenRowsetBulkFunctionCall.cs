@@ -242,7 +242,7 @@ public class TSqlOpenRowsetBulkFunctionCall : SqlTableFactor, ITSqlAst {
             lpar: this.Lpar,
             bulk: this.Bulk,
             path: path ?? this.Path,
-            comma: (comma != null) ? ((comma == true) ? TSqlPunctuator.Comma : Option.Empty) : this.Comma,
+            comma: (comma != null) ? ((comma == true) ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty) : this.Comma,
             bulkOptions: bulkOptions ?? this.BulkOptions,
             rpar: this.Rpar,
             options: options ?? this.Options

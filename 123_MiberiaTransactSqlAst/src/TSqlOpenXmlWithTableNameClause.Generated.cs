@@ -3,6 +3,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using AST = Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -1,6 +1,7 @@
 using System;
 
 using System.Diagnostics.CodeAnalysis;
+using Serialization = Zenletia.Common.Serialization;
 namespace Miberia.Transact.Sql.Ast
 {
     using System;

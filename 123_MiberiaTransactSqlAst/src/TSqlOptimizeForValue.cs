@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Traits;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 

@@ -152,7 +152,7 @@ namespace Miberia.Transact.Sql.Ast
             // A Value whose Kind is 0 is the default Choice and means "keep the current value".
             TSqlOptimizeForVariableItem retVal = TSqlEmit.Instance.CreateOptimizeForVariableItem(
                 variable ?? this.Variable,
-                equal == null ? this.Equal : equal.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Equal : (Option<SqlOperator>)Option.Empty,
+                equal == null ? this.Equal : equal.Value ? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Equal : (Option<SqlOperator>)Option.Empty,
                 value.Kind == 0 ? this.Value : value);
             this.TrackCopy(retVal, trackerTokenSource);
             return retVal;

@@ -8,6 +8,7 @@ namespace Miberia.Transact.Sql.Ast
     using Zenletia.Common.Serialization;
     using System.Runtime.CompilerServices;
     using System.Diagnostics.CodeAnalysis;
+    using Zenletia.Common;
 
     /// <summary>
     /// OR ALTER start option. Each constructor touches InitToken so the static constructor has run

@@ -25,8 +25,8 @@ public class TSqlOutOrOutput : TSqlKeyword, IUnfixedAtom
     /// </summary>
     private static readonly int nodeIndex = GetNodeIndex();
 
-    internal TSqlOutOrOutput(string text, TSqlOutOrOutputKeyword kind, ref AtomMetadata md) : base(text, kind, ref md) { }
-    internal TSqlOutOrOutput(TSqlOutOrOutputKeyword kind, ref EmitMetadata md) : base(kind, ref md) { }
+    internal TSqlOutOrOutput(string text, TSqlOutOrOutputKeyword kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md) { }
+    internal TSqlOutOrOutput(TSqlOutOrOutputKeyword kind, ref EmitMetadata md) : base((Keyword)kind, ref md) { }
 
     /// <summary>
     /// Lets a keyword kind be used wherever this atom is expected, emitting it through the shared

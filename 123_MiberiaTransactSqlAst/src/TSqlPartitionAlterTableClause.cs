@@ -129,7 +129,6 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 2;
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// Lazily created on first use; not guarded by a lock, so concurrent first calls may each

@@ -5,7 +5,6 @@ namespace Miberia.Transact.Sql.Ast
     using System.Collections.Immutable;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Extensions;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
@@ -175,7 +174,7 @@ Miberia.AnsiSql.AST.SqlExpr partitionExpr = null, bool? to = default, Zenletia.C
         {
             TSqlPartitionsItem node = TSqlEmit.Instance.CreatePartitionsItem(
                 (partitionExpr ?? this.PartitionExpr),
-                (to != null) ? (to.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.TO):(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Zenletia.Common.AST.Option.Empty)):(this.To),
+                (to != null) ? (to.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.To):(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Zenletia.Common.AST.Option.Empty)):(this.To),
                 (partitionExpr2 != null) ? partitionExpr2.Value : this.PartitionExpr2);
             // The copy is recorded against this node so that trackers can map the new node back to
             // its source.

@@ -202,6 +202,20 @@ public class TSqlPeriodSystemTime : SqlPeriodSystemTime, ITSqlAst
         /// </summary>
         public override long Key{ get{ return TSqlPeriodSystemTime.uniqueKey; } }
 
+        // Added: the first commit's serializer lacks WriteChildren; it writes the members in slot
+        // order, as CreateObject reads them back.
+        protected override void WriteChildren(TSqlPeriodSystemTime node, SerializerContext ctx)
+        {
+            ctx.Write(node.Period);
+            ctx.Write(node.For);
+            ctx.Write(node.SystemTime);
+            ctx.Write(node.Lpar);
+            ctx.Write(node.SystemStartTimeColumn);
+            ctx.Write(node.Comma);
+            ctx.Write(node.SystemEndTimeColumn);
+            ctx.Write(node.Rpar);
+        }
+
         protected override TSqlPeriodSystemTime CreateObject(SerializerContext ctx)
         {
             // Arguments are read in slot order, matching GetSlot; the unchecked constructor is

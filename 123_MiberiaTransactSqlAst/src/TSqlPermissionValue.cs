@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Concrete;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -284,7 +283,7 @@ namespace Miberia.Transact.Sql.Ast
                         return Origin.Copy(keyword: this.keyword.GetValue(), nameList: this.nameList.Builder?.Build() ?? this.nameList.Value, trackerTokenSource: this.CopyTrackerToken);
                 try
                 {
-                    return TSqlEmit.Instance.PermissionValue(this.keyword.GetValue(), /*nameList: */this.nameList.Builder?.Build() ?? this.nameList.Value, /*comments: */ Comments);
+                    return TSqlEmit.Instance.PermissionValue(this.keyword.GetValue(), /*nameList: */this.nameList.Builder?.Build() ?? this.nameList.Value);
                 }
                 catch (System.ArgumentNullException e)
                 {

@@ -5,7 +5,6 @@ namespace Miberia.Transact.Sql.Ast
     using System.Collections.Immutable;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Extensions;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;

@@ -3,10 +3,7 @@ namespace Miberia.Transact.Sql.Ast
   using System;
   using System.ComponentModel.Composition;
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Compound;
-  using Zenletia.Common.AST.Compound.Config;
-  using Zenletia.Common.AST.Config;
-  using Zenletia.Common.AST.Visitor;
+  using static Zenletia.Common.AST.Compound;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Miberia.AnsiSql.AST;
@@ -401,7 +398,7 @@ namespace Miberia.Transact.Sql.Ast
       // Option keeps the existing member.
       var replacement = TSqlEmit.Instance.CreatePointInTimeWithOption( 
         pointInTime ?? this.PointInTime,
-        after.HasValue ? (after.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AFTER : Option.Empty) : this.After,
+        after.HasValue ? (after.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.After : Option.Empty) : this.After,
         dateTimeExpression.HasValue ? dateTimeExpression.Value : this.DateTimeExpression, 
         recoveryOption.HasValue ? recoveryOption.Value : this.RecoveryOption 
         );

@@ -35,7 +35,7 @@ namespace Miberia.Transact.Sql.Ast
 
 		public ElementKind GetElementKind()
 		{
-			return ElementKind.SqlPrintStatement;
+			return ElementKind.Print;
 		}
 
 		[ExcludeFromCodeCoverage]

@@ -13,7 +13,8 @@ namespace Miberia.Transact.Sql.Ast
 	public class TSqlProcedureParameter :
 		SqlParameterDeclaration,
 		ITSqlAst,
-		ISqlTableValuedParameter
+		ISqlTableValuedParameter,
+		ISqlParameterMode
 	{
 		public const string NodeName = "ProcedureParameter";
 		public readonly Option<SqlKeyword> Aas;
@@ -70,6 +71,12 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			InitToken = TSqlLanguageServices.InitToken;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlProcedureParameter(Option<SqlName> name, Option<SqlKeyword> aas, SqlDataType dataType, Option<SqlKeyword> varying, Option<ISqlParameterDefaultValue> @default, Option<SqlNotNullClause> nullClause, Option<TSqlOutOrOutput> outOrOutput, Option<TSqlKeyword> @readonly) : this(MemberValidation(dataType) ? name : default, aas, dataType, varying, @default, nullClause, outOrOutput, @readonly, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlProcedureParameter(Option<SqlName> name, Option<SqlKeyword> aas, SqlDataType dataType, Option<SqlKeyword> varying, Option<ISqlParameterDefaultValue> @default, Option<SqlNotNullClause> nullClause, Option<TSqlOutOrOutput> outOrOutput, Option<TSqlKeyword> @readonly, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dataType) ? name : default, aas, dataType, varying, @default, nullClause, outOrOutput, @readonly) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TSqlProcedureParameter(Option<SqlName> name, Option<SqlKeyword> aas, SqlDataType dataType, Option<SqlKeyword> varying, Option<ISqlParameterDefaultValue> @default, Option<SqlNotNullClause> nullClause, Option<TSqlOutOrOutput> outOrOutput, Option<TSqlKeyword> @readonly, int __filler) 
@@ -251,7 +258,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			var result = TSqlEmit.Instance.CreateProcedureParameter(
 				name.HasValue? name.Value : this.Name,
-				aas.HasValue? aas.Value? (Option<SqlKeyword>)(SqlKeyword)(Miberia.AnsiSql.AST.Keyword.As) : Option.Empty : Aas,
+				aas.HasValue? aas.Value? (Option<SqlKeyword>)(SqlKeyword)(Miberia.AnsiSql.AST.Keyword.Aas) : Option.Empty : Aas,
 				dataType ?? this.DataType,
 				varying.HasValue? varying.Value? (Option<SqlKeyword>)(SqlKeyword)(Miberia.AnsiSql.AST.Keyword.Varying) : Option.Empty : Varying,
 				@default.HasValue? @default.Value : Default,

@@ -36,11 +36,11 @@ namespace Miberia.Transact.Sql.Ast {
 				// Without Simple, only the last part is rendered; when UseParent is set, Simple is
 				// added so Right renders its text instead of the empty string a single name
 				// returns without Simple.
-				return Right.GetName (((format & NameFormat.UseParent) == 0) ? format : (format | NameFormat.Simple));
+				return Right.GetName (((format & NameFormat.Qualified) == 0) ? format : (format | NameFormat.Simple));
 			}
 			// DoubleColon forces a plain "." in place of the separator's own text.
-			var dotText = ((format & NameFormat.DoubleColon) == 0) ? this.Dot.Text : ".";
-			if ((format & NameFormat.UseParent) != 0) {
+			var dotText = ((format & NameFormat.OverrideSeparator) == 0) ? this.Dot.Text : ".";
+			if ((format & NameFormat.Qualified) != 0) {
 				// Recurses through Left, so "a.b.c" renders as Left "a.b" + "." + "c".
 				return Left.GetName (format) + dotText + Right.GetName (format);
 			}

@@ -30,7 +30,7 @@ namespace Miberia.Transact.Sql.Ast
 
         public string GetFirstKeywordValue()
         {
-            return FirstKeyword.GetName(NameFormat.DelimiterLess);
+            return FirstKeyword.GetName(NameFormat.Simple);
         }
 
         [ExcludeFromCodeCoverage]
@@ -60,7 +60,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected TSqlQueryStoreKeywordEqual(SqlName firstKeyword, SqlOperator equal, TSqlQueryStoreKeyword secondKeyword, int __filler)
-            : base()
+            : base(0)
         {
             this.FirstKeyword = firstKeyword;
             this.Equal = equal;

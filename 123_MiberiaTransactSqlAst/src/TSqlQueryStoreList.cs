@@ -61,7 +61,7 @@ namespace Miberia.Transact.Sql.Ast
             SqlPunctuator lpar, Sequence<ITSqlQueryStoreOptionList, SqlComma> optionList, SqlPunctuator rpar,
             int __filler
         )
-            : base()
+            : base(0)
         {
             this.Lpar = lpar;
             this.OptionList = optionList;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.FlowAnalysis;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
@@ -34,14 +33,14 @@ namespace Miberia.Transact.Sql.Ast
         }
         public ElementKind GetElementKind()
         {
-            return ElementKind.RaiserrorStatement;
+            return ElementKind.Raiserror;
         }
 
         public CoverageKind? CoverageKind
         {
             // Every RAISERROR statement is reported as an unsupported statement in assessment,
             // whatever its arguments or options.
-            get { return (Miberia.AnsiSql.AST.CoverageKind?) Miberia.AnsiSql.AST.CoverageKind.UnsupportedStatement; }
+            get { return (Miberia.AnsiSql.AST.CoverageKind?) Miberia.AnsiSql.AST.CoverageKind.RAISERROR; }
         }
 
         public CoverageTraits CoverageTraits

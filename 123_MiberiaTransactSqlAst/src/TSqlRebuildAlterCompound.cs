@@ -150,7 +150,6 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 3;
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<TSqlRebuildAlterCompound, Builder> Factory => factory ?? (factory = (NodeFactory) (new NodeFactory()));

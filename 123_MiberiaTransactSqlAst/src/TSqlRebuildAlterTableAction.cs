@@ -7,7 +7,6 @@ namespace Miberia.Transact.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Miberia.AnsiSql.AST;
-	using Miberia.AnsiSql.AST.Serialization;
 
     /// <summary>
     /// Syntax-tree node for the REBUILD action of ALTER TABLE; its only child slot is the rebuild

@@ -6,6 +6,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
+using Serialization = Zenletia.Common.Serialization;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -2,12 +2,12 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Miberia.AnsiSql.AST.Diagnostics;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using System;
 using System.Collections.Immutable;
 using Miberia.Assessment.AssessmentMode.Attributes;
+using Zenletia.Common;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -30,7 +30,7 @@ namespace Miberia.Transact.Sql.Ast
 
         public ElementKind GetElementKind()
         {
-            return (ElementKind.TSqlReconfigureStatement);
+            return (ElementKind.Reconfigure);
         }
 
         /// <summary>

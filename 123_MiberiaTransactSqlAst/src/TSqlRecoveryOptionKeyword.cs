@@ -16,12 +16,8 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Messaging;
-using Zenletia.Common.Tokens;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Terminal;
+using static Zenletia.Common.AST.Compound;
 // </auto-generated>
 
 

@@ -230,7 +230,7 @@ namespace Miberia.Transact.Sql.Ast
         {
           // Stores only the kind, so the origin's ON/OFF node survives only if OnOff is never set;
           // BuildImpl always passes a value.
-          onOff = origin.OnOff.Kind;
+          onOff = (OnOffKeyword)origin.OnOff.Kind;
           // An empty origin server leaves the member empty, so building passes Option.New of null.
           if (origin.ServerValue.HasValue) serverValue.Value = origin.ServerValue.Value;
         }

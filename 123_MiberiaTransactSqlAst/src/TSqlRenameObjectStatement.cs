@@ -2,11 +2,11 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Miberia.AnsiSql.AST.Diagnostics;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using System;
 using Miberia.Assessment.AssessmentMode.Attributes;
+using Zenletia.Common;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -280,7 +280,7 @@ namespace Miberia.Transact.Sql.Ast
 
         public MemberProxy<TSqlOnPartitions> GetOnPartitionsSlot()
         {
-            return base.CreateMemberProxy(this, (builder) => ref builder.onPartitions);
+            return CreateMemberProxy(this, (builder) => ref builder.onPartitions);
         }
 
         protected override TSqlResampleOnPartitions BuildImpl()

@@ -15,12 +15,8 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Messaging;
-using Zenletia.Common.Tokens;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Terminal;
+using static Zenletia.Common.AST.Compound;
 // </auto-generated>
 
 
@@ -64,6 +60,12 @@ namespace Miberia.Transact.Sql.Ast
         private static NodeFactory factory;
 
         private const long uniqueKey = 639276723842375878L;
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlRestoreBody(Option<TSqlFromBackupDevice> fromBackupDevice, Option<TSqlWithRestoreOption> withRestoreOption) : this(MemberValidation() ? fromBackupDevice : default, withRestoreOption, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlRestoreBody(Option<TSqlFromBackupDevice> fromBackupDevice, Option<TSqlWithRestoreOption> withRestoreOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? fromBackupDevice : default, withRestoreOption) { }
 
         protected TSqlRestoreBody(Option<TSqlFromBackupDevice> fromBackupDevice, Option<TSqlWithRestoreOption> withRestoreOption, int __filler)
             : base(0)

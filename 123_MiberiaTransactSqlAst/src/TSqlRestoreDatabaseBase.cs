@@ -3,7 +3,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
@@ -13,8 +12,8 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.Transact.Sql.Ast
 {
-    [CategoryAttribute("Statement", unsupported: false)]
-    [GrammarElement("RESTORE", visible: true, unsupported: false)]
+    [CategoryAttribute("Statement", false)]
+    [GrammarElement("RESTORE", true, false)]
     public class TSqlRestoreDatabaseBase : SqlStat, ITSqlAst
     {
         public readonly TSqlKeyword Restore;
@@ -78,7 +77,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Reading InitToken makes sure the static constructor, and with it the language
             // services, has run before any field is set.
-            InitToken.Assert();
+            _ = InitToken;
             this.Restore = restore;
             this.Database = database;
             this.DatabaseName = databaseName;
@@ -112,7 +111,7 @@ namespace Miberia.Transact.Sql.Ast
             )
             : base(ref locationInfo, false)
         {
-            InitToken.Assert();
+            _ = InitToken;
             this.Restore = restore;
             this.Database = database;
             this.DatabaseName = databaseName;
@@ -123,28 +122,28 @@ namespace Miberia.Transact.Sql.Ast
         protected TSqlRestoreDatabaseBase(ref LocationInfo locationInfo, bool isError)
             : base(ref locationInfo, isError)
         {
-            InitToken.Assert();
+            _ = InitToken;
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected internal TSqlRestoreDatabaseBase(Sequence<PlainAtom> text)
             : base(text)
         {
-            InitToken.Assert();
+            _ = InitToken;
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected internal TSqlRestoreDatabaseBase(ref LocationInfo locationInfo) :
             base (ref locationInfo, isError: true)
         {
-            InitToken.Assert();
+            _ = InitToken;
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TSqlRestoreDatabaseBase(PlainAtom node)
             : base(node)
         {
-            InitToken.Assert();
+            _ = InitToken;
         }
         #endregion // Constructors
 

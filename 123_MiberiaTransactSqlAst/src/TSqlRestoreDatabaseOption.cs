@@ -42,7 +42,9 @@ namespace Miberia.Transact.Sql.Ast
         Stop_on_error = Keyword.Stop_on_error,
         Truncate_only = Keyword.Truncate_only,
         Unload = Keyword.Unload,
-        Loadhistory = Keyword.Loadhistory
+        Loadhistory = Keyword.Loadhistory,
+        Recovery = Keyword.Recovery,
+        Standby = Keyword.Standby
 
     }
 }

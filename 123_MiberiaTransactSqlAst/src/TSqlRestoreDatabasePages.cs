@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -364,13 +364,13 @@ namespace Miberia.Transact.Sql.Ast
                 // Database and copy tracking from the origin.
                 if (this.Origin != null)
                 {
-                    return this.Origin.Copy(this.databaseName.GetValue(), Option.New<TSqlKeywordEqualsExpr>(Builder.GetValue(this.pages.Builder) ?? this.pages.Value), this.fileOrFilegroupsBuilder?.Build() ?? this.fileOrFilegroups, Option.New<TSqlRestoreBody>(Builder.GetValue(this.restoreDatabaseBody.Builder) ?? this.restoreDatabaseBody.Value), this.CopyTrackerToken);
+                    return this.Origin.Copy(this.databaseName.GetValue(), Option.New<TSqlKeywordEqualsExpr>(this.pages.Builder?.Build() ?? this.pages.Value), this.fileOrFilegroupsBuilder?.Build() ?? this.fileOrFilegroups, Option.New<TSqlRestoreBody>(this.restoreDatabaseBody.Builder?.Build() ?? this.restoreDatabaseBody.Value), this.CopyTrackerToken);
                 }
                 // Building without an origin goes through the emitter, which may reject null
                 // required members.
                 try
                 {
-                    return TSqlEmit.Instance.RestoreDatabasePages(this.databaseName.GetValue(), Builder.GetValue(this.pages.Builder) ?? this.pages.Value, this.fileOrFilegroupsBuilder?.Build() ?? this.fileOrFilegroups, Builder.GetValue(this.restoreDatabaseBody.Builder) ?? this.restoreDatabaseBody.Value, this.Comments);
+                    return TSqlEmit.Instance.RestoreDatabasePages(this.databaseName.GetValue(), this.pages.Builder?.Build() ?? this.pages.Value, this.fileOrFilegroupsBuilder?.Build() ?? this.fileOrFilegroups, this.restoreDatabaseBody.Builder?.Build() ?? this.restoreDatabaseBody.Value, this.Comments);
                 }
                 catch (ArgumentNullException e)
                 {

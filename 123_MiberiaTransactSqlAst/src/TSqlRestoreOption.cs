@@ -65,6 +65,12 @@ namespace Miberia.Transact.Sql.Ast
         /// location-based ones; callers pass 0.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlRestoreOption(Option<TSqlRestoreRecoveryOption> recoveryOption) : this(recoveryOption, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlRestoreOption(Option<TSqlRestoreRecoveryOption> recoveryOption, ref LocationInfo locationInfo) : this(ref locationInfo, recoveryOption) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlRestoreOption(
             Option<TSqlRestoreRecoveryOption> recoveryOption, 
             int __filler) : base(0)

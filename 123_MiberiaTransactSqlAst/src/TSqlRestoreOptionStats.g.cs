@@ -1,12 +1,9 @@
 using CD = Zenletia.Common.AST.Compound;
 using CA = Zenletia.Common.AST.Compound.AfterAttribute;
 using F = Zenletia.Common.AST.Compound.FirstAttribute;
-using FA = Zenletia.Common.AST.Compound.FirstAfterAttribute;
-using P = Zenletia.Common.AST.Precedes;
-using R = Zenletia.Common.AST.Restricted;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -93,7 +90,7 @@ public class TSqlRestoreOptionStats : TSqlRestoreOption {
 	}
 	[ExcludeFromCodeCoverage]
 	public TSqlRestoreOptionStats Copy(bool? equal = null, Option<SqlExpr>? percentage = null, Option<TSqlRestoreRecoveryOption>? recoveryOption = null, ICopyTrackerTokenSource trackerTokenSource = default) {
-		var result = TSqlEmit.Instance.CreateRestoreOptionStats(this.Stats, equal.HasValue ? equal.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Equal : (Option<SqlOperator>)Option.Empty : this.Equal, percentage.HasValue ? percentage.Value : this.Percentage, recoveryOption.HasValue ? recoveryOption.Value : this.RecoveryOption);
+		var result = TSqlEmit.Instance.CreateRestoreOptionStats(this.Stats, equal.HasValue ? equal.Value ? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Equal : (Option<SqlOperator>)Option.Empty : this.Equal, percentage.HasValue ? percentage.Value : this.Percentage, recoveryOption.HasValue ? recoveryOption.Value : this.RecoveryOption);
 		((Compound)(this)).TrackCopy(result, trackerTokenSource);
 		return result;
 	}

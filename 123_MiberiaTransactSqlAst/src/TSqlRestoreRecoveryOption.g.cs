@@ -1,9 +1,6 @@
 using CD = Zenletia.Common.AST.Compound;
 using CA = Zenletia.Common.AST.Compound.AfterAttribute;
 using F = Zenletia.Common.AST.Compound.FirstAttribute;
-using FA = Zenletia.Common.AST.Compound.FirstAfterAttribute;
-using P = Zenletia.Common.AST.Precedes;
-using R = Zenletia.Common.AST.Restricted;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;

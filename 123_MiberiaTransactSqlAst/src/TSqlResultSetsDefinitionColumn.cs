@@ -37,6 +37,12 @@ namespace Miberia.Transact.Sql.Ast
 		/// with 0 and no location.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlResultSetsDefinitionColumn(Option<SqlKeyword> aas, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> column, SqlPunctuator rpar) : this(MemberValidation(lpar, column, rpar) ? aas : default, lpar, column, rpar, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlResultSetsDefinitionColumn(Option<SqlKeyword> aas, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> column, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, column, rpar) ? aas : default, lpar, column, rpar) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TSqlResultSetsDefinitionColumn(Option<SqlKeyword> aas, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> column, SqlPunctuator rpar, int __filler)
 			: base(aas, 0)
 		{
@@ -168,7 +174,7 @@ namespace Miberia.Transact.Sql.Ast
 			// aas null keeps the existing AS token, true puts in a fresh AS keyword and false
 			// drops it. A null column keeps the current list; the parentheses are always carried
 			// over.
-			var newNode = TSqlEmit.Instance.CreateResultSetsDefinitionColumn(aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AS : Option.Empty : this.Aas, this.Lpar, column ?? this.Column, this.Rpar);
+			var newNode = TSqlEmit.Instance.CreateResultSetsDefinitionColumn(aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty : this.Aas, this.Lpar, column ?? this.Column, this.Rpar);
 			base.TrackCopy(newNode, trackerTokenSource);
 			return newNode;
 		}

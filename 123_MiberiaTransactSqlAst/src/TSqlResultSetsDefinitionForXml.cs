@@ -34,6 +34,12 @@ namespace Miberia.Transact.Sql.Ast
 		/// location.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlResultSetsDefinitionForXml(Option<SqlKeyword> aas, SqlKeyword @for, SqlKeyword xml) : this(MemberValidation(@for, xml) ? aas : default, @for, xml, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TSqlResultSetsDefinitionForXml(Option<SqlKeyword> aas, SqlKeyword @for, SqlKeyword xml, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@for, xml) ? aas : default, @for, xml) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TSqlResultSetsDefinitionForXml(Option<SqlKeyword> aas, SqlKeyword @for, SqlKeyword xml, int __filler)
 			: base(aas, 0)
 		{
@@ -159,7 +165,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// aas null keeps the existing AS token, true puts in a fresh AS keyword and false
 			// drops it. The FOR and XML tokens are always reused.
-			var newNode = TSqlEmit.Instance.CreateResultSetsDefinitionForXml(aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AS : Option.Empty : this.Aas, this.For, this.Xml);
+			var newNode = TSqlEmit.Instance.CreateResultSetsDefinitionForXml(aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty : this.Aas, this.For, this.Xml);
 			base.TrackCopy(newNode, trackerTokenSource);
 			return newNode;
 		}

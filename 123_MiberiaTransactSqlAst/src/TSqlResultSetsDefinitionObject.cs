@@ -2,7 +2,7 @@ namespace Miberia.Transact.Sql.Ast
 {
     using Miberia.AnsiSql.AST;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Tools;
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
@@ -42,6 +42,12 @@ namespace Miberia.Transact.Sql.Ast
         /// Used by the serializer. The unused int only keeps this signature apart from the other
         /// constructors; passing 0 to the base presumably picks the matching base overload.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TSqlResultSetsDefinitionObject(Option<SqlKeyword> aas, SqlKeyword @object, SqlName name) : this(aas, @object, name, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlResultSetsDefinitionObject(Option<SqlKeyword> aas, SqlKeyword @object, SqlName name, ref LocationInfo locationInfo) : this(ref locationInfo, aas, @object, name) { }
+
         [ExcludeFromCodeCoverage]
         protected TSqlResultSetsDefinitionObject(Option<SqlKeyword> aas, SqlKeyword @object, SqlName name, int __filler)
             : base(aas, 0)
@@ -149,7 +155,7 @@ namespace Miberia.Transact.Sql.Ast
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = TSqlEmit.Instance.CreateResultSetsDefinitionObject(
-                aas != null ? aas.Value ? TSqlKeywords.AS : Zenletia.Common.AST.Option.Empty : this.Aas, 
+                aas != null ? aas.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Zenletia.Common.AST.Option.Empty : this.Aas, 
                 this.Object, 
                 name ?? this.Name);
 

@@ -2,7 +2,7 @@ namespace Miberia.Transact.Sql.Ast
 {
     using Miberia.AnsiSql.AST;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Tools;
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
@@ -41,6 +41,12 @@ namespace Miberia.Transact.Sql.Ast
         /// Used by the serializer. The int parameter only tells this overload apart from the others
         /// and is ignored.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TSqlResultSetsDefinitionType(Option<SqlKeyword> aas, SqlKeyword type, SqlName name) : this(MemberValidation(type, name) ? aas : default, type, name, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlResultSetsDefinitionType(Option<SqlKeyword> aas, SqlKeyword type, SqlName name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(type, name) ? aas : default, type, name) { }
+
         [ExcludeFromCodeCoverage]
         protected TSqlResultSetsDefinitionType(Option<SqlKeyword> aas, SqlKeyword type, SqlName name, int __filler)
             : base(aas, 0)
@@ -145,7 +151,7 @@ namespace Miberia.Transact.Sql.Ast
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = TSqlEmit.Instance.CreateResultSetsDefinitionType(
-                aas != null ? aas.Value ? TSqlKeywords.AS : Zenletia.Common.AST.Option.Empty : this.Aas, 
+                aas != null ? aas.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Zenletia.Common.AST.Option.Empty : this.Aas, 
                 this.Type, 
                 name ?? this.Name);
 

@@ -42,6 +42,12 @@ private const long uniqueKey = 639276723842304459L;
 
 // Create from parameters
 	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal TSqlResultSetsNone(Option<SqlKeyword> aas, SqlKeyword none) : this(MemberValidation(none) ? aas : default, none, 0) { }
+
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal TSqlResultSetsNone(Option<SqlKeyword> aas, SqlKeyword none, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(none) ? aas : default, none) { }
+
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected TSqlResultSetsNone(Option<SqlKeyword> aas, SqlKeyword none, int __filler)
 		: base(aas, 0)
 	{
@@ -119,7 +125,7 @@ private const long uniqueKey = 639276723842304459L;
 		{
 			// A null aas keeps the current AS keyword, true forces Keyword.As and false drops it,
 			// so a plain Copy() keeps the node's text.
-			TSqlResultSetsNone __copyResult__ = TSqlEmit.Instance.CreateResultSetsNone((aas.HasValue) ? ((aas.Value) ? (Option<SqlKeyword>)(SqlKeyword)Keyword.As : Option<SqlKeyword>.Empty) : Aas, None);
+			TSqlResultSetsNone __copyResult__ = TSqlEmit.Instance.CreateResultSetsNone((aas.HasValue) ? ((aas.Value) ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option<SqlKeyword>.Empty) : Aas, None);
 			TrackCopy(__copyResult__, trackerTokenSource);
 			return __copyResult__;
 		}

@@ -41,6 +41,12 @@ private const long uniqueKey = 639276723842305557L;
 
 // Create from parameters
 	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal TSqlResultSetsUndefined(Option<SqlKeyword> aas, TSqlKeyword undefined) : this(MemberValidation(undefined) ? aas : default, undefined, 0) { }
+
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal TSqlResultSetsUndefined(Option<SqlKeyword> aas, TSqlKeyword undefined, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(undefined) ? aas : default, undefined) { }
+
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected TSqlResultSetsUndefined(Option<SqlKeyword> aas, TSqlKeyword undefined, int __filler)
 		: base(aas, 0)
 	{
@@ -116,7 +122,7 @@ private const long uniqueKey = 639276723842305557L;
 		{
 			// A null aas keeps the existing AS, true inserts Keyword.As, false removes it;
 			// UNDEFINED is reused as is.
-			TSqlResultSetsUndefined __copyResult__ = TSqlEmit.Instance.CreateResultSetsUndefined((aas.HasValue) ? ((aas.Value) ? (Option<SqlKeyword>)(SqlKeyword)Keyword.As : Option<SqlKeyword>.Empty) : Aas, Undefined);
+			TSqlResultSetsUndefined __copyResult__ = TSqlEmit.Instance.CreateResultSetsUndefined((aas.HasValue) ? ((aas.Value) ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option<SqlKeyword>.Empty) : Aas, Undefined);
 			TrackCopy(__copyResult__, trackerTokenSource);
 			return __copyResult__;
 		}

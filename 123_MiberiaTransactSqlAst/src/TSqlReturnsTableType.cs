@@ -5,6 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.Tools;
 using ArgumentNullException = System.ArgumentNullException;
 
 namespace Miberia.Transact.Sql.Ast;
@@ -53,6 +54,12 @@ public partial class TSqlReturnsTableType : SqlReturnsType, ITSqlAst
 	/// Deserialization constructor. The trailing int only keeps its signature apart from the
 	/// others, and it runs no null check on Table.
 	/// </summary>
+	[ExcludeFromCodeCoverage]
+	internal TSqlReturnsTableType(Option<SqlName> variableName, SqlKeyword table, Option<SqlTableElementList> tableElementList) : this(variableName, table, tableElementList, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal TSqlReturnsTableType(Option<SqlName> variableName, SqlKeyword table, Option<SqlTableElementList> tableElementList, ref LocationInfo locationInfo) : this(ref locationInfo, variableName, table, tableElementList) { }
+
 	[ExcludeFromCodeCoverage]
 	protected TSqlReturnsTableType(Option<SqlName> variableName, SqlKeyword table, Option<SqlTableElementList> tableElementList, int __filler) : base(0)
 	{

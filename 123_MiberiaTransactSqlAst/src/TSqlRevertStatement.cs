@@ -7,6 +7,7 @@ using Zenletia.Common.Serialization;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using ArgumentNullException = System.ArgumentNullException;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.Tools;
 
 namespace Miberia.Transact.Sql.Ast;
 
@@ -182,7 +183,7 @@ public static Factory<TSqlRevertStatement, Builder> Factory
 		{
 			TSqlRevertStatement copy = TSqlEmit.Instance.CreateRevertStatement(
 Revert,
-with.HasValue ? with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.With : Option.Empty : With,
+with.HasValue ? with.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.With : Option.Empty : With,
 keyowrdEqualsExpr.HasValue ? keyowrdEqualsExpr.Value : KeyowrdEqualsExpr);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;

@@ -34,6 +34,12 @@ namespace Miberia.Transact.Sql.Ast
         /// Constructor to initialize all its members.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlRevokeClassType(Option<TSqlSecurableClassKeyword> @class, Option<TSqlOperator> scopeResolution, SqlName securable) : this(MemberValidation(securable) ? @class : default, scopeResolution, securable, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlRevokeClassType(Option<TSqlSecurableClassKeyword> @class, Option<TSqlOperator> scopeResolution, SqlName securable, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(securable) ? @class : default, scopeResolution, securable) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlRevokeClassType(Option<TSqlSecurableClassKeyword> @class, Option<TSqlOperator> scopeResolution, SqlName securable, int __filler)
             : base(0)
         {

@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Evaluable = Zenletia.Common.AST.Evaluable;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast {

@@ -9,7 +9,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Tools;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -4,19 +4,12 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Antlr.Runtime.Collections;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extraction;
-using Zenletia.Common.AST.Log;
-using Zenletia.Common.AST.ValidationRules;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Extensions;
-using Zenletia.Common.CoreAST.Extensions.LocationExtensions;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 [ExcludeFromCodeCoverage]
 public class TSqlRoutineBody
@@ -57,6 +50,12 @@ public class TSqlRoutineBody
     /// has already validated
     /// those arguments to behave more efficiently. Also used by the replacement logic.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TSqlRoutineBody(Option<SqlKeyword> aas, Option<SqlKeyword> begin, Option<TSqlExternalNameOption> externalName, Option<TSqlAtomicBlock> atomicBlock, Sequence<ISqlStatement> statements, Option<SqlKeyword> end_) : this(MemberValidation(statements) ? aas : default, begin, externalName, atomicBlock, statements, end_, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlRoutineBody(Option<SqlKeyword> aas, Option<SqlKeyword> begin, Option<TSqlExternalNameOption> externalName, Option<TSqlAtomicBlock> atomicBlock, Sequence<ISqlStatement> statements, Option<SqlKeyword> end_, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(statements) ? aas : default, begin, externalName, atomicBlock, statements, end_) { }
+
     protected TSqlRoutineBody(
         Option<SqlKeyword> aas, 
         Option<SqlKeyword> begin, 
@@ -214,12 +213,12 @@ public class TSqlRoutineBody
         // current value. For example, Copy(begin: false) drops BEGIN and leaves everything else
         // unchanged.
         TSqlRoutineBody result = TSqlEmit.Instance.CreateRoutineBody(
-            aas == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AAS : aas == false ? (Option<SqlKeyword>)Option.Empty : this.Aas,
-            begin == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.BEGIN : begin == false ? (Option<SqlKeyword>)Option.Empty : this.Begin,
+            aas == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : aas == false ? (Option<SqlKeyword>)Option.Empty : this.Aas,
+            begin == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Begin : begin == false ? (Option<SqlKeyword>)Option.Empty : this.Begin,
             externalName ?? this.ExternalName,
             atomicBlock ?? this.AtomicBlock,
             statements ?? this.Statements,
-            end_ == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.END : end_ == false ? (Option<SqlKeyword>)Option.Empty : this.End_
+            end_ == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.End_ : end_ == false ? (Option<SqlKeyword>)Option.Empty : this.End_
         );
         this.TrackCopy(result, trackerTokenSource);
         return result;

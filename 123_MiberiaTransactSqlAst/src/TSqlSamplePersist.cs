@@ -289,7 +289,7 @@ namespace Miberia.Transact.Sql.Ast
 
         public MemberProxy<SqlExpr> GetNumberSlot()
         {
-            return base.CreateMemberProxy(this, (builder) => ref builder.number);
+            return CreateMemberProxy(this, (builder) => ref builder.number);
         }
 
         public TSqlPercentRowsKeyword Keyword
@@ -333,7 +333,7 @@ namespace Miberia.Transact.Sql.Ast
 
         public MemberProxy<TSqlPersistSamplePercent> GetPersistSampleSlot()
         {
-            return base.CreateMemberProxy(this, (builder) => ref builder.persistSample);
+            return CreateMemberProxy(this, (builder) => ref builder.persistSample);
         }
 
         protected override TSqlSamplePersist BuildImpl()

@@ -20,7 +20,7 @@ namespace Miberia.Transact.Sql.Ast
 		TSqlTransaction
 	{
 		public string CodeUnitCategory { get { return "TRANSACTION"; } }
-		public ElementKind GetElementKind() => ElementKind.Transaction;
+		public ElementKind GetElementKind() => ElementKind.SaveTransaction;
 
 		#region Node Members
 		[FirstAttribute]

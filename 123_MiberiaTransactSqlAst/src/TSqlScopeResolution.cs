@@ -2,21 +2,12 @@ using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Parsing;
-using Zenletia.Common.CommonEnumerable;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CodeDOM.CS.Visitors;
-using Zenletia.Common.CodeDOM.CS.Statements;
-using Zenletia.Common.CodeDOM.CS.Expressions;
-using Zenletia.Common.CodeDOM.CS.Declarations;
-using Zenletia.Common.CodeDOM.CS.References;
 using System.ComponentModel.Composition;
-using Attached = Zenletia.Common.AST.Attached;
 
 using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Factories;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -42,7 +33,7 @@ namespace Miberia.Transact.Sql.Ast
     /// </summary>
     public TSqlOperator ScopeResolution => Operator;
 
-    protected override AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Substitution;
+    protected override AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Primary;
 
     [ExcludeFromCodeCoverage]
     internal TSqlScopeResolution(SqlExpr left, TSqlOperator @operator, SqlExpr right) : this(MemberValidation(left, @operator, right) ? left : null, @operator, right, 0) { }

@@ -9,7 +9,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Tools;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -63,6 +62,12 @@ namespace Miberia.Transact.Sql.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlScopedConfigurationSetOption(Zenletia.Common.AST.Option<TSqlForSecondary> forSecondary, Miberia.AnsiSql.AST.SqlKeyword set, ITSqlAlterDatabaseScopedOption value) : this(MemberValidation(set, value) ? forSecondary : default, set, value, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlScopedConfigurationSetOption(Zenletia.Common.AST.Option<TSqlForSecondary> forSecondary, Miberia.AnsiSql.AST.SqlKeyword set, ITSqlAlterDatabaseScopedOption value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(set, value) ? forSecondary : default, set, value) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TSqlScopedConfigurationSetOption(

@@ -13,7 +13,8 @@ namespace Miberia.Transact.Sql.Ast
         Object = 382,
         Role = 478,
         Schema = 492,
-        User = 608
+        User = 608,
+        Server = 505
         
     }
 }

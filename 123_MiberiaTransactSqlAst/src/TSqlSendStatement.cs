@@ -232,7 +232,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// A null arguments keeps the existing sequence; there is no way to clear it here
 			// because the sequence is required.
-			TSqlSendStatement newNode = TSqlEmit.Instance.CreateSendStatement(Send, On, Conversation, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LeftParenthesis : Option.Empty) : Lpar, arguments ?? Arguments, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RightParenthesis : Option.Empty) : Rpar, message.HasValue ? (message.Value ? (Option<TSqlKeyword>)(TSqlKeyword)Keyword.Message : Option.Empty) : Message, type.HasValue ? (type.Value ? (Option<TSqlKeyword>)(TSqlKeyword)Keyword.Type : Option.Empty) : Type, name ?? Name, expression ?? Expression);
+			TSqlSendStatement newNode = TSqlEmit.Instance.CreateSendStatement(Send, On, Conversation, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : Lpar, arguments ?? Arguments, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : Rpar, message.HasValue ? (message.Value ? (Option<TSqlKeyword>)(TSqlKeyword)Keyword.Message : Option.Empty) : Message, type.HasValue ? (type.Value ? (Option<TSqlKeyword>)(TSqlKeyword)Keyword.Type : Option.Empty) : Type, name ?? Name, expression ?? Expression);
 			TrackCopy(newNode, trackerTokenSource);
 			return newNode;
 		}

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Algorithms;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;

@@ -35,6 +35,12 @@ namespace Miberia.Transact.Sql.Ast {
         /// to construct without validation.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlServiceBrokerWithOption(Option<TSqlRestoreRecoveryOption> recoveryOption, TSqlServiceBrokerKeyword serviceBrokerKeyword) : this(MemberValidation(serviceBrokerKeyword) ? recoveryOption : default, serviceBrokerKeyword, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlServiceBrokerWithOption(Option<TSqlRestoreRecoveryOption> recoveryOption, TSqlServiceBrokerKeyword serviceBrokerKeyword, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(serviceBrokerKeyword) ? recoveryOption : default, serviceBrokerKeyword) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlServiceBrokerWithOption(Option<TSqlRestoreRecoveryOption> recoveryOption, TSqlServiceBrokerKeyword serviceBrokerKeyword, int __filler) : base(recoveryOption, 0) {
             ServiceBrokerKeyword = serviceBrokerKeyword;
         }

@@ -2,9 +2,7 @@
 #pragma warning disable
 using System;
 using Zenletia.Common;
-using Zenletia.Common.Context;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serialization;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;

@@ -7,7 +7,6 @@ namespace Miberia.Transact.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Miberia.AnsiSql.AST;
-	using Miberia.AnsiSql.AST.Serialization;
 
     /// <summary>
     /// Syntax-tree node for SET ( option ) in ALTER TABLE; slots are the SET keyword, left

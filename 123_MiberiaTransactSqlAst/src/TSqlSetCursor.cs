@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Unknown;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Source;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System;
@@ -9,8 +7,6 @@ using Sequence = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
 using System.Collections.Concurrent;
-using Zenletia.Common.AST.Relational;
-using Zenletia.Common.AST.Data;
 using SnowFlake.Common.Script.Ast;
 using System.Diagnostics.CodeAnalysis;
 

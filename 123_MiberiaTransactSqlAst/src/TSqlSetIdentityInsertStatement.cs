@@ -211,7 +211,7 @@ namespace Miberia.Transact.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        public class Builder : CompoundBuilder<TSqlSetIdentityInsertStatement>, IAstBuilder
+        public class Builder : CompoundBuilder<TSqlSetIdentityInsertStatement>, IAstBuilder<TSqlSetIdentityInsertStatement>
         {
             private Member<SqlName> tableName;
             private Member<SqlExpr> argument;

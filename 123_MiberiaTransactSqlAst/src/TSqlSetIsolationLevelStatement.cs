@@ -187,7 +187,7 @@ namespace Miberia.Transact.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        public class Builder : CompoundBuilder<TSqlSetIsolationLevelStatement>, IAstBuilder
+        public class Builder : CompoundBuilder<TSqlSetIsolationLevelStatement>, IAstBuilder<TSqlSetIsolationLevelStatement>
         {
             /// <summary>
             /// Transaction is a plain field rather than a Member, so it has no child builder or

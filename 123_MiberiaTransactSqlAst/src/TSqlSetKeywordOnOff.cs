@@ -208,7 +208,7 @@ namespace Miberia.Transact.Sql.Ast
                 if (origin != null)
                 {
                     (keywordValue).Value = origin.KeywordValue;
-                    this.onOff = origin.OnOff.Kind;
+                    this.onOff = (OnOffKeyword)origin.OnOff.Kind;
                 }
             }
 

@@ -153,7 +153,6 @@ namespace Miberia.Transact.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         static private NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

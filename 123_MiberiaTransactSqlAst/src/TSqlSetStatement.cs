@@ -45,7 +45,7 @@ namespace Miberia.Transact.Sql.Ast
 
         public string CodeUnitCategory { get { return "SESSION / BATCH CONTROL"; } }
 
-        public Miberia.AnsiSql.AST.ElementKind GetElementKind() { return Miberia.AnsiSql.AST.ElementKind.SetOptionSchemaStatement; }
+        public Miberia.AnsiSql.AST.ElementKind GetElementKind() { return Miberia.AnsiSql.AST.ElementKind.Set; }
 
         /// <summary>
         /// Returns the base type; callers needing the concrete type use the subclass Copy.

@@ -5,6 +5,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -28,6 +29,12 @@ namespace Miberia.Transact.Sql.Ast
 			return true;
 		}
 		
+		[ExcludeFromCodeCoverage]
+		internal TSqlSignedNumericELiteral(Option<SqlSign> sign, SqlLiteral literal, TSqlKeyword e) : this(MemberValidation(literal, e) ? sign : default, literal, e, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlSignedNumericELiteral(Option<SqlSign> sign, SqlLiteral literal, TSqlKeyword e, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literal, e) ? sign : default, literal, e) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TSqlSignedNumericELiteral(Option<SqlSign> sign, SqlLiteral literal, TSqlKeyword e, int __filler): base(sign, literal, 0)
 		{
@@ -149,6 +156,14 @@ namespace Miberia.Transact.Sql.Ast
 			{
 				get { return uniqueKey; }
 			}
+			// Added: the other half of this serializer (its WriteChildren) is not in the first
+			// commit; it writes sign, literal, E, the order CreateObject reads them back.
+			protected override void WriteChildren(TSqlSignedNumericELiteral node, SerializerContext ctx)
+			{
+				node.Sign.Serialize(ctx);
+				ctx.Write(node.Literal);
+				ctx.Write(node.E);
+			}
 			protected override TSqlSignedNumericELiteral CreateObject(SerializerContext ctx)
 			{
 				// The read order is sign, literal, E. The inherited writer must produce the
@@ -190,6 +205,17 @@ namespace Miberia.Transact.Sql.Ast
 			SqlLiteral literal;
 
 			public override int TypeId => TSqlConstants.SignedNumericELiteral;
+
+			// Added: the other half of this builder (its constructor) is not in the first commit;
+			// it takes the sign and literal of the node it edits.
+			public Builder(TSqlSignedNumericELiteral origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					if (origin.Sign.HasValue) sign.Value = origin.Sign.Value;
+					literal = origin.Literal;
+				}
+			}
 
 			public SqlSign Sign
 			{

@@ -46,7 +46,7 @@ namespace Miberia.Transact.Sql.Ast
         /// <inheritdoc/>
         public string GetGrammarElement(IElementsContext elementsContext)
         {
-            return GetName(NameFormat.OperatorExpression);
+            return GetName(NameFormat.Simple);
         }
 
         /// <summary>
@@ -112,6 +112,12 @@ namespace Miberia.Transact.Sql.Ast
                 return new TSqlSimpleDataType(Option<SqlName>.Read(ctx), Option<SqlOperator>.Read(ctx), Option<SqlPunctuator>.Read(ctx), (SqlTypeAliasKeywordBase)ctx.Read(), Option<SqlPunctuator>.Read(ctx), Option<SqlDataTypeSize>.Read(ctx), 0);
             }
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlSimpleDataType(Option<SqlName> schemaName, Option<SqlOperator> dot, Option<SqlPunctuator> lbracket, SqlTypeAliasKeywordBase typeAlias, Option<SqlPunctuator> rbracket, Option<SqlDataTypeSize> dataTypeSize) : this(schemaName, dot, lbracket, typeAlias, rbracket, dataTypeSize, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlSimpleDataType(Option<SqlName> schemaName, Option<SqlOperator> dot, Option<SqlPunctuator> lbracket, SqlTypeAliasKeywordBase typeAlias, Option<SqlPunctuator> rbracket, Option<SqlDataTypeSize> dataTypeSize, ref LocationInfo locationInfo) : this(ref locationInfo, schemaName, dot, lbracket, typeAlias, rbracket, dataTypeSize) { }
 
         [ExcludeFromCodeCoverage]
         protected TSqlSimpleDataType(Option<SqlName> schemaName, Option<SqlOperator> dot, Option<SqlPunctuator> lbracket, SqlTypeAliasKeywordBase typeAlias, Option<SqlPunctuator> rbracket, Option<SqlDataTypeSize> dataTypeSize, int __filler)
@@ -190,7 +196,7 @@ namespace Miberia.Transact.Sql.Ast
             // For dot and brackets, null keeps the current token, true inserts a fresh token and
             // false removes it; for the other members, null keeps the current value.
             TSqlSimpleDataType node = TSqlEmit.Instance.CreateSimpleDataType
-            (schemaName.HasValue ? schemaName.Value : this.SchemaName, dot.HasValue ? dot.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Dot : (Option<SqlOperator>)Option.Empty : this.Dot, lbracket.HasValue ? lbracket.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lbracket : (Option<SqlPunctuator>)Option.Empty : this.Lbracket, typeAlias is null ? this.TypeAlias : typeAlias, rbracket.HasValue ? rbracket.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rbracket : (Option<SqlPunctuator>)Option.Empty : this.Rbracket, dataTypeSize.HasValue ? dataTypeSize.Value : this.DataTypeSize);
+            (schemaName.HasValue ? schemaName.Value : this.SchemaName, dot.HasValue ? dot.Value ? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Dot : (Option<SqlOperator>)Option.Empty : this.Dot, lbracket.HasValue ? lbracket.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lbracket : (Option<SqlPunctuator>)Option.Empty : this.Lbracket, typeAlias is null ? this.TypeAlias : typeAlias, rbracket.HasValue ? rbracket.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rbracket : (Option<SqlPunctuator>)Option.Empty : this.Rbracket, dataTypeSize.HasValue ? dataTypeSize.Value : this.DataTypeSize);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -207,7 +206,6 @@ namespace Miberia.Transact.Sql.Ast {
 
     }
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723842594767;
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

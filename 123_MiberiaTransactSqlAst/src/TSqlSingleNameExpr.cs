@@ -256,10 +256,10 @@ using System.Collections.Immutable;
 		{
 		// Lookup is case-insensitive, so "current_user" and "CURRENT_USER" both match. Any other
 		// name yields the IGNORE_GRAMMAR_ELEMENT marker instead of an element name.
-		if(!Elementsnames.Contains(this.GetName(NameFormat.Full)))	{	return "IGNORE_GRAMMAR_ELEMENT";	}
+		if(!Elementsnames.Contains(this.GetName(NameFormat.Fullname)))	{	return "IGNORE_GRAMMAR_ELEMENT";	}
 			// Upper-cased so callers always get one spelling per element, e.g. "current_user" is
 			// reported as "CURRENT_USER".
-			return this.GetName(NameFormat.Full).ToUpper();
+			return this.GetName(NameFormat.Fullname).ToUpper();
 		}
 
 		public override string GetParameterName()

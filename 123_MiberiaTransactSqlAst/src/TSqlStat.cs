@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -141,7 +140,7 @@ namespace Miberia.Transact.Sql.Ast {
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public new TSqlStat /*Copy*/ Copy(ISqlStatement stat = null, bool? semicolon = null, ICopyTrackerTokenSource trackerTokenSource = null) {
       var node = TSqlEmit.Instance.CreateStat(stat ?? Stat,
-                 semicolon == null ? Semicolon: semicolon.Value ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Sc: Option.Empty);
+                 semicolon == null ? Semicolon: semicolon.Value ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Semicolon: Option.Empty);
       TrackCopy(node, trackerTokenSource);
       return node;
     }
@@ -201,10 +200,8 @@ namespace Miberia.Transact.Sql.Ast {
       InitToken = TSqlLanguageServices.InitToken;
     }
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723842596864;
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static readonly Nil InitToken;
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public new class Builder : CompoundBuilder<TSqlStat> {

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -63,6 +63,12 @@ namespace Miberia.Transact.Sql.Ast
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal TSqlUniqueIndexColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, TSqlKeyword nonclustered, TSqlHashBucketClause hashClause) : this(nameDefinition, unique, nonclustered, hashClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlUniqueIndexColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, TSqlKeyword nonclustered, TSqlHashBucketClause hashClause, ref LocationInfo locationInfo) : this(ref locationInfo, nameDefinition, unique, nonclustered, hashClause) { }
+
         [ExcludeFromCodeCoverage]
         protected TSqlUniqueIndexColumnConstraint(
             Option<SqlConstraintNameDefinition> nameDefinition,
@@ -281,6 +287,16 @@ namespace Miberia.Transact.Sql.Ast
             /// Read order must match the slot order: name definition, unique, nonclustered, hash
             /// clause.
             /// </summary>
+            // Added: the first commit's serializer lacks WriteChildren; it writes the members in slot
+            // order, as CreateObject reads them back.
+            protected override void WriteChildren(TSqlUniqueIndexColumnConstraint node, SerializerContext ctx)
+            {
+                node.NameDefinition.Serialize(ctx);
+                ctx.Write(node.Unique);
+                ctx.Write(node.Nonclustered);
+                ctx.Write(node.HashClause);
+            }
+
             protected override TSqlUniqueIndexColumnConstraint CreateObject(SerializerContext ctx)
             {
                 return new TSqlUniqueIndexColumnConstraint(
@@ -307,6 +323,18 @@ namespace Miberia.Transact.Sql.Ast
             private Member<TSqlHashBucketClause> hashClause;
             
             public override int TypeId => TSqlConstants.UniqueIndexColumnConstraint;
+
+            // Added: the first commit's builder lacks its constructor; it takes the members of the
+            // node it edits (Nonclustered is carried over by Copy).
+            public Builder(TSqlUniqueIndexColumnConstraint origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    if (origin.NameDefinition.HasValue) nameDefinition.Value = origin.NameDefinition.Value;
+                    unique.Value = origin.Unique;
+                    hashClause.Value = origin.HashClause;
+                }
+            }
 
 			public SqlConstraintNameDefinition NameDefinition
 			{

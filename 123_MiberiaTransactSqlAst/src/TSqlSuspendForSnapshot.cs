@@ -244,7 +244,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Keyword is stored as the enum kind, not the node, so the builder edits the
                     // value and not the token.
-                    keyword = origin.Keyword.Kind;
+                    keyword = (OnOffKeyword)origin.Keyword.Kind;
                     if (origin.Mode.HasValue)
                     {
                         mode.Value = origin.Mode.Value;

@@ -252,7 +252,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Keeps only the keyword kind, so Build makes a new keyword node from that
                     // kind, not the original token.
-                    this.asymmetricSymmetricKeyword = ((SqlKeyword)origin.AsymmetricSymmetricKeyword).Kind;
+                    this.asymmetricSymmetricKeyword = (AsymmetricSymmetricKeyword)((SqlKeyword)origin.AsymmetricSymmetricKeyword).Kind;
                     this.asymKeyName.Value = origin.AsymKeyName;
                     // Leaves the member unset when there is no password, so Build turns it back
                     // into an empty Option.

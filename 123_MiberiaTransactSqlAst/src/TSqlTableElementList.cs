@@ -9,6 +9,7 @@ namespace Miberia.Transact.Sql.Ast
     using SqlPunctuator = Miberia.AnsiSql.AST.SqlPunctuator;
     using System.Diagnostics.CodeAnalysis;
     using Miberia.AnsiSql.AST;
+    using Zenletia.Common;
 
     public class TSqlTableElementList : SqlTableElementList, ITSqlAst
     {

@@ -7,10 +7,7 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CSV;
-using Zenletia.Common.OptionsByNames;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Telemetry;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 
@@ -31,6 +28,12 @@ namespace Miberia.Transact.Sql.Ast
 			return true;
 		}
 		
+		[ExcludeFromCodeCoverage]
+		internal TSqlTableHintLimited(Option<SqlPunctuator> comma, SqlName hint) : this(MemberValidation(hint) ? comma : default, hint, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TSqlTableHintLimited(Option<SqlPunctuator> comma, SqlName hint, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(hint) ? comma : default, hint) { }
+
 		[DebuggerStepThrough]
 		[ExcludeFromCodeCoverage]
 		protected TSqlTableHintLimited(Option<SqlPunctuator> comma, SqlName hint, Int32 __filler) : base(0)
@@ -76,7 +79,6 @@ namespace Miberia.Transact.Sql.Ast
 		{
 		}
 
-		[DebuggerStepThrough]
 		[ExcludeFromCodeCoverage]
 		protected override Int32 AstType { get { return TSqlConstants.TableHintLimited; } }
 
@@ -94,12 +96,10 @@ namespace Miberia.Transact.Sql.Ast
 			throw new System.ArgumentException("Index out of bounds");
 		}
 
-		[DebuggerStepThrough]
 		[ExcludeFromCodeCoverage]
 		protected override Int32 SlotCount { get { return 2; } }
 
 		private static NodeFactory factory;
-		[DebuggerStepThrough]
 		[ExcludeFromCodeCoverage]
 		public static Factory<TSqlTableHintLimited, TSqlTableHintLimited.Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
 
@@ -109,7 +109,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// A null comma keeps the current Comma; true adds a fresh comma punctuator and false
 			// removes it, so the source comma token is not carried over when true is passed.
-			var resultingNode = TSqlEmit.Instance.CreateTableHintLimited(comma == null ? Comma : comma.Value ? (Option<SqlPunctuator>)Punctuator.Comma : Option.Empty, hint ?? Hint);
+			var resultingNode = TSqlEmit.Instance.CreateTableHintLimited(comma == null ? Comma : comma.Value ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty, hint ?? Hint);
 			TrackCopy(resultingNode, trackerTokenSource);
 			return resultingNode;
 		}
@@ -160,7 +160,6 @@ namespace Miberia.Transact.Sql.Ast
 		[Export(typeof(ISerializerDelegate))]
 		internal class Serializer : CompoundSerializer<TSqlTableHintLimited>
 		{
-			[DebuggerStepThrough]
 			[ExcludeFromCodeCoverage]
 			public override long Key
 			{

@@ -48,13 +48,13 @@ namespace Miberia.Transact.Sql.Ast
             foreach (SqlColumnNameElement column in TableIndexSequence)
             {
                 // Columns are listed in declaration order, and separators are ignored.
-                columns.Add(column.ColumnName.GetName());
+                columns.Add(column.ColumnName.GetName(NameFormat.Simple));
             }
             // No ClusteredNonClustered keyword counts as nonclustered here.
             bool clustered = ClusteredNonClustered.HasValue && ClusteredNonClustered.Value.IsClustered;
             // Uniqueness comes only from whether the UNIQUE token is present. The enclosingColumn
             // argument is not used for a table-level index.
-            return new SqlInlineIndexInfo(IndexName.GetName(), columns, Unique.HasValue, clustered);
+            return new SqlInlineIndexInfo(IndexName.GetName(NameFormat.Simple), columns, Unique.HasValue, clustered);
         }
         [ExcludeFromCodeCoverage]
         internal TSqlTableIndex(SqlKeyword index, SqlName indexName, Option<SqlKeyword> unique, Option<TSqlClusteredNonClusteredKeyword> clusteredNonClustered, Option<TSqlKeyword> columnstore, Option<SqlPunctuator> lpar, Sequence<SqlColumnNameElement, SqlComma> tableIndexSequence, Option<SqlPunctuator> rpar, Option<TSqlWithIndexOption> withIndexOption, Option<TSqlOnPartitionOrExpr> value, Option<TSqlFileStreamOn> fileStreamOn)
@@ -196,7 +196,7 @@ namespace Miberia.Transact.Sql.Ast
             // true inserts the standard token (UNIQUE, COLUMNSTORE, "(" or ")") and false removes
             // it. The Option? arguments replace the member as given, including with an empty
             // option. The Index keyword is always taken from this node.
-            var result = TSqlEmit.Instance.CreateTableIndex(Index, indexName ?? IndexName, unique.HasValue ? unique.Value ? Option.New<SqlKeyword>(Miberia.AnsiSql.AST.Keyword.Unique) : Option.Empty : Unique, clusteredNonClustered.HasValue ? clusteredNonClustered.Value : ClusteredNonClustered, columnstore.HasValue ? columnstore.Value ? Option.New<TSqlKeyword>(Keyword.Columnstore) : Option.Empty : Columnstore, lpar.HasValue ? lpar.Value ? Option.New<SqlPunctuator>(Punctuator.Lpar) : Option.Empty : Lpar, tableIndexSequence ?? TableIndexSequence, rpar.HasValue ? rpar.Value ? Option.New<SqlPunctuator>(Punctuator.Rpar) : Option.Empty : Rpar, withIndexOption.HasValue ? withIndexOption.Value : WithIndexOption, value.HasValue ? value.Value : Value, fileStreamOn.HasValue ? fileStreamOn.Value : FileStreamOn);
+            var result = TSqlEmit.Instance.CreateTableIndex(Index, indexName ?? IndexName, unique.HasValue ? unique.Value ? Option.New<SqlKeyword>((SqlKeyword)Miberia.AnsiSql.AST.Keyword.Unique) : Option.Empty : Unique, clusteredNonClustered.HasValue ? clusteredNonClustered.Value : ClusteredNonClustered, columnstore.HasValue ? columnstore.Value ? Option.New<TSqlKeyword>((TSqlKeyword)Keyword.Columnstore) : Option.Empty : Columnstore, lpar.HasValue ? lpar.Value ? Option.New<SqlPunctuator>((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar) : Option.Empty : Lpar, tableIndexSequence ?? TableIndexSequence, rpar.HasValue ? rpar.Value ? Option.New<SqlPunctuator>((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar) : Option.Empty : Rpar, withIndexOption.HasValue ? withIndexOption.Value : WithIndexOption, value.HasValue ? value.Value : Value, fileStreamOn.HasValue ? fileStreamOn.Value : FileStreamOn);
             // The copy is registered with the tracker token source, which may be null, so later
             // passes can relate the new node to this one.
             TrackCopy(result, trackerTokenSource);

@@ -233,7 +233,6 @@ namespace Miberia.Transact.Sql.Ast
         /// Identifies this node type in serialized data and is returned by Serializer.Key. Changing
         /// it makes previously written data unreadable as this type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723842207928L;
 
 

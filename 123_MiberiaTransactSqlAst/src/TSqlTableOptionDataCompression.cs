@@ -1,9 +1,5 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Class;
-using Miberia.AnsiSql.AST.Exp;
-using Miberia.AnsiSql.AST.Misc;
-using Miberia.AnsiSql.AST.Stmt;
 
 namespace Miberia.Transact.Sql.Ast
 {

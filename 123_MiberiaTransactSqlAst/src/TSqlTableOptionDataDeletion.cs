@@ -239,7 +239,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Only the ON/OFF kind is kept, not the keyword token, so building with an
                     // origin always passes a value to Copy and creates a new keyword.
-                    onOff = origin.OnOff.Kind;
+                    onOff = (OnOffKeyword)origin.OnOff.Kind;
                     // An absent body leaves the member unset, so Build without an origin then
                     // passes null for the body.
                     if (origin.DeletionBody.HasValue) deletionBody.Value = origin.DeletionBody.Value;

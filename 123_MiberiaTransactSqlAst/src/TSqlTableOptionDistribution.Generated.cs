@@ -3,16 +3,13 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
-using Zenletia.Common.Assert;
 using Zenletia.Common.AST;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;
 
-using static Zenletia.Common.Assert.AssertImpl;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -256,9 +253,9 @@ namespace Miberia.Transact.Sql.Ast
 				this.Distribution,
 				this.Equals,
 				value ?? this.Value,
-				lpar != null ? (lpar == true ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LeftParenthesis : Option.Empty) : this.Lpar,
+				lpar != null ? (lpar == true ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : this.Lpar,
 				distributionColumnName ?? this.DistributionColumnName,
-				rpar != null ? (rpar == true ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RightParenthesis : Option.Empty) : this.Rpar
+				rpar != null ? (rpar == true ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : this.Rpar
 			);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;

@@ -3,16 +3,13 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
-using Zenletia.Common.Assert;
 using Zenletia.Common.AST;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;
 
-using static Zenletia.Common.Assert.AssertImpl;
 
 namespace Miberia.Transact.Sql.Ast
 {

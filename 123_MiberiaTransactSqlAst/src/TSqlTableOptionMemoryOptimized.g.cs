@@ -180,7 +180,7 @@ namespace Miberia.Transact.Sql.Ast
 			{
 				if (origin != null)
 				{
-					this.onOff = origin.OnOff.Kind;
+					this.onOff = (OnOffKeyword)origin.OnOff.Kind;
 				}
 
 			}

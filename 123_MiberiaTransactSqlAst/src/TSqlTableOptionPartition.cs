@@ -59,7 +59,7 @@ namespace Miberia.Transact.Sql.Ast
         /// constructor. Calls that pass it, such as the serializer's, skip the null checks.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected TSqlTableOptionPartition(SqlKeyword partition, SqlPunctuator lpar, SqlName partitionColumnName, SqlKeyword range, Option<SqlOuterJoinTypeKeyword> leftRight, SqlKeyword @for, SqlKeyword values, SqlPunctuator lpar2, Sequence<SqlExpr, SqlComma> boundaryValue, SqlPunctuator rpar, SqlPunctuator rpar2, int __filler) : base(default)
+        protected TSqlTableOptionPartition(SqlKeyword partition, SqlPunctuator lpar, SqlName partitionColumnName, SqlKeyword range, Option<SqlOuterJoinTypeKeyword> leftRight, SqlKeyword @for, SqlKeyword values, SqlPunctuator lpar2, Sequence<SqlExpr, SqlComma> boundaryValue, SqlPunctuator rpar, SqlPunctuator rpar2, int __filler) : base(0)
         {
             this.Partition = partition;
             this.Lpar = lpar;

@@ -5,7 +5,6 @@ namespace Miberia.Transact.Sql.Ast {
 	using System.Diagnostics.CodeAnalysis;
 	using Tools = Zenletia.Common.Tools;
 	using AST = Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Serialization;
@@ -244,7 +243,7 @@ namespace Miberia.Transact.Sql.Ast {
 			public TBuilder GetValueBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
 					where TNode : AnsiSql.SqlName
 					where TBuilder : BaseBuilder, IAstBuilder<TNode> {
-				return this.GetBuilder<AnsiSql.SqlName, TNode, TBuilder>(ref value, factory);
+				return this.GetBuilder<AnsiSql.SqlName, TNode, TBuilder>(factory, ref value);
 			}
 			
 			public void SetValueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : AnsiSql.SqlName {

@@ -5,7 +5,6 @@ namespace Miberia.Transact.Sql.Ast {
 	using System.Diagnostics.CodeAnalysis;
 	using Tools = Zenletia.Common.Tools;
 	using AST = Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Serialization;
@@ -240,7 +239,7 @@ namespace Miberia.Transact.Sql.Ast {
 			public TBuilder GetValueBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
 					where TNode : AnsiSql.SqlExpr
 					where TBuilder : BaseBuilder, IAstBuilder<TNode> {
-				return this.GetBuilder<AnsiSql.SqlExpr, TNode, TBuilder>(ref value, factory);
+				return this.GetBuilder<AnsiSql.SqlExpr, TNode, TBuilder>(factory, ref value);
 			}
 			
 			public void SetValueBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : AnsiSql.SqlExpr {

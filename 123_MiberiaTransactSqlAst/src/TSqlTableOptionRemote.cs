@@ -11,11 +11,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.ComponentModel;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Target;
-using Zenletia.Common.Texto;
 using Zenletia.Common.Tools;
 using TextWriter=System.IO.TextWriter;
 using Char=System.Char;
@@ -212,7 +208,6 @@ public class TSqlTableOptionRemote : TSqlTableOption {
     }
   }
   
-  [ExcludeFromCodeCoverage]
   private const long uniqueKey = 639276723842227334;
   #endregion
   

@@ -11,11 +11,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.ComponentModel;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Target;
-using Zenletia.Common.Texto;
 using Zenletia.Common.Tools;
 using TextWriter=System.IO.TextWriter;
 using Char=System.Char;
@@ -189,7 +185,6 @@ public class TSqlTableOptionSystemVersioning : TSqlTableOption {
     }
   }
   
-  [ExcludeFromCodeCoverage]
   private const long uniqueKey = 639276723842228629;
   #endregion
   
@@ -203,7 +198,7 @@ public class TSqlTableOptionSystemVersioning : TSqlTableOption {
       : base(origin) {
       if (origin is object) {
         // The builder keeps only the enum kind of OnOff, not the keyword node itself.
-        this.onOff = origin.OnOff.Kind;
+        this.onOff = (OnOffKeyword)origin.OnOff.Kind;
         // An absent body leaves the member unset, so Body reads as null.
         if(origin.Body.HasValue) this.body.Value = origin.Body.Value;
       }

@@ -129,7 +129,7 @@ public class TSqlTableQueryHint : TSqlQueryHint
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
     public TSqlTableQueryHint Copy(SqlName exposedObjectName = null, bool? comma = null, Sequence<TSqlTableHint, SqlComma> tableHintSequence = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
     {
-        var copy = TSqlEmit.Instance.CreateTableQueryHint(Table, Hint, Lpar, exposedObjectName ?? ExposedObjectName, comma.HasValue ? (comma.Value ? Punctuator.Comma : Option.Empty) : Comma, tableHintSequence ?? TableHintSequence, Rpar);
+        var copy = TSqlEmit.Instance.CreateTableQueryHint(Table, Hint, Lpar, exposedObjectName ?? ExposedObjectName, comma.HasValue ? (comma.Value ? Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty) : Comma, tableHintSequence ?? TableHintSequence, Rpar);
         TrackCopy(copy, trackerTokenSource);
         return copy;
     }

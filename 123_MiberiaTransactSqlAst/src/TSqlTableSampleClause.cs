@@ -227,7 +227,7 @@ public class TSqlTableSampleClause : TSqlCompound, ISqlTableFactorOption
         // Only the keyword kind is kept, so a rebuilt node gets a new SampleMethod token rather
         // than the original.
         if (origin.SampleMethod.HasValue)
-          this.sampleMethod = origin.SampleMethod.Value.Kind;
+          this.sampleMethod = (BernoulliSystemKeyword)origin.SampleMethod.Value.Kind;
         // Required, so it is copied without checking HasValue.
         this.sampleNumber.Value = origin.SampleNumber;
         if (origin.Unit.HasValue)

@@ -40,6 +40,12 @@ namespace Miberia.Transact.Sql.Ast
       }
 
       [ExcludeFromCodeCoverage]
+      internal TSqlTableStretchOptions(Option<TSqlKeywordEqualsExpr> filterPredicate, Option<SqlPunctuator> comma, TSqlKeywordEqualsExpr migrationState) : this(MemberValidation(migrationState) ? filterPredicate : default, comma, migrationState, 0) { }
+
+      [ExcludeFromCodeCoverage]
+      internal TSqlTableStretchOptions(Option<TSqlKeywordEqualsExpr> filterPredicate, Option<SqlPunctuator> comma, TSqlKeywordEqualsExpr migrationState, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(migrationState) ? filterPredicate : default, comma, migrationState) { }
+
+      [ExcludeFromCodeCoverage]
 		  protected TSqlTableStretchOptions(Option<TSqlKeywordEqualsExpr> filterPredicate, Option<SqlPunctuator> comma, TSqlKeywordEqualsExpr migrationState, int __filler)
           : base(
             
@@ -122,7 +128,7 @@ namespace Miberia.Transact.Sql.Ast
       [ExcludeFromCodeCoverage]
       public TSqlTableStretchOptions Copy(Option<TSqlKeywordEqualsExpr>? filterPredicate = default, bool? comma = default, TSqlKeywordEqualsExpr? migrationState = default, ICopyTrackerTokenSource? trackerTokenSource = default)
       {
-          var copy = TSqlEmit.Instance.CreateTableStretchOptions(filterPredicate ?? this.FilterPredicate, comma.HasValue ? (comma.Value ? SqlPunctuator.Comma : Option.Empty) : this.Comma, migrationState ?? this.MigrationState);
+          var copy = TSqlEmit.Instance.CreateTableStretchOptions(filterPredicate ?? this.FilterPredicate, comma.HasValue ? (comma.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty) : this.Comma, migrationState ?? this.MigrationState);
           this.TrackCopy(copy, trackerTokenSource);
           return copy;
       }

@@ -6,10 +6,7 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CSV;
-using Zenletia.Common.OptionsByNames;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Telemetry;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 
@@ -90,7 +87,6 @@ namespace Miberia.Transact.Sql.Ast
 
 		public readonly SqlKeyword Values;
 		public readonly Sequence<SqlParenthesizedExpr, SqlComma> ExpressionList;
-		[DebuggerStepThrough]
 		[ExcludeFromCodeCoverage]
 		protected override Int32 AstType { get { return TSqlConstants.TableValueConstructor; } }
 
@@ -108,12 +104,10 @@ namespace Miberia.Transact.Sql.Ast
 			throw new System.ArgumentException("Index out of bounds");
 		}
 
-		[DebuggerStepThrough]
 		[ExcludeFromCodeCoverage]
 		protected override Int32 SlotCount { get { return 2; } }
 
 		private static NodeFactory factory;
-		[DebuggerStepThrough]
 		[ExcludeFromCodeCoverage]
 		public static Factory<TSqlTableValueConstructor, TSqlTableValueConstructor.Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
 
@@ -174,7 +168,6 @@ namespace Miberia.Transact.Sql.Ast
 		[Export(typeof(ISerializerDelegate))]
 		internal class Serializer : CompoundSerializer<TSqlTableValueConstructor>
 		{
-			[DebuggerStepThrough]
 			[ExcludeFromCodeCoverage]
 			public override long Key
 			{

@@ -6,17 +6,14 @@ namespace Miberia.Transact.Sql.Ast
     using System.ComponentModel.Composition;
 
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Collections;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     
     using Miberia.Assessment.AssessmentMode.Attributes;
     using Miberia.AnsiSql.AST;
     using SnowFlake.Common.Script.Ast;
-    using SnowFlake.Common.Script.Ast.texts;
-    using SnowFlake.Common.Script.Ast.segments;
-    using SnowFlake.Common.Script.Ast.fragments;
+    using Zenletia.Common;
     
     /// <summary>
     /// Table source node whose only own member is a row-values constructor; the options list is

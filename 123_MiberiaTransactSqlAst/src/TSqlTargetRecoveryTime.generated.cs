@@ -1,14 +1,11 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Expressions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using BaseBuilder = Zenletia.Common.AST.BaseBuilder;
-using Expressions = Zenletia.Common.Expressions;
 using Contracts = Snowflake.SnowConvert.Testbed.Contracts;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Location;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -6,17 +6,14 @@ namespace Miberia.Transact.Sql.Ast
     using System.ComponentModel.Composition;
 
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Collections;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     
     using Miberia.Assessment.AssessmentMode.Attributes;
     using Miberia.AnsiSql.AST;
     using SnowFlake.Common.Script.Ast;
-    using SnowFlake.Common.Script.Ast.texts;
-    using SnowFlake.Common.Script.Ast.segments;
-    using SnowFlake.Common.Script.Ast.fragments;
+    using Zenletia.Common;
     
     /// <summary>
     /// THROW statement: the keyword followed by a comma-separated list of expressions, which may be
@@ -44,8 +41,8 @@ namespace Miberia.Transact.Sql.Ast
         /// <summary>
         /// Marks THROW as ending the flow abruptly, for coverage accounting.
         /// </summary>
-        public CoverageKind? CoverageKind => Miberia.AnsiSql.AST.CoverageKind.AbruptCompletion;
-        public CoverageTraits CoverageTraits => CoverageTraits.NotApplicable;
+        public CoverageKind? CoverageKind => Miberia.AnsiSql.AST.CoverageKind.THROW;
+        public CoverageTraits CoverageTraits => CoverageTraits.None;
         
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         internal TSqlThrowStatement(TSqlKeyword @throw, Sequence<SqlExpr, SqlComma> exprSequence)

@@ -1,5 +1,6 @@
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
+using Serialization = Zenletia.Common.Serialization;
 
 namespace Miberia.Transact.Sql.Ast
 {

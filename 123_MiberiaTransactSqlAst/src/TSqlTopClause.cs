@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using StringBuilder = Miberia.Transact.Sql.Format.BuilderFormatter.SqlStringBuilder;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -15,8 +14,8 @@ namespace Miberia.Transact.Sql.Ast
   /// Node for the TOP row-limit clause; Top and Expression are required, while PERCENT and WITH
   /// TIES are optional.
   /// </summary>
-  [CategoryAttribute("Query", showInHtml: true, isVersioned: false)]
-  [GrammarElement("TOP", showInHtml: true, isVersioned: false)]
+  [CategoryAttribute("Query", true, false)]
+  [GrammarElement("TOP", true, false)]
   public class TSqlTopClause
     : TSqlCompound
     , ISqlSelectBodyStartOption
@@ -159,7 +158,7 @@ namespace Miberia.Transact.Sql.Ast
         Top,
         expression ?? Expression,
         percent.HasValue
-          ? (percent.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.PERCENT : (Option<SqlKeyword>)Option.Empty)
+          ? (percent.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Percent : (Option<SqlKeyword>)Option.Empty)
           : Percent,
         withTies.HasValue ? withTies.Value : WithTies);
       // Records the link from this node to the copy so later passes can trace where the copy came

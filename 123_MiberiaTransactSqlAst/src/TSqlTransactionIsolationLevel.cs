@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using StringBuilder = Miberia.Transact.Sql.Format.BuilderFormatter.SqlStringBuilder;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -1,6 +1,5 @@
 namespace Miberia.Transact.Sql.Ast
 {
-    using Artinsoft;
     using Zenletia.Common;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;

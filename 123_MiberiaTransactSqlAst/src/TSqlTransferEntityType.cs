@@ -55,6 +55,12 @@ namespace Miberia.Transact.Sql.Ast
         /// other constructor, and base(0) skips location information.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlTransferEntityType(Option<SqlKeyword> @object, Option<SqlKeyword> type, Option<SqlKeyword> xml, Option<SqlKeyword> schema, Option<TSqlKeyword> collection, TSqlOperator scopeResolution) : this(MemberValidation(scopeResolution) ? @object : default, type, xml, schema, collection, scopeResolution, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlTransferEntityType(Option<SqlKeyword> @object, Option<SqlKeyword> type, Option<SqlKeyword> xml, Option<SqlKeyword> schema, Option<TSqlKeyword> collection, TSqlOperator scopeResolution, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(scopeResolution) ? @object : default, type, xml, schema, collection, scopeResolution) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlTransferEntityType(Option<SqlKeyword> @object, Option<SqlKeyword> type, Option<SqlKeyword> xml, Option<SqlKeyword> schema, Option<TSqlKeyword> collection, TSqlOperator scopeResolution, int __filler)
             : base(0)
         {

@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
-using ZenleTia.Utilities;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -1,7 +1,6 @@
 namespace Miberia.Transact.Sql.Ast
 {
     using System.Linq;
-    using Artinsoft;
     using Zenletia.Common;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
@@ -54,7 +53,7 @@ namespace Miberia.Transact.Sql.Ast
             // null.
             if (!CatchStatement.Any(stat => stat == childBelow) || CatchStatement.FirstOrDefault() is not ICompound compound) return null;
             // The scope is rooted at the first CATCH statement, not at childBelow itself.
-            return (CoverageKind.CatchClause, compound);
+            return (CoverageKind.EXCEPTION_HANDLER, compound);
         }
         
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]

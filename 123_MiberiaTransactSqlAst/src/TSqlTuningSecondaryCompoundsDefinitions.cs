@@ -1,13 +1,11 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using SequenceType = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
 using System.ComponentModel.Composition;
 using System;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Exceptions;
+using static Zenletia.Common.AST.Compound;
 using Miberia.AnsiSql.AST;
 
 
@@ -239,7 +237,7 @@ public class TSqlAutoCreateStatistics : TSqlCompound, ITSqlOptionSpec
             {
                 // The builder stores only the kind of the on/off keyword, so its comments and
                 // trivia are lost; BuildImpl makes a new keyword from that kind.
-                onOff = ((SqlKeyword)origin.OnOff).Kind;
+                onOff = (OnOffKeyword)((SqlKeyword)origin.OnOff).Kind;
                 // An absent Incremental leaves the member unset, so a build without changes gives
                 // an absent option again.
                 if (origin.Incremental.HasValue)

@@ -15,9 +15,9 @@ namespace Miberia.Transact.Sql.Ast
         private const long uniqueKey = 639276723842744507L;
         protected TSqlTypeAliasKeyword()
         { }
-        internal TSqlTypeAliasKeyword(TSqlTypeAlias kind, ref EmitMetadata md) : base(kind, ref md)
+        internal TSqlTypeAliasKeyword(TSqlTypeAlias kind, ref EmitMetadata md) : base((Miberia.AnsiSql.AST.Keyword)kind, ref md)
         { }
-        internal TSqlTypeAliasKeyword(string text, TSqlTypeAlias kind, ref AtomMetadata md) : base(text, kind, ref md)
+        internal TSqlTypeAliasKeyword(string text, TSqlTypeAlias kind, ref AtomMetadata md) : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md)
         { }
         /// <summary>
         /// Lets a TSqlTypeAlias value be used directly where a keyword node is expected, creating

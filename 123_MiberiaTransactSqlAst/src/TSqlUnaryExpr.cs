@@ -2,20 +2,11 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Parsing;
-using Zenletia.Common.CommonEnumerable;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CodeDOM.CS.Visitors;
-using Zenletia.Common.CodeDOM.CS.Statements;
-using Zenletia.Common.CodeDOM.CS.Expressions;
-using Zenletia.Common.CodeDOM.CS.Declarations;
-using Zenletia.Common.CodeDOM.CS.References;
 using System.ComponentModel.Composition;
-using Attached = Zenletia.Common.AST.Attached;
 
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Factories;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -38,7 +29,7 @@ namespace Miberia.Transact.Sql.Ast
 
     public const string NodeName = "UnaryExpr";
 
-    protected override AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.EvaluationGroup;
+    protected override AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Unary;
 
     static TSqlUnaryExpr()
     {

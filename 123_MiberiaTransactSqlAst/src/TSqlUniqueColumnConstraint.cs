@@ -60,6 +60,12 @@ public class TSqlUniqueColumnConstraint : SqlUniqueColumnConstraint, ITSqlAst, Z
 	/// and is never read.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
+	internal TSqlUniqueColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, Option<TSqlClusteredNonClusteredKeyword> keyword, Option<TSqlUniqueColumnConstraintWith> withNode, Option<TSqlOnPartitionOrExpr> value, Option<SqlColumnNameList> columnNameList) : this(MemberValidation(unique) ? nameDefinition : default, unique, keyword, withNode, value, columnNameList, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal TSqlUniqueColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, Option<TSqlClusteredNonClusteredKeyword> keyword, Option<TSqlUniqueColumnConstraintWith> withNode, Option<TSqlOnPartitionOrExpr> value, Option<SqlColumnNameList> columnNameList, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(unique) ? nameDefinition : default, unique, keyword, withNode, value, columnNameList) { }
+
+	[ExcludeFromCodeCoverage]
 	protected TSqlUniqueColumnConstraint
 		( Option<SqlConstraintNameDefinition> nameDefinition, SqlUniqueSpecification unique, Option<TSqlClusteredNonClusteredKeyword> keyword, Option<TSqlUniqueColumnConstraintWith> withNode, Option<TSqlOnPartitionOrExpr> value, Option<SqlColumnNameList> columnNameList, int __filler )
 		: base(nameDefinition, unique, 0)
@@ -249,6 +255,18 @@ public class TSqlUniqueColumnConstraint : SqlUniqueColumnConstraint, ITSqlAst, Z
 	{
 		public override long Key {get {return uniqueKey;}}
 
+		// Added: the first commit's serializer lacks WriteChildren; it writes the members in slot
+		// order, as CreateObject reads them back.
+		protected override void WriteChildren(TSqlUniqueColumnConstraint node, SerializerContext ctx)
+		{
+			node.NameDefinition.Serialize(ctx);
+			ctx.Write(node.Unique);
+			node.Keyword.Serialize(ctx);
+			node.WithNode.Serialize(ctx);
+			node.Value.Serialize(ctx);
+			node.ColumnNameList.Serialize(ctx);
+		}
+
 		protected override TSqlUniqueColumnConstraint CreateObject(SerializerContext ctx)
 		{
 			// Reads must follow the slot order exactly: name, Unique, keyword, WITH, storage
@@ -269,6 +287,21 @@ public class TSqlUniqueColumnConstraint : SqlUniqueColumnConstraint, ITSqlAst, Z
 		Member<TSqlOnPartitionOrExpr> value;
 		Member<SqlColumnNameList> columnNameList;
 		public override int TypeId { get { return TSqlConstants.UniqueColumnConstraint; } }
+
+		// Added: the first commit's builder lacks its constructor; it takes the members of the node
+		// it edits.
+		public Builder(TSqlUniqueColumnConstraint origin = null) : base(origin)
+		{
+			if (origin != null)
+			{
+				if (origin.NameDefinition.HasValue) nameDefinition.Value = origin.NameDefinition.Value;
+				unique.Value = origin.Unique;
+				if (origin.Keyword.HasValue) keyword.Value = origin.Keyword.Value;
+				if (origin.WithNode.HasValue) withNode.Value = origin.WithNode.Value;
+				if (origin.Value.HasValue) value.Value = origin.Value.Value;
+				if (origin.ColumnNameList.HasValue) columnNameList.Value = origin.ColumnNameList.Value;
+			}
+		}
 
 		public SqlConstraintNameDefinition NameDefinition
 		{

@@ -4,11 +4,12 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
+using Miberia.AnsiSql.AST;
 using ast = Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -172,12 +172,12 @@ public class TSqlUniqueIndexConstraintDefinition : SqlUniqueConstraintDefinition
             Hash,
             Nonclustered,
             lpar.HasValue
-                ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LeftParenthesis : (Option<SqlPunctuator>)Option.Empty)
+                ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty)
                 : Lpar,
             columnList ?? ColumnList,
             overlapsSpecification.HasValue ? overlapsSpecification.Value : OverlapsSpecification,
             rpar.HasValue
-                ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RightParenthesis : (Option<SqlPunctuator>)Option.Empty)
+                ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty)
                 : Rpar,
             With,
             bucketClause ?? BucketClause);
@@ -228,7 +228,6 @@ public class TSqlUniqueIndexConstraintDefinition : SqlUniqueConstraintDefinition
         }
     }
 
-    [ExcludeFromCodeCoverage]
     private static Factory<TSqlUniqueIndexConstraintDefinition, Builder> factory;
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -43,7 +42,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         protected TSqlUpdateOptionsClauseOption(TSqlOptionClause optionClause, int __filler)
-            : base(default(Nil))
+            : base(0)
         {
             // Reading InitToken forces TSqlLanguageServices to initialize before the node is used.
             _ = InitToken;
@@ -113,7 +112,6 @@ namespace Miberia.Transact.Sql.Ast
         #endregion
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TSqlUpdateOptionsClauseOption, Builder> Factory

@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -42,7 +41,7 @@ namespace Miberia.Transact.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         protected TSqlUpdateOutputClauseOption(Miberia.AnsiSql.AST.SqlOutputClause outputClause, int __filler)
-            : base(default(Nil))
+            : base(0)
         {
             // Touching InitToken makes TSqlLanguageServices initialize before the node is used.
             _ = InitToken;
@@ -112,7 +111,6 @@ namespace Miberia.Transact.Sql.Ast
         #endregion
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TSqlUpdateOutputClauseOption, Builder> Factory

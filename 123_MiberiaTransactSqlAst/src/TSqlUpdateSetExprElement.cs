@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -79,7 +79,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             // Touching InitToken forces the static constructor to run, which reads
             // TSqlLanguageServices.InitToken before any instance exists.
-            InitToken.NoOp();
+            _ = InitToken;
 			this.Name = name;
             this.AssignmentOperator = assignmentOperator;
         }
@@ -91,7 +91,7 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected TSqlUpdateSetExprElement(ref LocationInfo locationInfo, SqlName name, TSqlCompoundAssignmentOperator assignmentOperator, SqlExpr expr): base(ref locationInfo, expr)
         {
-			InitToken.NoOp();
+			_ = InitToken;
             this.Name = name;
             this.AssignmentOperator = assignmentOperator;
         }
@@ -99,25 +99,25 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected TSqlUpdateSetExprElement(ref LocationInfo locationInfo, bool isError): base(ref locationInfo, isError)
         {
-			InitToken.NoOp();
+			_ = InitToken;
         }
 
 		[ExcludeFromCodeCoverage]
 		protected internal TSqlUpdateSetExprElement(Sequence<PlainAtom> text): base(text)
         {
-			InitToken.NoOp();
+			_ = InitToken;
         }
 
 		[ExcludeFromCodeCoverage]
         protected internal TSqlUpdateSetExprElement(ref LocationInfo locationInfo) : base(ref locationInfo, isError: true)
         {
-			InitToken.NoOp();
+			_ = InitToken;
         }
 
 		[ExcludeFromCodeCoverage]
         protected TSqlUpdateSetExprElement(PlainAtom node): base(node)
         {
-			InitToken.NoOp();
+			_ = InitToken;
         }
         #endregion
 
@@ -275,7 +275,7 @@ namespace Miberia.Transact.Sql.Ast
 			/// IsOrphan runs before the assignment and SetModified after, so the change is recorded
 			/// as a builder modification.
 			/// </summary>
-			public CompoundAssignmentOperator AssignmentOperator { get { return assignmentOperator; } set { IsOrphan(); assignmentOperator = value; SetModified(); } }
+			public CompoundAssignmentOperator AssignmentOperator { get { return assignmentOperator; } set { CheckReadOnly(); assignmentOperator = value; SetModified(); } }
 		
 			public SqlExpr Expr 
 			{ 

@@ -75,7 +75,7 @@ namespace Miberia.Transact.Sql.Ast
         /// </summary>
         public ElementKind GetElementKind()
         {
-            return ElementKind.UpdateStatisticsStatementElement;
+            return ElementKind.UpdateStatistics;
         }
 
         	/// <summary>

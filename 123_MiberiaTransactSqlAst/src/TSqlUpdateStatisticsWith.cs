@@ -36,7 +36,7 @@ public class TSqlUpdateStatisticsWith : TSqlCompound {
 					[MaybeNull, AllowNull] SqlKeyword with,
 					[DisallowNull] Option<TSqlUpdateStatisticsWithValue> value,
 					[DisallowNull] Sequence<TSqlUpdateStatisticsWithOptions> options, 
-		int __filler) : base(default) {
+		int __filler) : base(0) {
 			With = with;
 			Value = value;
 			Options = options;

@@ -32,6 +32,12 @@ public class TSqlUpdateStatisticsWithIncremental : TSqlUpdateStatisticsWithOptio
   /// The int filler keeps this constructor apart from the validated ones; the deserializer uses it
   /// to skip validation.
   /// </summary>
+  [ExcludeFromCodeCoverage]
+  internal TSqlUpdateStatisticsWithIncremental(Option<SqlPunctuator> comma, [DisallowNull] TSqlKeyword incremental, [DisallowNull] SqlOperator equal, [DisallowNull] SqlOnOffKeyword keyword) : this(MemberValidation(incremental, equal, keyword) ? comma : default, incremental, equal, keyword, 0) { }
+
+  [ExcludeFromCodeCoverage]
+  internal TSqlUpdateStatisticsWithIncremental(Option<SqlPunctuator> comma, [DisallowNull] TSqlKeyword incremental, [DisallowNull] SqlOperator equal, [DisallowNull] SqlOnOffKeyword keyword, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(incremental, equal, keyword) ? comma : default, incremental, equal, keyword) { }
+
   protected TSqlUpdateStatisticsWithIncremental(
 					Option<SqlPunctuator> comma,
 					[DisallowNull] TSqlKeyword incremental,
@@ -142,7 +148,7 @@ return Copy(withComma, null, tokenSource);
     // keeps the node; otherwise a new on/off keyword is built from the value.
     var copy = 
 			TSqlEmit.Instance.CreateUpdateStatisticsWithIncremental(
-				!comma.HasValue ? Comma : comma.Value ? (Option<SqlPunctuator>)Punctuator.Comma : Option.Empty,
+				!comma.HasValue ? Comma : comma.Value ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty,
 				Incremental,
 				Equal,
 				!keyword.HasValue ? Keyword : SqlEmit.Instance.OnOffKeyword(keyword.Value, default)
@@ -198,7 +204,7 @@ return Copy(withComma, null, tokenSource);
 				}
 				// Holds the keyword kind rather than the node, so any build with an origin creates
 				// a new on/off keyword node.
-				this.keyword = origin.Keyword.Kind!;
+				this.keyword = (OnOffKeyword)origin.Keyword.Kind!;
 			}
 
     }

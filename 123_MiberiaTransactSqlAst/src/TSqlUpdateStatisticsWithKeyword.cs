@@ -107,6 +107,12 @@ namespace Miberia.Transact.Sql.Ast
         /// serializer passes 0, and the value is never read.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlUpdateStatisticsWithKeyword(Option<SqlPunctuator> comma, Option<TSqlAllColumnsIndexKeyword> keyword) : this(comma, keyword, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlUpdateStatisticsWithKeyword(Option<SqlPunctuator> comma, Option<TSqlAllColumnsIndexKeyword> keyword, ref LocationInfo locationInfo) : this(ref locationInfo, comma, keyword) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlUpdateStatisticsWithKeyword(Option<SqlPunctuator> comma, Option<TSqlAllColumnsIndexKeyword> keyword, int __filler) : base(comma, 0)
         {
             this.Keyword = keyword;
@@ -193,7 +199,7 @@ namespace Miberia.Transact.Sql.Ast
             // an empty Option clears it.
             TSqlUpdateStatisticsWithKeyword result =
                 TSqlEmit.Instance.CreateUpdateStatisticsWithKeyword(
-                    comma: comma == null ? this.Comma : comma == true ? (SqlPunctuator)Punctuator.Comma : Option.Empty,
+                    comma: comma == null ? this.Comma : comma == true ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty,
                     keyword: keyword == null ? this.Keyword : keyword.Value
                     );
             // Records the copy against the tracker token, so the new node can later be linked back

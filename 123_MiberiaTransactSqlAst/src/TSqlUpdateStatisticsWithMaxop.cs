@@ -109,6 +109,12 @@ namespace Miberia.Transact.Sql.Ast
         /// serializer passes 0, and the value is never read.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlUpdateStatisticsWithMaxop(Option<SqlPunctuator> comma, TSqlKeyword maxdop, SqlOperator equal, SqlExpr expr) : this(comma, maxdop, equal, expr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlUpdateStatisticsWithMaxop(Option<SqlPunctuator> comma, TSqlKeyword maxdop, SqlOperator equal, SqlExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, comma, maxdop, equal, expr) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlUpdateStatisticsWithMaxop(Option<SqlPunctuator> comma, TSqlKeyword maxdop, SqlOperator equal, SqlExpr expr, int __filler) : base(comma, 0)
         {
             Maxdop = maxdop;
@@ -201,7 +207,7 @@ namespace Miberia.Transact.Sql.Ast
             // comma follows the usual rule of null to keep, true to insert and false to remove.
             TSqlUpdateStatisticsWithMaxop result =
                 TSqlEmit.Instance.CreateUpdateStatisticsWithMaxop(
-                    comma: comma == null ? this.Comma : comma == true ? (SqlPunctuator)Punctuator.Comma : Option.Empty,
+                    comma: comma == null ? this.Comma : comma == true ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty,
                     maxdop: Maxdop,
                     equal: Equal,
                     expr: expr ?? this.Expr

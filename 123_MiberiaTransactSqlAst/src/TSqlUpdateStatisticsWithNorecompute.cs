@@ -101,6 +101,12 @@ namespace Miberia.Transact.Sql.Ast
         /// serializer passes 0, and the value is never read.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlUpdateStatisticsWithNorecompute(Option<SqlPunctuator> comma, TSqlKeyword norecompute) : this(comma, norecompute, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlUpdateStatisticsWithNorecompute(Option<SqlPunctuator> comma, TSqlKeyword norecompute, ref LocationInfo locationInfo) : this(ref locationInfo, comma, norecompute) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlUpdateStatisticsWithNorecompute(Option<SqlPunctuator> comma, TSqlKeyword norecompute, int __filler) : base(comma, 0)
         {
             Norecompute = norecompute;
@@ -185,7 +191,7 @@ namespace Miberia.Transact.Sql.Ast
             // follows the usual rule of null to keep, true to insert and false to remove.
             TSqlUpdateStatisticsWithNorecompute result =
                 TSqlEmit.Instance.CreateUpdateStatisticsWithNorecompute(
-                    comma: comma == null ? this.Comma : comma == true ? (SqlPunctuator)Punctuator.Comma : Option.Empty,
+                    comma: comma == null ? this.Comma : comma == true ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty,
                     norecompute: Norecompute
                     );
             TrackCopy(result, trackerTokenSource);

@@ -3,22 +3,13 @@ namespace Miberia.Transact.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
-    using Extensions = Miberia.AnsiSql.AST.SqlAstExtensions;
 
     using PlainAtom = Zenletia.Common.AST.PlainAtom;
     using SqlAsCorrelationName = Miberia.AnsiSql.AST.SqlAsCorrelationName;
-    using SqlCondition = Miberia.AnsiSql.AST.SqlCondition;
-    using SqlExpression = Miberia.AnsiSql.AST.SqlExpression;
-    using SqlReferenceName = Miberia.AnsiSql.AST.SqlReferenceName;
-    using SqlSelectSpecification = Miberia.AnsiSql.AST.SqlSelectSpecification;
-    using SqlTableQualifiers = Miberia.AnsiSql.AST.SqlTableQualifiers;
     using SqlTableReference = Miberia.AnsiSql.AST.SqlTableReference;
     using SqlTableValuedFunctionCall = Miberia.AnsiSql.AST.SqlTableValuedFunctionCall;
     using SqlType = Miberia.AnsiSql.AST.SqlType;
-    using SqlUpdateSource = Miberia.AnsiSql.AST.SqlUpdateSource;
     using SqlUpdateTarget = Miberia.AnsiSql.AST.SqlUpdateTarget;
-    using SqlUpdateTargetList = Miberia.AnsiSql.AST.SqlUpdateTargetList;
-    using SqlWhenClause = Miberia.AnsiSql.AST.SqlWhenClause;
 
     public class TSqlUpdateTableValuedFunctionCall : SqlUpdateTarget
     {

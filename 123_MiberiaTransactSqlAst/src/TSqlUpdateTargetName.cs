@@ -244,6 +244,18 @@ public partial class TSqlUpdateTargetName : SqlUpdateTargetName, ITSqlAst
     #region Properties
     public override int TypeId { get { return TSqlConstants.UpdateTargetName; } }
 
+    // Added: the first commit's builder lacks its constructor; it takes the members of the node it
+    // edits.
+    public Builder(TSqlUpdateTargetName origin = null) : base(origin)
+    {
+      if (origin != null)
+      {
+        nameTarget.Value = origin.NameTarget;
+        if (origin.HintClause.HasValue) hintClause.Value = origin.HintClause.Value;
+        if (origin.AsCorrelationName.HasValue) asCorrelationName.Value = origin.AsCorrelationName.Value;
+      }
+    }
+
     public SqlName NameTarget
     {
       get { return nameTarget.Value; }
@@ -351,6 +363,15 @@ public partial class TSqlUpdateTargetName : SqlUpdateTargetName, ITSqlAst
         /// Values are read in the order name, hint clause, alias. This order must match the order
         /// in which they were written.
         /// </summary>
+        // Added: the first commit's serializer lacks WriteChildren; it writes the members in slot
+        // order, as CreateObject reads them back.
+        protected override void WriteChildren(TSqlUpdateTargetName node, SerializerContext ctx)
+        {
+            ctx.Write(node.NameTarget);
+            node.HintClause.Serialize(ctx);
+            node.AsCorrelationName.Serialize(ctx);
+        }
+
         protected override TSqlUpdateTargetName CreateObject(SerializerContext ctx) => new
         (
             (SqlName)ctx.Read(),

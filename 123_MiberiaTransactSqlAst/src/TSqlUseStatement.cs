@@ -9,7 +9,6 @@ using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Visitor;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -18,8 +17,8 @@ namespace Miberia.Transact.Sql.Ast
     /// to false, so this statement is assessed as a unit and its children's results do not count
     /// toward it.
     /// </summary>
-    [Category("Statement", raise: true, getAssessmentFromChildren: false)]
-    [GrammarElement("USE", raise: true, getAssessmentFromChildren: false)]
+    [Category("Statement", true, false)]
+    [GrammarElement("USE", true, false)]
     public class TSqlUseStatement : SqlStat
         , ISqlTopLevelStatement
         , ISqlUse
@@ -47,7 +46,7 @@ namespace Miberia.Transact.Sql.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.USE_STATEMENT;
+            return ElementKind.Use;
         }
 
         #region Constructors and initialization

@@ -8,7 +8,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using SnowFlake.Common.Script.Visitor;
 
 namespace Miberia.Transact.Sql.Ast
 {

@@ -206,7 +206,7 @@ namespace Miberia.Transact.Sql.Ast {
 			// For each parenthesis, null keeps the current value, true inserts a new punctuator
 			// and false empties it, so Copy(lpar: false, rpar: false) drops both while keeping the
 			// keyword and attributes.
-			var result = TSqlEmit.Instance.CreateViewWithClause(With, (Option<SqlPunctuator>)(lpar != null ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.ParenOpen : (Option<SqlPunctuator>)Option.Empty) : Lpar), withItem ?? WithItem, (Option<SqlPunctuator>)(rpar != null ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.ParenClose : (Option<SqlPunctuator>)Option.Empty) : Rpar));
+			var result = TSqlEmit.Instance.CreateViewWithClause(With, (Option<SqlPunctuator>)(lpar != null ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty) : Lpar), withItem ?? WithItem, (Option<SqlPunctuator>)(rpar != null ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty) : Rpar));
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

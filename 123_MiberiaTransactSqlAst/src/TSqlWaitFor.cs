@@ -19,7 +19,7 @@ public class TSqlWaitFor : SqlStat, ITSqlAst, ISqlTopLevelStatement
 
     public string CodeUnitCategory => "FLOW CONTROL";
 
-    public ElementKind GetElementKind() => ElementKind.WaitFor;
+    public ElementKind GetElementKind() => ElementKind.Waitfor;
 
     public readonly TSqlKeyword Waitfor;
     public readonly TSqlWaitForItem Item;
@@ -259,7 +259,7 @@ public class TSqlWaitFor : SqlStat, ITSqlAst, ISqlTopLevelStatement
         , ICopyTrackerTokenSource? trackerTokenSource = null)
     {
         var copy = TSqlEmit.Instance.CreateWaitFor(Waitfor, item ?? Item
-                    , comma is true ? Punctuator.Comma : comma is false ? Option.Empty : Comma
+                    , comma is true ? Miberia.AnsiSql.AST.Punctuator.Comma : comma is false ? Option.Empty : Comma
                     , timeout is true ? Keyword.Timeout : timeout is false ? Option.Empty : Timeout
                     , expression.HasValue ? expression.Value : Expression);
         // Links the copy to this node so that later tracking can relate the two.

@@ -4,10 +4,9 @@ using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using static Zenletia.Common.AST.CommonFactory;
 
 namespace Miberia.Transact.Sql.Ast
 {
@@ -36,6 +35,12 @@ namespace Miberia.Transact.Sql.Ast
     /// <summary>
     /// Constructs a new compound with its slots initialized with the given values.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TSqlWaitForStatementGetConversationGroup(Option<SqlPunctuator> lpar, SqlKeyword get, TSqlKeyword conversation, SqlKeyword group, SqlName groupId, SqlFromClause fromClause, Option<SqlPunctuator> rpar) : this(MemberValidation(get, conversation, group, groupId, fromClause) ? lpar : default, get, conversation, group, groupId, fromClause, rpar, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlWaitForStatementGetConversationGroup(Option<SqlPunctuator> lpar, SqlKeyword get, TSqlKeyword conversation, SqlKeyword group, SqlName groupId, SqlFromClause fromClause, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(get, conversation, group, groupId, fromClause) ? lpar : default, get, conversation, group, groupId, fromClause, rpar) { }
+
     [ExcludeFromCodeCoverageAttribute]
     protected TSqlWaitForStatementGetConversationGroup(Option<SqlPunctuator> lpar, SqlKeyword get, TSqlKeyword conversation, SqlKeyword group, SqlName groupId, SqlFromClause fromClause, Option<SqlPunctuator> rpar, int __filler)
         : base(lpar, rpar, 0)
@@ -260,13 +265,13 @@ namespace Miberia.Transact.Sql.Ast
       // always reused from this node. For parentheses, null keeps the current value, true inserts
       // a fresh punctuator and false removes it.
       var result = TSqlEmit.Instance.CreateWaitForStatementGetConversationGroup(
-        lpar is bool clpar1 ? (clpar1 ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPAR : (Option<SqlPunctuator>)Option.Empty) : this.Lpar,
+        lpar is bool clpar1 ? (clpar1 ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty) : this.Lpar,
         Get,
         Conversation,
         Group,
         groupId ?? this.GroupId,
         fromClause ?? this.FromClause,
-        rpar is bool crpar1 ? (crpar1 ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPAR : (Option<SqlPunctuator>)Option.Empty) : this.Rpar
+        rpar is bool crpar1 ? (crpar1 ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty) : this.Rpar
       );
       // Links the copy to this node through the given tracker token source.
       this.TrackCopy(result, trackerTokenSource);

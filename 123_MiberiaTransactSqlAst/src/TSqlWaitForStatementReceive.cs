@@ -36,6 +36,12 @@ namespace Miberia.Transact.Sql.Ast
         /// through as 0 and never read.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TSqlWaitForStatementReceive(Option<SqlPunctuator> lpar, TSqlKeyword receive, Option<TSqlTopClause> topClause, Sequence<SqlExpr, SqlComma> columns, SqlFromClause fromClause, Option<SqlInto> intoClause, Option<SqlWhereClause> whereClause, Option<SqlPunctuator> rpar) : this(MemberValidation(receive, columns, fromClause) ? lpar : default, receive, topClause, columns, fromClause, intoClause, whereClause, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlWaitForStatementReceive(Option<SqlPunctuator> lpar, TSqlKeyword receive, Option<TSqlTopClause> topClause, Sequence<SqlExpr, SqlComma> columns, SqlFromClause fromClause, Option<SqlInto> intoClause, Option<SqlWhereClause> whereClause, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(receive, columns, fromClause) ? lpar : default, receive, topClause, columns, fromClause, intoClause, whereClause, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlWaitForStatementReceive(Option<SqlPunctuator> lpar, TSqlKeyword receive, Option<TSqlTopClause> topClause, Sequence<SqlExpr, SqlComma> columns, SqlFromClause fromClause, Option<SqlInto> intoClause, Option<SqlWhereClause> whereClause, Option<SqlPunctuator> rpar, int __filler)
                 : base(lpar, rpar, 0)
         {
@@ -144,14 +150,14 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null lpar or rpar keeps the current parenthesis; true forces one in, false removes
             // it, so Copy(lpar: false) drops an existing "(".
-            var ret = TSqlEmit.Instance.CreateWaitForStatementReceive(lpar != null ? lpar.Value ? Punctuator.Lpar : Option.Empty : this.Lpar, 
+            var ret = TSqlEmit.Instance.CreateWaitForStatementReceive(lpar != null ? lpar.Value ? Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty : this.Lpar, 
 							      this.Receive, 
 							      (topClause != null ? topClause.Value : this.TopClause), 
 							      (columns != null ? columns : this.Columns), 
 							      (fromClause != null ? fromClause : this.FromClause), 
 							      (intoClause != null ? intoClause.Value : this.IntoClause), 
 							      (whereClause != null ? whereClause.Value : this.WhereClause), 
-							      rpar != null ? rpar.Value ? Punctuator.Rpar : Option.Empty : this.Rpar);
+							      rpar != null ? rpar.Value ? Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty : this.Rpar);
             // Copy tracking runs after the new node exists, linking it to this node under the
             // given token source.
             this.TrackCopy(ret, trackerTokenSource);

@@ -6,7 +6,6 @@ namespace Miberia.Transact.Sql.Ast {
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Utils;
     using System.ComponentModel.Composition;
 
     /// <summary>

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 namespace Miberia.Transact.Sql.Ast
 {
     using SqlFragment = Zenletia.Common.AST.IAtom;

@@ -206,7 +206,7 @@ namespace Miberia.Transact.Sql.Ast
                     {
                         // Without an origin, the emitted node gets only Comments. The keywords
                         // come from the emitter itself.
-                        return TSqlEmit.Instance.WithDifferential(Comments: Comments);
+                        return TSqlEmit.Instance.WithDifferential(comments: Comments);
                     }
                     catch (ArgumentNullException e)
                     {

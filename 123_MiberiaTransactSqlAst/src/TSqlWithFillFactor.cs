@@ -12,7 +12,7 @@ namespace Miberia.Transact.Sql.Ast
     ///Node class for WithFillFactor production
 	///<code>WithFillFactor: With Fillfactor;</code>
 	///</summary>
-	public class TSqlWithFillFactor : TSqlUniqueColumnConstraintWith
+	public class TSqlWithFillFactor : TSqlUniqueColumnConstraintWith, Miberia.AnsiSql.AST.ISqlCreateIndexOption
 	{
         /// <summary>
         ///Children field for Fillfactor

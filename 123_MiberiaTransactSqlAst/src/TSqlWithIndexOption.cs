@@ -14,7 +14,7 @@ namespace Miberia.Transact.Sql.Ast
 	///</summary>
 	[Miberia.Assessment.AssessmentMode.Attributes.Category("DDL", true, false)]
 	[Miberia.Assessment.AssessmentMode.Attributes.GrammarElement("ALTER TABLE index_option", true, false)]
-	public class TSqlWithIndexOption : TSqlUniqueColumnConstraintWith
+	public class TSqlWithIndexOption : TSqlUniqueColumnConstraintWith, Miberia.AnsiSql.AST.ISqlCreateIndexOption
 	{
         /// <summary>
         ///Children field for Lpar

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Tracing;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
@@ -245,7 +244,7 @@ namespace Miberia.Transact.Sql.Ast
                 {
                     // Only the comments are passed in, so the emitter supplies all three keywords
                     // itself.
-                    return TSqlEmit.Instance.WithNoDependents((Comments as CommentList));
+                    return TSqlEmit.Instance.WithNoDependents(Comments);
                 }
                 catch (ArgumentNullException ex)
                 {

@@ -4,12 +4,9 @@ using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Tracing;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.PostProcessing;
 namespace Miberia.Transact.Sql.Ast
 {
     /// <summary>
@@ -337,7 +334,7 @@ namespace Miberia.Transact.Sql.Ast
                     // here throws ArgumentNullException, which is then reported as a missing
                     // member.
                     return TSqlEmit.Instance.WithPartitionsClause(expressionSequenceBuilder?.Build() ?? expressionSequence
-                                                                   , this.Comments as CommentList);
+                                                                   , this.Comments);
                 }
                 catch (ArgumentNullException ex)
                 {

@@ -46,6 +46,12 @@ namespace Miberia.Transact.Sql.Ast
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal TSqlWithTableHintClause(Zenletia.Common.AST.Option<SqlKeyword> @with, SqlPunctuator lpar, ITSqlTableHints tableHints, SqlPunctuator rpar) : this(MemberValidation(lpar, tableHints, rpar) ? @with : default, lpar, tableHints, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlWithTableHintClause(Zenletia.Common.AST.Option<SqlKeyword> @with, SqlPunctuator lpar, ITSqlTableHints tableHints, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, tableHints, rpar) ? @with : default, lpar, tableHints, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlWithTableHintClause(Zenletia.Common.AST.Option<SqlKeyword> @with, SqlPunctuator lpar, ITSqlTableHints tableHints, SqlPunctuator rpar, int __filler): base(0)
         {
             this.With = @with;
@@ -117,7 +123,7 @@ namespace Miberia.Transact.Sql.Ast
             // A null with keeps the current With; true forces the WITH keyword and false drops it,
             // so a Copy call can never set With to an arbitrary keyword. Lpar and Rpar are always
             // reused from this node.
-            var newInst = TSqlEmit.Instance.CreateWithTableHintClause(with.HasValue ? with.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)SqlKeyword.withKeyword : Zenletia.Common.AST.Option.Empty : this.With, this.Lpar, tableHints ?? this.TableHints, this.Rpar);
+            var newInst = TSqlEmit.Instance.CreateWithTableHintClause(with.HasValue ? with.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.With : Zenletia.Common.AST.Option.Empty : this.With, this.Lpar, tableHints ?? this.TableHints, this.Rpar);
             this.TrackCopy(newInst, trackerTokenSource);
             return newInst;
         }

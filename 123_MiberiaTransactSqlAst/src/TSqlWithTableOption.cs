@@ -9,7 +9,6 @@ using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;
 
-using static Miberia.AnsiSql.AST.SqlSyntax;
 
 #pragma warning disable CC0021
 

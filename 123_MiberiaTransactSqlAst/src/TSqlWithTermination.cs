@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -47,7 +46,7 @@ namespace Miberia.Transact.Sql.Ast
         }
         [ExcludeFromCodeCoverage]
         protected TSqlWithTermination(SqlKeyword with, ITSqlTermination termination, int __filler = default)
-            : base(default)
+            : base(0)
         {
             With = with;
             Termination = termination;

@@ -8,7 +8,6 @@ using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Compound = Zenletia.Common.AST.Compound;
-using CSharp = Zenletia.Common.Text.CSharp;
 using Text = Zenletia.Common.Text;
 
 namespace Miberia.Transact.Sql.Ast
@@ -292,7 +291,7 @@ namespace Miberia.Transact.Sql.Ast
             {
                 if (origin != null)
                 {
-                    this.onOff = origin.OnOff.Kind;
+                    this.onOff = (OnOffKeyword)origin.OnOff.Kind;
                 }
             }
             public override int TypeId

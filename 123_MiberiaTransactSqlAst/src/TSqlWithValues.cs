@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Compound = Zenletia.Common.AST.Compound;
 using Zenletia.Common.Text;
-using CSharp = Zenletia.Common.Text.CSharp;
 using Text = Zenletia.Common.Text;
 
 namespace Miberia.Transact.Sql.Ast

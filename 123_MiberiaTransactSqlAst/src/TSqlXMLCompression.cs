@@ -155,10 +155,10 @@ public class TSqlXMLCompression : TSqlCompound {
         // Keyword and operator atoms are reused as they are; only the ON/OFF value and the
         // partition clause can be overridden.
         var copy = TSqlEmit.Instance.CreateXMLCompression( 
-            Xml_Compression: Xml_Compression,
-            Equals: Equals,
-            OnOff: onOff != null ? SqlEmit.Instance.OnOffKeyword(onOff.Value) : OnOff,
-            OnPartitions: onPartitions.HasValue ? onPartitions.Value : OnPartitions
+            Xml_Compression,
+            Equals,
+            onOff != null ? SqlEmit.Instance.OnOffKeyword(onOff.Value) : OnOff,
+            onPartitions.HasValue ? onPartitions.Value : OnPartitions
             );
         TrackCopy(copy, trackerTokenSource); 
         return copy;
@@ -169,10 +169,10 @@ public class TSqlXMLCompression : TSqlCompound {
         // Every child goes through the replacer, and the node is rebuilt through the validating
         // factory.
         return TSqlEmit.Instance.CreateXMLCompression( 
-            Xml_Compression: ctx.Apply(Xml_Compression),
-            Equals: ctx.Apply(Equals),
-            OnOff: ctx.Apply(OnOff),
-            OnPartitions: ctx.Apply(OnPartitions)
+            ctx.Apply(Xml_Compression),
+            ctx.Apply(Equals),
+            ctx.Apply(OnOff),
+            ctx.Apply(OnPartitions)
             ); 
     }
 
@@ -209,9 +209,9 @@ public class TSqlXMLCompression : TSqlCompound {
         /// </summary>
         protected override TSqlXMLCompression CreateObject(SerializerContext ctx) {
             return new TSqlXMLCompression(
-                (TSqlKeyword)((PlainAtom)ctx.Read()), 
-                (SqlOperator)((PlainAtom)ctx.Read()), 
-                (SqlOnOffKeyword)((PlainAtom)ctx.Read()), 
+                (TSqlKeyword)ctx.Read(), 
+                (SqlOperator)ctx.Read(), 
+                (SqlOnOffKeyword)ctx.Read(), 
                 Option<TSqlOnPartitions>.Read(ctx),
                 0);
         }
@@ -232,7 +232,7 @@ public class TSqlXMLCompression : TSqlCompound {
             if (origin != null) {
                 // Keeps only the keyword kind, so the ON/OFF atom is rebuilt whenever the node is
                 // built.
-                onOff = origin.OnOff.Kind;
+                onOff = (OnOffKeyword)origin.OnOff.Kind;
                 if (origin.OnPartitions.HasValue) {
                     onPartitions.Value = origin.OnPartitions.Value;
                 }
@@ -289,8 +289,8 @@ public class TSqlXMLCompression : TSqlCompound {
                     trackerTokenSource: CopyTrackerToken);
             try {
                 return TSqlEmit.Instance.XMLCompression(
-                    OnOff: onOff,
-                    OnPartitions: (onPartitions.Builder as IBuilder<TSqlOnPartitions>)?.Build() ?? onPartitions.Value,
+                    onOff,
+                    (onPartitions.Builder as IBuilder<TSqlOnPartitions>)?.Build() ?? onPartitions.Value,
                     comments: Comments);
             } catch (System.ArgumentNullException e) {
                 // A missing member reported by the factory is rethrown as the builder's own

@@ -1,18 +1,11 @@
 namespace Miberia.Transact.Sql.Ast 
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.Diagnostics;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.SourceMapping;
-    using Zenletia.Common.Traceability;
     using System.ComponentModel.Composition;
 
-    using DatabaseConstants = Miberia.AnsiSql.Ast.DatabaseConstants;
-    using AnsiSqlDataTypes = Miberia.AnsiSql.Ast.DataTypes;
-    using TSqlDataTypes = Miberia.Transact.Ast.DataTypes;
-    using UnspecifiedDataTypes = Miberia.AnsiSql.Ast.UnspecifiedDataTypes;
 
     /// <summary>
     /// Desc class <c>TSqlXmlFacetArgumentKeyword</c>:

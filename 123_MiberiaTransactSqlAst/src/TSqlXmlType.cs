@@ -42,7 +42,7 @@ namespace Miberia.Transact.Sql.Ast
         
         public override SqlType Value 
         { 
-            get { return SqlType.Xml; } 
+            get { return (SqlType)Miberia.AnsiSql.AST.Keyword.Xml; } 
         }
 
         /// <summary>
@@ -87,6 +87,12 @@ namespace Miberia.Transact.Sql.Ast
         /// This overload skips validation; the serializer uses it. The trailing int only
         /// distinguishes the signature.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TSqlXmlType(Option<SqlPunctuator> lbracket, SqlTypeAliasKeywordBase typeAlias, Option<SqlPunctuator> rbracket, SqlPunctuator lpar, Option<TSqlXmlFacetArgumentKeyword> schema, SqlName xmlSchemaCollection, SqlPunctuator rpar) : this(MemberValidation(typeAlias, lpar, xmlSchemaCollection, rpar) ? lbracket : default, typeAlias, rbracket, lpar, schema, xmlSchemaCollection, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlXmlType(Option<SqlPunctuator> lbracket, SqlTypeAliasKeywordBase typeAlias, Option<SqlPunctuator> rbracket, SqlPunctuator lpar, Option<TSqlXmlFacetArgumentKeyword> schema, SqlName xmlSchemaCollection, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(typeAlias, lpar, xmlSchemaCollection, rpar) ? lbracket : default, typeAlias, rbracket, lpar, schema, xmlSchemaCollection, rpar) { }
+
         [ExcludeFromCodeCoverage]
         protected TSqlXmlType(Option<SqlPunctuator> lbracket, SqlTypeAliasKeywordBase typeAlias, Option<SqlPunctuator> rbracket, SqlPunctuator lpar, Option<TSqlXmlFacetArgumentKeyword> schema, SqlName xmlSchemaCollection, SqlPunctuator rpar, int __filler)
             :
@@ -231,13 +237,13 @@ namespace Miberia.Transact.Sql.Ast
                 !lbracket.HasValue
                     ? Lbracket
                     : lbracket.Value ?
-                        (Option<SqlPunctuator>) (SqlPunctuator) Punctuator.LeftBracket :
+                        (Option<SqlPunctuator>) (SqlPunctuator) Miberia.AnsiSql.AST.Punctuator.Lbracket :
                         Option.Empty,
                 typeAlias ?? TypeAlias,
                 !rbracket.HasValue
                     ? Rbracket
                     : rbracket.Value ?
-                        (Option<SqlPunctuator>) (SqlPunctuator) Punctuator.RightBracket :
+                        (Option<SqlPunctuator>) (SqlPunctuator) Miberia.AnsiSql.AST.Punctuator.Rbracket :
                         Option.Empty,
                 Lpar,
                 schema.HasValue

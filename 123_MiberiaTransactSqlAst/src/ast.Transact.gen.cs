@@ -9,13 +9,6 @@ namespace Miberia.Transact.Sql.Ast
 
 	public partial class TSqlEmit: Emit
     {
-        /// <summary>
-        /// There is one shared emitter. T-SQL-only keywords come from this Instance, while
-        /// keywords, operators and punctuators shared with ANSI SQL come from SqlEmit.Instance.
-        /// Asking the wrong emitter for a keyword would not compile, because the two keyword enums
-        /// are different types.
-        /// </summary>
-        public static readonly TSqlEmit Instance = new TSqlEmit();
 
         [ExcludeFromCodeCoverage]
         public TSqlAssemblyPermissionSet AssemblyPermissionSet(SqlName level, Comments comments = null)
@@ -25,7 +18,7 @@ namespace Miberia.Transact.Sql.Ast
             // operator kind each node already uses, since the two are distinct values in the ANSI
             // operator set.
             return CreateAssemblyPermissionSet(SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), 
-                                                Instance.Keyword(Keyword.Permission_Set, comments), 
+                                                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Permission_Set, comments), 
                                                 SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), 
                                                 level);
         }
@@ -47,7 +40,7 @@ namespace Miberia.Transact.Sql.Ast
             // given, so an empty list yields FROM with nothing after it. The optional
             // AUTHORIZATION and WITH PERMISSION_SET parts are wrapped with Option.New.
             return CreateCreateAssembly(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), 
-                                        Instance.Keyword(Keyword.Assembly, comments), name, Option.New(authorization), 
+                                        Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Assembly, comments), name, Option.New(authorization), 
                                         SqlEmit.Instance.Keyword(AnsiKeyword.From, comments), 
                                         sources == null ? Sequence<SqlExpr, SqlComma>.Empty : sources, Option.New(permissionSet));
         }
@@ -65,15 +58,15 @@ namespace Miberia.Transact.Sql.Ast
             // both keywords, both operators and the comma. The two value expressions are passed in
             // by the caller and are left as given. The shape is always the full pair, NAME =
             // logical name followed by FILENAME = OS file name, inside parentheses.
-            return CreateDatabaseFileSpec(SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), 
+            return CreateDatabaseFileSpec(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
                                             SqlEmit.Instance.Keyword(AnsiKeyword.Name, comments), 
                                             SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), 
                                             logicalFileName, 
-                                            SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), 
-                                            Instance.Keyword(Keyword.Filename, comments), 
+                                            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), 
+                                            Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Filename, comments), 
                                             SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), 
                                             osFileName, 
-                                            SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+                                            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -91,8 +84,8 @@ namespace Miberia.Transact.Sql.Ast
             // through this method.
             return CreateDatabaseSnapshotClause(SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), 
                                                 fileSpecs == null ? Sequence<TSqlDatabaseFileSpec, SqlComma>.Empty : fileSpecs, 
-                                                SqlEmit.Instance.Keyword(AnsiKeyword.As, comments), 
-                                                Instance.Keyword(Keyword.Snapshot, comments), 
+                                                SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments), 
+                                                Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Snapshot, comments), 
                                                 SqlEmit.Instance.Keyword(AnsiKeyword.Of, comments), sourceDatabase);
         }
 
@@ -113,7 +106,7 @@ namespace Miberia.Transact.Sql.Ast
                                                 SqlEmit.Instance.Keyword(AnsiKeyword.Source, comments), 
                                                 name, 
                                                 SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), 
-                                                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), options == null ? Sequence<ITSqlExternalDataSourceOption, SqlComma>.Empty : options, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+                                                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), options == null ? Sequence<ITSqlExternalDataSourceOption, SqlComma>.Empty : options, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -135,7 +128,7 @@ namespace Miberia.Transact.Sql.Ast
                                                 SqlEmit.Instance.Keyword(AnsiKeyword.Format, comments), 
                                                 name, 
                                                 SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), 
-                                                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), options == null ? Sequence<ISqlCreateTableOption, SqlComma>.Empty : options, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+                                                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), options == null ? Sequence<ISqlCreateTableOption, SqlComma>.Empty : options, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -149,8 +142,8 @@ namespace Miberia.Transact.Sql.Ast
         {
             // CREDENTIAL is a T-SQL keyword and comes from this emitter, while the Assignment
             // operator comes from the ANSI emitter.
-            return CreateExternalDataSourceCredential(Instance.Keyword(Keyword.Credential, comments),
-                                                       SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+            return CreateExternalDataSourceCredential(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Credential, comments),
+                                                       SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -163,7 +156,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlExternalDataSourceLocation ExternalDataSourceLocation(SqlExpr value, Comments comments = null)
         {
             return CreateExternalDataSourceLocation(SqlEmit.Instance.Keyword(AnsiKeyword.Location, comments), 
-                                            SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+                                            SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -177,8 +170,8 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The on/off value is turned into a keyword token by the shared emitter, and it
             // receives the same comments as PUSHDOWN and the operator.
-            return CreateExternalDataSourcePushdown(Instance.Keyword(Keyword.Pushdown, comments), 
-                                                SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), 
+            return CreateExternalDataSourcePushdown(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Pushdown, comments), 
+                                                SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), 
                                                 SqlEmit.Instance.OnOffKeyword(onOff, comments));
         }
 
@@ -192,7 +185,7 @@ namespace Miberia.Transact.Sql.Ast
         public TSqlExternalDataSourceType ExternalDataSourceType(SqlName value, Comments comments = null)
         {
             return CreateExternalDataSourceType(SqlEmit.Instance.Keyword(AnsiKeyword.Type, comments), 
-                                        SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+                                        SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -206,8 +199,8 @@ namespace Miberia.Transact.Sql.Ast
         {
             // A null items argument becomes an empty sequence, and FORMAT_OPTIONS is always
             // followed by a pair of parentheses, even when the list is empty.
-            return CreateExternalFileFormatOptions(Instance.Keyword(Keyword.Format_Options, comments), 
-                                                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), items == null ? Sequence<TSqlFileFormatOptionItem, SqlComma>.Empty : items, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateExternalFileFormatOptions(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Format_Options, comments), 
+                                                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), items == null ? Sequence<TSqlFileFormatOptionItem, SqlComma>.Empty : items, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -221,8 +214,8 @@ namespace Miberia.Transact.Sql.Ast
         {
             // The value is a choice between a keyword and a name, so a format type can be given
             // either as a known keyword or as a plain identifier.
-            return CreateExternalFileFormatType(Instance.Keyword(Keyword.Format_Type, comments), 
-                                        SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+            return CreateExternalFileFormatType(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Format_Type, comments), 
+                                        SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -237,7 +230,7 @@ namespace Miberia.Transact.Sql.Ast
             // The option name is taken from the caller rather than from a fixed keyword. Only the
             // Assignment operator is created here, so the comments land on that operator and not
             // on the name.
-            return CreateFileFormatOptionItem(name, SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+            return CreateFileFormatOptionItem(name, SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -249,8 +242,8 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlTableOptionDataSource TableOptionDataSource(SqlName value, Comments comments = null)
         {
-            return CreateTableOptionDataSource(Instance.Keyword(Keyword.Data_Source, comments), 
-                                        SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+            return CreateTableOptionDataSource(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Data_Source, comments), 
+                                        SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -265,7 +258,7 @@ namespace Miberia.Transact.Sql.Ast
             // This uses the same LOCATION keyword and Assignment operator as the external data
             // source location. It is a separate node type so that it can serve as a table option.
             return CreateTableOptionExternalLocation(SqlEmit.Instance.Keyword(AnsiKeyword.Location, comments), 
-                                            SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+                                            SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -277,8 +270,8 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlTableOptionFileFormat TableOptionFileFormat(SqlName value, Comments comments = null)
         {
-            return CreateTableOptionFileFormat(Instance.Keyword(Keyword.File_Format, comments), 
-                                    SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+            return CreateTableOptionFileFormat(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.File_Format, comments), 
+                                    SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -290,8 +283,8 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlTableOptionRejectType TableOptionRejectType(SqlName value, Comments comments = null)
         {
-            return CreateTableOptionRejectType(Instance.Keyword(Keyword.Reject_Type, comments), 
-                                        SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+            return CreateTableOptionRejectType(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Reject_Type, comments), 
+                                        SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -303,8 +296,8 @@ namespace Miberia.Transact.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TSqlTableOptionRejectValue TableOptionRejectValue(SqlExpr value, Comments comments = null)
         {
-            return CreateTableOptionRejectValue(Instance.Keyword(Keyword.Reject_Value, comments), 
-                                    SqlEmit.Instance.Operator(AnsiOperator.Assignment, comments), value);
+            return CreateTableOptionRejectValue(Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Reject_Value, comments), 
+                                    SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -321,7 +314,7 @@ namespace Miberia.Transact.Sql.Ast
 			// its default. The argument order here is the order in which the node holds its
 			// children, and it follows the T-SQL clause order. Reordering it would change how the
 			// catalog statement is laid out.
-			return CreateCreateFulltextCatalog(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Instance.Keyword(Keyword.Fulltext, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Catalog, comments), name, Option.New(filegroup), Option.New(path), Option.New(accentSensitivity), Option.New(asDefault), Option.New(authorization))
+			return CreateCreateFulltextCatalog(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Fulltext, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Catalog, comments), name, Option.New(filegroup), Option.New(path), Option.New(accentSensitivity), Option.New(asDefault), Option.New(authorization))
 			;
 		}
 
@@ -336,7 +329,7 @@ namespace Miberia.Transact.Sql.Ast
 		{
 			// ACCENT_SENSITIVITY carries its own WITH keyword and uses the Equal operator, unlike
 			// the external option nodes, which use Assignment.
-			return CreateFulltextCatalogAccentSensitivity(SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), Instance.Keyword(Keyword.Accent_Sensitivity, comments), SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments))
+			return CreateFulltextCatalogAccentSensitivity(SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Accent_Sensitivity, comments), SqlEmit.Instance.Operator(AnsiOperator.Equal, comments), SqlEmit.Instance.OnOffKeyword(onOff, comments))
 			;
 		}
 
@@ -350,7 +343,7 @@ namespace Miberia.Transact.Sql.Ast
 		public TSqlFulltextCatalogAsDefault FulltextCatalogAsDefault(Comments comments = null)
 		{
 			// AS DEFAULT has no value part, so the node holds only its two keywords.
-			return CreateFulltextCatalogAsDefault(SqlEmit.Instance.Keyword(AnsiKeyword.As, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Default, comments))
+			return CreateFulltextCatalogAsDefault(SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Default, comments))
 			;
 		}
 
@@ -364,7 +357,7 @@ namespace Miberia.Transact.Sql.Ast
 		public TSqlFulltextCatalogFilegroup FulltextCatalogFilegroup(SqlName filegroupName, Comments comments = null)
 		{
 			// ON FILEGROUP is followed by the caller's name with no operator between them.
-			return CreateFulltextCatalogFilegroup(SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), Instance.Keyword(Keyword.Filegroup, comments), filegroupName)
+			return CreateFulltextCatalogFilegroup(SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), Instance.Keyword(Miberia.Transact.Sql.Ast.Keyword.Filegroup, comments), filegroupName)
 			;
 		}
 

@@ -29,11 +29,11 @@ namespace Miberia.Transact.Sql.Ast
       /// Used when the node comes from parsed source text, so the exact spelling of the keyword is
       /// kept with its kind.
       /// </summary>
-      internal TSqlCheckNoCheckKeyword(string text, TSqlCheckNocheck kind, ref AtomMetadata md) : base(text, kind, ref md){}
+      internal TSqlCheckNoCheckKeyword(string text, TSqlCheckNocheck kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
       /// <summary>
       /// Used when the node is built by TSqlEmit rather than parsed, so it carries no source text.
       /// </summary>
-      internal TSqlCheckNoCheckKeyword(TSqlCheckNocheck kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlCheckNoCheckKeyword(TSqlCheckNocheck kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       /// <summary>
       /// This conversion lets a bare TSqlCheckNocheck value be passed wherever the node is
       /// expected. It always goes through the shared TSqlEmit instance, so nodes made this way get
@@ -90,8 +90,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlCheckPolicyExpirationKeyword() : base() {}
-      internal TSqlCheckPolicyExpirationKeyword(string text, TSqlCheckPolicyExpirationEnum kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlCheckPolicyExpirationKeyword(TSqlCheckPolicyExpirationEnum kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlCheckPolicyExpirationKeyword(string text, TSqlCheckPolicyExpirationEnum kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlCheckPolicyExpirationKeyword(TSqlCheckPolicyExpirationEnum kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlCheckPolicyExpirationKeyword(TSqlCheckPolicyExpirationEnum kind)
       {
          return TSqlEmit.Instance.CheckPolicyExpirationKeyword(kind);
@@ -124,8 +124,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlClusteredNonClusteredKeywords() : base() {}
-      internal TSqlClusteredNonClusteredKeywords(string text, TSqlClusteredNonclustered kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlClusteredNonClusteredKeywords(TSqlClusteredNonclustered kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlClusteredNonClusteredKeywords(string text, TSqlClusteredNonclustered kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlClusteredNonClusteredKeywords(TSqlClusteredNonclustered kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlClusteredNonClusteredKeywords(TSqlClusteredNonclustered kind)
       {
          return TSqlEmit.Instance.ClusteredNonClusteredKeywords(kind);
@@ -158,8 +158,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlColumnOptionKeywords() : base() {}
-      internal TSqlColumnOptionKeywords(string text, TSqlColumnOptionKeywordsEnum kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlColumnOptionKeywords(TSqlColumnOptionKeywordsEnum kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlColumnOptionKeywords(string text, TSqlColumnOptionKeywordsEnum kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlColumnOptionKeywords(TSqlColumnOptionKeywordsEnum kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlColumnOptionKeywords(TSqlColumnOptionKeywordsEnum kind)
       {
          return TSqlEmit.Instance.ColumnOptionKeywords(kind);
@@ -192,8 +192,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlConcatLoopHashMergeRemoteKeyword() : base() {}
-      internal TSqlConcatLoopHashMergeRemoteKeyword(string text, TSqlConcatLoopHashMergeRemote kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlConcatLoopHashMergeRemoteKeyword(TSqlConcatLoopHashMergeRemote kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlConcatLoopHashMergeRemoteKeyword(string text, TSqlConcatLoopHashMergeRemote kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlConcatLoopHashMergeRemoteKeyword(TSqlConcatLoopHashMergeRemote kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlConcatLoopHashMergeRemoteKeyword(TSqlConcatLoopHashMergeRemote kind)
       {
          return TSqlEmit.Instance.ConcatLoopHashMergeRemoteKeyword(kind);
@@ -226,8 +226,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlCrossOrOuterKeyword() : base() {}
-      internal TSqlCrossOrOuterKeyword(string text, CrossOrOuter kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlCrossOrOuterKeyword(CrossOrOuter kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlCrossOrOuterKeyword(string text, CrossOrOuter kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlCrossOrOuterKeyword(CrossOrOuter kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlCrossOrOuterKeyword(CrossOrOuter kind)
       {
          return TSqlEmit.Instance.CrossOrOuterKeyword(kind);
@@ -260,8 +260,8 @@ namespace Miberia.Transact.Sql.Ast
    public class TSqlDatabaseLogKeyword : TSqlKeyword
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
-      internal TSqlDatabaseLogKeyword(string text, TSqlDatabaseLog kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlDatabaseLogKeyword(TSqlDatabaseLog kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlDatabaseLogKeyword(string text, TSqlDatabaseLog kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlDatabaseLogKeyword(TSqlDatabaseLog kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       protected TSqlDatabaseLogKeyword() : base() {}
       public static implicit operator TSqlDatabaseLogKeyword(TSqlDatabaseLog kind)
       {
@@ -295,8 +295,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlDataCompressionKeyword() : base() {}
-      internal TSqlDataCompressionKeyword(string text, TSqlDataCompress kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlDataCompressionKeyword(TSqlDataCompress kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlDataCompressionKeyword(string text, TSqlDataCompress kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlDataCompressionKeyword(TSqlDataCompress kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlDataCompressionKeyword(TSqlDataCompress kind)
       {
          return TSqlEmit.Instance.DataCompressionKeyword(kind);
@@ -329,8 +329,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlDateTimeKeyword() : base() {}
-      internal TSqlDateTimeKeyword(string text, TSqlDateTime kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlDateTimeKeyword(TSqlDateTime kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlDateTimeKeyword(string text, TSqlDateTime kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlDateTimeKeyword(TSqlDateTime kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlDateTimeKeyword(TSqlDateTime kind)
       {
          return TSqlEmit.Instance.DateTimeKeyword(kind);
@@ -363,8 +363,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlDayWeekMonthYearKeyword() : base() {}
-      internal TSqlDayWeekMonthYearKeyword(string text, TSqlDayWeekMonthYear kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlDayWeekMonthYearKeyword(TSqlDayWeekMonthYear kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlDayWeekMonthYearKeyword(string text, TSqlDayWeekMonthYear kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlDayWeekMonthYearKeyword(TSqlDayWeekMonthYear kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlDayWeekMonthYearKeyword(TSqlDayWeekMonthYear kind)
       {
          return TSqlEmit.Instance.DayWeekMonthYearKeyword(kind);
@@ -396,8 +396,8 @@ namespace Miberia.Transact.Sql.Ast
    public class TSqlDbUserAccessKeyword : TSqlKeyword
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
-      internal TSqlDbUserAccessKeyword(string text, TSqlDbUserAccess kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlDbUserAccessKeyword(TSqlDbUserAccess kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlDbUserAccessKeyword(string text, TSqlDbUserAccess kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlDbUserAccessKeyword(TSqlDbUserAccess kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       protected TSqlDbUserAccessKeyword() : base() {}
       public static implicit operator TSqlDbUserAccessKeyword(TSqlDbUserAccess kind)
       {
@@ -431,8 +431,8 @@ namespace Miberia.Transact.Sql.Ast
    {
       static readonly Nil InitToken = TSqlLanguageServices.InitToken;
       protected TSqlDefaultLanguageKeyword() : base() {}
-      internal TSqlDefaultLanguageKeyword(string text, TSqlDefaultLanguageEnum kind, ref AtomMetadata md) : base(text, kind, ref md){}
-      internal TSqlDefaultLanguageKeyword(TSqlDefaultLanguageEnum kind, ref EmitMetadata md) : base(kind, ref md){}
+      internal TSqlDefaultLanguageKeyword(string text, TSqlDefaultLanguageEnum kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md){}
+      internal TSqlDefaultLanguageKeyword(TSqlDefaultLanguageEnum kind, ref EmitMetadata md) : base((Keyword)kind, ref md){}
       public static implicit operator TSqlDefaultLanguageKeyword(TSqlDefaultLanguageEnum kind)
       {
          return TSqlEmit.Instance.DefaultLanguageKeyword(kind);

@@ -33,7 +33,7 @@ namespace Miberia.Transact.Script.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.Batch;
+            return ElementKind.AnonymousBlock;
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.Transact.Script.Ast
@@ -32,7 +31,7 @@ namespace Miberia.Transact.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected TSqlsCompound(in LocationInfo locationInfo, bool isError) : base(locationInfo, isError)
+        protected TSqlsCompound(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError)
         {
             _ = InitToken;
         }
@@ -44,7 +43,7 @@ namespace Miberia.Transact.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected TSqlsCompound(in LocationInfo locationInfo) : base(locationInfo, true)
+        protected TSqlsCompound(ref LocationInfo locationInfo) : base(ref locationInfo, true)
         {
             _ = InitToken;
         }

@@ -6,7 +6,7 @@ namespace Miberia.Transact.Script.Ast
     using System.Linq;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
 
@@ -16,8 +16,8 @@ namespace Miberia.Transact.Script.Ast
     /// <typeparam name="TContext">The type of the visitor context.
     /// Use System.Object if no context is required.</typeparam>
     [ExcludeFromCodeCoverage]
-    [DelegateProviderRoot((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Count)]
-    public abstract class TSqlsDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    [DelegateProviderRoot(1, 10)]
+    public abstract class TSqlsDelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="TSqlsDelegateProvider{TContext}"/> class.
@@ -41,7 +41,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Ident, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 5, VisitorRequest.Visit)]
         protected virtual void VisitIdent(TSqlsIdent node, TContext ctx)
         {
             // Identifiers fall back to the atom hook. Overriding VisitAtom reaches identifiers,
@@ -55,7 +55,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Ident, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 5, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIdent(TSqlsIdent node, TContext ctx)
         {
             // Falls back to the atom default, like the other four identifier hooks.
@@ -67,7 +67,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Ident, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 5, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIdent(TSqlsIdent node, TContext ctx)
         {
             // Falls back to the atom default, like the other four identifier hooks.
@@ -79,7 +79,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Ident, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 5, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIdent(TSqlsIdent node, TContext ctx)
         {
             // Falls back to the atom default, like the other four identifier hooks.
@@ -91,7 +91,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Ident, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 5, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIdent(TSqlsIdent node, TContext ctx)
         {
             // Falls back to the atom default, like the other four identifier hooks.
@@ -103,7 +103,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Keyword, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 6, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(TSqlsKeyword node, TContext ctx)
         {
             // Keywords fall back to the atom hook in the same way as identifiers.
@@ -115,7 +115,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Keyword, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 6, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(TSqlsKeyword node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -127,7 +127,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Keyword, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 6, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeyword(TSqlsKeyword node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -139,7 +139,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Keyword, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 6, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeyword(TSqlsKeyword node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -151,7 +151,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Keyword, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 6, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeyword(TSqlsKeyword node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -163,7 +163,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Punctuator, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 7, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(TSqlsPunctuator node, TContext ctx)
         {
             // Punctuators fall back to the atom hook.
@@ -175,7 +175,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Punctuator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 7, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(TSqlsPunctuator node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -187,7 +187,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Punctuator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 7, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(TSqlsPunctuator node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -199,7 +199,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Punctuator, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 7, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(TSqlsPunctuator node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -211,7 +211,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Punctuator, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 7, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(TSqlsPunctuator node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -223,7 +223,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.StatementTermination, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 8, VisitorRequest.Visit)]
         protected virtual void VisitStatementTermination(TSqlsStatementTermination node, TContext ctx)
         {
             // A statement termination is treated as an atom by default, not as a statement, so
@@ -236,7 +236,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.StatementTermination, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 8, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatementTermination(TSqlsStatementTermination node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -248,7 +248,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.StatementTermination, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 8, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatementTermination(TSqlsStatementTermination node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -260,7 +260,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.StatementTermination, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 8, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatementTermination(TSqlsStatementTermination node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -272,7 +272,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.StatementTermination, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 8, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatementTermination(TSqlsStatementTermination node, TContext ctx)
         {
             // Falls back to the atom default.
@@ -284,7 +284,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Batch, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 0, VisitorRequest.Visit)]
         protected virtual void VisitBatch(TSqlsBatch node, TContext ctx)
         {
             // A batch goes straight to the compound default. It does not pass through the
@@ -297,7 +297,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Batch, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 0, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBatch(TSqlsBatch node, TContext ctx)
         {
             // Falls back to the compound default.
@@ -309,7 +309,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Batch, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 0, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBatch(TSqlsBatch node, TContext ctx)
         {
             // Falls back to the compound default.
@@ -321,7 +321,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Batch, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 0, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBatch(TSqlsBatch node, TContext ctx)
         {
             // Falls back to the compound default.
@@ -333,7 +333,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Batch, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 0, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBatch(TSqlsBatch node, TContext ctx)
         {
             // Falls back to the compound default.
@@ -345,7 +345,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.EmptyStat, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 1, VisitorRequest.Visit)]
         protected virtual void VisitEmptyStat(TSqlsEmptyStat node, TContext ctx)
         {
             // An empty statement goes to the compound default. It is also the fallback target of
@@ -358,7 +358,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.EmptyStat, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEmptyStat(TSqlsEmptyStat node, TContext ctx)
         {
             // Falls back to the compound default. TSqlsStat nodes also arrive here through
@@ -371,7 +371,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.EmptyStat, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEmptyStat(TSqlsEmptyStat node, TContext ctx)
         {
             // Falls back to the compound default. TSqlsStat nodes also arrive here through
@@ -384,7 +384,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.EmptyStat, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEmptyStat(TSqlsEmptyStat node, TContext ctx)
         {
             // Falls back to the compound default. TSqlsStat nodes also arrive here through
@@ -397,7 +397,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.EmptyStat, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEmptyStat(TSqlsEmptyStat node, TContext ctx)
         {
             // Falls back to the compound default. TSqlsStat nodes also arrive here through
@@ -410,7 +410,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Go, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 2, VisitorRequest.Visit)]
         protected virtual void VisitGo(TSqlsGo node, TContext ctx)
         {
             // A GO separator falls back through Command and then Compound. Overriding the Command
@@ -423,7 +423,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Go, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 2, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGo(TSqlsGo node, TContext ctx)
         {
             // The chain runs Go, then Command, then Compound. Keep it in step with the other four
@@ -436,7 +436,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Go, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 2, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGo(TSqlsGo node, TContext ctx)
         {
             // The chain runs Go, then Command, then Compound. Keep it in step with the other four
@@ -449,7 +449,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Go, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 2, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGo(TSqlsGo node, TContext ctx)
         {
             // The chain runs Go, then Command, then Compound. Keep it in step with the other four
@@ -462,7 +462,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Go, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 2, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGo(TSqlsGo node, TContext ctx)
         {
             // The chain runs Go, then Command, then Compound. Keep it in step with the other four
@@ -475,7 +475,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Stat, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 3, VisitorRequest.Visit)]
         protected virtual void VisitStat(TSqlsStat node, TContext ctx)
         {
             // A statement falls back to the empty-statement hook rather than straight to Compound.
@@ -489,7 +489,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Stat, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 3, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStat(TSqlsStat node, TContext ctx)
         {
             // Same chain as VisitStat: overriding the EmptyStat hook also covers statements that
@@ -502,7 +502,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Stat, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 3, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStat(TSqlsStat node, TContext ctx)
         {
             // Same chain as VisitStat: overriding the EmptyStat hook also covers statements that
@@ -515,7 +515,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Stat, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 3, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStat(TSqlsStat node, TContext ctx)
         {
             // Same chain as VisitStat: overriding the EmptyStat hook also covers statements that
@@ -528,7 +528,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Stat, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 3, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStat(TSqlsStat node, TContext ctx)
         {
             // Same chain as VisitStat: overriding the EmptyStat hook also covers statements that
@@ -541,7 +541,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Unit, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 4, VisitorRequest.Visit)]
         protected virtual void VisitUnit(TSqlsUnit node, TContext ctx)
         {
             // The unit goes to the compound default, the same as a batch.
@@ -553,7 +553,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Unit, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 4, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnit(TSqlsUnit node, TContext ctx)
         {
             // Falls back to the compound default.
@@ -565,7 +565,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Unit, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 4, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnit(TSqlsUnit node, TContext ctx)
         {
             // Falls back to the compound default.
@@ -577,7 +577,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Unit, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 4, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnit(TSqlsUnit node, TContext ctx)
         {
             // Falls back to the compound default.
@@ -589,7 +589,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Unit, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 4, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnit(TSqlsUnit node, TContext ctx)
         {
             // Falls back to the compound default.
@@ -601,7 +601,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.WhiteSpace, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 9, VisitorRequest.Visit)]
         protected virtual void VisitWhiteSpace(TSqlsWhiteSpace node, TContext ctx)
         {
             // Children nodes must be visited
@@ -612,7 +612,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.WhiteSpace, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 9, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWhiteSpace(TSqlsWhiteSpace node, TContext ctx)
         {
             // Children nodes must be visited
@@ -623,7 +623,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.WhiteSpace, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 9, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWhiteSpace(TSqlsWhiteSpace node, TContext ctx)
         {
             // Children nodes must be visited
@@ -634,7 +634,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.WhiteSpace, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 9, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWhiteSpace(TSqlsWhiteSpace node, TContext ctx)
         {
             // Children nodes must be visited
@@ -645,7 +645,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.WhiteSpace, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 9, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWhiteSpace(TSqlsWhiteSpace node, TContext ctx)
         {
             // Children nodes must be visited
@@ -656,7 +656,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Atom, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 10, VisitorRequest.Visit)]
         protected virtual void VisitAtom(TSqlsAtom node, TContext ctx)
         {
             // No children to visit
@@ -667,7 +667,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Atom, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 10, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtom(TSqlsAtom node, TContext ctx)
         {
             // No children to visit
@@ -678,7 +678,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Atom, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 10, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtom(TSqlsAtom node, TContext ctx)
         {
             // No children to visit
@@ -689,7 +689,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Atom, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 10, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtom(TSqlsAtom node, TContext ctx)
         {
             // No children to visit
@@ -700,7 +700,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Atom, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 10, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtom(TSqlsAtom node, TContext ctx)
         {
             // No children to visit
@@ -711,7 +711,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Command, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 11, VisitorRequest.Visit)]
         protected virtual void VisitCommand(TSqlsCommand node, TContext ctx)
         {
             // Commands share the compound default, so an override of the Compound hook reaches
@@ -724,7 +724,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Command, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 11, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCommand(TSqlsCommand node, TContext ctx)
         {
             // Commands share the compound default for this request as well.
@@ -736,7 +736,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Command, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 11, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCommand(TSqlsCommand node, TContext ctx)
         {
             // Commands share the compound default for this request as well.
@@ -748,7 +748,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Command, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 11, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCommand(TSqlsCommand node, TContext ctx)
         {
             // Commands share the compound default for this request as well.
@@ -760,7 +760,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Command, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 11, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCommand(TSqlsCommand node, TContext ctx)
         {
             // Commands share the compound default for this request as well.
@@ -772,7 +772,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Comment, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 12, VisitorRequest.Visit)]
         protected virtual void VisitComment(TSqlsComment node, TContext ctx)
         {
             // Children nodes must be visited if there's any
@@ -783,7 +783,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Comment, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 12, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComment(TSqlsComment node, TContext ctx)
         {
             // Children nodes must be visited if there's any
@@ -794,7 +794,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Comment, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 12, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComment(TSqlsComment node, TContext ctx)
         {
             // Children nodes must be visited if there's any
@@ -805,7 +805,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Comment, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 12, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComment(TSqlsComment node, TContext ctx)
         {
             // Children nodes must be visited if there's any
@@ -816,7 +816,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Comment, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 12, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComment(TSqlsComment node, TContext ctx)
         {
             // Children nodes must be visited if there's any
@@ -827,7 +827,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Compound, VisitorRequest.VisitMethod)]
+        [DelegateRequest(1, 13, VisitorRequest.Visit)]
         protected virtual void VisitCompound(TSqlsCompound node, TContext ctx)
         {
             // Children nodes must be visited
@@ -838,7 +838,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Compound, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 13, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompound(TSqlsCompound node, TContext ctx)
         {
             // Children nodes must be visited
@@ -849,7 +849,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Compound, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 13, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompound(TSqlsCompound node, TContext ctx)
         {
             // Children nodes must be visited
@@ -860,7 +860,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Compound, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 13, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompound(TSqlsCompound node, TContext ctx)
         {
             // Children nodes must be visited
@@ -871,7 +871,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         /// <param name="node">The AST node being visited.</param>
         /// <param name="ctx">The context to be used by the visitor.</param>
-        [DelegateRequest((byte)TSqlsLanguageExtent.Instance, (byte)TSqlsAstTypeCode.Compound, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 13, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompound(TSqlsCompound node, TContext ctx)
         {
             // Children nodes must be visited
@@ -889,31 +889,31 @@ namespace Miberia.Transact.Script.Ast
             // The type code is only meaningful within its own language extent, so the extent is
             // checked before the switch. The same number in another extent must not pick one of
             // these delegates.
-            if (languageExtent == (int)TSqlsLanguageExtent.Instance)
+            if (languageExtent == 1)
             {
                 // Each case pairs a type code with the delegate for the same node class. A
                 // mismatched pair would route nodes to the wrong hook set.
                 switch (astType)
                 {
-                    case (int)TSqlsAstTypeCode.Ident:
+                    case TSqlsConstants._Ident:
                         return new IdentDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.Keyword:
+                    case TSqlsConstants._Keyword:
                         return new KeywordDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.Punctuator:
+                    case TSqlsConstants._Punctuator:
                         return new PunctuatorDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.StatementTermination:
+                    case TSqlsConstants._StatementTermination:
                         return new StatementTerminationDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.Batch:
+                    case TSqlsConstants._Batch:
                         return new BatchDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.EmptyStat:
+                    case TSqlsConstants._EmptyStat:
                         return new EmptyStatDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.Go:
+                    case TSqlsConstants._Go:
                         return new GoDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.Stat:
+                    case TSqlsConstants._Stat:
                         return new StatDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.Unit:
+                    case TSqlsConstants._Unit:
                         return new UnitDelegate(this, request);
-                    case (int)TSqlsAstTypeCode.WhiteSpace:
+                    case TSqlsConstants._WhiteSpace:
                         return new WhiteSpaceDelegate(this, request);
                 }
             }

@@ -5,7 +5,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
 using SnowFlake.Common.Script.Ast;
 
@@ -38,13 +37,19 @@ namespace Miberia.Transact.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TSqlsEmptyStat(Option<TSqlsStatementTermination> termination) : this(MemberValidation() ? termination : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TSqlsEmptyStat(Option<TSqlsStatementTermination> termination, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? termination : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected TSqlsEmptyStat(Option<TSqlsStatementTermination> termination, int __filler) : base(0)
         {
             Termination = termination;
         }
 
         [ExcludeFromCodeCoverage]
-        protected TSqlsEmptyStat(in LocationInfo locationInfo, Option<TSqlsStatementTermination> termination) : base(locationInfo, false)
+        protected TSqlsEmptyStat(ref LocationInfo locationInfo, Option<TSqlsStatementTermination> termination) : base(ref locationInfo, false)
         {
             Termination = termination;
         }
@@ -53,7 +58,7 @@ namespace Miberia.Transact.Script.Ast
         /// Error-node constructors leave Termination at its default rather than setting it.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected TSqlsEmptyStat(in LocationInfo locationInfo, bool isError) : base(locationInfo, isError)
+        protected TSqlsEmptyStat(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError)
         {
         }
 
@@ -63,7 +68,7 @@ namespace Miberia.Transact.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal protected TSqlsEmptyStat(in LocationInfo locationInfo) : base(locationInfo, true)
+        internal protected TSqlsEmptyStat(ref LocationInfo locationInfo) : base(ref locationInfo, true)
         {
         }
 
@@ -97,9 +102,9 @@ namespace Miberia.Transact.Script.Ast
         [ExcludeFromCodeCoverage]
         class NodeFactory : Factory<TSqlsEmptyStat, Builder>
         {
-            protected override TSqlsEmptyStat CreateErrorNode(in LocationInfo location)
+            protected override TSqlsEmptyStat CreateErrorNode(ref LocationInfo location)
             {
-                return new TSqlsEmptyStat(location);
+                return new TSqlsEmptyStat(ref location);
             }
 
             protected override TSqlsEmptyStat CreateErrorNode(Sequence<PlainAtom> text)

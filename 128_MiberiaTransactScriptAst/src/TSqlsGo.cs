@@ -5,7 +5,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.Transact.Script.Ast
@@ -20,7 +19,7 @@ namespace Miberia.Transact.Script.Ast
 
         public bool ExcludeFromLineage => true;
 
-        public Miberia.AnsiSql.AST.ElementKind GetElementKind() => Miberia.AnsiSql.AST.ElementKind.CONTROLFLOW;
+        public Miberia.AnsiSql.AST.ElementKind GetElementKind() => Miberia.AnsiSql.AST.ElementKind.Go;
 
         public const string NodeName = "Go";
 
@@ -57,18 +56,18 @@ namespace Miberia.Transact.Script.Ast
         /// Same check as the other public path, with the location info passed on.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        internal TSqlsGo(TSqlsKeyword go, in LocationInfo locationInfo) : this(locationInfo, MemberValidation(go) ? go : null)
+        internal TSqlsGo(TSqlsKeyword go, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(go) ? go : null)
         {
         }
 
         [ExcludeFromCodeCoverage]
-        protected TSqlsGo(in LocationInfo locationInfo, TSqlsKeyword go) : base(locationInfo, false)
+        protected TSqlsGo(ref LocationInfo locationInfo, TSqlsKeyword go) : base(ref locationInfo, false)
         {
             Go = go;
         }
 
         [ExcludeFromCodeCoverage]
-        protected TSqlsGo(in LocationInfo locationInfo, bool isError) : base(locationInfo, isError)
+        protected TSqlsGo(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError)
         {
         }
 
@@ -78,7 +77,7 @@ namespace Miberia.Transact.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal protected TSqlsGo(in LocationInfo locationInfo) : base(locationInfo, true)
+        internal protected TSqlsGo(ref LocationInfo locationInfo) : base(ref locationInfo, true)
         {
         }
 
@@ -111,9 +110,9 @@ namespace Miberia.Transact.Script.Ast
         [ExcludeFromCodeCoverage]
         class NodeFactory : Factory<TSqlsGo, Builder>
         {
-            protected override TSqlsGo CreateErrorNode(in LocationInfo location)
+            protected override TSqlsGo CreateErrorNode(ref LocationInfo location)
             {
-                return new TSqlsGo(location);
+                return new TSqlsGo(ref location);
             }
 
             protected override TSqlsGo CreateErrorNode(Sequence<PlainAtom> text)

@@ -96,7 +96,7 @@ namespace Miberia.Transact.Script.Ast
         {
             switch (punctuator)
             {              
-                case Punctuator.SemiColon: return ";";
+                case Punctuator.Semicolon: return ";";
             }
             throw new InvalidOperationException($"Missing case for {punctuator}.");
         }

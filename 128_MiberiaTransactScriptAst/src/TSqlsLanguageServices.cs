@@ -28,7 +28,7 @@ public class TSqlsLanguageServices : LanguageServices
     /// Code that has been commented out is marked with line comments, with no closing mark, because
     /// a line comment ends at the end of the line.
     /// </summary>
-    protected override (string start, string value, string end) InitCommentedAstMarks()
+    protected override (string, string, string) InitCommentedAstMarks()
         => ("--", "--", null);
 
     /// <summary>
@@ -114,6 +114,11 @@ public class TSqlsLanguageServices : LanguageServices
 
     [ExcludeFromCodeCoverage]
     public override IPrettyPrinter PrettyPrinter => Tools.PrettyPrinter.TSqlsPrettyPrinter.Instance;
+
+    // Added: the callers (node classes, TSqlsEmit, the script parser) read Instance and InitToken, which
+    // the static constructor assigns but the first commit does not declare (the form of SqlLanguageServices).
+    public static TSqlsLanguageServices Instance;
+    internal static Nil InitToken;
 
     static TSqlsLanguageServices() {
         // Instance must be assigned before Init runs, because the registration inside Init may go

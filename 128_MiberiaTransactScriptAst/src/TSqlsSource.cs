@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 
 namespace Miberia.Transact.Script.Ast
 {

@@ -5,7 +5,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
 using SnowFlake.Common.Script.Ast;
 
@@ -20,7 +19,7 @@ namespace Miberia.Transact.Script.Ast
         [Compound.First]
         public readonly IScriptTopLevelElement Statement;
 
-        public RelationKind RelationKind => RelationKind.TransactAstElement;
+        public RelationKind RelationKind => RelationKind.SqlStatement;
 
         public IScriptTopLevelElement GetStat()
         {
@@ -62,18 +61,18 @@ namespace Miberia.Transact.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal TSqlsStat(IScriptTopLevelElement statement, Option<TSqlsStatementTermination> termination, in LocationInfo locationInfo) : this(locationInfo, MemberValidation(statement) ? statement : null, termination)
+        internal TSqlsStat(IScriptTopLevelElement statement, Option<TSqlsStatementTermination> termination, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(statement) ? statement : null, termination)
         {
         }
 
         [ExcludeFromCodeCoverage]
-        protected TSqlsStat(in LocationInfo locationInfo, IScriptTopLevelElement statement, Option<TSqlsStatementTermination> termination) : base(locationInfo, termination)
+        protected TSqlsStat(ref LocationInfo locationInfo, IScriptTopLevelElement statement, Option<TSqlsStatementTermination> termination) : base(ref locationInfo, termination)
         {
             Statement = statement;
         }
 
         [ExcludeFromCodeCoverage]
-        protected TSqlsStat(in LocationInfo locationInfo, bool isError) : base(locationInfo, isError)
+        protected TSqlsStat(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError)
         {
         }
 
@@ -83,7 +82,7 @@ namespace Miberia.Transact.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal protected TSqlsStat(in LocationInfo locationInfo) : base(locationInfo, true)
+        internal protected TSqlsStat(ref LocationInfo locationInfo) : base(ref locationInfo, true)
         {
         }
 
@@ -121,9 +120,9 @@ namespace Miberia.Transact.Script.Ast
         [ExcludeFromCodeCoverage]
         class NodeFactory : Factory<TSqlsStat, Builder>
         {
-            protected override TSqlsStat CreateErrorNode(in LocationInfo location)
+            protected override TSqlsStat CreateErrorNode(ref LocationInfo location)
             {
-                return new TSqlsStat(location);
+                return new TSqlsStat(ref location);
             }
 
             protected override TSqlsStat CreateErrorNode(Sequence<PlainAtom> text)

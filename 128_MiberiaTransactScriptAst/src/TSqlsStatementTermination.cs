@@ -91,7 +91,7 @@ namespace Miberia.Transact.Script.Ast
         /// </summary>
         public static string ToText(this StatementTerminationEnum kind)
         {
-            if (kind == StatementTerminationEnum.SemiColon) return ";";
+            if (kind == StatementTerminationEnum.Semicolon) return ";";
             return String.Empty;
         }
     }

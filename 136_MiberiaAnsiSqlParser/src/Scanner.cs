@@ -24,6 +24,10 @@ namespace Miberia.AnsiSql.Parser
             KeepComments = 1,
             /// <summary>A "*/" that closes nothing is dropped (dialect option).</summary>
             DropNestedCommentCloses = 2,
+            /// <summary>The scanner reads a procedural dialect (PL/pgSQL bodies; the PostgreSQL parser sets it).</summary>
+            IsPlSqlScanner = 4,
+            /// <summary>Backslashes in string literals are plain characters (standard_conforming_strings; the Redshift parser sets it).</summary>
+            StandardConformingStrings = 8,
         }
 
         /// <summary>The kind of a character that starts no token (Coco's noSym: one past the last terminal, 686).</summary>

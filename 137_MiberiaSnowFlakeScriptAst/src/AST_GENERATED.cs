@@ -1,12 +1,7 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Export.Attributes.WriterMetadata;
-using Zenletia.Common.Io;
-using Zenletia.Common.Io.Creation;
-using Zenletia.Common.Io.Traits;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Zenletia.IoCore.Importation.Attributes;
 using Miberia.Common.Text;
 using Miberia.SnowFlake.Script.Tools.PrettyPrinter;
 using SnowFlake.Common.Script.Ast;
@@ -196,6 +191,9 @@ public class SfsLanguageServices : LanguageServices
     [ExcludeFromCodeCoverage]
     public override IPrettyPrinter PrettyPrinter
         => SfsPrettyPrinter.Instance;
+
+    public static SfsLanguageServices Instance;
+    internal static Nil InitToken;
 
     static SfsLanguageServices() // Static constructor to avoid beforefieldinit optimization.
     {

@@ -4,7 +4,6 @@ namespace Miberia.SnowFlake.Script.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.Visitor;
-    using static Checks;
 
     /// <summary>
     /// Maps each Keyword value to its script text by using the enum's integer value as an array

@@ -6,7 +6,6 @@ namespace Miberia.SnowFlake.Script.Ast
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
-    using static Checks;
     using _ = Zenletia.Common.Nil;
 
     public abstract class SfsAtom : Atom, ISfsAtom

@@ -1,4 +1,3 @@
-using static SnowFlake.Common.Script.Ast.ExtensionMethods;
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
@@ -8,7 +7,6 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using SnowFlake.Common.Script.Ast;
 using System.Runtime.CompilerServices;
-using SeqBuilder = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>.Builder;
 
 namespace Miberia.SnowFlake.Script.Ast
 {

@@ -10,7 +10,6 @@ namespace Miberia.SnowFlake.Script.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
     using _ = Zenletia.Common.Nil;
-    using static Checks;
 
     public abstract class SfsTextComment : SfsComment
     {

@@ -6,7 +6,6 @@ namespace Miberia.SnowFlake.Script.Ast
     using Zenletia.Common.AST;
     using Zenletia.Common.Visitor;
     using _ = Zenletia.Common.Nil;
-    using static Checks;
 
     public abstract class SfsComment : CustomComment, ISfsComment
     {

@@ -26,6 +26,7 @@ namespace Miberia.SnowFlake.Script.Ast
 		  Compound root)
 		  : base(in md)
 		{
+			Root ??= root;
 		}
 
 		internal SfsSource(SfsSourceInstance builder)

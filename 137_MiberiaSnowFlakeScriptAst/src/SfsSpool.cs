@@ -5,7 +5,6 @@ namespace Miberia.SnowFlake.Script.Ast
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Diagnostic;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
@@ -192,7 +191,7 @@ namespace Miberia.SnowFlake.Script.Ast
             var result = SfsEmit.Instance.CreateSpool(
                 this.ExclamationMark,
                 this.Spool,
-                argument.Kind == Choice<SfsIdent, SfsKeyword>.Option.None ? this.Argument : argument);
+                argument.Kind == ChoiceKind.None ? this.Argument : argument);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -1,10 +1,8 @@
-using static SnowFlake.Common.Script.Ast.ExtensionMethods;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.Common.Tools.ExtensionMethods;
 
 namespace Miberia.SnowFlake.Script.Ast
 {

@@ -1,4 +1,3 @@
-using static SnowFlake.Common.Script.Ast.ExtensionMethods;
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
@@ -8,7 +7,6 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using SnowFlake.Common.Script.Ast;
 using System.Runtime.CompilerServices;
-using SeqBuilder = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>.Builder;
 
 namespace Miberia.SnowFlake.Script.Ast
 {
@@ -18,7 +16,7 @@ namespace Miberia.SnowFlake.Script.Ast
 	/// </summary>
 	public class SfsStatWithTermination : SfsStat, IScriptStatWithTermination, IScriptLineageRelation, ISfsScriptTopLevelStatement
 	{
-		public RelationKind RelationKind => RelationKind.RetainsTokenWitespaceComments;
+		public RelationKind RelationKind => RelationKind.SqlStatement;
 
 		public IScriptTopLevelElement GetStat() => Stat;
 

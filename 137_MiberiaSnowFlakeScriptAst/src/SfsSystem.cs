@@ -5,7 +5,6 @@ namespace Miberia.SnowFlake.Script.Ast
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Diagnostic;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;

@@ -2,7 +2,6 @@ using Miberia.Transact.Sql.Ast;
 using Zenletia.Parsers.Coco;
 using Matchine = Zenletia.Matchine.Runtime;
 
-using TopicAST = Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;

@@ -4,6 +4,7 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +28,7 @@ namespace Miberia.Transact.Parser
             IList<ISqlStatement> cstat,
             Token ec, Token c2)
         {
-            return new TSqlTryCatchStatement(ToAtom(bt, Keyword.Begin), ToAtom(t1, Miberia.Transact.Sql.Ast.Keyword._TRY), bstat.ToSeq(), ToAtom(et, Keyword.End), ToAtom(t2, Miberia.Transact.Sql.Ast.Keyword._TRY), ToAtom(bc, Keyword.Begin), ToAtom(c1, Miberia.Transact.Sql.Ast.Keyword._CATCH), cstat.ToSeq(), ToAtom(ec, Keyword.End), ToAtom(c2, Miberia.Transact.Sql.Ast.Keyword._CATCH));
+            return new TSqlTryCatchStatement(ToAtom(bt, Keyword.Begin), ToAtom(t1, Miberia.Transact.Sql.Ast.Keyword.Try), bstat.ToSeq(), ToAtom(et, Keyword.End_), ToAtom(t2, Miberia.Transact.Sql.Ast.Keyword.Try), ToAtom(bc, Keyword.Begin), ToAtom(c1, Miberia.Transact.Sql.Ast.Keyword.Catch), cstat.ToSeq(), ToAtom(ec, Keyword.End_), ToAtom(c2, Miberia.Transact.Sql.Ast.Keyword.Catch));
         }
 
         protected SqlMergeStatement CreateMergeStatement(
@@ -69,9 +70,9 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlWithMergeHint(
                 ToAtom(wth, Keyword.With),
-                ToAtom(lpar, Punctuator.LeftParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 wmh,
-                ToAtom(rpar, Punctuator.RightParen)
+                ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -93,9 +94,9 @@ namespace Miberia.Transact.Parser
                 ToCommaSeq(mhls, commas),
                 ToAtom(cm, Punctuator.Comma),
                 ToAtom(idx, Keyword.Index),
-                ToAtom(lpar, Punctuator.LeftParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(exprs, commas2),
-                ToAtom(rpar, Punctuator.RightParen)
+                ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -236,7 +237,7 @@ namespace Miberia.Transact.Parser
             {
                 return new TSqlSetIdentityInsertStatement(
                         ToAtom(setToken, Keyword.Set),
-                        ToAtom(value, Sql.Ast.Keyword._IDENTITY_INSERT),
+                        ToAtom(value, Miberia.Transact.Sql.Ast.Keyword.Identity_insert),
                         name,
                         expr
                     );
@@ -268,16 +269,16 @@ namespace Miberia.Transact.Parser
 
         protected TSqlDefaultCache CreateDefaultCache(Token cacheToken)
         {
-            return new TSqlDefaultCache(ToAtom(cacheToken, Keyword.CACHE));
+            return new TSqlDefaultCache(ToAtom(cacheToken, Keyword.Cache));
         }
 
         protected TSqlViewWithClause CreateViewWithClause(Token wt, Token lpar, IList<ITSqlViewAttribute> items, IList<Token> commas, Token rpar)
         {
             return new TSqlViewWithClause(
                 ToAtom(wt, Keyword.With),
-                ToAtom(lpar, Punctuator.LeftParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(rpar, Punctuator.RightParen)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -290,19 +291,19 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlWithPartitionsClause(
                 ToAtom(withToken, Keyword.With),
-                ToAtom(withLpar, Punctuator.LeftParen),
-                ToAtom(partitionsToken, Keyword.PARTITIONS),
-                ToAtom(partitionsLpar, Punctuator.LeftParen),
+                ToAtom(withLpar, Punctuator.Lpar),
+                ToAtom(partitionsToken, Keyword.Partitions),
+                ToAtom(partitionsLpar, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(partitionsRpar, Punctuator.RightParen),
-                ToAtom(withRpar, Punctuator.RightParen)
+                ToAtom(partitionsRpar, Punctuator.Rpar),
+                ToAtom(withRpar, Punctuator.Rpar)
                 );
         }
 
         protected TSqlDbccStatement CreateDbccStatement(Token dbccToken, SqlExprName dbccCommandName, SqlArgumentList dbccCommandArguments, TSqlDbccWithClause dbccWithClause)
         {
             return new TSqlDbccStatement(
-                ToAtom(dbccToken, Sql.Ast.Keyword.DBCC),
+                ToAtom(dbccToken, Miberia.Transact.Sql.Ast.Keyword.Dbcc),
                 dbccCommandName,
                 dbccCommandArguments,
                 dbccWithClause
@@ -334,15 +335,15 @@ namespace Miberia.Transact.Parser
 
             if (it.kind == Tokens._ENCRYPTION)
             {
-                viewAttr = TSqlViewAttributes._ENCRYPTION;
+                viewAttr = TSqlViewAttributes.Encryption;
             }
             else if (it.kind == Tokens._SCHEMABINDING)
             {
-                viewAttr = TSqlViewAttributes._SCHEMABINDING;
+                viewAttr = TSqlViewAttributes.Schemabinding;
             }
             else if (it.kind == Tokens._VIEW_METADATA)
             {
-                viewAttr = TSqlViewAttributes._VIEW_METADATA;
+                viewAttr = TSqlViewAttributes.View_metadata;
             }
             else
             {
@@ -359,7 +360,7 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual Token GetBracketToken(IList<Token> ident)
         {
-            return CommentsFilter.Concat(ident, Tokens._BRACKETEDIDENT);
+            return Zenletia.Common.Tools.Parser.CommentsFilter.Concat(ident, Tokens._BRACKETEDIDENT);
         }
 
         protected override SqlName CreateName(System.Collections.Generic.IList<Token> names, System.Collections.Generic.IList<Token> dots)
@@ -470,24 +471,6 @@ namespace Miberia.Transact.Parser
         #endregion TSql
 
         #region Members
-
-        static TSqlKeywordMapper mapper = new TSqlKeywordMapper();
-        /// <summary>
-        /// This maps token kinds to compound assignment operators. ToCompoundAssignmentOperator
-        /// accepts only the kinds listed here.
-        /// </summary>
-        static Dictionary<int, CompoundAssignmentOperator> compoundAssignOperatorMap
-            = new Dictionary<int, CompoundAssignmentOperator>{
-                { Tokens.OP_ADD_ASSIGN, CompoundAssignmentOperator.PlusEqualsOperation },
-                { Tokens.OP_SUB_ASSIGN, CompoundAssignmentOperator.MinusEqualsOperation },
-                { Tokens.OP_MUL_ASSIGN, CompoundAssignmentOperator.MultiplyEqualsOperation },
-                { Tokens.OP_DIV_ASSIGN, CompoundAssignmentOperator.DivideEqualsOperation },
-                { Tokens.OP_MOD_ASSIGN, CompoundAssignmentOperator.ModuleEqualsOperation },
-
-                { Tokens.OP_BIN_AND_ASSIGN, CompoundAssignmentOperator.BitwiseAndQualsOperation },
-                { Tokens.OP_BIN_EXCLUSIVE_ASSIGN, CompoundAssignmentOperator.BitwiseExclusiveOROperation },
-                { Tokens.OP_BIN_OR_ASSIGN, CompoundAssignmentOperator.BitwiseOROperation }
-        };
 
         #endregion
     }

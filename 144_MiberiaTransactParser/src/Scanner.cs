@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 namespace Miberia.Transact.Parser {
-	public class Scanner : AnsiSql.Parser.Scanner {
+	public partial class Scanner : AnsiSql.Parser.Scanner {
 		/// <summary>
 		/// Each state flag is a separate bit so that ScanState can be tested with '&amp;'.
 		/// </summary>

@@ -7,6 +7,8 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
+using Operator = Miberia.AnsiSql.AST.Operator;
 using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
 using TSqlKeywordKind = Miberia.Transact.Sql.Ast.Keyword;
 
@@ -17,23 +19,23 @@ public partial class TSqlParser : SqlParser
     protected TSqlWaitAtLowPriority CreateWaitAtLowPriority(Token waitAtLowPriority, Token lpar,
         TSqlMaxDurationOption maxDurationOption, Token comma, SqlNameExprValue abortAfterWait, Token rpar)
         => new TSqlWaitAtLowPriority(
-            ToAtom(waitAtLowPriority, TSqlKeywordKind.WAIT_AT_LOW_PRIORITY),
-            ToAtom(lpar, Punctuator.LeftParenthesis), maxDurationOption,
+            ToAtom(waitAtLowPriority, TSqlKeywordKind.Wait_At_Low_Priority),
+            ToAtom(lpar, Punctuator.Lpar), maxDurationOption,
             ToAtom(comma, Punctuator.Comma), abortAfterWait,
-            ToAtom(rpar, Punctuator.RightParenthesis));
+            ToAtom(rpar, Punctuator.Rpar));
 
     protected TSqlPartitionAlterTableClause CreatePartitionAlterTableClause(Token partitionKeyword,
         SqlExpr partitionExpression) => new TSqlPartitionAlterTableClause(
-        ToAtom(partitionKeyword, AnsiKeyword.PARTITION), partitionExpression);
+        ToAtom(partitionKeyword, AnsiKeyword.Partition), partitionExpression);
 
     protected TSqlAbortAlterAction CreateAbortAlterAction(Token abortToken) => new TSqlAbortAlterAction(
-        ToAtom(abortToken, TSqlKeywordKind.ABORT));
+        ToAtom(abortToken, TSqlKeywordKind.Abort));
 
     protected TSqlDisableAlterAction CreateDisableAlterAction(Token disableToken) => new(ToAtom(disableToken,
-        TSqlKeywordKind.DISABLE));
+        TSqlKeywordKind.Disable));
 
     protected TSqlPauseAlterAction CreatePauseAlterAction(Token pauseToken) => new TSqlPauseAlterAction(
-        ToAtom(pauseToken, TSqlKeywordKind.PAUSE));
+        ToAtom(pauseToken, TSqlKeywordKind.Pause));
 
     /// <summary>
     /// The REBUILD part is shared by the index and table alter actions, which both wrap this
@@ -41,7 +43,7 @@ public partial class TSqlParser : SqlParser
     /// </summary>
     protected TSqlRebuildAlterCompound CreateRebuildAlterCompound(Token rebuildToken, TSqlIndexPartition partition,
         TSqlWithIndexOption withIndexOption) => new TSqlRebuildAlterCompound(
-        ToAtom(rebuildToken, TSqlKeywordKind.REBUILD), partition, withIndexOption);
+        ToAtom(rebuildToken, TSqlKeywordKind.Rebuild), partition, withIndexOption);
 
     protected TSqlRebuildAlterIndexAction CreateRebuildAlterIndexAction(TSqlRebuildAlterCompound rebuild)
         => new TSqlRebuildAlterIndexAction(rebuild);
@@ -51,10 +53,10 @@ public partial class TSqlParser : SqlParser
 
     protected TSqlReorganizeAlterAction CreateReorganizeAlterAction(Token reorganizeToken, TSqlIndexPartition partition,
         TSqlWithIndexOption withIndexOption) => new TSqlReorganizeAlterAction(
-        ToAtom(reorganizeToken, TSqlKeywordKind.REORGANIZE), partition, withIndexOption);
+        ToAtom(reorganizeToken, TSqlKeywordKind.Reorganize), partition, withIndexOption);
 
     protected TSqlResumeAlterAction CreateResumeAlterAction(Token resumeToken, TSqlWithIndexOption withIndexOption)
-        => new TSqlResumeAlterAction(ToAtom(resumeToken, TSqlKeywordKind.RESUME),
+        => new TSqlResumeAlterAction(ToAtom(resumeToken, TSqlKeywordKind.Resume),
             withIndexOption);
 
     /// <summary>
@@ -63,9 +65,9 @@ public partial class TSqlParser : SqlParser
     /// </summary>
     protected TSqlSetAlterAction CreateSetAlterAction(Token setToken, Token leftBracketToken,
         IList<TSqlIndexOption> indexOptions, IList<Token> commas, Token rightBracketToken) => new TSqlSetAlterAction(
-        ToAtom(setToken, AnsiKeyword.SET),
-        ToAtom(leftBracketToken, Punctuator.LeftParenthesis), ToCommaSeq(indexOptions, commas),
-        ToAtom(rightBracketToken, Punctuator.RightParenthesis));
+        ToAtom(setToken, AnsiKeyword.Set),
+        ToAtom(leftBracketToken, Punctuator.Lpar), ToCommaSeq(indexOptions, commas),
+        ToAtom(rightBracketToken, Punctuator.Rpar));
 
     /// <summary>
     /// The value is either a partition number literal or ALL, kept as a Choice so the node holds
@@ -73,11 +75,11 @@ public partial class TSqlParser : SqlParser
     /// </summary>
     protected TSqlIndexPartition CreatePartitionNumber(Token partitionToken, Token equalToken,
         Choice<SqlLiteralExpr, TSqlPartitionAll> value) => new TSqlIndexPartition(
-        ToAtom(partitionToken, AnsiKeyword.PARTITION),
+        ToAtom(partitionToken, AnsiKeyword.Partition),
         ToAtom(equalToken, Operator.Equal), value);
 
     protected TSqlPartitionAll CreatePartitionAll(Token allToken) => new TSqlPartitionAll(
-        ToAtom(allToken, AnsiKeyword.ALL));
+        ToAtom(allToken, AnsiKeyword.All));
 
     /// <summary>
     /// The trailing unit token is mapped to the MINUTE keyword. The duration literal is kept as
@@ -85,26 +87,26 @@ public partial class TSqlParser : SqlParser
     /// </summary>
     protected TSqlMaxDurationOption CreateMaxDuration(Token maxDurationToken, Token equalToken, SqlLiteralExpr time,
         Token minutes) => new TSqlMaxDurationOption(
-        ToAtom(maxDurationToken, TSqlKeywordKind.MAX_DURATION),
+        ToAtom(maxDurationToken, TSqlKeywordKind.Max_Duration),
         ToAtom(equalToken, Operator.Equal), time, ToAtom(minutes,
-            TSqlKeywordKind.MINUTE));
+            TSqlKeywordKind.Minutes));
 
     protected virtual TSqlColumnJsonPathHint CreateWithElementColumnJsonPath(SqlExpr columnName, SqlDataType columnType,
         SqlExpr jsonPath, Token aas, Token json) => new TSqlColumnJsonPathHint(columnName, columnType, jsonPath,
-        ToAtom(aas, AnsiKeyword.AS), ToAtom(json,
-            AnsiKeyword.JSON));
+        ToAtom(aas, AnsiKeyword.Aas), ToAtom(json,
+            AnsiKeyword.Json));
 
     protected TSqlDropAssembly CreateDropAssembly(Token drop, Token assemblyToken, SqlIfNotExists ifExists,
         IList<SqlName> assemblyNames, IList<Token> commas, TSqlWithNoDependents withNoDependents)
-        => new TSqlDropAssembly(ToAtom(drop, AnsiKeyword.DROP),
-            ToAtom(assemblyToken, TSqlKeywordKind.ASSEMBLY), ifExists,
+        => new TSqlDropAssembly(ToAtom(drop, AnsiKeyword.Drop),
+            ToAtom(assemblyToken, TSqlKeywordKind.Assembly), ifExists,
             ToCommaSeq(assemblyNames, commas), withNoDependents);
 
     protected TSqlWithNoDependents CreateWithNoDependents(Token withToken, Token noToken, Token dependentsToken)
         => new TSqlWithNoDependents(
-            ToAtom(withToken, AnsiKeyword.WITH),
-            ToAtom(noToken, AnsiKeyword.NO),
-            ToAtom(dependentsToken, TSqlKeywordKind.DEPENDENTS));
+            ToAtom(withToken, AnsiKeyword.With),
+            ToAtom(noToken, AnsiKeyword.No),
+            ToAtom(dependentsToken, TSqlKeywordKind.Dependents));
 
     protected TSqlLabeledMultiStat CreateLabeledMultiStat(SqlLabelNameColon label,
         IList<ISqlStatement> statements)
@@ -121,7 +123,7 @@ public partial class TSqlParser : SqlParser
         {
             // NameFormat.Normal is used so the text is compared the same way whatever quoting was
             // written.
-            var nameText = name.GetName(NameFormat.Normal);
+            var nameText = name.GetName(NameFormat.Simple);
             if (ReservedFunctionNamesValues.Contains(nameText, StringComparer.OrdinalIgnoreCase))
             {
                 return null;
@@ -132,7 +134,7 @@ public partial class TSqlParser : SqlParser
     }
 
     protected TSqlAsDataTypePostArgument CreateAsDataTypePostArgument(Token aas, SqlDataType type)
-        => new TSqlAsDataTypePostArgument(ToAtom(aas, AnsiKeyword.AS), type);
+        => new TSqlAsDataTypePostArgument(ToAtom(aas, AnsiKeyword.Aas), type);
 
     /// <summary>
     /// The WAITFOR kind is derived from the token text by TSqlToTimeOrDelay and is not fixed to one
@@ -144,25 +146,25 @@ public partial class TSqlParser : SqlParser
     
     protected TSqlWaitFor CreateWaitFor(Token waitFor, TSqlWaitForItem item, Token comma, Token timeout,
         SqlExpr expr)
-        => new TSqlWaitFor(ToAtom(waitFor, TSqlKeywordKind.WAITFOR),
+        => new TSqlWaitFor(ToAtom(waitFor, TSqlKeywordKind.Waitfor),
             item, ToAtom(comma, Punctuator.Comma),
-            ToAtom(timeout, TSqlKeywordKind.TIMEOUT), expr);
+            ToAtom(timeout, TSqlKeywordKind.Timeout), expr);
 
     protected TSqlWaitForStatementReceive CreateWaitForStatementReceive(Token lp, Token rec,
         TSqlTopClause top, IList<SqlExpr> col, IList<Token> commas,
         SqlFromClause from, SqlInto into, SqlWhereClause wher, Token rp)
-        => new TSqlWaitForStatementReceive(ToAtom(lp, Punctuator.LeftParenthesis),
-            ToAtom(rec, TSqlKeywordKind.RECEIVE), top, ToCommaSeq(col, commas), from,
-            into, wher, ToAtom(rp, Punctuator.RightParenthesis));
+        => new TSqlWaitForStatementReceive(ToAtom(lp, Punctuator.Lpar),
+            ToAtom(rec, TSqlKeywordKind.Receive), top, ToCommaSeq(col, commas), from,
+            into, wher, ToAtom(rp, Punctuator.Rpar));
 
     protected TSqlWaitForStatementGetConversationGroup CreateWaitForStatementGetConversationGroup(Token lp, Token gt,
         Token conv, Token grp, SqlName name, SqlFromClause from, Token rp)
         => new TSqlWaitForStatementGetConversationGroup(
-            ToAtom(lp, Punctuator.LeftParenthesis),
-            ToAtom(gt, AnsiKeyword.GET),
-            ToAtom(conv, TSqlKeywordKind.CONVERSATION),
-            ToAtom(grp, AnsiKeyword.GROUP), name, from,
-            ToAtom(rp, Punctuator.RightParenthesis));
+            ToAtom(lp, Punctuator.Lpar),
+            ToAtom(gt, AnsiKeyword.Get),
+            ToAtom(conv, TSqlKeywordKind.Conversation),
+            ToAtom(grp, AnsiKeyword.Group), name, from,
+            ToAtom(rp, Punctuator.Rpar));
 
     /// <summary>
     /// Without IF EXISTS, the base ANSI node is built, so plain DROP SYNONYM keeps the shared node
@@ -176,14 +178,14 @@ public partial class TSqlParser : SqlParser
         return base.CreateDropSynonym(drop, synonymToken, synonymName);
       }
 
-      return new TSqlDropSynonym(ToAtom(drop, AnsiKeyword.DROP),
-          ToAtom(synonymToken, AnsiKeyword.SYNONYM), ifExists,
+      return new TSqlDropSynonym(ToAtom(drop, AnsiKeyword.Drop),
+          ToAtom(synonymToken, AnsiKeyword.Synonym), ifExists,
           ToReferencedName(synonymName));
     }
     protected virtual TSqlParenthesizedSelect CreateParenthesizedSelect(Token lpar, ISqlSetQuery setQuery, Token rpar,
         SqlOrderBy groupBy = null, SqlResultOffsetClause resultSet = null, SqlFetchFirstClause fetchFirst = null)
-        => new TSqlParenthesizedSelect(ToAtom(lpar, Punctuator.LeftParenthesis), setQuery,
-            ToAtom(rpar, Punctuator.RightParenthesis), groupBy, resultSet, fetchFirst);
+        => new TSqlParenthesizedSelect(ToAtom(lpar, Punctuator.Lpar), setQuery,
+            ToAtom(rpar, Punctuator.Rpar), groupBy, resultSet, fetchFirst);
 
     /// <summary>
     /// Lets a trailing FOR clause follow a parenthesized select by unwrapping it. The ORDER BY that
@@ -251,8 +253,8 @@ public partial class TSqlParser : SqlParser
     protected TSqlTableElementList CreateTSqlTableElementList(Token lp,
         IList<ISqlTableElement> columnDefinitions, IList<Token> commas, IList<ISqlTableElement> tableConstraints,
         IList<Token> commas2, Token rp) => new TSqlTableElementList(ToAtom(lp,
-        Punctuator.LeftParenthesis), ToCommaSeq(columnDefinitions, commas),
-        ToCommaSeq(tableConstraints, commas2), ToAtom(rp, Punctuator.RightParenthesis));
+        Punctuator.Lpar), ToCommaSeq(columnDefinitions, commas),
+        ToCommaSeq(tableConstraints, commas2), ToAtom(rp, Punctuator.Rpar));
     
     protected TSqlColumnDefinitionTableHint CreateColumnDefinitionTableHint(SqlName name, SqlDataType type, IList<ISqlColumnDefinitionOption> options)
         => new TSqlColumnDefinitionTableHint(name, type, options.ToSeq());
@@ -260,9 +262,9 @@ public partial class TSqlParser : SqlParser
     protected TSqlCreateStatisticsStatement CreateCreateStatisticsStatement(Token create,
         Token statistics, SqlName statisticsName, Token on, SqlName tableName, SqlColumnNameList columnNameList,
         SqlWhereClause whereFilterPredicate, TSqlUpdateStatisticsWith updateStatisticsWith)
-        => new TSqlCreateStatisticsStatement(ToAtom(create, AnsiKeyword.CREATE),
-            ToAtom(statistics, AnsiKeyword.STATISTICS), statisticsName,
-            ToAtom(on, AnsiKeyword.ON), tableName, columnNameList, whereFilterPredicate,
+        => new TSqlCreateStatisticsStatement(ToAtom(create, AnsiKeyword.Create),
+            ToAtom(statistics, AnsiKeyword.Statistics), statisticsName,
+            ToAtom(on, AnsiKeyword.On), tableName, columnNameList, whereFilterPredicate,
             updateStatisticsWith);
 
     /// <summary>
@@ -272,18 +274,18 @@ public partial class TSqlParser : SqlParser
     protected TSqlAddTableElement CreateAddTableElementDefinition(TSqlWithCheckNoCheck withCheckNoCheck,
         Token addToken, Token columnToken, IList<SqlAddColumnElement> tableElements, IList<Token> commas)
         => new TSqlAddTableElement(withCheckNoCheck,
-            ToAtom(addToken, AnsiKeyword.ADD),
-            ToAtom(columnToken, AnsiKeyword.COLUMN), Option.Empty, ToCommaSeq(tableElements, commas),
+            ToAtom(addToken, AnsiKeyword.Add),
+            ToAtom(columnToken, AnsiKeyword.Column), Option.Empty, ToCommaSeq(tableElements, commas),
             Option.Empty);
     
     protected TSqlAlterColumnDefinition CreateAlterColumnDefinition(Token alterModify,
         Token column, SqlName columnName, SqlAlterColumnAction action, TSqlWithOnlineClause onlineClause)
         => new TSqlAlterColumnDefinition(ToAlterModifyKeyword(alterModify),
-            ToAtom(column, AnsiKeyword.COLUMN), columnName, action, onlineClause);
+            ToAtom(column, AnsiKeyword.Column), columnName, action, onlineClause);
     
     protected TSqlWithOnlineClause CreateWithOnlineClause(Token with, Token lpar, TSqlOnlineIndexOption online,
         Token rpar)
         => new TSqlWithOnlineClause(
-            ToAtom(with, AnsiKeyword.WITH), ToAtom(lpar, Punctuator.LeftParenthesis), online,
-            ToAtom(rpar, Punctuator.RightParenthesis));
+            ToAtom(with, AnsiKeyword.With), ToAtom(lpar, Punctuator.Lpar), online,
+            ToAtom(rpar, Punctuator.Rpar));
 }

@@ -2,7 +2,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using System;
 

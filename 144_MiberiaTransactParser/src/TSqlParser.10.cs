@@ -171,7 +171,7 @@ public partial class TSqlParser : SqlParser
         Zenletia.Parsers.Coco.Token scopeQualifier,
         SqlName securable)
     {
-        return new TSqlRevokeClassType(ToRevokeClassTypeKeyword(tkclass), ToAtom(scopeQualifier, Sql.Ast.Operator.DoubleColon), ToReferencedName(securable));
+        return new TSqlRevokeClassType(ToRevokeClassTypeKeyword(tkclass), ToAtom(scopeQualifier, Miberia.Transact.Sql.Ast.Operator.ScopeResolution), ToReferencedName(securable));
     }
 
     protected virtual TSqlSecurableClassKeyword ToRevokeClassTypeKeyword(Zenletia.Parsers.Coco.Token alias)
@@ -261,7 +261,7 @@ public partial class TSqlParser : SqlParser
             throw new InvalidOperationException($"Unknown Generated Always Kind: {generatedAlwaysKindKeyword.val}");
         }
         return new TSqlGeneratedAlwaysColumnData(
-            columnName, dataType, ToAtom(generatedKeyword, AnsiSql.AST.Keyword.Generated), ToAtom(alwaysKeyword, AnsiSql.AST.Keyword.Always), ToAtom(aasKeyword, AnsiSql.AST.Keyword.As),
+            columnName, dataType, ToAtom(generatedKeyword, AnsiSql.AST.Keyword.Generated), ToAtom(alwaysKeyword, AnsiSql.AST.Keyword.Always), ToAtom(aasKeyword, Miberia.AnsiSql.AST.Keyword.Aas),
             new TSqlGeneratedAlwaysKindKeyword(generatedAlwaysKindKeyword.val, atom, ref CreateAtomMetadata(generatedAlwaysKindKeyword)), ToStartEndKeyword(startEndKeyword)
         );
     }
@@ -308,11 +308,11 @@ public partial class TSqlParser : SqlParser
     {
         return new TSqlWithTrackColumnsClause(
             ToAtom(with, AnsiSql.AST.Keyword.With),
-            ToAtom(lpar, AnsiSql.AST.Punctuator.LParen),
+            ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
             ToAtom(trackColumnsUpdated, Sql.Ast.Keyword.Track_Columns_Updated),
             ToAtom(equal, AnsiSql.AST.Operator.Equal),
             onOff,
-            ToAtom(rpar, AnsiSql.AST.Punctuator.RParen)
+            ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
             );
     }
     protected virtual TSqlEnableDisableTrigger CreateEnableDisableTrigger(
@@ -336,17 +336,17 @@ public partial class TSqlParser : SqlParser
     protected virtual TSqlAddIndexClause CreateAddIndex(Zenletia.Parsers.Coco.Token addTk,
         Zenletia.Parsers.Coco.Token indexTk, SqlName name, TSqlAddIndexBody body)
     {
-        return new TSqlAddIndexClause(ToAtom(addTk, AnsiSql.AST.Keyword.ADD), ToAtom(indexTk, AnsiSql.AST.Keyword.INDEX), name, body);
+        return new TSqlAddIndexClause(ToAtom(addTk, Miberia.AnsiSql.AST.Keyword.Add), ToAtom(indexTk, Miberia.AnsiSql.AST.Keyword.Index), name, body);
     }
     protected virtual TSqlAddIndexClause CreateAddIndexClause(Zenletia.Parsers.Coco.Token addTk,
         Zenletia.Parsers.Coco.Token indexTk, SqlName name, TSqlAddIndexBody body)
     {
-        return new TSqlAddIndexClause(ToAtom(addTk, AnsiSql.AST.Keyword.ADD), ToAtom(indexTk, AnsiSql.AST.Keyword.INDEX), name, body);
+        return new TSqlAddIndexClause(ToAtom(addTk, Miberia.AnsiSql.AST.Keyword.Add), ToAtom(indexTk, Miberia.AnsiSql.AST.Keyword.Index), name, body);
     }
     protected virtual TSqlAddClusteredBody CreateAddClusteredBody(Zenletia.Parsers.Coco.Token clusTk,
         Zenletia.Parsers.Coco.Token colTk, TSqlWithIndexOption comDelay, TSqlOnFileGroupDefault filegroup)
     {
-        return new TSqlAddClusteredBody(ToAtom(clusTk, Sql.Ast.Keyword.CLUSTERED), ToAtom(colTk, Sql.Ast.Keyword.COLUMNSTORE), comDelay, filegroup);
+        return new TSqlAddClusteredBody(ToAtom(clusTk, Miberia.Transact.Sql.Ast.Keyword.Clustered), ToAtom(colTk, Miberia.Transact.Sql.Ast.Keyword.Columnstore), comDelay, filegroup);
     }
     protected virtual TSqlAddFileGroupBody CreateAddFileGroupBody(Zenletia.Parsers.Coco.Token nonTk,
         Zenletia.Parsers.Coco.Token lpar, IList<SqlColumnNameElement> ci, IList<Zenletia.Parsers.Coco.Token> commas,
@@ -354,8 +354,8 @@ public partial class TSqlParser : SqlParser
     {
         // The included column names and their separating commas are zipped together, so the
         // parenthesised list is reproduced with its original punctuation.
-        return new TSqlAddFileGroupBody(ToAtom(nonTk, Sql.Ast.Keyword.NON_UNIQUE), ToAtom(lpar, AnsiSql.AST.Punctuator.LParen), ToCommaSeq<SqlColumnNameElement>(ci, commas),
-            ToAtom(rpar, AnsiSql.AST.Punctuator.RParen), filegroup);
+        return new TSqlAddFileGroupBody(ToAtom(nonTk, Miberia.Transact.Sql.Ast.Keyword.Nonclustered), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq<SqlColumnNameElement>(ci, commas),
+            ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), filegroup);
     }
     protected virtual TSqlAddNonClusteredBody CreateAddNonClusteredBody(TSqlNonClusteredClause nonClause)
     {
@@ -365,11 +365,11 @@ public partial class TSqlParser : SqlParser
     {
         // The token is mapped as NON_UNIQUE whatever its spelling, so the node's keyword value
         // does not distinguish the word that was written.
-        return new TSqlNonClusteredClause(ToAtom(nonTk, Sql.Ast.Keyword.NON_UNIQUE));
+        return new TSqlNonClusteredClause(ToAtom(nonTk, Miberia.Transact.Sql.Ast.Keyword.Nonclustered));
     }
     protected virtual TSqlNonClusteredHashBucketClause CreateNonClusteredHashBucketClause(
         Zenletia.Parsers.Coco.Token nonTk, TSqlHashBucketClause hashBucket) {
-        return new TSqlNonClusteredHashBucketClause(ToAtom(nonTk, Sql.Ast.Keyword.NON_UNIQUE), hashBucket);
+        return new TSqlNonClusteredHashBucketClause(ToAtom(nonTk, Miberia.Transact.Sql.Ast.Keyword.Nonclustered), hashBucket);
     }
     protected virtual TSqlHashBucketClause CreateHashBucketClause(Zenletia.Parsers.Coco.Token hashTk,
         SqlColumnNameList columnList, Zenletia.Parsers.Coco.Token withTk, TSqlBucketClause bucketexpr)

@@ -27,18 +27,10 @@ namespace Miberia.Transact.Parser
     using System.Collections.Generic;
     using System.Collections.Immutable;
     using Zenletia.Common.Tools.Parser;
-    using Zenletia.Common.Util;
     using Miberia.Transact.Sql.Ast;
-    using Miberia.Transact.Sql.Errors;
-    using Miberia.Transact.Sql.Interfaces;
-    using Miberia.Transact.Tools.Parser.KeywordMapping;
-    using Miberia.AnsiSql.Ast;
-    using AstError = Miberia.AnsiSql.Ast.SqlParserError;
     using Array = System.Array;
 
-    using AstStr = Miberia.AnsiSql.Ast.SqlValueString;
-    using Artinsoft.Matchine.Runtime;
-    using System.Runtime.CompilerServices;
+    using Zenletia.Matchine.Runtime;
 
     #endregion
 
@@ -75,27 +67,27 @@ mapper = TSqlKeywordMapper.Instance;
 // Each map below turns a keyword token into the matching syntax-tree enum value. A collection
 // initializer calls Add, so a repeated key throws while the type is being set up. The whole parser
 // type then fails to load with a TypeInitializationException, so keep keys unique within each map.
-forOptionModeMap = new System.Collections.Generic.Dictionary<int, TSqlForOptionsModes>(){{ Tokens._AUTO, TSqlForOptionsModes.AUTO }, { Tokens._BINARY, TSqlForOptionsModes.BINARY }, { Tokens._RAW, TSqlForOptionsModes.RAW }, { Tokens._ROOT, TSqlForOptionsModes.ROOT }, { Tokens._EXPLICIT, TSqlForOptionsModes.EXPLICIT }, { Tokens._PATH, TSqlForOptionsModes.PATH }, { Tokens._TYPE, TSqlForOptionsModes.TYPE }, { Tokens._XMLSCHEMA, TSqlForOptionsModes.XMLSCHEMA }, { Tokens._ELEMENTS, TSqlForOptionsModes.ELEMENTS }};
+forOptionModeMap = new System.Collections.Generic.Dictionary<int, TSqlForOptionsModes>(){{ Tokens._AUTO, TSqlForOptionsModes.Auto }, { Tokens._BINARY, TSqlForOptionsModes.Binary }, { Tokens._RAW, TSqlForOptionsModes.Raw }, { Tokens._ROOT, TSqlForOptionsModes.Root }, { Tokens._EXPLICIT, TSqlForOptionsModes.Explicit }, { Tokens._PATH, TSqlForOptionsModes.Path }, { Tokens._TYPE, TSqlForOptionsModes.Type }, { Tokens._XMLSCHEMA, TSqlForOptionsModes.Xmlschema }, { Tokens._ELEMENTS, TSqlForOptionsModes.Elements }};
 // LOOP, HASH and MERGE are also keys in ConcatLoopMergeHashMap. The same token gives a different
 // value depending on which map a rule looks it up in.
-hintMap = new System.Collections.Generic.Dictionary<int, TSqlQueryHintOptions>(){{ Tokens._HASH, TSqlQueryHintOptions.HASH }, { Tokens._EXTERNALPUSHDOWN, TSqlQueryHintOptions.EXTERNALPUSHDOWN }, { Tokens._JOIN, TSqlQueryHintOptions.JOIN }, { Tokens._LOOP, TSqlQueryHintOptions.LOOP }, { Tokens._DISABLE, TSqlQueryHintOptions.DISABLE }, { Tokens._ORDER, TSqlQueryHintOptions.ORDER }, { Tokens._MERGE, TSqlQueryHintOptions.MERGE }, { Tokens._FORCE, TSqlQueryHintOptions.FORCE }};
+hintMap = new System.Collections.Generic.Dictionary<int, TSqlQueryHintOptions>(){{ Tokens._HASH, TSqlQueryHintOptions.Hash }, { Tokens._EXTERNALPUSHDOWN, TSqlQueryHintOptions.Externalpushdown }, { Tokens._JOIN, TSqlQueryHintOptions.Join }, { Tokens._LOOP, TSqlQueryHintOptions.Loop }, { Tokens._DISABLE, TSqlQueryHintOptions.Disable }, { Tokens._ORDER, TSqlQueryHintOptions.Order }, { Tokens._MERGE, TSqlQueryHintOptions.Merge }, { Tokens._FORCE, TSqlQueryHintOptions.Force }};
 // XML, ROWVERSION, HIERARCHYID and SQL_VARIANT also appear in DataTypes and idents. A token needs
 // an entry here to get a TSqlOtherDataType value, whatever those sets hold.
-otherDataTypeMap = new System.Collections.Generic.Dictionary<int, TSqlOtherDataType>(){{ Tokens._SQL_VARIANT, TSqlOtherDataType.SQL_VARIANT }, { Tokens._HIERARCHYID, TSqlOtherDataType.HIERARCHYID }, { Tokens._ROWVERSION, TSqlOtherDataType.ROWVERSION }, { Tokens._XML, TSqlOtherDataType.XML }, { Tokens._TABLE, TSqlOtherDataType.TABLE }};
-datTimeMap = new System.Collections.Generic.Dictionary<int, TSqlDateTime>(){{ Tokens._DATETIME, TSqlDateTime.DATETIME }, { Tokens._DATE, TSqlDateTime.DATE }, { Tokens._DATETIME2, TSqlDateTime.DATETIME2 }, { Tokens._DATETIMEOFFSET, TSqlDateTime.DATETIMEOFFSET }, { Tokens._SMALLDATETIME, TSqlDateTime.SMALLDATETIME }, { Tokens._TIME, TSqlDateTime.TIME }};
+otherDataTypeMap = new System.Collections.Generic.Dictionary<int, TSqlOtherDataType>(){{ Tokens._SQL_VARIANT, TSqlOtherDataType.Sql_variant }, { Tokens._HIERARCHYID, TSqlOtherDataType.Hierarchyid }, { Tokens._ROWVERSION, TSqlOtherDataType.Rowversion }, { Tokens._XML, TSqlOtherDataType.Xml }, { Tokens._TABLE, TSqlOtherDataType.Table }};
+datTimeMap = new System.Collections.Generic.Dictionary<int, TSqlDateTime>(){{ Tokens._DATETIME, TSqlDateTime.Datetime }, { Tokens._DATE, TSqlDateTime.Date }, { Tokens._DATETIME2, TSqlDateTime.Datetime2 }, { Tokens._DATETIMEOFFSET, TSqlDateTime.Datetimeoffset }, { Tokens._SMALLDATETIME, TSqlDateTime.Smalldatetime }, { Tokens._TIME, TSqlDateTime.Time }};
 // ROW is also a key in generatedAlwaysKindMap, and NONE, PAGE and ROW are in idents, so these
 // words can still be read as names outside this option.
-dataCompressionMap = new System.Collections.Generic.Dictionary<int, TSqlDataCompress>(){{ Tokens._COLUMNSTORE, TSqlDataCompress.COLUMNSTORE }, { Tokens._COLUMNSTORE_ARCHIVE, TSqlDataCompress.COLUMNSTORE_ARCHIVE }, { Tokens._NONE, TSqlDataCompress.NONE }, { Tokens._PAGE, TSqlDataCompress.PAGE }, { Tokens._ROW, TSqlDataCompress.ROW }};
-dayWeekMonthYearMap = new System.Collections.Generic.Dictionary<int, TSqlDayWeekMonthYear>(){{ Tokens._DAY, TSqlDayWeekMonthYear.DAY }, { Tokens._DAYS, TSqlDayWeekMonthYear.DAYS }, { Tokens._WEEK, TSqlDayWeekMonthYear.WEEK }, { Tokens._WEEKS, TSqlDayWeekMonthYear.WEEKS }, { Tokens._MONTH, TSqlDayWeekMonthYear.MONTH }, { Tokens._MONTHS, TSqlDayWeekMonthYear.MONTHS }, { Tokens._YEAR, TSqlDayWeekMonthYear.YEAR }, { Tokens._YEARS, TSqlDayWeekMonthYear.YEARS }};
+dataCompressionMap = new System.Collections.Generic.Dictionary<int, TSqlDataCompress>(){{ Tokens._COLUMNSTORE, TSqlDataCompress.Columnstore }, { Tokens._COLUMNSTORE_ARCHIVE, TSqlDataCompress.Columnstore_Archive }, { Tokens._NONE, TSqlDataCompress.None }, { Tokens._PAGE, TSqlDataCompress.Page }, { Tokens._ROW, TSqlDataCompress.Row }};
+dayWeekMonthYearMap = new System.Collections.Generic.Dictionary<int, TSqlDayWeekMonthYear>(){{ Tokens._DAY, TSqlDayWeekMonthYear.Day }, { Tokens._DAYS, TSqlDayWeekMonthYear.Days }, { Tokens._WEEK, TSqlDayWeekMonthYear.Week }, { Tokens._WEEKS, TSqlDayWeekMonthYear.Weeks }, { Tokens._MONTH, TSqlDayWeekMonthYear.Month }, { Tokens._MONTHS, TSqlDayWeekMonthYear.Months }, { Tokens._YEAR, TSqlDayWeekMonthYear.Year }, { Tokens._YEARS, TSqlDayWeekMonthYear.Years }};
 // EQ is mapped with the compound operators, so a plain "=" gets a CompoundAssignmentOperator value
 // as well.
-compoundAssignOperatorMap = new System.Collections.Generic.Dictionary<int, CompoundAssignmentOperator>(){{ Tokens._ADDASSGN, CompoundAssignmentOperator.ADDASSGN }, { Tokens._EQ, CompoundAssignmentOperator.EQ }, { Tokens._BITWISEANDASSGN, CompoundAssignmentOperator.BITWISEANDASSGN }, { Tokens._BITWISEEXCLUSIVEORASSGN, CompoundAssignmentOperator.BITWISEEXCLUSIVEORASSGN }, { Tokens._BITWISEORASSGN, CompoundAssignmentOperator.BITWISEORASSGN }, { Tokens._DIVIDEASSGN, CompoundAssignmentOperator.DIVIDEASSGN }, { Tokens._MODULUSASSGN, CompoundAssignmentOperator.MODULUSASSGN }, { Tokens._MULTIPLYASSGN, CompoundAssignmentOperator.MULTIPLYASSGN }, { Tokens._SUBTRACTASSGN, CompoundAssignmentOperator.SUBTRACTASSGN }};
-ConcatLoopMergeHashMap = new System.Collections.Generic.Dictionary<int, TSqlConcatLoopHashMergeRemote>(){{ Tokens._LOOP, TSqlConcatLoopHashMergeRemote.LOOP }, { Tokens._CONCAT, TSqlConcatLoopHashMergeRemote.CONCAT }, { Tokens._HASH, TSqlConcatLoopHashMergeRemote.HASH }, { Tokens._MERGE, TSqlConcatLoopHashMergeRemote.MERGE }, { Tokens._REMOTE, TSqlConcatLoopHashMergeRemote.REMOTE }};
+compoundAssignOperatorMap = new System.Collections.Generic.Dictionary<int, CompoundAssignmentOperator>(){{ Tokens._ADDASSGN, CompoundAssignmentOperator.AddAssignment }, { Tokens._EQ, CompoundAssignmentOperator.Assignment }, { Tokens._BITWISEANDASSGN, CompoundAssignmentOperator.BitwiseAndAssignment }, { Tokens._BITWISEEXCLUSIVEORASSGN, CompoundAssignmentOperator.BitwiseExclusiveOrAssignment }, { Tokens._BITWISEORASSGN, CompoundAssignmentOperator.BitwiseOrAssignment }, { Tokens._DIVIDEASSGN, CompoundAssignmentOperator.DivideAssignment }, { Tokens._MODULUSASSGN, CompoundAssignmentOperator.ModulusAssignment }, { Tokens._MULTIPLYASSGN, CompoundAssignmentOperator.MultiplyAssignment }, { Tokens._SUBTRACTASSGN, CompoundAssignmentOperator.SubtractAssignment }};
+ConcatLoopMergeHashMap = new System.Collections.Generic.Dictionary<int, TSqlConcatLoopHashMergeRemote>(){{ Tokens._LOOP, TSqlConcatLoopHashMergeRemote.Loop }, { Tokens._CONCAT, TSqlConcatLoopHashMergeRemote.Concat }, { Tokens._HASH, TSqlConcatLoopHashMergeRemote.Hash }, { Tokens._MERGE, TSqlConcatLoopHashMergeRemote.Merge }, { Tokens._REMOTE, TSqlConcatLoopHashMergeRemote.Remote }};
 // Any restore option keyword that has no entry here cannot be turned into a
 // TSqlRestoreDatabaseOption through this map.
-restoreDatabaseOptionMap = new System.Collections.Generic.Dictionary<int, TSqlRestoreDatabaseOption>(){{ Tokens._CHECKSUM, TSqlRestoreDatabaseOption.CHECKSUM }, { Tokens._COMPRESSION, TSqlRestoreDatabaseOption.COMPRESSION }, { Tokens._CONTINUE_AFTER_ERROR, TSqlRestoreDatabaseOption.CONTINUE_AFTER_ERROR }, { Tokens._COPY_ONLY, TSqlRestoreDatabaseOption.COPY_ONLY }, { Tokens._CREDENTIAL, TSqlRestoreDatabaseOption.CREDENTIAL }, { Tokens._ENCRYPTION, TSqlRestoreDatabaseOption.ENCRYPTION }, { Tokens._FILE_SNAPSHOT, TSqlRestoreDatabaseOption.FILE_SNAPSHOT }, { Tokens._FORMAT, TSqlRestoreDatabaseOption.FORMAT }, { Tokens._INIT, TSqlRestoreDatabaseOption.INIT }, { Tokens._KEEP_CDC, TSqlRestoreDatabaseOption.KEEP_CDC }, { Tokens._KEEP_REPLICATION, TSqlRestoreDatabaseOption.KEEP_REPLICATION }, { Tokens._NOFORMAT, TSqlRestoreDatabaseOption.NOFORMAT }, { Tokens._NOINIT, TSqlRestoreDatabaseOption.NOINIT }, { Tokens._NORECOVERY, TSqlRestoreDatabaseOption.NORECOVERY }, { Tokens._NOREWIND, TSqlRestoreDatabaseOption.NOREWIND }, { Tokens._NOSKIP, TSqlRestoreDatabaseOption.NOSKIP }, { Tokens._NOUNLOAD, TSqlRestoreDatabaseOption.NOUNLOAD }, { Tokens._NO_CHECKSUM, TSqlRestoreDatabaseOption.NO_CHECKSUM }, { Tokens._NO_COMPRESSION, TSqlRestoreDatabaseOption.NO_COMPRESSION }, { Tokens._NO_LOG, TSqlRestoreDatabaseOption.NO_LOG }, { Tokens._NO_TRUNCATE, TSqlRestoreDatabaseOption.NO_TRUNCATE }, { Tokens._READ_WRITE_FILEGROUPS, TSqlRestoreDatabaseOption.READ_WRITE_FILEGROUPS }, { Tokens._REPLACE, TSqlRestoreDatabaseOption.REPLACE }, { Tokens._RESTART, TSqlRestoreDatabaseOption.RESTART }, { Tokens._RESTRICTED_USER, TSqlRestoreDatabaseOption.RESTRICTED_USER }, { Tokens._REWIND, TSqlRestoreDatabaseOption.REWIND }, { Tokens._SKIP, TSqlRestoreDatabaseOption.SKIP }, { Tokens._STATS, TSqlRestoreDatabaseOption.STATS }, { Tokens._STOP_ON_ERROR, TSqlRestoreDatabaseOption.STOP_ON_ERROR }, { Tokens._TRUNCATE_ONLY, TSqlRestoreDatabaseOption.TRUNCATE_ONLY }, { Tokens._UNLOAD, TSqlRestoreDatabaseOption.UNLOAD }, { Tokens._LOADHISTORY, TSqlRestoreDatabaseOption.LOADHISTORY }};
-securableClassMap = new System.Collections.Generic.Dictionary<int, TSqlSecurableClass>(){{ Tokens._LOGIN, TSqlSecurableClass.LOGIN }, { Tokens._SCHEMA, TSqlSecurableClass.SCHEMA }, { Tokens._DATABASE, TSqlSecurableClass.DATABASE }, { Tokens._OBJECT, TSqlSecurableClass.OBJECT }, { Tokens._ROLE, TSqlSecurableClass.ROLE }, { Tokens._USER, TSqlSecurableClass.USER }};
-generatedAlwaysKindMap = new System.Collections.Generic.Dictionary<int, TSqlGeneratedAlwaysKindEnum>(){{ Tokens._ROW, TSqlGeneratedAlwaysKindEnum.ROW }, { Tokens._TRANSACTION_ID, TSqlGeneratedAlwaysKindEnum.TRANSACTION_ID }, { Tokens._SEQUENCE_NUMBER, TSqlGeneratedAlwaysKindEnum.SEQUENCE_NUMBER }};
+restoreDatabaseOptionMap = new System.Collections.Generic.Dictionary<int, TSqlRestoreDatabaseOption>(){{ Tokens._CHECKSUM, TSqlRestoreDatabaseOption.Checksum }, { Tokens._COMPRESSION, TSqlRestoreDatabaseOption.Compression }, { Tokens._CONTINUE_AFTER_ERROR, TSqlRestoreDatabaseOption.Continue_after_error }, { Tokens._COPY_ONLY, TSqlRestoreDatabaseOption.Copy_only }, { Tokens._CREDENTIAL, TSqlRestoreDatabaseOption.Credential }, { Tokens._ENCRYPTION, TSqlRestoreDatabaseOption.Encryption }, { Tokens._FILE_SNAPSHOT, TSqlRestoreDatabaseOption.File_snapshot }, { Tokens._FORMAT, TSqlRestoreDatabaseOption.Format }, { Tokens._INIT, TSqlRestoreDatabaseOption.Init }, { Tokens._KEEP_CDC, TSqlRestoreDatabaseOption.Keep_cdc }, { Tokens._KEEP_REPLICATION, TSqlRestoreDatabaseOption.Keep_replication }, { Tokens._NOFORMAT, TSqlRestoreDatabaseOption.Noformat }, { Tokens._NOINIT, TSqlRestoreDatabaseOption.Noinit }, { Tokens._NORECOVERY, TSqlRestoreDatabaseOption.Norecovery }, { Tokens._NOREWIND, TSqlRestoreDatabaseOption.Norewind }, { Tokens._NOSKIP, TSqlRestoreDatabaseOption.Noskip }, { Tokens._NOUNLOAD, TSqlRestoreDatabaseOption.Nounload }, { Tokens._NO_CHECKSUM, TSqlRestoreDatabaseOption.No_checksum }, { Tokens._NO_COMPRESSION, TSqlRestoreDatabaseOption.No_compression }, { Tokens._NO_LOG, TSqlRestoreDatabaseOption.No_log }, { Tokens._NO_TRUNCATE, TSqlRestoreDatabaseOption.No_truncate }, { Tokens._READ_WRITE_FILEGROUPS, TSqlRestoreDatabaseOption.Read_Write_Filegroups }, { Tokens._REPLACE, TSqlRestoreDatabaseOption.Replace }, { Tokens._RESTART, TSqlRestoreDatabaseOption.Restart }, { Tokens._RESTRICTED_USER, TSqlRestoreDatabaseOption.Restricted_user }, { Tokens._REWIND, TSqlRestoreDatabaseOption.Rewind }, { Tokens._SKIP, TSqlRestoreDatabaseOption.Skip }, { Tokens._STATS, TSqlRestoreDatabaseOption.Stats }, { Tokens._STOP_ON_ERROR, TSqlRestoreDatabaseOption.Stop_on_error }, { Tokens._TRUNCATE_ONLY, TSqlRestoreDatabaseOption.Truncate_only }, { Tokens._UNLOAD, TSqlRestoreDatabaseOption.Unload }, { Tokens._LOADHISTORY, TSqlRestoreDatabaseOption.Loadhistory }};
+securableClassMap = new System.Collections.Generic.Dictionary<int, TSqlSecurableClass>(){{ Tokens._LOGIN, TSqlSecurableClass.Login }, { Tokens._SCHEMA, TSqlSecurableClass.Schema }, { Tokens._DATABASE, TSqlSecurableClass.Database }, { Tokens._OBJECT, TSqlSecurableClass.Object }, { Tokens._ROLE, TSqlSecurableClass.Role }, { Tokens._USER, TSqlSecurableClass.User }};
+generatedAlwaysKindMap = new System.Collections.Generic.Dictionary<int, TSqlGeneratedAlwaysKindEnum>(){{ Tokens._ROW, TSqlGeneratedAlwaysKindEnum.Row }, { Tokens._TRANSACTION_ID, TSqlGeneratedAlwaysKindEnum.Transaction_Id }, { Tokens._SEQUENCE_NUMBER, TSqlGeneratedAlwaysKindEnum.Sequence_Number }};
 // The variable c is reused, but a new builder is created before each set. Because of that, the Add
 // calls for one set never reach a builder that has already been given to an earlier field.
 var c = new SCI.StartSet.Builder();
@@ -253,15 +245,15 @@ BodyStatementNesting = CreateBodyStatementNesting();
 // IndexStart pairs CREATE with the token sequences that may follow it. Only CREATE followed by one
 // of these sequences starts an index statement; CREATE on its own does not match.
 c = new SCI.StartSet.Builder();
-c.Add(Tokens._CREATE, new int[] {Tokens._INDEX});
-c.Add(Tokens._CREATE, new int[] {Tokens._UNIQUE, Tokens._INDEX});
-c.Add(Tokens._CREATE, new int[] {Tokens._UNIQUE, Tokens._CLUSTERED, Tokens._INDEX});
-c.Add(Tokens._CREATE, new int[] {Tokens._UNIQUE, Tokens._NONCLUSTERED, Tokens._INDEX});
-c.Add(Tokens._CREATE, new int[] {Tokens._CLUSTERED, Tokens._INDEX});
-c.Add(Tokens._CREATE, new int[] {Tokens._NONCLUSTERED, Tokens._INDEX});
-c.Add(Tokens._CREATE, new int[] {Tokens._XML, Tokens._INDEX});
-c.Add(Tokens._CREATE, new int[] {Tokens._PRIMARY, Tokens._XML, Tokens._INDEX});
-c.Add(Tokens._CREATE, new int[] {Tokens._SPATIAL, Tokens._INDEX});
+c.AddSequence(Tokens._CREATE, Tokens._INDEX);
+c.AddSequence(Tokens._CREATE, Tokens._UNIQUE, Tokens._INDEX);
+c.AddSequence(Tokens._CREATE, Tokens._UNIQUE, Tokens._CLUSTERED, Tokens._INDEX);
+c.AddSequence(Tokens._CREATE, Tokens._UNIQUE, Tokens._NONCLUSTERED, Tokens._INDEX);
+c.AddSequence(Tokens._CREATE, Tokens._CLUSTERED, Tokens._INDEX);
+c.AddSequence(Tokens._CREATE, Tokens._NONCLUSTERED, Tokens._INDEX);
+c.AddSequence(Tokens._CREATE, Tokens._XML, Tokens._INDEX);
+c.AddSequence(Tokens._CREATE, Tokens._PRIMARY, Tokens._XML, Tokens._INDEX);
+c.AddSequence(Tokens._CREATE, Tokens._SPATIAL, Tokens._INDEX);
 IndexStart = c;
 // The arguments are the recovery id, a display name, the start set, the follow set, the nesting
 // pairs and a flag. The ids come from the Recovery enum below.
@@ -311,7 +303,7 @@ e.Add(Tokens._END_, FollowKind.UnNested);
 TryCatchBodyBlockRecovery = new RecoverySetup(et, ex, fc, e, IfStatRecoveryNesting, true);
 c = new SCI.StartSet.Builder();
 // BEGIN must be followed by TRY. A plain BEGIN block does not start this recovery.
-c.Add(Tokens._BEGIN, new int[] {Tokens._TRY});
+c.AddSequence(Tokens._BEGIN, Tokens._TRY);
 TryStart = c;
 // The builder is given COMMA when it is created. That is different from the other follow sets,
 // which start empty.
@@ -342,7 +334,7 @@ protected static readonly System.Collections.Generic.HashSet<int> PeriodValidati
 protected static readonly System.Collections.Generic.HashSet<int> ColumnOptions;
 protected static readonly System.Collections.Generic.HashSet<int> DataTypes;
 protected static readonly int MaxRecursionDepth;
-protected static readonly Miberia.Transact.Tools.Parser.KeywordMapping.TSqlKeywordMapper mapper;
+protected static readonly TSqlKeywordMapper mapper;
 protected static readonly System.Collections.Generic.Dictionary<int, Miberia.Transact.Sql.Ast.TSqlForOptionsModes> forOptionModeMap;
 protected static readonly System.Collections.Generic.Dictionary<int, Miberia.Transact.Sql.Ast.TSqlQueryHintOptions> hintMap;
 protected static readonly System.Collections.Generic.Dictionary<int, Miberia.Transact.Sql.Ast.TSqlOtherDataType> otherDataTypeMap;

@@ -3,16 +3,12 @@ namespace Miberia.Transact.Parser;
 
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Helpers;
 using Miberia.AnsiSql.Parser;
 using Zenletia.Matchine.Runtime.Collections;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Common.Resources;
 using static Miberia.Transact.Sql.Ast.TSqlLimitedAstFactory;
 
-using Zenletia.Common.GenericPoValidator;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Parser.Exceptions;
 
     /// <summary>
     /// Defines the <see cref="TSqlParser" />

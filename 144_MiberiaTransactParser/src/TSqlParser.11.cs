@@ -26,10 +26,10 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlBucketClause
             (
-                ToAtom(lpar, Punctuator.ParenthesisOpen)
-                , ToAtom(bucketTk, Tsql.Keyword.BUCKET)
+                ToAtom(lpar, Punctuator.Lpar)
+                , ToAtom(bucketTk, Miberia.Transact.Sql.Ast.Keyword.Bucket_Count)
                 , equalExpr
-                , ToAtom(rpar, Punctuator.ParenthesisClose)
+                , ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -37,9 +37,9 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlAlterPartitionFunction
             (
-                ToAtom(alter, Keyword.ALTER)
-                , ToAtom(partition, Keyword.PARTITION)
-                , ToAtom(function, Keyword.FUNCTION)
+                ToAtom(alter, Keyword.Alter)
+                , ToAtom(partition, Keyword.Partition)
+                , ToAtom(function, Keyword.Function)
                 , name
                 , argumentList
                 , rangeOptionStatement
@@ -54,12 +54,12 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlAlterPartitionScheme
             (
-                ToAtom(alter, Keyword.ALTER)
-                , ToAtom(partition, Keyword.PARTITION)
-                , ToAtom(scheme, Tsql.Keyword.SCHEME)
+                ToAtom(alter, Keyword.Alter)
+                , ToAtom(partition, Keyword.Partition)
+                , ToAtom(scheme, Miberia.Transact.Sql.Ast.Keyword.Scheme)
                 , schemeName
-                , ToAtom(next, Keyword.NEXT)
-                , ToAtom(used, Tsql.Keyword.USED)
+                , ToAtom(next, Keyword.Next)
+                , ToAtom(used, Miberia.Transact.Sql.Ast.Keyword.Used)
                 , fileGroupName
             );
         }
@@ -83,14 +83,14 @@ namespace Miberia.Transact.Parser
             // boundaryValues.
             return new TSqlCreatePartitionFunction
             (
-                ToAtom(create, Keyword.CREATE)
-                , ToAtom(partition, Keyword.PARTITION)
-                , ToAtom(function, Keyword.FUNCTION)
+                ToAtom(create, Keyword.Create)
+                , ToAtom(partition, Keyword.Partition)
+                , ToAtom(function, Keyword.Function)
                 , name
-                , ToAtom(lpar, Punctuator.ParenthesisOpen), parameterType, ToAtom(rpar, Punctuator.ParenthesisClose)
-                , ToAtom(asTk, Keyword.AS), ToAtom(range, Keyword.RANGE), ToOuterJoinTypeKeyword(leftRight)
-                , ToAtom(forTk, Keyword.FOR), ToAtom(values, Keyword.VALUES)
-                , ToAtom(lpar2, Punctuator.ParenthesisOpen), ToCommaSeq(boundaryValues, commas), ToAtom(rpar2, Punctuator.ParenthesisClose)
+                , ToAtom(lpar, Punctuator.Lpar), parameterType, ToAtom(rpar, Punctuator.Rpar)
+                , ToAtom(asTk, Keyword.Aas), ToAtom(range, Keyword.Range), ToOuterJoinTypeKeyword(leftRight)
+                , ToAtom(forTk, Keyword.For), ToAtom(values, Keyword.Values)
+                , ToAtom(lpar2, Punctuator.Lpar), ToCommaSeq(boundaryValues, commas), ToAtom(rpar2, Punctuator.Rpar)
             );
         }
 
@@ -105,10 +105,10 @@ namespace Miberia.Transact.Parser
             // form and the list form build the same node shape.
             return new TSqlCreatePartitionScheme
             (
-                ToAtom(create, Keyword.CREATE), ToAtom(partition, Keyword.PARTITION), ToAtom(scheme, Tsql.Keyword.SCHEME)
+                ToAtom(create, Keyword.Create), ToAtom(partition, Keyword.Partition), ToAtom(scheme, Miberia.Transact.Sql.Ast.Keyword.Scheme)
                 , name
-                , ToAtom(asTk, Keyword.AS), ToAtom(partition2, Keyword.PARTITION), functionName, ToAtom(all, Keyword.ALL), ToAtom(to, Keyword.TO)
-                , ToAtom(lpar, Punctuator.ParenthesisOpen), ToCommaSeq(fileGroups, commas), ToAtom(rpar, Punctuator.ParenthesisClose)
+                , ToAtom(asTk, Keyword.Aas), ToAtom(partition2, Keyword.Partition), functionName, ToAtom(all, Keyword.All), ToAtom(to, Keyword.To)
+                , ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(fileGroups, commas), ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -120,12 +120,12 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlCreateXmlSchemaCollection
             (
-                ToAtom(create, Keyword.CREATE)
-                , ToAtom(xml, Keyword.XML)
-                , ToAtom(schema, Keyword.SCHEMA)
-                , ToAtom(collection, Tsql.Keyword.COLLECTION)
+                ToAtom(create, Keyword.Create)
+                , ToAtom(xml, Keyword.Xml)
+                , ToAtom(schema, Keyword.Schema)
+                , ToAtom(collection, Miberia.Transact.Sql.Ast.Keyword.Collection)
                 , name
-                , ToAtom(asTk, Keyword.AS)
+                , ToAtom(asTk, Keyword.Aas)
                 , content
             );
         }
@@ -146,7 +146,7 @@ namespace Miberia.Transact.Parser
 
             return new TSqlCreateAssembly
             (
-                ToAtom(create, Keyword.CREATE), ToAtom(assembly, Tsql.Keyword.ASSEMBLY), name, authorizationName, ToAtom(from, Keyword.FROM), ToCommaSeq(sources, commas), permissionSet
+                ToAtom(create, Keyword.Create), ToAtom(assembly, Miberia.Transact.Sql.Ast.Keyword.Assembly), name, authorizationName, ToAtom(from, Keyword.From), ToCommaSeq(sources, commas), permissionSet
             );
         }
 
@@ -157,7 +157,7 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlAssemblyPermissionSet
             (
-                ToAtom(with, Keyword.WITH), ToAtom(permissionSet, Tsql.Keyword.PERMISSION_SET), ToAtom(equal, Operator.Equal), level
+                ToAtom(with, Keyword.With), ToAtom(permissionSet, Miberia.Transact.Sql.Ast.Keyword.Permission_Set), ToAtom(equal, Operator.Equal), level
             );
         }
 
@@ -173,14 +173,14 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlAlterAssembly
             (
-                ToAtom(alter, Keyword.ALTER), ToAtom(assembly, Tsql.Keyword.ASSEMBLY), name, from, with
+                ToAtom(alter, Keyword.Alter), ToAtom(assembly, Miberia.Transact.Sql.Ast.Keyword.Assembly), name, from, with
                 , dropFile, addFile
             );
         }
 
         protected virtual TSqlAlterAssemblyFrom CreateAlterAssemblyFrom(Token from, SqlExpr source)
         {
-            return new TSqlAlterAssemblyFrom(ToAtom(from, Keyword.FROM), source);
+            return new TSqlAlterAssemblyFrom(ToAtom(from, Keyword.From), source);
         }
 
         /// <summary>
@@ -189,23 +189,23 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlAlterAssemblyWith CreateAlterAssemblyWith(Token with, IList<ITSqlAssemblyOption> options, IList<Token> commas)
         {
-            return new TSqlAlterAssemblyWith(ToAtom(with, Keyword.WITH), ToCommaSeq(options, commas));
+            return new TSqlAlterAssemblyWith(ToAtom(with, Keyword.With), ToCommaSeq(options, commas));
         }
 
         protected virtual TSqlAssemblyPermissionSetOption CreateAssemblyPermissionSetOption(Token permissionSet, Token equal, SqlName level)
         {
-            return new TSqlAssemblyPermissionSetOption(ToAtom(permissionSet, Tsql.Keyword.PERMISSION_SET), ToAtom(equal, Operator.Equal), level);
+            return new TSqlAssemblyPermissionSetOption(ToAtom(permissionSet, Miberia.Transact.Sql.Ast.Keyword.Permission_Set), ToAtom(equal, Operator.Equal), level);
         }
 
         protected virtual TSqlAssemblyVisibilityOption CreateAssemblyVisibilityOption(Token visibility, Token equal, Token onOff)
         {
             // ON or OFF is turned into its own keyword node instead of a generic atom.
-            return new TSqlAssemblyVisibilityOption(ToAtom(visibility, Tsql.Keyword.VISIBILITY), ToAtom(equal, Operator.Equal), CreateOnOffKeyword(onOff));
+            return new TSqlAssemblyVisibilityOption(ToAtom(visibility, Miberia.Transact.Sql.Ast.Keyword.Visibility), ToAtom(equal, Operator.Equal), CreateOnOffKeyword(onOff));
         }
 
         protected virtual TSqlAssemblyUncheckedDataOption CreateAssemblyUncheckedDataOption(Token uncheckedToken, Token data)
         {
-            return new TSqlAssemblyUncheckedDataOption(ToAtom(uncheckedToken, Tsql.Keyword.UNCHECKED), ToAtom(data, Keyword.DATA));
+            return new TSqlAssemblyUncheckedDataOption(ToAtom(uncheckedToken, Miberia.Transact.Sql.Ast.Keyword.Unchecked), ToAtom(data, Keyword.Data));
         }
 
         protected virtual TSqlAlterAssemblyDropFile CreateAlterAssemblyDropFile(Token drop, Token file, Token all, IList<SqlExpr> fileNames, IList<Token> commas)
@@ -215,7 +215,7 @@ namespace Miberia.Transact.Parser
             // ALL form was parsed.
             return new TSqlAlterAssemblyDropFile
             (
-                ToAtom(drop, Keyword.DROP), ToAtom(file, Keyword.FILE), ToAtom(all, Keyword.ALL), ToCommaSeq(fileNames ?? new List<SqlExpr>(), commas ?? new List<Token>())
+                ToAtom(drop, Keyword.Drop), ToAtom(file, Keyword.File), ToAtom(all, Keyword.All), ToCommaSeq(fileNames ?? new List<SqlExpr>(), commas ?? new List<Token>())
             );
         }
 
@@ -223,13 +223,13 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlAlterAssemblyAddFile
             (
-                ToAtom(add, Keyword.ADD), ToAtom(file, Keyword.FILE), ToAtom(from, Keyword.FROM), ToCommaSeq(files, commas)
+                ToAtom(add, Keyword.Add), ToAtom(file, Keyword.File), ToAtom(from, Keyword.From), ToCommaSeq(files, commas)
             );
         }
 
         protected virtual TSqlAssemblyFile CreateAssemblyFile(SqlExpr source, Token asToken, SqlExpr fileName)
         {
-            return new TSqlAssemblyFile(source, ToAtom(asToken, Keyword.AS), fileName);
+            return new TSqlAssemblyFile(source, ToAtom(asToken, Keyword.Aas), fileName);
         }
 
         /// <summary>
@@ -244,24 +244,24 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlCreateFulltextCatalog
             (
-                ToAtom(create, Keyword.CREATE), ToAtom(fulltext, Tsql.Keyword.FULLTEXT), ToAtom(catalog, Keyword.CATALOG), name, filegroup, path, accentSensitivity
+                ToAtom(create, Keyword.Create), ToAtom(fulltext, Miberia.Transact.Sql.Ast.Keyword.Fulltext), ToAtom(catalog, Keyword.Catalog), name, filegroup, path, accentSensitivity
                 , asDefault, authorization
             );
         }
 
         protected virtual TSqlFulltextCatalogFilegroup CreateFulltextCatalogFilegroup(Token on, Token filegroup, SqlName filegroupName)
         {
-            return new TSqlFulltextCatalogFilegroup(ToAtom(on, Keyword.ON), ToAtom(filegroup, Tsql.Keyword.FILEGROUP), filegroupName);
+            return new TSqlFulltextCatalogFilegroup(ToAtom(on, Keyword.On), ToAtom(filegroup, Miberia.Transact.Sql.Ast.Keyword.Filegroup), filegroupName);
         }
 
         protected virtual TSqlFulltextCatalogPath CreateFulltextCatalogPath(Token inTk, Token path, SqlExpr rootPath)
         {
-            return new TSqlFulltextCatalogPath(ToAtom(inTk, Keyword.IN), ToAtom(path, Keyword.PATH), rootPath);
+            return new TSqlFulltextCatalogPath(ToAtom(inTk, Keyword.In), ToAtom(path, Keyword.Path), rootPath);
         }
 
         protected virtual TSqlFulltextCatalogAsDefault CreateFulltextCatalogAsDefault(Token asTk, Token defaultTk)
         {
-            return new TSqlFulltextCatalogAsDefault(ToAtom(asTk, Keyword.AS), ToAtom(defaultTk, Keyword.DEFAULT));
+            return new TSqlFulltextCatalogAsDefault(ToAtom(asTk, Keyword.Aas), ToAtom(defaultTk, Keyword.Default));
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlFulltextCatalogAccentSensitivity CreateFulltextCatalogAccentSensitivity(Token with, Token accentSensitivity, Token equal, SqlOnOffKeyword onOff)
         {
-            return new TSqlFulltextCatalogAccentSensitivity(ToAtom(with, Keyword.WITH), ToAtom(accentSensitivity, Tsql.Keyword.ACCENT_SENSITIVITY), ToAtom(equal, Operator.Equal), onOff);
+            return new TSqlFulltextCatalogAccentSensitivity(ToAtom(with, Keyword.With), ToAtom(accentSensitivity, Miberia.Transact.Sql.Ast.Keyword.Accent_Sensitivity), ToAtom(equal, Operator.Equal), onOff);
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlAlterSchemaTransfer
             (
-                ToAtom(alter, Keyword.ALTER), ToAtom(schema, Keyword.SCHEMA), schemaName, ToAtom(transfer, Tsql.Keyword.TRANSFER), entityType, securableName
+                ToAtom(alter, Keyword.Alter), ToAtom(schema, Keyword.Schema), schemaName, ToAtom(transfer, Miberia.Transact.Sql.Ast.Keyword.Transfer), entityType, securableName
             );
         }
 
@@ -294,7 +294,7 @@ namespace Miberia.Transact.Parser
             // Both the OBJECT and TYPE slots are filled from the same entity token. TokenOfKind
             // picks which one the token matches, so the other slot stays empty and only one of the
             // two keywords ever appears in the node.
-            return new TSqlTransferEntityType(ToAtom(TokenOfKind(entity, Tokens._OBJECT), Keyword.OBJECT), ToAtom(TokenOfKind(entity, Tokens._TYPE), Keyword.TYPE), ToAtom(xml, Keyword.XML), ToAtom(schema, Keyword.SCHEMA), ToAtom(collection, Tsql.Keyword.COLLECTION), ToAtom(scopeResolution, Tsql.Operator.ScopeResolution));
+            return new TSqlTransferEntityType(ToAtom(TokenOfKind(entity, Tokens._OBJECT), Keyword.Object), ToAtom(TokenOfKind(entity, Tokens._TYPE), Keyword.Type), ToAtom(xml, Keyword.Xml), ToAtom(schema, Keyword.Schema), ToAtom(collection, Miberia.Transact.Sql.Ast.Keyword.Collection), ToAtom(scopeResolution, Tsql.Operator.ScopeResolution));
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlDropDatabase CreateDropDatabase(Token drop, Token database, SqlIfNotExists ifExists, IList<SqlName> databaseNames, IList<Token> commas)
         {
-            return new TSqlDropDatabase(ToAtom(drop, Keyword.DROP), ToAtom(database, Keyword.DATABASE), ifExists, ToCommaSeq(databaseNames, commas));
+            return new TSqlDropDatabase(ToAtom(drop, Keyword.Drop), ToAtom(database, Keyword.Database), ifExists, ToCommaSeq(databaseNames, commas));
         }
 
         /// <summary>
@@ -311,19 +311,19 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlDropType CreateDropType(Token drop, Token type, SqlIfNotExists ifExists, SqlName typeName)
         {
-            return new TSqlDropType(ToAtom(drop, Keyword.DROP), ToAtom(type, Keyword.TYPE), ifExists, typeName);
+            return new TSqlDropType(ToAtom(drop, Keyword.Drop), ToAtom(type, Keyword.Type), ifExists, typeName);
         }
 
         protected virtual TSqlDropRoute CreateDropRoute(Token drop, Token route, SqlName routeName)
         {
-            return new TSqlDropRoute(ToAtom(drop, Keyword.DROP), ToAtom(route, Tsql.Keyword.ROUTE), routeName);
+            return new TSqlDropRoute(ToAtom(drop, Keyword.Drop), ToAtom(route, Miberia.Transact.Sql.Ast.Keyword.Route), routeName);
         }
 
         protected virtual TSqlCreateIndexKind CreateXmlIndexKind(Token primary, Token xml)
         {
             // An XML index kind has no third keyword, so the last slot gets an empty option.
             // PRIMARY may be null when the index is a plain XML index.
-            return new TSqlCreateIndexKind(ToAtom(primary, Keyword.PRIMARY), ToAtom(xml, Keyword.XML), default(Option<TSqlKeyword>));
+            return new TSqlCreateIndexKind(ToAtom(primary, Keyword.Primary), ToAtom(xml, Keyword.Xml), default(Option<TSqlKeyword>));
         }
 
         #endregion

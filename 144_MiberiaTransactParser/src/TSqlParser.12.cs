@@ -5,6 +5,8 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.AnsiSql.AST.Operator;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using TSqlKeyword = Miberia.Transact.Sql.Ast.Keyword;
@@ -16,9 +18,9 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlCreateIndexKind CreateSpatialIndexKind(Token spatial)
         {
             return new TSqlCreateIndexKind(
-                null,
-                null,
-                ToAtom(spatial, TSqlKeyword.SPATIAL));
+                Option.Empty,
+                Option.Empty,
+                ToAtom(spatial, TSqlKeyword.Spatial));
         }
 
         /// <summary>
@@ -30,14 +32,14 @@ namespace Miberia.Transact.Parser
             Token forTk, Token secondaryType)
         {
             return new TSqlIndexUsingClause(
-                ToAtom(usingTk, Keyword.USING), // using_clause
-                ToAtom(xml, Keyword.XML), // using_clause
-                ToAtom(index, Keyword.INDEX), // using_clause
+                ToAtom(usingTk, Keyword.Using), // using_clause
+                ToAtom(xml, Keyword.Xml), // using_clause
+                ToAtom(index, Keyword.Index), // using_clause
                 xmlIndexName,
-                ToAtom(forTk, Keyword.FOR), // xml_index_type
-                ToAtom(TokenOfKind(secondaryType, Miberia.AnsiSql.Parser.Tokens._VALUE), Keyword.VALUE), // xml_index_type
-                ToAtom(TokenOfKind(secondaryType, Miberia.AnsiSql.Parser.Tokens._PATH), Keyword.PATH), // xml_index_type
-                ToAtom(TokenOfKind(secondaryType, Tokens._PROPERTY), TSqlKeyword.PROPERTY)); // xml_index_type
+                ToAtom(forTk, Keyword.For), // xml_index_type
+                ToAtom(TokenOfKind(secondaryType, Miberia.AnsiSql.Parser.Tokens._VALUE), Keyword.Value), // xml_index_type
+                ToAtom(TokenOfKind(secondaryType, Miberia.AnsiSql.Parser.Tokens._PATH), Keyword.Path), // xml_index_type
+                ToAtom(TokenOfKind(secondaryType, Tokens._PROPERTY), TSqlKeyword.Property)); // xml_index_type
         }
 
         /// <summary>
@@ -61,20 +63,20 @@ namespace Miberia.Transact.Parser
             Token usingTk, SqlName tessellationScheme)
         {
             return new TSqlIndexUsingClause(
-                ToAtom(usingTk, Keyword.USING),
-                null,
-                null,
+                ToAtom(usingTk, Keyword.Using),
+                Option.Empty,
+                Option.Empty,
                 tessellationScheme,
-                null,
-                null,
-                null,
-                null);
+                Option.Empty,
+                Option.Empty,
+                Option.Empty,
+                Option.Empty);
         }
 
         protected virtual TSqlIndexOptionValue CreateIndexOptionValue(
             SqlName indexOption, Token equal, SqlExpr value)
         {
-            return new TSqlIndexOptionValue(indexOption, ToAtom(equal, Operator.EQUAL), value);
+            return new TSqlIndexOptionValue(indexOption, ToAtom(equal, Operator.Equal), value);
         }
 
         /// <summary>
@@ -86,14 +88,14 @@ namespace Miberia.Transact.Parser
             IList<SqlExpr> values, IList<Token> commas, Token rpar)
         {
             return new TSqlIndexOptionValueList(
-                indexOption, ToAtom(equal, Operator.EQUAL), ToAtom(lpar, Punctuator.LEFTP),
-                ToCommaSeq(values, commas), ToAtom(rpar, Punctuator.RIGHTP));
+                indexOption, ToAtom(equal, Operator.Equal), ToAtom(lpar, Punctuator.Lpar),
+                ToCommaSeq(values, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual TSqlRangeOptionStatement CreateRangeOptionStatement(Token splitOrMergeKeyword, Token range, SqlExpr boundary)
         {
             return new TSqlRangeOptionStatement(
-                this.SplitOrMergeKeyword(splitOrMergeKeyword), ToAtom(range, Keyword.RANGE), boundary);
+                this.SplitOrMergeKeyword(splitOrMergeKeyword), ToAtom(range, Keyword.Range), boundary);
         }
 
         /// <summary>
@@ -122,26 +124,37 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlTableOptionLockEscalation(
                 ToAtom(lockEsclation,
-                       TSqlKeyword.LOCK_ESCALATION),
-                       ToAtom(equals, Operator.ASSIGN),
+                       TSqlKeyword.Lock_Escalation),
+                       ToAtom(equals, Operator.Assign),
                        EscalationMethodKeyword(alias)
                        );
+        }
+
+        /// <summary>
+        /// The LOCK_ESCALATION value (TABLE, AUTO or DISABLE) as its keyword node, through the keyword
+        /// mapper like the other keyword groups.
+        /// </summary>
+        protected virtual TSqlLockEscalationMethodKeyword EscalationMethodKeyword(Token alias)
+        {
+            return new TSqlLockEscalationMethodKeyword(alias.val,
+                mapper.GetKeyword<TSqlLockEscalationMethodKeywordEnum>(alias, nameof(TSqlLockEscalationMethodKeywordEnum)),
+                ref CreateAtomMetadata(alias));
         }
 
         protected virtual TSqlEnableDisableFileTableNamespaceAction CreateEnableDisableFileTableNamespace(Token enableDisable, Token name)
         {
             return new TSqlEnableDisableFileTableNamespaceAction(
                 CreateEnableDisableKeyword(enableDisable),
-                ToAtom(name, TSqlKeyword.NAMESPACE));
+                ToAtom(name, TSqlKeyword.Filetable_Namespace));
         }
 
         protected virtual TSqlCreateOrAlterTriggerStart CreateCreateOrAlterTriggerStart(Token create, Token orTk, Token alterTk, Token trigger, SqlName name)
         {
             return new TSqlCreateOrAlterTriggerStart(
-                ToAtom(create, Keyword.CREATE),
-                ToAtom(orTk, Keyword.OR),
-                ToAtom(alterTk, Keyword.ALTER),
-                ToAtom(trigger, Keyword.TRIGGER),
+                ToAtom(create, Keyword.Create),
+                ToAtom(orTk, Keyword.Or),
+                ToAtom(alterTk, Keyword.Alter),
+                ToAtom(trigger, Keyword.Trigger),
                 name
                 );
         }
@@ -149,8 +162,8 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlWithAppend CreateWithAppend(Token withTk, Token appendTk)
         {
             return new TSqlWithAppend(
-                ToAtom(withTk, Keyword.WITH),
-                ToAtom(appendTk, TSqlKeyword.APPEND));
+                ToAtom(withTk, Keyword.With),
+                ToAtom(appendTk, TSqlKeyword.Append));
         }
 
         /// <summary>
@@ -165,27 +178,27 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlLogonTriggerClause CreateLogonTriggerClause(Token logonTk)
         {
-            return new TSqlLogonTriggerClause(ToAtom(logonTk, Keyword.LOGON));
+            return new TSqlLogonTriggerClause(ToAtom(logonTk, Keyword.Logon));
         }
 
         protected virtual TSqlTriggerOnAllServerClause CreateTriggerOnAllServerClause(Token on, Token allTk, Token serverTk)
         {
             return new TSqlTriggerOnAllServerClause(
-                ToAtom(on, Keyword.ON),
-                ToAtom(allTk, Keyword.ALL),
-                ToAtom(serverTk, Keyword.SERVER));
+                ToAtom(on, Keyword.On),
+                ToAtom(allTk, Keyword.All),
+                ToAtom(serverTk, Keyword.Server));
         }
 
         protected virtual TSqlTriggerOnDatabaseClause CreateTriggerOnDatabaseClause(Token on, Token databaseTk)
         {
             return new TSqlTriggerOnDatabaseClause(
-                ToAtom(on, Keyword.ON),
-                ToAtom(databaseTk, Keyword.DATABASE));
+                ToAtom(on, Keyword.On),
+                ToAtom(databaseTk, Keyword.Database));
         }
 
         protected virtual SqlActionTime CreateForActionTime(Token forTk)
         {
-            return new TSqlForActionTime(ToAtom(forTk, Keyword.FOR));
+            return new TSqlForActionTime(ToAtom(forTk, Keyword.For));
         }
 
         protected virtual TSqlStatusOption CreateStatusOption(SqlEnableDisableKeyword tk)
@@ -216,14 +229,14 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlNoCredential CreateNoCredential(Token tkno, Token tkcredential)
         {
             return new TSqlNoCredential(
-                ToAtom(tkno, Keyword.NO),
-                ToAtom(tkcredential, TSqlKeyword.CREDENTIAL)
+                ToAtom(tkno, Keyword.No),
+                ToAtom(tkcredential, TSqlKeyword.Credential)
                 );
         }
 
         protected virtual TSqlCheckOnOff CreateCheckOnOff(Token tk, Token tkeq, SqlOnOffKeyword onOff)
         {
-            return new TSqlCheckOnOff(ToCheckPolicyExpirationKeyword(tk), ToAtom(tkeq, Operator.EQUAL), onOff);
+            return new TSqlCheckOnOff(ToCheckPolicyExpirationKeyword(tk), ToAtom(tkeq, Operator.Equal), onOff);
         }
 
         /// <summary>
@@ -239,17 +252,17 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlAddDropCredential CreateAddDropCredential(TSqlAddDropKeyword keyword, Token tkcredential, SqlName credentialName)
         {
-            return new TSqlAddDropCredential(keyword, ToAtom(tkcredential, TSqlKeyword.CREDENTIAL), credentialName);
+            return new TSqlAddDropCredential(keyword, ToAtom(tkcredential, TSqlKeyword.Credential), credentialName);
         }
 
         protected virtual TSqlOldPassword CreateOldPassword(Token tk, Token tkeq, SqlLiteralExpr expr)
         {
-            return new TSqlOldPassword(ToAtom(tk, TSqlKeyword.OLD_PASSWORD), ToAtom(tkeq, Operator.EQUAL), expr);
+            return new TSqlOldPassword(ToAtom(tk, TSqlKeyword.Old_password), ToAtom(tkeq, Operator.Equal), expr);
         }
 
         protected virtual TSqlSetOptionAssign CreateSetOptionAssign(Token tk, Token tkeq, SqlName value)
         {
-            return new TSqlSetOptionAssign(ToSetOptionAssignKeyword(tk), ToAtom(tkeq, Operator.EQUAL), value);
+            return new TSqlSetOptionAssign(ToSetOptionAssignKeyword(tk), ToAtom(tkeq, Operator.Equal), value);
         }
 
         /// <summary>
@@ -269,20 +282,20 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlSetPassword CreateSetPassword(Token tkpassword, Token tkeq, SqlExpr expr, Token tkhashed, TSqlSetPasswordOption passOp)
         {
-            return new TSqlSetPassword(ToAtom(tkpassword, TSqlKeyword.PASSWORD), ToAtom(tkeq, Operator.EQUAL),
+            return new TSqlSetPassword(ToAtom(tkpassword, TSqlKeyword.Password), ToAtom(tkeq, Operator.Equal),
                 expr,
-                ToAtom(tkhashed, TSqlKeyword.HASHED),
+                ToAtom(tkhashed, TSqlKeyword.Hashed),
                 passOp);
         }
 
         protected virtual TSqlWithAlterLoginOption CreateWithAlterLoginOption(Token tkwith, IList<ISqlSetOption> opList, IList<Token> commas)
         {
-            return new TSqlWithAlterLoginOption(ToAtom(tkwith, Keyword.WITH), ToCommaSeq(opList, commas));
+            return new TSqlWithAlterLoginOption(ToAtom(tkwith, Keyword.With), ToCommaSeq(opList, commas));
         }
 
         protected virtual TSqlAlterLoginStatement CreateAlterLoginStatement(Token tkalter, Token tklogin, SqlName loginName, ISqlAlterLoginBody body)
         {
-            return new TSqlAlterLoginStatement(ToAtom(tkalter, Keyword.ALTER), ToAtom(tklogin, TSqlKeyword.LOGIN), loginName, body);
+            return new TSqlAlterLoginStatement(ToAtom(tkalter, Keyword.Alter), ToAtom(tklogin, TSqlKeyword.Login), loginName, body);
         }
 
         /// <summary>
@@ -291,20 +304,20 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlCreateLoginStatement CreateCreateLoginStatement(Token tkcreate, Token tklogin, SqlName loginName, TSqlWithAlterLoginOption withOption, TSqlExternalProvider externalProvider)
         {
-            return new TSqlCreateLoginStatement(ToAtom(tkcreate, Keyword.CREATE), ToAtom(tklogin, TSqlKeyword.LOGIN), loginName, withOption, externalProvider);
+            return new TSqlCreateLoginStatement(ToAtom(tkcreate, Keyword.Create), ToAtom(tklogin, TSqlKeyword.Login), loginName, withOption, externalProvider);
         }
 
         protected virtual TSqlAlterRoleMember CreateAlterRoleMember(TSqlAddDropKeyword addOrDrop, Token member, ISqlName databasePrincipal)
         {
-            return new TSqlAlterRoleMember(addOrDrop, ToAtom(member, Keyword.MEMBER), databasePrincipal);
+            return new TSqlAlterRoleMember(addOrDrop, ToAtom(member, Keyword.Member), databasePrincipal);
         }
 
         protected virtual TSqlAlterRoleWithName CreateAlterRoleWithName(Token with, Token name, Token equal, ISqlName newName)
         {
             return new TSqlAlterRoleWithName(
-                ToAtom(with, Keyword.WITH),
-                ToAtom(name, Keyword.NAME),
-                ToAtom(equal, Operator.EQUAL),
+                ToAtom(with, Keyword.With),
+                ToAtom(name, Keyword.Name),
+                ToAtom(equal, Operator.Equal),
                 newName);
         }
 
@@ -354,14 +367,14 @@ namespace Miberia.Transact.Parser
             (Token forOrFrom, Token login, SqlName loginName)
         {
             return new TSqlForOrFromLogin(
-                ToForOrFromKeyword(forOrFrom), ToAtom(login, TSqlKeyword.LOGIN), loginName);
+                ToForOrFromKeyword(forOrFrom), ToAtom(login, TSqlKeyword.Login), loginName);
         }
 
         protected virtual TSqlWithLimitedOptions CreateWithLimitedOptionsList
             (Token with, IList<TSqlLimitedOptionsList> limitedOptionsList, IList<Token> commas)
         {
             return new TSqlWithLimitedOptions(
-                ToAtom(with, Keyword.WITH), ToCommaSeq(limitedOptionsList, commas));
+                ToAtom(with, Keyword.With), ToCommaSeq(limitedOptionsList, commas));
         }
 
         /// <summary>
@@ -374,14 +387,14 @@ namespace Miberia.Transact.Parser
             TSqlWithoutLogin withoutLogin, TSqlWithLimitedOptions withLimitedOptions)
         {
             return new TSqlCreateUser(
-                ToAtom(create, Keyword.CREATE), ToAtom(user, Keyword.USER),
+                ToAtom(create, Keyword.Create), ToAtom(user, Keyword.User),
                 userName, forOrFromLogin, externalProvider, withoutLogin, withLimitedOptions);
         }
 
         protected virtual TSqlWithoutLogin CreateWithoutLogin(Token without, Token login)
         {
             return new TSqlWithoutLogin(
-                ToAtom(without, Keyword.WITHOUT), ToAtom(login, TSqlKeyword.LOGIN));
+                ToAtom(without, Keyword.Without), ToAtom(login, TSqlKeyword.Login));
         }
 
         /// <summary>
@@ -393,15 +406,15 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlExternalProvider(
                 ToForOrFromKeyword(forOrFrom),
-                ToAtom(external, Keyword.EXTERNAL), ToAtom(provider, TSqlKeyword.PROVIDER));
+                ToAtom(external, Keyword.External), ToAtom(provider, TSqlKeyword.Provider));
         }
 
         protected virtual TSqlDefaultSchemaName CreateDefaultSchemaName
             (Token defaultSchema, Token equal, SqlName schemaName)
         {
             return new TSqlDefaultSchemaName(
-                ToAtom(defaultSchema, TSqlKeyword.DEFAULT_SCHEMA),
-                ToAtom(equal, Operator.EQUAL), schemaName);
+                ToAtom(defaultSchema, TSqlKeyword.Default_Schema),
+                ToAtom(equal, Operator.Equal), schemaName);
         }
 
         /// <summary>
@@ -412,15 +425,15 @@ namespace Miberia.Transact.Parser
             (Token defaultLanguage, Token equal, Choice<SqlKeyword, SqlName> noneOrLanguageName)
         {
             return new TSqlDefaultLanguage(
-                ToAtom(defaultLanguage, TSqlKeyword.DEFAULT_LANGUAGE),
-                ToAtom(equal, Operator.EQUAL), noneOrLanguageName);
+                ToAtom(defaultLanguage, TSqlKeyword.Default_Language),
+                ToAtom(equal, Operator.Equal), noneOrLanguageName);
         }
 
         protected virtual TSqlAllowEncryptedValue CreateAllowEncryptedValueModifications(
             Token allowEncrypValModif, Token equal, Token onOrOff)
         {
-            return new TSqlAllowEncryptedValue(ToAtom(allowEncrypValModif, TSqlKeyword.ALLOW_ENCRYPTED_VALUE_MODIFICATIONS),
-                ToAtom(equal, Operator.EQUAL), CreateOnOffKeyword(onOrOff));
+            return new TSqlAllowEncryptedValue(ToAtom(allowEncrypValModif, TSqlKeyword.Allow_Encrypted_Value_Modifications),
+                ToAtom(equal, Operator.Equal), CreateOnOffKeyword(onOrOff));
         }
 
         /// <summary>
@@ -432,7 +445,7 @@ namespace Miberia.Transact.Parser
                 ITSqlAlterDatabaseOptions databaseOptions)
         {
             return new TSqlAlterDatabase(
-                ToAtom(alter, Keyword.ALTER), ToAtom(database, Keyword.DATABASE),
+                ToAtom(alter, Keyword.Alter), ToAtom(database, Keyword.Database),
                 currentOrDatabaseName, databaseOptions);
         }
     }

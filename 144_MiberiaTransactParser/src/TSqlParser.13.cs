@@ -11,6 +11,7 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 
 namespace Miberia.Transact.Parser
@@ -20,9 +21,9 @@ namespace Miberia.Transact.Parser
         Miberia.Transact.Sql.Ast.TSqlModifyDatabaseName CreateModifyDatabaseName(Token modify, Token name, Token equal, SqlName databaseName)
         {
             return new Miberia.Transact.Sql.Ast.TSqlModifyDatabaseName(
-                  ToAtom(modify, SqlKeyword.Modify),
-                  ToAtom(name, SqlKeyword.Name),
-                  ToAtom(equal, SqlOperator.Eq),
+                  ToAtom(modify, Miberia.AnsiSql.AST.Keyword.Modify),
+                  ToAtom(name, Miberia.AnsiSql.AST.Keyword.Name),
+                  ToAtom(equal, Miberia.AnsiSql.AST.Operator.Equal),
                   databaseName
                   );
         }
@@ -37,11 +38,11 @@ namespace Miberia.Transact.Parser
             IList<Token> commas, Token asToken, Token snapshotToken, Token ofToken, SqlName sourceDatabase)
         {
             return new TSqlDatabaseSnapshotClause(
-                ToAtom(onToken, SqlKeyword.On),
+                ToAtom(onToken, Miberia.AnsiSql.AST.Keyword.On),
                 ToCommaSeq(fileSpecs, commas),
-                ToAtom(asToken, SqlKeyword.As),
-                ToAtom(snapshotToken, TSqlKeyword.Snapshot),
-                ToAtom(ofToken, SqlKeyword.Of),
+                ToAtom(asToken, Miberia.AnsiSql.AST.Keyword.Aas),
+                ToAtom(snapshotToken, Miberia.Transact.Sql.Ast.Keyword.Snapshot),
+                ToAtom(ofToken, Miberia.AnsiSql.AST.Keyword.Of),
                 sourceDatabase
                 );
         }
@@ -53,15 +54,15 @@ namespace Miberia.Transact.Parser
         /// </summary>
         TSqlDatabaseFileSpec CreateDatabaseFileSpec(Token lparToken, Token nameToken, Token nameEqualToken, SqlExpr logicalFileName, Token commaToken, Token filenameToken, Token filenameEqualToken, SqlExpr osFileName, Token rparToken)
         {
-            return new TSqlDatabaseFileSpec(ToAtom(lparToken, SqlPunctuator.LeftParen),
-                ToAtom(nameToken, SqlKeyword.Name),
-                ToAtom(nameEqualToken, SqlOperator.Eq),
+            return new TSqlDatabaseFileSpec(ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                ToAtom(nameToken, Miberia.AnsiSql.AST.Keyword.Name),
+                ToAtom(nameEqualToken, Miberia.AnsiSql.AST.Operator.Equal),
                 logicalFileName,
-                ToAtom(commaToken, SqlPunctuator.Comma),
-                ToAtom(filenameToken, TSqlKeyword.Filename),
-                ToAtom(filenameEqualToken, SqlOperator.Eq),
+                ToAtom(commaToken, Miberia.AnsiSql.AST.Punctuator.Comma),
+                ToAtom(filenameToken, Miberia.Transact.Sql.Ast.Keyword.Filename),
+                ToAtom(filenameEqualToken, Miberia.AnsiSql.AST.Operator.Equal),
                 osFileName,
-                ToAtom(rparToken, SqlPunctuator.RightParen)
+                ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
@@ -75,24 +76,24 @@ namespace Miberia.Transact.Parser
         {
             // The number token's literal kind comes from ToLiteral, so its classification follows
             // the override below rather than a fixed numeric kind.
-            return new TSqlRollbackAfterValue(ToAtom(rollback, SqlKeyword.Rollback),
-                ToAtom(after, SqlKeyword.After),
+            return new TSqlRollbackAfterValue(ToAtom(rollback, Miberia.AnsiSql.AST.Keyword.Rollback),
+                ToAtom(after, Miberia.AnsiSql.AST.Keyword.After),
                 ToAtom(number, ToLiteral(number)),
-                ToAtom(seconds, TSqlKeyword.Seconds)
+                ToAtom(seconds, Miberia.Transact.Sql.Ast.Keyword.Seconds)
                 );
         }
 
         TSqlRollbackImmediate CreateRollbackImmediate(Token rollback, Token immediate)
         {
-            return new TSqlRollbackImmediate(ToAtom(rollback, SqlKeyword.Rollback),
-                ToAtom(immediate, SqlKeyword.Immediate)
+            return new TSqlRollbackImmediate(ToAtom(rollback, Miberia.AnsiSql.AST.Keyword.Rollback),
+                ToAtom(immediate, Miberia.AnsiSql.AST.Keyword.Immediate)
                 );
         }
 
 
         TSqlNoWait CreateNoWaitTermination(Token noWait)
         {
-            return new TSqlNoWait(ToAtom(noWait, TSqlKeyword.NoWait));
+            return new TSqlNoWait(ToAtom(noWait, Miberia.Transact.Sql.Ast.Keyword.Nowait));
         }
 
         TSqlDbUserAccessOption CreateDbUserAccessOption(Token dbUserKeyword)
@@ -104,7 +105,7 @@ namespace Miberia.Transact.Parser
 
         TSqlWithTermination CreateWithTermination(Token with, ITSqlTermination termination)
         {
-            return new TSqlWithTermination(ToAtom(with, SqlKeyword.With),
+            return new TSqlWithTermination(ToAtom(with, Miberia.AnsiSql.AST.Keyword.With),
                                             termination
                                             );
         }
@@ -116,7 +117,7 @@ namespace Miberia.Transact.Parser
         TSqlSetOptionSpecWithTermination CreateSetOptionWithTermination(Token set, IList<ITSqlOptionSpec> optionSpecs, IList<Token> commas, TSqlWithTermination withTermination)
         {
             return new TSqlSetOptionSpecWithTermination(
-                ToAtom(set, SqlKeyword.Set),
+                ToAtom(set, Miberia.AnsiSql.AST.Keyword.Set),
                 ToCommaSeq(optionSpecs, commas),
                 withTermination);
         }
@@ -151,10 +152,10 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlOverClause CreateOverClause(Token over, Token lPar, SqlOrderBy orderBy, Token rPar)
         {
             return new TSqlOverClause(
-                  ToAtom(over, SqlKeyword.Over),
-                  ToAtom(lPar, SqlPunctuator.LeftParen),
+                  ToAtom(over, Miberia.AnsiSql.AST.Keyword.Over),
+                  ToAtom(lPar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                   orderBy,
-                  ToAtom(rPar, SqlPunctuator.RightParen)
+                  ToAtom(rPar, Miberia.AnsiSql.AST.Punctuator.Rpar)
                   );
         }
 
@@ -165,9 +166,9 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlNextValueExpr CreateNextValueForExpr(Token next, Token value, Token for_, SqlName name, TSqlOverClause overClause)
         {
             return new TSqlNextValueExpr(
-                  ToAtom(next, SqlKeyword.Next),
-                  ToAtom(value, SqlKeyword.Value),
-                  ToAtom(for_, SqlKeyword.For),
+                  ToAtom(next, Miberia.AnsiSql.AST.Keyword.Next),
+                  ToAtom(value, Miberia.AnsiSql.AST.Keyword.Value),
+                  ToAtom(for_, Miberia.AnsiSql.AST.Keyword.For),
                   name,
                   overClause
                   );
@@ -193,24 +194,24 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlAcceleratedRecovery CreateAcceleratedRecovery(Token tk, Token tkeq, SqlOnOffKeyword onOff, TSqlPersistentVersion persistentVersion)
         {
-            return new TSqlAcceleratedRecovery(ToAtom(tk, TSqlKeyword.AcceleratedRecovery),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlAcceleratedRecovery(ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Accelerated_Database_Recovery),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 onOff,
                 persistentVersion
             );
         }
         protected virtual TSqlPersistentVersion CreatePersistentVersion(Token tklpar, Token tk, Token tkeq, SqlName name, Token tkrpar)
         {
-            return new TSqlPersistentVersion(ToAtom(tklpar, SqlPunctuator.LeftParen),
-                ToAtom(tk, TSqlKeyword.PersistedVersionStoreSizeGB),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlPersistentVersion(ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Persistent_Version_Store_Filegroup),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 name,
-                ToAtom(tkrpar, SqlPunctuator.RightParen));
+                ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual TSqlAutoCreateStatistics CreateAutoCreateStatistics(Token keyword, SqlOnOffKeyword onOff, TSqlIncrementalOnOff incremental)
         {
-            return new TSqlAutoCreateStatistics(ToAtom(keyword, TSqlKeyword.AutoCreateStatistics),
+            return new TSqlAutoCreateStatistics(ToAtom(keyword, Miberia.Transact.Sql.Ast.Keyword.Auto_Create_Statistics),
                 onOff,
                 incremental
             );
@@ -218,11 +219,11 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlIncrementalOnOff CreateIncrementalOnOff(Token tklpar, Token tk, Token tkeq, SqlOnOffKeyword onOff, Token tkrpar)
         {
-            return new TSqlIncrementalOnOff(ToAtom(tklpar, SqlPunctuator.LeftParen),
-                ToAtom(tk, TSqlKeyword.Incremental),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlIncrementalOnOff(ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Incremental),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 onOff,
-                ToAtom(tkrpar, SqlPunctuator.RightParen));
+                ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -231,12 +232,12 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlAutomaticTuning CreateAutomaticTuning(Token tkauto, Token tklpar, Token tkforce, Token tkeq, Choice<SqlKeyword, SqlOnOffKeyword> keyword, Token tkrpar)
         {
-            return new TSqlAutomaticTuning(ToAtom(tkauto, TSqlKeyword.AutomaticTuning),
-                ToAtom(tklpar, SqlPunctuator.LeftParen),
-                ToAtom(tkforce, TSqlKeyword.ForceLastGoodPlan),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlAutomaticTuning(ToAtom(tkauto, Miberia.Transact.Sql.Ast.Keyword.Automatic_Tuning),
+                ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                ToAtom(tkforce, Miberia.Transact.Sql.Ast.Keyword.Force_Last_Good_Plan),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 keyword,
-                ToAtom(tkrpar, SqlPunctuator.RightParen));
+                ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -245,7 +246,7 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual SqlKeyword ToDefaultKeyword(Token tk)
         {
-            return ToAtom(tk, SqlKeyword.Default);
+            return ToAtom(tk, Miberia.AnsiSql.AST.Keyword.Default);
         }
 
         protected virtual TSqlRetentionPeriodKeyword ToRetentionPeriodKeyword(Token tk)
@@ -259,8 +260,8 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlAutoCleanup CreateAutoCleanup(Token tk, Token tkeq, SqlOnOffKeyword onOff)
         {
-            return new TSqlAutoCleanup(ToAtom(tk, TSqlKeyword.AutoCleanup),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlAutoCleanup(ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Auto_Cleanup),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 onOff
             );
         }
@@ -271,8 +272,8 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlChangeRetention CreateChangeRetention(Token tk, Token tkeq, SqlLiteralExpr exp, TSqlRetentionPeriodKeyword retentionKeyword)
         {
-            return new TSqlChangeRetention(ToAtom(tk, TSqlKeyword.ChangeRetention),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlChangeRetention(ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Change_Retention),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 exp,
                 retentionKeyword
             );
@@ -289,7 +290,7 @@ namespace Miberia.Transact.Parser
         }
         protected virtual TSqlChangeTrackingOnOff CreateChangeTrackingOnOff(Token tkeq, SqlOnOffKeyword onOff, TSqlChangeTrackingOptionList list)
         {
-            return new TSqlChangeTrackingOnOff(ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlChangeTrackingOnOff(ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 onOff,
                 list
             );
@@ -298,7 +299,7 @@ namespace Miberia.Transact.Parser
         {
             // The leading token is recorded as the CHANGE keyword; the rest of the change-tracking
             // option is built elsewhere and attached here.
-            return new  TSqlChangeTracking(ToAtom(tk, SqlKeyword.Change),
+            return new  TSqlChangeTracking(ToAtom(tk, Miberia.AnsiSql.AST.Keyword.Change_Tracking),
                 option
             );
         }
@@ -313,15 +314,15 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlContainment CreateContainment(Token tk, Token tkeq, TSqlNonePartialKeyword keyword)
         {
-            return new TSqlContainment(ToAtom(tk, TSqlKeyword.Containment),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlContainment(ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Containment),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 keyword
             );
         }
 
         protected virtual TSqlCursorDefault CreateCursorDefault(Token tk, SqlScopeOptionKeyword keyword)
         {
-            return new TSqlCursorDefault(ToAtom(tk, TSqlKeyword.Cursor),
+            return new TSqlCursorDefault(ToAtom(tk, (Miberia.Transact.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Cursor),
                 keyword
             );
         }
@@ -344,7 +345,7 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlSetEncryptionOption CreateSetEncryptionOption(Token tkencryption, TSqlEncryptionOptionKeyword keyword)
         {
-            return new TSqlSetEncryptionOption(ToAtom(tkencryption, TSqlKeyword.Encryption),
+            return new TSqlSetEncryptionOption(ToAtom(tkencryption, Miberia.Transact.Sql.Ast.Keyword.Encryption),
                 keyword
             );
         }
@@ -365,8 +366,8 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlDelayedDurability CreateDelayedDurability(Token tkdelayed, Token tkeq, TSqlDelayedDurabilityKeyword keyword)
         {
-            return new TSqlDelayedDurability(ToAtom(tkdelayed, TSqlKeyword.Delayed),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlDelayedDurability(ToAtom(tkdelayed, Miberia.Transact.Sql.Ast.Keyword.Delayed_Durability),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 keyword
             );
         }
@@ -387,7 +388,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlDefaultLanguageOption CreateDefaultLanguageOption(TSqlDefaultLanguageKeyword keyword, Token tk, Choice<SqlLiteralExpr, SqlName> v)
         {
             return new TSqlDefaultLanguageOption(keyword,
-                ToAtom(tk, SqlOperator.Eq),
+                ToAtom(tk, Miberia.AnsiSql.AST.Operator.Equal),
                 v
             );
         }
@@ -398,8 +399,8 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlTwoDigitYear CreateTwoDigitYear(Token tk, Token tkeq, IList<SqlExpr> listElements, IList<Token> commas)
         {
-            return new TSqlTwoDigitYear(ToAtom(tk, TSqlKeyword.Two),
-                ToAtom(tkeq, SqlOperator.Eq),
+            return new TSqlTwoDigitYear(ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Two_Digit_Year_Cutoff),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 ToCommaSeq<SqlExpr>(listElements, commas)
             );
         }
@@ -415,7 +416,7 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlParameterizationOption CreateParameterizationOption(Token tk, TSqlSimpleForcedKeyword keyword)
         {
-            return new TSqlParameterizationOption(ToAtom(tk, TSqlKeyword.Parameterization),
+            return new TSqlParameterizationOption(ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Parameterization),
                 keyword
             );
         }
@@ -431,7 +432,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlKeywordEqualNumber CreateKeywordEqualNumber(SqlName keyword, Token tkeq, SqlLiteralExpr numberValue)
         {
             return new TSqlKeywordEqualNumber(keyword,
-                ToAtom(tkeq, SqlOperator.Eq),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 numberValue
             );
         }
@@ -440,7 +441,7 @@ namespace Miberia.Transact.Parser
             // The name is compared in its full dotted-free form and case-insensitively through
             // LINQ Contains, so the set's own comparer is bypassed and the check walks the whole
             // set; a name differing only in case still matches.
-            return listValid.Contains(name.GetName(NameFormat.FullNameNoDot), StringComparer.OrdinalIgnoreCase);
+            return listValid.Contains(name.GetName(NameFormat.Fullname), StringComparer.OrdinalIgnoreCase);
         }
 
 
@@ -456,7 +457,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlQueryStoreKeywordEqual CreateQueryStoreKeywordEqual(SqlName keyword, Token tkeq, TSqlQueryStoreKeyword secondKeyword)
         {
             return new TSqlQueryStoreKeywordEqual(keyword,
-                ToAtom(tkeq, SqlOperator.Eq),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 secondKeyword
             );
         }

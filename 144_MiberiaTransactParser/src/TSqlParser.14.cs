@@ -3,20 +3,14 @@ namespace Miberia.Transact.Parser;
 using System;
 using System.Collections.Generic;
 using Miberia.AnsiSql.AST;
-using Consume = Zenletia.Matchine.Runtime.Actions.Consumes.Consume;
 using Miberia.AnsiSql.Parser;
 using Zenletia.Common.AST;
 using System.Linq;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Actions;
-using Zenletia.Matchine.Runtime.Tactics;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
-using Zenletia.Matchine.Runtime.Matchers;
 using Zenletia.Parsers.Coco;
-using Zenletia.Matchine.Runtime.Frameworks;
 
 public partial class TSqlParser : SqlParser
 {
@@ -30,7 +24,7 @@ public partial class TSqlParser : SqlParser
 	/// <returns>An instance of <see cref="Miberia.Transact.Sql.Ast.TSqlCloseSymmetricKey"/>.</returns>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlCloseSymmetricKey CreateCloseSymmetricKey(Token close, Miberia.Transact.Sql.Ast.ITSqlCloseSymmetricOption closeSymmetricOption)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlCloseSymmetricKey(ToAtom(close, Keyword._CLOSE), closeSymmetricOption);
+		return new Miberia.Transact.Sql.Ast.TSqlCloseSymmetricKey(ToAtom(close, Miberia.AnsiSql.AST.Keyword.Close), closeSymmetricOption);
 	}
 	/// <summary>
 	/// Factory method for the creation of a <see cref="SqlDefaultColumnConstraint"/> node.
@@ -56,7 +50,7 @@ public partial class TSqlParser : SqlParser
 	/// <returns>An instance of <see cref="Miberia.Transact.Sql.Ast.TSqlWithValues"/>.</returns>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlWithValues CreateWithValues(Token tkWith, Token tkValues)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlWithValues(ToAtom(tkWith, Keyword._WITH), ToAtom(tkValues, Keyword._VALUES));
+		return new Miberia.Transact.Sql.Ast.TSqlWithValues(ToAtom(tkWith, Miberia.AnsiSql.AST.Keyword.With), ToAtom(tkValues, Miberia.AnsiSql.AST.Keyword.Values));
 	}
 	/// <summary>
 	/// Factory method for the creation of a <see cref="Miberia.Transact.Sql.Ast.TSqlUniqueIndexConstraintDefinition"/> node.
@@ -75,7 +69,7 @@ public partial class TSqlParser : SqlParser
 	{
 		// This form of unique index has no slot for the second optional in the column list, so
 		// Option.Empty is passed there on purpose.
-		return new Miberia.Transact.Sql.Ast.TSqlUniqueIndexConstraintDefinition(uniqueSpecification, ToAtom(nonclustered, Miberia.Transact.Sql.Ast.Keyword._NONCLUSTERED), ToAtom(hash, Miberia.Transact.Sql.Ast.Keyword._HASH), ToAtom(lpar, Punctuator._LPAR), ToCommaSeq(columnNames, commas), Option.Empty, ToAtom(rpar, Punctuator._RPAR), ToAtom(with, Keyword._WITH), bucketClause);
+		return new Miberia.Transact.Sql.Ast.TSqlUniqueIndexConstraintDefinition(uniqueSpecification, ToAtom(nonclustered, Miberia.Transact.Sql.Ast.Keyword.Nonclustered), ToAtom(hash, Miberia.Transact.Sql.Ast.Keyword.Hash), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(columnNames, commas), Option.Empty, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), bucketClause);
 	}
 	/// <summary>
 	/// Factory method for the creation of a <see cref="Miberia.Transact.Sql.Ast.TSqlUniqueIndexColumnConstraint"/> node.
@@ -87,7 +81,7 @@ public partial class TSqlParser : SqlParser
 	/// <returns>An instance of <see cref="Miberia.Transact.Sql.Ast.TSqlUniqueIndexColumnConstraint"/>.</returns>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlUniqueIndexColumnConstraint CreateUniqueIndexColumnConstraint(SqlConstraintNameDefinition cndef, SqlUniqueSpecification unique, Token nonclustered, Miberia.Transact.Sql.Ast.TSqlHashBucketClause hashClause)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlUniqueIndexColumnConstraint(cndef, unique, ToAtom(nonclustered, Miberia.Transact.Sql.Ast.Keyword._NONCLUSTERED), hashClause);
+		return new Miberia.Transact.Sql.Ast.TSqlUniqueIndexColumnConstraint(cndef, unique, ToAtom(nonclustered, Miberia.Transact.Sql.Ast.Keyword.Nonclustered), hashClause);
 	}
 	/// <summary>
 	/// Factory method for the creation of a <see cref="Miberia.Transact.Sql.Ast.TSqlExprAlias"/> node.
@@ -100,7 +94,7 @@ public partial class TSqlParser : SqlParser
 	{
 		// The equals token is optional here, as the doc comment says, and it is passed to ToAtom
 		// as is.
-		return new Miberia.Transact.Sql.Ast.TSqlExprAlias(columnAlias, ToAtom(eql, Operator._EQ), valueExpr);
+		return new Miberia.Transact.Sql.Ast.TSqlExprAlias(columnAlias, ToAtom(eql, Miberia.AnsiSql.AST.Operator.Equal), valueExpr);
 	}
 	/// <summary>
 	/// Determines whether the literal can be the definition of a
@@ -141,7 +135,7 @@ public partial class TSqlParser : SqlParser
 	/// <returns>An instance of <see cref="Miberia.Transact.Sql.Ast.TSqlCreateTypeFromBody"/>.</returns>
 	protected virtual SqlCreateTypeBaseBody CreateCreateTypeFromBody(Token from, SqlDataType dataType, SqlNotNullClause notNullClause)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlCreateTypeFromBody(ToAtom(from, Keyword._FROM), dataType, notNullClause);
+		return new Miberia.Transact.Sql.Ast.TSqlCreateTypeFromBody(ToAtom(from, Miberia.AnsiSql.AST.Keyword.From), dataType, notNullClause);
 	}
 	/// <summary>
 	/// Factory method for the creation of a <see cref="Miberia.Transact.Sql.Ast.TSqlForSystemTimeContainedIn"/> node.
@@ -157,7 +151,7 @@ public partial class TSqlParser : SqlParser
 		// SYSTEM_TIME goes through ToSystemBusinessTimeKeyword instead of a fixed keyword, so one
 		// helper maps that period keyword for every temporal form.
 		return new Miberia.Transact.Sql.Ast.TSqlForSystemTimeContainedIn(
-			ToAtom(fr, Keyword._FOR), ToSystemBusinessTimeKeyword(st), ToAtom(contained, Miberia.Transact.Sql.Ast.Keyword._CONTAINED), ToAtom(in_, Keyword._IN), expr);
+			ToAtom(fr, Miberia.AnsiSql.AST.Keyword.For), ToSystemBusinessTimeKeyword(st), ToAtom(contained, Miberia.Transact.Sql.Ast.Keyword.Contained), ToAtom(in_, Miberia.AnsiSql.AST.Keyword.In), expr);
 	}
 	/// <summary>
 	/// Factory method for the creation of a <see cref="Miberia.Transact.Sql.Ast.TSqlForSystemTimeAll"/> node.
@@ -170,7 +164,7 @@ public partial class TSqlParser : SqlParser
 	{
 		// This uses the same period-keyword mapping as the CONTAINED IN form, so the two temporal
 		// nodes stay consistent.
-		return new Miberia.Transact.Sql.Ast.TSqlForSystemTimeAll(ToAtom(fr, Keyword._FOR), ToSystemBusinessTimeKeyword(st), ToAtom(all, Keyword._ALL));
+		return new Miberia.Transact.Sql.Ast.TSqlForSystemTimeAll(ToAtom(fr, Miberia.AnsiSql.AST.Keyword.For), ToSystemBusinessTimeKeyword(st), ToAtom(all, Miberia.AnsiSql.AST.Keyword.All));
 	}
 	/// <summary>
 	/// Factory method for the creation of a <see cref="Miberia.Transact.Sql.Ast.TSqlAuthorizationName"/> node.
@@ -180,7 +174,7 @@ public partial class TSqlParser : SqlParser
 	/// <returns>An instance of <see cref="Miberia.Transact.Sql.Ast.TSqlAuthorizationName"/>.</returns>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlAuthorizationName CreateAuthorizationName(Token authorization, SqlName name)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlAuthorizationName(ToAtom(authorization, Keyword._AUTHORIZATION), name);
+		return new Miberia.Transact.Sql.Ast.TSqlAuthorizationName(ToAtom(authorization, Miberia.AnsiSql.AST.Keyword.Authorization), name);
 	}
 	/// <summary>
 	/// Creates the name of the column using the two tokens
@@ -194,7 +188,7 @@ public partial class TSqlParser : SqlParser
 	{
 		// The combined token keeps the kind of the first part, so the parser goes on treating the
 		// joined text as the same kind of identifier it started with.
-		return Scanner.Combine(part1, part2, part1.kind);
+		return Zenletia.Common.Tools.Parser.Scanner.Combine(part1, part2, part1.kind);
 	}
 	/// <summary>
 	/// Creates a token representing multiple consecutive dots.
@@ -207,7 +201,7 @@ public partial class TSqlParser : SqlParser
 		// The joined dots are marked as a double-dot token whatever their count.
 		// HasEmptyPartBeyondThreeParts then reads the length of that text to count the empty
 		// parts.
-		return Scanner.Combine(dot, nextDot, Tokens._DOUBLEDOT);
+		return Zenletia.Common.Tools.Parser.Scanner.Combine(dot, nextDot, Tokens._DOUBLEDOT);
 	}
 	/// <summary>
 	/// Determines whether the parts of a name contain empty items
@@ -260,7 +254,7 @@ public partial class TSqlParser : SqlParser
 		// ToCommaSeq pairs each option with the commas between them. There should be one fewer
 		// comma than options.
 		return new Miberia.Transact.Sql.Ast.TSqlCreateExternalDataSource(
-			ToAtom(create, Keyword._CREATE), ToAtom(external, Keyword._EXTERNAL), ToAtom(data, Keyword._DATA), ToAtom(source, Keyword._SOURCE), name, ToAtom(with, Keyword._WITH), ToAtom(lpar, Punctuator._LPAR), ToCommaSeq(options, commas), ToAtom(rpar, Punctuator._RPAR));
+			ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(external, Miberia.AnsiSql.AST.Keyword.External), ToAtom(data, Miberia.AnsiSql.AST.Keyword.Data), ToAtom(source, Miberia.AnsiSql.AST.Keyword.Source), name, ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(options, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 	}
 
 	/// <summary>
@@ -268,7 +262,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlExternalDataSourceLocation CreateExternalDataSourceLocation(Token location, Token eq, SqlExpr value)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlExternalDataSourceLocation(ToAtom(location, Keyword._LOCATION), ToAtom(eq, Operator._EQ), value);
+		return new Miberia.Transact.Sql.Ast.TSqlExternalDataSourceLocation(ToAtom(location, Miberia.AnsiSql.AST.Keyword.Location), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), value);
 	}
 
 	/// <summary>
@@ -276,7 +270,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlExternalDataSourceCredential CreateExternalDataSourceCredential(Token credential, Token eq, SqlName value)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlExternalDataSourceCredential(ToAtom(credential, Miberia.Transact.Sql.Ast.Keyword._CREDENTIAL), ToAtom(eq, Operator._EQ), value);
+		return new Miberia.Transact.Sql.Ast.TSqlExternalDataSourceCredential(ToAtom(credential, Miberia.Transact.Sql.Ast.Keyword.Credential), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), value);
 	}
 
 	/// <summary>
@@ -284,7 +278,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlExternalDataSourceType CreateExternalDataSourceType(Token type, Token eq, SqlName value)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlExternalDataSourceType(ToAtom(type, Keyword._TYPE), ToAtom(eq, Operator._EQ), value);
+		return new Miberia.Transact.Sql.Ast.TSqlExternalDataSourceType(ToAtom(type, Miberia.AnsiSql.AST.Keyword.Type), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), value);
 	}
 
 	/// <summary>
@@ -295,7 +289,7 @@ public partial class TSqlParser : SqlParser
 		// The ON or OFF value is built by CreateOnOffKeyword, not ToAtom, because either keyword
 		// may appear in that slot.
 		return new Miberia.Transact.Sql.Ast.TSqlExternalDataSourcePushdown(
-			ToAtom(pushdown, Miberia.Transact.Sql.Ast.Keyword._PUSHDOWN), ToAtom(eq, Operator._EQ), CreateOnOffKeyword(onOff));
+			ToAtom(pushdown, Miberia.Transact.Sql.Ast.Keyword.Pushdown), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), CreateOnOffKeyword(onOff));
 	}
 
 	#endregion
@@ -308,7 +302,7 @@ public partial class TSqlParser : SqlParser
 	protected virtual Miberia.Transact.Sql.Ast.TSqlCreateExternalFileFormat CreateCreateExternalFileFormat(Token create, Token external, Token file, Token format, SqlName name, Token with, Token lpar, IList<ISqlCreateTableOption> options, IList<Token> commas, Token rpar)
 	{
 		return new Miberia.Transact.Sql.Ast.TSqlCreateExternalFileFormat(
-			ToAtom(create, Keyword._CREATE), ToAtom(external, Keyword._EXTERNAL), ToAtom(file, Keyword._FILE), ToAtom(format, Keyword._FORMAT), name, ToAtom(with, Keyword._WITH), ToAtom(lpar, Punctuator._LPAR), ToCommaSeq(options, commas), ToAtom(rpar, Punctuator._RPAR));
+			ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(external, Miberia.AnsiSql.AST.Keyword.External), ToAtom(file, Miberia.AnsiSql.AST.Keyword.File), ToAtom(format, Miberia.AnsiSql.AST.Keyword.Format), name, ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(options, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 	}
 
 	/// <summary>
@@ -318,7 +312,7 @@ public partial class TSqlParser : SqlParser
 	{
 		// The format type may be a known keyword or a free name, and the Choice keeps whichever
 		// one was parsed.
-		return new Miberia.Transact.Sql.Ast.TSqlExternalFileFormatType(ToAtom(formatType, Miberia.Transact.Sql.Ast.Keyword._FORMAT_TYPE), ToAtom(eq, Operator._EQ), value);
+		return new Miberia.Transact.Sql.Ast.TSqlExternalFileFormatType(ToAtom(formatType, Miberia.Transact.Sql.Ast.Keyword.Format_Type), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), value);
 	}
 
 	/// <summary>
@@ -328,7 +322,7 @@ public partial class TSqlParser : SqlParser
 	{
 		// Item commas are paired the same way as the options in the statement node.
 		return new Miberia.Transact.Sql.Ast.TSqlExternalFileFormatOptions(
-			ToAtom(formatOptions, Miberia.Transact.Sql.Ast.Keyword._FORMAT_OPTIONS), ToAtom(lpar, Punctuator._LPAR), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator._RPAR));
+			ToAtom(formatOptions, Miberia.Transact.Sql.Ast.Keyword.Format_Options), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 	}
 
 	/// <summary>
@@ -336,7 +330,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlFileFormatOptionItem CreateFileFormatOptionItem(SqlName name, Token eq, SqlExpr value)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlFileFormatOptionItem(name, ToAtom(eq, Operator._EQ), value);
+		return new Miberia.Transact.Sql.Ast.TSqlFileFormatOptionItem(name, ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), value);
 	}
 
 	#endregion
@@ -348,7 +342,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlTableOptionDataSource CreateTableOptionDataSource(Token ds, Token eq, SqlName name)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlTableOptionDataSource(ToAtom(ds, Miberia.Transact.Sql.Ast.Keyword._DATA_SOURCE), ToAtom(eq, Operator._EQ), name);
+		return new Miberia.Transact.Sql.Ast.TSqlTableOptionDataSource(ToAtom(ds, Miberia.Transact.Sql.Ast.Keyword.Data_Source), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), name);
 	}
 
 	/// <summary>
@@ -356,7 +350,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlTableOptionExternalLocation CreateTableOptionExternalLocation(Token location, Token eq, SqlExpr value)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlTableOptionExternalLocation(ToAtom(location, Keyword._LOCATION), ToAtom(eq, Operator._EQ), value);
+		return new Miberia.Transact.Sql.Ast.TSqlTableOptionExternalLocation(ToAtom(location, Miberia.AnsiSql.AST.Keyword.Location), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), value);
 	}
 
 	/// <summary>
@@ -364,7 +358,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlTableOptionFileFormat CreateTableOptionFileFormat(Token ff, Token eq, SqlName name)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlTableOptionFileFormat(ToAtom(ff, Miberia.Transact.Sql.Ast.Keyword._FILE_FORMAT), ToAtom(eq, Operator._EQ), name);
+		return new Miberia.Transact.Sql.Ast.TSqlTableOptionFileFormat(ToAtom(ff, Miberia.Transact.Sql.Ast.Keyword.File_Format), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), name);
 	}
 
 	/// <summary>
@@ -372,7 +366,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlTableOptionRejectType CreateTableOptionRejectType(Token rt, Token eq, SqlName name)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlTableOptionRejectType(ToAtom(rt, Miberia.Transact.Sql.Ast.Keyword._REJECT_TYPE), ToAtom(eq, Operator._EQ), name);
+		return new Miberia.Transact.Sql.Ast.TSqlTableOptionRejectType(ToAtom(rt, Miberia.Transact.Sql.Ast.Keyword.Reject_Type), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), name);
 	}
 
 	/// <summary>
@@ -380,7 +374,7 @@ public partial class TSqlParser : SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlTableOptionRejectValue CreateTableOptionRejectValue(Token rv, Token eq, SqlExpr value)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlTableOptionRejectValue(ToAtom(rv, Miberia.Transact.Sql.Ast.Keyword._REJECT_VALUE), ToAtom(eq, Operator._EQ), value);
+		return new Miberia.Transact.Sql.Ast.TSqlTableOptionRejectValue(ToAtom(rv, Miberia.Transact.Sql.Ast.Keyword.Reject_Value), ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal), value);
 	}
 
 	#endregion

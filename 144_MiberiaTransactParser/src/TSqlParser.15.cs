@@ -36,7 +36,7 @@ namespace Miberia.Transact.Parser
 			int K__9829 = 0;
 			ISqlTopLevelStatement r__47 = null;
 			ISqlTopLevelStatement R = null;
-			if (s.MλAlloc(ref c__48)) {
+			if (Matcher.AllocOps.MλAlloc(s, ref c__48)) {
 				K__9829 = c__48.c.RootIndex;
 				c__48.c.Save();
 				var r__44 = this;
@@ -66,7 +66,7 @@ namespace Miberia.Transact.Parser
 			// both ways is returned as a plain statement.
 			SqlBaseLabeledStat t__45 = null;
 			SqlBaseLabeledStat T = null;
-			if (s.MλAlloc(ref c__48)) {
+			if (Matcher.AllocOps.MλAlloc(s, ref c__48)) {
 				K__9829 = c__48.c.RootIndex;
 				c__48.c.Save();
 				var s__46 = this;
@@ -94,7 +94,7 @@ namespace Miberia.Transact.Parser
 			// accepts, and it builds the result through TSqlStat.Factory.
 			TSqlStat v__49 = null;
 			TSqlStat U = null;
-			if (s.MλAlloc(ref c__48)) {
+			if (Matcher.AllocOps.MλAlloc(s, ref c__48)) {
 				K__9829 = c__48.c.RootIndex;
 				c__48.c.Save();
 				var u__52 = c__48.c.CreateFragment();
@@ -173,7 +173,8 @@ namespace Miberia.Transact.Parser
 			c__1872.c.Reset(K__9824);
 			goto L__3535;
 			L__1860:;
-			c__1872.c.SyncParent();
+			// The base rule took the whole fragment and has recorded its end on it; a SyncParent here
+			// would put the end back to the first token.
 			return S;
 			
 			#pragma warning disable 0164
@@ -474,7 +475,8 @@ namespace Miberia.Transact.Parser
 			c__58.c.Reset(K__9810);
 			goto L__3543;
 			L__592:;
-			c__58.c.SyncParent();
+			// The base rule took the whole fragment and has recorded its end on it; a SyncParent here
+			// would put the end back to the first token.
 			return R;
 			
 			#pragma warning disable 0164

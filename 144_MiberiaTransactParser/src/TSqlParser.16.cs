@@ -11,7 +11,6 @@ namespace Miberia.Transact.Parser
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Tools.Parser;
     using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 
@@ -314,7 +313,7 @@ namespace Miberia.Transact.Parser
                     __c.Sync();
                     __c.Commit();
                     __c.SyncParent();
-                    return sql;
+                    return (ISqlStatement)sql;
                 }
             }
             __c.Reset(root);

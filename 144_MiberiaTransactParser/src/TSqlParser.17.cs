@@ -2,11 +2,9 @@
 DO NOT CHANGE IT! YOUR CHANGES WILL BE OVERWRITTEN */
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Tools.Optimizer;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Parsers.Coco;
-using Zenletia.Common.ParserObject;
 using System.Collections;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
@@ -77,7 +75,7 @@ namespace Miberia.Transact.Parser
             
         L0:
             if (!c.c.MoveNext()) goto L9;
-            if (c.c.Value == null ? global::Tokens._RECEIVE == Zenletia.Common.Tools.Parser.BaseParser.EXPECTED_UNKNOWN_TYPE : c.c.Value.MλMatch(global::Tokens._RECEIVE, this, RObjectType.Unknown))
+            if (c.c.Value == null ? Tokens._RECEIVE == Zenletia.Common.Tools.Parser.BaseParser.EXPECTED_UNKNOWN_TYPE : c.c.Value.MλMatch(Tokens._RECEIVE, this, RObjectType.Unknown))
                 this.MλMatched(c.c.Value);
             else { this.MλFailed(c.c.Value); goto L9; }
             r = c.c.Value;
@@ -328,7 +326,7 @@ namespace Miberia.Transact.Parser
                         n = c.c.Value;
                         if (c.c.MoveNext())
                         {
-                            if (c.c.Value == null ? global::Tokens._CONVERSATION == Zenletia.Common.Tools.Parser.BaseParser.EXPECTED_UNKNOWN_TYPE : c.c.Value.MλMatch(global::Tokens._CONVERSATION, this, RObjectType.Unknown))
+                            if (c.c.Value == null ? Tokens._CONVERSATION == Zenletia.Common.Tools.Parser.BaseParser.EXPECTED_UNKNOWN_TYPE : c.c.Value.MλMatch(Tokens._CONVERSATION, this, RObjectType.Unknown))
                                 this.MλMatched(c.c.Value);
                             else { this.MλFailed(c.c.Value); goto L1; }
                             p = c.c.Value;
@@ -727,7 +725,7 @@ namespace Miberia.Transact.Parser
             // Running out of tokens at any required position resets to the entry index and returns
             // default.
             if (!c.c.MoveNext()) goto L2;
-            if (c.c.Value == null ? global::Tokens._LOCK_ESCALATION == Zenletia.Common.Tools.Parser.BaseParser.EXPECTED_UNKNOWN_TYPE : c.c.Value.MλMatch(global::Tokens._LOCK_ESCALATION, this, RObjectType.Unknown))
+            if (c.c.Value == null ? Tokens._LOCK_ESCALATION == Zenletia.Common.Tools.Parser.BaseParser.EXPECTED_UNKNOWN_TYPE : c.c.Value.MλMatch(Tokens._LOCK_ESCALATION, this, RObjectType.Unknown))
                 this.MλMatched(c.c.Value);
             else { this.MλFailed(c.c.Value); goto L2; }
             n = c.c.Value;
@@ -743,7 +741,7 @@ namespace Miberia.Transact.Parser
             // 4294967293 is ~2U and 4294967294 is ~1U. Both value alternatives start untried.
             e &= 4294967293U;
             e &= 4294967294U;
-            if (c.c.Value == null ? global::Tokens._AUTO == Zenletia.Common.Tools.Parser.BaseParser.EXPECTED_UNKNOWN_TYPE : c.c.Value.MλMatch(global::Tokens._AUTO, this, RObjectType.Unknown))
+            if (c.c.Value == null ? Tokens._AUTO == Zenletia.Common.Tools.Parser.BaseParser.EXPECTED_UNKNOWN_TYPE : c.c.Value.MλMatch(Tokens._AUTO, this, RObjectType.Unknown))
                 this.MλMatched(c.c.Value);
             else { this.MλFailed(c.c.Value); goto L1; }
         

@@ -1,12 +1,12 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.ParseTree;
-using Zenletia.Matchine.Engine.Runtime;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Parsers.Coco;
-using Zenletia.Utils;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
+using Operator = Miberia.AnsiSql.AST.Operator;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 using System;
 using System.Collections.Generic;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
@@ -20,10 +20,10 @@ namespace Miberia.Transact.Parser
         {
             // ToCommaSeq pairs the hint list with the separating commas, so commas is expected to
             // hold one entry fewer than expr for a well-formed list.
-            return new TSqlOptionClause(ToAtom(@alias, Miberia.Transact.Sql.Ast.Keyword._OPTION),
-                                ToAtom(lpar, Punctuator._OPAR),
+            return new TSqlOptionClause(ToAtom(@alias, Miberia.Transact.Sql.Ast.Keyword.Option_),
+                                ToAtom(lpar, Punctuator.Lpar),
                                 ToCommaSeq(expr, commas),
-                                ToAtom(rpar, Punctuator._CPAR));
+                                ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected TSqlQueryHintOption CreateHintOption(Token @alias, Token alias2)
@@ -55,9 +55,9 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlForArgumentsCallsOptions(
                     TSqlToForArgumentMode(@alias),
-                    ToAtom(lpar, Punctuator._OPAR),
+                    ToAtom(lpar, Punctuator.Lpar),
                     name,
-                    ToAtom(rpar, Punctuator._CPAR)
+                    ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -77,7 +77,7 @@ namespace Miberia.Transact.Parser
             // and casing survive in the tree.
             return new TSqlForOptionsModesKeyword(@alias.val, 
                                 mode, 
-                                CreateAtomMetadata(@alias));
+                                ref CreateAtomMetadata(@alias));
         }
 
         /// <summary>
@@ -91,14 +91,14 @@ namespace Miberia.Transact.Parser
             TSqlForOptions mode;
             if (@alias.kind == Miberia.Transact.Parser.Tokens._BROWSE ||
                 @alias.kind == Miberia.AnsiSql.Parser.Tokens._JSON)
-                mode = TSqlForOptions._BROWSE;
+                mode = TSqlForOptions.Browse;
             else if (@alias.kind == Miberia.AnsiSql.Parser.Tokens._XML)
-                mode = TSqlForOptions._XML;
+                mode = TSqlForOptions.Xml;
             else
                 throw new InvalidOperationException("Unknown For Argument Option: " + @alias.val);
             return new TSqlForArgumentOptionKeyword(@alias.val,
                                 mode,
-                                CreateAtomMetadata(@alias));
+                                ref CreateAtomMetadata(@alias));
         }
 
         /// <summary>
@@ -111,26 +111,26 @@ namespace Miberia.Transact.Parser
                 return null;
             TSqlTimeOrDelayKeyword mode;
             if (@alias.kind == Miberia.AnsiSql.Parser.Tokens._TIME)
-                mode = TSqlTimeOrDelayKeyword._TIME;
+                mode = TSqlTimeOrDelayKeyword.Time;
             else if (@alias.kind == Tokens._DELAY)
-                mode = TSqlTimeOrDelayKeyword._DELAY;
+                mode = TSqlTimeOrDelayKeyword.Delay;
             else
                 throw new InvalidOperationException("Unknown For Argument Option: " + @alias.val);
             return new TSqlTimeOrDelay(@alias.val, 
                             mode,
-                            CreateAtomMetadata(@alias));
+                            ref CreateAtomMetadata(@alias));
         }
 
         protected virtual ISqlTopLevelStatement CreateFetchStatement(Token fetch, SqlCursorFetchOrientation orientation, Token globalToken, SqlFetchTarget cursorName, SqlFetchStatementAction fetchStatementAction)
         {
-            return new TSqlFetchStatement(ToAtom(fetch, Keyword._FETCH), orientation, ToAtom(globalToken, Keyword._GLOBAL), cursorName, fetchStatementAction);
+            return new TSqlFetchStatement(ToAtom(fetch, Keyword.Fetch), orientation, ToAtom(globalToken, Keyword.Global), cursorName, fetchStatementAction);
         }
 
         private TSqlDateTimeType CreateTSqlDateTimeType(Token lb, Token @alias, Token rb, SqlDataTypeSize dataTypeSize)
         {
-            return new TSqlDateTimeType(new TSqlDateTimes(ToAtom(lb, Punctuator._OBRA),
+            return new TSqlDateTimeType(new TSqlDateTimes(ToAtom(lb, Punctuator.Lbracket),
                             TSqlToDateTime(@alias),
-                            ToAtom(rb, Punctuator._CBRA),
+                            ToAtom(rb, Punctuator.Rbracket),
                             dataTypeSize));
         }
 
@@ -141,19 +141,19 @@ namespace Miberia.Transact.Parser
         /// </summary>
         private static Dictionary<int, TSqlXmlFacetArgument> xmlFacetMap = new Dictionary<int, TSqlXmlFacetArgument>()
         {
-            {Miberia.AnsiSql.Parser.Tokens._CONTENT, TSqlXmlFacetArgument._CONTENT },
-            {Tokens._DOCUMENT, TSqlXmlFacetArgument._DOCUMENT }
+            {Miberia.AnsiSql.Parser.Tokens._CONTENT, TSqlXmlFacetArgument.Content },
+            {Tokens._DOCUMENT, TSqlXmlFacetArgument.Document }
         };
 
         private TSqlXmlType CreateXMLType(Token lb, Token @alias, Token rb, Token lp, Token facet, SqlName name, Token rp)
         {
-            return new TSqlXmlType(ToAtom(lb, Punctuator._OBRA),
+            return new TSqlXmlType(ToAtom(lb, Punctuator.Lbracket),
                                 ToSqlTypeAlias(@alias),
-                                ToAtom(rb, Punctuator._CBRA),
-                                ToAtom(lp, Punctuator._OPAR),
+                                ToAtom(rb, Punctuator.Rbracket),
+                                ToAtom(lp, Punctuator.Lpar),
                                 TSqlToXmlSchema(facet), 
                                 name,
-                                ToAtom(rp, Punctuator._CPAR));
+                                ToAtom(rp, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace Miberia.Transact.Parser
                 throw new InvalidOperationException("Unknown type xml facet: " + @alias.val);
             return new TSqlXmlFacetArgumentKeyword(@alias.val,
                             mode,
-                            CreateAtomMetadata(@alias));
+                            ref CreateAtomMetadata(@alias));
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Miberia.Transact.Parser
                 throw new InvalidOperationException("Unknown Query Hint: " + @alias.val);
             return new TSqlQueryHintOptionKeyword(@alias.val,
                                 mode,
-                                CreateAtomMetadata(@alias));
+                                ref CreateAtomMetadata(@alias));
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace Miberia.Transact.Parser
                 throw new InvalidOperationException("Unknown type date time data type: " + @alias.val);
             return new TSqlDateTimeKeyword(@alias.val,
                                 mode,
-                                CreateAtomMetadata(@alias));
+                                ref CreateAtomMetadata(@alias));
         }
 
         /// <summary>
@@ -213,29 +213,29 @@ namespace Miberia.Transact.Parser
                 return null;
             TSqlUnicodeCharacterString mode;
             if (@alias.kind == Miberia.AnsiSql.Parser.Tokens._NCHAR)
-                mode = TSqlUnicodeCharacterString._NCHAR;
+                mode = TSqlUnicodeCharacterString.Nchar;
             else if (@alias.kind == Tokens._NTEXT)
-                mode = TSqlUnicodeCharacterString._NTEXT;
+                mode = TSqlUnicodeCharacterString.Ntext;
             else if (@alias.kind == Miberia.AnsiSql.Parser.Tokens._NVARCHAR)
-                mode = TSqlUnicodeCharacterString._NVARCHAR;
+                mode = TSqlUnicodeCharacterString.Nvarchar;
             else
                 throw new InvalidOperationException("Unknown type unicode character string type: " + @alias.val);
             return new TSqlUnicodeCharacterStringKeyword(@alias.val,
                                     mode,
-                                    CreateAtomMetadata(@alias));
+                                    ref CreateAtomMetadata(@alias));
         }
 
         protected virtual TSqlNotForReplicationOption CreateNotForReplicationOption(Token aliasnot, Token aliasfor, Token aliasrep)
         {
-            return new TSqlNotForReplicationOption(ToAtom(aliasnot, Keyword._NOT),
-                            ToAtom(aliasfor, Keyword._FOR),
-                            ToAtom(aliasrep, Miberia.Transact.Sql.Ast.Keyword._REPLICATION));
+            return new TSqlNotForReplicationOption(ToAtom(aliasnot, Keyword.Not),
+                            ToAtom(aliasfor, Keyword.For),
+                            ToAtom(aliasrep, Miberia.Transact.Sql.Ast.Keyword.Replication));
         }
 
         protected virtual SqlCheckColumnConstraint CreateCheckColumnConstraint(SqlConstraintNameDefinition constraintNameDefinition, Token check, TSqlNotForReplicationOption notForReplicationOption, SqlCheckBody checkBody)
         {
             return new TSqlCheckColumnConstraint(constraintNameDefinition,
-                        ToAtom(check, Keyword._CHECK),
+                        ToAtom(check, Keyword.Check),
                         notForReplicationOption,
                         checkBody);
         }
@@ -246,15 +246,15 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlColumnEncryptedOption CreateColumnEncryptedOption(Token aliasencry, Token aliaswith, Token lpar, TSqlKeywordEqualsExpr ceq, Token aliasc, TSqlEncryptionTypeEquals ete, Token aliasc2, TSqlKeywordEqualsExpr alg, Token rpar)
         {
-            return new TSqlColumnEncryptedOption(ToAtom(aliasencry, Miberia.Transact.Sql.Ast.Keyword._ENCRYPTED),
-                            ToAtom(aliaswith, Keyword._WITH),
-                            ToAtom(lpar, Punctuator._OPAR),
+            return new TSqlColumnEncryptedOption(ToAtom(aliasencry, Miberia.Transact.Sql.Ast.Keyword.Encrypted),
+                            ToAtom(aliaswith, Keyword.With),
+                            ToAtom(lpar, Punctuator.Lpar),
                             ceq,
-                            ToAtom(aliasc, Punctuator._COMMA),
+                            ToAtom(aliasc, Punctuator.Comma),
                             ete,
-                            ToAtom(aliasc2, Punctuator._COMMA),
+                            ToAtom(aliasc2, Punctuator.Comma),
                             alg,
-                            ToAtom(rpar, Punctuator._CPAR));
+                            ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -263,8 +263,8 @@ namespace Miberia.Transact.Parser
         /// </summary>
         private static Dictionary<int, TSqlDeterministicRandomized> randomizedDeterminitictMap = new Dictionary<int, TSqlDeterministicRandomized>()
         {
-            {Miberia.AnsiSql.Parser.Tokens._DETERMINISTIC, TSqlDeterministicRandomized._DETERMINISTIC },
-            {Tokens._RANDOMIZED, TSqlDeterministicRandomized._RANDOMIZED }
+            {Miberia.AnsiSql.Parser.Tokens._DETERMINISTIC, TSqlDeterministicRandomized.Deterministic },
+            {Tokens._RANDOMIZED, TSqlDeterministicRandomized.Randomized }
         };
 
         /// <summary>
@@ -280,24 +280,24 @@ namespace Miberia.Transact.Parser
                 throw new InvalidOperationException("Unknown randomized/determinitic keyword: " + @alias.val);
             return new TSqlRandomizedDeterministicKeyword(@alias.val,
                                     mode,
-                                    CreateAtomMetadata(@alias));
+                                    ref CreateAtomMetadata(@alias));
         }
 
 
         protected virtual TSqlEncryptionTypeEquals CreateEncryptionTypeEquals(Token aliaset, Token aliaseq2, Token alias)
         {
-            return new TSqlEncryptionTypeEquals(ToAtom(aliaset, Miberia.Transact.Sql.Ast.Keyword._TYPE), ToAtom(aliaseq2, Operator._EQ), ToRandomizedDeterministicKeyword(alias));
+            return new TSqlEncryptionTypeEquals(ToAtom(aliaset, Miberia.Transact.Sql.Ast.Keyword.Type), ToAtom(aliaseq2, Operator.Equal), ToRandomizedDeterministicKeyword(alias));
         }
 
         protected virtual TSqlColumnMaskedOption CreateColumnMaskedOption(Token aliasm, Token aliasw, Token lpar, Token aliasf, Token aliaseq, SqlExpr expr, Token rpar)
         {
-            return new TSqlColumnMaskedOption(ToAtom(aliasm, Miberia.Transact.Sql.Ast.Keyword._MASKED),
-                            ToAtom(aliasw, Keyword._WITH),
-                            ToAtom(lpar, Punctuator._OPAR),
-                            ToAtom(aliasf, Keyword._FUNCTION),
-                            ToAtom(aliaseq, Operator._EQ),
+            return new TSqlColumnMaskedOption(ToAtom(aliasm, Miberia.Transact.Sql.Ast.Keyword.Masked),
+                            ToAtom(aliasw, Keyword.With),
+                            ToAtom(lpar, Punctuator.Lpar),
+                            ToAtom(aliasf, Keyword.Function),
+                            ToAtom(aliaseq, Operator.Equal),
                             expr,
-                            ToAtom(rpar, Punctuator._CPAR));
+                            ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -306,9 +306,9 @@ namespace Miberia.Transact.Parser
         /// </summary>
         private static Dictionary<int, TSqlColumnOptionKeywordsEnum> columnOptionKeywordsMap = new Dictionary<int, TSqlColumnOptionKeywordsEnum>()
         {
-            {Tokens._SPARSE, TSqlColumnOptionKeywordsEnum._SPARSE },
-            {Tokens._ROWGUIDCOL, TSqlColumnOptionKeywordsEnum._ROWGUIDCOL },
-            {Tokens._FILESTREAM, TSqlColumnOptionKeywordsEnum._FILESTREAM },
+            {Tokens._SPARSE, TSqlColumnOptionKeywordsEnum.Sparse },
+            {Tokens._ROWGUIDCOL, TSqlColumnOptionKeywordsEnum.Rowguidcol },
+            {Tokens._FILESTREAM, TSqlColumnOptionKeywordsEnum.Filestream },
         };
 
         protected TSqlColumnOptionKeywords ToColumnOptionKeywords(Token @alias)
@@ -320,7 +320,7 @@ namespace Miberia.Transact.Parser
                 throw new InvalidOperationException("Unknown column definition option): " + @alias.val);
             return new TSqlColumnOptionKeywords(@alias.val,
                             mode,
-                            CreateAtomMetadata(@alias));
+                            ref CreateAtomMetadata(@alias));
         }
 
         protected virtual TSqlColumnOptionKeyword CreateColumnOptionKeyword(Token @alias)
@@ -334,11 +334,11 @@ namespace Miberia.Transact.Parser
         {
             // Partition items and their commas are paired by ToCommaSeq, as in the other comma
             // lists.
-            return new TSqlOnPartitions(ToAtom(aliason, Keyword._ON), 
-                            ToAtom(aliaspart, Keyword._PARTITION),
-                            ToAtom(lpar, Punctuator._OPAR),
+            return new TSqlOnPartitions(ToAtom(aliason, Keyword.On), 
+                            ToAtom(aliaspart, Keyword.Partition),
+                            ToAtom(lpar, Punctuator.Lpar),
                             ToCommaSeq(pi, commas), 
-                            ToAtom(rpar, Punctuator._CPAR));
+                            ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlPartitionsItem CreatePartitionsItem(SqlExpr expr, Token aliast, SqlExpr expr2)
         {
             return new TSqlPartitionsItem(expr, 
-                            ToAtom(aliast, Keyword._TO),
+                            ToAtom(aliast, Keyword.To),
                             expr2);
         }
 
@@ -365,7 +365,7 @@ namespace Miberia.Transact.Parser
                 throw new InvalidOperationException("Unknown data compression keyword: " + @alias.val);
             return new TSqlDataCompressionKeyword(@alias.val,
                             mode,
-                            CreateAtomMetadata(@alias));
+                            ref CreateAtomMetadata(@alias));
         }
 
         /// <summary>
@@ -374,27 +374,27 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlDataCompression CreateDataCompression(Token aliasdc, Token aliaseq, Token alias, TSqlOnPartitions op)
         {
-            return new TSqlDataCompression(ToAtom(aliasdc, Miberia.Transact.Sql.Ast.Keyword._DATA_COMPRESSION),
-                            ToAtom(aliaseq, Operator._EQ),
+            return new TSqlDataCompression(ToAtom(aliasdc, Miberia.Transact.Sql.Ast.Keyword.Data_Compression),
+                            ToAtom(aliaseq, Operator.Equal),
                             ToDataCompressionKeyword(alias),
                             op);
         }
 
         protected virtual TSqlXMLCompression CreateXMLCompression(Token xml_comp, Token aliaseq, SqlOnOffKeyword onoffTk, TSqlOnPartitions op)
         {
-            return new TSqlXMLCompression(ToAtom(xml_comp, Miberia.Transact.Sql.Ast.Keyword._XML_COMPRESSION),
-                            ToAtom(aliaseq, Operator._EQ),
+            return new TSqlXMLCompression(ToAtom(xml_comp, Miberia.Transact.Sql.Ast.Keyword.Xml_Compression),
+                            ToAtom(aliaseq, Operator.Equal),
                             onoffTk,
                             op);
         }
 
         protected virtual TSqlOnPartitionSchema CreateOnPartitionSchema(Token aliason, SqlName partitionSchemaName, Token lpar, SqlName partitionColumnName, Token rpar)
         {
-            return new TSqlOnPartitionSchema(ToAtom(aliason, Keyword._ON),
+            return new TSqlOnPartitionSchema(ToAtom(aliason, Keyword.On),
                             partitionSchemaName,
-                            ToAtom(lpar, Punctuator._OPAR),
+                            ToAtom(lpar, Punctuator.Lpar),
                             partitionColumnName,
-                            ToAtom(rpar, Punctuator._CPAR));
+                            ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlSignedNumericELiteral(sign,
                             CreateExponentMantissa(number, e),
-                            ToAtom(e, Miberia.Transact.Sql.Ast.Keyword._E));
+                            ToAtom(e, Miberia.Transact.Sql.Ast.Keyword.E));
         }
 
         /// <summary>
@@ -420,18 +420,18 @@ namespace Miberia.Transact.Parser
             // The order of the checks matters: e is tested first, and number must not be null,
             // because number.kind is read unconditionally.
             if (e != null && number.kind == Miberia.AnsiSql.Parser.Tokens._INTCON)
-                return ToAtom(number, LiteralKind._APPROXIMATE);
+                return ToAtom(number, LiteralKind.Real);
             return CreateLiteral(number);
         }
 
         protected virtual TSqlFileStreamOn CreateFileStreamOn(Token aliasfs, SqlExpr expr)
         {
-            return new TSqlFileStreamOn(ToAtom(aliasfs, Miberia.Transact.Sql.Ast.Keyword._FILESTREAM_ON), expr);
+            return new TSqlFileStreamOn(ToAtom(aliasfs, Miberia.Transact.Sql.Ast.Keyword.Filestream_on), expr);
         }
 
         protected virtual TSqlFillFactor CreateFillFactor(Token aliasf, Token aliaseq, SqlExpr expr)
         {
-            return new TSqlFillFactor(ToAtom(aliasf, Miberia.Transact.Sql.Ast.Keyword._FILLFACTOR), ToAtom(aliaseq, Operator._EQ), expr);
+            return new TSqlFillFactor(ToAtom(aliasf, Miberia.Transact.Sql.Ast.Keyword.Fillfactor), ToAtom(aliaseq, Operator.Equal), expr);
         }
 
         /// <summary>
@@ -439,10 +439,10 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlIndexOptionCompressionDelay CreateIndexOptionCompressionDelay(Token aliascd, Token aliaseq, SqlExpr expr, Token aliasm)
         {
-            return new TSqlIndexOptionCompressionDelay(ToAtom(aliascd, Miberia.Transact.Sql.Ast.Keyword._COMPRESSION_DELAY),
-                                ToAtom(aliaseq, Operator._EQ), 
+            return new TSqlIndexOptionCompressionDelay(ToAtom(aliascd, Miberia.Transact.Sql.Ast.Keyword.Compression_Delay),
+                                ToAtom(aliaseq, Operator.Equal), 
                                 expr,
-                                ToAtom(aliasm, Miberia.Transact.Sql.Ast.Keyword._MINUTES));
+                                ToAtom(aliasm, Miberia.Transact.Sql.Ast.Keyword.Minutes));
         }
 
     }

@@ -39,7 +39,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
         _cursor.Save();
         var __cursor = _cursor.CreateFragment();
         _begin = BlockBegin(__cursor);
-        if (FailTest.AnyTypeButStructMatch.MλIsFail(_begin))
+        if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_begin))
         {
           _cursor.Rollback();
         }
@@ -58,7 +58,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
               // Statements are parsed with the end-of-block and semicolon follow sets. This lets
               // each statement stop before the closing END instead of consuming it.
               _elem = BodyStatement(__cursor, (SqlParser.EndBlockFollow + SColonFollow));
-              if (FailTest.AnyTypeButStructMatch.MλIsFail(_elem))
+              if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_elem))
               {
                 _cursor.Rollback();
                 break;
@@ -112,7 +112,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
         {
           var __cursor = _cursor.CreateFragment();
           _elem_iteration = LanguageStatement(ref __cursor, StatementFollow);
-          if (FailTest.AnyTypeButStructMatch.MλIsFail(_elem_iteration))
+          if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_elem_iteration))
           {
             _cursor.Rollback();
           }
@@ -171,7 +171,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
       _cursor.Save();
       var __cursor = _cursor.CreateFragment();
       _orientation = CursorFetchOrientation(ref __cursor);
-      if (FailTest.AnyTypeButStructMatch.MλIsFail(_orientation))
+      if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_orientation))
       {
         _cursor.Rollback();
         goto end_orientation;
@@ -204,7 +204,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
       _cursor.Save();
       __cursor = _cursor.CreateFragment();
       _target = FetchTarget(ref __cursor);
-      if (FailTest.AnyTypeButStructMatch.MλIsFail(_target))
+      if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_target))
       {
         _cursor.Rollback();
         goto end_alternatives;
@@ -218,7 +218,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
       _cursor.Save();
       __cursor = _cursor.CreateFragment();
       _action = FetchStatementAction(ref __cursor);
-      if (FailTest.AnyTypeButStructMatch.MλIsFail(_action))
+      if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_action))
       {
         _cursor.Rollback();
       }
@@ -309,7 +309,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
         {
           var __cursor = _cursor.CreateFragment();
           _size = DataTypeSize(ref __cursor);
-          if (FailTest.AnyTypeButStructMatch.MλIsFail(_size))
+          if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_size))
           {
             _cursor.Rollback();
           }
@@ -371,7 +371,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
       _cursor.Save();
       var __cursor_0 = _cursor.CreateFragment();
       _schema_name = SimpleName(__cursor_0);
-      if (FailTest.AnyTypeButStructMatch.MλIsFail(_schema_name))
+      if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_schema_name))
       {
         _cursor.Rollback();
         goto _end_schema;
@@ -415,7 +415,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
       _cursor.Save();
       var __cursor_1 = _cursor.CreateFragment();
       _alias = TypeAliasKeyword(ref __cursor_1);
-      if (FailTest.AnyTypeButStructMatch.MλIsFail(_alias))
+      if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_alias))
       {
         _cursor.Rollback();
         goto _end_lbrack;
@@ -453,7 +453,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
       _cursor.Save();
       var __cursor_2 = _cursor.CreateFragment();
       _type_size = DataTypeSize(ref __cursor_2);
-      if (FailTest.AnyTypeButStructMatch.MλIsFail(_type_size))
+      if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(_type_size))
       {
         _cursor.Rollback();
       }

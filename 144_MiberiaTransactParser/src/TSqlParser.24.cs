@@ -16,7 +16,6 @@ public partial class TSqlParser : SqlParser
 {
 
     // Metadata --------------------------------------------------------------
-    private static Zenletia.Common.Tools.Parser.RecoverySetup OnRecovery = new (LexemLabels.SEMI, LexemLabels.PERIOD, LexemLabels.RPAR);
 
 
     // Production Rules ------------------------------------------------------

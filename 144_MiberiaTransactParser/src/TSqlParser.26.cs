@@ -1,10 +1,8 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Grammar;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
 using System.Collections.Generic;
 using Zenletia.Parsers.Coco;
-using Zenletia.Common.Tools.LanguageProcessing;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;

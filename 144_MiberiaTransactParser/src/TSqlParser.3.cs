@@ -38,13 +38,13 @@ namespace Miberia.Transact.Parser
             // Each optional keyword token becomes an atom; the sort columns and their separating
             // commas are paired into one comma sequence.
             return new TSqlTableOptionClusteredIndex(
-                ToAtom(tkcu, TSqlKeyword.CLUSTERED),
-                ToAtom(tkco, TSqlKeyword.COLUMNSTORE),
-                ToAtom(tkindex, SqlKeyword.INDEX),
-                ToAtom(tko, SqlKeyword.ORDER),
-                ToAtom(lpar, SqlPunctuator.LEFT_PARENTHESIS),
+                ToAtom(tkcu, Miberia.Transact.Sql.Ast.Keyword.Clustered),
+                ToAtom(tkco, Miberia.Transact.Sql.Ast.Keyword.Columnstore),
+                ToAtom(tkindex, Miberia.AnsiSql.AST.Keyword.Index),
+                ToAtom(tko, Miberia.AnsiSql.AST.Keyword.Order),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(ci, commas),
-                ToAtom(rpar, SqlPunctuator.RIGHT_PARENTHESIS)
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
             );
         }
 
@@ -67,12 +67,12 @@ namespace Miberia.Transact.Parser
             )
         {
             return new TSqlTableOptionDistribution(
-                ToAtom(tkd, TSqlKeyword.DISTRIBUTION),
-                ToAtom(tkeq, SqlOperator.EQ),
+                ToAtom(tkd, Miberia.Transact.Sql.Ast.Keyword.Distribution),
+                ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal),
                 n,
-                ToAtom(lpar, SqlPunctuator.LEFT_PARENTHESIS),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(dn, commas),
-                ToAtom(rpar, SqlPunctuator.RIGHT_PARENTHESIS)
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
             );
         }
         #endregion Distribution
@@ -101,17 +101,17 @@ namespace Miberia.Transact.Parser
             // The keyword after RANGE (LEFT or RIGHT) goes through the outer join keyword mapping
             // rather than a fixed keyword, because its value depends on the token.
             return new TSqlTableOptionPartition(
-                ToAtom(tkp, SqlKeyword.PARTITION),
-                ToAtom(lpar, SqlPunctuator.LEFT_PARENTHESIS),
+                ToAtom(tkp, Miberia.AnsiSql.AST.Keyword.Partition),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 pcn,
-                ToAtom(tkr, SqlKeyword.RANGE),
+                ToAtom(tkr, Miberia.AnsiSql.AST.Keyword.Range),
                 ToOuterJoinTypeKeyword(tklr),
-                ToAtom(tkf, SqlKeyword.FOR),
-                ToAtom(tkv, SqlKeyword.VALUES),
-                ToAtom(lpar2, SqlPunctuator.LEFT_PARENTHESIS),
+                ToAtom(tkf, Miberia.AnsiSql.AST.Keyword.For),
+                ToAtom(tkv, Miberia.AnsiSql.AST.Keyword.Values),
+                ToAtom(lpar2, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(exprs, commas),
-                ToAtom(rpar, SqlPunctuator.RIGHT_PARENTHESIS),
-                ToAtom(rpar2, SqlPunctuator.RIGHT_PARENTHESIS)
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                ToAtom(rpar2, Miberia.AnsiSql.AST.Punctuator.Rpar)
             );
         }
 
@@ -124,7 +124,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlTableOptionHeap CreateTableOptionHeap(Token tkh)
         {
             return new TSqlTableOptionHeap(
-                ToAtom(tkh, TSqlKeyword.HEAP)
+                ToAtom(tkh, Miberia.Transact.Sql.Ast.Keyword.Heap)
             );
         }
 
@@ -138,7 +138,7 @@ namespace Miberia.Transact.Parser
 
         #region User defined data types
 
-        protected virtual SqlUserDefinedType CreateUserDefinedType(SqlName dt)
+        protected override SqlUserDefinedType CreateUserDefinedType(SqlName dt)
         {
             // Any named data type that is not built in becomes a T-SQL user-defined type node that
             // holds only the name.
@@ -177,7 +177,7 @@ namespace Miberia.Transact.Parser
                          start.Create,
                          start.StartOptions,
                          start.ProcedureOrProc,
-                         ToAtom(semicolon, SqlPunctuator.SEMICOLON),
+                         ToAtom(semicolon, Miberia.AnsiSql.AST.Punctuator.Semicolon),
                          number);
                 }
             }
@@ -206,10 +206,10 @@ namespace Miberia.Transact.Parser
         {
             // Any token kind other than ALTER is mapped to CREATE, so this method does not reject
             // unexpected keywords here.
-            var begin = SqlKeyword.CREATE;
+            var begin = Miberia.AnsiSql.AST.Keyword.Create;
             if (createOrAlter.kind == Tokens._ALTER)
             {
-                begin = SqlKeyword.ALTER;
+                begin = Miberia.AnsiSql.AST.Keyword.Alter;
             }
 
             return new TSqlCreateProcedureStart(
@@ -245,12 +245,12 @@ namespace Miberia.Transact.Parser
             }
 
             return new TSqlRoutineBody(
-                ToAtom(aas, SqlKeyword.AS),
-                ToAtom(begin, SqlKeyword.BEGIN),
+                ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas),
+                ToAtom(begin, Miberia.AnsiSql.AST.Keyword.Begin),
                 externalNameOption,
                 atomicBlock,
                 statements.ToSeq(),
-                ToAtom(end, SqlKeyword.END)
+                ToAtom(end, Miberia.AnsiSql.AST.Keyword.End_)
             );
         }
         #endregion Routine body
@@ -268,11 +268,11 @@ namespace Miberia.Transact.Parser
             TSqlProcedureProc kind;
             if (it.kind == Tokens._PROCEDURE)
             {
-                kind = TSqlProcedureProc.PROCEDURE;
+                kind = TSqlProcedureProc.Procedure;
             }
             else if (it.kind == Tokens._PROC)
             {
-                kind = TSqlProcedureProc.PROC;
+                kind = TSqlProcedureProc.Proc;
             }
             else
             {
@@ -293,7 +293,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlEncryptionOption CreateEncryptionOption(Token en)
         {
             return new TSqlEncryptionOption(
-                ToAtom(en, TSqlKeyword.ENCRYPTION)
+                ToAtom(en, Miberia.Transact.Sql.Ast.Keyword.Encryption)
             );
         }
         #endregion Encryption
@@ -305,7 +305,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlRecompileOption CreateRecompileOption(Token re)
         {
             return new TSqlRecompileOption(
-                ToAtom(re, TSqlKeyword.RECOMPILE)
+                ToAtom(re, Miberia.Transact.Sql.Ast.Keyword.Recompile)
             );
         }
         #endregion Recompile
@@ -318,7 +318,7 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlExecuteOption(
                 ToExecuteExecKeyword(ex),
-                ToAtom(ass, SqlKeyword.AS),
+                ToAtom(ass, Miberia.AnsiSql.AST.Keyword.Aas),
                 expr
             );
         }
@@ -330,8 +330,8 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlForReplicationClause CreateForReplicationClause(Token fr, Token rep)
         {
             return new TSqlForReplicationClause(
-                ToAtom(fr, SqlKeyword.FOR),
-                ToAtom(rep, TSqlKeyword.REPLICATION)
+                ToAtom(fr, Miberia.AnsiSql.AST.Keyword.For),
+                ToAtom(rep, Miberia.Transact.Sql.Ast.Keyword.Replication)
             );
         }
         #endregion for replication
@@ -347,7 +347,7 @@ namespace Miberia.Transact.Parser
             )
         {
             return new TSqlWithProcedureOption(
-                ToAtom(wt, SqlKeyword.WITH),
+                ToAtom(wt, Miberia.AnsiSql.AST.Keyword.With),
                 ToCommaSeq(procedureOptions, commas)
             );
         }
@@ -364,7 +364,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlEqualDefault CreateEqualDefault(Token eq, SqlExpr def)
         {
             return new TSqlEqualDefault(
-                ToAtom(eq, SqlOperator.EQ),
+                ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal),
                 def
             );
         }
@@ -385,13 +385,13 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlProcedureParameter(
                 param,
-                ToAtom(aas, SqlKeyword.AS),
+                ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas),
                 type,
-                ToAtom(vary, SqlKeyword.VARYING),
+                ToAtom(vary, Miberia.AnsiSql.AST.Keyword.Varying),
                 Option.New(defaultValue),
                 notNullClause,
                 output,
-                ToAtom(read, TSqlKeyword.READONLY)
+                ToAtom(read, Miberia.Transact.Sql.Ast.Keyword.Readonly)
                 );
         }
 
@@ -408,11 +408,11 @@ namespace Miberia.Transact.Parser
             TSqlOutOrOutputKeyword kind;
             if (ou.kind == Tokens._OUT)
             {
-                kind = TSqlOutOrOutputKeyword.OUT;
+                kind = TSqlOutOrOutputKeyword.Out;
             }
             else if (ou.kind == Tokens._OUTPUT)
             {
-                kind = TSqlOutOrOutputKeyword.OUTPUT;
+                kind = TSqlOutOrOutputKeyword.Output;
             }
             else
             {
@@ -433,8 +433,8 @@ namespace Miberia.Transact.Parser
         {
             // The last slot is left empty, so an OPEN built here never carries that trailing part.
             return new TSqlOpen(
-                ToAtom(openToken, SqlKeyword.OPEN),
-                ToAtom(globalToken, SqlKeyword.GLOBAL),
+                ToAtom(openToken, Miberia.AnsiSql.AST.Keyword.Open),
+                ToAtom(globalToken, Miberia.AnsiSql.AST.Keyword.Global),
                 ToReferencedName(cursorName),
                 Option.Empty
                 );
@@ -451,8 +451,8 @@ namespace Miberia.Transact.Parser
             )
         {
             return new TSqlClose(
-                ToAtom(closeToken, SqlKeyword.CLOSE),
-                ToAtom(globalToken, SqlKeyword.GLOBAL),
+                ToAtom(closeToken, Miberia.AnsiSql.AST.Keyword.Close),
+                ToAtom(globalToken, Miberia.AnsiSql.AST.Keyword.Global),
                 closeStatementValue
             );
         }
@@ -464,8 +464,8 @@ namespace Miberia.Transact.Parser
         private TSqlDeallocate CreateDeallocate(Token deallocateToken, Token globalToken, SqlName cursorName)
         {
             return new TSqlDeallocate(
-                ToAtom(deallocateToken, SqlKeyword.DEALLOCATE),
-                ToAtom(globalToken, SqlKeyword.GLOBAL),
+                ToAtom(deallocateToken, Miberia.AnsiSql.AST.Keyword.Deallocate),
+                ToAtom(globalToken, Miberia.AnsiSql.AST.Keyword.Global),
                 cursorName
              );
         }
@@ -487,7 +487,7 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlLocalVariableDeclare(
                 namelist,
-                ToAtom(aas, SqlKeyword.AS),
+                ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas),
                 typ,
                 assignExpre
             );
@@ -558,9 +558,9 @@ namespace Miberia.Transact.Parser
             return new TSqlCursorProperties(
                 Option.Empty,
                 Option.Empty,
-                ToAtom(cursor, SqlKeyword.CURSOR),
+                ToAtom(cursor, Miberia.AnsiSql.AST.Keyword.Cursor),
                 options.ToSeq(),
-                ToAtom(typeWarning, TSqlKeyword.TYPE_WARNING)
+                ToAtom(typeWarning, Miberia.Transact.Sql.Ast.Keyword.Type_Warning)
             );
         }
 
@@ -572,7 +572,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlCursorLocalGlobal CreateCursorLocal(Token local)
         {
             return new TSqlCursorLocal(
-                ToAtom(local, SqlKeyword.LOCAL)
+                ToAtom(local, Miberia.AnsiSql.AST.Keyword.Local)
             );
         }
 
@@ -582,7 +582,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlCursorLocalGlobal CreateCursorGlobal(Token global)
         {
             return new TSqlCursorGlobal(
-                ToAtom(global, SqlKeyword.GLOBAL)
+                ToAtom(global, Miberia.AnsiSql.AST.Keyword.Global)
             );
         }
 
@@ -596,8 +596,8 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlCursorForwardScroll CreateCursorForwardScroll(Token forward, Token scroll)
         {
             return new TSqlCursorForwardScroll(
-                ToAtom(forward, TSqlKeyword.FORWARD_ONLY),
-                ToAtom(scroll, SqlKeyword.SCROLL)
+                ToAtom(forward, Miberia.Transact.Sql.Ast.Keyword.Forward_Only),
+                ToAtom(scroll, Miberia.AnsiSql.AST.Keyword.Scroll)
             );
         }
 
@@ -611,10 +611,10 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlCursorDynamism CreateCursorDynamic(Token staticToken, Token keyset, Token dynamic, Token fastForward)
         {
             return new TSqlCursorDynamism(
-                ToAtom(staticToken, SqlKeyword.STATIC),
-                 ToAtom(keyset, TSqlKeyword.KEYSET),
-                ToAtom(dynamic, SqlKeyword.DYNAMIC),
-                ToAtom(fastForward, TSqlKeyword.FAST_FORWARD)
+                ToAtom(staticToken, Miberia.AnsiSql.AST.Keyword.Static),
+                 ToAtom(keyset, Miberia.Transact.Sql.Ast.Keyword.Keyset),
+                ToAtom(dynamic, Miberia.AnsiSql.AST.Keyword.Dynamic),
+                ToAtom(fastForward, Miberia.Transact.Sql.Ast.Keyword.Fast_Forward)
             );
         }
 
@@ -628,7 +628,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlCursorReadScroll CreateCursorReadOnly(Token readOnly)
         {
             return new TSqlCursorReadOnly(
-                ToAtom(readOnly, TSqlKeyword.READ_ONLY)
+                ToAtom(readOnly, Miberia.Transact.Sql.Ast.Keyword.Read_Only)
             );
         }
 
@@ -638,7 +638,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlCursorReadScroll CreateCursorScrollLocks(Token scrollLocks)
         {
             return new TSqlCursorScroll(
-                ToAtom(scrollLocks, TSqlKeyword.SCROLL_LOCKS)
+                ToAtom(scrollLocks, Miberia.Transact.Sql.Ast.Keyword.Scroll_Locks)
             );
         }
 
@@ -648,7 +648,7 @@ namespace Miberia.Transact.Parser
         protected virtual TSqlCursorReadScroll CreateCursorOptimistic(Token optimistic)
         {
             return new TSqlCursorOptimistic(
-                ToAtom(optimistic, TSqlKeyword.OPTIMISTIC)
+                ToAtom(optimistic, Miberia.Transact.Sql.Ast.Keyword.Optimistic)
             );
         }
 
@@ -676,10 +676,10 @@ namespace Miberia.Transact.Parser
             return new TSqlUniqueConstraintDefinition(
                 uniqueSpecification,
                 clusteredNonClusteredKeyword,
-                ToAtom(lpar, SqlPunctuator.LEFT_PARENTHESIS),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(name, commas),
                 Option.Empty,
-                ToAtom(rpar, SqlPunctuator.RIGHT_PARENTHESIS),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 uniqueColumnConstraintWith,
                 onPartitionOrExpr
             );
@@ -701,11 +701,11 @@ namespace Miberia.Transact.Parser
             // The final slot is always empty here; NOT FOR REPLICATION is carried by nfr before
             // the parenthesis.
             return new TSqlCheckConstraintDefinition(
-                ToAtom(chk, SqlKeyword.CHECK),
+                ToAtom(chk, Miberia.AnsiSql.AST.Keyword.Check),
                 nfr,
-                ToAtom(lpar, SqlPunctuator.LEFT_PARENTHESIS),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 sc,
-                ToAtom(rpar, SqlPunctuator.RIGHT_PARENTHESIS),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 Option.Empty
             );
         }

@@ -161,7 +161,7 @@ public partial class TSqlParser
 		// A successful rule always ends here: after ROW, START or END; or after TRANSACTION_ID or
 		// SEQUENCE_NUMBER, each followed by START or END. tkrow then holds whichever of ROW,
 		// TRANSACTION_ID or SEQUENCE_NUMBER matched.
-		return CreateGeneratedAlwaysColumnData(nm: tryv1!, type: tryv2!, tkgenerated: t0, tkalways: t1, tkas: t2, tkrow: tra, tkstartend: t3);
+		return CreateGeneratedAlwaysColumnData(tryv1!, tryv2!, t0, t1, t2, tra, t3);
 		#endregion
 	}
 
@@ -402,7 +402,7 @@ public partial class TSqlParser
 		return default;
 	localLeave8:;
 		c.c.SyncParent(); // synchronises sub views.
-		return CreateGeneratedAlwaysColumnValues(tkdefault: t0, value: tryv2!, tkwith: t1, tkvalues: t2);
+		return CreateGeneratedAlwaysColumnValues(t0, tryv2!, t1, t2);
 		#endregion
 	}
 
@@ -568,7 +568,7 @@ public partial class TSqlParser
 	localLeave3:;
 		c.c.SyncParent(); // synchronises sub views.
 		// Unlike the other options, the FILESTREAM_ON result is wrapped before it is returned.
-		return CreateFileStreamOnOption(filestreamOn: tryv7!);
+		return CreateFileStreamOnOption(tryv7!);
 	}
 
 	/// <summary>

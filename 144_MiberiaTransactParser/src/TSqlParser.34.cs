@@ -116,12 +116,12 @@ namespace Miberia.Transact.Parser
                             }
 
                             SetLength(options, loop3Length);
-                            Token optionalRefnNextToken;
+                            Token optionalRefnNextToken = default;
                             // This peeks at the next token without consuming it. The column must
                             // be followed by a token that can legally come after a column
                             // definition in an element list. Otherwise the parse here stopped too
                             // early or too late.
-                            if (GetRelativeItem(ref c.c, 1, out optionalRefnNextToken))
+                            if (GetRelativeItem(ref c.c, 1, ref optionalRefnNextToken))
                             {
                                 bool followMatched = false;
                                 // The accepted follow tokens are tried in a fixed order: comma,
@@ -335,15 +335,15 @@ namespace Miberia.Transact.Parser
                         Token openParOrNull = c.c.Value;
                         c.c.Save();
                         Fragment<Token> subF3 = c.c.CreateFragment();
-                        IList<ISqlTableElement> l0ElementsOrNull;
-                        IList<Token> l0SeparatorsOrNull;
+                        IList<ISqlTableElement> l0ElementsOrNull = default;
+                        IList<Token> l0SeparatorsOrNull = default;
                         // The first sequence allows 0 to int.MaxValue elements. A failing element
                         // is recovered with ColumnDefinitionRecovery and built through
                         // SqlColumnDefinition.Factory.
                         if (Seq(this, ref subF3, new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<ISqlTableElement, TSqlParser>((TSqlParser p, Fragment<Token> s2) =>
                             {
                             return p.FirstTableElement(ref s2);
-                            }), Tokens._COMMA, ColumnDefinitionRecovery, SqlColumnDefinition.Factory, out l0ElementsOrNull, out l0SeparatorsOrNull, true, 0, int.MaxValue).MλIsFail())
+                            }), Tokens._COMMA, ColumnDefinitionRecovery, SqlColumnDefinition.Factory, ref l0ElementsOrNull, ref l0SeparatorsOrNull, true, 0, int.MaxValue).MλIsFail())
                         {
                             c.c.Rollback();
                         }
@@ -361,15 +361,15 @@ namespace Miberia.Transact.Parser
                                 c.c.Commit();
                                 c.c.Save();
                                 subF3 = c.c.CreateFragment();
-                                IList<ISqlTableElement> l1ElementsOrNull;
-                                IList<Token> l1SeparatorsOrNull;
+                                IList<ISqlTableElement> l1ElementsOrNull = default;
+                                IList<Token> l1SeparatorsOrNull = default;
                                 // The second sequence starts where the first one stopped. It has
                                 // the same element rule, separator and recovery, and it may be
                                 // empty.
                                 if (Seq(this, ref subF3, new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<ISqlTableElement, TSqlParser>((TSqlParser p, Fragment<Token> s2) =>
                                     {
                                     return p.FirstTableElement(ref s2);
-                                    }), Tokens._COMMA, ColumnDefinitionRecovery, SqlColumnDefinition.Factory, out l1ElementsOrNull, out l1SeparatorsOrNull, true, 0, int.MaxValue).MλIsFail())
+                                    }), Tokens._COMMA, ColumnDefinitionRecovery, SqlColumnDefinition.Factory, ref l1ElementsOrNull, ref l1SeparatorsOrNull, true, 0, int.MaxValue).MλIsFail())
                                 {
                                     c.c.Rollback();
                                 }
@@ -493,15 +493,15 @@ namespace Miberia.Transact.Parser
                                 Token openParOrNull = c.c.Value;
                                 c.c.Save();
                                 Fragment<Token> subF5 = c.c.CreateFragment();
-                                IList<ISqlCreateTableOption> optionsOrNull;
-                                IList<Token> commasOrNull;
+                                IList<ISqlCreateTableOption> optionsOrNull = default;
+                                IList<Token> commasOrNull = default;
                                 // The minimum count of 1 makes an empty "WITH ()" fail the strict
                                 // rule. This sequence has no per-element recovery, unlike the
                                 // table element list.
                                 if (Seq(this, ref subF5, new Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<ISqlCreateTableOption, TSqlParser>((TSqlParser p, Fragment<Token> s2) =>
                                     {
                                     return p.TableOption(s2);
-                                    }), Tokens._COMMA, out optionsOrNull, out commasOrNull, false, 1, int.MaxValue).MλIsFail())
+                                    }), Tokens._COMMA, ref optionsOrNull, ref commasOrNull, false, 1, int.MaxValue).MλIsFail())
                                 {
                                     c.c.Rollback();
                                 }

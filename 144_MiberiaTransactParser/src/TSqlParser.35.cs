@@ -69,7 +69,7 @@ namespace Miberia.Transact.Parser
 		/// argument" form, which could otherwise take them as plain names. Any statement no form
 		/// accepts goes to SetRecovery.
 		/// </summary>
-		protected virtual TSqlSetStatement SetStatement(in Fragment<Token> s)
+		protected override TSqlSetStatement SetStatement(in Fragment<Token> s)
 		{
 			CursorForFragment<Token> cs = default;
 			uint e = 0u;

@@ -84,7 +84,7 @@ public partial class TSqlParser : SqlParser
 
     /// <summary>CreateIndex</summary>
     /// <returns>'SqlCreateIndex'</returns>
-    protected virtual SqlCreateIndex CreateIndex(in Fragment<Token> s)
+    protected override SqlCreateIndex CreateIndex(in Fragment<Token> s)
     {
         Zenletia.Matchine.Runtime.CursorForFragment<Token> c = default;
         uint e = 0;

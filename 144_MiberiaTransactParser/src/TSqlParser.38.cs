@@ -7,7 +7,6 @@ namespace Miberia.Transact.Parser
 	using System.Collections.Generic;
 	using System.Collections.Immutable;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Tools.Parser;
 	using Zenletia.Matchine.Runtime;
 	using Zenletia.Matchine.Runtime.Collections;
@@ -168,13 +167,13 @@ namespace Miberia.Transact.Parser
 							}
 							MλMatched(c.c.Value);
 							var par = c.c.Value;
-							IList<SqlName> names;
-							IList<Token> separators;
+							IList<SqlName> names = default;
+							IList<Token> separators = default;
 							c.c.Save();
 							// The list needs at least one name (minimum 1, maximum int.MaxValue),
 							// separated by commas; names and separators are returned as parallel
 							// lists.
-							if(base.Seq<SqlName, TSqlParser>(this, c.c.CreateFragment(), (p, s2) => p.Name(s2), AnsiTokens._COMMA, out names, out separators, false, 1, int.MaxValue).MλIsFail())
+							if(base.Seq<SqlName, TSqlParser>(this, c.c.CreateFragment(), (p, s2) => p.Name(s2), AnsiTokens._COMMA, ref names, ref separators, false, 1, int.MaxValue).MλIsFail())
 							{
 								c.c.Rollback();
 								break;

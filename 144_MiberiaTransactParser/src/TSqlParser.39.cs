@@ -1,20 +1,15 @@
 #pragma warning disable 0162,0219,0414
 namespace Miberia.Transact.Parser
 {
-using static Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using static Artinsoft.Matchine.Runtime.Matcher;
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.AST;
-using Artinsoft.Parsers;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Parsers;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Annotations;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Annotations;
-using Artinsoft.CommonAST;
+using Zenletia.Matchine.Runtime.Matcher;
 
 public partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser
 {
@@ -110,7 +105,7 @@ protected override SqlTableIndexDefinition TableIndexDefinition (
           var sequenceResult = Seq<SqlIndexElement, TSqlParser>(this, ref fragment,
             new BaseParser.SequenceElementParser<SqlIndexElement, TSqlParser>((TSqlParser parser, Fragment<Token> elementFragment) => parser.IndexElement(ref elementFragment)),
             Miberia.AnsiSql.Parser.Tokens._COMMA, ref elements, ref commas, false, 0, int.MaxValue);
-          if (global::Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(sequenceResult)) {
+          if (global::Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(sequenceResult)) {
             cursor.c.Rollback();
           } else {
             cursor.c.Sync();

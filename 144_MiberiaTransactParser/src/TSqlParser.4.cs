@@ -21,10 +21,10 @@ namespace Miberia.Transact.Parser
         {
             switch (oper.kind)
             {
-                case (int)Tokens._CIRCUMFLEX:
+                case int kind when kind == Tokens._CIRCUMFLEX:
                     // The caret is parsed at additive precedence here, so a ^ b binds like a + b;
                     // it becomes an xor node rather than falling through to the base dialect.
-                    return new TSqlBitwiseExclusiveOr(l, this.ToAtom(oper, Operator.CIRCUMFLEX), r);
+                    return new TSqlBitwiseExclusiveOr(l, this.ToAtom(oper, Operator.BitwiseExclusiveOr), r);
                 default:
                     // Every other additive operator (plus, minus, concatenation) keeps the base
                     // dialect's node type.
@@ -67,37 +67,37 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual SqlExpr CreateNotLessThan(SqlExpr l, Token tk, SqlExpr r)
         {
-            return new TSqlNotLessThan(l, ToAtom(tk, Operator.NOT_LT), r);
+            return new TSqlNotLessThan(l, ToAtom(tk, Operator.NotLessThan), r);
         }
 
         protected virtual SqlExpr CreateNotGreaterThan(SqlExpr l, Token tk, SqlExpr r)
         {
-            return new TSqlNotGreaterThan(l, ToAtom(tk, Operator.NOT_GT), r);
+            return new TSqlNotGreaterThan(l, ToAtom(tk, Operator.NotGreaterThan), r);
         }
 
         protected virtual TSqlOdbcScalarFunction CreateOdbcScalarFunction(Token lbrace, SqlName name, SqlExpr function, Token rbrace)
         {
-            return new TSqlOdbcScalarFunction(ToAtom(lbrace, Punctuator.LBRACE), name, function, ToAtom(rbrace, Punctuator.RBRACE));
+            return new TSqlOdbcScalarFunction(ToAtom(lbrace, Punctuator.Lbrace), name, function, ToAtom(rbrace, Punctuator.Rbrace));
         }
 
         protected virtual TSqlContainsPredicate CreateContainsPredicate(Token contains, Token lpar, ITSqlContainsColumnSpec columns, Token comma, SqlExpr searchCondition, TSqlContainsLanguage language, Token rpar)
         {
-            return new TSqlContainsPredicate(ToAtom(contains, Keyword.CONTAINS), ToAtom(lpar, Punctuator.LPAREN), columns, ToAtom(comma, Punctuator.COMMA), searchCondition, language, ToAtom(rpar, Punctuator.RPAREN));
+            return new TSqlContainsPredicate(ToAtom(contains, Keyword.Contains), ToAtom(lpar, Punctuator.Lpar), columns, ToAtom(comma, Punctuator.Comma), searchCondition, language, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual TSqlContainsAllColumns CreateContainsAllColumns(Token asterisk)
         {
-            return new TSqlContainsAllColumns(ToAtom(asterisk, Punctuator.ASTERISK));
+            return new TSqlContainsAllColumns(ToAtom(asterisk, Punctuator.Pointer));
         }
 
         protected virtual TSqlContainsProperty CreateContainsProperty(Token property, Token lpar, SqlName column, Token comma, SqlLiteralExpr propertyName, Token rpar)
         {
-            return new TSqlContainsProperty(ToAtom(property, TSqlKeyword.PROPERTY), ToAtom(lpar, Punctuator.LPAREN), column, ToAtom(comma, Punctuator.COMMA), propertyName, ToAtom(rpar, Punctuator.RPAREN));
+            return new TSqlContainsProperty(ToAtom(property, TSqlKeyword.Property), ToAtom(lpar, Punctuator.Lpar), column, ToAtom(comma, Punctuator.Comma), propertyName, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual TSqlContainsColumnList CreateContainsColumnList(Token lpar, IList<SqlName> columns, IList<Token> commas, Token rpar)
         {
-            return new TSqlContainsColumnList(ToAtom(lpar, Punctuator.LPAREN), ToCommaSeq<SqlName>(columns, commas), ToAtom(rpar, Punctuator.RPAREN));
+            return new TSqlContainsColumnList(ToAtom(lpar, Punctuator.Lpar), ToCommaSeq<SqlName>(columns, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual TSqlContainsColumn CreateContainsColumn(SqlName column)
@@ -107,12 +107,12 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlContainsLanguage CreateContainsLanguage(Token comma, Token language, SqlExpr term)
         {
-            return new TSqlContainsLanguage(ToAtom(comma, Punctuator.COMMA), ToAtom(language, Keyword.LANGUAGE), term);
+            return new TSqlContainsLanguage(ToAtom(comma, Punctuator.Comma), ToAtom(language, Keyword.Language), term);
         }
 
         protected virtual TSqlOdbcEscapeSpecifier CreateOdbcEscapeSpecifier(Token lbrace, Token escape, SqlExpr characterValueExpression, Token rbrace)
         {
-            return new TSqlOdbcEscapeSpecifier(ToAtom(lbrace, Punctuator.LBRACE), ToAtom(escape, Keyword.ESCAPE), characterValueExpression, ToAtom(rbrace, Punctuator.RBRACE));
+            return new TSqlOdbcEscapeSpecifier(ToAtom(lbrace, Punctuator.Lbrace), ToAtom(escape, Keyword.Escape), characterValueExpression, ToAtom(rbrace, Punctuator.Rbrace));
         }
 
         protected override SqlExpr CreateLegacyComparisonOperation(SqlExpr l, Token op, Token op2, SqlQuantifierAlias quant, SqlExpr r)
@@ -123,11 +123,11 @@ namespace Miberia.Transact.Parser
             {
                 if (op2.kind == Tokens._GT)
                 {
-                    return new TSqlLegacyNotGt(l, ToAtom(op, Operator.EXCLAMATIONMARK), this.ToAtom(op2, SqlOperatorKind.GT), r);
+                    return new TSqlLegacyNotGt(l, ToAtom(op, Operator.NotSymbol), this.ToAtom(op2, SqlOperatorKind.GreaterThan), r);
                 }
                 else if (op2.kind == Tokens._LT)
                 {
-                    return new TSqlLegacyNotLt(l, ToAtom(op, Operator.EXCLAMATIONMARK), this.ToAtom(op2, SqlOperatorKind.LT), r);
+                    return new TSqlLegacyNotLt(l, ToAtom(op, Operator.NotSymbol), this.ToAtom(op2, SqlOperatorKind.LessThan), r);
                 }
             }
             // Any other pairing, including ! followed by something other than > or <, and every
@@ -138,14 +138,14 @@ namespace Miberia.Transact.Parser
 
         protected virtual SqlExpr CreateScopeResolution(SqlExpr left, Token scopeResolution, SqlExpr expr)
         {
-            return new TSqlScopeResolution(left, ToAtom(scopeResolution, Operator.COLONCOLON), expr);
+            return new TSqlScopeResolution(left, ToAtom(scopeResolution, Operator.ScopeResolution), expr);
         }
 
         protected virtual TSqlTopClause CreateTopClause(Token tktop, SqlExpr expr, Token tkpercent, SqlWithTies wt)
         {
             // PERCENT and WITH TIES are optional; a null token or clause becomes an empty option,
             // so TOP 10 alone yields two empty options.
-            return new TSqlTopClause(ToAtom(tktop, TSqlKeyword.TOP), expr, Option<SqlKeyword>.From(ToAtom(tkpercent, Keyword.PERCENT)), Option<SqlWithTies>.From(wt));
+            return new TSqlTopClause(ToAtom(tktop, TSqlKeyword.Top), expr, Option<SqlKeyword>.From(ToAtom(tkpercent, Keyword.Percent)), Option<SqlWithTies>.From(wt));
         }
 
         /// <summary>
@@ -159,9 +159,9 @@ namespace Miberia.Transact.Parser
 
             TSqlHashOrder kind;
             if (alias.kind == Tokens._HASH)
-                kind = TSqlHashOrder.HASH;
+                kind = TSqlHashOrder.Hash;
             else if (alias.kind == Tokens._ORDER)
-                kind = TSqlHashOrder.ORDER;
+                kind = TSqlHashOrder.Order;
             else
                 throw new System.InvalidOperationException("Unknown Cluster keyword: " + alias.val);
 
@@ -172,28 +172,28 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlGroupHint CreateGroupHint(Token tk, Token tkgroup)
         {
-            return new TSqlGroupHint(ToHashOrderKeyword(tk), ToAtom(tkgroup, Keyword.GROUP));
+            return new TSqlGroupHint(ToHashOrderKeyword(tk), ToAtom(tkgroup, Keyword.Group));
         }
 
         protected virtual SqlDropColumnDefinition CreateDropColumnDefinition(Token columnToken, SqlIfNotExists ifExists, IList<SqlName> columnNames, IList<Token> commas)
         {
             // The drop behaviour is always empty here, because this dialect's DROP COLUMN accepts
             // no CASCADE or RESTRICT.
-            return new TSqlDropColumnDefinition(this.ToAtom(columnToken, Keyword.COLUMN), Option<SqlIfNotExists>.From(ifExists), ToCommaSeq(columnNames, commas), Option<SqlDropBehavior>.Empty);
+            return new TSqlDropColumnDefinition(this.ToAtom(columnToken, Keyword.Column), Option<SqlIfNotExists>.From(ifExists), ToCommaSeq(columnNames, commas), Option<SqlDropBehavior>.Empty);
         }
 
         protected virtual TSqlCheckConstraintAction CreateCheckConstraintAction(TSqlWithCheckNoCheck withCheckNoCheck, Token checkNoCheck, Token constraintToken, Choice<SqlKeyword, TSqlNameSequence> allOrNames)
         {
             // CHECK or NOCHECK is required here, so ToCheckNoCheckKeyword throws on any other
             // token, while the leading WITH CHECK / WITH NOCHECK part is optional.
-            return new TSqlCheckConstraintAction(Option<TSqlWithCheckNoCheck>.From(withCheckNoCheck), ToCheckNoCheckKeyword(checkNoCheck), ToAtom(constraintToken, Keyword.CONSTRAINT), allOrNames);
+            return new TSqlCheckConstraintAction(Option<TSqlWithCheckNoCheck>.From(withCheckNoCheck), ToCheckNoCheckKeyword(checkNoCheck), ToAtom(constraintToken, Keyword.Constraint), allOrNames);
         }
 
         protected virtual SqlKeyword CreateAllKeyword(Token allToken)
         {
             // Builds the ALL keyword used when the action covers every constraint instead of a
             // name list.
-            return ToAtom(allToken, Keyword.ALL);
+            return ToAtom(allToken, Keyword.All);
         }
 
         protected virtual TSqlNameSequence CreateNameSequence(IList<SqlName> constraintNames, IList<Token> commas)
@@ -203,7 +203,7 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlWithCheckNoCheck CreateWithCheckNoCheck(Token with, Token checkNoCheck)
         {
-            return new TSqlWithCheckNoCheck(ToAtom(with, Keyword.WITH), ToCheckNoCheckKeyword(checkNoCheck));
+            return new TSqlWithCheckNoCheck(ToAtom(with, Keyword.With), ToCheckNoCheckKeyword(checkNoCheck));
         }
 
         /// <summary>
@@ -217,9 +217,9 @@ namespace Miberia.Transact.Parser
 
             TSqlCheckNocheck kind;
             if (alias.kind == Tokens._CHECK)
-                kind = TSqlCheckNocheck.CHECK;
+                kind = TSqlCheckNocheck.Check;
             else if (alias.kind == Tokens._NOCHECK)
-                kind = TSqlCheckNocheck.NOCHECK;
+                kind = TSqlCheckNocheck.Nocheck;
             else
                 throw new System.InvalidOperationException("Unknown check/nocheck keyword: " + alias.val);
 
@@ -230,30 +230,30 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlSetAlterTableAction CreateSetAlterTableAction(Token set, Token lpar, TSqlTableOption option, Token rpar)
         {
-            return new TSqlSetAlterTableAction(ToAtom(set, Keyword.SET), ToAtom(lpar, Punctuator.LPAREN), option, ToAtom(rpar, Punctuator.RPAREN));
+            return new TSqlSetAlterTableAction(ToAtom(set, Keyword.Set), ToAtom(lpar, Punctuator.Lpar), option, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual SqlDropTableConstraintDefinition CreateDropTableConstraintDefinition(Token tkc, SqlIfNotExists ifExists, IList<SqlName> constraintNames, IList<Token> commas, TSqlWithIndexOption withIndexOption)
         {
             // As with DROP COLUMN, the drop behaviour is always empty; only the optional WITH
             // index options are carried.
-            return new TSqlDropTableConstraintDefinition(this.ToAtom(tkc, Keyword.CONSTRAINT), Option<SqlIfNotExists>.From(ifExists), ToCommaSeq(constraintNames, commas), Option<TSqlWithIndexOption>.From(withIndexOption), Option<SqlDropBehavior>.Empty);
+            return new TSqlDropTableConstraintDefinition(this.ToAtom(tkc, Keyword.Constraint), Option<SqlIfNotExists>.From(ifExists), ToCommaSeq(constraintNames, commas), Option<TSqlWithIndexOption>.From(withIndexOption), Option<SqlDropBehavior>.Empty);
         }
         protected virtual TSqlConnectionConstraint CreateConnectionConstraint(Token connection, Token lpar, IList<TSqlConnectionClause> connections, IList<Token> commas, Token rpar, SqlUpdateDeleteRule onDelete)
         {
             // The connection pairs and their separating commas go into one comma sequence, and ON
             // DELETE is optional.
-            return new TSqlConnectionConstraint(ToAtom(connection, Keyword.CONNECTION), ToAtom(lpar, Punctuator.LPAREN), ToCommaSeq(connections, commas), ToAtom(rpar, Punctuator.RPAREN), Option<SqlUpdateDeleteRule>.From(onDelete));
+            return new TSqlConnectionConstraint(ToAtom(connection, Keyword.Connection), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(connections, commas), ToAtom(rpar, Punctuator.Rpar), Option<SqlUpdateDeleteRule>.From(onDelete));
         }
 
         protected virtual TSqlConnectionClause CreateConnectionClause(SqlName sourceNode, Token to, SqlName targetNode)
         {
-            return new TSqlConnectionClause(sourceNode, ToAtom(to, Keyword.TO), targetNode);
+            return new TSqlConnectionClause(sourceNode, ToAtom(to, Keyword.To), targetNode);
         }
 
         protected virtual TSqlDefaultConstraintDefinition CreateDefaultConstraintDefinition(SqlDefaultClause defaultClause, Token forToken, SqlName columnName)
         {
-            return new TSqlDefaultConstraintDefinition(defaultClause, ToAtom(forToken, Keyword.FOR), columnName);
+            return new TSqlDefaultConstraintDefinition(defaultClause, ToAtom(forToken, Keyword.For), columnName);
         }
 
         /// <summary>
@@ -285,9 +285,9 @@ namespace Miberia.Transact.Parser
 
             TSqlUnionJoin kind;
             if (alias.kind == Tokens._UNION)
-                kind = TSqlUnionJoin.UNION;
+                kind = TSqlUnionJoin.Union;
             else if (alias.kind == Tokens._JOIN)
-                kind = TSqlUnionJoin.JOIN;
+                kind = TSqlUnionJoin.Join;
             else
                 throw new System.InvalidOperationException("Unknown Cluster keyword: " + alias.val);
 
@@ -310,35 +310,35 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlUseHintName CreateUseHintName(Token tkuse, Token tkhint, SqlParenthesizedExpr pe)
         {
-            return new TSqlUseHintName(ToAtom(tkuse, Keyword.USE), ToAtom(tkhint, TSqlKeyword.HINT), pe);
+            return new TSqlUseHintName(ToAtom(tkuse, Keyword.Use), ToAtom(tkhint, TSqlKeyword.Hint), pe);
         }
 
         protected virtual TSqlUsePlanN CreateUsePlanN(Token tkuse, Token tkplan, SqlNLiteralExpr nliteral)
         {
-            return new TSqlUsePlanN(ToAtom(tkuse, Keyword.USE), ToAtom(tkplan, TSqlKeyword.PLAN), nliteral);
+            return new TSqlUsePlanN(ToAtom(tkuse, Keyword.Use), ToAtom(tkplan, TSqlKeyword.Plan), nliteral);
         }
 
         protected virtual TSqlIndexHint CreateIndexHint(Token tkindex, Token tkeq, SqlExpr ex)
         {
             // The = in INDEX = is optional, so a null token becomes an empty option.
-            return new TSqlIndexHint(ToAtom(tkindex, Keyword.INDEX), Option<SqlOperator>.From(ToAtom(tkeq, SqlOperatorKind.EQ)), ex);
+            return new TSqlIndexHint(ToAtom(tkindex, Keyword.Index), Option<SqlOperator>.From(ToAtom(tkeq, SqlOperatorKind.Equal)), ex);
         }
 
         protected virtual TSqlNoExpandValue CreateNoExpandValue(Token tkc, TSqlIndexHint ii)
         {
             // The leading comma is present only when the index hint follows another item, so it is
             // optional.
-            return new TSqlNoExpandValue(Option<SqlPunctuator>.From(ToAtom(tkc, Punctuator.COMMA)), ii);
+            return new TSqlNoExpandValue(Option<SqlPunctuator>.From(ToAtom(tkc, Punctuator.Comma)), ii);
         }
 
         protected virtual TSqlNoExpandHint CreateNoExpandHint(Token tk, TSqlNoExpandValue nev)
         {
-            return new TSqlNoExpandHint(ToAtom(tk, TSqlKeyword.NOEXPAND), Option<TSqlNoExpandValue>.From(nev));
+            return new TSqlNoExpandHint(ToAtom(tk, TSqlKeyword.Noexpand), Option<TSqlNoExpandValue>.From(nev));
         }
 
         protected virtual TSqlForceSeekHint CreateForceSeekHint(Token tkf, SqlParenthesizedExpr pe)
         {
-            return new TSqlForceSeekHint(ToAtom(tkf, TSqlKeyword.FORCESEEK), Option<SqlParenthesizedExpr>.From(pe));
+            return new TSqlForceSeekHint(ToAtom(tkf, TSqlKeyword.Forceseek), Option<SqlParenthesizedExpr>.From(pe));
         }
 
         protected virtual TSqlNameExprTableHint CreateNameExprTableHint(SqlNameExprValue v)
@@ -350,19 +350,19 @@ namespace Miberia.Transact.Parser
         {
             // The comma after the object name is present only when table hints follow it; the
             // hints and their commas form one comma sequence.
-            return new TSqlTableQueryHint(ToAtom(tkt, Keyword.TABLE), ToAtom(tkh, TSqlKeyword.HINT), ToAtom(lpar, Punctuator.LPAREN), eon, Option<SqlPunctuator>.From(ToAtom(tkc, Punctuator.COMMA)), ToCommaSeq(th, commas), ToAtom(rpar, Punctuator.RPAREN));
+            return new TSqlTableQueryHint(ToAtom(tkt, Keyword.Table), ToAtom(tkh, TSqlKeyword.Hint), ToAtom(lpar, Punctuator.Lpar), eon, Option<SqlPunctuator>.From(ToAtom(tkc, Punctuator.Comma)), ToCommaSeq(th, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual TSqlOptimizeForUnknown CreateOptimizeForUnknown(Token tku)
         {
-            return new TSqlOptimizeForUnknown(ToAtom(tku, Keyword.UNKNOWN));
+            return new TSqlOptimizeForUnknown(ToAtom(tku, Keyword.Unknown));
         }
 
         protected virtual TSqlOptimizeForVariableItem CreateOptimizeForVariableItem(SqlName varName, Token tkeq, Choice<TSqlOptimizeForUnknown, SqlExpr> v)
         {
             // The = is optional, and the value is either UNKNOWN or an expression, held as a
             // Choice.
-            return new TSqlOptimizeForVariableItem(varName, Option<SqlOperator>.From(ToAtom(tkeq, SqlOperatorKind.EQ)), v);
+            return new TSqlOptimizeForVariableItem(varName, Option<SqlOperator>.From(ToAtom(tkeq, SqlOperatorKind.Equal)), v);
         }
     }
 }

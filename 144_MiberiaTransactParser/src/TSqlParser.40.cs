@@ -249,7 +249,7 @@ namespace Miberia.Transact.Parser
 
             return null;
         }
-        protected virtual SqlDropTableStatement DropTableStatement(Token drop, in Fragment<Token> s)
+        protected override SqlDropTableStatement DropTableStatement(Token drop, in Fragment<Token> s)
         {
             var root = s.Root();
             if (this.Match(s.New(), AnsiSql.Parser.Tokens._TABLE) is Token table && !table.IsFail())

@@ -7,6 +7,7 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 using System;
 using System.Collections.Generic;
 
@@ -27,7 +28,7 @@ namespace Miberia.Transact.Parser
                 num = c.c.RootIndex;
                 // ROUTE is matched as an identifier whose text is the keyword rather than as its
                 // own token kind, so it is checked by token kind and then by word.
-                if (c.c.MoveNext() && c.c.Value.kind == Miberia.AnsiSql.Parser.Tokens._IDENT && IsIdentWord(c.c.Value, Keyword.@ROUTE))
+                if (c.c.MoveNext() && c.c.Value.kind == Miberia.AnsiSql.Parser.Tokens._IDENT && IsIdentWord(c.c.Value, Miberia.Transact.Sql.Ast.Keyword.Route))
                 {
                     Token keyword = c.c.Value;
                     // The save point set here lets a failed name parse roll the cursor back to

@@ -10,17 +10,6 @@ using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Zenletia.Matchine.Runtime.Operators;
-using Zenletia.CompilerServices.Languages;
-using Zenletia.CompilerServices.Languages.Cat;
-using Zenletia.CompilerServices.Languages.AST;
-using Zenletia.Matchine.Runtime.Memo;
-using Zenletia.Matchine.Runtime.Tokens;
-using Zenletia.Matchine.Runtime.Context;
-using Zenletia.Matchine.Runtime.Mismatch;
-using Zenletia.Matchine.Runtime.Fragment;
-using Zenletia.Matchine.Runtime.Parse;
-using Zenletia.Matchine.Runtime.Cursor;
 namespace Miberia.Transact.Parser
 {
 	public partial class TSqlParser: SqlParser
@@ -29,7 +18,7 @@ namespace Miberia.Transact.Parser
 		/// A null current token, as at end of input, counts as a mismatch and is reported through
 		/// the failure hook, the same as a wrong token.
 		/// </summary>
-		private bool MatchCurrentToken(Token current, Token expected)
+		private bool MatchCurrentToken(Token current, int expected)
 		{
 			bool matched = current is not null && current.MλMatch(expected, this, default(RObjectType));
 			if (matched)

@@ -3,7 +3,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Rooting;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -52,12 +51,12 @@ namespace Miberia.Transact.Parser
                                         // can be undone by the rollback below without losing the
                                         // keywords already matched.
                                         c.Save();
-                                        IList<TSqlAssemblyFile> files;
-                                        IList<Token> comaTokens;
+                                        IList<TSqlAssemblyFile> files = default;
+                                        IList<Token> comaTokens = default;
                                         // Requires at least one file (minimum 1, no practical
                                         // maximum), with the files separated by commas. The commas
                                         // are collected separately so the node keeps every token.
-                                        if (!Seq<TSqlAssemblyFile, TSqlParser>(this, c.CreateFragment(), (TSqlParser p, Fragment<Token> s2) => p.AssemblyFile(in s2), Tokens._COMMA, out files, out comaTokens, false, 1, int.MaxValue).MλIsFail())
+                                        if (!Seq<TSqlAssemblyFile, TSqlParser>(this, c.CreateFragment(), (TSqlParser p, Fragment<Token> s2) => p.AssemblyFile(in s2), Tokens._COMMA, ref files, ref comaTokens, false, 1, int.MaxValue).MλIsFail())
                                         {
                                             // The list parsed on a child fragment, so this cursor
                                             // is brought up to where that parse stopped before

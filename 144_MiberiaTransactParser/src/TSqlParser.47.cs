@@ -80,7 +80,7 @@ namespace Miberia.Transact.Parser
             // At least one attribute is required (minimum 1, no upper bound). Separators are
             // collected into z alongside the items in w; on failure the whole clause backtracks
             // via L5.
-            if ((Seq<ITSqlViewAttribute, TSqlParser>(this, ref d, (TSqlParser p, in Fragment<Token> s2) => { return p.ViewAttribute(in s2); }, Miberia.AnsiSql.Parser.Tokens._COMMA, ref w, ref z, false, (1), (int.MaxValue)).MλIsFail())) {
+            if ((Seq<ITSqlViewAttribute, TSqlParser>(this, ref d, (TSqlParser p, Fragment<Token> s2) => { return p.ViewAttribute(in s2); }, Miberia.AnsiSql.Parser.Tokens._COMMA, ref w, ref z, false, (1), (int.MaxValue)).MλIsFail())) {
                 goto L5;
             }
             c.c.Sync();
@@ -450,7 +450,7 @@ namespace Miberia.Transact.Parser
             } 
             Zenletia.Matchine.Runtime.MatcherOps.SetLength(p, ac);
             c.c.Save();
-            if ((SelectList((c.c.CreateFragment()), ref t, ref v)).MλIsFail()) {
+            if ((SelectList((c.c.CreateFragment()), out t, out v)).MλIsFail()) {
                 goto L1;
             }
             c.c.Sync();

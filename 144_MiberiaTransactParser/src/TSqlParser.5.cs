@@ -1,6 +1,7 @@
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Zenletia.Common.AST;
 using System;
 using System.Collections.Generic;
@@ -14,12 +15,12 @@ public partial class TSqlParser: SqlParser
 {
 	protected virtual Miberia.Transact.Sql.Ast.TSqlOptimizeForVariable CreateOptimizeForVariable (Zenletia.Parsers.Coco.Token lpar, System.Collections.Generic.IList<Miberia.Transact.Sql.Ast.TSqlOptimizeForVariableItem> item, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas, Zenletia.Parsers.Coco.Token rpar)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlOptimizeForVariable(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.LeftParen), ToCommaSeq(item, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.RightParen));
+		return new Miberia.Transact.Sql.Ast.TSqlOptimizeForVariable(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(item, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlOptimizeForQueryHint CreateOptimizeForQueryHint (Zenletia.Parsers.Coco.Token tkop, Zenletia.Parsers.Coco.Token tkfor, Miberia.Transact.Sql.Ast.TSqlOptimizeForValue ofv)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlOptimizeForQueryHint(ToAtom(tkop, Miberia.Transact.Sql.Ast.Keyword.OPTIMIZE), ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.FOR), ofv);
+		return new Miberia.Transact.Sql.Ast.TSqlOptimizeForQueryHint(ToAtom(tkop, Miberia.Transact.Sql.Ast.Keyword.Optimize), ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For), ofv);
 	}
 
 	/// <summary>
@@ -32,7 +33,7 @@ public partial class TSqlParser: SqlParser
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlLanguageArgument CreateLanguageArgument (Zenletia.Parsers.Coco.Token languageToken, Miberia.AnsiSql.AST.SqlExpr languageName)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlLanguageArgument(ToAtom(languageToken, Miberia.AnsiSql.AST.Keyword.LANGUAGE), languageName);
+		return new Miberia.Transact.Sql.Ast.TSqlLanguageArgument(ToAtom(languageToken, Miberia.AnsiSql.AST.Keyword.Language), languageName);
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlDataTypeArgument CreateDataTypeArgument (Miberia.AnsiSql.AST.SqlDataType t)
@@ -42,7 +43,7 @@ public partial class TSqlParser: SqlParser
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlSimpleDataType CreateTSqlSimpleDataType (Miberia.AnsiSql.AST.SqlName schemaName, Zenletia.Parsers.Coco.Token dot, Zenletia.Parsers.Coco.Token lbrack, Miberia.AnsiSql.AST.SqlTypeAliasKeywordBase typeAlias, Zenletia.Parsers.Coco.Token rbrack, Miberia.AnsiSql.AST.SqlDataTypeSize dataTypeSize)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlSimpleDataType(schemaName, ToAtom(dot, Miberia.AnsiSql.AST.Operator.Dot), ToAtom(lbrack, Miberia.AnsiSql.AST.Punctuator.OpenSquareBracket), typeAlias, ToAtom(rbrack, Miberia.AnsiSql.AST.Punctuator.CloseSquareBracket), dataTypeSize);
+		return new Miberia.Transact.Sql.Ast.TSqlSimpleDataType(schemaName, ToAtom(dot, Miberia.AnsiSql.AST.Operator.Dot), ToAtom(lbrack, Miberia.AnsiSql.AST.Punctuator.Lbracket), typeAlias, ToAtom(rbrack, Miberia.AnsiSql.AST.Punctuator.Rbracket), dataTypeSize);
 	}
 
 	/// <summary>
@@ -52,7 +53,7 @@ public partial class TSqlParser: SqlParser
 	protected override SqlTypeAliasKeywordBase ToSqlTypeAlias(Token tk)
 	{
 		var typeAlias = mapper.GetKeyword<TSqlTypeAlias>(tk, typeof(TSqlTypeAlias).Name);
-		if (typeAlias == TSqlTypeAlias.UNKNOWN)
+		if (typeAlias == default(TSqlTypeAlias))
 			return base.ToSqlTypeAlias(tk);
 
 		// CreateAtomMetadata fills this local by reference and returns a reference to it, which
@@ -72,18 +73,18 @@ public partial class TSqlParser: SqlParser
 		var noBracketString = bracketedIdent.val.Trim('[', ']');
 		// The ANSI aliases are tried first, so a name found in both enums takes the ANSI keyword.
 		// An UNKNOWN parse is rejected so that it falls through instead of producing a type.
-		if (Enum.TryParse<Miberia.AnsiSql.AST.SqlTypeAlias>(noBracketString, ignoreCase: true, out var ansiTypeAlias) && ansiTypeAlias != SqlTypeAlias.UNKNOWN)
+		if (Enum.TryParse<Miberia.AnsiSql.AST.SqlTypeAlias>(noBracketString, ignoreCase: true, out var ansiTypeAlias) && ansiTypeAlias != default(SqlTypeAlias))
 		{
 			var ansiTypeAliasKeyword = SqlEmit.Instance.TypeAliasKeyword(ansiTypeAlias);
-			return TSqlEmit.Instance.SimpleDataType(ansiTypeAliasKeyword, size: dataTypeSize);
+			return TSqlEmit.Instance.SimpleDataType(ansiTypeAliasKeyword, dataTypeSize: dataTypeSize);
 		}
 
 		// Enum.TryParse also accepts numeric strings, but the UNKNOWN check only rejects that one
 		// member.
-		if (Enum.TryParse<Miberia.Transact.Sql.Ast.TSqlTypeAlias>(noBracketString, ignoreCase: true, out var tSqltypeAlias) && tSqltypeAlias != TSqlTypeAlias.UNKNOWN)
+		if (Enum.TryParse<Miberia.Transact.Sql.Ast.TSqlTypeAlias>(noBracketString, ignoreCase: true, out var tSqltypeAlias) && tSqltypeAlias != default(TSqlTypeAlias))
 		{
 			var tSqltypeAliasKeyword = TSqlEmit.Instance.TypeAliasKeyword(tSqltypeAlias);
-			return TSqlEmit.Instance.SimpleDataType(tSqltypeAliasKeyword, size: dataTypeSize);
+			return TSqlEmit.Instance.SimpleDataType(tSqltypeAliasKeyword, dataTypeSize: dataTypeSize);
 		}
 
 		return null;
@@ -91,12 +92,12 @@ public partial class TSqlParser: SqlParser
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlWithTableHintClause CreateWithTableHintClause (Zenletia.Parsers.Coco.Token with, Zenletia.Parsers.Coco.Token lpar, Miberia.Transact.Sql.Ast.ITSqlTableHints tableHints, Zenletia.Parsers.Coco.Token rpar)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlWithTableHintClause(ToAtom(with, Miberia.AnsiSql.AST.Keyword.WITH), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.LeftParen), tableHints, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.RightParen));
+		return new Miberia.Transact.Sql.Ast.TSqlWithTableHintClause(ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), tableHints, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlOpenXmlWithTableNameClause CreateOpenXmlWithTableNameClause (Zenletia.Parsers.Coco.Token with, Miberia.AnsiSql.AST.SqlName tableName)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlOpenXmlWithTableNameClause(ToAtom(with, Miberia.AnsiSql.AST.Keyword.WITH), tableName);
+		return new Miberia.Transact.Sql.Ast.TSqlOpenXmlWithTableNameClause(ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), tableName);
 	}
 
 	protected virtual Miberia.AnsiSql.AST.SqlTableValuedFunctionCall CreateOpenXmlWithTableNameCall (Zenletia.Parsers.Coco.Token openXmlToken, Miberia.AnsiSql.AST.SqlArgumentList argumentList, Miberia.Transact.Sql.Ast.TSqlOpenXmlWithTableNameClause withTableName, System.Collections.Generic.IList<Miberia.AnsiSql.AST.ISqlTableFactorOption> options)
@@ -143,7 +144,7 @@ public partial class TSqlParser: SqlParser
 	/// </summary>
 	protected virtual Miberia.AnsiSql.AST.SqlExpr CreateComparisonExpressionIs (Miberia.AnsiSql.AST.SqlExpr leftExpr, Zenletia.Parsers.Coco.Token tkis, Zenletia.Parsers.Coco.Token tknot, Miberia.AnsiSql.AST.SqlExpr rightExpr)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlIs(leftExpr, ToAtom(tkis, Miberia.Transact.Sql.Ast.Operator.IsOperator), ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.NOT), rightExpr);
+		return new Miberia.Transact.Sql.Ast.TSqlIs(leftExpr, ToAtom(tkis, Miberia.Transact.Sql.Ast.Operator.Is), ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.Not), rightExpr);
 	}
 
 	/// <summary>
@@ -172,7 +173,7 @@ public partial class TSqlParser: SqlParser
 		var nameOption = name;
 		var assignOption = ToAtom(assign, Miberia.AnsiSql.AST.Operator.Equal);
 		var argsSeq = executeArgs.ToSeq();
-		var optionsSeq = Array.Empty<SqlExecuteBodyOption>();
+		var optionsSeq = (Sequence<SqlExecuteBodyOption>)Array.Empty<SqlExecuteBodyOption>();
 
 		// Both branches get the same arguments, so only the node type shows the dynamic-SQL case.
 		// Options always start empty here.
@@ -222,17 +223,17 @@ public partial class TSqlParser: SqlParser
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlWithExecuteClause CreateWithExecuteClause (Token wt, IList<Miberia.Transact.Sql.Ast.TSqlExecuteWithOption> opt, IList<Token> cm)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlWithExecuteClause(ToAtom(wt, Miberia.AnsiSql.AST.Keyword.WITH), ToCommaSeq(opt, cm));
+		return new Miberia.Transact.Sql.Ast.TSqlWithExecuteClause(ToAtom(wt, Miberia.AnsiSql.AST.Keyword.With), ToCommaSeq(opt, cm));
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlExecuteResultSetOption CreateExecuteResultSetOption (Token result, Token sets, Token lpar, IList<Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionItem> resultSetsDefinitionItems, IList<Token> commas, Token rpar)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlExecuteResultSetOption(ToAtom(result, Miberia.AnsiSql.AST.Keyword.RESULT), ToAtom(sets, Miberia.AnsiSql.AST.Keyword.SETS), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.LeftParen), ToCommaSeq(resultSetsDefinitionItems, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.RightParen));
+		return new Miberia.Transact.Sql.Ast.TSqlExecuteResultSetOption(ToAtom(result, Miberia.AnsiSql.AST.Keyword.Result), ToAtom(sets, Miberia.AnsiSql.AST.Keyword.Sets), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(resultSetsDefinitionItems, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlExecuteRecompileOption CreateExecuteRecompileOption (Token rc)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlExecuteRecompileOption(ToAtom(rc, Miberia.Transact.Sql.Ast.Keyword.RECOMPILE));
+		return new Miberia.Transact.Sql.Ast.TSqlExecuteRecompileOption(ToAtom(rc, Miberia.Transact.Sql.Ast.Keyword.Recompile));
 	}
 
 	/// <summary>
@@ -241,32 +242,32 @@ public partial class TSqlParser: SqlParser
 	/// </summary>
 	protected virtual Miberia.Transact.Sql.Ast.TSqlResultSetsUndefined CreateResultSetsUndefined (Token und)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlResultSetsUndefined(Option.Empty, ToAtom(und, Miberia.Transact.Sql.Ast.Keyword.UNDEFINED));
+		return new Miberia.Transact.Sql.Ast.TSqlResultSetsUndefined(Option.Empty, ToAtom(und, Miberia.Transact.Sql.Ast.Keyword.Undefined));
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlResultSetsNone CreateResultSetsNone (Token nn)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlResultSetsNone(Option.Empty, ToAtom(nn, Miberia.AnsiSql.AST.Keyword.NONE));
+		return new Miberia.Transact.Sql.Ast.TSqlResultSetsNone(Option.Empty, ToAtom(nn, Miberia.AnsiSql.AST.Keyword.None));
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionColumn CreateResultSetsDefinitionColumn (Token lp, IList<Miberia.AnsiSql.AST.SqlColumnDefinition> cl, IList<Token> cm, Token rp)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionColumn(Option.Empty, ToAtom(lp, Miberia.AnsiSql.AST.Punctuator.LeftParen), ToCommaSeq(cl, cm), ToAtom(rp, Miberia.AnsiSql.AST.Punctuator.RightParen));
+		return new Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionColumn(Option.Empty, ToAtom(lp, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(cl, cm), ToAtom(rp, Miberia.AnsiSql.AST.Punctuator.Rpar));
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionObject CreateResultSetsDefinitionObject (Token aas, Token objectToken, Miberia.AnsiSql.AST.SqlName name)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionObject(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.AS), ToAtom(objectToken, Miberia.AnsiSql.AST.Keyword.OBJECT), name);
+		return new Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionObject(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(objectToken, Miberia.AnsiSql.AST.Keyword.Object), name);
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionType CreateResultSetsDefinitionType (Token aas, Token type, Miberia.AnsiSql.AST.SqlName name)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionType(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.AS), ToAtom(type, Miberia.AnsiSql.AST.Keyword.TYPE), name);
+		return new Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionType(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(type, Miberia.AnsiSql.AST.Keyword.Type), name);
 	}
 
 	protected virtual Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionForXml CreateResultSetsDefinitionForXml (Token aas, Token @for, Token xml)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionForXml(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.AS), ToAtom(@for, Miberia.AnsiSql.AST.Keyword.FOR), ToAtom(xml, Miberia.AnsiSql.AST.Keyword.XML));
+		return new Miberia.Transact.Sql.Ast.TSqlResultSetsDefinitionForXml(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(@for, Miberia.AnsiSql.AST.Keyword.For), ToAtom(xml, Miberia.AnsiSql.AST.Keyword.Xml));
 	}
 
 	/// <summary>
@@ -276,7 +277,7 @@ public partial class TSqlParser: SqlParser
 	protected virtual Miberia.Transact.Sql.Ast.TSqlDelete CreateDelete (Token delete, Miberia.Transact.Sql.Ast.TSqlTopClause top, Token tkf, Miberia.AnsiSql.AST.SqlName nm, Miberia.Transact.Sql.Ast.TSqlWithTableHintLimitedClause withTable, Miberia.AnsiSql.AST.SqlOutputClause opt, Miberia.AnsiSql.AST.SqlFromClause fr, Miberia.AnsiSql.AST.SqlWhereClause wh, Miberia.Transact.Sql.Ast.TSqlOptionClause option, Miberia.AnsiSql.AST.SqlUsing us)
 	{
 		if (fr != null || nm != null || wh != null || us != null)
-			return new Miberia.Transact.Sql.Ast.TSqlDelete(ToAtom(delete, Miberia.AnsiSql.AST.Keyword.DELETE), top, ToAtom(tkf, Miberia.AnsiSql.AST.Keyword.FROM), ToReferencedName(nm), withTable, opt, fr, wh, option, us);
+			return new Miberia.Transact.Sql.Ast.TSqlDelete(ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete), top, ToAtom(tkf, Miberia.AnsiSql.AST.Keyword.From), ToReferencedName(nm), withTable, opt, fr, wh, option, us);
 		
 		return null;
 	}
@@ -287,17 +288,17 @@ public partial class TSqlParser: SqlParser
 	/// </summary>
 	protected Miberia.Transact.Sql.Ast.TSqlCreateIndex CreateCreateIndex (Token create, Miberia.AnsiSql.AST.SqlCreateIndexProperties createIndexProperties, Miberia.Transact.Sql.Ast.TSqlClusteredNonClusteredKeyword clusteredNonClusteredKeyword, Token columnstore, Token index, Miberia.AnsiSql.AST.SqlName indexName, Token on, Miberia.AnsiSql.AST.SqlIndexDefinition indexDefinition, IList<ISqlCreateIndexOption> indexOption)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlCreateIndex(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), createIndexProperties, clusteredNonClusteredKeyword, ToAtom(columnstore, Miberia.Transact.Sql.Ast.Keyword.COLUMNSTORE), ToAtom(index, Miberia.AnsiSql.AST.Keyword.INDEX), indexName, ToAtom(on, Miberia.AnsiSql.AST.Keyword.ON), indexDefinition, indexOption.ToSeq());
+		return new Miberia.Transact.Sql.Ast.TSqlCreateIndex(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), createIndexProperties, clusteredNonClusteredKeyword, ToAtom(columnstore, Miberia.Transact.Sql.Ast.Keyword.Columnstore), ToAtom(index, Miberia.AnsiSql.AST.Keyword.Index), indexName, ToAtom(on, Miberia.AnsiSql.AST.Keyword.On), indexDefinition, indexOption.ToSeq());
 	}
 
 	protected Miberia.Transact.Sql.Ast.TSqlIncludeColumns CreateIncludeColumns (Token tk, Miberia.AnsiSql.AST.SqlColumnNameList columnList)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlIncludeColumns(ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.INCLUDE), columnList);
+		return new Miberia.Transact.Sql.Ast.TSqlIncludeColumns(ToAtom(tk, Miberia.Transact.Sql.Ast.Keyword.Include), columnList);
 	}
 
 	protected virtual Miberia.AnsiSql.AST.SqlExpr CreateBinaryOperationIs (Miberia.AnsiSql.AST.SqlExpr leftExpr, Zenletia.Parsers.Coco.Token tkis, Zenletia.Parsers.Coco.Token tknot, Miberia.AnsiSql.AST.SqlExpr rightExpr)
 	{
-		return new Miberia.Transact.Sql.Ast.TSqlIs(leftExpr, ToAtom(tkis, Miberia.Transact.Sql.Ast.Operator.IsOperator), ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.NOT), rightExpr);
+		return new Miberia.Transact.Sql.Ast.TSqlIs(leftExpr, ToAtom(tkis, Miberia.Transact.Sql.Ast.Operator.Is), ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.Not), rightExpr);
 	}
 }
 }

@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Common.Tools.Parser;
 using Miberia.AnsiSql.Parser;
-using Zenletia.Common.CoreAST;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;

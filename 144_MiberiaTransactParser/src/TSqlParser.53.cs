@@ -83,7 +83,7 @@ namespace Miberia.Transact.Parser
                 {
                     savedAsToken = asToken;
                     if (!(c.Value != null
-                                && c.Value.MέMatch(Tokens._AS, this)))
+                                && c.Value.MλMatch(Tokens._AS, this)))
                     {
                         MλFailed(c.Value);
                         // A token that is not AS jumps to the retry for AS. That retry restores
@@ -112,7 +112,7 @@ namespace Miberia.Transact.Parser
                 {
                     savedVaryingToken = varyingToken;
                     if (!(c.Value != null
-                                && c.Value.MέMatch(Tokens._VARYING, this)))
+                                && c.Value.MλMatch(Tokens._VARYING, this)))
                     {
                         MλFailed(c.Value);
                         goto expandB7;
@@ -162,7 +162,7 @@ namespace Miberia.Transact.Parser
                 {
                     savedReadOnlyToken = readOnlyToken;
                     if (!(c.Value != null
-                                && c.Value.MέMatch(Tokens._READONLY, this)))
+                                && c.Value.MλMatch(Tokens._READONLY, this)))
                     {
                         MλFailed(c.Value);
                         // When READONLY is missing, the jump lands on expandB5 with bit 1 clear.
@@ -272,7 +272,7 @@ namespace Miberia.Transact.Parser
                 {
                     savedAsToken = asToken;
                     if (!(c.Value != null
-                                && c.Value.MέMatch(Tokens._AS, this)))
+                                && c.Value.MλMatch(Tokens._AS, this)))
                     {
                         MλFailed(c.Value);
                         goto expandC10;
@@ -297,7 +297,7 @@ namespace Miberia.Transact.Parser
                 {
                     savedVaryingToken = varyingToken;
                     if (!(c.Value != null
-                                && c.Value.MέMatch(Tokens._VARYING, this)))
+                                && c.Value.MλMatch(Tokens._VARYING, this)))
                     {
                         MλFailed(c.Value);
                         goto expandC9;
@@ -356,7 +356,7 @@ namespace Miberia.Transact.Parser
                 {
                     savedReadOnlyToken = readOnlyToken;
                     if (!(c.Value != null
-                                && c.Value.MέMatch(Tokens._READONLY, this)))
+                                && c.Value.MλMatch(Tokens._READONLY, this)))
                     {
                         MλFailed(c.Value);
                         goto expandC5;
@@ -508,7 +508,7 @@ namespace Miberia.Transact.Parser
                     if (!c.MoveNext())
                         goto expandA4;
                     if (!(c.Value != null
-                                && c.Value.MέMatch(Tokens._EQ, this)))
+                                && c.Value.MλMatch(Tokens._EQ, this)))
                     {
                         MλFailed(c.Value);
                         goto expandA4;
@@ -601,7 +601,7 @@ namespace Miberia.Transact.Parser
                 // keyword consumed.
                 if (!c.MoveNext()) goto expandB5;
                 if (!(c.Value != null
-                            && c.Value.MέMatch(Tokens._LPAR, this)))
+                            && c.Value.MλMatch(Tokens._LPAR, this)))
                 {
                     MλFailed(c.Value);
                     goto expandB5;
@@ -628,7 +628,7 @@ namespace Miberia.Transact.Parser
                     if (!c.MoveNext()) goto expandA1;
                     listState = (commas == null ? 0 : commas.Count, columns == null ? 0 : columns.Count, comma);
                     if (!(c.Value != null
-                                && c.Value.MέMatch(Tokens._COMMA, this)))
+                                && c.Value.MλMatch(Tokens._COMMA, this)))
                     {
                         MλFailed(c.Value);
                         break;
@@ -662,7 +662,7 @@ namespace Miberia.Transact.Parser
                 c.Rollback();
                 if (!c.MoveNext()) goto expandB5;
                 if (!(c.Value != null
-                            && c.Value.MέMatch(Tokens._RPAR, this)))
+                            && c.Value.MλMatch(Tokens._RPAR, this)))
                 {
                     MλFailed(c.Value);
                     goto expandB5;

@@ -8,7 +8,7 @@ namespace Miberia.Transact.Parser
         /// Parses a hint of the form name, optional "=", optional value. It returns null only when
         /// no name token is available.
         /// </summary>
-        protected virtual global::Miberia.AnsiSql.AST.SqlNameExprValue NameExprValue(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+        protected override global::Miberia.AnsiSql.AST.SqlNameExprValue NameExprValue(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
             var cursor = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             global::Zenletia.Parsers.Coco.Token name = null;

@@ -301,7 +301,7 @@ protected virtual TSqlKeywordTableHint KeywordTableHint(in Fragment<Token> s)
   {
     m_ = c.c.Value;
     c.c.SyncParent();
-    return CreateKeywordTableHint(m: m_);
+    return CreateKeywordTableHint(m_);
   }
   // Rollback discards the save point taken after the token was consumed, and Reset rewinds to the
   // root index. Together they leave no token consumed when nothing matched.
@@ -333,7 +333,7 @@ protected virtual TSqlNameExprTableHint NameExprTableHint(in Fragment<Token> s)
       c.c.Sync();
       c.c.Commit();
       c.c.SyncParent();
-      return CreateNameExprTableHint(m: m_1);
+      return CreateNameExprTableHint(m_1);
     }
   }
   c.c.Reset(l);
@@ -507,7 +507,7 @@ protected virtual TSqlWithTableHintClause TableValuedFunctionCallWithClause(in F
                   MλMatched(c.c.Value);
                   m_5 = c.c.Value;
                   c.c.SyncParent();
-                  return CreateWithTableHintClause(with: m_1, lpar: m_2, hints: m_4, rpar: m_5);
+                  return CreateWithTableHintClause(m_1, m_2, m_4, m_5);
                 }
               }
             }
@@ -535,7 +535,7 @@ protected virtual ITSqlTableHints TableValuedFunctionCallTableHints(in Fragment<
     l = c.c.RootIndex;
     c.c.Save();
     Fragment<Token> f = c.c.CreateFragment();
-    bool m_7 = base.Seq<TSqlTableHint, TSqlParser>(
+    bool? m_7 = base.Seq<TSqlTableHint, TSqlParser>(
       this,
       ref f,
       (p, s2) => p.TableValuedFunctionCallWithOption(s2),
@@ -553,7 +553,7 @@ protected virtual ITSqlTableHints TableValuedFunctionCallTableHints(in Fragment<
       c.c.SyncParent();
       // The options and the separators are kept apart. For example, three options give three hints
       // in m_5 and two comma tokens in m_6.
-      return CreateTableHints(m: m_5, seps: m_6);
+      return CreateTableHints(m_5, m_6);
     }
     c.c.Rollback();
   }

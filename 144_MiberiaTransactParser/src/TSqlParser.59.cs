@@ -1,12 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.AST;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Failure;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;

@@ -10,7 +10,6 @@ using Zenletia.Parsers.Coco;
 using SDiag = System.Diagnostics;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 
 using Token = Zenletia.Parsers.Coco.Token;
 using SequenceExt = Zenletia.Common.AST.SequenceExt;
@@ -19,7 +18,6 @@ using Miberia.Transact.Sql.Ast;
 
 using Miberia.Transact.Parser;
 
-using ASTMetadataExtension = Miberia.Transact.Sql.Ast.ASTMetadataExtension;
 
 namespace Miberia.Transact.Parser
 {
@@ -33,21 +31,21 @@ namespace Miberia.Transact.Parser
 		/// </summary>
 		protected TSqlElseIfStartDefinition CreateElseIfStartDefinition(Token tkelse, Token tkif) {
 return ((TSqlElseIfStartDefinition)(new TSqlElseIfStartDefinition(
-	ToAtom(tkelse, AnsiSql.AST.Keyword.ELSE)
+	ToAtom(tkelse, Miberia.AnsiSql.AST.Keyword.Else)
 	,
-	ToAtom(tkif, AnsiSql.AST.Keyword.IF)
+	ToAtom(tkif, Miberia.AnsiSql.AST.Keyword.If)
 )));
 		}		protected virtual TSqlWithTableHintLimitedClause CreateWithTableHintLimitedClause(Token tkwith, Token lpar, IList<TSqlTableHintLimited> th, Token rpar) {
 // The hint list sits between the parenthesis atoms, and the sequence keeps the hints in source
 // order.
 return ((TSqlWithTableHintLimitedClause)(new TSqlWithTableHintLimitedClause(
-	ToAtom(tkwith, AnsiSql.AST.Keyword.WITH)
+	ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.With)
 	,
-	ToAtom(lpar, AnsiSql.AST.Punctuator.LPAREN)
+	ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar)
 	,
 	th.ToSeq()
 	,
-	ToAtom(rpar, AnsiSql.AST.Punctuator.RPAREN)
+	ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
 )));
 		}		protected virtual TSqlUpdateTargetName CreateUpdateTargetName(AnsiSql.AST.SqlName t, TSqlWithTableHintLimitedClause th, AnsiSql.AST.SqlAsCorrelationName alias) {
 return ((TSqlUpdateTargetName)(new TSqlUpdateTargetName(
@@ -94,7 +92,7 @@ return ((TSqlUpdateTableValuedFunctionCall)(new TSqlUpdateTableValuedFunctionCal
 // This short form fills only the DELETE keyword and the function call. TOP, FROM, WHERE and the
 // last slot are left empty.
 return ((TSqlDeleteTableValuedFunctionCall)(new TSqlDeleteTableValuedFunctionCall(
-	ToAtom(delete, AnsiSql.AST.Keyword.DELETE)
+	ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete)
 	,
 	Option.Empty
 	,
@@ -110,11 +108,11 @@ return ((TSqlDeleteTableValuedFunctionCall)(new TSqlDeleteTableValuedFunctionCal
 // This full form carries TOP, FROM and WHERE. The last slot is still left empty, the same as in
 // the short form.
 return ((TSqlDeleteTableValuedFunctionCall)(new TSqlDeleteTableValuedFunctionCall(
-	ToAtom(delete, AnsiSql.AST.Keyword.DELETE)
+	ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete)
 	,
 	top
 	,
-	ToAtom(from, AnsiSql.AST.Keyword.FROM)
+	ToAtom(from, Miberia.AnsiSql.AST.Keyword.From)
 	,
 	tableValued
 	,
@@ -136,7 +134,7 @@ return ((TSqlUpdateSetArgumentElement)(new TSqlUpdateSetArgumentElement(
 return new TSqlCrossOuterApplyClause(
 	ToCrossOrOuterKeyword( crossOrOuterKeyword)
 	,
-	ToAtom(apply, AnsiSql.AST.Keyword.APPLY)
+	ToAtom(apply, Miberia.AnsiSql.AST.Keyword.Apply)
 	,
 	tableFactor
 	,
@@ -147,9 +145,9 @@ return new TSqlCrossOuterApplyClause(
 		}		protected virtual TSqlRevertStatement CreateRevertStatement(Token revertToken, Token withToken, TSqlKeywordEqualsExpr keywordEqualsExpr) {
 // REVERT uses the T-SQL keyword, while WITH uses the ANSI keyword shared with other clauses.
 return new TSqlRevertStatement(
-	ToAtom(revertToken, TSqlAtomizer.REVERT)
+	ToAtom(revertToken, Miberia.Transact.Sql.Ast.Keyword.Revert)
 	,
-	ToAtom(withToken, AnsiSql.AST.Keyword.WITH)
+	ToAtom(withToken, Miberia.AnsiSql.AST.Keyword.With)
 	,
 	keywordEqualsExpr
 );
@@ -163,33 +161,33 @@ return ((TSqlContextSpecification)(new TSqlContextSpecification(
 // The variable that receives the cookie is kept as an expression, after the WITH, COOKIE and INTO
 // atoms.
 return ((TSqlCookieInto)(new TSqlCookieInto(
-	ToAtom(with, AnsiSql.AST.Keyword.WITH)
+	ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
 	,
-	ToAtom(cookie, TSqlAtomizer.COOKIE)
+	ToAtom(cookie, Miberia.Transact.Sql.Ast.Keyword.Cookie)
 	,
-	ToAtom(into, AnsiSql.AST.Keyword.INTO)
+	ToAtom(into, Miberia.AnsiSql.AST.Keyword.Into)
 	,
 	variable
 )));
 		}		protected virtual TSqlNoRevert CreateNoRevertClause(Token with, Token no, Token revert) {
 return ((TSqlNoRevert)(new TSqlNoRevert(
-	ToAtom(with, AnsiSql.AST.Keyword.WITH)
+	ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
 	,
-	ToAtom(no, AnsiSql.AST.Keyword.NO)
+	ToAtom(no, Miberia.AnsiSql.AST.Keyword.No)
 	,
-	ToAtom(revert, TSqlAtomizer.REVERT)
+	ToAtom(revert, Miberia.Transact.Sql.Ast.Keyword.Revert)
 )));
 		}		protected virtual AnsiSql.AST.SqlExecuteBody CreateExecuteAsBody(Token aas, Choice<TSqlContextSpecification, AnsiSql.AST.SqlExpr> executeAsBody
 ){
 // The execute bodies built here start with an empty options array. The four creators follow the
 // same pattern.
 return ((TSqlExecuteAsBody)(new TSqlExecuteAsBody(
-	ToAtom(aas, AnsiSql.AST.Keyword.AS)
+	ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas)
 	,
 	executeAsBody
 	,
 
-System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
+(Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlExecuteBodyOption>)System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
 )));
 		}		AnsiSql.AST.SqlExecuteBody CreateExecuteStringBody(Token leftParentheses,
 		   IList<TSqlExecuteArg> executeArgument, Token rightParentheses,
@@ -198,54 +196,54 @@ System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
 			// The login or user part arrives as a keyword-equals expression, paired with the AS
 			// keyword atom.
 			return ( new TSqlExecuteStringBody( 
-	 ToAtom(leftParentheses, AnsiSql.AST.Punctuator.LPAREN)
+	 ToAtom(leftParentheses, Miberia.AnsiSql.AST.Punctuator.Lpar)
 	,
 	executeArgument.ToSeq() 
 	,
-	ToAtom(rightParentheses, AnsiSql.AST.Punctuator.RPAREN)
+	ToAtom(rightParentheses, Miberia.AnsiSql.AST.Punctuator.Rpar)
 	,
-	ToAtom(asKeyword, AnsiSql.AST.Keyword.AS)
+	ToAtom(asKeyword, Miberia.AnsiSql.AST.Keyword.Aas)
 	,
 	loginOrUser /* TSqlKeywordEqualsExpr */
 	,
-System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
+(Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlExecuteBodyOption>)System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
 )) ;
 		}		protected virtual TSqlExecuteOpenDataSourceBody CreateExecuteOpenDataSourceBody(AnsiSql.AST.SqlName returnStatus, Token assign, Token openDataSourceToken, Token lparToken, AnsiSql.AST.SqlLiteralExpr providerName, Token commaToken, AnsiSql.AST.SqlLiteralExpr initString, Token rparToken, Token dotToken, AnsiSql.AST.SqlName procedureName, IList<TSqlExecuteArg> executeArgs) {
 return ((TSqlExecuteOpenDataSourceBody)(new TSqlExecuteOpenDataSourceBody(
 	returnStatus
 	,
-	ToAtom(assign, AnsiSql.AST.Operator.ASSIGN)
+	ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign)
 	,
-	ToAtom(openDataSourceToken, TSqlAtomizer.OPENDATASOURCE)
+	ToAtom(openDataSourceToken, Miberia.Transact.Sql.Ast.Keyword.Opendatasource)
 	,
-	ToAtom(lparToken, AnsiSql.AST.Punctuator.LPAREN)
+	ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar)
 	,
 	providerName
 	,
-	ToAtom(commaToken, AnsiSql.AST.Punctuator.COMMA)
+	ToAtom(commaToken, Miberia.AnsiSql.AST.Punctuator.Comma)
 	,
 	initString
 	,
-	ToAtom(rparToken, AnsiSql.AST.Punctuator.RPAREN)
+	ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
 	,
-	ToAtom(dotToken, AnsiSql.AST.Operator.DOT)
+	ToAtom(dotToken, Miberia.AnsiSql.AST.Operator.Dot)
 	,
 	procedureName
 	,
 	executeArgs.ToSeq()
 	,
 
-System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
+(Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlExecuteBodyOption>)System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
 )));
 		}		AnsiSql.AST.SqlExecuteBody CreateExecuteWithAt(Token leftParentheses,
 				IList<TSqlExecuteArg> executeArgument,  Token rightParentheses, Token atKeyword, AnsiSql.AST.SqlName serverName ) {
 			// The AT keyword and the server name follow the parenthesised argument list, in source
 			// order.
 			return new TSqlExecuteAtBody(
-				ToAtom(leftParentheses, AnsiSql.AST.Punctuator.LPAREN), executeArgument.ToSeq(), 
-				ToAtom(rightParentheses, AnsiSql.AST.Punctuator.RPAREN), ToAtom(atKeyword, AnsiSql.AST.Keyword.AT), serverName
+				ToAtom(leftParentheses, Miberia.AnsiSql.AST.Punctuator.Lpar), executeArgument.ToSeq(), 
+				ToAtom(rightParentheses, Miberia.AnsiSql.AST.Punctuator.Rpar), ToAtom(atKeyword, Miberia.AnsiSql.AST.Keyword.At), serverName
 				,
-				System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
+				(Zenletia.Common.AST.Sequence<AnsiSql.AST.SqlExecuteBodyOption>)System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
 			);
 		}		protected virtual TSqlRaiserrorOptionKeyword ToRaiserrorOptionKeyword(Token tk) {
 			// A missing token yields no option node, so an absent option stays null instead of
@@ -256,11 +254,11 @@ System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
 			// Only LOG, NOWAIT and SETERROR are mapped. Any other token kind throws, so the
 			// grammar must call this only for those three tokens.
 			if( tk.kind == Tokens._LOG )
-				raiserrorOption = TSqlRaiserrorOption.LOG;
+				raiserrorOption = TSqlRaiserrorOption.Log;
 			else if( tk.kind == Tokens._NOWAIT )
-				raiserrorOption = TSqlRaiserrorOption.NOWAIT;
+				raiserrorOption = TSqlRaiserrorOption.Nowait;
 			else if( tk.kind == Tokens._SETERROR )
-				raiserrorOption = TSqlRaiserrorOption.SETERROR;
+				raiserrorOption = TSqlRaiserrorOption.Seterror;
 			else
 				throw new InvalidOperationException( "Unknown Raiserror Option keyword: " + tk.val );
 
@@ -278,13 +276,13 @@ System.Array.Empty<AnsiSql.AST.SqlExecuteBodyOption>()
 // The option keywords are combined with the comma tokens that separated them. Both lists must come
 // from the same parse of the option list.
 return ((TSqlWithRaiserrorOption)(new TSqlWithRaiserrorOption(
-	ToAtom(with, AnsiSql.AST.Keyword.WITH)
+	ToAtom(with, Miberia.AnsiSql.AST.Keyword.With)
 	,
 	this.ToCommaSeq( keywordList, commas)
 )));
 		}		protected virtual TSqlRaiserrorStatement CreateRaiserrorStatement(Token raiserror, AnsiSql.AST.SqlArgumentList arguments, TSqlWithRaiserrorOption withRaiserrorOption) {
 return ((TSqlRaiserrorStatement)(new TSqlRaiserrorStatement(
-	ToAtom(raiserror, TSqlAtomizer.RAISERROR)
+	ToAtom(raiserror, Miberia.Transact.Sql.Ast.Keyword.Raiserror)
 	,
 	arguments
 	,
@@ -294,7 +292,7 @@ return ((TSqlRaiserrorStatement)(new TSqlRaiserrorStatement(
 // The TRANSACTION keyword goes through a shared helper instead of a fixed keyword. SAVE, BEGIN and
 // COMMIT build that part the same way.
 return ((TSqlSaveTransaction)(new TSqlSaveTransaction(
-	ToAtom(save, TSqlAtomizer.SAVE)
+	ToAtom(save, Miberia.Transact.Sql.Ast.Keyword.Save)
 	,
 	ToWorkTransactionKeyword(transaction)
 	,
@@ -309,14 +307,14 @@ return ((TSqlProcedureCall)(new TSqlProcedureCall(
 		}		protected virtual AnsiSql.AST.SqlName CreateAtName(Token tkident, Token dot, AnsiSql.AST.SqlName rightName) {
 // The leading identifier is atomised without a fixed keyword, because its text is a name.
 return new TSqlAtName(ToAtom(tkident),
-		ToAtom(dot, AnsiSql.AST.Operator.DOT), rightName);
+		ToAtom(dot, Miberia.AnsiSql.AST.Operator.Dot), rightName);
 		}		protected virtual AnsiSql.AST.SqlExpr CreateAtNameExpr(Token tkatident) {
 			return ((AnsiSql.AST.SqlExpr)(new TSqlAtNameExpr(
 				ToAtom(tkatident )
 			)));
 		}		protected TSqlPrint CreatePrint(Token printToken, AnsiSql.AST.SqlExpr stringExpression) {
 return new TSqlPrint(
-	ToAtom(printToken, TSqlAtomizer.PRINT) 
+	ToAtom(printToken, Miberia.Transact.Sql.Ast.Keyword.Print) 
 	,
 	stringExpression
 );
@@ -326,16 +324,16 @@ return new TSqlPrint(
 // Each token becomes an atom in source order. DISTRIBUTED and MARK use T-SQL keywords, while the
 // rest use ANSI keywords.
 return new TSqlBeginTransaction(
-	ToAtom(beginToken, AnsiSql.AST.Keyword.BEGIN)
+	ToAtom(beginToken, Miberia.AnsiSql.AST.Keyword.Begin)
 	,
-	ToAtom( distributedToken, TSqlAtomizer.DISTRIBUTED )
+	ToAtom( distributedToken, Miberia.Transact.Sql.Ast.Keyword.Distributed )
 	, ToWorkTransactionKeyword(transactionToken)
 	,
 	transactionName
 	,
-	ToAtom(withToken, AnsiSql.AST.Keyword.WITH)
+	ToAtom(withToken, Miberia.AnsiSql.AST.Keyword.With)
 	,
-	ToAtom( markToken, TSqlAtomizer.MARK )
+	ToAtom( markToken, Miberia.Transact.Sql.Ast.Keyword.Mark )
 	,
 	description
 );
@@ -346,16 +344,16 @@ return new TSqlBeginTransaction(
 // The DELAYED_DURABILITY setting is kept as the WITH, name and equals atoms, followed by the
 // on/off keyword node.
 return new TSqlCommitTransaction(
-	ToAtom(commitToken, AnsiSql.AST.Keyword.COMMIT)
+	ToAtom(commitToken, Miberia.AnsiSql.AST.Keyword.Commit)
 	, ToWorkTransactionKeyword(transactionToken)
 	,
 	transactionName
 	,
-	ToAtom(withToken, AnsiSql.AST.Keyword.WITH)
+	ToAtom(withToken, Miberia.AnsiSql.AST.Keyword.With)
 	,
-	ToAtom( delayedDurabilityToken, TSqlAtomizer.DELAYED_DURABILITY )
+	ToAtom( delayedDurabilityToken, Miberia.Transact.Sql.Ast.Keyword.Delayed_Durability )
 	,
-	ToAtom( equalToken, AnsiSql.AST.Operator.EQUALS )
+	ToAtom( equalToken, Miberia.AnsiSql.AST.Operator.Equals )
 	,
 	onOffToken
 );
@@ -363,7 +361,7 @@ return new TSqlCommitTransaction(
 // The THROW arguments are combined with their separating commas in the same way as the RAISERROR
 // options.
 return ((TSqlThrowStatement)(new TSqlThrowStatement(
-	ToAtom(throwToken, TSqlAtomizer.THROW)
+	ToAtom(throwToken, Miberia.Transact.Sql.Ast.Keyword.Throw)
 	,
 	this.ToCommaSeq( expressions, commas)
 )));
@@ -371,11 +369,11 @@ return ((TSqlThrowStatement)(new TSqlThrowStatement(
 // The comma that comes before the MAXDOP option is stored inside the option node, so each option
 // carries its own leading separator.
 return ((TSqlUpdateStatisticsWithMaxop)(new TSqlUpdateStatisticsWithMaxop(
-	ToAtom( tkc, AnsiSql.AST.Punctuator.COMMA )
+	ToAtom( tkc, Miberia.AnsiSql.AST.Punctuator.Comma )
 	,
-	ToAtom(tkmaxdop, TSqlAtomizer.MAXDOP)
+	ToAtom(tkmaxdop, Miberia.Transact.Sql.Ast.Keyword.Maxdop)
 	,
-	ToAtom(tkeq, AnsiSql.AST.Operator.EQUALS)
+	ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equals)
 	,
 	expr
 )));
@@ -388,11 +386,11 @@ return ((TSqlUpdateStatisticsWithMaxop)(new TSqlUpdateStatisticsWithMaxop(
 			// Only ALL, COLUMNS and INDEX are mapped. Any other token kind throws, so the grammar
 			// must call this only for those three tokens.
 			if( tk.kind == Tokens._ALL )
-				allColumnsIndexOption = TSqlAllColumnsIndex.ALL;
+				allColumnsIndexOption = TSqlAllColumnsIndex.All;
 			else if( tk.kind == Tokens._COLUMNS )
-				allColumnsIndexOption = TSqlAllColumnsIndex.COLUMNS;
+				allColumnsIndexOption = TSqlAllColumnsIndex.Columns;
 			else if( tk.kind == Tokens._INDEX )
-				allColumnsIndexOption = TSqlAllColumnsIndex.INDEX;
+				allColumnsIndexOption = TSqlAllColumnsIndex.Index;
 			else
 				throw new InvalidOperationException( "Unknown Raiserror Option keyword: " + tk.val );
 
@@ -408,7 +406,7 @@ return ((TSqlUpdateStatisticsWithMaxop)(new TSqlUpdateStatisticsWithMaxop(
 // As with MAXDOP, the leading comma is stored with the option. The keyword atom is built by
 // ToAllColumnsIndexKeyword.
 return ((TSqlUpdateStatisticsWithKeyword)(new TSqlUpdateStatisticsWithKeyword(
-	ToAtom( tkc, AnsiSql.AST.Punctuator.COMMA )
+	ToAtom( tkc, Miberia.AnsiSql.AST.Punctuator.Comma )
 	,
 	ToAllColumnsIndexKeyword(tk)
 )));

@@ -205,7 +205,7 @@ namespace Miberia.Transact.Parser
         Fragment<Token> sequenceFragment = cursor.c.CreateFragment();
         // The arguments 2 and int.MaxValue give the list bounds. A lone hint fails this
         // alternative, and control continues at l1.
-        if (!NullableFailMatch.MλIsFail<bool>(Seq<TSqlTableHint, TSqlParser>(this, in sequenceFragment, (TSqlParser p, in Fragment<Token> s2) => p.TableHint(in s2), Tokens._COMMA, out separatedHints, out commas, false, 2, int.MaxValue)))
+        if (!NullableFailMatch.MλIsFail<bool>(Seq<TSqlTableHint, TSqlParser>(this, in sequenceFragment, (TSqlParser p, Fragment<Token> s2) => p.TableHint(in s2), Tokens._COMMA, ref separatedHints, ref commas, false, 2, int.MaxValue)))
         {
           cursor.c.Sync();
           cursor.c.Commit();

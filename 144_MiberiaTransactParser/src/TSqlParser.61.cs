@@ -1,13 +1,13 @@
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
+using Zenletia.Matchine.Runtime;
 using Zenletia.Common.AST;
 using TSqlAST = Miberia.Transact.Sql.Ast;
 using SqlAST = Miberia.AnsiSql.AST;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Tokens = Miberia.Transact.Parser.Tokens;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Parser
@@ -22,11 +22,11 @@ namespace Miberia.Transact.Parser
         /// form would accept the arguments and leave AT unparsed. Returns null when no form matches
         /// and recovery fails.
         /// </summary>
-        protected override SqlExecuteBody ExecuteBody(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s)
+        protected override SqlExecuteBody ExecuteBody(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
         {
             var c = default(CursorForFragment<Token>);
             var rootIndex = 0;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Token> fragment;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Token> fragment;
 
             // [@status =] OPENDATASOURCE ( literal , literal ) . name args
             SqlName returnStatus = null;

@@ -265,7 +265,7 @@ namespace Miberia.Transact.Parser {
                         // The column definitions are parsed in a sub-fragment. They are committed
                         // only if Seq succeeds; otherwise the sub-fragment is rolled back and the
                         // whole item fails.
-                        if (!MatcherOps.Fail (base.Seq (this, ref _1_82, (TSqlParser p, Fragment<Token> s2) => p.ColumnDefinition (in s2, false), Miberia.AnsiSql.Parser.Tokens._COMMA, out _1_81, out _2_81, false, 0, int.MaxValue))) {
+                        if (!MatcherOps.Fail (base.Seq (this, ref _1_82, (TSqlParser p, Fragment<Token> s2) => p.ColumnDefinition (in s2, false), Miberia.AnsiSql.Parser.Tokens._COMMA, ref _1_81, ref _2_81, false, 0, int.MaxValue))) {
                             _A_.MλSync ();
                             _A_.MλCommit ();
                             // A missing or unmatched closing parenthesis falls through to the
@@ -426,7 +426,7 @@ namespace Miberia.Transact.Parser {
         }
         
         /// <summary>Parses an output clause expression: a qualified asterisk or an expression with an optional <c>AS</c> clause.</summary>
-        protected virtual SqlExpr OutputClauseExpression (in Fragment<Token> s)
+        protected override SqlExpr OutputClauseExpression (in Fragment<Token> s)
         {
             CursorForFragment<Token> _A_ = default;
             int RootIndex91 = default;

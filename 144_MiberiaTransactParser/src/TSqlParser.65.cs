@@ -537,7 +537,7 @@ namespace Miberia.Transact.Parser
 				withTableNameClause = OpenXmlWithTableNameClause_x;
 				loaner.c.Save();
 				var optionsf = loaner.c.CreateFragment();
-				if ( !SeqTableFactorOption( ref optionsf, ref options ).MλIsFail() )
+				if ( !SeqTableFactorOption( ref optionsf, out options ).MλIsFail() )
 				{
 					loaner.c.Sync();
 					loaner.c.Commit();

@@ -13,7 +13,7 @@ namespace Miberia.Transact.Parser
                 /// or alternatives have already been retried: 8 for OUTER, 4 for the table factor,
                 /// 2 for the expression, 1 for the correlation name.
                 /// </summary>
-                protected virtual Miberia.Transact.Sql.Ast.TSqlCrossOuterApplyClause CrossOuterApplyClause(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+                protected override Miberia.Transact.Sql.Ast.TSqlCrossOuterApplyClause CrossOuterApplyClause(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
 Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
 uint e = default;
 int l = default;

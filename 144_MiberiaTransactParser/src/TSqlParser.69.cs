@@ -3,6 +3,7 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 using Zenletia.Matchine.Runtime.Collections;
 using R = Zenletia.Matchine.Runtime;
 using Zenletia.Common.Tools.Parser;

@@ -4,7 +4,6 @@
 #pragma warning disable 612
 using System;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.AST;
 using Zenletia.Common.AST;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,12 +28,12 @@ namespace Miberia.Transact.Parser
 	
 		protected virtual TSqlUpdateStatisticsWithIncremental CreateUpdateStatisticsWithIncremental(Token tkc, Token tkincremental, Token tkeq, SqlOnOffKeyword tk)
 		{
-			return new TSqlUpdateStatisticsWithIncremental(ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma), ToAtom(tkincremental, TSqlKeyword.Incremental), ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Eq), tk);
+			return new TSqlUpdateStatisticsWithIncremental(ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma), ToAtom(tkincremental, TSqlKeyword.Incremental), ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal), tk);
 		}
 	
 		protected virtual TSqlPersistSamplePercent CreatePersistSamplePercent(Token tkc, Token tkpersist, Token tkeq, SqlOnOffKeyword tk)
 		{
-			return new TSqlPersistSamplePercent(ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma), ToAtom(tkpersist, TSqlKeyword.Persist_Sample_Percent), ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Eq), tk);
+			return new TSqlPersistSamplePercent(ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma), ToAtom(tkpersist, TSqlKeyword.Persist_sample_percent), ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal), tk);
 		}
 	
 		protected virtual TSqlResampleOnPartitions CreateResampleOnPartitions(Token tkresample, TSqlOnPartitions onPartitions)
@@ -72,7 +71,7 @@ namespace Miberia.Transact.Parser
 			// The metadata produced through the out parameter is not used after the call; only the
 			// returned value is passed to the node.
 			AtomMetadata m;
-			return new TSqlPercentRowsKeyword(tk.val, k, CreateAtomMetadata(tk, out m));
+			return new TSqlPercentRowsKeyword(tk.val, k, ref CreateAtomMetadata(tk, out m));
 		}
 	
 		protected virtual TSqlSamplePersist CreateSamplePersist(Token tksample, SqlExpr number, Token tk, TSqlPersistSamplePercent persistSample)
@@ -85,7 +84,7 @@ namespace Miberia.Transact.Parser
 		{
 			// The unit is optional, so a missing PERCENT/ROWS token yields a null unit in the
 			// clause.
-			return new TSqlTableSampleClause(ToAtom(tkts, Keyword.TABLESAMPLE), ToBernoulliSystemKeyword(tksystem), ToAtom(lpar, Punctuator.LeftParenthesis), sampleNumber, ToPercentRowsKeyword(tkunit), ToAtom(rpar, Punctuator.RightParenthesis), rc);
+			return new TSqlTableSampleClause(ToAtom(tkts, Keyword.Tablesample), ToBernoulliSystemKeyword(tksystem), ToAtom(lpar, Punctuator.Lpar), sampleNumber, ToPercentRowsKeyword(tkunit), ToAtom(rpar, Punctuator.Rpar), rc);
 		}
 	
 		protected virtual TSqlUpdateStatisticsWith CreateUpdateStatisticsWith(Token tkwith, TSqlUpdateStatisticsWithValue withValue, IList<TSqlUpdateStatisticsWithOptions> options)
@@ -111,7 +110,7 @@ namespace Miberia.Transact.Parser
 		/// </summary>
 		protected virtual TSqlUpdateStatisticsSeqName CreateUpdateStatisticsSeqName(Token tklpar, IList<SqlName> names, IList<Token> commas, Token tkrpar)
 		{
-			return new TSqlUpdateStatisticsSeqName(ToAtom(tklpar, Punctuator.LeftParenthesis), ToCommaSeq(names, commas), ToAtom(tkrpar, Punctuator.RightParenthesis));
+			return new TSqlUpdateStatisticsSeqName(ToAtom(tklpar, Punctuator.Lpar), ToCommaSeq(names, commas), ToAtom(tkrpar, Punctuator.Rpar));
 		}
 	
 		protected virtual SqlInsertionTarget CreateInsertionTargetVariable(SqlExpr atNameExpr)
@@ -133,12 +132,12 @@ namespace Miberia.Transact.Parser
 		{
 			// The first token may be either WORK or TRANSACTION, so it is mapped through its own
 			// helper instead of a fixed keyword.
-			return new TSqlTransactionIsolationLevel(ToWorkTransactionKeyword(transaction), ToAtom(isolation, Keyword.ISOLATION), ToAtom(level, Keyword.LEVEL));
+			return new TSqlTransactionIsolationLevel(ToWorkTransactionKeyword(transaction), ToAtom(isolation, Keyword.Isolation), ToAtom(level, Keyword.Level));
 		}
 	
 		protected virtual TSqlSessionSettingsArgument CreateSessionSettingsArgument(TSqlRequiredAtomicBlockSetting requiredSetting, Token equals, SqlExpr expression)
 		{
-			return new TSqlSessionSettingsArgument(requiredSetting, ToAtom(equals, Operator.Eq), expression);
+			return new TSqlSessionSettingsArgument(requiredSetting, ToAtom(equals, Operator.Equal), expression);
 		}
 	
 		/// <summary>
@@ -147,53 +146,53 @@ namespace Miberia.Transact.Parser
 		/// </summary>
 		protected virtual TSqlSessionSettings CreateSessionSettings(Token lpar, IList<TSqlSessionSettingsArgument> arguments, IList<Token> commas, Token rpar)
 		{
-			return new TSqlSessionSettings(ToAtom(lpar, Punctuator.LeftParenthesis), ToCommaSeq(arguments, commas), ToAtom(rpar, Punctuator.RightParenthesis));
+			return new TSqlSessionSettings(ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(arguments, commas), ToAtom(rpar, Punctuator.Rpar));
 		}
 	
 		protected virtual TSqlAtomicBlock CreateAtomicBlock(Token atomic, TSqlAtomicBlockWith atomicBlockWith)
 		{
-			return new TSqlAtomicBlock(ToAtom(atomic, Keyword.ATOMIC), atomicBlockWith);
+			return new TSqlAtomicBlock(ToAtom(atomic, Keyword.Atomic), atomicBlockWith);
 		}
 	
 		protected override SqlProcedureStart CreateDropProcedureStart(Token drop, Token procedureToken)
 		{
 			// The second token may be PROCEDURE or its short form PROC, so it is mapped through a
 			// helper that accepts both.
-			return new TSqlDropProcedureStart(ToAtom(drop, Keyword.DROP), ToProcedureOrProcKeyword(procedureToken));
+			return new TSqlDropProcedureStart(ToAtom(drop, Keyword.Drop), ToProcedureOrProcKeyword(procedureToken));
 		}
 	
 		protected virtual SqlDropTrigger CreateDropTrigger(Token drop, Token triggerToken, SqlIfNotExists ifExists, IList<SqlName> triggerNames, IList<Token> commas)
 		{
 			// Each trigger name is turned into a referenced name before pairing with commas, so
 			// every entry in the list is treated as a reference to an existing trigger.
-			return new TSqlDropTrigger(ToAtom(drop, Keyword.DROP), ToAtom(triggerToken, Keyword.TRIGGER), ifExists, ToCommaSeq(triggerNames.Select(ToReferencedName).ToList(), commas));
+			return new TSqlDropTrigger(ToAtom(drop, Keyword.Drop), ToAtom(triggerToken, Keyword.Trigger), ifExists, ToCommaSeq(triggerNames.Select(ToReferencedName).ToList(), commas));
 		}
 	
 		protected virtual TSqlDropIndex CreateDropIndex(Token drop, Token indexToken, SqlIfNotExists ifExists, IList<SqlIndexOnObject> indexNames, IList<Token> commas)
 		{
-			return new TSqlDropIndex(ToAtom(drop, Keyword.DROP), ToAtom(indexToken, Keyword.INDEX), ifExists, ToCommaSeq(indexNames, commas));
+			return new TSqlDropIndex(ToAtom(drop, Keyword.Drop), ToAtom(indexToken, Keyword.Index), ifExists, ToCommaSeq(indexNames, commas));
 		}
 	
 		protected virtual TSqlIndexOnObject CreateIndexOnObject(SqlName indexName, Token onToken, SqlName objectName, TSqlWithIndexOption withIndexOption)
 		{
-			return new TSqlIndexOnObject(indexName, ToAtom(onToken, Keyword.ON), objectName, withIndexOption);
+			return new TSqlIndexOnObject(indexName, ToAtom(onToken, Keyword.On), objectName, withIndexOption);
 		}
 	
 		protected TSqlOnlineIndexOption CreateOnlineIndexOption(Token onlineToken, Token equalToken, SqlOnOffKeyword onOffToken, Token lPar, TSqlWaitAtLowPriority waitAtLowPriority, Token rPar)
 		{
 			// The parentheses and wait option are present only for ONLINE = ON with a low priority
 			// wait; otherwise they are null.
-			return new TSqlOnlineIndexOption(ToAtom(onlineToken, TSqlKeyword.ONLINE), ToAtom(equalToken, Operator.Eq), onOffToken, ToAtom(lPar, Punctuator.LeftParenthesis), waitAtLowPriority, ToAtom(rPar, Punctuator.RightParenthesis));
+			return new TSqlOnlineIndexOption(ToAtom(onlineToken, TSqlKeyword.Online), ToAtom(equalToken, Operator.Equal), onOffToken, ToAtom(lPar, Punctuator.Lpar), waitAtLowPriority, ToAtom(rPar, Punctuator.Rpar));
 		}
 	
 		protected TSqlMoveToIndexOption CreateMoveToIndexOption(Token moveToken, Token toToken, SqlExpr target)
 		{
-			return new TSqlMoveToIndexOption(ToAtom(moveToken, TSqlKeyword.MOVE), ToAtom(toToken, Keyword.TO), target);
+			return new TSqlMoveToIndexOption(ToAtom(moveToken, TSqlKeyword.Move), ToAtom(toToken, Keyword.To), target);
 		}
 	
 		protected TSqlMaxdopIndexOption CreateMaxdopIndexOption(Token maxdopToken, Token equalToken, SqlLiteralExpr parallelismDegree)
 		{
-			return new TSqlMaxdopIndexOption(ToAtom(maxdopToken, TSqlKeyword.MAXDOP), ToAtom(equalToken, Operator.Eq), parallelismDegree);
+			return new TSqlMaxdopIndexOption(ToAtom(maxdopToken, TSqlKeyword.Maxdop), ToAtom(equalToken, Operator.Equal), parallelismDegree);
 		}
 	
 		protected virtual TSqlEmptyStat CreateEmptyStat(Token semicolon)
@@ -206,24 +205,24 @@ namespace Miberia.Transact.Parser
 		{
 			// The ON/OFF value arrives as a raw token and is converted here, unlike other options
 			// that receive an already built keyword.
-			return new TSqlTableOptionMemoryOptimized(ToAtom(memoryOptimizedToken, TSqlKeyword.MEMORY_OPTIMIZED), ToAtom(equalToken, Miberia.AnsiSql.AST.Operator.Eq), CreateOnOffKeyword(onOffToken));
+			return new TSqlTableOptionMemoryOptimized(ToAtom(memoryOptimizedToken, TSqlKeyword.Memory_Optimized), ToAtom(equalToken, Miberia.AnsiSql.AST.Operator.Equal), CreateOnOffKeyword(onOffToken));
 		}
 	
 		protected virtual TSqlNativeCompilationOption CreateNativeCompilationOption(Token nativeCompilationToken)
 		{
-			return new TSqlNativeCompilationOption(ToAtom(nativeCompilationToken, TSqlKeyword.NATIVE_COMPILATION));
+			return new TSqlNativeCompilationOption(ToAtom(nativeCompilationToken, TSqlKeyword.Native_Compilation));
 		}
 	
 		protected virtual TSqlSchemaBindingOption CreateSchemaBindingOption(Token schemaBindingToken)
 		{
-			return new TSqlSchemaBindingOption(ToAtom(schemaBindingToken, TSqlKeyword.SCHEMABINDING));
+			return new TSqlSchemaBindingOption(ToAtom(schemaBindingToken, TSqlKeyword.Schemabinding));
 		}
 	
 		protected TSqlSetCursor CreateSetCursor(Token setToken, SqlName cursorName, Token equalToken, SqlCursorProperties cursorProperties, Token forToken, ISqlSetQuery queryExpression, SqlName expr, SqlUpdatabilityClause updatabilityClause)
 		{
 			// The FOR target is either a query or a cursor name; a non-null query always wins, and
 			// the name is used only when the query is null, which may itself be null.
-			return new TSqlSetCursor(ToAtom(setToken, Keyword.Set), cursorName, ToAtom(equalToken, Operator.Eq), cursorProperties, ToAtom(forToken, Keyword.FOR), queryExpression != null ? (Choice<SqlSetQuery, SqlName>)(SqlSetQuery)queryExpression : (Choice<SqlSetQuery, SqlName>)expr, updatabilityClause);
+			return new TSqlSetCursor(ToAtom(setToken, Keyword.Set), cursorName, ToAtom(equalToken, Operator.Equal), cursorProperties, ToAtom(forToken, Keyword.For), queryExpression != null ? (Choice<SqlSetQuery, SqlName>)(SqlSetQuery)queryExpression : (Choice<SqlSetQuery, SqlName>)expr, updatabilityClause);
 		}
 	
 		protected virtual TSqlExecuteProcedureArg CreateExecuteProcedureArg(SqlName vr, Token asg, SqlExpr v, TSqlOutOrOutput tkoutput, Token tkcomma)
@@ -238,19 +237,19 @@ namespace Miberia.Transact.Parser
 			// Only a named index is turned into a referenced name; with ALL the index name is null
 			// and stays null, and allToken carries the keyword instead.
 			SqlName name = indexName != null ? ToReferencedName(indexName) : null;
-			return new TSqlAlterIndex(ToAtom(alterToken, Keyword.Alter), ToAtom(indexToken, Keyword.INDEX), name, ToAtom(allToken, Keyword.ALL), ToAtom(onToken, Keyword.ON), objectName, alterAction);
+			return new TSqlAlterIndex(ToAtom(alterToken, Keyword.Alter), ToAtom(indexToken, Keyword.Index), name, ToAtom(allToken, Keyword.All), ToAtom(onToken, Keyword.On), objectName, alterAction);
 		}
 	
 		protected TSqlSwitchAlterTableAction CreateSwitchAlterTableAction(Token switchKeyword, TSqlPartitionAlterTableClause source, Token to, SqlName tableName, TSqlPartitionAlterTableClause target, TSqlWithLowPriorityLockWait withLowPriorityLockWait)
 		{
 			// Source and target partition clauses are each optional, so either may be null when a
 			// whole table is switched.
-			return new TSqlSwitchAlterTableAction(ToAtom(switchKeyword, TSqlKeyword.SWITCH), source, ToAtom(to, Keyword.To), tableName, target, withLowPriorityLockWait);
+			return new TSqlSwitchAlterTableAction(ToAtom(switchKeyword, TSqlKeyword.Switch), source, ToAtom(to, Keyword.To), tableName, target, withLowPriorityLockWait);
 		}
 	
 		protected TSqlWithLowPriorityLockWait CreateWithLowPriorityLockWait(Token with, Token lpar, TSqlWaitAtLowPriority waitAtLowPriority, Token rpar)
 		{
-			return new TSqlWithLowPriorityLockWait(ToAtom(with, Keyword.With), ToAtom(lpar, Punctuator.LeftParenthesis), waitAtLowPriority, ToAtom(rpar, Punctuator.RightParenthesis));
+			return new TSqlWithLowPriorityLockWait(ToAtom(with, Keyword.With), ToAtom(lpar, Punctuator.Lpar), waitAtLowPriority, ToAtom(rpar, Punctuator.Rpar));
 		}
 	}
 	

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.CommonMSIL;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
@@ -640,7 +639,7 @@ public partial class TSqlParser : SqlParser
 
             // The final argument false is passed to the sequence helper unchanged. It is left as
             // it stands.
-            if (!FailTest.Nullable.MatcherOps.MλIsFail(Seq<TSqlKeywordEqualsExpr, TSqlParser>(this, frag1, new SequenceElementParser<TSqlKeywordEqualsExpr, TSqlParser>((p, s2) => p.KeywordEqualsExpr(s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, out seq1, out tokens1, false, 1, int.MaxValue)))
+            if (!FailTest.Nullable.MatcherOps.MλIsFail(Seq<TSqlKeywordEqualsExpr, TSqlParser>(this, frag1, new SequenceElementParser<TSqlKeywordEqualsExpr, TSqlParser>((p, s2) => p.KeywordEqualsExpr(s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref seq1, ref tokens1, false, 1, int.MaxValue)))
             {
                 cursor.c.Sync();
                 cursor.c.Commit();

@@ -8,6 +8,7 @@ using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 namespace Miberia.Transact.Parser;
 
 public partial class TSqlParser : SqlParser

@@ -17,25 +17,19 @@ using static Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 using Zenletia.Matchine.Runtime;
 
-using Zenletia.Matchine.Runtime.Algorithms;
 
-using Zenletia.Matchine.Runtime.Caching;
 
 using Zenletia.Matchine.Runtime.Collections;
 
-using Zenletia.Matchine.Runtime.Factories;
 
 using Zenletia.Matchine.Runtime.Matcher;
 
-using Zenletia.Matchine.Runtime.Diagnostic.TraceParser;
 
 using Zenletia.Common.AST;
 
-using Zenletia.Common.CoreAST;
 
 using Zenletia.Common.Tools.Parser;
 
-using Zenletia.Common.Tools.Scanner;
 
 using Miberia.AnsiSql.AST;
 
@@ -44,6 +38,7 @@ using Miberia.AnsiSql.Parser;
 using Zenletia.Parsers.Coco;
 
 using Miberia.Transact.Sql.Ast;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 
@@ -384,7 +379,7 @@ namespace Miberia.Transact.Parser
             c.c.SyncParent();
             // ToAtom wraps the matched token as the PARQUET keyword, and the cast puts it in the
             // keyword arm of the choice.
-            return (Choice<SqlKeyword, SqlName>)this.ToAtom(t0, Keyword.PARQUET);
+            return (Choice<SqlKeyword, SqlName>)this.ToAtom(t0, Keyword.Parquet);
           }
           // A failed keyword is reported, and the reset below rewinds before the next alternative
           // is tried.
@@ -404,7 +399,7 @@ namespace Miberia.Transact.Parser
             this.MλMatched(c.c.Value);
             Token t1 = c.c.Value;
             c.c.SyncParent();
-            return (Choice<SqlKeyword, SqlName>)this.ToAtom(t1, Keyword.DELTA);
+            return (Choice<SqlKeyword, SqlName>)this.ToAtom(t1, Keyword.Delta);
           }
           this.MλFailed(c.c.Value);
         }
@@ -422,7 +417,7 @@ namespace Miberia.Transact.Parser
             this.MλMatched(c.c.Value);
             Token t2 = c.c.Value;
             c.c.SyncParent();
-            return (Choice<SqlKeyword, SqlName>)this.ToAtom(t2, Keyword.JSON);
+            return (Choice<SqlKeyword, SqlName>)this.ToAtom(t2, Keyword.Json);
           }
           this.MλFailed(c.c.Value);
         }

@@ -477,7 +477,7 @@ public partial class TSqlParser : SqlParser
                 // The option sequence is checked for failure separately. If it fails, the whole
                 // factor fails even though the VALUES part parsed, because the Rollback plus Reset
                 // undo both parts.
-                if (!AnyOps.MλIsFail<bool>(SeqTableFactorOption(ref fragment, ref ij)))
+                if (!AnyOps.MλIsFail<bool>(SeqTableFactorOption(ref fragment, out ij)))
                 {
                     c.c.Sync();
                     c.c.Commit();
@@ -537,7 +537,7 @@ public partial class TSqlParser : SqlParser
                                 ik = c.c.Value;
                                 c.c.Save();
                                 fragment = c.c.CreateFragment();
-                                if (!AnyOps.MλIsFail<bool>(SeqTableFactorOption(ref fragment, ref lm)))
+                                if (!AnyOps.MλIsFail<bool>(SeqTableFactorOption(ref fragment, out lm)))
                                 {
                                     c.c.Sync();
                                     c.c.Commit();

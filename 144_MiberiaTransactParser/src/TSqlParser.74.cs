@@ -38,7 +38,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i1_s = i0_s0.CreateFragment();
-					(i0_p = this.FromBackupDevice(in i1_s)).MλMatch(ref i0_s0);
+					i0_p = this.FromBackupDevice(in i1_s);
 				}
 				if (i0_p.MλIsFail())
 				{
@@ -61,7 +61,7 @@ namespace Miberia.Transact.Parser
 					i0_s0.Save();
 					{
 						Fragment<Token> i2_s = i0_s0.CreateFragment();
-						(i0_t = this.WithRestoreVerifyOnlyOption(in i2_s)).MλMatch(ref i0_s0);
+						i0_t = this.WithRestoreVerifyOnlyOption(in i2_s);
 					}
 					if (i0_t.MλIsFail())
 					{
@@ -112,7 +112,7 @@ namespace Miberia.Transact.Parser
 				i0_n = i0_s0.RootIndex;
 				if (i0_s0.MoveNext())
 				{
-					if (!_WITH.MλMatch(i0_s0.Value, this))
+					if (!i0_s0.Value.MλMatch(Tokens._WITH, this))
 					{
 						this.MλFailed(i0_s0.Value);
 						goto Fail;
@@ -128,7 +128,7 @@ namespace Miberia.Transact.Parser
 						// The option nodes go into i0_l and the separating commas into i0_r, so
 						// the tree keeps the original punctuation.
 						if (!(this.Seq<TSqlRestoreOption, TSqlParser>(this, ref i1_s, (TSqlParser p, Fragment<Token> s2) =>
-						{ return p.RestoreVerifyOnlyOption(in s2); }, _COMMA, out i0_l, out i0_r, false, 1, int.MaxValue)).MλIsFail())
+						{ return p.RestoreVerifyOnlyOption(in s2); }, Tokens._COMMA, ref i0_l, ref i0_r, false, 1, int.MaxValue)).MλIsFail())
 						{
 							i0_s0.Sync();
 							i0_s0.Commit();
@@ -163,7 +163,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i1_s = i0_s0.CreateFragment();
-					(i0_p = this.FilePasswordRestoreOption(in i1_s)).MλMatch(ref i0_s0);
+					i0_p = this.FilePasswordRestoreOption(in i1_s);
 				}
 				if (i0_p.MλIsFail())
 				{
@@ -187,7 +187,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i2_s = i0_s0.CreateFragment();
-					(i1_p = this.MoveToSequence(in i2_s)).MλMatch(ref i0_s0);
+					i1_p = this.MoveToSequence(in i2_s);
 				}
 				if (i1_p.MλIsFail())
 				{
@@ -211,7 +211,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i3_s = i0_s0.CreateFragment();
-					(i2_p = this.RestoreOptionStats(in i3_s)).MλMatch(ref i0_s0);
+					i2_p = this.RestoreOptionStats(in i3_s);
 				}
 				if (i2_p.MλIsFail())
 				{
@@ -238,7 +238,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i4_s = i0_s0.CreateFragment();
-					(i3_p = this.RestoreOptionKeywordEquals(in i4_s)).MλMatch(ref i0_s0);
+					i3_p = this.RestoreOptionKeywordEquals(in i4_s);
 				}
 				if (i3_p.MλIsFail())
 				{
@@ -262,7 +262,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i5_s = i0_s0.CreateFragment();
-					(i4_p = this.RestoreOptionKeyword(in i5_s)).MλMatch(ref i0_s0);
+					i4_p = this.RestoreOptionKeyword(in i5_s);
 				}
 				if (i4_p.MλIsFail())
 				{
@@ -309,7 +309,7 @@ namespace Miberia.Transact.Parser
 				{
 					goto Fail;
 				}
-				if (!_RESTORE.MλMatch(i0_s0.Value, this))
+				if (!i0_s0.Value.MλMatch(Tokens._RESTORE, this))
 				{
 					this.MλFailed(i0_s0.Value);
 					goto Fail;
@@ -323,7 +323,7 @@ namespace Miberia.Transact.Parser
 				{
 					goto Fail;
 				}
-				if (!_DATABASE.MλMatch(i0_s0.Value, this))
+				if (!i0_s0.Value.MλMatch(Tokens._DATABASE, this))
 				{
 					this.MλFailed(i0_s0.Value);
 					goto Fail;
@@ -336,7 +336,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i1_s = i0_s0.CreateFragment();
-					(i0_q = this.AtNameOrName(in i1_s)).MλMatch(ref i0_s0);
+					i0_q = this.AtNameOrName(in i1_s);
 				}
 				if (i0_q.MλIsFail())
 				{
@@ -352,7 +352,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i2_s = i0_s0.CreateFragment();
-					(i0_ab = this.KeywordEqualsExpr(in i2_s)).MλMatch(ref i0_s0);
+					i0_ab = this.KeywordEqualsExpr(in i2_s);
 				}
 				if (i0_ab.MλIsFail())
 				{
@@ -369,7 +369,7 @@ namespace Miberia.Transact.Parser
 					// keyword=expression part. Only a structural failure of Seq rolls back the
 					// whole first alternative.
 					if (!(this.Seq<TSqlFileOrFilegroups, TSqlParser>(this, ref i3_s, (TSqlParser p, Fragment<Token> s2) =>
-					{ return p.FileOrFilegroups(in s2); }, _COMMA, out i0_af, out i0_ah, false, 0, int.MaxValue)).MλIsFail())
+					{ return p.FileOrFilegroups(in s2); }, Tokens._COMMA, ref i0_af, ref i0_ah, false, 0, int.MaxValue)).MλIsFail())
 					{
 						goto Success_Foreach;
 					}
@@ -387,7 +387,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i4_s = i0_s0.CreateFragment();
-					(i0_aj = this.RestoreDatabaseBody(in i4_s)).MλMatch(ref i0_s0);
+					i0_aj = this.RestoreDatabaseBody(in i4_s);
 				}
 				if (i0_aj.MλIsFail())
 				{
@@ -434,7 +434,7 @@ namespace Miberia.Transact.Parser
 				{
 					goto Fail0;
 				}
-				if (!_RESTORE.MλMatch(i0_s0.Value, this))
+				if (!i0_s0.Value.MλMatch(Tokens._RESTORE, this))
 				{
 					this.MλFailed(i0_s0.Value);
 					goto Fail0;
@@ -448,7 +448,7 @@ namespace Miberia.Transact.Parser
 				{
 					goto Fail0;
 				}
-				if (!_DATABASE.MλMatch(i0_s0.Value, this))
+				if (!i0_s0.Value.MλMatch(Tokens._DATABASE, this))
 				{
 					this.MλFailed(i0_s0.Value);
 					goto Fail0;
@@ -461,7 +461,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i6_s = i0_s0.CreateFragment();
-					(i5_om = this.AtNameOrName(in i6_s)).MλMatch(ref i0_s0);
+					i5_om = this.AtNameOrName(in i6_s);
 				}
 				if (i5_om.MλIsFail())
 				{
@@ -479,7 +479,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i7_s = i0_s0.CreateFragment();
-					(i5_oo = this.RestoreDatabaseBody(in i7_s)).MλMatch(ref i0_s0);
+					i5_oo = this.RestoreDatabaseBody(in i7_s);
 				}
 				if (i5_oo.MλIsFail())
 				{
@@ -528,7 +528,7 @@ namespace Miberia.Transact.Parser
 				i0_s0.Save();
 				{
 					Fragment<Token> i1_s = i0_s0.CreateFragment();
-					(i0_l = this.Filegroups(in i1_s)).MλMatch(ref i0_s0);
+					i0_l = this.Filegroups(in i1_s);
 				}
 				if (i0_l.MλIsFail())
 				{
@@ -573,7 +573,7 @@ namespace Miberia.Transact.Parser
 				i0_n = i0_s0.RootIndex;
 				if (i0_s0.MoveNext())
 				{
-					if (!_READ_WRITE_FILEGROUPS.MλMatch(i0_s0.Value, this))
+					if (!i0_s0.Value.MλMatch(Tokens._READ_WRITE_FILEGROUPS, this))
 					{
 						this.MλFailed(i0_s0.Value);
 					}
@@ -608,7 +608,7 @@ namespace Miberia.Transact.Parser
 			// test reads that same token again.
 			i0_s0.Save();
 			i0_state &= ~1u;
-			if (!_FILE.MλMatch(i0_s0.Value, this))
+			if (!i0_s0.Value.MλMatch(Tokens._FILE, this))
 			{
 				this.MλFailed(i0_s0.Value);
 				goto Alternative1;
@@ -623,7 +623,7 @@ namespace Miberia.Transact.Parser
 			i1_n = i0_s0.Value;
 			if (i0_s0.MoveNext())
 			{
-				if (!_EQ.MλMatch(i0_s0.Value, this))
+				if (!i0_s0.Value.MλMatch(Tokens._EQ, this))
 				{
 					this.MλFailed(i0_s0.Value);
 				}
@@ -634,7 +634,7 @@ namespace Miberia.Transact.Parser
 					i0_s0.Save();
 					{
 						Fragment<Token> i2_s = i0_s0.CreateFragment();
-						(i1_r = Expression(ref i2_s)).MλMatch(ref i0_s0);
+						i1_r = Expression(ref i2_s);
 					}
 					if (i1_r.MλIsFail())
 					{
@@ -657,7 +657,7 @@ namespace Miberia.Transact.Parser
 			if ((i0_state & 1u) == 0u)
 			{
 				i0_state |= 1;
-				if (_FILEGROUP.MλMatch(i0_s0.Value, this))
+				if (i0_s0.Value.MλMatch(Tokens._FILEGROUP, this))
 				{
 					this.MλMatched(i0_s0.Value);
 					goto Keyword1;
@@ -702,7 +702,7 @@ namespace Miberia.Transact.Parser
 			i0_s0.Save();
 			{
 				Fragment<Token> i1_s = i0_s0.CreateFragment();
-				(i0_p = FromBackupDevice(in i1_s)).MλMatch(ref i0_s0);
+				i0_p = FromBackupDevice(in i1_s);
 			}
 			if (i0_p.MλIsFail())
 			{
@@ -720,7 +720,7 @@ namespace Miberia.Transact.Parser
 			i0_s0.Save();
 			{
 				Fragment<Token> i2_s = i0_s0.CreateFragment();
-				(i0_v = WithRestoreOption(in i2_s)).MλMatch(ref i0_s0);
+				i0_v = WithRestoreOption(in i2_s);
 			}
 			if (i0_v.MλIsFail())
 			{
@@ -731,7 +731,7 @@ namespace Miberia.Transact.Parser
 			i0_s0.Commit();
 			i0_w = (i0_v);
 			Success1:
-			i0_s0.CreateSlice(i0_spin, out i0_u);
+			i0_s0.CreateSlice(i0_spin, ref i0_u);
 			// Both parts are optional, so this is the only point that can reject a body with
 			// neither part.
 			if (i0_r != null || i0_w != null)

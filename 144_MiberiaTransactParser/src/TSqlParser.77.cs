@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
@@ -33,7 +32,7 @@ public partial class TSqlParser : SqlParser
 			// At least one MOVE clause is required, and clauses are separated by commas, with no
 			// upper limit. A failure here means the whole sequence fails and returns null with the
 			// cursor reset.
-			if (FailTest.Nullable.MatcherOps.MλIsFail<bool>(this.Seq<TSqlMoveTo, TSqlParser>(this, in s2, (TSqlParser p, in Fragment<Token> fragment) => p.MoveTo(in fragment), AnsiTokens._COMMA, ref moveTos, ref commas, false, 1, int.MaxValue)))
+			if (FailTest.Nullable.MatcherOps.MλIsFail<bool>(this.Seq<TSqlMoveTo, TSqlParser>(this, in s2, (TSqlParser p, Fragment<Token> fragment) => p.MoveTo(in fragment), AnsiTokens._COMMA, ref moveTos, ref commas, false, 1, int.MaxValue)))
 			{
 				cursor.c.Rollback();
 				cursor.c.Reset(parent);

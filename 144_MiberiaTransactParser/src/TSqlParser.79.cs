@@ -2,6 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using System.Collections.Generic;
@@ -331,7 +332,7 @@ namespace Miberia.Transact.Parser
                                                     // there is no practical limit. A failure here
                                                     // abandons the whole group rather than accepting a
                                                     // partial list.
-                                                    var _seq = Seq<SqlNameExprValue, TSqlParser>(this, in cp, (__sem__, __frag__) => __sem__.NameExprValue(in __frag__), Miberia.AnsiSql.Parser.Tokens._COMMA, out options, out commas, false, 1, 2147483647);
+                                                    var _seq = Seq<SqlNameExprValue, TSqlParser>(this, in cp, (__sem__, __frag__) => __sem__.NameExprValue(in __frag__), Miberia.AnsiSql.Parser.Tokens._COMMA, ref options, ref commas, false, 1, 2147483647);
                                                     if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(_seq))
                                                     { c.c.Sync(); c.c.Commit(); }
                                                     else
@@ -438,7 +439,7 @@ namespace Miberia.Transact.Parser
                         // The word check comes first, so MoveNext is never called for an
                         // identifier that is not CHANGETABLE. That identifier is still reported as
                         // matched before the rule fails and resets.
-                        if (IsIdentWord(funcToken, Miberia.Transact.Sql.Ast.Keyword.CHANGETABLE)
+                        if (IsIdentWord(funcToken, Miberia.Transact.Sql.Ast.Keyword.Changetable)
                             && c.c.MoveNext())
                         {
                             if (!(c.c.Value is not null

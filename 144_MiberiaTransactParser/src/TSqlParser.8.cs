@@ -27,9 +27,9 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlAlterColumnDataType(type,
                 collate,
-                ToAtom(tkNot, ToKeyword(_NOT)),
-                ToAtom(tkNull, ToKeyword(_NULL)),
-                ToAtom(sparse, ToKeyword(_SPARSE)));
+                ToAtom(tkNot, Miberia.AnsiSql.AST.Keyword.Not),
+                ToAtom(tkNull, Miberia.AnsiSql.AST.Keyword.Null),
+                ToAtom(sparse, Miberia.Transact.Sql.Ast.Keyword.Sparse));
         }
 
         protected TSqlAlterColumnAddDropColumnProperty CreateAlterColumnAddDropProperty(Miberia.Transact.Sql.Ast.TSqlAddDropKeyword addOrDrop,
@@ -49,7 +49,7 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlPropertyKeyword(property.val,
                 mapper.GetKeyword<Miberia.Transact.Sql.Ast.TSqlPropertyKeywordEnum>(property, typeof(Miberia.Transact.Sql.Ast.TSqlPropertyKeywordEnum).Name),
-                CreateAtomMetadata(property));
+                ref CreateAtomMetadata(property));
         }
 
         protected TSqlAlterColumnAddDropColumnMaskedOption CreateAlterColumnAddDropMasked(TSqlAddDropKeyword addOrDrop,
@@ -62,12 +62,12 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlAddDropKeyword(addOrDrop.val,
                 mapper.GetKeyword<TSqlAddDropKeywordEnum>(addOrDrop, typeof(TSqlAddDropKeywordEnum).Name),
-                CreateAtomMetadata(addOrDrop));
+                ref CreateAtomMetadata(addOrDrop));
         }
 
         protected TSqlCheckpointStat CreateCheckpoint(Token check, SqlExpr duration)
         {
-            return new TSqlCheckpointStat(ToAtom(check, ToKeyword(_CHECKPOINT)), duration);
+            return new TSqlCheckpointStat(ToAtom(check, Miberia.Transact.Sql.Ast.Keyword.Checkpoint), duration);
         }
 
 		/// <summary>
@@ -76,7 +76,7 @@ namespace Miberia.Transact.Parser
 		/// </summary>
 		protected virtual TSqlDenyStatement CreateDenyStatement(Token tkdeny, ISqlPrivilegesBody denyPrivileges, Token tkto, IList<ISqlDataControlRole> role, IList<Token> commas, IList<ISqlDataControlStatementOption> options)
 		{
-            return  new TSqlDenyStatement(ToAtom(tkdeny, ToKeyword(_DENY)),
+            return  new TSqlDenyStatement(ToAtom(tkdeny, Miberia.Transact.Sql.Ast.Keyword.Deny),
                 denyPrivileges,
                 ToFromKeyword(tkto),
                 ToCommaSeq(role, commas),
@@ -89,7 +89,7 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected TSqlDoubleDotIdentifier CreateDoubleDotName(Token firstIdent, Token doubleDot, Token secondIdent)
         {
-            return new TSqlDoubleDotIdentifier(Option.New(firstIdent == null ? null : CreateSimpleName(firstIdent)), ToAtom(doubleDot, ToOperator(_DOUBLE_DOT)), CreateSimpleName(secondIdent));
+            return new TSqlDoubleDotIdentifier(Option.New(firstIdent == null ? null : CreateSimpleName(firstIdent)), ToAtom(doubleDot, Miberia.AnsiSql.AST.Operator.DoubleDot), CreateSimpleName(secondIdent));
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected virtual TSqlTableValueConstructor CreateTableValueConstructor(Token tkvalues, IList<SqlParenthesizedExpr> parenthesizedList, IList<Token> commas)
         {
-            return new TSqlTableValueConstructor(ToAtom(tkvalues, ToKeyword(_VALUES)),
+            return new TSqlTableValueConstructor(ToAtom(tkvalues, Miberia.AnsiSql.AST.Keyword.Values),
                 ToCommaSeq(parenthesizedList, commas));
         }
 
@@ -115,8 +115,8 @@ namespace Miberia.Transact.Parser
 
         protected TSqlRestoreDatabaseBase CreateRestoreDatabase(Token restoreToken, Token databaseToken, Miberia.AnsiSql.AST.SqlName databaseName, TSqlRestoreBody restoreDatabaseBody)	{
 			return new TSqlRestoreDatabaseBase(
-                ToAtom(restoreToken, ToKeyword(_RESTORE)),
-                ToAtom(databaseToken, ToKeyword(_DATABASE)),
+                ToAtom(restoreToken, Miberia.Transact.Sql.Ast.Keyword.Restore),
+                ToAtom(databaseToken, Miberia.AnsiSql.AST.Keyword.Database),
                 databaseName,
                 restoreDatabaseBody);
 		}
@@ -125,8 +125,8 @@ namespace Miberia.Transact.Parser
         protected TSqlRestoreVerifyOnly CreateRestoreVerifyOnly(Token restoreTk, Token verifyOnlyTk, TSqlRestoreBody body)
         {
             return new TSqlRestoreVerifyOnly(
-                ToAtom(restoreTk, ToKeyword(_RESTORE)),
-                ToAtom(verifyOnlyTk, ToKeyword(_VERIFYONLY)),
+                ToAtom(restoreTk, Miberia.Transact.Sql.Ast.Keyword.Restore),
+                ToAtom(verifyOnlyTk, Miberia.Transact.Sql.Ast.Keyword.Verifyonly),
                 body);
         }
 
@@ -139,9 +139,9 @@ namespace Miberia.Transact.Parser
         protected TSqlFromBackupDevice CreateFromBackupDevice(Token from, Token backupDeviceOption, Token equals, SqlExpr expression)
         {
             return new TSqlFromBackupDevice(
-                ToAtom(from, ToKeyword(_FROM)),
+                ToAtom(from, Miberia.AnsiSql.AST.Keyword.From),
                 BackupDeviceOptionKeyword(backupDeviceOption),
-                ToAtom(equals, ToOperator(_EQUALS)),
+                ToAtom(equals, Miberia.AnsiSql.AST.Operator.Equal),
                 expression
                 );
         }
@@ -157,7 +157,7 @@ namespace Miberia.Transact.Parser
             var memberName = typeof(TSqlBackupDeviceOption).Name;
             // The enum type name is passed along with the token, presumably so the mapper can
             // report which keyword family a failed lookup belongs to.
-            return new TSqlBackupDeviceOptionKeyword(tk.val, mapper.GetKeyword<TSqlBackupDeviceOption>(tk, memberName), CreateAtomMetadata(tk));
+            return new TSqlBackupDeviceOptionKeyword(tk.val, mapper.GetKeyword<TSqlBackupDeviceOption>(tk, memberName), ref CreateAtomMetadata(tk));
         }
         /// <summary>
         /// Maps a RECOVERY or NORECOVERY token to its node. A null token gives null, so the keyword
@@ -173,11 +173,11 @@ namespace Miberia.Transact.Parser
             TSqlRecoveryNorecoveryPartial val;
             if (alias.kind == Tokens._RECOVERY)
             {
-                val = TSqlRecoveryNorecoveryPartial._kRECOVERY;
+                val = TSqlRecoveryNorecoveryPartial.Recovery;
             }
             else if (alias.kind == Tokens._NORECOVERY)
             {
-                val = TSqlRecoveryNorecoveryPartial._kNORECOVERY;
+                val = TSqlRecoveryNorecoveryPartial.Norecovery;
             }
             else {
                 // Reaching this branch means the grammar passed a token this mapping does not
@@ -186,7 +186,7 @@ namespace Miberia.Transact.Parser
                 throw new InvalidOperationException("Unknown Recovery/Norecovery keyword: " + alias.val);
             }
 
-            return new TSqlRecoveryNorecoveryKeyword(alias.val, val, base.CreateAtomMetadata(alias));
+            return new TSqlRecoveryNorecoveryKeyword(alias.val, val, ref base.CreateAtomMetadata(alias));
         }
 
 		protected TSqlRestoreOption CreateRecoveryWithOption(TSqlRestoreRecoveryOption recoveryOption)
@@ -196,7 +196,7 @@ namespace Miberia.Transact.Parser
 
 		protected TSqlWithRestoreOption CreateWithRestoreOption(Token withToken,IList<TSqlRestoreOption> restoreOptions,IList<Token> commas)
 		{
-			return new TSqlWithRestoreOption(ToAtom(withToken, ToKeyword(_WITH)),ToCommaSeq(restoreOptions,commas));
+			return new TSqlWithRestoreOption(ToAtom(withToken, Miberia.AnsiSql.AST.Keyword.With),ToCommaSeq(restoreOptions,commas));
 		}
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace Miberia.Transact.Parser
                 throw new InvalidOperationException("Unknown Restore Database Option keyword: " + alias.val);
             }
 
-            return new TSqlRestoreDatabaseOptionKeyword(alias.val, val, base.CreateAtomMetadata(alias));
+            return new TSqlRestoreDatabaseOptionKeyword(alias.val, val, ref base.CreateAtomMetadata(alias));
 		}
 
         protected TSqlRestoreOptionKeyword CreateGeneralWithOptionKeyword(Token withOptionToken, TSqlRestoreRecoveryOption recoveryOption)
@@ -231,12 +231,12 @@ namespace Miberia.Transact.Parser
 
         protected TSqlRestoreOptionStats CreateGeneralWithOptionStats(Token statsToken, Token equalToken, SqlExpr value, TSqlRestoreRecoveryOption recoveryOption)
         {
-            return new TSqlRestoreOptionStats(ToAtom(statsToken, ToKeyword(_STATS)), ToAtom(equalToken, ToOperator(_EQUAL_SIGN)), value, recoveryOption);
+            return new TSqlRestoreOptionStats(ToAtom(statsToken, Miberia.Transact.Sql.Ast.Keyword.Stats), ToAtom(equalToken, Miberia.AnsiSql.AST.Operator.Equal), value, recoveryOption);
         }
 
         protected TSqlMoveTo CreateMoveTo(Token moveToken, SqlExpr source, Token toToken, SqlExpr target)
         {
-            return new TSqlMoveTo(ToAtom(moveToken, ToKeyword(_MOVE)), source, ToAtom(toToken, ToKeyword(_TO)), target);
+            return new TSqlMoveTo(ToAtom(moveToken, Miberia.Transact.Sql.Ast.Keyword.Move), source, ToAtom(toToken, Miberia.AnsiSql.AST.Keyword.To), target);
         }
 
         /// <summary>
@@ -251,13 +251,13 @@ namespace Miberia.Transact.Parser
         protected TSqlFilestreamWithOption CreateFilestreamWithOption(Token filestreamToken, Token lparToken, TSqlKeywordEqualsExpr directory, Token rparToken, TSqlRestoreRecoveryOption recoveryOption)
         {
             return new TSqlFilestreamWithOption(
-                ToAtom(filestreamToken, ToKeyword(_FILESTREAM)), ToAtom(lparToken, ToPunctuator(_LEFT_PARENT)), directory, ToAtom(rparToken, ToPunctuator(_RIGHT_PARENT)), recoveryOption);
+                ToAtom(filestreamToken, Miberia.Transact.Sql.Ast.Keyword.Filestream), ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar), directory, ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar), recoveryOption);
 		}
 
         protected TSqlPointInTimeWithOption CreatePointInTimeWithOption(TSqlKeywordEqualsExpr keywordEqualsExpr, Token afterToken, SqlExpr datetimeExpression, TSqlRestoreRecoveryOption recoveryOption)
         {
             return new TSqlPointInTimeWithOption(
-                keywordEqualsExpr, ToAtom(afterToken, ToKeyword(_AFTER)), datetimeExpression, recoveryOption);
+                keywordEqualsExpr, ToAtom(afterToken, Miberia.AnsiSql.AST.Keyword.After), datetimeExpression, recoveryOption);
         }
 
         protected TSqlFileOrFilegroups CreteFileOrFilegroups(Zenletia.Common.AST.Choice<TSqlRestoreDatabaseOptionKeyword, TSqlFileFilegroupOption> fileOrFilegroups)
@@ -271,8 +271,8 @@ namespace Miberia.Transact.Parser
         /// </summary>
         protected TSqlRestoreDatabasePages CreateRestoreDatabasePages(Token restoreToken, Token databaseToken, SqlName databaseName, TSqlKeywordEqualsExpr pages, IList<TSqlFileOrFilegroups> fileOrFilegroups, IList<Token> commas,TSqlRestoreBody restoreDatabaseBody)
 		{
-            return new TSqlRestoreDatabasePages(ToAtom(restoreToken, ToKeyword(_RESTORE)),
-                ToAtom(databaseToken, ToKeyword(_DATABASE)),
+            return new TSqlRestoreDatabasePages(ToAtom(restoreToken, Miberia.Transact.Sql.Ast.Keyword.Restore),
+                ToAtom(databaseToken, Miberia.AnsiSql.AST.Keyword.Database),
                 databaseName,
                 pages,
                 ToCommaSeq(fileOrFilegroups, commas),
@@ -281,7 +281,7 @@ namespace Miberia.Transact.Parser
 
         protected TSqlStandByClause CreateStandByClause(Token standbyToken, Token equalToken, SqlExpr value, TSqlRestoreRecoveryOption recoveryOption)
         {
-            return new TSqlStandByClause(ToAtom(standbyToken, ToKeyword(_STANDBY)), ToAtom(equalToken, ToOperator(_EQUAL_SIGN)), value, recoveryOption);
+            return new TSqlStandByClause(ToAtom(standbyToken, Miberia.Transact.Sql.Ast.Keyword.Standby), ToAtom(equalToken, Miberia.AnsiSql.AST.Operator.Equal), value, recoveryOption);
         }
 
 		protected TSqlRecoveryOptionKeyword CreateRecoveryOptionKeyword(Token restoreOptionKeyword, TSqlRestoreRecoveryOption recoveryOption)
@@ -291,7 +291,7 @@ namespace Miberia.Transact.Parser
 
 		protected TSqlFileFilegroupOption CreateFileOrFilegroupOption(Token fileFilegroup, Token equalToken, SqlExpr expression)
 		{
-			return new TSqlFileFilegroupOption(ToFileFilegroupKeyword(fileFilegroup), ToAtom(equalToken, ToOperator(_EQUAL_SIGN)), expression);
+			return new TSqlFileFilegroupOption(ToFileFilegroupKeyword(fileFilegroup), ToAtom(equalToken, Miberia.AnsiSql.AST.Operator.Equal), expression);
 		}
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace Miberia.Transact.Parser
         /// </summary>
         private SqlName CreateSysName(Token doubleColon, Token name) {
 
-            return new TSqlSysName(ToAtom(doubleColon, ToOperator(_DOUBLE_COLON)), ToAtom(name));
+            return new TSqlSysName(ToAtom(doubleColon, Miberia.AnsiSql.AST.Operator.DoubleColon), ToAtom(name));
         }
 
         /// <summary>
@@ -318,23 +318,23 @@ namespace Miberia.Transact.Parser
             // that is in scope here, so the two checks may refer to different token tables.
             if (alias.kind == Miberia.AnsiSql.Parser.Tokens._FILE)
             {
-                val = TSqlFileFilegroup._kFILE;
+                val = TSqlFileFilegroup.File;
             }
             else if (alias.kind == Tokens._FILEGROUP)
             {
-                val = TSqlFileFilegroup._kFILEGROUP;
+                val = TSqlFileFilegroup.Filegroup;
             }
             else
             {
                 throw new InvalidOperationException("Unknown file/filegroup keyword: " + alias.val);
             }
 
-            return new TSqlFileFilegroupKeyword(alias.val, val, base.CreateAtomMetadata(alias));
+            return new TSqlFileFilegroupKeyword(alias.val, val, ref base.CreateAtomMetadata(alias));
         }
 
 		protected TSqlFilePasswordRestoreOption CreateFilePasswordRestoreOption(Token filePassword, Token equalToken, SqlExpr value, TSqlRestoreRecoveryOption recoveryOption)
 		{
-            return new TSqlFilePasswordRestoreOption(ToFilePasswordKeyword(filePassword), ToAtom(equalToken, ToOperator(_EQUAL_SIGN)), value, recoveryOption);
+            return new TSqlFilePasswordRestoreOption(ToFilePasswordKeyword(filePassword), ToAtom(equalToken, Miberia.AnsiSql.AST.Operator.Equal), value, recoveryOption);
 		}
 
 		/// <summary>
@@ -353,22 +353,22 @@ namespace Miberia.Transact.Parser
             // ToFileFilegroupKeyword.
             if (alias.kind == Miberia.AnsiSql.Parser.Tokens._FILE)
             {
-                val = TSqlFilePassword._kFILE;
+                val = TSqlFilePassword.File;
             }
             else if (alias.kind == Tokens._PASSWORD)
             {
-                val = TSqlFilePassword._kPASSWORD;
+                val = TSqlFilePassword.Password;
             }
             else
             {
                 throw new InvalidOperationException("Unknown file/password keyword: " + alias.val);
             }
 
-            return new TSqlFilePasswordKeyword(alias.val, val, base.CreateAtomMetadata(alias));
+            return new TSqlFilePasswordKeyword(alias.val, val, ref base.CreateAtomMetadata(alias));
         }
         protected TSqlAsFileTable CreateAsFileTable(Token tkas,Token tkfiletable){
-            return  new TSqlAsFileTable (ToAtom(tkas,ToKeyword(_AS))
-                        ,ToAtom(tkfiletable,ToKeyword(_FILETABLE))
+            return  new TSqlAsFileTable (ToAtom(tkas,Miberia.AnsiSql.AST.Keyword.Aas)
+                        ,ToAtom(tkfiletable,Miberia.Transact.Sql.Ast.Keyword.Filetable)
                     );
         }
         #endregion RESTORE DATABASE
@@ -405,10 +405,10 @@ namespace Miberia.Transact.Parser
         {
             return new TSqlNaturalQualifiedJoin(
                                     p,
-                                    ToAtom(tknatural, ToKeyword(_NATURAL)),
+                                    ToAtom(tknatural, Miberia.AnsiSql.AST.Keyword.Natural),
                                     jt,
                                     ToConcatLoopMergeHashKeyword(hint),
-                                    ToAtom(tkjoin, ToKeyword(_JOIN)),
+                                    ToAtom(tkjoin, Miberia.AnsiSql.AST.Keyword.Join),
                                     tr,
                                     p2,
                                     js);

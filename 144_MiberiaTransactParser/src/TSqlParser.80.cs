@@ -6,15 +6,14 @@ namespace Miberia.Transact.Parser
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.ASTBuilderTools;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Parsers.Coco;
-    using Zenletia.Tools.Lexer.DFA;
     using Miberia.AnsiSql.AST;
     using Miberia.Transact.Sql.Ast;
+    using Keyword = Miberia.Transact.Sql.Ast.Keyword;
     using AnyTypeFailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
     using NullableFailTest = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
@@ -53,7 +52,7 @@ namespace Miberia.Transact.Parser
                         v0_ = c.c.Value;
                         // CHANGES arrives as an ordinary identifier token and is recognised by its
                         // text, so a table name spelled CHANGES is not a keyword clash here.
-                        if (IsIdentWord(v0_, Keyword.CHANGES))
+                        if (IsIdentWord(v0_, Keyword.Changes))
                         {
                             c.c.Save();
                             f_ = c.c.CreateFragment();
@@ -142,7 +141,7 @@ f0:
                         this.MλMatched(c.c.Value);
                         m_ = c.c.Value;
                         // VERSION is also matched as an identifier by its text.
-                        if (IsIdentWord(m_, Keyword.VERSION))
+                        if (IsIdentWord(m_, Keyword.Version))
                         {
                             c.c.Save();
                             f_ = c.c.CreateFragment();
@@ -182,7 +181,7 @@ f0:
                                                 // commas. o2_ receives the names and o2_2 the
                                                 // separating commas, so "(a, b, c)" yields 3 names
                                                 // and 2 commas. An empty list fails.
-                                                if (NullableFailTest.MλIsFail(this.Seq(this, in f_, new BaseParser.SequenceElementParser<SqlName, TSqlParser>((p, s2) => p.Name(in s2)), Tokens._COMMA, out o2_, out o2_2, false, 1, int.MaxValue)))
+                                                if (NullableFailTest.MλIsFail(this.Seq(this, in f_, new BaseParser.SequenceElementParser<SqlName, TSqlParser>((p, s2) => p.Name(in s2)), Tokens._COMMA, ref o2_, ref o2_2, false, 1, int.MaxValue)))
                                                 {
                                                     // The Save before the list is still open, so f3
                                                     // rolls it back before the common reset in f2.
@@ -227,7 +226,7 @@ f0:
                                                                         // expression, commas kept apart in d_2. The method
                                                                         // does not check here that the value count equals
                                                                         // the column count.
-                                                                        if (NullableFailTest.MλIsFail(this.Seq(this, in f_, new BaseParser.SequenceElementParser<SqlExpr, TSqlParser>((p, s2) => p.Expression(in s2)), Tokens._COMMA, out d_, out d_2, false, 1, int.MaxValue)))
+                                                                        if (NullableFailTest.MλIsFail(this.Seq(this, in f_, new BaseParser.SequenceElementParser<SqlExpr, TSqlParser>((p, s2) => p.Expression(in s2)), Tokens._COMMA, ref d_, ref d_2, false, 1, int.MaxValue)))
                                                                         {
                                                                             // Mirrors f3 for the value list's open Save.
                                                                             goto f4;

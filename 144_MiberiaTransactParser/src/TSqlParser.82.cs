@@ -13,7 +13,7 @@ namespace Miberia.Transact.Parser{
 	/// it does not match, and then resets the cursor to where it started, so callers can try
 	/// another rule from the same position.
 	/// </summary>
-	public class TSqlParser:SqlParser{
+	public partial class TSqlParser:SqlParser{
 		protected virtual TSqlSetDeadlockPriority SetDeadlockPriority(in Fragment<Zenletia.Parsers.Coco.Token> s){
 			var c=default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			var e=0;
@@ -53,7 +53,7 @@ namespace Miberia.Transact.Parser{
 						// after DEADLOCK_PRIORITY. The whole statement then fails, because r stays
 						// empty.
 						c.c.Save();
-						var v41=this.DeadlockPriorityValue(in c.c.CreateFragment(  ))
+						var v41=this.DeadlockPriorityValue(c.c.CreateFragment(  ))
 						;
 						if( (v41).MλIsFail() ){
 							c.c.Rollback();
@@ -177,7 +177,7 @@ namespace Miberia.Transact.Parser{
 			if( s.MλAlloc(ref c) ){
 				l=c.c.RootIndex;
 				c.c.Save();
-				var v43=this.Expression(in c.c.CreateFragment(  ))
+				var v43=this.Expression(c.c.CreateFragment(  ))
 				;
 				if( (v43).MλIsFail() ){
 					c.c.Rollback();
@@ -276,7 +276,7 @@ namespace Miberia.Transact.Parser{
 			
 			l0:
 			c.c.Save();
-			var d4=this.ColumnPointer(in c.c.CreateFragment(  ))
+			var d4=this.ColumnPointer(c.c.CreateFragment(  ))
 			;
 			if( (d4).MλIsFail() ){
 				c.c.Rollback();
@@ -288,7 +288,7 @@ namespace Miberia.Transact.Parser{
 			r=d4;
 			t=r;
 			c.c.Save();
-			var h4=this.ExprOrNull(in c.c.CreateFragment(  ))
+			var h4=this.ExprOrNull(c.c.CreateFragment(  ))
 			;
 			if( (h4).MλIsFail() ){
 				c.c.Rollback();
@@ -308,7 +308,7 @@ namespace Miberia.Transact.Parser{
 			}
 			
 			c.c.Save();
-			var k4=this.ExprOrNull(in c.c.CreateFragment(  ))
+			var k4=this.ExprOrNull(c.c.CreateFragment(  ))
 			;
 			if( (k4).MλIsFail() ){
 				c.c.Rollback();
@@ -331,7 +331,7 @@ namespace Miberia.Transact.Parser{
 			e&=~((1U << 1));
 			cl=bt;
 			c.c.Save();
-			var n4=this.WithLog(in c.c.CreateFragment(  ))
+			var n4=this.WithLog(c.c.CreateFragment(  ))
 			;
 			if( (n4).MλIsFail() ){
 				c.c.Rollback();
@@ -349,7 +349,7 @@ namespace Miberia.Transact.Parser{
 			e&=~((1U << 0));
 			ci=ch;
 			c.c.Save();
-			var q4=this.ExprOrColumnPointer(in c.c.CreateFragment(  ))
+			var q4=this.ExprOrColumnPointer(c.c.CreateFragment(  ))
 			;
 			if( (q4).MλIsFail() ){
 				c.c.Rollback();
@@ -408,7 +408,7 @@ namespace Miberia.Transact.Parser{
 			if( s.MλAlloc(ref c) ){
 				e=c.c.RootIndex;
 				c.c.Save();
-				var p43=this.ChoiceExprOrColumnPointer(in c.c.CreateFragment(  ))
+				var p43=this.ChoiceExprOrColumnPointer(c.c.CreateFragment(  ))
 				;
 				if( (p43).MλIsFail() ){
 					c.c.Rollback();
@@ -449,7 +449,7 @@ namespace Miberia.Transact.Parser{
 			if( s.MλAlloc(ref c) ){
 				e=c.c.RootIndex;
 				c.c.Save();
-				var v21=this.ColumnPointer(in c.c.CreateFragment(  ))
+				var v21=this.ColumnPointer(c.c.CreateFragment(  ))
 				;
 				if( (v21).MλIsFail() ){
 					c.c.Rollback();
@@ -475,7 +475,7 @@ namespace Miberia.Transact.Parser{
 			if( s.MλAlloc(ref c) ){
 				e=c.c.RootIndex;
 				c.c.Save();
-				var aa1=this.Expression(in c.c.CreateFragment(  ))
+				var aa1=this.Expression(c.c.CreateFragment(  ))
 				;
 				if( (aa1).MλIsFail() ){
 					c.c.Rollback();
@@ -510,7 +510,7 @@ namespace Miberia.Transact.Parser{
 			if( s.MλAlloc(ref c) ){
 				e=c.c.RootIndex;
 				c.c.Save();
-				var p21=this.NullKeyword(in c.c.CreateFragment(  ))
+				var p21=this.NullKeyword(c.c.CreateFragment(  ))
 				;
 				if( (p21).MλIsFail() ){
 					c.c.Rollback();
@@ -536,7 +536,7 @@ namespace Miberia.Transact.Parser{
 			if( s.MλAlloc(ref c) ){
 				e=c.c.RootIndex;
 				c.c.Save();
-				var aa1=this.Expression(in c.c.CreateFragment(  ))
+				var aa1=this.Expression(c.c.CreateFragment(  ))
 				;
 				if( (aa1).MλIsFail() ){
 					c.c.Rollback();
@@ -574,7 +574,7 @@ namespace Miberia.Transact.Parser{
 			if( s.MλAlloc(ref c) ){
 				e=c.c.RootIndex;
 				c.c.Save();
-				var t43=this.Name(in c.c.CreateFragment(  ))
+				var t43=this.Name(c.c.CreateFragment(  ))
 				;
 				if( (t43).MλIsFail() ){
 					c.c.Rollback();
@@ -585,7 +585,7 @@ namespace Miberia.Transact.Parser{
 					l=t43;
 					n=l;
 					c.c.Save();
-					var v43=this.AtNameOrName(in c.c.CreateFragment(  ))
+					var v43=this.AtNameOrName(c.c.CreateFragment(  ))
 					;
 					if( (v43).MλIsFail() ){
 						c.c.Rollback();

@@ -47,7 +47,7 @@ namespace Miberia.Transact.Parser
 				root = c.RootIndex;
 				if (c.MoveNext())
 				{
-					if (!(c.Value?.MλMatch(Tokens._DENY, this) ?? (false && Tokens._DENY is null)))
+					if (!(c.Value?.MλMatch(Tokens._DENY, this) ?? false))
 					{
 						MλFailed(c.Value);
 						goto L0;
@@ -77,7 +77,7 @@ namespace Miberia.Transact.Parser
 					//Finished Simple Sequence
 					if (c.MoveNext())
 					{
-						if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._TO_, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._TO_ is null)))
+						if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._TO_, this) ?? false))
 						{
 							MλFailed(c.Value);
 							goto L0;
@@ -110,7 +110,7 @@ namespace Miberia.Transact.Parser
 							}
 							//Save backup Variable
 							backupDataControlRoleₛ = (role: _dataControlRoleₛ is null ? 0 : _dataControlRoleₛ.Count, commas: commaₛ is null ? 0 : commaₛ.Count);
-							if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMA, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._COMMA is null)))
+							if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMA, this) ?? false))
 							{
 								MλFailed(c.Value);
 								// Leaving here skips the role call for this pass; the trim below
@@ -217,7 +217,7 @@ namespace Miberia.Transact.Parser
 				root = c.RootIndex;
 				if (c.MoveNext())
 				{
-					if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._EXEC, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._EXEC is null)))
+					if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._EXEC, this) ?? false))
 					{
 						MλFailed(c.Value);
 						goto L0;
@@ -263,7 +263,7 @@ namespace Miberia.Transact.Parser
 				{
 					goto L0;
 				}
-				if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._ALL, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._ALL is null)))
+				if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._ALL, this) ?? false))
 				{
 					MλFailed(c.Value);
 					goto L0;
@@ -285,7 +285,7 @@ namespace Miberia.Transact.Parser
 					errorSet = errorSet & ~0b01u;
 					//Save the value of L-Value to the backup
 					PRIVILEGESₒ1 = PRIVILEGESₒ;
-					if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._PRIVILEGES, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._PRIVILEGES is null)))
+					if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._PRIVILEGES, this) ?? false))
 					{
 						MλFailed(c.Value);
 					}
@@ -399,7 +399,7 @@ namespace Miberia.Transact.Parser
 				dmlTableFactorSourceₒ = dmlTableFactorSource;
 				c.Save();
 				_fragment = c.CreateFragment();
-				if (!ST.MλIsFail(SeqTableFactorOption(ref _fragment, ref @tableFactorOption)))
+				if (!ST.MλIsFail(SeqTableFactorOption(ref _fragment, out @tableFactorOption)))
 				{
 					c.Sync();
 					c.Commit();
@@ -437,7 +437,7 @@ namespace Miberia.Transact.Parser
 				root = c.RootIndex;
 				if (c.MoveNext())
 				{
-					if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._LPAR is null)))
+					if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this) ?? false))
 					{
 						MλFailed(c.Value);
 						goto L0;
@@ -464,7 +464,7 @@ namespace Miberia.Transact.Parser
 					//Finished Simple Sequence
 					if (c.MoveNext())
 					{
-						if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._RPAR is null)))
+						if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this) ?? false))
 						{
 							MλFailed(c.Value);
 							goto L0;
@@ -534,7 +534,7 @@ namespace Miberia.Transact.Parser
 				// Input ending after BACKUP fails at once; there is no DATABASE or LOG to try.
 				goto L10;
 			}
-			if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._BACKUP, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._BACKUP is null)))
+			if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._BACKUP, this) ?? false))
 			{
 				MλFailed(c.Value);
 				goto L10;
@@ -549,7 +549,7 @@ namespace Miberia.Transact.Parser
 			//start of backup
 			c.Save();
 			errorSet = errorSet & ~0b10000u;
-			if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._DATABASE, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._DATABASE is null)))
+			if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._DATABASE, this) ?? false))
 			{
 				MλFailed(c.Value);
 				goto L9;
@@ -579,7 +579,7 @@ namespace Miberia.Transact.Parser
 			{
 				errorSet = errorSet & ~0b01000u;
 				_READ_WRITE_FILEGROUPSₒ1 = _READ_WRITE_FILEGROUPSₒ;
-				if (!(c.Value?.MλMatch(Tokens._READ_WRITE_FILEGROUPS, this) ?? (false && Tokens._READ_WRITE_FILEGROUPS is null)))
+				if (!(c.Value?.MλMatch(Tokens._READ_WRITE_FILEGROUPS, this) ?? false))
 				{
 					MλFailed(c.Value);
 					goto L7;
@@ -599,7 +599,7 @@ namespace Miberia.Transact.Parser
 				// Snapshot taken before the comma, so a failed file list restores all three values
 				// together.
 				backupCommaPointsₒ = (commaPointsₒ: commaPointsₒ, fileOrFilegroupₒ: fileOrFilegroupₒ, COMMAₒ: COMMAₒ);
-				if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMA, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._COMMA is null)))
+				if (!(c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMA, this) ?? false))
 				{
 					MλFailed(c.Value);
 					goto L6;
@@ -707,7 +707,7 @@ namespace Miberia.Transact.Parser
 			if ((errorSet & 0b10000) == 0b00) //Is sub-production DATABASEₒ failed ?
 			{
 				errorSet = errorSet | 0b10000;
-				if (c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._LOG, this) ?? (false && Miberia.AnsiSql.Parser.Tokens._LOG is null))
+				if (c.Value?.MλMatch(Miberia.AnsiSql.Parser.Tokens._LOG, this) ?? false)
 				{
 					MλMatched(c.Value);
 					goto L0;

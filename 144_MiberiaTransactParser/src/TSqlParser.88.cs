@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Common.Collections.Generic;
-using Zenletia.Common.Collections.Immutable;
 using Zenletia.Common.Tools.Parser;
 using ParserMatcher = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;

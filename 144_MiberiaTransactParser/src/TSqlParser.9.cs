@@ -5,6 +5,8 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
+using Operator = Miberia.AnsiSql.AST.Operator;
 using SqlKeywordKind = Miberia.AnsiSql.AST.Keyword;
 using TSqlKeywordKind = Miberia.Transact.Sql.Ast.Keyword;
 namespace Miberia.Transact.Parser
@@ -57,14 +59,14 @@ namespace Miberia.Transact.Parser
             // The node therefore records exactly which parts of the SEND syntax were present. The
             // order of the arguments follows the statement's text order.
             return new TSqlSendStatement(
-                ToAtom(send, TSqlKeywordKind.SEND),
-                ToAtom(on, TSqlKeywordKind.ON),
-                ToAtom(conversation, TSqlKeywordKind.CONVERSATION),
-                ToAtom(lpar, Punctuator.LeftParen),
+                ToAtom(send, TSqlKeywordKind.Send),
+                ToAtom(on, TSqlKeywordKind.On),
+                ToAtom(conversation, TSqlKeywordKind.Conversation),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(exprs, commas),
-                ToAtom(rpar, Punctuator.RightParen),
-                ToAtom(message, TSqlKeywordKind.MESSAGE),
-                ToAtom(type, TSqlKeywordKind.TYPE),
+                ToAtom(rpar, Punctuator.Rpar),
+                ToAtom(message, TSqlKeywordKind.Message),
+                ToAtom(type, TSqlKeywordKind.Type),
                 name,
                 expression
             );
@@ -81,9 +83,9 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlReconfigureStatement(
-                ToAtom(reconfigure, TSqlKeywordKind.RECONFIGURE),
-                ToAtom(with, SqlKeywordKind.WITH),
-                ToAtom(overrideToken, TSqlKeywordKind.OVERRIDE)
+                ToAtom(reconfigure, TSqlKeywordKind.Reconfigure),
+                ToAtom(with, SqlKeywordKind.With),
+                ToAtom(overrideToken, TSqlKeywordKind.Override)
             );
         }
 
@@ -100,10 +102,10 @@ namespace Miberia.Transact.Parser
             TSqlBulkWith with
         )
             => new TSqlBulkInsert(
-                ToAtom(bulkToken, TSqlKeywordKind.BULK),
-                ToAtom(insertToken, SqlKeywordKind.INSERT),
+                ToAtom(bulkToken, TSqlKeywordKind.Bulk),
+                ToAtom(insertToken, SqlKeywordKind.Insert),
                 ToReferencedName(objectName),
-                ToAtom(fromToken, SqlKeywordKind.FROM),
+                ToAtom(fromToken, SqlKeywordKind.From),
                 datafile,
                 with);
 
@@ -114,10 +116,10 @@ namespace Miberia.Transact.Parser
             IList<Token> commas, 
             Token rparToken)
             => new TSqlBulkWith(
-                ToAtom(withToken, SqlKeywordKind.WITH),
-                ToAtom(lparToken, Punctuator.LeftParen),
+                ToAtom(withToken, SqlKeywordKind.With),
+                ToAtom(lparToken, Punctuator.Lpar),
                 ToCommaSeq(bulkOptions, commas),
-                ToAtom(rparToken, Punctuator.RightParen));
+                ToAtom(rparToken, Punctuator.Rpar));
 
         /// <summary>
         /// Options written as name = value are wrapped so that they share the TSqlBulkOption list
@@ -133,17 +135,17 @@ namespace Miberia.Transact.Parser
             IList<Token> commas,
             Token rparToken)
             => new TSqlOrderBulkOption(
-                ToAtom(orderToken, SqlKeywordKind.ORDER),
-                ToAtom(lparToken, Punctuator.LeftParen),
+                ToAtom(orderToken, SqlKeywordKind.Order),
+                ToAtom(lparToken, Punctuator.Lpar),
                 ToCommaSeq(columnItems, commas),
-                ToAtom(rparToken, Punctuator.RightParen));
+                ToAtom(rparToken, Punctuator.Rpar));
 
         protected virtual TSqlLinenoStatement CreateLinenoStatement(
             Token tklineno,
             SqlExpr expr
         )
         {
-            return new TSqlLinenoStatement(ToAtom(tklineno, TSqlKeywordKind.LINENO), expr);
+            return new TSqlLinenoStatement(ToAtom(tklineno, TSqlKeywordKind.Lineno), expr);
         }
 
         protected virtual TSqlRenameObjectStatement CreateRenameObjectStatement(
@@ -155,10 +157,10 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlRenameObjectStatement(
-                ToAtom(renameToken, SqlKeywordKind.RENAME),
-                ToAtom(objectToken, SqlKeywordKind.OBJECT),
+                ToAtom(renameToken, SqlKeywordKind.Rename),
+                ToAtom(objectToken, SqlKeywordKind.Object),
                 oldName,
-                ToAtom(toToken, SqlKeywordKind.TO),
+                ToAtom(toToken, SqlKeywordKind.To),
                 newName
             );
         }
@@ -181,12 +183,12 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlOpenDataSourceTableFactor(
-                ToAtom(openDataSourceToken, TSqlKeywordKind.OPENDATASOURCE),
-                ToAtom(lparToken, Punctuator.LeftParen),
+                ToAtom(openDataSourceToken, TSqlKeywordKind.Opendatasource),
+                ToAtom(lparToken, Punctuator.Lpar),
                 providerName,
                 ToAtom(commaToken, Punctuator.Comma),
                 initString,
-                ToAtom(rparToken, Punctuator.RightParen),
+                ToAtom(rparToken, Punctuator.Rpar),
                 ToAtom(dotToken, Operator.Dot),
                 objectName,
                 tableFactorOptions.ToSeq()
@@ -210,13 +212,13 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlOpenRowsetBulkFunctionCall(
-                ToAtom(openRowsetToken, TSqlKeywordKind.OPENROWSET),
-                ToAtom(lparToken, Punctuator.LeftParen),
-                ToAtom(bulkToken, TSqlKeywordKind.BULK),
+                ToAtom(openRowsetToken, TSqlKeywordKind.Openrowset),
+                ToAtom(lparToken, Punctuator.Lpar),
+                ToAtom(bulkToken, TSqlKeywordKind.Bulk),
                 pathLiteral,
                 ToAtom(firstComma, Punctuator.Comma),
                 ToCommaSeq(options, commas),
-                ToAtom(rparToken, Punctuator.RightParen),
+                ToAtom(rparToken, Punctuator.Rpar),
                 tableFactorOptions.ToSeq()
             );
         }
@@ -237,10 +239,10 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlChangeTableFunctionCall(
-                ToAtom(changeTableToken, TSqlKeywordKind.CHANGETABLE),
-                ToAtom(lparToken, Punctuator.LeftParen),
+                ToAtom(changeTableToken, TSqlKeywordKind.Changetable),
+                ToAtom(lparToken, Punctuator.Lpar),
                 arguments,
-                ToAtom(rparToken, Punctuator.RightParen),
+                ToAtom(rparToken, Punctuator.Rpar),
                 tableFactorOptions.ToSeq()
             );
         }
@@ -253,7 +255,7 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlChangeTableChangesArguments(
-                ToAtom(changesToken, TSqlKeywordKind.CHANGES),
+                ToAtom(changesToken, TSqlKeywordKind.Changes),
                 tableName,
                 ToAtom(commaToken, Punctuator.Comma),
                 lastSyncVersion
@@ -281,16 +283,16 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlChangeTableVersionArguments(
-                ToAtom(versionToken, TSqlKeywordKind.VERSION),
+                ToAtom(versionToken, TSqlKeywordKind.Version),
                 tableName,
                 ToAtom(commaToken, Punctuator.Comma),
-                ToAtom(columnsLpar, Punctuator.LeftParen),
+                ToAtom(columnsLpar, Punctuator.Lpar),
                 ToCommaSeq(columns, columnCommas),
-                ToAtom(columnsRpar, Punctuator.RightParen),
+                ToAtom(columnsRpar, Punctuator.Rpar),
                 ToAtom(valuesComma, Punctuator.Comma),
-                ToAtom(valuesLpar, Punctuator.LeftParen),
+                ToAtom(valuesLpar, Punctuator.Lpar),
                 ToCommaSeq(values, valueCommas),
-                ToAtom(valuesRpar, Punctuator.RightParen)
+                ToAtom(valuesRpar, Punctuator.Rpar)
             );
         }
 
@@ -301,8 +303,8 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlOnContract(
-                ToAtom(tkon, SqlKeywordKind.ON),
-                ToAtom(tkcontract, TSqlKeywordKind.CONTRACT),
+                ToAtom(tkon, SqlKeywordKind.On),
+                ToAtom(tkcontract, TSqlKeywordKind.Contract),
                 contractName
             );
         }
@@ -334,7 +336,7 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlBeginDialogWith(
-                ToAtom(tkwith, SqlKeywordKind.WITH),
+                ToAtom(tkwith, SqlKeywordKind.With),
                 elements.ToSeq()
             );
         }
@@ -348,8 +350,8 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlBeginDialogToService(
-                ToAtom(tkto, SqlKeywordKind.TO),
-                ToAtom(tkservice, TSqlKeywordKind.SERVICE),
+                ToAtom(tkto, SqlKeywordKind.To),
+                ToAtom(tkservice, TSqlKeywordKind.Service),
                 firstL,
                 ToAtom(tkc, Punctuator.Comma),
                 secondL
@@ -374,12 +376,12 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlBeginDialogStatement(
-                ToAtom(tkbegin, SqlKeywordKind.BEGIN),
-                ToAtom(tkdialog, TSqlKeywordKind.DIALOG),
-                ToAtom(tkconversation, TSqlKeywordKind.CONVERSATION),
+                ToAtom(tkbegin, SqlKeywordKind.Begin),
+                ToAtom(tkdialog, TSqlKeywordKind.Dialog),
+                ToAtom(tkconversation, TSqlKeywordKind.Conversation),
                 dialogHandle,
-                ToAtom(tkfrom, SqlKeywordKind.FROM),
-                ToAtom(tkservice, TSqlKeywordKind.SERVICE),
+                ToAtom(tkfrom, SqlKeywordKind.From),
+                ToAtom(tkservice, TSqlKeywordKind.Service),
                 serviceName,
                 toService,
                 onContract,
@@ -394,8 +396,8 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlSetDateformatStatement(
-                ToAtom(tkset, SqlKeywordKind.SET),
-                ToAtom(tkdateformat, TSqlKeywordKind.DATEFORMAT),
+                ToAtom(tkset, SqlKeywordKind.Set),
+                ToAtom(tkdateformat, TSqlKeywordKind.Dateformat),
                 name
             );
         }
@@ -412,8 +414,8 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlEndConversationStatement(
-                ToAtom(end, SqlKeywordKind.END),
-                ToAtom(conversation, TSqlKeywordKind.CONVERSATION),
+                ToAtom(end, SqlKeywordKind.End_),
+                ToAtom(conversation, TSqlKeywordKind.Conversation),
                 name,
                 conversationWith,
                 withCleanup
@@ -429,7 +431,7 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlEndConversationWith(
-                ToAtom(with, SqlKeywordKind.WITH),
+                ToAtom(with, SqlKeywordKind.With),
                 error,
                 ToAtom(equal, Operator.Equal),
                 errorHandle,
@@ -455,7 +457,7 @@ namespace Miberia.Transact.Parser
             SqlName cleanup
         )
         {
-            return new TSqlWithCleanupStatement(ToAtom(with, SqlKeywordKind.WITH), cleanup);
+            return new TSqlWithCleanupStatement(ToAtom(with, SqlKeywordKind.With), cleanup);
         }
 
         /// <summary>
@@ -469,8 +471,8 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlSetDeadlockPriority(
-                ToAtom(set, SqlKeywordKind.SET),
-                ToAtom(deadlock_priority, TSqlKeywordKind.DEADLOCK_PRIORITY),
+                ToAtom(set, SqlKeywordKind.Set),
+                ToAtom(deadlock_priority, TSqlKeywordKind.Deadlock_Priority),
                 priority
             );
         }
@@ -490,15 +492,15 @@ namespace Miberia.Transact.Parser
                 TSqlLowNormalHigh tsqlKind;
                 if (tk.kind == Tokens._LOW)
                 {
-                    tsqlKind = TSqlLowNormalHigh.LOW;
+                    tsqlKind = TSqlLowNormalHigh.Low;
                 }
                 else if (tk.kind == Tokens._NORMAL)
                 {
-                    tsqlKind = TSqlLowNormalHigh.NORMAL;
+                    tsqlKind = TSqlLowNormalHigh.Normal;
                 }
                 else if (tk.kind == Tokens._HIGH)
                 {
-                    tsqlKind = TSqlLowNormalHigh.HIGH;
+                    tsqlKind = TSqlLowNormalHigh.High;
                 }
                 else
                     throw new InvalidOperationException("Unknown Priority keyword: " + tk.val);
@@ -519,8 +521,8 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlExternalNameOption(
-                ToAtom(external, SqlKeywordKind.EXTERNAL),
-                ToAtom(name, SqlKeywordKind.NAME),
+                ToAtom(external, SqlKeywordKind.External),
+                ToAtom(name, SqlKeywordKind.Name),
                 fullName
             );
         }
@@ -541,8 +543,8 @@ namespace Miberia.Transact.Parser
         )
         {
             return new TSqlUpdatetext(
-                ToAtom(updatetext, TSqlKeywordKind.UPDATETEXT),
-                ToAtom(bulk, TSqlKeywordKind.BULK),
+                ToAtom(updatetext, TSqlKeywordKind.Updatetext),
+                ToAtom(bulk, TSqlKeywordKind.Bulk),
                 columnPointer,
                 insertOffset,
                 deleteLength,
@@ -553,7 +555,7 @@ namespace Miberia.Transact.Parser
 
         protected virtual TSqlWithLog CreateWithLog(Token with, Token log)
         {
-            return new TSqlWithLog(ToAtom(with, SqlKeywordKind.WITH), ToAtom(log, SqlKeywordKind.LOG));
+            return new TSqlWithLog(ToAtom(with, SqlKeywordKind.With), ToAtom(log, SqlKeywordKind.Log));
         }
     }
 }

@@ -115,7 +115,7 @@ namespace Miberia.Transact.Parser
 					// The second key is lexed as a plain identifier and is accepted only when it
 					// spells FILENAME; any other word ends the match without reporting a failed
 					// token.
-					if ( !IsIdentWord( _IDENT, Miberia.Transact.Sql.Ast.Keyword.FILENAME ) ||
+					if ( !IsIdentWord( _IDENT, Miberia.Transact.Sql.Ast.Keyword.Filename ) ||
 						!c.c.MoveNext() )
 					{
 						break;

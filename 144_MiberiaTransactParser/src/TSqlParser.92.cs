@@ -1,7 +1,6 @@
 namespace Miberia.Transact.Parser
 {
     using System.Collections.Immutable;
-    using global::Zenletia.Common.CoreAST;
     using global::Zenletia.Matchine.Runtime;
     using global::Zenletia.Matchine.Runtime.Matcher;
     using global::Zenletia.Matchine.Runtime.Collections;
@@ -618,7 +617,7 @@ namespace Miberia.Transact.Parser
                         c.c.SyncParent();
                         // Wraps the token as the Current keyword atom so later stages can tell
                         // CURRENT apart from a database actually named that way.
-                        return (Choice<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlKeyword>)((SqlParser)this).ToAtom(tok, Miberia.AnsiSql.AST.Keyword.Current);
+                        return (Choice<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlKeyword>)this.ToAtom(tok, Miberia.AnsiSql.AST.Keyword.Current);
                     }
                 }
             }

@@ -5,6 +5,7 @@ using Miberia.Transact.Sql.Ast;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 using Zenletia.Matchine.Runtime.Matcher;
 using CocoToken = Zenletia.Parsers.Coco.Token;
 namespace Miberia.Transact.Parser

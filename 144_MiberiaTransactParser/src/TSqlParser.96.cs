@@ -1,9 +1,6 @@
-using Zenletia.Common.Arrays;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Stores;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.Transact.Ast.Common;
 using Miberia.Transact.Sql.Ast;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,7 +9,6 @@ using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.Tools.Parser;
-using Miberia.AnsiSql.Parser.Extensions;
 using AnyTypeFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 namespace Miberia.Transact.Parser{

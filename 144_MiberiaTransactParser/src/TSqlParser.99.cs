@@ -1,13 +1,13 @@
 #pragma warning disable
 using Zenletia.Common.AST;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
-using static Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
 namespace Miberia.Transact.Parser
 {
@@ -173,7 +173,7 @@ namespace Miberia.Transact.Parser
 						c.c.SyncParent();
 						// The keyword token becomes an atom tagged with its Keyword value so later
 						// stages can compare keywords without checking the token text.
-						return (Choice<SqlKeyword, SqlLiteralExpr>)ToAtom(primary, Miberia.AnsiSql.AST.Keyword.PRIMARY);
+						return (Choice<SqlKeyword, SqlLiteralExpr>)ToAtom(primary, Miberia.AnsiSql.AST.Keyword.Primary);
 					}
 				}
 			}
@@ -190,7 +190,7 @@ namespace Miberia.Transact.Parser
 						MλMatched(c.c.Value);
 						off = c.c.Value;
 						c.c.SyncParent();
-						return (Choice<SqlKeyword, SqlLiteralExpr>)ToAtom(off, Miberia.AnsiSql.AST.Keyword.OFF);
+						return (Choice<SqlKeyword, SqlLiteralExpr>)ToAtom(off, Miberia.AnsiSql.AST.Keyword.Off);
 					}
 				}
 			}

@@ -10,9 +10,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
 
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Extensions;
 
-using Miberia.Transact.Extensions;
 
 using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 using AnyTypeFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

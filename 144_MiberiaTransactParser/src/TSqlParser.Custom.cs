@@ -5,7 +5,8 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
-using Region = Miberia.AnsiSql.AST.Region;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
+using Operator = Miberia.AnsiSql.AST.Operator;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using TKeyword = Miberia.Transact.Sql.Ast.Keyword;
 
@@ -13,23 +14,6 @@ namespace Miberia.Transact.Parser
 {
     public partial class TSqlParser : SqlParser
     {
-		/// <summary>
-		/// Shared by all parser instances; it resolves the OFF migration keyword token to its enum
-		/// value.
-		/// </summary>
-		private static TSqlKeywordMapper mapper = new TSqlKeywordMapper();
-		/// <summary>
-		/// Maps the plural unit tokens of a retention period to their enum values; for example a
-		/// token of kind _MONTHS becomes Month. Shared and never written after it is built, so all
-		/// parser instances can read it.
-		/// </summary>
-		private static Dictionary<int, TSqlDayWeekMonthYear> dayWeekMonthYearMap = new Dictionary<int, TSqlDayWeekMonthYear>
-		{
-			{ Tokens._DAYS, TSqlDayWeekMonthYear.Day },
-			{ Tokens._WEEKS, TSqlDayWeekMonthYear.Week },
-			{ Tokens._MONTHS, TSqlDayWeekMonthYear.Month },
-			{ Tokens._YEARS, TSqlDayWeekMonthYear.Year }
-		};
 
 		/// <summary>
 		/// The factory methods are virtual so a derived parser can build subclassed nodes without
@@ -68,7 +52,7 @@ namespace Miberia.Transact.Parser
 			// token it should not have, so it fails loudly instead of building a node with a wrong
 			// value.
 			if (alias .kind == Tokens._CLUSTERED)
-				cnc = TSqlClusteredNonclustered.Clusterd;
+				cnc = TSqlClusteredNonclustered.Clustered;
 
 			else if (alias .kind == Tokens._NONCLUSTERED)
 				cnc = TSqlClusteredNonclustered.Nonclustered;
@@ -118,21 +102,21 @@ namespace Miberia.Transact.Parser
 		{
 			return new TSqlWithIndexOption(
 				ToAtom(aliaswith, Keyword.With),
-				ToAtom(lpar, Punctuator.OpenPar),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToCommaSeq(io, commas),
-				ToAtom(rpar, Punctuator.ClosePar));
+				ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual TSqlColumnSetDefinition CreateColumnSetDefinition(SqlName cn, Token aliasxml, Token aliascs, Token aliasfor, Token aliasasc)
 		{
 			return new TSqlColumnSetDefinition(cn,
-				ToAtom(aliasxml, Keyword.Xml), ToAtom(aliascs, TKeyword.ColumnSet), ToAtom(aliasfor, Keyword.For), ToAtom(aliasasc, TKeyword.AllSparseColumns));
+				ToAtom(aliasxml, Keyword.Xml), ToAtom(aliascs, TKeyword.Column_Set), ToAtom(aliasfor, Keyword.For), ToAtom(aliasasc, TKeyword.All_Sparse_Columns));
 		}
 
 		protected virtual TSqlAsExpressionColumnOption CreateAsExpressionColumnOption(Token aliasas, SqlExpr expr)
 		{
 			return new TSqlAsExpressionColumnOption(
-				ToAtom(aliasas, Keyword.As), expr);
+				ToAtom(aliasas, Keyword.Aas), expr);
 		}
 
 		protected virtual TSqlPersistedColumnOption CreatePersistedColumnOption(Token aliaspersisted, SqlNotNullClause notNullClause)
@@ -152,10 +136,10 @@ namespace Miberia.Transact.Parser
 				indexName,
 				ToAtom(aliasunique, Keyword.Unique),
 				clusteredNonClusteredKeyword,
-				ToAtom(aliascs, TKeyword.ColumnStore),
-				ToAtom(lpar, Punctuator.OpenPar),
+				ToAtom(aliascs, TKeyword.Columnstore),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToCommaSeq(ci, commas),
-				ToAtom(rpar, Punctuator.ClosePar),
+				ToAtom(rpar, Punctuator.Rpar),
 				withIndexOption,
 				onPartitionOrExpr,
 				fileStreamOn);
@@ -207,7 +191,7 @@ namespace Miberia.Transact.Parser
 		protected virtual TSqlTableOptionDataDeletion CreateTableOptionDataDeletion(Token aliasdd, Token aliaseq, Token onOff, TSqlDataDeletionBody body)
 		{
 			return new TSqlTableOptionDataDeletion(
-				ToAtom(aliasdd, TKeyword.DataDeletion),
+				ToAtom(aliasdd, TKeyword.Data_Deletion),
 				ToAtom(aliaseq, Operator.Equals),
 				CreateOnOffKeyword(onOff),
 				body);
@@ -221,14 +205,14 @@ namespace Miberia.Transact.Parser
 			Token rpar)
 		{
 			return new TSqlDataDeletionBody(
-				ToAtom(lpar, Punctuator.OpenPar),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToCommaSeq(options, commas),
-				ToAtom(rpar, Punctuator.ClosePar));
+				ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual TSqlFilterColumn CreateDeletionFilterColumn(Token filterColumn, Token eq, SqlName columnName)
 		{
-			return new TSqlFilterColumn(ToAtom(filterColumn, TKeyword.FilterColumn), ToAtom(eq, Operator.Equals), columnName);
+			return new TSqlFilterColumn(ToAtom(filterColumn, TKeyword.Filter_Column), ToAtom(eq, Operator.Equals), columnName);
 		}
 
 		/// <summary>
@@ -238,7 +222,7 @@ namespace Miberia.Transact.Parser
 		protected virtual TSqlDeletionRetentionPeriod CreateDeletionRetentionPeriod(Token retentionPeriod, Token eq, Choice<TSqlKeyword, TSqlRetentionValue> retentionValue)
 		{
 			return new TSqlDeletionRetentionPeriod(
-				ToAtom(retentionPeriod, TKeyword.RetentionPeriod),
+				ToAtom(retentionPeriod, TKeyword.Retention_Period),
 				ToAtom(eq, Operator.Equals),
 				retentionValue);
 		}
@@ -246,7 +230,7 @@ namespace Miberia.Transact.Parser
 		protected virtual TSqlHistoryRetentionPeriod CreateHistoryRetentionPeriod(Token tkhrp, Token eq, Choice<TSqlKeyword, TSqlRetentionValue> retentionValue)
 		{
 			return new TSqlHistoryRetentionPeriod(
-				ToAtom(tkhrp, TKeyword.HistoryRetentionPeriod),
+				ToAtom(tkhrp, TKeyword.History_Retention_Period),
 				ToAtom(eq, Operator.Equals),
 				retentionValue);
 		}
@@ -261,9 +245,9 @@ namespace Miberia.Transact.Parser
 			return new TSqlOffMigrationState(
 				new TSqlOffWithoutDataRecoveryKeywords(
 					aliasoff .val, mapper .GetKeyword<TSqlOffWithoutDataRecovery>(aliasoff, nameof(TSqlOffWithoutDataRecovery)), ref CreateAtomMetadata(aliasoff, ref m, false)),
-				ToAtom(lpar, Punctuator.OpenPar),
+				ToAtom(lpar, Punctuator.Lpar),
 				migrationState,
-				ToAtom(rpar, Punctuator.ClosePar));
+				ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		/// <summary>
@@ -280,9 +264,9 @@ namespace Miberia.Transact.Parser
 		{
 			return new TSqlOnTableStretchOptions(
 				ToAtom(aliason, Keyword.On),
-				ToAtom(lpar, Punctuator.OpenPar),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToCommaSeq(tso, commas),
-				ToAtom(rpar, Punctuator.ClosePar));
+				ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		/// <summary>
@@ -293,7 +277,7 @@ namespace Miberia.Transact.Parser
 			Choice<TSqlOnTableStretchOptions, TSqlOffMigrationState> choiceV)
 		{
 			return new TSqlTableOptionRemote(
-					ToAtom(aliasrd, TKeyword.RemoteDataArchive),
+					ToAtom(aliasrd, TKeyword.Remote_Data_Archive),
 					ToAtom(aliaseq, Operator.Equals),
 					choiceV
 			);
@@ -302,14 +286,14 @@ namespace Miberia.Transact.Parser
 		protected virtual TSqlDataConsistencyCheck CreateDataConsistencyCheck(Token aliasdcc, Token aliaseq, SqlOnOffKeyword alias)
 		{
 			return new TSqlDataConsistencyCheck(
-				ToAtom(aliasdcc, TKeyword.DataConsistencyCheck),
+				ToAtom(aliasdcc, TKeyword.Data_Consistency_Check),
 				ToAtom(aliaseq, Operator.Equals),
 				alias);
 		}
 
 		protected virtual TSqlHistoryTable CreateHistoryTable(Token aliasht, Token aliaseq, SqlName schemaName)
 		{
-			return new TSqlHistoryTable(ToAtom(aliasht, TKeyword.HistoryTable),
+			return new TSqlHistoryTable(ToAtom(aliasht, TKeyword.History_Table),
 				ToAtom(aliaseq, Operator.Equals),
 				schemaName);
 		}
@@ -320,7 +304,7 @@ namespace Miberia.Transact.Parser
 		protected virtual TSqlTableOptionSystemVersioning CreateTableOptionSystemVersioning(Token aliassv, Token aliaseq, Token aliason,
 			TSqlSystemVersioningBody body)
 		{
-			return new TSqlTableOptionSystemVersioning(ToAtom(aliassv, TKeyword.SystemVersioning), ToAtom(aliaseq, Operator.Equals), CreateOnOffKeyword(aliason), body);
+			return new TSqlTableOptionSystemVersioning(ToAtom(aliassv, TKeyword.System_Versioning), ToAtom(aliaseq, Operator.Equals), CreateOnOffKeyword(aliason), body);
 		}
 
 		/// <summary>
@@ -329,16 +313,16 @@ namespace Miberia.Transact.Parser
 		/// </summary>
 		protected virtual TSqlTableOptionSystemVersioning CreateTableOptionSystemVersioning(Token aliasSv, Token aliasEquals, Token tokenOff)
 		{
-			return new TSqlTableOptionSystemVersioning(ToAtom(aliasSv, TKeyword.SystemVersioning), ToAtom(aliasEquals, Operator.Equals), CreateOnOffKeyword(tokenOff), Option.Empty);
+			return new TSqlTableOptionSystemVersioning(ToAtom(aliasSv, TKeyword.System_Versioning), ToAtom(aliasEquals, Operator.Equals), CreateOnOffKeyword(tokenOff), Option.Empty);
 		}
 
 		protected virtual TSqlSystemVersioningBody CreateSystemVersioningBody(Token Lpar, IList<TSqlHistoryTableOption> options,
 			IList<Token> commas, Token Rpar)
 		{
 			return new TSqlSystemVersioningBody(
-				ToAtom(Lpar, Punctuator.OpenPar),
+				ToAtom(Lpar, Punctuator.Lpar),
 				ToCommaSeq(options, commas),
-				ToAtom(Rpar, Punctuator.ClosePar));
+				ToAtom(Rpar, Punctuator.Rpar));
 		}
 
 		protected virtual TSqlTableOptionFileTable CreateTableOptionFileTable(TSqlKeywordEqualsExpr ft)
@@ -360,7 +344,7 @@ namespace Miberia.Transact.Parser
 		protected virtual TSqlTextImageOn CreateTextImageOn(Token aliasio, SqlExpr expr)
 		{
 			return new TSqlTextImageOn(
-				ToAtom(aliasio, TKeyword.TextImageOn), expr);
+				ToAtom(aliasio, TKeyword.Textimage_On), expr);
 		}
 
 		protected virtual TSqlWithTableOption CreateWithTableOption(Token aliaswith, Token lpar, IList<ISqlCreateTableOption> to,
@@ -368,9 +352,9 @@ namespace Miberia.Transact.Parser
 		{
 			return new TSqlWithTableOption(
 				ToAtom(aliaswith, Keyword.With),
-				ToAtom(lpar, Punctuator.OpenPar),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToCommaSeq(to, commas),
-				ToAtom(rpar, Punctuator.ClosePar));
+				ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual TSqlOnFileGroupDefault CreateOnFileGroupDefault(Token aliason, SqlExpr expr)
@@ -385,7 +369,7 @@ namespace Miberia.Transact.Parser
 		protected virtual SqlGeneratedClauseValue CreateGeneratedAsRow(Token tkas, Token tkr, Token tk, Token tkh)
 		{
 			return new TSqlGeneratedAsRow(
-				ToAtom(tkas, Keyword.As),
+				ToAtom(tkas, Keyword.Aas),
 				ToAtom(tkr, Keyword.Row),
 				ToStartEndKeyword(tk),
 				ToAtom(tkh, TKeyword.Hidden));

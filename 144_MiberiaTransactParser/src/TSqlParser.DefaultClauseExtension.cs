@@ -1,15 +1,12 @@
 namespace Miberia.Transact.Parser
 {
     using Zenletia.Matchine.Runtime.Collections;
-    using Zenletia.Matchine.Runtime.Context;
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Parsers.Coco;
 
     using Miberia.AnsiSql.AST;
-    using Zenletia.Common.CoreAST.ExecutableUnit;
-    using Zenletia.Common.CoreAST.Expressions;
     using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
     using Miberia.Transact.Sql.Ast;
 

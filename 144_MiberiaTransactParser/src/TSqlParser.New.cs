@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using MbUtilities;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.AST.Tools;
-using Zenletia.Common.AST.Comments;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Literals;
-using Zenletia.Matchine.Runtime.Machine;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;

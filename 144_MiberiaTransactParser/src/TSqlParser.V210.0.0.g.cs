@@ -1,23 +1,15 @@
 using System.Collections;
 using System.Collections.Generic;
-using Com.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.AST;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Internal;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.CoreAST;
-using Zenletia.Matchine.Runtime.ThreadContext;
-using Zenletia.Matchine.Runtime.SideEffects;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Parsers.Coco.Util.Cloning;
 using System.Collections.Immutable;
-using Miberia.AnsiSql.Parser.AST.Serial;
 using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 #pragma warning disable 219, 1591, 436
 namespace Miberia.Transact.Parser

@@ -13,127 +13,13 @@ using System.Linq;
 using System.Threading;
 using Buffer = Zenletia.Parsers.Coco.Buffer;
 using Keyword = Miberia.Transact.Sql.Ast.Keyword;
-using Operand = Miberia.AnsiSql.AST.Operand;
 using Token = Zenletia.Parsers.Coco.Token;
-using TokenKind = Zenletia.Parsers.Coco.Buffer.TokenKind;
-using TokenVal = Zenletia.Parsers.Coco.Buffer.TokenVal;
-using ValueType = Miberia.AnsiSql.AST.ValueType;
 
 namespace Miberia.Transact.Parser
 {
 	public partial class TSqlParser
 		: Miberia.AnsiSql.Parser.SqlParser
 	{
-		/// <summary>
-		/// Keyword token kinds that IsIdent accepts as plain identifiers on top of what the base
-		/// parser allows.
-		/// </summary>
-		private static HashSet<int> idents = new HashSet<int> {
-			Tokens._ADA,
-			Tokens._C,
-			Tokens._CATALOG_NAME,
-			Tokens._CHARACTERISTICS,
-			Tokens._CHARACTER_SET_CATALOG,
-			Tokens._CHARACTER_SET_NAME,
-			Tokens._CHARACTER_SET_SCHEMA,
-			Tokens._CLASS_ORIGIN,
-			Tokens._COBOL,
-			Tokens._COLLATION_CATALOG,
-			Tokens._COLLATION_NAME,
-			Tokens._COLLATION_SCHEMA,
-			Tokens._COLUMN_NAME,
-			Tokens._COMMAND_FUNCTION,
-			Tokens._COMMAND_FUNCTION_CODE,
-			Tokens._COMMITTED,
-			Tokens._CONDITION_NUMBER,
-			Tokens._CONNECTION_NAME,
-			Tokens._CONSTRAINT_CATALOG,
-			Tokens._CONSTRAINT_NAME,
-			Tokens._CONSTRAINT_SCHEMA,
-			Tokens._CONSTRAINTS,
-			Tokens._CONSTRUCTORS,
-			Tokens._CONTAINS,
-			Tokens._CONTINUE,
-			Tokens._CONVERT,
-			Tokens._COUNT,
-			Tokens._CURRENT_COLLATION,
-			Tokens._VALUE,
-			Tokens._PATH
-		};
-
-		/// <summary>
-		/// Takes precedence over idents and the base rules in IsIdent, so USE and VALUE are never
-		/// treated as identifiers.
-		/// </summary>
-		private static HashSet<int> notIdents = new HashSet<int> {
-			Tokens._USE,
-			Tokens._VALUE
-		};
-
-		/// <summary>
-		/// Tokens that mark period or retention syntax for system-versioned tables.
-		/// </summary>
-		private static HashSet<int> PeriodValidation = new HashSet<int> {
-			Tokens._DURATION,
-			Tokens._FOR,
-			Tokens._HISTORY_RETENTION_PERIOD
-		};
-
-		/// <summary>
-		/// Set of column options, needed to identify if some of this are present
-		/// without having to keep checking the type of each token
-		/// </summary>
-		public static HashSet<int> ColumnOptions = new HashSet<int> {
-			Tokens._FORMAT,
-			Tokens._XMLNAMESPACES
-		};
-
-		/// <summary>
-		/// Set with all the types of data that we can use in a TSQL Language
-		/// </summary>
-		public static HashSet<int> DataTypes = new HashSet<int>
-		{
-			Tokens._CHAR,
-			Tokens._BINARY,
-			Tokens._VARBINARY,
-			Tokens._VARCHAR,
-			Tokens._TEXT,
-			Tokens._NCHAR,
-			Tokens._NCHARVAR,
-			Tokens._NTEXT,
-			Tokens._IMAGE,
-			Tokens._TIMESTAMP,
-			Tokens._MONEY,
-			Tokens._SMALLMONEY,
-			Tokens._SYSNAME,
-			// Priority Types
-			Tokens._GEOGRAPHY,
-			Tokens._GEOMETRY,
-			Tokens._SQL_VARIANT,
-			Tokens._XML,
-			Tokens._JSON,
-			Tokens._UNIQUEIDENTIFIER,
-			Tokens._HIERARCHYID,
-			//Additional Types
-			Tokens._BIGINT,
-			Tokens._BIT,
-			Tokens._DATETIME2,
-			Tokens._DATETIME,
-			Tokens._DATETIMEOFFSET,
-			Tokens._DATE,
-			Tokens._DEC,
-			Tokens._DECIMAL,
-			Tokens._FLOAT,
-			Tokens._INT,
-			Tokens._MONEY,
-			Tokens._NUMERIC,
-			Tokens._REAL,
-			Tokens._SMALLDATETIME,
-			Tokens._NUMERIC,
-			Tokens._SMALLINT,
-			Tokens._TIME,
-			Tokens._TINYINT
-		};
 
 		/// <summary>
 		/// When set, CreateScanner adds the scanner flag that drops close markers of nested
@@ -296,648 +182,11 @@ namespace Miberia.Transact.Parser
 			"GLOBAL_TEMPORARY_TABLE_AUTO_DROP"
 		};
 
-		/// <summary>
-		/// Never assigned here, so it keeps the default value of 0 unless code elsewhere in the
-		/// class sets it.
-		/// </summary>
-		private static readonly int MaxRecursionDepth;
-		private static TSqlKeywordMapper mapper = new TSqlKeywordMapper();
 		private int recursionDepth = 0;
 		private int selectRecursionDepth = 0;
 		private bool isProcedureReturn = false;
 		private bool isSquaredAlias = false;
 
-		/// <summary>
-		/// Maps the ForOptions tokens to Constant Types
-		/// </summary>
-		private static Dictionary<int, TSqlForOptionsModes> forOptionModeMap = new Dictionary<int, TSqlForOptionsModes>
-			{
-				{ Tokens._AUTO, TSqlForOptionsModes.Auto },
-				{ Tokens._XMLDATA, TSqlForOptionsModes.XmlData },
-				{ Tokens._XMLSCHEMA, TSqlForOptionsModes.XmlSchema },
-				{ Tokens._ELEMENTS, TSqlForOptionsModes.Elements },
-				{ Tokens._BINARYBASE64, TSqlForOptionsModes.BinaryBase64 },
-				{ Tokens._ROOT, TSqlForOptionsModes.Root },
-				{ Tokens._XMLROOT, TSqlForOptionsModes.XmlRoot },
-				{ Tokens._TYPE, TSqlForOptionsModes.Type },
-			};
-
-		/// <summary>
-		/// Maps the Hint tokens to Constant Types
-		/// </summary>
-		private static Dictionary<int, TSqlQueryHintOptions> hintMap = new Dictionary<int, TSqlQueryHintOptions>(){
-				{ Tokens._HASH, TSqlQueryHintOptions.HASH },
-				{ Tokens._ORDER, TSqlQueryHintOptions.ORDER }
-			};
-
-		/// <summary>
-		/// Maps the DataType tokens to Constant Types
-		/// </summary>
-		private static Dictionary<int, TSqlOtherDataType> otherDataTypeMap = new Dictionary<int, TSqlOtherDataType>
-			{
-				{ Tokens._XML, TSqlOtherDataType.XML },
-				{ Tokens._SQL_VARIANT, TSqlOtherDataType.SQL_VARIANT },
-				{ Tokens._UNIQUEIDENTIFIER, TSqlOtherDataType.UNIQUEIDENTIFIER }
-			};
-
-		/// <summary>
-		/// Maps the DateTime tokens to Constant Types
-		/// </summary>
-		private static Dictionary<int, TSqlDateTime> datTimeMap = new Dictionary<int, TSqlDateTime>
-			{
-				{ Tokens._TIME, TSqlDateTime.TIME },
-				{ Tokens._DATE, TSqlDateTime.DATE },
-				{ Tokens._DATETIMEOFFSET, TSqlDateTime.DATETIMEOFFSET },
-				{ Tokens._DATETIME2, TSqlDateTime.DATETIME2 },
-				{ Tokens._DATETIME, TSqlDateTime.DATETIME },
-				{ Tokens._SMALLDATETIME, TSqlDateTime.SMALLDATETIME }
-			};
-
-		/// <summary>
-		/// Maps the DataCompress tokens to Constant Types
-		/// </summary>
-		private static Dictionary<int, TSqlDataCompress> dataCompressionMap = new Dictionary<int, TSqlDataCompress>
-			{
-				{ Tokens._NONE, TSqlDataCompress.NONE },
-				{ Tokens._ROW, TSqlDataCompress.ROW },
-				{ Tokens._PAGE, TSqlDataCompress.PAGE },
-				{ Tokens._COLUMNSTORE, TSqlDataCompress.COLUMNSTORE },
-				{ Tokens._COLUMNSTORE_ARCHIVE, TSqlDataCompress.COLUMNSTORE_ARCHIVE }
-			};
-
-		/// <summary>
-		/// Maps the DayWeekMonthYear tokens to Constant Types
-		/// </summary>
-		private static Dictionary<int, TSqlDayWeekMonthYear> dayWeekMonthYearMap = new Dictionary<int, TSqlDayWeekMonthYear>
-			{
-				{ Tokens._DAY, TSqlDayWeekMonthYear.DAY },
-				{ Tokens._DAYOFYEAR, TSqlDayWeekMonthYear.DAYOFYEAR },
-				{ Tokens._MONTH, TSqlDayWeekMonthYear.MONTH },
-				{ Tokens._YEAR, TSqlDayWeekMonthYear.YEAR },
-				{ Tokens._WEEK, TSqlDayWeekMonthYear.WEEK }
-			};
-
-		/// <summary>
-		/// Maps the Compound Assignment Ops enum values
-		/// </summary>
-        private static Dictionary<int, CompoundAssignmentOperator> compoundAssignOperatorMap = new Dictionary<int, CompoundAssignmentOperator>
-            {
-                { Tokens._ADD_ASSIGN, CompoundAssignmentOperator.Plus },
-                { Tokens._SUB_ASSIGN, CompoundAssignmentOperator.Minus },
-                { Tokens._MUL_ASSIGN, CompoundAssignmentOperator.Multiply },
-                { Tokens._DIV_ASSIGN, CompoundAssignmentOperator.Divide },
-                { Tokens._MOD_ASSIGN, CompoundAssignmentOperator.Modulo },
-                { Tokens._AND_ASSIGN, CompoundAssignmentOperator.BitwiseAnd },
-                { Tokens._SET_ASSIGN, CompoundAssignmentOperator.BitwiseOr },
-                { Tokens._XOR_ASSIGN, CompoundAssignmentOperator.Exclusive },
-            };
-
-		/// <summary>
-		/// Maps the ConcatLoopHashMerhRemote enum values
-		/// </summary>
-		private static Dictionary<int, TSqlConcatLoopHashMergeRemote> ConcatLoopMergeHashMap = new Dictionary<int, TSqlConcatLoopHashMergeRemote>
-			{
-				{ Tokens._CONCAT, TSqlConcatLoopHashMergeRemote.CONCAT },
-				{ Tokens._LOOP, TSqlConcatLoopHashMergeRemote.LOOP },
-				{ Tokens._HASH, TSqlConcatLoopHashMergeRemote.HASH },
-				{ Tokens._MERGE, TSqlConcatLoopHashMergeRemote.MERGE },
-				{ Tokens._REMOTE, TSqlConcatLoopHashMergeRemote.REMOTE }
-			};
-
-		/// <summary>
-		/// Maps the Restore Database Options to Constant Types
-		/// </summary>
-		private static Dictionary<int, TSqlRestoreDatabaseOption> restoreDatabaseOptionMap = new Dictionary<int, TSqlRestoreDatabaseOption>
-			{
-				{ Tokens._RECOVERY, TSqlRestoreDatabaseOption.RECOVERY },
-				{ Tokens._NORECOVERY, TSqlRestoreDatabaseOption.NORECOVERY },
-				{ Tokens._STANDBY, TSqlRestoreDatabaseOption.STANDBY }
-			};
-
-		/// <summary>
-		/// Maps the Securable Class tokens to Constant Types
-		/// </summary>
-		private static Dictionary<int, TSqlSecurableClass> securableClassMap = new Dictionary<int, TSqlSecurableClass>
-			{
-				{ Tokens._OBJECT, TSqlSecurableClass.OBJECT },
-				{ Tokens._SERVER, TSqlSecurableClass.SERVER },
-				{ Tokens._SCHEMA, TSqlSecurableClass.SCHEMA },
-				{ Tokens._DATABASE, TSqlSecurableClass.DATABASE }
-			};
-
-		/// <summary>
-		/// Maps the GeneratedAlwaysKind token to a TSqlGeneratedAlwaysKindEnum based on the EnumsValues
-		/// </summary>
-		private static Dictionary<int, TSqlGeneratedAlwaysKindEnum> generatedAlwaysKindMap = new Dictionary<int, TSqlGeneratedAlwaysKindEnum>
-			{
-				{ Tokens._ROW, TSqlGeneratedAlwaysKindEnum.ROW },
-				{ Tokens._TRANSACTION_ID, TSqlGeneratedAlwaysKindEnum.TRANSACTION_ID },
-				{ Tokens._SEQUENCE_NUMBER, TSqlGeneratedAlwaysKindEnum.SEQUENCE_NUMBER }
-			};
-
-
-		private static StartSet AlterStart = new StartSet(
-			Tokens._AGGREGATE,
-			Tokens._APPLICATION,
-			Tokens._ASSEMBLY,
-			Tokens._ASYMMETRIC,
-			Tokens._AUTHORIZATION,
-			Tokens._AVAILABILITY,
-			Tokens._BROKER,
-			Tokens._CERTIFICATE,
-			Tokens._COLUMN,
-			Tokens._CREDENTIAL,
-			Tokens._CRYPTOGRAPHIC,
-			Tokens._DATABASE,
-			Tokens._ENDPOINT,
-			Tokens._EXTERNAL,
-			Tokens._FULLTEXT,
-			Tokens._FUNCTION,
-			Tokens._IDENT,
-			Tokens._INDEX,
-			Tokens._LOGIN,
-			Tokens._LIBRARY,
-			Tokens._MASTER,
-			Tokens._MASK,
-			Tokens._MESSAGE,
-			Tokens._NULL_,
-			Tokens._PROCEDURE,
-			Tokens._QUEUE,
-			Tokens._RESOURCE,
-			Tokens._ROLE,
-			Tokens._ROUTE,
-			Tokens._RULE,
-			Tokens._SCHEMA,
-			Tokens._SEARCH,
-			Tokens._EVENT,
-			Tokens._SECURITY,
-			Tokens._PARTITION,
-			Tokens._SELECTIVE,
-			Tokens._SEQUENCE,
-			Tokens._SERVER,
-			Tokens._SERVICE,
-			Tokens._SYMMETRIC,
-			Tokens._TABLE,
-			Tokens._TRIGGER,
-			Tokens._TYPE,
-			Tokens._USER,
-			Tokens._VIEW,
-			Tokens._WORKLOAD,
-			Tokens._XML
-		);
-
-		private static StartSet DeclareStart = new StartSet(Tokens._DECLARE);
-
-		private static StartSet FileStreamStart = new StartSet(Tokens._FILESTREAM);
-
-		private static StartSet IfStartSet = new StartSet(
-			Tokens._IF
-		);
-
-		private static StartSet InsertStart = new StartSet(Tokens._INSERT);
-
-		private static StartSet OnStart = new StartSet(Tokens._ON);
-
-		private static StartSet OrAlterStart = new StartSet(Tokens._OR);
-
-		private static StartSet ProcedureBodyStart = new StartSet(
-			Tokens._DECLARE,
-
-			//+===+===+ DROP Statements +===+===+
-			Tokens._DROP,
-			//+===+===+ SET Statements +===+===+
-			Tokens._IMPLICIT_TRANSACTIONS,
-			Tokens._TEXTSIZE,
-			Tokens._QUOTED_IDENTIFIER,
-			Tokens._NUMERIC_ROUNDABORT,
-			Tokens._ARITHABORT,
-			Tokens._CONTEXT_INFO,
-			Tokens._ANSI_DEFAULTS,
-			Tokens._FMTONLY,
-			Tokens._NOEXEC,
-			Tokens._LOCK_TIMEOUT,
-			//+===+===+ DBCC Statements +===+===+
-			Tokens._DBCC,
-			//+===+===+ Backup Statements +===+===+
-			Tokens._BACKUP,
-			//+===+===+ Restore Statements +===+===+
-			Tokens._RESTORE,
-			//+===+===+ DELETE Statements +===+===+
-			Tokens._DELETE,
-			Tokens._IF,
-			//+===+===+ KILL Statements +===+===+
-			Tokens._KILL,
-			//+===+===+ TSQL Statements START +===+===+
-			Tokens._ALTER,
-			Tokens._CASE,
-			Tokens._CONDITIONAL,
-			Tokens._CREATE,
-			Tokens._CURSOR,
-			Tokens._FETCH,
-			Tokens._OPEN,
-			Tokens._CLOSE,
-			Tokens._DEALLOCATE,
-			Tokens._DENY,
-			Tokens._RENAME,
-			Tokens._BULK,
-			Tokens._END_CONVERSATION,
-			Tokens._GET,
-			Tokens._RECEIVE,
-			Tokens._SEND,
-			Tokens._ANSI_NULLS,
-			Tokens._DISABLE,
-			Tokens._ENABLE,
-			Tokens._EXECUTE,
-			Tokens._EXEC,
-			Tokens._GO,
-			Tokens._GOTO,
-			Tokens._GRANT,
-			Tokens._MOVE,
-			Tokens._TSQL_IDENT,
-			Tokens._INSERT,
-			Tokens._MERGE,
-			Tokens._NOCOUNT,
-			Tokens._OFFSETS,
-			Tokens._OR,
-			Tokens._PRINT,
-			Tokens._RAISERROR,
-			Tokens._RECONFIGURE,
-			Tokens._REVERT,
-			Tokens._REVOKE,
-			Tokens._ROWCOUNT,
-			Tokens._SELECT,
-			Tokens._SET,
-			Tokens._SHUTDOWN,
-			Tokens._TRAN,
-			Tokens._WHERE,
-			Tokens._BREAK,
-			Tokens._CONTINUE,
-			Tokens._RETURN,
-			Tokens._SCHEMABINDING,
-			Tokens._SAVE,
-			Tokens._BEGIN,
-			Tokens._THROW,
-			Tokens._BEGIN_DIALOG,
-			Tokens._TRUNCATE,
-			Tokens._TRY,
-			Tokens._UPDATE,
-			Tokens._USE,
-			Tokens._WAITFOR,
-			Tokens._WHILE,
-			Tokens._WITH
-			//+===+===+ TSQL Statements END +===+===+
-		);
-
-		private static StartSet SetStart = new StartSet(Tokens._SET);
-
-		private static StartSet SelectStart = new StartSet(Tokens._SELECT);
-
-		private static StartSet StatementStart = new StartSet(
-			//+===+===+ DROP Statements +===+===+
-			Tokens._DROP,
-			//+===+===+ SET Statements +===+===+
-			Tokens._IMPLICIT_TRANSACTIONS,
-			Tokens._TEXTSIZE,
-			Tokens._QUOTED_IDENTIFIER,
-			Tokens._NUMERIC_ROUNDABORT,
-			Tokens._ARITHABORT,
-			Tokens._CONTEXT_INFO,
-			Tokens._ANSI_DEFAULTS,
-			Tokens._FMTONLY,
-			Tokens._NOEXEC,
-			Tokens._LOCK_TIMEOUT,
-			//+===+===+ DBCC Statements +===+===+
-			Tokens._DBCC,
-			//+===+===+ Backup Statements +===+===+
-			Tokens._BACKUP,
-			//+===+===+ Restore Statements +===+===+
-			Tokens._RESTORE,
-			//+===+===+ DELETE Statements +===+===+
-			Tokens._DELETE,
-			Tokens._IF,
-			//+===+===+ KILL Statements +===+===+
-			Tokens._KILL,
-			//+===+===+ TSQL Statements START +===+===+
-			Tokens._ALTER,
-			Tokens._CASE,
-			Tokens._CONDITIONAL,
-			Tokens._CREATE,
-			Tokens._CURSOR,
-			Tokens._DECLARE,
-			Tokens._FETCH,
-			Tokens._OPEN,
-			Tokens._CLOSE,
-			Tokens._DEALLOCATE,
-			Tokens._DENY,
-			Tokens._RENAME,
-			Tokens._BULK,
-			Tokens._END_CONVERSATION,
-			Tokens._GET,
-			Tokens._RECEIVE,
-			Tokens._SEND,
-			Tokens._ANSI_NULLS,
-			Tokens._DISABLE,
-			Tokens._ENABLE,
-			Tokens._EXECUTE,
-			Tokens._EXEC,
-			Tokens._GO,
-			Tokens._GOTO,
-			Tokens._GRANT,
-			Tokens._MOVE,
-			Tokens._TSQL_IDENT,
-			Tokens._INSERT,
-			Tokens._MERGE,
-			Tokens._NOCOUNT,
-			Tokens._OFFSETS,
-			Tokens._OR,
-			Tokens._PRINT,
-			Tokens._RAISERROR,
-			Tokens._RECONFIGURE,
-			Tokens._REVERT,
-			Tokens._REVOKE,
-			Tokens._ROWCOUNT,
-			Tokens._SELECT,
-			Tokens._SET,
-			Tokens._SHUTDOWN,
-			Tokens._TRAN,
-			Tokens._WHERE,
-			Tokens._BREAK,
-			Tokens._CONTINUE,
-			Tokens._RETURN,
-			Tokens._SCHEMABINDING,
-			Tokens._SAVE,
-			Tokens._BEGIN,
-			Tokens._THROW,
-			Tokens._BEGIN_DIALOG,
-			Tokens._TRUNCATE,
-			Tokens._TRY,
-			Tokens._UPDATE,
-			Tokens._USE,
-			Tokens._WAITFOR,
-			Tokens._WHILE,
-			Tokens._WITH
-			//+===+===+ TSQL Statements END +===+===+
-		);
-
-		private static StartSet TextImageOnStart = new StartSet(Tokens._TEXTIMAGE_ON);
-
-		private static StartSet WithStart = new StartSet(Tokens._WITH);
-
-		/// <summary>
-		/// Combines the DDL statement follow tokens with the clauses that can come after a
-		/// FILESTREAM option, so error recovery stops at the next table clause or statement end.
-		/// </summary>
-		private static FollowSet FileStreamFollow = DDLStmtFollow | new FollowSet(
-			Tokens._EOF,
-			Tokens._GO,
-			Tokens._FILESTREAM,
-			Tokens._TEXTIMAGE_ON,
-			Tokens._ON,
-			Tokens._WITH,
-			Tokens._HYPHEN,
-			Tokens._SCOL
-		);
-
-		private static FollowSet GoFollow = DDLStmtFollow;
-
-		private static FollowSet OnFollow = new FollowSet(
-			Tokens._FILESTREAM,
-			Tokens._EOF,
-			Tokens._GO,
-			Tokens._TEXTIMAGE_ON,
-			Tokens._ON,
-			Tokens._WITH,
-			Tokens._HYPHEN,
-			Tokens._SCOL
-		);
-
-		private static FollowSet SColonFollow = DDLStmtFollow;
-
-		private static FollowSet TextImageOnFollow = new FollowSet(
-			Tokens._EOF,
-			Tokens._GO,
-			Tokens._WITH,
-			Tokens._HYPHEN,
-			Tokens._SCOL
-		);
-
-		private static FollowSet ViewFollow = StatementFollow;
-
-		private static FollowSet WithFollow = SelectStat;
-
-		/// <summary>
-		/// FOR and OPTION are included so that error recovery inside a select stops before the
-		/// trailing FOR or OPTION clause and can parse it.
-		/// </summary>
-		private static FollowSet SelectFollow = new FollowSet(Tokens._EOF, Tokens._SCOL) { Tokens._FOR, Tokens._OPTION };
-
-		private static FollowSet StatementFollow = new FollowSet(
-			Tokens._EOF,
-			Tokens._SCOL
-		);
-
-		private static FollowSet AlterFollow = new FollowSet(
-			Tokens._EOF,
-			Tokens._SCOL,
-			Tokens._DATABASE,
-			Tokens._INDEX,
-			Tokens._FUNCTION,
-			Tokens._TABLE,
-			Tokens._SEQUENCE,
-			Tokens._WITH,
-			Tokens._VIEW
-		)
-		{
-			StatList
-		};
-
-		private static FollowSet DDLFollows = new FollowSet(
-			Tokens._EOF,
-			Tokens._SCOL,
-			Tokens._FILESTREAM,
-			Tokens._WITH,
-			Tokens._ON,
-			Tokens._HYPHEN
-		)
-		{
-			TriggerStat
-		};
-
-		private static FollowSet CreateTableFollow = DDLFollows | StatementFollow | SelectFollow;
-
-		private static FollowSet BodyStatementFollow = new FollowSet(
-			Tokens._BEGIN,
-			Tokens._TRY,
-			Tokens._RPAREN)
-		{
-			Tokens._END_TRY,
-			Tokens._END_CATCH,
-			Tokens._VERSIONING,
-			Tokens._SYSTEM_TIME
-		};
-
-		private static NestingPairs BodyStatementNesting = new NestingPairs() { {
-			Tokens._LPAREN,
-			Tokens._RPAREN
-		} };
-
-		private static StartSet IndexStart = new StartSet(
-			Tokens._HYPHEN,
-			Tokens._CLUSTERED,
-			Tokens._COLUMNSTORE,
-			Tokens._INDEX,
-			Tokens._NONCLUSTERED,
-			Tokens._SPATIAL,
-			Tokens._UNIQUE,
-			Tokens._XML
-		);
-
-		private static RecoverySetup AlterRecovery = new RecoverySetup(AlterFollow);
-
-		private static RecoverySetup CreateIndexRecovery = new RecoverySetup(
-			StatementFollow |
-			ValueExpFOLLOW |
-			DDLFollows |
-			CreateIndexStat.NestingPairs
-		);
-
-		private static RecoverySetup CreateProcedureRecovery = new RecoverySetup(
-			StatementFollow
-			| TerminalExprFollow
-			| ParameterList.NestingPairs
-		);
-
-		private static RecoverySetup CreateFunctionRecovery = new RecoverySetup(
-			StatementFollow
-			| ParameterList.NestingPairs
-		);
-
-		private static RecoverySetup DeclareRecovery = new RecoverySetup(
-			StatementFollow |
-			new FollowSet(Tokens._COMMA)
-		);
-
-		private static RecoverySetup ExecuteAsBodyRecovery = new RecoverySetup(
-			new FollowSet(Tokens._RPAREN, Tokens._GO) | ProcedureBodyStat.StartSet,
-			new NestingPairs() { { Tokens._LPAREN, Tokens._RPAREN } }
-		);
-
-		private static RecoverySetup FileStreamOnRecovery = new RecoverySetup(
-			new FollowSet(
-				Tokens._EOF,
-				Tokens._GO,
-				Tokens._TEXTIMAGE_ON,
-				Tokens._ON,
-				Tokens._WITH,
-				Tokens._HYPHEN,
-				Tokens._SCOL
-			)
-		);
-
-		/// <summary>
-		/// ELSE is included so that recovery inside the IF branch stops before the ELSE branch.
-		/// </summary>
-		private static readonly FollowSet IfStatFollow = StatementFollow | TokenSet.Value(Tokens._ELSE);
-
-		private static readonly NestingPairs IfStatRecoveryNesting = DerivedTableLPAREN | TokenSet.Value(Tokens._CASE);
-
-		private static RecoverySetup IfRecovery = new RecoverySetup(IfStatFollow, IfStatRecoveryNesting);
-
-		/// <summary>
-		/// Recovery in a TRY or CATCH body stops at END TRY, END CATCH, statement ends or body
-		/// boundaries.
-		/// </summary>
-		private static readonly FollowSet TryCatchBodyStatementFollow = new FollowSet
-		{
-			Tokens._EOF,
-			Tokens._END_CATCH,
-			Tokens._END_TRY
-		}
-			.Join(StatementFollow)
-			.Join(BodyStatementFollow);
-
-		/// <summary>
-		/// BEGIN...END and parentheses are nested, so an END inside a nested block does not stop
-		/// recovery early.
-		/// </summary>
-		private static RecoverySetup TryCatchBodyStatementRecovery = new RecoverySetup(
-			TryCatchBodyStatementFollow,
-			new NestingPairs
-			{
-				{ Tokens._LPAREN, Tokens._RPAREN },
-				{ Tokens._BEGIN, Tokens._END }
-			}
-		);
-
-		private static RecoverySetup TryCatchBodyBlockRecovery = new RecoverySetup(
-			new FollowSet(Tokens._END_CATCH, Tokens._END_TRY),
-			new NestingPairs
-			{
-				{ Tokens._LPAREN, Tokens._RPAREN },
-				{ Tokens._BEGIN, Tokens._END }
-			}
-		);
-
-		private static StartSet TryStart = new StartSet(Tokens._BEGIN);
-
-		private static readonly FollowSet EndTryOrCatchUnNestedFollow = new FollowSet(Tokens._END_TRY, Tokens._END_CATCH);
-
-		/// <summary>
-		/// Resynchronizes on the token that starts a try/catch body block and stops on END TRY or
-		/// END CATCH that are not nested.
-		/// </summary>
-		private static RecoverySetup TryCatchStatRecovery = new RecoverySetup(
-			TryCatchBodyBlockRecovery.First,
-			EndTryOrCatchUnNestedFollow
-		);
-
-		private static RecoverySetup InsertRecovery = new RecoverySetup(Set1, Stat2);
-
-		private static RecoverySetup OnRecovery = new RecoverySetup(OnFollow);
-
-		private static RecoverySetup OrAlterRecovery = new RecoverySetup(AlterStart, AlterFollow);
-
-		private static RecoverySetup SetRecovery = new RecoverySetup(SetExpr, ExecStat);
-
-		/// <summary>
-		/// Another SELECT is treated as a sync point. Parentheses and parenthesized selects are
-		/// skipped as nested units during recovery.
-		/// </summary>
-		private static RecoverySetup SelectRecovery = new RecoverySetup(
-			(SelectFollow | Tokens._SELECT),
-			StatementFollow,
-			(BodyStatementNesting | ParenthesizedSelect)
-		);
-
-		/// <summary>
-		/// Brackets are nested as well as parentheses, so a closing token inside a bracketed name
-		/// does not end recovery.
-		/// </summary>
-		private static RecoverySetup BodyStatementRecovery = new RecoverySetup(
-			BodyStatementFollow,
-			new NestingPairs
-			{ {
-				Tokens._LPAREN,
-				Tokens._RPAREN
-			}, {
-				Tokens._LBRACKET,
-				Tokens._RBRACKET
-			} }
-		);
-
-		private static RecoverySetup StatementRecovery = new RecoverySetup(StatementFollow, BodyStatementNesting);
-
-		private static RecoverySetup TextImageOnRecovery = new RecoverySetup(TextImageOnFollow);
-
-		private static RecoverySetup WithRecovery = new RecoverySetup(WithFollow);
-
-		private static readonly ExpectedTokenSetup EndExpect = new ExpectedTokenSetup
-		{
-			{
-				Tokens._END_TRY,
-				Tokens._END_CATCH
-			}
-		};
 
 		#region Utilities
 		/// <summary>
@@ -1081,8 +330,8 @@ namespace Miberia.Transact.Parser
 
 			if (query is TSqlParenthesizedSelect parenthesizedSelect)
 			{
-				if (parenthesizedSelect.ResultOffset.IsNone
-					&& parenthesizedSelect.FetchFirstClause.IsNone)
+				if (!parenthesizedSelect.ResultOffset.HasValue
+					&& !parenthesizedSelect.FetchFirstClause.HasValue)
 				{
 					underlyingQuery = parenthesizedSelect.SetQuery;
 
@@ -1092,17 +341,17 @@ namespace Miberia.Transact.Parser
 				}
 			}
 			else if (query is SqlNestedQuery nestedQuery
-				&& nestedQuery.OrderBy.IsNone
-				&& nestedQuery.ResultOffset.IsNone
-				&& nestedQuery.FetchFirstClause.IsNone)
+				&& !nestedQuery.OrderBy.HasValue
+				&& !nestedQuery.ResultOffset.HasValue
+				&& !nestedQuery.FetchFirstClause.HasValue)
 			{
 				underlyingQuery = nestedQuery.Select;
 			}
 
 			if (underlyingQuery is SqlSelect { SelectBody: TSqlSelectBody } innerSelect
-				&& innerSelect.OrderBy.IsNone
-				&& innerSelect.ResultOffset.IsNone
-				&& innerSelect.FetchFirstClause.IsNone)
+				&& !innerSelect.OrderBy.HasValue
+				&& !innerSelect.ResultOffset.HasValue
+				&& !innerSelect.FetchFirstClause.HasValue)
 			{
 				select = innerSelect;
 				return true;
@@ -1166,10 +415,10 @@ namespace Miberia.Transact.Parser
 		/// </summary>
 		protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Buffer buffer)
 		{
-			var flags = Scanner.Flag.KeepComments;
+			var flags = Miberia.AnsiSql.Parser.Scanner.Flag.KeepComments;
 			if (DropNestedCommentCloses)
 			{
-				flags |= Scanner.Flag.DropNestedCommentCloses;
+				flags |= Miberia.AnsiSql.Parser.Scanner.Flag.DropNestedCommentCloses;
 			}
 			return new Scanner(buffer) { Flags = flags };
 		}
@@ -1200,7 +449,7 @@ namespace Miberia.Transact.Parser
 				{
 					var isIdent = !string.IsNullOrEmpty(nameToken.val)
 						&& (SqlLanguageServices.Instance.EolFinder.Search(nameToken.val, out _) < 0
-						|| nameToken.kind is Miberia.AnsiSql.Parser.Tokens._STRINGCON or Miberia.AnsiSql.Parser.Tokens._QUOTEDMULTILINEIDENTIFIER);
+						|| (nameToken.kind == Miberia.AnsiSql.Parser.Tokens._STRINGCON || nameToken.kind == Miberia.AnsiSql.Parser.Tokens._QUOTEDMULTILINEIDENTIFIER));
 
 					return isIdent || nameToken.kind == Tokens._BRACKETEDIDENT;
 				});
@@ -1218,12 +467,12 @@ namespace Miberia.Transact.Parser
 		/// the tree.
 		/// </summary>
 		protected TSqlKeyword ToAtom(Token alias, Keyword kind) =>
-			alias == null ? null : new TSqlKeyword(alias.val, kind, CreateAtomMetadata(alias));
+			alias == null ? null : new TSqlKeyword(alias.val, kind, ref CreateAtomMetadata(alias));
 
 		protected virtual TSqlSetUserStatement CreateSetUserStatement(Token tk, SqlExpr username, Token with, Token noreset) =>
-			new TSqlSetUserStatement(ToAtom(tk, Keyword.USER), username, ToAtom(with, Miberia.AnsiSql.AST.Keyword.WITH), ToAtom(noreset, Keyword.NORESET));
+			new TSqlSetUserStatement(ToAtom(tk, Keyword.Setuser), username, ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), ToAtom(noreset, Keyword.Noreset));
 
-		protected SqlSelectBody CreateSelectBody(
+		protected override SqlSelectBody CreateSelectBody(
 			IList<ISqlSelectBodyStartOption> selectBodyStart,
 			IList<SqlExpr> expr0,
 			IList<Token> commas0,
@@ -1235,13 +484,13 @@ namespace Miberia.Transact.Parser
 
 		protected TSqlOrderBy CreateOrderBy(Token tko, Token tkb, IList<SqlOrderByValue> expr, IList<Token> commas,
 			SqlResultOffsetClause rs, SqlFetchFirstClause ft) =>
-			new TSqlOrderBy(ToAtom(tko, Miberia.AnsiSql.AST.Keyword.ORDER), ToAtom(tkb, Miberia.AnsiSql.AST.Keyword.BY), ToCommaSeq(expr, commas), rs, ft);
+			new TSqlOrderBy(ToAtom(tko, Miberia.AnsiSql.AST.Keyword.Order), ToAtom(tkb, Miberia.AnsiSql.AST.Keyword.By), ToCommaSeq(expr, commas), rs, ft);
 
 		/// <summary>
 		/// Unlike ToAtom, alias must not be null here, because alias.val is read directly.
 		/// </summary>
 		protected TSqlForClause CreateForClause(Token alias, TSqlForArguments args) => new TSqlForClause(
-				new TSqlForClauseKeyword(alias.val, Keyword.FOR, CreateAtomMetadata(alias)),
+				new TSqlForClauseKeyword(alias.val, Keyword.For, ref CreateAtomMetadata(alias)),
 				args);
 	}
 }

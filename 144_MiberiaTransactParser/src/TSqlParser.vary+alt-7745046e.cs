@@ -9,17 +9,12 @@ namespace Miberia.Transact.Parser
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Matcher;
-    using static Zenletia.Common.IO.AST.StringSpan.AST.StringSpanExtension;
     using ast = Miberia.AnsiSql.AST;
-    using rtx = Zenletia.Common.CoreAST;
     using CoqTok = Zenletia.Parsers.Coco.Token;
     using System = global::System;
-    using Num = Zenletia.Common.AST.Numeral;
     using RTX = Zenletia.Matchine.Runtime;
     using AST = Miberia.AnsiSql.AST;
-    using rto = Zenletia.Matchine.Runtime.Start;
     using tsa = Miberia.Transact.Sql.Ast;
-    using Zenletia.Common.IO.AST.StringSpan.AST;
 
     public  partial class TSqlParser : Miberia.AnsiSql.Parser.SqlParser 
     {
@@ -136,7 +131,7 @@ namespace Miberia.Transact.Parser
                             c.c.SyncParent();
                             // NONE is turned into a keyword atom, so later stages can tell it
                             // apart from a language called by a name.
-                            return (Choice<SqlKeyword, SqlName>)this.ToAtom(var__NONE, ast::Keyword.NONE);
+                            return (Choice<SqlKeyword, SqlName>)this.ToAtom(var__NONE, ast::Keyword.None);
                         }
                     }
                 }

@@ -10,7 +10,6 @@ using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Matcher.IndexKey;
 using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
 using Zenletia.Parsers.Coco;

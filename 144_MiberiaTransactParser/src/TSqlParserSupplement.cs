@@ -1,13 +1,12 @@
 using System.Collections.Generic;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
-using static Zenletia.Matchine.Runtime.DelegateProduction;
 using static Miberia.AnsiSql.Parser.Tokens;
 using Token = Zenletia.Parsers.Coco.Token;
 
@@ -179,7 +178,7 @@ namespace Miberia.Transact.Parser
                             if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, o, new SequenceElementParser<SqlName, TSqlParser>(((TSqlParser parser, Zenletia.Matchine.Runtime.Collections.Fragment<Token> s2) =>
                             {
                                 return parser.Name(s2);
-                            })), _COMMA, out names, out separators, false, 1, int.MaxValue)))
+                            })), _COMMA, ref names, ref separators, false, 1, int.MaxValue)))
                                 c.c.Rollback();
                             else
                             {

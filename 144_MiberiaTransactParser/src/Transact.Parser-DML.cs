@@ -387,7 +387,7 @@ namespace Miberia.Transact.Parser
         /// Tries BEGIN, COMMIT and SAVE transaction forms in that order, and returns the first that
         /// matches. It returns null when none does.
         /// </summary>
-        protected global::Miberia.Transact.Sql.Ast.TSqlTransaction Transaction(in Fragment<Zenletia.Parsers.Coco.Token> s)
+        protected virtual global::Miberia.Transact.Sql.Ast.TSqlTransaction Transaction(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
             CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int index_1 = 0; // Fragment index state at rule start
@@ -458,7 +458,7 @@ namespace Miberia.Transact.Parser
         /// Parses BEGIN [DISTRIBUTED] {TRANSACTION | TRAN} [name] [WITH MARK [description]]. Only
         /// BEGIN and the TRANSACTION keyword are required.
         /// </summary>
-        protected global::Miberia.Transact.Sql.Ast.TSqlBeginTransaction BeginTransaction(in Fragment<Zenletia.Parsers.Coco.Token> s)
+        protected virtual global::Miberia.Transact.Sql.Ast.TSqlBeginTransaction BeginTransaction(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
             CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int index_1 = 0; // Fragment index state at rule start

@@ -57,7 +57,7 @@ protected TSqlSendStatement SendStatement(in Fragment<Token> s)
 			Token dn = v;
 			#line 1 "Transact.TSqlParser.Statements.cs.frame"
 
-			n = c.Root;
+			n = c.RootIndex;
 			if ( !c.MoveNext() )
 				goto LVFF;
 			if ( !c.Value.MλMatch( Tokens._SEND, this ) )
@@ -105,11 +105,11 @@ protected TSqlSendStatement SendStatement(in Fragment<Token> s)
 			c.Save();
 			Fragment<Token> dd = c.CreateFragment();
 			if ( this.Seq<SqlExpr, TSqlParser>( this, ref dd,
-								( parser, inFragment ) => parser.Expression ( ref inFragment ), Tokens._COMMA, out ag, out al, false, 1, int.MaxValue ).MλIsFail() )
+								( parser, inFragment ) => parser.Expression ( ref inFragment ), Tokens._COMMA, ref ag, ref al, false, 1, int.MaxValue ).MλIsFail() )
 				goto LVF9;
 			c.Sync();
 			c.Commit();
-			l = c.Root + 1;
+			l = c.RootIndex + 1;
 			c.Save();
 			if ( !c.MoveNext() )
 			{
@@ -127,7 +127,7 @@ protected TSqlSendStatement SendStatement(in Fragment<Token> s)
 				bc = c.Value;
 			}
 		LVF4:
-			c.CreateSlice( l, out @as );
+			c.CreateSlice( l, ref @as );
 			if ( ( v != null || bc != null ) && ( v == null || bc == null ) )
 				goto LVF5;
 			c.Save();
@@ -259,7 +259,7 @@ protected TSqlReconfigureStatement ReconfigureStatement(in Fragment<Token> s)
 			TSqlReconfigureStatement_2 t = null;
 			#line 1 "Transact.TSqlParser.Statements.cs.frame"
 
-			l = c.Root;
+			l = c.RootIndex;
 			if ( !c.MoveNext() )
 				goto LVF0;
 			if ( !c.Value.MλMatch( Tokens._RECONFIGURE, this ) )
@@ -342,7 +342,7 @@ protected TSqlWaitFor WaitFor(in Fragment<Token> s)
 			TWaitFor_3 @as = null;
 			#line 1 "Transact.TSqlParser.Statements.cs.frame"
 
-			l = c.Root;
+			l = c.RootIndex;
 			if ( !c.MoveNext() )
 				goto LVF0;
 			if ( !c.Value.MλMatch( Tokens._WAITFOR, this ) )
@@ -444,7 +444,7 @@ protected TSqlWaitForItem WaitForItem(in Fragment<Token> s)
 			{
 				#line 1 "Transact.TSqlParser.Statements.cs.frame"
 
-				l = c.Root;
+				l = c.RootIndex;
 				c.Save();
 				p = c.CreateFragment();
 				if ( ( b = WaitForTimeOrDelay( p ) ).MλIsFail() )
@@ -472,7 +472,7 @@ protected TSqlWaitForItem WaitForItem(in Fragment<Token> s)
 			{
 				#line 1 "Transact.TSqlParser.Statements.cs.frame"
 
-				l = c.Root;
+				l = c.RootIndex;
 				c.Save();
 				TSqlParser e = this;
 				p = c.CreateFragment();
@@ -501,7 +501,7 @@ protected TSqlWaitForItem WaitForItem(in Fragment<Token> s)
 			{
 				#line 1 "Transact.TSqlParser.Statements.cs.frame"
 
-				l = c.Root;
+				l = c.RootIndex;
 				c.Save();
 				TSqlParser ah = this;
 				p = c.CreateFragment();
@@ -537,7 +537,7 @@ protected TSqlWaitForTimeOrDelay WaitForTimeOrDelay(in Fragment<Token> s)
 			SqlExpr p = null, r = null;
 			#line 1 "Transact.TSqlParser.Statements.cs.frame"
 
-			l = c.Root;
+			l = c.RootIndex;
 			if ( !c.MoveNext() )
 				goto LVF1;
 			c.Save();

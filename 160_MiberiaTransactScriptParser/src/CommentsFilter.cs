@@ -39,7 +39,7 @@ namespace Miberia.Transact.Script.Parser
             return new Sequence<IComment>[] { comments.ToCmtSeq(0, comments.Count), empty, empty, empty };
         }
 
-        protected override bool FilterTokens(ref Token tk, Scanner scanner)
+        protected override bool FilterTokens(ref Token tk, Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             // Pieces of a multi-part block comment gather here until the closing BLOCK_COMMENT
             // token, then become one comment. It is created only when a part shows up.
@@ -49,10 +49,10 @@ namespace Miberia.Transact.Script.Parser
             {
                 switch (tk.kind)
                 {
-                    case TSqlScriptParserConstants.BLOCK_COMMENT_PART:
+                    case Tokens._BLOCKCOMMENTPART:
                         (block ??= new()).Add((tk.val, CreateLocationInfo(tk)));
                         break;
-                    case TSqlScriptParserConstants.BLOCK_COMMENT:
+                    case Tokens._BLOCKCOMMENT:
                         if (block == null || block.Count == 0)
                         {
                             // A block comment with no earlier parts is made into a block comment
@@ -68,15 +68,18 @@ namespace Miberia.Transact.Script.Parser
                             block.Clear();
                         }
                         break;
-                    case TSqlScriptParserConstants.LINE_COMMENT:
+                    case Tokens.LINECOMMENT:
                         {
                             var loc = CreateLocationInfo(tk);
                             Comments().Add(CreateLineComment(tk.val, ref loc));
                             break;
                         }
-                    case TSqlScriptParserConstants.WHITE_SPACE:
-                        Comments().Add(new TSqlsWhiteSpace(SpecialWhitespace.NormalizeToAscii(tk.val), CreateLocationInfo(tk)));
-                        break;
+                    case Tokens.SPECIALWHITESPACECOMMENT:
+                        {
+                            var loc = CreateLocationInfo(tk);
+                            Comments().Add(new TSqlsWhiteSpace(SpecialWhitespace.NormalizeToAscii(tk.val), ref loc));
+                            break;
+                        }
                     default:
                         // The first token that is not a comment or whitespace ends the run and is
                         // left in tk for the parser.
@@ -120,7 +123,7 @@ namespace Miberia.Transact.Script.Parser
             // Drops every comment from the first one that starts at or after the offset, or whose
             // location cannot be resolved. Earlier ones stay, so a restart keeps the list in
             // source order.
-            comments.RemoveRange(start, remove: cnt - start);
+            comments.RemoveRange(start, cnt - start);
         }
         #endregion
 

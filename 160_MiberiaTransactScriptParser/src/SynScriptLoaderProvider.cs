@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using Zenletia.Common.FsExt;
 using Zenletia.Common.Store;
 using Miberia.AnsiSql.Parser;
-using Miberia.Transact.Support;
 
 namespace Miberia.Transact.Script.Parser
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using Zenletia.Common.FsExt;
 using Zenletia.Common.Store;
-using Miberia.Transact.Support;
 using Miberia.AnsiSql.Parser;
 
 namespace Miberia.Transact.Script.Parser {

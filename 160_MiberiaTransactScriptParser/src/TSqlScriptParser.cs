@@ -18,11 +18,11 @@ namespace Miberia.Transact.Script.Parser {
 	/// Splits a script into batches separated by GO and gives the text of each statement to a
 	/// nested TSqlParser.
 	/// </summary>
-	public class TSqlScriptParser : BaseParser<TSqlsSource>, IScriptParser 
+	public partial class TSqlScriptParser : BaseParser<TSqlsSource>, IScriptParser 
 	{
 		private static Dictionary<int, Keyword> keywordMap = new() 
 		{
-			{ Tokens._GO, Keyword.KOGo},
+			{ Tokens._GO, Keyword.Go},
 		}; 
 
 		private static NestingPairs StandardNesting;
@@ -137,12 +137,12 @@ namespace Miberia.Transact.Script.Parser {
                 new TSqlsSource(CreateSourceMetadata(unit), unit);
 		}
 
-		protected override CommentsFilter CreateCommentsFilter(Scanner scanner)
+		protected override Zenletia.Common.Tools.Parser.CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner)
 		{
 			return new CommentsFilter(this);
 		}
 
-		protected override Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
+		protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
 		{
 			return new Scanner(buffer)
 			{
@@ -158,51 +158,6 @@ namespace Miberia.Transact.Script.Parser {
         static bool ShouldInitializeParser(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) {
             // The nested parser runs only when the fragment holds at least one token.
             return s2.GetCount(1) >= 1;
-        }
-
-        /// <summary>
-        /// Attempts to guess the indentation of a SQL source Unit.
-        /// </summary>
-        /// <remarks>
-       	/// The guess is based on the indentation of the first line of a compound.
-        /// Note that the first thing that could have whitespace is that line break token
-        /// that precedes a node, on the other hand if a node is empty the node could have
-        /// no whitespace at all; for those cases the guess is made based on the node that
-        /// goes after the one that failed.
-        /// </remarks>
-        /// <param name="unit">The SQL source Unit.</param>
-        /// <returns>The indentation, if successful, or null if it fails.</returns>
-		private string? GetIndent(TSqlsUnit? unit)
-        {
-			var d = Scanner.GetLocatorToken();
-			foreach(var c in ((Compound)unit!).DescendentCompounds()) {
-
-				Location loc;
-				// Only compounds that start on a new line and have horizontal spacing count; the
-				// first one that is all spaces or a single tab wins.
-				if(c.GetLocation(d, out loc) && loc.VSpacing > 0 && loc.HSpacing != HSpacingFactory.Empty) {
-
-					var hspacing = loc.HSpacing.GetText('\t');
-
-                	// For example "    " gives i == k == 4 and is returned as is; "\t " fits
-                	// neither rule, so the search goes on.
-                	int k = hspacing.Length, i = 0;
-                	while(i < k && hspacing[i] == ' ') {
-						i = i+1;
-					}
-
-                	if(i == k) { // hspacing = " *"
-						return hspacing;
-					}
-
-					if(hspacing[0] == '\t' && k == 1) { // hspacing = "\t"
-						return "\t";
-					}
-				}
-
-			}
-
-			return null;
         }
 
 		private IScriptTopLevelElement SqlStat(ref Cursor<Zenletia.Parsers.Coco.Token> cursor) {
@@ -255,8 +210,8 @@ namespace Miberia.Transact.Script.Parser {
 		    }
 		    // Only a semicolon is a valid terminator; any other token kind throws.
 		    return new TSqlsStatementTermination(
-		        (termination.kind == Tokens._SEMICOLON) ? StatementTerminationEnum.STESemicolon : throw new InvalidOperationException($"Unknown For Argument Option: {termination.val}"),
-		        CreateAtomMetadata(termination));
+		        (termination.kind == Tokens._SEMICOLON) ? StatementTerminationEnum.Semicolon : throw new InvalidOperationException($"Unknown For Argument Option: {termination.val}"),
+		        ref CreateAtomMetadata(termination));
 		}
 		
 		private TSqlsKeyword ToKeyword(Zenletia.Parsers.Coco.Token tk) {
@@ -266,9 +221,9 @@ namespace Miberia.Transact.Script.Parser {
 			Keyword key;
 			// Kinds missing from keywordMap are kept with KONull rather than rejected.
 			if(!keywordMap.TryGetValue(tk.kind, out key)) {
-				key = Keyword.KONull;
+				key = Keyword.LAST;
 			}
-			return new TSqlsKeyword(tk.val, key, CreateAtomMetadata(tk));
+			return new TSqlsKeyword(tk.val, key, ref CreateAtomMetadata(tk));
 		}
 		
 		protected virtual TSqlsUnit Unit(IEnumerable<Zenletia.Parsers.Coco.Token> s) {

@@ -9,15 +9,14 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using BridgeResources = Miberia.AnsiSql.AST.Resources;
 using BridgeConstants = Miberia.AnsiSql.AST.SqlConstants;
 
 namespace Miberia.RS.Sql.Ast
 {
 	/// <summary>Sortkey Option.</summary>
-	[CategoryAttribute("DDL Content", enabled: true, internalUse: false),
-	GrammarElementAttribute("SORTKEY", enabled: true, internalUse: false)]
-	public abstract class RSSortkeyOption : SqlCompound, ISqlCreateTableOption, ISqlCreateTableProperty, IRSAst
+	[CategoryAttribute("DDL Content", true, false),
+	GrammarElementAttribute("SORTKEY", true, false)]
+	public abstract class RSSortkeyOption : SqlCompound, ISqlCreateTableOption, ISqlCreateTableProperty, IRSAst, ISqlViewSpecification
 	{
 		/// <summary>
 		/// Keyword node shared by every sortkey variant; derived classes place it in their own slot
@@ -127,6 +126,12 @@ namespace Miberia.RS.Sql.Ast
 		}
 
 		/// <summary>Initialize a RSSortkeyColumns node.</summary>
+		[ExcludeFromCodeCoverage]
+		internal RSSortkeyColumns(Option<RSCompoundInterleavedKeyword> compoundOrInterleaved, RSKeyword sortkey, SqlColumnNameList columnList) : this(MemberValidation(sortkey, columnList) ? compoundOrInterleaved : default, sortkey, columnList, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal RSSortkeyColumns(Option<RSCompoundInterleavedKeyword> compoundOrInterleaved, RSKeyword sortkey, SqlColumnNameList columnList, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(sortkey, columnList) ? compoundOrInterleaved : default, sortkey, columnList) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected RSSortkeyColumns(Option<RSCompoundInterleavedKeyword> compoundOrInterleaved, RSKeyword sortkey, SqlColumnNameList columnList, int __filler) : base(sortkey, 0)
 		{

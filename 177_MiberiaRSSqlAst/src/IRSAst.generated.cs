@@ -5,14 +5,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.AvsSerialization;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Sql.Snowflake.Script;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Pg.Sql.Ast;
-using Missing = Miberia.AnsiSql.AST.Missing;
 
 namespace Miberia.RS.Sql.Ast
 {
@@ -114,11 +111,11 @@ namespace Miberia.RS.Sql.Ast
 		public RSAnalyzeStatement Copy(PgAnalyseOrAnalyzeKeyword analyze = null, Sequence<IPgAnalyzeOption> analyzeOptions = null, Sequence<IPgAnalyzeTableColumn> tableColumn = null, RSAllOrPredicateKeyword allOrPredicate = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var translated = RSEmit.Instance.CreateAnalyzeStatement(
-				Analyze: analyze == null ? Analyze : analyze,
-				AnalyzeOptions: analyzeOptions == null ? AnalyzeOptions : analyzeOptions,
-				TableColumn: tableColumn == null ? TableColumn : tableColumn,
-				AllOrPredicate: allOrPredicate == null ? AllOrPredicate : allOrPredicate,
-				Columns: Columns);
+				analyze: analyze == null ? Analyze : analyze,
+				analyzeOptions: analyzeOptions == null ? AnalyzeOptions : analyzeOptions,
+				tableColumn: tableColumn == null ? TableColumn : tableColumn,
+				allOrPredicate: allOrPredicate == null ? AllOrPredicate : allOrPredicate,
+				columns: Columns);
 			// The copy is registered with the tracker so the new node can be traced back to the
 			// one it was copied from.
 			TrackCopy(translated, trackerTokenSource);
@@ -131,11 +128,11 @@ namespace Miberia.RS.Sql.Ast
 			// Every child, Columns included, goes through the replacer context, so a rewrite can
 			// reach all five slots, unlike Copy.
 			var translated = RSEmit.Instance.CreateAnalyzeStatement(
-				Analyze: ctx.Apply(Analyze),
-				AnalyzeOptions: ctx.Apply(AnalyzeOptions),
-				TableColumn: ctx.Apply(TableColumn),
-				AllOrPredicate: ctx.Apply(AllOrPredicate),
-				Columns: ctx.Apply<SqlKeyword>(Columns));
+				analyze: ctx.Apply(Analyze),
+				analyzeOptions: ctx.Apply(AnalyzeOptions),
+				tableColumn: ctx.Apply(TableColumn),
+				allOrPredicate: ctx.Apply(AllOrPredicate),
+				columns: ctx.Apply<SqlKeyword>(Columns));
 			return translated;
 		}
 
@@ -288,11 +285,11 @@ namespace Miberia.RS.Sql.Ast
 				try
 				{
 					return RSEmit.Instance.AnalyzeStatement(
-						Analyze: this.analyze,
-						AllOrPredicate: this.allOrPredicate,
-						AnalyzeOptions: this.analyzeOptionsBuilder?.Build() ?? analyzeOptions,
-						TableColumn: this.tableColumnBuilder?.Build() ?? tableColumn,
-						Comments: Comments);
+						analyze: this.analyze,
+						allOrPredicate: this.allOrPredicate,
+						analyzeOptions: this.analyzeOptionsBuilder?.Build() ?? analyzeOptions,
+						tableColumn: this.tableColumnBuilder?.Build() ?? tableColumn,
+						comments: Comments);
 	}
 				catch (ArgumentNullException ex) { throw GetMissingMemberException(ex); }
 			}
@@ -317,7 +314,7 @@ namespace Miberia.RS.Sql.Ast
 		/// The whole function call is treated as an atom, so it never needs parentheses when it is
 		/// placed inside another expression.
 		/// </summary>
-		protected override Precedence Precedence => Precedence.Constant;
+		protected override Precedence Precedence => Precedence.Atomic;
 		[ExcludeFromCodeCoverage]
 		internal RSApproximateCountFunction(RSKeyword approximate, SqlKeyword count, SqlArgumentList argumentList) : this(MemberValidation(approximate, count, argumentList) ? approximate : null, count, argumentList, 0) { }
 
@@ -393,9 +390,9 @@ namespace Miberia.RS.Sql.Ast
 		public RSApproximateCountFunction Copy(SqlArgumentList argumentList = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var translated = RSEmit.Instance.CreateApproximateCountFunction(
-				Approximate: Approximate,
-				Count: Count,
-				ArgumentList: argumentList == null ? ArgumentList : argumentList);
+				approximate: Approximate,
+				count: Count,
+				argumentList: argumentList == null ? ArgumentList : argumentList);
 			TrackCopy(translated, trackerTokenSource);
 			return translated;
 		}
@@ -404,9 +401,9 @@ namespace Miberia.RS.Sql.Ast
 		protected override Compound Replace(ReplacerContext ctx)
 		{
 			var translated = RSEmit.Instance.CreateApproximateCountFunction(
-				Approximate: ctx.Apply(Approximate),
-				Count: ctx.Apply<SqlKeyword>(Count),
-				ArgumentList: ctx.Apply(ArgumentList));
+				approximate: ctx.Apply(Approximate),
+				count: ctx.Apply<SqlKeyword>(Count),
+				argumentList: ctx.Apply(ArgumentList));
 			return translated;
 		}
 
@@ -498,8 +495,8 @@ namespace Miberia.RS.Sql.Ast
 				try
 				{
 					return RSEmit.Instance.ApproximateCountFunction(
-						ArgumentList: this.argumentList.Builder?.Build() ?? this.argumentList.Value,
-						Comments: Comments);
+						argumentList: this.argumentList.Builder?.Build() ?? this.argumentList.Value,
+						comments: Comments);
 	}
 				catch (ArgumentNullException ex) { throw GetMissingMemberException(ex); }
 			}

@@ -334,7 +334,7 @@ namespace Miberia.RS.Sql.Ast
 		/// </summary>
 		public new global::Miberia.AnsiSql.AST.ElementKind GetElementKind()
 		{
-			return global::Miberia.AnsiSql.AST.ElementKind.DISTSTYLE;
+			return global::Miberia.AnsiSql.AST.ElementKind.DistStyle;
 		}
 #line default
 #line hidden

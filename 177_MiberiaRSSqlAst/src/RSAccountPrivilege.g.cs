@@ -7,7 +7,7 @@ using System.Diagnostics;
 using _Serializer = Zenletia.Common.Serialization.SerializerContext;
 using SerializerKey = System.Int64;
 using _Compound = Zenletia.Common.AST.Compound;
-using _CompoundSerializer = Zenletia.Common.AST.Compound.CompoundSerializer;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.RS.Sql.Ast
 {
@@ -41,6 +41,12 @@ namespace Miberia.RS.Sql.Ast
 
             return true;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal RSAccountPrivilege(Option<global::Miberia.AnsiSql.AST.SqlKeyword> to, global::Miberia.RS.Sql.Ast.RSKeyword account, global::Miberia.AnsiSql.AST.SqlLiteralExpr expr, Option<global::Miberia.RS.Sql.Ast.RSViaCatalogOption> viaCatalogOption) : this(MemberValidation(account, expr) ? to : default, account, expr, viaCatalogOption, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal RSAccountPrivilege(Option<global::Miberia.AnsiSql.AST.SqlKeyword> to, global::Miberia.RS.Sql.Ast.RSKeyword account, global::Miberia.AnsiSql.AST.SqlLiteralExpr expr, Option<global::Miberia.RS.Sql.Ast.RSViaCatalogOption> viaCatalogOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(account, expr) ? to : default, account, expr, viaCatalogOption) { }
 
         [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -87,7 +93,6 @@ namespace Miberia.RS.Sql.Ast
         {
         }
 
-        [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int AstType
         {
@@ -108,14 +113,12 @@ namespace Miberia.RS.Sql.Ast
             }
         }
 
-        [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int SlotCount
         {
             get { return 4; }
         }
 
-        [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static new Factory<RSAccountPrivilege, Builder> Factory
         {
@@ -128,7 +131,7 @@ namespace Miberia.RS.Sql.Ast
         public RSAccountPrivilege Copy(bool? to = null, global::Miberia.AnsiSql.AST.SqlLiteralExpr expr = null, Option<RSViaCatalogOption>? viaCatalogOption = null, ICopyTrackerTokenSource trackerTokenSource = null
             )
         {
-            var node = RSEmit.Instance.CreateAccountPrivilege(to == null ? this.To : (bool)to ? global::Miberia.AnsiSql.AST.SqlKeyword.TO : Option.Empty, this.Account, expr == null ? this.Expr : expr, viaCatalogOption == null ? this.ViaCatalogOption : (Option<RSViaCatalogOption>)viaCatalogOption);
+            var node = RSEmit.Instance.CreateAccountPrivilege(to == null ? this.To : (bool)to ? (Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.To : Option.Empty, this.Account, expr == null ? this.Expr : expr, viaCatalogOption == null ? this.ViaCatalogOption : (Option<RSViaCatalogOption>)viaCatalogOption);
 
             this.TrackCopy(node, trackerTokenSource);
             return node;
@@ -165,7 +168,7 @@ namespace Miberia.RS.Sql.Ast
         [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
-        internal new class Serializer : _CompoundSerializer<global::Miberia.RS.Sql.Ast.RSAccountPrivilege>
+        internal new class Serializer : CompoundSerializer<global::Miberia.RS.Sql.Ast.RSAccountPrivilege>
         {
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public override SerializerKey Key { get { return uniqueKey; } }

@@ -7,7 +7,6 @@ namespace Miberia.RS.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Types;
 	using Zenletia.Common.Visitor;
 	
 	using Miberia.AnsiSql.AST;
@@ -23,7 +22,7 @@ namespace Miberia.RS.Sql.Ast
 		
 		public readonly SqlKeyword All;
 		
-		protected override Precedence Precedence { get { return Precedence.Postfix; } }
+		protected override Precedence Precedence { get { return Precedence.Primary; } }
 		
 		static RSAllKeywordExpr()
 		{

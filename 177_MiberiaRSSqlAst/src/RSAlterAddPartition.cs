@@ -10,7 +10,6 @@ namespace Miberia.RS.Sql.Ast {
   using Zenletia.Common.Serialization;
 
   using Miberia.AnsiSql.AST;
-  using Miberia.AnsiSql.AST.Toolbox;
 
   /// <summary>
   /// Syntax node for adding one or more partitions to a table, with an optional if-not-exists

@@ -10,7 +10,6 @@ namespace Miberia.RS.Sql.Ast {
   using Zenletia.Common.Serialization;
 
   using Miberia.AnsiSql.AST;
-  using Miberia.AnsiSql.AST.Toolbox;
 
   /// <summary>
   /// Syntax node for changing a column's compression encoding; its single child EncodeValue is

@@ -44,6 +44,12 @@ namespace Miberia.RS.Sql.Ast
         /// <param name="schema">Child Schema located at index 3.</param>
         /// <param name="nameAndParameters">Child NameAndParameters located at index 4.</param>
         [ExcludeFromCodeCoverage]
+        internal RSAlterDataShareFunctionClause(Option<SqlKeyword> all, RSFunctionOrFunctionsKeyword functionOrFunctions, Option<SqlKeyword> @in, Option<SqlKeyword> schema, Sequence<RSNameAndParameters, SqlComma> nameAndParameters) : this(MemberValidation(functionOrFunctions, nameAndParameters) ? all : default, functionOrFunctions, @in, schema, nameAndParameters, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal RSAlterDataShareFunctionClause(Option<SqlKeyword> all, RSFunctionOrFunctionsKeyword functionOrFunctions, Option<SqlKeyword> @in, Option<SqlKeyword> schema, Sequence<RSNameAndParameters, SqlComma> nameAndParameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(functionOrFunctions, nameAndParameters) ? all : default, functionOrFunctions, @in, schema, nameAndParameters) { }
+
+        [ExcludeFromCodeCoverage]
         protected RSAlterDataShareFunctionClause(Option<SqlKeyword> all, RSFunctionOrFunctionsKeyword functionOrFunctions, Option<SqlKeyword> @in, Option<SqlKeyword> schema, Sequence<RSNameAndParameters, SqlComma> nameAndParameters, int __filler)
             : base(0)
         {
@@ -176,7 +182,7 @@ namespace Miberia.RS.Sql.Ast
         [ExcludeFromCodeCoverage]
         public RSAlterDataShareFunctionClause Copy(bool? all = null, RSFunctionOrFunctionsKeyword functionOrFunctions = null, bool? @in = null, bool? schema = null, Sequence<RSNameAndParameters, SqlComma> nameAndParameters = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = RSEmit.Instance.CreateAlterDataShareFunctionClause(all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.ALL) : Option.Empty : this.All, functionOrFunctions == null ? this.FunctionOrFunctions : functionOrFunctions, @in.HasValue ? @in.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.IN) : Option.Empty : this.In, schema.HasValue ? schema.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.SCHEMA) : Option.Empty : this.Schema, nameAndParameters ?? this.NameAndParameters);
+            var result = RSEmit.Instance.CreateAlterDataShareFunctionClause(all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)(AnsiSql.AST.Keyword.All) : Option.Empty : this.All, functionOrFunctions == null ? this.FunctionOrFunctions : functionOrFunctions, @in.HasValue ? @in.Value ? (Option<SqlKeyword>)(SqlKeyword)(AnsiSql.AST.Keyword.In) : Option.Empty : this.In, schema.HasValue ? schema.Value ? (Option<SqlKeyword>)(SqlKeyword)(AnsiSql.AST.Keyword.Schema) : Option.Empty : this.Schema, nameAndParameters ?? this.NameAndParameters);
             // Records the new node as a copy of this one so that a tracker token, when supplied,
             // can link the two.
             TrackCopy(result, trackerTokenSource);

@@ -100,7 +100,6 @@ namespace Miberia.RS.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 2; } }
 
-        [ExcludeFromCodeCoverage]
         private static Factory<RSAlterDataSharePrivilege, Builder> factory;
         [ExcludeFromCodeCoverage]
         public static Factory<RSAlterDataSharePrivilege, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }

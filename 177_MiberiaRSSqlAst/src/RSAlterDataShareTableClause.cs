@@ -36,6 +36,12 @@ public class RSAlterDataShareTableClause : RSCompound, IRSDataShareClause
     /// The int parameter only sets this overload apart from the others; its value is never read.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal RSAlterDataShareTableClause(Option<SqlKeyword> all, RSTableOrTablesKeyword table, Option<SqlKeyword> @in, Option<SqlKeyword> schema, Option<SqlNameList> names) : this(MemberValidation(table) ? all : default, table, @in, schema, names, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal RSAlterDataShareTableClause(Option<SqlKeyword> all, RSTableOrTablesKeyword table, Option<SqlKeyword> @in, Option<SqlKeyword> schema, Option<SqlNameList> names, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(table) ? all : default, table, @in, schema, names) { }
+
+    [ExcludeFromCodeCoverage]
     protected RSAlterDataShareTableClause(
             Option<SqlKeyword> all,
             RSTableOrTablesKeyword table,
@@ -369,10 +375,10 @@ public class RSAlterDataShareTableClause : RSCompound, IRSDataShareClause
         // keyword, false removes it. For example, Copy(all: false) yields a clause without ALL and
         // leaves IN and SCHEMA as they are.
         var result = RSEmit.Instance.CreateAlterDataShareTableClause(
-                all.HasValue ? all.Value ? SqlKeyword.All : Option.Empty : All,
+                all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.All : Option.Empty : All,
                 table ?? Table,
-                @in.HasValue ? @in.Value ? SqlKeyword.In : Option.Empty : In,
-                schema.HasValue ? schema.Value ? SqlKeyword.Schema : Option.Empty : Schema,
+                @in.HasValue ? @in.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.In : Option.Empty : In,
+                schema.HasValue ? schema.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Schema : Option.Empty : Schema,
                 names.HasValue ? names.Value : Names);
 
         // Records the new node against this one so the copy can be traced through the token

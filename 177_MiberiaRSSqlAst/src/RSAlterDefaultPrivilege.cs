@@ -159,7 +159,6 @@ namespace Miberia.RS.Sql.Ast
         /// Created lazily with no locking; two threads may each build a factory, and the last write
         /// wins.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<RSAlterDefaultPrivilege, Builder> Factory 

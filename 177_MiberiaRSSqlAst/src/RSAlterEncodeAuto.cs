@@ -11,19 +11,12 @@ namespace Miberia.RS.Sql.Ast
   
   using Zenletia.Common;
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Extensions;
-  using Zenletia.Common.Errors;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Visitor;
   
-  using static Zenletia.Common.BuildErrors;
   using Atom = Zenletia.Common.AST.Atom;
-  using ILiteral = Zenletia.Common.AST.ILiteral<Miberia.RS.Sql.Ast.RSTokenType>;
-  using IToken = Zenletia.Common.AST.IToken<Miberia.RS.Sql.Ast.RSTokenType>;
-  using IRSOperator = Zenletia.Common.AST.ISymbol<Miberia.RS.Sql.Ast.RSTokenType>;
   using Slot = Zenletia.Common.AST.Slot;
-  using Token = Zenletia.Common.AST.Token<Miberia.RS.Sql.Ast.RSTokenType, Miberia.RS.Sql.Ast.RSLanguageServices>;
     
   
  

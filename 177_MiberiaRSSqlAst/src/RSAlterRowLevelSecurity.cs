@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Services;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -259,7 +258,7 @@ namespace Miberia.RS.Sql.Ast
 					this.rowLevelSecurity.Value = origin.RowLevelSecurity;
 					// The builder keeps only the keyword kind. Building produces a new keyword
 					// node through SqlEmit rather than reusing the original one.
-					this.onOff = origin.OnOff.Kind;
+					this.onOff = (Miberia.AnsiSql.AST.OnOffKeyword)origin.OnOff.Kind;
 					// Optional members are copied only when present, so an absent clause stays
 					// unset in the builder.
 					if(origin.ConjunctionType.HasValue)

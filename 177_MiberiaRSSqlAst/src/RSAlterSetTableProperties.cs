@@ -11,7 +11,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
-using IBuilder = Zenletia.Common.AST.IBuilder;
 
 public class RSAlterSetTableProperties : SqlAlterTableAction, IRSAst
 {

@@ -149,7 +149,6 @@ namespace Miberia.RS.Sql.Ast
         /// Created lazily without locking; a race may build more than one factory, which does no
         /// harm because none holds state.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<RSAlterTablePrivilege, Builder> Factory 

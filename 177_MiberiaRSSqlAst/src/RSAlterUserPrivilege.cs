@@ -147,7 +147,6 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// Lazy initialization without a lock; a race at worst creates a second factory.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<RSAlterUserPrivilege, Builder> Factory 

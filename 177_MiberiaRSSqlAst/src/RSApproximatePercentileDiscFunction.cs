@@ -8,8 +8,6 @@ using System;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Attributes;
-using Zenletia.Common.AST.Attributes;
 
 namespace Miberia.RS.Sql.Ast
 {
@@ -141,7 +139,7 @@ namespace Miberia.RS.Sql.Ast
 		/// Binds like a function call with parenthesised arguments, so a parent never has to wrap
 		/// it in extra parentheses.
 		/// </summary>
-		protected override Precedence Precedence => Precedence.FnParensArgs; 
+		protected override Precedence Precedence => Precedence.Primary; 
 
 		[ExcludeFromCodeCoverage]
 		public static Factory<RSApproximatePercentileDiscFunction, Builder> Factory

@@ -2,7 +2,7 @@ using System;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
@@ -48,6 +48,12 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// This constructor do not assigns the Parent. Must be assigned by the caller.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal RSAsSelectTableContent(Option<SqlColumnNameList> columnNameList, Sequence<ISqlCreateTableOption> tableOptions, Option<SqlKeyword> aas, SqlSubQuery tableSubquery, Option<SqlDataFillingOption> withOrWithoutData) : this(MemberValidation(tableOptions, tableSubquery) ? columnNameList : default, tableOptions, aas, tableSubquery, withOrWithoutData, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal RSAsSelectTableContent(Option<SqlColumnNameList> columnNameList, Sequence<ISqlCreateTableOption> tableOptions, Option<SqlKeyword> aas, SqlSubQuery tableSubquery, Option<SqlDataFillingOption> withOrWithoutData, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableOptions, tableSubquery) ? columnNameList : default, tableOptions, aas, tableSubquery, withOrWithoutData) { }
+
         [ExcludeFromCodeCoverage]
         protected RSAsSelectTableContent(
             Option<SqlColumnNameList> columnNameList,
@@ -189,7 +195,7 @@ namespace Miberia.RS.Sql.Ast
             // The copy is built through RSEmit rather than a constructor, so the normal factory
             // path applies to it.
             RSAsSelectTableContent copy = RSEmit.Instance
-            .CreateAsSelectTableContent(columnNameList == null ? ColumnNameList : columnNameList.Value, tableOptions == null ? TableOptions : tableOptions, aas == null ? Aas : aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Aas : Option.Empty, tableSubquery == null ? TableSubquery : tableSubquery, withOrWithoutData == null ? WithOrWithoutData : withOrWithoutData.Value);
+            .CreateAsSelectTableContent(columnNameList == null ? ColumnNameList : columnNameList.Value, tableOptions == null ? TableOptions : tableOptions, aas == null ? Aas : aas.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Aas : Option.Empty, tableSubquery == null ? TableSubquery : tableSubquery, withOrWithoutData == null ? WithOrWithoutData : withOrWithoutData.Value);
             // Registers the copy with the tracker source, which may be null.
             TrackCopy(copy, trackerTokenSource);
             return copy;

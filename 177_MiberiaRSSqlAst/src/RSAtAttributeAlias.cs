@@ -7,8 +7,6 @@ using System;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Attributes;
-using Zenletia.Common.AST.Attributes;
 
 namespace Miberia.RS.Sql.Ast
 {

@@ -17,7 +17,7 @@ namespace Miberia.RS.Sql.Ast
     /// Syntax node for the table option 'BACKUP = { YES | NO }', holding the BACKUP keyword and the
     /// YES or NO choice as two child slots.
     /// </summary>
-    public class RSBackUpOption : SqlCompound, ISqlCreateTableOption, IRSAst
+    public class RSBackUpOption : SqlCompound, ISqlCreateTableOption, IRSAst, ISqlViewSpecification
     {
         private static readonly Nil InitToken;
 

@@ -49,7 +49,7 @@ namespace Miberia.RS.Sql.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.TopLevelCommand;
+            return ElementKind.CancelCommand;
         }
 
         /// <summary>

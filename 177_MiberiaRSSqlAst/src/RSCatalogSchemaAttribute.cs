@@ -141,7 +141,7 @@ namespace Miberia.RS.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public RSCatalogSchemaAttribute Copy(bool? no = null, Nullable<Option<SqlName>> schemaName = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			RSCatalogSchemaAttribute result = RSEmit.Instance.CreateCatalogSchemaAttribute(With, no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NO : Option.Empty) : No, Data, Catalog, Schema, schemaName.HasValue ? schemaName.Value : SchemaName);
+			RSCatalogSchemaAttribute result = RSEmit.Instance.CreateCatalogSchemaAttribute(With, no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.No : Option.Empty) : No, Data, Catalog, Schema, schemaName.HasValue ? schemaName.Value : SchemaName);
 
 			TrackCopy(result, trackerTokenSource);
 			return result;

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.SyntaxHelpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

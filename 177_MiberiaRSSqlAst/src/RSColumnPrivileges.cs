@@ -38,6 +38,12 @@ namespace Miberia.RS.Sql.Ast {
         #endregion
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal RSColumnPrivileges(Choice<SqlAllPrivileges, SqlKeyword> allOrSelect, SqlColumnNameList columnList) : this(allOrSelect, columnList, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal RSColumnPrivileges(Choice<SqlAllPrivileges, SqlKeyword> allOrSelect, SqlColumnNameList columnList, ref LocationInfo locationInfo) : this(ref locationInfo, allOrSelect, columnList) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected RSColumnPrivileges(Choice<SqlAllPrivileges, SqlKeyword> allOrSelect, SqlColumnNameList columnList, int __filler) : base(0) {
             this.AllOrSelect = allOrSelect;
             this.ColumnList = columnList;

@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -92,7 +90,7 @@ namespace Miberia.RS.Sql.Ast
         /// check, so the serializer can rebuild nodes directly.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected RSConjunctionType(RSKeyword conjunction, Miberia.AnsiSql.AST.SqlKeyword type, Miberia.AnsiSql.AST.SqlAndOrKeyword andOrKeyword, int __filler) : base()
+        protected RSConjunctionType(RSKeyword conjunction, Miberia.AnsiSql.AST.SqlKeyword type, Miberia.AnsiSql.AST.SqlAndOrKeyword andOrKeyword, int __filler) : base(0)
         {
             this.Conjunction = conjunction;
             this.Type = type;

@@ -45,6 +45,12 @@ public class RSCopyFormat
 
 	// __filler is something randomly chosen, to avoid clashing with regular constructor
 	[ExcludeFromCodeCoverage]
+	internal RSCopyFormat(Option<SqlKeyword> format, Option<SqlKeyword> aas, RSDataFileTypeFormat formatType, Option<SqlLiteral> argument) : this(MemberValidation(formatType) ? format : default, aas, formatType, argument, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal RSCopyFormat(Option<SqlKeyword> format, Option<SqlKeyword> aas, RSDataFileTypeFormat formatType, Option<SqlLiteral> argument, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(formatType) ? format : default, aas, formatType, argument) { }
+
+	[ExcludeFromCodeCoverage]
 	protected RSCopyFormat(Option<SqlKeyword> format, Option<SqlKeyword> aas, RSDataFileTypeFormat formatType, Option<SqlLiteral> argument, int __filler)
         : base(0)
     {
@@ -136,7 +142,7 @@ public class RSCopyFormat
         // For each keyword, null keeps the current value, true inserts the keyword, and false
         // clears it. A null formatType keeps the current one. An argument without a value keeps
         // the current argument, while one holding an empty Option clears it.
-        var copy = RSEmit.Instance.CreateCopyFormat(format.HasValue ? format.Value ? (Option<SqlKeyword>) Keyword.FORMAT : Option.Empty : this.Format, aas.HasValue ? aas.Value ? (Option<SqlKeyword>) Keyword.AAS : Option.Empty : this.Aas, formatType ?? this.FormatType, argument.HasValue ? argument.Value : this.Argument);
+        var copy = RSEmit.Instance.CreateCopyFormat(format.HasValue ? format.Value ? (Option<SqlKeyword>) AnsiSql.AST.Keyword.Format : Option.Empty : this.Format, aas.HasValue ? aas.Value ? (Option<SqlKeyword>) AnsiSql.AST.Keyword.Aas : Option.Empty : this.Aas, formatType ?? this.FormatType, argument.HasValue ? argument.Value : this.Argument);
         this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }

@@ -130,7 +130,7 @@ namespace Miberia.RS.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public RSCopyOption Copy(SqlName name = null, bool? aas = null, Nullable<Option<SqlLiteral>> value = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			RSCopyOption result = RSEmit.Instance.CreateCopyOption(name ?? Name, aas.HasValue ? (aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AS : Option.Empty) : Aas, value.HasValue ? value.Value : Value);
+			RSCopyOption result = RSEmit.Instance.CreateCopyOption(name ?? Name, aas.HasValue ? (aas.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Aas : Option.Empty) : Aas, value.HasValue ? value.Value : Value);
 
 			TrackCopy(result, trackerTokenSource);
 			return result;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common;
-using Zenletia.Common.Schema;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;

@@ -188,6 +188,17 @@ namespace Miberia.RS.Sql.Ast
         {
             public override long Key => uniqueKey;
 
+            // Added: the serializer of the first commit lacks WriteChildren; it writes the members in the
+            // order CreateObject reads them.
+            protected override void WriteChildren(RSCreateExternalFunctionStart node, SerializerContext ctx)
+            {
+                ctx.Write(node.Create);
+                node.Options.Serialize(ctx);
+                ctx.Write(node.External);
+                ctx.Write(node.Function);
+                node.IfNotExists.Serialize(ctx);
+            }
+
             protected override RSCreateExternalFunctionStart CreateObject(SerializerContext ctx)
             {
                 // Reads children in slot order: Create, Options, External, Function, IfNotExists;
@@ -226,6 +237,16 @@ namespace Miberia.RS.Sql.Ast
             }
 
             private BaseBuilder.Member<SqlIfNotExists> ifNotExists;
+
+            // Added: the builder of the first commit lacks its constructor; it starts from the origin's members.
+            public Builder(RSCreateExternalFunctionStart origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    this.options = origin.Options;
+                    if (origin.IfNotExists.HasValue) this.ifNotExists.Value = origin.IfNotExists.Value;
+                }
+            }
 
             public SqlIfNotExists IfNotExists
             {

@@ -340,7 +340,7 @@ namespace Miberia.RS.Sql.Ast
       {
         // Hands out a child builder for Name, so Name can be edited in place and built together
         // with this builder.
-        return this.name.GetBuilder<SqlName, TNode, TBuilder>((BaseBuilder) this, (IBuilderFactory<SqlName, TBuilder>) factory);
+        return this.name.GetBuilder<TNode, TBuilder>(factory, this);
       }
 
       public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
@@ -376,7 +376,7 @@ namespace Miberia.RS.Sql.Ast
         where TNode : SqlName
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
       {
-        return this.typeName.GetBuilder<SqlName, TNode, TBuilder>((BaseBuilder) this, (IBuilderFactory<SqlName, TBuilder>) factory);
+        return this.typeName.GetBuilder<TNode, TBuilder>(factory, this);
       }
 
       public void SetTypeNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
@@ -410,7 +410,7 @@ namespace Miberia.RS.Sql.Ast
         where TNode : SqlName
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
       {
-        return this.namespaceName.GetBuilder<SqlName, TNode, TBuilder>((BaseBuilder) this, (IBuilderFactory<SqlName, TBuilder>) factory);
+        return this.namespaceName.GetBuilder<TNode, TBuilder>(factory, this);
       }
 
       public void SetNamespaceNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName

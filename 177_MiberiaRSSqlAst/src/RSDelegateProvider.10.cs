@@ -1,8 +1,7 @@
 namespace Miberia.RS.Sql.Ast
 {
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.Tools.DelegateProviderBase;
-    using Zenletia.Common.CoreAST;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using System.Diagnostics.CodeAnalysis;
@@ -23,7 +22,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SHOW_PROCEDURE, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 132, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShowProcedure(RSShowProcedure node, TContext ctx)
         {
             // A SHOW PROCEDURE node is treated as a statement on entry, so any override of
@@ -36,7 +35,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SHOW_PROCEDURE, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 132, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShowProcedure(RSShowProcedure node, TContext ctx)
         {
             // Pairs with the entry hook above, so a context pushed in EnterNodeStat for this node
@@ -50,7 +49,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_AUTO, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 133, VisitorRequest.Visit)]
         protected virtual void VisitSortkeyAuto(RSSortkeyAuto node, TContext ctx)
         {
             // AUTO and NONE sort keys fall back to the sort key option hook and from there to the
@@ -64,7 +63,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_AUTO, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 133, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSortkeyAuto(RSSortkeyAuto node, TContext ctx)
         {
             // Goes through the sort key option hook, not straight to the compound hook, so shared
@@ -78,7 +77,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_AUTO, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 133, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSortkeyAuto(RSSortkeyAuto node, TContext ctx)
         {
             // Routes through the sort key option level, the same as the other hooks of this kind,
@@ -92,7 +91,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_AUTO, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 133, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSortkeyAuto(RSSortkeyAuto node, TContext ctx)
         {
             // Entry for an AUTO or NONE key is delegated one level up; overriding this hook
@@ -106,7 +105,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_AUTO, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 133, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSortkeyAuto(RSSortkeyAuto node, TContext ctx)
         {
             // Mirrors the entry hook above so that entry and exit of the same node are seen at the
@@ -120,7 +119,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_COLUMNS, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 134, VisitorRequest.Visit)]
         protected virtual void VisitSortkeyColumns(RSSortkeyColumns node, TContext ctx)
         {
             // Column-list sort keys share the sort key option hook with AUTO and NONE, so code at
@@ -134,7 +133,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_COLUMNS, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 134, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSortkeyColumns(RSSortkeyColumns node, TContext ctx)
         {
             // Same routing as the AUTO form, so the sort key option Before hook runs for both
@@ -148,7 +147,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_COLUMNS, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 134, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSortkeyColumns(RSSortkeyColumns node, TContext ctx)
         {
             // Keeps the After hook at the sort key option level to match the Before hook above.
@@ -161,7 +160,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_COLUMNS, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 134, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSortkeyColumns(RSSortkeyColumns node, TContext ctx)
         {
             // Entry goes one level up to the sort key option hook, the same as for AUTO, so both
@@ -175,7 +174,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_COLUMNS, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 134, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSortkeyColumns(RSSortkeyColumns node, TContext ctx)
         {
             // Exit mirrors entry so state set up for a column-list sort key can be released at the
@@ -188,7 +187,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.STAT, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 135, VisitorRequest.Visit)]
         protected virtual void VisitStat(RSStat node, TContext ctx)
         {
             // The cast to PgStat is required. Without it, overload resolution picks this same
@@ -202,7 +201,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.STAT, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 135, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStat(RSStat node, TContext ctx)
         {
             // The cast picks the inherited PgStat overload; an uncast call would bind back to this
@@ -215,7 +214,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.STAT, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 135, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStat(RSStat node, TContext ctx)
         {
             // The cast sends the call to the base statement hook; removing it turns this into
@@ -228,7 +227,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.STAT, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 135, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStat(RSStat node, TContext ctx)
         {
             // Every dialect statement routed to EnterNodeStat, such as UNLOAD and SHOW PROCEDURE,
@@ -241,7 +240,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.STAT, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 135, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStat(RSStat node, TContext ctx)
         {
             // The cast to PgStat is what makes this an upward hand-off rather than a call to
@@ -255,7 +254,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SYSDATE_FUNCTION, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 136, VisitorRequest.Visit)]
         protected virtual void VisitSysdateFunction(RSSysdateFunction node, TContext ctx)
         {
             // SYSDATE has no dialect-specific parent here, so it falls back to the general
@@ -269,7 +268,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SYSDATE_FUNCTION, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 136, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSysdateFunction(RSSysdateFunction node, TContext ctx)
         {
             // Passed straight to the expression level, the same as the Visit hook, so Before and
@@ -283,7 +282,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SYSDATE_FUNCTION, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 136, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSysdateFunction(RSSysdateFunction node, TContext ctx)
         {
             // Pairs with the Before hook above at the expression level.
@@ -296,7 +295,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SYSDATE_FUNCTION, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 136, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSysdateFunction(RSSysdateFunction node, TContext ctx)
         {
             // Entry is handled as a general expression unless this hook is overridden.
@@ -309,7 +308,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SYSDATE_FUNCTION, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 136, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSysdateFunction(RSSysdateFunction node, TContext ctx)
         {
             // Exit mirrors entry at the expression level.
@@ -322,7 +321,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.TOP_CLAUSE, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 137, VisitorRequest.Visit)]
         protected virtual void VisitTopClause(RSTopClause node, TContext ctx)
         {
             // The LIMIT/TOP clause, including its empty form, is visited as a dialect compound, so
@@ -336,7 +335,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.TOP_CLAUSE, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 137, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTopClause(RSTopClause node, TContext ctx)
         {
             // Routed to the dialect compound Before hook; any compound-level override runs for
@@ -350,7 +349,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.TOP_CLAUSE, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 137, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTopClause(RSTopClause node, TContext ctx)
         {
             // Matches the Before hook at the compound level.
@@ -363,7 +362,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.TOP_CLAUSE, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 137, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTopClause(RSTopClause node, TContext ctx)
         {
             // Entry is delegated to the dialect compound hook, which forwards to the base compound
@@ -377,7 +376,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.TOP_CLAUSE, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 137, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTopClause(RSTopClause node, TContext ctx)
         {
             // Exit mirrors entry at the compound level.
@@ -390,7 +389,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_ENCRYPTED_OPTION, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 138, VisitorRequest.Visit)]
         protected virtual void VisitEncryptedOption(RSEncryptedOption node, TContext ctx)
         {
             // ENCRYPTED is a keyword option, so it first reaches the keyword-option hook and then
@@ -405,7 +404,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_ENCRYPTED_OPTION, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 138, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEncryptedOption(RSEncryptedOption node, TContext ctx)
         {
             // Goes through the keyword-option level so shared option handling runs before the
@@ -419,7 +418,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_ENCRYPTED_OPTION, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 138, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEncryptedOption(RSEncryptedOption node, TContext ctx)
         {
             // Keeps After at the same level as Before.
@@ -432,7 +431,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_ENCRYPTED_OPTION, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 138, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEncryptedOption(RSEncryptedOption node, TContext ctx)
         {
             // Entry flows through the keyword-option hook, then to the compound hook.
@@ -445,7 +444,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_ENCRYPTED_OPTION, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 138, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEncryptedOption(RSEncryptedOption node, TContext ctx)
         {
             // Exit mirrors entry at the keyword-option level.
@@ -458,7 +457,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_MANIFEST_OPTION, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 139, VisitorRequest.Visit)]
         protected virtual void VisitManifestOption(RSManifestOption node, TContext ctx)
         {
             // MANIFEST, with or without VERBOSE, is handled by the keyword-option hook unless this
@@ -472,7 +471,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_MANIFEST_OPTION, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 139, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenManifestOption(RSManifestOption node, TContext ctx)
         {
             // Same keyword-option routing as the other unload options.
@@ -485,7 +484,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_MANIFEST_OPTION, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 139, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenManifestOption(RSManifestOption node, TContext ctx)
         {
             // Pairs with the Before hook at the keyword-option level.
@@ -498,7 +497,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_MANIFEST_OPTION, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 139, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeManifestOption(RSManifestOption node, TContext ctx)
         {
             // Entry is delegated upward so shared unload option code sees MANIFEST.
@@ -511,7 +510,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_MANIFEST_OPTION, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 139, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeManifestOption(RSManifestOption node, TContext ctx)
         {
             // Exit mirrors entry.
@@ -524,7 +523,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARALLEL_OPTION, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 140, VisitorRequest.Visit)]
         protected virtual void VisitParallelOption(RSParallelOption node, TContext ctx)
         {
             // Every PARALLEL spelling, on or off, arrives here as the same node kind; telling them
@@ -538,7 +537,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARALLEL_OPTION, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 140, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParallelOption(RSParallelOption node, TContext ctx)
         {
             // Keyword-option routing, as for the other unload options.
@@ -551,7 +550,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARALLEL_OPTION, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 140, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParallelOption(RSParallelOption node, TContext ctx)
         {
             // Pairs with the Before hook.
@@ -564,7 +563,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARALLEL_OPTION, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 140, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParallelOption(RSParallelOption node, TContext ctx)
         {
             // Entry goes to the keyword-option hook and then to the compound hook.
@@ -577,7 +576,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARALLEL_OPTION, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 140, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParallelOption(RSParallelOption node, TContext ctx)
         {
             // Exit mirrors entry.
@@ -589,7 +588,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARTITION_BY, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 141, VisitorRequest.Visit)]
         protected virtual void VisitPartitionBy(RSPartitionBy node, TContext ctx)
         {
             // The cast to SqlPartitionBy selects the inherited PARTITION BY hook. Without it, the
@@ -602,7 +601,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARTITION_BY, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 141, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPartitionBy(RSPartitionBy node, TContext ctx)
         {
             // The cast makes this an upward hand-off; an uncast call would call itself.
@@ -614,7 +613,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARTITION_BY, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 141, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionBy(RSPartitionBy node, TContext ctx)
         {
             // The cast selects the base overload; removing it causes infinite recursion.
@@ -626,7 +625,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARTITION_BY, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 141, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionBy(RSPartitionBy node, TContext ctx)
         {
             // Sends UNLOAD PARTITION BY entry to the shared PARTITION BY handling through the
@@ -639,7 +638,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_PARTITION_BY, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 141, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionBy(RSPartitionBy node, TContext ctx)
         {
             // The cast to the base type is needed to avoid self-recursion.
@@ -651,7 +650,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 142, VisitorRequest.Visit)]
         protected virtual void VisitUnload(RSUnload node, TContext ctx)
         {
             // No cast is needed: the RSStat overload is the most specific match for RSUnload, so
@@ -664,7 +663,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 142, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnload(RSUnload node, TContext ctx)
         {
             // Binds to the RSStat overload, which then casts up to PgStat, so UNLOAD gets both
@@ -677,7 +676,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 142, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnload(RSUnload node, TContext ctx)
         {
             // Same two-step chain as the Before hook.
@@ -689,7 +688,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 142, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnload(RSUnload node, TContext ctx)
         {
             // UNLOAD entry reaches EnterNodeStat for RSStat, the same path SHOW PROCEDURE uses.
@@ -701,7 +700,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 142, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnload(RSUnload node, TContext ctx)
         {
             // Exit mirrors entry through both statement levels.
@@ -714,7 +713,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_FORMAT, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 143, VisitorRequest.Visit)]
         protected virtual void VisitUnloadFormat(RSUnloadFormat node, TContext ctx)
         {
             // Every FORMAT variant is one node kind handled as a compound; the chosen format is
@@ -728,7 +727,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_FORMAT, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 143, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnloadFormat(RSUnloadFormat node, TContext ctx)
         {
             // Compound-level routing, as for the Visit hook.
@@ -741,7 +740,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_FORMAT, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 143, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnloadFormat(RSUnloadFormat node, TContext ctx)
         {
             // Pairs with the Before hook.
@@ -754,7 +753,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_FORMAT, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 143, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnloadFormat(RSUnloadFormat node, TContext ctx)
         {
             // Entry is delegated to the dialect compound hook.
@@ -767,7 +766,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_FORMAT, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 143, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnloadFormat(RSUnloadFormat node, TContext ctx)
         {
             // Exit mirrors entry.
@@ -780,7 +779,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_AS_LITERAL_VALUE, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 144, VisitorRequest.Visit)]
         protected virtual void VisitUnloadOptionAsLiteralValue(RSUnloadOptionAsLiteralValue node, TContext ctx)
         {
             // Literal-value options are treated as keyword options, so code at the keyword-option
@@ -794,7 +793,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_AS_LITERAL_VALUE, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 144, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnloadOptionAsLiteralValue(RSUnloadOptionAsLiteralValue node, TContext ctx)
         {
             // Routes to the keyword-option Before hook, as for the other unload options.
@@ -807,7 +806,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_AS_LITERAL_VALUE, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 144, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnloadOptionAsLiteralValue(RSUnloadOptionAsLiteralValue node, TContext ctx)
         {
             // Pairs with the Before hook.
@@ -820,7 +819,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_AS_LITERAL_VALUE, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 144, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnloadOptionAsLiteralValue(RSUnloadOptionAsLiteralValue node, TContext ctx)
         {
             // Entry goes through the keyword-option hook to the compound hook.
@@ -833,7 +832,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_AS_LITERAL_VALUE, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 144, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnloadOptionAsLiteralValue(RSUnloadOptionAsLiteralValue node, TContext ctx)
         {
             // Exit mirrors entry.
@@ -846,7 +845,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_WITH_KEYWORD, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 145, VisitorRequest.Visit)]
         protected virtual void VisitUnloadOptionWithKeyword(RSUnloadOptionWithKeyword node, TContext ctx)
         {
             // Shared point for all unload options; it forwards to the compound hook, so an
@@ -860,7 +859,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_WITH_KEYWORD, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 145, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnloadOptionWithKeyword(RSUnloadOptionWithKeyword node, TContext ctx)
         {
             // Shared Before hook for all unload options, forwarded to the compound level.
@@ -873,7 +872,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_WITH_KEYWORD, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 145, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnloadOptionWithKeyword(RSUnloadOptionWithKeyword node, TContext ctx)
         {
             // Pairs with the Before hook.
@@ -886,7 +885,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_WITH_KEYWORD, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 145, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnloadOptionWithKeyword(RSUnloadOptionWithKeyword node, TContext ctx)
         {
             // Entry for all unload options ends at the compound hook.
@@ -899,7 +898,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.UNLOAD_OPTION_WITH_KEYWORD, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 145, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnloadOptionWithKeyword(RSUnloadOptionWithKeyword node, TContext ctx)
         {
             // Exit mirrors entry.
@@ -912,7 +911,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.ROW_FORMAT_OPTION, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 174, VisitorRequest.Visit)]
         protected virtual void VisitRowFormatOption(RSRowFormatOption node, TContext ctx)
         {
             // ROW FORMAT is handled as a plain compound; the SERDE and property parts are children
@@ -926,7 +925,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.ROW_FORMAT_OPTION, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 174, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowFormatOption(RSRowFormatOption node, TContext ctx)
         {
             // Compound-level Before routing.
@@ -939,7 +938,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.ROW_FORMAT_OPTION, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 174, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowFormatOption(RSRowFormatOption node, TContext ctx)
         {
             // Pairs with the Before hook.
@@ -952,7 +951,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.ROW_FORMAT_OPTION, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 174, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRowFormatOption(RSRowFormatOption node, TContext ctx)
         {
             // Entry is delegated to the dialect compound hook.
@@ -965,7 +964,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.ROW_FORMAT_OPTION, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 174, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRowFormatOption(RSRowFormatOption node, TContext ctx)
         {
             // Exit mirrors entry.
@@ -977,7 +976,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.COMPOUND, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 175, VisitorRequest.Visit)]
         protected virtual void VisitCompound(RSCompound node, TContext ctx)
         {
             // Top of the dialect compound chain. The cast to SqlCompound picks the base overload;
@@ -991,7 +990,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.COMPOUND, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 175, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompound(RSCompound node, TContext ctx)
         {
             // The cast is needed to reach the base compound hook instead of recursing.
@@ -1003,7 +1002,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.COMPOUND, (byte)VisitorRequest.AfterChildren)]
+        [DelegateRequestAttribute(2, 175, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompound(RSCompound node, TContext ctx)
         {
             // The cast selects the SqlCompound overload; removing it causes self-recursion.
@@ -1015,7 +1014,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.COMPOUND, (byte)VisitorRequest.EnterNode)]
+        [DelegateRequestAttribute(2, 175, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompound(RSCompound node, TContext ctx)
         {
             // The cast hands entry to the base compound hook for every dialect compound.
@@ -1027,7 +1026,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.COMPOUND, (byte)VisitorRequest.ExitNode)]
+        [DelegateRequestAttribute(2, 175, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompound(RSCompound node, TContext ctx)
         {
             // The cast to the base type is needed, the same as for the other compound hooks.
@@ -1040,7 +1039,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_OPTION, (byte)VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(2, 176, VisitorRequest.Visit)]
         protected virtual void VisitSortkeyOption(RSSortkeyOption node, TContext ctx)
         {
             // Both sort key forms end here and then go on to the compound hook, so an override at
@@ -1054,7 +1053,7 @@ namespace Miberia.RS.Sql.Ast
         /// </summary>
         /// <param name="node">Node.</param>
         /// <param name="ctx">Context.</param>
-        [DelegateRequestAttribute((byte)NodeProviderLanguageType.RS_DIALECT, (ushort)RuleType.SORTKEY_OPTION, (byte)VisitorRequest.BeforeChildren)]
+        [DelegateRequestAttribute(2, 176, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSortkeyOption(RSSortkeyOption node, TContext ctx)
         {
             // Shared Before hook for both sort key forms, forwarded to the compound level.

@@ -1,10 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.ReaderContext;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
-using static Zenletia.Common.Tools.ReflectionExtensions;
 
 namespace Miberia.RS.Sql.Ast
 {
@@ -27,7 +25,7 @@ namespace Miberia.RS.Sql.Ast
 				// The astType numbers below must match the RSCustom AstType values one for one. If
 				// a number is shifted or reused, nodes get a delegate of the wrong generic type,
 				// and the mismatch shows up only when the walker reaches that node.
-				case (int)AstEnumExtensions.LanguageExtent.RSCustom:
+				case 2:
 
 					switch (astType)
 					{
@@ -405,7 +403,7 @@ namespace Miberia.RS.Sql.Ast
 		/// RSSortkeyOption has no case in the switch above, so it is wired to the walker only
 		/// through this attribute.
 		/// </summary>
-		[DelegateRequest((int)AstEnumExtensions.LanguageExtent.RSCustom, (int)AstEnumExtensions.AstType.RSSortkeyOption, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, 176, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSortkeyOption(RSSortkeyOption node, TContext ctx)
 		{
 			// A sort key option is handled as a plain compound node. Overriding this method
@@ -416,7 +414,7 @@ namespace Miberia.RS.Sql.Ast
 		/// <summary>
 		/// Registers the EnterNode event of RSSortkeyOption.
 		/// </summary>
-		[DelegateRequest((int)AstEnumExtensions.LanguageExtent.RSCustom, (int)AstEnumExtensions.AstType.RSSortkeyOption, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, 176, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSortkeyOption(RSSortkeyOption node, TContext ctx)
 		{
 			// Uses the compound handling unchanged, so enter-time behaviour matches any other
@@ -427,7 +425,7 @@ namespace Miberia.RS.Sql.Ast
 		/// <summary>
 		/// Registers the ExitNode event of RSSortkeyOption.
 		/// </summary>
-		[DelegateRequest((int)AstEnumExtensions.LanguageExtent.RSCustom, (int)AstEnumExtensions.AstType.RSSortkeyOption, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, 176, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSortkeyOption(RSSortkeyOption node, TContext ctx)
 		{
 			// This is the exit-time counterpart of EnterNodeSortkeyOption. If only one of the two

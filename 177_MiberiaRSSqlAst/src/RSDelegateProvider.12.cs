@@ -1,10 +1,8 @@
 using System.Collections.Immutable;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Results;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Pg.Sql.Ast;
-using Zenletia.Common.Results.Diagnostics.Variation;
 using Miberia.Assessment.AssessmentMode;
 
 namespace Miberia.RS.Sql.Ast;

@@ -2,11 +2,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.RS.Sql.Ast;
-using Zenletia.Common.Annotations;
-using Zenletia.Common.Data;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using CommonTokenType = Zenletia.Common.Data.TokenType;
 using Miberia.Pg.Sql.Ast;
 
 

@@ -825,7 +825,7 @@ namespace Miberia.RS.Sql.Ast
             /// </summary>
             protected override void Visit(RSStat node, TContext ctx)
             {
-                ((PgDelegateProvider<TContext>)owner).VisitStat((PgStat)node, ctx);
+                owner.VisitStat((PgStat)node, ctx);
             }
 
             /// <summary>
@@ -834,7 +834,7 @@ namespace Miberia.RS.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(RSStat node, TContext ctx)
             {
-                ((PgDelegateProvider<TContext>)owner).BeforeChildrenStat((PgStat)node, ctx);
+                owner.BeforeChildrenStat((PgStat)node, ctx);
             }
 
             /// <summary>
@@ -843,7 +843,7 @@ namespace Miberia.RS.Sql.Ast
             /// </summary>
             protected override void AfterChildren(RSStat node, TContext ctx)
             {
-                ((PgDelegateProvider<TContext>)owner).AfterChildrenStat((PgStat)node, ctx);
+                owner.AfterChildrenStat((PgStat)node, ctx);
             }
 
             /// <summary>
@@ -851,7 +851,7 @@ namespace Miberia.RS.Sql.Ast
             /// </summary>
             protected override void EnterNode(RSStat node, TContext ctx)
             {
-                ((PgDelegateProvider<TContext>)owner).EnterNodeStat((PgStat)node, ctx);
+                owner.EnterNodeStat((PgStat)node, ctx);
             }
 
             /// <summary>
@@ -859,7 +859,7 @@ namespace Miberia.RS.Sql.Ast
             /// </summary>
             protected override void ExitNode(RSStat node, TContext ctx)
             {
-                ((PgDelegateProvider<TContext>)owner).ExitNodeStat((PgStat)node, ctx);
+                owner.ExitNodeStat((PgStat)node, ctx);
             }
         }
 

@@ -1,10 +1,6 @@
 using Miberia.Pg.Sql.Ast;
-using Zenletia.Common.CaseTolerant;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.Controls;
-using Zenletia.Common.Tools.Cloner;
-using Zenletia.Common.Tools.CloneableObject;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
@@ -16,7 +12,7 @@ namespace Miberia.RS.Sql.Ast
         /// Only Enter and Exit are registered for "RS-TypeAlias-Keyword". A Visit, BeforeChildren
         /// or AfterChildren request for this name finds no hook in this class.
         /// </summary>
-        [DelegateRequest("RS-TypeAlias-Keyword", VisitorRequest.Enter)]
+        [DelegateRequest(2, 171, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTypeAliasKeyword( RSTypeAliasKeyword node,  TContext ctx)
         {
             // Unlike the other node kinds here, this hook does not forward to a shared base-kind
@@ -27,7 +23,7 @@ namespace Miberia.RS.Sql.Ast
         
         }
 
-        [DelegateRequest("RS-TypeAlias-Keyword", VisitorRequest.Exit)]
+        [DelegateRequest(2, 171, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTypeAliasKeyword( RSTypeAliasKeyword node,  TContext ctx)
         {
             // This is the matching exit for the type alias keyword. It goes to
@@ -42,7 +38,7 @@ namespace Miberia.RS.Sql.Ast
         /// together with the request kind. Renaming the method leaves the binding intact, but
         /// changing the string detaches the hook from its node.
         /// </summary>
-        [DelegateRequest("RS-UnloadOption-Keyword")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitUnloadOptionKeyword( RSUnloadOptionKeyword node,  TContext ctx)
         {
             // Unload option keywords use the general keyword handling for all five request kinds.
@@ -55,31 +51,31 @@ namespace Miberia.RS.Sql.Ast
         /// one mapped to the base hook of the same kind preserves that pairing for derived
         /// providers.
         /// </summary>
-        [DelegateRequest("RS-UnloadOption-Keyword", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 172, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnloadOptionKeyword( RSUnloadOptionKeyword node,  TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest("RS-UnloadOption-Keyword", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 172, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnloadOptionKeyword( RSUnloadOptionKeyword node,  TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest("RS-UnloadOption-Keyword", VisitorRequest.Enter)]
+        [DelegateRequest(2, 172, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnloadOptionKeyword( RSUnloadOptionKeyword node,  TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest("RS-UnloadOption-Keyword", VisitorRequest.Exit)]
+        [DelegateRequest(2, 172, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnloadOptionKeyword( RSUnloadOptionKeyword node,  TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
         
-        [DelegateRequest("RS-YesOrNo-Keyword")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitYesOrNoKeyword( RSYesOrNoKeyword node,  TContext ctx)
         {
             // Yes-or-no keywords are also routed to the general keyword handling, so the two
@@ -87,32 +83,32 @@ namespace Miberia.RS.Sql.Ast
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest("RS-YesOrNo-Keyword", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 173, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenYesOrNoKeyword( RSYesOrNoKeyword node,  TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest("RS-YesOrNo-Keyword", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 173, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenYesOrNoKeyword( RSYesOrNoKeyword node,  TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest("RS-YesOrNo-Keyword", VisitorRequest.Enter)]
+        [DelegateRequest(2, 173, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeYesOrNoKeyword( RSYesOrNoKeyword node,  TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest("RS-YesOrNo-Keyword", VisitorRequest.Exit)]
+        [DelegateRequest(2, 173, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeYesOrNoKeyword( RSYesOrNoKeyword node,  TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
         
-        [DelegateRequest("RS-CopyColumnList")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitCopyColumnList( RSCopyColumnList node,  TContext ctx)
         {
             // Copy column lists are treated as a plain compound node. Each request kind maps one
@@ -120,62 +116,62 @@ namespace Miberia.RS.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyColumnList", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 20, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCopyColumnList( RSCopyColumnList node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyColumnList", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 20, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCopyColumnList( RSCopyColumnList node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyColumnList", VisitorRequest.Enter)]
+        [DelegateRequest(2, 20, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyColumnList( RSCopyColumnList node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyColumnList", VisitorRequest.Exit)]
+        [DelegateRequest(2, 20, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyColumnList( RSCopyColumnList node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-CopyFormat")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitCopyFormat( RSCopyFormat node,  TContext ctx)
         {
             // Copy format follows the same one-to-one mapping onto the compound hooks.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyFormat", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 21, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCopyFormat( RSCopyFormat node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyFormat", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 21, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCopyFormat( RSCopyFormat node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyFormat", VisitorRequest.Enter)]
+        [DelegateRequest(2, 21, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyFormat( RSCopyFormat node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyFormat", VisitorRequest.Exit)]
+        [DelegateRequest(2, 21, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyFormat( RSCopyFormat node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-CopyFromLocation")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitCopyFromLocation( RSCopyFromLocation node,  TContext ctx)
         {
             // A copy source location is handled as a statement, not as a compound. Its hooks
@@ -183,31 +179,31 @@ namespace Miberia.RS.Sql.Ast
             VisitStat(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyFromLocation", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 22, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCopyFromLocation( RSCopyFromLocation node,  TContext ctx)
         {
             BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyFromLocation", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 22, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCopyFromLocation( RSCopyFromLocation node,  TContext ctx)
         {
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyFromLocation", VisitorRequest.Enter)]
+        [DelegateRequest(2, 22, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyFromLocation( RSCopyFromLocation node,  TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyFromLocation", VisitorRequest.Exit)]
+        [DelegateRequest(2, 22, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyFromLocation( RSCopyFromLocation node,  TContext ctx)
         {
             ExitNodeStat(node, ctx);
         }
         
-        [DelegateRequest("RS-CopyOption")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitCopyOption( RSCopyOption node,  TContext ctx)
         {
             // A single copy option is a compound node, so its child options and values are visited
@@ -215,31 +211,31 @@ namespace Miberia.RS.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyOption", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 23, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCopyOption( RSCopyOption node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyOption", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 23, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCopyOption( RSCopyOption node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyOption", VisitorRequest.Enter)]
+        [DelegateRequest(2, 23, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCopyOption( RSCopyOption node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CopyOption", VisitorRequest.Exit)]
+        [DelegateRequest(2, 23, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCopyOption( RSCopyOption node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-CatalogSchema-Attribute")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitCatalogSchemaAttribute( RSCatalogSchemaAttribute node,  TContext ctx)
         {
             // Catalog and schema attributes are forwarded to the compound hooks for every request
@@ -247,31 +243,31 @@ namespace Miberia.RS.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CatalogSchema-Attribute", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 24, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCatalogSchemaAttribute( RSCatalogSchemaAttribute node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CatalogSchema-Attribute", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 24, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCatalogSchemaAttribute( RSCatalogSchemaAttribute node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CatalogSchema-Attribute", VisitorRequest.Enter)]
+        [DelegateRequest(2, 24, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCatalogSchemaAttribute( RSCatalogSchemaAttribute node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-CatalogSchema-Attribute", VisitorRequest.Exit)]
+        [DelegateRequest(2, 24, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCatalogSchemaAttribute( RSCatalogSchemaAttribute node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-FromARN-Attribute")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitFromARNAttribute( RSFromARNAttribute node,  TContext ctx)
         {
             // The from-ARN attribute uses the compound hooks, like the other attribute nodes in
@@ -279,93 +275,93 @@ namespace Miberia.RS.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-FromARN-Attribute", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 25, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFromARNAttribute( RSFromARNAttribute node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-FromARN-Attribute", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 25, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFromARNAttribute( RSFromARNAttribute node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-FromARN-Attribute", VisitorRequest.Enter)]
+        [DelegateRequest(2, 25, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromARNAttribute( RSFromARNAttribute node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-FromARN-Attribute", VisitorRequest.Exit)]
+        [DelegateRequest(2, 25, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromARNAttribute( RSFromARNAttribute node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-FromDatashare-Attribute")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitFromDatashareAttribute( RSFromDatashareAttribute node,  TContext ctx)
         {
             // The from-datashare attribute uses the compound hooks.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-FromDatashare-Attribute", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 26, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFromDatashareAttribute( RSFromDatashareAttribute node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-FromDatashare-Attribute", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 26, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFromDatashareAttribute( RSFromDatashareAttribute node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-FromDatashare-Attribute", VisitorRequest.Enter)]
+        [DelegateRequest(2, 26, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromDatashareAttribute( RSFromDatashareAttribute node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-FromDatashare-Attribute", VisitorRequest.Exit)]
+        [DelegateRequest(2, 26, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromDatashareAttribute( RSFromDatashareAttribute node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-IsolationLevel-Attribute")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitIsolationLevelAttribute( RSIsolationLevelAttribute node,  TContext ctx)
         {
             // The isolation level attribute uses the compound hooks.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-IsolationLevel-Attribute", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 27, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIsolationLevelAttribute( RSIsolationLevelAttribute node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-IsolationLevel-Attribute", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 27, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIsolationLevelAttribute( RSIsolationLevelAttribute node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-IsolationLevel-Attribute", VisitorRequest.Enter)]
+        [DelegateRequest(2, 27, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIsolationLevelAttribute( RSIsolationLevelAttribute node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-IsolationLevel-Attribute", VisitorRequest.Exit)]
+        [DelegateRequest(2, 27, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIsolationLevelAttribute( RSIsolationLevelAttribute node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-CREATE_DATA_SHARE")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitCreateDataShare( RSCreateDataShare node,  TContext ctx)
         {
             // A data share definition is handled through the general data definition language
@@ -373,93 +369,93 @@ namespace Miberia.RS.Sql.Ast
             VisitDataDefinitionLanguage(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_DATA_SHARE", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 28, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateDataShare( RSCreateDataShare node,  TContext ctx)
         {
             BeforeChildrenDataDefinitionLanguage(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_DATA_SHARE", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 28, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateDataShare( RSCreateDataShare node,  TContext ctx)
         {
             AfterChildrenDataDefinitionLanguage(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_DATA_SHARE", VisitorRequest.Enter)]
+        [DelegateRequest(2, 28, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateDataShare( RSCreateDataShare node,  TContext ctx)
         {
             EnterNodeDataDefinitionLanguage(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_DATA_SHARE", VisitorRequest.Exit)]
+        [DelegateRequest(2, 28, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateDataShare( RSCreateDataShare node,  TContext ctx)
         {
             ExitNodeDataDefinitionLanguage(node, ctx);
         }
         
-        [DelegateRequest("RS-ManagedBy-clause")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitManagedByClause( RSManagedByClause node,  TContext ctx)
         {
             // The managed-by clause is forwarded unchanged to the compound hooks.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-ManagedBy-clause", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 29, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenManagedByClause( RSManagedByClause node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-ManagedBy-clause", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 29, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenManagedByClause( RSManagedByClause node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-ManagedBy-clause", VisitorRequest.Enter)]
+        [DelegateRequest(2, 29, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeManagedByClause( RSManagedByClause node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-ManagedBy-clause", VisitorRequest.Exit)]
+        [DelegateRequest(2, 29, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeManagedByClause( RSManagedByClause node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-SetPublicAccessible-clause")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitSetPublicAccessibleClause( RSSetPublicAccessibleClause node,  TContext ctx)
         {
             // The set-public-accessible clause is forwarded unchanged to the compound hooks.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-SetPublicAccessible-clause", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 30, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetPublicAccessibleClause( RSSetPublicAccessibleClause node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-SetPublicAccessible-clause", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 30, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetPublicAccessibleClause( RSSetPublicAccessibleClause node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-SetPublicAccessible-clause", VisitorRequest.Enter)]
+        [DelegateRequest(2, 30, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetPublicAccessibleClause( RSSetPublicAccessibleClause node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-SetPublicAccessible-clause", VisitorRequest.Exit)]
+        [DelegateRequest(2, 30, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetPublicAccessibleClause( RSSetPublicAccessibleClause node,  TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitCreateExternalFunction( RSCreateExternalFunction node,  TContext ctx)
         {
             // An external function definition is handled as an ordinary function definition.
@@ -468,31 +464,31 @@ namespace Miberia.RS.Sql.Ast
             VisitCreateFunction(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 31, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateExternalFunction( RSCreateExternalFunction node,  TContext ctx)
         {
             BeforeChildrenCreateFunction(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 31, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateExternalFunction( RSCreateExternalFunction node,  TContext ctx)
         {
             AfterChildrenCreateFunction(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION", VisitorRequest.Enter)]
+        [DelegateRequest(2, 31, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateExternalFunction( RSCreateExternalFunction node,  TContext ctx)
         {
             EnterNodeCreateFunction(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION", VisitorRequest.Exit)]
+        [DelegateRequest(2, 31, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateExternalFunction( RSCreateExternalFunction node,  TContext ctx)
         {
             ExitNodeCreateFunction(node, ctx);
         }
         
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION-Begin")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitCreateExternalFunctionStart( RSCreateExternalFunctionStart node,  TContext ctx)
         {
             // The "-Begin" node of an external function goes to the start handling of a plain
@@ -501,44 +497,44 @@ namespace Miberia.RS.Sql.Ast
             VisitCreateFunctionStart(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION-Begin", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 32, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateExternalFunctionStart( RSCreateExternalFunctionStart node,  TContext ctx)
         {
             BeforeChildrenCreateFunctionStart(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION-Begin", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 32, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateExternalFunctionStart( RSCreateExternalFunctionStart node,  TContext ctx)
         {
             AfterChildrenCreateFunctionStart(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION-Begin", VisitorRequest.Enter)]
+        [DelegateRequest(2, 32, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateExternalFunctionStart( RSCreateExternalFunctionStart node,  TContext ctx)
         {
             EnterNodeCreateFunctionStart(node, ctx);
         }
 
-        [DelegateRequest("RS-CREATE_EXTERNAL_FUNCTION-Begin", VisitorRequest.Exit)]
+        [DelegateRequest(2, 32, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateExternalFunctionStart( RSCreateExternalFunctionStart node,  TContext ctx)
         {
             ExitNodeCreateFunctionStart(node, ctx);
         }
         
-        [DelegateRequest("RS-lambda-clause")]
+        [DelegateRequest(VisitorRequest.Visit)]
         protected virtual void VisitLambdaClause( RSLambdaClause node,  TContext ctx)
         {
             // The lambda clause is visited as a compound node.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-lambda-clause", VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 33, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLambdaClause( RSLambdaClause node,  TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest("RS-lambda-clause", VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 33, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLambdaClause( RSLambdaClause node,  TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -549,7 +545,7 @@ namespace Miberia.RS.Sql.Ast
         /// class, but no Exit. The compound enter below is paired with no lambda-specific exit
         /// here.
         /// </summary>
-        [DelegateRequest("RS-lambda-clause", VisitorRequest.Enter)]
+        [DelegateRequest(2, 33, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLambdaClause( RSLambdaClause node,  TContext ctx)
         {
             EnterNodeCompound(node, ctx);

@@ -1,13 +1,10 @@
 #region using
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using Zenletia.Common.Visitor;
 using System.Runtime.CompilerServices;
-using static Zenletia.Common.AST.ASTFactory;
-using static Zenletia.Common.AST.ASTNodeBuilders;
 using Miberia.AnsiSql.AST;
-using Metadata = Miberia.Pg.Sql.Ast.Metadata;
 using Miberia.Pg.Sql.Ast;
 #endregion
 
@@ -21,7 +18,7 @@ namespace Miberia.RS.Sql.Ast
         /// running from 49 here to 66 below. Giving a new hook a pair that another node already
         /// uses would bind it to the wrong node kind.
         /// </summary>
-        [DelegateRequest(2, 49, VisitorRequest.Enter)]
+        [DelegateRequest(2, 49, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocation(RSLocation node, TContext ctx)
         {
             // An override that does not call EnterNodeCompound stops the general compound handling
@@ -30,7 +27,7 @@ namespace Miberia.RS.Sql.Ast
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 49, VisitorRequest.Exit)]
+        [DelegateRequest(2, 49, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocation(RSLocation node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -64,13 +61,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 50, VisitorRequest.Enter)]
+        [DelegateRequest(2, 50, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionedBy(RSPartitionedBy node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 50, VisitorRequest.Exit)]
+        [DelegateRequest(2, 50, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionedBy(RSPartitionedBy node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -94,13 +91,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 51, VisitorRequest.Enter)]
+        [DelegateRequest(2, 51, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStoredAs(RSStoredAs node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 51, VisitorRequest.Exit)]
+        [DelegateRequest(2, 51, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStoredAs(RSStoredAs node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -124,13 +121,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 52, VisitorRequest.Enter)]
+        [DelegateRequest(2, 52, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableProperties(RSTableProperties node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 52, VisitorRequest.Exit)]
+        [DelegateRequest(2, 52, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableProperties(RSTableProperties node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -162,13 +159,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenAsSubqueryClause(node, ctx);
         }
 
-        [DelegateRequest(2, 53, VisitorRequest.Enter)]
+        [DelegateRequest(2, 53, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsSelectTableContent(RSAsSelectTableContent node, TContext ctx)
         {
             EnterNodeAsSubqueryClause(node, ctx);
         }
 
-        [DelegateRequest(2, 53, VisitorRequest.Exit)]
+        [DelegateRequest(2, 53, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsSelectTableContent(RSAsSelectTableContent node, TContext ctx)
         {
             ExitNodeAsSubqueryClause(node, ctx);
@@ -197,13 +194,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenTableElementList(node, ctx);
         }
 
-        [DelegateRequest(2, 54, VisitorRequest.Enter)]
+        [DelegateRequest(2, 54, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableElementListWithTrailingConstraints(RSTableElementListWithTrailingConstraints node, TContext ctx)
         {
             EnterNodeTableElementList(node, ctx);
         }
 
-        [DelegateRequest(2, 54, VisitorRequest.Exit)]
+        [DelegateRequest(2, 54, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableElementListWithTrailingConstraints(RSTableElementListWithTrailingConstraints node, TContext ctx)
         {
             ExitNodeTableElementList(node, ctx);
@@ -227,13 +224,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 55, VisitorRequest.Enter)]
+        [DelegateRequest(2, 55, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTrailingTableConstraint(RSTrailingTableConstraint node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 55, VisitorRequest.Exit)]
+        [DelegateRequest(2, 55, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTrailingTableConstraint(RSTrailingTableConstraint node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -257,13 +254,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 56, VisitorRequest.Enter)]
+        [DelegateRequest(2, 56, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEncodeTableOption(RSEncodeTableOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 56, VisitorRequest.Exit)]
+        [DelegateRequest(2, 56, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEncodeTableOption(RSEncodeTableOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -291,13 +288,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 57, VisitorRequest.Enter)]
+        [DelegateRequest(2, 57, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUserPasswordOption(RSUserPasswordOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 57, VisitorRequest.Exit)]
+        [DelegateRequest(2, 57, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUserPasswordOption(RSUserPasswordOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -325,13 +322,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenViewOption(node, ctx);
         }
 
-        [DelegateRequest(2, 58, VisitorRequest.Enter)]
+        [DelegateRequest(2, 58, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeViewWith(RSViewWith node, TContext ctx)
         {
             EnterNodeViewOption(node, ctx);
         }
 
-        [DelegateRequest(2, 58, VisitorRequest.Exit)]
+        [DelegateRequest(2, 58, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeViewWith(RSViewWith node, TContext ctx)
         {
             ExitNodeViewOption(node, ctx);
@@ -355,13 +352,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 59, VisitorRequest.Enter)]
+        [DelegateRequest(2, 59, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAccountPrivilege(RSAccountPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 59, VisitorRequest.Exit)]
+        [DelegateRequest(2, 59, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAccountPrivilege(RSAccountPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -385,13 +382,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 60, VisitorRequest.Enter)]
+        [DelegateRequest(2, 60, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNamespacePrivilege(RSNamespacePrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 60, VisitorRequest.Exit)]
+        [DelegateRequest(2, 60, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNamespacePrivilege(RSNamespacePrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -419,13 +416,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 61, VisitorRequest.Enter)]
+        [DelegateRequest(2, 61, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRLSPolicyClause(RSRLSPolicyClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 61, VisitorRequest.Exit)]
+        [DelegateRequest(2, 61, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRLSPolicyClause(RSRLSPolicyClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -449,13 +446,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 62, VisitorRequest.Enter)]
+        [DelegateRequest(2, 62, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeViaCatalogOption(RSViaCatalogOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 62, VisitorRequest.Exit)]
+        [DelegateRequest(2, 62, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeViaCatalogOption(RSViaCatalogOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -479,13 +476,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 63, VisitorRequest.Enter)]
+        [DelegateRequest(2, 63, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExternalFunctionForPrivilege(RSExternalFunctionForPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 63, VisitorRequest.Exit)]
+        [DelegateRequest(2, 63, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExternalFunctionForPrivilege(RSExternalFunctionForPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -509,13 +506,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 64, VisitorRequest.Enter)]
+        [DelegateRequest(2, 64, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeywordForPrivilege(RSKeywordForPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 64, VisitorRequest.Exit)]
+        [DelegateRequest(2, 64, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeywordForPrivilege(RSKeywordForPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -544,13 +541,13 @@ namespace Miberia.RS.Sql.Ast
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 65, VisitorRequest.Enter)]
+        [DelegateRequest(2, 65, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForPrivilegeClause(RSForPrivilegeClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 65, VisitorRequest.Exit)]
+        [DelegateRequest(2, 65, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForPrivilegeClause(RSForPrivilegeClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);

@@ -1,9 +1,7 @@
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.RS.Sql.Ast;
 using Miberia.Pg.Sql.Ast;
-using Miberia.Pg.Sql.Ast.Tools;
 
 namespace Miberia.RS.Sql.Ast
 {
@@ -16,7 +14,7 @@ namespace Miberia.RS.Sql.Ast
         /// The attribute pairs this method with one node type and one walk phase, so the type in
         /// the attribute and the parameter type must stay the same when either is renamed.
         /// </summary>
-        [DelegateRequest(typeof(RSAllOrDefaultPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 66, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAllOrDefaultPrivilege(RSAllOrDefaultPrivilege node, TContext ctx)
         {
             // This passes the node and context on unchanged. An override that skips this call also
@@ -28,7 +26,7 @@ namespace Miberia.RS.Sql.Ast
         /// An override of one of the pair should keep the other in step, so that whatever the
         /// shared code does on entry and exit stays matched for this node.
         /// </summary>
-        [DelegateRequest(typeof(RSAllOrDefaultPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 66, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAllOrDefaultPrivilege(RSAllOrDefaultPrivilege node, TContext ctx)
         {
             // This passes the same node and context that the enter hook received.
@@ -41,7 +39,7 @@ namespace Miberia.RS.Sql.Ast
         /// provider can override one phase for one privilege type and leave the rest passing on to
         /// the shared compound handling.
         /// </summary>
-        [DelegateRequest(typeof(RSExternalObjectPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 67, VisitorRequest.Visit)]
         protected virtual void VisitExternalObjectPrivilege(RSExternalObjectPrivilege node, TContext ctx)
         {
             // Every hook in this class forwards its own node and context and adds no logic of its
@@ -52,7 +50,7 @@ namespace Miberia.RS.Sql.Ast
         /// This is registered for the BeforeChildren phase of this node type only. Other privilege
         /// types do not reach this method.
         /// </summary>
-        [DelegateRequest(typeof(RSExternalObjectPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 67, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExternalObjectPrivilege(RSExternalObjectPrivilege node, TContext ctx)
         {
             // An override that does work before or after the children should still call this, or
@@ -63,7 +61,7 @@ namespace Miberia.RS.Sql.Ast
         /// This is the counterpart of the BeforeChildren hook above. Overrides of the two usually
         /// belong together.
         /// </summary>
-        [DelegateRequest(typeof(RSExternalObjectPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 67, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExternalObjectPrivilege(RSExternalObjectPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -72,12 +70,12 @@ namespace Miberia.RS.Sql.Ast
         /// The EnterNode and ExitNode hooks are registered separately from Visit. Overriding Visit
         /// alone leaves entry and exit on the shared handling.
         /// </summary>
-        [DelegateRequest(typeof(RSExternalObjectPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 67, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExternalObjectPrivilege(RSExternalObjectPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSExternalObjectPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 67, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExternalObjectPrivilege(RSExternalObjectPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -89,27 +87,27 @@ namespace Miberia.RS.Sql.Ast
         /// type in each attribute must match its parameter for the delegate lookup to bind the
         /// method.
         /// </summary>
-        [DelegateRequest(typeof(RSLiteralExprPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 68, VisitorRequest.Visit)]
         protected virtual void VisitLiteralExprPrivilege(RSLiteralExprPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSLiteralExprPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 68, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLiteralExprPrivilege(RSLiteralExprPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSLiteralExprPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 68, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLiteralExprPrivilege(RSLiteralExprPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSLiteralExprPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 68, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLiteralExprPrivilege(RSLiteralExprPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSLiteralExprPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 68, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLiteralExprPrivilege(RSLiteralExprPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -120,27 +118,27 @@ namespace Miberia.RS.Sql.Ast
         /// These hooks follow the same pattern: each phase is bound to this node type by the
         /// attribute and passes on to the matching compound method.
         /// </summary>
-        [DelegateRequest(typeof(RSAlterDataSharePrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 69, VisitorRequest.Visit)]
         protected virtual void VisitAlterDataSharePrivilege(RSAlterDataSharePrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterDataSharePrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 69, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterDataSharePrivilege(RSAlterDataSharePrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterDataSharePrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 69, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterDataSharePrivilege(RSAlterDataSharePrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterDataSharePrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 69, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterDataSharePrivilege(RSAlterDataSharePrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterDataSharePrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 69, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterDataSharePrivilege(RSAlterDataSharePrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -150,27 +148,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSAlterDefaultPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 70, VisitorRequest.Visit)]
         protected virtual void VisitAlterDefaultPrivilege(RSAlterDefaultPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterDefaultPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 70, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterDefaultPrivilege(RSAlterDefaultPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterDefaultPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 70, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterDefaultPrivilege(RSAlterDefaultPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterDefaultPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 70, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterDefaultPrivilege(RSAlterDefaultPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterDefaultPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 70, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterDefaultPrivilege(RSAlterDefaultPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -180,27 +178,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSAlterTablePrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 71, VisitorRequest.Visit)]
         protected virtual void VisitAlterTablePrivilege(RSAlterTablePrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterTablePrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 71, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTablePrivilege(RSAlterTablePrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterTablePrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 71, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTablePrivilege(RSAlterTablePrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterTablePrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 71, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTablePrivilege(RSAlterTablePrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterTablePrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 71, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTablePrivilege(RSAlterTablePrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -210,27 +208,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSAlterUserPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 72, VisitorRequest.Visit)]
         protected virtual void VisitAlterUserPrivilege(RSAlterUserPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterUserPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 72, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterUserPrivilege(RSAlterUserPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterUserPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 72, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterUserPrivilege(RSAlterUserPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterUserPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 72, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterUserPrivilege(RSAlterUserPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAlterUserPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 72, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterUserPrivilege(RSAlterUserPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -240,27 +238,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSAnalyzePrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 73, VisitorRequest.Visit)]
         protected virtual void VisitAnalyzePrivilege(RSAnalyzePrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAnalyzePrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 73, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAnalyzePrivilege(RSAnalyzePrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAnalyzePrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 73, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAnalyzePrivilege(RSAnalyzePrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAnalyzePrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 73, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAnalyzePrivilege(RSAnalyzePrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSAnalyzePrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 73, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAnalyzePrivilege(RSAnalyzePrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -270,27 +268,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCancelPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 74, VisitorRequest.Visit)]
         protected virtual void VisitCancelPrivilege(RSCancelPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCancelPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 74, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCancelPrivilege(RSCancelPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCancelPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 74, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCancelPrivilege(RSCancelPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCancelPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 74, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCancelPrivilege(RSCancelPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCancelPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 74, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCancelPrivilege(RSCancelPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -301,27 +299,27 @@ namespace Miberia.RS.Sql.Ast
         /// This node type is named in the plural, unlike the others, and the method names follow
         /// that spelling. Keep the two in step when renaming.
         /// </summary>
-        [DelegateRequest(typeof(RSColumnPrivileges), VisitorRequest.Visit)]
+        [DelegateRequest(2, 75, VisitorRequest.Visit)]
         protected virtual void VisitColumnPrivileges(RSColumnPrivileges node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSColumnPrivileges), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 75, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnPrivileges(RSColumnPrivileges node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSColumnPrivileges), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 75, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnPrivileges(RSColumnPrivileges node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSColumnPrivileges), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 75, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnPrivileges(RSColumnPrivileges node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSColumnPrivileges), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 75, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnPrivileges(RSColumnPrivileges node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -331,27 +329,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCreateDataSharePrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 76, VisitorRequest.Visit)]
         protected virtual void VisitCreateDataSharePrivilege(RSCreateDataSharePrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateDataSharePrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 76, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateDataSharePrivilege(RSCreateDataSharePrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateDataSharePrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 76, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateDataSharePrivilege(RSCreateDataSharePrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateDataSharePrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 76, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateDataSharePrivilege(RSCreateDataSharePrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateDataSharePrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 76, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateDataSharePrivilege(RSCreateDataSharePrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -361,27 +359,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCreateExternalFunctionPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 77, VisitorRequest.Visit)]
         protected virtual void VisitCreateExternalFunctionPrivilege(RSCreateExternalFunctionPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateExternalFunctionPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 77, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateExternalFunctionPrivilege(RSCreateExternalFunctionPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateExternalFunctionPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 77, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateExternalFunctionPrivilege(RSCreateExternalFunctionPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateExternalFunctionPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 77, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateExternalFunctionPrivilege(RSCreateExternalFunctionPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateExternalFunctionPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 77, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateExternalFunctionPrivilege(RSCreateExternalFunctionPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -391,27 +389,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCreateFunctionPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 78, VisitorRequest.Visit)]
         protected virtual void VisitCreateFunctionPrivilege(RSCreateFunctionPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateFunctionPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 78, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateFunctionPrivilege(RSCreateFunctionPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateFunctionPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 78, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateFunctionPrivilege(RSCreateFunctionPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateFunctionPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 78, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateFunctionPrivilege(RSCreateFunctionPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateFunctionPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 78, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateFunctionPrivilege(RSCreateFunctionPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -421,27 +419,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCreateLibraryPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 79, VisitorRequest.Visit)]
         protected virtual void VisitCreateLibraryPrivilege(RSCreateLibraryPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateLibraryPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 79, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateLibraryPrivilege(RSCreateLibraryPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateLibraryPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 79, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateLibraryPrivilege(RSCreateLibraryPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateLibraryPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 79, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateLibraryPrivilege(RSCreateLibraryPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateLibraryPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 79, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateLibraryPrivilege(RSCreateLibraryPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -451,27 +449,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCreateModelPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 80, VisitorRequest.Visit)]
         protected virtual void VisitCreateModelPrivilege(RSCreateModelPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateModelPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 80, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateModelPrivilege(RSCreateModelPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateModelPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 80, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateModelPrivilege(RSCreateModelPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateModelPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 80, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateModelPrivilege(RSCreateModelPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateModelPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 80, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateModelPrivilege(RSCreateModelPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -481,27 +479,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCreateProcedurePrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 81, VisitorRequest.Visit)]
         protected virtual void VisitCreateProcedurePrivilege(RSCreateProcedurePrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateProcedurePrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 81, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateProcedurePrivilege(RSCreateProcedurePrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateProcedurePrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 81, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateProcedurePrivilege(RSCreateProcedurePrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateProcedurePrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 81, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateProcedurePrivilege(RSCreateProcedurePrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateProcedurePrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 81, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateProcedurePrivilege(RSCreateProcedurePrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -511,27 +509,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCreateSchemaPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 82, VisitorRequest.Visit)]
         protected virtual void VisitCreateSchemaPrivilege(RSCreateSchemaPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateSchemaPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 82, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateSchemaPrivilege(RSCreateSchemaPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateSchemaPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 82, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateSchemaPrivilege(RSCreateSchemaPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateSchemaPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 82, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateSchemaPrivilege(RSCreateSchemaPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateSchemaPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 82, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateSchemaPrivilege(RSCreateSchemaPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -541,27 +539,27 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// These hooks follow the same pattern for this node type.
         /// </summary>
-        [DelegateRequest(typeof(RSCreateViewPrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 83, VisitorRequest.Visit)]
         protected virtual void VisitCreateViewPrivilege(RSCreateViewPrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateViewPrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 83, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateViewPrivilege(RSCreateViewPrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateViewPrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 83, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateViewPrivilege(RSCreateViewPrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateViewPrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 83, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateViewPrivilege(RSCreateViewPrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSCreateViewPrivilege), VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 83, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateViewPrivilege(RSCreateViewPrivilege node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -572,17 +570,17 @@ namespace Miberia.RS.Sql.Ast
         /// Only the phases listed in this region are bound for this node type. Each one passes on
         /// to the matching compound method.
         /// </summary>
-        [DelegateRequest(typeof(RSDropDataSharePrivilege), VisitorRequest.Visit)]
+        [DelegateRequest(2, 84, VisitorRequest.Visit)]
         protected virtual void VisitDropDataSharePrivilege(RSDropDataSharePrivilege node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSDropDataSharePrivilege), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 84, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDropDataSharePrivilege(RSDropDataSharePrivilege node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(typeof(RSDropDataSharePrivilege), VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 84, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDropDataSharePrivilege(RSDropDataSharePrivilege node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -591,7 +589,7 @@ namespace Miberia.RS.Sql.Ast
         /// This passes the node on to the shared compound handling on entry, as the other entry
         /// hooks do.
         /// </summary>
-        [DelegateRequest(typeof(RSDropDataSharePrivilege), VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 84, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropDataSharePrivilege(RSDropDataSharePrivilege node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);

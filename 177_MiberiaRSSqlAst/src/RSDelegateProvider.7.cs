@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
 using Miberia.Pg.Sql.Ast;
@@ -14,7 +14,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// In this part of the class only the Exit stage is declared for RSDropDataSharePrivilege (84).
     /// Like the other privilege nodes, it goes to compound handling.
     /// </summary>
-    [DelegateRequest(2, 84, VisitorRequest.Exit)]
+    [DelegateRequest(2, 84, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropDataSharePrivilege(RSDropDataSharePrivilege node, TContext ctx)
     {
         // Because the hook is virtual, an override replaces this call. A subclass that still wants
@@ -29,7 +29,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// the stage argument tells the five apart. Across this class that value rises by one per node
     /// type, from 84 to 102, and no two node types share a value.
     /// </summary>
-    [DelegateRequest(2, 85, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 85, VisitorRequest.Visit)]
     protected virtual void VisitDropLibraryPrivilege(RSDropLibraryPrivilege node, TContext ctx)
     {
         // DefaultVisit treats the node as a generic compound node. Nothing here depends on which
@@ -54,12 +54,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Enter and Exit also stay paired on compound handling. Keep them matched when overriding one
     /// of them.
     /// </summary>
-    [DelegateRequest(2, 85, VisitorRequest.Enter)]
+    [DelegateRequest(2, 85, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropLibraryPrivilege(RSDropLibraryPrivilege node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 85, VisitorRequest.Exit)]
+    [DelegateRequest(2, 85, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropLibraryPrivilege(RSDropLibraryPrivilege node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -71,7 +71,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSDropModelPrivilege (86) follows the same five-stage pattern and passes every stage to
     /// compound handling.
     /// </summary>
-    [DelegateRequest(2, 86, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 86, VisitorRequest.Visit)]
     protected virtual void VisitDropModelPrivilege(RSDropModelPrivilege node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -86,12 +86,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 86, VisitorRequest.Enter)]
+    [DelegateRequest(2, 86, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropModelPrivilege(RSDropModelPrivilege node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 86, VisitorRequest.Exit)]
+    [DelegateRequest(2, 86, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropModelPrivilege(RSDropModelPrivilege node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -103,7 +103,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSDropSchemaPrivilege (87) passes every stage to compound handling, as the other drop
     /// privileges do.
     /// </summary>
-    [DelegateRequest(2, 87, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 87, VisitorRequest.Visit)]
     protected virtual void VisitDropSchemaPrivilege(RSDropSchemaPrivilege node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -118,12 +118,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 87, VisitorRequest.Enter)]
+    [DelegateRequest(2, 87, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropSchemaPrivilege(RSDropSchemaPrivilege node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 87, VisitorRequest.Exit)]
+    [DelegateRequest(2, 87, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropSchemaPrivilege(RSDropSchemaPrivilege node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -135,7 +135,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSTruncateTablePrivilege (88) gets the same compound routing as the drop privileges. It has
     /// no table-source handling even though it concerns a table.
     /// </summary>
-    [DelegateRequest(2, 88, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 88, VisitorRequest.Visit)]
     protected virtual void VisitTruncateTablePrivilege(RSTruncateTablePrivilege node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -150,12 +150,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 88, VisitorRequest.Enter)]
+    [DelegateRequest(2, 88, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTruncateTablePrivilege(RSTruncateTablePrivilege node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 88, VisitorRequest.Exit)]
+    [DelegateRequest(2, 88, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTruncateTablePrivilege(RSTruncateTablePrivilege node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -166,7 +166,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// <summary>
     /// RSVacuumPrivilege (89) passes all five stages to compound handling.
     /// </summary>
-    [DelegateRequest(2, 89, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 89, VisitorRequest.Visit)]
     protected virtual void VisitVacuumPrivilege(RSVacuumPrivilege node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -181,12 +181,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 89, VisitorRequest.Enter)]
+    [DelegateRequest(2, 89, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVacuumPrivilege(RSVacuumPrivilege node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 89, VisitorRequest.Exit)]
+    [DelegateRequest(2, 89, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVacuumPrivilege(RSVacuumPrivilege node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -198,7 +198,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSPrivileges (90) is handled the same way as the single-privilege nodes around it. The list
     /// node gets no dedicated logic at any stage.
     /// </summary>
-    [DelegateRequest(2, 90, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 90, VisitorRequest.Visit)]
     protected virtual void VisitPrivileges(RSPrivileges node, TContext ctx)
     {
         // Whatever compound handling does with child nodes applies here unchanged, for any number
@@ -215,12 +215,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 90, VisitorRequest.Enter)]
+    [DelegateRequest(2, 90, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePrivileges(RSPrivileges node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 90, VisitorRequest.Exit)]
+    [DelegateRequest(2, 90, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePrivileges(RSPrivileges node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -231,7 +231,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// <summary>
     /// RSRLSPrivilege (91) passes all five stages to compound handling.
     /// </summary>
-    [DelegateRequest(2, 91, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 91, VisitorRequest.Visit)]
     protected virtual void VisitRLSPrivilege(RSRLSPrivilege node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -246,12 +246,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 91, VisitorRequest.Enter)]
+    [DelegateRequest(2, 91, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRLSPrivilege(RSRLSPrivilege node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 91, VisitorRequest.Exit)]
+    [DelegateRequest(2, 91, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRLSPrivilege(RSRLSPrivilege node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -263,7 +263,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSRoleListPrivilege (92) passes all five stages to compound handling. Its role list is not
     /// inspected here.
     /// </summary>
-    [DelegateRequest(2, 92, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 92, VisitorRequest.Visit)]
     protected virtual void VisitRoleListPrivilege(RSRoleListPrivilege node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -278,12 +278,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 92, VisitorRequest.Enter)]
+    [DelegateRequest(2, 92, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRoleListPrivilege(RSRoleListPrivilege node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 92, VisitorRequest.Exit)]
+    [DelegateRequest(2, 92, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRoleListPrivilege(RSRoleListPrivilege node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -295,7 +295,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSActionKeywordValue (93) sits among the privilege nodes and shares their compound routing
     /// at every stage.
     /// </summary>
-    [DelegateRequest(2, 93, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 93, VisitorRequest.Visit)]
     protected virtual void VisitActionKeywordValue(RSActionKeywordValue node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -310,12 +310,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 93, VisitorRequest.Enter)]
+    [DelegateRequest(2, 93, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeActionKeywordValue(RSActionKeywordValue node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 93, VisitorRequest.Exit)]
+    [DelegateRequest(2, 93, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeActionKeywordValue(RSActionKeywordValue node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -326,7 +326,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// <summary>
     /// RSObjectPrivilege (94) passes all five stages to compound handling.
     /// </summary>
-    [DelegateRequest(2, 94, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 94, VisitorRequest.Visit)]
     protected virtual void VisitObjectPrivilege(RSObjectPrivilege node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -341,12 +341,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 94, VisitorRequest.Enter)]
+    [DelegateRequest(2, 94, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeObjectPrivilege(RSObjectPrivilege node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 94, VisitorRequest.Exit)]
+    [DelegateRequest(2, 94, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeObjectPrivilege(RSObjectPrivilege node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -358,7 +358,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSCollateAttribute (95) passes all five stages to compound handling. No collation-specific
     /// work happens in these hooks.
     /// </summary>
-    [DelegateRequest(2, 95, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 95, VisitorRequest.Visit)]
     protected virtual void VisitCollateAttribute(RSCollateAttribute node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -373,12 +373,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 95, VisitorRequest.Enter)]
+    [DelegateRequest(2, 95, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCollateAttribute(RSCollateAttribute node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 95, VisitorRequest.Exit)]
+    [DelegateRequest(2, 95, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCollateAttribute(RSCollateAttribute node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -390,7 +390,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSIamRoleClause (96) passes all five stages to compound handling. The clause contents are
     /// not read here.
     /// </summary>
-    [DelegateRequest(2, 96, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 96, VisitorRequest.Visit)]
     protected virtual void VisitIamRoleClause(RSIamRoleClause node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -405,12 +405,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 96, VisitorRequest.Enter)]
+    [DelegateRequest(2, 96, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIamRoleClause(RSIamRoleClause node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 96, VisitorRequest.Exit)]
+    [DelegateRequest(2, 96, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIamRoleClause(RSIamRoleClause node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -422,7 +422,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSAutoRefreshMaterializedOption (97) passes all five stages to compound handling. The
     /// refresh setting is not examined here.
     /// </summary>
-    [DelegateRequest(2, 97, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 97, VisitorRequest.Visit)]
     protected virtual void VisitAutoRefreshMaterializedOption(RSAutoRefreshMaterializedOption node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -437,12 +437,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 97, VisitorRequest.Enter)]
+    [DelegateRequest(2, 97, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAutoRefreshMaterializedOption(RSAutoRefreshMaterializedOption node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 97, VisitorRequest.Exit)]
+    [DelegateRequest(2, 97, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAutoRefreshMaterializedOption(RSAutoRefreshMaterializedOption node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -454,7 +454,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// The pivoting FOR clause (98) and IN clause (99) are handled as plain compound nodes. Only
     /// the two node types after RSPivotUnpivotBody switch to table-factor handling.
     /// </summary>
-    [DelegateRequest(2, 98, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 98, VisitorRequest.Visit)]
     protected virtual void VisitPivotingForClause(RSPivotingForClause node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -469,12 +469,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 98, VisitorRequest.Enter)]
+    [DelegateRequest(2, 98, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePivotingForClause(RSPivotingForClause node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 98, VisitorRequest.Exit)]
+    [DelegateRequest(2, 98, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePivotingForClause(RSPivotingForClause node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -486,7 +486,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSPivotingInClause (99) passes all five stages to compound handling, matching the FOR clause
     /// above.
     /// </summary>
-    [DelegateRequest(2, 99, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 99, VisitorRequest.Visit)]
     protected virtual void VisitPivotingInClause(RSPivotingInClause node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -501,12 +501,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 99, VisitorRequest.Enter)]
+    [DelegateRequest(2, 99, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePivotingInClause(RSPivotingInClause node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 99, VisitorRequest.Exit)]
+    [DelegateRequest(2, 99, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePivotingInClause(RSPivotingInClause node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -518,7 +518,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSPivotUnpivotBody (100) still takes compound handling, even though the pivot query node and
     /// the unpivot object clause below use table-factor handling.
     /// </summary>
-    [DelegateRequest(2, 100, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 100, VisitorRequest.Visit)]
     protected virtual void VisitPivotUnpivotBody(RSPivotUnpivotBody node, TContext ctx)
     {
         this.VisitCompound(node, ctx);
@@ -533,12 +533,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenCompound(node, ctx);
     }
-    [DelegateRequest(2, 100, VisitorRequest.Enter)]
+    [DelegateRequest(2, 100, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePivotUnpivotBody(RSPivotUnpivotBody node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
-    [DelegateRequest(2, 100, VisitorRequest.Exit)]
+    [DelegateRequest(2, 100, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePivotUnpivotBody(RSPivotUnpivotBody node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -550,7 +550,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSPivotUnPivotQuery (101) goes to the table-factor hooks rather than the compound ones, so
     /// at every stage it gets the same handling as other table factors.
     /// </summary>
-    [DelegateRequest(2, 101, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 101, VisitorRequest.Visit)]
     protected virtual void VisitPivotUnPivotQuery(RSPivotUnPivotQuery node, TContext ctx)
     {
         // All five hooks for this node go to TableFactor. Switching a single stage to compound
@@ -567,12 +567,12 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     {
         this.AfterChildrenTableFactor(node, ctx);
     }
-    [DelegateRequest(2, 101, VisitorRequest.Enter)]
+    [DelegateRequest(2, 101, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePivotUnPivotQuery(RSPivotUnPivotQuery node, TContext ctx)
     {
         this.EnterNodeTableFactor(node, ctx);
     }
-    [DelegateRequest(2, 101, VisitorRequest.Exit)]
+    [DelegateRequest(2, 101, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePivotUnPivotQuery(RSPivotUnPivotQuery node, TContext ctx)
     {
         this.ExitNodeTableFactor(node, ctx);
@@ -584,7 +584,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// RSUnpivotObjectClause (102) also goes to table-factor handling. Only DefaultVisit,
     /// BeforeChildren and AfterChildren are declared for it in this part of the class.
     /// </summary>
-    [DelegateRequest(2, 102, VisitorRequest.DefaultVisit)]
+    [DelegateRequest(2, 102, VisitorRequest.Visit)]
     protected virtual void VisitUnpivotObjectClause(RSUnpivotObjectClause node, TContext ctx)
     {
         this.VisitTableFactor(node, ctx);

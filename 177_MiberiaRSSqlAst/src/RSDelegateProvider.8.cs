@@ -1,5 +1,4 @@
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
@@ -15,7 +14,7 @@ namespace Miberia.RS.Sql.Ast
         /// routing but changing any attribute argument does. Each triple here appears on exactly
         /// one method.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSUnpivotObjectClause, VisitorRequest.Enter)]
+        [DelegateRequest(2, 102, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnpivotObjectClause(RSUnpivotObjectClause node, TContext ctx)
         {
             // The unpivot clause is handled as a table factor on entry. This compiles only because
@@ -25,7 +24,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSUnpivotObjectClause, VisitorRequest.Exit)]
+        [DelegateRequest(2, 102, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnpivotObjectClause(RSUnpivotObjectClause node, TContext ctx)
         {
             // Keep this paired with the Enter handler above. If one side is routed to a different
@@ -40,7 +39,7 @@ namespace Miberia.RS.Sql.Ast
         /// compound nodes. Every one of the five events goes to the matching Compound handler, so
         /// code written for compound nodes sees these options unchanged.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSExternalIdRoleOption, VisitorRequest.Visit)]
+        [DelegateRequest(2, 103, VisitorRequest.Visit)]
         protected virtual void VisitExternalIdRoleOption(RSExternalIdRoleOption node, TContext ctx)
         {
             VisitCompound(node, ctx);
@@ -52,28 +51,28 @@ namespace Miberia.RS.Sql.Ast
         /// same node kind as Visit, Enter and Exit, or the compound handlers would see an
         /// unbalanced sequence of events for one node.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSExternalIdRoleOption, VisitorRequest.Before)]
+        [DelegateRequest(2, 103, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExternalIdRoleOption(RSExternalIdRoleOption node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSExternalIdRoleOption, VisitorRequest.After)]
+        [DelegateRequest(2, 103, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExternalIdRoleOption(RSExternalIdRoleOption node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSExternalIdRoleOption, VisitorRequest.Enter)]
+        [DelegateRequest(2, 103, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExternalIdRoleOption(RSExternalIdRoleOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSExternalIdRoleOption, VisitorRequest.Exit)]
+        [DelegateRequest(2, 103, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExternalIdRoleOption(RSExternalIdRoleOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -84,35 +83,35 @@ namespace Miberia.RS.Sql.Ast
         /// Same routing as the external id role option: all five events go to the Compound
         /// handlers.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSessionTimeoutRoleOption, VisitorRequest.Visit)]
+        [DelegateRequest(2, 104, VisitorRequest.Visit)]
         protected virtual void VisitSessionTimeoutRoleOption(RSSessionTimeoutRoleOption node, TContext ctx)
         {
             VisitCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSessionTimeoutRoleOption, VisitorRequest.Before)]
+        [DelegateRequest(2, 104, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSessionTimeoutRoleOption(RSSessionTimeoutRoleOption node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSessionTimeoutRoleOption, VisitorRequest.After)]
+        [DelegateRequest(2, 104, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSessionTimeoutRoleOption(RSSessionTimeoutRoleOption node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSessionTimeoutRoleOption, VisitorRequest.Enter)]
+        [DelegateRequest(2, 104, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSessionTimeoutRoleOption(RSSessionTimeoutRoleOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSessionTimeoutRoleOption, VisitorRequest.Exit)]
+        [DelegateRequest(2, 104, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSessionTimeoutRoleOption(RSSessionTimeoutRoleOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -123,35 +122,35 @@ namespace Miberia.RS.Sql.Ast
         /// Same routing as the other dialect-only role options: all five events go to the Compound
         /// handlers.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSyslogRoleOption, VisitorRequest.Visit)]
+        [DelegateRequest(2, 105, VisitorRequest.Visit)]
         protected virtual void VisitSyslogRoleOption(RSSyslogRoleOption node, TContext ctx)
         {
             VisitCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSyslogRoleOption, VisitorRequest.Before)]
+        [DelegateRequest(2, 105, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSyslogRoleOption(RSSyslogRoleOption node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSyslogRoleOption, VisitorRequest.After)]
+        [DelegateRequest(2, 105, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSyslogRoleOption(RSSyslogRoleOption node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSyslogRoleOption, VisitorRequest.Enter)]
+        [DelegateRequest(2, 105, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSyslogRoleOption(RSSyslogRoleOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSSyslogRoleOption, VisitorRequest.Exit)]
+        [DelegateRequest(2, 105, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSyslogRoleOption(RSSyslogRoleOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -163,7 +162,7 @@ namespace Miberia.RS.Sql.Ast
         /// with-role-option handlers. Those handlers accept it directly, so the more specific
         /// handling there applies rather than the generic compound handling.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSWithRoleOption, VisitorRequest.Visit)]
+        [DelegateRequest(2, 106, VisitorRequest.Visit)]
         protected virtual void VisitWithRoleOption(RSWithRoleOption node, TContext ctx)
         {
             // Call through base explicitly. This method has the same name as the parent dialect's
@@ -174,7 +173,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSWithRoleOption, VisitorRequest.Before)]
+        [DelegateRequest(2, 106, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWithRoleOption(RSWithRoleOption node, TContext ctx)
         {
             // Same rule as the Visit handler: keep the base qualifier so the call reaches the
@@ -183,7 +182,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSWithRoleOption, VisitorRequest.After)]
+        [DelegateRequest(2, 106, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithRoleOption(RSWithRoleOption node, TContext ctx)
         {
             // Keep the base qualifier; an unqualified call resolves back to this method.
@@ -191,7 +190,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSWithRoleOption, VisitorRequest.Enter)]
+        [DelegateRequest(2, 106, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithRoleOption(RSWithRoleOption node, TContext ctx)
         {
             // Keep the base qualifier; an unqualified call resolves back to this method.
@@ -199,7 +198,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSWithRoleOption, VisitorRequest.Exit)]
+        [DelegateRequest(2, 106, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWithRoleOption(RSWithRoleOption node, TContext ctx)
         {
             // Keep the base qualifier; an unqualified call resolves back to this method.
@@ -211,42 +210,42 @@ namespace Miberia.RS.Sql.Ast
         /// This keyword is treated as an ordinary expression. Each event goes to the matching Expr
         /// handler, so expression-wide processing applies to it without special cases.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAllKeywordExpr, VisitorRequest.Visit)]
+        [DelegateRequest(2, 107, VisitorRequest.Visit)]
         protected virtual void VisitAllKeywordExpr(RSAllKeywordExpr node, TContext ctx)
         {
             VisitExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAllKeywordExpr, VisitorRequest.Before)]
+        [DelegateRequest(2, 107, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAllKeywordExpr(RSAllKeywordExpr node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAllKeywordExpr, VisitorRequest.After)]
+        [DelegateRequest(2, 107, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAllKeywordExpr(RSAllKeywordExpr node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAllKeywordExpr, VisitorRequest.Enter)]
+        [DelegateRequest(2, 107, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAllKeywordExpr(RSAllKeywordExpr node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAllKeywordExpr, VisitorRequest.Exit)]
+        [DelegateRequest(2, 107, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAllKeywordExpr(RSAllKeywordExpr node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAnalyzeStatement, VisitorRequest.Visit)]
+        [DelegateRequest(2, 108, VisitorRequest.Visit)]
         protected virtual void VisitAnalyzeStatement(RSAnalyzeStatement node, TContext ctx)
         {
             // The base qualifier is required for the same reason as in the role option handlers.
@@ -256,7 +255,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAnalyzeStatement, VisitorRequest.Before)]
+        [DelegateRequest(2, 108, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAnalyzeStatement(RSAnalyzeStatement node, TContext ctx)
         {
             // Keep the base qualifier; an unqualified call resolves back to this method.
@@ -264,7 +263,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAnalyzeStatement, VisitorRequest.After)]
+        [DelegateRequest(2, 108, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAnalyzeStatement(RSAnalyzeStatement node, TContext ctx)
         {
             // Keep the base qualifier; an unqualified call resolves back to this method.
@@ -272,7 +271,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAnalyzeStatement, VisitorRequest.Enter)]
+        [DelegateRequest(2, 108, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAnalyzeStatement(RSAnalyzeStatement node, TContext ctx)
         {
             // Keep the base qualifier; an unqualified call resolves back to this method.
@@ -280,7 +279,7 @@ namespace Miberia.RS.Sql.Ast
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAnalyzeStatement, VisitorRequest.Exit)]
+        [DelegateRequest(2, 108, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAnalyzeStatement(RSAnalyzeStatement node, TContext ctx)
         {
             // Keep the base qualifier; an unqualified call resolves back to this method.
@@ -292,35 +291,35 @@ namespace Miberia.RS.Sql.Ast
         /// Dialect-specific aggregate functions are routed as plain expressions, not as function
         /// calls. Any handling keyed to the function node kinds therefore does not run for them.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximateCountFunction, VisitorRequest.Visit)]
+        [DelegateRequest(2, 109, VisitorRequest.Visit)]
         protected virtual void VisitApproximateCountFunction(RSApproximateCountFunction node, TContext ctx)
         {
             VisitExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximateCountFunction, VisitorRequest.Before)]
+        [DelegateRequest(2, 109, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenApproximateCountFunction(RSApproximateCountFunction node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximateCountFunction, VisitorRequest.After)]
+        [DelegateRequest(2, 109, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenApproximateCountFunction(RSApproximateCountFunction node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximateCountFunction, VisitorRequest.Enter)]
+        [DelegateRequest(2, 109, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeApproximateCountFunction(RSApproximateCountFunction node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximateCountFunction, VisitorRequest.Exit)]
+        [DelegateRequest(2, 109, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeApproximateCountFunction(RSApproximateCountFunction node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -330,35 +329,35 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// Routed like the approximate count function: all five events go to the Expr handlers.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximatePercentileDiscFunction, VisitorRequest.Visit)]
+        [DelegateRequest(2, 110, VisitorRequest.Visit)]
         protected virtual void VisitApproximatePercentileDiscFunction(RSApproximatePercentileDiscFunction node, TContext ctx)
         {
             VisitExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximatePercentileDiscFunction, VisitorRequest.Before)]
+        [DelegateRequest(2, 110, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenApproximatePercentileDiscFunction(RSApproximatePercentileDiscFunction node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximatePercentileDiscFunction, VisitorRequest.After)]
+        [DelegateRequest(2, 110, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenApproximatePercentileDiscFunction(RSApproximatePercentileDiscFunction node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximatePercentileDiscFunction, VisitorRequest.Enter)]
+        [DelegateRequest(2, 110, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeApproximatePercentileDiscFunction(RSApproximatePercentileDiscFunction node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSApproximatePercentileDiscFunction, VisitorRequest.Exit)]
+        [DelegateRequest(2, 110, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeApproximatePercentileDiscFunction(RSApproximatePercentileDiscFunction node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -369,35 +368,35 @@ namespace Miberia.RS.Sql.Ast
         /// The alias is routed as a compound node, not as an expression or identifier, so only the
         /// compound handlers see it.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAtAttributeAlias, VisitorRequest.Visit)]
+        [DelegateRequest(2, 111, VisitorRequest.Visit)]
         protected virtual void VisitAtAttributeAlias(RSAtAttributeAlias node, TContext ctx)
         {
             VisitCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAtAttributeAlias, VisitorRequest.Before)]
+        [DelegateRequest(2, 111, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtAttributeAlias(RSAtAttributeAlias node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAtAttributeAlias, VisitorRequest.After)]
+        [DelegateRequest(2, 111, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtAttributeAlias(RSAtAttributeAlias node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAtAttributeAlias, VisitorRequest.Enter)]
+        [DelegateRequest(2, 111, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtAttributeAlias(RSAtAttributeAlias node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSAtAttributeAlias, VisitorRequest.Exit)]
+        [DelegateRequest(2, 111, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtAttributeAlias(RSAtAttributeAlias node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -407,35 +406,35 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// All five events go to the Compound handlers.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSBackUpOption, VisitorRequest.Visit)]
+        [DelegateRequest(2, 112, VisitorRequest.Visit)]
         protected virtual void VisitBackUpOption(RSBackUpOption node, TContext ctx)
         {
             VisitCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSBackUpOption, VisitorRequest.Before)]
+        [DelegateRequest(2, 112, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBackUpOption(RSBackUpOption node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSBackUpOption, VisitorRequest.After)]
+        [DelegateRequest(2, 112, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBackUpOption(RSBackUpOption node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSBackUpOption, VisitorRequest.Enter)]
+        [DelegateRequest(2, 112, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBackUpOption(RSBackUpOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSBackUpOption, VisitorRequest.Exit)]
+        [DelegateRequest(2, 112, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBackUpOption(RSBackUpOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -446,35 +445,35 @@ namespace Miberia.RS.Sql.Ast
         /// The cancel command is a whole statement, so it goes to the Stat handlers.
         /// Statement-level processing that runs for other top-level statements also runs for it.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCancelCommand, VisitorRequest.Visit)]
+        [DelegateRequest(2, 113, VisitorRequest.Visit)]
         protected virtual void VisitCancelCommand(RSCancelCommand node, TContext ctx)
         {
             VisitStat(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCancelCommand, VisitorRequest.Before)]
+        [DelegateRequest(2, 113, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCancelCommand(RSCancelCommand node, TContext ctx)
         {
             BeforeChildrenStat(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCancelCommand, VisitorRequest.After)]
+        [DelegateRequest(2, 113, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCancelCommand(RSCancelCommand node, TContext ctx)
         {
             AfterChildrenStat(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCancelCommand, VisitorRequest.Enter)]
+        [DelegateRequest(2, 113, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCancelCommand(RSCancelCommand node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCancelCommand, VisitorRequest.Exit)]
+        [DelegateRequest(2, 113, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCancelCommand(RSCancelCommand node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -485,35 +484,35 @@ namespace Miberia.RS.Sql.Ast
         /// The handler clause is routed as a compound node. Any handling of its body statements
         /// happens when their own nodes are visited.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSContinueOrExitHandler, VisitorRequest.Visit)]
+        [DelegateRequest(2, 114, VisitorRequest.Visit)]
         protected virtual void VisitContinueOrExitHandler(RSContinueOrExitHandler node, TContext ctx)
         {
             VisitCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSContinueOrExitHandler, VisitorRequest.Before)]
+        [DelegateRequest(2, 114, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenContinueOrExitHandler(RSContinueOrExitHandler node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSContinueOrExitHandler, VisitorRequest.After)]
+        [DelegateRequest(2, 114, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenContinueOrExitHandler(RSContinueOrExitHandler node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSContinueOrExitHandler, VisitorRequest.Enter)]
+        [DelegateRequest(2, 114, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeContinueOrExitHandler(RSContinueOrExitHandler node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSContinueOrExitHandler, VisitorRequest.Exit)]
+        [DelegateRequest(2, 114, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeContinueOrExitHandler(RSContinueOrExitHandler node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -524,35 +523,35 @@ namespace Miberia.RS.Sql.Ast
         /// Creating an identity provider is routed through the data definition handlers. Code keyed
         /// to DDL statements in general also covers this statement.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCreateIdentityProvider, VisitorRequest.Visit)]
+        [DelegateRequest(2, 115, VisitorRequest.Visit)]
         protected virtual void VisitCreateIdentityProvider(RSCreateIdentityProvider node, TContext ctx)
         {
             VisitDataDefinitionLanguage(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCreateIdentityProvider, VisitorRequest.Before)]
+        [DelegateRequest(2, 115, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateIdentityProvider(RSCreateIdentityProvider node, TContext ctx)
         {
             BeforeChildrenDataDefinitionLanguage(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCreateIdentityProvider, VisitorRequest.After)]
+        [DelegateRequest(2, 115, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateIdentityProvider(RSCreateIdentityProvider node, TContext ctx)
         {
             AfterChildrenDataDefinitionLanguage(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCreateIdentityProvider, VisitorRequest.Enter)]
+        [DelegateRequest(2, 115, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateIdentityProvider(RSCreateIdentityProvider node, TContext ctx)
         {
             EnterNodeDataDefinitionLanguage(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSCreateIdentityProvider, VisitorRequest.Exit)]
+        [DelegateRequest(2, 115, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateIdentityProvider(RSCreateIdentityProvider node, TContext ctx)
         {
             ExitNodeDataDefinitionLanguage(node, ctx);
@@ -563,35 +562,35 @@ namespace Miberia.RS.Sql.Ast
         /// File format clauses are routed as compound nodes. Each event calls the Compound handler
         /// of the same event kind.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSDataFileInputFormat, VisitorRequest.Visit)]
+        [DelegateRequest(2, 116, VisitorRequest.Visit)]
         protected virtual void VisitDataFileInputFormat(RSDataFileInputFormat node, TContext ctx)
         {
             VisitCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSDataFileInputFormat, VisitorRequest.Before)]
+        [DelegateRequest(2, 116, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDataFileInputFormat(RSDataFileInputFormat node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSDataFileInputFormat, VisitorRequest.After)]
+        [DelegateRequest(2, 116, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDataFileInputFormat(RSDataFileInputFormat node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSDataFileInputFormat, VisitorRequest.Enter)]
+        [DelegateRequest(2, 116, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDataFileInputFormat(RSDataFileInputFormat node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSDataFileInputFormat, VisitorRequest.Exit)]
+        [DelegateRequest(2, 116, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDataFileInputFormat(RSDataFileInputFormat node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -601,14 +600,14 @@ namespace Miberia.RS.Sql.Ast
         /// <summary>
         /// Routed like the input format clause, to the Compound handlers.
         /// </summary>
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSDataFileTypeFormat, VisitorRequest.Visit)]
+        [DelegateRequest(2, 117, VisitorRequest.Visit)]
         protected virtual void VisitDataFileTypeFormat(RSDataFileTypeFormat node, TContext ctx)
         {
             VisitCompound(node, ctx);
             return;
         }
 
-        [DelegateRequest((int)SqlVendor.RS, (int)RSNode.RSDataFileTypeFormat, VisitorRequest.Before)]
+        [DelegateRequest(2, 117, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDataFileTypeFormat(RSDataFileTypeFormat node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);

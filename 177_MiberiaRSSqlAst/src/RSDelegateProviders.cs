@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
@@ -44,7 +44,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Five handlers, one per visitor event, carry the same numbers 2 and 156. Keeping the numbers
     /// equal across the group is what ties the five events to one node kind.
     /// </summary>
-    [DelegateRequest(2, 156, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 156, VisitorRequest.Visit)]
     protected virtual void VisitEncodingKeyword(RSEncodingKeyword node, TContext ctx)
     {
         // The forward goes to the handler for the same event on the parent kind, VisitNode to
@@ -85,7 +85,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Kinds whose name pairs two words, such as this one, are one node kind. Both spellings reach
     /// the same five handlers and are not told apart here.
     /// </summary>
-    [DelegateRequest(2, 157, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 157, VisitorRequest.Visit)]
     protected virtual void VisitExplainOrIgnoreKeyword(RSExplainOrIgnoreKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -119,7 +119,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
 
     #region IForPrivilegeKeyword
 
-    [DelegateRequest(2, 158, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 158, VisitorRequest.Visit)]
     protected virtual void VisitForPrivilegeKeyword(RSForPrivilegeKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -157,7 +157,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Same pattern with numbers 2 and 159. A new keyword kind needs its own unused second number
     /// and all five handlers, each forwarding to its Keyword counterpart.
     /// </summary>
-    [DelegateRequest(2, 159, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 159, VisitorRequest.Visit)]
     protected virtual void VisitFunctionOrFunctionsKeyword(RSFunctionOrFunctionsKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -196,7 +196,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// forwards to the Atom handlers of the base provider. Overriding one method here changes that
     /// event for every keyword kind in this file that does not itself override it.
     /// </summary>
-    [DelegateRequest(2, 160, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 160, VisitorRequest.Visit)]
     protected virtual void VisitKeyword(RSKeyword node, TContext ctx)
     {
         // Dropping this call stops all keyword kinds from reaching the Atom handler for this
@@ -236,7 +236,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
 
     #region ILinesOrFieldsKeyword
 
-    [DelegateRequest(2, 161, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 161, VisitorRequest.Visit)]
     protected virtual void VisitLinesOrFieldsKeyword(RSLinesOrFieldsKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -270,7 +270,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
 
     #region IObjectPrivilegeKeyword
 
-    [DelegateRequest(2, 162, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 162, VisitorRequest.Visit)]
     protected virtual void VisitObjectPrivilegeKeyword(RSObjectPrivilegeKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -304,7 +304,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
 
     #region IOnOffOrTrueFalseKeyword
 
-    [DelegateRequest(2, 163, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 163, VisitorRequest.Visit)]
     protected virtual void VisitOnOffOrTrueFalseKeyword(RSOnOffOrTrueFalseKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -342,7 +342,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Operators skip the Keyword level and go straight to the Atom handlers. An override of a
     /// Keyword handler never sees an operator node.
     /// </summary>
-    [DelegateRequest(2, 164, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 164, VisitorRequest.Visit)]
     protected virtual void VisitOperator(RSOperator node, TContext ctx)
     {
         // Forwarding to the base provider's Atom handler keeps operators of this dialect in line
@@ -382,7 +382,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Punctuators also forward straight to Atom, with numbers 2 and 165. They share the Atom
     /// handlers with keywords and operators, so an Atom override sees all three.
     /// </summary>
-    [DelegateRequest(2, 165, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 165, VisitorRequest.Visit)]
     protected virtual void VisitPunctuator(RSPunctuator node, TContext ctx)
     {
         VisitAtom(node, ctx);
@@ -420,7 +420,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Same five-handler keyword pattern with numbers 2 and 166. The order of the methods inside a
     /// region does not change which event each one answers; the attribute decides that.
     /// </summary>
-    [DelegateRequest(2, 166, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 166, VisitorRequest.Visit)]
     protected virtual void VisitRestrictedOrUnrestrictedKeyword(RSRestrictedOrUnrestrictedKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -454,7 +454,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
 
     #region ISensitiveOrInsensitiveKeyword
 
-    [DelegateRequest(2, 167, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 167, VisitorRequest.Visit)]
     protected virtual void VisitSensitiveOrInsensitiveKeyword(RSSensitiveOrInsensitiveKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -492,7 +492,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Same pattern with numbers 2 and 168, forwarding each event to the Keyword handler of the
     /// same name.
     /// </summary>
-    [DelegateRequest(2, 168, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 168, VisitorRequest.Visit)]
     protected virtual void VisitSerializableOrSnapshotKeyword(RSSerializableOrSnapshotKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -526,7 +526,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
 
     #region ITableOrSchemaKeyword
 
-    [DelegateRequest(2, 169, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 169, VisitorRequest.Visit)]
     protected virtual void VisitTableOrSchemaKeyword(RSTableOrSchemaKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -564,7 +564,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Same pattern with numbers 2 and 170. This kind is distinct from TableOrSchemaKeyword just
     /// above it; an override on one does not affect the other.
     /// </summary>
-    [DelegateRequest(2, 170, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 170, VisitorRequest.Visit)]
     protected virtual void VisitTableOrTablesKeyword(RSTableOrTablesKeyword node, TContext ctx)
     {
         VisitKeyword(node, ctx);
@@ -602,7 +602,7 @@ public abstract partial class RSDelegateProvider<TContext> : PgDelegateProvider<
     /// Type aliases forward to the TypeAliasKeywordBase handlers of the base provider, not to
     /// Keyword. A Keyword override therefore never sees a type alias node.
     /// </summary>
-    [DelegateRequest(2, 171, VisitorRequest.VisitNode)]
+    [DelegateRequest(2, 171, VisitorRequest.Visit)]
     protected virtual void VisitTypeAliasKeyword(RSTypeAliasKeyword node, TContext ctx)
     {
         // Only VisitNode, BeforeChildren and AfterChildren are declared for this kind in this

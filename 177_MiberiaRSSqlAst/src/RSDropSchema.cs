@@ -7,17 +7,13 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.AST.Properties;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.CoreAST;
 
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.RS.Sql.Ast;
 
 namespace Miberia.RS.Sql.Ast {
-  using Zenletia.Common.Tools.Disposables;
   
   
   // Node SqlDropSchema (Compound)

@@ -14,14 +14,14 @@ namespace Miberia.RS.Sql.Ast {
     [ExcludeFromCodeCoverage]
     public RSCopyColumnList CopyColumnList(
         Sequence<SqlName, SqlComma> columns = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // The same comments value is passed to both parentheses, so a caller's comments attach to
       // each of them. A null column sequence becomes the empty sequence, which still yields "()"
       // rather than dropping the list.
       return this.CreateCopyColumnList(
-        SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments),
+        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
         (columns == null) ? Sequence<SqlName, SqlComma>.Empty : columns,
-        SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments));
+        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -42,7 +42,7 @@ namespace Miberia.RS.Sql.Ast {
         Nullable<bool> format = null,
         Nullable<bool> aas = null,
         SqlLiteral argument = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // Each optional keyword is resolved the same way: an explicit true or false wins, and null
       // falls back to the per-clause default field. When the flag resolves to false, the keyword
       // is stored as an empty Option and is not emitted.
@@ -51,7 +51,7 @@ namespace Miberia.RS.Sql.Ast {
             ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Format, comments)
             : Option<SqlKeyword>.Empty,
         (aas == null ? this.copyFormatAasDefaultValue : aas.Value)
-            ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments)
+            ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments)
             : Option<SqlKeyword>.Empty,
         formatType,
         (Option<SqlLiteral>)argument);
@@ -72,11 +72,11 @@ namespace Miberia.RS.Sql.Ast {
         Choice<SqlLiteral, SqlName> location,
         RSCopyColumnList columns = null,
         Sequence<IRSCopyOption> copyOptions = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // COPY and FROM are always created. The column list is optional, and a null option sequence
       // is replaced with the empty sequence so the node never holds null.
       return this.CreateCopyFromLocation(
-        SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Copy, comments),
+        SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Copy_, comments),
         targetName,
         (Option<RSCopyColumnList>)columns,
         SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.From, comments),
@@ -106,13 +106,13 @@ namespace Miberia.RS.Sql.Ast {
         SqlName name,
         Nullable<bool> aas = null,
         SqlLiteral value = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // AS between the option name and its value follows the copyOptionAas default when not given.
       // The value may be absent, giving a bare option name.
       return this.CreateCopyOption(
         name,
         (aas == null ? this.copyOptionAasDefaultValue : aas.Value)
-            ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments)
+            ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments)
             : Option<SqlKeyword>.Empty,
         (Option<SqlLiteral>)value);
     }
@@ -129,7 +129,7 @@ namespace Miberia.RS.Sql.Ast {
     public RSCatalogSchemaAttribute CatalogSchemaAttribute(
         Nullable<bool> no = null,
         SqlName schemaName = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // WITH, DATA, CATALOG and SCHEMA are always emitted. Only NO depends on the flag or its
       // default, and a null schema name leaves the name out.
       return this.CreateCatalogSchemaAttribute(
@@ -165,7 +165,7 @@ namespace Miberia.RS.Sql.Ast {
         SqlLiteral name,
         RSCatalogSchemaAttribute catalogSchema = null,
         RSIamRoleClause iamRole = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // When no catalog-schema attribute is passed, a default one is built through
       // CatalogSchemaAttribute() with no arguments. That default carries its own empty comments
       // rather than the comments given here, and this attribute is never absent from the node. The
@@ -196,7 +196,7 @@ namespace Miberia.RS.Sql.Ast {
         Nullable<bool> permissions = null,
         Nullable<bool> account = null,
         SqlLiteral accountId = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // Child order matches the clause text: FROM DATASHARE name [WITH] [PERMISSIONS] OF [ACCOUNT]
       // [id] NAMESPACE ns. Only FROM, DATASHARE, OF and NAMESPACE are unconditional. The ACCOUNT
       // keyword and the account id are controlled independently, so either may be present without
@@ -248,7 +248,7 @@ namespace Miberia.RS.Sql.Ast {
     [ExcludeFromCodeCoverage]
     public RSIsolationLevelAttribute IsolationLevelAttribute(
         RSSerializableOrSnapshotKeyword serializableOrSnapshot,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       return this.CreateIsolationLevelAttribute(
         SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Isolation, comments),
         SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Level, comments),
@@ -270,7 +270,7 @@ namespace Miberia.RS.Sql.Ast {
     public RSCreateDataShare CreateDataShare(
         SqlName name,
         Sequence<IRSDataShareClause, SqlComma> clauses = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // A null clause sequence becomes the empty sequence, so the resulting statement has only
       // CREATE DATASHARE name.
       return this.CreateCreateDataShare(
@@ -293,7 +293,7 @@ namespace Miberia.RS.Sql.Ast {
     public RSManagedByClause ManagedByClause(
         Nullable<bool> set = null,
         Nullable<bool> equals = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // The ADX target keyword is always present. SET and "=" each depend on their own flag or
       // default, so "MANAGED BY ADX" can be built without the equals sign.
       return this.CreateManagedByClause(
@@ -302,7 +302,7 @@ namespace Miberia.RS.Sql.Ast {
             : Option<SqlKeyword>.Empty,
         Instance.Keyword(RS.Sql.Ast.Keyword.ManagedBy, comments),
         (equals == null ? this.managedByClauseEqualsDefaultValue : equals.Value)
-            ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.EQ, comments)
+            ? (Option<SqlOperator>)SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Equal, comments)
             : Option<SqlOperator>.Empty,
         Instance.Keyword(RS.Sql.Ast.Keyword.Adx, comments));
     }
@@ -321,7 +321,7 @@ namespace Miberia.RS.Sql.Ast {
         SqlLiteralExpr isAccesible,
         Nullable<bool> set = null,
         Nullable<bool> equals = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // As with ManagedByClause, SET and "=" are optional, each with its own default. The
       // PUBLICACCESSIBLE keyword and the value are always present.
       return this.CreateSetPublicAccessibleClause(
@@ -330,7 +330,7 @@ namespace Miberia.RS.Sql.Ast {
             : Option<SqlKeyword>.Empty,
         Instance.Keyword(RS.Sql.Ast.Keyword.PublicAccessible, comments),
         (equals == null ? this.setPublicAccessibleClauseEqualsDefaultValue : equals.Value)
-            ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.EQ, comments)
+            ? (Option<SqlOperator>)SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Equal, comments)
             : Option<SqlOperator>.Empty,
         isAccesible);
     }
@@ -394,7 +394,7 @@ namespace Miberia.RS.Sql.Ast {
     public RSCreateExternalFunctionStart CreateExternalFunctionStart(
         Sequence<SqlStartOption> options = null,
         SqlIfNotExists ifNotExists = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // The keyword order is CREATE, then start options, then EXTERNAL FUNCTION, then the optional
       // IF NOT EXISTS. A null options sequence is replaced with the empty sequence.
       return this.CreateCreateExternalFunctionStart(
@@ -423,7 +423,7 @@ namespace Miberia.RS.Sql.Ast {
     [ExcludeFromCodeCoverage]
     public RSLambdaClause LambdaClause(
         SqlLiteral name,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       return this.CreateLambdaClause(
         Instance.Keyword(RS.Sql.Ast.Keyword.Lambda, comments),
         name);
@@ -439,7 +439,7 @@ namespace Miberia.RS.Sql.Ast {
     [ExcludeFromCodeCoverage]
     public RSMaxBatchRowsClause MaxBatchRowsClause(
         SqlLiteralExpr count,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       return this.CreateMaxBatchRowsClause(
         Instance.Keyword(RS.Sql.Ast.Keyword.MaxBatchRows, comments),
         count);
@@ -456,7 +456,7 @@ namespace Miberia.RS.Sql.Ast {
     public RSMaxBatchSizeClause MaxBatchSizeClause(
         SqlLiteralExpr size,
         RSDataUnitKeyword dataUnit = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // The data unit is optional. When it is null, only the keyword and size are stored.
       return this.CreateMaxBatchSizeClause(
         Instance.Keyword(RS.Sql.Ast.Keyword.MaxBatchSize, comments),
@@ -475,7 +475,7 @@ namespace Miberia.RS.Sql.Ast {
     [ExcludeFromCodeCoverage]
     public RSRetryTimeoutClause RetryTimeoutClause(
         SqlLiteralExpr milliseconds,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // The value is stored as given. This method applies no unit conversion or range check to the
       // timeout.
       return this.CreateRetryTimeoutClause(
@@ -493,7 +493,7 @@ namespace Miberia.RS.Sql.Ast {
     [ExcludeFromCodeCoverage]
     public RSSageMakerClause SageMakerClause(
         SqlLiteral endpoint,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       return this.CreateSageMakerClause(
         Instance.Keyword(RS.Sql.Ast.Keyword.SageMaker, comments),
         endpoint);
@@ -507,7 +507,7 @@ namespace Miberia.RS.Sql.Ast {
     }
 
     [ExcludeFromCodeCoverage]
-    public RSMlFuncLanguageName MlFuncLanguageName(Comments comments = new Comments()) {
+    public RSMlFuncLanguageName MlFuncLanguageName(Comments comments = default) {
       return this.CreateMlFuncLanguageName(
         Instance.Keyword(RS.Sql.Ast.Keyword.MlFunc, comments));
     }
@@ -521,11 +521,11 @@ namespace Miberia.RS.Sql.Ast {
     public RSModelBindingProperty ModelBindingProperty(
         SqlName name,
         SqlExpr value,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // A colon punctuator is always inserted between the property name and its value.
       return this.CreateModelBindingProperty(
         name,
-        SqlEmit.Instance.Punctuator(Punctuator.Colon, comments),
+        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Colon, comments),
         value);
     }
 
@@ -540,16 +540,16 @@ namespace Miberia.RS.Sql.Ast {
     [ExcludeFromCodeCoverage]
     public RSModelBindingRoutineBody ModelBindingRoutineBody(
         Sequence<RSModelBindingProperty, SqlComma> properties = null,
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       // The body is wrapped as $ { properties } $, with one DollarSign punctuator on each side.
       // The receiving parameters are named doubleDollarSign, but each holds a single DollarSign
       // punctuator. Null properties give an empty pair of braces.
       return this.CreateModelBindingRoutineBody(
-        SqlEmit.Instance.Punctuator(Punctuator.DollarSign, comments),
-        SqlEmit.Instance.Punctuator(Punctuator.LeftBrace, comments),
+        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.DollarSign, comments),
+        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lbrace, comments),
         (properties == null) ? Sequence<RSModelBindingProperty, SqlComma>.Empty : properties,
-        SqlEmit.Instance.Punctuator(Punctuator.RightBrace, comments),
-        SqlEmit.Instance.Punctuator(Punctuator.DollarSign, comments));
+        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rbrace, comments),
+        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.DollarSign, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -569,7 +569,7 @@ namespace Miberia.RS.Sql.Ast {
 
     [ExcludeFromCodeCoverage]
     public RSDistkeyColumnAttribute DistkeyColumnAttribute(
-        Comments comments = new Comments()) {
+        Comments comments = default) {
       return this.CreateDistkeyColumnAttribute(
         Instance.Keyword(RS.Sql.Ast.Keyword.Distkey, comments));
     }

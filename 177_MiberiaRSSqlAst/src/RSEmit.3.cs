@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 using System.Collections.Immutable;
@@ -21,7 +20,7 @@ namespace Miberia.RS.Sql.Ast
 			RSEncodingKeyword encodingKeyword = null,
 			Comments comments = default)
 			=> CreateEncodeColumnAttribute(
-				RSEmit.Instance.Keyword(Keyword.Encode, comments),
+				RSEmit.Instance.Keyword(Ast.Keyword.Encode, comments),
 				Option.New(encodingKeyword));
 		[ExcludeFromCodeCoverage]
 		internal RSEncodeColumnAttribute CreateEncodeColumnAttribute(RSKeyword encode, Option<RSEncodingKeyword> encodingKeyword)
@@ -52,7 +51,7 @@ namespace Miberia.RS.Sql.Ast
 		public RSSortkeyColumnAttribute SortkeyColumnAttribute(
 			Comments comments = default)
 			=> CreateSortkeyColumnAttribute(
-				RSEmit.Instance.Keyword(Keyword.Sortkey, comments));
+				RSEmit.Instance.Keyword(Ast.Keyword.Sortkey, comments));
 		[ExcludeFromCodeCoverage]
 		internal RSSortkeyColumnAttribute CreateSortkeyColumnAttribute(RSKeyword sortkey)
 			=> new(sortkey);
@@ -81,9 +80,9 @@ namespace Miberia.RS.Sql.Ast
 			SqlLiteralExpr delimiter,
 			Comments comments = default)
 			=> CreateRowFormatDelimited(
-				RSEmit.Instance.Keyword(Keyword.Delimited, comments),
+				RSEmit.Instance.Keyword(Ast.Keyword.Delimited, comments),
 				linesOrFields,
-				RSEmit.Instance.Keyword(Keyword.Terminated, comments),
+				RSEmit.Instance.Keyword(Ast.Keyword.Terminated, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.By, comments),
 				delimiter);
 		[ExcludeFromCodeCoverage]
@@ -100,7 +99,7 @@ namespace Miberia.RS.Sql.Ast
 			RSWithSerdeProperties withSerdeProperties = null,
 			Comments comments = default)
 			=> CreateRowFormatSerde(
-				RSEmit.Instance.Keyword(Keyword.Serde, comments),
+				RSEmit.Instance.Keyword(Ast.Keyword.Serde, comments),
 				serdeName,
 				Option.New(withSerdeProperties));
 		[ExcludeFromCodeCoverage]
@@ -116,7 +115,7 @@ namespace Miberia.RS.Sql.Ast
 			Comments comments = default)
 			=> CreateWithSerdeProperties(
 				SqlEmit.Instance.Keyword(AnsiKeyword.With, comments),
-				RSEmit.Instance.Keyword(Keyword.SerdeProperties, comments),
+				RSEmit.Instance.Keyword(Ast.Keyword.SerdeProperties, comments),
 				properties is null ? SqlEmit.Instance.ArgumentList(null) : properties);
 		[ExcludeFromCodeCoverage]
 		internal RSWithSerdeProperties CreateWithSerdeProperties(SqlKeyword with, RSKeyword serdeProperties, SqlArgumentList properties)
@@ -140,7 +139,7 @@ namespace Miberia.RS.Sql.Ast
 			SqlTableElementList columns = null,
 			Comments comments = default)
 			=> CreatePartitionedBy(
-				Instance.Keyword(Keyword.Partitioned, comments),
+				Instance.Keyword(Ast.Keyword.Partitioned, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.By, comments),
 				columns is null ? SqlEmit.Instance.TableElementList(null) : columns);
 		[ExcludeFromCodeCoverage]
@@ -156,8 +155,8 @@ namespace Miberia.RS.Sql.Ast
 			IRSDataFileFormat fileFormat,
 			Comments comments = default)
 			=> CreateStoredAs(
-				PgEmit.Instance.Keyword(PgKeywordId.STORED, comments),
-				SqlEmit.Instance.Keyword(AnsiKeyword.As, comments),
+				PgEmit.Instance.Keyword(PgKeywordId.Stored, comments),
+				SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments),
 				fileFormat);
 		[ExcludeFromCodeCoverage]
 		internal RSStoredAs CreateStoredAs(PgKeyword stored, SqlKeyword aas, IRSDataFileFormat fileFormat)
@@ -172,7 +171,7 @@ namespace Miberia.RS.Sql.Ast
 			Comments comments = default)
 			=> CreateTableProperties(
 				SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments),
-				Instance.Keyword(Keyword.Properties, comments),
+				Instance.Keyword(Ast.Keyword.Properties, comments),
 				parameters is null ? SqlEmit.Instance.ArgumentList(null) : parameters);
 		[ExcludeFromCodeCoverage]
 		internal RSTableProperties CreateTableProperties(SqlKeyword table, RSKeyword properties, SqlArgumentList parameters)
@@ -192,7 +191,7 @@ namespace Miberia.RS.Sql.Ast
 			=> CreateAsSelectTableContent(
 				Option.New(columnNameList),
 				tableOptions is null ? Sequence<ISqlCreateTableOption>.Empty : tableOptions,
-				((aas ?? asSelectTableContentAasDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.As, comments) : Option<SqlKeyword>.Empty),
+				((aas ?? asSelectTableContentAasDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments) : Option<SqlKeyword>.Empty),
 				tableSubquery,
 				Option.New(withOrWithoutData));
 		[ExcludeFromCodeCoverage]
@@ -212,9 +211,9 @@ namespace Miberia.RS.Sql.Ast
 			Sequence<RSTrailingTableConstraint> trailingConstraints = null,
 			Comments comments = default)
 			=> CreateTableElementListWithTrailingConstraints(
-				SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+				SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
 				tableElements is null ? Sequence<ISqlTableElement, SqlComma>.Empty : tableElements,
-				SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments),
+				SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments),
 				trailingConstraints is null ? Sequence<RSTrailingTableConstraint>.Empty : trailingConstraints);
 		[ExcludeFromCodeCoverage]
 		internal RSTableElementListWithTrailingConstraints CreateTableElementListWithTrailingConstraints(SqlPunctuator lpar, Sequence<ISqlTableElement, SqlComma> tableElements, SqlPunctuator rpar, Sequence<RSTrailingTableConstraint> trailingConstraints)
@@ -240,8 +239,8 @@ namespace Miberia.RS.Sql.Ast
 		public RSEncodeTableOption EncodeTableOption(
 			Comments comments = default)
 			=> CreateEncodeTableOption(
-				Instance.Keyword(Keyword.Encode, comments),
-				Instance.Keyword(Keyword.Auto, comments));
+				Instance.Keyword(Ast.Keyword.Encode, comments),
+				Instance.Keyword(Ast.Keyword.Auto, comments));
 		[ExcludeFromCodeCoverage]
 		internal RSEncodeTableOption CreateEncodeTableOption(RSKeyword encode, RSKeyword auto)
 			=> new(encode, auto);
@@ -254,7 +253,7 @@ namespace Miberia.RS.Sql.Ast
 			Choice<RSKeyword, SqlLiteralExpr> disableOrLiteral,
 			Comments comments = default)
 			=> CreateUserPasswordOption(
-				PgEmit.Instance.Keyword(PgKeywordId.PASSWORD, comments),
+				PgEmit.Instance.Keyword(PgKeywordId.Password, comments),
 				disableOrLiteral);
 		[ExcludeFromCodeCoverage]
 		internal RSUserPasswordOption CreateUserPasswordOption(PgKeyword password, Choice<RSKeyword, SqlLiteralExpr> disableOrLiteral)
@@ -269,7 +268,7 @@ namespace Miberia.RS.Sql.Ast
 				SqlEmit.Instance.Keyword(AnsiKeyword.With, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.No, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments),
-				Instance.Keyword(Keyword.Binding, comments));
+				Instance.Keyword(Ast.Keyword.Binding, comments));
 		[ExcludeFromCodeCoverage]
 		internal RSViewWith CreateViewWith(SqlKeyword with, SqlKeyword no, SqlKeyword schema, RSKeyword binding)
 			=> new(with, no, schema, binding);
@@ -285,7 +284,7 @@ namespace Miberia.RS.Sql.Ast
 			Comments comments = default)
 			=> CreateAccountPrivilege(
 				((to ?? accountPrivilegeToDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.To, comments) : Option<SqlKeyword>.Empty),
-				Instance.Keyword(Keyword.Account, comments),
+				Instance.Keyword(Ast.Keyword.Account, comments),
 				expr,
 				Option.New(viaCatalogOption));
 		[ExcludeFromCodeCoverage]
@@ -302,7 +301,7 @@ namespace Miberia.RS.Sql.Ast
 			Comments comments = default)
 			=> CreateNamespacePrivilege(
 				((to ?? namespacePrivilegeToDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.To, comments) : Option<SqlKeyword>.Empty),
-				Instance.Keyword(Keyword.Namespace, comments),
+				Instance.Keyword(Ast.Keyword.Namespace, comments),
 				expr);
 		[ExcludeFromCodeCoverage]
 		internal RSNamespacePrivilege CreateNamespacePrivilege(Option<SqlKeyword> to, RSKeyword @namespace, SqlLiteralExpr expr)
@@ -315,7 +314,7 @@ namespace Miberia.RS.Sql.Ast
 			SqlNameList nameList = null,
 			Comments comments = default)
 			=> CreateRLSPolicyClause(
-				Instance.Keyword(Keyword.Rls, comments),
+				Instance.Keyword(Ast.Keyword.Rls, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Policy, comments),
 				nameList ?? SqlEmit.Instance.NameList(null));
 		[ExcludeFromCodeCoverage]
@@ -328,7 +327,7 @@ namespace Miberia.RS.Sql.Ast
 		public RSViaCatalogOption ViaCatalogOption(
 			Comments comments = default)
 			=> CreateViaCatalogOption(
-				Instance.Keyword(Keyword.Via, comments),
+				Instance.Keyword(Ast.Keyword.Via, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Data, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Catalog, comments));
 		[ExcludeFromCodeCoverage]
@@ -421,7 +420,7 @@ namespace Miberia.RS.Sql.Ast
 			Comments comments = default)
 			=> CreateAlterDataSharePrivilege(
 				SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments),
-				Instance.Keyword(Keyword.DataShare, comments));
+				Instance.Keyword(Ast.Keyword.DataShare, comments));
 		[ExcludeFromCodeCoverage]
 		internal RSAlterDataSharePrivilege CreateAlterDataSharePrivilege(SqlKeyword alter, RSKeyword dataShare)
 			=> new(alter, dataShare);

@@ -53,7 +53,7 @@ public partial class RSEmit : Emit
     public RSCreateExternalFunctionPrivilege CreateExternalFunctionPrivilege(Comments comments = default) => CreateCreateExternalFunctionPrivilege( 
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Or,comments),
-        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace,comments),
+        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.External,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function,comments));
     [ExcludeFromCodeCoverage]
@@ -62,7 +62,7 @@ public partial class RSEmit : Emit
     public RSCreateFunctionPrivilege CreateFunctionPrivilege(Comments comments = default) => CreateCreateFunctionPrivilege( 
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Or,comments),
-        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace,comments),
+        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function,comments));
     [ExcludeFromCodeCoverage]
     internal RSCreateFunctionPrivilege CreateCreateFunctionPrivilege(SqlKeyword create, SqlKeyword or, SqlKeyword rEPLACE, SqlKeyword function)=> new RSCreateFunctionPrivilege(create, or, rEPLACE, function); 
@@ -82,7 +82,7 @@ public partial class RSEmit : Emit
     public RSCreateProcedurePrivilege CreateProcedurePrivilege(Comments comments = default) => CreateCreateProcedurePrivilege( 
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Or,comments),
-        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace,comments),
+        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Procedure,comments));
     [ExcludeFromCodeCoverage]
     internal RSCreateProcedurePrivilege CreateCreateProcedurePrivilege(SqlKeyword create, SqlKeyword or, SqlKeyword rEPLACE, SqlKeyword procedure)=> new RSCreateProcedurePrivilege(create, or, rEPLACE, procedure); 
@@ -96,7 +96,7 @@ public partial class RSEmit : Emit
     public RSCreateViewPrivilege CreateViewPrivilege(Comments comments = default) => CreateCreateViewPrivilege( 
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Or,comments),
-        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace,comments),
+        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE,comments),
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.View,comments));
     [ExcludeFromCodeCoverage]
     internal RSCreateViewPrivilege CreateCreateViewPrivilege(SqlKeyword create, SqlKeyword or, SqlKeyword rEPLACE, SqlKeyword view)=> new RSCreateViewPrivilege(create, or, rEPLACE, view); 
@@ -216,18 +216,18 @@ public partial class RSEmit : Emit
     [ExcludeFromCodeCoverage]
     public RSPivotingInClause PivotingInClause(Sequence<SqlExpr, SqlComma> pivotBody= null, Comments comments = default) => CreatePivotingInClause( 
         SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In,comments),
-        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen,comments),
+        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments),
         pivotBody == null? Sequence<SqlExpr,SqlComma>.Empty : pivotBody,
-        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen,comments));
+        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments));
     [ExcludeFromCodeCoverage]
     internal RSPivotingInClause CreatePivotingInClause(SqlKeyword in_, SqlPunctuator lpar, Sequence<SqlExpr, SqlComma> pivotBody, SqlPunctuator rpar)=> new RSPivotingInClause(in_, lpar, pivotBody, rpar); 
     [ExcludeFromCodeCoverage]
     public RSPivotUnpivotBody PivotUnpivotBody(SqlExpr expressionAlias, RSPivotingForClause forClause, RSPivotingInClause inClause=  null, Comments comments = default) => CreatePivotUnpivotBody( 
-        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen,comments),
+        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar,comments),
         expressionAlias,
         forClause,
         inClause ?? Instance.PivotingInClause(),
-        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen,comments));
+        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar,comments));
     [ExcludeFromCodeCoverage]
     internal RSPivotUnpivotBody CreatePivotUnpivotBody(SqlPunctuator lpar, SqlExpr expressionAlias, RSPivotingForClause forClause, RSPivotingInClause inClause, SqlPunctuator rpar)=> new RSPivotUnpivotBody(lpar, expressionAlias, forClause, inClause, rpar); 
     [ExcludeFromCodeCoverage]

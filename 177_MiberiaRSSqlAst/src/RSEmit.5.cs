@@ -37,7 +37,7 @@ namespace Miberia.RS.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public RSExternalIdRoleOption ExternalIdRoleOption(SqlName name, Comments comments = default)
 		{
-			return CreateExternalIdRoleOption(Instance.Keyword(Keyword.ExternalId, comments), name);
+			return CreateExternalIdRoleOption(Instance.Keyword(Ast.Keyword.ExternalId, comments), name);
 		}
 
 		/// <summary>
@@ -57,7 +57,7 @@ namespace Miberia.RS.Sql.Ast
 		{
 			// SESSION comes from the ANSI keyword set and TIMEOUT from this dialect's own set.
 			// Both keywords get the same comments, so any comment passed in is attached twice.
-			return CreateSessionTimeoutRoleOption(SqlEmit.Instance.Keyword(AnsiKeyword.Session, comments), Instance.Keyword(Keyword.Timeout, comments), name);
+			return CreateSessionTimeoutRoleOption(SqlEmit.Instance.Keyword(AnsiKeyword.Session, comments), Instance.Keyword(Ast.Keyword.Timeout, comments), name);
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace Miberia.RS.Sql.Ast
 		{
 			// SYSLOG is a dialect keyword and ACCESS an ANSI one. The caller's comments are given
 			// to both.
-			return CreateSyslogRoleOption(Instance.Keyword(Keyword.Syslog, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Access, comments), restrictedOrUnrestricted);
+			return CreateSyslogRoleOption(Instance.Keyword(Ast.Keyword.Syslog, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Access, comments), restrictedOrUnrestricted);
 		}
 
 		/// <summary>
@@ -157,7 +157,7 @@ namespace Miberia.RS.Sql.Ast
 		{
 			// APPROXIMATE is a dialect keyword and COUNT an ANSI one, and both take the caller's
 			// comments.
-			RSKeyword approximate = Instance.Keyword(Keyword.Approximate, comments);
+			RSKeyword approximate = Instance.Keyword(Ast.Keyword.Approximate, comments);
 			SqlKeyword count = SqlEmit.Instance.Keyword(AnsiKeyword.Count, comments);
 			SqlArgumentList arguments = argumentList;
 			// With no argument list given, an empty one is built, so the call still has a list and
@@ -186,7 +186,7 @@ namespace Miberia.RS.Sql.Ast
 		{
 			// APPROXIMATE wraps a composite function built elsewhere, which is passed through
 			// unchanged.
-			return CreateApproximatePercentileDiscFunction(Instance.Keyword(Keyword.Approximate, comments), percentileDisc);
+			return CreateApproximatePercentileDiscFunction(Instance.Keyword(Ast.Keyword.Approximate, comments), percentileDisc);
 		}
 
 		/// <summary>
@@ -243,7 +243,7 @@ namespace Miberia.RS.Sql.Ast
 		public RSCancelCommand CancelCommand(SqlLiteral processId, SqlLiteral message = null, Comments comments = default)
 		{
 			// A null message becomes an empty Option, so only the process id is required.
-			return CreateCancelCommand(Instance.Keyword(Keyword.Cancel, comments), processId, Option.New(message));
+			return CreateCancelCommand(Instance.Keyword(Ast.Keyword.Cancel, comments), processId, Option.New(message));
 		}
 
 		/// <summary>
@@ -282,7 +282,7 @@ namespace Miberia.RS.Sql.Ast
 			// All five fixed keywords take the same comments: CREATE, IDENTITY, PROVIDER, TYPE,
 			// NAMESPACE and PARAMETERS. The order of the values follows the clause as written:
 			// name, type name, namespace name, parameter string.
-			return CreateCreateIdentityProvider(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Identity, comments), Instance.Keyword(Keyword.Provider, comments), name, SqlEmit.Instance.Keyword(AnsiKeyword.Type, comments), typeName, Instance.Keyword(Keyword.Namespace, comments), namespaceName, SqlEmit.Instance.Keyword(AnsiKeyword.Parameters, comments), parametersString);
+			return CreateCreateIdentityProvider(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Identity, comments), Instance.Keyword(Ast.Keyword.Provider, comments), name, SqlEmit.Instance.Keyword(AnsiKeyword.Type, comments), typeName, Instance.Keyword(Ast.Keyword.Namespace, comments), namespaceName, SqlEmit.Instance.Keyword(AnsiKeyword.Parameters, comments), parametersString);
 		}
 
 		/// <summary>
@@ -301,7 +301,7 @@ namespace Miberia.RS.Sql.Ast
 		public RSDataFileInputFormat DataFileInputFormat(SqlLiteralExpr inputClassName, SqlLiteralExpr outputClassName, Comments comments = default)
 		{
 			// INPUTFORMAT and OUTPUTFORMAT share the comments. Both class names are required.
-			return CreateDataFileInputFormat(Instance.Keyword(Keyword.Inputformat, comments), inputClassName, Instance.Keyword(Keyword.Outputformat, comments), outputClassName);
+			return CreateDataFileInputFormat(Instance.Keyword(Ast.Keyword.Inputformat, comments), inputClassName, Instance.Keyword(Ast.Keyword.Outputformat, comments), outputClassName);
 		}
 
 		/// <summary>
@@ -339,7 +339,7 @@ namespace Miberia.RS.Sql.Ast
 		{
 			// DISTKEY and both parentheses share the comments, so one comment passed in may appear
 			// at three tokens. Only one column name is accepted.
-			return CreateDistkeyOption(Instance.Keyword(Keyword.Distkey, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), column, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+			return CreateDistkeyOption(Instance.Keyword(Ast.Keyword.Distkey, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), column, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		/// <summary>
@@ -357,7 +357,7 @@ namespace Miberia.RS.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public RSDistStyleOption DistStyleOption(RSDistStyleOptionKeyword distStyleOptionKeyword, Comments comments = default)
 		{
-			return CreateDistStyleOption(Instance.Keyword(Keyword.Diststyle, comments), distStyleOptionKeyword);
+			return CreateDistStyleOption(Instance.Keyword(Ast.Keyword.Diststyle, comments), distStyleOptionKeyword);
 		}
 
 		/// <summary>
@@ -397,7 +397,7 @@ namespace Miberia.RS.Sql.Ast
 		public RSMergeRemoveDuplicates MergeRemoveDuplicates(Comments comments = default)
 		{
 			// REMOVE and DUPLICATES both come from the dialect keyword set and share the comments.
-			return CreateMergeRemoveDuplicates(Instance.Keyword(Keyword.Remove, comments), Instance.Keyword(Keyword.Duplicates, comments));
+			return CreateMergeRemoveDuplicates(Instance.Keyword(Ast.Keyword.Remove, comments), Instance.Keyword(Ast.Keyword.Duplicates, comments));
 		}
 
 		/// <summary>
@@ -457,7 +457,7 @@ namespace Miberia.RS.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public RSNonAtomic NonAtomic(Comments comments = default)
 		{
-			return CreateNonAtomic(Instance.Keyword(Keyword.Nonatomic, comments));
+			return CreateNonAtomic(Instance.Keyword(Ast.Keyword.Nonatomic, comments));
 		}
 
 		/// <summary>
@@ -480,7 +480,7 @@ namespace Miberia.RS.Sql.Ast
 			// with an empty keepValues list, and values can be stored while the keyword is left
 			// out; the two are never checked against each other. The same comments are passed to
 			// the function keyword, both parentheses and both optional keywords.
-			return CreateObjectTransformFunction(Instance.Keyword(Keyword.ObjectTransform, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), input, (!keep.HasValue ? objectTransformFunctionKeepDefaultValue : keep.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments) : Option<SqlKeyword>.Empty, (object)keepValues == null ? Sequence<SqlExpr, SqlComma>.Empty : keepValues, (!@set.HasValue ? objectTransformFunctionSetDefaultValue : @set.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments) : Option<SqlKeyword>.Empty, (object)setValues == null ? Sequence<SqlExpr, SqlComma>.Empty : setValues, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+			return CreateObjectTransformFunction(Instance.Keyword(Ast.Keyword.ObjectTransform, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), input, (!keep.HasValue ? objectTransformFunctionKeepDefaultValue : keep.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments) : Option<SqlKeyword>.Empty, (object)keepValues == null ? Sequence<SqlExpr, SqlComma>.Empty : keepValues, (!@set.HasValue ? objectTransformFunctionSetDefaultValue : @set.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments) : Option<SqlKeyword>.Empty, (object)setValues == null ? Sequence<SqlExpr, SqlComma>.Empty : setValues, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		/// <summary>

@@ -16,7 +16,7 @@ public partial class RSEmit : Emit
     [ExcludeFromCodeCoverage]
     public RSPriorColumnExpr PriorColumnExpr(SqlName name, Comments comments = default)
     {
-        return CreatePriorColumnExpr(SqlEmit.Instance.Keyword(PostgreSQLKeyword.Prior, comments), name);
+        return CreatePriorColumnExpr(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Prior, comments), name);
     }
     
     [ExcludeFromCodeCoverage]
@@ -106,8 +106,8 @@ public partial class RSEmit : Emit
     public RSShowProcedure ShowProcedure(SqlName name, SqlParameterList arguments = null, Comments comments = default)
     {
         // The same comments value is attached to both SHOW and PROCEDURE.
-        var show = SqlEmit.Instance.Keyword(RedshiftKeyword.Show, comments);
-        var procedure = SqlEmit.Instance.Keyword(SqlKeyword.Procedure, comments);
+        var show = SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Show, comments);
+        var procedure = SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Procedure, comments);
         var n = name;
         // With no argument list given, an empty parameter list is built, so the node always holds
         // a list, possibly with no entries.
@@ -159,7 +159,7 @@ public partial class RSEmit : Emit
         // statement is built with an empty Option and no terminator is emitted.
         return CreateStat(
             stat,
-            (semicolon ?? statSemicolonDefaultValue) ? SqlEmit.Instance.Punctuator(SqlPunctuators.SemiColon, comments) : Option<SqlPunctuator>.Empty);
+            (semicolon ?? statSemicolonDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty);
     }
     
     [ExcludeFromCodeCoverage]
@@ -184,7 +184,7 @@ public partial class RSEmit : Emit
     public RSTopClause TopClause(SqlLiteralExpr number, Comments comments = default)
     {
         // TOP is taken from the TSqlKeyword set but wrapped in this dialect's RSTopClause.
-        return CreateTopClause(SqlEmit.Instance.Keyword(TSqlKeyword.TOP, comments), number); 
+        return CreateTopClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Top, comments), number); 
     }
     
     [ExcludeFromCodeCoverage]
@@ -237,13 +237,13 @@ public partial class RSEmit : Emit
     {
         // The same comments value goes to every keyword and punctuator built here, so each token
         // of PARTITION BY ( ... ) carries it.
-        var partition = SqlEmit.Instance.Keyword(PostgreSQLKeyword.Partition, comments);
-        var by = SqlEmit.Instance.Keyword(PostgreSQLKeyword.BY, comments);
-        var lpar = SqlEmit.Instance.Punctuator(SqlPunctuators.LParentheses, comments);
+        var partition = SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Partition, comments);
+        var by = SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.By, comments);
+        var lpar = SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments);
         // A null element list becomes an empty sequence, giving PARTITION BY () with both
         // parentheses still present.
         var el = elements == null ? Sequence<ISqlPartitionByElement, SqlComma>.Empty : elements;
-        var rpar = SqlEmit.Instance.Punctuator(SqlPunctuators.RParentheses, comments);
+        var rpar = SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments);
         // INCLUDE is optional: a null flag uses partitionByIncludeDefaultValue, and false leaves
         // the Option empty so the keyword never appears after the closing parenthesis.
         var inc = (include ?? partitionByIncludeDefaultValue) ? PgEmit.Instance.Keyword(Pg.Sql.Ast.Keyword.Include, comments) : Option<PgKeyword>.Empty;
@@ -262,9 +262,9 @@ public partial class RSEmit : Emit
         // The keywords and both parentheses share the comments value; the select text and the
         // object path are supplied ready-made as literals.
         var unload = Instance.Keyword(Miberia.RS.Sql.Ast.Keyword.Unload, comments);
-        var lpar = SqlEmit.Instance.Punctuator(SqlPunctuators.LParentheses, comments);
-        var rpar = SqlEmit.Instance.Punctuator(SqlPunctuators.RParentheses, comments);
-        var to = SqlEmit.Instance.Keyword(TSqlKeyword.To, comments);
+        var lpar = SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments);
+        var rpar = SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments);
+        var to = SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.To, comments);
         // A null option list becomes an empty sequence, so the IAM role clause is the last part
         // built.
         var uo = unloadOptions ?? Sequence<IRSUnloadOption>.Empty;
@@ -284,8 +284,8 @@ public partial class RSEmit : Emit
         // FORMAT and AS are each optional; a null flag uses its own class default, and false
         // leaves that slot empty while formatType is always kept.
         return CreateUnloadFormat(
-            (format ?? unloadFormatFormatDefaultValue) ? SqlEmit.Instance.Keyword(ANSI92Keyword.FORMAT, comments) : Option<SqlKeyword>.Empty,
-            (aas ?? unloadFormatAasDefaultValue) ? SqlEmit.Instance.Keyword(ANSI92Keyword.AS, comments) : Option<SqlKeyword>.Empty,
+            (format ?? unloadFormatFormatDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Format, comments) : Option<SqlKeyword>.Empty,
+            (aas ?? unloadFormatAasDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty,
             formatType);
     }
     
@@ -302,7 +302,7 @@ public partial class RSEmit : Emit
         // unloadOptionAsLiteralValueAasDefaultValue, false leaves it out. A null unitKeyword
         // becomes an empty Option.
         return CreateUnloadOptionAsLiteralValue(keyword,
-            (aas ?? unloadOptionAsLiteralValueAasDefaultValue) ? SqlEmit.Instance.Keyword(ANSI92Keyword.AS, comments) : Option<SqlKeyword>.Empty,
+            (aas ?? unloadOptionAsLiteralValueAasDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty,
             value,
             Option.New(unitKeyword));
     }

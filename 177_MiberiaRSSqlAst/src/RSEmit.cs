@@ -160,7 +160,7 @@ namespace Miberia.RS.Sql.Ast
             return CreateSetIncludenewClause(
                 (@set == null ? setIncludenewClauseSetDefaultValue : @set.Value) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments) : Option<SqlKeyword>.Empty,
                 Instance.Keyword(Miberia.RS.Sql.Ast.Keyword.Includenew, comments),
-                (equals == null ? setIncludenewClauseEqualsDefaultValue : equals.Value) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Eq, comments) : Option<SqlOperator>.Empty,
+                (equals == null ? setIncludenewClauseEqualsDefaultValue : equals.Value) ? SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments) : Option<SqlOperator>.Empty,
                 isAccesible,
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Schema, comments),

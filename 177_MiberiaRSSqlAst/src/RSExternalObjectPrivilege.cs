@@ -100,7 +100,6 @@ namespace Miberia.RS.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 2; } }
 
-        [ExcludeFromCodeCoverage]
         private static Factory<RSExternalObjectPrivilege, Builder> factory;
         [ExcludeFromCodeCoverage]
         public static Factory<RSExternalObjectPrivilege, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }

@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -89,7 +87,7 @@ namespace Miberia.RS.Sql.Ast
         /// uses it.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected RSForDataShares(Miberia.AnsiSql.AST.SqlKeyword @for, RSKeyword dataShares, int __filler) : base()
+        protected RSForDataShares(Miberia.AnsiSql.AST.SqlKeyword @for, RSKeyword dataShares, int __filler) : base(0)
         {
             _ = RSForDataShares.InitToken; //Uso agregado para esta constante para que no me marque warning SonarWay (S2325) 
             this.For = @for;
@@ -199,7 +197,7 @@ namespace Miberia.RS.Sql.Ast
         /// Resolves the dialect's services for this node, since the base is the ANSI SQL compound.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public override LanguageServices Services{get{ return GetLanguageServices();}}
+        public override LanguageServices Services{get{ return RSLanguageServices.Instance;}}
 
 
         #region Node Factory

@@ -8,7 +8,7 @@ namespace Miberia.RS.Sql.Ast
  using ICopyTrackerTokenSource = Zenletia.Common.Tools.ICopyTrackerTokenSource;
  using ReplacerContext = Zenletia.Common.Tools.ReplacerContext;
 
- public class RSIamRoleClause : RSCompound, Miberia.Pg.Sql.Ast.IPgDatabaseAttribute, IRSCopyOption
+ public class RSIamRoleClause : RSCompound, Miberia.Pg.Sql.Ast.IPgDatabaseAttribute, IRSCopyOption, Miberia.AnsiSql.AST.ISqlRoutineCharacteristic
  {
   /// <summary>
   /// Validates both members before chaining; the ternary only exists so the check runs inside the

@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Zenletia.Common.Tools.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -9,9 +8,6 @@ using Miberia.Common.Text;
 using Miberia.Pg.Sql.Ast;
 using Miberia.RS.Sql.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
-using Miberia.RS.Sql.Ast.Configuration;
-using Miberia.Pg.Sql.Ast.Configuration;
-using Miberia.AnsiSql.AST.Configuration;
 
 namespace Miberia.RS.Sql.Ast
 {

@@ -1334,6 +1334,9 @@ namespace Miberia.RS.Sql.Ast
         /// Instance is assigned before Init runs. The C# runtime runs a static constructor only
         /// once per type, so the registration in Init happens exactly once.
         /// </summary>
+        public static RSLanguageServices Instance;
+        internal static Zenletia.Common.Nil InitToken;
+
         static RSLanguageServices()
         {
             Instance = new RSLanguageServices();

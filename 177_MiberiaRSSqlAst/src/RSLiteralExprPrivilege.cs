@@ -92,7 +92,6 @@ namespace Miberia.RS.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 1; } }
 
-        [ExcludeFromCodeCoverage]
         private static Factory<RSLiteralExprPrivilege, Builder> factory;
         [ExcludeFromCodeCoverage]
         public static Factory<RSLiteralExprPrivilege, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common;
-using Zenletia.Common.Schema;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
@@ -45,6 +44,12 @@ namespace Miberia.RS.Sql.Ast
 		/// The unused int keeps this overload apart from other constructors and skips validation;
 		/// deserialization calls it.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal RSManagedByClause(Option<SqlKeyword> set, RSKeyword managedBy, Option<SqlOperator> equals, RSKeyword adx) : this(MemberValidation(managedBy, adx) ? set : default, managedBy, equals, adx, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal RSManagedByClause(Option<SqlKeyword> set, RSKeyword managedBy, Option<SqlOperator> equals, RSKeyword adx, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(managedBy, adx) ? set : default, managedBy, equals, adx) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Performance", "CA1801:RemoveUnusedParameters", MessageId = "__filler")]
 	  	protected RSManagedByClause(Option<SqlKeyword> set, RSKeyword managedBy, Option<SqlOperator> equals, RSKeyword adx, int __filler)
@@ -160,7 +165,7 @@ namespace Miberia.RS.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public RSManagedByClause Copy(bool? set = null, bool? equals = null,    Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			RSManagedByClause theCopy = RSEmit.Instance.CreateManagedByClause(set.HasValue?set.Value?(Option<SqlKeyword>)(SqlKeyword)Keyword.Set:(Option<SqlKeyword>)(Option.Empty):(this.Set), ManagedBy, equals.HasValue?equals.Value?(Option<SqlOperator>)(SqlOperator)Operator.Equals:(Option<SqlOperator>)(Option.Empty):(this.Equals), Adx);
+			RSManagedByClause theCopy = RSEmit.Instance.CreateManagedByClause(set.HasValue?set.Value?(Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Set:(Option<SqlKeyword>)(Option.Empty):(this.Set), ManagedBy, equals.HasValue?equals.Value?(Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Equal:(Option<SqlOperator>)(Option.Empty):(this.Equals), Adx);
 			TrackCopy(theCopy, trackerTokenSource);
 			return theCopy;
 		}

@@ -6,16 +6,12 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.AST.Properties;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.CoreAST;
 
 using Miberia.AnsiSql.AST;
 using Miberia.RS.Sql.Ast;
 
 namespace Miberia.RS.Sql.Ast {
-  using Zenletia.Common.Tools.Disposables;
   
   
   // Node SqlMergeRemoveDuplicates (Compound)

@@ -2,7 +2,6 @@ namespace Miberia.RS.Sql.Ast
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Model;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -216,7 +215,7 @@ _ = InitToken;
         [ExcludeFromCodeCoverage()]
         public RSMergeStatement Copy(bool? into = default(bool?), SqlMergeTarget target = default(SqlMergeTarget), Option<SqlAsCorrelationName>? asCorrelationName = default(Option<SqlAsCorrelationName>?), SqlMergeUsing mergeUsing = default(SqlMergeUsing), SqlExpr searchCondition = default(SqlExpr), Sequence<ISqlMergeMatchOperation> mergeOperation = default(Sequence<ISqlMergeMatchOperation>), Option<SqlOutputClause>? outputClause = default(Option<SqlOutputClause>?), ICopyTrackerTokenSource trackerTokenSource = default(ICopyTrackerTokenSource))
         {
-            RSMergeStatement newNode = (RSEmit.Instance.CreateMergeStatement(this.Merge, (into != default(bool?) ? (into.Value ? ((Option<SqlKeyword>)((SqlKeyword)(Keyword.Into))) : ((Option<SqlKeyword>)(Option.Empty))) : this.Into), (target ?? this.Target), (asCorrelationName.HasValue ? asCorrelationName.Value : this.AsCorrelationName), this.Using, (mergeUsing ?? this.MergeUsing), this.On, (searchCondition ?? this.SearchCondition), (mergeOperation ?? this.MergeOperation), (outputClause.HasValue ? outputClause.Value : this.OutputClause)));
+            RSMergeStatement newNode = (RSEmit.Instance.CreateMergeStatement(this.Merge, (into != default(bool?) ? (into.Value ? ((Option<SqlKeyword>)((SqlKeyword)(AnsiSql.AST.Keyword.Into))) : ((Option<SqlKeyword>)(Option.Empty))) : this.Into), (target ?? this.Target), (asCorrelationName.HasValue ? asCorrelationName.Value : this.AsCorrelationName), this.Using, (mergeUsing ?? this.MergeUsing), this.On, (searchCondition ?? this.SearchCondition), (mergeOperation ?? this.MergeOperation), (outputClause.HasValue ? outputClause.Value : this.OutputClause)));
             // Records the relation between this node and the copy, using the given token source.
             this.TrackCopy(newNode, trackerTokenSource);
             return newNode;
@@ -559,7 +558,7 @@ _ = InitToken;
                 {
                     // Argument order here differs from the node's slot order. The required members
                     // come first, as RSEmit.MergeStatement expects.
-                    return RSEmit.Instance.MergeStatement(target.GetValue(), mergeUsing.GetValue(), searchCondition.GetValue(), into, asCorrelationName.Builder?.Build() ?? asCorrelationName.Value, mergeOperationBuilder?.Build() ?? mergeOperation, outputClause.Builder?.Build() ?? outputClause.Value, ConsumeComments());
+                    return RSEmit.Instance.MergeStatement(target.GetValue(), mergeUsing.GetValue(), searchCondition.GetValue(), into, asCorrelationName.Builder?.Build() ?? asCorrelationName.Value, mergeOperationBuilder?.Build() ?? mergeOperation, outputClause.Builder?.Build() ?? outputClause.Value, Comments);
                 }
                 catch (System.ArgumentNullException e)
                 {

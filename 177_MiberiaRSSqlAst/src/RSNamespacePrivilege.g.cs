@@ -7,7 +7,7 @@ using System.Diagnostics;
 using _Serializer = Zenletia.Common.Serialization.SerializerContext;
 using SerializerKey = System.Int64;
 using _Compound = Zenletia.Common.AST.Compound;
-using _CompoundSerializer = Zenletia.Common.AST.Compound.CompoundSerializer;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.RS.Sql.Ast
 {
@@ -39,6 +39,12 @@ namespace Miberia.RS.Sql.Ast
 
             return true;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal RSNamespacePrivilege(Option<global::Miberia.AnsiSql.AST.SqlKeyword> to, global::Miberia.RS.Sql.Ast.RSKeyword @namespace, global::Miberia.AnsiSql.AST.SqlLiteralExpr expr) : this(MemberValidation(@namespace, expr) ? to : default, @namespace, expr, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal RSNamespacePrivilege(Option<global::Miberia.AnsiSql.AST.SqlKeyword> to, global::Miberia.RS.Sql.Ast.RSKeyword @namespace, global::Miberia.AnsiSql.AST.SqlLiteralExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@namespace, expr) ? to : default, @namespace, expr) { }
 
         [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -83,7 +89,6 @@ namespace Miberia.RS.Sql.Ast
         {
         }
 
-        [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int AstType
         {
@@ -103,14 +108,12 @@ namespace Miberia.RS.Sql.Ast
             }
         }
 
-        [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int SlotCount
         {
             get { return 3; }
         }
 
-        [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static new Factory<RSNamespacePrivilege, Builder> Factory
         {
@@ -123,7 +126,7 @@ namespace Miberia.RS.Sql.Ast
         public RSNamespacePrivilege Copy(bool? to = null, global::Miberia.AnsiSql.AST.SqlLiteralExpr expr = null, ICopyTrackerTokenSource trackerTokenSource = null
             )
         {
-            var node = RSEmit.Instance.CreateNamespacePrivilege(to == null ? this.To : (bool)to ? global::Miberia.AnsiSql.AST.SqlKeyword.TO : Option.Empty, this.Namespace, expr == null ? this.Expr : expr);
+            var node = RSEmit.Instance.CreateNamespacePrivilege(to == null ? this.To : (bool)to ? (Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.To : Option.Empty, this.Namespace, expr == null ? this.Expr : expr);
 
             this.TrackCopy(node, trackerTokenSource);
             return node;
@@ -160,7 +163,7 @@ namespace Miberia.RS.Sql.Ast
         [DebuggerStepThrough]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
-        internal new class Serializer : _CompoundSerializer<global::Miberia.RS.Sql.Ast.RSNamespacePrivilege>
+        internal new class Serializer : CompoundSerializer<global::Miberia.RS.Sql.Ast.RSNamespacePrivilege>
         {
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public override SerializerKey Key { get { return uniqueKey; } }

@@ -1,13 +1,11 @@
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.AST.Translations;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Translations;
 
 namespace Miberia.RS.Sql.Ast
 {
@@ -48,6 +46,12 @@ private static bool MemberValidation(
         throw new ArgumentNullException(firstMissing, "RSSetIncludenewClause must not contain null members.");
     return true;
 }
+[ExcludeFromCodeCoverage]
+internal RSSetIncludenewClause(Option<SqlKeyword> @set, RSKeyword includenew, Option<SqlOperator> equals, SqlLiteralExpr isAccesible, SqlKeyword @for, SqlKeyword schema, SqlName schemaName) : this(MemberValidation(includenew, isAccesible, @for, schema, schemaName) ? @set : default, includenew, equals, isAccesible, @for, schema, schemaName, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal RSSetIncludenewClause(Option<SqlKeyword> @set, RSKeyword includenew, Option<SqlOperator> equals, SqlLiteralExpr isAccesible, SqlKeyword @for, SqlKeyword schema, SqlName schemaName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(includenew, isAccesible, @for, schema, schemaName) ? @set : default, includenew, equals, isAccesible, @for, schema, schemaName) { }
+
 [ExcludeFromCodeCoverage]
 protected RSSetIncludenewClause(
     Option<SqlKeyword> @set,
@@ -290,13 +294,13 @@ public RSSetIncludenewClause Copy(
     RSSetIncludenewClause copy = RSEmit.Instance.CreateSetIncludenewClause(
         @set.HasValue
             ? (@set.Value
-                ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Set
+                ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Set
                 : (Option<SqlKeyword>)Option.Empty)
             : this.Set,
         this.Includenew,
         equals.HasValue
             ? (equals.Value
-                ? (Option<SqlOperator>)(SqlOperator)Operator.Equals
+                ? (Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Equal
                 : (Option<SqlOperator>)Option.Empty)
             : this.Equals,
         isAccesible ?? this.IsAccesible,

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.SyntaxHelpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -19,7 +18,7 @@ namespace Miberia.RS.Sql.Ast
     ///     <c>&lt;object privilege&gt; ::= &lt;keyword&gt; &lt;value&gt;</c>
     /// </remarks>
     public class RSObjectPrivilege
-        : RSCompound, ISqlObjectNamePrivileges
+        : RSCompound, ISqlObjectNamePrivileges, ISqlDataControlRole
     {
     
         /// <summary>

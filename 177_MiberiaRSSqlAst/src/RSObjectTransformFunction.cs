@@ -251,9 +251,9 @@ namespace Miberia.RS.Sql.Ast
                     ObjectTransform, 
                     Lpar, 
                     input ?? Input, 
-                    keep.HasValue ? keep.Value ? (SqlKeyword)Keyword.KEEP : Option.Empty : Keep, 
+                    keep.HasValue ? keep.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Keep : Option.Empty : Keep, 
                     keepValues ?? KeepValues, 
-                    set.HasValue ? set.Value ? (SqlKeyword)Keyword.SET : Option.Empty : Set, 
+                    set.HasValue ? set.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Set : Option.Empty : Set, 
                     setValues ?? SetValues, 
                     Rpar);
 

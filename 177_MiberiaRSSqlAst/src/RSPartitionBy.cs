@@ -2,8 +2,7 @@ namespace Miberia.RS.Sql.Ast
 {
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Compound;
-	using Zenletia.Common.AST.Detail;
+	using static Zenletia.Common.AST.Compound;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using System;
@@ -171,7 +170,7 @@ namespace Miberia.RS.Sql.Ast
 			// A null include keeps this node's Include; true always emits a fresh Include keyword
 			// and false drops it, so the original Include token and its trivia are kept only when
 			// include is null.
-			var __result__ = RSEmit.Instance.CreatePartitionBy(this.Partition, this.By, this.Lpar, elements ?? this.Elements, this.Rpar, include.HasValue ? include.Value ? (Option<PgKeyword>)(PgKeyword)Keyword.Include : Option.Empty : this.Include);
+			var __result__ = RSEmit.Instance.CreatePartitionBy(this.Partition, this.By, this.Lpar, elements ?? this.Elements, this.Rpar, include.HasValue ? include.Value ? (Option<PgKeyword>)(PgKeyword)Miberia.Pg.Sql.Ast.Keyword.Include : Option.Empty : this.Include);
 			((Compound)this).TrackCopy(__result__, trackerTokenSource);
 			return __result__;
 		}

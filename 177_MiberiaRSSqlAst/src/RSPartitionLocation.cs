@@ -3,7 +3,6 @@ namespace Miberia.RS.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Utils;
 	using Miberia.AnsiSql.AST;
 	using System;
 	using System.ComponentModel.Composition;
@@ -84,7 +83,7 @@ namespace Miberia.RS.Sql.Ast
 		/// <param name="locationExpr"> LocationExpr member.</param>
 		/// <param name="__filler">Filler argument.</param>
 		[ExcludeFromCodeCoverage]
-		protected RSPartitionLocation(SqlKeyword partition, SqlParenthesizedExpr partitionExpr, SqlKeyword location, SqlLiteralExpr locationExpr, int __filler) : base(default)
+		protected RSPartitionLocation(SqlKeyword partition, SqlParenthesizedExpr partitionExpr, SqlKeyword location, SqlLiteralExpr locationExpr, int __filler) : base(0)
 		{
 			// This constructor does no null check. The serializer and the validating overloads
 			// both reach it, so validation is the caller's job here.
@@ -283,7 +282,6 @@ namespace Miberia.RS.Sql.Ast
 		/// Identifies this node type in serialized data. Changing it breaks reading of data written
 		/// with the old key.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723832996898L;
 		#endregion
 		#region BUILDER

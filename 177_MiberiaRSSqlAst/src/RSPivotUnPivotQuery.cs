@@ -5,13 +5,12 @@ namespace Miberia.RS.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes;
     using Miberia.Assessment.AssessmentMode.Model;
-    using Miberia.SnowFlake.Common.Script.Ast;
 
     [CategoryAttribute("Query", true, false)]
     public class RSPivotUnPivotQuery : SqlTableFactor, IRSAst, IDynamicGrammarElement

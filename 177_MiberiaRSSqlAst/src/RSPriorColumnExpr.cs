@@ -3,7 +3,6 @@ namespace Miberia.RS.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Utils;
 	using Miberia.AnsiSql.AST;
 	using System;
 	using System.ComponentModel.Composition;
@@ -67,7 +66,7 @@ namespace Miberia.RS.Sql.Ast
 		/// <param name="name"> Name member.</param>
 		/// <param name="__filler">Filler argument.</param>
 		[ExcludeFromCodeCoverage]
-		protected RSPriorColumnExpr(SqlKeyword prior, SqlName name, int __filler) : base(default)
+		protected RSPriorColumnExpr(SqlKeyword prior, SqlName name, int __filler) : base(0)
 		{
 			// Touching InitToken forces the static constructor to run, which reads
 			// RSLanguageServices.InitToken before any instance exists. Every constructor does
@@ -229,7 +228,7 @@ namespace Miberia.RS.Sql.Ast
 		/// <summary>
 		/// Marks this expression as a prefix operator for precedence decisions.
 		/// </summary>
-		protected override Precedence Precedence => Precedence.Prefix;
+		protected override Precedence Precedence => Precedence.Unary;
 
 		#region Language Services
 
@@ -270,14 +269,13 @@ namespace Miberia.RS.Sql.Ast
 		/// <summary>
 		/// Type key for serialized data. It must stay stable so stored trees can still be read.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723832998667L;
 		#endregion
 		/// <summary>
 		/// Set once in the static constructor. The instance constructors read it only so that the
 		/// static constructor is sure to run.
 		/// </summary>
-		private static readonly Nil InitToken;
+		private static readonly Zenletia.Common.Nil InitToken;
 		static RSPriorColumnExpr() {
 			InitToken = RSLanguageServices.InitToken;
 		}

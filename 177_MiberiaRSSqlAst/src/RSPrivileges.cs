@@ -1,7 +1,6 @@
 using System;
 
 using Zenletia.Common.AST;
-using Datamigration_AST.AST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.RS.Sql.Ast

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;

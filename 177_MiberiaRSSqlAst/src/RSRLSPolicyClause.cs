@@ -14,9 +14,7 @@ namespace Miberia.RS.Sql.Ast
     using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
     using SqlNameList = Miberia.AnsiSql.AST.SqlNameList;
     using SqlAtom = Miberia.AnsiSql.AST.SqlAtom;
-    using I__RSNodeBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.RS.Sql.Ast.RSNode>;
     using I__RSCompoundBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.RS.Sql.Ast.RSCompound>;
-    using I__SqlNodeBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.AnsiSql.AST.SqlNode>;
     using I__SqlCompoundBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.AnsiSql.AST.SqlCompound>;
     using I__RSRLSPolicyClauseBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.RS.Sql.Ast.RSRLSPolicyClause>;
 
@@ -214,7 +212,7 @@ namespace Miberia.RS.Sql.Ast
                 if (base.Origin != null)
                 {
                     return base.Origin.Copy(
-                        this.nameList.Builder.IsNull() ? 
+                        this.nameList.Builder == null ? 
                             this.nameList.Value : 
                             this.nameList.Builder.Build(), base.CopyTrackerToken);
                 }
@@ -223,7 +221,7 @@ namespace Miberia.RS.Sql.Ast
                     try
                     {
                         return RSEmit.Instance.RLSPolicyClause(
-                            this.nameList.Builder.IsNull() ? 
+                            this.nameList.Builder == null ? 
                                 this.nameList.Value : 
                                 this.nameList.Builder.Build(), base.Comments);
                     }

@@ -29,6 +29,12 @@ namespace Miberia.RS.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal RSSelectBody(Option<RSTopClause> topClause, Sequence<ISqlSelectBodyStartOption> startOptions, Sequence<SqlExpr, SqlComma> columns, Sequence<SqlSelectBodyClause> selectBodyClauses) : this(MemberValidation(startOptions, columns, selectBodyClauses) ? topClause : default, startOptions, columns, selectBodyClauses, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal RSSelectBody(Option<RSTopClause> topClause, Sequence<ISqlSelectBodyStartOption> startOptions, Sequence<SqlExpr, SqlComma> columns, Sequence<SqlSelectBodyClause> selectBodyClauses, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(startOptions, columns, selectBodyClauses) ? topClause : default, startOptions, columns, selectBodyClauses) { }
+
+        [ExcludeFromCodeCoverage]
         protected RSSelectBody(
           Option<RSTopClause> topClause,
           Sequence<ISqlSelectBodyStartOption> startOptions,

@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serialization;
-using Zenletia.Common.CodeGeneration;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -79,7 +79,7 @@ public class RSSetPublicAccessibleClause : RSCompound, IRSDataShareClause
     {
         // A null flag keeps the current optional token, true inserts the canonical SET keyword or
         // equals operator, and false drops it; PublicAccessible is always carried over unchanged.
-        var copy = RSEmit.Instance.CreateSetPublicAccessibleClause((set != null) ? ((bool)set == true ? (Option<SqlKeyword>)SqlKeyword.Set : (Option<SqlKeyword>)Option.Empty) : Set, PublicAccessible, (equals != null) ? ((bool)equals == true ? (Option<SqlOperator>)SqlOperator.Equal : (Option<SqlOperator>)Option.Empty) : Equals, isAccesible ?? IsAccesible);
+        var copy = RSEmit.Instance.CreateSetPublicAccessibleClause((set != null) ? ((bool)set == true ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Set : (Option<SqlKeyword>)Option.Empty) : Set, PublicAccessible, (equals != null) ? ((bool)equals == true ? (Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Equal : (Option<SqlOperator>)Option.Empty) : Equals, isAccesible ?? IsAccesible);
         TrackCopy(copy, trackerTokenSource);
         return copy;
     }
@@ -119,6 +119,12 @@ public class RSSetPublicAccessibleClause : RSCompound, IRSDataShareClause
                         0); //unique
         }
     }
+    [ExcludeFromCodeCoverage]
+    internal RSSetPublicAccessibleClause(Option<SqlKeyword> set, RSKeyword publicAccessible, Option<SqlOperator> equals, SqlLiteralExpr isAccesible) : this(MemberValidation(publicAccessible, isAccesible) ? set : default, publicAccessible, equals, isAccesible, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal RSSetPublicAccessibleClause(Option<SqlKeyword> set, RSKeyword publicAccessible, Option<SqlOperator> equals, SqlLiteralExpr isAccesible, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(publicAccessible, isAccesible) ? set : default, publicAccessible, equals, isAccesible) { }
+
     [ExcludeFromCodeCoverage]
     protected RSSetPublicAccessibleClause(
         Option<SqlKeyword> set, RSKeyword publicAccessible, Option<SqlOperator> equals, SqlLiteralExpr isAccesible,

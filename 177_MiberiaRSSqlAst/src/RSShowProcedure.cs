@@ -24,7 +24,7 @@ namespace Miberia.RS.Sql.Ast
 		/// Read by every constructor so the static constructor, and with it RSLanguageServices
 		/// initialization, has run before any node exists.
 		/// </summary>
-		private static readonly Nil InitToken;
+		private static readonly Zenletia.Common.Nil InitToken;
 		
 		/// <summary>
 		/// Validating constructor: MemberValidation throws ArgumentNullException naming the first
@@ -55,7 +55,7 @@ namespace Miberia.RS.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		protected RSShowProcedure(SqlKeyword show, SqlKeyword procedure, SqlName name, SqlParameterList arguments, int __filler)
-		:base(Nil.Value)
+		:base(0)
 		{
 			var _ = InitToken;
 			{
@@ -108,7 +108,7 @@ namespace Miberia.RS.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		protected internal RSShowProcedure(ref LocationInfo locationInfo) : 
-				base(ref locationInfo, error: true)
+				base(ref locationInfo, isError: true)
 		{
 			var _ = InitToken;
 		}

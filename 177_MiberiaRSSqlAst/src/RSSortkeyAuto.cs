@@ -47,7 +47,7 @@ namespace Miberia.RS.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		protected RSSortkeyAuto(RSKeyword sortkey, RSKeyword auto, int __filler)
-		:base(sortkey, Nil.Value)
+		:base(sortkey, 0)
 		{
 			{
 				Auto = auto;
@@ -84,7 +84,7 @@ namespace Miberia.RS.Sql.Ast
 		
 		[ExcludeFromCodeCoverage]
 		protected internal RSSortkeyAuto(ref LocationInfo locationInfo) : 
-				base(ref locationInfo, error: true)
+				base(ref locationInfo, isError: true)
 		{
 		}
 		

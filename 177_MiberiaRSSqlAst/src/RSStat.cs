@@ -9,7 +9,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using BridgeResources = Miberia.AnsiSql.AST.Resources;
 using BridgeConstants = Miberia.AnsiSql.AST.SqlConstants;
 
 namespace Miberia.RS.Sql.Ast
@@ -129,7 +128,7 @@ namespace Miberia.RS.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public RSStat Copy(ISqlStatement stat = null, bool? semicolon = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			RSStat result = RSEmit.Instance.CreateStat(stat??Stat, semicolon.HasValue? (semicolon.Value? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Semicolon: (Option<SqlPunctuator>)Option.Empty) : Semicolon);
+			RSStat result = RSEmit.Instance.CreateStat(stat??Stat, semicolon.HasValue? (semicolon.Value? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Semicolon: (Option<SqlPunctuator>)Option.Empty) : Semicolon);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

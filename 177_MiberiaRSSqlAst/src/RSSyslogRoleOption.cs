@@ -5,7 +5,6 @@ namespace Miberia.RS.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Types;
 	using Zenletia.Common.Visitor;
 	
 	using Miberia.AnsiSql.AST;

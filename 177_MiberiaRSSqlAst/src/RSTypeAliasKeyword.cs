@@ -22,11 +22,11 @@ public partial class RSTypeAliasKeyword : SqlTypeAliasKeywordBase
     /// Passes the alias kind straight to the shared type-alias base without a Keyword cast.
     /// </summary>
     internal RSTypeAliasKeyword(RSTypeAlias kind, ref EmitMetadata md)
-    : base(kind, ref md)
+    : base((Miberia.AnsiSql.AST.Keyword)kind, ref md)
     { }
 
     internal RSTypeAliasKeyword(string text, RSTypeAlias kind, ref AtomMetadata md)
-    : base(text, kind, ref md)
+    : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md)
     { }
 
     static readonly int nodeIndex = GetNodeIndex();

@@ -4,7 +4,6 @@ namespace Miberia.RS.Sql.Ast
     using System.ComponentModel.Composition;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Exceptions;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;

@@ -3,7 +3,6 @@ namespace Miberia.RS.Sql.Ast
     using System;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Exceptions;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
@@ -141,8 +140,8 @@ namespace Miberia.RS.Sql.Ast
             ICopyTrackerTokenSource trackerTokenSource = default)
         {
             RSUnloadFormat copy = RSEmit.Instance.CreateUnloadFormat(
-                format == null ? this.Format : (bool)format ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Format : (Option<SqlKeyword>)Option.Empty,
-                aas == null ? this.Aas : (bool)aas ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Aas : (Option<SqlKeyword>)Option.Empty,
+                format == null ? this.Format : (bool)format ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Format : (Option<SqlKeyword>)Option.Empty,
+                aas == null ? this.Aas : (bool)aas ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Aas : (Option<SqlKeyword>)Option.Empty,
                 formatType ?? this.FormatType);
             TrackCopy(copy, trackerTokenSource);
             return copy;

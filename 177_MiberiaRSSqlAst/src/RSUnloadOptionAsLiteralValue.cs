@@ -1,7 +1,7 @@
 namespace Miberia.RS.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Text;
     using Zenletia.Common.Tools;
@@ -128,7 +128,7 @@ namespace Miberia.RS.Sql.Ast
 			// A null aas keeps the current Aas, true forces a fresh As keyword and false drops it;
 			// null keyword, value or unitKeyword keep the current members, so Copy cannot clear
 			// UnitKeyword by passing null.
-			var result =  RSEmit.Instance.CreateUnloadOptionAsLiteralValue(keyword ?? this.Keyword, aas == null ? this.Aas : aas == true ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.As) : Option.Empty, value ?? this.Value, unitKeyword ?? this.UnitKeyword);
+			var result =  RSEmit.Instance.CreateUnloadOptionAsLiteralValue(keyword ?? this.Keyword, aas == null ? this.Aas : aas == true ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas) : Option.Empty, value ?? this.Value, unitKeyword ?? this.UnitKeyword);
 			this.TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -1,7 +1,7 @@
 namespace Miberia.RS.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Text;
     using Zenletia.Common.Tools;

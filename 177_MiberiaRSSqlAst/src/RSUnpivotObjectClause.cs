@@ -45,6 +45,12 @@ namespace Miberia.RS.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal RSUnpivotObjectClause(Option<SqlKeyword> unpivot, SqlExpr expression, SqlAsClause asClause, Option<RSAtAttributeAlias> attributeAlias, Sequence<ISqlTableFactorOption> options) : this(MemberValidation(expression, asClause, options) ? unpivot : default, expression, asClause, attributeAlias, options, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal RSUnpivotObjectClause(Option<SqlKeyword> unpivot, SqlExpr expression, SqlAsClause asClause, Option<RSAtAttributeAlias> attributeAlias, Sequence<ISqlTableFactorOption> options, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(expression, asClause, options) ? unpivot : default, expression, asClause, attributeAlias, options) { }
+
+        [ExcludeFromCodeCoverage]
         protected RSUnpivotObjectClause(
             Option<SqlKeyword> unpivot,
             SqlExpr expression,
@@ -170,7 +176,7 @@ namespace Miberia.RS.Sql.Ast
         public RSUnpivotObjectClause Copy(bool? unpivot = null, SqlExpr expression = null, SqlAsClause asClause = null, Option<RSAtAttributeAlias>? attributeAlias = null, Sequence<ISqlTableFactorOption> options = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var result = RSEmit.Instance.CreateUnpivotObjectClause(
-    unpivot.HasValue ? unpivot.Value ? (SqlKeyword)Keyword.Unpivot : Option<SqlKeyword>.Empty : Unpivot,
+    unpivot.HasValue ? unpivot.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Unpivot : Option<SqlKeyword>.Empty : Unpivot,
     expression ?? Expression,
     asClause ?? AsClause,
     attributeAlias.HasValue ? attributeAlias.Value : AttributeAlias,

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Datamigration_AST.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 

@@ -13,9 +13,7 @@ namespace Miberia.RS.Sql.Ast
     using Miberia.AnsiSql.AST;
     using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
     using SqlAtom = Miberia.AnsiSql.AST.SqlAtom;
-    using I__RSNodeBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.RS.Sql.Ast.RSNode>;
     using I__RSCompoundBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.RS.Sql.Ast.RSCompound>;
-    using I__SqlNodeBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.AnsiSql.AST.SqlNode>;
     using I__SqlCompoundBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.AnsiSql.AST.SqlCompound>;
     using I__RSViaCatalogOptionBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.RS.Sql.Ast.RSViaCatalogOption>;
 

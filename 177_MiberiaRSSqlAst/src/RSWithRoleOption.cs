@@ -6,7 +6,6 @@ namespace Miberia.RS.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Types;
 	using Zenletia.Common.Visitor;
 	
 	using Miberia.AnsiSql.AST;
@@ -49,6 +48,12 @@ namespace Miberia.RS.Sql.Ast
 		/// <summary>
 		/// Produces a node instance without performing any member validation.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal RSWithRoleOption(Option<SqlKeyword> with, RSUserPasswordOption userPassword, Sequence<IPgRoleOption> roleOption) : this(MemberValidation(userPassword, roleOption) ? with : default, userPassword, roleOption, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal RSWithRoleOption(Option<SqlKeyword> with, RSUserPasswordOption userPassword, Sequence<IPgRoleOption> roleOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(userPassword, roleOption) ? with : default, userPassword, roleOption) { }
+
 		protected RSWithRoleOption(Option<SqlKeyword> with, RSUserPasswordOption userPassword, Sequence<IPgRoleOption> roleOption, int __filler) 
 			: base(with, roleOption, 0)
 		{ _ = InitToken;
@@ -183,7 +188,7 @@ namespace Miberia.RS.Sql.Ast
 			// For with, null keeps the current keyword, true creates a fresh WITH keyword, and
 			// false removes it. A null userPassword or roleOption keeps the existing child, so
 			// neither can be cleared here.
-			var copy = RSEmit.Instance.CreateWithRoleOption((with == null) ? this.With : (with == true) ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.With) : (Option<SqlKeyword>)Option.Empty, (userPassword == null) ? this.UserPassword : userPassword, (roleOption == null) ? this.RoleOption : roleOption);
+			var copy = RSEmit.Instance.CreateWithRoleOption((with == null) ? this.With : (with == true) ? (Option<SqlKeyword>)(SqlKeyword)(AnsiSql.AST.Keyword.With) : (Option<SqlKeyword>)Option.Empty, (userPassword == null) ? this.UserPassword : userPassword, (roleOption == null) ? this.RoleOption : roleOption);
 			TrackCopy(this, copy, trackerTokenSource);
 			return copy;
 		}

@@ -1,15 +1,8 @@
 using System.Collections.Immutable;
 using System.Linq.Expressions;
-using Zenletia.AST;
-using Zenletia.AST.Global;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Tools.Compute;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Scanner;
-using Zenletia.Compiling.Common;
-using Zenletia.Lexing.Coco;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
@@ -240,7 +233,7 @@ namespace Miberia.Pg.Sql.Parser
             goto L1;
             L0:
             _0.c.SyncParent();
-            return this.ToAtom(v_0, Operator.Equal);
+            return this.ToAtom(v_0, Miberia.AnsiSql.AST.Operator.Equal);
             L1:;
             Token v_1 = null;
             if (s.MλAlloc(ref _0))
@@ -264,7 +257,7 @@ namespace Miberia.Pg.Sql.Parser
             goto L3;
             L2:
             _0.c.SyncParent();
-            return ToAtom(v_1, Keyword.Default);
+            return ToAtom(v_1, Miberia.AnsiSql.AST.Keyword.Default);
             L3:
             return default;
         }

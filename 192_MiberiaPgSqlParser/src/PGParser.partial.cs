@@ -40,7 +40,7 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual PgFromCurrentClause CreateFromCurrentClause(Token fromTk, Token current)
         {
             PgFromCurrentClause result;
-            result = new PgFromCurrentClause(ToAtom(fromTk, Keyword._FROM), ToAtom(current, Keyword._CURRENT));
+            result = new PgFromCurrentClause(ToAtom(fromTk, Keyword.From), ToAtom(current, Keyword.Current));
             return result;
         }
         //AssignmentExpr COMMA AssignmentExpr
@@ -191,9 +191,9 @@ namespace Miberia.Pg.Sql.Parser
             // null, so a grammar change that routes a new token here fails loudly. A null token
             // still means the optional word was absent, and the method returns null.
             if (tk.kind == Tokens._GLOBAL)
-                keyword = PgGlobalOrLocalKeywords._GLOBAL;
+                keyword = PgGlobalOrLocalKeywords.Global;
             else if (tk.kind == Tokens._LOCAL)
-                keyword = PgGlobalOrLocalKeywords._LOCAL;
+                keyword = PgGlobalOrLocalKeywords.Local;
             else
                 throw new InvalidOperationException("Invalid Token " + tk.val);
 
@@ -211,9 +211,9 @@ namespace Miberia.Pg.Sql.Parser
             // Same rule as above for MAXVALUE and MINVALUE. The keyword is picked from the token
             // kind, not from its text, so case or spelling in the source cannot change the result.
             if (tk.kind == Tokens._MAXVALUE)
-                keyword = PgMaxvalueOrMinvalueKeywords._MAXVALUE;
+                keyword = PgMaxvalueOrMinvalueKeywords.MaxValue;
             else if (tk.kind == Tokens._MINVALUE)
-                keyword = PgMaxvalueOrMinvalueKeywords._MINVALUE;
+                keyword = PgMaxvalueOrMinvalueKeywords.MinValue;
             else
                 throw new InvalidOperationException("Invalid Token " + tk.val);
 
@@ -231,9 +231,9 @@ namespace Miberia.Pg.Sql.Parser
             // Accepts only DEFERRED or IMMEDIATE, as used after INITIALLY in a constraint. Any
             // other kind throws.
             if (tk.kind == Tokens._DEFERRED)
-                keyword = PgDeferredOrImmediateKeywords._DEFERRED;
+                keyword = PgDeferredOrImmediateKeywords.Deferred;
             else if (tk.kind == Tokens._IMMEDIATE)
-                keyword = PgDeferredOrImmediateKeywords._IMMEDIATE;
+                keyword = PgDeferredOrImmediateKeywords.Immediate;
             else
                 throw new InvalidOperationException("Invalid Token " + tk.val);
 
@@ -250,9 +250,9 @@ namespace Miberia.Pg.Sql.Parser
 
             // Accepts only FIRST or LAST, as in NULLS FIRST or NULLS LAST. Any other kind throws.
             if (tk.kind == Tokens._FIRST)
-                keyword = PgFirstOrLastKeywords._FIRST;
+                keyword = PgFirstOrLastKeywords.First;
             else if (tk.kind == Tokens._LAST)
-                keyword = PgFirstOrLastKeywords._LAST;
+                keyword = PgFirstOrLastKeywords.Last;
             else
                 throw new InvalidOperationException("Invalid Token " + tk.val);
 
@@ -264,32 +264,32 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual SqlLockStrengthBase CreateLockNoKeyUpdate(Token noup, Token key, Token u)
         {
             // NO KEY UPDATE is three separate tokens, each kept as its own atom in source order.
-            return new PgLockNoKeyUpdate(ToAtom(noup, Keyword._NO), ToAtom(key, Keyword._KEY), ToAtom(u, Keyword._UPDATE));
+            return new PgLockNoKeyUpdate(ToAtom(noup, Keyword.No), ToAtom(key, Keyword.Key), ToAtom(u, Keyword.Update));
         }
 
         protected virtual SqlLockStrengthBase CreateLockShare(Token sh)
         {
             // SHARE and the other PostgreSQL-only words come from the Pg keyword set and use the
             // three-argument ToAtom. ANSI words such as FOR and KEY use the two-argument form.
-            return new PgLockShare(ToAtom(sh, _Keyword.SHARE, false));
+            return new PgLockShare(ToAtom(sh, _Keyword.Share, false));
         }
 
         protected virtual SqlLockStrengthBase CreateLockKeyShare(Token key, Token sh)
         {
             // KEY SHARE is kept as two atoms, the ANSI KEY followed by the Pg-specific SHARE.
-            return new PgLockKeyShare(ToAtom(key, Keyword._KEY), ToAtom(sh, _Keyword.SHARE, false));
+            return new PgLockKeyShare(ToAtom(key, Keyword.Key), ToAtom(sh, _Keyword.Share, false));
         }
 
         protected virtual PgNoWait CreateNowait(Token nowait)
         {
-            return new PgNoWait(ToAtom(nowait, _Keyword.NOWAIT, false));
+            return new PgNoWait(ToAtom(nowait, _Keyword.Nowait, false));
         }
 
         protected virtual PgWaitOption CreateSkipLocked(Token skip, Token lck)
         {
             // SKIP LOCKED becomes a PgWaitOption, the same base type that CreateForLockingClause
             // accepts for NOWAIT.
-            return new PgSkipLocked(ToAtom(skip, Keyword._SKIP), ToAtom(lck, _Keyword.LOCKED, false));
+            return new PgSkipLocked(ToAtom(skip, Keyword.Skip), ToAtom(lck, _Keyword.Locked, false));
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual PgForLockingClause CreateForLockingClause(Token f, SqlLockStrengthBase u, Token of, IList<SqlName> items, IList<Token> commas, PgWaitOption wait)
         {
             //[ FOR lock_strength [ OF table_name [, ...] ] [ NOWAIT | SKIP LOCKED ] [...] ]
-            return new PgForLockingClause(ToAtom(f, Keyword._FOR), u, ToAtom(of, Keyword._OF), Option.Empty, ToCommaSeq(items, commas), wait);
+            return new PgForLockingClause(ToAtom(f, Keyword.For), u, ToAtom(of, Keyword.Of), Option.Empty, ToCommaSeq(items, commas), wait);
         }
 
 
@@ -307,12 +307,12 @@ namespace Miberia.Pg.Sql.Parser
         {
             // The asterisk is optional and marks that descendant tables are included. With ONLY it
             // is normally absent.
-            return new PgOnlyTableClause(ToAtom(only, Keyword._ONLY), name, ToAtom(asterisk, Operator.ASTERISK));
+            return new PgOnlyTableClause(ToAtom(only, Keyword.Only), name, ToAtom(asterisk, Miberia.AnsiSql.AST.Operator.Multiply));
         }
 
         protected virtual PgTableClause CreateTableClause(Token table, PgOnlyTableClause argument)
         {
-            return new PgTableClause(ToAtom(table, Keyword._TABLE), argument);
+            return new PgTableClause(ToAtom(table, Keyword.Table), argument);
         }
 
         /*
@@ -328,7 +328,7 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual PgUnloggedTableScope CreateUnloggedTableScope(Token unlogged)
         {
-            return new PgUnloggedTableScope(ToAtom(unlogged, _Keyword.UNLOGGED, false));
+            return new PgUnloggedTableScope(ToAtom(unlogged, _Keyword.Unlogged, false));
         }
 
 
@@ -340,7 +340,7 @@ CREATE TABLE [ IF NOT EXISTS ] table_name OF type_name [ (
         */
         protected virtual PgOfTypeName CreateOfTypeName(Token ofToken, SqlName userDefinedTypeName, SqlTableElementList typedElements)
         {
-            return new PgOfTypeName(ToAtom(ofToken, Keyword._OF), userDefinedTypeName, typedElements);
+            return new PgOfTypeName(ToAtom(ofToken, Keyword.Of), userDefinedTypeName, typedElements);
         }
 
         /*
@@ -353,17 +353,17 @@ CREATE TABLE [ IF NOT EXISTS ] table_name PARTITION OF parent_table [ (
         {
             // Both PARTITION and OF are stored, and forValuesOrDefault holds either FOR VALUES
             // with a bound or DEFAULT.
-            return new PgPartitionOf(ToAtom(partitionToken, Keyword._PARTITION), ToAtom(ofToken, Keyword._OF), tableName, typedElements, forValuesOrDefault);
+            return new PgPartitionOf(ToAtom(partitionToken, Keyword.Partition), ToAtom(ofToken, Keyword.Of), tableName, typedElements, forValuesOrDefault);
         }
 
         protected virtual PgForValues CreateForValues(Token forToken, Token valueToken, PgPartitionBoundySpec boundSpec)
         {
-            return new PgForValues(ToAtom(forToken, Keyword._FOR), ToAtom(valueToken, Keyword._VALUES), boundSpec);
+            return new PgForValues(ToAtom(forToken, Keyword.For), ToAtom(valueToken, Keyword.Values), boundSpec);
         }
 
         protected virtual PgDefault CreateDefault(Token defaultToken)
         {
-            return new PgDefault(ToAtom(defaultToken, Keyword._DEFAULT));
+            return new PgDefault(ToAtom(defaultToken, Keyword.Default));
         }
 
 
@@ -418,11 +418,11 @@ Where table_constraint is:
             // The second token is the storage mode (PLAIN, EXTERNAL, EXTENDED or MAIN). It is
             // converted by the shared SET STORAGE helper, so column definitions and ALTER use the
             // same keyword node.
-            return new PgColumnStorage(ToAtom(tkstorage, _Keyword.STORAGE, false), CreateSetStorageKeywordAST(tk));
+            return new PgColumnStorage(ToAtom(tkstorage, _Keyword.Storage, false), CreateSetStorageKeywordAST(tk));
         }
 
         protected virtual PgColumnCompression CreateColumnCompression(Token tkcompression, SqlName compressionMethod) {
-            return new PgColumnCompression(ToAtom(tkcompression, _Keyword.COMPRESSION, false), compressionMethod);
+            return new PgColumnCompression(ToAtom(tkcompression, _Keyword.Compression, false), compressionMethod);
         }
 
 
@@ -450,13 +450,13 @@ and partition_bound_expr is any r_expr value not containing any column reference
 
         protected PgBoundSpecIn CreateBoundSpecIn(Token inToken, SqlParenthesizedExpr ep)
         {
-            return new PgBoundSpecIn(ToAtom(inToken, Keyword._IN), ep);
+            return new PgBoundSpecIn(ToAtom(inToken, Keyword.In), ep);
         }
 
 
         protected virtual PgBoundSpecFromTo CreateBoundSpecFromTo(Token fromToken, PgBoundSpecFromToBody body, Token toToken, PgBoundSpecFromToBody body2)
         {
-            return new PgBoundSpecFromTo(ToAtom(fromToken, Keyword._FROM), body, ToAtom(toToken, Keyword._TO), body2);
+            return new PgBoundSpecFromTo(ToAtom(fromToken, Keyword.From), body, ToAtom(toToken, Keyword.To), body2);
         }
 
         protected virtual PgBoundSpecFromToBody CreateBoundSpecFromToBody(Token lparToken, IList<PgBoundExpr> expr, IList<Token> commas, Token rparToken)
@@ -464,7 +464,7 @@ and partition_bound_expr is any r_expr value not containing any column reference
             // The outer parentheses are kept as atoms, so the tree can reproduce the exact source
             // text around the bound list. MINVALUE and MAXVALUE entries arrive already wrapped in
             // PgBoundExpr.
-            return new PgBoundSpecFromToBody(ToAtom(lparToken, Punctuator.LPAREN), ToCommaSeq(expr, commas), ToAtom(rparToken, Punctuator.RPAREN));
+            return new PgBoundSpecFromToBody(ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(expr, commas), ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
 
@@ -472,7 +472,7 @@ and partition_bound_expr is any r_expr value not containing any column reference
         {
             // The arguments follow the source order WITH ( MODULUS m , REMAINDER r ). Both numbers
             // are literals here, and general expressions are not taken.
-            return new PgBoundSpecWith(ToAtom(withToken, Keyword._WITH), ToAtom(lparToken, Punctuator.LPAREN), ToAtom(modulusToken, _Keyword.MODULUS, false), expr, ToAtom(comm, Punctuator.COMMA), ToAtom(remainderToken, _Keyword.REMAINDER, false), expr2, ToAtom(rparToken, Punctuator.RPAREN));
+            return new PgBoundSpecWith(ToAtom(withToken, Keyword.With), ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar), ToAtom(modulusToken, _Keyword.Modulus, false), expr, ToAtom(comm, Miberia.AnsiSql.AST.Punctuator.Comma), ToAtom(remainderToken, _Keyword.Remainder, false), expr2, ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
 
@@ -499,7 +499,7 @@ and partition_bound_expr is any r_expr value not containing any column reference
         {
             // INHERITS is a Pg-only keyword. The parent table names are joined with their commas
             // in the same way as other lists.
-            return new PgInherits(ToAtom(inheritsToken, _Keyword.INHERITS, false), ToAtom(lparToken, Punctuator.LPAREN), ToCommaSeq(tables, commas), ToAtom(rparToken, Punctuator.RPAREN));
+            return new PgInherits(ToAtom(inheritsToken, _Keyword.Inherits, false), ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(tables, commas), ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /*
@@ -507,7 +507,7 @@ and partition_bound_expr is any r_expr value not containing any column reference
         */
         protected virtual PgUsing CreateUsing(Token usingToken, SqlName methodName)
         {
-            return new PgUsing(ToAtom(usingToken, Keyword._USING), methodName);
+            return new PgUsing(ToAtom(usingToken, Keyword.Using), methodName);
         }
 
         /*
@@ -516,16 +516,16 @@ and partition_bound_expr is any r_expr value not containing any column reference
         protected virtual PgWithClause CreateWithClause(Token withToken, Token lparToken, IList<SqlNameExprValue> parameters, IList<Token> commas, Token rparToken)
         {
             // Each parameter is a name with an optional value. The parentheses are kept as atoms.
-            return new PgWithClause(ToAtom(withToken, Keyword._WITH), ToAtom(lparToken, Punctuator.LPAREN), ToCommaSeq(parameters, commas), ToAtom(rparToken, Punctuator.RPAREN));
+            return new PgWithClause(ToAtom(withToken, Keyword.With), ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(parameters, commas), ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
         protected virtual PgWithOptions CreateWithOptions(Token withToken, Token optionsToken)
         {
-            return new PgWithOptions(ToAtom(withToken, Keyword._WITH), ToAtom(optionsToken, _Keyword.OPTIONS, false));
+            return new PgWithOptions(ToAtom(withToken, Keyword.With), ToAtom(optionsToken, _Keyword.Options, false));
         }
         protected virtual PgWithOutClause CreateWithOutClause(Token withOutToken, Token iodsToken)
         {
             // WITHOUT comes from the ANSI set, while OIDS is Pg-specific.
-            return new PgWithOutClause(ToAtom(withOutToken, Keyword._WITHOUT), ToAtom(iodsToken, _Keyword.OIDS, false));
+            return new PgWithOutClause(ToAtom(withOutToken, Keyword.Without), ToAtom(iodsToken, _Keyword.Oids, false));
         }
     }
 }

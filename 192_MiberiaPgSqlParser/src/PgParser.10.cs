@@ -3,7 +3,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Rules;
 using Miberia.AnsiSql.Parser;
 using System.Collections.Generic;
 using Zenletia.Matchine.Runtime.Collections;
@@ -21,7 +20,6 @@ public partial class PgParser : SqlParser
 	/// This is shared by every instance. It must be configured before AssignStat can recover from a
 	/// broken assignment.
 	/// </summary>
-	private static RecoverySetup AssignStatementRecovery;
 
 	#region Block Parsing (Body)
 
@@ -381,7 +379,7 @@ public partial class PgParser : SqlParser
 		var fγ0 = cγ.c.CreateFragment();
 		// A failure of the select list, or a null column list, jumps to FγL2. There the list is
 		// rolled back and the trailing options are retried once without it.
-		if (pγ0.SelectList(ref fγ0, ref FγV3γ, ref FγV2γ).MλIsFail()) { goto FγL2; }
+		if (pγ0.SelectList(ref fγ0, out FγV3γ, out FγV2γ).MλIsFail()) { goto FγL2; }
 		cγ.c.Sync();
 		if (FγV3γ.MλIsFail()) { goto FγL2; }
 		cγ.c.Commit();

@@ -5,8 +5,6 @@ using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 using Zenletia.Matchine.Runtime.Matcher;
-using Miberia.AnsiSql.Parser.ast;
-using Zenletia.Common.AST.Pattern;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;

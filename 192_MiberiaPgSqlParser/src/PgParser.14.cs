@@ -1,9 +1,9 @@
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using MatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.Pg.Sql.Parser;
 
@@ -13,13 +13,13 @@ public partial class PgParser : SqlParser
     /// Extends the ANSI multiplicative expression with the PostgreSQL binary operators
     /// and falls back to the base grammar when none of them matches.
     /// </summary>
-    protected override SqlExpr MultiplicativeExpression(SqlExpr l, in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    protected override SqlExpr MultiplicativeExpression(SqlExpr l, in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
         // Each of the 39 blocks below has the same shape. It gets a cursor over s, folds as many
         // occurrences of one operator token as follow, and returns the folded tree as soon as it
         // applied at least one operator. Blocks are tried in the order written, and each starts
         // from the same token, so the first block whose token follows l decides the result.
-        CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default;
+        CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
         // One flag bit per operator block: bits 0 to 31 belong to blocks 1 to 32. Within a block,
         // three constants must name the same bit: the clear mask, the value ORed in after a node
         // is built, and the value tested after the loop.
@@ -33,11 +33,11 @@ public partial class PgParser : SqlParser
         var r = 0;
         // Shared by all blocks. Each operand parse gets a fresh fragment created at the cursor's
         // current position.
-        Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+        Fragment<Zenletia.Parsers.Coco.Token> fragment;
 
         // 1) Modulo
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -153,7 +153,7 @@ public partial class PgParser : SqlParser
 
         // 2) Exponentiation
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -218,7 +218,7 @@ public partial class PgParser : SqlParser
 
         // 3) Exclusive OR
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -280,7 +280,7 @@ public partial class PgParser : SqlParser
 
         // 4) Left contained
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -340,7 +340,7 @@ public partial class PgParser : SqlParser
 
         // 5) Right contained
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -400,7 +400,7 @@ public partial class PgParser : SqlParser
 
         // 6) Extend left
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -460,7 +460,7 @@ public partial class PgParser : SqlParser
 
         // 7) Extend right
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -520,7 +520,7 @@ public partial class PgParser : SqlParser
 
         // 8) Adjacent
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -580,7 +580,7 @@ public partial class PgParser : SqlParser
 
         // 9) Sub net left equal
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -640,7 +640,7 @@ public partial class PgParser : SqlParser
 
         // 10) Sub net right equal
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -700,7 +700,7 @@ public partial class PgParser : SqlParser
 
         // 11) Extract number
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -760,7 +760,7 @@ public partial class PgParser : SqlParser
 
         // 12) Extract text
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -820,7 +820,7 @@ public partial class PgParser : SqlParser
 
         // 13) Extract sub object
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -880,7 +880,7 @@ public partial class PgParser : SqlParser
 
         // 14) Extract sub object as text
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -940,7 +940,7 @@ public partial class PgParser : SqlParser
 
         // 15) Is top key
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1002,7 +1002,7 @@ public partial class PgParser : SqlParser
 
         // 16) Any top key
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1062,7 +1062,7 @@ public partial class PgParser : SqlParser
 
         // 17) All top key
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1122,7 +1122,7 @@ public partial class PgParser : SqlParser
 
         // 18) Delete field
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1182,7 +1182,7 @@ public partial class PgParser : SqlParser
 
         // 19) Path any item
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1242,7 +1242,7 @@ public partial class PgParser : SqlParser
 
         // 20) Path check
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1302,7 +1302,7 @@ public partial class PgParser : SqlParser
 
         // 21) Closest point
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1362,7 +1362,7 @@ public partial class PgParser : SqlParser
 
         // 22) Distance between
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1422,7 +1422,7 @@ public partial class PgParser : SqlParser
 
         // 23) Strict below
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1482,7 +1482,7 @@ public partial class PgParser : SqlParser
 
         // 24) Strict above
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1542,7 +1542,7 @@ public partial class PgParser : SqlParser
 
         // 25) Extend above
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1602,7 +1602,7 @@ public partial class PgParser : SqlParser
 
         // 26) Extend below
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1662,7 +1662,7 @@ public partial class PgParser : SqlParser
 
         // 27) Is below
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1722,7 +1722,7 @@ public partial class PgParser : SqlParser
 
         // 28) Is above
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1782,7 +1782,7 @@ public partial class PgParser : SqlParser
 
         // 29) Object intersect
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1842,7 +1842,7 @@ public partial class PgParser : SqlParser
 
         // 30) Are parallel
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1902,7 +1902,7 @@ public partial class PgParser : SqlParser
 
         // 31) Are the same
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -1962,7 +1962,7 @@ public partial class PgParser : SqlParser
 
         // 32) Are perpendicular
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -2023,7 +2023,7 @@ public partial class PgParser : SqlParser
 
         // 33) Match query
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -2084,7 +2084,7 @@ public partial class PgParser : SqlParser
 
         // 34) And query
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -2146,7 +2146,7 @@ public partial class PgParser : SqlParser
 
         // 35) Match sensitive
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -2208,7 +2208,7 @@ public partial class PgParser : SqlParser
 
         // 36) Match insensitive
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -2268,7 +2268,7 @@ public partial class PgParser : SqlParser
 
         // 37) Not match sensitive
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -2328,7 +2328,7 @@ public partial class PgParser : SqlParser
 
         // 38) Not match insensitive
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;
@@ -2388,7 +2388,7 @@ public partial class PgParser : SqlParser
 
         // 39) User-defined operator
         {
-            Artinsoft.Parsers.Coco.Token oper = default;
+            Zenletia.Parsers.Coco.Token oper = default;
             SqlExpr operand = default;
             SqlExpr right = default;
             SqlExpr e = default;

@@ -7,7 +7,7 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
-using static Zenletia.Matchine.Runtime.Matcher.MatcherOps;
+using static Zenletia.Matchine.Runtime.MatcherOps;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 
 using static global::Miberia.AnsiSql.Parser.Tokens;
@@ -310,7 +310,7 @@ namespace Miberia.Pg.Sql.Parser
 			cursor . c . Save ();
 			// If the options fail, the star is dropped first (L2) and then ONLY (L3), each at most
 			// once, before the rule returns null.
-			if (!MλIsFail(SeqTableFactorOption (cursor . c . CreateFragment (), ref options))) {
+			if (!MλIsFail(SeqTableFactorOption (cursor . c . CreateFragment (), out options))) {
 				cursor . c . Sync ();
 				cursor . c . Commit ();
 				goto L4;
@@ -593,7 +593,7 @@ namespace Miberia.Pg.Sql.Parser
 			cursor . c . Save ();
 			// The options result is what decides success. If it fails, the whole match is retried
 			// without LATERAL.
-			if (!MλIsFail(SeqTableFactorOption (cursor . c . CreateFragment (), ref options))) {
+			if (!MλIsFail(SeqTableFactorOption (cursor . c . CreateFragment (), out options))) {
 				cursor . c . Sync ();
 				cursor . c . Commit ();
 				goto L2;

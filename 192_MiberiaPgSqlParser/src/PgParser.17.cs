@@ -288,7 +288,7 @@ namespace Miberia.Pg.Sql.Parser
                         this.MλMatched(cursor.c.Value);
                         var allColumnsToken = cursor.c.Value;
                         cursor.c.SyncParent();
-                        return ToAtom(allColumnsToken, Operator.AllColumnsAtomType);
+                        return ToAtom(allColumnsToken, Miberia.AnsiSql.AST.Operator.Multiply);
                     }
                 }
             }

@@ -148,7 +148,7 @@ public partial class PgParser : SqlParser
 			savedColumns = columns;
 			c.c.Save();
 			fragment = c.c.CreateFragment();
-			if (!NullableFailOps.MλIsFail<bool>(SelectList(in fragment, ref columns, ref commas)))
+			if (!NullableFailOps.MλIsFail<bool>(SelectList(in fragment, out columns, out commas)))
 			{
 				c.c.Sync();
 				// A select list that is not a failure can still leave the columns marked as
@@ -703,7 +703,7 @@ public partial class PgParser : SqlParser
 		{
 			cursor.c.Save();
 			var fragment = cursor.c.CreateFragment();
-			if (!NullableFailOps.MλIsFail<bool>(ArgsListNoParenthesis(in fragment, ref arguments, ref commas)))
+			if (!NullableFailOps.MλIsFail<bool>(ArgsListNoParenthesis(in fragment, out arguments, out commas)))
 			{
 				cursor.c.Sync();
 				if (!FailOps.MλIsFail(arguments))

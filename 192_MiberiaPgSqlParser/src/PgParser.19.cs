@@ -22,12 +22,12 @@ public partial class PgParser : SqlParser
 	/// </summary>
 	protected override SqlFlowInterruptionStatement FlowInterruptionStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
     {
-		λCursor cursor;	uint flags = 0; SqlFlowInterruptionAction action, _tmp0 = null; SqlName name, _tmp1 = null; Token lastToken = null, whenToken, _tmp2 = null; SqlExpr condition, _tmp3 = null; int rootIndex = 0;
+		λCursor cursor = default;	uint flags = 0; SqlFlowInterruptionAction action, _tmp0 = null; SqlName name, _tmp1 = null; Token lastToken = null, whenToken, _tmp2 = null; SqlExpr condition, _tmp3 = null; int rootIndex = 0;
 		(SqlExpr condition, Token when) _alt_saved3 = default;
 		SqlName _alt_saved0 = null;
 		if(!
 		(s).MλAlloc
-		(out 
+		(ref 
 		cursor))
 		 goto L2;
 		rootIndex = cursor.c.RootIndex; 
@@ -122,9 +122,9 @@ public partial class PgParser : SqlParser
 	/// </summary>
 	protected virtual PgIndexExpressionName IndexExpressionName(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
     {
-		λCursor cursor;	uint flags = 0; SqlExpr expression, _tmp0 = null; SqlCollate collate, _tmp1 = null; int rootIndex = 0;
+		λCursor cursor = default;	uint flags = 0; SqlExpr expression, _tmp0 = null; SqlCollate collate, _tmp1 = null; int rootIndex = 0;
 		SqlCollate _alt_saved0 = null;
-		if(s.MλAlloc(out cursor))
+		if(s.MλAlloc(ref cursor))
 		{ rootIndex = cursor.c.RootIndex; 
 		(cursor.c).Save();
 		
@@ -174,9 +174,9 @@ public partial class PgParser : SqlParser
 	/// </summary>
 	protected override ISqlUsingItem UsingItem(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		λCursor cursor;	uint flags = 0; SqlArgumentBase argument, _tmp0 = null; SqlAsCorrelationName correlationName, _tmp1 = null; int rootIndex = 0;
+		λCursor cursor = default;	uint flags = 0; SqlArgumentBase argument, _tmp0 = null; SqlAsCorrelationName correlationName, _tmp1 = null; int rootIndex = 0;
 		SqlAsCorrelationName _alt_saved0 = null;
-		if(s.MλAlloc(out cursor))
+		if(s.MλAlloc(ref cursor))
 		{ rootIndex = cursor.c.RootIndex; 
 		(cursor.c).Save();
 		
@@ -223,10 +223,10 @@ public partial class PgParser : SqlParser
 	/// </summary>
 	protected PgOnConstraintClause OnConstraintClause(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
     {
-		λCursor cursor;	int rootIndex = 0; Token onToken = null; SqlConstraintNameDefinition definition, _tmp0 = null;
+		λCursor cursor = default;	int rootIndex = 0; Token onToken = null; SqlConstraintNameDefinition definition, _tmp0 = null;
 		if(
 		(s).MλAlloc
-		(out 
+		(ref 
 		cursor))
 		{ rootIndex = cursor.c.RootIndex; 
 		if((cursor.c).MoveNext())
@@ -257,9 +257,9 @@ public partial class PgParser : SqlParser
 	/// </summary>
 	protected virtual PgConflictAction ConflictAction(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
     {
-		λCursor cursor;	int rootIndex = 0; Token doToken = null; Choice_PgKeyword_SqlUpdateStatement option, _tmp0 = default;
+		λCursor cursor = default;	int rootIndex = 0; Token doToken = null; Choice_PgKeyword_SqlUpdateStatement option, _tmp0 = default;
 		if(
-		(s).MλAlloc(out 
+		(s).MλAlloc(ref 
 		cursor))
 		{ rootIndex = cursor.c.RootIndex; 
 		if((cursor.c).MoveNext())
@@ -290,9 +290,9 @@ public partial class PgParser : SqlParser
 	/// </summary>
 	protected virtual Choice_PgKeyword_SqlUpdateStatement ConflictActionOption(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		λCursor cursor;	int rootIndex = 0; Token nothingToken, _tmp0 = null; ISqlDml statement; SqlUpdateStatement _tmp2 = null;
+		λCursor cursor = default;	int rootIndex = 0; Token nothingToken, _tmp0 = null; ISqlDml statement; SqlUpdateStatement _tmp2 = null;
 		 if(
-		(s).MλAlloc(out 
+		(s).MλAlloc(ref 
 		cursor))
 		{ rootIndex = cursor.c.RootIndex; 
 		if((cursor.c).MoveNext())
@@ -304,10 +304,10 @@ public partial class PgParser : SqlParser
 		cursor.c.Reset(rootIndex); 
 		goto L1;
 		L0:(cursor.c).SyncParent();
-		return ToAtom(_tmp0, Miberia.Pg.Sql.Ast.Keyword.NOTHING, false);
+		return ToAtom(_tmp0, Miberia.Pg.Sql.Ast.Keyword.Nothing, false);
 		L1:
 		if(
-		(s).MλAlloc(out 
+		(s).MλAlloc(ref 
 		cursor))
 		{ rootIndex = cursor.c.RootIndex; 
 		(cursor.c).Save();
@@ -341,9 +341,9 @@ public partial class PgParser : SqlParser
 	{
 		var _matched0 = false;
 
-		λCursor cursor;	int rootIndex = 0; SqlProcedureStart start, _tmp0 = null; SqlName name, _tmp1 = null; SqlParameterList parameters, _tmp2 = null; ISqlRoutineCharacteristic characteristic, _tmp3; 
+		λCursor cursor = default;	int rootIndex = 0; SqlProcedureStart start, _tmp0 = null; SqlName name, _tmp1 = null; SqlParameterList parameters, _tmp2 = null; ISqlRoutineCharacteristic characteristic, _tmp3; 
 		IList<ISqlRoutineCharacteristic> characteristics = null; SqlRoutineBody body, _tmp4 = null; ISqlRoutineCharacteristic trailingCharacteristic, _tmp5; IList<ISqlRoutineCharacteristic> trailingCharacteristics = null; int v,count;
-		if(s.MλAlloc(out cursor))
+		if(s.MλAlloc(ref cursor))
 
 		{ rootIndex = cursor.c.RootIndex; 
 		(cursor.c).Save();
@@ -442,7 +442,7 @@ public partial class PgParser : SqlParser
 		// procedure definition and null is returned.
 		if(_matched0)
 		{
-			if(s.MλAlloc(out cursor))
+			if(s.MλAlloc(ref cursor))
 			{ rootIndex = cursor.c.RootIndex;
 			if((cursor.c).MoveNext())
 			{ if((createToken = cursor.c.Value) != null && createToken.MλMatch<RObjectType>(AnsiTokens._CREATE, this, default(RObjectType)))
@@ -479,9 +479,9 @@ public partial class PgParser : SqlParser
 	/// </summary>
 	protected override SqlRoutineBody RoutineBody(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		λCursor cursor;	int rootIndex = 0; PgAtomicProcedureBody body, _tmp0 = null;
+		λCursor cursor = default;	int rootIndex = 0; PgAtomicProcedureBody body, _tmp0 = null;
 		if(
-		(s).MλAlloc(out 
+		(s).MλAlloc(ref 
 		cursor))
 		{ rootIndex = cursor.c.RootIndex; 
 		(cursor.c).Save();

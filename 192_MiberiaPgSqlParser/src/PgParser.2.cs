@@ -24,7 +24,7 @@ namespace Miberia.Pg.Sql.Parser
         {
             if (asterisk != null)
             {
-                return new PgUpdateTargetName(name, ToAtom(asterisk, Operator.Asterisk), alias);
+                return new PgUpdateTargetName(name, ToAtom(asterisk, Miberia.AnsiSql.AST.Operator.Multiply), alias);
             }
             
             return base.CreateUpdateTargetName(name, alias);
@@ -32,7 +32,7 @@ namespace Miberia.Pg.Sql.Parser
     
         protected virtual PgUpdateRowClause CreateRowClause(Token row, Token lpar, IList<SqlExpr> expr, IList<Token> commas, Token rpar)
         {
-            return new PgUpdateRowClause(ToAtom(row, Keyword.ROW), ToAtom(lpar, Punctuator.LeftParenthesis), ToCommaSeq(expr, commas), ToAtom(rpar, Punctuator.RightParenthesis));
+            return new PgUpdateRowClause(ToAtom(row, Keyword.Row), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(expr, commas), ToAtom(rpar, Punctuator.Rpar));
         }
     
         /// <summary>
@@ -41,19 +41,19 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgEStringLiteralExpr CreateEstringLiteralExpr(Token estring)
         {
-            return new PgEStringLiteralExpr(ToEString(estring, LiteralKind.None));
+            return new PgEStringLiteralExpr(ToEString(estring, Miberia.Pg.Sql.Ast.LiteralKind.EStringLiteral));
         }
 
         protected virtual PgVariadicFunctionExpr CreateVariadicFunctionExpr(Token variadic, SqlArrayExpression collection)
         {
-            return new PgVariadicFunctionExpr(ToAtom(variadic, PgKeywordKind.VARIADIC, false), collection);
+            return new PgVariadicFunctionExpr(ToAtom(variadic, PgKeywordKind.Variadic, false), collection);
         }
 
         /// <summary>
         /// A missing token yields null, not a literal, so an absent E-string shows up as null in
         /// the tree.
         /// </summary>
-        protected virtual PgEStringLiteral ToEString(Token tk, LiteralKind kind)
+        protected virtual PgEStringLiteral ToEString(Token tk, Miberia.Pg.Sql.Ast.LiteralKind kind)
         {
             if (tk == null)
             {
@@ -81,16 +81,16 @@ namespace Miberia.Pg.Sql.Parser
             }
             
             return new PgIntoClause(
-                ToAtom(tkint, Keyword.INTO),
+                ToAtom(tkint, Keyword.Into),
                 ToSelectIntoKeyword(selectIntoOptions),
-                ToAtom(table, Keyword.TABLE),
+                ToAtom(table, Keyword.Table),
                 ToCommaSeq(args, commas));
         }
 
         protected virtual PgOnExpression CreateOnExpression(Token on, Token lpar, IList<SqlExpr> expr, IList<Token> commas,
             Token rpar)
         {
-            return new PgOnExpression(ToAtom(on, Keyword.ON), ToAtom(lpar, Punctuator.LeftParenthesis), ToCommaSeq(expr, commas), ToAtom(rpar, Punctuator.RightParenthesis));
+            return new PgOnExpression(ToAtom(on, Keyword.On), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(expr, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Miberia.Pg.Sql.Parser
                 return base.CreateSetQuantifierDistinct(tkdistinct);
             }
             
-            return new PgSetQuantifierDistinct(ToAtom(tkdistinct, Keyword.DISTINCT), onExpression);
+            return new PgSetQuantifierDistinct(ToAtom(tkdistinct, Keyword.Distinct), onExpression);
         }
 
         protected virtual PgOutputExpression CreateOutputExpression(IList<SqlExpr> outputExpression, IList<Token> commas)
@@ -114,7 +114,7 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual SqlInsertValuesDefaultValues InsertColumnListDefaultValuesConstructor(SqlInsertColumnList cl, Token tkd, Token tkv)
         {
-            return new PgInsertValuesDefaultValues(cl, ToAtom(tkd, Keyword.DEFAULT), ToAtom(tkv, Keyword.VALUES));
+            return new PgInsertValuesDefaultValues(cl, ToAtom(tkd, Keyword.Default), ToAtom(tkv, Keyword.Values));
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace Miberia.Pg.Sql.Parser
             // standard node is built, so plain SQL inserts keep their ANSI shape.
             if (correlationName != null || conflictClause != null || returningClause != null)
             {
-                return new PgInsertIntoBody(ToAtom(tkinto, Keyword.INTO), tn, correlationName, ib, conflictClause, returningClause);
+                return new PgInsertIntoBody(ToAtom(tkinto, Keyword.Into), tn, correlationName, ib, conflictClause, returningClause);
             }
             
             return base.CreateInsertIntoBody(tkinto, tn, ib);
@@ -136,7 +136,7 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual PgOnConflictClause CreateConflictClause(Token on, Token conflict, PgConflictTarget target, PgConflictAction action)
         {
-            return new PgOnConflictClause(ToAtom(on, Keyword.ON), ToAtom(conflict, PgKeywordKind.CONFLICT, false), target, action);
+            return new PgOnConflictClause(ToAtom(on, Keyword.On), ToAtom(conflict, PgKeywordKind.Conflict, false), target, action);
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual PgOnConstraintClause CreateOnConstraintClause(Token on, SqlConstraintNameDefinition constraintNameDefinition)
         {
-            return new PgOnConstraintClause(ToAtom(on, Keyword.ON), constraintNameDefinition);
+            return new PgOnConstraintClause(ToAtom(on, Keyword.On), constraintNameDefinition);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgConflictAction CreateConflictAction(Token @do, Choice<PgKeyword, SqlUpdateStatement> action)
         {
-            return new PgConflictAction(ToAtom(@do, Keyword.DO), action);
+            return new PgConflictAction(ToAtom(@do, Keyword.Do), action);
         }
 
         /// <summary>
@@ -192,12 +192,12 @@ namespace Miberia.Pg.Sql.Parser
                 return base.CreateCompoundStat(begin, statscolon, exception, end_, label);
             }
             
-            return new PgCompoundStat(ToAtom(begin, Keyword.BEGIN), ToAtom(atomic, Keyword.ATOMIC), statscolon.ToSeq(), exception, ToAtom(end_, Keyword.END), label);
+            return new PgCompoundStat(ToAtom(begin, Keyword.Begin), ToAtom(atomic, Keyword.Atomic), statscolon.ToSeq(), exception, ToAtom(end_, Keyword.End_), label);
         }
 
         protected virtual PgLocalVariableDeclare CreateLocalVariableDeclare(SqlNameList names, Token constant, SqlTypeAttribute type, SqlCollate collate, SqlNotNullClause notnull, SqlLocalVariableAssignExpression AssignExpression)
         {
-            return new PgLocalVariableDeclare(names, ToAtom(constant, Keyword.CONSTANT), type, collate, notnull, AssignExpression);
+            return new PgLocalVariableDeclare(names, ToAtom(constant, Keyword.Constant), type, collate, notnull, AssignExpression);
         }
 
         /// <summary>
@@ -227,12 +227,12 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual PgWindowRoutineClause CreateWindowRoutineClause(Token tkWindow)
         {
-            return new PgWindowRoutineClause(ToAtom(tkWindow, Keyword.WINDOW));
+            return new PgWindowRoutineClause(ToAtom(tkWindow, Keyword.Window));
         }
 
         protected virtual PgReturnBehaviorClause CreateReturnBehaviorClause(Token stable)
         {
-            return new PgReturnBehaviorClause(ToAtom(stable, PgKeywordKind.STABLE, false));
+            return new PgReturnBehaviorClause(ToAtom(stable, PgKeywordKind.Stable, false));
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgLeakproofClause CreateLeakproofClause(Token @not, Token leakproof)
         {
-            return new PgLeakproofClause(ToAtom(@not, Keyword.NOT), ToAtom(leakproof, PgKeywordKind.LEAKPROOF, false));
+            return new PgLeakproofClause(ToAtom(@not, Keyword.Not), ToAtom(leakproof, PgKeywordKind.Leakproof, false));
         }
 
         protected virtual PgParameterDefaultExpr CreateParameterDefaultExpr(Choice<SqlOperator, SqlKeyword> defaultOrEqual, SqlExpr expr)
@@ -254,32 +254,32 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgParallelClause CreateParallelClause(Token parallel, Token parallelMode)
         {
-            return new PgParallelClause(ToAtom(parallel, Keyword.PARALLEL), ToParallelKeyword(parallelMode));
+            return new PgParallelClause(ToAtom(parallel, Keyword.Parallel), ToParallelKeyword(parallelMode));
         }
 
         protected virtual PgCostClause CreateCostClause(Token cost, SqlSignedNumericLiteral executionCost)
         {
-            return new PgCostClause(ToAtom(cost, Keyword.COST), executionCost);
+            return new PgCostClause(ToAtom(cost, Keyword.Cost), executionCost);
         }
 
         protected virtual PgRowsClause CreateRowsClause(Token rows, SqlSignedNumericLiteral resultRows)
         {
-            return new PgRowsClause(ToAtom(rows, Keyword.ROWS), resultRows);
+            return new PgRowsClause(ToAtom(rows, Keyword.Rows), resultRows);
         }
 
         protected virtual PgSupportFunctionClause CreateSupportFunctionClause(Token support, SqlName functionName)
         {
-            return new PgSupportFunctionClause(ToAtom(support, PgKeywordKind.SUPPORT, false), functionName);
+            return new PgSupportFunctionClause(ToAtom(support, PgKeywordKind.Support, false), functionName);
         }
 
         protected virtual PgTransformClause CreateTransformClause(Token transform, IList<PgForTypeClause> forTypeClauses, IList<Token> commas)
         {
-            return new PgTransformClause(ToAtom(transform, Keyword.TRANSFORM), ToCommaSeq(forTypeClauses, commas));
+            return new PgTransformClause(ToAtom(transform, Keyword.Transform), ToCommaSeq(forTypeClauses, commas));
         }
 
         protected virtual PgForTypeClause CreateForTypeClause(Token tkfor, Token type, SqlName name)
         {
-            return new PgForTypeClause(ToAtom(tkfor, Keyword.FOR), ToAtom(type, Keyword.TYPE), name);
+            return new PgForTypeClause(ToAtom(tkfor, Keyword.For), ToAtom(type, Keyword.Type), name);
         }
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace Miberia.Pg.Sql.Parser
         {
             if (setof != null)
             {
-                return new PgReturnsDataType(ToAtom(setof, PgKeywordKind.SETOF, false), type, locator);
+                return new PgReturnsDataType(ToAtom(setof, PgKeywordKind.SetOf, false), type, locator);
             }
             
             return base.CreateReturnsDataType(type, locator);
@@ -349,12 +349,12 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual PgExternalSecurityClause CreateSecurityClause(Token external, SqlSecurityClause securityClause)
         {
-            return new PgExternalSecurityClause(ToAtom(external, Keyword.EXTERNAL), securityClause);
+            return new PgExternalSecurityClause(ToAtom(external, Keyword.External), securityClause);
         }
 
         protected virtual PgSetClause CreateSetClause(Token @set, PgConfigurationParameterClause configurationParameter)
         {
-            return new PgSetClause(ToAtom(@set, Keyword.SET), configurationParameter);
+            return new PgSetClause(ToAtom(@set, Keyword.Set), configurationParameter);
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace Miberia.Pg.Sql.Parser
         {
             // default(Option<...>) leaves both options empty, so nothing is printed after the
             // parameter name.
-            return new PgSetClause(this.ToAtom(reset, Keyword.SET), new PgConfigurationParameterClause(name, default(Option<PgAssignmentExpression>), default(Option<PgFromCurrentClause>)));
+            return new PgSetClause(this.ToAtom(reset, Keyword.Set), new PgConfigurationParameterClause(name, default(Option<PgAssignmentExpression>), default(Option<PgFromCurrentClause>)));
         }
 
         protected virtual PgSetClauseRoutineCharacteristic CreateSetClauseRoutineCharacteristic(PgSetClause setClause)

@@ -10,10 +10,6 @@ using Zenletia.Common.Tools.Parser;
 using Miberia.Pg.Sql.Ast;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Queries;
-using Miberia.Pg.Sql.Ast.Expressions;
-using Miberia.Pg.Sql.Ast.Queries;
 
 namespace Miberia.Pg.Sql.Parser
 {
@@ -21,22 +17,6 @@ namespace Miberia.Pg.Sql.Parser
 
     public partial class PgParser
     {
-        /// <summary>
-        /// Recovery rules for a routine body whose closing dollar quote is missing. A closing
-        /// _DOLLARQUOTE can be inserted, and reduction stops at the first _DOLLARQUOTE or
-        /// _SEMI_COLON. Tokens are skipped forward to one of those two, a _SEMI_COLON reached that
-        /// way is ignored rather than consumed as part of the body, and the closing quote is then
-        /// inserted. The semicolon is therefore left for the enclosing statement to end on.
-        /// </summary>
-        private new static RecoverySetup RoutineBodyRecovery = new RecoverySetup(
-           Inserter<Token>(Tokens._DOLLARQUOTE),
-           RecoverySetup.FirstWhenReducing(Tokens._DOLLARQUOTE, Tokens._SEMI_COLON),
-           RecoverySetup.Apply(
-               Forwarder(Tokens._DOLLARQUOTE, Tokens._SEMI_COLON),
-               Ignore(Tokens._SEMI_COLON),
-               Inserter(Tokens._DOLLARQUOTE)
-           )
-       );
 
         /// <summary>
         /// Parses a routine body as an ordered choice. The alternatives are tried in a fixed order
@@ -58,7 +38,6 @@ namespace Miberia.Pg.Sql.Parser
                 // parsed, and on failure the cursor is rolled back so the next alternative starts
                 // at the same token. On success the cursor is synced and committed so the consumed
                 // tokens are kept.
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 literal = self.RoutineBodyLiteral(ref fragment);
@@ -90,7 +69,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 dollarTag = self.RoutineBodyDollarTag(in fragment);
@@ -121,7 +99,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 dollarQuote = self.RoutineBodyDollarQuote(ref fragment);
@@ -196,7 +173,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 transform = self.TransformClause(in fragment);
@@ -225,7 +201,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 externalSecurity = self.ExternalSecurityClause(in fragment);
@@ -256,7 +231,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 setClause = self.SetClauseRoutineCharacteristic(in fragment);
@@ -288,7 +262,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 windowClause = self.WindowRoutineClause(in fragment);
@@ -317,7 +290,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 leakproof = self.LeakproofClause(in fragment);
@@ -346,7 +318,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 parallel = self.ParallelClause(in fragment);
@@ -375,7 +346,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 cost = self.CostClause(in fragment);
@@ -404,7 +374,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 rows = self.RowsClause(in fragment);
@@ -433,7 +402,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 supportFunction = self.SupportFunctionClause(in fragment);
@@ -462,7 +430,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 returnBehavior = self.ReturnBehaviorClauseRoutine(in fragment);
@@ -491,7 +458,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 renameTo = self.RenameToOption(in fragment);
@@ -520,7 +486,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 reset = self.ResetOption(in fragment);
@@ -549,7 +514,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 ownerTo = self.OwnerToOption(in fragment);
@@ -578,7 +542,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 setSchema = self.SetSchemaOption(in fragment);
@@ -607,7 +570,6 @@ namespace Miberia.Pg.Sql.Parser
                 matchedAlternativeOffset = cursor.RootIndex;
                 cursor.TrySave();
 
-                this.MλMatchAlternative(1);
                 parser self = this;
                 Fragment<Token> fragment = cursor.CreateFragment();
                 dependsOn = self.DependsOnExtension(in fragment);
@@ -668,11 +630,11 @@ namespace Miberia.Pg.Sql.Parser
                             // The list needs at least one item, and the upper bound is
                             // int.MaxValue. A TRANSFORM with no FOR TYPE after it therefore fails
                             // the whole clause, and the cursor is reset to where it started.
-                            if (Seq(this, ref fragment, (parser itemParser, in Fragment<Token> itemFragment) =>
+                            if (Seq(this, ref fragment, (parser itemParser, Fragment<Token> itemFragment) =>
                             {
                                 return itemParser.ForTypeClause(in itemFragment);
                             },
-                              Tokens._COMMA, out forTypes, out separators, false, 1, int.MaxValue
+                              Tokens._COMMA, ref forTypes, ref separators, false, 1, int.MaxValue
                           ).MλIsFail()) { cursor.Rollback(); }
                             else
                             {

@@ -301,7 +301,7 @@ namespace Miberia.Pg.Sql.Parser
             MλMatched(cursor.c.Value);
             var toKeyword = cursor.c.Value;
             cursor.c.SyncParent();
-            return ToAtom(toKeyword, Miberia.AnsiSql.AST.Keyword.TO);
+            return ToAtom(toKeyword, Miberia.AnsiSql.AST.Keyword.To);
           }
           MλFailed(cursor.c.Value);
         }
@@ -318,7 +318,7 @@ namespace Miberia.Pg.Sql.Parser
             MλMatched(cursor.c.Value);
             var equalSign = cursor.c.Value;
             cursor.c.SyncParent();
-            return ToAtom(equalSign, Miberia.AnsiSql.AST.Operator.EQ);
+            return ToAtom(equalSign, Miberia.AnsiSql.AST.Operator.Equal);
           }
           MλFailed(cursor.c.Value);
         }

@@ -37,7 +37,7 @@ namespace Miberia.Pg.Sql.Parser
                 if (c.c.MoveNext()) {
                     // A missing token counts as a match only when the expected token is empty.
                     // Otherwise a null value fails the step like any mismatched token.
-                    if (!(c.c.Value is null && Tokens._NO.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._NO, this))) {
+                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._NO, this))) {
                         this.MλFailed(c.c.Value);
                         goto PEG_FAILED5;
                     }
@@ -45,7 +45,7 @@ namespace Miberia.Pg.Sql.Parser
                         this.MλMatched(c.c.Value);
                         __FOR_UPDATE1 = c.c.Value;
                         if (c.c.MoveNext()) {
-                            if (!(c.c.Value is null && Tokens._KEY.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._KEY, this))) {
+                            if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._KEY, this))) {
                                 this.MλFailed(c.c.Value);
                                 goto PEG_FAILED5;
                             }
@@ -53,7 +53,7 @@ namespace Miberia.Pg.Sql.Parser
                                 this.MλMatched(c.c.Value);
                                 __FOR2 = c.c.Value;
                                 if (c.c.MoveNext()) {
-                                    if (!(c.c.Value is null && Tokens._UPDATE.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._UPDATE, this))) {
+                                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._UPDATE, this))) {
                                         this.MλFailed(c.c.Value);
                                         goto PEG_FAILED5;
                                     }
@@ -93,7 +93,7 @@ namespace Miberia.Pg.Sql.Parser
                 if (c.c.MoveNext()) {
                     // A single SHARE token is enough. KEY SHARE starts with KEY, so this attempt
                     // cannot take its input.
-                    if (!(c.c.Value is null && Tokens._SHARE.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Miberia.Pg.Sql.Parser.Tokens._SHARE, this))) {
+                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Miberia.Pg.Sql.Parser.Tokens._SHARE, this))) {
                         this.MλFailed(c.c.Value);
                         goto PEG_FAILED7;
                     }
@@ -121,7 +121,7 @@ namespace Miberia.Pg.Sql.Parser
             if (s.MλAlloc(ref c)) {
                 r0 = c.c.RootIndex;
                 if (c.c.MoveNext()) {
-                    if (!(c.c.Value is null && Tokens._KEY.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._KEY, this))) {
+                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._KEY, this))) {
                         this.MλFailed(c.c.Value);
                         goto PEG_FAILED11;
                     }
@@ -129,7 +129,7 @@ namespace Miberia.Pg.Sql.Parser
                         this.MλMatched(c.c.Value);
                         __FOR_KEY9 = c.c.Value;
                         if (c.c.MoveNext()) {
-                            if (!(c.c.Value is null && Tokens._SHARE.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._SHARE, this))) {
+                            if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._SHARE, this))) {
                                 this.MλFailed(c.c.Value);
                                 goto PEG_FAILED11;
                             }
@@ -170,7 +170,7 @@ namespace Miberia.Pg.Sql.Parser
             if (s.MλAlloc(ref c)) {
                 r0 = c.c.RootIndex;
                 if (c.c.MoveNext()) {
-                    if (!(c.c.Value is null && Tokens._UNLOGGED.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._UNLOGGED, this))) {
+                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._UNLOGGED, this))) {
                         this.MλFailed(c.c.Value);
                         goto PEG_FAILED13;
                     }
@@ -271,7 +271,7 @@ namespace Miberia.Pg.Sql.Parser
             if (s.MλAlloc(ref c)) {
                 r0 = c.c.RootIndex;
                 if (c.c.MoveNext()) {
-                    if (!(c.c.Value is null && Tokens._OF.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._OF, this))) {
+                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._OF, this))) {
                         this.MλFailed(c.c.Value);
                         goto PEG_FAILED22;
                     }
@@ -354,7 +354,7 @@ namespace Miberia.Pg.Sql.Parser
             if (s.MλAlloc(ref c)) {
                 r0 = c.c.RootIndex;
                 if (c.c.MoveNext()) {
-                    if (!(c.c.Value is null && Tokens._PARTITION.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Miberia.Pg.Sql.Parser.Tokens._PARTITION, this))) {
+                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Miberia.Pg.Sql.Parser.Tokens._PARTITION, this))) {
                         this.MλFailed(c.c.Value);
                         goto PEG_FAILED34;
                     }
@@ -362,7 +362,7 @@ namespace Miberia.Pg.Sql.Parser
                         this.MλMatched(c.c.Value);
                         __PARTITION29 = c.c.Value;
                         if (c.c.MoveNext()) {
-                            if (!(c.c.Value is null && Tokens._OF.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._OF, this))) {
+                            if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._OF, this))) {
                                 this.MλFailed(c.c.Value);
                                 goto PEG_FAILED34;
                             }
@@ -477,7 +477,7 @@ namespace Miberia.Pg.Sql.Parser
             if (s.MλAlloc(ref c)) {
                 r0 = c.c.RootIndex;
                 if (c.c.MoveNext()) {
-                    if (!(c.c.Value is null && Tokens._DEFAULT.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._DEFAULT, this))) {
+                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._DEFAULT, this))) {
                         this.MλFailed(c.c.Value);
                         goto PEG_FAILED43;
                     }
@@ -515,7 +515,7 @@ namespace Miberia.Pg.Sql.Parser
             if (s.MλAlloc(ref c)) {
                 r0 = c.c.RootIndex;
                 if (c.c.MoveNext()) {
-                    if (!(c.c.Value is null && Tokens._FOR.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._FOR, this))) {
+                    if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._FOR, this))) {
                         this.MλFailed(c.c.Value);
                         goto PEG_FAILED48;
                     }
@@ -523,7 +523,7 @@ namespace Miberia.Pg.Sql.Parser
                         this.MλMatched(c.c.Value);
                         __FOR45 = c.c.Value;
                         if (c.c.MoveNext()) {
-                            if (!(c.c.Value is null && Tokens._VALUES.MλIsEmpty || c.c.Value!=null && c.c.Value.MλMatch(Tokens._VALUES, this))) {
+                            if (!(c.c.Value!=null && c.c.Value.MλMatch(Tokens._VALUES, this))) {
                                 this.MλFailed(c.c.Value);
                                 goto PEG_FAILED48;
                             }

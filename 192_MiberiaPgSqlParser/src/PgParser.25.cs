@@ -347,7 +347,7 @@ public partial class PgParser : SqlParser
                             // At least one parent name is required, so an empty list rejects the
                             // whole clause. For "INHERITS (a, b)" names holds a and b and commas
                             // holds one comma, one fewer than the names.
-                            if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<SqlName, PgParser>(this, ref fragment, new BaseParser.SequenceElementParser<SqlName, PgParser>((parser, element) => parser.Name(element)), AnsiTokens._COMMA, out names, out commas, false, 1, int.MaxValue)))
+                            if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<SqlName, PgParser>(this, ref fragment, new BaseParser.SequenceElementParser<SqlName, PgParser>((parser, element) => parser.Name(element)), AnsiTokens._COMMA, ref names, ref commas, false, 1, int.MaxValue)))
                             {
                                 cursor.c.Rollback();
                                 cursor.c.Reset(start);
@@ -489,7 +489,7 @@ public partial class PgParser : SqlParser
                                         // At least one key element is needed. For "PARTITION BY
                                         // RANGE (a, b)" elements holds two entries and commas
                                         // holds one.
-                                        if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<ISqlPartitionByElement, PgParser>(this, ref fragment, new BaseParser.SequenceElementParser<ISqlPartitionByElement, PgParser>((parser, element) => parser.DeclareElement(in element)), AnsiTokens._COMMA, out elements, out commas, false, 1, int.MaxValue)))
+                                        if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<ISqlPartitionByElement, PgParser>(this, ref fragment, new BaseParser.SequenceElementParser<ISqlPartitionByElement, PgParser>((parser, element) => parser.DeclareElement(in element)), AnsiTokens._COMMA, ref elements, ref commas, false, 1, int.MaxValue)))
                                         {
                                             cursor.c.Rollback();
                                             cursor.c.Reset(start);

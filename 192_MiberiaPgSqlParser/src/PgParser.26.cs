@@ -32,7 +32,7 @@ public partial class PgParser: SqlParser
 		Zenletia.Parsers.Coco.Token rightParen = default;
 		// If no cursor can be allocated on the fragment, the method falls straight through to the
 		// reset and returns null.
-		if (s.MλAlloc (out cursor))
+		if (s.MλAlloc (ref cursor))
 		{
 			rootIndex = cursor.RootIndex;
 			// Terminal 'Expression Sql.Sql.T_WITH'
@@ -69,7 +69,7 @@ public partial class PgParser: SqlParser
 								var sequenceResult = base.Seq<Miberia.AnsiSql.AST.SqlNameExprValue, PgParser> (this, parametersFragment, ( PgParser parser, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment) =>      {
 	return parser. NameExprValue (fragment); 
 }
-, Miberia.AnsiSql.Parser.Tokens._COMMA, out parameters, out commas, false, 1, int.MaxValue)
+, Miberia.AnsiSql.Parser.Tokens._COMMA, ref parameters, ref commas, false, 1, int.MaxValue)
 								;
 								// A failed list never leaves partial items behind. Control jumps
 								// to L1, which rolls back and then resets to rootIndex.
@@ -131,7 +131,7 @@ L3:
 		int rootIndex = 0;
 		Zenletia.Parsers.Coco.Token withoutToken = default;
 		Zenletia.Parsers.Coco.Token oidsToken = default;
-		if (s.MλAlloc (out cursor))
+		if (s.MλAlloc (ref cursor))
 		{
 			rootIndex = cursor.RootIndex;
 			// Terminal 'Expression Sql.Sql.T_WITHOUT'
@@ -199,7 +199,7 @@ L1:
 		Miberia.AnsiSql.AST.SqlElse savedElseClause = elseClause;
 		int elseIfCount = 0;
 		int statementCount = 0;
-		if (!(s.MλAlloc (out cursor)))
+		if (!(s.MλAlloc (ref cursor)))
 		goto L1;
 		rootIndex = cursor.RootIndex;
 		// Terminal 'Expression Sql.T_IF_'
@@ -380,7 +380,7 @@ L4:
 		Miberia.AnsiSql.AST.ISqlStatement statement = default;
 		System.Collections.Generic.IList<Miberia.AnsiSql.AST.ISqlStatement> statements = default;
 		int statementCount = 0;
-		if (s.MλAlloc (out cursor))
+		if (s.MλAlloc (ref cursor))
 		{
 			rootIndex = cursor.RootIndex;
 			cursor.Save ();
@@ -494,7 +494,7 @@ L1:
 		Miberia.AnsiSql.AST.SqlFetchFirstClause savedFetchFirst = fetchFirst;
 		Miberia.AnsiSql.AST.SqlResultOffsetClause savedOffset = offset;
 		Miberia.AnsiSql.AST.SqlOrderBy savedOrderBy = orderBy;
-		if (!(s.MλAlloc (out cursor)))
+		if (!(s.MλAlloc (ref cursor)))
 		goto L3;
 		rootIndex = cursor.RootIndex;
 		// Terminal 'Expression Sql.T_LPAR'
@@ -680,7 +680,7 @@ L9:
 		int rootIndex = 0;
 		Miberia.Pg.Sql.Ast.PgValuesQuery valuesQueryResult = default;
 		Miberia.Pg.Sql.Ast.PgValuesQuery valuesQuery = default;
-		if (s.MλAlloc (out cursor))
+		if (s.MλAlloc (ref cursor))
 		{
 			rootIndex = cursor.RootIndex;
 			cursor.Save ();
@@ -713,7 +713,7 @@ L1:
 ;
 		Miberia.AnsiSql.AST.ISqlSetQuery withClauseResult = default;
 		Miberia.AnsiSql.AST.ISqlSetQuery withClause = default;
-		if (s.MλAlloc (out cursor))
+		if (s.MλAlloc (ref cursor))
 		{
 			rootIndex = cursor.RootIndex;
 			cursor.Save ();
@@ -760,7 +760,7 @@ L3:
 		int rootIndex = 0;
 		Miberia.Pg.Sql.Ast.PgWithViewParameters viewParametersResult = default;
 		Miberia.Pg.Sql.Ast.PgWithViewParameters viewParameters = default;
-		if (s.MλAlloc (out cursor))
+		if (s.MλAlloc (ref cursor))
 		{
 			rootIndex = cursor.RootIndex;
 			cursor.Save ();
@@ -792,7 +792,7 @@ L1:
 ;
 		Miberia.Pg.Sql.Ast.PgUsing usingOptionResult = default;
 		Miberia.Pg.Sql.Ast.PgUsing usingOption = default;
-		if (s.MλAlloc (out cursor))
+		if (s.MλAlloc (ref cursor))
 		{
 			rootIndex = cursor.RootIndex;
 			cursor.Save ();
@@ -824,7 +824,7 @@ L3:
 ;
 		Miberia.Pg.Sql.Ast.PgTableSpace tableSpaceResult = default;
 		Miberia.Pg.Sql.Ast.PgTableSpace tableSpace = default;
-		if (s.MλAlloc (out cursor))
+		if (s.MλAlloc (ref cursor))
 		{
 			rootIndex = cursor.RootIndex;
 			cursor.Save ();

@@ -27,7 +27,7 @@ namespace Miberia.Pg.Sql.Parser
         /// MoveNext first. A null token counts as a mismatch and is still reported through
         /// MλFailed, so every test leaves either a match or a failure record.
         /// </summary>
-        private bool MatchCurrentToken(ref CursorForFragment<Token> cursor, RObjectType expected)
+        private bool MatchCurrentToken(ref CursorForFragment<Token> cursor, int expected)
         {
             Token token = cursor.c.Value;
             if (token is not null && token.MλMatch<RObjectType>(expected, this, default(RObjectType)))

@@ -23,7 +23,7 @@ namespace Miberia.Pg.Sql.Parser
 				SqlName p;
 				SqlName r = null;
 				// TABLESPACE and a following name are both required; there is no partial result.
-				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._TABLESPACE, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null ? ((l = (Token)c.c.Value) != null) : false))
+				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._TABLESPACE, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((l = (Token)c.c.Value) != null) : false))
 				{
 					c.c.Save();
 					p = Name(c.c.CreateFragment());
@@ -96,14 +96,14 @@ namespace Miberia.Pg.Sql.Parser
 							c.c.Sync();
 							c.c.Commit();
 							u = t;
-							Token w;
-							if (Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c, 0, out w))
+							Token w = null;
+							if (Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c, 0, ref w))
 							{
 								f &= 4294967291;
 								// A name followed directly by WITH is not kept as the element's
 								// name. Control falls through to the retry below, which parses the
 								// element again with the name left out.
-								if (!((w == null) ? false : (!(((Token)w).MλMatch<RObjectType>(Tokens._WITH, this, default(RObjectType))) ? MλFailed((Token)w) : MλMatched((Token)w)) != null))
+								if (!((w == null) ? false : (!(((Token)w).MλMatch<RObjectType>(Tokens._WITH, this, default(RObjectType))) ? MλFailed((Token)w) : MλMatched((Token)w)) != false))
 								{
 									goto _15;
 								}
@@ -255,13 +255,13 @@ namespace Miberia.Pg.Sql.Parser
 				int l = c.c.RootIndex;
 				Token p = null;
 				Token r = null;
-				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NULLS, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null ? ((p = (Token)c.c.Value) != null ? c.c.MoveNext() : false) : false))
+				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NULLS, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((p = (Token)c.c.Value) != null ? c.c.MoveNext() : false) : false))
 				{
 					c.c.Save();
 					f &= 4294967294;
 					// The FIRST test runs first. Bit 1 lets the LAST test run only once and only
 					// after FIRST has failed.
-					if (((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._FIRST, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null) || ((f & 1) == 0 && (f |= 1) > 0 && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._LAST, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null)))
+					if (((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._FIRST, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false) || ((f & 1) == 0 && (f |= 1) > 0 && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._LAST, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false)))
 					{
 						r = (Token)c.c.Value;
 						goto _5;
@@ -292,7 +292,7 @@ namespace Miberia.Pg.Sql.Parser
 				if (!(c.c.MoveNext()))
 				{
 				}
-				else if (!(((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._CHECK, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null)))
+				else if (!(((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._CHECK, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false)))
 				{
 				}
 				else
@@ -354,9 +354,9 @@ namespace Miberia.Pg.Sql.Parser
 				int f = c.c.RootIndex;
 				Token l = null;
 				Token p = null;
-				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NO, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null ? ((l = (Token)c.c.Value) != null ? (c.c.MoveNext()) : false) : false))
+				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NO, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((l = (Token)c.c.Value) != null ? (c.c.MoveNext()) : false) : false))
 				{
-					if ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._INHERIT, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null ? ((p = (Token)c.c.Value) != null) : false)
+					if ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._INHERIT, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((p = (Token)c.c.Value) != null) : false)
 					{
 						goto _4;
 					}
@@ -467,7 +467,7 @@ namespace Miberia.Pg.Sql.Parser
 				SqlExpr p;
 				SqlParenthesizedExpr r = null;
 				Token u = null;
-				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._AS, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null ? ((l = (Token)c.c.Value) != null) : false))
+				if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._AS, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((l = (Token)c.c.Value) != null) : false))
 				{
 					c.c.Save();
 					p = base.ParenthesizedValueExpression(c.c.CreateFragment());
@@ -485,7 +485,7 @@ namespace Miberia.Pg.Sql.Parser
 						if ((t = p as SqlParenthesizedExpr) != null)
 						{
 							r = t;
-							if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._STORED, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null ? ((u = (Token)c.c.Value) != null) : false))
+							if (c.c.MoveNext() && ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._STORED, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((u = (Token)c.c.Value) != null) : false))
 							{
 								goto _10;
 							}
@@ -552,7 +552,7 @@ namespace Miberia.Pg.Sql.Parser
 				{
 					f &= 4294967294;
 					p = null;
-					if (!((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NOT, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null))
+					if (!((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._NOT, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false))
 					{
 						// A first token other than NOT is not consumed. The retry below restores
 						// the saved position and reads DEFERRABLE from there.
@@ -563,7 +563,7 @@ namespace Miberia.Pg.Sql.Parser
 			_3:;
 				if (c.c.MoveNext())
 				{
-					if ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._DEFERRABLE, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != null ? ((r = (Token)c.c.Value) != null) : false)
+					if ((c.c.Value == null) ? false : (!(((Token)c.c.Value).MλMatch<RObjectType>(Tokens._DEFERRABLE, this, default(RObjectType))) ? MλFailed((Token)c.c.Value) : MλMatched((Token)c.c.Value)) != false ? ((r = (Token)c.c.Value) != null) : false)
 					{
 						goto _4;
 					}

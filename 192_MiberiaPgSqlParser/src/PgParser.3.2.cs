@@ -4,11 +4,9 @@ using Miberia.Pg.Sql.Ast;
 namespace Miberia.Pg.Sql.Parser;
 
 using AnsiSql.AST;
-using Zenletia.Common.Tools.Interfaces;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Zenletia.Matchine.Runtime.Notification.Events;
 using Zenletia.Parsers.Coco;
 
 using CursorForFragment = Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>;

@@ -18,12 +18,12 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgPartitionBy CreatePartitionBy(Token partitionToken,Token byToken, PgRangeOrListOrHashKeyword rangeOrlistOrhash, Token lparToken, IList<ISqlPartitionByElement> elements, IList<Token> commas, Token rparToken)
         {
-            return new PgPartitionBy(ToAtom(partitionToken, Keyword.PARTITION),
-                ToAtom(byToken, Keyword.BY),
+            return new PgPartitionBy(ToAtom(partitionToken, Keyword.Partition),
+                ToAtom(byToken, Keyword.By),
                 rangeOrlistOrhash,
-                ToAtom(lparToken, Punctuator.LPARENTHESIS),
+                ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(elements, commas),
-                ToAtom(rparToken, Punctuator.RPARENTHESIS));
+                ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual PgPartitionByElement CreatePartitionByElement(SqlExpr expr, SqlCollate collate, SqlName name)
@@ -33,12 +33,12 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual PgWithViewParameters CreateViewWithParameters(Token with, SqlArgumentList args)
         {
-            return new PgWithViewParameters(ToAtom(with, Keyword.WITH), args);
+            return new PgWithViewParameters(ToAtom(with, Keyword.With), args);
         }
 
         protected virtual ISqlCommitAction CreateDropCommitAction(Token dropToken)
         {
-            return new PgDropCommitAction(ToAtom(dropToken, Keyword.DROP));
+            return new PgDropCommitAction(ToAtom(dropToken, Keyword.Drop));
         }
 
         /// <summary>
@@ -52,13 +52,13 @@ namespace Miberia.Pg.Sql.Parser
             var names = new List<SqlName>() { ToReferencedName(functionName) };
             // Left empty on purpose: a sequence of one name has no commas.
             var tokens = new List<Token>();
-            return new PgDropFunction(ToAtom(drop, Keyword.DROP),
-                ToAtom(functionToken,Keyword.FUNCTION),
+            return new PgDropFunction(ToAtom(drop, Keyword.Drop),
+                ToAtom(functionToken,Keyword.Function),
                 ifNotExists,
                 ToCommaSeq(names, tokens),
-                ToAtom(lpar, Punctuator.LPARENTHESIS),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                ToCommaSeq(arguments, commas2),
-                ToAtom(rpar, Punctuator.RPARENTHESIS),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 db);
         }
 
@@ -74,9 +74,9 @@ namespace Miberia.Pg.Sql.Parser
             var names = new List<SqlName>() { ToReferencedName(procedureName) };
             var tokens = new List<Token>();
             var nameseq = ToCommaSeq(names, tokens);
-            var lpar = ToAtom(lparToken, Punctuator.LPARENTHESIS);
+            var lpar = ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar);
             var parameters = ToCommaSeq(arguments, commas2);
-            var rpar = ToAtom(rparToken, Punctuator.RPARENTHESIS);
+            var rpar = ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar);
             return new PgDropProcedure(start, ifNotExists, nameseq, lpar, parameters, rpar, dropBehavior);
         }
 
@@ -88,13 +88,13 @@ namespace Miberia.Pg.Sql.Parser
         {
             if (noInherit == null)
                 return base.CreateCheckColumnConstraint(ndef, checkToken, body);
-            return new PgCheckColumnConstraint(ndef, ToAtom(checkToken, Keyword.CHECK), body, noInherit);
+            return new PgCheckColumnConstraint(ndef, ToAtom(checkToken, Keyword.Check), body, noInherit);
         }
         protected virtual PgNoInheritOption CreateNoInheritOption(Token noToken, Token inheritToken)
         {
             // INHERIT is matched against the PostgreSQL keyword set; the false argument is used
             // for every keyword taken from Ast.Keyword rather than the shared ANSI set.
-            return new PgNoInheritOption(ToAtom(noToken, Keyword.NO), ToAtom(inheritToken, Ast.Keyword.INHERIT, false));
+            return new PgNoInheritOption(ToAtom(noToken, Keyword.No), ToAtom(inheritToken, Ast.Keyword.Inherit, false));
         }
         protected virtual PgColumnConstraintGenerated CreateGeneratedColumnConstraint(SqlConstraintNameDefinition ndef, SqlGeneratedClause generatedClause)
         {
@@ -104,18 +104,18 @@ namespace Miberia.Pg.Sql.Parser
         {
             // STORED comes from the PostgreSQL keyword set, so it is passed with false like the
             // other dialect-specific keywords.
-            return new PgGeneratedAsStored(ToAtom(tkas, Keyword.AS), expr, ToAtom(tkstored, Ast.Keyword.STORED, false));
+            return new PgGeneratedAsStored(ToAtom(tkas, Keyword.Aas), expr, ToAtom(tkstored, Ast.Keyword.Stored, false));
         }
 
         protected virtual PgColumnConstraintDeferrable CreateDeferrableColumnConstraint(Token notToken, Token deferrableToken)
         {
-            return new PgColumnConstraintDeferrable(ToAtom(notToken, Keyword.NOT), ToAtom(deferrableToken, Keyword.DEFERRABLE));
+            return new PgColumnConstraintDeferrable(ToAtom(notToken, Keyword.Not), ToAtom(deferrableToken, Keyword.Deferrable));
         }
         protected virtual PgColumnConstraintInitially CreateInitiallyColumnConstraint(Token initially, Token deferredOrImmediate)
         {
             // Which of DEFERRED or IMMEDIATE the token holds is resolved by
             // ToDeferredOrImmediateKeyword, not fixed here.
-            return new PgColumnConstraintInitially(ToAtom(initially, Keyword.INITIALLY), ToDeferredOrImmediateKeyword(deferredOrImmediate));
+            return new PgColumnConstraintInitially(ToAtom(initially, Keyword.Initially), ToDeferredOrImmediateKeyword(deferredOrImmediate));
         }
         /// <summary>
         /// Without index parameters this delegates to the generic unique constraint; the PostgreSQL
@@ -129,7 +129,7 @@ namespace Miberia.Pg.Sql.Parser
         }
         protected virtual PgIncludeParameter CreateIncludeParameter(Token includeToken, Token lparToken, IList<SqlName> columns, IList<Token> commas, Token rparToken)
         {
-            return new PgIncludeParameter(ToAtom(includeToken, Ast.Keyword.INCLUDE, false), ToAtom(lparToken, Punctuator.LPARENTHESIS),ToCommaSeq(columns, commas), ToAtom(rparToken, Punctuator.RPARENTHESIS));
+            return new PgIncludeParameter(ToAtom(includeToken, Ast.Keyword.Include, false), ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),ToCommaSeq(columns, commas), ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual PgWithParameter CreateWithParameter(PgWithClause w)
@@ -139,11 +139,11 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual PgUsingParameter CreateUsingParameter(Token usingToken, Token indexToken, PgTableSpace tablespace)
         {
-            return new PgUsingParameter(ToAtom(usingToken, Keyword.USING), ToAtom(indexToken, Keyword.INDEX), tablespace);
+            return new PgUsingParameter(ToAtom(usingToken, Keyword.Using), ToAtom(indexToken, Keyword.Index), tablespace);
         }
         protected virtual PgAllPrivileges CreateAllPrivileges(Token tkall, Token tkprivileges, SqlParenthesizedNameList nameList)
         {
-            return new PgAllPrivileges(ToAtom(tkall, Keyword.ALL), ToAtom(tkprivileges, Keyword.PRIVILEGES), nameList);
+            return new PgAllPrivileges(ToAtom(tkall, Keyword.All), ToAtom(tkprivileges, Keyword.Privileges), nameList);
         }
         protected virtual PgActionValue CreateActionValue(Token actionKeyword, SqlParenthesizedNameList nameList)
         {
@@ -153,7 +153,7 @@ namespace Miberia.Pg.Sql.Parser
         }
         protected virtual PgAlterSystemPrivilege CreateAlterSystemPrivilege(Token alter, Token system)
         {
-            return new PgAlterSystemPrivilege(ToAtom(alter, Keyword.ALTER), ToAtom(system, Keyword.SYSTEM));
+            return new PgAlterSystemPrivilege(ToAtom(alter, Keyword.Alter), ToAtom(system, Keyword.System));
         }
         protected virtual PgAllSchemaPrivilegesObject CreateAllPrivilegesSchemaObject(Token objectName)
         {
@@ -161,19 +161,19 @@ namespace Miberia.Pg.Sql.Parser
         }
         protected virtual PgForeignDataWrapperPrivileges CreateForeignDataWrapperPrivileges(Token tkforeign, Token tkdata, Token tkwrapper)
         {
-            return new PgForeignDataWrapperPrivileges(ToAtom(tkforeign, Keyword.FOREIGN), ToAtom(tkdata, Keyword.DATA), ToAtom(tkwrapper, Keyword.WRAPPER));
+            return new PgForeignDataWrapperPrivileges(ToAtom(tkforeign, Keyword.Foreign), ToAtom(tkdata, Keyword.Data), ToAtom(tkwrapper, Keyword.Wrapper));
         }
         protected virtual PgLargeObjectPrivileges CreateLargeObjectPrivileges(Token tklarge, Token tkobject)
         {
-            return new PgLargeObjectPrivileges(ToAtom(tklarge, Keyword.LARGE), ToAtom(tkobject, Keyword.OBJECT));
+            return new PgLargeObjectPrivileges(ToAtom(tklarge, Keyword.Large), ToAtom(tkobject, Keyword.Object));
         }
         protected virtual PgForeignServerPrivileges CreateForeignServerPrivileges(Token tkforeign, Token tkserver)
         {
-            return new PgForeignServerPrivileges(ToAtom(tkforeign, Keyword.FOREIGN), ToAtom(tkserver, Ast.Keyword.SERVER, false));
+            return new PgForeignServerPrivileges(ToAtom(tkforeign, Keyword.Foreign), ToAtom(tkserver, Ast.Keyword.Server, false));
         }
         protected virtual PgGroupRoleName CreateGroupRoleName(Token group, SqlName name)
         {
-            return new PgGroupRoleName(ToAtom(group, Keyword.GROUP), name);
+            return new PgGroupRoleName(ToAtom(group, Keyword.Group), name);
         }
         protected virtual PgRoleSpecification CreateRoleSpecification(Token role)
         {
@@ -185,11 +185,11 @@ namespace Miberia.Pg.Sql.Parser
         }
         protected virtual PgWithAdminOption CreateWithAdminOption(Token tkwith, Token tkadmin, Token tkoption)
         {
-            return new PgWithAdminOption(ToAtom(tkwith, Keyword.WITH), ToAtom(tkadmin, Keyword.ADMIN), ToAtom(tkoption, Keyword.OPTION));
+            return new PgWithAdminOption(ToAtom(tkwith, Keyword.With), ToAtom(tkadmin, Keyword.Admin), ToAtom(tkoption, Keyword.Option_));
         }
         protected virtual PgTableSpace CreateTableSpace(Token tableSpace, SqlName tableSpaceName)
         {
-            return new PgTableSpace(ToAtom(tableSpace, Keyword.TABLESPACE), tableSpaceName);
+            return new PgTableSpace(ToAtom(tableSpace, Keyword.Tablespace), tableSpaceName);
         }
         /// <summary>
         /// The element is a choice between a plain column name and an expression; the ordering and
@@ -204,7 +204,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgNullsClause CreateNullsClaue (Token nulls,Token firstOrLast)
         {
-            return new PgNullsClause(ToAtom(nulls, Keyword.NULLS), ToFirstOrLastKeyword(firstOrLast));
+            return new PgNullsClause(ToAtom(nulls, Keyword.Nulls), ToFirstOrLastKeyword(firstOrLast));
         }
         /// <summary>
         /// Falls back to the base unique definition when either the parenthesised column list or
@@ -215,19 +215,19 @@ namespace Miberia.Pg.Sql.Parser
         {
             if (lpar==null||ip==null)
                 return CreateUniqueConstraintDefinition(u, lpar, ele, commas, wos, rpar);
-            return new PgUniqueConstraintDefinition(u, ToAtom(lpar, Punctuator.LPARENTHESIS), ToCommaSeq(ele, commas), wos, ToAtom(rpar, Punctuator.RPARENTHESIS), ip);
+            return new PgUniqueConstraintDefinition(u, ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(ele, commas), wos, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), ip);
         }
         protected virtual PgExcludeConstraintDefinition CreateExcludeConstraintDefinition(Token excludeToken, PgUsingIndexMethod usingIndexMethod, Token lparToken, IList<PgExcludeBody> exclude, IList<Token> commas, Token rparToken, PgIndexParameters indexParameters, SqlWhereClause whereClause)
         {
-            return new PgExcludeConstraintDefinition(ToAtom(excludeToken, Keyword.EXCLUDE), usingIndexMethod, ToAtom(lparToken, Punctuator.LPARENTHESIS), ToCommaSeq(exclude, commas), ToAtom(rparToken, Punctuator.RPARENTHESIS), indexParameters, whereClause);
+            return new PgExcludeConstraintDefinition(ToAtom(excludeToken, Keyword.Exclude), usingIndexMethod, ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(exclude, commas), ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar), indexParameters, whereClause);
         }
         protected virtual PgUsingIndexMethod CreateUsingIndexMethod(Token usingToken, SqlName indexMethod)
         {
-            return new PgUsingIndexMethod(ToAtom(usingToken, Keyword.USING), indexMethod);
+            return new PgUsingIndexMethod(ToAtom(usingToken, Keyword.Using), indexMethod);
         }
         protected virtual PgExcludeBody CreateExcludeBody(PgExcludeElement excludeElement, Token withToken, PgExcludeOperatorProcessor op)
         {
-            return new PgExcludeBody(excludeElement, ToAtom(withToken, Keyword.WITH), op);
+            return new PgExcludeBody(excludeElement, ToAtom(withToken, Keyword.With), op);
         }
         /// <summary>
         /// Maps the operator token kind to an ExcludeOperator. Any kind outside the seven listed
@@ -238,31 +238,31 @@ namespace Miberia.Pg.Sql.Parser
             ExcludeOperator x;
             if (op.kind == Tokens._EQ)
             {
-                x = ExcludeOperator.EQUAL;
+                x = ExcludeOperator.Equal;
             }
             else if (op.kind == Tokens._GT)
             {
-                x = ExcludeOperator.GREATTHAN;
+                x = ExcludeOperator.GreaterThan;
             }
             else if (op.kind == Tokens._GTEQ)
             {
-                x = ExcludeOperator.GRATEQUAL;
+                x = ExcludeOperator.GtEquals;
             }
             else if (op.kind == Tokens._LT)
             {
-                x = ExcludeOperator.LESSTHAN;
+                x = ExcludeOperator.LessThan;
             }
             else if (op.kind == Tokens._LTEQ)
             {
-                x = ExcludeOperator.LESSEQUAL;
+                x = ExcludeOperator.LtEquals;
             }
             else if (op.kind == Tokens._DIF)
             {
-                x = ExcludeOperator.DIF;
+                x = ExcludeOperator.Different;
             }
             else if (op.kind == Tokens._OVERLAP)
             {
-                x = ExcludeOperator.OVERLAP;
+                x = ExcludeOperator.Overlap;
             }
             
             else
@@ -270,7 +270,7 @@ namespace Miberia.Pg.Sql.Parser
 
             // The token's original text is kept next to the mapped enum, so rewriting can
             // reproduce the operator exactly as written.
-            return new PgExcludeOperatorProcessor(op.val, x, CreateAtomMetadata(op));
+            return new PgExcludeOperatorProcessor(op.val, x, ref CreateAtomMetadata(op));
         }
         /// <summary>
         /// A null NO INHERIT option yields the base check constraint, so PostgreSQL-specific nodes
@@ -280,7 +280,7 @@ namespace Miberia.Pg.Sql.Parser
         {
             if (noInherit == null)
                 return CreateCheckConstraintDefinition(chk, lpar, sc, rpar);
-            return new PgCheckTableConstraint(ToAtom(chk, Keyword.CHECK), ToAtom(lpar, Punctuator.LPARENTHESIS), sc, ToAtom(rpar, Punctuator.RPARENTHESIS), noInherit);
+            return new PgCheckTableConstraint(ToAtom(chk, Keyword.Check), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), sc, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), noInherit);
         }
 
 

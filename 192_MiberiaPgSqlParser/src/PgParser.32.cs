@@ -1,3 +1,5 @@
+using Miberia.AnsiSql.Parser;
+
 namespace Miberia.Pg.Sql.Parser
 {
     /// <summary>

@@ -10,8 +10,6 @@ using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Collections.Slices.Enumerable;
-using Zenletia.Matchine.Runtime.Simple;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using FailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

@@ -331,6 +331,9 @@ namespace Miberia.Pg.Sql.Parser
         l = base.Type(in s);
         if (l.MλIsFail()) goto fail;
         p = l;
+        // base.Type recorded on s how far it got; the cursor takes that position over so that
+        // SyncParent below keeps it.
+        c.c.Reset(s.EndIndex);
         goto success;
       }
 

@@ -10,7 +10,6 @@ namespace Miberia.Pg.Sql.Parser {
   
   using System.Collections.Immutable;
   
-  using SqlExpression_2_0565_Base = Miberia.AnsiSql.AST.SqlExpression;
   
   using SqlColumnConstraint_2_058F_Base = Miberia.AnsiSql.AST.SqlColumnConstraint;
   
@@ -20,29 +19,20 @@ namespace Miberia.Pg.Sql.Parser {
   
   using SqlPredicate_2_0686_Base = Miberia.AnsiSql.AST.SqlPredicate;
   
-  using SqlDataTypeAliasKeywordBase_2_06C5_Base = Miberia.AnsiSql.AST.SqlDataTypeAliasKeywordBase;
   
-  using SqlUnaryOperatorBase_2_06E8_Base = Miberia.AnsiSql.AST.SqlUnaryOperatorBase;
   
-  using SqlBinaryOperatorBase_2_077D_Base = Miberia.AnsiSql.AST.SqlBinaryOperatorBase;
   
-  using SqlAccessor_2_07A0_Base = Miberia.AnsiSql.AST.SqlAccessor;
   
-  using SqlIndexType_2_07A5_Base = Miberia.AnsiSql.AST.SqlIndexType;
   
   using Zenletia.Matchine.Runtime;
   
-  using Zenletia.Matchine.Runtime.Automata;
   
-  using Zenletia.Matchine.Runtime.Automata.Verification;
   
   using Zenletia.Matchine.Runtime.Collections;
   
-  using Zenletia.Matchine.Runtime.Context;
   
   using Zenletia.Matchine.Runtime.Matcher;
   
-  using Zenletia.Matchine.Runtime.Matcher.VirtualFunctionTable;
   
   
   using Zenletia.Common.Tools.Parser;
@@ -51,8 +41,7 @@ namespace Miberia.Pg.Sql.Parser {
   
   using Miberia.AnsiSql.Parser;
   
-  using UnreachableException = Zenletia.Matchine. Runtime.
-                        CompilerServices.UnreachableException;
+  using UnreachableException = System.Diagnostics.UnreachableException;
   
   public partial class PgParser : Miberia.AnsiSql.Parser.SqlParser {
     /// <summary>

@@ -410,7 +410,7 @@ public partial class PgParser : SqlParser
                     MλMatched(cursor.c.Value);
                     Token forToken = cursor.c.Value;
                     cursor.c.SyncParent();
-                    return ToAtom(forToken, Keyword.FOR);
+                    return ToAtom(forToken, Miberia.AnsiSql.AST.Keyword.For);
                 }
 
                 MλFailed(cursor.c.Value);
@@ -431,7 +431,7 @@ public partial class PgParser : SqlParser
                     MλMatched(cursor.c.Value);
                     Token isToken = cursor.c.Value;
                     cursor.c.SyncParent();
-                    return ToAtom(isToken, Keyword.IS);
+                    return ToAtom(isToken, Miberia.AnsiSql.AST.Keyword.Is);
                 }
 
                 MλFailed(cursor.c.Value);

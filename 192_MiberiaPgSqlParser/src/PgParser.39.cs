@@ -2,8 +2,6 @@ using Miberia.Pg.Sql.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
-using Zenletia.Common.Parsing;
-using Zenletia.Common.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;

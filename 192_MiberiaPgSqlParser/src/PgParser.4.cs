@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Parsers.Common;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -27,8 +26,8 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual SqlDataType CreateSimpleDataType(Token lbracket, SqlTypeAliasKeywordBase typeAlias, Token rbracker,
             SqlDataTypeSize datatypeSize)
         {
-            return new PgSimpleDataType(ToAtom(lbracket, Punctuator.LeftBracket),
-                typeAlias, ToAtom(rbracker, Punctuator.RightBracket), datatypeSize);
+            return new PgSimpleDataType(ToAtom(lbracket, Miberia.AnsiSql.AST.Punctuator.Lbracket),
+                typeAlias, ToAtom(rbracker, Miberia.AnsiSql.AST.Punctuator.Rbracket), datatypeSize);
         }
 
         protected override SqlTypeAliasKeywordBase ToSqlTypeAlias(Token tk)
@@ -37,7 +36,7 @@ namespace Miberia.Pg.Sql.Parser
             var token = mapper.GetKeyword<PgTypeAlias>(tk, nameof(PgTypeAlias));
             // Only a recognised PostgreSQL alias becomes a PgTypeAliasKeyword. Anything else falls
             // through to the standard SQL alias mapping, so PostgreSQL aliases are checked first.
-            if (token is not PgTypeAlias.None)
+            if (token is not default(PgTypeAlias))
                 return new PgTypeAliasKeyword(tk.val, token, ref CreateAtomMetadata(tk, out var _));
             
             return base.ToSqlTypeAlias(tk);
@@ -49,8 +48,8 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgArraySizeType CreateArraySizeType(Token lBracket, SqlExpr? expr, Token rBracket)
         {
-            return new PgArraySizeType(ToAtom(lBracket, Punctuator.LeftBracket), expr,
-                ToAtom(rBracket, Punctuator.RightBracket));
+            return new PgArraySizeType(ToAtom(lBracket, Miberia.AnsiSql.AST.Punctuator.Lbracket), expr,
+                ToAtom(rBracket, Miberia.AnsiSql.AST.Punctuator.Rbracket));
         }
 
         #region commune rules
@@ -59,7 +58,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgVariadicParameterMode CreateVariadicParameterMode(Token token)
         {
-            return new PgVariadicParameterMode(ToAtom(token, PgKeywords.VARIADIC, false));
+            return new PgVariadicParameterMode(ToAtom(token, PgKeywords.Variadic, false));
         }
         #endregion
 
@@ -79,187 +78,187 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected SqlExpr CreateExclusiveOrOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExclusiveOrOperator(left, ToAtom(oper, PgOperators.PgExclusiveOr), right);
+            return new PgExclusiveOrOperator(left, ToAtom(oper, PgOperators.ExclusiveOr), right);
         }
 
         protected SqlExpr CreateExponentiationOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExponentiationOperator(left, ToAtom(oper, PgOperators.PgCaretSign), right);
+            return new PgExponentiationOperator(left, ToAtom(oper, PgOperators.Circumflex), right);
         }
 
         protected SqlExpr CreateLeftContainedOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgLeftContainedOperator(left, ToAtom(oper, PgOperators.PgLeftContaindSign), right);
+            return new PgLeftContainedOperator(left, ToAtom(oper, PgOperators.LeftContained), right);
         }
 
         protected SqlExpr CreateRightContainedOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgRightContainedOperator(left, ToAtom(oper, PgOperators.PgRightContaindSign), right);
+            return new PgRightContainedOperator(left, ToAtom(oper, PgOperators.RightContained), right);
         }
 
         protected SqlExpr CreateExtendLeftOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExtendLeftOperator(left, ToAtom(oper, PgOperators.PgExtendLeftSign), right);
+            return new PgExtendLeftOperator(left, ToAtom(oper, PgOperators.ExtendLeft), right);
         }
 
         protected SqlExpr CreateExtendRightOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExtendRightOperator(left, ToAtom(oper, PgOperators.PgExtendRightSign), right);
+            return new PgExtendRightOperator(left, ToAtom(oper, PgOperators.ExtendRight), right);
         }
 
         protected SqlExpr CreateAdjacentOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgAdjacentOperator(left, ToAtom(oper, PgOperators.PgAdyacentSign), right);
+            return new PgAdjacentOperator(left, ToAtom(oper, PgOperators.Adjacent), right);
         }
 
         protected SqlExpr CreateSubNetRightEqualOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgSubNetRightEqualOperator(left, ToAtom(oper, PgOperators.PgSubNetRightEqualSign), right);
+            return new PgSubNetRightEqualOperator(left, ToAtom(oper, PgOperators.SubNetRightEqual), right);
         }
 
         protected SqlExpr CreateSubNetLeftEqualOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgSubNetLeftEqualOperator(left, ToAtom(oper, PgOperators.PgSubNetLeftEqualSign), right);
+            return new PgSubNetLeftEqualOperator(left, ToAtom(oper, PgOperators.SubNetLeftEqual), right);
         }
 
         protected SqlExpr CreateExtractNOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExtractNOperator(left, ToAtom(oper, PgOperators.PgExtractNSign), right);
+            return new PgExtractNOperator(left, ToAtom(oper, PgOperators.ExtractN), right);
         }
 
         protected SqlExpr CreateExtractNTextOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExtractNTextOperator(left, ToAtom(oper, PgOperators.PgExtractNText), right);
+            return new PgExtractNTextOperator(left, ToAtom(oper, PgOperators.ExtractNText), right);
         }
 
         protected SqlExpr CreateExtractSubObjectOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExtractSubObjectOperator(left, ToAtom(oper, PgOperators.PgExtracSunObject), right);
+            return new PgExtractSubObjectOperator(left, ToAtom(oper, PgOperators.ExtractSubObject), right);
         }
 
         protected SqlExpr CreateExtractSubObjectTextOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExtractSubObjectTextOperator(left, ToAtom(oper, PgOperators.PgExtractSubObjecText), right);
+            return new PgExtractSubObjectTextOperator(left, ToAtom(oper, PgOperators.ExtractSubObjectText), right);
         }
 
         protected SqlExpr CreateIsTopKeyOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgIsTopKeyOperator(left, ToAtom(oper, PgOperators.PgIsTopKey), right);
+            return new PgIsTopKeyOperator(left, ToAtom(oper, PgOperators.QuestionMark), right);
         }
 
         protected SqlExpr CreateAnyTopKeyOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgAnyTopKeyOperator(left, ToAtom(oper, PgOperators.PgAnyTopKey), right);
+            return new PgAnyTopKeyOperator(left, ToAtom(oper, PgOperators.AnyTopKey), right);
         }
 
         protected SqlExpr CreateAllTopKeyOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgAllTopKeyOperator(left, ToAtom(oper, PgOperators.PgAllTopKey), right);
+            return new PgAllTopKeyOperator(left, ToAtom(oper, PgOperators.AllTopKey), right);
         }
 
         protected SqlExpr CreateDeleteFieldOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgDeleteFieldOperator(left, ToAtom(oper, PgOperators.PgDeleteField), right);
+            return new PgDeleteFieldOperator(left, ToAtom(oper, PgOperators.DeleteField), right);
         }
 
         protected SqlExpr CreatePathAnyItemOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgPathAnyItemOperator(left, ToAtom(oper, PgOperators.PgPathAnyItem), right);
+            return new PgPathAnyItemOperator(left, ToAtom(oper, PgOperators.PathAnyItem), right);
         }
 
         protected SqlExpr CreatePathCheckOperatorr(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgPathCheckOperator(left, ToAtom(oper, PgOperators.PgPathCheck), right);
+            return new PgPathCheckOperator(left, ToAtom(oper, PgOperators.PathCheck), right);
         }
 
         protected SqlExpr CreateClosestPointOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgClosestPointOperator(left, ToAtom(oper, PgOperators.PgClosedPoint), right);
+            return new PgClosestPointOperator(left, ToAtom(oper, PgOperators.ClosestPoint), right);
         }
 
         protected SqlExpr CreateDistanceBetweenOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgDistanceBetweenOperator(left, ToAtom(oper, PgOperators.PgDistanceBetween), right);
+            return new PgDistanceBetweenOperator(left, ToAtom(oper, PgOperators.DistanceBetween), right);
         }
 
         protected SqlExpr CreateStrictBelowOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgStrictBelowOperator(left, ToAtom(oper, PgOperators.PgStrictBelow), right);
+            return new PgStrictBelowOperator(left, ToAtom(oper, PgOperators.StrictBelow), right);
         }
 
         protected SqlExpr CreateStrictAboveOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgStrictAboveOperator(left, ToAtom(oper, PgOperators.PgStrictAbove), right);
+            return new PgStrictAboveOperator(left, ToAtom(oper, PgOperators.StrictAbove), right);
         }
 
         protected SqlExpr CreateExtendAboveOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExtendAboveOperator(left, ToAtom(oper, PgOperators.PgExtendAbove), right);
+            return new PgExtendAboveOperator(left, ToAtom(oper, PgOperators.ExtendAbove), right);
         }
 
         protected SqlExpr CreateExtendBelowOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgExtendBelowOperator(left, ToAtom(oper, PgOperators.PgExtendBelow), right);
+            return new PgExtendBelowOperator(left, ToAtom(oper, PgOperators.ExtendBelow), right);
         }
 
         protected SqlExpr CreateIsBelowOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgIsBelowOperator(left, ToAtom(oper, PgOperators.PgIsBelow), right);
+            return new PgIsBelowOperator(left, ToAtom(oper, PgOperators.IsBelow), right);
         }
 
         protected SqlExpr CreateIsAboveOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgIsAboveOperator(left, ToAtom(oper, PgOperators.PgIsAbove), right);
+            return new PgIsAboveOperator(left, ToAtom(oper, PgOperators.IsAbove), right);
         }
 
         protected SqlExpr CreateObjectIntersectOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgObjectIntersectOperator(left, ToAtom(oper, PgOperators.PgObjecIntersect), right);
+            return new PgObjectIntersectOperator(left, ToAtom(oper, PgOperators.ObjectIntersect), right);
         }
 
         protected SqlExpr CreateArePararellOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgArePararellOperator(left, ToAtom(oper, PgOperators.PgArePararell), right);
+            return new PgArePararellOperator(left, ToAtom(oper, PgOperators.ArePararell), right);
         }
 
         protected SqlExpr CreateAreTheSameOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgAreTheSameOperator(left, ToAtom(oper, PgOperators.PgAreTheSame), right);
+            return new PgAreTheSameOperator(left, ToAtom(oper, PgOperators.AreTheSame), right);
         }
 
         protected SqlExpr CreateArePerpendicularOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgArePerpendicularOperator(left, ToAtom(oper, PgOperators.PgAreARePerpendicular), right);
+            return new PgArePerpendicularOperator(left, ToAtom(oper, PgOperators.ArePerpendicular), right);
         }
 
         protected SqlExpr CreateMatchQueryOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgMatchQueryOperator(left, ToAtom(oper, PgOperators.PgMatchQuery), right);
+            return new PgMatchQueryOperator(left, ToAtom(oper, PgOperators.MatchQuery), right);
         }
 
         protected SqlExpr CreateAndQueryOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgAndQueryOperator(left, ToAtom(oper, PgOperators.PgAndQuery), right);
+            return new PgAndQueryOperator(left, ToAtom(oper, PgOperators.Overlap), right);
         }
 
         protected SqlExpr CreateMatchSensitiveOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgMatchSensitiveOperator(left, ToAtom(oper, PgOperators.PgMatchSensitive), right);
+            return new PgMatchSensitiveOperator(left, ToAtom(oper, PgOperators.MatchSensitive), right);
         }
 
         protected SqlExpr CreateMatchInsensitiveOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgMatchInsensitiveOperator(left, ToAtom(oper, PgOperators.PgMatchInsensitive), right);
+            return new PgMatchInsensitiveOperator(left, ToAtom(oper, PgOperators.MatchInsensitive), right);
         }
 
         protected SqlExpr CreateNotMatchSensitiveOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgNotMatchSensitiveOperator(left, ToAtom(oper, PgOperators.PgNotMatchSensitive), right);
+            return new PgNotMatchSensitiveOperator(left, ToAtom(oper, PgOperators.NotMatchSensitive), right);
         }
 
         protected SqlExpr CreateNotMatchInsensitiveOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgNotMatchInsensitiveOperator(left, ToAtom(oper, PgOperators.PgNotMatchInsensitive), right);
+            return new PgNotMatchInsensitiveOperator(left, ToAtom(oper, PgOperators.NotMatchInsensitive), right);
         }
 
         /// <summary>
@@ -268,7 +267,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected SqlExpr CreateUserDefinedOperator(SqlExpr left, Token oper, SqlExpr right)
         {
-            return new PgUserDefinedOperation(left, ToAtom(oper, PgOperators.PgUserDefinedOperator), right);
+            return new PgUserDefinedOperation(left, ToAtom(oper, PgOperators.UserDefinedOperator), right);
         }
 
         /// <summary>
@@ -281,45 +280,45 @@ namespace Miberia.Pg.Sql.Parser
         {
             if (op.kind == _ARROBA)
             {
-                return new PgAbsoluteOperator(ToAtom(op, PgOperators.PgAbsoluteSign), expr);
+                return new PgAbsoluteOperator(ToAtom(op, PgOperators.Arroba), expr);
             }
-            if (op.kind == _SQUAREROOT)
+            if (op.kind == Tokens._SQUAREROOT)
             {
-                return new PgSquareRootOperator(ToAtom(op, PgOperators.PgQuareRootSign), expr);
+                return new PgSquareRootOperator(ToAtom(op, PgOperators.SquareRoot), expr);
             }
-            if (op.kind == _CUBEROOT)
+            if (op.kind == Tokens._CUBEROOT)
             {
-                return new PgCubeRootOperator(ToAtom(op, PgOperators.PgCubeSquareSign), expr);
+                return new PgCubeRootOperator(ToAtom(op, PgOperators.CubeRoot), expr);
             }
-            if (op.kind == _TOTALLENGTH)
+            if (op.kind == Tokens._TOTALLENGTH)
             {
-                return new PgTotalLengthOperator(ToAtom(op, PgOperators.PgTotalLength), expr);
+                return new PgTotalLengthOperator(ToAtom(op, PgOperators.TotalLength), expr);
             }
-            if (op.kind == _ISHORIZONTAL)
+            if (op.kind == Tokens._ISHORIZONTAL)
             {
-                return new PgIsHorizontalOperator(ToAtom(op, PgOperators.PgIsHorizontal), expr);
+                return new PgIsHorizontalOperator(ToAtom(op, PgOperators.IsHorizontal), expr);
             }
             // The same token kind as the binary any-top-key operator produces a vertical-test node
             // when it is used as a prefix, and the node keeps the PgAnyTopKey operator atom.
-            if (op.kind == _ANYTOPKEY)
+            if (op.kind == Tokens._ANYTOPKEY)
             {
-                return new PgIsVerticalOperator(ToAtom(op, PgOperators.PgAnyTopKey), expr);
+                return new PgIsVerticalOperator(ToAtom(op, PgOperators.AnyTopKey), expr);
             }
             // In prefix position the path-check token builds a center-point node, and the node
             // keeps the PgPathCheck operator atom.
-            if (op.kind == _PATHCHECK)
+            if (op.kind == Tokens._PATHCHECK)
             {
-                return new PgCenterPointOperator(ToAtom(op, PgOperators.PgPathCheck), expr);
+                return new PgCenterPointOperator(ToAtom(op, PgOperators.PathCheck), expr);
             }
             // In prefix position the exclusive-or token builds a number-of-points node. Unlike the
             // two cases above, it gets its own PgNumberOfPoints atom.
-            if (op.kind == _EXCLUSIVEOR)
+            if (op.kind == Tokens._EXCLUSIVEOR)
             {
-                return new PgNumberOfPointsOperator(ToAtom(op, PgOperators.PgNumberOfPoints), expr);
+                return new PgNumberOfPointsOperator(ToAtom(op, PgOperators.ExclusiveOr), expr);
             }
-            if (op.kind == _NEGATESQUERY)
+            if (op.kind == Tokens._NEGATESQUERY)
             {
-                return new PgNegatesQueryOperator(ToAtom(op, PgOperators.PgNegatesQueryOperator), expr);
+                return new PgNegatesQueryOperator(ToAtom(op, PgOperators.NegatesQuery), expr);
             }
 
             // Every unary operator that is not PostgreSQL-specific is handled by the standard SQL
@@ -334,7 +333,7 @@ namespace Miberia.Pg.Sql.Parser
         {
             // Builds a PostgreSQL predicate. IS and NOT are optional tokens, and the trailing
             // predicate keyword is mapped separately.
-            return new PgPredicate(expr, ToAtom(isTk, Keyword.IS), ToAtom(notTk, Keyword.NOT), ToPredicateKeyword(predicateTk));
+            return new PgPredicate(expr, ToAtom(isTk, Keyword.Is), ToAtom(notTk, Keyword.Not), ToPredicateKeyword(predicateTk));
         }
 
         /* BETWEEN_PREDICATE_PART_2 : */
@@ -345,10 +344,10 @@ namespace Miberia.Pg.Sql.Parser
             // optional and goes through ToAtom as a possibly null token.
             return new PgBetweenPredicatePart2(
                 notToken == null ? null : CreateNotKeyword(notToken),
-                ToAtom(between, Keyword.BETWEEN),
-                ToAtom(symmetric, Keyword.SYMMETRIC),
+                ToAtom(between, Keyword.Between),
+                ToAtom(symmetric, Keyword.Symmetric),
                 leftExpr,
-                ToAtom(andToken, Keyword.AND),
+                ToAtom(andToken, Keyword.And),
                 rightExpr);
         }
 
@@ -373,7 +372,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgBitVaryingType CreateBitVaryingType(Token tkbit, Token tkvarying, SqlDataTypeSize dataTypeSize)
         {
-            return new PgBitVaryingType(ToAtom(tkbit, Keyword.BIT), ToAtom(tkvarying, Keyword.VARYING), dataTypeSize);
+            return new PgBitVaryingType(ToAtom(tkbit, Keyword.Bit), ToAtom(tkvarying, Keyword.Varying), dataTypeSize);
         }
 
         /// <summary>
@@ -381,7 +380,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgVarbitType CreateVarbitType(Token tkVarbit, SqlDataTypeSize dataTypeSize)
         {
-            return new PgVarbitType(ToAtom(tkVarbit, PgKeywords.VARBIT, false), dataTypeSize);
+            return new PgVarbitType(ToAtom(tkVarbit, PgKeywords.Varbit, false), dataTypeSize);
         }
         #endregion
 
@@ -419,9 +418,9 @@ namespace Miberia.Pg.Sql.Parser
             // FOR and IS share one incoming keyword, and the node has a separate slot for each. A
             // keyword whose kind is FOR goes only into the first slot, and a kind of IS goes only
             // into the second. Any other kind leaves both slots null.
-            return new PgCursorDeclare(ToAtom(declareTk, Keyword.DECLARE), name, cursorProperties, parameterList,
-                tkForOrIs.Kind.Equals(Keyword.FOR) ? tkForOrIs : null, 
-                tkForOrIs.Kind.Equals(Keyword.IS) ? tkForOrIs : null, 
+            return new PgCursorDeclare(ToAtom(declareTk, Keyword.Declare), name, cursorProperties, parameterList,
+                tkForOrIs.Kind.Equals(Keyword.For) ? tkForOrIs : null, 
+                tkForOrIs.Kind.Equals(Keyword.Is) ? tkForOrIs : null, 
                 cursorSetQueryOrName, updatabilityClause);
         }
 
@@ -445,7 +444,7 @@ namespace Miberia.Pg.Sql.Parser
             // declared elsewhere. The final argument is always Option.Empty here.
             return new PgCursorOpen
                 (
-                ToAtom(openTk, Keyword.OPEN),
+                ToAtom(openTk, Keyword.Open),
                 ToReferencedName(name),
                 cursorScrollability,
                 forQueryOrExecute,
@@ -458,7 +457,7 @@ namespace Miberia.Pg.Sql.Parser
         {
             // The same node serves both the query form and the EXECUTE form, since both arrive as
             // an ISqlQuery after FOR.
-            return new PgForQueryOrExecute(ToAtom(forTk, Keyword.FOR), queryOrExecute);
+            return new PgForQueryOrExecute(ToAtom(forTk, Keyword.For), queryOrExecute);
         }
         #endregion 
     }

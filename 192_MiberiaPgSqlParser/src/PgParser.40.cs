@@ -8,6 +8,7 @@ namespace Miberia.Pg.Sql.Parser
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Parsers.Coco;
+    using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
     public partial class PgParser : SqlParser
     {

@@ -5,12 +5,9 @@ using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using PgAst = global::Miberia.Pg.Sql.Ast;
 using Miberia.Pg.Sql.Ast;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Ast;
 using Miberia.AnsiSql;
 using Miberia.AnsiSql.AST;
 using Collections = System.Collections.Generic;
-using Miberia.AnsiSql.Symbol;
-using Miberia.AnsiSql.Symbol.Name;
 
 namespace Miberia.Pg.Sql.Parser
 {

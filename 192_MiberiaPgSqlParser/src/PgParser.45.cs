@@ -1,18 +1,10 @@
-using Zenletia.Grammars;
-using Zenletia.Grammars.Options;
-using Zenletia.Grammars.Utils;
-using Zenletia.Matchine.Reflection;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
-using Zenletia.Matchine.Runtime.IO;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
-using Zenletia.Matchine.Runtime.Patterns;
-using Zenletia.Matchine.Runtime.Extensions.Collections;
-using Zenletia.Matchine.Runtime.Extensions.Collections.IO;
 using Miberia.Pg.Sql.Ast;
 using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
 using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

@@ -40,7 +40,7 @@ public partial class PgParser : SqlParser
         if (!c._.MoveNext())
             goto Finish;
 
-        if (!((c._.Value)?.MλMatch((Tokens._CONSTRAINT), (BaseParser)this) ?? FailOk(Tokens._CONSTRAINT)))
+        if (!((c._.Value)?.MλMatch((Tokens._CONSTRAINT), (BaseParser)this) ?? false))
         {
             MλFailed(c._.Value);
             goto Finish;
@@ -67,7 +67,7 @@ public partial class PgParser : SqlParser
         if (!c._.MoveNext())
             goto Finish;
 
-        if (!((c._.Value)?.MλMatch((Tokens._ON), (BaseParser)this) ?? FailOk(Tokens._ON)))
+        if (!((c._.Value)?.MλMatch((Tokens._ON), (BaseParser)this) ?? false))
         {
             MλFailed(c._.Value);
             goto Finish;
@@ -86,7 +86,7 @@ public partial class PgParser : SqlParser
         {
             // cc keeps the value of w from before DOMAIN, so a retry can put it back.
             f &= 0xfffffffe; cc = w;
-            if (!((c._.Value)?.MλMatch((Tokens._DOMAIN), (BaseParser)this) ?? FailOk(Tokens._DOMAIN)))
+            if (!((c._.Value)?.MλMatch((Tokens._DOMAIN), (BaseParser)this) ?? false))
             {
                 MλFailed(c._.Value);
                 goto Finish2;
@@ -163,7 +163,7 @@ public partial class PgParser : SqlParser
         if (!c._.MoveNext())
             goto Finish;
 
-        if (!((c._.Value)?.MλMatch((Tokens._INDEX), (BaseParser)this) ?? FailOk(Tokens._INDEX)))
+        if (!((c._.Value)?.MλMatch((Tokens._INDEX), (BaseParser)this) ?? false))
         {
             MλFailed(c._.Value);
             goto Finish;
@@ -181,7 +181,7 @@ public partial class PgParser : SqlParser
         else
         {
             f &= 0xfffffff7; ct = t;
-            if (!((c._.Value)?.MλMatch((Tokens._CONCURRENTLY), (BaseParser)this) ?? FailOk(Tokens._CONCURRENTLY)))
+            if (!((c._.Value)?.MλMatch((Tokens._CONCURRENTLY), (BaseParser)this) ?? false))
             {
                 MλFailed(c._.Value);
                 goto NextAlternative4;
@@ -215,7 +215,7 @@ public partial class PgParser : SqlParser
         // This is a comma-separated list of index objects, returned with its separators. If it
         // fails, IF EXISTS is dropped first and then CONCURRENTLY, each retry starting from its
         // own saved position.
-        if (Seq(this, c._.CreateFragment(), new SequenceElementParser<SqlIndexOnObject, PgParser>((p, s2) => p.IndexOnObject(s2)), Tokens._COMMA, out @as, out by, false, 1).MλIsFail())
+        if (Seq(this, c._.CreateFragment(), new SequenceElementParser<SqlIndexOnObject, PgParser>((p, s2) => p.IndexOnObject(s2)), Tokens._COMMA, ref @as, ref by, false, 1, int.MaxValue).MλIsFail())
         {
             c._.Rollback();
             goto NextAlternative2;
@@ -238,7 +238,7 @@ public partial class PgParser : SqlParser
             f &= 0xfffffffe;
         }
 
-        if (!((c._.Value)?.MλMatch((Tokens._CASCADE), (BaseParser)this) ?? FailOk(Tokens._CASCADE)))
+        if (!((c._.Value)?.MλMatch((Tokens._CASCADE), (BaseParser)this) ?? false))
         {
             MλFailed(c._.Value);
             goto NextAlternative5;
@@ -255,7 +255,7 @@ public partial class PgParser : SqlParser
             f |= 0x01;
             // RESTRICT is compared with the token CASCADE just rejected. The cursor is not
             // advanced in between.
-            if (((c._.Value)?.MλMatch((Tokens._RESTRICT), (BaseParser)this) ?? FailOk(Tokens._RESTRICT)))
+            if (((c._.Value)?.MλMatch((Tokens._RESTRICT), (BaseParser)this) ?? false))
             {
                 MλMatched(c._.Value);
                 goto Matched;
@@ -408,7 +408,7 @@ public partial class PgParser : SqlParser
             f = c._.RootIndex;
             if (c._.MoveNext())
             {
-                if (!((c._.Value)?.MλMatch((Tokens._EVENT), (BaseParser)this) ?? FailOk(Tokens._EVENT)))
+                if (!((c._.Value)?.MλMatch((Tokens._EVENT), (BaseParser)this) ?? false))
                     MλFailed(c._.Value);
 
                 else
@@ -417,7 +417,7 @@ public partial class PgParser : SqlParser
                     l = c._.Value;
                     if (c._.MoveNext())
                     {
-                        if (!((c._.Value)?.MλMatch((Tokens._TRIGGER), (BaseParser)this) ?? FailOk(Tokens._TRIGGER)))
+                        if (!((c._.Value)?.MλMatch((Tokens._TRIGGER), (BaseParser)this) ?? false))
                             MλFailed(c._.Value);
 
                         else

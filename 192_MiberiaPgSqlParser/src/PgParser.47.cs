@@ -2,7 +2,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.Ast;
 using Miberia.AnsiSql.Parser;
 using System.Linq;
 using Miberia.Pg.Sql.Ast;
@@ -61,7 +60,7 @@ namespace Miberia.Pg.Sql.Parser
 						cursor.c.SyncParent();
 						// The token is paired with the PG operator kind of the same name, so the
 						// AST node keeps the source token for positions and text.
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ADJACENT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Adjacent);
 					}
 					// A mismatch is reported for every attempt that reads a token, so one token
 					// that is no operator produces one failure report per attempt before null is
@@ -87,7 +86,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ALLTOPKEY);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.AllTopKey);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -104,7 +103,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ANYTOPKEY);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.AnyTopKey);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -121,7 +120,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._AREPARARELL);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ArePararell);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -138,7 +137,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._AREPERPENDICULAR);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ArePerpendicular);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -155,7 +154,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ARETHESAME);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.AreTheSame);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -175,7 +174,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ARROBA);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Arroba);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -195,7 +194,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._CIRCUMFLEX);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Circumflex);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -212,7 +211,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._CLOSESTPOINT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ClosestPoint);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -232,7 +231,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._COLONASSIGN);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ColonAssign);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -249,7 +248,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._CUBEROOT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.CubeRoot);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -266,7 +265,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._DELETEFIELD);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.DeleteField);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -285,7 +284,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._DIF);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Different);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -302,7 +301,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._DISTANCEBETWEEN);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.DistanceBetween);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -321,7 +320,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EQ);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Equal);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -338,7 +337,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXCLUSIVEOR);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExclusiveOr);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -355,7 +354,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXTENDABOVE);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExtendAbove);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -372,7 +371,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXTENDBELOW);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExtendBelow);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -389,7 +388,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXTENDLEFT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExtendLeft);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -406,7 +405,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXTENDRIGHT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExtendRight);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -423,7 +422,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXTRACTN);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExtractN);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -440,7 +439,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXTRACTNTEXT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExtractNText);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -457,7 +456,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXTRACTSUBOBJECT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExtractSubObject);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -474,7 +473,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._EXTRACTSUBOBJECTTEXT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ExtractSubObjectText);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -494,7 +493,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._GT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.GreaterThan);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -511,7 +510,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._GTEQ);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.GtEquals);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -528,7 +527,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ILIKEOP);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.IlikeOp);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -545,7 +544,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ISABOVE);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.IsAbove);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -562,7 +561,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ISBELOW);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.IsBelow);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -579,7 +578,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._ISHORIZONTAL);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.IsHorizontal);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -596,7 +595,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._LEFTCONTAINED);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.LeftContained);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -616,7 +615,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._LT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.LessThan);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -633,7 +632,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._LIKEOP);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.LikeOp);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -650,7 +649,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._LTEQ);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.LtEquals);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -667,7 +666,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._MATCHINSENSITIVE);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.MatchInsensitive);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -684,7 +683,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._MATCHQUERY);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.MatchQuery);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -704,7 +703,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._BITWISENOT);
+						return this.ToAtom(matchedToken, (Miberia.Pg.Sql.Ast.Operator)Miberia.AnsiSql.AST.Operator.BitwiseNot);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -723,7 +722,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._MINUS);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Minus);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -740,7 +739,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._NEGATESQUERY);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.NegatesQuery);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -757,7 +756,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._NOTILIKEOP);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.NotIlikeOp);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -774,7 +773,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._NOTLIKEOP);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.NotLikeOp);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -791,7 +790,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._NOTMATCHINSENSITIVE);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.NotMatchInsensitive);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -808,7 +807,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._NOTMATCHSENSITIVE);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.NotMatchSensitive);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -825,7 +824,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._OBJECTINTERSECT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.ObjectIntersect);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -842,7 +841,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._OVERLAP);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Overlap);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -859,7 +858,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._PATHANYITEM);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.PathAnyItem);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -876,7 +875,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._PATHCHECK);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.PathCheck);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -893,7 +892,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._PERC);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Perc);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -910,7 +909,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._PLUS);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Plus);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -930,7 +929,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._QUESTIONMARK);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.QuestionMark);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -947,7 +946,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._RIGHTCONTAINED);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.RightContained);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -964,7 +963,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._SLASH);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Slash);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -981,7 +980,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._SQUAREROOT);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.SquareRoot);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -998,7 +997,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._STRICTABOVE);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.StrictAbove);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -1015,7 +1014,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._STRICTBELOW);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.StrictBelow);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -1032,7 +1031,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._SUBNETLEFTEQUAL);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.SubNetLeftEqual);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -1049,7 +1048,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._SUBNETRIGHTEQUAL);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.SubNetRightEqual);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -1066,7 +1065,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._TIMES);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.Times);
 					}
 					MλFailed(cursor.c.Value);
 				}
@@ -1083,7 +1082,7 @@ namespace Miberia.Pg.Sql.Parser
 						MλMatched(cursor.c.Value);
 						matchedToken = cursor.c.Value;
 						cursor.c.SyncParent();
-						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator._TOTALLENGTH);
+						return this.ToAtom(matchedToken, Miberia.Pg.Sql.Ast.Operator.TotalLength);
 					}
 					MλFailed(cursor.c.Value);
 				}

@@ -368,7 +368,7 @@ L1:
   protected virtual PgAggregateSignature AggregateSignatureWithArgType (in Fragment<Token> s)
 {
   CursorForFragment<Token> cursor = default(CursorForFragment<Token>); uint flags = 0u; int rootIndex = default(int);
-   IList<SqlParameterDeclarationValue> leadingParams = default(IList<SqlParameterDeclarationValue>); IList<Token> leadingCommas = default(IList<Token>); Token orderToken = default(Token); Token byToken = default(Token); IList<SqlParameterDeclarationValue> orderedParams = default(IList<SqlParameterDeclarationValue>); IList<Token> orderedCommas = default(IList<Token>); k<IList<Token>, IList<SqlParameterDeclarationValue>, Token, Token> saved = default(k<IList<Token>, IList<SqlParameterDeclarationValue>, Token, Token>); Fragment<Token> fragment;
+   IList<SqlParameterDeclarationValue> leadingParams = default(IList<SqlParameterDeclarationValue>); IList<Token> leadingCommas = default(IList<Token>); Token orderToken = default(Token); Token byToken = default(Token); IList<SqlParameterDeclarationValue> orderedParams = default(IList<SqlParameterDeclarationValue>); IList<Token> orderedCommas = default(IList<Token>); (IList<Token> commas2, IList<SqlParameterDeclarationValue> params2, Token tkby, Token tkorder) saved = default; Fragment<Token> fragment;
  if (s.MλAlloc(ref cursor))
  {
 rootIndex = cursor.c.RootIndex;
@@ -389,7 +389,7 @@ flags = flags | 1;
  flags = flags & ~1u;
 // The ORDER BY fields are snapshotted before the attempt, so a partial match such as ORDER without
 // BY can be undone and the signature accepted without the clause.
-saved = new k<IList<Token>, IList<SqlParameterDeclarationValue>, Token, Token>(orderedCommas, orderedParams, byToken, orderToken);
+saved = (orderedCommas, orderedParams, byToken, orderToken);
  if (cursor.c.Value is null || !cursor.c.Value.MλMatch<RObjectType>(Tokens._ORDER, this, default(RObjectType)))
  MλFailed(cursor.c.Value);
 else

@@ -1,10 +1,7 @@
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Multitype;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Specialized;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Zenletia.Matchine.Runtime.FailTest.StructMatch;
 using System.Collections.Immutable;
 using System.Collections.Generic;
 using System.Collections;

@@ -30,9 +30,9 @@ namespace Miberia.Pg.Sql.Parser
                 ToAtom(truncate, Keyword.Truncate),
                 ToAtom(table, Keyword.Table),
                 ToAtom(only, Keyword.Only),
-                ToAtom(tklpar, Punctuator.LeftParenthesis),
+                ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(names, commas),
-                ToAtom(tkrpar, Punctuator.RightParenthesis),
+                ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 options.ToSeq()
                 );
         }
@@ -51,7 +51,7 @@ namespace Miberia.Pg.Sql.Parser
 
             // The asterisk is stored as the multiply operator atom, since the lexer yields the
             // same "*" token for both uses.
-            return new PgNameWithAsterisk(ToReferencedName(name), ToAtom(asterisk, Operator.Multiply));
+            return new PgNameWithAsterisk(ToReferencedName(name), ToAtom(asterisk, Miberia.AnsiSql.AST.Operator.Multiply));
         }
 
         protected virtual SqlDropTableConstraintDefinition CreateDropTableConstraintDefinition(
@@ -79,7 +79,7 @@ namespace Miberia.Pg.Sql.Parser
 
             if (tk == null)
                 return null;
-            return new PgAllUserKeyword(tk.val, mapper.GetKeyword<AllUserKeyword>(tk, keywordName), CreateAtomMetadata(tk));
+            return new PgAllUserKeyword(tk.val, mapper.GetKeyword<AllUserKeyword>(tk, keywordName), ref CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace Miberia.Pg.Sql.Parser
 
             if (tk == null)
                 return null;
-            return new PgReplicaAlwaysKeyword(tk.val, mapper.GetKeyword<ReplicaAlwaysKeyword>(tk, keywordName), CreateAtomMetadata(tk));
+            return new PgReplicaAlwaysKeyword(tk.val, mapper.GetKeyword<ReplicaAlwaysKeyword>(tk, keywordName), ref CreateAtomMetadata(tk));
         }
 
         protected virtual PgAlterTableEnableDisableTrigger CreateAlterTableEnableDisableTrigger(
@@ -206,7 +206,7 @@ namespace Miberia.Pg.Sql.Parser
 
             if (tk == null)
                 return null;
-            return new PgClusterOidsKeyword(tk.val, mapper.GetKeyword<ClusterOidsKeyword>(tk, keywordName), CreateAtomMetadata(tk));
+            return new PgClusterOidsKeyword(tk.val, mapper.GetKeyword<ClusterOidsKeyword>(tk, keywordName), ref CreateAtomMetadata(tk));
         }
 
         protected virtual PgAlterTableSetWithout CreateAlterTableSetWithout(
@@ -230,7 +230,7 @@ namespace Miberia.Pg.Sql.Parser
 
             if (tk == null)
                 return null;
-            return new PgLoggedUnloggedKeyword(tk.val, mapper.GetKeyword<LoggedUnloggedKeyword>(tk, keywordName), CreateAtomMetadata(tk));
+            return new PgLoggedUnloggedKeyword(tk.val, mapper.GetKeyword<LoggedUnloggedKeyword>(tk, keywordName), ref CreateAtomMetadata(tk));
         }
 
         protected virtual PgAlterTableSetLogged CreateAlterTableSetLogged(
@@ -305,7 +305,7 @@ namespace Miberia.Pg.Sql.Parser
 
             if (tk == null)
                 return null;
-            return new PgOwnerToKeyword(tk.val, mapper.GetKeyword<OwnerToKeyword>(tk, keywordName), CreateAtomMetadata(tk));
+            return new PgOwnerToKeyword(tk.val, mapper.GetKeyword<OwnerToKeyword>(tk, keywordName), ref CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace Miberia.Pg.Sql.Parser
 
             if (tk == null)
                 return null;
-            return new PgDefaultFullNothingKeyword(tk.val, mapper.GetKeyword<DefaultFullNothingKeyword>(tk, keywordName), CreateAtomMetadata(tk));
+            return new PgDefaultFullNothingKeyword(tk.val, mapper.GetKeyword<DefaultFullNothingKeyword>(tk, keywordName), ref CreateAtomMetadata(tk));
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Miberia.Pg.Sql.Parser
             return new PgForRangeBody(
                 ToAtom(tkReverse, Keyword.Reverse),
                 leftExpr,
-                ToAtom(tkDoubleDot, Punctuator.DoubleDot),
+                ToAtom(tkDoubleDot, Miberia.AnsiSql.AST.Punctuator.DoubleDot),
                 rightExpr,
                 byExpr);
         }
@@ -460,9 +460,9 @@ namespace Miberia.Pg.Sql.Parser
             return new PgCommentOnAggregate(
                 ToAtom(tkaggregate, Pg.Sql.Ast.Keyword.Aggregate),
                 aggregateName,
-                ToAtom(tklpar, Punctuator.LeftParenthesis),
+                ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 aggregateSignature,
-                ToAtom(tkrpar, Punctuator.RightParenthesis));
+                ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual PgCommentOnCast CreateCommentOnCast(SqlCastSpecification castNode)
@@ -497,7 +497,7 @@ namespace Miberia.Pg.Sql.Parser
             
             if (tk == null)
                 return null;
-            return new PgCommentOnObjectKeyword(tk.val, mapper.GetKeyword<PgCommentOnObjectKeywords>(tk, keywordName), CreateAtomMetadata(tk));
+            return new PgCommentOnObjectKeyword(tk.val, mapper.GetKeyword<PgCommentOnObjectKeywords>(tk, keywordName), ref CreateAtomMetadata(tk));
         }
 
         protected virtual PgCommentOnObject CreateCommentOnObject(

@@ -5,6 +5,7 @@ namespace Miberia.Pg.Sql.Parser
 	using Zenletia.Matchine.Runtime.Collections;
 	using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 	using Zenletia.Parsers.Coco;
+	using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 	using Miberia.Pg.Sql.Ast;
 	using Miberia.AnsiSql.AST;

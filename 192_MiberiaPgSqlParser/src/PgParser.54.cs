@@ -586,7 +586,7 @@ namespace Miberia.Pg.Sql.Parser
                             // The drop behaviour is parsed with required: true, yet its failure is
                             // tolerated here. It is therefore optional for DROP FUNCTION, and
                             // dropBehavior stays null when it is absent.
-                            SqlDropBehavior parsedDropBehavior = this.DropBehavior(ref fragment, required: true);
+                            SqlDropBehavior parsedDropBehavior = this.DropBehavior(in fragment);
                             if (parsedDropBehavior.MλIsFail())
                             {
                                 cursor.c.Rollback();

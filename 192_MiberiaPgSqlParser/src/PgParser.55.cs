@@ -21,16 +21,6 @@ namespace Miberia.Pg.Sql.Parser
 		/// </summary>
 		public partial class PgParser : SqlParser
 		{
-			/// <summary>
-			/// Recovery sets for the two statement rules here; TryRecover uses them only after the
-			/// leading keyword has matched.
-			/// </summary>
-			private static RecoverySetup CreateAggregateRecovery;
-			private static RecoverySetup DropProcedureRecovery;
-		/// <summary>
-		/// Gets or sets the set of invalid user-defined types.
-		/// </summary>
-		protected HashSet<int> InvalidUserDefinedTypes = default ;
 		/// <summary>
 		/// Parses a DROP PROCEDURE statement.
 		/// </summary>
@@ -171,7 +161,7 @@ yyLblCX0000:
 				// Zero or more comma-separated parameters, so "()" is accepted.
 				// ProcedureArgumentsRecovery is handed to Seq for malformed entries inside the
 				// list.
-				if (Seq<SqlParameterDeclarationValue, PgParser, SqlParameterDeclarationValue>(this, in sExHName0002, (p, sExHNāme0001) => { return p.ParameterDeclarationValue(in sExHNāme0001); }, Miberia.AnsiSql.Parser.Tokens._COMMA, SqlParser.ProcedureArgumentsRecovery, SqlParameterDeclarationValue.Factory, out @params, out tmpparams, false, 0, int.MaxValue).MλIsFail())
+				if (Seq<SqlParameterDeclarationValue, PgParser, SqlParameterDeclarationValue>(this, in sExHName0002, (p, sExHNāme0001) => { return p.ParameterDeclarationValue(in sExHNāme0001); }, Miberia.AnsiSql.Parser.Tokens._COMMA, SqlParser.ProcedureArgumentsRecovery, SqlParameterDeclarationValue.Factory, ref @params, ref tmpparams, false, 0, int.MaxValue).MλIsFail())
 				{
 					yyCtx0000.c.Rollback();
 					goto yyLblBB0001;
@@ -630,7 +620,7 @@ yyLblBB0000:;
 			{
 				Fragment<Token> sExHName0000;
 				sExHName0000 = yyCtx0000.c.CreateFragment();
-				if (Seq<PgAggregateArgument, PgParser>(this, in sExHName0000, (p, sExHNāme0000) => { return p.AggregateArgument(sExHNāme0000); }, Miberia.AnsiSql.Parser.Tokens._COMMA, out argument, out tmpargument, false, 0, int.MaxValue).MλIsFail())
+				if (Seq<PgAggregateArgument, PgParser>(this, in sExHName0000, (p, sExHNāme0000) => { return p.AggregateArgument(sExHNāme0000); }, Miberia.AnsiSql.Parser.Tokens._COMMA, ref argument, ref tmpargument, false, 0, int.MaxValue).MλIsFail())
 				{
 					yyCtx0000.c.Rollback();
 					goto yyLblEx0000;
@@ -938,7 +928,7 @@ yyLblBB0000:;
 								{
 									Fragment<Token> sExHName0000;
 									sExHName0000 = yyCtx0000.c.CreateFragment();
-									if (!Seq<PgAggregateArgument, PgParser>(this, in sExHName0000, (p, sExHNāme0000) => { return p.AggregateArgument(sExHNāme0000); }, Miberia.AnsiSql.Parser.Tokens._COMMA, out sortArguments, out sortArgumentsTemp, false, 1, int.MaxValue).MλIsFail())
+									if (!Seq<PgAggregateArgument, PgParser>(this, in sExHName0000, (p, sExHNāme0000) => { return p.AggregateArgument(sExHNāme0000); }, Miberia.AnsiSql.Parser.Tokens._COMMA, ref sortArguments, ref sortArgumentsTemp, false, 1, int.MaxValue).MλIsFail())
 									{
 										yyCtx0000.c.Sync();
 										yyCtx0000.c.Commit();

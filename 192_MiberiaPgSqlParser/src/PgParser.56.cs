@@ -22,11 +22,6 @@ namespace Miberia.Pg.Sql.Parser
         /// Recovery settings for the per-option fallbacks below; each option kind uses its own one.
         /// They are static, so every parser instance shares them.
         /// </summary>
-        private static RecoverySetup AggregateKeywordTypeRecovery;
-        private static RecoverySetup AggregateKeywordNamesRecovery;
-        private static RecoverySetup AggregateKeywordParallelRecovery;
-        private static RecoverySetup AggregateKeywordFinalFunRecovery;
-        private static RecoverySetup AggregateKeywordOperatorsAndNumbersRecovery;
 
         #region Parsing methods
 

@@ -659,7 +659,8 @@ namespace Miberia.Pg.Sql.Parser
                             }
 
                             c.c.Sync();
-                            if (AnyTypeMatch.MatcherOps.MλIsFail(tableElements))
+                            // A pass that read no token ends the loop (the list may be empty).
+                            if (AnyTypeMatch.MatcherOps.MλIsFail(tableElements) || fragment.EndIndex == fragment.RootIndex)
                             {
                                 break;
                             }

@@ -3,17 +3,15 @@
 namespace Miberia.Pg.Sql.Parser
 {
     using System;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Matchine.Runtime.Collections;
     using System.Collections.Generic;
     using System.Collections.Immutable;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Parsers.Coco;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.Parser;
-    using static Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using static Artinsoft.Matchine.Runtime.FailTest.Nullable;
 
 #nullable enable
     
@@ -689,7 +687,7 @@ namespace Miberia.Pg.Sql.Parser
                 // The options are read as a comma-separated list through GetCopyWithOption; the
                 // parsed items go into _3Λ and the separator tokens into _π4, and both are passed
                 // on to CreateCopyWithClauseOption.
-                if ((base.Seq<IPgCopyWithOption, PgParser>(this, ref _c1, new SequenceElementParser<IPgCopyWithOption, PgParser>((p, s2) => p.GetCopyWithOption(in s2)), Tokens._COMMA, ref _3Λ, out _π4, false) == false))
+                if ((base.Seq<IPgCopyWithOption, PgParser>(this, ref _c1, new SequenceElementParser<IPgCopyWithOption, PgParser>((p, s2) => p.GetCopyWithOption(in s2)), Tokens._COMMA, ref _3Λ, ref _π4, false, 1, int.MaxValue) is not true))
                 {
                     // A failed list goes through ChoiceFail_1 so that its own save point is rolled
                     // back before the WITH retry runs.

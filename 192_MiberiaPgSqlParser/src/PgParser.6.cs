@@ -4,9 +4,10 @@ using Miberia.Pg.Sql.Ast;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.AST.Ddl;
 using Miberia.Pg.Sql.KeywordMapping;
-using Miberia.Pg.Sql.Common;
+
+using _SqlKeyword_ = Miberia.AnsiSql.AST.Keyword;
+using _PgKeyword_ = Miberia.Pg.Sql.Ast.Keyword;
 
 namespace Miberia.Pg.Sql.Parser
 {
@@ -49,8 +50,8 @@ namespace Miberia.Pg.Sql.Parser
         {
             // Options and the commas between them are zipped into one sequence so the separators
             // keep their source positions.
-            return new PgAnalyzeSpecification(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.OpenParenthesis), ToCommaSeq<IPgAnalyzeOption>(options, commas),
-                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.CloseParenthesis));
+            return new PgAnalyzeSpecification(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq<IPgAnalyzeOption>(options, commas),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual IPgAnalyzeOption CreateAnalyzeSkipLocked(Token tkSkip_locked)
@@ -141,7 +142,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected PgCommentOnOperatorFunction CreateCommentOnOperatorFunction(Token tkOperator, Choice<SqlName, PgOperator> objectName, Token lpar, Choice<SqlDataType, SqlKeyword> leftType, Token comma, Choice<SqlDataType, SqlKeyword> rightToken, Token rpar)
         {
-            return new PgCommentOnOperatorFunction(ToAtom(tkOperator, _PgKeyword_.Operator, false), objectName, ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.OpenParenthesis), leftType, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma), rightToken, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.CloseParenthesis));
+            return new PgCommentOnOperatorFunction(ToAtom(tkOperator, _PgKeyword_.Operator, false), objectName, ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), leftType, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma), rightToken, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -164,8 +165,8 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgAggregateArgumentListClause CreateAggregateArgumentListClause(Token lpar, IList<PgAggregateArgument> args, IList<Token> commas, PgAggregateOrderBy orderBy, Token rpar)
         {
-            return new PgAggregateArgumentListClause(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.OpenParenthesis), ToCommaSeq<PgAggregateArgument>(args, commas), orderBy,
-                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.CloseParenthesis));
+            return new PgAggregateArgumentListClause(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq<PgAggregateArgument>(args, commas), orderBy,
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual PgAggregateArgument CreateAggregateArgument(Token token, SqlName name, SqlDataType type)
@@ -180,7 +181,7 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual PgAggregateOptionClause CreateAggregateOptionClause(Token lpar, IList<IPgAggregateOption> args, IList<Token> commas, Token rpar)
         {
-            return new PgAggregateOptionClause(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.OpenParenthesis), ToCommaSeq(args, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.CloseParenthesis));
+            return new PgAggregateOptionClause(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(args, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual IPgAggregateOption CreateAggregateExpressionOption(PgAggregateOptionKeyword token, Token tkEquals, Choice<SqlExpr, PgOperator> option)
@@ -290,7 +291,7 @@ namespace Miberia.Pg.Sql.Parser
         {
             if (orderBy != null)
             {
-                return new PgSelectExpr(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.OpenParenthesis), expr, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.CloseParenthesis), orderBy);
+                return new PgSelectExpr(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), expr, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), orderBy);
             }
             return CreateSelectExpr(lpar, expr, rpar);
         }
@@ -305,8 +306,8 @@ namespace Miberia.Pg.Sql.Parser
             // base nested-query shape, so the base overload builds it.
             if (orderBy2 != null)
             {
-                return new PgNestedQuery(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.OpenParenthesis), select, orderBy, ro, fft,
-                    ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.CloseParenthesis), orderBy2);
+                return new PgNestedQuery(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), select, orderBy, ro, fft,
+                    ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), orderBy2);
             }
             return CreateNestedQuery(lpar, select, orderBy, ro, fft, rpar);
         }

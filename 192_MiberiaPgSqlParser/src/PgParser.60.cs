@@ -1,6 +1,6 @@
 using System.Collections.Immutable;
 
-using Artinsoft.Matchine.Runtime;
+using Zenletia.Matchine.Runtime;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 
@@ -17,9 +17,9 @@ namespace Miberia.Pg.Sql.Parser
       /// two rules could both accept the same input. In that case the earlier rule wins. Adding an
       /// option means adding another Save / try / Rollback-or-commit block before the final reset.
       /// </summary>
-      protected virtual Ast.IPgCopyWithOption GetCopyWithOption(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.IPgCopyWithOption GetCopyWithOption(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         int rootIndex = 0;
         if (s.MλAlloc(ref cursor))
         {
@@ -247,17 +247,17 @@ namespace Miberia.Pg.Sql.Parser
       /// no expression follows it, the rule retries from just after DELIMITER with AS not consumed.
       /// That lets the AS token be read as the start of the expression itself.
       /// </summary>
-      protected virtual Ast.PgCopyWithDelimiter CopyWithDelimiter(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.PgCopyWithDelimiter CopyWithDelimiter(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         // Set once the branch without AS is being tried, or when there was no token after
         // DELIMITER. It stops the retry loop from running more than once.
         const uint AsSkipped = 1u;
         uint flags = 0u;
-        int rootIndex = 0; Artinsoft.Parsers.Coco.Token delimiterToken = null; Artinsoft.Parsers.Coco.Token asToken = null;
+        int rootIndex = 0; Zenletia.Parsers.Coco.Token delimiterToken = null; Zenletia.Parsers.Coco.Token asToken = null;
         // Holds the AS token as it was before the optional AS was tried, so a retry can drop an AS
         // that was matched but turned out not to lead to an expression.
-        Artinsoft.Parsers.Coco.Token savedAsToken = asToken;
+        Zenletia.Parsers.Coco.Token savedAsToken = asToken;
         bool tryExpression = false;
         if (s.MλAlloc(ref cursor))
         {
@@ -267,7 +267,7 @@ namespace Miberia.Pg.Sql.Parser
             cursor.c.Reset(rootIndex);
             return null;
           }
-          { var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DELIMITER, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)); if(!matched) { this.MλFailed(cursor.c.Value); cursor.c.Reset(rootIndex); return null; } else this.MλMatched(cursor.c.Value); }
+          { var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DELIMITER, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)); if(!matched) { this.MλFailed(cursor.c.Value); cursor.c.Reset(rootIndex); return null; } else this.MλMatched(cursor.c.Value); }
           delimiterToken = cursor.c.Value;
           // Save point just after DELIMITER. The retry loop's Restore returns here to reparse
           // without AS.
@@ -283,7 +283,7 @@ namespace Miberia.Pg.Sql.Parser
           {
             flags &= ~AsSkipped;
             savedAsToken = asToken;
-            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             // A non-AS token here leaves tryExpression false. The first loop pass then skips
             // straight to the retry, which parses that token as the expression with asToken still
             // null.
@@ -340,18 +340,18 @@ namespace Miberia.Pg.Sql.Parser
       /// Parses ENCODING expression. Nothing is consumed on failure, whether the keyword is missing
       /// or the expression fails.
       /// </summary>
-      protected virtual Ast.IPgCopyWithOption CopyWithEncoding(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.IPgCopyWithOption CopyWithEncoding(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         int rootIndex = 0;
-        Artinsoft.Parsers.Coco.Token encodingToken = null;
+        Zenletia.Parsers.Coco.Token encodingToken = null;
         if (s.MλAlloc(ref cursor))
         {
           rootIndex = cursor.c.RootIndex;
           // If the fragment is empty the rule fails and resets to the root.
           if (cursor.c.MoveNext())
           {
-            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._ENCODING, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ENCODING, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             if (!matched)
             {
               this.MλFailed(cursor.c.Value);
@@ -388,13 +388,13 @@ namespace Miberia.Pg.Sql.Parser
       /// expression. A change to one of these two methods usually needs the same change in the
       /// other.
       /// </summary>
-      protected virtual Ast.PgCopyWithEscape CopyWithEscape(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.PgCopyWithEscape CopyWithEscape(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         const uint AsSkipped = 1u;
         uint flags = 0u;
-        int rootIndex = 0; Artinsoft.Parsers.Coco.Token escapeToken = null; Artinsoft.Parsers.Coco.Token asToken = null;
-        Artinsoft.Parsers.Coco.Token savedAsToken = asToken;
+        int rootIndex = 0; Zenletia.Parsers.Coco.Token escapeToken = null; Zenletia.Parsers.Coco.Token asToken = null;
+        Zenletia.Parsers.Coco.Token savedAsToken = asToken;
         bool tryExpression = false;
         if (s.MλAlloc(ref cursor))
         {
@@ -404,7 +404,7 @@ namespace Miberia.Pg.Sql.Parser
             cursor.c.Reset(rootIndex);
             return null;
           }
-          { var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._ESCAPE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)); if(!matched) { this.MλFailed(cursor.c.Value); cursor.c.Reset(rootIndex); return null; } else this.MλMatched(cursor.c.Value); }
+          { var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._ESCAPE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)); if(!matched) { this.MλFailed(cursor.c.Value); cursor.c.Reset(rootIndex); return null; } else this.MλMatched(cursor.c.Value); }
           escapeToken = cursor.c.Value;
           // Save point just after ESCAPE. The retry pass restores to here.
           cursor.c.Save();
@@ -417,7 +417,7 @@ namespace Miberia.Pg.Sql.Parser
           {
             flags &= ~AsSkipped;
             savedAsToken = asToken;
-            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             // A non-AS token leaves tryExpression false, so the retry pass parses it as the
             // expression.
             if (!matched)
@@ -467,17 +467,17 @@ namespace Miberia.Pg.Sql.Parser
       /// Parses FORCE_NOT_NULL followed by a column name list. The list is required, so the keyword
       /// on its own fails the rule.
       /// </summary>
-      protected virtual Ast.IPgCopyWithOption CopyWithForceNotNull(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.IPgCopyWithOption CopyWithForceNotNull(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         int rootIndex = 0;
-        Artinsoft.Parsers.Coco.Token forceNotNullToken = null;
+        Zenletia.Parsers.Coco.Token forceNotNullToken = null;
         if (s.MλAlloc(ref cursor))
         {
           rootIndex = cursor.c.RootIndex;
           if (cursor.c.MoveNext())
           {
-            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._FORCE_NOT_NULL, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._FORCE_NOT_NULL, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             if (!matched)
             {
               this.MλFailed(cursor.c.Value);
@@ -511,17 +511,17 @@ namespace Miberia.Pg.Sql.Parser
       /// Parses FORCE_NULL followed by a required column name list. It has the same shape as
       /// CopyWithForceNotNull.
       /// </summary>
-      protected virtual Ast.IPgCopyWithOption CopyWithForceNull(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.IPgCopyWithOption CopyWithForceNull(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         int rootIndex = 0;
-        Artinsoft.Parsers.Coco.Token forceNullToken = null;
+        Zenletia.Parsers.Coco.Token forceNullToken = null;
         if (s.MλAlloc(ref cursor))
         {
           rootIndex = cursor.c.RootIndex;
           if (cursor.c.MoveNext())
           {
-            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._FORCE_NULL, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._FORCE_NULL, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             if (!matched)
             {
               this.MλFailed(cursor.c.Value);
@@ -556,17 +556,17 @@ namespace Miberia.Pg.Sql.Parser
       /// whichever branch OperatorOrColumn produced as a Choice, so consumers must handle both
       /// cases.
       /// </summary>
-      protected virtual Ast.IPgCopyWithOption CopyWithForceQuote(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.IPgCopyWithOption CopyWithForceQuote(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         int rootIndex = 0;
-        Artinsoft.Parsers.Coco.Token forceQuoteToken = null;
+        Zenletia.Parsers.Coco.Token forceQuoteToken = null;
         if (s.MλAlloc(ref cursor))
         {
           rootIndex = cursor.c.RootIndex;
           if (cursor.c.MoveNext())
           {
-            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._FORCE_QUOTE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._FORCE_QUOTE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             if (!matched)
             {
               this.MλFailed(cursor.c.Value);
@@ -600,17 +600,17 @@ namespace Miberia.Pg.Sql.Parser
       /// Parses FORMAT followed by a name rather than a general expression. A quoted string or
       /// other expression after FORMAT therefore only matches if Name accepts it.
       /// </summary>
-      protected virtual Ast.IPgCopyWithOption CopyWithFormat(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.IPgCopyWithOption CopyWithFormat(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         int rootIndex = 0;
-        Artinsoft.Parsers.Coco.Token formatToken = null;
+        Zenletia.Parsers.Coco.Token formatToken = null;
         if (s.MλAlloc(ref cursor))
         {
           rootIndex = cursor.c.RootIndex;
           if (cursor.c.MoveNext())
           {
-            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FORMAT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+            var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FORMAT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
             if (!matched)
             {
               this.MλFailed(cursor.c.Value);
@@ -644,13 +644,13 @@ namespace Miberia.Pg.Sql.Parser
       /// Parses FREEZE with an optional literal value. FREEZE on its own succeeds, and the node is
       /// then created with a null literal.
       /// </summary>
-      protected virtual Ast.IPgCopyWithOption CopyWithFreeze(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+      protected virtual Ast.IPgCopyWithOption CopyWithFreeze(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
       {
-        Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
         int rootIndex = 0;
         // literal stays null unless the following expression is a literal. A null literal in the
         // node means the value was absent.
-        Artinsoft.Parsers.Coco.Token freezeToken = null; AST.SqlLiteralExpr literal = null;
+        Zenletia.Parsers.Coco.Token freezeToken = null; AST.SqlLiteralExpr literal = null;
         AST.SqlLiteralExpr savedLiteral = literal;
         if (s.MλAlloc(ref cursor))
         {
@@ -660,7 +660,7 @@ namespace Miberia.Pg.Sql.Parser
             cursor.c.Reset(rootIndex);
             return null;
           }
-          { var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._FREEZE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)); if(!matched) { this.MλFailed(cursor.c.Value); cursor.c.Reset(rootIndex); return null; } else this.MλMatched(cursor.c.Value); }
+          { var matched = cursor.c.Value!=null&&cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._FREEZE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType)); if(!matched) { this.MλFailed(cursor.c.Value); cursor.c.Reset(rootIndex); return null; } else this.MλMatched(cursor.c.Value); }
           freezeToken = cursor.c.Value;
           // The outer save lets the Restore at the end rewind to just after FREEZE when no literal
           // value is taken. The inner save belongs to the Expression attempt and is undone by its

@@ -1,13 +1,9 @@
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Immutable;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Impl;
 using Zenletia.Common.AST;
-using cdb = Zenletia.Parsers.Coco.ContextDefBehavior;
-using Utils = Zenletia.Matchine.Runtime.Utils;
-using Zenletia.Common.Tools.Parser; using Zenletia.Parsers.Coco.Reports;using Miberia.AnsiSql.Parser;
+using Zenletia.Common.Tools.Parser;using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 
@@ -260,7 +256,7 @@ namespace Miberia.Pg.Sql.Parser {
               Matched(c.Value);
               m = c.Value;
               c.Sync();
-              return this.ToAtom(m, Operator.Times);
+              return this.ToAtom(m, Miberia.AnsiSql.AST.Operator.Multiply);
             }
             else
               Failed(c.Value);
@@ -312,7 +308,7 @@ namespace Miberia.Pg.Sql.Parser {
               Matched(c.Value);
               m = c.Value;
               c.Sync();
-              return this.ToAtom(m, Operator.Times);
+              return this.ToAtom(m, Miberia.AnsiSql.AST.Operator.Multiply);
             }
             else
               Failed(c.Value);

@@ -35,7 +35,7 @@ protected virtual  Choice<SqlLiteralExpr,SqlKeyword> GetExprOrMatch( in Fragment
 				c.c.SyncParent();
 				// Return the keyword as an atom; the cursor has already been synced to the parent,
 				// so the MATCH token counts as consumed.
-				return (Choice<SqlLiteralExpr,SqlKeyword>)ToAtom(output, Keyword.MATCH);
+				return (Choice<SqlLiteralExpr,SqlKeyword>)ToAtom(output, Miberia.AnsiSql.AST.Keyword.Match);
 			}
 			else
 				MλFailed(c.c.Value);

@@ -1,16 +1,9 @@
-using Miberia.Pg.Sql.Parser.Factory;
 using Miberia.Pg.Sql.Ast;
 using System.Collections.Immutable;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Fragmented;
-using Zenletia.Matchine.Runtime.Fragmented.Dynamic;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Matcher.SequencialTraits;
-using Zenletia.Matchine.Runtime.Matcher.Coco;
-using Zenletia.Matchine.Runtime.Recognizer.TaggedSet;
-using Zenletia.Matchine.Runtime.Recognizer;
 using Zenletia.Common.Tools.Parser;
 
 namespace Miberia.Pg.Sql.Parser
@@ -420,7 +413,7 @@ namespace Miberia.Pg.Sql.Parser
 			}
 			L_succeed:
 			c.c.SyncParent();
-			return this.ToAtom(l, global::Miberia.AnsiSql.AST.Keyword.NULL);
+			return this.ToAtom(l, global::Miberia.AnsiSql.AST.Keyword.Null);
 			L_fail:
 			var r = default(Miberia.AnsiSql.AST.SqlExpr);
 			var t = default(Miberia.AnsiSql.AST.SqlLiteralExpr);

@@ -154,7 +154,7 @@ namespace Miberia.Pg.Sql.Parser
 			SqlExpr parsedExpr = null;
 			SqlExpr expr = null;
 			Zenletia.Parsers.Coco.Token fromToken = null;
-			o<Zenletia.Parsers.Coco.Token, SqlExpr> saved = null;
+			(Zenletia.Parsers.Coco.Token fr, SqlExpr expr) saved = default;
 			SqlTrimSpecification noSpec = trimSpec;
 
 			// When resumeAfterExpression is true, the expression attempt is skipped and only the
@@ -167,7 +167,7 @@ namespace Miberia.Pg.Sql.Parser
 					cursor.c.Save();
 					// Snapshot of fromToken and expr so that a failed expression or a missing FROM
 					// can be undone before the acceptance test below.
-					saved = new o<Zenletia.Parsers.Coco.Token, SqlExpr>(fromToken, expr);
+					saved = (fromToken, expr);
 					cursor.c.Save();
 					parsedExpr = Expression(cursor.c.CreateFragment());
 					if (FailMatcherOps.MλIsFail(parsedExpr))

@@ -22,7 +22,7 @@ namespace Miberia.Pg.Sql.Parser
 	/// Adds dialect rules on top of SqlParser; each override tries its own pattern first and falls
 	/// back to the base rule or to null when that pattern does not match.
 	/// </summary>
-	public class PgParser : SqlParser
+	public partial class PgParser : SqlParser
 	{
 		/// <summary>
 		/// Returns true when the next token is IN or FROM, and null (the fail value) otherwise,

@@ -1,46 +1,13 @@
 using Zenletia.Matchine;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Expressions;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Matchine;
-using Zenletia.Parsers.Coco.Runtime;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Collections = Zenletia.Matchine.Runtime.Collections;
-using static Zenletia.Common.AST.BinaryOperatorKind;
-using static Zenletia.Common.AST.CaseKind;
-using static Zenletia.Common.AST.CastElementKind;
-using static Zenletia.Common.AST.ColumnConstraintKind;
-using static Zenletia.Common.AST.ForeignKeyMatchOption;
-using static Zenletia.Common.AST.GroupingValueCombinator;
-using static Zenletia.Common.AST.ReferentialTriggeredAction;
-using static Zenletia.Common.AST.SqlCorrelationNameColumnList;
-using static Zenletia.Common.AST.SqlOrderingSpecificationKind;
-using static Zenletia.Common.AST.SqlSetQuantifierKind;
-using static Zenletia.Common.AST.SubqueryComparisonPredicateQuantifier;
-using static Zenletia.Common.AST.TableDefinitionKind;
-using static Zenletia.Common.AST.SqlCharacterStringType;
-using static Zenletia.Common.AST.SqlBinaryStringType;
-using static Zenletia.Matchine.Runtime.Invoke;
-using static Miberia.Pg.Sql.Ast.FunctionSchemaUsage;
-using static Miberia.Pg.Sql.Ast.FunctionProcessDataSecurity;
-using static Miberia.Pg.Sql.Ast.LeakProofValue;
-using static Miberia.Pg.Sql.Ast.FunctionEvaluationCount;
-using static Miberia.Pg.Sql.Ast.FunctionSearchPath;
-using static Miberia.Pg.Sql.Ast.FunctionTransactionSupport;
-using static Miberia.Pg.Sql.Ast.ParallelValue;
-using static Miberia.Pg.Sql.Ast.PgOperatorKind;
-using static Miberia.Pg.Sql.Ast.PgOperatorClassMemberKind;
-using static Miberia.Pg.Sql.Ast.ObjectLockKind;
-using static Miberia.Pg.Sql.Ast.PgCopyOptionKind;
-using static Miberia.Pg.Sql.Ast.DefineableOptionKey;
 using static System.StringComparison;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.Lexers;
-using Match = Zenletia.Matchine.Match;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using PgKeyword = Miberia.Pg.Sql.Ast.Keyword;
 using Operator = Miberia.Pg.Sql.Ast.Operator;
@@ -50,202 +17,14 @@ namespace Miberia.Pg.Sql.Parser
 	public partial class PgParser : SqlParser
 	{
 		#region Recoveries
-		/// <summary>
-		/// Error recovery for a failed AS (data type) option of CREATE SEQUENCE. The scanToken
-		/// predicate returns true for every token outside this set, so the parser skips tokens
-		/// until it reaches one of the listed keywords, a semicolon or end of input. This set is
-		/// the widest of the sequence sets: it also stops at NO and CACHE. EOF must stay in the
-		/// set, or a statement with no later sync token would be scanned past the end.
-		/// </summary>
-		private static readonly RecoverySetup PgCreateSequenceAsRecovery
-			= new(scanToken: token => token.OriginalId is not (
-			         /* ========================== THE GOLD SET ========================== */
-			         (int)Keyword.AS
-			         //First sync token of the next Declaration-Items
-			         or (int)Keyword.INCREMENT
-			         or (int)Keyword.INCREMENT2
-			         or (int)Keyword.NO
-			         or (int)Keyword.CACHE
-			         or (int)Keyword.MINVALUE
-			         or (int)Keyword.NOMINVALUE
-			         or (int)Keyword.MAXVALUE
-			         or (int)Keyword.NOMAXVALUE
-			         or (int)Keyword.START
-			         or (int)Keyword.WITH
-			         or (int)Keyword.OWNED
-			         or (int)Keyword.CYCLE
-			         /* ... followed by any other External sync token ... */
-			         or (int)Punctuator.SEMICOLON
-			         or (int)Static.EOF));
-		
-		/// <summary>
-		/// Recovery for a failed CACHE option. It stops at AS, INCREMENT, CACHE and the MIN/MAX,
-		/// START, WITH, OWNED and CYCLE keywords, but not at NO. So a following NO MINVALUE or NO
-		/// CYCLE is skipped over and not resynchronised on. If NO should end the skip here, add it
-		/// explicitly.
-		/// </summary>
-		private static readonly RecoverySetup PgCreateSequenceCacheRecovery
-			= new(scanToken: token => token.OriginalId is not (
-			         /* ========================== THE GOLD SET ========================== */
-			         (int)Keyword.AS
-			         or (int)Keyword.INCREMENT
-			         or (int)Keyword.INCREMENT2
-			         or (int)Keyword.CACHE
-			         //First sync token of the next Declaration-Items
-			         or (int)Keyword.MINVALUE
-			         or (int)Keyword.NOMINVALUE
-			         or (int)Keyword.MAXVALUE
-			         or (int)Keyword.NOMAXVALUE
-			         or (int)Keyword.START
-			         or (int)Keyword.WITH
-			         or (int)Keyword.OWNED
-			         or (int)Keyword.CYCLE
-			         /* ... followed by any other External sync token ... */
-			         or (int)Punctuator.SEMICOLON
-			         or (int)Static.EOF));
 		
 		
-		/// <summary>
-		/// Recovery for a failed INCREMENT BY option. Both INCREMENT token ids are listed, so
-		/// either form of the keyword ends the skip. The set stops at NO but not at CACHE, so a
-		/// CACHE option directly after a broken increment is consumed by the skip.
-		/// </summary>
-		private static readonly RecoverySetup PgCreateSequenceIncrementRecovery
-			= new(scanToken: token => token.OriginalId is not (
-			         /* ========================== THE GOLD SET ========================== */
-			         (int)Keyword.AS
-			         or (int)Keyword.INCREMENT
-			         or (int)Keyword.INCREMENT2
-			         or (int)Keyword.MINVALUE
-			         or (int)Keyword.NOMINVALUE
-			         or (int)Keyword.MAXVALUE
-			         or (int)Keyword.NOMAXVALUE
-			         or (int)Keyword.START
-			         //First sync token of the next Declaration-Items
-			         or (int)Keyword.WITH
-			         or (int)Keyword.OWNED
-			         or (int)Keyword.NO
-			         or (int)Keyword.CYCLE
-			         /* ... followed by any other External sync token ... */
-			         or (int)Punctuator.SEMICOLON
-			         or (int)Static.EOF));
 		
-		/// <summary>
-		/// Recovery for a failed MINVALUE option. Unlike the INCREMENT, START, OWNED BY and NO
-		/// sets, this one omits OWNED and NO. It does include CACHE and CYCLE, so scanning halts
-		/// there. Semicolon and EOF still bound the skip to the current statement.
-		/// </summary>
-		private static readonly RecoverySetup PgCreateSequenceMinValueRecovery
-			= new(scanToken: token => token.OriginalId is not (
-			         /* ========================== THE GOLD SET ========================== */
-			         (int)Keyword.AS
-			         or (int)Keyword.INCREMENT
-			         or (int)Keyword.INCREMENT2
-			         or (int)Keyword.MINVALUE
-			         or (int)Keyword.NOMINVALUE
-			         or (int)Keyword.MAXVALUE
-			         //First sync token of the next Declaration-Items
-			         or (int)Keyword.NOMAXVALUE
-			         or (int)Keyword.START
-			         or (int)Keyword.WITH
-			         /* just a possible recovery, rest possible next sync_tokens */
-			         or (int)Punctuator.SEMICOLON
-			         or (int)Keyword.CACHE
-			         or (int)Keyword.CYCLE
-			         /* ... followed by any other External sync token ... */
-			         or (int)Static.EOF));
 		
-		/// <summary>
-		/// Recovery for a failed MAXVALUE option. It is the same as the MINVALUE set except that
-		/// NOMINVALUE is also absent. A trailing NOMINVALUE, NO or OWNED is therefore skipped, and
-		/// the scan continues to the next listed keyword, semicolon or EOF.
-		/// </summary>
-		private static readonly RecoverySetup PgCreateSequenceMaxValueRecovery
-			= new(scanToken: token => token.OriginalId is not (
-			         /* ========================== THE GOLD SET ========================== */
-			         (int)Keyword.AS
-			         or (int)Keyword.INCREMENT
-			         or (int)Keyword.INCREMENT2
-			         or (int)Keyword.MINVALUE
-			         or (int)Keyword.MAXVALUE
-			         //First sync token of the next Declaration-Items
-			         or (int)Keyword.NOMAXVALUE
-			         or (int)Keyword.START
-			         or (int)Keyword.WITH
-			         /* just a possible recovery, rest possible next sync_tokens */
-			         or (int)Punctuator.SEMICOLON
-			         or (int)Keyword.CACHE
-			         or (int)Keyword.CYCLE
-			         /* ... followed by any other External sync token ... */
-			         or (int)Static.EOF));
 		
-		/// <summary>
-		/// Recovery for a failed START option. WITH is a stop token, so the skip ends at the WITH
-		/// of a following START WITH as well as at START itself. Neither CACHE nor NO is in this
-		/// set.
-		/// </summary>
-		private static readonly RecoverySetup PgCreateSequenceStartRecovery
-			= new(scanToken: token => token.OriginalId is not (
-			         /* ========================== THE GOLD SET ========================== */
-			         (int)Keyword.AS
-			         or (int)Keyword.INCREMENT
-			         or (int)Keyword.INCREMENT2
-			         or (int)Keyword.MINVALUE
-			         or (int)Keyword.NOMINVALUE
-			         or (int)Keyword.MAXVALUE
-			         or (int)Keyword.NOMAXVALUE
-			         or (int)Keyword.START
-			         or (int)Keyword.WITH
-			         or (int)Keyword.OWNED
-			         or (int)Keyword.CYCLE
-			         /* ... followed by any other External sync token ... */
-			         or (int)Punctuator.SEMICOLON
-			         or (int)Static.EOF));
 		
-		/// <summary>
-		/// Recovery for a failed OWNED BY option. The token list is identical to the START and NO
-		/// sets, so a change meant for all three must be made in each.
-		/// </summary>
-		private static readonly RecoverySetup PgCreateSequenceOwnedByRecovery
-			= new(scanToken: token => token.OriginalId is not (
-			         /* ========================== THE GOLD SET ========================== */
-			         (int)Keyword.AS
-			         or (int)Keyword.INCREMENT
-			         or (int)Keyword.INCREMENT2
-			         or (int)Keyword.MINVALUE
-			         or (int)Keyword.NOMINVALUE
-			         or (int)Keyword.MAXVALUE
-			         or (int)Keyword.NOMAXVALUE
-			         or (int)Keyword.START
-			         or (int)Keyword.WITH
-			         or (int)Keyword.OWNED
-			         or (int)Keyword.CYCLE
-			         /* ... followed by any other External sync token ... */
-			         or (int)Punctuator.SEMICOLON
-			         or (int)Static.EOF));
 		
-		/// <summary>
-		/// Recovery for a failed NO option, such as NO CYCLE or NO MINVALUE. NO itself is not a
-		/// stop token here, so a run of consecutive NO options after the error is skipped until a
-		/// listed keyword, semicolon or EOF.
-		/// </summary>
-		private static readonly RecoverySetup PgCreateSequenceNoRecovery
-			= new(scanToken: token => token.OriginalId is not (
-			         /* ========================== THE GOLD SET ========================== */
-			         (int)Keyword.AS
-			         or (int)Keyword.INCREMENT
-			         or (int)Keyword.INCREMENT2
-			         or (int)Keyword.MINVALUE
-			         or (int)Keyword.NOMINVALUE
-			         or (int)Keyword.MAXVALUE
-			         or (int)Keyword.NOMAXVALUE
-			         or (int)Keyword.START
-			         or (int)Keyword.WITH
-			         or (int)Keyword.OWNED
-			         or (int)Keyword.CYCLE
-			         /* ... followed by any other External sync token ... */
-			         or (int)Punctuator.SEMICOLON
-			         or (int)Static.EOF));
+		
 		#endregion
 
 		#region AliasParameter
@@ -259,7 +38,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="parameter"></param>
 		/// <returns></returns>
 		protected virtual ISqlDeclarationItem CreateAliasParameter(SqlName name, Token tkAlias, Token tkFor, Choice<SqlDollarExpression, SqlName> parameter)
-			=> new PgAliasParameter(name, ToAtom(tkAlias, PgKeyword.ALIAS, false),ToAtom(tkFor, Keyword.FOR), parameter);
+			=> new PgAliasParameter(name, ToAtom(tkAlias, PgKeyword.Alias, false),ToAtom(tkFor, Keyword.For), parameter);
 		#endregion
 		
 		#region AsColumnDefinition
@@ -285,7 +64,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="options"></param>
 		/// <returns></returns>
 		protected virtual ISqlTopLevelStatement CreateCopyStatement(Token tkCopy, Token tkBinary, IPgCopyTargetOrSource targetOrSource, IList<IPgCopyOption> options) 
-			=> new PgCopyStatement(ToAtom(tkCopy, Keyword.COPY), ToAtom(tkBinary, Keyword.BINARY), targetOrSource, options.ToSeq());
+			=> new PgCopyStatement(ToAtom(tkCopy, Keyword.Copy_), ToAtom(tkBinary, Keyword.Binary), targetOrSource, options.ToSeq());
 		/// <summary>
 		/// Factory method of production CreateCopyColumnOptionProduction to generate:
 		/// $ASTNode CreateCopyColumnOptionProduction <- name:SqlName columnList:(lpar:Punctuator SqlNameList rpar:Punctuator)?;
@@ -302,7 +81,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="tkBinary"></param>
 		/// <returns></returns>
 		protected virtual PgCopyBinaryOption CreateCopyBinaryOption(Token tkBinary) 
-			=> new PgCopyBinaryOption(ToAtom(tkBinary, Keyword.BINARY));
+			=> new PgCopyBinaryOption(ToAtom(tkBinary, Keyword.Binary));
 		/// <summary>
 		/// Factory method of production CreateCopyWithOptionProduction to generate:
 		/// $ASTNode CreateCopyWithOptionProduction <- tkWith:Token;
@@ -310,7 +89,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="tkWith"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithOption CreateCopyWithOption(Token tkWith) 
-			=> new PgCopyWithOption(ToAtom(tkWith, Keyword.WITH));
+			=> new PgCopyWithOption(ToAtom(tkWith, Keyword.With));
 		/// <summary>
 		/// Factory method of production CreateCopyCsvClauseOptionProduction to generate:
 		/// $ASTNode CreateCopyCsvClauseOptionProduction <- tkCsv:Token csvOptions:PgCopyCsvOption*;
@@ -319,7 +98,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="csvOptions"></param>
 		/// <returns></returns>
 		protected virtual PgCopyCsvClauseOption CreateCopyCsvClauseOption(Token tkCsv, IList<IPgCopyCsvOption> csvOptions) 
-			=> new PgCopyCsvClauseOption(ToAtom(tkCsv, Keyword.CSV), csvOptions.ToSeq());
+			=> new PgCopyCsvClauseOption(ToAtom(tkCsv, Keyword.Csv), csvOptions.ToSeq());
 		/// <summary>
 		/// Factory method of production CreateCopyDelimitersOptionProduction to generate:
 		/// $ASTNode CreateCopyDelimitersOptionProduction <- tkUsing:Token? tkDelimiters:Token expr:SqlExpr;
@@ -329,7 +108,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyDelimitersOption CreateCopyDelimitersOption(Token tkUsing, Token tkDelimiters, SqlExpr expr) 
-			=> new PgCopyDelimitersOption(ToAtom(tkUsing, Keyword.USING), ToAtom(tkDelimiters, PgKeyword.DELIMITERS), expr);
+			=> new PgCopyDelimitersOption(ToAtom(tkUsing, Keyword.Using), ToAtom(tkDelimiters, PgKeyword.Delimiters), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyCsvForceNotNullProduction to generate:
 		/// $ASTNode CreateCopyCsvForceNotNullProduction <- tkForce:Token tkNot:Token tkNull:Token columnList:SqlNameList;
@@ -340,7 +119,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="columnList"></param>
 		/// <returns></returns>
 		protected virtual PgCopyCsvForceNotNull CreateCopyCsvForceNotNull(Token tkForce, Token tkNot, Token tkNull, SqlNameList columnList)
-			=> new PgCopyCsvForceNotNull(ToAtom(tkForce, Keyword.FORCE), ToAtom(tkNot, Keyword.NOT), ToAtom(tkNull, Keyword.NULL), columnList);
+			=> new PgCopyCsvForceNotNull(ToAtom(tkForce, Keyword.Force), ToAtom(tkNot, Keyword.Not), ToAtom(tkNull, Keyword.Null), columnList);
 		/// <summary>
 		/// Factory method of production CreateCopyCsvForceQuoteProduction to generate:
 		/// $ASTNode CreateCopyCsvForceQuoteProduction <- tkForce:Token tkQuote:Token ( Operator / SqlNameList );
@@ -350,7 +129,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="operatorOrColumn"></param>
 		/// <returns></returns>
 		protected virtual PgCopyCsvForceQuote CreateCopyCsvForceQuote(Token tkForce, Token tkQuote, Choice<SqlOperator, SqlNameList> operatorOrColumn)
-			=> new PgCopyCsvForceQuote(ToAtom(tkForce, Keyword.FORCE), ToAtom(tkQuote, PgKeyword.QUOTE), operatorOrColumn);
+			=> new PgCopyCsvForceQuote(ToAtom(tkForce, Keyword.Force), ToAtom(tkQuote, PgKeyword.Quote), operatorOrColumn);
 		/// <summary>
 		/// Factory method of production CreateCopyFromOrToOptionProduction to generate:
 		/// $ASTNode CreateCopyFromOrToOptionProduction <- tkFromOrTo:Token ( SqlExpr / PgCopyFromOption );
@@ -369,7 +148,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="rpar"></param>
 		/// <returns></returns>
 		protected virtual PgCopyQueryOption CreateCopyQueryOption(Token lpar, IList<ISqlQuery> query, Token rpar)
-			=> new PgCopyQueryOption(ToAtom(lpar, Punctuator.LPAR), query.ToSeq(), ToAtom(rpar, Punctuator.RPAR));
+			=> new PgCopyQueryOption(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), query.ToSeq(), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkWith:Token lpar:Punctuator parameters:PgWithParam (comma:Punctuator parameter:PgWithParam)* rpar:Punctuator;
@@ -381,7 +160,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="rpar"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithClauseOption CreateCopyWithClauseOption(Token tkWith, Token lpar, IList<IPgCopyWithOption> parameters, IList<Token> commas, Token rpar) 
-			=> new PgCopyWithClauseOption(ToAtom(tkWith, Keyword.WITH), ToAtom(lpar, Punctuator.LPAR),ToCommaSeq(parameters, commas), ToAtom(rpar, Punctuator.RPAR));
+			=> new PgCopyWithClauseOption(ToAtom(tkWith, Keyword.With), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),ToCommaSeq(parameters, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 		/// <summary>
 		/// Factory method of production CreateCopyWhereClauseOptionProduction to generate:
 		/// $ASTNode CreateCopyWhereClauseOptionProduction <- tkWhere:Token expr:SqlExpr;
@@ -390,7 +169,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWhereClauseOption CreateCopyWhereClauseOption(Token tkWhere, SqlExpr expr) 
-			=> new PgCopyWhereClauseOption(ToAtom(tkWhere, Keyword.WHERE), expr);
+			=> new PgCopyWhereClauseOption(ToAtom(tkWhere, Keyword.Where), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkDelimiters:Token tkAs:Token? expr:SqlExpr;
@@ -400,7 +179,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithDelimiter CreateCopyWithDelimiter(Token tkDelimiter, Token tkAs, SqlExpr expr) 
-			=> new PgCopyWithDelimiter(ToAtom(tkDelimiter, PgKeyword.DELIMITER),ToAtom(tkAs, Keyword.AS), expr);
+			=> new PgCopyWithDelimiter(ToAtom(tkDelimiter, PgKeyword.Delimiter),ToAtom(tkAs, Keyword.Aas), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkEncoding:Token SqlExpr;
@@ -409,7 +188,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithEncoding CreateCopyWithEncoding(Token tkEncoding, SqlExpr expr) 
-			=> new PgCopyWithEncoding(ToAtom(tkEncoding, PgKeyword.ENCODING), expr);
+			=> new PgCopyWithEncoding(ToAtom(tkEncoding, PgKeyword.Encoding), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkEscape:Token tkAs:Token? expr:SqlExpr;
@@ -419,7 +198,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithEscape CreateCopyWithEscape(Token tkEscape, Token tkAs, SqlExpr expr) 
-			=> new PgCopyWithEscape(ToAtom(tkEscape, Keyword.ESCAPE),ToAtom(tkAs, Keyword.AS), expr);
+			=> new PgCopyWithEscape(ToAtom(tkEscape, Keyword.Escape),ToAtom(tkAs, Keyword.Aas), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkForce:PgKeyword SqlColumnNameList;
@@ -428,7 +207,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="columnList"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithForceNotNull CreateCopyWithForceNotNull(Token tkForceNotNull, SqlColumnNameList columnList) 
-			=> new PgCopyWithForceNotNull(ToAtom(tkForceNotNull, PgKeyword.FORCE_NOT_NULL), columnList);
+			=> new PgCopyWithForceNotNull(ToAtom(tkForceNotNull, PgKeyword.Force_not_null), columnList);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkForce:PgKeyword SqlColumnNameList;
@@ -437,7 +216,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="columnList"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithForceNull CreateCopyWithForceNull(Token tkForceNull, SqlColumnNameList columnList) 
-			=> new PgCopyWithForceNull(ToAtom(tkForceNull, PgKeyword.FORCE_NULL), columnList);
+			=> new PgCopyWithForceNull(ToAtom(tkForceNull, PgKeyword.Force_null), columnList);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkForce:PgKeyword (SqlOperator/SqlColumnNameList);
@@ -446,7 +225,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="operatorOrColumns"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithForceQuote CreateCopyWithForceQuote(Token tkForceQuote, Choice<SqlOperator, SqlColumnNameList> operatorOrColumns) 
-			=> new PgCopyWithForceQuote(ToAtom(tkForceQuote, PgKeyword.FORCE_QUOTE), operatorOrColumns);
+			=> new PgCopyWithForceQuote(ToAtom(tkForceQuote, PgKeyword.Force_quote), operatorOrColumns);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkForce:PgKeyword SqlName;
@@ -455,7 +234,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="name"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithFormat CreateCopyWithFormat(Token tkFormat, SqlName name) 
-			=> new PgCopyWithFormat(ToAtom(tkFormat, Keyword.FORMAT), name);
+			=> new PgCopyWithFormat(ToAtom(tkFormat, Keyword.Format), name);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkForce:PgKeyword SqlName;
@@ -464,7 +243,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithFreeze CreateCopyWithFreeze(Token tkFreeze, SqlExpr expr) 
-			=> new PgCopyWithFreeze(ToAtom(tkFreeze, PgKeyword.FREEZE), expr);
+			=> new PgCopyWithFreeze(ToAtom(tkFreeze, PgKeyword.Freeze), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkForce:PgKeyword SqlName;
@@ -472,7 +251,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="tkHeader"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithHeader CreateCopyWithHeader(Token tkHeader) 
-			=> new PgCopyWithHeader(ToAtom(tkHeader, PgKeyword.HEADER));
+			=> new PgCopyWithHeader(ToAtom(tkHeader, PgKeyword.Header));
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkForce:PgKeyword SqlLiteral / SqlKeyword;
@@ -481,7 +260,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="exprOrMatch"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithHeaderExpr CreateCopyWithHeaderExpr(Token tkHeader, Choice<SqlLiteralExpr, SqlKeyword> exprOrMatch) 
-			=> new PgCopyWithHeaderExpr(ToAtom(tkHeader, PgKeyword.HEADER), exprOrMatch);
+			=> new PgCopyWithHeaderExpr(ToAtom(tkHeader, PgKeyword.Header), exprOrMatch);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkNull:Token tkAs:Token? expr:SqlExpr;
@@ -491,7 +270,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithNull CreateCopyWithNull(Token tkNull, Token tkAs, SqlExpr expr) 
-			=> new PgCopyWithNull(ToAtom(tkNull, Keyword.NULL),ToAtom(tkAs, Keyword.AS), expr);
+			=> new PgCopyWithNull(ToAtom(tkNull, Keyword.Null),ToAtom(tkAs, Keyword.Aas), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyWithClauseOptions to generate:
 		/// $ASTNode CreateCopyWithClauseOptions <- tkQuote:Token tkAs:Token? expr:SqlExpr;
@@ -501,7 +280,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyWithQuote CreateCopyWithQuote(Token tkQuote, Token tkAs, SqlExpr expr) 
-			=> new PgCopyWithQuote(ToAtom(tkQuote, PgKeyword.QUOTE),ToAtom(tkAs, Keyword.AS), expr);
+			=> new PgCopyWithQuote(ToAtom(tkQuote, PgKeyword.Quote),ToAtom(tkAs, Keyword.Aas), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyFromProgramProduction to generate:
 		/// $ASTNode CreateCopyFromProgramProduction <- tkProgram:Token expr:SqlExpr;
@@ -510,7 +289,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="expr"></param>
 		/// <returns></returns>
 		protected virtual PgCopyFromProgram CreateCopyFromProgram(Token tkProgram, SqlExpr expr) 
-			=> new PgCopyFromProgram(ToAtom(tkProgram, PgKeyword.PROGRAM), expr);
+			=> new PgCopyFromProgram(ToAtom(tkProgram, PgKeyword.Program), expr);
 		/// <summary>
 		/// Factory method of production CreateCopyFromStdinProduction to generate:
 		/// $ASTNode CreateCopyFromStdinProduction <- tkStdin:Token;
@@ -518,7 +297,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="tkStdin"></param>
 		/// <returns></returns>
 		protected virtual PgCopyFromStdin CreateCopyFromStdin(Token tkStdin) 
-			=> new PgCopyFromStdin(ToAtom(tkStdin, PgKeyword.STDIN));
+			=> new PgCopyFromStdin(ToAtom(tkStdin, PgKeyword.Stdin));
 		/// <summary>
 		/// Factory method of production CreateCopyFromStdoutProduction to generate:
 		/// $ASTNode CreateCopyFromStdoutProduction <- tkStdout:Token;
@@ -526,7 +305,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="tkStdout"></param>
 		/// <returns></returns>
 		protected virtual PgCopyFromStdout CreateCopyFromStdout(Token tkStdout) 
-			=> new PgCopyFromStdout(ToAtom(tkStdout, PgKeyword.STDOUT));
+			=> new PgCopyFromStdout(ToAtom(tkStdout, PgKeyword.Stdout));
 		#endregion
 		
 		#region LockTable
@@ -546,10 +325,10 @@ namespace Miberia.Pg.Sql.Parser
 			// LOCK is required, while TABLE, ONLY and NOWAIT are optional tokens in the
 			// production. The name sequence and the lock mode are already nodes, so they are
 			// passed through unchanged. Only the four keyword tokens are wrapped as atoms.
-			var p0 = ToAtom(tkLock, PgKeyword.LOCK);
-			var p1 = ToAtom(tkTable, Keyword.TABLE);
-			var p2 = ToAtom(tkOnly, Keyword.ONLY);
-			var p5 = ToAtom(tkNoWait, PgKeyword.NOWAIT);
+			var p0 = ToAtom(tkLock, PgKeyword.Lock);
+			var p1 = ToAtom(tkTable, Keyword.Table);
+			var p2 = ToAtom(tkOnly, Keyword.Only);
+			var p5 = ToAtom(tkNoWait, PgKeyword.Nowait);
 			// The argument order matches the source order: LOCK, TABLE, ONLY, names, mode, NOWAIT.
 			// The PgLockTable constructor depends on this positional order.
 			return new PgLockTable(p0, p1, p2, seqName, lockMode, p5);
@@ -563,7 +342,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// <param name="tkMode"></param>
 		/// <returns></returns>
 		protected virtual PgLockMode CreateLockMode(Token tkIn, IPgLockOptions modeOptions, Token tkMode) 
-			=> new PgLockMode(ToAtom(tkIn, Keyword.IN), modeOptions, ToAtom(tkMode, PgKeyword.MODE));
+			=> new PgLockMode(ToAtom(tkIn, Keyword.In), modeOptions, ToAtom(tkMode, PgKeyword.Mode));
 		/// <summary>
 		/// Lock-mode factories wrap each keyword token with its expected keyword id, in source
 		/// order. SHARE, EXCLUSIVE, LOCK, MODE and NOWAIT use the dialect PgKeyword set. ACCESS,
@@ -571,33 +350,33 @@ namespace Miberia.Pg.Sql.Parser
 		/// token would change the atom's identity.
 		/// </summary>
 		protected virtual PgShare GenerateShareMode(Token tkShare) 
-			=> new PgShare(ToAtom(tkShare, PgKeyword.SHARE));
+			=> new PgShare(ToAtom(tkShare, PgKeyword.Share));
 		/// <summary>
 		/// ACCESS EXCLUSIVE: the tokens are given as ACCESS then EXCLUSIVE, matching the
 		/// constructor's parameter order.
 		/// </summary>
 		protected virtual PgAccessExclusive GenerateAccessExclusiveMode(Token tkAccess, Token tkExclusive) 
-			=> new PgAccessExclusive(ToAtom(tkAccess, Keyword.ACCESS), ToAtom(tkExclusive, PgKeyword.EXCLUSIVE));
+			=> new PgAccessExclusive(ToAtom(tkAccess, Keyword.Access), ToAtom(tkExclusive, PgKeyword.Exclusive));
 		protected virtual PgAccessShare CreateAccessShare(Token tkAccess, Token tkShare) 
-			=> new PgAccessShare(ToAtom(tkAccess, Keyword.ACCESS), ToAtom(tkShare, PgKeyword.SHARE));
+			=> new PgAccessShare(ToAtom(tkAccess, Keyword.Access), ToAtom(tkShare, PgKeyword.Share));
 		protected virtual PgExclusive GenerateExclusiveMode(Token tkExclusive) 
-			=> new PgExclusive(ToAtom(tkExclusive, PgKeyword.EXCLUSIVE));
+			=> new PgExclusive(ToAtom(tkExclusive, PgKeyword.Exclusive));
 		/// <summary>
 		/// ROW EXCLUSIVE and ROW SHARE both start with the ANSI ROW keyword; only the second token
 		/// tells the two modes apart.
 		/// </summary>
 		protected virtual PgRowExclusive GenerateRowExclusive(Token tkRow, Token tkExclusive) 
-			=> new PgRowExclusive(ToAtom(tkRow, Keyword.ROW), ToAtom(tkExclusive, PgKeyword.EXCLUSIVE));
+			=> new PgRowExclusive(ToAtom(tkRow, Keyword.Row), ToAtom(tkExclusive, PgKeyword.Exclusive));
 		protected virtual PgRowShare GenerateRowShare(Token tkRow, Token tkShare) 
-			=> new PgRowShare(ToAtom(tkRow, Keyword.ROW), ToAtom(tkShare, PgKeyword.SHARE));
+			=> new PgRowShare(ToAtom(tkRow, Keyword.Row), ToAtom(tkShare, PgKeyword.Share));
 		/// <summary>
 		/// SHARE ROW EXCLUSIVE and SHARE UPDATE EXCLUSIVE both take three tokens and differ only in
 		/// the middle keyword, ROW or UPDATE.
 		/// </summary>
 		protected virtual PgShareRowExclusive GenerateShareRowExclusive(Token tkShare, Token tkRow, Token tkExclusive) 
-			=> new PgShareRowExclusive(ToAtom(tkShare, PgKeyword.SHARE), ToAtom(tkRow, Keyword.ROW), ToAtom(tkExclusive, PgKeyword.EXCLUSIVE));
+			=> new PgShareRowExclusive(ToAtom(tkShare, PgKeyword.Share), ToAtom(tkRow, Keyword.Row), ToAtom(tkExclusive, PgKeyword.Exclusive));
 		protected virtual PgShareUpdateExclusive GenerateShareUpdateExclusive(Token tkShare, Token tkUpdate, Token tkExclusive) 
-			=> new PgShareUpdateExclusive(ToAtom(tkShare, PgKeyword.SHARE), ToAtom(tkUpdate, Keyword.UPDATE), ToAtom(tkExclusive, PgKeyword.EXCLUSIVE));
+			=> new PgShareUpdateExclusive(ToAtom(tkShare, PgKeyword.Share), ToAtom(tkUpdate, Keyword.Update), ToAtom(tkExclusive, PgKeyword.Exclusive));
 		#endregion
 
 		#region TrySequenceGeneratorOption
@@ -641,11 +420,11 @@ namespace Miberia.Pg.Sql.Parser
 		/// </summary>
 		protected virtual PgCreateDatabase CreateCreateDatabase(Token create, Token databaseToken, SqlName name, Token withToken, IList<ISqlDdlOption> options)
 		{
-			var pCreate = ToAtom(create, Keyword.CREATE);
-			var pDbase = ToAtom(databaseToken, Keyword.DATABASE);
+			var pCreate = ToAtom(create, Keyword.Create);
+			var pDbase = ToAtom(databaseToken, Keyword.Database);
 			// Always Option.Empty; this factory never records an IF NOT EXISTS clause.
 			var pWhen = Option<SqlIfNotExists>.Empty;
-			var pWith = ToAtom(withToken, Keyword.WITH);
+			var pWith = ToAtom(withToken, Keyword.With);
 			return new PgCreateDatabase(pCreate, pDbase, pWhen, name, pWith, options.ToSeq());
 		}
 
@@ -654,7 +433,7 @@ namespace Miberia.Pg.Sql.Parser
 		/// the node directly instead of calling ToAtom on a null token.
 		/// </summary>
 		protected virtual PgEncodingAttribute CreateDatabaseEncodingOption(Token encodeToken, Token equal, SqlLiteral literal) 
-			=> new(ToAtom(encodeToken, PgKeyword.ENCODING), equal is not null ? ToAtom(equal, Operator.IS_EQUAL) : null, literal);
+			=> new(ToAtom(encodeToken, PgKeyword.Encoding), equal is not null ? ToAtom(equal, Operator.Equal) : null, literal);
 		#endregion
 	}
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitor;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
@@ -22,16 +21,16 @@ namespace Miberia.Pg.Sql.Parser
             // The '=' in OWNER [=] name is optional, so a null token gives a null atom and not a
             // failed lookup.
             return new PgOwnerAttribute(
-                ToAtom(ownerToken, Keyword.OWNER),
-                equal == null ? null : ToAtom(equal, Ast.Operator.EQ),
+                ToAtom(ownerToken, Keyword.Owner),
+                equal == null ? null : ToAtom(equal, Ast.Operator.Equal),
                 literal);
         }
 
         protected virtual PgCreateUser CreateCreateUser(Token tkCreate, Token tkUser, SqlName name, PgWithRoleOption option)
         {
             return new PgCreateUser(
-                ToAtom(tkCreate, Keyword.CREATE),
-                ToAtom(tkUser, Keyword.USER),
+                ToAtom(tkCreate, Keyword.Create),
+                ToAtom(tkUser, Keyword.User),
                 name,
                 option);
         }
@@ -41,13 +40,13 @@ namespace Miberia.Pg.Sql.Parser
             // The option list is copied into a sequence, so later changes to the caller's list do
             // not reach the node.
             return new PgWithRoleOption(
-                ToAtom(tkWith, Keyword.WITH),
+                ToAtom(tkWith, Keyword.With),
                 userOptions.ToSeq());
         }
 
         protected virtual IPgRoleOption CreateAdminRoleOption(Token tkAdmin, SqlNameList nameList)
         {
-            return new PgAdminRoleOption(ToAtom(tkAdmin, Keyword.ADMIN), nameList);
+            return new PgAdminRoleOption(ToAtom(tkAdmin, Keyword.Admin), nameList);
         }
 
         /// <summary>
@@ -57,24 +56,24 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual IPgRoleOption CreateConnectionLimitOption(Token tkConnection, Token tkLimit, Choice<SqlSignedNumericLiteral, PgKeyword> exprOrUnlimited)
         {
             return new PgConnectionLimitOption(
-                ToAtom(tkConnection, Keyword.CONNECTION),
-                ToAtom(tkLimit, Keyword.LIMIT),
+                ToAtom(tkConnection, Keyword.Connection),
+                ToAtom(tkLimit, Keyword.Limit),
                 exprOrUnlimited);
         }
 
         protected virtual IPgRoleOption CreateInGroupRoleOption(Token tkIn, Token tkGroup, SqlNameList nameList)
         {
             return new PgInGroupRoleOption(
-                ToAtom(tkIn, Keyword.IN),
-                ToAtom(tkGroup, Keyword.GROUP),
+                ToAtom(tkIn, Keyword.In),
+                ToAtom(tkGroup, Keyword.Group),
                 nameList);
         }
 
         protected virtual IPgRoleOption CreateInRoleRoleOption(Token tkIn, Token tkRole, SqlNameList nameList)
         {
             return new PgInRoleRoleOption(
-                ToAtom(tkIn, Keyword.IN),
-                ToAtom(tkRole, Keyword.ROLE),
+                ToAtom(tkIn, Keyword.In),
+                ToAtom(tkRole, Keyword.Role),
                 nameList);
         }
 
@@ -100,42 +99,42 @@ namespace Miberia.Pg.Sql.Parser
             return new PgCreateUserKeyword(
                 token.val,
                 mapper.GetKeyword<PgCreateUserKeywords>(token, category),
-                CreateAtomMetadata(token));
+                ref CreateAtomMetadata(token));
         }
 
         protected virtual IPgRoleOption CreatePasswordRoleOption(Token tkEncrypted, Token tkPassword, Choice<SqlKeyword, SqlLiteralExpr> nullOrLiteral)
         {
             return new PgPasswordRoleOption(
-                ToAtom(tkEncrypted, Ast.Keyword.ENCRYPTED, false),
-                ToAtom(tkPassword, Ast.Keyword.PASSWORD, false),
+                ToAtom(tkEncrypted, Ast.Keyword.Encrypted, false),
+                ToAtom(tkPassword, Ast.Keyword.Password, false),
                 nullOrLiteral);
         }
 
         protected virtual IPgRoleOption CreateSysidRoleOption(Token tkSysid, SqlExpr name)
         {
-            return new PgSysidRoleOption(ToAtom(tkSysid, Ast.Keyword.SYSID, false), name);
+            return new PgSysidRoleOption(ToAtom(tkSysid, Ast.Keyword.Sysid, false), name);
         }
 
         protected virtual IPgRoleOption CreateUserNameRoleOption(Token tkUser, SqlNameList nameList)
         {
             return new PgUserNameRoleOption(
-                ToAtom(tkUser, Keyword.USER),
+                ToAtom(tkUser, Keyword.User),
                 nameList);
         }
 
         protected virtual IPgRoleOption CreateValidUntilRoleOption(Token tkValid, Token tkUntil, SqlLiteralExpr literalExpr)
         {
             return new PgValidUntilRoleOption(
-                ToAtom(tkValid, Ast.Keyword.VALID, false),
-                ToAtom(tkUntil, Keyword.UNTIL),
+                ToAtom(tkValid, Ast.Keyword.Valid, false),
+                ToAtom(tkUntil, Keyword.Until),
                 literalExpr);
         }
 
         protected virtual PgCreateGroup CreateCreateGroup(Token tkCreate, Token tkGroup, SqlName name, PgWithRoleOption option)
         {
             return new PgCreateGroup(
-                ToAtom(tkCreate, Keyword.CREATE),
-                ToAtom(tkGroup, Keyword.GROUP),
+                ToAtom(tkCreate, Keyword.Create),
+                ToAtom(tkGroup, Keyword.Group),
                 name,
                 option);
         }
@@ -161,10 +160,10 @@ namespace Miberia.Pg.Sql.Parser
             }
 
             return new PgRefreshMaterializedView(
-                ToAtom(refresh, Keyword.REFRESH),
-                ToAtom(materialized, Keyword.MATERIALIZED),
-                ToAtom(view, Keyword.VIEW),
-                ToAtom(concurrently, Ast.Keyword.CONCURRENTLY, false),
+                ToAtom(refresh, Keyword.Refresh),
+                ToAtom(materialized, Keyword.Materialized),
+                ToAtom(view, Keyword.View),
+                ToAtom(concurrently, Ast.Keyword.Concurrently, false),
                 name,
                 withOrWithoutData,
                 cascadeRestrict);
@@ -186,9 +185,9 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual SqlDataType CreateGeometryType(Token tkpublic, Token dot, Token tkgeometry, PgGeometryTypeParameters parameters)
         {
             return new PgGeometryType(
-                ToAtom(tkpublic, Keyword.PUBLIC),
+                ToAtom(tkpublic, Keyword.Public),
                 ToDot(dot),
-                ToAtom(tkgeometry, Keyword.GEOMETRY),
+                ToAtom(tkgeometry, Keyword.Geometry),
                 parameters);
         }
 
@@ -201,11 +200,11 @@ namespace Miberia.Pg.Sql.Parser
             string category = typeof(PgGeometryTypeKeywords).Name;
 
             return new PgGeometryTypeParameters(
-                ToAtom(lpar, Punctuator.LPARENT),
+                ToAtom(lpar, Punctuator.Lpar),
                 (PgGeometryTypeKeyword)mapper.GetKeyword<PgGeometryTypeKeywords>(tkgeometryType, category),
-                ToAtom(comma, Punctuator.COMMA),
+                ToAtom(comma, Punctuator.Comma),
                 srid,
-                ToAtom(rpar, Punctuator.RPARENT));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -213,8 +212,8 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgTriggerExecuteFunction CreateTriggerExecuteFunction(Token execute, Token function, SqlExpr expr)
         {
-            return new PgTriggerExecuteFunction(ToAtom(execute, Keyword.EXECUTE),
-                ToAtom(function, Keyword.FUNCTION),
+            return new PgTriggerExecuteFunction(ToAtom(execute, Keyword.Execute),
+                ToAtom(function, Keyword.Function),
                 expr);
         }
 

@@ -3,7 +3,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.Parser;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Coco;
 using Zenletia.Common.Tools.Parser;
 
 namespace Miberia.Pg.Sql.Parser
@@ -411,7 +410,7 @@ namespace Miberia.Pg.Sql.Parser
 					 // a bool, with the bool set to true. This class's own Statement takes an in
 					 // fragment and a FollowSet instead.
 					 var  r = c.CreateFragment();
-					 by = ( ( Miberia.AnsiSql.Parser.SqlParser ) this).Statement(ref r, true);
+					 by = this.Statement(in r, true);
 				}
 				if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(by)) c.Rollback();
 				else
@@ -426,7 +425,7 @@ namespace Miberia.Pg.Sql.Parser
 			goto l4eof; // else to close a empty alloc
 			l4:;
 			c.SyncParent () ;
-			return cc;
+			return cc as Miberia.AnsiSql.AST.ISqlStatement;
 			l4eof:;
 		}
 		{
@@ -713,8 +712,8 @@ namespace Miberia.Pg.Sql.Parser
 		 // statement start set, the caller's follow set and the standard nesting, and yields a
 		 // SqlStatementWithTermination under the name "STATEMENT". If recovery also fails, null is
 		 // returned.
-		 Zenletia.Matchine.Runtime.Parsing.Recover<Zenletia.Parsers.Coco.Token, Miberia.AnsiSql.AST.SqlStatementWithTermination>  rerr0;
-		rerr0 = base.TryRecover( ref s, new Zenletia.Common.Tools.Parser.RecoverySetup(64, (string) "STATEMENT", Miberia.Pg.Sql.Parser.PgParser.StatementStart, follow, Miberia.AnsiSql.Parser.SqlParser.StandardNesting, false), Miberia.AnsiSql.AST.SqlStatementWithTermination.Factory);
+		 Miberia.AnsiSql.AST.SqlStatementWithTermination rerr0;
+		rerr0 = base.TryRecover( in s, new Zenletia.Common.Tools.Parser.RecoverySetup(64, (string) "STATEMENT", Miberia.Pg.Sql.Parser.PgParser.StatementStart, follow, Miberia.AnsiSql.Parser.SqlParser.StandardNesting, false), Miberia.AnsiSql.AST.SqlStatementWithTermination.Factory);
 		if ((!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(rerr0)))
 		{
 			{

@@ -4,9 +4,14 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parser.SemanticActions;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Pg.Sql.KeywordMapping;
+
+using Miberia.AnsiSql.Parser;
+
+using SqlKeywords = Miberia.AnsiSql.AST.Keyword;
+using PgKeywords = Miberia.Pg.Sql.Ast.Keyword;
+using ParentheticalPunctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Pg.Sql.Parser
 {
@@ -52,7 +57,7 @@ namespace Miberia.Pg.Sql.Parser
             return new PgCommentOnLargeObject(ToAtom(tklarge,
                 SqlKeywords.Large),
                 ToAtom(tkobject,
-                SqlKeywords.Objects),
+                SqlKeywords.Object),
                  CreateLiteral(largeObjectOID));
         }
         protected virtual PgClassFamilyKeyword CreateClassFamilyKeywordAST(
@@ -384,9 +389,9 @@ namespace Miberia.Pg.Sql.Parser
                     elements, commas, Rpar);
             else
                 return new PgTableIndexDefinition(tableName, usingOption,
-                            ToAtom(Lpar, ParentheticalPunctuator.LeftParenthesis),
+                            ToAtom(Lpar, ParentheticalPunctuator.Lpar),
                             ToCommaSeq(elements, commas),
-                            ToAtom(Rpar, ParentheticalPunctuator.RightParenthesis));
+                            ToAtom(Rpar, ParentheticalPunctuator.Rpar));
         }
         /// <summary>
         /// A null tableOptions list selects the base AS-subquery clause. A non-null list, even an
@@ -403,7 +408,7 @@ namespace Miberia.Pg.Sql.Parser
                                             subQuery, dataFilling);
 
             return new PgAsSubqueryTableContent(columnList, tableOptions.ToSeq(),
-                            ToAtom(ass, SqlKeywords.As), subQuery, dataFilling);
+                            ToAtom(ass, SqlKeywords.Aas), subQuery, dataFilling);
         }
         /// <summary>
         /// Dollar-quoted text is kept as the raw token value together with its literal kind, so the
@@ -412,13 +417,13 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual PgDollarStringLiteralExpr CreateDollarStringLiteralExpr
             (Token tk)
             => new PgDollarStringLiteralExpr(ToDollarStringLiteral(tk,
-                LiteralKind.DollarString));
+                Miberia.Pg.Sql.Ast.LiteralKind.DollarString));
         /// <summary>
         /// A null token gives a null literal, and the wrapping expression is then created around
         /// null.
         /// </summary>
         protected virtual PgDollarStringLiteral ToDollarStringLiteral(
-            Token tk, LiteralKind kind)
+            Token tk, Miberia.Pg.Sql.Ast.LiteralKind kind)
         {
             if (tk == null)
                 return null;
@@ -432,9 +437,9 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual PgBitStringLiteralExpr CreateBitStringLiteralExpr
             (Token tk)
             => new PgBitStringLiteralExpr(ToBitStringLiteral(tk,
-                LiteralKind.BitString));
+                Miberia.Pg.Sql.Ast.LiteralKind.BitString));
         protected virtual PgBitStringLiteral ToBitStringLiteral(
-            Token tk, LiteralKind kind)
+            Token tk, Miberia.Pg.Sql.Ast.LiteralKind kind)
         {
             if (tk == null)
                 return null;
@@ -471,9 +476,9 @@ namespace Miberia.Pg.Sql.Parser
                 ToAtom(alter, SqlKeywords.Alter),
                 ToAtom(aggregate, PgKeywords.Aggregate),
                 ToReferencedName(name),
-                ToAtom(lpar, ParentheticalPunctuator.LeftParenthesis),
+                ToAtom(lpar, ParentheticalPunctuator.Lpar),
                 aggregateSignature,
-                ToAtom(rpar, ParentheticalPunctuator.RightParenthesis),
+                ToAtom(rpar, ParentheticalPunctuator.Rpar),
                 alterStatementAction);
 
         }

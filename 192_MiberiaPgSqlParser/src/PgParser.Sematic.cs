@@ -89,7 +89,7 @@ public partial class PgParser
 
             if (c.MoveNext())
             {
-                if (c.Value.MλMatch(in Tokens._LPAR, this))
+                if (c.Value.MλMatch(Tokens._LPAR, this))
                 {
                     this.MλMatched(c.Value);
                     _n_lpar = c.Value;
@@ -112,7 +112,7 @@ public partial class PgParser
 
                         if (c.MoveNext())
                         {
-                            if (c.Value.MλMatch(in Tokens._RPAR, this))
+                            if (c.Value.MλMatch(Tokens._RPAR, this))
                             {
                                 this.MλMatched(c.Value);
                                 Token _n_rpar = c.Value;
@@ -156,7 +156,7 @@ public partial class PgParser
 
             if (c.MoveNext())
             {
-                if (c.Value.MλMatch(in Tokens._SKIP_LOCKED, this))
+                if (c.Value.MλMatch(Tokens._SKIP_LOCKED, this))
                 {
                     this.MλMatched(c.Value);
                     var _n_skip_locked = c.Value;
@@ -180,7 +180,7 @@ public partial class PgParser
 
             if (c.MoveNext())
             {
-                if (c.Value.MλMatch(in Tokens._VERBOSE, this))
+                if (c.Value.MλMatch(Tokens._VERBOSE, this))
                 {
                     this.MλMatched(c.Value);
                     var _n_verbose = c.Value;
@@ -293,14 +293,14 @@ public partial class PgParser
 
             if (c.MoveNext())
             {
-                if (c.Value.MλMatch(in Tokens._SET, this))
+                if (c.Value.MλMatch(Tokens._SET, this))
                 {
                     this.MλMatched(c.Value);
                     _n_set = c.Value;
 
                     if (c.MoveNext())
                     {
-                        if (c.Value.MλMatch(in Tokens._DATA, this))
+                        if (c.Value.MλMatch(Tokens._DATA, this))
                         {
                             this.MλMatched(c.Value);
                             var _n_data = c.Value;
@@ -356,7 +356,7 @@ public partial class PgParser
         {
             c.Restore();
             c_state |= 1U;
-            if (c.Value.MλMatch(in Tokens._RESTRICT, this))
+            if (c.Value.MλMatch(Tokens._RESTRICT, this))
             {
                 this.MλMatched(c.Value);
                 N_first_7 = c.Value;
@@ -383,7 +383,7 @@ public partial class PgParser
 
         // ALTER and ATTRIBUTE are required in that order. Any mismatch rewinds to the starting
         // mark and returns null.
-        if (!c.Value.MλMatch(in Tokens._ALTER, this))
+        if (!c.Value.MλMatch(Tokens._ALTER, this))
         {
             this.MλFailed(c.Value);
             c.Reset(c_mark);
@@ -399,7 +399,7 @@ public partial class PgParser
             return null;
         }
 
-        if (!c.Value.MλMatch(in Tokens._ATTRIBUTE, this))
+        if (!c.Value.MλMatch(Tokens._ATTRIBUTE, this))
         {
             this.MλFailed(c.Value);
             c.Reset(c_mark);
@@ -451,7 +451,7 @@ public partial class PgParser
         {
             if (_try_type && c.MoveNext())
             {
-                if (c.Value.MλMatch(in Tokens._TYPE, this))
+                if (c.Value.MλMatch(Tokens._TYPE, this))
                 {
                     this.MλMatched(c.Value);
                     _n_type = c.Value;
@@ -506,7 +506,7 @@ public partial class PgParser
                             // CASCADE is tried before RESTRICT on the same token. On a mismatch
                             // the token is reported as failed before RESTRICT is tried, so a
                             // RESTRICT input also reports one failure.
-                            if (c.Value.MλMatch(in Tokens._CASCADE, this))
+                            if (c.Value.MλMatch(Tokens._CASCADE, this))
                             {
                                 this.MλMatched(c.Value);
                                 N_first_7 = c.Value;
@@ -515,7 +515,7 @@ public partial class PgParser
                             {
                                 this.MλFailed(c.Value);
                                 c_state |= 1U;
-                                if (c.Value.MλMatch(in Tokens._RESTRICT, this))
+                                if (c.Value.MλMatch(Tokens._RESTRICT, this))
                                 {
                                     this.MλMatched(c.Value);
                                     N_first_7 = c.Value;
@@ -609,7 +609,7 @@ public partial class PgParser
         }
 
         // ADD and VALUE are required keywords. Failing either one rejects the clause and rewinds.
-        if (!c.Value.MλMatch(in Tokens._ADD, this))
+        if (!c.Value.MλMatch(Tokens._ADD, this))
         {
             this.MλFailed(c.Value);
             c.Reset(c_mark);
@@ -625,7 +625,7 @@ public partial class PgParser
             return null;
         }
 
-        if (!c.Value.MλMatch(in Tokens._VALUE, this))
+        if (!c.Value.MλMatch(Tokens._VALUE, this))
         {
             this.MλFailed(c.Value);
             c.Reset(c_mark);

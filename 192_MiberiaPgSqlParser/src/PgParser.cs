@@ -27,52 +27,6 @@ namespace Miberia.Pg.Sql.Parser
         private static readonly HashSet<int> NamesValidationList;
         private static readonly HashSet<int> NotIdents;
         private static readonly HashSet<int> InvalidQualifiedNameAtStart;
-        private static PgKeywordMapper mapper;
-        protected static readonly FollowSet PgCreateSequenceFollowSets;
-        protected static StartSet CreateSequenceOwnedStart;
-        private static readonly RecoverySetup PgCreateSequenceAsRecovery;
-        private static readonly RecoverySetup PgCreateSequenceCacheRecovery;
-        private static readonly RecoverySetup PgCreateSequenceIncrementRecovery;
-        private static readonly RecoverySetup PgCreateSequenceMinValueRecovery;
-        private static readonly RecoverySetup PgCreateSequenceMaxValueRecovery;
-        private static readonly RecoverySetup PgCreateSequenceStartRecovery;
-        private static readonly RecoverySetup PgCreateSequenceOwnedByRecovery;
-        private static readonly RecoverySetup PgCreateSequenceNoRecovery;
-        private static FollowSet DDLFollows;
-        private static FollowSet RoutineBodyFollows;
-        protected static StartSet RoutineBodyStart;
-        protected static readonly FollowSet RoutineFollow;
-        private static FollowSet SemicolonSet;
-        private static FollowSet AggregateOptionFollow;
-        private static StartSet StatementStart;
-        private static StartSet AggregateTypeKeywordsStart;
-        private static StartSet AggregateNamesKeywordsStart;
-        private static StartSet AggregateOperatorOrNumbersKeywordsStart;
-        private static StartSet AggregateParallelKeywordStart;
-        private static StartSet AggregateFinalFuncModifyKeywordsStart;
-        private static readonly ExpectedTokenSetup EndExpect;
-        private static readonly ExpectedTokenSetup SemicolonExpect;
-        protected static RecoverySetup CreateFunctionRecovery;
-        private static RecoverySetup CreateDatabaseRecovery;
-        private static RecoverySetup CreateProcedureRecovery;
-        private static RecoverySetup RoutineBodyRecovery;
-        private static RecoverySetup CreateMaterializedViewRecovery;
-        private static RecoverySetup AssignStatementRecovery;
-        private static RecoverySetup CreateIndexRecovery;
-        private static RecoverySetup CreateAggregateRecovery;
-        private static RecoverySetup AggregateKeywordTypeRecovery;
-        private static RecoverySetup AggregateKeywordNamesRecovery;
-        private static RecoverySetup AggregateKeywordParallelRecovery;
-        private static RecoverySetup AggregateKeywordFinalFunRecovery;
-        private static RecoverySetup AggregateKeywordOperatorsAndNumbersRecovery;
-        private static RecoverySetup DropFunctionRecovery;
-        private static RecoverySetup DropProcedureRecovery;
-        private static RecoverySetup UpdateStatementRecovery;
-        private static RecoverySetup InsertIntoRecovery;
-        private static RecoverySetup RefreshMaterializedViewRecovery;
-        protected static RecoverySetup AnalyzeStatementRecovery;
-        private static RecoverySetup AlterTableRecovery;
-        private static RecoverySetup UpdateOptionRecovery;
 
         /// <summary>
         /// These token kinds are merged into ReservedFunctionNames when the parser is constructed.
@@ -203,46 +157,46 @@ namespace Miberia.Pg.Sql.Parser
             // Only this scanner gets the IsPlSqlScanner flag. The scanner returned by GetScanner
             // is created with no flags.
             return new Scanner(buffer)
-            { Flags = Scanner.Flag.IsPlSqlScanner };
+            { Flags = Miberia.AnsiSql.Parser.Scanner.Flag.IsPlSqlScanner };
         }
 
         protected virtual PgStat CreateLanguageStatement(ISqlStatement stat, Token semicolon)
         {
             return new PgStat(stat,
-                ToAtom(semicolon, Punctuator.SemicolonPunctuator)
+                ToAtom(semicolon, Punctuator.Semicolon)
                 );
         }
 
         protected virtual ISqlReturnValue CreateReturnNextExpression(Token next, SqlExpr expression)
         {
-            return new PgReturnNextExpression(ToAtom(next, Keyword.NextKeyword), expression);
+            return new PgReturnNextExpression(ToAtom(next, Keyword.Next), expression);
         }
 
         protected virtual ISqlReturnValue CreateReturnQuery(Token query, SqlSubQuery subQuery)
         {
-            return new PgReturnQuery(ToAtom(query, Keyword.QueryKeyword), subQuery);
+            return new PgReturnQuery(ToAtom(query, Keyword.Query), subQuery);
         }
 
         protected virtual ISqlReturnValue CreateReturnExecuteCommand(Token query, Token execute, SqlLiteralExpr command, Token @using, IList<SqlExpr> parameters, IList<Token> commas)
         {
-            return new PgReturnExecuteCommand(ToAtom(query, Keyword.QueryKeyword), ToAtom(execute, Keyword.ExecuteKeyword), command,
-                ToAtom(@using, Keyword.UsingKeyword), ToCommaSeq(parameters, commas)
+            return new PgReturnExecuteCommand(ToAtom(query, Keyword.Query), ToAtom(execute, Keyword.Execute), command,
+                ToAtom(@using, Keyword.Using), ToCommaSeq(parameters, commas)
             );
         }
 
         protected virtual Token GetBracketToken(IList<Token> ident)
         {
-            return CommentsFilter.Concat(ident, 0);
+            return Zenletia.Common.Tools.Parser.CommentsFilter.Concat(ident, 0);
         }
 
         protected virtual PgMaterializedStatement CreateMaterializedStatement(Token not, Token materialized)
         {
-            return new PgMaterializedStatement(ToAtom(not, PgKeywordKind.NotKeyword), ToAtom(materialized, Keyword.MaterializedKeyword));
+            return new PgMaterializedStatement(ToAtom(not, PgKeywordKind.Not), ToAtom(materialized, Keyword.Materialized));
         }
 
         protected virtual PgValuesQuery CreateValuesQuery(Token values, IList<SqlExpr> exprL, IList<Token> commas, SqlOrderBy or, SqlLimitClause li, SqlResultOffsetClause ro, SqlFetchFirstClause ft)
         {
-            return new PgValuesQuery(ToAtom(values, Keyword.ValuesKeyword), ToCommaSeq(exprL, commas), or, li, ro, ft);
+            return new PgValuesQuery(ToAtom(values, Keyword.Values), ToCommaSeq(exprL, commas), or, li, ro, ft);
         }
 
         protected virtual SqlCommonTableExpression CreateCTE(Token recursive, SqlName queryname, SqlColumnNameList columnList, Token aas, PgMaterializedStatement materialized, Token lpar, ISqlDml query, Token rpar, SqlSearchClause sc, SqlCycleClause cc)
@@ -253,9 +207,9 @@ namespace Miberia.Pg.Sql.Parser
             {
                 return base.CreateCTE(recursive, queryname, columnList, aas, lpar, query, rpar, sc, cc);
             }
-            return new PgCommonTableExpression(ToAtom(recursive, Keyword.RecursiveKeyword), queryname,
-                columnList, ToAtom(aas, Keyword.RecursiveKeyword), materialized,
-                ToAtom(lpar, Punctuator.OpenParenthesisPunctuator), query, ToAtom(rpar, Punctuator.CloseParenthesisPunctuator), sc, cc
+            return new PgCommonTableExpression(ToAtom(recursive, Keyword.Recursive), queryname,
+                columnList, ToAtom(aas, Keyword.Recursive), materialized,
+                ToAtom(lpar, Punctuator.Lpar), query, ToAtom(rpar, Punctuator.Rpar), sc, cc
             );
         }
 
@@ -336,9 +290,9 @@ namespace Miberia.Pg.Sql.Parser
                 return base.CreateTableOrQueryFactor(name, options);
             }
             return new PgTableOrQueryFactor(
-                ToAtom(only, Keyword.OnlyKeyword),
+                ToAtom(only, Keyword.Only),
                 name,
-                ToAtom(asterisk, Operator.MultiplyOp),
+                ToAtom(asterisk, Operator.Multiply),
                 options.ToSeq()
                 );
         }
@@ -352,7 +306,7 @@ namespace Miberia.Pg.Sql.Parser
             UsingOperator ope;
             if (op.kind == AnsiTokens._EQ)
             {
-                ope = UsingOperator.Equals;
+                ope = UsingOperator.Equal;
             }
             else if (op.kind == AnsiTokens._GT)
             {
@@ -360,7 +314,7 @@ namespace Miberia.Pg.Sql.Parser
             }
             else if (op.kind == AnsiTokens._GTEQ)
             {
-                ope = UsingOperator.GreaterThanEquals;
+                ope = UsingOperator.GtEquals;
             }
             else if (op.kind == AnsiTokens._LT)
             {
@@ -368,11 +322,11 @@ namespace Miberia.Pg.Sql.Parser
             }
             else if (op.kind == AnsiTokens._LTEQ)
             {
-                ope = UsingOperator.LessThanEquals;
+                ope = UsingOperator.LtEquals;
             }
             else if (op.kind == AnsiTokens._DIF)
             {
-                ope = UsingOperator.NotEquals;
+                ope = UsingOperator.Different;
             }
             else
             {
@@ -385,28 +339,28 @@ namespace Miberia.Pg.Sql.Parser
 
         protected virtual SqlDirection CreateDirection(Token us, PgUsingOperatorProcessor literal)
         {
-            return new PgUsingOperator(ToAtom(us, Keyword.UsingKeyword), literal);
+            return new PgUsingOperator(ToAtom(us, Keyword.Using), literal);
         }
 
         protected virtual PgRowsFromStatement CreatePgRowsFromStatement(Token lat, Token rows, Token from, Token lpar, SqlTableValuedFunctionCall functionCall, Token rpar, IList<ISqlTableFactorOption> options)
         {
-            return new PgRowsFromStatement(ToAtom(lat, Keyword.LateralKeyword), ToAtom(rows, Keyword.RowsKeyword), ToAtom(from, Keyword.FROM), ToAtom(lpar, Punctuator.OpenParenthesisPunctuator)
-                ,functionCall , ToAtom(rpar, Punctuator.CloseParenthesisPunctuator), options.ToSeq());
+            return new PgRowsFromStatement(ToAtom(lat, Keyword.Lateral), ToAtom(rows, Keyword.Rows), ToAtom(from, Keyword.From), ToAtom(lpar, Punctuator.Lpar)
+                ,functionCall , ToAtom(rpar, Punctuator.Rpar), options.ToSeq());
         }
 
         protected virtual PgDelete CreateDelete(Token delete, SqlFromClause fromClause, SqlUsing us, SqlWhereClause whereClause, PgReturningClause returning)
         {
-            return new PgDelete(ToAtom(delete, Keyword.DeleteKeyword), fromClause, us, whereClause, returning, Option.Empty, Option.Empty);
+            return new PgDelete(ToAtom(delete, Keyword.Delete), fromClause, us, whereClause, returning, Option.Empty, Option.Empty);
         }
 
         protected virtual PgReturningClause CreateReturningClause(Token returning, Choice<SqlOperator, PgOutputExpression> outputExpr, SqlInto intoClause)
         {
-            return new PgReturningClause(ToAtom(returning, Keyword.ReturningKeyword), outputExpr, intoClause);
+            return new PgReturningClause(ToAtom(returning, Keyword.Returning), outputExpr, intoClause);
         }
 
         protected virtual PgUpdateTargetOnly CreateUpdateTargetOnly(Token tkonly, SqlName name, SqlAsCorrelationName alias)
         {
-            return new PgUpdateTargetOnly(ToAtom(tkonly, Keyword.OnlyKeyword), name, alias);
+            return new PgUpdateTargetOnly(ToAtom(tkonly, Keyword.Only), name, alias);
         }
     }
 }

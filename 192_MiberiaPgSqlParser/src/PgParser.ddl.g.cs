@@ -1,7 +1,7 @@
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using System.Collections.Generic;
 
 namespace Miberia.Pg.Sql.Parser
@@ -10,7 +10,7 @@ namespace Miberia.Pg.Sql.Parser
     using Miberia.Pg.Sql.Ast;
     using Miberia.AnsiSql.Parser;
     using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
-    using FailTestOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+    using FailTestOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
     public partial class PgParser
     {

@@ -25,15 +25,15 @@ namespace Miberia.Pg.Sql.Parser
         }
 
         protected virtual PgArgumentAssignment CreateArgumentAssignment(Token lpar, SqlName name, SqlLocalVariableAssignExpression localVariableAssignExpression, Token rpar)
-            => new PgArgumentAssignment(this.ToAtom(lpar, Punctuator.LeftParenthesis),
-                name, localVariableAssignExpression, this.ToAtom(rpar, Punctuator.RightParenthesis));
+            => new PgArgumentAssignment(this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                name, localVariableAssignExpression, this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 
         protected virtual PgLowerUpperSubscript CreateLowerUpperSubscript(SqlExpr expr1, Token colon, SqlExpr expr2)
-            => new PgLowerUpperSubscript(expr1, this.ToAtom(colon, Punctuator.Colon), expr2);
+            => new PgLowerUpperSubscript(expr1, this.ToAtom(colon, Miberia.AnsiSql.AST.Punctuator.Colon), expr2);
 
         protected virtual PgFunctionCast CreateFunctionCast(SqlTypeAliasKeywordBase type, Token lpar, SqlExpr expr, Token rpar)
-            => new PgFunctionCast(type, this.ToAtom(lpar, Punctuator.LeftParenthesis), expr,
-                this.ToAtom(rpar, Punctuator.RightParenthesis));
+            => new PgFunctionCast(type, this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), expr,
+                this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 
         /// <summary>
         /// PREPARE keeps FROM and AS as atoms; the optional slot between FROM and the data type
@@ -41,7 +41,7 @@ namespace Miberia.Pg.Sql.Parser
         /// </summary>
         protected virtual PgPrepareStatement CreatePrepareStatement(Token tkPrepare, SqlName statementName, Token tkFrom, SqlDataTypeList dataTypes, Token tkAs, ISqlStatement statement)
             => new PgPrepareStatement(this.ToAtom(tkPrepare, Keyword.Prepare), statementName,
-                this.ToAtom(tkFrom, Keyword.From), Option.Empty, dataTypes, this.ToAtom(tkAs, Keyword.As), statement);
+                this.ToAtom(tkFrom, Keyword.From), Option.Empty, dataTypes, this.ToAtom(tkAs, Keyword.Aas), statement);
 
         /// <summary>
         /// This builds DEALLOCATE PREPARE ALL, so the optional statement-name slot stays empty and
@@ -59,8 +59,8 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual SqlAlterTableStatement CreateAlterTableStatement(Token alter, Token table, SqlIfNotExists ifExists, Token tkonly, SqlName tableName, Token tkpointer, IList<SqlAlterTableAction> action)
             => new PgAlterTableStatement(this.ToAtom(alter, Keyword.Alter),
                                                  this.ToAtom(table, Keyword.Table), ifExists, this.ToAtom(tkonly, Keyword.Only),
-                                                 this.ToCommaSeq(new List<SqlName> { ToReferencedName(tableName) }),
-                                                 this.ToAtom(tkpointer, Punctuator.Star),
+                                                 this.ToCommaSeq(new List<SqlName> { ToReferencedName(tableName) }, null),
+                                                 this.ToAtom(tkpointer, Miberia.AnsiSql.AST.Punctuator.Pointer),
                                                  action.ToSeq());
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Miberia.Pg.Sql.Parser
         /// original separators.
         /// </summary>
         protected virtual PgAlterTableActionElement CreateAlterTableActionElement(SqlAlterTableAction action, Token tkcomma)
-            => new PgAlterTableActionElement(action, this.ToAtom(tkcomma, Punctuator.Comma));
+            => new PgAlterTableActionElement(action, this.ToAtom(tkcomma, Miberia.AnsiSql.AST.Punctuator.Comma));
 
         protected virtual PgAlterTableSetSchema CreateAlterTableSetSchema(PgSetSchema setSchema)
             => new PgAlterTableSetSchema(setSchema);
@@ -129,7 +129,7 @@ namespace Miberia.Pg.Sql.Parser
         protected virtual PgAlterTableTablespaceStatement CreateAlterTableTablespaceStatement(Token alter, Token tbl, Token tkall, Token tkin, Token tktablespace, SqlName tblName, PgOwnedByName ownedBy, IList<SqlAlterTableAction> action)
             => new PgAlterTableTablespaceStatement(this.ToAtom(alter, Keyword.Alter),
                 this.ToAtom(tbl, Keyword.Table), this.ToAtom(tkall, Keyword.All), this.ToAtom(tkin, Keyword.In),
-                this.ToAtom(tktablespace, Keyword.Tablespace), this.ToCommaSeq(new List<SqlName> { ToReferencedName(tblName) }),
+                this.ToAtom(tktablespace, Keyword.Tablespace), this.ToCommaSeq(new List<SqlName> { ToReferencedName(tblName) }, null),
                 ownedBy, action.ToSeq());
 
         protected virtual PgAlterTableAttachPartition CreateAlterTableAttachPartition(Token tkattach, Token tkpartition, SqlName partitionName, PgForValuesOrDefault value)
@@ -167,7 +167,7 @@ namespace Miberia.Pg.Sql.Parser
             return ifExists != null ?
                     new PgAddTableElement(ToAtom(tkAdd, AnsiSql.AST.Keyword.Add), this.ToAtom(tkCol, AnsiSql.AST.Keyword.Column),
                                 ifExists, Option.Empty,
-                                this.ToCommaSeq(new List<SqlAddColumnElement>{tableElement}),
+                                this.ToCommaSeq(new List<SqlAddColumnElement>{tableElement}, null),
                                 Option.Empty)
                     : base.CreateAddTableElementDefinition(tkAdd, tkCol, tableElement);
         }

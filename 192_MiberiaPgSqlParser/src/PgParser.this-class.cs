@@ -473,7 +473,7 @@ namespace Miberia.Pg.Sql.Parser
             c.c.SyncParent();
             // NONE is returned as a keyword atom, not a data type, so callers can tell an absent
             // operand from a real type.
-            return ToAtom(t1, Keyword._NONE);
+            return ToAtom(t1, Miberia.AnsiSql.AST.Keyword.None);
 
         _donea:
             c.c.SyncParent();

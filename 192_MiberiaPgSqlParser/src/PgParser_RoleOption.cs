@@ -312,7 +312,7 @@ public partial class PgParser : SqlParser
             i0 = c0.c.RootIndex;
             // The fragment is passed by ref here, unlike the other candidates, so recovery can
             // move the caller's fragment directly; no Save or Rollback surrounds it.
-            m0 = TryRecoverForEndingOptionals<PgConnectionLimitOption>(ref s, RoleOptionRecovery, PgConnectionLimitOption.Factory, enableRecovery);
+            m0 = TryRecoverForEndingOptionals<PgConnectionLimitOption>(in s, RoleOptionRecovery, PgConnectionLimitOption.Factory, enableRecovery);
 
             if (!FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(m0))
             {
@@ -508,7 +508,7 @@ public partial class PgParser : SqlParser
         c0.c.SyncParent();
         // Wraps the matched token as the UNLIMITED keyword atom, so the keyword is reported as a
         // keyword and not as a number.
-        return ToAtom(e0, Keyword.UNLIMITED, false);
+        return ToAtom(e0, Miberia.Pg.Sql.Ast.Keyword.Unlimited, false);
     IL1:
 
         // candidate: [sexpr = SignedNumericLiteral]

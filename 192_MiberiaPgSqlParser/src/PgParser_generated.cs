@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Zenletia.Common.Tools.Exceptions;
 using Zenletia.Common.Tools.Parser;
 using A = Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -614,63 +613,63 @@ public partial class PgParser : SqlParser
 	/// keyword and all of them share PgCreateSequenceFollowSets.
 	/// </summary>
 	static readonly RecoverySetup PgCreateSequenceAsRecovery = new RecoverySetup(
-		membId: 87,
-		name: "AS",
-		start: AnsiSql.Parser.SqlParser.CreateSequenceAsStart,
-		follow: PgCreateSequenceFollowSets,
-		nesting: AnsiSql.Parser.SqlParser.StandardNesting);
+		code: 87,
+		exprKind: "AS",
+		startSet: AnsiSql.Parser.SqlParser.CreateSequenceAsStart,
+		followSet: PgCreateSequenceFollowSets,
+		nestingPairs: AnsiSql.Parser.SqlParser.StandardNesting);
 
 	static readonly RecoverySetup PgCreateSequenceCacheRecovery = new RecoverySetup(
-		membId: 88,
-		name: "CACHE",
-		start: AnsiSql.Parser.SqlParser.CreateSequenceCacheStart,
-		follow: PgCreateSequenceFollowSets,
-		nesting: AnsiSql.Parser.SqlParser.StandardNesting);
+		code: 88,
+		exprKind: "CACHE",
+		startSet: AnsiSql.Parser.SqlParser.CreateSequenceCacheStart,
+		followSet: PgCreateSequenceFollowSets,
+		nestingPairs: AnsiSql.Parser.SqlParser.StandardNesting);
 
 	static readonly RecoverySetup PgCreateSequenceIncrementRecovery = new RecoverySetup(
-		membId: 89,
-		name: "INCREMENT",
-		start: AnsiSql.Parser.SqlParser.CreateSequenceIncrementStart,
-		follow: PgCreateSequenceFollowSets,
-		nesting: AnsiSql.Parser.SqlParser.StandardNesting);
+		code: 89,
+		exprKind: "INCREMENT",
+		startSet: AnsiSql.Parser.SqlParser.CreateSequenceIncrementStart,
+		followSet: PgCreateSequenceFollowSets,
+		nestingPairs: AnsiSql.Parser.SqlParser.StandardNesting);
 
 	static readonly RecoverySetup PgCreateSequenceMinValueRecovery = new RecoverySetup(
-		membId: 90,
-		name: "MINVALUE",
-		start: AnsiSql.Parser.SqlParser.CreateSequenceMinValueStart,
-		follow: PgCreateSequenceFollowSets,
-		nesting: AnsiSql.Parser.SqlParser.StandardNesting);
+		code: 90,
+		exprKind: "MINVALUE",
+		startSet: AnsiSql.Parser.SqlParser.CreateSequenceMinValueStart,
+		followSet: PgCreateSequenceFollowSets,
+		nestingPairs: AnsiSql.Parser.SqlParser.StandardNesting);
 
 	static readonly RecoverySetup PgCreateSequenceMaxValueRecovery = new RecoverySetup(
-		membId: 91,
-		name: "MAXVALUE",
-		start: AnsiSql.Parser.SqlParser.CreateSequenceMaxValueStart,
-		follow: PgCreateSequenceFollowSets,
-		nesting: AnsiSql.Parser.SqlParser.StandardNesting);
+		code: 91,
+		exprKind: "MAXVALUE",
+		startSet: AnsiSql.Parser.SqlParser.CreateSequenceMaxValueStart,
+		followSet: PgCreateSequenceFollowSets,
+		nestingPairs: AnsiSql.Parser.SqlParser.StandardNesting);
 
 	static readonly RecoverySetup PgCreateSequenceStartRecovery = new RecoverySetup(
-		membId: 92,
-		name: "START",
-		start: AnsiSql.Parser.SqlParser.CreateSequenceStartStart,
-		follow: PgCreateSequenceFollowSets,
-		nesting: AnsiSql.Parser.SqlParser.StandardNesting);
+		code: 92,
+		exprKind: "START",
+		startSet: AnsiSql.Parser.SqlParser.CreateSequenceStartStart,
+		followSet: PgCreateSequenceFollowSets,
+		nestingPairs: AnsiSql.Parser.SqlParser.StandardNesting);
 
 	/// <summary>
 	/// This is the only sequence option whose start set is defined in this class.
 	/// </summary>
 	static readonly RecoverySetup PgCreateSequenceOwnedByRecovery = new RecoverySetup(
-		membId: 93,
-		name: "OWNED BY",
-		start: CreateSequenceOwnedStart,
-		follow: PgCreateSequenceFollowSets,
-		nesting: AnsiSql.Parser.SqlParser.StandardNesting);
+		code: 93,
+		exprKind: "OWNED BY",
+		startSet: CreateSequenceOwnedStart,
+		followSet: PgCreateSequenceFollowSets,
+		nestingPairs: AnsiSql.Parser.SqlParser.StandardNesting);
 
 	static readonly RecoverySetup PgCreateSequenceNoRecovery = new RecoverySetup(
-		membId: 94,
-		name: "NO",
-		start: AnsiSql.Parser.SqlParser.CreateSequenceNoStart,
-		follow: PgCreateSequenceFollowSets,
-		nesting: AnsiSql.Parser.SqlParser.StandardNesting);
+		code: 94,
+		exprKind: "NO",
+		startSet: AnsiSql.Parser.SqlParser.CreateSequenceNoStart,
+		followSet: PgCreateSequenceFollowSets,
+		nestingPairs: AnsiSql.Parser.SqlParser.StandardNesting);
 
 	/// <summary>
 	/// These are the points where routine and database statements resume after an error: the next
@@ -804,131 +803,131 @@ public partial class PgParser : SqlParser
 	/// The follow set is empty, so a missing END adds no extra stopping tokens.
 	/// </summary>
 	public static readonly ExpectedTokenSetup EndExpect = new ExpectedTokenSetup(
-		membId: 97,
-		name: "End",
+		code: 97,
+		exprKind: "End",
 		token: AnsiSql.Parser.Tokens._END_,
-		tokenSpelling: "END",
-		follow: ImmutableHashSet<int>.Empty);
+		tokenText: "END",
+		resume: ImmutableHashSet<int>.Empty);
 
 	/// <summary>
 	/// The follow set is empty, so a missing semicolon adds no extra stopping tokens.
 	/// </summary>
 	public static readonly ExpectedTokenSetup SemicolonExpect = new ExpectedTokenSetup(
-		membId: 98,
-		name: "Semicolon",
+		code: 98,
+		exprKind: "Semicolon",
 		token: AnsiSql.Parser.Tokens._SCOLON,
-		tokenSpelling: ";",
-		follow: ImmutableHashSet<int>.Empty);
+		tokenText: ";",
+		resume: ImmutableHashSet<int>.Empty);
 
 	/// <summary>
 	/// With an empty start set, a token cannot trigger this recovery. It only governs where parsing
 	/// resumes after an error. It follows DDL keywords rather than a semicolon because a
 	/// dollar-quoted body can contain semicolons of its own.
 	/// </summary>
-	static readonly RecoverySetup CreateFunctionRecovery = new RecoverySetup(
-		membId: 65,
-		name: "Create Function Statement",
-		start: new StartSet(),
-		follow: DDLFollows,
-		nesting: StandardNesting);
+	protected static readonly RecoverySetup CreateFunctionRecovery = new RecoverySetup(
+		code: 65,
+		exprKind: "Create Function Statement",
+		startSet: new StartSet(),
+		followSet: DDLFollows,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup CreateDatabaseRecovery = new RecoverySetup(
-		membId: 66,
-		name: "Create Database Statement",
-		start: new StartSet(),
-		follow: DDLFollows,
-		nesting: StandardNesting);
+		code: 66,
+		exprKind: "Create Database Statement",
+		startSet: new StartSet(),
+		followSet: DDLFollows,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup CreateProcedureRecovery = new RecoverySetup(
-		membId: 67,
-		name: "Create Procedure Statement",
-		start: new StartSet(),
-		follow: DDLFollows,
-		nesting: StandardNesting);
+		code: 67,
+		exprKind: "Create Procedure Statement",
+		startSet: new StartSet(),
+		followSet: DDLFollows,
+		nestingPairs: StandardNesting);
 	/// <summary>
 	/// A body error is contained between its opening and closing dollar-quote delimiters. Parsing
 	/// then resumes after the body instead of skipping to the next statement.
 	/// </summary>
 	static readonly RecoverySetup RoutineBodyRecovery = new RecoverySetup(
-		membId: 96,
-		name: "Routine Body",
-		start: RoutineBodyStart,
-		follow: RoutineBodyFollows,
-		nesting: StandardNesting);
+		code: 96,
+		exprKind: "Routine Body",
+		startSet: RoutineBodyStart,
+		followSet: RoutineBodyFollows,
+		nestingPairs: StandardNesting);
 
 	/// <summary>
 	/// This statement and the next three resume only at a semicolon.
 	/// </summary>
 	static readonly RecoverySetup CreateMaterializedViewRecovery = new RecoverySetup(
-		membId: 68,
-		name: "Create Materialized View Statement",
-		start: new StartSet(),
-		follow: SemicolonSet,
-		nesting: StandardNesting);
+		code: 68,
+		exprKind: "Create Materialized View Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonSet,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup AssignStatementRecovery = new RecoverySetup(
-		membId: 69,
-		name: "Assign Statement",
-		start: new StartSet(),
-		follow: SemicolonSet,
-		nesting: StandardNesting);
+		code: 69,
+		exprKind: "Assign Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonSet,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup CreateIndexRecovery = new RecoverySetup(
-		membId: 70,
-		name: "Create Index Statement",
-		start: new StartSet(),
-		follow: SemicolonSet,
-		nesting: StandardNesting);
+		code: 70,
+		exprKind: "Create Index Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonSet,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup CreateAggregateRecovery = new RecoverySetup(
-		membId: 71,
-		name: "Create Aggregate Statement",
-		start: new StartSet(),
-		follow: SemicolonSet,
-		nesting: StandardNesting);
+		code: 71,
+		exprKind: "Create Aggregate Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonSet,
+		nestingPairs: StandardNesting);
 
 	/// <summary>
 	/// The five aggregate option recoveries below share one follow set and differ only in the
 	/// keywords that start them. Each keyword belongs to exactly one start set.
 	/// </summary>
 	static readonly RecoverySetup AggregateKeywordTypeRecovery = new RecoverySetup(
-		membId: 79,
-		name: "Aggregate option",
-		start: AggregateTypeKeywordsStart,
-		follow: AggregateOptionFollow,
-		nesting: StandardNesting
+		code: 79,
+		exprKind: "Aggregate option",
+		startSet: AggregateTypeKeywordsStart,
+		followSet: AggregateOptionFollow,
+		nestingPairs: StandardNesting
 	);
 
 	static readonly RecoverySetup AggregateKeywordNamesRecovery = new RecoverySetup(
-		membId: 80,
-		name: "Aggregate option",
-		start: AggregateNamesKeywordsStart,
-		follow: AggregateOptionFollow,
-		nesting: StandardNesting
+		code: 80,
+		exprKind: "Aggregate option",
+		startSet: AggregateNamesKeywordsStart,
+		followSet: AggregateOptionFollow,
+		nestingPairs: StandardNesting
 	);
 
 	static readonly RecoverySetup AggregateKeywordParallelRecovery = new RecoverySetup(
-		membId: 81,
-		name: "Aggregate option",
-		start: AggregateParallelKeywordStart,
-		follow: AggregateOptionFollow,
-		nesting: StandardNesting
+		code: 81,
+		exprKind: "Aggregate option",
+		startSet: AggregateParallelKeywordStart,
+		followSet: AggregateOptionFollow,
+		nestingPairs: StandardNesting
 	);
 
 	static readonly RecoverySetup AggregateKeywordFinalFunRecovery = new RecoverySetup(
-		membId: 82,
-		name: "Aggregate option",
-		start: AggregateFinalFuncModifyKeywordsStart,
-		follow: AggregateOptionFollow,
-		nesting: StandardNesting
+		code: 82,
+		exprKind: "Aggregate option",
+		startSet: AggregateFinalFuncModifyKeywordsStart,
+		followSet: AggregateOptionFollow,
+		nestingPairs: StandardNesting
 	);
 
 	static readonly RecoverySetup AggregateKeywordOperatorsAndNumbersRecovery = new RecoverySetup(
-		membId: 83,
-		name: "Aggregate option",
-		start: AggregateOperatorOrNumbersKeywordsStart,
-		follow: AggregateOptionFollow,
-		nesting: StandardNesting
+		code: 83,
+		exprKind: "Aggregate option",
+		startSet: AggregateOperatorOrNumbersKeywordsStart,
+		followSet: AggregateOptionFollow,
+		nestingPairs: StandardNesting
 	);
 
 	/// <summary>
@@ -936,64 +935,64 @@ public partial class PgParser : SqlParser
 	/// SemicolonAndInitializer.
 	/// </summary>
 	static readonly RecoverySetup DropFunctionRecovery = new RecoverySetup(
-		membId: 72,
-		name: "Drop Function Statement",
-		start: new StartSet(),
-		follow: SemicolonAndInitializer,
-		nesting: StandardNesting);
+		code: 72,
+		exprKind: "Drop Function Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonAndInitializer,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup DropProcedureRecovery = new RecoverySetup(
-		membId: 73,
-		name: "Drop Procedure Statement",
-		start: new StartSet(),
-		follow: SemicolonAndInitializer,
-		nesting: StandardNesting);
+		code: 73,
+		exprKind: "Drop Procedure Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonAndInitializer,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup UpdateStatementRecovery = new RecoverySetup(
-		membId: 74,
-		name: "Update Statement",
-		start: new StartSet(),
-		follow: SemicolonAndInitializer,
-		nesting: StandardNesting);
+		code: 74,
+		exprKind: "Update Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonAndInitializer,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup InsertIntoRecovery = new RecoverySetup(
-		membId: 75,
-		name: "Insert Into Statement",
-		start: new StartSet(),
-		follow: SemicolonAndInitializer,
-		nesting: StandardNesting);
+		code: 75,
+		exprKind: "Insert Into Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonAndInitializer,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup RefreshMaterializedViewRecovery = new RecoverySetup(
-		membId: 95,
-		name: "Refresh Materialized View Statement", 
-		start: new StartSet(),
-		follow: SemicolonAndInitializer,
-		nesting: StandardNesting);
+		code: 95,
+		exprKind: "Refresh Materialized View Statement", 
+		startSet: new StartSet(),
+		followSet: SemicolonAndInitializer,
+		nestingPairs: StandardNesting);
 
-	static readonly RecoverySetup AnalyzeStatementRecovery = new RecoverySetup(
-		membId: 96,
-		name: "Analyze Statement", 
-		start: new StartSet(),
-		follow: SemicolonAndInitializer,
-		nesting: StandardNesting);
+	protected static readonly RecoverySetup AnalyzeStatementRecovery = new RecoverySetup(
+		code: 96,
+		exprKind: "Analyze Statement", 
+		startSet: new StartSet(),
+		followSet: SemicolonAndInitializer,
+		nestingPairs: StandardNesting);
 
 	static readonly RecoverySetup AlterTableRecovery = new RecoverySetup(
-		membId: 78,
-		name: "Alter Table Statement",
-		start: new StartSet(),
-		follow: SemicolonAndInitializer,
-		nesting: StandardNesting);
+		code: 78,
+		exprKind: "Alter Table Statement",
+		startSet: new StartSet(),
+		followSet: SemicolonAndInitializer,
+		nestingPairs: StandardNesting);
 
 	/// <summary>
 	/// Unlike the aggregate options, this option recovery has no start tokens and resumes only at
 	/// the shared semicolon-and-initializer set.
 	/// </summary>
 	static readonly RecoverySetup UpdateOptionRecovery = new RecoverySetup(
-		membId: 84,
-		name: "Update Option",
-		start: new StartSet(),
-		follow: SemicolonAndInitializer,
-		nesting: StandardNesting);
+		code: 84,
+		exprKind: "Update Option",
+		startSet: new StartSet(),
+		followSet: SemicolonAndInitializer,
+		nestingPairs: StandardNesting);
 }
 }
 

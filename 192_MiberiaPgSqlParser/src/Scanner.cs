@@ -409,7 +409,7 @@ public class Scanner : Miberia.AnsiSql.Parser.Scanner {
         // Check if the lookahead is a user defined operator or defined operator followed by a unary posfix operator.
         string userDefinedOperatorCandidate = ReadOperatorCandidate();
 
-        bool isDefinedOperator = userDefinedOperatorCandidate.IsOperator();
+        bool isDefinedOperator = PgOperatorExt.IsOperator(userDefinedOperatorCandidate);
         if (isDefinedOperator) {
             return false;
         }
@@ -468,7 +468,7 @@ public class Scanner : Miberia.AnsiSql.Parser.Scanner {
                 return false;
             }
         }
-        return unarySigless.IsOperator();
+        return PgOperatorExt.IsOperator(unarySigless);
     }
 
     string UserDefinedOperatorString(char[] chars) {

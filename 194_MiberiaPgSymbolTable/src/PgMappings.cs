@@ -18,19 +18,19 @@ namespace Miberia.Pg.SymbolTable
             SliceFunctions = new Dictionary<string, SliceFunction>(StringComparer.OrdinalIgnoreCase)
             {
                 // LEFT(col, 3)
-                ["LEFT"] = new SliceFunction(SliceIdiom.Left, 0, 2, length: 1),
+                ["LEFT"] = new SliceFunction(SliceIdiom.None, 0, 2, WidthArgument: 1),
 
                 // RIGHT(col, 3)
-                ["RIGHT"] = new SliceFunction(SliceIdiom.Right, 0, 2, length: 1),
+                ["RIGHT"] = new SliceFunction(SliceIdiom.None, 0, 2, WidthArgument: 1),
 
                 // SUBSTR(col, 2) or SUBSTR(col, 2, 3)
-                ["SUBSTR"] = new SliceFunction(SliceIdiom.Substring, 0, 3, startIndex: 1, length: 2),
+                ["SUBSTR"] = new SliceFunction(SliceIdiom.SubstrComma, 0, 3, PositionArgument: 1, WidthArgument: 2),
 
                 // SUBSTRING(col, 2) or SUBSTRING(col, 2, 3)
-                ["SUBSTRING"] = new SliceFunction(SliceIdiom.Substring, 0, 3, startIndex: 1, length: 2),
+                ["SUBSTRING"] = new SliceFunction(SliceIdiom.SubstrComma, 0, 3, PositionArgument: 1, WidthArgument: 2),
 
                 // STRPOS(col, "abc")
-                ["STRPOS"] = new SliceFunction(SliceIdiom.IndexOf, 0, 2, delimiterParameterIndex: 1)
+                ["STRPOS"] = new SliceFunction(SliceIdiom.None, 0, 2, LiteralArgument: 1)
             };
 
             // These run after SliceFunctions is set. Each one adds to collections the base
@@ -53,7 +53,7 @@ namespace Miberia.Pg.SymbolTable
         {
             var aproxNumericTypes = new HashSet<SqlType>()
             {
-                (SqlType)PgType.Real
+                SqlType.Real
             };
 
             // UnionWith keeps the types the base registered and ignores duplicates.
@@ -64,15 +64,15 @@ namespace Miberia.Pg.SymbolTable
         {
             var pgNumericTypes = new HashSet<SqlType>()
             {
-                (SqlType)PgType.SmallInt,
-                (SqlType)PgType.Int,
-                (SqlType)PgType.Integer,
-                (SqlType)PgType.Bigint,
+                SqlType.Smallint,
+                SqlType.Int,
+                SqlType.Integer,
+                SqlType.Bigint,
                 (SqlType)PgType.SmallSerial,
                 (SqlType)PgType.Serial,
                 (SqlType)PgType.BigSerial,
                 (SqlType)PgType.Money,
-                (SqlType)PgType.Numeric,
+                SqlType.Numeric,
             };
 
             this.NumericTypes.UnionWith(pgNumericTypes);

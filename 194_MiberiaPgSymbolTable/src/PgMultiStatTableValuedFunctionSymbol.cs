@@ -34,7 +34,7 @@ namespace Miberia.Pg.SymbolTable
 
         public SqlSymbolType Type { get; set; }
 
-        public override Miberia.AnsiSql.AST.ElementKind ReferencedElementKind { get => ElementKind.TableValuedFunction; }
+        public override Miberia.AnsiSql.AST.ElementKind ReferencedElementKind { get => ElementKind.CreateFunction; }
 
         /// <summary>
         /// Returns the symbol itself, so table-style lookups against the function search this

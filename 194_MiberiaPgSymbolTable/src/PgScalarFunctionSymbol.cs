@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.SymbolTable.Context;
 using Zenletia.Common.Tools;
 using System.Threading;
 using Miberia.Common.SymbolTable.Interfaces;

@@ -35,11 +35,11 @@ namespace Miberia.Pg.SymbolTable
             // PgScalarFunctionSymbol.
             if (node.ReturnsClause.Value.ReturnsType is SqlReturnsDataType sqlReturnsDataType && sqlReturnsDataType.DataType is SqlTableType)
             {
-                symbol = this.CreateTableValuedFunction(key, language, node.ParameterList, type, isMultiStatement, ctx);
+                symbol = this.CreateTableValuedFunction(key, language, node.ParameterList.Value, type, isMultiStatement, ctx);
             }
             else
             {
-                symbol = new PgScalarFunctionSymbol(key, ctx.CurrentTopLevelName, ctx.CurrentTopLevelSchema, language, node.ParameterList, type, false, isMultiStatement);
+                symbol = new PgScalarFunctionSymbol(key, ctx.CurrentTopLevelName, ctx.CurrentTopLevelSchema, language, node.ParameterList.Value, type, false, isMultiStatement);
             }
 
             // Only the last name part is checked. A quoted function name such as public."MyFunc"

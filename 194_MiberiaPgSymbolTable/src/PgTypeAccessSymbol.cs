@@ -17,7 +17,7 @@ namespace Miberia.Pg.SymbolTable
             this.Name = name;
             this.Key = key;
             this.ReferenceElement = referenceName;
-            this.Value = SqlType.ROWTYPE;
+            this.Value = SqlType.Rowtype;
         }
         private PgTypeAccessSymbol() { }
         public string Name { get; private set; }

@@ -2,15 +2,11 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.RS.Sql.Ast;
 using Miberia.RS.Sql.KeywordMapping;
-using Miberia.RS.Sql.TextParsers;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using static Miberia.RS.Sql.Ast.RSDataTypes;
 using Miberia.AnsiSql.Parser;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Pg.Sql.Parser;
-using Miberia.RS.Sql.KeywordMapping.Templates;
-using Miberia.RS.Sql.Visitors.Processors.TextNormalizers;
 
 namespace Miberia.RS.Sql.Parser;
 

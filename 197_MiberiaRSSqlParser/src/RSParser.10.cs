@@ -2,9 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.FailTest.Fail;
-using Zenletia.Matchine.Runtime.FailTest.Miss;
-using Zenletia.Matchine.Runtime.FailTest.Nil;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using System;
@@ -46,7 +43,7 @@ namespace Miberia.RS.Sql.Parser
                         cursor.c.SyncParent();
                         // The cast to the ANSI base parser selects that type's ToAtom overload for
                         // the ANSI DEFAULT keyword.
-                        return (Choice<SqlKeyword, SqlLiteral, SqlName>)((AnsiSqlBaseParser)this).ToAtom(token, AnsiKeyword.DEFAULT);
+                        return (Choice<SqlKeyword, SqlLiteral, SqlName>)ToAtom(token, AnsiKeyword.Default);
                     }
                     MλFailed(token);
                 }
@@ -408,7 +405,7 @@ namespace Miberia.RS.Sql.Parser
                     {
                         MλMatched(token);
                         cursor.c.SyncParent();
-                        return new RSDistkeyColumnAttribute(ToAtom(token, RSKeyword.DISTKEY));
+                        return new RSDistkeyColumnAttribute(ToAtom(token, RSKeyword.Distkey));
                     }
                     MλFailed(token);
                 }
@@ -435,7 +432,7 @@ namespace Miberia.RS.Sql.Parser
                     {
                         MλMatched(token);
                         cursor.c.SyncParent();
-                        return new RSSortkeyColumnAttribute(ToAtom(token, RSKeyword.SORTKEY));
+                        return new RSSortkeyColumnAttribute(ToAtom(token, RSKeyword.Sortkey));
                     }
                     MλFailed(token);
                 }

@@ -6,12 +6,9 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.RS.Sql.Ast;
 using Miberia.RS.Sql.Parser;
-using Miberia.RS.Sql.Scanner;
-using Zenletia.Common.Tools.Ast;
-using Miberia.AnsiSql.Scanner;
 using Miberia.AnsiSql.Parser;
-using Miberia.Pg.Sql.Scanner;
 using Miberia.Pg.Sql.Parser;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.RS.Sql.Parser
 {

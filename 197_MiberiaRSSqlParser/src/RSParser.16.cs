@@ -10,20 +10,16 @@ using System.Collections.Generic;
 //-// my using...
 //-//-------------------------------------
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Lexer;
-using Zenletia.Common.Tools.Lexer.Ansi;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Matcher.Ansi;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.RS.Sql.Ast;
 using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using static Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using static Zenletia.Matchine.Runtime.Matcher.RObjectConst;
 //////////////////////////////////////////////
 ///////////////////////////////////////////////
 //
@@ -108,7 +104,7 @@ public partial class RSParser : PgParser
       fragment = c.c.CreateFragment();
       // At least one name is required, separated by commas; an empty list fails the whole
       // statement after the retry without the existence check.
-      if (base.Seq<SqlName, RSParser>(this, ref fragment, (p, s2) => p.Name(s2), Tokens._COMMA, out sqlNameList, out commaList, false, 1, int.MaxValue).MλIsFail())
+      if (base.Seq<SqlName, RSParser>(this, ref fragment, (p, s2) => p.Name(s2), Tokens._COMMA, ref sqlNameList, ref commaList, false, 1, int.MaxValue).MλIsFail())
       {
         c.c.Rollback();
         goto recover2;
@@ -275,7 +271,7 @@ public partial class RSParser : PgParser
       fragment = c.c.CreateFragment();
       // A minimum count of 0 allows empty parentheses, as in DROP PROCEDURE p(); recovery through
       // ProcedureArgumentsRecovery applies while parameters are read.
-      if (base.Seq<SqlParameterDeclarationValue, RSParser, SqlParameterDeclarationValue>(this, ref fragment, (p, s2) => p.ParameterDeclarationValue(s2), Tokens._COMMA, SqlParser.ProcedureArgumentsRecovery, SqlParameterDeclarationValue.Factory, out declarationValueList, out propCommaList, false, 0, int.MaxValue).MλIsFail())
+      if (base.Seq<SqlParameterDeclarationValue, RSParser, SqlParameterDeclarationValue>(this, ref fragment, (p, s2) => p.ParameterDeclarationValue(s2), Tokens._COMMA, SqlParser.ProcedureArgumentsRecovery, SqlParameterDeclarationValue.Factory, ref declarationValueList, ref propCommaList, false, 0, int.MaxValue).MλIsFail())
       {
         c.c.Rollback();
         goto recover2;

@@ -630,7 +630,7 @@ namespace Miberia.RS.Sql.Parser
             var fragment = (cursor.c).CreateFragment();
             // 0x7fffffff is int.MaxValue. If the list fails, the cursor is rolled back and reset,
             // so no partial list is returned.
-            if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(base.Seq<SqlExpr, RSParser>(this, ref fragment, static (RSParser parser, in Fragment<Token> input) =>
+            if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(base.Seq<SqlExpr, RSParser>(this, ref fragment, static (RSParser parser, Fragment<Token> input) =>
             {
                 return parser.LiteralExpression(in input);
             }
@@ -739,7 +739,7 @@ namespace Miberia.RS.Sql.Parser
             var fragment = (cursor.c).CreateFragment();
             // A failing list fails the whole clause, including the FOR already matched. The reset
             // to rootIndex gives that token back.
-            if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(base.Seq<IRSForPrivilege, RSParser>(this, ref fragment, static (RSParser parser, in Fragment<Token> input) =>
+            if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(base.Seq<IRSForPrivilege, RSParser>(this, ref fragment, static (RSParser parser, Fragment<Token> input) =>
             {
                 return parser.ForPrivilege(in input);
             }

@@ -18,17 +18,12 @@ public partial class RSParser : PgParser
 
 
 
-    /// <summary>
-    /// There is one static mapper shared by every parser instance, so anything the mapper holds is
-    /// common to all of them.
-    /// </summary>
-    private static RSKeywordMapper mapper = new RSKeywordMapper();
 
     protected virtual RSModelBindingProperty CreateModelBindingProperty(SqlName name, Token colon, SqlExpr value)
     {
         // The colon is kept as a punctuator atom, so the property can be written back exactly as
         // it appeared.
-        return new RSModelBindingProperty(name, ToAtom(colon, Punctuator.COLON), value);
+        return new RSModelBindingProperty(name, ToAtom(colon, Miberia.AnsiSql.AST.Punctuator.Colon), value);
     }
 
     protected virtual SqlExpr CreateAllQuantifierComp(SqlExpr l, Token comparisonOp, SqlExpr allExpr)
@@ -41,17 +36,17 @@ public partial class RSParser : PgParser
 
     protected virtual RSSysdateFunction CreateSysdateFunction(Token sysdate)
     {
-        return new RSSysdateFunction(ToAtom(sysdate, RSKeywords.SYSDATE));
+        return new RSSysdateFunction(ToAtom(sysdate, RSKeywords.Sysdate));
     }
 
     protected virtual SqlExpr CreateAllKeywordExpr(Token allKw)
     {
-        return new RSAllKeywordExpr(ToAtom(allKw, Keyword.ALL));
+        return new RSAllKeywordExpr(ToAtom(allKw, Keyword.All));
     }
 
     protected virtual RSEncodeColumnAttribute CreateEncodeOption(Token encodeToken, Token encodingToken)
     {
-        var attr = new RSEncodeColumnAttribute(ToAtom(encodeToken, RSKeywords.ENCODE), ToEncodingKeyword(encodingToken));
+        var attr = new RSEncodeColumnAttribute(ToAtom(encodeToken, RSKeywords.Encode), ToEncodingKeyword(encodingToken));
         return attr;
     }
 
@@ -103,7 +98,7 @@ public partial class RSParser : PgParser
 
     protected virtual RSDistStyleOption CreateDistStyleOption(Token distStyle, Token distStyleOption)
     {
-        var attr = new RSDistStyleOption(ToAtom(distStyle, RSKeywords.DISTSTYLE), ToDistStyleOptionKeyword(distStyleOption));
+        var attr = new RSDistStyleOption(ToAtom(distStyle, RSKeywords.Diststyle), ToDistStyleOptionKeyword(distStyleOption));
         return attr;
     }
 
@@ -121,7 +116,7 @@ public partial class RSParser : PgParser
 
     protected virtual RSDistkeyOption CreateDistkeyOption(Token distkey, Token lpar, SqlName column, Token rpar)
     {
-        var attr = new RSDistkeyOption(ToAtom(distkey, RSKeywords.DISTKEY), ToAtom(lpar, Punctuator.LEFT_PAREN), column, ToAtom(rpar, Punctuator.RIGHT_PAREN));
+        var attr = new RSDistkeyOption(ToAtom(distkey, RSKeywords.Distkey), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), column, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         return attr;
     }
 
@@ -129,7 +124,7 @@ public partial class RSParser : PgParser
     {
         // COMPOUND or INTERLEAVED is optional. When neither keyword appears the node gets null,
         // not a default keyword.
-        var attr = new RSSortkeyColumns(TocompoundOrInterleavednKeyword(compoundOrInterleaved), ToAtom(sortkey, RSKeywords.SORTKEY), columnList);
+        var attr = new RSSortkeyColumns(TocompoundOrInterleavednKeyword(compoundOrInterleaved), ToAtom(sortkey, RSKeywords.Sortkey), columnList);
         return attr;
     }
 
@@ -167,19 +162,19 @@ public partial class RSParser : PgParser
     {
         // The collate node's second child may be null when no case-sensitivity keyword follows
         // COLLATE, because the helper returns null for a null token.
-        var attr = new RSCollateAttribute(ToAtom(collate, Keyword.COLLATE), ToSensitiveOrInsensetiveKeyword(sensitiveOrInsensitive: sensitiveOrInsesitive));
+        var attr = new RSCollateAttribute(ToAtom(collate, Keyword.Collate), ToSensitiveOrInsensetiveKeyword(sensitiveOrInsensitive: sensitiveOrInsesitive));
         return attr;
     }
 
     protected virtual RSSortkeyOption CreateSortkeyAuto(Token sortkey, Token auto)
     {
-        var attr = new RSSortkeyAuto(ToAtom(sortkey, RSKeywords.SORTKEY), ToAtom(auto, RSKeywords.AUTO));
+        var attr = new RSSortkeyAuto(ToAtom(sortkey, RSKeywords.Sortkey), ToAtom(auto, RSKeywords.Auto));
         return attr;
     }
 
     protected virtual RSEncodeTableOption CreateEncodeTableOption(Token encode, Token auto)
     {
-        var attr = new RSEncodeTableOption(ToAtom(encode, RSKeywords.ENCODE), ToAtom(auto, RSKeywords.AUTO));
+        var attr = new RSEncodeTableOption(ToAtom(encode, RSKeywords.Encode), ToAtom(auto, RSKeywords.Auto));
         return attr;
     }
 
@@ -187,19 +182,19 @@ public partial class RSParser : PgParser
     {
         // BACKUP takes YES or NO. A null yesOrNo token leaves the keyword child null rather than
         // failing.
-        var attr = new RSBackUpOption(ToAtom(backUp, Keyword.BACKUP), ToYesOrNoKeyword(yesOrNo));
+        var attr = new RSBackUpOption(ToAtom(backUp, Keyword.Backup), ToYesOrNoKeyword(yesOrNo));
         return attr;
     }
 
     protected virtual RSPartitionedBy CreatePartitionedBy(Token partitionedToken, Token byToken, SqlTableElementList columns)
     {
-        var attr = new RSPartitionedBy(ToAtom(partitionedToken, RSKeywords.PARTITIONED), ToAtom(byToken, Keyword.BY), columns);
+        var attr = new RSPartitionedBy(ToAtom(partitionedToken, RSKeywords.Partitioned), ToAtom(byToken, Keyword.By), columns);
         return attr;
     }
 
     protected virtual RSRowFormat CreateRowFormat(Token row, Token format, RSRowFormatOption rowFormatOption)
     {
-        var rowformat = new RSRowFormat(ToAtom(row, Keyword.ROW), ToAtom(format, Keyword.FORMAT), rowFormatOption);
+        var rowformat = new RSRowFormat(ToAtom(row, Keyword.Row), ToAtom(format, Keyword.Format), rowFormatOption);
         return rowformat;
     }
 
@@ -207,13 +202,13 @@ public partial class RSParser : PgParser
     {
         // LINES or FIELDS comes in as a finished keyword node. Only DELIMITED, TERMINATED and BY
         // are converted here.
-        var format = new RSRowFormatDelimited(ToAtom(delimited, RSKeywords.DELIMITED), linesOrFields, ToAtom(terminated, RSKeywords.TERMINATED), ToAtom(by, Keyword.BY), delimiter);
+        var format = new RSRowFormatDelimited(ToAtom(delimited, RSKeywords.Delimited), linesOrFields, ToAtom(terminated, RSKeywords.Terminated), ToAtom(by, Keyword.By), delimiter);
         return format;
     }
 
     protected virtual RSRowFormatSerde CreateRowFormatSerde(Token serde, SqlLiteralExpr name, RSWithSerdeProperties serdeProperties)
     {
-        var format = new RSRowFormatSerde(ToAtom(serde, RSKeywords.SERDE), name, serdeProperties);
+        var format = new RSRowFormatSerde(ToAtom(serde, RSKeywords.Serde), name, serdeProperties);
         return format;
     }
 
@@ -221,7 +216,7 @@ public partial class RSParser : PgParser
     {
         // The serde properties arrive as a plain argument list. Its parentheses and commas are
         // kept inside that list.
-        var format = new RSWithSerdeProperties(ToAtom(with, Keyword.WITH), ToAtom(serdeProperties, RSKeywords.SERDEPROPERTIES), properties);
+        var format = new RSWithSerdeProperties(ToAtom(with, Keyword.With), ToAtom(serdeProperties, RSKeywords.SerdeProperties), properties);
         return format;
     }
 
@@ -235,10 +230,10 @@ public partial class RSParser : PgParser
         // other token kind throws InvalidOperationException, and the message includes the token
         // text.
         if (tk.kind == Tokens._LINES)
-            keyword = RSLinesOrFieldsKeywords.LINES;
+            keyword = RSLinesOrFieldsKeywords.Lines;
 
         else if (tk.kind == Tokens._FIELDS)
-            keyword = RSLinesOrFieldsKeywords.FIELDS;
+            keyword = RSLinesOrFieldsKeywords.Fields;
 
         else
             throw new InvalidOperationException("Invalid Token " + tk.val);
@@ -257,7 +252,7 @@ public partial class RSParser : PgParser
     {
         // STORED is taken from the Pg keyword set, not the RS set, and goes through base.ToAtom
         // with an explicit false flag. Keep that keyword source if the grammar changes.
-        var format = new RSStoredAs(base.ToAtom(stored, PgKeywords.STORED, false), ToAtom(aAs, Keyword.AS), fileFormat);
+        var format = new RSStoredAs(base.ToAtom(stored, PgKeywords.Stored, false), ToAtom(aAs, Keyword.Aas), fileFormat);
         return format;
     }
 
@@ -272,7 +267,7 @@ public partial class RSParser : PgParser
     protected virtual IRSDataFileFormat CreateDataFileInputFormat(Token inputFormat, SqlLiteralExpr inputClassName, Token outputFormat, SqlLiteralExpr outputClassName)
     {
         // The input and output class names are string literals, each coming after its own keyword.
-        var format = new RSDataFileInputFormat(ToAtom(inputFormat, RSKeywords.INPUTFORMAT), inputClassName, ToAtom(outputFormat, RSKeywords.OUTPUTFORMAT),
+        var format = new RSDataFileInputFormat(ToAtom(inputFormat, RSKeywords.Inputformat), inputClassName, ToAtom(outputFormat, RSKeywords.Outputformat),
             outputClassName);
         return format;
 
@@ -281,13 +276,13 @@ public partial class RSParser : PgParser
 
     protected virtual RSLocation CreateLocation(Token location, SqlLiteralExpr path)
     {
-        var format = new RSLocation(ToAtom(location, Keyword.LOCATION), path);
+        var format = new RSLocation(ToAtom(location, Keyword.Location), path);
         return format;
     }
 
     protected virtual RSTableProperties CreateTableProperties(Token table, Token properties, SqlArgumentList parameters)
     {
-        var format = new RSTableProperties(ToAtom(table, Keyword.TABLE), ToAtom(properties, RSKeywords.PROPERTIES), parameters);
+        var format = new RSTableProperties(ToAtom(table, Keyword.Table), ToAtom(properties, RSKeywords.Properties), parameters);
         return format;
     }
 
@@ -298,7 +293,7 @@ public partial class RSParser : PgParser
     {
         // AUTO REFRESH stores YES or NO through the same helper as BACKUP, so it has the same null
         // handling.
-        var attributes = new RSAutoRefreshMaterializedOption(ToAtom(auto, RSKeywords.AUTO), ToAtom(refresh, Keyword.REFRESH), ToYesOrNoKeyword(yesOrNo));
+        var attributes = new RSAutoRefreshMaterializedOption(ToAtom(auto, RSKeywords.Auto), ToAtom(refresh, Keyword.Refresh), ToYesOrNoKeyword(yesOrNo));
         return attributes;
     }
 
@@ -309,7 +304,7 @@ public partial class RSParser : PgParser
 
         var keyword = typeof(RSYesOrNoKeywords).Name;
         var meta = default(AtomMetadata);
-        base.CreateAtomMetadata(yesOrno, ref meta, isInherit: false);
+        base.CreateAtomMetadata(yesOrno, ref meta, false);
 
         // The keyword node keeps the token text as it was written, together with the mapped enum
         // value.
@@ -333,7 +328,7 @@ public partial class RSParser : PgParser
 
     protected virtual RSAlterDistKey CreateAlterDistKey(Token tkalter, Token tkdistkey, SqlName columnName)
     {
-        var alter = new RSAlterDistKey(ToAtom(tkalter, Keyword.ALTER), ToAtom(tkdistkey, RSKeywords.DISTKEY), columnName);
+        var alter = new RSAlterDistKey(ToAtom(tkalter, Keyword.Alter), ToAtom(tkdistkey, RSKeywords.Distkey), columnName);
         return alter;
     }
     #endregion
@@ -344,7 +339,7 @@ public partial class RSParser : PgParser
     /// </summary>
     protected virtual RSAlterDiststyle CreateAlterDiststyle(Token tkalter, RSDistStyleOption distStyle, Token tkdistkey, SqlName columnName)
     {
-        var alter = new RSAlterDiststyle(ToAtom(tkalter, Keyword.ALTER), distStyle, ToAtom(tkdistkey, RSKeywords.DISTKEY), columnName);
+        var alter = new RSAlterDiststyle(ToAtom(tkalter, Keyword.Alter), distStyle, ToAtom(tkdistkey, RSKeywords.Distkey), columnName);
         return alter;
     }
 
@@ -374,32 +369,32 @@ public partial class RSParser : PgParser
     {
         // The COMPOUND token is converted even when it is absent, so this relies on ToAtom
         // accepting a null token for an optional keyword.
-        var alter = new RSAlterSortkey(ToAtom(tkalter, Keyword.ALTER), ToAtom(tkcompound, RSKeywords.COMPOUND), ToAtom(tksortkey, RSKeywords.SORTKEY), value);
+        var alter = new RSAlterSortkey(ToAtom(tkalter, Keyword.Alter), ToAtom(tkcompound, RSKeywords.Compound_), ToAtom(tksortkey, RSKeywords.Sortkey), value);
         return alter;
     }
 
     protected virtual RSAlterEncodeAuto CreateAlterEncodeAuto(Token tkalter, Token tkencode, Token tkauto)
     {
-        var alter = new RSAlterEncodeAuto(ToAtom(tkalter, Keyword.ALTER), ToAtom(tkencode, RSKeywords.ENCODE), ToAtom(tkauto, RSKeywords.AUTO));
+        var alter = new RSAlterEncodeAuto(ToAtom(tkalter, Keyword.Alter), ToAtom(tkencode, RSKeywords.Encode), ToAtom(tkauto, RSKeywords.Auto));
         return alter;
     }
 
 
     protected virtual RSAlterSetLocation CreateAlterSetLocation(Token tkset, Token tklocation, SqlLiteralExpr expr)
     {
-        var alter = new RSAlterSetLocation(ToAtom(tkset, Keyword.SET), ToAtom(tklocation, Keyword.LOCATION), expr);
+        var alter = new RSAlterSetLocation(ToAtom(tkset, Keyword.Set), ToAtom(tklocation, Keyword.Location), expr);
         return alter;
     }
 
     protected virtual RSAlterSetFileFormat CreateAlterSetFileFormat(Token tkset, Token tkfile, Token tkformat, IRSDataFileFormat nameFormat)
     {
-        var alter = new RSAlterSetFileFormat(ToAtom(tkset, Keyword.SET), ToAtom(tkfile, Keyword.FILE), ToAtom(tkformat, Keyword.FORMAT), nameFormat);
+        var alter = new RSAlterSetFileFormat(ToAtom(tkset, Keyword.Set), ToAtom(tkfile, Keyword.File), ToAtom(tkformat, Keyword.Format), nameFormat);
         return alter;
     }
 
     protected virtual RSAlterSetTableProperties CreateAlterSetTableProperties(Token tkset, Token tktable, Token tkproperties, SqlParenthesizedExpr expr)
     {
-        var alter = new RSAlterSetTableProperties(ToAtom(tkset, Keyword.SET), ToAtom(tktable, Keyword.TABLE), ToAtom(tkproperties, RSKeywords.PROPERTIES), expr);
+        var alter = new RSAlterSetTableProperties(ToAtom(tkset, Keyword.Set), ToAtom(tktable, Keyword.Table), ToAtom(tkproperties, RSKeywords.Properties), expr);
         return alter;
     }
     #endregion
@@ -411,7 +406,7 @@ public partial class RSParser : PgParser
     /// </summary>
     protected virtual RSAlterPartitionSetLocation CreateAlterPartitionSetLocation(Token tkpartition, SqlParenthesizedExpr expr, RSAlterSetLocation setLocation)
     {
-        var alter = new RSAlterPartitionSetLocation(ToAtom(tkpartition, Keyword.PARTITION), expr, setLocation);
+        var alter = new RSAlterPartitionSetLocation(ToAtom(tkpartition, Keyword.Partition), expr, setLocation);
         return alter;
     }
 
@@ -422,7 +417,7 @@ public partial class RSParser : PgParser
     /// </summary>
     protected virtual RSPartitionLocation CreatePartitionLocation(Token tkpartition, SqlParenthesizedExpr partitionExpr, Token tklocation, SqlLiteralExpr locationExpr)
     {
-        var alter = new RSPartitionLocation(ToAtom(tkpartition, Keyword.PARTITION), partitionExpr, ToAtom(tklocation, Keyword.LOCATION), locationExpr);
+        var alter = new RSPartitionLocation(ToAtom(tkpartition, Keyword.Partition), partitionExpr, ToAtom(tklocation, Keyword.Location), locationExpr);
         return alter;
     }
 
@@ -431,13 +426,13 @@ public partial class RSParser : PgParser
         // ToCommaSeq joins each partition entry with the commas that separate them, so the commas
         // list is expected to hold one fewer item than the entries. For example, three PARTITION
         // ... LOCATION entries come with two commas.
-        var alter = new RSAlterAddPartition(ToAtom(tkadd, Keyword.ADD), ifNotExists, ToCommaSeq(partitionLocationList, commas));
+        var alter = new RSAlterAddPartition(ToAtom(tkadd, Keyword.Add), ifNotExists, ToCommaSeq(partitionLocationList, commas));
         return alter;
     }
 
     protected virtual RSAlterDropPartition CreateAlterDropPartition(Token tkdrop, Token tkpartition, SqlParenthesizedExpr partitionExpr)
     {
-        var alter = new RSAlterDropPartition(ToAtom(tkdrop, Keyword.DROP), ToAtom(tkpartition, Keyword.PARTITION), partitionExpr);
+        var alter = new RSAlterDropPartition(ToAtom(tkdrop, Keyword.Drop), ToAtom(tkpartition, Keyword.Partition), partitionExpr);
         return alter;
     }
     #endregion
@@ -455,7 +450,7 @@ public partial class RSParser : PgParser
     {
         // FOR DATASHARES is kept as two separate atoms so that each keyword keeps its own
         // position.
-        var shares = new RSForDataShares(ToAtom(tkFor, Keyword.FOR), ToAtom(tkDataShares, RSKeywords.DATASHARES));
+        var shares = new RSForDataShares(ToAtom(tkFor, Keyword.For), ToAtom(tkDataShares, RSKeywords.DataShares));
         return shares;
     }
 

@@ -21,9 +21,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges AlterDefaultPrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			// Holds the cursor's root index recorded inside the condition, which is the position
@@ -42,7 +39,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_ALTER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -68,8 +65,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -79,9 +75,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges AlterTablePrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -93,7 +86,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_ALTER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -110,8 +103,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -119,9 +111,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges AlterUserPrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -133,7 +122,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_ALTER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -150,8 +139,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -159,9 +147,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges AnalyzePrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -172,7 +157,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_ANALYZE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -187,8 +172,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -197,9 +181,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges CancelPrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -210,7 +191,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.RS.Sql.Parser.Tokens.@_CANCEL, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -225,8 +206,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -235,9 +215,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges CreateDataSharePrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -249,7 +226,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_CREATE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -266,8 +243,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -278,9 +254,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges CreateExternalFunctionPrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -297,7 +270,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_CREATE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -320,8 +293,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -330,9 +302,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges CreateFunctionPrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -346,7 +315,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_CREATE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -367,8 +336,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -377,9 +345,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges CreateLibraryPrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -391,7 +356,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_CREATE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -408,8 +373,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -418,9 +382,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual RSCreateModelPrivilege CreateModelPrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.RS.Sql.Ast.RSCreateModelPrivilege>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -432,7 +393,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_CREATE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -449,8 +410,7 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 
 	/// <summary>
@@ -459,9 +419,6 @@ public partial class RSParser : PgParser
 	/// </summary>
 	protected virtual ISqlObjectPrivileges CreateProcedurePrivilege (in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 	{
-		return
-
-		default(System.Func<Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>, Miberia.AnsiSql.AST.ISqlObjectPrivileges>).Λ ((λ) =>
 		{
 			var @c = default(Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
 			var @l = 0;
@@ -475,7 +432,7 @@ public partial class RSParser : PgParser
 
 			(
 
-				    s.MλAlloc (out @c)
+				    s.MλAlloc (ref @c)
 				&&   (@l = @c.RootIndex) >= 0
 				&& @c.MoveNext ()
 				&& (@p = @c.Value) != null && @p.MλMatch (Miberia.AnsiSql.Parser.Tokens.@_CREATE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))
@@ -497,7 +454,6 @@ public partial class RSParser : PgParser
 				@c.Reset(@l);
 				return null;
 			}
-		})
-		(new Zenletia.Matchine.Runtime.CursorForFragment<Token>( s ));
+		}
 	}
 }

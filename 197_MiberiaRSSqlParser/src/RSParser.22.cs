@@ -390,7 +390,7 @@ public partial class RSParser : PgParser
                     this.MλMatched(c.c.Value);
                     var tDisable = c.c.Value;
                     c.c.SyncParent();
-                    return ToAtom(tDisable, Miberia.RS.Sql.Ast.Keyword.DISABLE);
+                    return ToAtom(tDisable, Miberia.RS.Sql.Ast.Keyword.Disable);
                 }
                 this.MλFailed(c.c.Value);
             }

@@ -8,16 +8,11 @@ using System.Runtime.CompilerServices;
 
 
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Lexers;
 
 using Miberia.RS.Sql.Ast;
 using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 using ItemParser = Zenletia.Parsers.Coco.Token;
-using RSyntaxError = Zenletia.Matchine.Runtime.Manipulation.SyntaxError<Zenletia.Parsers.Coco.Token>;
-using serr = Zenletia.Matchine.Runtime.Manipulation.SyntaxErrors;
-using TextPosition = Zenletia.Matchine.Runtime.Manipulation.TextPosition;
-using Zenletia.Matchine.Runtime.Manipulation;
 namespace Miberia.RS.Sql.Parser
 {
     public partial class RSParser: Miberia.Pg.Sql.Parser.PgParser
@@ -25,16 +20,8 @@ namespace Miberia.RS.Sql.Parser
 
 	#region Static Fields
 
-        /// <summary>
-        /// Recovery to use when CreateExternalFunction fails.
-        /// </summary>
-        static Zenletia.Common.Tools.Parser.RecoverySetup CreateExternalFunctionRecovery;
 
 
-        /// <summary>
-        /// Recovery to use when CreateIdentityProvider fails.
-        /// </summary>
-        static Zenletia.Common.Tools.Parser.RecoverySetup CreateIdentityProviderRecovery;
 
 
 	#endregion
@@ -54,7 +41,7 @@ namespace Miberia.RS.Sql.Parser
             Miberia.AnsiSql.AST.SqlNameList _AttributeList = null;
             // If no cursor can be allocated on the fragment, nothing is consumed and the method
             // falls straight through to the reset and returns null.
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 // Remember the start position. Every failure path below rejoins at the final
                 // Reset, which uses this index to undo any tokens consumed by a partial match.
@@ -138,7 +125,7 @@ namespace Miberia.RS.Sql.Parser
             Miberia.AnsiSql.AST.SqlLiteral parameters = null;
             Miberia.AnsiSql.AST.SqlLiteral _Parameters = null;
             Miberia.RS.Sql.Ast.RSCreateIdentityProvider recoveryResult;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 cReset_1 = c.c.RootIndex;
                 if (c.c.MoveNext())
@@ -293,7 +280,7 @@ namespace Miberia.RS.Sql.Parser
             {
                 // Recovery reallocates a fresh cursor and matches CREATE again. The earlier cursor
                 // was reset, so its captured tokens cannot be reused.
-                if (s.MλAlloc(out c))
+                if (s.MλAlloc(ref c))
                 {
                     cReset_1 = c.c.RootIndex;
                     if (c.c.MoveNext())
@@ -356,7 +343,7 @@ namespace Miberia.RS.Sql.Parser
             ItemParser _EXTERNAL = null;
             ItemParser _FUNCTION = null;
             int cReset_7 = 0;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 cReset_1 = c.c.RootIndex;
                 if (c.c.MoveNext())
@@ -465,7 +452,7 @@ namespace Miberia.RS.Sql.Parser
             int cReset_7 = 0;
             Miberia.RS.Sql.Ast.RSCreateExternalFunction rsCreateExternalFunction = null;
             Miberia.RS.Sql.Ast.RSCreateExternalFunction Returns = null;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 cReset_1 = c.c.RootIndex;
                 c.c.Save();
@@ -591,7 +578,7 @@ namespace Miberia.RS.Sql.Parser
             ItemParser _LAMBDA = null;
             Miberia.AnsiSql.AST.SqlLiteral lambda = null;
             Miberia.AnsiSql.AST.SqlLiteral _Lambda = null;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 cReset_1 = c.c.RootIndex;
                 if (c.c.MoveNext())
@@ -643,7 +630,7 @@ namespace Miberia.RS.Sql.Parser
             ItemParser _IAM_ROLE = null;
             Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlKeyword, Miberia.AnsiSql.AST.SqlLiteral, Miberia.AnsiSql.AST.SqlName> roleNameOrKeyword = default(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlKeyword, Miberia.AnsiSql.AST.SqlLiteral, Miberia.AnsiSql.AST.SqlName>);
             Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlKeyword, Miberia.AnsiSql.AST.SqlLiteral, Miberia.AnsiSql.AST.SqlName> _RoleNameOrKeyword = default(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlKeyword, Miberia.AnsiSql.AST.SqlLiteral, Miberia.AnsiSql.AST.SqlName>);
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 cReset_1 = c.c.RootIndex;
                 if (c.c.MoveNext())
@@ -699,7 +686,7 @@ namespace Miberia.RS.Sql.Parser
             ItemParser _RETRY_TIMEOUT = null;
             Miberia.AnsiSql.AST.SqlExpr retryTimeout = null;
             Miberia.AnsiSql.AST.SqlLiteralExpr _RetryTimeout = null;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 cReset_1 = c.c.RootIndex;
                 if (c.c.MoveNext())

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
@@ -10,12 +9,7 @@ using System.Linq;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.AST.Annotations;
-using Miberia.AnsiSql.AST.Collections;
-using RObject =  Zenletia.Matchine.Runtime.Matcher.RObject<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token>;
-using RNode =  Zenletia.Matchine.Runtime.Matcher.RNode<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token>;
 using RObjectType =  Zenletia.Matchine.Runtime.Matcher.RObjectType;
-using RNodeType =  Zenletia.Matchine.Runtime.Matcher.RNodeType;
 
 
 namespace  Miberia.RS.Sql.Parser

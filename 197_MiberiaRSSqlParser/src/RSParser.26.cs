@@ -13,7 +13,6 @@ using PgTokens = Miberia.Pg.Sql.Parser.Tokens;
 
 using Miberia.RS.Sql.Ast;
 
-using static Miberia.RS.Sql.Ast.RSNodeFactory;
 
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime;

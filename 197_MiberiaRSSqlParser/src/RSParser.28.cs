@@ -296,7 +296,7 @@ public partial class RSParser : PgParser
 			Fragment<Token> fragment = c.c.CreateFragment();
 			// The list needs at least one name, with no upper limit. Commas are collected
 			// separately, so "(a, b)" yields two elements and one comma.
-			if (FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, in fragment, new BaseParser.SequenceElementParser<ISqlPartitionByElement, RSParser>((RSParser p, in Fragment<Token> s2) => p.Name(in s2)), AnsiTokens._COMMA, ref elements, ref commas, false, 1, int.MaxValue)))
+			if (FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, in fragment, new BaseParser.SequenceElementParser<ISqlPartitionByElement, RSParser>((RSParser p, Fragment<Token> s2) => p.Name(in s2)), AnsiTokens._COMMA, ref elements, ref commas, false, 1, int.MaxValue)))
 			{
 				c.c.Rollback();
 				c.c.Reset(rootIndex);

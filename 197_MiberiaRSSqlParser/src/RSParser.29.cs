@@ -14,7 +14,6 @@ using Zenletia.Common.Tools.Parser;
 
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Iterator;
 using Zenletia.Matchine.Runtime.Matcher;
 
 using Zenletia.Parsers.Coco;
@@ -175,7 +174,7 @@ public partial class RSParser
             // Each optional sub-rule runs between Save and either Commit or Rollback, so a failed
             // attempt consumes no tokens.
             c.Save();
-            if (!(onOffKeyword = OnOffKeyword(c.CreateFragment())).MλFail())
+            if (!(onOffKeyword = OnOffKeyword(c.CreateFragment())).MλIsFail())
             {
                 c.Sync();
                 c.Commit();
@@ -183,7 +182,7 @@ public partial class RSParser
                 onOff = onOffKeyword;
 
                 c.Save();
-                if (!(share = ForDataShares(c.CreateFragment())).MλFail())
+                if (!(share = ForDataShares(c.CreateFragment())).MλIsFail())
                 {
                     c.Sync();
                     c.Commit();
@@ -390,7 +389,7 @@ public partial class RSParser
     _LoopTest2:
         c.Save();
 
-        if ((transactionMode = TransactionMode(c.CreateFragment())).MλFail())
+        if ((transactionMode = TransactionMode(c.CreateFragment())).MλIsFail())
         {
             c.Rollback();
             goto _LoopEndBeginTransaction_loopTest2;
@@ -517,7 +516,7 @@ public partial class RSParser
 
             c.Save();
 
-            if ((andOrKeyword3 = AndOrKeyword(c.CreateFragment())).MλFail())
+            if ((andOrKeyword3 = AndOrKeyword(c.CreateFragment())).MλIsFail())
                 c.Rollback();
             else
             {

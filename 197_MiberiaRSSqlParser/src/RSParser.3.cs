@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Parsers;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Runtime.Matchine;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Pg.Sql.Ast;
@@ -15,13 +14,8 @@ using RSKeywords = Miberia.RS.Sql.Ast.Keyword;
 
 namespace Miberia.RS.Sql.Parser
 {
-    public class RSParser : PgParser
+    public partial class RSParser : PgParser
     {
-        /// <summary>
-        /// Keyword mapper shared by every parser instance; all the To...Keyword helpers below go
-        /// through it to turn a token into its dialect enum value.
-        /// </summary>
-        private static RSKeywordMapper mapper;
         
         #region Canlls to "ToAtom" 
 
@@ -36,7 +30,7 @@ namespace Miberia.RS.Sql.Parser
             if (tableOptions == null)
                 return base.CreateAsSubqueryClause(columnList, ass, subQuery, dataFilling);
             else
-                return new RSAsSelectTableContent(columnList, tableOptions.ToSeq(), ToAtom(ass, Keyword.AS), subQuery, dataFilling);
+                return new RSAsSelectTableContent(columnList, tableOptions.ToSeq(), ToAtom(ass, Keyword.Aas), subQuery, dataFilling);
         }
 
         protected virtual RSTableElementListWithTrailingConstraints CreateTableElementListWithTrailingConstraints(SqlTableElementList inner, IList<Token> trailingCommas, IList<SqlTableConstraintDefinition> trailingConstraints)
@@ -59,17 +53,17 @@ namespace Miberia.RS.Sql.Parser
 
         protected virtual RSMergeStatement CreateMergeStatement(Token tkMerge, Token tkInto, SqlMergeTarget target, SqlAsCorrelationName acn, Token tkUsing, SqlMergeUsing mergeUsing, Token tkOn, SqlExpr searchCondt, IList<ISqlMergeMatchOperation> whenMatchedClause, SqlOutputClause outputClause)
         {
-            return new RSMergeStatement(ToAtom(tkMerge, Keyword.MERGE), ToAtom(tkInto, Keyword.INTO), target, acn, ToAtom(tkUsing, Keyword.USING), mergeUsing, ToAtom(tkOn, Keyword.ON), searchCondt, whenMatchedClause.ToSeq(), outputClause);
+            return new RSMergeStatement(ToAtom(tkMerge, Keyword.Merge), ToAtom(tkInto, Keyword.Into), target, acn, ToAtom(tkUsing, Keyword.Using), mergeUsing, ToAtom(tkOn, Keyword.On), searchCondt, whenMatchedClause.ToSeq(), outputClause);
         }
         protected virtual RSShowProcedure CreateShowProcedure(Token showToken, Token procedureToken, SqlName name, SqlParameterList paramList)
         {
-            var show = ToAtom(showToken, Keyword.SHOW);
-            var procedure = ToAtom(procedureToken, Keyword.PROCEDURE);
+            var show = ToAtom(showToken, Keyword.Show);
+            var procedure = ToAtom(procedureToken, Keyword.Procedure);
             return new RSShowProcedure(show, procedure, name, paramList);
         }
         protected virtual RSNonAtomic CreateNonatomicOption(Token nonatomic)
         {
-            return new RSNonAtomic(ToAtom(nonatomic, RSKeywords.NONATOMIC));
+            return new RSNonAtomic(ToAtom(nonatomic, RSKeywords.Nonatomic));
         }
         
         /// <summary>
@@ -141,7 +135,7 @@ namespace Miberia.RS.Sql.Parser
         /// </summary>
         protected virtual ISqlDataControlStatementOption CreateForPrivilegeClause(Token tkFor, IList<IRSForPrivilege> options, IList<Token> commas)
         {
-            return new RSForPrivilegeClause(ToAtom(tkFor, Keyword.FOR), ToCommaSeq(options, commas));
+            return new RSForPrivilegeClause(ToAtom(tkFor, Keyword.For), ToCommaSeq(options, commas));
         }
         protected virtual IRSForPrivilege CreateKeywordForPrivilege(Token tkKeyword)
         {
@@ -164,7 +158,7 @@ namespace Miberia.RS.Sql.Parser
         
         protected virtual IRSForPrivilege CreateExternalFunctionForPrivilege(Token tkExternal, Token tkFunction)
         {
-            return new RSExternalFunctionForPrivilege(ToAtom(tkExternal, Keyword.EXTERNAL), ToAtom(tkFunction, Keyword.FUNCTION));
+            return new RSExternalFunctionForPrivilege(ToAtom(tkExternal, Keyword.External), ToAtom(tkFunction, Keyword.Function));
         }
 
         protected virtual ISqlObjectNamePrivileges CreateAllOrDefaultPrivilege(Token tkAllDefault)
@@ -188,7 +182,7 @@ namespace Miberia.RS.Sql.Parser
 
         protected virtual RSExternalObjectPrivilege CreateExternalObjectPrivilege(Token tkExternal, Token tkTableOrSchema)
         {
-            return new RSExternalObjectPrivilege(ToAtom(tkExternal, Keyword.EXTERNAL), ToTableOrSchema(tkTableOrSchema));
+            return new RSExternalObjectPrivilege(ToAtom(tkExternal, Keyword.External), ToTableOrSchema(tkTableOrSchema));
         }
 
         /// <summary>
@@ -217,113 +211,113 @@ namespace Miberia.RS.Sql.Parser
         /// </summary>
         protected virtual RSViaCatalogOption CreateViaCatalogOption(Token tkVia, Token tkData, Token tkCatalog)
         {
-            return new RSViaCatalogOption(ToAtom(tkVia, RSKeywords.VIA), ToAtom(tkData, Keyword.DATA), ToAtom(tkCatalog, Keyword.CATALOG));
+            return new RSViaCatalogOption(ToAtom(tkVia, RSKeywords.Via), ToAtom(tkData, Keyword.Data), ToAtom(tkCatalog, Keyword.Catalog));
         }
 
         protected virtual ISqlObjectPrivileges CreateAlterDataSharePrivilege(Token tkAlter, Token tkDataShare)
         {
-            return new RSAlterDataSharePrivilege(ToAtom(tkAlter, Keyword.ALTER), ToAtom(tkDataShare, RSKeywords.DATASHARE));
+            return new RSAlterDataSharePrivilege(ToAtom(tkAlter, Keyword.Alter), ToAtom(tkDataShare, RSKeywords.DataShare));
         }
 
         protected virtual ISqlObjectPrivileges CreateAlterDefaultPrivilege(Token tkAlter, Token tkDefault, Token tkPrivileges)
         {
-            return new RSAlterDefaultPrivilege(ToAtom(tkAlter, Keyword.ALTER), ToAtom(tkDefault, Keyword.DEFAULT), ToAtom(tkPrivileges, Keyword.PRIVILEGES));
+            return new RSAlterDefaultPrivilege(ToAtom(tkAlter, Keyword.Alter), ToAtom(tkDefault, Keyword.Default), ToAtom(tkPrivileges, Keyword.Privileges));
         }
 
         protected virtual ISqlObjectPrivileges CreateAlterTablePrivilege(Token tkAlter, Token tkTable)
         {
-            return new RSAlterTablePrivilege(ToAtom(tkAlter, Keyword.ALTER), ToAtom(tkTable, Keyword.TABLE));
+            return new RSAlterTablePrivilege(ToAtom(tkAlter, Keyword.Alter), ToAtom(tkTable, Keyword.Table));
         }
 
         protected virtual ISqlObjectPrivileges CreateAlterUserPrivilege(Token tkAlter, Token tkUser)
         {
-            return new RSAlterUserPrivilege(ToAtom(tkAlter, Keyword.ALTER), ToAtom(tkUser, Keyword.USER));
+            return new RSAlterUserPrivilege(ToAtom(tkAlter, Keyword.Alter), ToAtom(tkUser, Keyword.User));
         }
 
         protected virtual ISqlObjectPrivileges CreateAnalyzePrivilege(Token tkAnalyze)
         {
-            return new RSAnalyzePrivilege(ToAtom(tkAnalyze, Keyword.ANALYZE));
+            return new RSAnalyzePrivilege(ToAtom(tkAnalyze, Keyword.Analyze));
         }
 
         protected virtual ISqlObjectPrivileges CreateCancelPrivilege(Token tkCancel)
         {
-            return new RSCancelPrivilege(ToAtom(tkCancel, RSKeywords.CANCEL));
+            return new RSCancelPrivilege(ToAtom(tkCancel, RSKeywords.Cancel));
         }
 
         protected virtual ISqlObjectPrivileges CreateCreateDataSharePrivilege(Token tkCreate, Token tkDataShare)
         {
-            return new RSCreateDataSharePrivilege(ToAtom(tkCreate, Keyword.CREATE), ToAtom(tkDataShare, RSKeywords.DATASHARE));
+            return new RSCreateDataSharePrivilege(ToAtom(tkCreate, Keyword.Create), ToAtom(tkDataShare, RSKeywords.DataShare));
         }
 
         protected virtual ISqlObjectPrivileges CreateCreateExternalFunctionPrivilege(Token tkCreate, Token tkOr, Token tkReplace, Token tkExternal, Token tkFunction)
         {
-            return new RSCreateExternalFunctionPrivilege(ToAtom(tkCreate, Keyword.CREATE), ToAtom(tkOr, Keyword.OR), ToAtom(tkReplace, Keyword.REPLACE), ToAtom(tkExternal, Keyword.EXTERNAL), ToAtom(tkFunction, Keyword.FUNCTION));
+            return new RSCreateExternalFunctionPrivilege(ToAtom(tkCreate, Keyword.Create), ToAtom(tkOr, Keyword.Or), ToAtom(tkReplace, Keyword.REPLACE), ToAtom(tkExternal, Keyword.External), ToAtom(tkFunction, Keyword.Function));
         }
 
         protected virtual ISqlObjectPrivileges CreateCreateFunctionPrivilege(Token tkCreate, Token tkOr, Token tkReplace, Token tkFunction)
         {
-            return new RSCreateFunctionPrivilege(ToAtom(tkCreate, Keyword.CREATE), ToAtom(tkOr, Keyword.OR), ToAtom(tkReplace, Keyword.REPLACE), ToAtom(tkFunction, Keyword.FUNCTION));
+            return new RSCreateFunctionPrivilege(ToAtom(tkCreate, Keyword.Create), ToAtom(tkOr, Keyword.Or), ToAtom(tkReplace, Keyword.REPLACE), ToAtom(tkFunction, Keyword.Function));
         }
 
         protected virtual ISqlObjectPrivileges CreateCreateLibraryPrivilege(Token tkCreate, Token tkLibrary)
         {
             // LIBRARY comes from the Pg keyword set and is passed through base.ToAtom, which
             // bypasses any override of ToAtom in this class.
-            return new RSCreateLibraryPrivilege(ToAtom(tkCreate, Keyword.CREATE), base.ToAtom(tkLibrary, Pg.Sql.Ast.Keyword.LIBRARY));
+            return new RSCreateLibraryPrivilege(ToAtom(tkCreate, Keyword.Create), base.ToAtom(tkLibrary, Miberia.Pg.Sql.Ast.Keyword.Library));
         }
 
         protected virtual RSCreateModelPrivilege CreateCreateModelPrivilege(Token tkCreate, Token tkModel)
         {
-            return new RSCreateModelPrivilege(ToAtom(tkCreate, Keyword.CREATE), ToAtom(tkModel, RSKeywords.MODEL));
+            return new RSCreateModelPrivilege(ToAtom(tkCreate, Keyword.Create), ToAtom(tkModel, RSKeywords.Model));
         }
 
         protected virtual ISqlObjectPrivileges CreateCreateProcedurePrivilege(Token tkCreate, Token tkOr, Token tkReplace, Token tkProcedure)
         {
-            return new RSCreateProcedurePrivilege(ToAtom(tkCreate, Keyword.CREATE), ToAtom(tkOr, Keyword.OR), ToAtom(tkReplace, Keyword.REPLACE), ToAtom(tkProcedure, Keyword.PROCEDURE));
+            return new RSCreateProcedurePrivilege(ToAtom(tkCreate, Keyword.Create), ToAtom(tkOr, Keyword.Or), ToAtom(tkReplace, Keyword.REPLACE), ToAtom(tkProcedure, Keyword.Procedure));
         }
 
         protected virtual ISqlObjectPrivileges CreateCreateSchemaPrivilege(Token tkCreate, Token tkSchema)
         {
-            return new RSCreateSchemaPrivilege(ToAtom(tkCreate, Keyword.CREATE), ToAtom(tkSchema, Keyword.SCHEMA));
+            return new RSCreateSchemaPrivilege(ToAtom(tkCreate, Keyword.Create), ToAtom(tkSchema, Keyword.Schema));
         }
 
         protected virtual ISqlObjectPrivileges CreateCreateViewPrivilege(Token tkCreate, Token tkOr, Token tkReplace, Token tkView)
         {
-            return new RSCreateViewPrivilege(ToAtom(tkCreate, Keyword.CREATE), ToAtom(tkOr, Keyword.OR), ToAtom(tkReplace, Keyword.REPLACE), ToAtom(tkView, Keyword.VIEW));
+            return new RSCreateViewPrivilege(ToAtom(tkCreate, Keyword.Create), ToAtom(tkOr, Keyword.Or), ToAtom(tkReplace, Keyword.REPLACE), ToAtom(tkView, Keyword.View));
         }
 
         protected virtual ISqlObjectPrivileges CreateDropDataSharePrivilege(Token tkDrop, Token tkDataShare)
         {
-            return new RSDropDataSharePrivilege(ToAtom(tkDrop, Keyword.DROP), ToAtom(tkDataShare, RSKeywords.DATASHARE));
+            return new RSDropDataSharePrivilege(ToAtom(tkDrop, Keyword.Drop), ToAtom(tkDataShare, RSKeywords.DataShare));
         }
 
         protected virtual ISqlObjectPrivileges CreateDropLibraryPrivilege(Token tkDrop, Token tkLibrary)
         {
             // LIBRARY is resolved through base.ToAtom with the Pg keyword set, matching
             // CreateCreateLibraryPrivilege.
-            return new RSDropLibraryPrivilege(ToAtom(tkDrop, Keyword.DROP), base.ToAtom(tkLibrary, Pg.Sql.Ast.Keyword.LIBRARY));
+            return new RSDropLibraryPrivilege(ToAtom(tkDrop, Keyword.Drop), base.ToAtom(tkLibrary, Miberia.Pg.Sql.Ast.Keyword.Library));
         }
 
         protected virtual ISqlObjectPrivileges CreateDropModelPrivilege(Token tkDrop, Token tkModel)
         {
-            return new RSDropModelPrivilege(ToAtom(tkDrop, Keyword.DROP), ToAtom(tkModel, RSKeywords.MODEL));
+            return new RSDropModelPrivilege(ToAtom(tkDrop, Keyword.Drop), ToAtom(tkModel, RSKeywords.Model));
         }
 
         protected virtual ISqlObjectPrivileges CreateDropSchemaPrivilege(Token tkDrop, Token tkSchema)
         {
-            return new RSDropSchemaPrivilege(ToAtom(tkDrop, Keyword.DROP), ToAtom(tkSchema, Keyword.SCHEMA));
+            return new RSDropSchemaPrivilege(ToAtom(tkDrop, Keyword.Drop), ToAtom(tkSchema, Keyword.Schema));
         }
 
         protected virtual ISqlObjectPrivileges CreateTruncateTablePrivilege(Token tkTruncate, Token tkTable)
         {
-            return new RSTruncateTablePrivilege(ToAtom(tkTruncate, Keyword.TRUNCATE), ToAtom(tkTable, Keyword.TABLE));
+            return new RSTruncateTablePrivilege(ToAtom(tkTruncate, Keyword.Truncate), ToAtom(tkTable, Keyword.Table));
         }
 
         protected virtual ISqlObjectPrivileges CreateVacuumPrivilege(Token tkVacuum)
         {
             // VACUUM is resolved through base.ToAtom with the Pg keyword set rather than the ANSI
             // or dialect keywords.
-            return new RSVacuumPrivilege(base.ToAtom(tkVacuum, Pg.Sql.Ast.Keyword.VACUUM));
+            return new RSVacuumPrivilege(base.ToAtom(tkVacuum, Miberia.Pg.Sql.Ast.Keyword.Vacuum));
         }
 
         /// <summary>
@@ -341,12 +335,12 @@ namespace Miberia.RS.Sql.Parser
         /// </summary>
         protected virtual ISqlPrivilegesBody CreateRLSPrivilege(Token tkExplainOrIgnore, Token tkRls)
         {
-            return new RSRLSPrivilege(ToExplainOrIgnore(tkExplainOrIgnore), ToAtom(tkRls, RSKeywords.RLS));
+            return new RSRLSPrivilege(ToExplainOrIgnore(tkExplainOrIgnore), ToAtom(tkRls, RSKeywords.Rls));
         }
 
         protected virtual ISqlDataControlRole CreateRLSPolicyClause(Token tkRls, Token tkPolicy, SqlNameList nameList)
         {
-            return new RSRLSPolicyClause(ToAtom(tkRls, RSKeywords.RLS), ToAtom(tkPolicy, Keyword.POLICY), nameList);
+            return new RSRLSPolicyClause(ToAtom(tkRls, RSKeywords.Rls), ToAtom(tkPolicy, Keyword.Policy), nameList);
         }
         /// <summary>
         /// Null token yields null, so a row-level security privilege without EXPLAIN or IGNORE
@@ -368,7 +362,7 @@ namespace Miberia.RS.Sql.Parser
         /// </summary>
         protected virtual ISqlDataControlRole CreateAccountPrivilege(Token tkTo, Token tkAccount, SqlLiteralExpr expr, RSViaCatalogOption viaCatalog)
         {
-            return new RSAccountPrivilege(ToAtom(tkTo, Keyword.TO), ToAtom(tkAccount, RSKeywords.ACCOUNT), expr, viaCatalog);
+            return new RSAccountPrivilege(ToAtom(tkTo, Keyword.To), ToAtom(tkAccount, RSKeywords.Account), expr, viaCatalog);
         }
         #endregion
 

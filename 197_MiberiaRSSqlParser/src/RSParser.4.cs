@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
-using Zenletia.Matchine.Runtime.Parsing;
 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -24,8 +23,8 @@ public partial class RSParser : PgParser
     protected virtual ISqlDataControlRole CreateNamespacePrivilege(Token tkTo,
                                                                    Token tkNamespace,
                                                                    SqlLiteralExpr expr) =>
-        new RSNamespacePrivilege(ToAtom(tkTo, Keyword.TO).Wrap(),
-                                 ToAtom(tkNamespace, RSKeyword.NAMESPACE),
+        new RSNamespacePrivilege(ToAtom(tkTo, Miberia.AnsiSql.AST.Keyword.To),
+                                 ToAtom(tkNamespace, Miberia.RS.Sql.Ast.Keyword.Namespace),
                                  expr);
 
     /// <summary>
@@ -42,7 +41,7 @@ public partial class RSParser : PgParser
     protected virtual RSUserPasswordOption CreateUserPasswordOption(
         Token tkPassword,
         Choice<RSKeyword, SqlLiteralExpr> literalOrDisable) =>
-        new RSUserPasswordOption(ToAtom(tkPassword, PgKeyword.PASSWORD),
+        new RSUserPasswordOption(ToAtom(tkPassword, Miberia.Pg.Sql.Ast.Keyword.Password),
                                  literalOrDisable);
 
     /// <summary>
@@ -52,7 +51,7 @@ public partial class RSParser : PgParser
         Token tkWith,
         RSUserPasswordOption userPassword,
         IList<IPgRoleOption> roleOptions) =>
-        new RSWithRoleOption(ToAtom(tkWith, SqlParser.Keyword.WITH).Wrap(),
+        new RSWithRoleOption(ToAtom(tkWith, Miberia.AnsiSql.AST.Keyword.With),
                              userPassword,
                              roleOptions.ToSeq());
 
@@ -61,7 +60,7 @@ public partial class RSParser : PgParser
     /// </summary>
     protected virtual IPgRoleOption CreateExternalIdRoleOption(Token tkExternalId,
                                                               SqlName name) =>
-        new RSExternalIdRoleOption(ToAtom(tkExternalId, RSKeyword.EXTERNALID), name);
+        new RSExternalIdRoleOption(ToAtom(tkExternalId, Miberia.RS.Sql.Ast.Keyword.ExternalId), name);
 
     /// <summary>
     /// Native Action: Constructor of Rule 110 = SessionTimeoutRoleOption : SessionTimeout Integer
@@ -69,16 +68,16 @@ public partial class RSParser : PgParser
     protected virtual IPgRoleOption CreateSessionTimeoutRoleOption(Token tkSession,
                                                                   Token tkTimeout,
                                                                   SqlExpr expr) =>
-        new RSSessionTimeoutRoleOption(ToAtom(tkSession, SqlParser.Keyword.SESSION),
-                                       ToAtom(tkTimeout, RSKeyword.TIMEOUT),
+        new RSSessionTimeoutRoleOption(ToAtom(tkSession, Miberia.AnsiSql.AST.Keyword.Session),
+                                       ToAtom(tkTimeout, Miberia.RS.Sql.Ast.Keyword.Timeout),
                                        expr);
 
     /// <summary>
     /// Native Action: Constructor of Rule 111 = SyslogRoleOption : Syslog Access Restrict
     /// </summary>
     protected virtual IPgRoleOption CreateSyslogRoleOption(Token tkSyslog, Token tkAccess, Token tkRestrictedOrUnrestricted) =>
-        new RSSyslogRoleOption(ToAtom(tkSyslog, RSKeyword.SYSLOG),
-                               ToAtom(tkAccess, SqlParser.Keyword.ACCESS),
+        new RSSyslogRoleOption(ToAtom(tkSyslog, Miberia.RS.Sql.Ast.Keyword.Syslog),
+                               ToAtom(tkAccess, Miberia.AnsiSql.AST.Keyword.Access),
                                ToRestrictedOrUnrestricted(tkRestrictedOrUnrestricted));
 
     /// <summary>
@@ -105,9 +104,9 @@ public partial class RSParser : PgParser
     /// <summary>
     /// Native Action: Constructor of Rule 116 = DataShareClause : Set PublicAccessible Eq LiteralOrDisable    /// </summary>
     protected virtual IRSDataShareClause CreatePublicAccessibleClause(Token tkSet, Token tkPubAccessible, Token tkEq, SqlLiteralExpr expr) =>
-        new RSSetPublicAccessibleClause(ToAtom(tkSet, Keyword.SET).Wrap(),
-                                        ToAtom(tkPubAccessible, RSKeyword.PUBLICACCESSIBLE),
-                                        ToAtom(tkEq, Operator.Eq).Wrap(),
+        new RSSetPublicAccessibleClause(ToAtom(tkSet, Miberia.AnsiSql.AST.Keyword.Set),
+                                        ToAtom(tkPubAccessible, Miberia.RS.Sql.Ast.Keyword.PublicAccessible),
+                                        ToAtom(tkEq, Miberia.AnsiSql.AST.Operator.Equal),
                                         expr);
 
     /// <summary>
@@ -119,11 +118,11 @@ public partial class RSParser : PgParser
         Token tkIn,
         Token tkSchema,
         SqlNameList names) =>
-        new RSAlterDataShareTableClause(ToAtom(tkAll, Keyword.ALL).Wrap(),
+        new RSAlterDataShareTableClause(ToAtom(tkAll, Miberia.AnsiSql.AST.Keyword.All),
                                         ToTableOrTablesKeyword(tktable),
-                                        ToAtom(tkIn, Keyword.IN).Wrap(),
-                                        ToAtom(tkSchema, Keyword.SCHEMA).Wrap(),
-                                        names.Wrap());
+                                        ToAtom(tkIn, Miberia.AnsiSql.AST.Keyword.In),
+                                        ToAtom(tkSchema, Miberia.AnsiSql.AST.Keyword.Schema),
+                                        names);
 
     /// <summary>
     /// Native Action: Constructor of Rule 118 = DataShareClause : All Function In Schema NameList
@@ -135,10 +134,10 @@ public partial class RSParser : PgParser
         Token tkSchema,
         IList<RSNameAndParameters> nameAndParam,
         IList<Token> commas) =>
-        new RSAlterDataShareFunctionClause(ToAtom(tkAll, Keyword.ALL).Wrap(),
+        new RSAlterDataShareFunctionClause(ToAtom(tkAll, Miberia.AnsiSql.AST.Keyword.All),
                                            ToFunctionOrFunctionsKeyword(tkfunction),
-                                           ToAtom(tkIn, Keyword.IN).Wrap(),
-                                           ToAtom(tkSchema, Keyword.SCHEMA).Wrap(),
+                                           ToAtom(tkIn, Miberia.AnsiSql.AST.Keyword.In),
+                                           ToAtom(tkSchema, Miberia.AnsiSql.AST.Keyword.Schema),
                                            ToCommaSeq(nameAndParam, commas));
 
     /// <summary>
@@ -147,7 +146,7 @@ public partial class RSParser : PgParser
     protected virtual RSNameAndParameters CreateNameAndArguments(
         SqlName name,
         SqlParameterList argumentList) =>
-        new RSNameAndParameters(name, argumentList.Wrap());
+        new RSNameAndParameters(name, argumentList);
 
     /// <summary>
     /// Native Action: Constructor of Rule 123 = DataShareClause : In Schema NameList
@@ -155,8 +154,8 @@ public partial class RSParser : PgParser
     protected virtual IRSDataShareClause CreateDataShareSchemaClause(
         Token tkSchema,
         SqlNameList names) =>
-        new RSAlterDataShareSchemaClause(ToAtom(tkSchema, Keyword.SCHEMA),
-                                         names.Wrap());
+        new RSAlterDataShareSchemaClause(ToAtom(tkSchema, Miberia.AnsiSql.AST.Keyword.Schema),
+                                         names);
 
     /// <summary>
     /// Native Action: Constructor of Rule 124 = DataShareClause : Set Includenew Eq LiteralOrDisable For Schema Identifier
@@ -169,22 +168,22 @@ public partial class RSParser : PgParser
         Token tkfor,
         Token tkschema,
         SqlName schemaname) =>
-        new RSSetIncludenewClause(ToAtom(tkSet, Keyword.SET).Wrap(),
-                                  ToAtom(tkincludenew, RSKeyword.INCLUDENEW),
-                                  ToAtom(tkEq, Operator.Eq).Wrap(),
+        new RSSetIncludenewClause(ToAtom(tkSet, Miberia.AnsiSql.AST.Keyword.Set),
+                                  ToAtom(tkincludenew, Miberia.RS.Sql.Ast.Keyword.Includenew),
+                                  ToAtom(tkEq, Miberia.AnsiSql.AST.Operator.Equal),
                                   expr,
-                                  ToAtom(tkfor, Keyword.FOR),
-                                  ToAtom(tkschema, Keyword.SCHEMA),
+                                  ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For),
+                                  ToAtom(tkschema, Miberia.AnsiSql.AST.Keyword.Schema),
                                   schemaname);
 
     /// <summary>
     /// Native Action: Constructor of Rule 126 = DataShareClause : Set ManagedBy Eq Adx
     /// </summary>
     protected virtual IRSDataShareClause CreateManagedByClause(Token tkSet, Token tkmanagedBy, Token tkEq, Token tkadx) =>
-        new RSManagedByClause(ToAtom(tkSet, Keyword.SET).Wrap(),
-                              ToAtom(tkmanagedBy, RSKeyword.MANAGEDBY),
-                              ToAtom(tkEq, Operator.Eq).Wrap(),
-                              ToAtom(tkadx, RSKeyword.ADX));
+        new RSManagedByClause(ToAtom(tkSet, Miberia.AnsiSql.AST.Keyword.Set),
+                              ToAtom(tkmanagedBy, Miberia.RS.Sql.Ast.Keyword.ManagedBy),
+                              ToAtom(tkEq, Miberia.AnsiSql.AST.Operator.Equal),
+                              ToAtom(tkadx, Miberia.RS.Sql.Ast.Keyword.Adx));
 
     /// <summary>
     /// Native Action: Constructor of Rule 138 = RSCreateDataShare : Create DataShare Identifier Seq(DataShareClause, Comma)
@@ -194,8 +193,8 @@ public partial class RSParser : PgParser
                                                              SqlName name,
                                                              IList<IRSDataShareClause> clauses,
                                                              IList<Token> commas) =>
-        new RSCreateDataShare(ToAtom(tkcreate, Keyword.CREATE),
-                              ToAtom(tkdataShare, RSKeyword.DATASHARE),
+        new RSCreateDataShare(ToAtom(tkcreate, Miberia.AnsiSql.AST.Keyword.Create),
+                              ToAtom(tkdataShare, Miberia.RS.Sql.Ast.Keyword.DataShare),
                               name,
                               ToCommaSeq(clauses, commas));
 
@@ -209,8 +208,8 @@ public partial class RSParser : PgParser
         Token addOrRemove,
         IList<IRSDataShareClause> clauses,
         IList<Token> commas) =>
-        new RSAlterDataShare(ToAtom(tkalter, Keyword.ALTER),
-                             ToAtom(tkdataShare, RSKeyword.DATASHARE),
+        new RSAlterDataShare(ToAtom(tkalter, Miberia.AnsiSql.AST.Keyword.Alter),
+                             ToAtom(tkdataShare, Miberia.RS.Sql.Ast.Keyword.DataShare),
                              name,
                              ToAddOrRemoveKeyword(addOrRemove),
                              ToCommaSeq(clauses, commas));
@@ -229,15 +228,15 @@ public partial class RSParser : PgParser
         SqlName namespaceName,
         Token tkParameters,
         SqlLiteral parametersString) =>
-        new RSCreateIdentityProvider(ToAtom(tkcreate, Keyword.CREATE),
-                                     ToAtom(tkIdentity, Keyword.IDENTITY),
-                                     ToAtom(tkProvider, RSKeyword.PROVIDER),
+        new RSCreateIdentityProvider(ToAtom(tkcreate, Miberia.AnsiSql.AST.Keyword.Create),
+                                     ToAtom(tkIdentity, Miberia.AnsiSql.AST.Keyword.Identity),
+                                     ToAtom(tkProvider, Miberia.RS.Sql.Ast.Keyword.Provider),
                                      name,
-                                     ToAtom(tkType, SqlParser.Keyword.TYPE),
+                                     ToAtom(tkType, Miberia.AnsiSql.AST.Keyword.Type),
                                      typeName,
-                                     ToAtom(tkNamespace, RSKeyword.NAMESPACE),
+                                     ToAtom(tkNamespace, Miberia.RS.Sql.Ast.Keyword.Namespace),
                                      namespaceName,
-                                     ToAtom(tkParameters, SqlParser.Keyword.PARAMETERS),
+                                     ToAtom(tkParameters, Miberia.AnsiSql.AST.Keyword.Parameters),
                                      parametersString);
 
     /// <summary>
@@ -249,10 +248,10 @@ public partial class RSParser : PgParser
         Token external,
         Token function,
         SqlIfNotExists? ifNotExists) =>
-        new RSCreateExternalFunctionStart(ToAtom(create, Keyword.CREATE),
+        new RSCreateExternalFunctionStart(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create),
                                           options.ToSeq(),
-                                          ToAtom(external, Keyword.EXTERNAL),
-                                          ToAtom(function, Keyword.FUNCTION),
+                                          ToAtom(external, Miberia.AnsiSql.AST.Keyword.External),
+                                          ToAtom(function, Miberia.AnsiSql.AST.Keyword.Function),
                                           ifNotExists);
 
     /// <summary>
@@ -267,48 +266,48 @@ public partial class RSParser : PgParser
         SqlDispatchClause? dis,
         SqlRoutineBody? routine) =>
         new RSCreateExternalFunction(function, name,
-                                      pl.Wrap(),
-                                      rt.Wrap(),
+                                      pl,
+                                      rt,
                                       characteristics.ToSeq(),
-                                      dis.Wrap(),
-                                      routine.Wrap());
+                                      dis,
+                                      routine);
 
     /// <summary>
     /// Native Action: Constructor of Rule 161 = LambdaClause : Lambda LiteralString
     /// </summary>
     protected virtual ISqlRoutineCharacteristic CreateLambdaClause(Token tkl, SqlLiteral lit) =>
-                    new RSLambdaClause(ToAtom(tkl, RSKeyword.LAMBDA), lit);
+                    new RSLambdaClause(ToAtom(tkl, Miberia.RS.Sql.Ast.Keyword.Lambda), lit);
 
     /// <summary>
     /// Native Action: Constructor of Rule 162 = IamRoleClause : Iam Default
     /// </summary>
     protected virtual ISqlRoutineCharacteristic CreateIamRoleClause(Token tki, Choice<SqlKeyword, SqlLiteral, SqlName> DefaultOrLit) =>
-        new RSIamRoleClause(ToAtom(tki, RSKeyword.IAM), DefaultOrLit);
+        new RSIamRoleClause(ToAtom(tki, Miberia.RS.Sql.Ast.Keyword.IamRole), DefaultOrLit);
 
     /// <summary>
     /// Native Action: Constructor of Rule 163 = RetryTimeoutClause : RetryTimeout Integer
     /// </summary>
     protected virtual ISqlRoutineCharacteristic CreateRetryTimeoutClause(Token tkr, SqlLiteralExpr expr) =>
-                    new RSRetryTimeoutClause(ToAtom(tkr, RSKeyword.RETRYTIMEOUT), expr);
+                    new RSRetryTimeoutClause(ToAtom(tkr, Miberia.RS.Sql.Ast.Keyword.RetryTimeout), expr);
 
     /// <summary>
     /// Native Action: Constructor of Rule 164 = MaxBatchRowsClause : MaxBatchRows Integer
     /// </summary>
     protected virtual ISqlRoutineCharacteristic CreateMaxBatchRowsClause(Token tkm, SqlLiteralExpr count) =>
-                    new RSMaxBatchRowsClause(ToAtom(tkm, RSKeyword.MAXBATCHROWS), count);
+                    new RSMaxBatchRowsClause(ToAtom(tkm, Miberia.RS.Sql.Ast.Keyword.MaxBatchRows), count);
 
     /// <summary>
     /// Native Action: Constructor of Rule 165 = MaxBatchSizeClause : MaxBatchSize Integer Option(RSDataUnitKeyword)
     /// </summary>
     protected virtual ISqlRoutineCharacteristic CreateMaxBatchSizeClause(Token tkm, SqlLiteralExpr size, Token tku) =>
-        new RSMaxBatchSizeClause(ToAtom(tkm, RSKeyword.MAXBATCHSIZE), size,
-                                 CreateDataUnit(tku).Wrap());
+        new RSMaxBatchSizeClause(ToAtom(tkm, Miberia.RS.Sql.Ast.Keyword.MaxBatchSize), size,
+                                 CreateDataUnit(tku));
 
     /// <summary>
     /// Native Action: Constructor of Rule 166 = SageMakerClause : SageMaker LiteralString
     /// </summary>
     protected virtual ISqlRoutineCharacteristic CreateSageMakerClause(Token tks, SqlLiteral lit) =>
-        new RSSageMakerClause(ToAtom(tks, RSKeyword.SAGEMAKER), lit);
+        new RSSageMakerClause(ToAtom(tks, Miberia.RS.Sql.Ast.Keyword.SageMaker), lit);
 
     /// <summary>
     /// Builds the optional size-unit keyword that follows a number, as in the batch-size clause and
@@ -336,25 +335,25 @@ public partial class RSParser : PgParser
     /// Native Action: Constructor of Rule 182 = UnlimitedQuotaOption : Unlimited
     /// </summary>
     protected virtual RSQuotaUnlimited CreateUnlimitedQuotaOption(Token unlimited) =>
-        new RSQuotaUnlimited(ToAtom(unlimited, PgKeyword.UNLIMITED));
+        new RSQuotaUnlimited(ToAtom(unlimited, Miberia.Pg.Sql.Ast.Keyword.Unlimited));
 
     /// <summary>
     /// Native Action: Lexical reduction of Rule 184 = QuotaSizeOption : UnsignedIntegerConstant
     /// </summary>
     protected virtual RSQuotaSize CreateQuotaSizeOption(SqlSignedNumericLiteral integerCostant, Token unit) =>
-        new RSQuotaSize(integerCostant, CreateDataUnit(unit).Wrap());
+        new RSQuotaSize(integerCostant, CreateDataUnit(unit));
 
     /// <summary>
     /// Native Action: Constructor of Rule 185 = QuotaClause : Quota QuotaOption
     /// </summary>
     protected virtual RSQuotaClause CreateQuotaClause(Token quota, IRSQuotaClauseOption quotaOption) =>
-        new RSQuotaClause(ToAtom(quota, RSKeyword.QUOTA), quotaOption);
+        new RSQuotaClause(ToAtom(quota, Miberia.RS.Sql.Ast.Keyword.Quota), quotaOption);
 
     /// <summary>
     /// Native Action: Constructor of Rule 191 = AtAttributeAlias : At AttributeAlias
     /// </summary>
     protected virtual RSAtAttributeAlias CreateAtAttributeAlias(Token at, SqlName attributeAlias) =>
-        new RSAtAttributeAlias(ToAtom(at, Keyword.AT), attributeAlias);
+        new RSAtAttributeAlias(ToAtom(at, Miberia.AnsiSql.AST.Keyword.At), attributeAlias);
 
     /// <summary>
     /// Native Action: Constructor of Rule 192 = UnpivotObjectClause : Option(Unpivot) PrimaryExpression Option(AsClause) Option(AtAttributeAlias) Seq(TableNameVersionOption) 
@@ -368,18 +367,18 @@ public partial class RSParser : PgParser
         // UNPIVOT is optional in this rule, so a null token stands for its absence. ToAtom is
         // called only when the keyword is present, and the null atom is then wrapped into an empty
         // option.
-        var k = unpivot is null ? null : ToAtom(unpivot, Keyword.UNPIVOT);
+        var k = unpivot is null ? null : ToAtom(unpivot, Miberia.AnsiSql.AST.Keyword.Unpivot);
         // The alias is passed unwrapped, while the attribute and the UNPIVOT keyword are wrapped
         // into options. The option list becomes a sequence, which is empty when no table options
         // follow.
-        return new RSUnpivotObjectClause(k.Wrap(), expression, alias, attribute.Wrap(), options.ToSeq());
+        return new RSUnpivotObjectClause(k, expression, alias, attribute, options.ToSeq());
     }
 
     /// <summary>
     /// Native Action: Constructor of Rule 208 = PriorColumnExpr : Prior ColumnNameDef
     /// </summary>
     protected virtual RSPriorColumnExpr CreatePriorColumnExpr(Token prior, SqlName columnName) =>
-        new RSPriorColumnExpr(ToAtom(prior, Keyword.PRIOR), columnName);
+        new RSPriorColumnExpr(ToAtom(prior, Miberia.AnsiSql.AST.Keyword.Prior), columnName);
 
     /// <summary>
     /// Native Action: Constructor of Rule 215 = ApproximatePercentileDiscFunction : Approximate PERCENTILE_DISC ArgumentList WithinGroup 
@@ -389,7 +388,7 @@ public partial class RSParser : PgParser
         SqlExpr functionName,
         SqlArgumentList argumentList,
         SqlWithinGroup withinGroup) =>
-        new RSApproximatePercentileDiscFunction(ToAtom(approximate, RSKeyword.APPROXIMATE),
+        new RSApproximatePercentileDiscFunction(ToAtom(approximate, Miberia.RS.Sql.Ast.Keyword.Approximate),
                                                CreateCompositeFunction(functionName,
                                                                        argumentList,
                                                                        [withinGroup]));
@@ -404,8 +403,8 @@ public partial class RSParser : PgParser
         IList<SqlName> schemaNames,
         IList<Token> commas,
         SqlDropBehavior? dropBehavior) =>
-        new RSDropSchema(ToAtom(drop, Keyword.DROP),
-                         ToAtom(schema, Keyword.SCHEMA),
+        new RSDropSchema(ToAtom(drop, Miberia.AnsiSql.AST.Keyword.Drop),
+                         ToAtom(schema, Miberia.AnsiSql.AST.Keyword.Schema),
                          ifExists,
                          ToCommaSeq(schemaNames, commas),
                          dropBehavior);
@@ -416,8 +415,8 @@ public partial class RSParser : PgParser
     protected virtual RSApproximateCountFunction CreateApproximateCountFunction(Token approximate,
                                                                                Token count,
                                                                                SqlArgumentList argumentList) =>
-        new RSApproximateCountFunction(ToAtom(approximate, RSKeyword.APPROXIMATE),
-                                       ToAtom(count, Keyword.COUNT),
+        new RSApproximateCountFunction(ToAtom(approximate, Miberia.RS.Sql.Ast.Keyword.Approximate),
+                                       ToAtom(count, Miberia.AnsiSql.AST.Keyword.Count),
                                        argumentList);
 
     /// <summary>
@@ -426,7 +425,7 @@ public partial class RSParser : PgParser
     protected virtual RSEncryptedOption CreateEncryptedOption(
         RSUnloadOptionKeyword encryption,
         Token auto) =>
-        new RSEncryptedOption(encryption, ToAtom(auto, RSKeyword.AUTO));
+        new RSEncryptedOption(encryption, ToAtom(auto, Miberia.RS.Sql.Ast.Keyword.Auto));
 
     /// <summary>
     /// Native Action: Constructor of Rule 257 = ManifestOption : RSUnloadOptionKeyword Verbose 
@@ -434,7 +433,7 @@ public partial class RSParser : PgParser
     protected virtual RSManifestOption CreateManifestOption(
         RSUnloadOptionKeyword manifest,
         Token verbose) =>
-        new RSManifestOption(manifest, ToAtom(verbose, PgKeyword.VERBOSE));
+        new RSManifestOption(manifest, ToAtom(verbose, Miberia.Pg.Sql.Ast.Keyword.Verbose));
 
     /// <summary>
     /// Maps the optional value of an on/off or true/false option, such as the one after PARALLEL. A

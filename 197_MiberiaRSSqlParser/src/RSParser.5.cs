@@ -10,7 +10,6 @@ using Miberia.Pg.Sql.Ast;
 using Miberia.Pg.Sql.Parser;
 using Miberia.RS.Sql.Ast;
 using Miberia.RS.Sql.KeywordMapping;
-using Miberia.RS.Sql.KeywordMapping.Templates;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using PgKeyword = Miberia.Pg.Sql.Ast.Keyword;
 using RSKeyword = Miberia.RS.Sql.Ast.Keyword;
@@ -28,12 +27,12 @@ public partial class RSParser : PgParser
                 // Each token is wrapped with its expected keyword or punctuator. Elements and
                 // their separating commas are paired into one sequence.
                 return 
-                new RSPartitionBy(ToAtom(partition, Keyword.PARTITION),
-                    ToAtom(by, Keyword.BY),
-                    ToAtom(lpar, Punctuator.lpar),
+                new RSPartitionBy(ToAtom(partition, Keyword.Partition),
+                    ToAtom(by, Keyword.By),
+                    ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                     ToCommaSeq(elements, commas),
-                    ToAtom(rpar, Punctuator.rpar),
-                    ToAtom(include, PgKeyword.INCLUDING)
+                    ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                    ToAtom(include, PgKeyword.Including)
                 );
 	}
 
@@ -41,11 +40,11 @@ public partial class RSParser : PgParser
 		SqlLiteral objPath, RSIamRoleClause role, IList<IRSUnloadOption> options) {
 		// The query inside the parentheses stays a literal and is not parsed as a select here.
 		return new RSUnload(
-			ToAtom(unload, RSKeyword.UNLOAD),
-			ToAtom(lpar, Punctuator.lpar),
+			ToAtom(unload, RSKeyword.Unload),
+			ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
 			selectLiteral,
-			ToAtom(rpar, Punctuator.rpar),
-			ToAtom(to, Keyword.TO),
+			ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+			ToAtom(to, Keyword.To),
 			objPath,
 			role,
 			options.ToSeq());
@@ -53,13 +52,13 @@ public partial class RSParser : PgParser
 
 	protected virtual RSUnloadFormat CreateUnloadFormat(Token format, Token aas, RSDataFileTypeFormat typeFormat)
 	{
-		return new RSUnloadFormat(ToAtom(format, Keyword.FORMAT), ToAtom(aas, Keyword.AS), typeFormat);
+		return new RSUnloadFormat(ToAtom(format, Keyword.Format), ToAtom(aas, Keyword.Aas), typeFormat);
 	}
 
 	protected virtual RSUnloadOptionAsLiteralValue CreateUnloadOptionAsLiteralValue(RSUnloadOptionKeyword keyword,
 		Token aas, SqlLiteral literal, RSDataUnitKeyword unitKeyword)
 	{
-		return new RSUnloadOptionAsLiteralValue(keyword, ToAtom(aas, Keyword.AS), literal, unitKeyword);
+		return new RSUnloadOptionAsLiteralValue(keyword, ToAtom(aas, Keyword.Aas), literal, unitKeyword);
 	}
 
 	protected virtual RSUnloadOptionKeyword CreateUnloadOptionKeyword(Token keyword)
@@ -71,7 +70,7 @@ public partial class RSParser : PgParser
 		return new RSUnloadOptionKeyword(
 			keyword.val,
 			mapper.GetKeyword<RSUnloadOptionKeywords>(keyword, nameof(RSUnloadOptionKeywords)),
-			CreateAtomMetadata(keyword, out metadata));
+			ref CreateAtomMetadata(keyword, out metadata));
 	}
 
 	protected virtual RSUnloadOptionWithKeyword CreateUnloadOptionWithKeyword(RSUnloadOptionKeyword keyword)
@@ -81,19 +80,19 @@ public partial class RSParser : PgParser
 	
 	protected virtual RSConjunctionType CreateConjunctionType(Token conjunction, Token type,
 		SqlAndOrKeyword keyword) {
-		return new RSConjunctionType(ToAtom(conjunction, RSKeyword.CONJUNCTION), ToAtom(type, Keyword.TYPE),
+		return new RSConjunctionType(ToAtom(conjunction, RSKeyword.Conjunction), ToAtom(type, Keyword.Type),
 			keyword);
 		
 	}
 
 	protected virtual RSAlterMaskingForDatashares CreateAlterMaskingForDatashares(Token masking,
 		SqlOnOffKeyword onOffKeyword, RSForDataShares forDataShares) {
-		return new RSAlterMaskingForDatashares(ToAtom(masking, RSKeyword.MASKING), onOffKeyword, forDataShares);
+		return new RSAlterMaskingForDatashares(ToAtom(masking, RSKeyword.Masking), onOffKeyword, forDataShares);
 		
 	}
 
 	private RSMergeRemoveDuplicates CreateRemoveDuplicates(Token remove, Token duplicates) {
-		return new RSMergeRemoveDuplicates(ToAtom(remove, RSKeyword.REMOVE), ToAtom(duplicates, RSKeyword.DUPLICATES));
+		return new RSMergeRemoveDuplicates(ToAtom(remove, RSKeyword.Remove), ToAtom(duplicates, RSKeyword.Duplicates));
 	}
 
 	private PgAnalyzeStatement CreateAnalyzeStatement(Token tkAnalyze, IList<IPgAnalyzeOption> options,
@@ -108,7 +107,7 @@ public partial class RSParser : PgParser
 				options.ToSeq(),
 				tableColumns.ToSeq(),
 				this.ToAllOrPredicate(allOrPredicate),
-				ToAtom(columns, Keyword.COLUMNS)
+				ToAtom(columns, Keyword.Columns)
 			);
 		} else {
 			return base.CreateAnalyzeStatement(tkAnalyze, options, tableColumns);
@@ -127,7 +126,7 @@ public partial class RSParser : PgParser
 		AtomMetadata md;
 
 		return new RSAllOrPredicateKeyword(allOrPredicate.val, mapper.GetKeyword<RSAllOrPredicateKeywords>(allOrPredicate, typeName),
-			CreateAtomMetadata(allOrPredicate, out md));
+			ref CreateAtomMetadata(allOrPredicate, out md));
 	}
 
 	private RSContinueExitHandlerKeyword ToContinueExitHandlerKeyword(Token continueOrExit)
@@ -143,14 +142,14 @@ public partial class RSParser : PgParser
 
 		return new RSContinueExitHandlerKeyword(continueOrExit.val,
 			mapper.GetKeyword<RSContinueExitHandlerKeywords>(continueOrExit, typeName),
-			CreateAtomMetadata(continueOrExit, out md));
+			ref CreateAtomMetadata(continueOrExit, out md));
 	}
 
 	protected virtual RSCancelCommand CreateCancelCommand(Token tkCancel, Token procId, Token message)
 	{
 		// The process id and the message both become literals.
 		return new RSCancelCommand(
-			ToAtom(tkCancel, RSKeyword.CANCEL),
+			ToAtom(tkCancel, RSKeyword.Cancel),
 			CreateLiteral(procId),
 			CreateLiteral(message));
 	}
@@ -165,26 +164,26 @@ public partial class RSParser : PgParser
 		Token set, IList<SqlExpr> SetArguments, IList<Token> setCommas, Token rpar)
 	{
 		return new RSObjectTransformFunction(
-			ToAtom(functioname, RSKeyword.OBJECT_TRASNFORM),
-			ToAtom(lpar, Punctuator.lpar),
+			ToAtom(functioname, RSKeyword.ObjectTransform),
+			ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
 			input,
-			ToAtom(keep, Keyword.KEEP),
+			ToAtom(keep, Keyword.Keep),
 			ToCommaSeq(KeepArguments, keepCommas),
-			ToAtom(set, Keyword.SET),
+			ToAtom(set, Keyword.Set),
 			ToCommaSeq(SetArguments, setCommas),
-			ToAtom(rpar, Punctuator.rpar)
+			ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
 		);
 	}
 	protected virtual SqlLiteral CreateUnloadQueryDollarLiteral(Token value) {
 		// The dollar-quoted query text is stored as a national string constant literal kind.
-		return ToAtom(value, LiteralKind.NationalStringConstant);
+		return ToAtom(value, Miberia.AnsiSql.AST.LiteralKind.NlString);
 	}
 
 	protected virtual Token CombineProcedureNameToken(Token first,
 		Token second)
 	{
 		// The merged token takes the kind of the first token.
-		return Scanner.Combine(first, second, first.kind);
+		return Zenletia.Common.Tools.Parser.Scanner.Combine(first, second, first.kind);
 	}
 
 
@@ -192,6 +191,6 @@ public partial class RSParser : PgParser
 	{
 		// Merges a hyphenated name into one token across three parts, again keeping the kind of
 		// the first token.
-		return Scanner.Combine(first, hyphen, last, first.kind);
+		return Zenletia.Common.Tools.Parser.Scanner.Combine(Zenletia.Common.Tools.Parser.Scanner.Combine(first, hyphen, first.kind), last, first.kind);
 	}
 }

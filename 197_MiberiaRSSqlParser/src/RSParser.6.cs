@@ -44,7 +44,7 @@ namespace Miberia.RS.Sql.Parser
 					fragment = cursor.c.CreateFragment();
 					// The query is already committed here, so a failure of Semicolon only rolls
 					// back the semicolon step.
-					RSStat terminated = Semicolon(in fragment, query);
+					RSStat terminated = Semicolon(in fragment, (ISqlStatement)query);
 					if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(terminated))
 					{
 						cursor.c.Rollback();

@@ -371,7 +371,7 @@ protected override SqlSelectBody SelectBody(in Fragment<Zenletia.Parsers.Coco.To
 		MatcherOps.SetLength(startOptions, startOptionCount);
 		cursor.c.Save();
 		fragment = cursor.c.CreateFragment();
-		bool listMatched = !FailTest.Nullable.MatcherOps.MλIsFail<bool>(SelectList(in fragment, ref selectItems, ref selectItemCommas));
+		bool listMatched = !FailTest.Nullable.MatcherOps.MλIsFail<bool>(SelectList(in fragment, out selectItems, out selectItemCommas));
 		if (listMatched) {
 			cursor.c.Sync();
 			// A matched SelectList still counts as failed when it binds no item list.

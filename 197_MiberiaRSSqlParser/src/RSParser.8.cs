@@ -67,7 +67,7 @@ public partial class RSParser : PgParser
                 var elementsFragment = cursor.c.CreateFragment();
                 // Comma-separated list of one to int.MaxValue elements. For "FROM a, b" this gives
                 // fromToken = FROM, two elements and one separator.
-                if (!NullableFail.MλIsFail(Seq<SqlFromElement, RSParser>(this, ref elementsFragment, (parser, fragment) => parser.FromElement(in fragment), Miberia.AnsiSql.Parser.Tokens._COMMA, out elements, out separators, false, 1, int.MaxValue)))
+                if (!NullableFail.MλIsFail(Seq<SqlFromElement, RSParser>(this, ref elementsFragment, (parser, fragment) => parser.FromElement(in fragment), Miberia.AnsiSql.Parser.Tokens._COMMA, ref elements, ref separators, false, 1, int.MaxValue)))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -457,7 +457,7 @@ public partial class RSParser : PgParser
                             var listFragment = cursor.c.CreateFragment();
                             // Each IN entry uses the same optional-alias expression parser as the
                             // pivot body, with the same false argument.
-                            if (NullableFail.MλIsFail(Seq<SqlExpr, RSParser>(this, ref listFragment, (parser, fragment) => parser.ExpressionWithOptionalAsClause(in fragment, false), Miberia.AnsiSql.Parser.Tokens._COMMA, out expressions, out separators, false, 1, int.MaxValue)))
+                            if (NullableFail.MλIsFail(Seq<SqlExpr, RSParser>(this, ref listFragment, (parser, fragment) => parser.ExpressionWithOptionalAsClause(in fragment, false), Miberia.AnsiSql.Parser.Tokens._COMMA, ref expressions, ref separators, false, 1, int.MaxValue)))
                             {
                                 cursor.c.Rollback();
                             }

@@ -1,21 +1,17 @@
 using System.Collections.Immutable;
 using System.Runtime.InteropServices;
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Matcher.Ast;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.FailTest.Ast;
-using MatchResult = Artinsoft.Matchine.Runtime.Matcher.RMatchResult;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
-using t = Zenletia.Common.Tools.Parser.Ast;
-using Zenletia.Common.Tools.Ast;
+
+
+using Zenletia.Parsers.Coco;
 
 using b = Zenletia.Common.AST;
-
-using Artinsoft.Parsers.Coco;
 
 using Zenletia.Common.Tools.Parser;
 
@@ -23,8 +19,6 @@ using Miberia.Pg.Sql.Parser;
 
 using TSpace = Miberia.Pg.Sql.Parser.Tokens;
 
-using s = Artinsoft.Matchine.Runtime.MatcherSpace.Ast;
-using r = Artinsoft.Matchine.Runtime.MatcherLangSpace.Ast;
 using a = Miberia.AnsiSql.AST;
 using ap = Miberia.AnsiSql.Parser;
 using g = Miberia.Pg.Sql.Ast;
@@ -39,7 +33,7 @@ namespace Miberia.RS.Sql.Parser
     /// CreateDatabaseDefinitionOptions to try Redshift-only database options first and hands
     /// anything unmatched to the base grammar.
     /// </summary>
-    public class RSParser: PgParser
+    public partial class RSParser: PgParser
     {
         /// <summary>
         /// Matches FROM DATASHARE name [WITH PERMISSIONS] OF [ACCOUNT literal] NAMESPACE literal.
@@ -67,8 +61,8 @@ namespace Miberia.RS.Sql.Parser
             Token cy = null;
             Miberia.AnsiSql.AST.SqlLiteral cz = null;
             Miberia.AnsiSql.AST.SqlLiteral da = null;
-            d<Miberia.AnsiSql.AST.SqlLiteral, Token> db = null;
-            e<Token, Token> dc = null;
+            (Miberia.AnsiSql.AST.SqlLiteral accId, Token tkAccount) db = default;
+            (Token perm, Token with) dc = default;
             if ( !s.MλAlloc(ref c)) 
             {
                 goto L2;
@@ -131,7 +125,7 @@ namespace Miberia.RS.Sql.Parser
             l &= ~2u;
             // This snapshots the WITH and PERMISSIONS tokens as they were before the attempt, so a
             // retry without the group can restore them. They are still null on the first pass.
-            dc = new e<Token, Token>(ct, ch);
+            dc = (ct, ch);
             if ( ((object)c.c.Value ) == null ? ( _ = ap.Tokens._WITH ) == null : c.c.Value.MλMatch( ap.Tokens._WITH,  this) ) 
             {
                 this.MλMatched(c.c.Value);
@@ -185,7 +179,7 @@ L0: ;
             l &= ~1u;
             // This snapshots the ACCOUNT token and literal before the attempt. Restoring them on a
             // retry clears any partial ACCOUNT match.
-            db = new d<Miberia.AnsiSql.AST.SqlLiteral, Token>(cx, cv);
+            db = (cx, cv);
             if ( ((object)c.c.Value ) == null ? ( _ = Tokens._ACCOUNT ) == null : c.c.Value.MλMatch( Tokens._ACCOUNT,  this) ) 
             {
                 this.MλMatched(c.c.Value);

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.ExpressionTrees;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Lexical;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Pg.Sql.Parser;
@@ -251,7 +249,7 @@ public partial class RSParser : PgParser
 	SqlName name=null;
 	IList<IRSDataShareClause> clauses=null;
 	IList<Token> commas=null;
-	k<IList<Token>, IList<IRSDataShareClause>> savedClauses=null;
+	(IList<Token> commas, IList<IRSDataShareClause> dataShareClauses) savedClauses=default;
 	Fragment<Token> fragment;
 
 	if(s.MλAlloc(out cursor))
@@ -302,13 +300,13 @@ public partial class RSParser : PgParser
 		tried&=~(1u << 0);
 		// Snapshot of the clause lists, both null here, restored when the clause sequence fails so
 		// that a statement with no clauses still builds a result.
-		savedClauses = new k<IList<Token>, IList<IRSDataShareClause>>(commas, clauses);
+		savedClauses = (commas, clauses);
 		cursor.c.Save();
 		fragment = cursor.c.CreateFragment();
 		// Comma-separated DataShareClause sequence; DataShareClausesRecovery with the
 		// public-accessible factory handles a broken clause.
 		if(!rtn.MλIsFail(Seq<IRSDataShareClause, RSParser, RSSetPublicAccessibleClause>(this, ref fragment, (p,s2) => p.DataShareClause(in s2), 
-	 Miberia.AnsiSql.Parser.Tokens._COMMA, DataShareClausesRecovery, RSSetPublicAccessibleClause.Factory, out clauses, out commas)))
+	 Miberia.AnsiSql.Parser.Tokens._COMMA, DataShareClausesRecovery, RSSetPublicAccessibleClause.Factory, ref clauses, ref commas, false, 1, int.MaxValue)))
 		{
 			cursor.c.Sync();
 			if(!rt.MλIsFail(clauses)){cursor.c.Commit(); goto matchResult;}
@@ -408,7 +406,7 @@ public partial class RSParser : PgParser
 	Token actionToken=null;
 	IList<IRSDataShareClause> clauses=null;
 	IList<Token> commas=null;
-	k<IList<Token>, IList<IRSDataShareClause>> savedClauses=null;
+	(IList<Token> commas, IList<IRSDataShareClause> dataShareClauses) savedClauses=default;
 // Holds the action value from before the ADD/REMOVE attempt so it can be put back when neither
 // keyword matches.
 Token savedActionToken = actionToken;
@@ -484,11 +482,11 @@ Token savedActionToken = actionToken;
 	clausesStart:;
 	cursor.c.Save();
 	tried&=~(1u << 0);
-	savedClauses = new k<IList<Token>, IList<IRSDataShareClause>>(commas, clauses);
+	savedClauses = (commas, clauses);
 	cursor.c.Save();
 	fragment = cursor.c.CreateFragment();
 	if(!rtn.MλIsFail(Seq<IRSDataShareClause, RSParser, RSSetPublicAccessibleClause>(this, ref fragment, (p,s2) => p.DataShareClause(in s2), 
- Miberia.AnsiSql.Parser.Tokens._COMMA, DataShareClausesRecovery, RSSetPublicAccessibleClause.Factory, out clauses, out commas)))
+ Miberia.AnsiSql.Parser.Tokens._COMMA, DataShareClausesRecovery, RSSetPublicAccessibleClause.Factory, ref clauses, ref commas, false, 1, int.MaxValue)))
 	{
 		cursor.c.Sync();
 		if(!rt.MλIsFail(clauses)){cursor.c.Commit(); goto matchResult;}

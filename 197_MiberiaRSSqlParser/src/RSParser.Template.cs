@@ -6,7 +6,6 @@ using Miberia.RS.Sql.Ast;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
-using p=Zenletia.Matchine.Runtime.Precondition;
 using m=Zenletia.Matchine.Runtime.Matcher;
 using fail=Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 

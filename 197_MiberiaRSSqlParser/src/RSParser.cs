@@ -9,10 +9,7 @@ using Miberia.Pg.Sql.Parser;
 using Miberia.RS.Sql.KeywordMapping;
 using Miberia.RS.Sql.Ast;
 using Zenletia.Common.AST;
-using Miberia.RS.Sql.Ast.Expression;
-using Miberia.RS.Parser;
-using static Miberia.RS.Parser.Tokens;
-using Miberia.AnsiSql.Parser.Expression;
+using static Miberia.RS.Sql.Parser.Tokens;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.RS.Sql.Parser
@@ -21,18 +18,7 @@ namespace Miberia.RS.Sql.Parser
     {
         private const string MlFuncLanguageName = "mlfunc";
 
-        /// <summary>
-        /// These tokens are compared by their text value, not by kind, in IsSqlStart. A token whose
-        /// text matches one of these names is treated as a possible statement start.
-        /// </summary>
-        protected static readonly HashSet<string> SqlDataStartTokens = new HashSet<string>
-        {
-            _SUPER,
-            _NAMESPACE,
-            _COMPOUND
-        };
 
-        static RSKeywordMapper mapper = new();
         /// <summary>
         /// Holds token kinds for function names that may not be used as plain identifiers. These
         /// are merged into ReservedFunctionNames by SetReservedFunctionNames.
@@ -109,7 +95,7 @@ namespace Miberia.RS.Sql.Parser
             _NVARCHAR,
             _OFF,
             _OFFLINE,
-            _OID,
+            Miberia.Pg.Sql.Parser.Tokens._OID,
             _OLD,
             _ORC,
             _ORDER,
@@ -126,7 +112,7 @@ namespace Miberia.RS.Sql.Parser
             _QUOTA,
             _RAW,
             _RCFILE,
-            _READ_ONLY,
+            Miberia.Pg.Sql.Parser.Tokens._READ_ONLY,
             _REGION,
             _REPEAT,
             _RESPECT,
@@ -140,7 +126,7 @@ namespace Miberia.RS.Sql.Parser
             _SERDEPROPERTIES,
             _SORTKEY,
             _START,
-            _STORED,
+            Miberia.Pg.Sql.Parser.Tokens._STORED,
             _SUPER,
             _SYSDATE,
             _SYSLOG,
@@ -152,7 +138,7 @@ namespace Miberia.RS.Sql.Parser
             _TIMESTAMP,
             _TRAILING,
             _TRAN,
-            _UNLIMITED,
+            Miberia.Pg.Sql.Parser.Tokens._UNLIMITED,
             _UNLOAD,
             _UNNEST,
             _UNPIVOT,
@@ -225,14 +211,14 @@ namespace Miberia.RS.Sql.Parser
         /// scanners can read the same literal differently.
         /// </summary>
         protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer) =>
-            new Scanner(buffer) { Flags = Scanner.Flag.StandardConformingStrings };
+            new Scanner(buffer) { Flags = Miberia.AnsiSql.Parser.Scanner.Flag.StandardConformingStrings };
 
         /// <summary>
         /// Builds the COPY ... FROM node. The location is either a literal or a name, and the
         /// options are stored as a sequence.
         /// </summary>
         protected virtual RSCopyFromLocation CreateCopyFromLocation(Token copy, SqlName target, RSCopyColumnList columns, Token from, Choice<SqlLiteral, SqlName> location, IList<IRSCopyOption> options) =>
-            new RSCopyFromLocation(ToAtom(copy, Keyword.COPY), target, columns, ToAtom(from, Keyword.FROM), location, options.ToSeq());
+            new RSCopyFromLocation(ToAtom(copy, Keyword.Copy_), target, columns, ToAtom(from, Keyword.From), location, options.ToSeq());
 
         /// <summary>
         /// The commas are kept alongside the column names, so the comma sequence can preserve the
@@ -240,18 +226,18 @@ namespace Miberia.RS.Sql.Parser
         /// </summary>
         protected virtual RSCopyColumnList CreateCopyColumnList(Token lpar, IList<SqlName> columns,
             IList<Token> commas, Token rpar) =>
-            new RSCopyColumnList(ToAtom(lpar, Punctuator.LEFT_PAREN),
+            new RSCopyColumnList(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                 ToCommaSeq(columns, commas),
-                                ToAtom(rpar, Punctuator.RIGHT_PAREN));
+                                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 
         protected virtual RSCopyFormat CreateCopyFormat(Token format, Token aas, RSDataFileTypeFormat typeFormat, Token argument) =>
-            new RSCopyFormat(ToAtom(format, Keyword.FORMAT), ToAtom(aas, Keyword.AS), typeFormat, CreateLiteral(argument));
+            new RSCopyFormat(ToAtom(format, Keyword.Format), ToAtom(aas, Keyword.Aas), typeFormat, CreateLiteral(argument));
 
         protected virtual SqlName CreateCopyOptionName(Token keyword) =>
             CreateSimpleName(keyword);
 
         protected virtual RSCopyOption CreateCopyOption(SqlName name, Token aas, SqlLiteral value) =>
-            new RSCopyOption(name, ToAtom(aas, Keyword.AS), value);
+            new RSCopyOption(name, ToAtom(aas, Keyword.Aas), value);
 
         /// <summary>
         /// Every ToAtom overload returns null for a null token. This lets optional grammar parts
@@ -262,13 +248,13 @@ namespace Miberia.RS.Sql.Parser
         protected virtual RSOperator ToAtom(Token? tk, RS.Sql.Ast.Operator kind) => tk == null ? null : new RSOperator(tk.val, kind, ref CreateAtomMetadata(tk));
 
         protected virtual RSStat CreateLanguageStatement(ISqlStatement stat, Token semicolon) =>
-        new RSStat(stat, ToAtom(semicolon, Punctuator.SEMI_COLON));
+        new RSStat(stat, ToAtom(semicolon, Miberia.AnsiSql.AST.Punctuator.Semicolon));
 
         protected virtual RSIsolationLevelAttribute CreateDatabaseIsolationLevelOption(Token isolationToken, Token levelToken, Token? serOrSnap) =>
-        new RSIsolationLevelAttribute(ToAtom(isolationToken, Keyword.ISOLATION), ToAtom(levelToken, Keyword.LEVEL), ToSerializableOrSnapshotKeyword(serOrSnap));
+        new RSIsolationLevelAttribute(ToAtom(isolationToken, Keyword.Isolation), ToAtom(levelToken, Keyword.Level), ToSerializableOrSnapshotKeyword(serOrSnap));
 
         protected virtual RSIamRoleClause CreateDatabaseIamRole(Token iamRoleToken, Choice<SqlKeyword, SqlLiteral, SqlName> defaultOrExpr) =>
-        new RSIamRoleClause(ToAtom(iamRoleToken, Ast.Keyword.IAM_ROLE), defaultOrExpr);
+        new RSIamRoleClause(ToAtom(iamRoleToken, Ast.Keyword.IamRole), defaultOrExpr);
 
         /// <summary>
         /// The optional WITH, PERMISSIONS and ACCOUNT parts become null when their tokens are
@@ -277,13 +263,13 @@ namespace Miberia.RS.Sql.Parser
         /// </summary>
         protected virtual RSFromDatashareAttribute CreateFromDataShareOption(Token fromTk, Token ds, SqlName name,
             Token? ofTk, Token namesp, SqlLiteral? namespId, Token? withTk = null, Token? perm = null, Token? tkAccount = null, SqlLiteral accId = null) =>
-        new RSFromDatashareAttribute(ToAtom(fromTk, Keyword.FROM), ToAtom(ds, Ast.Keyword.DATASHARE), name,
-            withTk == null ? null : ToAtom(withTk, Keyword.WITH), perm == null ? null : ToAtom(perm, Ast.Keyword.PERMISSIONS),
-            ToAtom(ofTk, Keyword.OF), tkAccount == null ? null : ToAtom(tkAccount, Ast.Keyword.ACCOUNT), accId == null ? null : accId, ToAtom(namesp, Ast.Keyword.NAMESPACE), namespId);
+        new RSFromDatashareAttribute(ToAtom(fromTk, Keyword.From), ToAtom(ds, Ast.Keyword.DataShare), name,
+            withTk == null ? null : ToAtom(withTk, Keyword.With), perm == null ? null : ToAtom(perm, Ast.Keyword.Permissions),
+            ToAtom(ofTk, Keyword.Of), tkAccount == null ? null : ToAtom(tkAccount, Ast.Keyword.Account), accId == null ? null : accId, ToAtom(namesp, Ast.Keyword.Namespace), namespId);
         
         protected virtual RSFromARNAttribute CreateFromARNOption(Token fromTk, Token arn,
             SqlLiteral? arnName, RSCatalogSchemaAttribute sch, RSIamRoleClause? iamRole) =>
-        new RSFromARNAttribute(ToAtom(fromTk, Keyword.FROM), ToAtom(arn, Ast.Keyword.ARN), arnName, sch, iamRole);
+        new RSFromARNAttribute(ToAtom(fromTk, Keyword.From), ToAtom(arn, Ast.Keyword.Arn), arnName, sch, iamRole);
 
         /// <summary>
         /// NO is optional. When it is missing the node records WITH DATA CATALOG SCHEMA without
@@ -291,11 +277,11 @@ namespace Miberia.RS.Sql.Parser
         /// </summary>
         protected virtual RSCatalogSchemaAttribute CreateDatabaseCatalogSchema(Token withTk, Token data,
              Token cat, Token sch, SqlName? literal = null, Token? no = null) =>
-        new RSCatalogSchemaAttribute(ToAtom(withTk, Keyword.WITH), no == null ? null : ToAtom(no, Keyword.NO), ToAtom(data, Keyword.DATA), ToAtom(cat, Keyword.CATALOG), ToAtom(sch, Keyword.SCHEMA), literal);
+        new RSCatalogSchemaAttribute(ToAtom(withTk, Keyword.With), no == null ? null : ToAtom(no, Keyword.No), ToAtom(data, Keyword.Data), ToAtom(cat, Keyword.Catalog), ToAtom(sch, Keyword.Schema), literal);
 
         protected virtual RSViewWith CreateViewWith(Token with, Token no, Token schema, Token binding)
         {
-            return new RSViewWith(ToAtom(with, Keyword.WITH), ToAtom(no, Keyword.NO), ToAtom(schema, Keyword.SCHEMA), ToAtom(binding, Ast.Keyword.BINDING));
+            return new RSViewWith(ToAtom(with, Keyword.With), ToAtom(no, Keyword.No), ToAtom(schema, Keyword.Schema), ToAtom(binding, Ast.Keyword.Binding));
         }
 
         /// <summary>
@@ -315,7 +301,7 @@ namespace Miberia.RS.Sql.Parser
         {
             var ret = mapper.GetKeyword<RSTypeAlias>(tk, nameof(RSTypeAlias));
 
-            if (ret == RSTypeAlias.None)
+            if (ret == default(RSTypeAlias))
                 return base.ToSqlTypeAlias(tk);
             return new RSTypeAliasKeyword(tk.val, ret, ref CreateAtomMetadata(tk));
         }
@@ -328,7 +314,7 @@ namespace Miberia.RS.Sql.Parser
             => CreateSelectBody(selectBodyStart.ToSeq(), columns, commas, selectBodyClauses);
 
         protected virtual RSTopClause CreateRSTopClause(Token topKeyword, SqlLiteralExpr number)
-            => new RSTopClause(ToAtom(topKeyword, Keyword.TOP), number);
+            => new RSTopClause(ToAtom(topKeyword, Keyword.Top), number);
 
         protected virtual RSPivotUnPivotQuery CreatePivotUnpivotQuery(SqlTableReference tableOrQuery,
             Token key, SqlIncludeExcludeNulls nullc, IList<ISqlTableFactorOption> options)
@@ -338,21 +324,21 @@ namespace Miberia.RS.Sql.Parser
 
         protected virtual RSPivotUnpivotBody CreatePivotUnpivotBody(Token lpar, SqlExpr expr, RSPivotingForClause forClause,
             RSPivotingInClause inClause, Token rpar) =>
-            new RSPivotUnpivotBody(ToAtom(lpar, Punctuator.LEFT_PAREN),
+            new RSPivotUnpivotBody(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                 expr,
                                 forClause,
                                 inClause,
-                                ToAtom(rpar, Punctuator.RIGHT_PAREN));
+                                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 
         protected virtual RSPivotingForClause CreatePivotForClause(Token forKey, SqlName naming)
-            => new RSPivotingForClause(ToAtom(forKey, Keyword.FOR), naming);
+            => new RSPivotingForClause(ToAtom(forKey, Keyword.For), naming);
 
         protected virtual RSPivotingInClause CreatePivotInClause(Token inKey, Token lpar, IList<SqlExpr> columns,
             IList<Token> commas, Token rpar) =>
-            new RSPivotingInClause(ToAtom(inKey, Keyword.IN),
-                                ToAtom(lpar, Punctuator.LEFT_PAREN),
+            new RSPivotingInClause(ToAtom(inKey, Keyword.In),
+                                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                 ToCommaSeq(columns, commas),
-                                ToAtom(rpar, Punctuator.RIGHT_PAREN));
+                                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 
 
         protected virtual RSGeneratedAsIdentityBody CreateGeneratedAsIdentityBody(IList<SqlExpr> expr, IList<Token> commas) =>
@@ -375,7 +361,7 @@ namespace Miberia.RS.Sql.Parser
 
         protected virtual SqlLanguageClause CreateMlFuncLanguageClause(Token language, Token mlfunc) =>
             CreateLanguageClause(language,
-                new RSMlFuncLanguageName(ToAtom(mlfunc, Ast.Keyword.MLFUNC)));
+                new RSMlFuncLanguageName(ToAtom(mlfunc, Ast.Keyword.MlFunc)));
 
         /// <summary>
         /// The model-binding document is wrapped in dollar quotes, with a brace-delimited list of
@@ -383,10 +369,10 @@ namespace Miberia.RS.Sql.Parser
         /// </summary>
         protected virtual RSModelBindingRoutineBody CreateModelBindingDocument(Token dollarQuoteStart, Token lbrace, 
             IList<RSModelBindingProperty> properties, IList<Token> commas, Token rbrace, Token dollarQuoteEnd) =>
-            new RSModelBindingRoutineBody(ToAtom(dollarQuoteStart, Punctuator.DOLLAR_QUOTE),
-                                        ToAtom(lbrace, Punctuator.LEFT_BRACKET),
+            new RSModelBindingRoutineBody(ToAtom(dollarQuoteStart, Miberia.AnsiSql.AST.Punctuator.DoubleDollarSign),
+                                        ToAtom(lbrace, Miberia.AnsiSql.AST.Punctuator.Lbracket),
                                         ToCommaSeq(properties, commas),
-                                        ToAtom(rbrace, Punctuator.RIGHT_BRACKET),
-                                        ToAtom(dollarQuoteEnd, Punctuator.DOLLAR_QUOTE));
+                                        ToAtom(rbrace, Miberia.AnsiSql.AST.Punctuator.Rbracket),
+                                        ToAtom(dollarQuoteEnd, Miberia.AnsiSql.AST.Punctuator.DoubleDollarSign));
     }
 }

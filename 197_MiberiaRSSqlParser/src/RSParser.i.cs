@@ -1,18 +1,14 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
-using EntryPoint = bnfc.CocoR.Runtime.StartsWith<Zenletia.Parsers.Coco.Token>;
-using EntryPoint2 = bnfc.CocoR.Runtime.StartsWith2<Zenletia.Parsers.Coco.Token>;
+using Zenletia.Matchine.Runtime.Collections;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Pg.Sql.Parser;
 using Miberia.RS.Sql.Ast;
-using Miberia.StringValue;
 using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using static bnfc.Utility;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 
@@ -35,7 +31,7 @@ namespace Miberia.RS.Sql.Parser
 			IList<Token> at = default;
 			Token by = default;
 			Token ch = default;
-			if (s.MλAlloc(out c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				if (c.c.MoveNext())
@@ -93,7 +89,7 @@ namespace Miberia.RS.Sql.Parser
 								// Properties are separated by commas; @as receives the properties
 								// and at the comma tokens, so a list of n properties has n - 1
 								// separators.
-								if (!IsFail(Seq<RSModelBindingProperty, RSParser>(this, ref ct, (RSParser p, in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s2) => p.ModelBindingProperty(s2), Miberia.AnsiSql.Parser.Tokens._COMMA, out @as, out at, allocFirst: false)))
+								if (!IsFail(Seq<RSModelBindingProperty, RSParser>(this, ref ct, (RSParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Token> s2) => p.ModelBindingProperty(s2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref @as, ref at, false, 1, int.MaxValue)))
 								{
 									c.c.Sync();
 									c.c.Commit();
@@ -185,7 +181,7 @@ namespace Miberia.RS.Sql.Parser
 			Token x = default;
 			SqlExpr @as = default;
 			SqlExpr at = default;
-			if (s.MλAlloc(out c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				c.c.Save();
@@ -252,7 +248,7 @@ namespace Miberia.RS.Sql.Parser
 			int l = 0;
 			Token p = default;
 			Token t = default;
-			if (s.MλAlloc(out c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				if (c.c.MoveNext())
@@ -330,7 +326,7 @@ namespace Miberia.RS.Sql.Parser
 			c = default;
 			int l = 0;
 			Token p = default;
-			if (s.MλAlloc(out c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				if (c.c.MoveNext())
@@ -377,7 +373,7 @@ namespace Miberia.RS.Sql.Parser
 			int l = 0;
 			RSPivotUnpivotBody p = default;
 			RSPivotUnpivotBody t = default;
-			if (s.MλAlloc(out c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				c.c.Save();
@@ -426,7 +422,7 @@ namespace Miberia.RS.Sql.Parser
 			int db = default;
 			
 			Zenletia.Matchine.Runtime.Collections.Fragment<Token> dc;
-			if (s.MλAlloc(out l))
+			if (s.MλAlloc(ref l))
 			{
 				p = l.c.RootIndex;
 				l.c.Save();
@@ -482,7 +478,7 @@ namespace Miberia.RS.Sql.Parser
 									{
 										l.c.Save();
 										dc = l.c.CreateFragment();
-										if ((cv = ((SqlParser)this).RoutineCharacteristics(ref dc)).MλIsFail())
+										if ((cv = this.RoutineCharacteristics(ref dc)).MλIsFail())
 										{
 											l.c.Rollback();
 											break;
@@ -552,7 +548,7 @@ namespace Miberia.RS.Sql.Parser
 			int dr = default;
 			
 			int ds = default;
-			if (s.MλAlloc(out l))
+			if (s.MλAlloc(ref l))
 			{
 				p = l.c.RootIndex;
 				l.c.Save();
@@ -602,7 +598,7 @@ namespace Miberia.RS.Sql.Parser
 									{
 										l.c.Save();
 										dc = l.c.CreateFragment();
-										if ((dl = ((SqlParser)this).RoutineCharacteristics(ref dc)).MλIsFail())
+										if ((dl = this.RoutineCharacteristics(ref dc)).MλIsFail())
 										{
 											l.c.Rollback();
 											break;
@@ -631,7 +627,7 @@ namespace Miberia.RS.Sql.Parser
 											// Characteristics after the body pass !isNested, so
 											// nested definitions parse this trailing list under
 											// different rules than top-level ones.
-											if ((dp = ((SqlParser)this).RoutineCharacteristics(ref dc, !isNested)).MλIsFail())
+											if ((dp = this.RoutineCharacteristics(ref dc, !isNested)).MλIsFail())
 											{
 												l.c.Rollback();
 												break;
@@ -665,7 +661,7 @@ namespace Miberia.RS.Sql.Parser
 			// default.
 			if (c)
 			{
-				if (s.MλAlloc(out l))
+				if (s.MλAlloc(ref l))
 				{
 					p = l.c.RootIndex;
 					if (l.c.MoveNext())

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Immutable;
-using Property = Zenletia.Parsers.Coco.Property;
 using Token = Zenletia.Parsers.Coco.Token;
 using String = System.String;
-using Zenletia.Common.Tools.Coco;
 using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using RSE = Miberia.RS.Sql.Errors.RSErrors;
 
 namespace Miberia.RS.Sql.Parser
 {
@@ -26,7 +24,7 @@ namespace Miberia.RS.Sql.Parser
             Token t = null;
             Token x = null;
             Token y = null;
-            if (!s.MλAlloc(out c)) goto L3;
+            if (!s.MλAlloc(ref c)) goto L3;
             p = c.c.RootIndex;
             if (!c.c.MoveNext()) goto L2;
             if (c.c.Value is null || !c.c.Value.MλMatch(Miberia.RS.Sql.Parser.Tokens._AUTO, this, default(Matcher.RObjectType))) { MλFailed(c.c.Value); goto L2;}
@@ -82,7 +80,7 @@ namespace Miberia.RS.Sql.Parser
             Int32 p = 0;
             Token t = null;
             Token x = null;
-            if (!s.MλAlloc(out c)) goto L3;
+            if (!s.MλAlloc(ref c)) goto L3;
             p = c.c.RootIndex;
             if (!c.c.MoveNext()) goto L2;
             if (c.c.Value is null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._BACKUP, this, default(Matcher.RObjectType))) { MλFailed(c.c.Value); goto L2;}
@@ -127,7 +125,7 @@ namespace Miberia.RS.Sql.Parser
             Int32 l = 0;
             Miberia.AnsiSql.AST.SqlAlterColumnAction p = null;
             Miberia.AnsiSql.AST.SqlAlterColumnAction t = null;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 l = c.c.RootIndex;
                 c.c.Save();
@@ -165,7 +163,7 @@ namespace Miberia.RS.Sql.Parser
             Int32 l = 0;
             Miberia.RS.Sql.Ast.RSEncodeColumnAttribute p = null;
             Miberia.RS.Sql.Ast.RSEncodeColumnAttribute t = null;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 l = c.c.RootIndex;
                 c.c.Save();
@@ -203,7 +201,7 @@ namespace Miberia.RS.Sql.Parser
             Token t = null;
             Miberia.AnsiSql.AST.SqlName x = null;
             Miberia.AnsiSql.AST.SqlName y = null;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 l = c.c.RootIndex;
                 if (c.c.MoveNext())
@@ -270,8 +268,8 @@ namespace Miberia.RS.Sql.Parser
             Token z = null;
             Miberia.AnsiSql.AST.SqlName A = null;
             Miberia.AnsiSql.AST.SqlName B = null;
-            f<Miberia.AnsiSql.AST.SqlName, Token> C = null;
-            if (s.MλAlloc(out c))
+            (Miberia.AnsiSql.AST.SqlName columnName, Token tkdistkey) C = default;
+            if (s.MλAlloc(ref c))
             {
                 p = c.c.RootIndex;
                 if (!c.c.MoveNext()) goto L0;
@@ -368,7 +366,7 @@ namespace Miberia.RS.Sql.Parser
             Zenletia.Common.AST.Choice<Miberia.RS.Sql.Ast.RSAutoNoneKeyword, Miberia.AnsiSql.AST.SqlColumnNameList> z = default(Zenletia.Common.AST.Choice<Miberia.RS.Sql.Ast.RSAutoNoneKeyword, Miberia.AnsiSql.AST.SqlColumnNameList>);
             Zenletia.Common.AST.Choice<Miberia.RS.Sql.Ast.RSAutoNoneKeyword, Miberia.AnsiSql.AST.SqlColumnNameList> A = default(Zenletia.Common.AST.Choice<Miberia.RS.Sql.Ast.RSAutoNoneKeyword, Miberia.AnsiSql.AST.SqlColumnNameList>);
             Token B = x;
-            if (!s.MλAlloc(out c)) goto L1;
+            if (!s.MλAlloc(ref c)) goto L1;
             p = c.c.RootIndex;
             if (!c.c.MoveNext()) goto L2;
             if (c.c.Value is null || !c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ALTER, this, default(Matcher.RObjectType)))
@@ -468,7 +466,7 @@ namespace Miberia.RS.Sql.Parser
             uint l = 0U;
             Int32 p = 0;
             Token t = null;
-            if (!s.MλAlloc(out c)) goto L3;
+            if (!s.MλAlloc(ref c)) goto L3;
             p = c.c.RootIndex;
             if (!c.c.MoveNext()) goto L2;
             c.c.Save();
@@ -501,7 +499,7 @@ namespace Miberia.RS.Sql.Parser
             // over the same fragment.
             Miberia.AnsiSql.AST.SqlColumnNameList @as = null;
             Miberia.AnsiSql.AST.SqlColumnNameList at = null;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 p = c.c.RootIndex;
                 c.c.Save();
@@ -538,7 +536,7 @@ namespace Miberia.RS.Sql.Parser
             Token p = null;
             Token t = null;
             Token x = null;
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 l = c.c.RootIndex;
                 if (c.c.MoveNext())

@@ -61,6 +61,12 @@ public abstract partial class BaseParser
         }
     }
 
+    /// <summary>The negated failure test hand-written rules chain in a condition: <c>Not.λIsFail(result)</c> is true when the rule matched.</summary>
+    public static class Not
+    {
+        public static bool λIsFail<T>(T value) => !AnyTypeOps.MλIsFail(value);
+    }
+
     /// <summary>The failure test for reference results (see Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch).</summary>
     public static class AnyTypeButStructMatch
     {

@@ -111,6 +111,30 @@ public abstract partial class BaseParser
         where TError : class, TItem
         => SeqCore((TParser)this, fragment, element, separator, Recovering<TItem, TError>(recovery, factory), ref items, ref separators, emptyAllowed, min, max);
 
+    /// <summary>
+    /// The separated list of hand-written rules: at least <paramref name="minLength"/> elements separated by
+    /// tokens of kind <paramref name="separator"/> from the start of <paramref name="fragment"/> (the fragment
+    /// records how far the list went); the outcome is read as a pattern (<c>is { IsSuccess: true }</c>).
+    /// </summary>
+    protected SeqResult Seq<TItem, TParser>(Fragment<Token> fragment, SequenceElementParser<TItem, TParser> element,
+        int separator, out IList<TItem> items, out IList<Token> separators, int minLength = 1)
+        where TParser : BaseParser
+    {
+        items = new List<TItem>();
+        separators = new List<Token>();
+        bool? done = SeqCore((TParser)this, fragment, element, separator, null, ref items, ref separators, false, minLength, int.MaxValue);
+        return new SeqResult(done == true);
+    }
+
+    /// <summary>The outcome of the hand-written rules' <see cref="Seq{TItem, TParser}(Fragment{Token}, SequenceElementParser{TItem, TParser}, int, out IList{TItem}, out IList{Token}, int)"/>.</summary>
+    public readonly struct SeqResult
+    {
+        public SeqResult(bool isSuccess) => IsSuccess = isSuccess;
+
+        /// <summary>Whether the list had at least the minimum number of elements.</summary>
+        public bool IsSuccess { get; }
+    }
+
     #endregion
 
     #region recovery
@@ -142,7 +166,11 @@ public abstract partial class BaseParser
         var firstToken = first ?? (start < limit ? items[start] : null);
         if (firstToken == null)
             return null;
-        if (startSet != null && !startSet.IsEmpty && !startSet.Contains(firstToken.kind) && !(IsIdent(firstToken) && startSet.Contains(identKind))
+        // The start set is tested on the token's own kind: a keyword the parser also accepts as a name
+        // (IsIdent) does not start a recovery whose start set names identifiers. (The PL/SQL rules rely on
+        // it: END, a keyword Oracle accepts as a name, closes a list of package items whose recovery
+        // starts at an identifier.)
+        if (startSet != null && !startSet.IsEmpty && !startSet.Contains(firstToken.kind)
             && !startSet.StartsSequence(i => KindAfter(firstToken, first != null ? start - 1 : start, i, items, limit)))
             return null;
         int end = SkipToFollow(items, start, limit, recovery);

@@ -237,6 +237,30 @@ public abstract partial class BaseParser : ITokenMatcher
         return ref metadata;
     }
 
+    /// <summary>
+    /// The grammar's POSITION attribute: puts the source position (character offset) of the token after the
+    /// cursor into <paramref name="position"/>, or the end of the buffer when there is none; it always
+    /// succeeds (true).
+    /// </summary>
+    protected bool? POSITION(ref Cursor<Token> cursor, ref int position)
+    {
+        var next = cursor.GetRelativeItem(1);
+        position = next?.pos ?? Buffer?.Length ?? 0;
+        return true;
+    }
+
+    private LocationInfo location;
+
+    /// <summary>
+    /// The location of <paramref name="token"/> for a node built without an atom of it. Node constructors
+    /// take it by reference; the reference is to the parser's scratch copy, valid until the next call.
+    /// </summary>
+    protected ref LocationInfo CreateLocationInfo(Token token)
+    {
+        location = LocationOf(token);
+        return ref location;
+    }
+
     /// <summary>What the source made from this parse is given: its name, root and the errors recorded.</summary>
     protected AstSourceMetadata CreateSourceMetadata(Compound root = null)
         => new AstSourceMetadata(Filename, root, errors.ToArray());

@@ -11,6 +11,11 @@ public readonly struct Nil : IEquatable<Nil>
     /// <summary>Same as <see cref="Value"/>; read where the result is not important.</summary>
     public static Nil NotImportant => default;
 
+    /// <summary>Does nothing: callers read their InitToken through it only to touch it (141 DbxPrettyPrinter).</summary>
+    public void Noop()
+    {
+    }
+
     public bool Equals(Nil other) => true;
     /// <summary>Every Nil equals every other; node classes compare their InitToken (e.g. with null, which a Nil never is) only to touch it.</summary>
     public static bool operator ==(Nil left, Nil right) => true;

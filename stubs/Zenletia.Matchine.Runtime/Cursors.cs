@@ -25,6 +25,7 @@ public struct CursorForFragment<T>
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> LD => ref c;
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> __ => ref c;
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> _ => ref c;
+    [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> Cursor => ref c;
 
     public readonly int RootIndex => c.RootIndex;
     public readonly T Value => c.Value;
@@ -37,6 +38,8 @@ public struct CursorForFragment<T>
     public void Commit() => c.Commit();
     public void Restore() => c.Restore();
     public Fragment<T> CreateFragment() => c.CreateFragment();
+    /// <summary>The fragment for a sub-rule called as the last test of a hand-written rule (see <see cref="Cursor{T}.ForkFragment"/>).</summary>
+    public Fragment<T> MδForkFragment() => c.ForkFragment();
     public void Sync() => c.Sync();
     public readonly void SyncParent() => c.SyncParent();
     public readonly void CreateSlice(int start, ref Slice<T> slice) => c.CreateSlice(start, ref slice);

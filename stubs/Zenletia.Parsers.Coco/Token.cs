@@ -76,6 +76,18 @@ public class Token
 
     public bool Match(int kind, ITokenMatcher parser) => parser.MatchToken(this, kind);
 
+    /// <summary>The token test by kind alone (keywords), without a parser: <c>token?.Match(Tokens._DROP) == true</c>.</summary>
+    public bool Match(int kind) => this.kind == kind;
+
+    /// <summary>The token test with the strategy tag last (<c>token.Match(kind, parser, default(RObjectType))</c>).</summary>
+    public bool Match<TR>(int kind, ITokenMatcher parser, TR type) => parser.MatchToken(this, kind);
+
+    /// <summary>
+    /// The token test of hand-written rules that read the outcome as a pattern
+    /// (<c>token?.Match&lt;RObjectType&gt;(kind, parser) is { Success: true }</c>).
+    /// </summary>
+    public TokenMatch Match<TR>(int kind, ITokenMatcher parser) => new TokenMatch(parser.MatchToken(this, kind));
+
     public override string ToString() => val;
 }
 
@@ -91,4 +103,16 @@ public static class TokenKindExtensions
 
     public static bool λMatch(this int kind, Token token, ITokenMatcher parser)
         => token != null && parser.MatchToken(token, kind);
+
+    public static bool Match<TR>(this int kind, Token token, ITokenMatcher parser, TR type = default)
+        => token != null && parser.MatchToken(token, kind);
+}
+
+/// <summary>The outcome of <see cref="Token.Match{TR}(int, ITokenMatcher)"/>.</summary>
+public readonly struct TokenMatch
+{
+    public TokenMatch(bool success) => Success = success;
+
+    /// <summary>Whether the token matched the kind.</summary>
+    public bool Success { get; }
 }

@@ -36,9 +36,8 @@ public static class RSConvertTypeSpellings
             return true;
 
         // Numeric strings parse to undefined enum values, so IsDefined drops them; Unknown is also
-        // refused.
+        // refused (SqlTypeAlias has no Unknown member, so it never parses).
         return Enum.TryParse(spelling, ignoreCase: true, out alias)
-            && Enum.IsDefined(alias)
-            && alias != SqlTypeAlias.Unknown;
+            && Enum.IsDefined(alias);
     }
 }

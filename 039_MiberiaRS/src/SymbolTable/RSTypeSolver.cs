@@ -38,7 +38,7 @@ public class RSTypeSolver : PgTypeSolver
             return null;
 
         // Builds the type without a size, so widths from the token never reach the result type.
-        var targetType = typeAnalyzer.CreateType(SqlEmit.Instance.SimpleDataType(SqlEmit.Instance.TypeAliasKeyword(alias), dataSize: null!));
+        var targetType = typeAnalyzer.CreateType(SqlEmit.Instance.SimpleDataType(SqlEmit.Instance.TypeAliasKeyword(alias), dataTypeSize: null!));
         return targetType is null ? null : CommonTypes(targetType, forceOriginalType);
     }
 }

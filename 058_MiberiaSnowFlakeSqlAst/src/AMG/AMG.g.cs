@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.Tools.Matching;
-using Concretes = Zenletia.Common.Tools.Matching.ConcreteMatchers;
 using Zenletia.Common.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast.AMG
@@ -423,7 +422,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                                                                           bs, 
                                                                           ctxt);
           }
-          else if (asSfLtrim.Comma == null && !this.CommaPropMatcher.Specified)
+          else if (!asSfLtrim.Comma.HasValue && !this.CommaPropMatcher.Specified)
           {
             partialMatches = MatchResult.SingleElementSequence(bs);
           }
@@ -440,7 +439,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                                                                                     bs, 
                                                                                     ctxt);
             }
-            else if (asSfLtrim.Character == null && !this.CharacterPropMatcher.Specified)
+            else if (!asSfLtrim.Character.HasValue && !this.CharacterPropMatcher.Specified)
             {
               partialMatches = MatchResult.SingleElementSequence(bs);
             }
@@ -581,7 +580,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                                                                           bs, 
                                                                           ctxt);
           }
-          else if (asSfRtrim.Comma == null && !this.CommaPropMatcher.Specified)
+          else if (!asSfRtrim.Comma.HasValue && !this.CommaPropMatcher.Specified)
           {
             partialMatches = MatchResult.SingleElementSequence(bs);
           }
@@ -598,7 +597,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                                                                                     bs, 
                                                                                     ctxt);
             }
-            else if (asSfRtrim.Character == null && !this.CharacterPropMatcher.Specified)
+            else if (!asSfRtrim.Character.HasValue && !this.CharacterPropMatcher.Specified)
             {
               partialMatches = MatchResult.SingleElementSequence(bs);
             }

@@ -4,10 +4,8 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
     using Zenletia.Common.Tools.Matching;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
-    using Zenletia.Common.Script.Ast.AMG;
     using Miberia.AnsiSql.AST.AMG;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.SqlDdlStmts;
 
 
       public abstract partial class MatcherProcessor  : Zenletia.Common.Tools.Matching.BaseMatcherProcessor  {

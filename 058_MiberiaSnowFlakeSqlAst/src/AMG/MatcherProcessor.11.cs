@@ -3,14 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.Ast;
-using Miberia.SnowFlake.Common.ST.Ast;
 using Miberia.SnowFlake.Sql.Ast.AMG;
 namespace Miberia.SnowFlake.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
         /// <summary>

@@ -3,8 +3,6 @@ using System.Text;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.StringTemplates;
-using Zenletia.Common.Tools.Collections;
 namespace Miberia.SnowFlake.Sql.Ast.AMG;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor

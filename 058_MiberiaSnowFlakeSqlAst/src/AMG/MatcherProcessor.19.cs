@@ -7,8 +7,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
     using Zenletia.JavaScript.AST;
     using Miberia.AnsiSql.AST;
     using Miberia.SnowFlake.Sql.Ast;
-    using SnowFlake.Common.Script.Ast;
-    using SnowFlake.Common.Script.Ast.AMG;
+    using global::SnowFlake.Common.Script.Ast;
     
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {

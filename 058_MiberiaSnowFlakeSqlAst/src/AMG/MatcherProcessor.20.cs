@@ -3,8 +3,6 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 	using System.Collections;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools.Matching;
-	using Zenletia.Common.Tools.CSharp;
-	using Zenletia.Common.Tools.Grammar;
 	using Miberia.SnowFlake.Sql.Ast;
 	
 	using System.Collections.Generic;
@@ -74,7 +72,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						return local;
 					}
 					result=result.Combine(local);
-					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlCopyGrants> option2 = _.CopyGrants;
+					var option2 = _.CopyGrants;
 					if (((bool)(option2.HasValue)) && CopyGrantsPropMatcher.Specified) {
 						local=CopyGrantsPropMatcher.Matcher.MatchCompound(option2.Value);
 					} else {
@@ -102,7 +100,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						return local;
 					}
 					result=result.Combine(local);
-					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlAtBeforeTimeTravel> option3 = _.AtBeforeTimeTravel;
+					var option3 = _.AtBeforeTimeTravel;
 					if (((bool)(option3.HasValue)) && AtBeforeTimeTravelPropMatcher.Specified) {
 						local=AtBeforeTimeTravelPropMatcher.Matcher.MatchCompound(option3.Value);
 					} else {
@@ -187,7 +185,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 							{
 								IEnumerable<IMatchResult> seq4;
 								interBs=t2;
-								Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlCopyGrants> option2 = _.CopyGrants;
+								var option2 = _.CopyGrants;
 								if (((bool)(option2.HasValue)) && CopyGrantsPropMatcher.Specified) {
 									seq4=CopyGrantsPropMatcher.Matcher.MultiMatchCompound(option2.Value, interBs, ctxt);
 								} else {
@@ -211,7 +209,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 										{
 											IEnumerable<IMatchResult> seq5;
 											interBs=t3;
-											Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlAtBeforeTimeTravel> option3 = _.AtBeforeTimeTravel;
+											var option3 = _.AtBeforeTimeTravel;
 											if (((bool)(option3.HasValue)) && AtBeforeTimeTravelPropMatcher.Specified) {
 												seq5=AtBeforeTimeTravelPropMatcher.Matcher.MultiMatchCompound(option3.Value, interBs, ctxt);
 											} else {
@@ -369,7 +367,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					global::Miberia.SnowFlake.Sql.Ast.SfCreateStreamSourceTable _=((global::Miberia.SnowFlake.Sql.Ast.SfCreateStreamSourceTable)(compound));
 					result=new MatchResult(true);
 					IMatchResult local;
-					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlExternal> option = _.External;
+					var option = _.External;
 					if (((bool)(option.HasValue)) && ExternalPropMatcher.Specified) {
 						local=ExternalPropMatcher.Matcher.MatchAtom(option.Value);
 					} else {
@@ -400,7 +398,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 				{
 					global::Miberia.SnowFlake.Sql.Ast.SfCreateStreamSourceTable _=((global::Miberia.SnowFlake.Sql.Ast.SfCreateStreamSourceTable)(compound));
 					IEnumerable<IMatchResult> seq1;
-					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlExternal> option = _.External;
+					var option = _.External;
 					if (((bool)(option.HasValue)) && ExternalPropMatcher.Specified) {
 						seq1=ExternalPropMatcher.Matcher.MultiMatchAtom(option.Value, interBs, ctxt);
 					} else {
@@ -511,7 +509,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						return local;
 					}
 					result=result.Combine(local);
-					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlWith> option2 = _.With;
+					var option2 = _.With;
 					if (((bool)(option2.HasValue)) && WithPropMatcher.Specified) {
 						// With holds an atom, so it is matched with MatchAtom. The other optional
 						// properties here hold compounds.
@@ -536,7 +534,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						return local;
 					}
 					result=result.Combine(local);
-					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlCommentClause> option3 = _.CommentClause;
+					var option3 = _.CommentClause;
 					if (((bool)(option3.HasValue)) && CommentClausePropMatcher.Specified) {
 						local=CommentClausePropMatcher.Matcher.MatchCompound(option3.Value);
 					} else {
@@ -602,7 +600,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 							{
 								IEnumerable<IMatchResult> seq4;
 								interBs=t10;
-								Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlWith> option2 = _.With;
+								var option2 = _.With;
 								if (((bool)(option2.HasValue)) && WithPropMatcher.Specified) {
 									seq4=WithPropMatcher.Matcher.MultiMatchAtom(option2.Value, interBs, ctxt);
 								} else {
@@ -623,7 +621,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 									foreach (IMatchResult t14 in OptionsPropMatcher.MultiMatch(0, _.Options, interBs, ctxt))
 									{
 										interBs=t14;
-										Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlCommentClause> option3 = _.CommentClause;
+										var option3 = _.CommentClause;
 										if (((bool)(option3.HasValue)) && CommentClausePropMatcher.Specified) {
 											seq3=CommentClausePropMatcher.Matcher.MultiMatchCompound(option3.Value, interBs, ctxt);
 										} else {
@@ -739,7 +737,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						return local;
 					}
 					result=result.Combine(local);
-					Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlAssign> option1 = _.Assign;
+					var option1 = _.Assign;
 					if (((bool)(option1.HasValue)) && AssignPropMatcher.Specified) {
 						local=AssignPropMatcher.Matcher.MatchAtom(option1.Value);
 					} else {

@@ -11,7 +11,6 @@ using Miberia.SnowFlake.Script.Ast;
 
 namespace Miberia.SnowFlake.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class SfCloneTableSourceMatcher : BaseTypeMatcher

@@ -6,11 +6,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
     using System.Text;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Types;
-    using Miberia.AnsiSql.Ast;
     using Miberia.SnowFlake.Script.Ast;
-    using SF = global::Miberia.SnowFlake.Sql.Ast;
-    using A2008 = global::Miberia.AnsiSql.Ast;
     
     using System.Diagnostics.CodeAnalysis;
 

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;

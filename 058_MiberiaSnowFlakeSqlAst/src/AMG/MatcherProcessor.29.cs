@@ -1,8 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections.Immutable;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;

@@ -139,7 +139,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
       SfRoutineBody n = (SfRoutineBody)xP;
       return Factory.CreateSfRoutineBodyMatcher(
         PrepareChoiceTypeMatcher((int)n.RoutineBody.Kind, 
-          n.RoutineBody.Kind == MiberiaSnowflakeRoutineBodyChoice.Body1
+          n.RoutineBody.Kind == ChoiceKind.Value1
           ? PrepareTypeMatcher(n.RoutineBody.Value1, ctxt)
           : PrepareTypeMatcher(n.RoutineBody.Value2, ctxt)));
     }

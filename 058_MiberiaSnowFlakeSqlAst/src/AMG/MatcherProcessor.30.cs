@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 
@@ -13,7 +12,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast.AMG
 {
-		[ExcludeFromCodeCoverage]
 		public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			public partial class SfQuerySyntaxMatcher : BaseTypeMatcher

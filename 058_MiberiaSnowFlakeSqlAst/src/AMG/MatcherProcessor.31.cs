@@ -4,9 +4,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
     using System.Collections.Generic;
     using System.Text;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Tools.AST;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Tools.MetaModels;
     using AnsiSql.AST.AMG;
     using AnsiSql.AST;
 

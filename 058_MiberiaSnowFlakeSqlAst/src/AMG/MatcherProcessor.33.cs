@@ -1,15 +1,12 @@
 namespace Miberia.SnowFlake.Sql.Ast.AMG
 {
-    using Miberia.Script.Ast.AMG;
 	using System.Text;
 	using System.Diagnostics.CodeAnalysis;
 	using Zenletia.Common.Tools.Matching;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
     using Miberia.AnsiSql.AST;
     using System.Collections.Generic;
 	using System.Linq;
-	using Zenletia.Common.AST.AMG;
 	
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.SnowFlake.Sql.Ast;
-using Zenletia.Common.Texts;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Traversal;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 

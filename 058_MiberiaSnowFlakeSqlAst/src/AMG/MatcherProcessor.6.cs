@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using System.Collections.Immutable;
 using ICompound = Zenletia.Common.AST.ICompound;
 using SfConstants = Miberia.SnowFlake.Sql.Ast.SfConstants;
-using SfAliasCharacterSetDecl = Miberia.SnowFlake.Sql.Ast.SfAliasCharacterSetDecl;
 using SfAlterColumn = Miberia.SnowFlake.Sql.Ast.SfAlterColumn;
 using SfAlterDatabase = Miberia.SnowFlake.Sql.Ast.SfAlterDatabase;
 using SfAlterDynamicTable = Miberia.SnowFlake.Sql.Ast.SfAlterDynamicTable;

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.SnowFlake.Common.Script.Ast;
 using static Zenletia.Common.Tools.Matching.MatchResult;
 
 #nullable enable
@@ -28,11 +27,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				// An optional property matches only when presence agrees: a present value needs a
 				// specified matcher, and an absent value needs an unspecified one. Any mix of the
 				// two fails.
-				if (c.IfExists != null && IfExistsPropMatcher.Specified)
+				if (c.IfExists.HasValue && IfExistsPropMatcher.Specified)
 				{
 					r = IfExistsPropMatcher.Matcher.MatchCompound(c.IfExists.Value);
 				}
-				else if (c.IfExists == null && !IfExistsPropMatcher.Specified)
+				else if (!c.IfExists.HasValue && !IfExistsPropMatcher.Specified)
 				{
 					r = new MatchResult(true);
 				}
@@ -74,11 +73,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				IEnumerable<IMatchResult> _ifExists;
 				// The same presence rule as in Match; when both sides are absent, the current
 				// state is passed on unchanged as the only alternative.
-				if (c.IfExists != null && IfExistsPropMatcher.Specified)
+				if (c.IfExists.HasValue && IfExistsPropMatcher.Specified)
 				{
 					_ifExists = IfExistsPropMatcher.Matcher.MultiMatchCompound(c.IfExists.Value, currBs0, ctxt);
 				}
-				else if (c.IfExists == null && !IfExistsPropMatcher.Specified)
+				else if (!c.IfExists.HasValue && !IfExistsPropMatcher.Specified)
 				{
 					_ifExists = MatchResult.SingleElementSequence(currBs0);
 				}
@@ -389,11 +388,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				// Assign is optional and follows the same presence rule as the other optional
 				// properties. Assign is matched as an atom, while Literal is matched as a
 				// compound.
-				if (c.Assign != null && AssignPropMatcher.Specified)
+				if (c.Assign.HasValue && AssignPropMatcher.Specified)
 				{
 					r = AssignPropMatcher.Matcher.MatchAtom(c.Assign.Value);
 				}
-				else if (c.Assign == null && !AssignPropMatcher.Specified)
+				else if (!c.Assign.HasValue && !AssignPropMatcher.Specified)
 				{
 					r = new MatchResult(true);
 				}
@@ -427,11 +426,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is SfCommentClause c)
 			{
 				IEnumerable<IMatchResult> _assign;
-				if (c.Assign != null && AssignPropMatcher.Specified)
+				if (c.Assign.HasValue && AssignPropMatcher.Specified)
 				{
 					_assign = AssignPropMatcher.Matcher.MultiMatchAtom(c.Assign.Value, currBs0, ctxt);
 				}
-				else if (c.Assign == null && !AssignPropMatcher.Specified)
+				else if (!c.Assign.HasValue && !AssignPropMatcher.Specified)
 				{
 					_assign = MatchResult.SingleElementSequence(currBs0);
 				}
@@ -646,11 +645,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				IMatchResult r;
 				// Lpar and Rpar are checked on their own, so a pattern may require one bracket
 				// without the other.
-				if (c.Lpar != null && LparPropMatcher.Specified)
+				if (c.Lpar.HasValue && LparPropMatcher.Specified)
 				{
 					r = LparPropMatcher.Matcher.MatchAtom(c.Lpar.Value);
 				}
-				else if (c.Lpar == null && !LparPropMatcher.Specified)
+				else if (!c.Lpar.HasValue && !LparPropMatcher.Specified)
 				{
 					r = new MatchResult(true);
 				}
@@ -686,11 +685,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				if (!r.Success)
 					return r;
 				result = result.Combine(r);
-				if (c.Rpar != null && RparPropMatcher.Specified)
+				if (c.Rpar.HasValue && RparPropMatcher.Specified)
 				{
 					r = RparPropMatcher.Matcher.MatchAtom(c.Rpar.Value);
 				}
-				else if (c.Rpar == null && !RparPropMatcher.Specified)
+				else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
 				{
 					r = new MatchResult(true);
 				}
@@ -720,11 +719,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is SfFileFormatClause c)
 			{
 				IEnumerable<IMatchResult> _lpar;
-				if (c.Lpar != null && LparPropMatcher.Specified)
+				if (c.Lpar.HasValue && LparPropMatcher.Specified)
 				{
 					_lpar = LparPropMatcher.Matcher.MultiMatchAtom(c.Lpar.Value, currBs0, ctxt);
 				}
-				else if (c.Lpar == null && !LparPropMatcher.Specified)
+				else if (!c.Lpar.HasValue && !LparPropMatcher.Specified)
 				{
 					_lpar = MatchResult.SingleElementSequence(currBs0);
 				}
@@ -750,11 +749,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 								// must start from the state that branch produced; with two Lpar
 								// results and three option results, up to six Rpar sequences are
 								// built.
-								if (c.Rpar != null && RparPropMatcher.Specified)
+								if (c.Rpar.HasValue && RparPropMatcher.Specified)
 								{
 									_rpar = RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, currBs0, ctxt);
 								}
-								else if (c.Rpar == null && !RparPropMatcher.Specified)
+								else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
 								{
 									_rpar = MatchResult.SingleElementSequence(currBs0);
 								}
@@ -778,11 +777,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 							{
 								currBs0 = currBs4;
 								IEnumerable<IMatchResult> _rpar;
-								if (c.Rpar != null && RparPropMatcher.Specified)
+								if (c.Rpar.HasValue && RparPropMatcher.Specified)
 								{
 									_rpar = RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, currBs0, ctxt);
 								}
-								else if (c.Rpar == null && !RparPropMatcher.Specified)
+								else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
 								{
 									_rpar = MatchResult.SingleElementSequence(currBs0);
 								}
@@ -866,11 +865,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				// Each of the three fields is checked in order, and the first failure ends the
 				// match. FormatName and Assign follow the optional presence rule, while Literal is
 				// always required.
-				if (c.FormatName != null && FormatNamePropMatcher.Specified)
+				if (c.FormatName.HasValue && FormatNamePropMatcher.Specified)
 				{
 					r = FormatNamePropMatcher.Matcher.MatchAtom(c.FormatName.Value);
 				}
-				else if (c.FormatName == null && !FormatNamePropMatcher.Specified)
+				else if (!c.FormatName.HasValue && !FormatNamePropMatcher.Specified)
 				{
 					r = new MatchResult(true);
 				}
@@ -881,11 +880,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				if (!r.Success)
 					return r;
 				result = result.Combine(r);
-				if (c.Assign != null && AssignPropMatcher.Specified)
+				if (c.Assign.HasValue && AssignPropMatcher.Specified)
 				{
 					r = AssignPropMatcher.Matcher.MatchAtom(c.Assign.Value);
 				}
-				else if (c.Assign == null && !AssignPropMatcher.Specified)
+				else if (!c.Assign.HasValue && !AssignPropMatcher.Specified)
 				{
 					r = new MatchResult(true);
 				}

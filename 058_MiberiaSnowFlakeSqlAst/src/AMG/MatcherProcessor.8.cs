@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PAstMatch = Zenletia.Common.Tools.Matching;
 using PAst = Zenletia.Common.AST;
-using AstNames = Miberia.AnsiSql.AST.Names;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.SnowFlake.Sql.Ast.AMG

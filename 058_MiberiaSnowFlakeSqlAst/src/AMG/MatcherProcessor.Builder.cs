@@ -1,7 +1,6 @@
 using System.Text;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;

@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		#region SfScopedTemporaryMatcher
@@ -21,9 +20,9 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult bs = currBs;
-				if (compound is SfScopedTemporary _)
+				if (compound is SfScopedTemporary _c)
 				{
-					var _t_v_Scope = _.Scope;
+					var _t_v_Scope = _c.Scope;
 					// The three-way rule: both present delegates to the inner matcher, both absent
 					// passes the current bindings through unchanged, and a mismatch gives null,
 					// which produces an empty sequence.
@@ -84,11 +83,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult res;
-				if (compound is SfProcedureScopedType _)
+				if (compound is SfProcedureScopedType _c)
 				{
 					IMatchResult resultOfthis;
 					res = new MatchResult(true);
-					var _v_Procedure = _.Procedure;
+					var _v_Procedure = _c.Procedure;
 					// An absent value passes only when the pattern option is also unspecified; a
 					// present value with an unspecified option, or the reverse, fails.
 					resultOfthis = (_v_Procedure.HasValue && ProcedurePropMatcher.Specified) ? ProcedurePropMatcher.Matcher.MatchAtom(_v_Procedure.Value) : 
@@ -101,7 +100,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						return resultOfthis;
 					} 
 					res = res.Combine(resultOfthis);
-					var _v_Scoped = _.Scoped;
+					var _v_Scoped = _c.Scoped;
 					resultOfthis = (_v_Scoped.HasValue && ScopedPropMatcher.Specified) ? ScopedPropMatcher.Matcher.MatchAtom(_v_Scoped.Value) : 
 						(!_v_Scoped.HasValue && !ScopedPropMatcher.Specified) ? new MatchResult(true) : 
 						MatchResult.Fail; 
@@ -123,9 +122,9 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult tempBind = currBs;
-				if (compound is SfProcedureScopedType _)
+				if (compound is SfProcedureScopedType _c)
 				{
-					var _t_v_Procedure = _.Procedure;
+					var _t_v_Procedure = _c.Procedure;
 					// Procedure is an atom, so MultiMatchAtom is used rather than
 					// MultiMatchCompound.
 					var mm_v_Procedure = (_t_v_Procedure.HasValue && ProcedurePropMatcher.Specified) ? ProcedurePropMatcher.Matcher.MultiMatchAtom(_t_v_Procedure.Value, tempBind, ctxt) :
@@ -140,7 +139,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 							tempBind = __v_Procedure;
 							// Scoped is read inside the loop so that each Procedure binding
 							// continues with its own Scoped matching.
-							var _t_v_Scoped = _.Scoped;
+							var _t_v_Scoped = _c.Scoped;
 							var mm_v_Scoped = (_t_v_Scoped.HasValue && ScopedPropMatcher.Specified) ? ScopedPropMatcher.Matcher.MultiMatchAtom(_t_v_Scoped.Value, tempBind, ctxt) :
 								(!_t_v_Scoped.HasValue && !ScopedPropMatcher.Specified) ? MatchResult.SingleElementSequence(tempBind) :
 								null;
@@ -196,11 +195,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult res;
-				if (compound is SfSessionScopedType _)
+				if (compound is SfSessionScopedType _c)
 				{
 					IMatchResult resultOfthis;
 					res = new MatchResult(true);
-					var _v_Scoped = _.Scoped;
+					var _v_Scoped = _c.Scoped;
 					// Both absent succeeds with no bindings, and a presence mismatch fails.
 					resultOfthis = (_v_Scoped.HasValue && ScopedPropMatcher.Specified) ? ScopedPropMatcher.Matcher.MatchAtom(_v_Scoped.Value) : 
 						(!_v_Scoped.HasValue && !ScopedPropMatcher.Specified) ? new MatchResult(true) : 
@@ -223,9 +222,9 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult bs = currBs;
-				if (compound is SfSessionScopedType _)
+				if (compound is SfSessionScopedType _c)
 				{
-					var _t_v_Scoped = _.Scoped;
+					var _t_v_Scoped = _c.Scoped;
 					var mm_v_Scoped = (_t_v_Scoped.HasValue && ScopedPropMatcher.Specified) ? ScopedPropMatcher.Matcher.MultiMatchAtom(_t_v_Scoped.Value, bs, ctxt) :
 						(!_t_v_Scoped.HasValue && !ScopedPropMatcher.Specified) ? MatchResult.SingleElementSequence(bs) :
 						null;
@@ -266,7 +265,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult res;
-				if (compound is SfStrictOption _)
+				if (compound is SfStrictOption _c)
 				{
 					res = new MatchResult(true);
 				}
@@ -282,7 +281,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult bs = currBs;
-				if (compound is SfStrictOption _)
+				if (compound is SfStrictOption _c)
 				{
 					yield return bs;
 				}
@@ -324,11 +323,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult res;
-				if (compound is SfCreateStorageIntegration _)
+				if (compound is SfCreateStorageIntegration _c)
 				{
 					IMatchResult resultOfthis;
 					res = new MatchResult(true);
-					var _v_IfNotExist = _.IfNotExist;
+					var _v_IfNotExist = _c.IfNotExist;
 					// IfNotExist is a compound, unlike the atom-valued scopes, so MatchCompound is
 					// used.
 					resultOfthis = (_v_IfNotExist.HasValue && IfNotExistPropMatcher.Specified) ? IfNotExistPropMatcher.Matcher.MatchCompound(_v_IfNotExist.Value) : 
@@ -341,7 +340,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					res = res.Combine(resultOfthis);
 					// Name is not optional, so it goes straight to its matcher with no presence
 					// check.
-					resultOfthis = NamePropMatcher.MatchCompound(_.Name);
+					resultOfthis = NamePropMatcher.MatchCompound(_c.Name);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;
@@ -349,7 +348,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					res = res.Combine(resultOfthis);
 					// The sequence matcher starts at index 0, so the Options pattern is tested
 					// from the first element.
-					resultOfthis = OptionsPropMatcher.Match(0, _.Options);
+					resultOfthis = OptionsPropMatcher.Match(0, _c.Options);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;
@@ -368,9 +367,9 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult tempBind = currBs;
-				if (compound is SfCreateStorageIntegration _)
+				if (compound is SfCreateStorageIntegration _c)
 				{
-					var _t_v_IfNotExist = _.IfNotExist;
+					var _t_v_IfNotExist = _c.IfNotExist;
 					var mm_v_IfNotExist = (_t_v_IfNotExist.HasValue && IfNotExistPropMatcher.Specified) ? IfNotExistPropMatcher.Matcher.MultiMatchCompound(_t_v_IfNotExist.Value, tempBind, ctxt) :
 						(!_t_v_IfNotExist.HasValue && !IfNotExistPropMatcher.Specified) ? MatchResult.SingleElementSequence(tempBind) :
 						null;
@@ -379,12 +378,12 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						foreach (var __v_IfNotExist in mm_v_IfNotExist)
 						{
 							tempBind = __v_IfNotExist;
-							foreach (var __v_Name in NamePropMatcher.MultiMatchCompound(_.Name, tempBind, ctxt))
+							foreach (var __v_Name in NamePropMatcher.MultiMatchCompound(_c.Name, tempBind, ctxt))
 							{
 								tempBind = __v_Name;
 								// Options can give several results for one Name binding, e.g. when
 								// the sequence pattern can split the list more than one way.
-								foreach (var __v_Options in this.OptionsPropMatcher.MultiMatch(0, _.Options, tempBind, ctxt))
+								foreach (var __v_Options in this.OptionsPropMatcher.MultiMatch(0, _c.Options, tempBind, ctxt))
 								{
 									tempBind = __v_Options;
 									yield return tempBind;
@@ -445,11 +444,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult res;
-				if (compound is SfCreateMaskingPolicy _)
+				if (compound is SfCreateMaskingPolicy _c)
 				{
 					IMatchResult resultOfthis;
 					res = new MatchResult(true);
-					var _v_OrReplace = _.OrReplace;
+					var _v_OrReplace = _c.OrReplace;
 					// OrReplace and IfNotExists follow the same presence rule, so a pattern with
 					// OrReplace unspecified rejects any node that has one.
 					resultOfthis = (_v_OrReplace.HasValue && OrReplacePropMatcher.Specified) ? OrReplacePropMatcher.Matcher.MatchCompound(_v_OrReplace.Value) : 
@@ -460,7 +459,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						return resultOfthis;
 					} 
 					res = res.Combine(resultOfthis);
-					var _v_IfNotExists = _.IfNotExists;
+					var _v_IfNotExists = _c.IfNotExists;
 					resultOfthis = (_v_IfNotExists.HasValue && IfNotExistsPropMatcher.Specified) ? IfNotExistsPropMatcher.Matcher.MatchCompound(_v_IfNotExists.Value) : 
 						(!_v_IfNotExists.HasValue && !IfNotExistsPropMatcher.Specified) ? new MatchResult(true) : 
 						MatchResult.Fail; 
@@ -469,7 +468,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						return resultOfthis;
 					} 
 					res = res.Combine(resultOfthis);
-					resultOfthis = NamePropMatcher.MatchCompound(_.Name);
+					resultOfthis = NamePropMatcher.MatchCompound(_c.Name);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;
@@ -477,7 +476,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 					res = res.Combine(resultOfthis);
 					// The body is a nested node and is usually matched by an
 					// SfMaskingPolicyBodyMatcher.
-					resultOfthis = MaskingPolicyBodyPropMatcher.MatchCompound(_.MaskingPolicyBody);
+					resultOfthis = MaskingPolicyBodyPropMatcher.MatchCompound(_c.MaskingPolicyBody);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;
@@ -496,9 +495,9 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult tempBind = currBs;
-				if (compound is SfCreateMaskingPolicy _)
+				if (compound is SfCreateMaskingPolicy _c)
 				{
-					var _t_v_OrReplace = _.OrReplace;
+					var _t_v_OrReplace = _c.OrReplace;
 					var mm_v_OrReplace = (_t_v_OrReplace.HasValue && OrReplacePropMatcher.Specified) ? OrReplacePropMatcher.Matcher.MultiMatchCompound(_t_v_OrReplace.Value, tempBind, ctxt) :
 						(!_t_v_OrReplace.HasValue && !OrReplacePropMatcher.Specified) ? MatchResult.SingleElementSequence(tempBind) :
 						null;
@@ -507,7 +506,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 						foreach (var __v_OrReplace in mm_v_OrReplace)
 						{
 							tempBind = __v_OrReplace;
-							var _t_v_IfNotExists = _.IfNotExists;
+							var _t_v_IfNotExists = _c.IfNotExists;
 							var mm_v_IfNotExists = (_t_v_IfNotExists.HasValue && IfNotExistsPropMatcher.Specified) ? IfNotExistsPropMatcher.Matcher.MultiMatchCompound(_t_v_IfNotExists.Value, tempBind, ctxt) :
 								(!_t_v_IfNotExists.HasValue && !IfNotExistsPropMatcher.Specified) ? MatchResult.SingleElementSequence(tempBind) :
 								null;
@@ -516,10 +515,10 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 								foreach (var __v_IfNotExists in mm_v_IfNotExists)
 								{
 									tempBind = __v_IfNotExists;
-									foreach (var __v_Name in NamePropMatcher.MultiMatchCompound(_.Name, tempBind, ctxt))
+									foreach (var __v_Name in NamePropMatcher.MultiMatchCompound(_c.Name, tempBind, ctxt))
 									{
 										tempBind = __v_Name;
-										foreach (var __v_MaskingPolicyBody in MaskingPolicyBodyPropMatcher.MultiMatchCompound(_.MaskingPolicyBody, tempBind, ctxt))
+										foreach (var __v_MaskingPolicyBody in MaskingPolicyBodyPropMatcher.MultiMatchCompound(_c.MaskingPolicyBody, tempBind, ctxt))
 										{
 											tempBind = __v_MaskingPolicyBody;
 											yield return tempBind;
@@ -591,31 +590,31 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult res;
-				if (compound is SfMaskingPolicyBody _)
+				if (compound is SfMaskingPolicyBody _c)
 				{
 					IMatchResult resultOfthis;
 					res = new MatchResult(true);
 					// The argument list is matched as a sequence from index 0, usually against
 					// SfNameDataType elements.
-					resultOfthis = NameDataTypePropMatcher.Match(0, _.NameDataType);
+					resultOfthis = NameDataTypePropMatcher.Match(0, _c.NameDataType);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;
 					}
 					res = res.Combine(resultOfthis);
-					resultOfthis = ArgTypeToMaskPropMatcher.MatchCompound(_.ArgTypeToMask);
+					resultOfthis = ArgTypeToMaskPropMatcher.MatchCompound(_c.ArgTypeToMask);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;
 					}
 					res = res.Combine(resultOfthis);
-					resultOfthis = ExprOnArgNamePropMatcher.MatchCompound(_.ExprOnArgName);
+					resultOfthis = ExprOnArgNamePropMatcher.MatchCompound(_c.ExprOnArgName);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;
 					}
 					res = res.Combine(resultOfthis);
-					var _v_Comment = _.Comment;
+					var _v_Comment = _c.Comment;
 					// Comment is checked last, so a presence mismatch on it is found only after
 					// the other three properties have matched.
 					resultOfthis = (_v_Comment.HasValue && CommentPropMatcher.Specified) ? CommentPropMatcher.Matcher.MatchCompound(_v_Comment.Value) : 
@@ -635,20 +634,20 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult tempBind = currBs;
-				if (compound is SfMaskingPolicyBody _)
+				if (compound is SfMaskingPolicyBody _c)
 				{
 					// The sequence match on the argument list is the outermost loop, so its
 					// bindings are seen by every later property.
-					foreach (var __v_NameDataType in this.NameDataTypePropMatcher.MultiMatch(0, _.NameDataType, tempBind, ctxt))
+					foreach (var __v_NameDataType in this.NameDataTypePropMatcher.MultiMatch(0, _c.NameDataType, tempBind, ctxt))
 					{
 						tempBind = __v_NameDataType;
-						foreach (var __v_ArgTypeToMask in ArgTypeToMaskPropMatcher.MultiMatchCompound(_.ArgTypeToMask, tempBind, ctxt))
+						foreach (var __v_ArgTypeToMask in ArgTypeToMaskPropMatcher.MultiMatchCompound(_c.ArgTypeToMask, tempBind, ctxt))
 						{
 							tempBind = __v_ArgTypeToMask;
-							foreach (var __v_ExprOnArgName in ExprOnArgNamePropMatcher.MultiMatchCompound(_.ExprOnArgName, tempBind, ctxt))
+							foreach (var __v_ExprOnArgName in ExprOnArgNamePropMatcher.MultiMatchCompound(_c.ExprOnArgName, tempBind, ctxt))
 							{
 								tempBind = __v_ExprOnArgName;
-								var _t_v_Comment = _.Comment;
+								var _t_v_Comment = _c.Comment;
 								var mm_v_Comment = (_t_v_Comment.HasValue && CommentPropMatcher.Specified) ? CommentPropMatcher.Matcher.MultiMatchCompound(_t_v_Comment.Value, tempBind, ctxt) :
 									(!_t_v_Comment.HasValue && !CommentPropMatcher.Specified) ? MatchResult.SingleElementSequence(tempBind) :
 									null;
@@ -724,17 +723,17 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult res;
-				if (compound is SfNameDataType _)
+				if (compound is SfNameDataType _c)
 				{
 					IMatchResult resultOfthis;
 					res = new MatchResult(true);
-					resultOfthis = ArgNamePropMatcher.MatchCompound(_.ArgName);
+					resultOfthis = ArgNamePropMatcher.MatchCompound(_c.ArgName);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;
 					}
 					res = res.Combine(resultOfthis);
-					resultOfthis = ArgTypePropMatcher.MatchCompound(_.ArgType);
+					resultOfthis = ArgTypePropMatcher.MatchCompound(_c.ArgType);
 					if (!resultOfthis.Success)
 					{
 						return resultOfthis;

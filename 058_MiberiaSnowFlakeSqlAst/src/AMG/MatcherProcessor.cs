@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 
 namespace Miberia.SnowFlake.Sql.Ast.AMG;
 
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
     public virtual IMatcher PrepareAlterColumnMatcher(ICompound xP, IPrepareContext ctxt)

@@ -2,10 +2,7 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.ParserPosition;
     using System.Diagnostics.CodeAnalysis;
-    using Miberia.AnsiSql.Sql.Ast.AMG;
-    using Miberia.SnowFlake.Ast;
 
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor

@@ -6,8 +6,6 @@ using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.StmtBlocks;
-using Miberia.AnsiSql.AST.Statements;
 using Miberia.SnowFlake.Sql.Ast;
 
 namespace Miberia.SnowFlake.Sql.Ast.AMG
@@ -102,11 +100,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     // the inner matcher decides. If both are absent, the step succeeds without
                     // adding anything. If only one side has it, the match fails. For example, a
                     // node written without With never matches a pattern that names a With value.
-                    if (casted.With != null && WithPropMatcher.Specified)
+                    if (casted.With.HasValue && WithPropMatcher.Specified)
                         {
                             tmpResult = WithPropMatcher.Matcher.MatchAtom(casted.With.Value);
                         }
-                        else if (casted.With == null && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
+                        else if (!casted.With.HasValue && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
                         else tmpResult = MatchResult.Fail;
                         if (!tmpResult.Success)
                             return tmpResult;
@@ -119,11 +117,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     result = result.Combine(tmpResult);
                     // Uses the same presence rule as With. UsingClause is matched as a compound,
                     // unlike With, which is matched as an atom.
-                    if (casted.UsingClause != null && UsingClausePropMatcher.Specified)
+                    if (casted.UsingClause.HasValue && UsingClausePropMatcher.Specified)
                         {
                             tmpResult = UsingClausePropMatcher.Matcher.MatchCompound(casted.UsingClause.Value);
                         }
-                        else if (casted.UsingClause == null && !UsingClausePropMatcher.Specified) tmpResult = new MatchResult(true);
+                        else if (!casted.UsingClause.HasValue && !UsingClausePropMatcher.Specified) tmpResult = new MatchResult(true);
                         else tmpResult = MatchResult.Fail;
                         if (!tmpResult.Success)
                             return tmpResult;
@@ -150,11 +148,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                 {
                     var cc = (SfColumnWithMaskingPolicy)compound;
                     IEnumerable<IMatchResult> WithResult;
-                    if (cc.With != null && WithPropMatcher.Specified)
+                    if (cc.With.HasValue && WithPropMatcher.Specified)
                     {
                         WithResult = WithPropMatcher.Matcher.MultiMatchAtom(cc.With.Value, curr, ctxt);
                     }
-                    else if (cc.With == null && !WithPropMatcher.Specified)
+                    else if (!cc.With.HasValue && !WithPropMatcher.Specified)
                     {
                         // When both sides lack With, the incoming result passes through unchanged
                         // as a single element, so the later properties still run once.
@@ -169,11 +167,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                             curr = PolicyNameResult;
                             {
                                 IEnumerable<IMatchResult> UsingClauseResult;
-                                if (cc.UsingClause != null && UsingClausePropMatcher.Specified)
+                                if (cc.UsingClause.HasValue && UsingClausePropMatcher.Specified)
                                 {
                                     UsingClauseResult = UsingClausePropMatcher.Matcher.MultiMatchCompound(cc.UsingClause.Value, curr, ctxt);
                                 }
-                                else if (cc.UsingClause == null && !UsingClausePropMatcher.Specified)
+                                else if (!cc.UsingClause.HasValue && !UsingClausePropMatcher.Specified)
                                 {
                                     UsingClauseResult = MatchResult.SingleElementSequence(curr);
                                 }
@@ -250,11 +248,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // The node and the pattern must agree on whether With is present. When both
                     // lack it, the step is a neutral success.
-                    if (casted.With != null && WithPropMatcher.Specified)
+                    if (casted.With.HasValue && WithPropMatcher.Specified)
                         {
                             tmpResult = WithPropMatcher.Matcher.MatchAtom(casted.With.Value);
                         }
-                        else if (casted.With == null && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
+                        else if (!casted.With.HasValue && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
                         else tmpResult = MatchResult.Fail;
                         if (!tmpResult.Success)
                             return tmpResult;
@@ -283,11 +281,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                 {
                     var cc = (SfColumnWithProjectionPolicy)compound;
                     IEnumerable<IMatchResult> WithResult;
-                    if (cc.With != null && WithPropMatcher.Specified)
+                    if (cc.With.HasValue && WithPropMatcher.Specified)
                     {
                         WithResult = WithPropMatcher.Matcher.MultiMatchAtom(cc.With.Value, curr, ctxt);
                     }
-                    else if (cc.With == null && !WithPropMatcher.Specified)
+                    else if (!cc.With.HasValue && !WithPropMatcher.Specified)
                     {
                         WithResult = MatchResult.SingleElementSequence(curr);
                     }
@@ -358,11 +356,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // If the node has With but the pattern leaves it unspecified, this fails, and
                     // the reverse fails too. Only agreement either way can succeed.
-                    if (casted.With != null && WithPropMatcher.Specified)
+                    if (casted.With.HasValue && WithPropMatcher.Specified)
                         {
                             tmpResult = WithPropMatcher.Matcher.MatchAtom(casted.With.Value);
                         }
-                        else if (casted.With == null && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
+                        else if (!casted.With.HasValue && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
                         else tmpResult = MatchResult.Fail;
                         if (!tmpResult.Success)
                             return tmpResult;
@@ -371,11 +369,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     if(!tmpResult.Success)
                         return tmpResult;
                     result = result.Combine(tmpResult);
-                    if (casted.UsingClause != null && UsingClausePropMatcher.Specified)
+                    if (casted.UsingClause.HasValue && UsingClausePropMatcher.Specified)
                         {
                             tmpResult = UsingClausePropMatcher.Matcher.MatchCompound(casted.UsingClause.Value);
                         }
-                        else if (casted.UsingClause == null && !UsingClausePropMatcher.Specified) tmpResult = new MatchResult(true);
+                        else if (!casted.UsingClause.HasValue && !UsingClausePropMatcher.Specified) tmpResult = new MatchResult(true);
                         else tmpResult = MatchResult.Fail;
                         if (!tmpResult.Success)
                             return tmpResult;
@@ -400,11 +398,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                 {
                     var cc = (SfColumnWithTokenizationPolicy)compound;
                     IEnumerable<IMatchResult> WithResult;
-                    if (cc.With != null && WithPropMatcher.Specified)
+                    if (cc.With.HasValue && WithPropMatcher.Specified)
                     {
                         WithResult = WithPropMatcher.Matcher.MultiMatchAtom(cc.With.Value, curr, ctxt);
                     }
-                    else if (cc.With == null && !WithPropMatcher.Specified)
+                    else if (!cc.With.HasValue && !WithPropMatcher.Specified)
                     {
                         WithResult = MatchResult.SingleElementSequence(curr);
                     }
@@ -417,11 +415,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                             curr = PolicyNameResult;
                             {
                                 IEnumerable<IMatchResult> UsingClauseResult;
-                                if (cc.UsingClause != null && UsingClausePropMatcher.Specified)
+                                if (cc.UsingClause.HasValue && UsingClausePropMatcher.Specified)
                                 {
                                     UsingClauseResult = UsingClausePropMatcher.Matcher.MultiMatchCompound(cc.UsingClause.Value, curr, ctxt);
                                 }
-                                else if (cc.UsingClause == null && !UsingClausePropMatcher.Specified)
+                                else if (!cc.UsingClause.HasValue && !UsingClausePropMatcher.Specified)
                                 {
                                     UsingClauseResult = MatchResult.SingleElementSequence(curr);
                                 }
@@ -649,11 +647,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // If exactly one of the node and the pattern has With, the match fails. When
                     // both lack it, the step succeeds without changing the result.
-                    if (casted.With != null && WithPropMatcher.Specified)
+                    if (casted.With.HasValue && WithPropMatcher.Specified)
                         {
                             tmpResult = WithPropMatcher.Matcher.MatchAtom(casted.With.Value);
                         }
-                        else if (casted.With == null && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
+                        else if (!casted.With.HasValue && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
                         else tmpResult = MatchResult.Fail;
                         if (!tmpResult.Success)
                             return tmpResult;
@@ -681,11 +679,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                 {
                     var cc = (SfWithAggregationPolicy)compound;
                     IEnumerable<IMatchResult> WithResult;
-                    if (cc.With != null && WithPropMatcher.Specified)
+                    if (cc.With.HasValue && WithPropMatcher.Specified)
                     {
                         WithResult = WithPropMatcher.Matcher.MultiMatchAtom(cc.With.Value, curr, ctxt);
                     }
-                    else if (cc.With == null && !WithPropMatcher.Specified)
+                    else if (!cc.With.HasValue && !WithPropMatcher.Specified)
                     {
                         WithResult = MatchResult.SingleElementSequence(curr);
                     }
@@ -753,11 +751,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                     result = new MatchResult(true);
                     // Uses the same presence rule as the other optional With properties. Only
                     // agreement on presence can succeed.
-                    if (casted.With != null && WithPropMatcher.Specified)
+                    if (casted.With.HasValue && WithPropMatcher.Specified)
                         {
                             tmpResult = WithPropMatcher.Matcher.MatchAtom(casted.With.Value);
                         }
-                        else if (casted.With == null && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
+                        else if (!casted.With.HasValue && !WithPropMatcher.Specified) tmpResult = new MatchResult(true);
                         else tmpResult = MatchResult.Fail;
                         if (!tmpResult.Success)
                             return tmpResult;
@@ -788,11 +786,11 @@ namespace Miberia.SnowFlake.Sql.Ast.AMG
                 {
                     var cc = (SfWithContactClause)compound;
                     IEnumerable<IMatchResult> WithResult;
-                    if (cc.With != null && WithPropMatcher.Specified)
+                    if (cc.With.HasValue && WithPropMatcher.Specified)
                     {
                         WithResult = WithPropMatcher.Matcher.MultiMatchAtom(cc.With.Value, curr, ctxt);
                     }
-                    else if (cc.With == null && !WithPropMatcher.Specified)
+                    else if (!cc.With.HasValue && !WithPropMatcher.Specified)
                     {
                         WithResult = MatchResult.SingleElementSequence(curr);
                     }

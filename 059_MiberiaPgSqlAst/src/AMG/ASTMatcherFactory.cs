@@ -1,6 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using MatcherProcessor;
+using static Miberia.Pg.Sql.Ast.AMG.MatcherProcessor;
 
 namespace Miberia.Pg.Sql.Ast.AMG
 {

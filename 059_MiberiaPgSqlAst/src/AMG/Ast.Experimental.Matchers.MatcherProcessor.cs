@@ -3,11 +3,6 @@ namespace Miberia.Pg.Sql.Ast.AMG
     using System.Collections.Generic;
 
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compiler.Languages.CSharp;
-    using Zenletia.Common.Tools.Arrays;
-    using Zenletia.Common.Tools.Comparer;
-    using Zenletia.Common.Tools.Memory;
-    using Zenletia.Common.Tools.String;
     using Zenletia.Common.Tools.Matching;
 
 

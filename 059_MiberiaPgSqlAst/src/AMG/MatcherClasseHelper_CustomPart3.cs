@@ -4,7 +4,6 @@ using System.Text;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast.AMG;
@@ -192,11 +191,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
         // An optional property matches only when presence agrees on both sides. A value requires a
         // Specified matcher, and null requires an unspecified one. A missing value against a
         // specified matcher fails, and so does the reverse case.
-        if(@this.Wrapper != null && WrapperPropMatcher.Specified) {
+        if(@this.Wrapper.HasValue && WrapperPropMatcher.Specified) {
         // Wrapper.Value is cast to Atom and matched as an atom, so the value held by the option
         // must be an Atom.
         matchRes = WrapperPropMatcher.Matcher.MatchAtom((Atom)@this.Wrapper.Value);
-        } else if(@this.Wrapper == null && !WrapperPropMatcher.Specified) {
+        } else if(!@this.Wrapper.HasValue && !WrapperPropMatcher.Specified) {
         matchRes = new MatchResult(true);
         } else {
         matchRes = MatchResult.Fail;
@@ -244,9 +243,9 @@ namespace Miberia.Pg.Sql.Ast.AMG
         
         // This applies the same presence rule as Match. Absent on both sides passes the current
         // bindings through unchanged as a single result, so the ObjectName loop still runs once.
-        if(@this.Wrapper != null && WrapperPropMatcher.Specified) {
+        if(@this.Wrapper.HasValue && WrapperPropMatcher.Specified) {
         bs0 = WrapperPropMatcher.Matcher.MultiMatchAtom((Atom)@this.Wrapper.Value, b, ctxt);
-        } else if(@this.Wrapper == null && !WrapperPropMatcher.Specified) {
+        } else if(!@this.Wrapper.HasValue && !WrapperPropMatcher.Specified) {
         bs0 = MatchResult.SingleElementSequence(b);
         } else {
         // On a presence mismatch the sequence ends here. Since Wrapper does not depend on the
@@ -344,9 +343,9 @@ namespace Miberia.Pg.Sql.Ast.AMG
         
         // Procedural follows the optional rule. Both sides absent is a success that adds nothing,
         // and a one-sided presence fails.
-        if(@this.Procedural != null && ProceduralPropMatcher.Specified) {
+        if(@this.Procedural.HasValue && ProceduralPropMatcher.Specified) {
         matchRes = ProceduralPropMatcher.Matcher.MatchAtom((Atom)@this.Procedural.Value);
-        } else if(@this.Procedural == null && !ProceduralPropMatcher.Specified) {
+        } else if(!@this.Procedural.HasValue && !ProceduralPropMatcher.Specified) {
         matchRes = new MatchResult(true);
         } else {
         matchRes = MatchResult.Fail;
@@ -383,9 +382,9 @@ namespace Miberia.Pg.Sql.Ast.AMG
         
         IEnumerable<IMatchResult> bs0;
         
-        if(@this.Procedural != null && ProceduralPropMatcher.Specified) {
+        if(@this.Procedural.HasValue && ProceduralPropMatcher.Specified) {
         bs0 = ProceduralPropMatcher.Matcher.MultiMatchAtom((Atom)@this.Procedural.Value, b, ctxt);
-        } else if(@this.Procedural == null && !ProceduralPropMatcher.Specified) {
+        } else if(!@this.Procedural.HasValue && !ProceduralPropMatcher.Specified) {
         // The unchanged bindings are wrapped as a one-element sequence so ObjectName is still
         // enumerated when Procedural is absent on both sides.
         bs0 = MatchResult.SingleElementSequence(b);

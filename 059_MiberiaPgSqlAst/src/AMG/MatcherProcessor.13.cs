@@ -18,7 +18,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterColumnSetResetAttribute)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterColumnSetResetAttribute _ = (PgAlterColumnSetResetAttribute)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterColumnSetResetAttribute _ = (PgAlterColumnSetResetAttribute)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
                         r0 = NodeValuePropMatcher.MatchCompound(_.NodeValue);
@@ -47,7 +47,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterColumnSetResetAttribute)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterColumnSetResetAttribute _ = (PgAlterColumnSetResetAttribute)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterColumnSetResetAttribute _ = (PgAlterColumnSetResetAttribute)compound;
                     foreach (var cr in NodeValuePropMatcher.MultiMatchCompound(_.NodeValue, acc, ctxt))
                     {
                         acc = cr;
@@ -104,7 +104,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterColumnSetStatistics)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterColumnSetStatistics _ = (PgAlterColumnSetStatistics)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterColumnSetStatistics _ = (PgAlterColumnSetStatistics)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
                         r0 = ExprValuePropMatcher.MatchCompound(_.ExprValue);
@@ -131,7 +131,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterColumnSetStatistics)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterColumnSetStatistics _ = (PgAlterColumnSetStatistics)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterColumnSetStatistics _ = (PgAlterColumnSetStatistics)compound;
                     foreach (var cr in ExprValuePropMatcher.MultiMatchCompound(_.ExprValue, acc, ctxt))
                     {
                         acc = cr;
@@ -182,7 +182,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterColumnSetStorage)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterColumnSetStorage _ = (PgAlterColumnSetStorage)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterColumnSetStorage _ = (PgAlterColumnSetStorage)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
                         r0 = StoragePropMatcher.MatchCompound(_.Storage);
@@ -208,7 +208,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterColumnSetStorage)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterColumnSetStorage _ = (PgAlterColumnSetStorage)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterColumnSetStorage _ = (PgAlterColumnSetStorage)compound;
                     foreach (var cr in StoragePropMatcher.MultiMatchCompound(_.Storage, acc, ctxt))
                     {
                         acc = cr;
@@ -262,7 +262,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterTableAccessMethod)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterTableAccessMethod _ = (PgAlterTableAccessMethod)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterTableAccessMethod _ = (PgAlterTableAccessMethod)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         Zenletia.Common.Tools.Matching.IMatchResult r1;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -297,7 +297,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterTableAccessMethod)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterTableAccessMethod _ = (PgAlterTableAccessMethod)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterTableAccessMethod _ = (PgAlterTableAccessMethod)compound;
                     foreach (var cr0 in AccessPropMatcher.MultiMatchCompound(_.Access, acc, ctxt))
                     {
                         acc = cr0;
@@ -369,7 +369,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterTableActionElement)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterTableActionElement _ = (PgAlterTableActionElement)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterTableActionElement _ = (PgAlterTableActionElement)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         Zenletia.Common.Tools.Matching.IMatchResult r1;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -417,7 +417,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterTableActionElement)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterTableActionElement _ = (PgAlterTableActionElement)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterTableActionElement _ = (PgAlterTableActionElement)compound;
                     foreach (var cr0 in ActionPropMatcher.MultiMatchCompound(_.Action, acc, ctxt))
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> commaResults;
@@ -497,7 +497,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterTableAttachPartition)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterTableAttachPartition _ = (PgAlterTableAttachPartition)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterTableAttachPartition _ = (PgAlterTableAttachPartition)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         Zenletia.Common.Tools.Matching.IMatchResult r1;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -546,7 +546,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterTableAttachPartition)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterTableAttachPartition _ = (PgAlterTableAttachPartition)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterTableAttachPartition _ = (PgAlterTableAttachPartition)compound;
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> partitionNameResults;
                     if (_.PartitionName.HasValue && PartitionNamePropMatcher.Specified)
                     {
@@ -624,7 +624,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterTableClusterOnIndex)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterTableClusterOnIndex _ = (PgAlterTableClusterOnIndex)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterTableClusterOnIndex _ = (PgAlterTableClusterOnIndex)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
                         r0 = IndexNamePropMatcher.MatchCompound(_.IndexName);
@@ -650,7 +650,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterTableClusterOnIndex)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterTableClusterOnIndex _ = (PgAlterTableClusterOnIndex)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterTableClusterOnIndex _ = (PgAlterTableClusterOnIndex)compound;
                     foreach (var cr in IndexNamePropMatcher.MultiMatchCompound(_.IndexName, acc, ctxt))
                     {
                         acc = cr;
@@ -705,7 +705,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterTableDetachPartition)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterTableDetachPartition _ = (PgAlterTableDetachPartition)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterTableDetachPartition _ = (PgAlterTableDetachPartition)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         Zenletia.Common.Tools.Matching.IMatchResult r1;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -763,7 +763,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterTableDetachPartition)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterTableDetachPartition _ = (PgAlterTableDetachPartition)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterTableDetachPartition _ = (PgAlterTableDetachPartition)compound;
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> partitionNameResults;
                     if (_.PartitionName.HasValue && PartitionNamePropMatcher.Specified)
                     {
@@ -856,7 +856,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 if (compound is PgAlterTableEnableDisableRowLevel)
                 {
                     {
-                        Miberia.Pg.Sql.Ast.AMG.PgAlterTableEnableDisableRowLevel _ = (PgAlterTableEnableDisableRowLevel)compound;
+                        Miberia.Pg.Sql.Ast.PgAlterTableEnableDisableRowLevel _ = (PgAlterTableEnableDisableRowLevel)compound;
                         Zenletia.Common.Tools.Matching.IMatchResult r0;
                         Zenletia.Common.Tools.Matching.IMatchResult r1;
                         rs = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -890,7 +890,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 Zenletia.Common.Tools.Matching.IMatchResult acc = currBs;
                 if (compound is PgAlterTableEnableDisableRowLevel)
                 {
-                    Miberia.Pg.Sql.Ast.AMG.PgAlterTableEnableDisableRowLevel _ = (PgAlterTableEnableDisableRowLevel)compound;
+                    Miberia.Pg.Sql.Ast.PgAlterTableEnableDisableRowLevel _ = (PgAlterTableEnableDisableRowLevel)compound;
                     foreach (var cr0 in EnableDisablePropMatcher.MultiMatchAtom(_.EnableDisable, acc, ctxt))
                     {
                         acc = cr0;

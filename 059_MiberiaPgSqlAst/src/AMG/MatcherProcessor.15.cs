@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using SqlExpressionType = Miberia.AnsiSql.AST.Types.SqlExpressionType;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.Pg.Sql.Ast.AMG;
 
-[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 {
     public partial class PgAlterTableValidateConstraintMatcher : Zenletia.Common.Tools.Matching.BaseTypeMatcher

@@ -95,10 +95,10 @@ namespace Miberia.Pg.Sql.Ast.AMG
                             {
                                 // Atom values are stored in Value1 and compound values in Value2.
                                 // The kind decides which of the two is read.
-                                case ChoiceMatcher.ValueKind.Atom:
+                                case var kind when kind == ChoiceMatcher.ValueKind.Atom:
                                     cur = this.ValuePropMatcher.Matcher.MatchAtom(node.Value.Value1);
                                     break;
-                                case ChoiceMatcher.ValueKind.Compound:
+                                case var kind when kind == ChoiceMatcher.ValueKind.Compound:
                                     cur = this.ValuePropMatcher.Matcher.MatchCompound(node.Value.Value2);
                                     break;
                                 // Any kind other than Atom or Compound fails, even when the node's
@@ -139,10 +139,10 @@ namespace Miberia.Pg.Sql.Ast.AMG
                         IEnumerable<IMatchResult> valueResults;
                         switch (node.Value.Kind)
                         {
-                            case ChoiceMatcher.ValueKind.Atom:
+                            case var kind when kind == ChoiceMatcher.ValueKind.Atom:
                                 valueResults = this.ValuePropMatcher.Matcher.MultiMatchAtom(node.Value.Value1, br, ctxt);
                                 break;
-                            case ChoiceMatcher.ValueKind.Compound:
+                            case var kind when kind == ChoiceMatcher.ValueKind.Compound:
                                 valueResults = this.ValuePropMatcher.Matcher.MultiMatchCompound(node.Value.Value2, br, ctxt);
                                 break;
                             // An unknown kind yields no results, as the default case in Match

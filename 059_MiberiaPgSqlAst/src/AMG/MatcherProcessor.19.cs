@@ -1,11 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.GenericMatchingMachine;
-using Zenletia.Common.Tools.Matching.GenericMatchingMachine.Linear;
-using Zenletia.Common.Tools.Matching.GenericMatchingMachine.Path;
-using Zenletia.Common.Tools.Matching.GenericMatchingMachine.Set;
-using Zenletia.Common.Tools.Matching.GenericMatchingMachine.Tree;
-using Zenletia.Common.Conversion;
 using Miberia.Pg.Sql.Ast;
 using System.Collections.Immutable;
 using System.Text;

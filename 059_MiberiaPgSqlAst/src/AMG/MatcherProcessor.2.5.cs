@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using System.Linq;
 using System.Collections.Generic;
-using Miberia.AnsiSql.AST.Expressions;
 using Miberia.Assessment;
 
 namespace Miberia.Pg.Sql.Ast.AMG

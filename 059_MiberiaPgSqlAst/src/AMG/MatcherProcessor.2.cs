@@ -2,7 +2,6 @@ using Ast = Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Pg.Sql.Ast.AMG
@@ -12,14 +11,8 @@ namespace Miberia.Pg.Sql.Ast.AMG
     /// node, turns each child into a sub-matcher in the node's field order, and passes them to the
     /// matching Factory method.
     /// </summary>
-    [ExcludeFromCodeCoverage]
-    public abstract class MatcherProcessor : BaseMatcherProcessor
+    public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Factory must be assigned before any Prepare method runs. It starts as null, and every
-        /// method dereferences it, so calling one first throws NullReferenceException.
-        /// </summary>
-        public ASTMatcherFactory Factory = null;
 
         public virtual IMatcher PrepareDropTableConstraintDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
         {

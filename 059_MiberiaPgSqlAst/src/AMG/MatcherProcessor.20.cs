@@ -11,7 +11,6 @@ namespace Miberia.Pg.Sql.Ast.AMG
 {
   using sequence = System.Collections.Generic.IEnumerable<IMatchResult>;
 
-  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   public abstract partial class MatcherProcessor : BaseMatcherProcessor
   {
     public partial class PgOwnerAttributeMatcher : BaseTypeMatcher

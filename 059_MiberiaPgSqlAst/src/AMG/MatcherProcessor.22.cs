@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Language;
 namespace Miberia.Pg.Sql.Ast.AMG
 {
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
@@ -26,33 +25,33 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			/// </summary>
 			public override IMatchResult Match(ICompound compound)
 			{
-				if (compound is PgTableIndexDefinition _)
+				if (compound is PgTableIndexDefinition __)
 				{
 					IMatchResult result = new MatchResult(true);
-					IMatchResult tmp = TableNamePropMatcher.MatchCompound(_.TableName);
+					IMatchResult tmp = TableNamePropMatcher.MatchCompound(__.TableName);
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
 					// Optional-property rule used throughout this file: a present value needs a
 					// specified matcher, an absent value needs an unspecified one, and any mixed
 					// case fails. An unspecified matcher therefore means "must be absent", not
 					// "anything goes".
-					if (_.Using.HasValue && UsingPropMatcher.Specified) tmp = UsingPropMatcher.Matcher.MatchCompound(_.Using.Value);
-					else if (_.Using.HasValue == false && UsingPropMatcher.Specified == false) tmp = new MatchResult(true);
+					if (__.Using.HasValue && UsingPropMatcher.Specified) tmp = UsingPropMatcher.Matcher.MatchCompound(__.Using.Value);
+					else if (__.Using.HasValue == false && UsingPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
-					if (_.Lpar.HasValue && LparPropMatcher.Specified) tmp = LparPropMatcher.Matcher.MatchAtom(_.Lpar.Value);
-					else if (_.Lpar.HasValue == false && LparPropMatcher.Specified == false) tmp = new MatchResult(true);
+					if (__.Lpar.HasValue && LparPropMatcher.Specified) tmp = LparPropMatcher.Matcher.MatchAtom(__.Lpar.Value);
+					else if (__.Lpar.HasValue == false && LparPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
 					// The element list is matched as a sequence starting at index 0, so the
 					// pattern must account for the list from its first element.
-					tmp = ElementListPropMatcher.Match(0, _.ElementList);
+					tmp = ElementListPropMatcher.Match(0, __.ElementList);
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
-					if (_.Rpar.HasValue && RparPropMatcher.Specified) tmp = RparPropMatcher.Matcher.MatchAtom(_.Rpar.Value);
-					else if (_.Rpar.HasValue == false && RparPropMatcher.Specified == false) tmp = new MatchResult(true);
+					if (__.Rpar.HasValue && RparPropMatcher.Specified) tmp = RparPropMatcher.Matcher.MatchAtom(__.Rpar.Value);
+					else if (__.Rpar.HasValue == false && RparPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
@@ -69,27 +68,27 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult result = currBs;
-				if (compound is PgTableIndexDefinition _)
+				if (compound is PgTableIndexDefinition __)
 				{
 					// result is overwritten at each level, but each inner call receives the value
 					// current at that moment, so every alternative builds on its own enclosing
 					// binding.
-					foreach (IMatchResult bit in TableNamePropMatcher.MultiMatchCompound(_.TableName, result, ctxt))
+					foreach (IMatchResult bit in TableNamePropMatcher.MultiMatchCompound(__.TableName, result, ctxt))
 					{
 						IEnumerable<IMatchResult> tmp0;
 						result = bit;
 						// On an optional-property mismatch no alternative of this node can
 						// succeed. The break leaves the outer loop and nothing follows it, so the
 						// sequence ends just as with yield break.
-						if (_.Using.HasValue && UsingPropMatcher.Specified) tmp0 = UsingPropMatcher.Matcher.MultiMatchCompound(_.Using.Value, result, ctxt);
-						else if (_.Using.HasValue == false && UsingPropMatcher.Specified == false) tmp0 = MatchResult.SingleElementSequence(result);
+						if (__.Using.HasValue && UsingPropMatcher.Specified) tmp0 = UsingPropMatcher.Matcher.MultiMatchCompound(__.Using.Value, result, ctxt);
+						else if (__.Using.HasValue == false && UsingPropMatcher.Specified == false) tmp0 = MatchResult.SingleElementSequence(result);
 						else break;
 						foreach (IMatchResult bit0 in tmp0)
 						{
 							IEnumerable<IMatchResult> tmp;
 							result = bit0;
-							if (_.Lpar.HasValue && LparPropMatcher.Specified) tmp = LparPropMatcher.Matcher.MultiMatchAtom(_.Lpar.Value, result, ctxt);
-							else if (_.Lpar.HasValue == false && LparPropMatcher.Specified == false) tmp = MatchResult.SingleElementSequence(result);
+							if (__.Lpar.HasValue && LparPropMatcher.Specified) tmp = LparPropMatcher.Matcher.MultiMatchAtom(__.Lpar.Value, result, ctxt);
+							else if (__.Lpar.HasValue == false && LparPropMatcher.Specified == false) tmp = MatchResult.SingleElementSequence(result);
 							else yield break;
 							foreach (IMatchResult bit1 in tmp)
 							{
@@ -97,12 +96,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
 								// Each way the element list can match gives a separate
 								// alternative; an empty sequence here cuts off all later
 								// properties for that branch.
-								foreach (IMatchResult bit2 in ElementListPropMatcher.MultiMatch(0, _.ElementList, result, ctxt))
+								foreach (IMatchResult bit2 in ElementListPropMatcher.MultiMatch(0, __.ElementList, result, ctxt))
 								{
 									IEnumerable<IMatchResult> tmp1;
 									result = bit2;
-									if (_.Rpar.HasValue && RparPropMatcher.Specified) tmp1 = RparPropMatcher.Matcher.MultiMatchAtom(_.Rpar.Value, result, ctxt);
-									else if (_.Rpar.HasValue == false && RparPropMatcher.Specified == false) tmp1 = MatchResult.SingleElementSequence(result);
+									if (__.Rpar.HasValue && RparPropMatcher.Specified) tmp1 = RparPropMatcher.Matcher.MultiMatchAtom(__.Rpar.Value, result, ctxt);
+									else if (__.Rpar.HasValue == false && RparPropMatcher.Specified == false) tmp1 = MatchResult.SingleElementSequence(result);
 									else yield break;
 									foreach (IMatchResult bit3 in tmp1)
 									{
@@ -165,10 +164,10 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			}
 			public override IMatchResult Match(ICompound compound)
 			{
-				if (compound is PgUnloggedStartOption _)
+				if (compound is PgUnloggedStartOption __)
 				{
 					IMatchResult result = new MatchResult(true);
-					IMatchResult tmp = UnloggedPropMatcher.MatchAtom(_.Unlogged);
+					IMatchResult tmp = UnloggedPropMatcher.MatchAtom(__.Unlogged);
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
 					return result;
@@ -182,9 +181,9 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult result = currBs;
-				if (compound is PgUnloggedStartOption _)
+				if (compound is PgUnloggedStartOption __)
 				{
-					foreach (IMatchResult bit in UnloggedPropMatcher.MultiMatchAtom(_.Unlogged, result, ctxt))
+					foreach (IMatchResult bit in UnloggedPropMatcher.MultiMatchAtom(__.Unlogged, result, ctxt))
 					{
 						result = bit;
 						yield return result;
@@ -225,25 +224,25 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			}
 			public override IMatchResult Match(ICompound compound)
 			{
-				if (compound is PgCheckColumnConstraint _)
+				if (compound is PgCheckColumnConstraint __)
 				{
 					IMatchResult result = new MatchResult(true);
 					IMatchResult tmp;
 					// NameDefinition is read through the SqlColumnConstraint base type, so this
 					// matcher checks the value that type exposes.
-					Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition = ((Miberia.AnsiSql.AST.SqlColumnConstraint)_).NameDefinition;
+					Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition = ((Miberia.AnsiSql.AST.SqlColumnConstraint)__).NameDefinition;
 					if (nameDefinition.HasValue && NameDefinitionPropMatcher.Specified) tmp = NameDefinitionPropMatcher.Matcher.MatchCompound(nameDefinition.Value);
 					else if (nameDefinition.HasValue == false && NameDefinitionPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
-					if (_.Body.HasValue && BodyPropMatcher.Specified) tmp = BodyPropMatcher.Matcher.MatchCompound(_.Body.Value);
-					else if (_.Body.HasValue == false && BodyPropMatcher.Specified == false) tmp = new MatchResult(true);
+					if (__.Body.HasValue && BodyPropMatcher.Specified) tmp = BodyPropMatcher.Matcher.MatchCompound(__.Body.Value);
+					else if (__.Body.HasValue == false && BodyPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
-					if (_.NoInherit.HasValue && NoInheritPropMatcher.Specified) tmp = NoInheritPropMatcher.Matcher.MatchCompound(_.NoInherit.Value);
-					else if (_.NoInherit.HasValue == false && NoInheritPropMatcher.Specified == false) tmp = new MatchResult(true);
+					if (__.NoInherit.HasValue && NoInheritPropMatcher.Specified) tmp = NoInheritPropMatcher.Matcher.MatchCompound(__.NoInherit.Value);
+					else if (__.NoInherit.HasValue == false && NoInheritPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
@@ -254,11 +253,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult result = currBs;
-				if (compound is PgCheckColumnConstraint _)
+				if (compound is PgCheckColumnConstraint __)
 				{
 					IEnumerable<IMatchResult> tmp0;
 					// Same cast as in Match, so both methods test the same NameDefinition value.
-					Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition = ((Miberia.AnsiSql.AST.SqlColumnConstraint)_).NameDefinition;
+					Option<Miberia.AnsiSql.AST.SqlConstraintNameDefinition> nameDefinition = ((Miberia.AnsiSql.AST.SqlColumnConstraint)__).NameDefinition;
 					if (nameDefinition.HasValue && NameDefinitionPropMatcher.Specified) tmp0 = NameDefinitionPropMatcher.Matcher.MultiMatchCompound(nameDefinition.Value, result, ctxt);
 					else if (nameDefinition.HasValue == false && NameDefinitionPropMatcher.Specified == false) tmp0 = MatchResult.SingleElementSequence(result);
 					else yield break;
@@ -266,15 +265,15 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					{
 						IEnumerable<IMatchResult> tmp;
 						result = bit;
-						if (_.Body.HasValue && BodyPropMatcher.Specified) tmp = BodyPropMatcher.Matcher.MultiMatchCompound(_.Body.Value, result, ctxt);
-						else if (_.Body.HasValue == false && BodyPropMatcher.Specified == false) tmp = MatchResult.SingleElementSequence(result);
+						if (__.Body.HasValue && BodyPropMatcher.Specified) tmp = BodyPropMatcher.Matcher.MultiMatchCompound(__.Body.Value, result, ctxt);
+						else if (__.Body.HasValue == false && BodyPropMatcher.Specified == false) tmp = MatchResult.SingleElementSequence(result);
 						else break;
 						foreach (IMatchResult bit0 in tmp)
 						{
 							IEnumerable<IMatchResult> tmp1;
 							result = bit0;
-							if (_.NoInherit.HasValue && NoInheritPropMatcher.Specified) tmp1 = NoInheritPropMatcher.Matcher.MultiMatchCompound(_.NoInherit.Value, result, ctxt);
-							else if (_.NoInherit.HasValue == false && NoInheritPropMatcher.Specified == false) tmp1 = MatchResult.SingleElementSequence(result);
+							if (__.NoInherit.HasValue && NoInheritPropMatcher.Specified) tmp1 = NoInheritPropMatcher.Matcher.MultiMatchCompound(__.NoInherit.Value, result, ctxt);
+							else if (__.NoInherit.HasValue == false && NoInheritPropMatcher.Specified == false) tmp1 = MatchResult.SingleElementSequence(result);
 							else yield break;
 							foreach (IMatchResult bit1 in tmp1)
 							{
@@ -321,12 +320,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			}
 			public override IMatchResult Match(ICompound compound)
 			{
-				if (compound is PgColumnConstraintDeferrable _)
+				if (compound is PgColumnConstraintDeferrable __)
 				{
 					IMatchResult result = new MatchResult(true);
 					IMatchResult tmp;
-					if (_.Not.HasValue && NotPropMatcher.Specified) tmp = NotPropMatcher.Matcher.MatchAtom(_.Not.Value);
-					else if (_.Not.HasValue == false && NotPropMatcher.Specified == false) tmp = new MatchResult(true);
+					if (__.Not.HasValue && NotPropMatcher.Specified) tmp = NotPropMatcher.Matcher.MatchAtom(__.Not.Value);
+					else if (__.Not.HasValue == false && NotPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
@@ -337,11 +336,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult result = currBs;
-				if (compound is PgColumnConstraintDeferrable _)
+				if (compound is PgColumnConstraintDeferrable __)
 				{
 					IEnumerable<IMatchResult> tmp;
-					if (_.Not.HasValue && NotPropMatcher.Specified) tmp = NotPropMatcher.Matcher.MultiMatchAtom(_.Not.Value, result, ctxt);
-					else if (_.Not.HasValue == false && NotPropMatcher.Specified == false) tmp = MatchResult.SingleElementSequence(result);
+					if (__.Not.HasValue && NotPropMatcher.Specified) tmp = NotPropMatcher.Matcher.MultiMatchAtom(__.Not.Value, result, ctxt);
+					else if (__.Not.HasValue == false && NotPropMatcher.Specified == false) tmp = MatchResult.SingleElementSequence(result);
 					else yield break;
 					foreach (IMatchResult bit in tmp)
 					{
@@ -378,16 +377,16 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			}
 			public override IMatchResult Match(ICompound compound)
 			{
-				if (compound is PgColumnConstraintGenerated _)
+				if (compound is PgColumnConstraintGenerated __)
 				{
 					IMatchResult result = new MatchResult(true);
 					IMatchResult tmp;
-					if (_.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified) tmp = NameDefinitionPropMatcher.Matcher.MatchCompound(_.NameDefinition.Value);
-					else if (_.NameDefinition.HasValue == false && NameDefinitionPropMatcher.Specified == false) tmp = new MatchResult(true);
+					if (__.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified) tmp = NameDefinitionPropMatcher.Matcher.MatchCompound(__.NameDefinition.Value);
+					else if (__.NameDefinition.HasValue == false && NameDefinitionPropMatcher.Specified == false) tmp = new MatchResult(true);
 					else tmp = MatchResult.Fail;
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
-					tmp = GeneratedClausePropMatcher.MatchCompound(_.GeneratedClause);
+					tmp = GeneratedClausePropMatcher.MatchCompound(__.GeneratedClause);
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
 					return result;
@@ -397,11 +396,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult result = currBs;
-				if (compound is PgColumnConstraintGenerated _)
+				if (compound is PgColumnConstraintGenerated __)
 				{
 					IEnumerable<IMatchResult> tmp;
-					if (_.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified) tmp = NameDefinitionPropMatcher.Matcher.MultiMatchCompound(_.NameDefinition.Value, result, ctxt);
-					else if (_.NameDefinition.HasValue == false && NameDefinitionPropMatcher.Specified == false) tmp = MatchResult.SingleElementSequence(result);
+					if (__.NameDefinition.HasValue && NameDefinitionPropMatcher.Specified) tmp = NameDefinitionPropMatcher.Matcher.MultiMatchCompound(__.NameDefinition.Value, result, ctxt);
+					else if (__.NameDefinition.HasValue == false && NameDefinitionPropMatcher.Specified == false) tmp = MatchResult.SingleElementSequence(result);
 					else yield break;
 					// For each name alternative, every GeneratedClause alternative is tried, so
 					// the number of results is the product of both counts, for example 2 name
@@ -409,7 +408,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 					foreach (IMatchResult bit in tmp)
 					{
 						result = bit;
-						foreach (IMatchResult bit0 in GeneratedClausePropMatcher.MultiMatchCompound(_.GeneratedClause, result, ctxt))
+						foreach (IMatchResult bit0 in GeneratedClausePropMatcher.MultiMatchCompound(__.GeneratedClause, result, ctxt))
 						{
 							result = bit0;
 							yield return result;
@@ -447,10 +446,10 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			}
 			public override IMatchResult Match(ICompound compound)
 			{
-				if (compound is PgColumnConstraintInitially _)
+				if (compound is PgColumnConstraintInitially __)
 				{
 					IMatchResult result = new MatchResult(true);
-					IMatchResult tmp = DeferrableOrImmediatePropMatcher.MatchAtom(_.DeferrableOrImmediate);
+					IMatchResult tmp = DeferrableOrImmediatePropMatcher.MatchAtom(__.DeferrableOrImmediate);
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
 					return result;
@@ -460,11 +459,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult result = currBs;
-				if (compound is PgColumnConstraintInitially _)
+				if (compound is PgColumnConstraintInitially __)
 				{
 					// Each alternative from the atom matcher is yielded unchanged, so this adds no
 					// binding of its own beyond what the sub-matcher produces.
-					foreach (IMatchResult bit in DeferrableOrImmediatePropMatcher.MultiMatchAtom(_.DeferrableOrImmediate, result, ctxt))
+					foreach (IMatchResult bit in DeferrableOrImmediatePropMatcher.MultiMatchAtom(__.DeferrableOrImmediate, result, ctxt))
 					{
 						result = bit;
 						yield return result;
@@ -500,10 +499,10 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			/// </summary>
 			public override IMatchResult Match(ICompound compound)
 			{
-				if (compound is PgGeneratedAsStored _)
+				if (compound is PgGeneratedAsStored __)
 				{
 					IMatchResult result = new MatchResult(true);
-					IMatchResult tmp = ExprPropMatcher.MatchCompound(_.Expr);
+					IMatchResult tmp = ExprPropMatcher.MatchCompound(__.Expr);
 					if (tmp.Success == false) return tmp;
 					result = result.Combine(tmp);
 					return result;

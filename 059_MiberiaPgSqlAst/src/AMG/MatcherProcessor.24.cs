@@ -8,12 +8,8 @@ namespace Miberia.Pg.Sql.Ast.AMG
     using System.Text.RegularExpressions;
     using Zenletia.Common.Tools.Matching;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
 
-    using Miberia.AnsiSql.Ast;
-    using Miberia.AnsiSql.Ast.AMG;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class PgBoundSpecWithMatcher
@@ -207,11 +203,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     {
                         // STR options carry their content in Value1 and ATOM options in Value2;
                         // any other kind fails even when the kinds agree.
-                        if(pgexcludeelement.ExcludeElementOption.Kind == ExcludeElementOption.STR)
+                        if(pgexcludeelement.ExcludeElementOption.Kind == ChoiceKind.Value1)
                         {
                             propMatchResult = ExcludeElementOptionPropMatcher.Matcher.MatchCompound(pgexcludeelement.ExcludeElementOption.Value1);
                         }
-                        else if(pgexcludeelement.ExcludeElementOption.Kind == ExcludeElementOption.ATOM)
+                        else if(pgexcludeelement.ExcludeElementOption.Kind == ChoiceKind.Value2)
                         {
                             propMatchResult = ExcludeElementOptionPropMatcher.Matcher.MatchCompound(pgexcludeelement.ExcludeElementOption.Value2);
                         }
@@ -310,11 +306,11 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     if(pgexcludeelement.ExcludeElementOption.Kind == ExcludeElementOptionPropMatcher.Kind)
                     {
                         IEnumerable<IMatchResult> result;
-                        if(pgexcludeelement.ExcludeElementOption.Kind == ExcludeElementOption.STR)
+                        if(pgexcludeelement.ExcludeElementOption.Kind == ChoiceKind.Value1)
                         {
                             result = ExcludeElementOptionPropMatcher.Matcher.MultiMatchCompound(pgexcludeelement.ExcludeElementOption.Value1, middleResult, ctxt);
                         }
-                        else if(pgexcludeelement.ExcludeElementOption.Kind == ExcludeElementOption.ATOM)
+                        else if(pgexcludeelement.ExcludeElementOption.Kind == ChoiceKind.Value2)
                         {
                             result = ExcludeElementOptionPropMatcher.Matcher.MultiMatchCompound(pgexcludeelement.ExcludeElementOption.Value2, middleResult, ctxt);
                         }

@@ -9,7 +9,6 @@ namespace Miberia.Pg.Sql.Ast.AMG
     /// <summary>
     /// Base MatcherProcessor
     /// </summary>
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         #region PgUnloggedTableScope

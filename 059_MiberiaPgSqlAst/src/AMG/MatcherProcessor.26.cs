@@ -8,7 +8,6 @@ using System.Text;
 
 namespace Miberia.Pg.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

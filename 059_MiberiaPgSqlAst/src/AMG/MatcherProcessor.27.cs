@@ -10,76 +10,7 @@ using Miberia.Assessment.AssessmentMode;
 
 
 namespace Miberia.Pg.Sql.Ast.AMG{
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor{
-
-        /// <summary>
-        /// PgCursorOpenMatcher
-        /// </summary>
-        public partial class PgCursorOpenMatcher : BaseTypeMatcher {
-
-            /// <summary>
-            /// Multis the match atom.
-            /// </summary>
-            /// <param name="compound">compound.</param>
-            /// <param name="currBs">The curr bs.</param>
-            /// <param name="ctxt">The ctxt.</param>
-            public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) {
-                IMatchResult acc = currBs;
-                // A node of any other type yields an empty sequence, which callers read as no
-                // match.
-                if(compound is PgCursorOpen) {
-                    var obj = ((PgCursorOpen) compound);
-                    // Each property is matched in a nested loop, so every combination of bindings
-                    // is yielded. For example, 2 cursor name bindings times 3 query bindings give
-                    // up to 6 results, each carrying the bindings of all properties.
-                    foreach(var CursorNamePropborderBs in  this.CursorNamePropMatcher.MultiMatchCompound(obj.CursorName, acc, ctxt)) {
-                        // acc is reassigned from the loop variable at each level, so the next
-                        // property extends the binding produced by the enclosing level and not a
-                        // sibling's.
-                        acc = CursorNamePropborderBs;
-                        IEnumerable<IMatchResult> ScrollabilityPropborderBs;
-                        // An optional property matches only when presence agrees on both sides:
-                        // the node has a Scrollability and the pattern specifies one, or neither
-                        // does. A mismatch ends the whole enumeration, so no result is yielded for
-                        // any cursor name binding.
-                        if(obj.Scrollability.HasValue && this.ScrollabilityPropMatcher.Specified) {
-                            ScrollabilityPropborderBs = this.ScrollabilityPropMatcher.Matcher.MultiMatchCompound(obj.Scrollability.Value, acc, ctxt);
-                        } else if (!obj.Scrollability.HasValue && !this.ScrollabilityPropMatcher.Specified) {
-                            // With the property absent on both sides, the current binding passes
-                            // through unchanged as a one-element sequence, which keeps the nesting
-                            // uniform.
-                            ScrollabilityPropborderBs = MatchResult.SingleElementSequence(acc);
-                        } else {
-                            break;
-                        }
-                        foreach(var ___borderBs in  ScrollabilityPropborderBs) {
-                            acc = ___borderBs;
-                            foreach(var ForQueryOrExecutePropborderBs in  this.ForQueryOrExecutePropMatcher.MultiMatchCompound(obj.ForQueryOrExecute, acc, ctxt)) {
-                                acc = ForQueryOrExecutePropborderBs;
-                                IEnumerable<IMatchResult> UsingPropborderBs;
-                                // Same presence rule for Using. On a mismatch the sequence stops,
-                                // and results already yielded stay valid.
-                                if(obj.Using.HasValue && this.UsingPropMatcher.Specified) {
-                                    UsingPropborderBs = this.UsingPropMatcher.Matcher.MultiMatchCompound(obj.Using.Value, acc, ctxt);
-                                } else if (!obj.Using.HasValue && !this.UsingPropMatcher.Specified) {
-                                    UsingPropborderBs = MatchResult.SingleElementSequence(acc);
-                                } else {
-                                    yield break;
-                                }
-                                foreach(var ___usingBorderBs in  UsingPropborderBs) {
-                                    acc = ___usingBorderBs;
-                                    // Only a binding that has passed every property reaches this
-                                    // point, so each yielded result is a complete match of the
-                                    // node.
-                                    yield return acc;
-                                }
-                            }
-                        }
-                    }
-                }
-            }
-        }
 
         /// <summary>
         /// PgCursorOpenBoundMatcher

@@ -11,7 +11,6 @@ using System.Text;
 
 namespace Miberia.Pg.Sql.Ast.AMG
 { 
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{ 
 		public partial class PgTableOrQueryFactorMatcher : BaseTypeMatcher

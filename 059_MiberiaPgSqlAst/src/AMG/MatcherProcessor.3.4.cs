@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
 using Miberia.Assessment;
 
 namespace Miberia.Pg.Sql.Ast.AMG

@@ -1,11 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Queries;
-using Miberia.AnsiSql.AST.Statements;
-using Miberia.Pg.Sql.Ast.CreateStatements;
-using Snowflake.Common.Script.Ast.Statements;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Diagnostics.CodeAnalysis;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using RF = Zenletia.Common.Tools.Matching.RequirementFactory;
 
 namespace Miberia.Pg.Sql.Ast.AMG
 {

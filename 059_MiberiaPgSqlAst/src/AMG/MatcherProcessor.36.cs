@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenletia.Common.Fixes;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;

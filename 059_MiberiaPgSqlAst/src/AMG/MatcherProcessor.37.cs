@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.Text;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 using SnowFlake.Common.Script.Ast;
 namespace Miberia.Pg.Sql.Ast.AMG
 {

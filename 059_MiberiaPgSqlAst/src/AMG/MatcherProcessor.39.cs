@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Pg.Sql.Ast.AMG;
@@ -153,7 +154,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             // Choice rule: the node's active alternative must be the same kind as the pattern's.
             // Value1 against Value1 or Value2 against Value2 delegates to the sub-matcher; a kind
             // mismatch fails.
-            var res = c.PerformValue switch {var _choice => (_choice.Kind, PerformValuePropMatcher.Kind) switch {(ChoiceKind.Value1,ChoiceKind.Value1) => PerformValuePropMatcher.Matcher.MatchCompound(_choice.Value1),(ChoiceKind.Value2,ChoiceKind.Value2) => PerformValuePropMatcher.Matcher.MatchCompound(_choice.Value2),_ => MatchResult.Fail}};if(!res.Success){return res;};bs = bs.Combine(res); 
+            var res = c.PerformValue switch {var _choice => ((int)_choice.Kind, (int)PerformValuePropMatcher.Kind) switch {(1, 1) => PerformValuePropMatcher.Matcher.MatchCompound(_choice.Value1),(2, 2) => PerformValuePropMatcher.Matcher.MatchCompound(_choice.Value2),_ => MatchResult.Fail}};if(!res.Success){return res;};bs = bs.Combine(res); 
             return bs;
         }
         
@@ -166,7 +167,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // The switch with a single var case only names the chosen sequence so that it can
                 // be looped over. A kind mismatch yields an empty sequence, so nothing is
                 // produced.
-                switch(c.PerformValue switch {var _choice => (_choice.Kind, PerformValuePropMatcher.Kind) switch {(ChoiceKind.Value1,ChoiceKind.Value1) => PerformValuePropMatcher.Matcher.MultiMatchCompound(_choice.Value1, ibs, ctxt),(ChoiceKind.Value2,ChoiceKind.Value2) => PerformValuePropMatcher.Matcher.MultiMatchCompound(_choice.Value2, ibs, ctxt),_ => Enumerable.Empty<IMatchResult>()}}){case var __v0:foreach(var __v1 in __v0){ibs = __v1;yield return ibs;};break;}
+                switch(c.PerformValue switch {var _choice => ((int)_choice.Kind, (int)PerformValuePropMatcher.Kind) switch {(1, 1) => PerformValuePropMatcher.Matcher.MultiMatchCompound(_choice.Value1, ibs, ctxt),(2, 2) => PerformValuePropMatcher.Matcher.MultiMatchCompound(_choice.Value2, ibs, ctxt),_ => Enumerable.Empty<IMatchResult>()}}){case var __v0:foreach(var __v1 in __v0){ibs = __v1;yield return ibs;};break;}
             }
         }
     
@@ -320,7 +321,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             var bs = new MatchResult(true);
             // In this choice, Value1 is an atom and Value2 is a compound, so each alternative goes
             // through a different match call.
-            var res = c.OutputExpr switch {var _choice => (_choice.Kind, OutputExprPropMatcher.Kind) switch {(ChoiceKind.Value1,ChoiceKind.Value1) => OutputExprPropMatcher.Matcher.MatchAtom(_choice.Value1),(ChoiceKind.Value2,ChoiceKind.Value2) => OutputExprPropMatcher.Matcher.MatchCompound(_choice.Value2),_ => MatchResult.Fail}};if(!res.Success){return res;};bs = bs.Combine(res); 
+            var res = c.OutputExpr switch {var _choice => ((int)_choice.Kind, (int)OutputExprPropMatcher.Kind) switch {(1, 1) => OutputExprPropMatcher.Matcher.MatchAtom(_choice.Value1),(2, 2) => OutputExprPropMatcher.Matcher.MatchCompound(_choice.Value2),_ => MatchResult.Fail}};if(!res.Success){return res;};bs = bs.Combine(res); 
             res = c.IntoClause switch {var v when v.HasValue && IntoClausePropMatcher.Specified => IntoClausePropMatcher.Matcher.MatchCompound(v.Value),var v when !v.HasValue && !IntoClausePropMatcher.Specified => new MatchResult(true),_ => MatchResult.Fail};if(!res.Success){return res;};bs = bs.Combine(res); 
             return bs;
         }
@@ -334,7 +335,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // Each OutputExpr binding is fed into the IntoClause stage. The results are the
                 // cross product of the two, following the same optional-property rule used
                 // elsewhere.
-                switch(c.OutputExpr switch {var _choice => (_choice.Kind, OutputExprPropMatcher.Kind) switch {(ChoiceKind.Value1,ChoiceKind.Value1) => OutputExprPropMatcher.Matcher.MultiMatchAtom(_choice.Value1, ibs, ctxt),(ChoiceKind.Value2,ChoiceKind.Value2) => OutputExprPropMatcher.Matcher.MultiMatchCompound(_choice.Value2, ibs, ctxt),_ => Enumerable.Empty<IMatchResult>()}}){case var __v0:foreach(var __v1 in __v0){ibs = __v1;
+                switch(c.OutputExpr switch {var _choice => ((int)_choice.Kind, (int)OutputExprPropMatcher.Kind) switch {(1, 1) => OutputExprPropMatcher.Matcher.MultiMatchAtom(_choice.Value1, ibs, ctxt),(2, 2) => OutputExprPropMatcher.Matcher.MultiMatchCompound(_choice.Value2, ibs, ctxt),_ => Enumerable.Empty<IMatchResult>()}}){case var __v0:foreach(var __v1 in __v0){ibs = __v1;
                     foreach(var __v2 in c.IntoClause switch {var v when v.HasValue && IntoClausePropMatcher.Specified =>  IntoClausePropMatcher.Matcher.MultiMatchCompound(v.Value,ibs, ctxt),var v when !v.HasValue && !IntoClausePropMatcher.Specified =>  MatchResult.SingleElementSequence(ibs),_ =>  Enumerable.Empty<IMatchResult>()})
                     {
                         ibs = __v2;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using RF = Zenletia.Common.Tools.Matching.RequirementFactory;
+using Miberia.AnsiSql.AST;
 
 namespace Miberia.Pg.Sql.Ast.AMG
 {

@@ -108,7 +108,7 @@ namespace Miberia.Pg.Sql.Ast.AMG {
 			// present. Only Expr1 reads Value1; every other kind reads Value2, so adding a third
 			// kind would also go through Value2.
 			return Factory.CreatePgCursorOpenBoundValueMatcher(
-				this.PrepareChoiceTypeMatcher((int)xA.Expression.Kind, xA.Expression.Kind == Miberia.AnsiSql.AST.SqlCursorOpenBoundValueExpr.Kinds.Expr1 ? this.PrepareTypeMatcher(xA.Expression.Value1, ctxt) : this.PrepareTypeMatcher(xA.Expression.Value2, ctxt))
+				this.PrepareChoiceTypeMatcher((int)xA.Expression.Kind, xA.Expression.Kind == ChoiceKind.Value1 ? this.PrepareTypeMatcher(xA.Expression.Value1, ctxt) : this.PrepareTypeMatcher(xA.Expression.Value2, ctxt))
 			);
 		}
 

@@ -120,7 +120,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 			return Factory.CreatePgConnectionLimitOptionMatcher(
 				PrepareChoiceTypeMatcher(
 					(int)ast.ExprOrUnlimited.Kind,
-					ast.ExprOrUnlimited.Kind == Union<SqlExpression, SqlKeyword>.Choice.Value1 ? PrepareTypeMatcher((ICompound)ast.ExprOrUnlimited.Value1, ctxt) : PrepareAtomValueMatcher((Atom)ast.ExprOrUnlimited.Value2, ctxt)));
+					ast.ExprOrUnlimited.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound)ast.ExprOrUnlimited.Value1, ctxt) : PrepareAtomValueMatcher((Atom)ast.ExprOrUnlimited.Value2, ctxt)));
 		}
 
 		public virtual IMatcher PrepareInGroupRoleOptionMatcher(ICompound xP,
@@ -156,7 +156,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
 				PrepareOptionTypeMatcher(false, ast.Encrypted.HasValue ? PrepareAtomValueMatcher((Atom)ast.Encrypted.Value, ctxt) : null),
 				PrepareChoiceTypeMatcher(
 					(int)ast.NullOrLiteral.Kind,
-					ast.NullOrLiteral.Kind == Union<SqlLiteral, SqlExpression>.Choice.Value1 ? PrepareAtomValueMatcher((Atom)ast.NullOrLiteral.Value1, ctxt) : PrepareTypeMatcher((ICompound)ast.NullOrLiteral.Value2, ctxt)));
+					ast.NullOrLiteral.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher((Atom)ast.NullOrLiteral.Value1, ctxt) : PrepareTypeMatcher((ICompound)ast.NullOrLiteral.Value2, ctxt)));
 		}
 
 		public virtual IMatcher PrepareSysidRoleOptionMatcher(ICompound xP,

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast.AMG;
-using Zenletia.Common.Tools.Matching.Attributes;
 
 
 namespace Miberia.Pg.Sql.Ast.AMG

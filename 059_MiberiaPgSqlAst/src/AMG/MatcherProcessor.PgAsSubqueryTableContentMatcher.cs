@@ -30,7 +30,7 @@
                 if (compound is PgAsSubqueryTableContent)
                 {
                     global::Zenletia.Common.Tools.Matching.IMatchResult propRes;
-                    PgAsSubqueryTableContent matchTarget = (PgAsSubqueryTableContent)((global::Zenletia.Common.AST.Node)(compound));
+                    PgAsSubqueryTableContent matchTarget = (PgAsSubqueryTableContent)((global::Zenletia.Common.AST.Compound)(compound));
                     res = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Optional property rule: when the node has a value and the pattern specifies
                     // one, the value must match; when both are absent, it matches trivially; any

@@ -20,7 +20,7 @@
                 if (compound is PgBoundExpr)
                 {
                     global::Zenletia.Common.Tools.Matching.IMatchResult propRes;
-                    PgBoundExpr matchTarget = (PgBoundExpr)((global::Zenletia.Common.AST.Node)(compound));
+                    PgBoundExpr matchTarget = (PgBoundExpr)((global::Zenletia.Common.AST.Compound)(compound));
                     res = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Kinds are compared as ints; when they differ, the match fails without
                     // consulting the inner matcher.

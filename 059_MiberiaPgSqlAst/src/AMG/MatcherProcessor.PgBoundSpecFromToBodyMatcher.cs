@@ -21,7 +21,7 @@
                 if (compound is PgBoundSpecFromToBody)
                 {
                     global::Zenletia.Common.Tools.Matching.IMatchResult propRes;
-                    PgBoundSpecFromToBody matchTarget = (PgBoundSpecFromToBody)((global::Zenletia.Common.AST.Node)(compound));
+                    PgBoundSpecFromToBody matchTarget = (PgBoundSpecFromToBody)((global::Zenletia.Common.AST.Compound)(compound));
                     res = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Sequence matching starts at index 0, from the first bound expression.
                     propRes = this.ExprPropMatcher.Match(0, matchTarget.Expr);

@@ -23,7 +23,7 @@
                 if (compound is PgBoundSpecFromTo)
                 {
                     global::Zenletia.Common.Tools.Matching.IMatchResult propRes;
-                    PgBoundSpecFromTo matchTarget = (PgBoundSpecFromTo)((global::Zenletia.Common.AST.Node)(compound));
+                    PgBoundSpecFromTo matchTarget = (PgBoundSpecFromTo)((global::Zenletia.Common.AST.Compound)(compound));
                     res = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Body is checked first, and a failure there means Body2 is never evaluated.
                     propRes = this.BodyPropMatcher.MatchCompound(matchTarget.Body);

@@ -20,7 +20,7 @@
                 if (compound is PgBoundSpecIn)
                 {
                     global::Zenletia.Common.Tools.Matching.IMatchResult propRes;
-                    PgBoundSpecIn matchTarget = (PgBoundSpecIn)((global::Zenletia.Common.AST.Node)(compound));
+                    PgBoundSpecIn matchTarget = (PgBoundSpecIn)((global::Zenletia.Common.AST.Compound)(compound));
                     res = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Exprs is matched as a single compound node here, not as a sequence.
                     propRes = this.ExprsPropMatcher.MatchCompound(matchTarget.Exprs);

@@ -1,8 +1,6 @@
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.AMG;
-using Zenletia.Common.Tools.AMG.Matching;
 using Zenletia.Common.Tools.Matching;
 using Miberia.Pg.Sql.Ast;
 

@@ -2,8 +2,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.AMG;
-using Zenletia.Common.Tools.AMG.Matching;
 using Zenletia.Common.Tools.Matching;
 using Miberia.Pg.Sql.Ast;
 

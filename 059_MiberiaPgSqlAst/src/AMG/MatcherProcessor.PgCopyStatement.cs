@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST.AMG;
-using Zenletia.Common.ExtensionMethods;
 
 namespace Miberia.Pg.Sql.Ast.AMG
 {

@@ -1,7 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.AMG;
-using Zenletia.Common.Tools.AMG.Matching;
 using Zenletia.Common.Tools.Matching;
 using Miberia.Pg.Sql.Ast;
 

@@ -23,7 +23,7 @@
                 if (compound is PgIncludeParameter)
                 {
                     global::Zenletia.Common.Tools.Matching.IMatchResult propRes;
-                    PgIncludeParameter matchTarget = (PgIncludeParameter)((global::Zenletia.Common.AST.Node)(compound));
+                    PgIncludeParameter matchTarget = (PgIncludeParameter)((global::Zenletia.Common.AST.Compound)(compound));
                     res = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Sequence matching starts at index 0, so the pattern is applied from the
                     // first column name onward.

@@ -21,7 +21,7 @@
                 if (compound is PgUsingParameter)
                 {
                     global::Zenletia.Common.Tools.Matching.IMatchResult propRes;
-                    PgUsingParameter matchTarget = (PgUsingParameter)((global::Zenletia.Common.AST.Node)(compound));
+                    PgUsingParameter matchTarget = (PgUsingParameter)((global::Zenletia.Common.AST.Compound)(compound));
                     res = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // The child is matched as a compound node, so TableSpaceClause is handled as a
                     // subtree rather than an atom.

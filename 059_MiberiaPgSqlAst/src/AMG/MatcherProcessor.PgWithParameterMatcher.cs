@@ -20,7 +20,7 @@
                 if (compound is PgWithParameter)
                 {
                     global::Zenletia.Common.Tools.Matching.IMatchResult propRes;
-                    PgWithParameter matchTarget = (PgWithParameter)((global::Zenletia.Common.AST.Node)(compound));
+                    PgWithParameter matchTarget = (PgWithParameter)((global::Zenletia.Common.AST.Compound)(compound));
                     res = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // The With child is matched as a compound node, and only its result decides
                     // the match.

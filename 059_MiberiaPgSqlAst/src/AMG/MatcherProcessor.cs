@@ -16,7 +16,6 @@ namespace Miberia.Pg.Sql.Ast.AMG
     /// from the matchers of its parts.
     /// </summary>
     /// <seealso cref="BaseMatcherProcessor"/>
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -268,7 +267,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             // matcher can tell which alternative it holds. Only the first kind yields a type
             // matcher; every other kind falls through to the atom value of Value2.
             return Factory.CreatePgAlterTableEnableDisableTriggerValueMatcher(
-                PrepareChoiceTypeMatcher((int)node.Value.Kind,node.Value.Kind == TriggerValueOption.Kind_.TriggerValueOption_1 ? PrepareTypeMatcher(node.Value.Value1, ctxt) : PrepareAtomValueMatcher(node.Value.Value2, ctxt)));
+                PrepareChoiceTypeMatcher((int)node.Value.Kind,node.Value.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher(node.Value.Value1, ctxt) : PrepareAtomValueMatcher(node.Value.Value2, ctxt)));
         }
 
         /// <summary>
@@ -323,7 +322,7 @@ namespace Miberia.Pg.Sql.Ast.AMG
             // Any other kind is treated as the atom in Value2, so adding a third kind needs a
             // change here too.
             return Factory.CreatePgAlterTableReplicaIdentityMatcher(
-                PrepareChoiceTypeMatcher((int)node.Value.Kind,node.Value.Kind == ReplicaIdentityOption.Kind_.ReplicaIdentityOption_1 ? PrepareTypeMatcher(node.Value.Value1, ctxt) : PrepareAtomValueMatcher(node.Value.Value2, ctxt)));
+                PrepareChoiceTypeMatcher((int)node.Value.Kind,node.Value.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher(node.Value.Value1, ctxt) : PrepareAtomValueMatcher(node.Value.Value2, ctxt)));
         }
 
         /// <summary>

@@ -5,8 +5,6 @@ using System.Text;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.Manglers;
-using Zenletia.Common.Tools.Matching.Derivation;
 
 namespace Miberia.Pg.Sql.Ast.AMG
 {

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using SqlExpressionType = Miberia.AnsiSql.AST.Types.SqlExpressionType;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Pg.Sql.Ast.AMG
 {
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor
 	{
 		public partial class PgSetClauseMatcher: BaseTypeMatcher

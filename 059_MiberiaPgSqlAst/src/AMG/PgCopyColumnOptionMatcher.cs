@@ -41,12 +41,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
                         return tmp;
                     }
                     result = result.Combine(tmp);
-                    if (((pgCopyColumnOption.ColumnNameList != null) 
+                    if (((pgCopyColumnOption.ColumnNameList.HasValue) 
                                 && this.ColumnNameListPropMatcher.Specified))
                     {
                         tmp = this.ColumnNameListPropMatcher.Matcher.MatchCompound(pgCopyColumnOption.ColumnNameList.Value);
                     }
-                    else if (((pgCopyColumnOption.ColumnNameList == null) 
+                    else if (((!pgCopyColumnOption.ColumnNameList.HasValue) 
                                 && (this.ColumnNameListPropMatcher.Specified == false)))
                     {
                         tmp = new MatchResult(true);
@@ -78,12 +78,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     {
                         baseResults = results;
                         IEnumerable<IMatchResult> fromMatch;
-                        if (((pgCopyColumnOption.ColumnNameList != null) 
+                        if (((pgCopyColumnOption.ColumnNameList.HasValue) 
                                     && this.ColumnNameListPropMatcher.Specified))
                         {
                             fromMatch = this.ColumnNameListPropMatcher.Matcher.MultiMatchCompound(pgCopyColumnOption.ColumnNameList.Value, baseResults, ctxt);
                         }
-                        else if (((pgCopyColumnOption.ColumnNameList == null) 
+                        else if (((!pgCopyColumnOption.ColumnNameList.HasValue) 
                                     && (this.ColumnNameListPropMatcher.Specified == false)))
                         {
                             fromMatch = MatchResult.SingleElementSequence(baseResults);

@@ -35,12 +35,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     IMatchResult tmp;
                     PgCopyDelimitersOption pgCopyDelimitersOption = ((PgCopyDelimitersOption)(compound));
                     result = new MatchResult(true);
-                    if (((pgCopyDelimitersOption.Using != null) 
+                    if (((pgCopyDelimitersOption.Using.HasValue) 
                                 && this.UsingPropMatcher.Specified))
                     {
                         tmp = this.UsingPropMatcher.Matcher.MatchAtom(pgCopyDelimitersOption.Using.Value);
                     }
-                    else if (((pgCopyDelimitersOption.Using == null) 
+                    else if (((!pgCopyDelimitersOption.Using.HasValue) 
                                 && (this.UsingPropMatcher.Specified == false)))
                     {
                         tmp = new MatchResult(true);
@@ -75,12 +75,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 {
                     PgCopyDelimitersOption pgCopyDelimitersOption = ((PgCopyDelimitersOption)(compound));
                     IEnumerable<IMatchResult> fromMatch;
-                    if (((pgCopyDelimitersOption.Using != null) 
+                    if (((pgCopyDelimitersOption.Using.HasValue) 
                                 && this.UsingPropMatcher.Specified))
                     {
                         fromMatch = this.UsingPropMatcher.Matcher.MultiMatchAtom(pgCopyDelimitersOption.Using.Value, baseResults, ctxt);
                     }
-                    else if (((pgCopyDelimitersOption.Using == null) 
+                    else if (((!pgCopyDelimitersOption.Using.HasValue) 
                                 && (this.UsingPropMatcher.Specified == false)))
                     {
                         fromMatch = MatchResult.SingleElementSequence(baseResults);

@@ -36,12 +36,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     IMatchResult tmp;
                     PgCopyStatement pgCopyStatement = ((PgCopyStatement)(compound));
                     result = new MatchResult(true);
-                    if (((pgCopyStatement.Binary != null) 
+                    if (((pgCopyStatement.Binary.HasValue) 
                                 && this.BinaryPropMatcher.Specified))
                     {
                         tmp = this.BinaryPropMatcher.Matcher.MatchAtom(pgCopyStatement.Binary.Value);
                     }
-                    else if (((pgCopyStatement.Binary == null) 
+                    else if (((!pgCopyStatement.Binary.HasValue) 
                                 && (this.BinaryPropMatcher.Specified == false)))
                     {
                         tmp = new MatchResult(true);

@@ -35,12 +35,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
                     IMatchResult tmp;
                     PgCopyWithClauseOption pgCopyWithClauseOption = ((PgCopyWithClauseOption)(compound));
                     result = new MatchResult(true);
-                    if (((pgCopyWithClauseOption.With != null) 
+                    if (((pgCopyWithClauseOption.With.HasValue) 
                                 && this.WithPropMatcher.Specified))
                     {
                         tmp = this.WithPropMatcher.Matcher.MatchAtom(pgCopyWithClauseOption.With.Value);
                     }
-                    else if (((pgCopyWithClauseOption.With == null) 
+                    else if (((!pgCopyWithClauseOption.With.HasValue) 
                                 && (this.WithPropMatcher.Specified == false)))
                     {
                         tmp = new MatchResult(true);
@@ -75,12 +75,12 @@ namespace Miberia.Pg.Sql.Ast.AMG
                 {
                     PgCopyWithClauseOption pgCopyWithClauseOption = ((PgCopyWithClauseOption)(compound));
                     IEnumerable<IMatchResult> fromMatch;
-                    if (((pgCopyWithClauseOption.With != null) 
+                    if (((pgCopyWithClauseOption.With.HasValue) 
                                 && this.WithPropMatcher.Specified))
                     {
                         fromMatch = this.WithPropMatcher.Matcher.MultiMatchAtom(pgCopyWithClauseOption.With.Value, baseResults, ctxt);
                     }
-                    else if (((pgCopyWithClauseOption.With == null) 
+                    else if (((!pgCopyWithClauseOption.With.HasValue) 
                                 && (this.WithPropMatcher.Specified == false)))
                     {
                         fromMatch = MatchResult.SingleElementSequence(baseResults);

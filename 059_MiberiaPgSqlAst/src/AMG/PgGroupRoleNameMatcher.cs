@@ -2,7 +2,6 @@ namespace Miberia.Pg.Sql.Ast.AMG
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Miberia.AnsiSql.AST.Matching;
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;

@@ -70,7 +70,7 @@ public partial class LazyColumnExpressionSymbol
     private IScope root;
 
     /// <summary>The expression of the select list whose type is the column's.</summary>
-    public ICompound NodeReference { get; private set; }
+    public ICompound NodeReference { get; protected set; }
 }
 
 public partial class LocalVariableSymbol

@@ -1,6 +1,5 @@
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.JavaScript.AST.AMG;

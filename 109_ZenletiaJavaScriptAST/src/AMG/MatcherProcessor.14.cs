@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 using System.Linq;
-using Zenletia.Common.Transformations;
 
 namespace Zenletia.JavaScript.AST.AMG
 {

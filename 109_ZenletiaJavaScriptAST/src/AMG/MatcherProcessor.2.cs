@@ -27,7 +27,7 @@ namespace Zenletia.JavaScript.AST.AMG
             // declarators, condition, increment, body. In a for-loop header such as "for (let i =
             // 0; i < n; i++)", the keyword and declarator list are required, while the condition
             // and the increment may each be left out of the pattern.
-            return Factory.CreateJSForVarMatcher(PrepareAtomValueMatcher(xP2.VarDeclarationKeyword, ctxt), PrepareCompoundSequenceTypeMatcher(xP2.InitDeclarators, ctxt), PrepareOptionTypeMatcher(isOptional: true, xP2.Condition.HasValue ? PrepareTypeMatcher(xP2.Condition.Value, ctxt) : null), PrepareOptionTypeMatcher(isOptional: true, xP2.Increment.HasValue ? PrepareTypeMatcher(xP2.Increment.Value, ctxt) : null), PrepareTypeMatcher(xP2.Body, ctxt));
+            return Factory.CreateJSForVarMatcher(PrepareAtomValueMatcher(xP2.VarDeclarationKeyword, ctxt), PrepareCompoundSequenceTypeMatcher(xP2.InitDeclarators, ctxt), PrepareOptionTypeMatcher(isCompound: true, xP2.Condition.HasValue ? PrepareTypeMatcher(xP2.Condition.Value, ctxt) : null), PrepareOptionTypeMatcher(isCompound: true, xP2.Increment.HasValue ? PrepareTypeMatcher(xP2.Increment.Value, ctxt) : null), PrepareTypeMatcher(xP2.Body, ctxt));
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Zenletia.JavaScript.AST.AMG
             // whereas in PrepareFunctionExprMatcher the name is an option. A declaration therefore
             // always has a name matcher, and an expression may be anonymous. Asterisk is wrapped
             // as a non-optional option, following the rule used for keyword atoms.
-            return Factory.CreateJSFunctionMatcher(PrepareOptionTypeMatcher(isOptional: false, xP2.Asterisk.HasValue ? PrepareAtomValueMatcher(xP2.Asterisk.Value, ctxt) : null), PrepareAtomValueMatcher(xP2.Name, ctxt), PrepareTypeMatcher(xP2.Params, ctxt), PrepareTypeMatcher(xP2.Body, ctxt));
+            return Factory.CreateJSFunctionMatcher(PrepareOptionTypeMatcher(isCompound: false, xP2.Asterisk.HasValue ? PrepareAtomValueMatcher(xP2.Asterisk.Value, ctxt) : null), PrepareAtomValueMatcher(xP2.Name, ctxt), PrepareTypeMatcher(xP2.Params, ctxt), PrepareTypeMatcher(xP2.Body, ctxt));
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace Zenletia.JavaScript.AST.AMG
             // The name is optional here because a function expression may be anonymous. Both the
             // asterisk and the name are atoms, so they take isOptional false. Params and Body are
             // always prepared.
-            return Factory.CreateJSFunctionExprMatcher(PrepareOptionTypeMatcher(isOptional: false, xP2.Asterisk.HasValue ? PrepareAtomValueMatcher(xP2.Asterisk.Value, ctxt) : null), PrepareOptionTypeMatcher(isOptional: false, xP2.Name.HasValue ? PrepareAtomValueMatcher(xP2.Name.Value, ctxt) : null), PrepareTypeMatcher(xP2.Params, ctxt), PrepareTypeMatcher(xP2.Body, ctxt));
+            return Factory.CreateJSFunctionExprMatcher(PrepareOptionTypeMatcher(isCompound: false, xP2.Asterisk.HasValue ? PrepareAtomValueMatcher(xP2.Asterisk.Value, ctxt) : null), PrepareOptionTypeMatcher(isCompound: false, xP2.Name.HasValue ? PrepareAtomValueMatcher(xP2.Name.Value, ctxt) : null), PrepareTypeMatcher(xP2.Params, ctxt), PrepareTypeMatcher(xP2.Body, ctxt));
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Zenletia.JavaScript.AST.AMG
             JSIf xP2 = ((JSIf)xP);
             // Else is an optional sub-tree, so an if without an else gives a null inner matcher
             // with isOptional true. Condition and Then are always prepared.
-            return Factory.CreateJSIfMatcher(PrepareTypeMatcher(xP2.Condition, ctxt), PrepareTypeMatcher(xP2.Then, ctxt), PrepareOptionTypeMatcher(isOptional: true, xP2.Else.HasValue ? PrepareTypeMatcher(xP2.Else.Value, ctxt) : null));
+            return Factory.CreateJSIfMatcher(PrepareTypeMatcher(xP2.Condition, ctxt), PrepareTypeMatcher(xP2.Then, ctxt), PrepareOptionTypeMatcher(isCompound: true, xP2.Else.HasValue ? PrepareTypeMatcher(xP2.Else.Value, ctxt) : null));
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace Zenletia.JavaScript.AST.AMG
             // Static, async and semicolon are optional keyword atoms and take isOptional false.
             // Name, params and body are always present. Reordering these arguments would silently
             // bind the wrong matcher, because several of them share the IMatcher type.
-            return Factory.CreateJSMethodMatcher(PrepareOptionTypeMatcher(isOptional: false, xP2.Static.HasValue ? PrepareAtomValueMatcher(xP2.Static.Value, ctxt) : null), PrepareOptionTypeMatcher(isOptional: false, xP2.Async.HasValue ? PrepareAtomValueMatcher(xP2.Async.Value, ctxt) : null), PrepareAtomValueMatcher(xP2.Name, ctxt), PrepareTypeMatcher(xP2.Params, ctxt), PrepareTypeMatcher(xP2.Body, ctxt), PrepareOptionTypeMatcher(isOptional: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
+            return Factory.CreateJSMethodMatcher(PrepareOptionTypeMatcher(isCompound: false, xP2.Static.HasValue ? PrepareAtomValueMatcher(xP2.Static.Value, ctxt) : null), PrepareOptionTypeMatcher(isCompound: false, xP2.Async.HasValue ? PrepareAtomValueMatcher(xP2.Async.Value, ctxt) : null), PrepareAtomValueMatcher(xP2.Name, ctxt), PrepareTypeMatcher(xP2.Params, ctxt), PrepareTypeMatcher(xP2.Body, ctxt), PrepareOptionTypeMatcher(isCompound: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace Zenletia.JavaScript.AST.AMG
             JSNewObject xP2 = ((JSNewObject)xP);
             // Arguments are optional: "new Foo" without parentheses leaves Args empty. The
             // constructor expression is always prepared.
-            return Factory.CreateJSNewObjectMatcher(PrepareTypeMatcher(xP2.NewExpression, ctxt), PrepareOptionTypeMatcher(isOptional: true, xP2.Args.HasValue ? PrepareTypeMatcher(xP2.Args.Value, ctxt) : null));
+            return Factory.CreateJSNewObjectMatcher(PrepareTypeMatcher(xP2.NewExpression, ctxt), PrepareOptionTypeMatcher(isCompound: true, xP2.Args.HasValue ? PrepareTypeMatcher(xP2.Args.Value, ctxt) : null));
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace Zenletia.JavaScript.AST.AMG
             // optional atom (isOptional false). A bare "return;" therefore gives a null inner
             // matcher for the expression. A "return" without a semicolon gives a null inner
             // matcher for the semicolon.
-            return Factory.CreateJSReturnMatcher(PrepareOptionTypeMatcher(isOptional: true, xP2.Expr.HasValue ? PrepareTypeMatcher(xP2.Expr.Value, ctxt) : null), PrepareOptionTypeMatcher(isOptional: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
+            return Factory.CreateJSReturnMatcher(PrepareOptionTypeMatcher(isCompound: true, xP2.Expr.HasValue ? PrepareTypeMatcher(xP2.Expr.Value, ctxt) : null), PrepareOptionTypeMatcher(isCompound: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace Zenletia.JavaScript.AST.AMG
             JSThrow xP2 = ((JSThrow)xP);
             // Unlike the return value, the thrown expression is required, so only the trailing
             // semicolon is wrapped as an option.
-            return Factory.CreateJSThrowMatcher(PrepareTypeMatcher(xP2.Expr, ctxt), PrepareOptionTypeMatcher(isOptional: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
+            return Factory.CreateJSThrowMatcher(PrepareTypeMatcher(xP2.Expr, ctxt), PrepareOptionTypeMatcher(isCompound: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
         }
 
         /// <summary>
@@ -416,7 +416,7 @@ namespace Zenletia.JavaScript.AST.AMG
             // Catch and Finally are both optional sub-trees. The pattern may carry either one or
             // both of them, and each absent clause gives a null inner matcher. The body is always
             // prepared.
-            return Factory.CreateJSTryMatcher(PrepareTypeMatcher(xP2.Body, ctxt), PrepareOptionTypeMatcher(isOptional: true, xP2.Catch.HasValue ? PrepareTypeMatcher(xP2.Catch.Value, ctxt) : null), PrepareOptionTypeMatcher(isOptional: true, xP2.Finally.HasValue ? PrepareTypeMatcher(xP2.Finally.Value, ctxt) : null));
+            return Factory.CreateJSTryMatcher(PrepareTypeMatcher(xP2.Body, ctxt), PrepareOptionTypeMatcher(isCompound: true, xP2.Catch.HasValue ? PrepareTypeMatcher(xP2.Catch.Value, ctxt) : null), PrepareOptionTypeMatcher(isCompound: true, xP2.Finally.HasValue ? PrepareTypeMatcher(xP2.Finally.Value, ctxt) : null));
         }
 
         /// <summary>
@@ -574,7 +574,7 @@ namespace Zenletia.JavaScript.AST.AMG
             JSVarDeclarator xP2 = ((JSVarDeclarator)xP);
             // A declarator without an initialiser, such as "let x;", leaves Init empty, so a null
             // inner matcher goes in with isOptional true.
-            return Factory.CreateJSVarDeclaratorMatcher(PrepareAtomValueMatcher(xP2.Name, ctxt), PrepareOptionTypeMatcher(isOptional: true, xP2.Init.HasValue ? PrepareTypeMatcher(xP2.Init.Value, ctxt) : null));
+            return Factory.CreateJSVarDeclaratorMatcher(PrepareAtomValueMatcher(xP2.Name, ctxt), PrepareOptionTypeMatcher(isCompound: true, xP2.Init.HasValue ? PrepareTypeMatcher(xP2.Init.Value, ctxt) : null));
         }
 
         /// <summary>
@@ -601,7 +601,7 @@ namespace Zenletia.JavaScript.AST.AMG
             // The keyword atom and the declarator sequence are required, and the semicolon is an
             // optional atom. The declarators are matched as a sequence, so their count and order
             // come from the pattern.
-            return Factory.CreateJSVarStatMatcher(PrepareAtomValueMatcher(xP2.VarDeclarationKeyword, ctxt), PrepareCompoundSequenceTypeMatcher(xP2.Declarators, ctxt), PrepareOptionTypeMatcher(isOptional: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
+            return Factory.CreateJSVarStatMatcher(PrepareAtomValueMatcher(xP2.VarDeclarationKeyword, ctxt), PrepareCompoundSequenceTypeMatcher(xP2.Declarators, ctxt), PrepareOptionTypeMatcher(isCompound: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
         }
 
         /// <summary>
@@ -651,7 +651,7 @@ namespace Zenletia.JavaScript.AST.AMG
             JSYieldStat xP2 = ((JSYieldStat)xP);
             // The yielded value is prepared as a required sub-tree, and only the semicolon is
             // optional.
-            return Factory.CreateJSYieldStatMatcher(PrepareTypeMatcher(xP2.YieldValue, ctxt), PrepareOptionTypeMatcher(isOptional: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
+            return Factory.CreateJSYieldStatMatcher(PrepareTypeMatcher(xP2.YieldValue, ctxt), PrepareOptionTypeMatcher(isCompound: false, xP2.Semicolon.HasValue ? PrepareAtomValueMatcher(xP2.Semicolon.Value, ctxt) : null));
         }
     }
 }

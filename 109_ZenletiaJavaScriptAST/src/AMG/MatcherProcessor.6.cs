@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Algorithms.PatternMatching;
 using JS = Zenletia.JavaScript.AST;
 
 
@@ -13,7 +12,6 @@ namespace Zenletia.JavaScript.AST.AMG
 {
     using J = Zenletia.Common.AST;
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
         

@@ -6,12 +6,7 @@ namespace Zenletia.JavaScript.AST.AMG
     using System.Linq;
     using System.Text;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.JavaScript.AST.AST;
-    using Zenletia.JavaScript.AST.Tools;
-    using Zenletia.JavaScript.AST.Tools.Parsing;
-    using Zenletia.JavaScript.AST.Tools.Writing;
 
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor

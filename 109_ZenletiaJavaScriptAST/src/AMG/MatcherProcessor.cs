@@ -1,6 +1,5 @@
 namespace Zenletia.JavaScript.AST.AMG;
 
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 {
     public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareNotExactEqlMatcher(

@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.Transact.Sql.Ast.AMG
 {    
-    using Miberia.Transact.Sql.Ast.Extensions;
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
         public partial class TSqlColumnJsonPathHintMatcher : Zenletia.Common.Tools.Matching.BaseTypeMatcher

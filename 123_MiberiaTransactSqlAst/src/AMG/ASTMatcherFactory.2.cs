@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Transact.Sql.Ast.Procedural;
 
 
 namespace Miberia.Transact.Sql.Ast.AMG

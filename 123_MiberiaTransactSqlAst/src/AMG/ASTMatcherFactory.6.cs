@@ -1,12 +1,7 @@
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.EsMatching;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Sql.Sql_2008_Or_Later;
-using MatcherProcessor = Miberia.Transact.Sql.Ast.AMG.Matchers;
 namespace Miberia.Transact.Sql.Ast.AMG
 {
-    using static Zenletia.Common.Tools.Matching.CommonMatchers;
-    using static Miberia.Transact.Sql.Ast.AMG.EsMatchers;
     using TSqlCursorPropertiesField = Zenletia.Common.Tools.Matching.OptionMatcher;
     using TSqlDataTypeArgumentField = Zenletia.Common.Tools.Matching.IMatcher;
     using TSqlDeleteField = Zenletia.Common.Tools.Matching.OptionMatcher;

@@ -1,7 +1,7 @@
 namespace Miberia.Transact.Sql.Ast.AMG
 {
     using Zenletia.Common.Tools.Matching;
-    using MatcherProcessor;
+    using static MatcherProcessor;
     /// <summary>
     /// A factory that creates matchers for AST nodes
     /// </summary>

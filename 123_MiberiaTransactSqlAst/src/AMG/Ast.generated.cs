@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.Linq;
 using System;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
 namespace Miberia.Transact.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor
 	{
 		/// <summary>

@@ -1,12 +1,10 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Functional;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Transact.Sql.Ast.AMG;
 
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
     /// <summary>

@@ -2,18 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
-using System.ServiceModel.Description;
-using System.ServiceModel.Channels;
 using System.Collections;
 using System.CodeDom.Compiler;
 using System.Xml;
 using Zenletia.Common.Tools.Matching;
 using Microsoft.CSharp;
 using System.Text.RegularExpressions;
-using StringEscapeUtils;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Collections;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 

@@ -1,11 +1,7 @@
 using Zenletia.Common.Tools.Matching;
 using System.Linq;
-using Zenletia.Common.Tools.Collections;
 using Zenletia.Common.AST;
-using Zenletia.Common.Traversing;
-using Zenletia.Common.Tools.Transactions;
 using System.Text;
-using Zenletia.Common.Tools.Replacement;
 using System.Collections.Generic;
 
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Transact.Sql.Ast.AMG
 {

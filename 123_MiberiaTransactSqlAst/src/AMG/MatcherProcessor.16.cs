@@ -19,13 +19,13 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 // pattern specifies it, or the node lacks All and the pattern leaves it
                 // unspecified. A present value against an unspecified pattern fails, and so does
                 // the reverse.
-                if (theCompound.All != null && AllPropMatcher.Specified)
+                if (theCompound.All.HasValue && AllPropMatcher.Specified)
                 {
                     // All is unwrapped with .Value before matching, so the sub-matcher never sees
                     // null.
                     matchOneRes = AllPropMatcher.Matcher.MatchAtom(theCompound.All.Value);
                 }
-                else if (theCompound.All == null && !AllPropMatcher.Specified)
+                else if (!theCompound.All.HasValue && !AllPropMatcher.Specified)
                 {
                     // A part that is absent on both sides counts as an empty success and adds no
                     // bindings.
@@ -54,11 +54,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> matchOneRes;
                 // The same presence rule as in Match applies. Here a mismatch ends the sequence
                 // with no results instead of returning Fail.
-                if (theCompound.All != null && AllPropMatcher.Specified)
+                if (theCompound.All.HasValue && AllPropMatcher.Specified)
                 {
                     matchOneRes = AllPropMatcher.Matcher.MultiMatchAtom(theCompound.All.Value, mresult, ctxt);
                 }
-                else if (theCompound.All == null && !AllPropMatcher.Specified)
+                else if (!theCompound.All.HasValue && !AllPropMatcher.Specified)
                 {
                     // Passes currBs through unchanged, so the caller still gets exactly one result
                     // carrying the existing bindings.
@@ -334,11 +334,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 Zenletia.Common.Tools.Matching.IMatchResult matchOneRes;
                 // Forced follows the optional-part rule. It must be present and specified, or
                 // absent and unspecified. Any other combination fails.
-                if (theCompound.Forced != null && ForcedPropMatcher.Specified)
+                if (theCompound.Forced.HasValue && ForcedPropMatcher.Specified)
                 {
                     matchOneRes = ForcedPropMatcher.Matcher.MatchAtom(theCompound.Forced.Value);
                 }
-                else if (theCompound.Forced == null && !ForcedPropMatcher.Specified)
+                else if (!theCompound.Forced.HasValue && !ForcedPropMatcher.Specified)
                 {
                     matchOneRes = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 }
@@ -364,11 +364,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 var theCompound = (TSqlQueryStoreOff)compound;
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> matchOneRes;
                 // A presence mismatch yields no results at all, and the enumeration stops at once.
-                if (theCompound.Forced != null && ForcedPropMatcher.Specified)
+                if (theCompound.Forced.HasValue && ForcedPropMatcher.Specified)
                 {
                     matchOneRes = ForcedPropMatcher.Matcher.MultiMatchAtom(theCompound.Forced.Value, mresult, ctxt);
                 }
-                else if (theCompound.Forced == null && !ForcedPropMatcher.Specified)
+                else if (!theCompound.Forced.HasValue && !ForcedPropMatcher.Specified)
                 {
                     matchOneRes = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(mresult);
                 }
@@ -416,11 +416,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 Zenletia.Common.Tools.Matching.IMatchResult matchOneRes;
                 // List is optional and is matched as a compound once it has been unwrapped. The
                 // presence of List on the node must agree with whether the pattern specifies it.
-                if (theCompound.List != null && ListPropMatcher.Specified)
+                if (theCompound.List.HasValue && ListPropMatcher.Specified)
                 {
                     matchOneRes = ListPropMatcher.Matcher.MatchCompound(theCompound.List.Value);
                 }
-                else if (theCompound.List == null && !ListPropMatcher.Specified)
+                else if (!theCompound.List.HasValue && !ListPropMatcher.Specified)
                 {
                     matchOneRes = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 }
@@ -445,13 +445,13 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
             {
                 var theCompound = (TSqlQueryStoreOn)compound;
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> matchOneRes;
-                if (theCompound.List != null && ListPropMatcher.Specified)
+                if (theCompound.List.HasValue && ListPropMatcher.Specified)
                 {
                     // Matching is delegated to the inner matcher, which is seeded with the current
                     // bindings so that it can extend them.
                     matchOneRes = ListPropMatcher.Matcher.MultiMatchCompound(theCompound.List.Value, mresult, ctxt);
                 }
-                else if (theCompound.List == null && !ListPropMatcher.Specified)
+                else if (!theCompound.List.HasValue && !ListPropMatcher.Specified)
                 {
                     matchOneRes = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(mresult);
                 }
@@ -660,11 +660,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 Zenletia.Common.Tools.Matching.IMatchResult matchTwoRes;
                 // ServerValue is optional. The node's value and the pattern's Specified flag must
                 // agree, and if they do not, the whole match fails even though OnOff matched.
-                if (theCompound.ServerValue != null && ServerValuePropMatcher.Specified)
+                if (theCompound.ServerValue.HasValue && ServerValuePropMatcher.Specified)
                 {
                     matchTwoRes = ServerValuePropMatcher.Matcher.MatchCompound(theCompound.ServerValue.Value);
                 }
-                else if (theCompound.ServerValue == null && !ServerValuePropMatcher.Specified)
+                else if (!theCompound.ServerValue.HasValue && !ServerValuePropMatcher.Specified)
                 {
                     matchTwoRes = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 }
@@ -697,11 +697,11 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                     // Whether the presence rule holds depends only on the node and the pattern,
                     // never on the OnOff binding. A failure here would therefore fail for every
                     // OnOff alternative.
-                    if (theCompound.ServerValue != null && ServerValuePropMatcher.Specified)
+                    if (theCompound.ServerValue.HasValue && ServerValuePropMatcher.Specified)
                     {
                         matchTwoRes = ServerValuePropMatcher.Matcher.MultiMatchCompound(theCompound.ServerValue.Value, mresult, ctxt);
                     }
-                    else if (theCompound.ServerValue == null && !ServerValuePropMatcher.Specified)
+                    else if (!theCompound.ServerValue.HasValue && !ServerValuePropMatcher.Specified)
                     {
                         // Keeps the OnOff bindings as the only result for this alternative when
                         // ServerValue is absent on both sides.

@@ -18,7 +18,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // absent, null is passed so the option matcher stands for an omitted part rather than a
         // required one.
         return Factory.CreateTSqlQueryStoreOnMatcher(
-            PrepareOptionTypeMatcher<ValueListTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 true, xE.List.HasValue ? PrepareTypeMatcher<ICompound, IMatcher>(xE.List.Value, ctxt) : null)
         );
     }
@@ -52,7 +52,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // when absent.
         return Factory.CreateTSqlRemoteDataArchiveOptionMatcher(
             PrepareAtomValueMatcher(xE.OnOff, ctxt),
-            PrepareOptionTypeMatcher<TypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 true, xE.ServerValue.HasValue ? PrepareTypeMatcher<ICompound, IMatcher>(xE.ServerValue.Value, ctxt) : null)
         );
     }
@@ -113,7 +113,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // when omitted.
         return Factory.CreateTSqlSuspendForSnapshotMatcher(
             PrepareAtomValueMatcher(xE.Keyword, ctxt),
-            PrepareOptionTypeMatcher<ChoiceTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 true, xE.Mode.HasValue ? PrepareTypeMatcher<ICompound, IMatcher>(xE.Mode.Value, ctxt) : null)
         );
     }
@@ -126,7 +126,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // Passing true here would pair an atom matcher with the compound form of the optional.
         return Factory.CreateTSqlTargetRecoveryTimeMatcher(
             PrepareTypeMatcher<ICompound, IMatcher>(xE.RecoveryTime, ctxt),
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 false, xE.Keyword.HasValue ? PrepareAtomValueMatcher(xE.Keyword.Value, ctxt) : null)
         );
     }
@@ -138,7 +138,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // The value is a sequence of compound nodes, so the sequence helper is used instead of a
         // single type matcher.
         return Factory.CreateTSqlTwoDigitYearMatcher(
-            PrepareCompoundSequenceTypeMatcher<IMatcher>(xE.ValueSeq, ctxt)
+            PrepareCompoundSequenceTypeMatcher(xE.ValueSeq, ctxt)
         );
     }
 
@@ -194,7 +194,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // The plan handle is optional, so the clause is also matched when it is written with no
         // handle.
         return Factory.CreateTSqlClearProcedureCacheMatcher(
-            PrepareOptionTypeMatcher<TypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 true, xE.PlanHandle.HasValue ?
                     PrepareTypeMatcher<ICompound, IMatcher>(xE.PlanHandle.Value, ctxt) : null));
     }
@@ -243,7 +243,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // clause written without the seconds keyword.
         return Factory.CreateTSqlRollbackAfterValueMatcher(
             PrepareAtomValueMatcher(xE.Number, ctxt),
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 false, xE.Seconds.HasValue ? PrepareAtomValueMatcher(xE.Seconds.Value, ctxt) : null
                 ));
     }
@@ -266,7 +266,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // The FOR SECONDARY part is optional and comes before the value. This matches the order
         // the factory expects.
         return Factory.CreateTSqlScopedConfigurationSetOptionMatcher(
-            PrepareOptionTypeMatcher<TypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 true, xE.ForSecondary.HasValue ? PrepareTypeMatcher<ICompound, IMatcher>(xE.ForSecondary.Value, ctxt): null),
             PrepareTypeMatcher<ICompound, IMatcher>(xE.Value, ctxt));
     }
@@ -290,7 +290,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // The option specs are a sequence and the termination is a single optional compound. An
         // empty OptionSpecs sequence still goes through the sequence helper.
         return Factory.CreateTSqlSetOptionSpecWithTerminationMatcher(
-            PrepareCompoundSequenceTypeMatcher<IMatcher>(
+            PrepareCompoundSequenceTypeMatcher(
                 xE.OptionSpecs, ctxt),
             PrepareOptionTypeMatcher(true, 
                 xE.WithTermination.HasValue ? 
@@ -364,7 +364,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // single option.
         return Factory.CreateTSqlPasswordOptionMatcher(
             PrepareAtomValueMatcher(xE.FirstOption, ctxt),
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 false, xE.SecondOption.HasValue ? PrepareAtomValueMatcher(xE.SecondOption.Value, ctxt) : null)
         );
     }
@@ -387,7 +387,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // one wraps an atom and the other a compound.
         return Factory.CreateTSqlSetPasswordMatcher(
             PrepareTypeMatcher<ICompound, IMatcher>(xE.Value, ctxt),
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 false, xE.Hashed.HasValue ? PrepareAtomValueMatcher(xE.Hashed.Value, ctxt) : null),
                 PrepareOptionTypeMatcher(true, 
                     xE.PasswordOption.HasValue ?
@@ -411,7 +411,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // The SET options form a sequence, so each element is prepared through the sequence
         // helper.
         return Factory.CreateTSqlWithAlterLoginOptionMatcher(
-            PrepareCompoundSequenceTypeMatcher<IMatcher>(xE.SetOption, ctxt));
+            PrepareCompoundSequenceTypeMatcher(xE.SetOption, ctxt));
     }
 
     // End alter login statement partial matchers
@@ -459,9 +459,9 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // filegroup optional comes after it. The order must match the factory signature, because
         // all three are plain IMatcher arguments and a swap would still compile.
         return Factory.CreateTSqlAddFileGroupBodyMatcher(
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(false,
+            PrepareOptionTypeMatcher(false,
                 xE.Nonclustered.HasValue ? PrepareAtomValueMatcher(xE.Nonclustered.Value, ctxt) : null),
-                PrepareCompoundSequenceTypeMatcher<IMatcher>(xE.Columns, ctxt),
+                PrepareCompoundSequenceTypeMatcher(xE.Columns, ctxt),
             PrepareOptionTypeMatcher(true, 
                 xE.FilegroupDefault.HasValue ? PrepareTypeMatcher<ICompound, IMatcher>(xE.FilegroupDefault.Value, ctxt) : null));
     }
@@ -512,7 +512,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         var xE = (TSqlNonClusteredClause)xP;
         return Factory.CreateTSqlNonClusteredClauseMatcher(
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(false,
+            PrepareOptionTypeMatcher(false,
                 xE.Nonclustered.HasValue ?
                 PrepareAtomValueMatcher(xE.Nonclustered.Value, ctxt)
                 : null));
@@ -525,7 +525,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // Both parts are optional, so a node with neither part still yields a matcher whose two
         // options are both empty.
         return Factory.CreateTSqlNonClusteredHashBucketClauseMatcher(
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(false,
+            PrepareOptionTypeMatcher(false,
                 xE.Nonclustered.HasValue ?
                 PrepareAtomValueMatcher(xE.Nonclustered.Value, ctxt)
                 : null),
@@ -574,11 +574,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 xE.Collation.HasValue ? 
                     PrepareTypeMatcher<ICompound, IMatcher>(
                         xE.Collation.Value, ctxt) : null),
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 false, xE.Not.HasValue ? PrepareAtomValueMatcher(xE.Not.Value, ctxt) : null),
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 false, xE.Null.HasValue ? PrepareAtomValueMatcher(xE.Null.Value, ctxt) : null),
-            PrepareOptionTypeMatcher<AtomTypeMatcher<IMatcher>>(
+            PrepareOptionTypeMatcher(
                 false, xE.Sparse.HasValue ? PrepareAtomValueMatcher(xE.Sparse.Value, ctxt) : null));
     }
 }

@@ -1,40 +1,12 @@
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Serialization;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Expressions;
-using Miberia.Transact.Sql.Ast.DataTypes;
-using Miberia.Transact.Sql.Ast.Cursors;
-using Miberia.Transact.Sql.Ast.Partition;
-using Miberia.Transact.Sql.Ast.Service;
-using Miberia.Transact.Sql.Ast.Backup;
-using Miberia.Transact.Sql.Ast.XmlSchemaCollection;
-using Miberia.Transact.Sql.Ast.LogicalOperators;
-using Miberia.Transact.Sql.Ast.AlterComposableDatabase;
-using Miberia.Transact.Sql.Ast.XmlNamespace;
-using Miberia.Transact.Sql.Ast.Expressions.Mutable;
-using Miberia.Transact.Sql.Ast.BulkInserts;
-using Miberia.Transact.Sql.Ast.Create;
-using Miberia.Transact.Sql.Ast.Model.Split;
-using Miberia.Transact.Sql.Ast.Drop;
-using Miberia.Transact.Sql.Ast.Alter;
 using System.Collections.Generic;
 using System.Text;
-using Miberia.Transact.Sql.Ast.Delete;
-using Miberia.Transact.Sql.Ast.Expressions.Primary;
-using Miberia.Transact.Sql.Ast.Update;
-using Miberia.Transact.Sql.Ast.Tokens;
-using Miberia.Transact.Sql.Ast.EnableDisable;
-using Miberia.Transact.Sql.Ast.Ddl;
-using Miberia.Transact.Sql.Ast.Expression;
-using Miberia.Transact.Sql.Ast.Np;
-using Miberia.Transact.Sql.Ast.OptionClauses;
-using Miberia.Transact.Sql.Ast.MaskingRule;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         

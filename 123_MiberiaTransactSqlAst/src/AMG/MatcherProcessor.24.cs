@@ -288,12 +288,12 @@ namespace Miberia.Transact.Sql.Ast.AMG
 					{
 						// Value1 holds the node for the backup-option kind and Value2 the node for
 						// the encryptor-name kind; any other kind fails even when the kinds agree.
-						if (cast.WithBackupOption.Kind == WithBackup_OptionKind.TSqlWithBackup_Option)
+						if (cast.WithBackupOption.Kind == ChoiceKind.Value1)
 						{
 							PropMatched = WithBackupOptionPropMatcher.Matcher.MatchCompound(cast.WithBackupOption.Value1);
 						}
 						else
-						if (cast.WithBackupOption.Kind == WithBackup_OptionKind.TSqlWithEncryptor_Name)
+						if (cast.WithBackupOption.Kind == ChoiceKind.Value2)
 						{
 							PropMatched = WithBackupOptionPropMatcher.Matcher.MatchCompound(cast.WithBackupOption.Value2);
 						}
@@ -330,12 +330,12 @@ namespace Miberia.Transact.Sql.Ast.AMG
 					if (cast.WithBackupOption.Kind == WithBackupOptionPropMatcher.Kind)
 					{
 						System.Collections.Generic.IEnumerable<IMatchResult> PropMatched;
-						if (cast.WithBackupOption.Kind == WithBackup_OptionKind.TSqlWithBackup_Option)
+						if (cast.WithBackupOption.Kind == ChoiceKind.Value1)
 						{
 							PropMatched = WithBackupOptionPropMatcher.Matcher.MultiMatchCompound(cast.WithBackupOption.Value1, kw, ctxt);
 						}
 						else
-						if (cast.WithBackupOption.Kind == WithBackup_OptionKind.TSqlWithEncryptor_Name)
+						if (cast.WithBackupOption.Kind == ChoiceKind.Value2)
 						{
 							PropMatched = WithBackupOptionPropMatcher.Matcher.MultiMatchCompound(cast.WithBackupOption.Value2, kw, ctxt);
 						}

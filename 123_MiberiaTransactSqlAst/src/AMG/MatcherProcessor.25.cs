@@ -4,13 +4,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.AMG;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         #region Types matchers

@@ -10,7 +10,6 @@ namespace Miberia.Transact.Sql.Ast.AMG
     /// <summary>
     /// The MatcherProcessor class.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -643,12 +642,12 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     {
                         // An Atom choice stores its payload in Value1, so it is matched through
                         // MatchAtom.
-                        if (c.Value.Kind == ChoiceKind.Atom)
+                        if (c.Value.Kind == ChoiceKind.Value1)
                         {
                             tmpRes = this.ValuePropMatcher.Matcher.MatchAtom(
                                 c.Value.Value1);
                         }
-                        else if (c.Value.Kind == ChoiceKind.Compound)
+                        else if (c.Value.Kind == ChoiceKind.Value2)
                         {
                             tmpRes = this.ValuePropMatcher.Matcher.MatchCompound(
                                 c.Value.Value2);
@@ -698,7 +697,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     if (c.Value.Kind == this.ValuePropMatcher.Kind)
                     {
                         // Atom values are read from Value1, the same as in Match.
-                        if (c.Value.Kind == ChoiceKind.Atom)
+                        if (c.Value.Kind == ChoiceKind.Value1)
                         {
                             foreach (var tmpb1 in this.ValuePropMatcher.Matcher.MultiMatchAtom(
                                 c.Value.Value1, b, ctxt))
@@ -707,7 +706,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                                 yield return b;
                             }
                         }
-                        else if (c.Value.Kind == ChoiceKind.Compound)
+                        else if (c.Value.Kind == ChoiceKind.Value2)
                         {
                             foreach (var tmpb1 in this.ValuePropMatcher.Matcher.MultiMatchCompound(
                                 c.Value.Value2, b, ctxt))

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Text;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.Transact.Sql.Ast.AMG {
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 
 		/// <summary>

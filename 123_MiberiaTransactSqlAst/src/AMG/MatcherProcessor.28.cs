@@ -5,9 +5,6 @@ using System.Linq;
 using System.Text;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
-using Zenletia.Common.AST.Atoms.TypedAtoms;
-using Zenletia.Common.Tools.Assertion;
 using Zenletia.Common.Tools.Matching;
 
 using Miberia.AnsiSql.AST;

@@ -66,7 +66,7 @@ PrepareCompoundSequenceTypeMatcher (element.DeletionOptions, ctxt)
 			// value in Value1 as an atom, while every other kind holds Value2 as a typed child.
 			// Mixing the two would build a matcher for a field that was never set.
 			return Factory.CreateTSqlDeletionRetentionPeriodMatcher (
-PrepareChoiceTypeMatcher ((int)element.RetentionValue.Kind, element.RetentionValue.Kind == TSqlTimePeriods.Infinite ? PrepareAtomValueMatcher (element.RetentionValue.Value1, ctxt) : PrepareTypeMatcher (element.RetentionValue.Value2, ctxt))        );
+PrepareChoiceTypeMatcher ((int)element.RetentionValue.Kind, element.RetentionValue.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher (element.RetentionValue.Value1, ctxt) : PrepareTypeMatcher (element.RetentionValue.Value2, ctxt))        );
 		}
 
         /// <summary>
@@ -90,7 +90,7 @@ PrepareTypeMatcher (element.ColumnName, ctxt)
 			// choose the branch, Infinite reads Value1 as an atom, and any other kind reads Value2
 			// as a typed child.
 			return Factory.CreateTSqlHistoryRetentionPeriodMatcher (
-PrepareChoiceTypeMatcher ((int)element.RetentionValue.Kind, element.RetentionValue.Kind == TSqlTimePeriods.Infinite ? PrepareAtomValueMatcher (element.RetentionValue.Value1, ctxt) : PrepareTypeMatcher (element.RetentionValue.Value2, ctxt))        );
+PrepareChoiceTypeMatcher ((int)element.RetentionValue.Kind, element.RetentionValue.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher (element.RetentionValue.Value1, ctxt) : PrepareTypeMatcher (element.RetentionValue.Value2, ctxt))        );
 		}
 
         /// <summary>
@@ -162,7 +162,7 @@ PrepareOptionTypeMatcher (true, element.WithCheckNoCheck.HasValue ?
                 PrepareTypeMatcher (element.WithCheckNoCheck.Value, ctxt) : 
                 null),
 PrepareAtomValueMatcher (element.CheckNoCheck, ctxt),
-PrepareChoiceTypeMatcher ((int)element.AllOrNames.Kind, element.AllOrNames.Kind == TSqlAllOrNames.All ? 
+PrepareChoiceTypeMatcher ((int)element.AllOrNames.Kind, element.AllOrNames.Kind == ChoiceKind.Value1 ? 
                                     PrepareAtomValueMatcher (element.AllOrNames.Value1, ctxt) :
                                     PrepareTypeMatcher (element.AllOrNames.Value2, ctxt))        );
 		}
@@ -254,7 +254,7 @@ PrepareAtomValueMatcher (element.Actions, ctxt)
 			// two was parsed.
 			return Factory.CreateTSqlEnableDisableTriggerMatcher (
 PrepareAtomValueMatcher (element.Actions, ctxt),
-PrepareChoiceTypeMatcher ((int)element.Triggers.Kind, element.Triggers.Kind == TSqlTriggers.All ? 
+PrepareChoiceTypeMatcher ((int)element.Triggers.Kind, element.Triggers.Kind == ChoiceKind.Value1 ? 
                                     PrepareAtomValueMatcher (element.Triggers.Value1, ctxt) :
                                     PrepareTypeMatcher (element.Triggers.Value2, ctxt))        );
 		}
@@ -531,7 +531,7 @@ PrepareOptionTypeMatcher (true, element.BackupWithClause.HasValue ?
 			// WithOption uses Value1 and any other kind uses Value2. The int cast of Kind has to
 			// stay paired with the field it picks.
 			return Factory.CreateTSqlBackupWithClauseMatcher (
-PrepareChoiceTypeMatcher ((int)element.WithBackupOption.Kind, element.WithBackupOption.Kind == TSqlWithBackupOption.WithOption ? 
+PrepareChoiceTypeMatcher ((int)element.WithBackupOption.Kind, element.WithBackupOption.Kind == ChoiceKind.Value1 ? 
                                     PrepareTypeMatcher (element.WithBackupOption.Value1, ctxt) :
                                     PrepareTypeMatcher (element.WithBackupOption.Value2, ctxt))        );
 		}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.Ast;
 namespace Miberia.Transact.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST.Descriptors;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Text;
 using System.Text;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;

@@ -105,7 +105,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           // matcher. An absent value against an unspecified pattern counts as success. Any mix of
           // the two fails outright, so a pattern that names UNIQUE never matches an index without
           // it, and the reverse.
-          if(c.Unique != null && this.UniquePropMatcher.Specified)
+          if(c.Unique.HasValue && this.UniquePropMatcher.Specified)
           {
             res = this.UniquePropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Unique.Value));
             if(!res.Success)
@@ -113,7 +113,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.Unique == null && !this.UniquePropMatcher.Specified)
+          else if(!c.Unique.HasValue && !this.UniquePropMatcher.Specified)
           {
             // Absent on both sides adds an empty success, so the Combine below has nothing to
             // bind.
@@ -126,7 +126,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           r = r.Combine(res);
           // ClusteredNonClustered holds a compound, so it goes through MatchCompound. Unique,
           // Columnstore, Lpar and Rpar go through MatchAtom on the Atom they hold.
-          if(c.ClusteredNonClustered != null && this.ClusteredNonClusteredPropMatcher.Specified)
+          if(c.ClusteredNonClustered.HasValue && this.ClusteredNonClusteredPropMatcher.Specified)
           {
             res = this.ClusteredNonClusteredPropMatcher.Matcher.MatchCompound(c.ClusteredNonClustered.Value);
             if(!res.Success)
@@ -134,7 +134,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.ClusteredNonClustered == null && !this.ClusteredNonClusteredPropMatcher.Specified)
+          else if(!c.ClusteredNonClustered.HasValue && !this.ClusteredNonClusteredPropMatcher.Specified)
           {
             res = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -143,7 +143,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             return Zenletia.Common.Tools.Matching.MatchResult.Fail;
           }
           r = r.Combine(res);
-          if(c.Columnstore != null && this.ColumnstorePropMatcher.Specified)
+          if(c.Columnstore.HasValue && this.ColumnstorePropMatcher.Specified)
           {
             res = this.ColumnstorePropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Columnstore.Value));
             if(!res.Success)
@@ -151,7 +151,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.Columnstore == null && !this.ColumnstorePropMatcher.Specified)
+          else if(!c.Columnstore.HasValue && !this.ColumnstorePropMatcher.Specified)
           {
             res = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -160,7 +160,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             return Zenletia.Common.Tools.Matching.MatchResult.Fail;
           }
           r = r.Combine(res);
-          if(c.Lpar != null && this.LparPropMatcher.Specified)
+          if(c.Lpar.HasValue && this.LparPropMatcher.Specified)
           {
             res = this.LparPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Lpar.Value));
             if(!res.Success)
@@ -168,7 +168,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.Lpar == null && !this.LparPropMatcher.Specified)
+          else if(!c.Lpar.HasValue && !this.LparPropMatcher.Specified)
           {
             res = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -187,7 +187,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           r = r.Combine(res);
           // Rpar follows the sequence in this order, which keeps the property order the same as in
           // MultiMatchCompound and GenerateMatchinePattern.
-          if(c.Rpar != null && this.RparPropMatcher.Specified)
+          if(c.Rpar.HasValue && this.RparPropMatcher.Specified)
           {
             res = this.RparPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.Rpar.Value));
             if(!res.Success)
@@ -195,7 +195,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.Rpar == null && !this.RparPropMatcher.Specified)
+          else if(!c.Rpar.HasValue && !this.RparPropMatcher.Specified)
           {
             res = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -204,7 +204,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             return Zenletia.Common.Tools.Matching.MatchResult.Fail;
           }
           r = r.Combine(res);
-          if(c.WithIndexOption != null && this.WithIndexOptionPropMatcher.Specified)
+          if(c.WithIndexOption.HasValue && this.WithIndexOptionPropMatcher.Specified)
           {
             res = this.WithIndexOptionPropMatcher.Matcher.MatchCompound(c.WithIndexOption.Value);
             if(!res.Success)
@@ -212,7 +212,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.WithIndexOption == null && !this.WithIndexOptionPropMatcher.Specified)
+          else if(!c.WithIndexOption.HasValue && !this.WithIndexOptionPropMatcher.Specified)
           {
             res = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -221,7 +221,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             return Zenletia.Common.Tools.Matching.MatchResult.Fail;
           }
           r = r.Combine(res);
-          if(c.Value != null && this.ValuePropMatcher.Specified)
+          if(c.Value.HasValue && this.ValuePropMatcher.Specified)
           {
             res = this.ValuePropMatcher.Matcher.MatchCompound(c.Value.Value);
             if(!res.Success)
@@ -229,7 +229,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.Value == null && !this.ValuePropMatcher.Specified)
+          else if(!c.Value.HasValue && !this.ValuePropMatcher.Specified)
           {
             res = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -238,7 +238,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             return Zenletia.Common.Tools.Matching.MatchResult.Fail;
           }
           r = r.Combine(res);
-          if(c.FileStreamOn != null && this.FileStreamOnPropMatcher.Specified)
+          if(c.FileStreamOn.HasValue && this.FileStreamOnPropMatcher.Specified)
           {
             res = this.FileStreamOnPropMatcher.Matcher.MatchCompound(c.FileStreamOn.Value);
             if(!res.Success)
@@ -246,7 +246,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.FileStreamOn == null && !this.FileStreamOnPropMatcher.Specified)
+          else if(!c.FileStreamOn.HasValue && !this.FileStreamOnPropMatcher.Specified)
           {
             res = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -283,11 +283,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
           {
             IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b7;
             res = b6;
-            if(c.Unique != null && this.UniquePropMatcher.Specified)
+            if(c.Unique.HasValue && this.UniquePropMatcher.Specified)
             {
               b7 = this.UniquePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Unique.Value), res, ctxt);
             }
-            else if(c.Unique == null && !this.UniquePropMatcher.Specified)
+            else if(!c.Unique.HasValue && !this.UniquePropMatcher.Specified)
             {
               // When the property is absent and unspecified, a one-element sequence of the
               // unchanged res keeps the nesting uniform without adding bindings.
@@ -301,11 +301,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
             {
               IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b9;
               res = b8;
-              if(c.ClusteredNonClustered != null && this.ClusteredNonClusteredPropMatcher.Specified)
+              if(c.ClusteredNonClustered.HasValue && this.ClusteredNonClusteredPropMatcher.Specified)
               {
                 b9 = this.ClusteredNonClusteredPropMatcher.Matcher.MultiMatchCompound(c.ClusteredNonClustered.Value, res, ctxt);
               }
-              else if(c.ClusteredNonClustered == null && !this.ClusteredNonClusteredPropMatcher.Specified)
+              else if(!c.ClusteredNonClustered.HasValue && !this.ClusteredNonClusteredPropMatcher.Specified)
               {
                 b9 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(res);
               }
@@ -319,11 +319,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
               {
                 IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b11;
                 res = b10;
-                if(c.Columnstore != null && this.ColumnstorePropMatcher.Specified)
+                if(c.Columnstore.HasValue && this.ColumnstorePropMatcher.Specified)
                 {
                   b11 = this.ColumnstorePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Columnstore.Value), res, ctxt);
                 }
-                else if(c.Columnstore == null && !this.ColumnstorePropMatcher.Specified)
+                else if(!c.Columnstore.HasValue && !this.ColumnstorePropMatcher.Specified)
                 {
                   b11 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(res);
                 }
@@ -335,11 +335,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                 {
                   IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b13;
                   res = b12;
-                  if(c.Lpar != null && this.LparPropMatcher.Specified)
+                  if(c.Lpar.HasValue && this.LparPropMatcher.Specified)
                   {
                     b13 = this.LparPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Lpar.Value), res, ctxt);
                   }
-                  else if(c.Lpar == null && !this.LparPropMatcher.Specified)
+                  else if(!c.Lpar.HasValue && !this.LparPropMatcher.Specified)
                   {
                     b13 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(res);
                   }
@@ -356,11 +356,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     {
                       IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b16;
                       res = b15;
-                      if(c.Rpar != null && this.RparPropMatcher.Specified)
+                      if(c.Rpar.HasValue && this.RparPropMatcher.Specified)
                       {
                         b16 = this.RparPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.Rpar.Value), res, ctxt);
                       }
-                      else if(c.Rpar == null && !this.RparPropMatcher.Specified)
+                      else if(!c.Rpar.HasValue && !this.RparPropMatcher.Specified)
                       {
                         b16 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(res);
                       }
@@ -372,11 +372,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                       {
                         IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b18;
                         res = b17;
-                        if(c.WithIndexOption != null && this.WithIndexOptionPropMatcher.Specified)
+                        if(c.WithIndexOption.HasValue && this.WithIndexOptionPropMatcher.Specified)
                         {
                           b18 = this.WithIndexOptionPropMatcher.Matcher.MultiMatchCompound(c.WithIndexOption.Value, res, ctxt);
                         }
-                        else if(c.WithIndexOption == null && !this.WithIndexOptionPropMatcher.Specified)
+                        else if(!c.WithIndexOption.HasValue && !this.WithIndexOptionPropMatcher.Specified)
                         {
                           b18 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(res);
                         }
@@ -388,11 +388,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         {
                           IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b20;
                           res = b19;
-                          if(c.Value != null && this.ValuePropMatcher.Specified)
+                          if(c.Value.HasValue && this.ValuePropMatcher.Specified)
                           {
                             b20 = this.ValuePropMatcher.Matcher.MultiMatchCompound(c.Value.Value, res, ctxt);
                           }
-                          else if(c.Value == null && !this.ValuePropMatcher.Specified)
+                          else if(!c.Value.HasValue && !this.ValuePropMatcher.Specified)
                           {
                             b20 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(res);
                           }
@@ -404,11 +404,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                           {
                             IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b22;
                             res = b21;
-                            if(c.FileStreamOn != null && this.FileStreamOnPropMatcher.Specified)
+                            if(c.FileStreamOn.HasValue && this.FileStreamOnPropMatcher.Specified)
                             {
                               b22 = this.FileStreamOnPropMatcher.Matcher.MultiMatchCompound(c.FileStreamOn.Value, res, ctxt);
                             }
-                            else if(c.FileStreamOn == null && !this.FileStreamOnPropMatcher.Specified)
+                            else if(!c.FileStreamOn.HasValue && !this.FileStreamOnPropMatcher.Specified)
                             {
                               b22 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(res);
                             }
@@ -527,7 +527,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
           r = r.Combine(res);
           // Same both-or-neither rule as the index matcher. A column with DESC fails against a
           // pattern that leaves the keyword unspecified.
-          if(c.AscDescKeyword != null && this.AscDescKeywordPropMatcher.Specified)
+          if(c.AscDescKeyword.HasValue && this.AscDescKeywordPropMatcher.Specified)
           {
             res = this.AscDescKeywordPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)c.AscDescKeyword.Value));
             if(!res.Success)
@@ -535,7 +535,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
               return res;
             }
           }
-          else if(c.AscDescKeyword == null && !this.AscDescKeywordPropMatcher.Specified)
+          else if(!c.AscDescKeyword.HasValue && !this.AscDescKeywordPropMatcher.Specified)
           {
             res = new Zenletia.Common.Tools.Matching.MatchResult(true);
           }
@@ -565,11 +565,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
           {
             IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> b7;
             res = b6;
-            if(c.AscDescKeyword != null && this.AscDescKeywordPropMatcher.Specified)
+            if(c.AscDescKeyword.HasValue && this.AscDescKeywordPropMatcher.Specified)
             {
               b7 = this.AscDescKeywordPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)c.AscDescKeyword.Value), res, ctxt);
             }
-            else if(c.AscDescKeyword == null && !this.AscDescKeywordPropMatcher.Specified)
+            else if(!c.AscDescKeyword.HasValue && !this.AscDescKeywordPropMatcher.Specified)
             {
               // Absent keyword with an unspecified pattern passes the ColumnName result through
               // unchanged.

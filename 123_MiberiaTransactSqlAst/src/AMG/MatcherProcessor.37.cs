@@ -13,7 +13,6 @@ namespace Miberia.Transact.Sql.Ast.AMG
     //////////////////////////////////////////////////////////////////////
     // DECLARACION DEL MACHEADOR DE ARBOLES
     //////////////////////////////////////////////////////////////////////
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
 

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 

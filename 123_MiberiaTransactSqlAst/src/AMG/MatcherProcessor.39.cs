@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
-using Zenletia.Common.Tools.Text;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Transact.Sql.Ast.AMG
@@ -242,11 +241,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
 						// Value1 holds the cookie-context alternative and Value2 holds the
 						// context-specification alternative. Any other Kind fails even when it
 						// equals the pattern's Kind.
-						if(matchedComponent.ContextSpecification.Kind==TValuesContextSpecification.Kind.TSqlCookieContext)
+						if(matchedComponent.ContextSpecification.Kind==ChoiceKind.Value1)
 						{
 							compMatch=ContextSpecificationPropMatcher.Matcher.MatchCompound(matchedComponent.ContextSpecification.Value1);
 						}
-						else if(matchedComponent.ContextSpecification.Kind==TValuesContextSpecification.Kind.TSqlContextSpecification)
+						else if(matchedComponent.ContextSpecification.Kind==ChoiceKind.Value2)
 						{
 							compMatch=ContextSpecificationPropMatcher.Matcher.MatchCompound(matchedComponent.ContextSpecification.Value2);
 						}
@@ -292,11 +291,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
 					// Match TSqlExecuteAsBody.ContextSpecification
 					if(matchedComponent.ContextSpecification.Kind==ContextSpecificationPropMatcher.Kind)
 					{
-						if(matchedComponent.ContextSpecification.Kind==TValuesContextSpecification.Kind.TSqlCookieContext)
+						if(matchedComponent.ContextSpecification.Kind==ChoiceKind.Value1)
 						{
 							iter1=ContextSpecificationPropMatcher.Matcher.MultiMatchCompound(matchedComponent.ContextSpecification.Value1,result,ctxt);
 						}
-						else if(matchedComponent.ContextSpecification.Kind==TValuesContextSpecification.Kind.TSqlContextSpecification)
+						else if(matchedComponent.ContextSpecification.Kind==ChoiceKind.Value2)
 						{
 							iter1=ContextSpecificationPropMatcher.Matcher.MultiMatchCompound(matchedComponent.ContextSpecification.Value2,result,ctxt);
 						}

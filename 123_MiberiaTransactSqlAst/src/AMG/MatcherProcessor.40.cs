@@ -4,14 +4,12 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Transact.Sql.Ast.AMG
 {
 	/// <summary>
 	/// This class has matchers for all ast nodes with complex matching (more than just whem terminals)
 	/// </summary>
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 

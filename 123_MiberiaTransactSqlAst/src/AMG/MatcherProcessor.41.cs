@@ -1,14 +1,10 @@
 using Miberia.AnsiSql.AST;
-using Miberia.TSql.Helpers;
 using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
-using Zenletia.Common.Data;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 
@@ -24,27 +20,21 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
   using BaseTypeMatcher = Zenletia.Common.Tools.Matching.BaseTypeMatcher;
 
-  using ISeqMatcher = Zenletia.Common.Tools.Matching.ISeqMatcher;
 
-  using PropValMatcher = Zenletia.Common.Tools.Matching.PropValMatcher;
 
-  using IPropValMatcher = Zenletia.Common.Tools.Matching.IPropValMatcher;
 
   using IMatcher = Zenletia.Common.Tools.Matching.IMatcher;
 
-  using IPredicateMatcher = Zenletia.Common.Tools.Matching.IPredicateMatcher;
 
   using OptionMatcher = Zenletia.Common.Tools.Matching.OptionMatcher;
 
   using IMatchResult = Zenletia.Common.Tools.Matching.IMatchResult;
 
-  using ICollectionMatchResult = Zenletia.Common.Tools.Matching.ICollectionMatchResult;
 
   using IMatchContext = Zenletia.Common.Tools.Matching.IMatchContext;
 
   using MatchContext = Zenletia.Common.Tools.Matching.MatchContext;
 
-  using IPredicateBuilder = Zenletia.Common.Tools.Matching.IPredicateBuilder;
 
   using Zenletia.Common.Tools.Transform;
 

@@ -2,13 +2,8 @@ using System.Collections.Generic;
 
 using System.Text;
 
-using Zenletia.Common.EA;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Generating;
 using Zenletia.Common.AST;
-using Zenletia.Common.PropEx.Tools;
-using Zenletia.Common.Tools.Paterns.Patcher;
-using Zenletia.Common.Tools.Paterns.Analyzer;
 
 namespace Miberia.Transact.Sql.Ast.AMG                                          
 {

@@ -6,7 +6,6 @@ namespace Miberia.Transact.Sql.Ast.AMG
     using Zenletia.Common.AST;
     using System.Collections.Generic;
     using Zenletia.Common.Tools.Matching;
-    using Attribute = Zenletia.Common.Tools.AttributeManagement.Attribute;
     using System.Text.RegularExpressions;
     using System.Diagnostics.CodeAnalysis;
     

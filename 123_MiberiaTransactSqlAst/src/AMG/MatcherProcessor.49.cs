@@ -9,7 +9,6 @@ using System.CodeDom.Compiler;
 
 namespace Miberia.Transact.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class TSqlReceiveStatementMatcher : BaseTypeMatcher

@@ -73,7 +73,7 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
         TSqlSetCursor xP_ast = ((TSqlSetCursor)(xP));
         // CursorName and CursorProperties are required and go straight to PrepareTypeMatcher.
         // UpdatabilityClause is optional, so null stands for its absence.
-        return this.Factory.CreateTSqlSetCursorMatcher(this.PrepareTypeMatcher(xP_ast.CursorName, ctxt), this.PrepareTypeMatcher(xP_ast.CursorProperties, ctxt), this.PrepareChoiceTypeMatcher(((int)(xP_ast.Expr.Kind)), xP_ast.Expr.Kind == Miberia.AnsiSql.AST.SqlCursorType.ForwardOnly ? this.PrepareTypeMatcher(xP_ast.Expr.Value1, ctxt) : this.PrepareTypeMatcher(xP_ast.Expr.Value2, ctxt)), this.PrepareOptionTypeMatcher(true, xP_ast.UpdatabilityClause.HasValue ? this.PrepareTypeMatcher(xP_ast.UpdatabilityClause.Value, ctxt) : null));
+        return this.Factory.CreateTSqlSetCursorMatcher(this.PrepareTypeMatcher(xP_ast.CursorName, ctxt), this.PrepareTypeMatcher(xP_ast.CursorProperties, ctxt), this.PrepareChoiceTypeMatcher(((int)(xP_ast.Expr.Kind)), xP_ast.Expr.Kind == ChoiceKind.Value1 ? this.PrepareTypeMatcher(xP_ast.Expr.Value1, ctxt) : this.PrepareTypeMatcher(xP_ast.Expr.Value2, ctxt)), this.PrepareOptionTypeMatcher(true, xP_ast.UpdatabilityClause.HasValue ? this.PrepareTypeMatcher(xP_ast.UpdatabilityClause.Value, ctxt) : null));
     }
     /// <summary>
     /// The optional GLOBAL atom comes before the required cursor reference, matching the order of
@@ -210,7 +210,7 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     /// </summary>
     public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareExecuteAsBodyMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
         TSqlExecuteAsBody xP_ast = ((TSqlExecuteAsBody)(xP));
-        return this.Factory.CreateTSqlExecuteAsBodyMatcher(this.PrepareChoiceTypeMatcher(((int)(xP_ast.ContextSpecification.Kind)), xP_ast.ContextSpecification.Kind == Miberia.AnsiSql.AST.SqlExecuteAsKind.Caller ? this.PrepareTypeMatcher(xP_ast.ContextSpecification.Value1, ctxt) : this.PrepareTypeMatcher(xP_ast.ContextSpecification.Value2, ctxt)), this.PrepareCompoundSequenceTypeMatcher(xP_ast.ExecuteOptions, ctxt));
+        return this.Factory.CreateTSqlExecuteAsBodyMatcher(this.PrepareChoiceTypeMatcher(((int)(xP_ast.ContextSpecification.Kind)), xP_ast.ContextSpecification.Kind == ChoiceKind.Value1 ? this.PrepareTypeMatcher(xP_ast.ContextSpecification.Value1, ctxt) : this.PrepareTypeMatcher(xP_ast.ContextSpecification.Value2, ctxt)), this.PrepareCompoundSequenceTypeMatcher(xP_ast.ExecuteOptions, ctxt));
     }
     /// <summary>
     /// Argument and ExecuteOptions are both sequences, on either side of the required ServerName.

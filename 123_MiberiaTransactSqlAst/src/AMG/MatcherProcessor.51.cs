@@ -7,7 +7,7 @@ using System.Linq;
 using System.Text;
 namespace Miberia.Transact.Sql.Ast.AMG
 {
-   [ExcludeFromCodeCoverage]    public abstract partial class MatcherProcessor : BaseMatcherProcessor
+       public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {       public partial class TSqlBeginDialogToServiceMatcher : BaseTypeMatcher
         {
             /// <summary>

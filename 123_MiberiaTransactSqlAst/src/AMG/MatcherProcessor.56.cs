@@ -1,12 +1,8 @@
 namespace Miberia.Transact.Sql.Ast.AMG;
 using Zenletia.Common.Tools.Matching;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Statements;
-using Miberia.Transact.Sql.Ast.Declarations;
 using Zenletia.Common.AST;
 using Miberia.Transact.Sql.Ast.AMG;
-using Miberia.Transact.Sql.Ast.Expressions;
-using Miberia.Transact.Sql.Ast.ProgrammingConstructs;
 using System.Collections.Generic;
 using System.Text;
 

@@ -6,14 +6,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
     using Zenletia.Common.Tools.Matching;
     using Zenletia.Common.AST;
     using System.Text;
-    using global::Miberia.Transact.Sql.Ast.SqlTypes;
-    using global::Miberia.Transact.Sql.Ast.Expressions;
     using global::Miberia.AnsiSql.AST;
-    using global::Miberia.Transact.Sql.Ast.Constants;
-    using global::Miberia.Transact.Sql.Ast.Functions;
-    using global::Miberia.Transact.Sql.Ast.DataSources;
-    using global::Miberia.Transact.Sql.Ast.VariablesUsages;
-    using global::Miberia.Transact.Sql.Ast.Marks;
     /// <summary>
     /// A generated base class for matchers.
     /// </summary>

@@ -2,12 +2,10 @@ namespace Miberia.Transact.Sql.Ast.AMG
 {
     using System.Collections.Generic;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Tools.Output;
     using Zenletia.Common.AST;
 
     using Parents = global::Zenletia.Common.AST;
     using System.Text;
-    using Miberia.AnsiSql.Ast;
     using global::Miberia.AnsiSql.AST;
 
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor

@@ -31,11 +31,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // An optional property matches only when presence agrees on both sides: a
                     // value against a specified pattern, or absence against an unspecified one.
                     // Any mismatch ends the whole enumeration with no results.
-                    if (c.Bulk != null && BulkPropMatcher.Specified)
+                    if (c.Bulk.HasValue && BulkPropMatcher.Specified)
                     {
                         _BulkResult = BulkPropMatcher.Matcher.MultiMatchAtom(c.Bulk.Value, Bs, ctxt);
                     }
-                    else if (c.Bulk == null && !BulkPropMatcher.Specified)
+                    else if (!c.Bulk.HasValue && !BulkPropMatcher.Specified)
                     {
                         // Absent on both sides binds nothing, so the current bindings pass through
                         // unchanged as a single result.
@@ -102,11 +102,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                                 {
                                     Bs = __DeleteLengthElement;
                                     IEnumerable<IMatchResult> __WithLogResult;
-                                    if (c.WithLog != null && WithLogPropMatcher.Specified)
+                                    if (c.WithLog.HasValue && WithLogPropMatcher.Specified)
                                     {
                                         __WithLogResult = WithLogPropMatcher.Matcher.MultiMatchCompound(c.WithLog.Value, Bs, ctxt);
                                     }
-                                    else if (c.WithLog == null && !WithLogPropMatcher.Specified)
+                                    else if (!c.WithLog.HasValue && !WithLogPropMatcher.Specified)
                                     {
                                         __WithLogResult = MatchResult.SingleElementSequence(Bs);
                                     }
@@ -121,11 +121,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                                     {
                                         Bs = __WithLogElement;
                                         IEnumerable<IMatchResult> __DataResult;
-                                        if (c.Data != null && DataPropMatcher.Specified)
+                                        if (c.Data.HasValue && DataPropMatcher.Specified)
                                         {
                                             __DataResult = DataPropMatcher.Matcher.MultiMatchCompound(c.Data.Value, Bs, ctxt);
                                         }
-                                        else if (c.Data == null && !DataPropMatcher.Specified)
+                                        else if (!c.Data.HasValue && !DataPropMatcher.Specified)
                                         {
                                             __DataResult = MatchResult.SingleElementSequence(Bs);
                                         }
@@ -289,11 +289,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     Result = Result.Combine(_CollectedMatch);
                     // Presence must agree: a value needs a specified pattern and an absent value
                     // needs an unspecified one; any other combination fails.
-                    if (c.ArgumentList != null && ArgumentListPropMatcher.Specified)
+                    if (c.ArgumentList.HasValue && ArgumentListPropMatcher.Specified)
                     {
                         _CollectedMatch = ArgumentListPropMatcher.Matcher.MatchCompound(c.ArgumentList.Value);
                     }
-                    else if (c.ArgumentList == null && !ArgumentListPropMatcher.Specified)
+                    else if (!c.ArgumentList.HasValue && !ArgumentListPropMatcher.Specified)
                     {
                         // Absent on both sides counts as success with nothing bound.
                         _CollectedMatch = new MatchResult(true);
@@ -326,11 +326,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                         Bs = __Variable;
                         IEnumerable<IMatchResult> __ArgumentListResult;
                         // Presence must agree here too, the same as in Match.
-                        if (c.ArgumentList != null && ArgumentListPropMatcher.Specified)
+                        if (c.ArgumentList.HasValue && ArgumentListPropMatcher.Specified)
                         {
                             __ArgumentListResult = ArgumentListPropMatcher.Matcher.MultiMatchCompound(c.ArgumentList.Value, Bs, ctxt);
                         }
-                        else if (c.ArgumentList == null && !ArgumentListPropMatcher.Specified)
+                        else if (!c.ArgumentList.HasValue && !ArgumentListPropMatcher.Specified)
                         {
                             __ArgumentListResult = MatchResult.SingleElementSequence(Bs);
                         }
@@ -724,11 +724,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     // An optional bracket matches only if its presence agrees with whether the
                     // pattern is specified; a bracket in the node with no bracket in the pattern
                     // fails, and the reverse fails too.
-                    if (c.Lbracket != null && LbracketPropMatcher.Specified)
+                    if (c.Lbracket.HasValue && LbracketPropMatcher.Specified)
                     {
                         _CollectedMatch = LbracketPropMatcher.Matcher.MatchAtom(c.Lbracket.Value);
                     }
-                    else if (c.Lbracket == null && !LbracketPropMatcher.Specified)
+                    else if (!c.Lbracket.HasValue && !LbracketPropMatcher.Specified)
                     {
                         _CollectedMatch = new MatchResult(true);
                     }
@@ -742,11 +742,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     if (!_CollectedMatch.Success)
                         return _CollectedMatch;
                     Result = Result.Combine(_CollectedMatch);
-                    if (c.Rbracket != null && RbracketPropMatcher.Specified)
+                    if (c.Rbracket.HasValue && RbracketPropMatcher.Specified)
                     {
                         _CollectedMatch = RbracketPropMatcher.Matcher.MatchAtom(c.Rbracket.Value);
                     }
-                    else if (c.Rbracket == null && !RbracketPropMatcher.Specified)
+                    else if (!c.Rbracket.HasValue && !RbracketPropMatcher.Specified)
                     {
                         _CollectedMatch = new MatchResult(true);
                     }
@@ -757,11 +757,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
                     Result = Result.Combine(_CollectedMatch);
                     // Offset is a compound value, unlike the brackets, which are atoms; the same
                     // presence rule applies.
-                    if (c.Offset != null && OffsetPropMatcher.Specified)
+                    if (c.Offset.HasValue && OffsetPropMatcher.Specified)
                     {
                         _CollectedMatch = OffsetPropMatcher.Matcher.MatchCompound(c.Offset.Value);
                     }
-                    else if (c.Offset == null && !OffsetPropMatcher.Specified)
+                    else if (!c.Offset.HasValue && !OffsetPropMatcher.Specified)
                     {
                         _CollectedMatch = new MatchResult(true);
                     }

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Errors;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Transact.Sql.Ast.AMG

@@ -1,11 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.PredicateTree;
-using Miberia.Transact.Sql.Ast.Sqm;
-using Miberia.Transact.Sql.CodeModel;
-using Miberia.Transact.Sql.CodeModel.QueryTree;
 using Zenletia.Common.AST;
-using Miberia.Transact.Sql.Ast.CFlow;
 
 namespace Miberia.Transact.Sql.Ast.AMG
 {

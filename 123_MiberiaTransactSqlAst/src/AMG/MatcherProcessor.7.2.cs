@@ -8,7 +8,6 @@ using System.Linq;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.Attributes;
 
 namespace Miberia.Transact.Sql.Ast.AMG {
   using AMProcessor = MatcherProcessor;

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tokens;
 
 
 using Zenletia.Common.Tools;
@@ -73,7 +72,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			// The selector kind is cast to int and handed over with the branch's matcher, so the
 			// choice matcher can record which alternative was present; Value1 is an atom, every
 			// other kind is read as Value2 and built as a type matcher.
-			return Factory.CreateTSqlFileOrFilegroupsMatcher(PrepareChoiceTypeMatcher((int)mP.FileOrFileGroup.Kind, mP.FileOrFileGroup.Kind == TSqlFileOrFilegroupsValue.SelectorK.Value1 ? PrepareAtomValueMatcher(mP.FileOrFileGroup.Value1, ctxt) : PrepareTypeMatcher(mP.FileOrFileGroup.Value2, ctxt)));
+			return Factory.CreateTSqlFileOrFilegroupsMatcher(PrepareChoiceTypeMatcher((int)mP.FileOrFileGroup.Kind, mP.FileOrFileGroup.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher(mP.FileOrFileGroup.Value1, ctxt) : PrepareTypeMatcher(mP.FileOrFileGroup.Value2, ctxt)));
 		}
 		public virtual IMatcher PrepareFilePasswordRestoreOptionMatcher(ICompound xP, IPrepareContext ctxt)
 		{

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.Attributes;
 
 namespace Miberia.Transact.Sql.Ast.AMG {
   using AMProcessor = MatcherProcessor;

@@ -9,9 +9,7 @@
 // -------------------------------------------------- //
 namespace Miberia.Transact.Sql.Ast.AMG
 {
-    using static Zenletia.Common.Tools.Matching.MatchUtils;
     using Zenletia.Common.AST;
-    using Tofu.Utils.Collections;
     using Zenletia.Common.Tools.Matching;
     using System.Text;
     using System.Collections.Generic;

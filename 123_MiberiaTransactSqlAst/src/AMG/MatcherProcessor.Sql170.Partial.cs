@@ -133,7 +133,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             var y = (TSqlEnableDisableTriggerStatement)xP;
             return Factory.CreateTSqlEnableDisableTriggerStatementMatcher(
                 PrepareAtomValueMatcher(y.Actions, ctxt),
-                PrepareChoiceTypeMatcher((int)y.Triggers.Kind, y.Triggers.Kind == ChoiceExtension<Atom, ICompound>.ChoiceKind.Kind1 ? PrepareAtomValueMatcher(y.Triggers.Value1, ctxt) : PrepareTypeMatcher(y.Triggers.Value2, ctxt)),
+                PrepareChoiceTypeMatcher((int)y.Triggers.Kind, y.Triggers.Kind == ChoiceKind.Kind1 ? PrepareAtomValueMatcher(y.Triggers.Value1, ctxt) : PrepareTypeMatcher(y.Triggers.Value2, ctxt)),
                 PrepareTypeMatcher(y.OnClause, ctxt)
             );
         }
@@ -296,7 +296,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             return Factory.CreateTSqlBeginDialogWithElementMatcher(
                 PrepareOptionTypeMatcher(false, y.Comma.HasValue ? PrepareAtomValueMatcher(y.Comma.Value, ctxt) : null),
                 PrepareTypeMatcher(y.Keyword, ctxt),
-                PrepareChoiceTypeMatcher((int)y.LeftValue.Kind, y.LeftValue.Kind == ChoiceExtension<ICompound, Atom>.ChoiceKind.Kind1 ? PrepareTypeMatcher(y.LeftValue.Value1, ctxt) : PrepareAtomValueMatcher(y.LeftValue.Value2, ctxt))
+                PrepareChoiceTypeMatcher((int)y.LeftValue.Kind, y.LeftValue.Kind == ChoiceKind.Kind1 ? PrepareTypeMatcher(y.LeftValue.Value1, ctxt) : PrepareAtomValueMatcher(y.LeftValue.Value2, ctxt))
             );
         }
 
@@ -333,7 +333,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
             // Both branches of the choice are compound nodes, so both use PrepareTypeMatcher. The
             // int kind still records which branch matched.
             return Factory.CreateTSqlChangeTableFunctionCallMatcher(
-                PrepareChoiceTypeMatcher((int)y.Arguments.Kind, y.Arguments.Kind == ChoiceExtension<TSqlChangeTableChangesArguments, TSqlChangeTableVersionArguments>.ChoiceKind.Kind1 ? PrepareTypeMatcher(y.Arguments.Value1, ctxt) : PrepareTypeMatcher(y.Arguments.Value2, ctxt)),
+                PrepareChoiceTypeMatcher((int)y.Arguments.Kind, y.Arguments.Kind == ChoiceKind.Kind1 ? PrepareTypeMatcher(y.Arguments.Value1, ctxt) : PrepareTypeMatcher(y.Arguments.Value2, ctxt)),
                 PrepareCompoundSequenceTypeMatcher(y.Options, ctxt)
             );
         }

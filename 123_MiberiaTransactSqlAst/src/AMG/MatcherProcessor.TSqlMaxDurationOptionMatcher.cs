@@ -74,13 +74,13 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
                 // Matching needs presence on both sides: a Minutes value with a specified matcher,
                 // or no value with no matcher. Any mix fails.
-                if (d.Minutes != null && this.MinutesPropMatcher.Specified)
+                if (d.Minutes.HasValue && this.MinutesPropMatcher.Specified)
                 {
                     // The inner matcher sees only the unwrapped Minutes.Value, never null.
                     matchMinutes_r = MinutesPropMatcher.Matcher.MatchAtom(
                         d.Minutes.Value);
                 }
-                else if (d.Minutes == null && !this.MinutesPropMatcher.Specified)
+                else if (!d.Minutes.HasValue && !this.MinutesPropMatcher.Specified)
                 {
                     // A Minutes value that is absent both in the node and in the pattern counts as
                     // a match with no new bindings.
@@ -133,7 +133,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 
                         IEnumerable<IMatchResult> pseudo_matchMinutes;
                         if (
-                            d.Minutes != null &&
+                            d.Minutes.HasValue &&
                             this.MinutesPropMatcher.Specified)
                         {
                             pseudo_matchMinutes =
@@ -142,7 +142,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
                                 resBacktrack, ctxt);
                         }
                         else if (
-                            d.Minutes == null && !this.MinutesPropMatcher.Specified)
+                            !d.Minutes.HasValue && !this.MinutesPropMatcher.Specified)
                         {
                             // When Minutes is absent on both sides, the current bindings pass
                             // through as a single result.

@@ -7,14 +7,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
   ///<summary>
   /// Provides services and functionality for the abstract matcher
   ///</summary>
-  [ExcludeFromCodeCoverage]
   public abstract partial class MatcherProcessor : BaseMatcherProcessor
   {
 
-    ///<summary>
-    /// Represents the Factory of the current AST instance
-    ///</summary>
-    public ASTMatcherFactory Factory;
 
     #region Back-references to home container
 
@@ -84,7 +79,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlRebuildAlterIndexAction.RebuildAlterAction
       var __RebuildAlterActionMatcher = PrepareTypeMatcher(nd.RebuildAlterAction, ctxt);
       var __node__ = Factory.CreateTSqlRebuildAlterIndexActionMatcher(
-          rebuildAlterAction: __RebuildAlterActionMatcher
+          RebuildAlterActionPropMatcher: __RebuildAlterActionMatcher
         ); 
       return __node__;
     }
@@ -110,8 +105,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       // The flag is true for compound children prepared with PrepareTypeMatcher and false for atom
       // values prepared with PrepareAtomValueMatcher, and it must stay paired that way.
       var __node__ = Factory.CreateTSqlReorganizeAlterActionMatcher(
-          partition: PrepareOptionTypeMatcher(true, __PartitionMatcher), 
-          with: PrepareOptionTypeMatcher(true, __WithMatcher)
+          PartitionPropMatcher: PrepareOptionTypeMatcher(true, __PartitionMatcher), 
+          WithPropMatcher: PrepareOptionTypeMatcher(true, __WithMatcher)
         ); 
       return __node__;
     }
@@ -132,7 +127,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlResumeAlterAction.With
       var __WithMatcher = nd.With.HasValue ? PrepareTypeMatcher(nd.With.Value, ctxt) : null;
       var __node__ = Factory.CreateTSqlResumeAlterActionMatcher(
-          with: PrepareOptionTypeMatcher(true, __WithMatcher)
+          WithPropMatcher: PrepareOptionTypeMatcher(true, __WithMatcher)
         ); 
       return __node__;
     }
@@ -153,7 +148,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlSetAlterAction.IndexOption
       var __IndexOptionMatcher = PrepareCompoundSequenceTypeMatcher(nd.IndexOption, ctxt);
       var __node__ = Factory.CreateTSqlSetAlterActionMatcher(
-          indexOption: __IndexOptionMatcher
+          IndexOptionPropMatcher: __IndexOptionMatcher
         ); 
       return __node__;
     }
@@ -182,10 +177,10 @@ namespace Miberia.Transact.Sql.Ast.AMG
       // IndexName is a compound child (flag true) and All is an atom (flag false). Passing the
       // wrong flag would wrap the child as the other kind.
       var __node__ = Factory.CreateTSqlAlterIndexMatcher(
-          indexName: PrepareOptionTypeMatcher(true, __IndexNameMatcher), 
-          all: PrepareOptionTypeMatcher(false, __AllMatcher), 
-          objectName: __ObjectNameMatcher, 
-          action: __ActionMatcher
+          IndexNamePropMatcher: PrepareOptionTypeMatcher(true, __IndexNameMatcher), 
+          AllPropMatcher: PrepareOptionTypeMatcher(false, __AllMatcher), 
+          ObjectNamePropMatcher: __ObjectNameMatcher, 
+          ActionPropMatcher: __ActionMatcher
         ); 
       return __node__;
     }
@@ -209,9 +204,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAlterPartitionFunction.RangeOption
       var __RangeOptionMatcher = PrepareTypeMatcher(nd.RangeOption, ctxt);
       var __node__ = Factory.CreateTSqlAlterPartitionFunctionMatcher(
-          name: __NameMatcher, 
-          agumentList: __AgumentListMatcher, 
-          rangeOption: __RangeOptionMatcher
+          NamePropMatcher: __NameMatcher, 
+          AgumentListPropMatcher: __AgumentListMatcher, 
+          RangeOptionPropMatcher: __RangeOptionMatcher
         ); 
       return __node__;
     }
@@ -233,8 +228,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAlterPartitionScheme.FileGroupName
       var __FileGroupNameMatcher = nd.FileGroupName.HasValue ? PrepareTypeMatcher(nd.FileGroupName.Value, ctxt) : null;
       var __node__ = Factory.CreateTSqlAlterPartitionSchemeMatcher(
-          schemeName: __SchemeNameMatcher, 
-          fileGroupName: PrepareOptionTypeMatcher(true, __FileGroupNameMatcher)
+          SchemeNamePropMatcher: __SchemeNameMatcher, 
+          FileGroupNamePropMatcher: PrepareOptionTypeMatcher(true, __FileGroupNameMatcher)
         ); 
       return __node__;
     }
@@ -259,9 +254,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAlterSchemaTransfer.SecurableName
       var __SecurableNameMatcher = PrepareTypeMatcher(nd.SecurableName, ctxt);
       var __node__ = Factory.CreateTSqlAlterSchemaTransferMatcher(
-          schemaName: __SchemaNameMatcher, 
-          entityType: PrepareOptionTypeMatcher(true, __EntityTypeMatcher), 
-          securableName: __SecurableNameMatcher
+          SchemaNamePropMatcher: __SchemaNameMatcher, 
+          EntityTypePropMatcher: PrepareOptionTypeMatcher(true, __EntityTypeMatcher), 
+          SecurableNamePropMatcher: __SecurableNameMatcher
         ); 
       return __node__;
     }
@@ -292,11 +287,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
       // keyword arrives as null rather than being skipped, which keeps every parameter position
       // filled.
       var __node__ = Factory.CreateTSqlTransferEntityTypeMatcher(
-          @object: PrepareOptionTypeMatcher(false, __ObjectMatcher), 
-          type: PrepareOptionTypeMatcher(false, __TypeMatcher), 
-          xml: PrepareOptionTypeMatcher(false, __XmlMatcher), 
-          schema: PrepareOptionTypeMatcher(false, __SchemaMatcher), 
-          collection: PrepareOptionTypeMatcher(false, __CollectionMatcher)
+          ObjectPropMatcher: PrepareOptionTypeMatcher(false, __ObjectMatcher), 
+          TypePropMatcher: PrepareOptionTypeMatcher(false, __TypeMatcher), 
+          XmlPropMatcher: PrepareOptionTypeMatcher(false, __XmlMatcher), 
+          SchemaPropMatcher: PrepareOptionTypeMatcher(false, __SchemaMatcher), 
+          CollectionPropMatcher: PrepareOptionTypeMatcher(false, __CollectionMatcher)
         ); 
       return __node__;
     }
@@ -326,11 +321,11 @@ namespace Miberia.Transact.Sql.Ast.AMG
       // Name is required and passed directly. The four optional clauses are compounds, so each is
       // wrapped with the true flag even when null.
       var __node__ = Factory.CreateTSqlAlterAssemblyMatcher(
-          name: __NameMatcher, 
-          from: PrepareOptionTypeMatcher(true, __FromMatcher), 
-          with: PrepareOptionTypeMatcher(true, __WithMatcher), 
-          dropFile: PrepareOptionTypeMatcher(true, __DropFileMatcher), 
-          addFile: PrepareOptionTypeMatcher(true, __AddFileMatcher)
+          NamePropMatcher: __NameMatcher, 
+          FromPropMatcher: PrepareOptionTypeMatcher(true, __FromMatcher), 
+          WithPropMatcher: PrepareOptionTypeMatcher(true, __WithMatcher), 
+          DropFilePropMatcher: PrepareOptionTypeMatcher(true, __DropFileMatcher), 
+          AddFilePropMatcher: PrepareOptionTypeMatcher(true, __AddFileMatcher)
         ); 
       return __node__;
     }
@@ -350,7 +345,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAlterAssemblyAddFile.Files
       var __FilesMatcher = PrepareCompoundSequenceTypeMatcher(nd.Files, ctxt);
       var __node__ = Factory.CreateTSqlAlterAssemblyAddFileMatcher(
-          files: __FilesMatcher
+          FilesPropMatcher: __FilesMatcher
         ); 
       return __node__;
     }
@@ -375,8 +370,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       // All is an optional atom, so it takes the false flag. FileNames is a sequence, and its
       // matcher comes from PrepareCompoundSequenceTypeMatcher, not from option wrapping.
       var __node__ = Factory.CreateTSqlAlterAssemblyDropFileMatcher(
-          all: PrepareOptionTypeMatcher(false, __AllMatcher), 
-          fileNames: __FileNamesMatcher
+          AllPropMatcher: PrepareOptionTypeMatcher(false, __AllMatcher), 
+          FileNamesPropMatcher: __FileNamesMatcher
         ); 
       return __node__;
     }
@@ -395,7 +390,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAlterAssemblyFrom.Source
       var __SourceMatcher = PrepareTypeMatcher(nd.Source, ctxt);
       var __node__ = Factory.CreateTSqlAlterAssemblyFromMatcher(
-          source: __SourceMatcher
+          SourcePropMatcher: __SourceMatcher
         ); 
       return __node__;
     }
@@ -415,7 +410,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAlterAssemblyWith.Options
       var __OptionsMatcher = PrepareCompoundSequenceTypeMatcher(nd.Options, ctxt);
       var __node__ = Factory.CreateTSqlAlterAssemblyWithMatcher(
-          options: __OptionsMatcher
+          OptionsPropMatcher: __OptionsMatcher
         ); 
       return __node__;
     }
@@ -441,9 +436,9 @@ namespace Miberia.Transact.Sql.Ast.AMG
       // Aas is an optional atom (false) while FileName is an optional compound (true). Source is
       // required and is passed without wrapping.
       var __node__ = Factory.CreateTSqlAssemblyFileMatcher(
-          source: __SourceMatcher, 
-          aas: PrepareOptionTypeMatcher(false, __AasMatcher), 
-          fileName: PrepareOptionTypeMatcher(true, __FileNameMatcher)
+          SourcePropMatcher: __SourceMatcher, 
+          AasPropMatcher: PrepareOptionTypeMatcher(false, __AasMatcher), 
+          FileNamePropMatcher: PrepareOptionTypeMatcher(true, __FileNameMatcher)
         ); 
       return __node__;
     }
@@ -462,7 +457,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAssemblyPermissionSetOption.Level
       var __LevelMatcher = PrepareTypeMatcher(nd.Level, ctxt);
       var __node__ = Factory.CreateTSqlAssemblyPermissionSetOptionMatcher(
-          level: __LevelMatcher
+          LevelPropMatcher: __LevelMatcher
         ); 
       return __node__;
     }
@@ -496,7 +491,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAssemblyVisibilityOption.OnOff
       var __OnOffMatcher = PrepareAtomValueMatcher(nd.OnOff, ctxt);
       var __node__ = Factory.CreateTSqlAssemblyVisibilityOptionMatcher(
-          onOff: __OnOffMatcher
+          OnOffPropMatcher: __OnOffMatcher
         ); 
       return __node__;
     }
@@ -519,8 +514,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAcceleratedRecovery.PersistentVersion
       var __PersistentVersionMatcher = nd.PersistentVersion.HasValue ? PrepareTypeMatcher(nd.PersistentVersion.Value, ctxt) : null;
       var __node__ = Factory.CreateTSqlAcceleratedRecoveryMatcher(
-          onOff: __OnOffMatcher, 
-          persistentVersion: PrepareOptionTypeMatcher(true, __PersistentVersionMatcher)
+          OnOffPropMatcher: __OnOffMatcher, 
+          PersistentVersionPropMatcher: PrepareOptionTypeMatcher(true, __PersistentVersionMatcher)
         ); 
       return __node__;
     }
@@ -539,7 +534,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAutoCleanup.Keyword
       var __KeywordMatcher = PrepareAtomValueMatcher(nd.Keyword, ctxt);
       var __node__ = Factory.CreateTSqlAutoCleanupMatcher(
-          keyword: __KeywordMatcher
+          KeywordPropMatcher: __KeywordMatcher
         ); 
       return __node__;
     }
@@ -561,8 +556,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAutoCreateStatistics.Incremental
       var __IncrementalMatcher = nd.Incremental.HasValue ? PrepareTypeMatcher(nd.Incremental.Value, ctxt) : null;
       var __node__ = Factory.CreateTSqlAutoCreateStatisticsMatcher(
-          onOff: __OnOffMatcher, 
-          incremental: PrepareOptionTypeMatcher(true, __IncrementalMatcher)
+          OnOffPropMatcher: __OnOffMatcher, 
+          IncrementalPropMatcher: PrepareOptionTypeMatcher(true, __IncrementalMatcher)
         ); 
       return __node__;
     }
@@ -581,7 +576,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlAutomaticTuning.KeywordValue
       var __KeywordValueMatcher = PrepareChoiceTypeMatcher((int)nd.KeywordValue.Kind, nd.KeywordValue.Kind == 1 ? PrepareAtomValueMatcher(nd.KeywordValue.Value1, ctxt) : PrepareAtomValueMatcher(nd.KeywordValue.Value2, ctxt));
       var __node__ = Factory.CreateTSqlAutomaticTuningMatcher(
-          keywordValue: __KeywordValueMatcher
+          KeywordValuePropMatcher: __KeywordValueMatcher
         ); 
       return __node__;
     }
@@ -602,8 +597,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlChangeRetention.Keyword
       var __KeywordMatcher = PrepareAtomValueMatcher(nd.Keyword, ctxt);
       var __node__ = Factory.CreateTSqlChangeRetentionMatcher(
-          retentionPeriod: __RetentionPeriodMatcher, 
-          keyword: __KeywordMatcher
+          RetentionPeriodPropMatcher: __RetentionPeriodMatcher, 
+          KeywordPropMatcher: __KeywordMatcher
         ); 
       return __node__;
     }
@@ -622,7 +617,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlChangeTracking.Value
       var __ValueMatcher = PrepareTypeMatcher(nd.Value, ctxt);
       var __node__ = Factory.CreateTSqlChangeTrackingMatcher(
-          value: __ValueMatcher
+          ValuePropMatcher: __ValueMatcher
         ); 
       return __node__;
     }
@@ -645,8 +640,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlChangeTrackingOnOff.OptionList
       var __OptionListMatcher = nd.OptionList.HasValue ? PrepareTypeMatcher(nd.OptionList.Value, ctxt) : null;
       var __node__ = Factory.CreateTSqlChangeTrackingOnOffMatcher(
-          keyword: __KeywordMatcher, 
-          optionList: PrepareOptionTypeMatcher(true, __OptionListMatcher)
+          KeywordPropMatcher: __KeywordMatcher, 
+          OptionListPropMatcher: PrepareOptionTypeMatcher(true, __OptionListMatcher)
         ); 
       return __node__;
     }
@@ -666,7 +661,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlChangeTrackingOptionList.OptionList
       var __OptionListMatcher = PrepareCompoundSequenceTypeMatcher(nd.OptionList, ctxt);
       var __node__ = Factory.CreateTSqlChangeTrackingOptionListMatcher(
-          optionList: __OptionListMatcher
+          OptionListPropMatcher: __OptionListMatcher
         ); 
       return __node__;
     }
@@ -685,7 +680,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlCleanupPolicy.NumberValue
       var __NumberValueMatcher = PrepareTypeMatcher(nd.NumberValue, ctxt);
       var __node__ = Factory.CreateTSqlCleanupPolicyMatcher(
-          numberValue: __NumberValueMatcher
+          NumberValuePropMatcher: __NumberValueMatcher
         ); 
       return __node__;
     }
@@ -704,7 +699,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlCompatibilityLevelOption.OptionValue
       var __OptionValueMatcher = PrepareTypeMatcher(nd.OptionValue, ctxt);
       var __node__ = Factory.CreateTSqlCompatibilityLevelOptionMatcher(
-          optionValue: __OptionValueMatcher
+          OptionValuePropMatcher: __OptionValueMatcher
         ); 
       return __node__;
     }
@@ -723,7 +718,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlContainment.Keyword
       var __KeywordMatcher = PrepareAtomValueMatcher(nd.Keyword, ctxt);
       var __node__ = Factory.CreateTSqlContainmentMatcher(
-          keyword: __KeywordMatcher
+          KeywordPropMatcher: __KeywordMatcher
         ); 
       return __node__;
     }
@@ -742,7 +737,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlCursorDefault.Keyword
       var __KeywordMatcher = PrepareAtomValueMatcher(nd.Keyword, ctxt);
       var __node__ = Factory.CreateTSqlCursorDefaultMatcher(
-          keyword: __KeywordMatcher
+          KeywordPropMatcher: __KeywordMatcher
         ); 
       return __node__;
     }
@@ -763,8 +758,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlDefaultLanguageOption.Value
       var __ValueMatcher = PrepareChoiceTypeMatcher((int)nd.Value.Kind, nd.Value.Kind == 1 ? PrepareTypeMatcher(nd.Value.Value1, ctxt) : PrepareTypeMatcher(nd.Value.Value2, ctxt));
       var __node__ = Factory.CreateTSqlDefaultLanguageOptionMatcher(
-          keyword: __KeywordMatcher, 
-          value: __ValueMatcher
+          KeywordPropMatcher: __KeywordMatcher, 
+          ValuePropMatcher: __ValueMatcher
         ); 
       return __node__;
     }
@@ -783,7 +778,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlDelayedDurability.Keyword
       var __KeywordMatcher = PrepareAtomValueMatcher(nd.Keyword, ctxt);
       var __node__ = Factory.CreateTSqlDelayedDurabilityMatcher(
-          keyword: __KeywordMatcher
+          KeywordPropMatcher: __KeywordMatcher
         ); 
       return __node__;
     }
@@ -802,7 +797,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlDirectoryNameOption.DirectoryName
       var __DirectoryNameMatcher = PrepareTypeMatcher(nd.DirectoryName, ctxt);
       var __node__ = Factory.CreateTSqlDirectoryNameOptionMatcher(
-          directoryName: __DirectoryNameMatcher
+          DirectoryNamePropMatcher: __DirectoryNameMatcher
         ); 
       return __node__;
     }
@@ -821,7 +816,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlFederatedService.OnOff
       var __OnOffMatcher = PrepareAtomValueMatcher(nd.OnOff, ctxt);
       var __node__ = Factory.CreateTSqlFederatedServiceMatcher(
-          onOff: __OnOffMatcher
+          OnOffPropMatcher: __OnOffMatcher
         ); 
       return __node__;
     }
@@ -840,7 +835,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlFileStreamOption.OptionValue
       var __OptionValueMatcher = PrepareTypeMatcher(nd.OptionValue, ctxt);
       var __node__ = Factory.CreateTSqlFileStreamOptionMatcher(
-          optionValue: __OptionValueMatcher
+          OptionValuePropMatcher: __OptionValueMatcher
         ); 
       return __node__;
     }
@@ -859,7 +854,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlIncrementalOnOff.OnOff
       var __OnOffMatcher = PrepareAtomValueMatcher(nd.OnOff, ctxt);
       var __node__ = Factory.CreateTSqlIncrementalOnOffMatcher(
-          onOff: __OnOffMatcher
+          OnOffPropMatcher: __OnOffMatcher
         ); 
       return __node__;
     }
@@ -880,8 +875,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlKeywordEqualNumber.NumberValue
       var __NumberValueMatcher = PrepareTypeMatcher(nd.NumberValue, ctxt);
       var __node__ = Factory.CreateTSqlKeywordEqualNumberMatcher(
-          keyword: __KeywordMatcher, 
-          numberValue: __NumberValueMatcher
+          KeywordPropMatcher: __KeywordMatcher, 
+          NumberValuePropMatcher: __NumberValueMatcher
         ); 
       return __node__;
     }
@@ -915,7 +910,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlNonTransactedAccess.Keyword
       var __KeywordMatcher = PrepareAtomValueMatcher(nd.Keyword, ctxt);
       var __node__ = Factory.CreateTSqlNonTransactedAccessMatcher(
-          keyword: __KeywordMatcher
+          KeywordPropMatcher: __KeywordMatcher
         ); 
       return __node__;
     }
@@ -934,7 +929,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlParameterizationOption.Keyword
       var __KeywordMatcher = PrepareAtomValueMatcher(nd.Keyword, ctxt);
       var __node__ = Factory.CreateTSqlParameterizationOptionMatcher(
-          keyword: __KeywordMatcher
+          KeywordPropMatcher: __KeywordMatcher
         ); 
       return __node__;
     }
@@ -953,7 +948,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlPersistentVersion.FileGroupName
       var __FileGroupNameMatcher = PrepareTypeMatcher(nd.FileGroupName, ctxt);
       var __node__ = Factory.CreateTSqlPersistentVersionMatcher(
-          fileGroupName: __FileGroupNameMatcher
+          FileGroupNamePropMatcher: __FileGroupNameMatcher
         ); 
       return __node__;
     }
@@ -973,7 +968,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlQueryCapturePolicy.List
       var __ListMatcher = PrepareCompoundSequenceTypeMatcher(nd.List, ctxt);
       var __node__ = Factory.CreateTSqlQueryCapturePolicyMatcher(
-          list: __ListMatcher
+          ListPropMatcher: __ListMatcher
         ); 
       return __node__;
     }
@@ -996,8 +991,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       // DaysHours is an optional atom, so it takes the false flag. KeywordEqualNumber is required
       // and is passed unwrapped.
       var __node__ = Factory.CreateTSqlQueryCapturePolicyOptionListMatcher(
-          keywordEqualNumber: __KeywordEqualNumberMatcher, 
-          daysHours: PrepareOptionTypeMatcher(false, __DaysHoursMatcher)
+          KeywordEqualNumberPropMatcher: __KeywordEqualNumberMatcher, 
+          DaysHoursPropMatcher: PrepareOptionTypeMatcher(false, __DaysHoursMatcher)
         ); 
       return __node__;
     }
@@ -1017,7 +1012,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlQueryStoreClear.All
       var __AllMatcher = nd.All.HasValue ? PrepareAtomValueMatcher(nd.All.Value, ctxt) : null;
       var __node__ = Factory.CreateTSqlQueryStoreClearMatcher(
-          all: PrepareOptionTypeMatcher(false, __AllMatcher)
+          AllPropMatcher: PrepareOptionTypeMatcher(false, __AllMatcher)
         ); 
       return __node__;
     }
@@ -1040,8 +1035,8 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlQueryStoreKeywordEqual.SecondKeyword
       var __SecondKeywordMatcher = PrepareAtomValueMatcher(nd.SecondKeyword, ctxt);
       var __node__ = Factory.CreateTSqlQueryStoreKeywordEqualMatcher(
-          firstKeyword: __FirstKeywordMatcher, 
-          secondKeyword: __SecondKeywordMatcher
+          FirstKeywordPropMatcher: __FirstKeywordMatcher, 
+          SecondKeywordPropMatcher: __SecondKeywordMatcher
         ); 
       return __node__;
     }
@@ -1061,7 +1056,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlQueryStoreList.OptionList
       var __OptionListMatcher = PrepareCompoundSequenceTypeMatcher(nd.OptionList, ctxt);
       var __node__ = Factory.CreateTSqlQueryStoreListMatcher(
-          optionList: __OptionListMatcher
+          OptionListPropMatcher: __OptionListMatcher
         ); 
       return __node__;
     }
@@ -1080,7 +1075,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlQueryStoreNumber.Keyword
       var __KeywordMatcher = PrepareTypeMatcher(nd.Keyword, ctxt);
       var __node__ = Factory.CreateTSqlQueryStoreNumberMatcher(
-          keyword: __KeywordMatcher
+          KeywordPropMatcher: __KeywordMatcher
         ); 
       return __node__;
     }
@@ -1100,7 +1095,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
       /// Child: TSqlQueryStoreOff.Forced
       var __ForcedMatcher = nd.Forced.HasValue ? PrepareAtomValueMatcher(nd.Forced.Value, ctxt) : null;
       var __node__ = Factory.CreateTSqlQueryStoreOffMatcher(
-          forced: PrepareOptionTypeMatcher(false, __ForcedMatcher)
+          ForcedPropMatcher: PrepareOptionTypeMatcher(false, __ForcedMatcher)
         ); 
       return __node__;
     }

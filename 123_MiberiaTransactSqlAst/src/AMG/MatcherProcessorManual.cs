@@ -5,7 +5,6 @@ namespace Miberia.Transact.Sql.Ast.AMG
   using System.Collections.Generic;
   using System.Text;
   using Zenletia.Common.Tools.Matching;
-  using Zenletia.Common.Tools.Reflection;
   using Zenletia.Common.AST;
 
   public abstract partial class MatcherProcessor : BaseMatcherProcessor

@@ -2,16 +2,13 @@ namespace Miberia.Transact.Sql.Ast.AMG
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Miberia.AnsiSql.Ast.AMG;
     using System;
     using System.Collections.Generic;
     using System.Text;
     using System.ComponentModel.Composition;
     using System.Linq;
     using System.Diagnostics.CodeAnalysis;
-    using Zenletia.Common.Tools.Matching.Stream;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
 

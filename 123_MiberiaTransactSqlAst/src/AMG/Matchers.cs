@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.StandardMatchers;
 using System.Text;
 using System.ComponentModel.Design;
 using System.Collections.Generic;

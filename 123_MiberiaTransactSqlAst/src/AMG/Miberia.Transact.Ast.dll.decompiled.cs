@@ -15,7 +15,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			// TableReference2 is reached through the SqlJoinElement base cast. Each absent
 			// optional part becomes a null inner matcher, which PrepareOptionTypeMatcher still
 			// wraps, so the factory always receives four arguments.
-			return Factory.CreateTSqlCrossOuterApplyClauseMatcher(PrepareAtomValueMatcher(value.CrossOuter, ctxt), PrepareOptionTypeMatcher(row: true, ((SqlJoinElement)value).TableReference2.HasValue ? PrepareTypeMatcher(((SqlJoinElement)value).TableReference2.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.RightNode.HasValue ? PrepareTypeMatcher(value.RightNode.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.AsReferenceClause.HasValue ? PrepareTypeMatcher(value.AsReferenceClause.Value, ctxt) : null));
+			return Factory.CreateTSqlCrossOuterApplyClauseMatcher(PrepareAtomValueMatcher(value.CrossOuter, ctxt), PrepareOptionTypeMatcher(true, ((SqlJoinElement)value).TableReference2.HasValue ? PrepareTypeMatcher(((SqlJoinElement)value).TableReference2.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.RightNode.HasValue ? PrepareTypeMatcher(value.RightNode.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.AsReferenceClause.HasValue ? PrepareTypeMatcher(value.AsReferenceClause.Value, ctxt) : null));
 		}
 
 		/// <remarks>
@@ -28,7 +28,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			// atom Type_Warning uses row: false; the flag follows whether the inner matcher came
 			// from PrepareTypeMatcher or PrepareAtomValueMatcher. CursorOptions is a sequence, and
 			// an empty one is still prepared.
-			return Factory.CreateTSqlCursorPropertiesMatcher(PrepareOptionTypeMatcher(row: true, value.Sensitivity.HasValue ? PrepareTypeMatcher(value.Sensitivity.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.Scrollability.HasValue ? PrepareTypeMatcher(value.Scrollability.Value, ctxt) : null), PrepareCompoundSequenceTypeMatcher(value.CursorOptions, ctxt), PrepareOptionTypeMatcher(row: false, value.Type_Warning.HasValue ? PrepareAtomValueMatcher(value.Type_Warning.Value, ctxt) : null));
+			return Factory.CreateTSqlCursorPropertiesMatcher(PrepareOptionTypeMatcher(true, value.Sensitivity.HasValue ? PrepareTypeMatcher(value.Sensitivity.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.Scrollability.HasValue ? PrepareTypeMatcher(value.Scrollability.Value, ctxt) : null), PrepareCompoundSequenceTypeMatcher(value.CursorOptions, ctxt), PrepareOptionTypeMatcher(false, value.Type_Warning.HasValue ? PrepareAtomValueMatcher(value.Type_Warning.Value, ctxt) : null));
 		}
 
 		/// <remarks>
@@ -50,7 +50,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			// and that order must stay in step with CreateTSqlDeleteMatcher. Where and Using are
 			// read through the SqlDelete base cast, and the keyword From is an atom, so its option
 			// uses row: false.
-			return Factory.CreateTSqlDeleteMatcher(PrepareOptionTypeMatcher(row: true, value.TopClause.HasValue ? PrepareTypeMatcher(value.TopClause.Value, ctxt) : null), PrepareOptionTypeMatcher(row: false, value.From.HasValue ? PrepareAtomValueMatcher(value.From.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.TableName.HasValue ? PrepareTypeMatcher(value.TableName.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.WithHint.HasValue ? PrepareTypeMatcher(value.WithHint.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.OutputClause.HasValue ? PrepareTypeMatcher(value.OutputClause.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.FromClause.HasValue ? PrepareTypeMatcher(value.FromClause.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, ((SqlDelete)value).Where.HasValue ? PrepareTypeMatcher(((SqlDelete)value).Where.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.OptionClause.HasValue ? PrepareTypeMatcher(value.OptionClause.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, ((SqlDelete)value).Using.HasValue ? PrepareTypeMatcher(((SqlDelete)value).Using.Value, ctxt) : null));
+			return Factory.CreateTSqlDeleteMatcher(PrepareOptionTypeMatcher(true, value.TopClause.HasValue ? PrepareTypeMatcher(value.TopClause.Value, ctxt) : null), PrepareOptionTypeMatcher(false, value.From.HasValue ? PrepareAtomValueMatcher(value.From.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.TableName.HasValue ? PrepareTypeMatcher(value.TableName.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.WithHint.HasValue ? PrepareTypeMatcher(value.WithHint.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.OutputClause.HasValue ? PrepareTypeMatcher(value.OutputClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.FromClause.HasValue ? PrepareTypeMatcher(value.FromClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, ((SqlDelete)value).Where.HasValue ? PrepareTypeMatcher(((SqlDelete)value).Where.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.OptionClause.HasValue ? PrepareTypeMatcher(value.OptionClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, ((SqlDelete)value).Using.HasValue ? PrepareTypeMatcher(((SqlDelete)value).Using.Value, ctxt) : null));
 		}
 
 		/// <remarks>
@@ -61,7 +61,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			TSqlDeleteTableValuedFunctionCall value = (TSqlDeleteTableValuedFunctionCall)xP;
 			// Unlike a plain delete, TableValued is required and is prepared without an option
 			// wrapper. Where and Using are read directly, with no base cast.
-			return Factory.CreateTSqlDeleteTableValuedFunctionCallMatcher(PrepareOptionTypeMatcher(row: true, value.TopClause.HasValue ? PrepareTypeMatcher(value.TopClause.Value, ctxt) : null), PrepareOptionTypeMatcher(row: false, value.From.HasValue ? PrepareAtomValueMatcher(value.From.Value, ctxt) : null), PrepareTypeMatcher(value.TableValued, ctxt), PrepareOptionTypeMatcher(row: true, value.Where.HasValue ? PrepareTypeMatcher(value.Where.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.Using.HasValue ? PrepareTypeMatcher(value.Using.Value, ctxt) : null));
+			return Factory.CreateTSqlDeleteTableValuedFunctionCallMatcher(PrepareOptionTypeMatcher(true, value.TopClause.HasValue ? PrepareTypeMatcher(value.TopClause.Value, ctxt) : null), PrepareOptionTypeMatcher(false, value.From.HasValue ? PrepareAtomValueMatcher(value.From.Value, ctxt) : null), PrepareTypeMatcher(value.TableValued, ctxt), PrepareOptionTypeMatcher(true, value.Where.HasValue ? PrepareTypeMatcher(value.Where.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.Using.HasValue ? PrepareTypeMatcher(value.Using.Value, ctxt) : null));
 		}
 
 		/// <remarks>
@@ -72,7 +72,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			TSqlDoubleDotIdentifier value = (TSqlDoubleDotIdentifier)xP;
 			// Left is optional but Right is required, so only Left is wrapped in an option
 			// matcher.
-			return Factory.CreateTSqlDoubleDotIdentifierMatcher(PrepareOptionTypeMatcher(row: true, value.Left.HasValue ? PrepareTypeMatcher(value.Left.Value, ctxt) : null), PrepareTypeMatcher(value.Right, ctxt));
+			return Factory.CreateTSqlDoubleDotIdentifierMatcher(PrepareOptionTypeMatcher(true, value.Left.HasValue ? PrepareTypeMatcher(value.Left.Value, ctxt) : null), PrepareTypeMatcher(value.Right, ctxt));
 		}
 
 		/// <remarks>
@@ -104,7 +104,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			// The choice Kind is passed as an int alongside the prepared branch, so the matcher
 			// records which alternative was present; any Kind other than Kind1 is treated as the
 			// second branch and prepares Value2.
-			return Factory.CreateTSqlExprOrColumnPointerMatcher(PrepareChoiceTypeMatcher((int)value.Data.Kind, (value.Data.Kind == TSqlChoiceKind.Kind1) ? PrepareTypeMatcher(value.Data.Value1, ctxt) : PrepareTypeMatcher(value.Data.Value2, ctxt)));
+			return Factory.CreateTSqlExprOrColumnPointerMatcher(PrepareChoiceTypeMatcher((int)value.Data.Kind, (value.Data.Kind == ChoiceKind.Value1) ? PrepareTypeMatcher(value.Data.Value1, ctxt) : PrepareTypeMatcher(value.Data.Value2, ctxt)));
 		}
 
 		/// <remarks>
@@ -126,7 +126,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			TSqlForArgumentsCallsOptions value = (TSqlForArgumentsCallsOptions)xP;
 			// Only Name is a compound here, so it alone uses row: true. Auto, Lpar and Rpar are
 			// atoms and may each be absent on their own.
-			return Factory.CreateTSqlForArgumentsCallsOptionsMatcher(PrepareOptionTypeMatcher(row: false, value.Auto.HasValue ? PrepareAtomValueMatcher(value.Auto.Value, ctxt) : null), PrepareOptionTypeMatcher(row: false, value.Lpar.HasValue ? PrepareAtomValueMatcher(value.Lpar.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.Name.HasValue ? PrepareTypeMatcher(value.Name.Value, ctxt) : null), PrepareOptionTypeMatcher(row: false, value.Rpar.HasValue ? PrepareAtomValueMatcher(value.Rpar.Value, ctxt) : null));
+			return Factory.CreateTSqlForArgumentsCallsOptionsMatcher(PrepareOptionTypeMatcher(false, value.Auto.HasValue ? PrepareAtomValueMatcher(value.Auto.Value, ctxt) : null), PrepareOptionTypeMatcher(false, value.Lpar.HasValue ? PrepareAtomValueMatcher(value.Lpar.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.Name.HasValue ? PrepareTypeMatcher(value.Name.Value, ctxt) : null), PrepareOptionTypeMatcher(false, value.Rpar.HasValue ? PrepareAtomValueMatcher(value.Rpar.Value, ctxt) : null));
 		}
 
 		/// <remarks>
@@ -136,7 +136,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 		{
 			TSqlForArgumentsOption value = (TSqlForArgumentsOption)xP;
 			// Binary is an atom and uses row: false, while Mode is a compound and uses row: true.
-			return Factory.CreateTSqlForArgumentsOptionMatcher(PrepareOptionTypeMatcher(row: false, value.Binary.HasValue ? PrepareAtomValueMatcher(value.Binary.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.Mode.HasValue ? PrepareTypeMatcher(value.Mode.Value, ctxt) : null));
+			return Factory.CreateTSqlForArgumentsOptionMatcher(PrepareOptionTypeMatcher(false, value.Binary.HasValue ? PrepareAtomValueMatcher(value.Binary.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.Mode.HasValue ? PrepareTypeMatcher(value.Mode.Value, ctxt) : null));
 		}
 
 		/// <remarks>
@@ -185,7 +185,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			TSqlIndexPartition value = (TSqlIndexPartition)xP;
 			// Same choice handling as the expression-or-column pointer: Kind is recorded as an
 			// int, and only Kind1 selects Value1, every other Kind prepares Value2.
-			return Factory.CreateTSqlIndexPartitionMatcher(PrepareChoiceTypeMatcher((int)value.Value.Kind, (value.Value.Kind == TSqlChoiceKind.Kind1) ? PrepareTypeMatcher(value.Value.Value1, ctxt) : PrepareTypeMatcher(value.Value.Value2, ctxt)));
+			return Factory.CreateTSqlIndexPartitionMatcher(PrepareChoiceTypeMatcher((int)value.Value.Kind, (value.Value.Kind == ChoiceKind.Value1) ? PrepareTypeMatcher(value.Value.Value1, ctxt) : PrepareTypeMatcher(value.Value.Value2, ctxt)));
 		}
 
 		/// <remarks>
@@ -253,7 +253,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			// Aas is an optional keyword atom, so it uses row: false; DataType and
 			// AssignExpression are optional compounds and use row: true. VariablesNames is
 			// required and is prepared directly.
-			return Factory.CreateTSqlLocalVariableDeclareMatcher(PrepareTypeMatcher(value.VariablesNames, ctxt), PrepareOptionTypeMatcher(row: false, value.Aas.HasValue ? PrepareAtomValueMatcher(value.Aas.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.DataType.HasValue ? PrepareTypeMatcher(value.DataType.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.AssignExpression.HasValue ? PrepareTypeMatcher(value.AssignExpression.Value, ctxt) : null));
+			return Factory.CreateTSqlLocalVariableDeclareMatcher(PrepareTypeMatcher(value.VariablesNames, ctxt), PrepareOptionTypeMatcher(false, value.Aas.HasValue ? PrepareAtomValueMatcher(value.Aas.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.DataType.HasValue ? PrepareTypeMatcher(value.DataType.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.AssignExpression.HasValue ? PrepareTypeMatcher(value.AssignExpression.Value, ctxt) : null));
 		}
 
 		/// <remarks>
@@ -265,7 +265,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			// Punctuation tokens (Comma, Lpar, Rpar) and the Index keyword are optional atoms,
 			// hence row: false. Both sequences are always prepared, even when they are empty, so
 			// the argument count stays at six.
-			return Factory.CreateTSqlMergeHintMatcher(PrepareCompoundSequenceTypeMatcher(value.TableHintLimitedSequence, ctxt), PrepareOptionTypeMatcher(row: false, value.Comma.HasValue ? PrepareAtomValueMatcher(value.Comma.Value, ctxt) : null), PrepareOptionTypeMatcher(row: false, value.Index.HasValue ? PrepareAtomValueMatcher(value.Index.Value, ctxt) : null), PrepareOptionTypeMatcher(row: false, value.Lpar.HasValue ? PrepareAtomValueMatcher(value.Lpar.Value, ctxt) : null), PrepareCompoundSequenceTypeMatcher(value.IndexValSequence, ctxt), PrepareOptionTypeMatcher(row: false, value.Rpar.HasValue ? PrepareAtomValueMatcher(value.Rpar.Value, ctxt) : null));
+			return Factory.CreateTSqlMergeHintMatcher(PrepareCompoundSequenceTypeMatcher(value.TableHintLimitedSequence, ctxt), PrepareOptionTypeMatcher(false, value.Comma.HasValue ? PrepareAtomValueMatcher(value.Comma.Value, ctxt) : null), PrepareOptionTypeMatcher(false, value.Index.HasValue ? PrepareAtomValueMatcher(value.Index.Value, ctxt) : null), PrepareOptionTypeMatcher(false, value.Lpar.HasValue ? PrepareAtomValueMatcher(value.Lpar.Value, ctxt) : null), PrepareCompoundSequenceTypeMatcher(value.IndexValSequence, ctxt), PrepareOptionTypeMatcher(false, value.Rpar.HasValue ? PrepareAtomValueMatcher(value.Rpar.Value, ctxt) : null));
 		}
 
 		/// <remarks>
@@ -276,7 +276,7 @@ namespace Miberia.Transact.Sql.Ast.AMG
 			TSqlMergeSetQuery value = (TSqlMergeSetQuery)xP;
 			// MergeStatement is required. OrderBy, ResultOffset and FetchFirstClause are each
 			// optional, and they are passed in the order the factory declares them.
-			return Factory.CreateTSqlMergeSetQueryMatcher(PrepareTypeMatcher(value.MergeStatement, ctxt), PrepareOptionTypeMatcher(row: true, value.OrderBy.HasValue ? PrepareTypeMatcher(value.OrderBy.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.ResultOffset.HasValue ? PrepareTypeMatcher(value.ResultOffset.Value, ctxt) : null), PrepareOptionTypeMatcher(row: true, value.FetchFirstClause.HasValue ? PrepareTypeMatcher(value.FetchFirstClause.Value, ctxt) : null));
+			return Factory.CreateTSqlMergeSetQueryMatcher(PrepareTypeMatcher(value.MergeStatement, ctxt), PrepareOptionTypeMatcher(true, value.OrderBy.HasValue ? PrepareTypeMatcher(value.OrderBy.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.ResultOffset.HasValue ? PrepareTypeMatcher(value.ResultOffset.Value, ctxt) : null), PrepareOptionTypeMatcher(true, value.FetchFirstClause.HasValue ? PrepareTypeMatcher(value.FetchFirstClause.Value, ctxt) : null));
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.Registries;
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ namespace Miberia.Transact.Sql.Ast.AMG;
 
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.AST;
-using Zenletia.Common.BaseAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;

@@ -50,6 +50,12 @@ public class TSqlBackupWithClause: TSqlCompound
     /// member without validation.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TSqlBackupWithClause(Zenletia.Common.AST.Choice<Miberia.Transact.Sql.Ast.TSqlWithRestoreOption, Miberia.Transact.Sql.Ast.TSqlWithDifferential> withBackupOption) : this(MemberValidation(withBackupOption) ? withBackupOption : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TSqlBackupWithClause(Zenletia.Common.AST.Choice<Miberia.Transact.Sql.Ast.TSqlWithRestoreOption, Miberia.Transact.Sql.Ast.TSqlWithDifferential> withBackupOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(withBackupOption) ? withBackupOption : default) { }
+
+    [ExcludeFromCodeCoverage]
     protected TSqlBackupWithClause(
         Zenletia.Common.AST.Choice<Miberia.Transact.Sql.Ast.TSqlWithRestoreOption, Miberia.Transact.Sql.Ast.TSqlWithDifferential> withBackupOption, int __filler)
         :base(0)

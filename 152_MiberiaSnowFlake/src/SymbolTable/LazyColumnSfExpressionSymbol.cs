@@ -1,10 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Tools.Transform.Contexts;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Expressions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using System.ComponentModel.Composition;

@@ -1,6 +1,5 @@
 using Zenletia.Common.Store;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Exceptions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.SnowFlake.SymbolTable.Interfaces;

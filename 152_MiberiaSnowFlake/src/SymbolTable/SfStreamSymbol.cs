@@ -1,6 +1,5 @@
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.References;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
@@ -37,7 +36,7 @@ public class SfStreamSymbol : DdlSymbol, ISfStreamSymbol
     /// </summary>
     public string FullName => SfSymbolTableUtils.CreateQualifiedName(DatabaseName, SchemaName, ObjectName);
 
-    public override ElementKind ReferencedElementKind => ElementKind.Stream;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateStream;
 
     public override string SymbolTypeName { get; }
 

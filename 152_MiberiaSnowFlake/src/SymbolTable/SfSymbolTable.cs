@@ -29,7 +29,7 @@ public class SfSymbolTable : AnsiSymbolTable
     /// <param name="repository"></param>
     /// <param name="factory"></param>
     [ImportingConstructor]
-    public SfSymbolTable(Repository repository, SnowBuiltInSymbolFactory factory) : base(repository, factory)
+    public SfSymbolTable(Repository repository, SnowBuiltInSymbolFactory factory, UserProvidedSymbolLoader userProvidedLoader) : base(repository, factory, userProvidedLoader)
     {
         // OrdinalIgnoreCase makes "Db1" and "DB1" the same key, independent of culture.
         this.databaseNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);

@@ -13,7 +13,6 @@ namespace Miberia.RS.Sql.Ast.AMG {
     /// Provides a base class for processing and matching compound nodes
     /// within a Miberia RedShift SQL abstract syntax tree (AST).
     /// </summary>
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor {
         /// <summary>
         /// Matcher for the type RSQuotaUnlimited.

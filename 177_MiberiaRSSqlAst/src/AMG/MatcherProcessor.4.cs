@@ -3,8 +3,6 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.MatchBehaviors;
-using Zenletia.Common.Tools.Matching.Helpers;
 
 namespace Miberia.RS.Sql.Ast.AMG
 {

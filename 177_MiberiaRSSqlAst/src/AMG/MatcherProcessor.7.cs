@@ -26,9 +26,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                 IMatchResult Result;
 
                 // Match the property RSAlterSortkey::Compound_
-                if (_compound.Compound_ != null && Compound_PropMatcher.Specified)
+                if (_compound.Compound_.HasValue && Compound_PropMatcher.Specified)
                     Result = Compound_PropMatcher.Matcher.MatchAtom(_compound.Compound_.Value);
-                else if (_compound.Compound_ == null && !Compound_PropMatcher.Specified)
+                else if (!_compound.Compound_.HasValue && !Compound_PropMatcher.Specified)
                     Result = new MatchResult(true);
                 else
                     Result = MatchResult.Fail;
@@ -73,9 +73,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                 IEnumerable<IMatchResult> Candidates;
                 
                 //Match the property RSAlterSortkey::Compound_
-                if (_compound.Compound_ != null && Compound_PropMatcher.Specified)
+                if (_compound.Compound_.HasValue && Compound_PropMatcher.Specified)
                     Candidates = Compound_PropMatcher.Matcher.MultiMatchAtom(_compound.Compound_.Value, currB, ctxt);
-                else if (_compound.Compound_ == null && !Compound_PropMatcher.Specified)
+                else if (!_compound.Compound_.HasValue && !Compound_PropMatcher.Specified)
                     Candidates = MatchResult.SingleElementSequence(currB);
                 else
                     yield break;
@@ -330,9 +330,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                 IMatchResult Result;
 
                 // Match the property RSCopyFormat::Format
-                if (_compound.Format != null && FormatPropMatcher.Specified)
+                if (_compound.Format.HasValue && FormatPropMatcher.Specified)
                     Result = FormatPropMatcher.Matcher.MatchAtom(_compound.Format.Value);
-                else if (_compound.Format == null && !FormatPropMatcher.Specified)
+                else if (!_compound.Format.HasValue && !FormatPropMatcher.Specified)
                     Result = new MatchResult(true);
                 else
                     Result = MatchResult.Fail;
@@ -340,9 +340,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                 Candidate = Candidate.Combine(Result);
 
                 // Match the property RSCopyFormat::Aas
-                if (_compound.Aas != null && AasPropMatcher.Specified)
+                if (_compound.Aas.HasValue && AasPropMatcher.Specified)
                     Result = AasPropMatcher.Matcher.MatchAtom(_compound.Aas.Value);
-                else if (_compound.Aas == null && !AasPropMatcher.Specified)
+                else if (!_compound.Aas.HasValue && !AasPropMatcher.Specified)
                     Result = new MatchResult(true);
                 else
                     Result = MatchResult.Fail;
@@ -355,9 +355,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                 Candidate = Candidate.Combine(Result);
 
                 // Match the property RSCopyFormat::Argument
-                if (_compound.Argument != null && ArgumentPropMatcher.Specified)
+                if (_compound.Argument.HasValue && ArgumentPropMatcher.Specified)
                     Result = ArgumentPropMatcher.Matcher.MatchAtom(_compound.Argument.Value);
-                else if (_compound.Argument == null && !ArgumentPropMatcher.Specified)
+                else if (!_compound.Argument.HasValue && !ArgumentPropMatcher.Specified)
                     Result = new MatchResult(true);
                 else
                     Result = MatchResult.Fail;
@@ -380,9 +380,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                 IEnumerable<IMatchResult> Candidates;
                 
                 //Match the property RSCopyFormat::Format
-                if (_compound.Format != null && FormatPropMatcher.Specified)
+                if (_compound.Format.HasValue && FormatPropMatcher.Specified)
                     Candidates = FormatPropMatcher.Matcher.MultiMatchAtom(_compound.Format.Value, currB, ctxt);
-                else if (_compound.Format == null && !FormatPropMatcher.Specified)
+                else if (!_compound.Format.HasValue && !FormatPropMatcher.Specified)
                     Candidates = MatchResult.SingleElementSequence(currB);
                 else
                     yield break;
@@ -391,9 +391,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                     currB = Candidate_Format;
                     
                     //Match the property RSCopyFormat::Aas
-                    if (_compound.Aas != null && AasPropMatcher.Specified)
+                    if (_compound.Aas.HasValue && AasPropMatcher.Specified)
                         Candidates = AasPropMatcher.Matcher.MultiMatchAtom(_compound.Aas.Value, currB, ctxt);
-                    else if (_compound.Aas == null && !AasPropMatcher.Specified)
+                    else if (!_compound.Aas.HasValue && !AasPropMatcher.Specified)
                         Candidates = MatchResult.SingleElementSequence(currB);
                     else
                         break;
@@ -407,9 +407,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                             currB = Candidate_FormatType;
                         
                             //Match the property RSCopyFormat::Argument
-                            if (_compound.Argument != null && ArgumentPropMatcher.Specified)
+                            if (_compound.Argument.HasValue && ArgumentPropMatcher.Specified)
                                 Candidates = ArgumentPropMatcher.Matcher.MultiMatchAtom(_compound.Argument.Value, currB, ctxt);
-                            else if (_compound.Argument == null && !ArgumentPropMatcher.Specified)
+                            else if (!_compound.Argument.HasValue && !ArgumentPropMatcher.Specified)
                                 Candidates = MatchResult.SingleElementSequence(currB);
                             else
                                 yield break;
@@ -495,9 +495,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                     Candidate = Candidate.Combine(Result);
 
                 // Match the property RSCopyFromLocation::Columns
-                if (_compound.Columns != null && ColumnsPropMatcher.Specified)
+                if (_compound.Columns.HasValue && ColumnsPropMatcher.Specified)
                     Result = ColumnsPropMatcher.Matcher.MatchCompound(_compound.Columns.Value);
-                else if (_compound.Columns == null && !ColumnsPropMatcher.Specified)
+                else if (!_compound.Columns.HasValue && !ColumnsPropMatcher.Specified)
                     Result = new MatchResult(true);
                 else
                     Result = MatchResult.Fail;
@@ -544,9 +544,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                     IEnumerable<IMatchResult> Candidates;
 
                     //Match the property RSCopyFromLocation::Columns
-                    if (_compound.Columns != null && ColumnsPropMatcher.Specified)
+                    if (_compound.Columns.HasValue && ColumnsPropMatcher.Specified)
                         Candidates = ColumnsPropMatcher.Matcher.MultiMatchCompound(_compound.Columns.Value, currB, ctxt);
-                    else if (_compound.Columns == null && !ColumnsPropMatcher.Specified)
+                    else if (!_compound.Columns.HasValue && !ColumnsPropMatcher.Specified)
                         Candidates = MatchResult.SingleElementSequence(currB);
                     else
                         break;
@@ -648,9 +648,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                     Candidate = Candidate.Combine(Result);
 
                 // Match the property RSCopyOption::Aas
-                if (_compound.Aas != null && AasPropMatcher.Specified)
+                if (_compound.Aas.HasValue && AasPropMatcher.Specified)
                     Result = AasPropMatcher.Matcher.MatchAtom(_compound.Aas.Value);
-                else if (_compound.Aas == null && !AasPropMatcher.Specified)
+                else if (!_compound.Aas.HasValue && !AasPropMatcher.Specified)
                     Result = new MatchResult(true);
                 else
                     Result = MatchResult.Fail;
@@ -658,9 +658,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                 Candidate = Candidate.Combine(Result);
 
                 // Match the property RSCopyOption::Value
-                if (_compound.Value != null && ValuePropMatcher.Specified)
+                if (_compound.Value.HasValue && ValuePropMatcher.Specified)
                     Result = ValuePropMatcher.Matcher.MatchAtom(_compound.Value.Value);
-                else if (_compound.Value == null && !ValuePropMatcher.Specified)
+                else if (!_compound.Value.HasValue && !ValuePropMatcher.Specified)
                     Result = new MatchResult(true);
                 else
                     Result = MatchResult.Fail;
@@ -684,9 +684,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                     IEnumerable<IMatchResult> Candidates;
 
                     //Match the property RSCopyOption::Aas
-                    if (_compound.Aas != null && AasPropMatcher.Specified)
+                    if (_compound.Aas.HasValue && AasPropMatcher.Specified)
                         Candidates = AasPropMatcher.Matcher.MultiMatchAtom(_compound.Aas.Value, currB, ctxt);
-                    else if (_compound.Aas == null && !AasPropMatcher.Specified)
+                    else if (!_compound.Aas.HasValue && !AasPropMatcher.Specified)
                         Candidates = MatchResult.SingleElementSequence(currB);
                     else
                         break;
@@ -696,9 +696,9 @@ namespace Miberia.RS.Sql.Ast.AMG
                         currB = Candidate_Aas;
 
                         //Match the property RSCopyOption::Value
-                        if (_compound.Value != null && ValuePropMatcher.Specified)
+                        if (_compound.Value.HasValue && ValuePropMatcher.Specified)
                             Candidates1 = ValuePropMatcher.Matcher.MultiMatchAtom(_compound.Value.Value, currB, ctxt);
-                        else if (_compound.Value == null && !ValuePropMatcher.Specified)
+                        else if (!_compound.Value.HasValue && !ValuePropMatcher.Specified)
                             Candidates1 = MatchResult.SingleElementSequence(currB);
                         else
                             yield break;

@@ -437,7 +437,7 @@ public class RSEncodeColumnAttributeMatcher : BaseTypeMatcher {
                 // the loop below yields nothing and the node does not match.
                 var aux1 = _.EncodingKeyword.HasValue && EncodingKeywordPropMatcher.Specified ? EncodingKeywordPropMatcher.Matcher.MultiMatchAtom(_.EncodingKeyword.Value, intermResult, ctxt)
                     : !_.EncodingKeyword.HasValue && !EncodingKeywordPropMatcher.Specified ? MatchResult.SingleElementSequence(intermResult)
-                    : MatchResult.EmptySequence;
+                    : MatchResult.EmptyEnumerable;
                 foreach (var intermResult2 in aux1) {
                     intermResult = intermResult2;
                     yield return intermResult;

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.RS.Sql.Ast.AMG
 {
-  [ExcludeFromCodeCoverage]
   public abstract partial class MatcherProcessor: BaseMatcherProcessor
   {
     /// <summary>

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using NOA = Zenletia.Common.AST;
-using CHK = Zenletia.Common.Tools.Check;
 
 namespace Miberia.RS.Sql.Ast.AMG
 {

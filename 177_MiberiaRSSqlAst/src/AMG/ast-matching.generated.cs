@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Helpers;
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 using Miberia.Pg.Sql.Ast;

@@ -118,7 +118,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     public virtual IMatcher? PrepareUserPasswordOptionMatcher(ICompound? xP, IPrepareContext ctxt)
     {
         var xppT = (RSUserPasswordOption)xP;
-        return Factory.CreateRSUserPasswordOptionMatcher(PrepareChoiceTypeMatcher((int)xppT.DisableOrLiteral.Kind, xppT.DisableOrLiteral.Kind == RSUserPasswordOptionDisableOrLiteral.K.kind1 ? PrepareAtomValueMatcher(xppT.DisableOrLiteral.Value1, ctxt) : PrepareTypeMatcher(xppT.DisableOrLiteral.Value2, ctxt)));
+        return Factory.CreateRSUserPasswordOptionMatcher(PrepareChoiceTypeMatcher((int)xppT.DisableOrLiteral.Kind, xppT.DisableOrLiteral.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher(xppT.DisableOrLiteral.Value1, ctxt) : PrepareTypeMatcher(xppT.DisableOrLiteral.Value2, ctxt)));
     }
 
     public virtual IMatcher? PrepareViewWithMatcher(ICompound? xP, IPrepareContext ctxt)
@@ -226,7 +226,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     public virtual IMatcher? PrepareColumnPrivilegesMatcher(ICompound? xP, IPrepareContext ctxt)
     {
         var xppT = (RSColumnPrivileges)xP;
-        return Factory.CreateRSColumnPrivilegesMatcher(PrepareChoiceTypeMatcher((int)xppT.AllOrSelect.Kind, xppT.AllOrSelect.Kind == RSColumnPrivilegesAllOrSelect.K.kind1 ? PrepareTypeMatcher(xppT.AllOrSelect.Value1, ctxt) : PrepareAtomValueMatcher(xppT.AllOrSelect.Value2, ctxt)), PrepareTypeMatcher(xppT.ColumnList, ctxt)!);
+        return Factory.CreateRSColumnPrivilegesMatcher(PrepareChoiceTypeMatcher((int)xppT.AllOrSelect.Kind, xppT.AllOrSelect.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher(xppT.AllOrSelect.Value1, ctxt) : PrepareAtomValueMatcher(xppT.AllOrSelect.Value2, ctxt)), PrepareTypeMatcher(xppT.ColumnList, ctxt)!);
     }
 
     public virtual IMatcher? PrepareCreateDataSharePrivilegeMatcher(ICompound? xP, IPrepareContext ctxt)
@@ -340,7 +340,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     public virtual IMatcher? PrepareObjectPrivilegeMatcher(ICompound? xP, IPrepareContext ctxt)
     {
         var xppT = (RSObjectPrivilege)xP;
-        return Factory.CreateRSObjectPrivilegeMatcher(PrepareAtomValueMatcher(xppT.Keyword, ctxt)!, PrepareChoiceTypeMatcher((int)xppT.Value.Kind, xppT.Value.Kind == RSObjectPrivilegeValue.K.kind1 ? PrepareTypeMatcher(xppT.Value.Value1, ctxt) : PrepareTypeMatcher(xppT.Value.Value2, ctxt)));
+        return Factory.CreateRSObjectPrivilegeMatcher(PrepareAtomValueMatcher(xppT.Keyword, ctxt)!, PrepareChoiceTypeMatcher((int)xppT.Value.Kind, xppT.Value.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher(xppT.Value.Value1, ctxt) : PrepareTypeMatcher(xppT.Value.Value2, ctxt)));
     }
 
     public virtual IMatcher? PrepareCollateAttributeMatcher(ICompound? xP, IPrepareContext ctxt)
@@ -352,7 +352,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     public virtual IMatcher? PrepareIamRoleClauseMatcher(ICompound? xP, IPrepareContext ctxt)
     {
         var xppT = (RSIamRoleClause)xP;
-        return Factory.CreateRSIamRoleClauseMatcher(PrepareChoiceTypeMatcher((int)xppT.Expression.Kind, xppT.Expression.Kind == RSIamRoleClauseExpression.K.kind1 ? PrepareAtomValueMatcher(xppT.Expression.Value1, ctxt) : PrepareAtomValueMatcher(xppT.Expression.Value2, ctxt)));
+        return Factory.CreateRSIamRoleClauseMatcher(PrepareChoiceTypeMatcher((int)xppT.Expression.Kind, xppT.Expression.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher(xppT.Expression.Value1, ctxt) : PrepareAtomValueMatcher(xppT.Expression.Value2, ctxt)));
     }
 
     public virtual IMatcher? PrepareAutoRefreshMaterializedOptionMatcher(ICompound? xP, IPrepareContext ctxt)

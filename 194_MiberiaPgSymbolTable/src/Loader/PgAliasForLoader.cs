@@ -20,7 +20,7 @@ namespace Miberia.Pg.SymbolTable.Loader
         public override int Priority { get { return 1; } }
         protected override IEnumerable<SymbolData> CreateSymbolData(PgAliasParameter node, PgSymbolLoaderContext ctx)
         {
-            yield return new SymbolData(node.Name.GetName(NameFormat.SingleSeparators));
+            yield return new SymbolData(node.Name.GetName(NameFormat.SimpleQualified));
         }
 
         protected override Common.SymbolTable.Interfaces.ISymbol CreateSymbol(PgAliasParameter node, PgSymbolLoaderContext ctx, ref SymbolData data)
@@ -38,7 +38,7 @@ namespace Miberia.Pg.SymbolTable.Loader
         {
             if (reference.HasValue2)
             {
-                return reference.Value2.GetName(NameFormat.SingleSeparators);
+                return reference.Value2.GetName(NameFormat.SimpleQualified);
             }
             return "$" + reference.Value1.Number.Text;
         }

@@ -24,7 +24,7 @@ namespace Miberia.Pg.SymbolTable.Loader
         public override int Priority { get { return 1; } }
         protected override IEnumerable<SymbolData> CreateSymbolData(PgLocalVariableDeclare node, PgSymbolLoaderContext ctx)
         {
-            return node.VariablesNames.Names.Select(name => new SymbolData(name.GetName(NameFormat.SingleSeparators)));
+            return node.VariablesNames.Names.Select(name => new SymbolData(name.GetName(NameFormat.SimpleQualified)));
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace Miberia.Pg.SymbolTable.Loader
 
             if (node.DataType.Value is PgPercRowTypeOrTypeAttribute type)
             {
-                var elementName = type.Name.GetName(NameFormat.SingleSeparators);
+                var elementName = type.Name.GetName(NameFormat.SimpleQualified);
                 // Keeps the original suffix in the name, for example "t%ROWTYPE" for element t
                 // with suffix ROWTYPE.
                 var accessName = $"{elementName}%{type.Type.Text}";

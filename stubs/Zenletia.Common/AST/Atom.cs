@@ -49,6 +49,15 @@ public abstract class Atom : IAtom
 
         /// <summary>The token's text is fixed for assessment: it is reported as written (quote-delimited q'[...]' literals, 161).</summary>
         AssessFixed = 1024,
+
+        /// <summary>The token ends exactly where its text ends: nothing is trimmed from it or joined to it when it is written (Spark identifiers, 062).</summary>
+        ExactEnd = 2048,
+
+        /// <summary>The token's text is explicit: it is kept and written exactly as it was scanned (DataStage BASIC literals, 183).</summary>
+        Explicit = 4096,
+
+        /// <summary>The token stands for a node with a single descendant (BigQuery raw string and raw bytes literals, 040).</summary>
+        HasSingleDescendant = 8192,
     }
 
     private static int nodeIndexCounter;

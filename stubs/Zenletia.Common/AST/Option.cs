@@ -96,6 +96,9 @@ public static class Option
     /// <summary>An option holding <paramref name="value"/> (empty for null).</summary>
     public static Option<T> New<T>(T value) => new Option<T>(value);
 
+    /// <summary>An option of a node that may be null (empty for null).</summary>
+    public static Option<T> NewNullable<T>(T value) => new Option<T>(value);
+
     /// <summary>Lifts a node that may be null into an option (empty for null); the form 106's parser writes.</summary>
     public static Option<T> Lift<T>(T value) => new Option<T>(value);
 }

@@ -112,6 +112,11 @@ public class Fragment<T> : IReadOnlyList<T>
     public bool Allocate(out CursorForFragment<T> cursor) => Alloc(out cursor);
 
     /// <summary>A new cursor on this fragment.</summary>
+    public CursorForFragment<T> Allocate() => MλAlloc();
+
+    public bool AcquireCursor(ref CursorForFragment<T> cursor) => MλAlloc(ref cursor);
+
+    /// <summary>A new cursor on this fragment.</summary>
     public Cursor<T> CreateCursor() => new Cursor<T>(this);
 
     public Cursor<T> GetCursor() => new Cursor<T>(this);
@@ -225,6 +230,7 @@ public struct Cursor<T>
     private int[] saves;
     private int saveCount;
     private Fragment<T> child;
+    private bool forked;
 
     public Cursor(Fragment<T> fragment)
     {
@@ -233,6 +239,7 @@ public struct Cursor<T>
         saves = null;
         saveCount = 0;
         child = null;
+        forked = false;
     }
 
     /// <summary>The fragment the cursor walks.</summary>
@@ -272,6 +279,7 @@ public struct Cursor<T>
         if (fragment == null || index + 1 >= fragment.limit)
             return false;
         index++;
+        forked = false;
         return true;
     }
 
@@ -280,6 +288,7 @@ public struct Cursor<T>
     {
         if (fragment != null)
             this.index = index;
+        forked = false;
     }
 
     /// <summary>Pushes the current position as a save point.</summary>
@@ -323,6 +332,19 @@ public struct Cursor<T>
     public Fragment<T> CreateFragment()
     {
         child = new Fragment<T>(fragment.items, index, fragment.limit);
+        forked = false;
+        return child;
+    }
+
+    /// <summary>
+    /// A fragment of the items after the current one for a sub-rule that a hand-written rule calls as
+    /// the last step of its test (<c>Rule(cursor.MδForkFragment()) is var r &amp;&amp; ... cursor.SyncParent()</c>):
+    /// as <see cref="CreateFragment"/>, and <see cref="SyncParent"/> then reports how far the sub-rule got.
+    /// </summary>
+    public Fragment<T> ForkFragment()
+    {
+        CreateFragment();
+        forked = true;
         return child;
     }
 
@@ -331,13 +353,14 @@ public struct Cursor<T>
     {
         if (child != null)
             index = child.end;
+        forked = false;
     }
 
     /// <summary>Reports the current position to the fragment the cursor walks (the rule succeeded).</summary>
     public readonly void SyncParent()
     {
         if (fragment != null)
-            fragment.end = index;
+            fragment.end = forked && child != null ? child.end : index;
     }
 
     /// <summary>The items from index <paramref name="start"/> up to the current item.</summary>

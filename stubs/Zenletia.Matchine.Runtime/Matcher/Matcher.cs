@@ -35,6 +35,15 @@ public static class MatchOps
 
     /// <summary>Notes a successful test; returns true.</summary>
     public static bool MλMatched<T>(object parser, T value) => true;
+
+    // The form with the parser's type as the second type argument and the tag last
+    // (MatchOps.MλMatch<bool, TParser>(value, true, this, default(RStructType))).
+    public static bool MλMatch<T, TParser>(T value, T expected, TParser parser, RStructType type)
+        => EqualityComparer<T>.Default.Equals(value, expected);
+
+    public static bool MλFailed<TParser, T>(TParser parser, T value) => false;
+
+    public static bool MλMatched<TParser, T>(TParser parser, T value) => true;
 }
 
 /// <summary>Allocation of cursors on token sequences.</summary>

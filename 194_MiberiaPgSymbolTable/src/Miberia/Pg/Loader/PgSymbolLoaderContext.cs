@@ -20,7 +20,7 @@ namespace Miberia.Pg.Loader
         }
 
         public PgSymbolLoaderContext()
-            : base(PgTypeSolver.Instance, PgTypeAnalyzer.Instance) { }
+            : base(PgTypeSolver.Instance, PgTypeAnalyzer.Instance, null) { }
 
         public PgSymbolLoaderContext(AnsiTypeSolver solver, SqlTypeAnalyzer typeAnalyzer, ExceptionHandler exceptionHandler)
             : base(solver, typeAnalyzer, exceptionHandler)

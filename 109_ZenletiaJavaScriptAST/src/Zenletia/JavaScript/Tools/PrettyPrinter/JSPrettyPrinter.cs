@@ -60,7 +60,7 @@ namespace Zenletia.JavaScript.Tools.PrettyPrinter
         }
 
         [ExcludeFromCodeCoverage]
-        private JSPrettyPrinter() : base(SetupSolver: null) { }
+        private JSPrettyPrinter() : base(null) { }
 
         /// <summary>
         /// Reading this field forces the JS language services to initialise before the printer is

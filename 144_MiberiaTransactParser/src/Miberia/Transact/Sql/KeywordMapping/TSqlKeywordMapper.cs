@@ -25,21 +25,21 @@ namespace Miberia.Transact.Sql.KeywordMapping
         protected override Dictionary<ValueTuple<int,string>, Enum> TokenToKeyword { get; } = new Dictionary<ValueTuple<int, string>, Enum>()
         {
             {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._ADD, nameof(TSqlAddDropKeywordEnum)),TSqlAddDropKeywordEnum.Add },
-            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._AUTO, nameof(TSqlLockEscalationMethodKeywordEnum)),TSqlLockEscalationMethodKeywordEnum._AUTO },
-            {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._DISABLE, nameof(TSqlLockEscalationMethodKeywordEnum)),TSqlLockEscalationMethodKeywordEnum._DISABLE },
-            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._DISK, nameof(TSqlBackupDeviceOption)),TSqlBackupDeviceOption._DISK },
+            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._AUTO, nameof(TSqlLockEscalationMethodKeywordEnum)),TSqlLockEscalationMethodKeywordEnum.Auto },
+            {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._DISABLE, nameof(TSqlLockEscalationMethodKeywordEnum)),TSqlLockEscalationMethodKeywordEnum.Disable },
+            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._DISK, nameof(TSqlBackupDeviceOption)),TSqlBackupDeviceOption.Disk },
             {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._DROP, nameof(TSqlAddDropKeywordEnum)),TSqlAddDropKeywordEnum.Drop },
             {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._HIDDEN, nameof(TSqlPropertyKeywordEnum)),TSqlPropertyKeywordEnum.Hidden },
             {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._MERGE, nameof(TSqlSplitOrMerge)),TSqlSplitOrMerge.Merge },
             {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._PERSISTED, nameof(TSqlPropertyKeywordEnum)),TSqlPropertyKeywordEnum.Persisted },
-            {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._OFF, nameof(TSqlOffWithoutDataRecovery)),TSqlOffWithoutDataRecovery._OFF },
-            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._OFF_WITHOUT_DATA_RECOVERY, nameof(TSqlOffWithoutDataRecovery)),TSqlOffWithoutDataRecovery._OFF_WITHOUT_DATA_RECOVERY },
+            {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._OFF, nameof(TSqlOffWithoutDataRecovery)),TSqlOffWithoutDataRecovery.Off },
+            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._OFF_WITHOUT_DATA_RECOVERY, nameof(TSqlOffWithoutDataRecovery)),TSqlOffWithoutDataRecovery.Off_Without_Data_Recovery },
             {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._ROWGUIDCOL, nameof(TSqlPropertyKeywordEnum)),TSqlPropertyKeywordEnum.Rowguidcol },
             {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._SPARSE, nameof(TSqlPropertyKeywordEnum)),TSqlPropertyKeywordEnum.Sparse },
             {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._SPLIT, nameof(TSqlSplitOrMerge)),TSqlSplitOrMerge.Split },
-            {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._TABLE, nameof(TSqlLockEscalationMethodKeywordEnum)),TSqlLockEscalationMethodKeywordEnum._TABLE },
-            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._TAPE, nameof(TSqlBackupDeviceOption)),TSqlBackupDeviceOption._TAPE },
-            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._URL, nameof(TSqlBackupDeviceOption)),TSqlBackupDeviceOption._URL },
+            {new ValueTuple<int, string>(Miberia.AnsiSql.Parser.Tokens._TABLE, nameof(TSqlLockEscalationMethodKeywordEnum)),TSqlLockEscalationMethodKeywordEnum.Table },
+            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._TAPE, nameof(TSqlBackupDeviceOption)),TSqlBackupDeviceOption.Tape },
+            {new ValueTuple<int, string>(Miberia.Transact.Parser.Tokens._URL, nameof(TSqlBackupDeviceOption)),TSqlBackupDeviceOption.Url },
         };
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Ast;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Pg.Sql.Parser;
 using Miberia.AnsiSql.Parser.KeywordMapping;
@@ -55,383 +54,383 @@ public class PgKeywordMapper : SqlKeywordMapperBase<PgKeywordMapper>
    /// copy of the table. There is no setter, and the table is filled only here; adding a word means
    /// adding one entry for each group in which it may appear.
    /// </summary>
-   protected override Dictionary<(int TokenKind, string EnumName), Enum> TokenToKeyword { get; }
+   protected override Dictionary<(int tokenKind, string enumName), Enum> TokenToKeyword { get; }
        = new ()
        { 
 			
-   { ( AnsiTokens._ALL, "PgLikeOptionKeywords" ), PgLikeOptionKeywords._ALL },
+   { ( AnsiTokens._ALL, "PgLikeOptionKeywords" ), PgLikeOptionKeywords.All },
    
-   { ( Tokens._ANALYSE, "PgAnalyseOrAnalyzeKeywords" ), PgAnalyseOrAnalyzeKeywords._ANALYSE },
+   { ( Tokens._ANALYSE, "PgAnalyseOrAnalyzeKeywords" ), PgAnalyseOrAnalyzeKeywords.Analyse },
    
-   { ( AnsiTokens._ANALYZE, "PgAnalyseOrAnalyzeKeywords" ), PgAnalyseOrAnalyzeKeywords._ANALYZE },
+   { ( AnsiTokens._ANALYZE, "PgAnalyseOrAnalyzeKeywords" ), PgAnalyseOrAnalyzeKeywords.Analyze },
    
-   { ( AnsiTokens._ANY_, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANY_ },
+   { ( AnsiTokens._ANY_, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Any },
    
-   { ( Tokens._ANYARRAY, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYARRAY },
+   { ( Tokens._ANYARRAY, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anyarray },
    
-   { ( Tokens._ANYCOMPATIBLE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYCOMPATIBLE },
+   { ( Tokens._ANYCOMPATIBLE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anycompatible },
    
-   { ( Tokens._ANYCOMPATIBLEARRAY, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYCOMPATIBLEARRAY },
+   { ( Tokens._ANYCOMPATIBLEARRAY, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anycompatiblearray },
    
-   { ( Tokens._ANYCOMPATIBLEMULTIRANGE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYCOMPATIBLEMULTIRANGE },
+   { ( Tokens._ANYCOMPATIBLEMULTIRANGE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anycompatiblemultirange },
    
-   { ( Tokens._ANYCOMPATIBLENONARRAY, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYCOMPATIBLENONARRAY },
+   { ( Tokens._ANYCOMPATIBLENONARRAY, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anycompatiblenonarray },
    
-   { ( Tokens._ANYCOMPATIBLERANGE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYCOMPATIBLERANGE },
+   { ( Tokens._ANYCOMPATIBLERANGE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anycompatiblerange },
    
-   { ( Tokens._ANYELEMENT, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYELEMENT },
+   { ( Tokens._ANYELEMENT, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anyelement },
    
-   { ( Tokens._ANYENUM, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYENUM },
+   { ( Tokens._ANYENUM, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anyenum },
    
-   { ( Tokens._ANYMULTIRANGE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYMULTIRANGE },
+   { ( Tokens._ANYMULTIRANGE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anymultirange },
    
-   { ( Tokens._ANYNONARRAY, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYNONARRAY },
+   { ( Tokens._ANYNONARRAY, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anynonarray },
    
-   { ( Tokens._ANYRANGE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._ANYRANGE },
+   { ( Tokens._ANYRANGE, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Anyrange },
    
-   { ( Tokens._BACKWARD, "PgReferenceKeywords" ), PgReferenceKeywords._BACKWARD },
+   { ( Tokens._BACKWARD, "PgReferenceKeywords" ), PgReferenceKeywords.Backward },
    
-   { ( Tokens._COMMENTS, "PgLikeOptionKeywords" ), PgLikeOptionKeywords._COMMENTS },
+   { ( Tokens._COMMENTS, "PgLikeOptionKeywords" ), PgLikeOptionKeywords.Comments },
    
-   { ( AnsiTokens._COMPRESSION, "PgLikeOptionKeywords" ), PgLikeOptionKeywords._COMPRESSION },
+   { ( AnsiTokens._COMPRESSION, "PgLikeOptionKeywords" ), PgLikeOptionKeywords.Compression },
    
-   { ( AnsiTokens._CONNECT, "PgActionKeywords" ), PgActionKeywords._CONNECT },
+   { ( AnsiTokens._CONNECT, "PgActionKeywords" ), PgActionKeywords.Connect },
    
-   { ( AnsiTokens._CONSTRAINTS, "PgLikeOptionKeywords" ), PgLikeOptionKeywords._CONSTRAINTS },
+   { ( AnsiTokens._CONSTRAINTS, "PgLikeOptionKeywords" ), PgLikeOptionKeywords.Constraints },
    
-   { ( AnsiTokens._CURRENT_ROLE, "PgRoleSpecificationKeywords" ), PgRoleSpecificationKeywords._CURRENT_ROLE },
+   { ( AnsiTokens._CURRENT_ROLE, "PgRoleSpecificationKeywords" ), PgRoleSpecificationKeywords.Current_Role },
    
-   { ( AnsiTokens._CURRENT_USER, "PgRoleSpecificationKeywords" ), PgRoleSpecificationKeywords._CURRENT_USER },
+   { ( AnsiTokens._CURRENT_USER, "PgRoleSpecificationKeywords" ), PgRoleSpecificationKeywords.Current_User },
    
-   { ( AnsiTokens._CREATE, "PgActionKeywords" ), PgActionKeywords._CREATE },
+   { ( AnsiTokens._CREATE, "PgActionKeywords" ), PgActionKeywords.Create },
    
-   { ( Tokens._CSTRING, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._CSTRING },
+   { ( Tokens._CSTRING, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Cstring },
    
-   { ( Tokens._EVENT_TRIGGER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._EVENT_TRIGGER },
+   { ( Tokens._EVENT_TRIGGER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Event_trigger },
    
-   { ( Tokens._FDW_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._FDW_HANDLER },
+   { ( Tokens._FDW_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Fdw_handler },
    
-   { ( Tokens._FORWARD, "PgReferenceKeywords" ), PgReferenceKeywords._FORWARD },
+   { ( Tokens._FORWARD, "PgReferenceKeywords" ), PgReferenceKeywords.Forward },
    
-   { ( Tokens._FUNCTIONS, "PgAllSchemaObjectKeywords" ), PgAllSchemaObjectKeywords._FUNCTIONS },
+   { ( Tokens._FUNCTIONS, "PgAllSchemaObjectKeywords" ), PgAllSchemaObjectKeywords.Functions },
    
-   { ( Tokens._INDEX_AM_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._INDEX_AM_HANDLER },
+   { ( Tokens._INDEX_AM_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Index_am_handler },
    
-   { ( Tokens._INDEXES, "PgLikeOptionKeywords" ), PgLikeOptionKeywords._INDEXES },
+   { ( Tokens._INDEXES, "PgLikeOptionKeywords" ), PgLikeOptionKeywords.Indexes },
    
-   { ( Tokens._ISNULL, "IsOrNotKeyword" ), IsOrNotKeyword._ISNULL },
+   { ( Tokens._ISNULL, "IsOrNotKeyword" ), IsOrNotKeyword.Isnull },
    
-   { ( Tokens._NOTNULL, "IsOrNotKeyword" ), IsOrNotKeyword._NOTNULL },
+   { ( Tokens._NOTNULL, "IsOrNotKeyword" ), IsOrNotKeyword.Notnull },
    
-   { ( Tokens._BIGSERIAL, "PgTypeAlias" ), PgTypeAlias._BIGSERIAL },
+   { ( Tokens._BIGSERIAL, "PgTypeAlias" ), PgTypeAlias.BigSerial },
    
-   { ( Tokens._BPCHAR, "PgTypeAlias" ), PgTypeAlias._BPCHAR },
+   { ( Tokens._BPCHAR, "PgTypeAlias" ), PgTypeAlias.Bpchar },
    
-   { ( Tokens._INET, "PgTypeAlias" ), PgTypeAlias._INET },
+   { ( Tokens._INET, "PgTypeAlias" ), PgTypeAlias.Inet },
    
-   { ( AnsiTokens._JSON, "PgTypeAlias" ), PgTypeAlias._JSON },
+   { ( AnsiTokens._JSON, "PgTypeAlias" ), PgTypeAlias.Json },
    
-   { ( Tokens._JSONB, "PgTypeAlias" ), PgTypeAlias._JSONB },
+   { ( Tokens._JSONB, "PgTypeAlias" ), PgTypeAlias.Jsonb },
    
-   { ( Tokens._LINE, "PgTypeAlias" ), PgTypeAlias._LINE },
+   { ( Tokens._LINE, "PgTypeAlias" ), PgTypeAlias.Line },
    
-   { ( Tokens._LSEG, "PgTypeAlias" ), PgTypeAlias._LSEG },
+   { ( Tokens._LSEG, "PgTypeAlias" ), PgTypeAlias.Lseg },
    
-   { ( Tokens._MACADDR, "PgTypeAlias" ), PgTypeAlias._MACADDR },
+   { ( Tokens._MACADDR, "PgTypeAlias" ), PgTypeAlias.Macaddr },
    
-   { ( Tokens._MACADDR8, "PgTypeAlias" ), PgTypeAlias._MACADDR8 },
+   { ( Tokens._MACADDR8, "PgTypeAlias" ), PgTypeAlias.Macaddr8 },
    
-   { ( AnsiTokens._PATH, "PgTypeAlias" ), PgTypeAlias._PATH },
+   { ( AnsiTokens._PATH, "PgTypeAlias" ), PgTypeAlias.Path },
    
-   { ( Tokens._PG_SNAPSHOT, "PgTypeAlias" ), PgTypeAlias._PG_SNAPSHOT },
+   { ( Tokens._PG_SNAPSHOT, "PgTypeAlias" ), PgTypeAlias.Pg_snapshot },
    
-   { ( Tokens._POINT, "PgTypeAlias" ), PgTypeAlias._POINT },
+   { ( Tokens._POINT, "PgTypeAlias" ), PgTypeAlias.Point },
    
-   { ( Tokens._POLYGON, "PgTypeAlias" ), PgTypeAlias._POLYGON },
+   { ( Tokens._POLYGON, "PgTypeAlias" ), PgTypeAlias.Polygon },
    
-   { ( Tokens._SERIAL, "PgTypeAlias" ), PgTypeAlias._SERIAL },
+   { ( Tokens._SERIAL, "PgTypeAlias" ), PgTypeAlias.Serial },
    
-   { ( Tokens._SERIAL2, "PgTypeAlias" ), PgTypeAlias._SERIAL2 },
+   { ( Tokens._SERIAL2, "PgTypeAlias" ), PgTypeAlias.Serial2 },
    
-   { ( Tokens._SERIAL4, "PgTypeAlias" ), PgTypeAlias._SERIAL4 },
+   { ( Tokens._SERIAL4, "PgTypeAlias" ), PgTypeAlias.Serial4 },
    
-   { ( Tokens._SERIAL8, "PgTypeAlias" ), PgTypeAlias._SERIAL8 },
+   { ( Tokens._SERIAL8, "PgTypeAlias" ), PgTypeAlias.Serial8 },
    
-   { ( Tokens._SMALLSERIAL, "PgTypeAlias" ), PgTypeAlias._SMALLSERIAL },
+   { ( Tokens._SMALLSERIAL, "PgTypeAlias" ), PgTypeAlias.SmallSerial },
    
-   { ( Tokens._BOX, "PgTypeAlias" ), PgTypeAlias._BOX },
+   { ( Tokens._BOX, "PgTypeAlias" ), PgTypeAlias.Box },
    
-   { ( Tokens._CIDR, "PgTypeAlias" ), PgTypeAlias._CIDR },
+   { ( Tokens._CIDR, "PgTypeAlias" ), PgTypeAlias.Cidr },
    
-   { ( Tokens._CIRCLE, "PgTypeAlias" ), PgTypeAlias._CIRCLE },
+   { ( Tokens._CIRCLE, "PgTypeAlias" ), PgTypeAlias.Circle },
    
-   { ( Tokens._TSQUERY, "PgTypeAlias" ), PgTypeAlias._TSQUERY },
+   { ( Tokens._TSQUERY, "PgTypeAlias" ), PgTypeAlias.Tsquery },
    
-   { ( Tokens._TSVECTOR, "PgTypeAlias" ), PgTypeAlias._TSVECTOR },
+   { ( Tokens._TSVECTOR, "PgTypeAlias" ), PgTypeAlias.Tsvector },
    
-   { ( AnsiTokens._TEXT, "PgTypeAlias" ), PgTypeAlias._TEXT },
+   { ( AnsiTokens._TEXT, "PgTypeAlias" ), PgTypeAlias.Text },
    
-   { ( Tokens._MONEY, "PgTypeAlias" ), PgTypeAlias._MONEY },
+   { ( Tokens._MONEY, "PgTypeAlias" ), PgTypeAlias.Money },
    
-   { ( AnsiTokens._XML, "PgTypeAlias" ), PgTypeAlias._XML },
+   { ( AnsiTokens._XML, "PgTypeAlias" ), PgTypeAlias.Xml },
    
-   { ( Tokens._UUID, "PgTypeAlias" ), PgTypeAlias._UUID },
+   { ( Tokens._UUID, "PgTypeAlias" ), PgTypeAlias.Uuid },
    
-   { ( Tokens._PG_LSN, "PgTypeAlias" ), PgTypeAlias._PG_LSN },
+   { ( Tokens._PG_LSN, "PgTypeAlias" ), PgTypeAlias.Pg_lsn },
    
-   { ( Tokens._BYTEA, "PgTypeAlias" ), PgTypeAlias._BYTEA },
+   { ( Tokens._BYTEA, "PgTypeAlias" ), PgTypeAlias.Bytea },
    
-   { ( Tokens._TXID_SNAPSHOT, "PgTypeAlias" ), PgTypeAlias._TXID_SNAPSHOT },
+   { ( Tokens._TXID_SNAPSHOT, "PgTypeAlias" ), PgTypeAlias.Txid_snapshot },
    
-   { ( Tokens._REFCURSOR, "PgTypeAlias" ), PgTypeAlias._REFCURSOR },
+   { ( Tokens._REFCURSOR, "PgTypeAlias" ), PgTypeAlias.Refcursor },
    
-   { ( Tokens._INT4RANGE, "PgTypeAlias" ), PgTypeAlias._INT4RANGE },
+   { ( Tokens._INT4RANGE, "PgTypeAlias" ), PgTypeAlias.Int4range },
    
-   { ( Tokens._INT8RANGE, "PgTypeAlias" ), PgTypeAlias._INT8RANGE },
+   { ( Tokens._INT8RANGE, "PgTypeAlias" ), PgTypeAlias.Int8range },
    
-   { ( AnsiTokens._NAME, "PgTypeAlias" ), PgTypeAlias._NAME },
+   { ( AnsiTokens._NAME, "PgTypeAlias" ), PgTypeAlias.Name },
    
-   { ( Tokens._NUMRANGE, "PgTypeAlias" ), PgTypeAlias._NUMRANGE },
+   { ( Tokens._NUMRANGE, "PgTypeAlias" ), PgTypeAlias.Numrange },
    
-   { ( Tokens._TSRANGE, "PgTypeAlias" ), PgTypeAlias._TSRANGE },
+   { ( Tokens._TSRANGE, "PgTypeAlias" ), PgTypeAlias.Tsrange },
    
-   { ( Tokens._TSTZRANGE, "PgTypeAlias" ), PgTypeAlias._TSTZRANGE },
+   { ( Tokens._TSTZRANGE, "PgTypeAlias" ), PgTypeAlias.Tstzrange },
    
-   { ( Tokens._DATERANGE, "PgTypeAlias" ), PgTypeAlias._DATERANGE },
+   { ( Tokens._DATERANGE, "PgTypeAlias" ), PgTypeAlias.Daterange },
    
-   { ( Tokens._INT2, "PgTypeAlias" ), PgTypeAlias._INT2 },
+   { ( Tokens._INT2, "PgTypeAlias" ), PgTypeAlias.Int2 },
    
-   { ( Tokens._INT4, "PgTypeAlias" ), PgTypeAlias._INT4 },
+   { ( Tokens._INT4, "PgTypeAlias" ), PgTypeAlias.Int4 },
    
-   { ( AnsiTokens._VARYING, "PgTypeAlias" ), PgTypeAlias._VARYING },
+   { ( AnsiTokens._VARYING, "PgTypeAlias" ), PgTypeAlias.Varying },
    
-   { ( Tokens._INTERNAL, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._INTERNAL },
+   { ( Tokens._INTERNAL, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Internal },
    
-   { ( Tokens._LANGUAGE_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._LANGUAGE_HANDLER },
+   { ( Tokens._LANGUAGE_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Language_handler },
    
-   { ( Tokens._PG_DDL_COMMAND, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._PG_DDL_COMMAND },
+   { ( Tokens._PG_DDL_COMMAND, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Pg_ddl_command },
    
-   { ( Tokens._PLPGSQL, "PgLanguageNameKeywords" ), PgLanguageNameKeywords._PLPGSQL },
+   { ( Tokens._PLPGSQL, "PgLanguageNameKeywords" ), PgLanguageNameKeywords.Plpgsql },
    
-   { ( Tokens._PLPYTHONU, "PgLanguageNameKeywords" ), PgLanguageNameKeywords._PLPYTHONU },
+   { ( Tokens._PLPYTHONU, "PgLanguageNameKeywords" ), PgLanguageNameKeywords.Plpythonu },
    
-   { ( Tokens._PLPYTHON3U, "PgLanguageNameKeywords" ), PgLanguageNameKeywords._PLPYTHON3U },
+   { ( Tokens._PLPYTHON3U, "PgLanguageNameKeywords" ), PgLanguageNameKeywords.Plpython3u },
    
-   { ( Tokens._PROCEDURES, "PgAllSchemaObjectKeywords" ), PgAllSchemaObjectKeywords._PROCEDURES },
+   { ( Tokens._PROCEDURES, "PgAllSchemaObjectKeywords" ), PgAllSchemaObjectKeywords.Procedures },
    
-   { ( Tokens._RECORD, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._RECORD },
+   { ( Tokens._RECORD, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Record },
    
-   { ( Tokens._RESTRICTED, "PgParallelKeywords" ), PgParallelKeywords._RESTRICTED },
+   { ( Tokens._RESTRICTED, "PgParallelKeywords" ), PgParallelKeywords.Restricted },
    
-   { ( Tokens._ROUTINES, "PgAllSchemaObjectKeywords" ), PgAllSchemaObjectKeywords._ROUTINES },
+   { ( Tokens._ROUTINES, "PgAllSchemaObjectKeywords" ), PgAllSchemaObjectKeywords.Routines },
    
-   { ( Tokens._SAFE, "PgParallelKeywords" ), PgParallelKeywords._SAFE },
+   { ( Tokens._SAFE, "PgParallelKeywords" ), PgParallelKeywords.Safe },
    
-   { ( Tokens._SEQUENCES, "PgAllSchemaObjectKeywords" ), PgAllSchemaObjectKeywords._SEQUENCES },
+   { ( Tokens._SEQUENCES, "PgAllSchemaObjectKeywords" ), PgAllSchemaObjectKeywords.Sequences },
    
-   { ( AnsiTokens._SESSION_USER, "PgRoleSpecificationKeywords" ), PgRoleSpecificationKeywords._SESSION_USER },
+   { ( AnsiTokens._SESSION_USER, "PgRoleSpecificationKeywords" ), PgRoleSpecificationKeywords.Session_User },
    
-   { ( Tokens._STORAGE, "PgLikeOptionKeywords" ), PgLikeOptionKeywords._STORAGE },
+   { ( Tokens._STORAGE, "PgLikeOptionKeywords" ), PgLikeOptionKeywords.Storage },
    
-   { ( Tokens._TABLE_AM_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._TABLE_AM_HANDLER },
+   { ( Tokens._TABLE_AM_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Table_am_handler },
    
-   { ( AnsiTokens._TEMP, "PgActionKeywords" ), PgActionKeywords._TEMP },
+   { ( AnsiTokens._TEMP, "PgActionKeywords" ), PgActionKeywords.Temp },
    
-   { ( AnsiTokens._TEMPORARY, "PgActionKeywords" ), PgActionKeywords._TEMPORARY },
+   { ( AnsiTokens._TEMPORARY, "PgActionKeywords" ), PgActionKeywords.Temporary },
    
-   { ( AnsiTokens._TRIGGER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._TRIGGER },
+   { ( AnsiTokens._TRIGGER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Trigger },
    
-   { ( AnsiTokens._TRUNCATE, "PgActionKeywords" ), PgActionKeywords._TRUNCATE },
+   { ( AnsiTokens._TRUNCATE, "PgActionKeywords" ), PgActionKeywords.Truncate },
    
-   { ( Tokens._TSM_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._TSM_HANDLER },
+   { ( Tokens._TSM_HANDLER, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Tsm_handler },
    
-   { ( AnsiTokens._UNKNOWN, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._UNKNOWN },
+   { ( AnsiTokens._UNKNOWN, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Unknown },
    
-   { ( Tokens._UNSAFE, "PgParallelKeywords" ), PgParallelKeywords._UNSAFE },
+   { ( Tokens._UNSAFE, "PgParallelKeywords" ), PgParallelKeywords.Unsafe },
    
-   { ( Tokens._VOID, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords._VOID },
+   { ( Tokens._VOID, "PgPseudoTypeKeywords" ), PgPseudoTypeKeywords.Void },
    
-   { ( Tokens._READ_ONLY, "PgFinalFuncModifyKeywords" ), PgFinalFuncModifyKeywords._READ_ONLY },
+   { ( Tokens._READ_ONLY, "PgFinalFuncModifyKeywords" ), PgFinalFuncModifyKeywords.Read_only },
    
-   { ( Tokens._SHAREABLE, "PgFinalFuncModifyKeywords" ), PgFinalFuncModifyKeywords._SHAREABLE },
+   { ( Tokens._SHAREABLE, "PgFinalFuncModifyKeywords" ), PgFinalFuncModifyKeywords.Shareable },
    
-   { ( Tokens._READ_WRITE, "PgFinalFuncModifyKeywords" ), PgFinalFuncModifyKeywords._READ_WRITE },
+   { ( Tokens._READ_WRITE, "PgFinalFuncModifyKeywords" ), PgFinalFuncModifyKeywords.Read_write },
    
-   { ( AnsiTokens._TRUE, "PgPredicateKeywords" ), PgPredicateKeywords._TRUE },
+   { ( AnsiTokens._TRUE, "PgPredicateKeywords" ), PgPredicateKeywords.True },
    
-   { ( AnsiTokens._FALSE, "PgPredicateKeywords" ), PgPredicateKeywords._FALSE },
+   { ( AnsiTokens._FALSE, "PgPredicateKeywords" ), PgPredicateKeywords.False },
    
-   { ( AnsiTokens._UNKNOWN, "PgPredicateKeywords" ), PgPredicateKeywords._UNKNOWN },
+   { ( AnsiTokens._UNKNOWN, "PgPredicateKeywords" ), PgPredicateKeywords.Unknown },
    
-   { ( Tokens._CONCURRENTLY, "ConcurrentlyFinalize" ), ConcurrentlyFinalize._CONCURRENTLY },
+   { ( Tokens._CONCURRENTLY, "ConcurrentlyFinalize" ), ConcurrentlyFinalize.Concurrently },
    
-   { ( Tokens._FINALIZE, "ConcurrentlyFinalize" ), ConcurrentlyFinalize._FINALIZE },
+   { ( Tokens._FINALIZE, "ConcurrentlyFinalize" ), ConcurrentlyFinalize.Finalize },
    
-   { ( Tokens._MAIN, "SetStorageKeyword" ), SetStorageKeyword._MAIN },
+   { ( Tokens._MAIN, "SetStorageKeyword" ), SetStorageKeyword.Main },
    
-   { ( Tokens._PLAIN, "SetStorageKeyword" ), SetStorageKeyword._PLAIN },
+   { ( Tokens._PLAIN, "SetStorageKeyword" ), SetStorageKeyword.Plain },
    
-   { ( AnsiTokens._EXTERNAL, "SetStorageKeyword" ), SetStorageKeyword._EXTERNAL },
+   { ( AnsiTokens._EXTERNAL, "SetStorageKeyword" ), SetStorageKeyword.External },
    
-   { ( Tokens._EXTENDED, "SetStorageKeyword" ), SetStorageKeyword._EXTENDED },
+   { ( Tokens._EXTENDED, "SetStorageKeyword" ), SetStorageKeyword.Extended },
    
-   { ( AnsiTokens._DEFAULT, "SetStorageKeyword" ), SetStorageKeyword._DEFAULT },
+   { ( AnsiTokens._DEFAULT, "SetStorageKeyword" ), SetStorageKeyword.Default },
    
-   { ( AnsiTokens._SET, "SetReset" ), SetReset._SET },
+   { ( AnsiTokens._SET, "SetReset" ), SetReset.Set },
    
-   { ( AnsiTokens._SET, "PgActionKeywords" ), PgActionKeywords._SET },
+   { ( AnsiTokens._SET, "PgActionKeywords" ), PgActionKeywords.Set },
    
-   { ( Tokens._RESET, "SetReset" ), SetReset._RESET },
+   { ( Tokens._RESET, "SetReset" ), SetReset.Reset },
    
-   { ( AnsiTokens._USER, "AllUserKeyword" ), AllUserKeyword._USER },
+   { ( AnsiTokens._USER, "AllUserKeyword" ), AllUserKeyword.User },
    
-   { ( AnsiTokens._ALL, "AllUserKeyword" ), AllUserKeyword._ALL },
+   { ( AnsiTokens._ALL, "AllUserKeyword" ), AllUserKeyword.All },
    
-   { ( Tokens._REPLICA, "ReplicaAlwaysKeyword" ), ReplicaAlwaysKeyword._REPLICA },
+   { ( Tokens._REPLICA, "ReplicaAlwaysKeyword" ), ReplicaAlwaysKeyword.Replica },
    
-   { ( AnsiTokens._ALWAYS, "ReplicaAlwaysKeyword" ), ReplicaAlwaysKeyword._ALWAYS },
+   { ( AnsiTokens._ALWAYS, "ReplicaAlwaysKeyword" ), ReplicaAlwaysKeyword.Always },
    
-   { ( AnsiTokens._CLUSTER, "ClusterOidsKeyword" ), ClusterOidsKeyword._CLUSTER },
+   { ( AnsiTokens._CLUSTER, "ClusterOidsKeyword" ), ClusterOidsKeyword.Cluster },
    
-   { ( Tokens._OIDS, "ClusterOidsKeyword" ), ClusterOidsKeyword._OIDS },
+   { ( Tokens._OIDS, "ClusterOidsKeyword" ), ClusterOidsKeyword.Oids },
    
-   { ( Tokens._LOGGED, "LoggedUnloggedKeyword" ), LoggedUnloggedKeyword._LOGGED },
+   { ( Tokens._LOGGED, "LoggedUnloggedKeyword" ), LoggedUnloggedKeyword.Logged },
    
-   { ( Tokens._UNLOGGED, "LoggedUnloggedKeyword" ), LoggedUnloggedKeyword._UNLOGGED },
+   { ( Tokens._UNLOGGED, "LoggedUnloggedKeyword" ), LoggedUnloggedKeyword.Unlogged },
    
-   { ( AnsiTokens._CURRENT_ROLE, "OwnerToKeyword" ), OwnerToKeyword._CURRENT_ROLE },
+   { ( AnsiTokens._CURRENT_ROLE, "OwnerToKeyword" ), OwnerToKeyword.Current_Role },
    
-   { ( AnsiTokens._CURRENT_USER, "OwnerToKeyword" ), OwnerToKeyword._CURRENT_USER },
+   { ( AnsiTokens._CURRENT_USER, "OwnerToKeyword" ), OwnerToKeyword.Current_User },
    
-   { ( AnsiTokens._SESSION_USER, "OwnerToKeyword" ), OwnerToKeyword._SESSION_USER },
+   { ( AnsiTokens._SESSION_USER, "OwnerToKeyword" ), OwnerToKeyword.Session_User },
    
-   { ( AnsiTokens._DEFAULT, "DefaultFullNothingKeyword" ), DefaultFullNothingKeyword._DEFAULT },
+   { ( AnsiTokens._DEFAULT, "DefaultFullNothingKeyword" ), DefaultFullNothingKeyword.Default },
    
-   { ( AnsiTokens._FULL, "DefaultFullNothingKeyword" ), DefaultFullNothingKeyword._FULL },
+   { ( AnsiTokens._FULL, "DefaultFullNothingKeyword" ), DefaultFullNothingKeyword.Full },
    
-   { ( Tokens._NOTHING, "DefaultFullNothingKeyword" ), DefaultFullNothingKeyword._NOTHING },
+   { ( Tokens._NOTHING, "DefaultFullNothingKeyword" ), DefaultFullNothingKeyword.Nothing },
    
-   { ( AnsiTokens._TEMP, "PgSelectIntoKeywords" ), PgSelectIntoKeywords._TEMP },
+   { ( AnsiTokens._TEMP, "PgSelectIntoKeywords" ), PgSelectIntoKeywords.Temp },
    
-   { ( AnsiTokens._TEMPORARY, "PgSelectIntoKeywords" ), PgSelectIntoKeywords._TEMPORARY },
+   { ( AnsiTokens._TEMPORARY, "PgSelectIntoKeywords" ), PgSelectIntoKeywords.Temporary },
    
-   { ( AnsiTokens._STRICT, "PgSelectIntoKeywords" ), PgSelectIntoKeywords._STRICT },
+   { ( AnsiTokens._STRICT, "PgSelectIntoKeywords" ), PgSelectIntoKeywords.Strict },
    
-   { ( AnsiTokens._COLLATION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._COLLATION },
+   { ( AnsiTokens._COLLATION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Collation },
    
-   { ( AnsiTokens._COLUMN, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._COLUMN },
+   { ( AnsiTokens._COLUMN, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Column },
    
-   { ( Tokens._CONVERSION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._CONVERSION },
+   { ( Tokens._CONVERSION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Conversion },
    
-   { ( AnsiTokens._DATABASE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._DATABASE },
+   { ( AnsiTokens._DATABASE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Database },
    
-   { ( AnsiTokens._DOMAIN, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._DOMAIN },
+   { ( AnsiTokens._DOMAIN, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Domain },
    
-   { ( Tokens._EXTENSION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._EXTENSION },
+   { ( Tokens._EXTENSION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Extension },
    
-   { ( AnsiTokens._INDEX, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._INDEX },
+   { ( AnsiTokens._INDEX, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Index },
    
-   { ( Tokens._PUBLICATION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._PUBLICATION },
+   { ( Tokens._PUBLICATION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Publication },
    
-   { ( AnsiTokens._ROLE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._ROLE },
+   { ( AnsiTokens._ROLE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Role },
    
-   { ( AnsiTokens._SCHEMA, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._SCHEMA },
+   { ( AnsiTokens._SCHEMA, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Schema },
    
-   { ( AnsiTokens._SEQUENCE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._SEQUENCE },
+   { ( AnsiTokens._SEQUENCE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Sequence },
    
-   { ( AnsiTokens._SERVER, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._SERVER },
+   { ( AnsiTokens._SERVER, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Server },
    
-   { ( Tokens._SUBSCRIPTION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._SUBSCRIPTION },
+   { ( Tokens._SUBSCRIPTION, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Subscription },
    
-   { ( AnsiTokens._TABLE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._TABLE },
+   { ( AnsiTokens._TABLE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Table },
    
-   { ( AnsiTokens._TABLESPACE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._TABLESPACE },
+   { ( AnsiTokens._TABLESPACE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Tablespace },
    
-   { ( AnsiTokens._TYPE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._TYPE },
+   { ( AnsiTokens._TYPE, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.Type },
    
-   { ( AnsiTokens._VIEW, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords._VIEW },
+   { ( AnsiTokens._VIEW, "PgCommentOnObjectKeywords" ), PgCommentOnObjectKeywords.View },
    
-   { ( AnsiTokens._TABLE, "PgDataTableKeywords" ), PgDataTableKeywords._TABLE },
+   { ( AnsiTokens._TABLE, "PgDataTableKeywords" ), PgDataTableKeywords.Table },
    
-   { ( AnsiTokens._DATA, "PgDataTableKeywords" ), PgDataTableKeywords._DATA },
+   { ( AnsiTokens._DATA, "PgDataTableKeywords" ), PgDataTableKeywords.Data },
    
-   { ( Tokens._CLASS, "PgClassFamilyKeywords" ), PgClassFamilyKeywords._CLASS },
+   { ( Tokens._CLASS, "PgClassFamilyKeywords" ), PgClassFamilyKeywords.Class },
    
-   { ( Tokens._FAMILY, "PgClassFamilyKeywords" ), PgClassFamilyKeywords._FAMILY },
+   { ( Tokens._FAMILY, "PgClassFamilyKeywords" ), PgClassFamilyKeywords.Family },
    
-   { ( AnsiTokens._POLICY, "PgCommentOnObjectOnKeywords" ), PgCommentOnObjectOnKeywords._POLICY },
+   { ( AnsiTokens._POLICY, "PgCommentOnObjectOnKeywords" ), PgCommentOnObjectOnKeywords.Policy },
    
-   { ( Tokens._RULE, "PgCommentOnObjectOnKeywords" ), PgCommentOnObjectOnKeywords._RULE },
+   { ( Tokens._RULE, "PgCommentOnObjectOnKeywords" ), PgCommentOnObjectOnKeywords.Rule },
    
-   { ( AnsiTokens._TRIGGER, "PgCommentOnObjectOnKeywords" ), PgCommentOnObjectOnKeywords._TRIGGER },
+   { ( AnsiTokens._TRIGGER, "PgCommentOnObjectOnKeywords" ), PgCommentOnObjectOnKeywords.Trigger },
    
-   { ( Tokens._CONFIGURATION, "PgCommentOnTextKeywords" ), PgCommentOnTextKeywords._CONFIGURATION },
+   { ( Tokens._CONFIGURATION, "PgCommentOnTextKeywords" ), PgCommentOnTextKeywords.Configuration },
    
-   { ( Tokens._DICTIONARY, "PgCommentOnTextKeywords" ), PgCommentOnTextKeywords._DICTIONARY },
+   { ( Tokens._DICTIONARY, "PgCommentOnTextKeywords" ), PgCommentOnTextKeywords.Dictionary },
    
-   { ( Tokens._PARSER, "PgCommentOnTextKeywords" ), PgCommentOnTextKeywords._PARSER },
+   { ( Tokens._PARSER, "PgCommentOnTextKeywords" ), PgCommentOnTextKeywords.Parser },
    
-   { ( AnsiTokens._TEMPLATE, "PgCommentOnTextKeywords" ), PgCommentOnTextKeywords._TEMPLATE },
+   { ( AnsiTokens._TEMPLATE, "PgCommentOnTextKeywords" ), PgCommentOnTextKeywords.Template },
    
-   { ( AnsiTokens._LOG, "RaiseLevel" ), RaiseLevel._LOG },
+   { ( AnsiTokens._LOG, "RaiseLevel" ), RaiseLevel.Log },
    
-   { ( Tokens._WARNING, "RaiseLevel" ), RaiseLevel._WARNING },
+   { ( Tokens._WARNING, "RaiseLevel" ), RaiseLevel.Warning },
    
-   { ( Tokens._NOTICE, "RaiseLevel" ), RaiseLevel._NOTICE },
+   { ( Tokens._NOTICE, "RaiseLevel" ), RaiseLevel.Notice },
    
-   { ( Tokens._INFO, "RaiseLevel" ), RaiseLevel._INFO },
+   { ( Tokens._INFO, "RaiseLevel" ), RaiseLevel.Info },
    
-   { ( AnsiTokens._DEBUG, "RaiseLevel" ), RaiseLevel._DEBUG },
+   { ( AnsiTokens._DEBUG, "RaiseLevel" ), RaiseLevel.Debug },
    
-   { ( AnsiTokens._EXCEPTION, "RaiseLevel" ), RaiseLevel._EXCEPTION },
+   { ( AnsiTokens._EXCEPTION, "RaiseLevel" ), RaiseLevel.Exception },
    
-   { ( Tokens._LIKEOP, "PgLikeOperators" ), PgLikeOperators._LIKEOP },
+   { ( Tokens._LIKEOP, "PgLikeOperators" ), PgLikeOperators.LikeOp },
    
-   { ( Tokens._ILIKEOP, "PgLikeOperators" ), PgLikeOperators._ILIKEOP },
+   { ( Tokens._ILIKEOP, "PgLikeOperators" ), PgLikeOperators.IlikeOp },
    
-   { ( Tokens._NOTLIKEOP, "PgLikeOperators" ), PgLikeOperators._NOTLIKEOP },
+   { ( Tokens._NOTLIKEOP, "PgLikeOperators" ), PgLikeOperators.NotLikeOp },
    
-   { ( Tokens._NOTILIKEOP, "PgLikeOperators" ), PgLikeOperators._NOTILIKEOP },
+   { ( Tokens._NOTILIKEOP, "PgLikeOperators" ), PgLikeOperators.NotIlikeOp },
    
-   { ( Tokens._OID, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._OID },
+   { ( Tokens._OID, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Oid },
    
-   { ( Tokens._REGCLASS, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGCLASS },
+   { ( Tokens._REGCLASS, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regclass },
    
-   { ( Tokens._REGCOLLATION, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGCOLLATION },
+   { ( Tokens._REGCOLLATION, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regcollation },
    
-   { ( Tokens._REGCONFIG, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGCONFIG },
+   { ( Tokens._REGCONFIG, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regconfig },
    
-   { ( Tokens._REGDICTIONARY, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGDICTIONARY },
+   { ( Tokens._REGDICTIONARY, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regdictionary },
    
-   { ( Tokens._REGNAMESPACE, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGNAMESPACE },
+   { ( Tokens._REGNAMESPACE, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regnamespace },
    
-   { ( Tokens._REGOPER, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGOPER },
+   { ( Tokens._REGOPER, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regoper },
    
-   { ( Tokens._REGOPERATOR, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGOPERATOR },
+   { ( Tokens._REGOPERATOR, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regoperator },
    
-   { ( Tokens._REGPROC, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGPROC },
+   { ( Tokens._REGPROC, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regproc },
    
-   { ( Tokens._REGPROCEDURE, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGPROCEDURE },
+   { ( Tokens._REGPROCEDURE, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regprocedure },
    
-   { ( Tokens._REGROLE, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGROLE },
+   { ( Tokens._REGROLE, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regrole },
    
-   { ( Tokens._REGTYPE, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords._REGTYPE },
+   { ( Tokens._REGTYPE, "PgObjectIdentifierTypeKeywords" ), PgObjectIdentifierTypeKeywords.Regtype },
    
-   { ( AnsiTokens._HASH, "PgRangeOrListOrHashKeywords" ), PgRangeOrListOrHashKeywords._HASH },
+   { ( AnsiTokens._HASH, "PgRangeOrListOrHashKeywords" ), PgRangeOrListOrHashKeywords.Hash },
    
-   { ( Tokens._LIST, "PgRangeOrListOrHashKeywords" ), PgRangeOrListOrHashKeywords._LIST },
+   { ( Tokens._LIST, "PgRangeOrListOrHashKeywords" ), PgRangeOrListOrHashKeywords.List },
    
-   { ( AnsiTokens._RANGE, "PgRangeOrListOrHashKeywords" ), PgRangeOrListOrHashKeywords._RANGE },
+   { ( AnsiTokens._RANGE, "PgRangeOrListOrHashKeywords" ), PgRangeOrListOrHashKeywords.Range },
    
-   { ( Tokens._POINT, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords._POINT },
+   { ( Tokens._POINT, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords.Point },
    
-   { ( Tokens._MULTIPOLYGON, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords._MULTIPOLYGON },
+   { ( Tokens._MULTIPOLYGON, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords.Multipolygon },
    
-   { ( Tokens._LINESTRING, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords._LINESTRING },
+   { ( Tokens._LINESTRING, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords.Linestring },
    
-   { ( Tokens._POLYGON, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords._POLYGON },
+   { ( Tokens._POLYGON, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords.Polygon },
    
-   { ( AnsiTokens._GEOMETRY, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords._GEOMETRY }
+   { ( AnsiTokens._GEOMETRY, "PgGeometryTypeKeywords" ), PgGeometryTypeKeywords.Geometry }
        };
     #endregion // private data
 }

@@ -28,142 +28,142 @@ public class RSKeywordMapper : SqlKeywordMapperBase<RSKeywordMapper>
     /// purpose, once as a column encoding and once as an unload option, each returning its own enum
     /// value.
     /// </summary>
-    protected override Dictionary<(int kind, string enumName), Enum> TokenToKeyword { get; } = new()
+    protected override Dictionary<(int tokenKind, string enumName), Enum> TokenToKeyword { get; } = new()
     {
-        { (Tokens._ALL, nameof(RSAllOrDefaultKeywords)), RSAllOrDefaultKeywords.ALL_ },
-        { (Tokens._ALL, nameof(RSDistSyleOptionKeywords)), RSDistSyleOptionKeywords.ALL_ },
-        { (Tokens._ALL, nameof(RSForPrivilegeKeywords)), RSForPrivilegeKeywords.ALL_ },
-        { (Tokens._ALL, nameof(RSAllOrPredicateKeywords)), RSAllOrPredicateKeywords.ALL_ },
+        { (Tokens._ALL, nameof(RSAllOrDefaultKeywords)), RSAllOrDefaultKeywords.All },
+        { (Tokens._ALL, nameof(RSDistSyleOptionKeywords)), RSDistSyleOptionKeywords.All },
+        { (Tokens._ALL, nameof(RSForPrivilegeKeywords)), RSForPrivilegeKeywords.All },
+        { (Tokens._ALL, nameof(RSAllOrPredicateKeywords)), RSAllOrPredicateKeywords.All },
 
-        { (RSTokens._ASSUMEROLE, nameof(RSActionKeywords)), RSActionKeywords.ASSUMEROLE },
+        { (RSTokens._ASSUMEROLE, nameof(RSActionKeywords)), RSActionKeywords.Assumerole },
 
-        { (RSTokens._AUTO, nameof(RSAutoNone)), RSAutoNone.AUTO_ },
-        { (RSTokens._AUTO, nameof(RSDistSyleOptionKeywords)), RSDistSyleOptionKeywords.AUTO_ },
+        { (RSTokens._AUTO, nameof(RSAutoNone)), RSAutoNone.Auto },
+        { (RSTokens._AUTO, nameof(RSDistSyleOptionKeywords)), RSDistSyleOptionKeywords.Auto },
 
-        { (RSTokens._AZ64, nameof(RSEncodingKeywords)), RSEncodingKeywords.AZ64 },
+        { (RSTokens._AZ64, nameof(RSEncodingKeywords)), RSEncodingKeywords.Az64 },
 
-        { (RSTokens._BYTEDICT, nameof(RSEncodingKeywords)), RSEncodingKeywords.BYTEDICT_ },
+        { (RSTokens._BYTEDICT, nameof(RSEncodingKeywords)), RSEncodingKeywords.Bytedict },
 
-        { (RSTokens._CASE_INSENSITIVE, nameof(RSSensitiveOrInsensitiveKeywords)), RSSensitiveOrInsensitiveKeywords.INSENSITIVE_ },
-        { (RSTokens._CASE_SENSITIVE, nameof(RSSensitiveOrInsensitiveKeywords)), RSSensitiveOrInsensitiveKeywords.SENSITIVE_ },
+        { (RSTokens._CASE_INSENSITIVE, nameof(RSSensitiveOrInsensitiveKeywords)), RSSensitiveOrInsensitiveKeywords.Case_insensitive },
+        { (RSTokens._CASE_SENSITIVE, nameof(RSSensitiveOrInsensitiveKeywords)), RSSensitiveOrInsensitiveKeywords.Case_sensitive },
 
-        { (RSTokens._COMPOUND, nameof(RSCompoundInterleavedKeywords)), RSCompoundInterleavedKeywords.COMPOUND_ },
+        { (RSTokens._COMPOUND, nameof(RSCompoundInterleavedKeywords)), RSCompoundInterleavedKeywords.Compound },
 
-        { (Tokens._COPY_, nameof(RSForPrivilegeKeywords)), RSForPrivilegeKeywords.COPY_ },
+        { (Tokens._COPY_, nameof(RSForPrivilegeKeywords)), RSForPrivilegeKeywords.Copy },
 
-        { (RSTokens._DATASHARE, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.DATASHARE_ },
+        { (RSTokens._DATASHARE, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.DataShare },
 
-        { (Tokens._DEFAULT, nameof(RSAllOrDefaultKeywords)), RSAllOrDefaultKeywords.DEFAULT_ },
+        { (Tokens._DEFAULT, nameof(RSAllOrDefaultKeywords)), RSAllOrDefaultKeywords.Default },
 
-        { (Tokens._DELTA, nameof(RSEncodingKeywords)), RSEncodingKeywords.DELTA },
+        { (Tokens._DELTA, nameof(RSEncodingKeywords)), RSEncodingKeywords.Delta },
 
-        { (RSTokens._DELTA32K, nameof(RSEncodingKeywords)), RSEncodingKeywords.DELTA32K },
+        { (RSTokens._DELTA32K, nameof(RSEncodingKeywords)), RSEncodingKeywords.Delta32k },
 
-        { (Tokens._DROP, nameof(RSActionKeywords)), RSActionKeywords.DROP },
+        { (Tokens._DROP, nameof(RSActionKeywords)), RSActionKeywords.Drop },
 
-        { (RSTokens._EVEN, nameof(RSDistSyleOptionKeywords)), RSDistSyleOptionKeywords.EVEN_ },
+        { (RSTokens._EVEN, nameof(RSDistSyleOptionKeywords)), RSDistSyleOptionKeywords.Even },
 
-        { (RSTokens._EXPLAIN, nameof(RSExplainOrIgnoreKeywords)), RSExplainOrIgnoreKeywords.EXPLAIN },
+        { (RSTokens._EXPLAIN, nameof(RSExplainOrIgnoreKeywords)), RSExplainOrIgnoreKeywords.Explain },
 
-        { (RSTokens._GB, nameof(RSDataUnitKeywords)), RSDataUnitKeywords.GB },
+        { (RSTokens._GB, nameof(RSDataUnitKeywords)), RSDataUnitKeywords.Gb },
 
-        { (Tokens._GROUP, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.GROUP_ },
+        { (Tokens._GROUP, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.Group },
 
-        { (RSTokens._HLLSKETCH, nameof(RSTypeAlias)), RSTypeAlias.HLLSKETCH_ },
+        { (RSTokens._HLLSKETCH, nameof(RSTypeAlias)), RSTypeAlias.Hllsketch },
 
-        { (Tokens._STRING, nameof(RSTypeAlias)), RSTypeAlias.STRING_ },
+        { (Tokens._STRING, nameof(RSTypeAlias)), RSTypeAlias.String },
 
-        { (RSTokens._SUPER, nameof(RSTypeAlias)), RSTypeAlias.SUPER_ },
+        { (RSTokens._SUPER, nameof(RSTypeAlias)), RSTypeAlias.Super },
 
-        { (RSTokens._IAM_ROLE, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.IAM_ROLE_ },
+        { (RSTokens._IAM_ROLE, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.Iam_role },
 
-        { (Tokens._IGNORE_, nameof(RSExplainOrIgnoreKeywords)), RSExplainOrIgnoreKeywords.IGNORE_ },
+        { (Tokens._IGNORE_, nameof(RSExplainOrIgnoreKeywords)), RSExplainOrIgnoreKeywords.Ignore },
 
-        { (RSTokens._INTERLEAVED, nameof(RSCompoundInterleavedKeywords)), RSCompoundInterleavedKeywords.INTERLEAVED },
+        { (RSTokens._INTERLEAVED, nameof(RSCompoundInterleavedKeywords)), RSCompoundInterleavedKeywords.Interleaved },
 
-        { (RSTokens._KB, nameof(RSDataUnitKeywords)), RSDataUnitKeywords.KB },
+        { (RSTokens._KB, nameof(RSDataUnitKeywords)), RSDataUnitKeywords.Kb },
 
-        { (Tokens._KEY, nameof(RSDistSyleOptionKeywords)), RSDistSyleOptionKeywords.KEY_ },
+        { (Tokens._KEY, nameof(RSDistSyleOptionKeywords)), RSDistSyleOptionKeywords.Key },
 
-        { (RSTokens._LZO, nameof(RSEncodingKeywords)), RSEncodingKeywords.LZO },
+        { (RSTokens._LZO, nameof(RSEncodingKeywords)), RSEncodingKeywords.Lzo },
 
-        { (RSTokens._MB, nameof(RSDataUnitKeywords)), RSDataUnitKeywords.MB },
+        { (RSTokens._MB, nameof(RSDataUnitKeywords)), RSDataUnitKeywords.Mb },
 
-        { (RSTokens._MODEL, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.MODEL_ },
+        { (RSTokens._MODEL, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.Model },
 
-        { (RSTokens._MOSTLY16, nameof(RSEncodingKeywords)), RSEncodingKeywords.MOSTLY16 },
-        { (RSTokens._MOSTLY32, nameof(RSEncodingKeywords)), RSEncodingKeywords.MOSTLY32 },
-        { (RSTokens._MOSTLY8, nameof(RSEncodingKeywords)), RSEncodingKeywords.MOSTLY8 },
+        { (RSTokens._MOSTLY16, nameof(RSEncodingKeywords)), RSEncodingKeywords.Mostly16 },
+        { (RSTokens._MOSTLY32, nameof(RSEncodingKeywords)), RSEncodingKeywords.Mostly32 },
+        { (RSTokens._MOSTLY8, nameof(RSEncodingKeywords)), RSEncodingKeywords.Mostly8 },
 
-        { (Tokens._NO, nameof(RSYesOrNoKeywords)), RSYesOrNoKeywords.NO_ },
+        { (Tokens._NO, nameof(RSYesOrNoKeywords)), RSYesOrNoKeywords.No },
 
-        { (Tokens._NONE, nameof(RSAutoNone)), RSAutoNone.NONE_ },
+        { (Tokens._NONE, nameof(RSAutoNone)), RSAutoNone.None },
 
-        { (RSTokens._PREDICATE, nameof(RSAllOrPredicateKeywords)), RSAllOrPredicateKeywords.PREDICATE_ },
+        { (RSTokens._PREDICATE, nameof(RSAllOrPredicateKeywords)), RSAllOrPredicateKeywords.Predicate },
 
-        { (RSTokens._RAW, nameof(RSEncodingKeywords)), RSEncodingKeywords.RAW },
+        { (RSTokens._RAW, nameof(RSEncodingKeywords)), RSEncodingKeywords.Raw },
 
-        { (Tokens._ROLE, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.ROLE_ },
+        { (Tokens._ROLE, nameof(RSObjectPrivilegeKeywords)), RSObjectPrivilegeKeywords.Role },
 
-        { (PgTokens._RULE, nameof(RSActionKeywords)), RSActionKeywords.RULE },
+        { (PgTokens._RULE, nameof(RSActionKeywords)), RSActionKeywords.Rule },
 
-        { (RSTokens._RUNLENGTH, nameof(RSEncodingKeywords)), RSEncodingKeywords.RUNLENGTH },
+        { (RSTokens._RUNLENGTH, nameof(RSEncodingKeywords)), RSEncodingKeywords.RunLength },
 
-        { (Tokens._SERIALIZABLE, "RSSerializableOrSnapshotKeyword"), RSSerializableOrSnapshotKeywords.SERIALIZABLE },
+        { (Tokens._SERIALIZABLE, "RSSerializableOrSnapshotKeyword"), RSSerializableOrSnapshotKeywords.Serializable },
 
-        { (RSTokens._SNAPSHOT, "RSSerializableOrSnapshotKeyword"), RSSerializableOrSnapshotKeywords.SNAPSHOT_ },
+        { (RSTokens._SNAPSHOT, "RSSerializableOrSnapshotKeyword"), RSSerializableOrSnapshotKeywords.Snapshot },
 
-        { (RSTokens._TB, nameof(RSDataUnitKeywords)), RSDataUnitKeywords.TB },
+        { (RSTokens._TB, nameof(RSDataUnitKeywords)), RSDataUnitKeywords.Tb },
 
-        { (RSTokens._TEXT255, nameof(RSEncodingKeywords)), RSEncodingKeywords.TEXT255 },
+        { (RSTokens._TEXT255, nameof(RSEncodingKeywords)), RSEncodingKeywords.Text255 },
 
-        { (RSTokens._TEXT32K, nameof(RSEncodingKeywords)), RSEncodingKeywords.TEXT32K },
+        { (RSTokens._TEXT32K, nameof(RSEncodingKeywords)), RSEncodingKeywords.Text32k },
 
-        { (RSTokens._UNLOAD, nameof(RSForPrivilegeKeywords)), RSForPrivilegeKeywords.UNLOAD_ },
+        { (RSTokens._UNLOAD, nameof(RSForPrivilegeKeywords)), RSForPrivilegeKeywords.Unload },
 
-        { (RSTokens._YES, nameof(RSYesOrNoKeywords)), RSYesOrNoKeywords.YES_ },
+        { (RSTokens._YES, nameof(RSYesOrNoKeywords)), RSYesOrNoKeywords.Yes },
 
-        { (RSTokens._ZSTD, nameof(RSEncodingKeywords)), RSEncodingKeywords.ZSTD },
+        { (RSTokens._ZSTD, nameof(RSEncodingKeywords)), RSEncodingKeywords.Zstd },
 
         // --- OnOffOrTrueFalse ---
-        { (Tokens._ON, nameof(RSOnOffOrTrueFalseKeywords)), RSOnOffOrTrueFalseKeywords.ON_ },
-        { (Tokens._OFF, nameof(RSOnOffOrTrueFalseKeywords)), RSOnOffOrTrueFalseKeywords.OFF_ },
-        { (Tokens._TRUE, nameof(RSOnOffOrTrueFalseKeywords)), RSOnOffOrTrueFalseKeywords.TRUE_ },
-        { (Tokens._FALSE, nameof(RSOnOffOrTrueFalseKeywords)), RSOnOffOrTrueFalseKeywords.FALSE_ },
+        { (Tokens._ON, nameof(RSOnOffOrTrueFalseKeywords)), RSOnOffOrTrueFalseKeywords.On },
+        { (Tokens._OFF, nameof(RSOnOffOrTrueFalseKeywords)), RSOnOffOrTrueFalseKeywords.Off },
+        { (Tokens._TRUE, nameof(RSOnOffOrTrueFalseKeywords)), RSOnOffOrTrueFalseKeywords.True },
+        { (Tokens._FALSE, nameof(RSOnOffOrTrueFalseKeywords)), RSOnOffOrTrueFalseKeywords.False },
 
         // --- UnloadOopt ---
-        { (RSTokens._ADDQUOTES, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.ADDQUOTES },
-        { (RSTokens._ALLOWOVERWRITE, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.ALLOWOVERWRITE },
+        { (RSTokens._ADDQUOTES, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.AddQuotes },
+        { (RSTokens._ALLOWOVERWRITE, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.AllowOverwrite },
         { (RSTokens._BZIP2, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.BZIP2 },
-        { (RSTokens._CLEANPATH, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.CLEANPATH },
-        { (PgTokens._DELIMITER, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.DELIMITER_ },
-        { (PgTokens._ENCRYPTED, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.ENCRYPTED_ },
-        { (Tokens._ESCAPE, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.ESCAPE_ },
-        { (PgTokens._EXTENSION, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.EXTENSION_ },
-        { (RSTokens._FIXEDWIDTH, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.FIXEDWIDTH_ },
-        { (PgTokens._GZIP, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.GZIP_ },
-        { (PgTokens._HEADER, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.HEADER_ },
-        { (Tokens._MANIFEST, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.MANIFEST_ },
-        { (RSTokens._MAXFILESIZE, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.MAXFILESIZE_ },
-        { (Tokens._NULL, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.NULL_ },
-        { (Tokens._PARALLEL, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.PARALLEL_ },
-        { (RSTokens._REGION, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.REGION_ },
-        { (RSTokens._ROWGROUPSIZE, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.ROWGROUPSIZE_ },
-        { (RSTokens._ZSTD, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.ZSTD_ },
+        { (RSTokens._CLEANPATH, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.CleanPath },
+        { (PgTokens._DELIMITER, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Delimiter },
+        { (PgTokens._ENCRYPTED, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Encrypted },
+        { (Tokens._ESCAPE, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Escape },
+        { (PgTokens._EXTENSION, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Extension },
+        { (RSTokens._FIXEDWIDTH, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.FixedWidth },
+        { (PgTokens._GZIP, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.GZIP },
+        { (PgTokens._HEADER, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Header },
+        { (Tokens._MANIFEST, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Manifest },
+        { (RSTokens._MAXFILESIZE, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.MaxFileSize },
+        { (Tokens._NULL, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Null },
+        { (Tokens._PARALLEL, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Parallel },
+        { (RSTokens._REGION, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.Region },
+        { (RSTokens._ROWGROUPSIZE, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.RowGroupSize },
+        { (RSTokens._ZSTD, nameof(RSUnloadOptionKeywords)), RSUnloadOptionKeywords.ZSTD },
 
         // --- DataFileFormat ---
-        { (Tokens._AVRO, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.AVRO },
-        { (Tokens._ORC, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.ORC },
-        { (Tokens._PARQUET, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.PARQUET },
-        { (RSTokens._RCFILE, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.RCFILE },
-        { (RSTokens._SEQUENCEFILE, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.SEQUENCEFILE },
-        { (RSTokens._TEXTFILE, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.TEXTFILE },
-        { (Tokens._CSV, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.CSV },
-        { (Tokens._JSON, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.JSON },
+        { (Tokens._AVRO, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.Avro },
+        { (Tokens._ORC, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.Orc },
+        { (Tokens._PARQUET, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.Parquet },
+        { (RSTokens._RCFILE, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.Rcfile },
+        { (RSTokens._SEQUENCEFILE, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.Sequencefile },
+        { (RSTokens._TEXTFILE, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.Textfile },
+        { (Tokens._CSV, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.Csv },
+        { (Tokens._JSON, nameof(RSDataFileFormatKeywords)), RSDataFileFormatKeywords.Json },
 
         // --- ContinueExitHandler ---
-        { (RSTokens._CONTINUE_HANDLER, nameof(RSContinueExitHandlerKeywords)), RSContinueExitHandlerKeywords.CONTINUE_ },
-        { (RSTokens._EXIT_HANDLER, nameof(RSContinueExitHandlerKeywords)), RSContinueExitHandlerKeywords.EXIT_ },
+        { (RSTokens._CONTINUE_HANDLER, nameof(RSContinueExitHandlerKeywords)), RSContinueExitHandlerKeywords.Continue_handler },
+        { (RSTokens._EXIT_HANDLER, nameof(RSContinueExitHandlerKeywords)), RSContinueExitHandlerKeywords.Exit_handler },
     };
 
     /// <summary>

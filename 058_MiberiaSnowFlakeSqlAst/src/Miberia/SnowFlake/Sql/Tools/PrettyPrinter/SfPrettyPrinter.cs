@@ -27,16 +27,16 @@ namespace Miberia.SnowFlake.Sql.Tools.PrettyPrinter
         /// Comments above a node start on their own line and are followed by an optional line
         /// break, so the statement begins on a fresh line.
         /// </summary>
-        private static readonly AstTemplate AboveCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, optNewLineAfter: OptNewLineOp);
-        private static readonly AstTemplate BelowCommentsTemplate = Template.NewSlot(optNewLineBefore: OptNewLineOp, optNewLineAfter: OptNewLineOp);
+        private static readonly AstTemplate AboveCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, null, null, OptNewLineOp, null);
+        private static readonly AstTemplate BelowCommentsTemplate = Template.NewSlot(null, OptNewLineOp, null, null, null, OptNewLineOp, null);
         /// <summary>
         /// Comments left of a node are separated by optional spaces only, keeping them on the same
         /// line as the code.
         /// </summary>
-        private static readonly AstTemplate LeftCommentsTemplate = Template.NewSlot(null, null, new[] { PrintOp.OptSpace }, optNewLineAfter: new[] { PrintOp.OptSpace });
-        private static readonly AstTemplate RightCommentsTemplate = Template.NewSlot(optNewLineBefore: new[] { PrintOp.OptSpace }, optNewLineAfter: new[] { PrintOp.OptSpace });
+        private static readonly AstTemplate LeftCommentsTemplate = Template.NewSlot(null, null, new[] { PrintOp.OptSpace }, null, null, new[] { PrintOp.OptSpace }, null);
+        private static readonly AstTemplate RightCommentsTemplate = Template.NewSlot(null, new[] { PrintOp.OptSpace }, null, null, null, new[] { PrintOp.OptSpace }, null);
 
-        private static readonly AstTemplate NewLineInComments = Template.NewSlot(optNewLineAfter: OptNewLineOp);
+        private static readonly AstTemplate NewLineInComments = Template.NewSlot(null, null, null, null, null, OptNewLineOp, null);
 
         /// <summary>
         /// Called during setup; assigns the four comment-placement templates so the base printer

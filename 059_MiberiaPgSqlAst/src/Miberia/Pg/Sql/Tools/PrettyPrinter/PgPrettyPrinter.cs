@@ -1,6 +1,4 @@
-using Art = Zenletia.Common.Solver;
 
-using Miberia.AnsiSql.AST.Tools.Print;
 using Miberia.Pg.Sql.Ast;
 
 using ArtAst = Zenletia.Common.AST;

@@ -8,7 +8,6 @@ namespace Miberia.SnowFlake.Script.Tools.PrettyPrinter
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.PrettyPrinter;
     using Miberia.SnowFlake.Script.Ast;
-    using static Checks;
     using _ = Zenletia.Common.Nil;
     
     [Export(typeof(Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter))]
@@ -33,7 +32,7 @@ namespace Miberia.SnowFlake.Script.Tools.PrettyPrinter
         }
 
         [ExcludeFromCodeCoverage]
-        private SfsPrettyPrinter() : base((SetupSolver)null)
+        private SfsPrettyPrinter() : base(null)
         {
         }
 

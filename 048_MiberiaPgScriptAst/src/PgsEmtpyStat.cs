@@ -1,0 +1,286 @@
+// Added: PgsEmtpyStat of the Pg script AST is used by the first commit (048's own language services, matcher
+// processor and template reader, 078's PgsParser, 211 PgToSnow, 207 Netezza script AST) but not held by it;
+// written from those callers on the pattern of the Ansi script twin (174) and the generated twins of
+// 103_MiberiaCalScriptAst, 154_MiberiaRSScriptAst (RSsEmit) and 176_MiberiaHvScriptAst.
+using Zenletia.Common.AST;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
+using Zenletia.Common.Visitor;
+using System;
+using System.Collections.Immutable;
+using System.ComponentModel.Composition;
+using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+
+namespace Miberia.Pg.Script.Ast
+{
+    /// <summary>
+    /// Statement node whose only child is an optional semicolon. It has one slot, at index 0.
+    /// </summary>
+    public class PgsEmtpyStat : PgsStat
+    {
+		#region Members definition
+		public readonly Option<PgsPunctuator> Semicolon;
+		public const string NodeName = "EmtpyStat";
+		#endregion
+		#region Version control constants
+		/// <summary>
+		/// Serialization key. Changing it breaks reading of data already serialized with this key.
+		/// </summary>
+		private const long uniqueKey = 639276917483347073L;
+		#endregion
+
+		#region Fix-up (string constant) generated code
+		/// <summary>
+		/// Verifies the nullity of mandatory members.
+		/// </summary>
+		/// <exception cref="System.ArgumentNullException">
+		/// If any mandatory member is null in a non-error node.
+		/// </exception>
+		[ExcludeFromCodeCoverage]
+		static bool MemberValidation()
+		{
+			// This node has no mandatory members, so the check never throws and always returns
+			// true.
+			string nullName = null;
+			if (nullName != null)
+				throw new System.ArgumentNullException(nullName, "PgsEmtpyStat must not contain null members.");
+			return true;
+		}
+		#endregion
+
+		#region Constructors generated code
+			/// <summary> Initializes a new <see cref="PgsEmtpyStat"/> instance. </summary>
+			[ExcludeFromCodeCoverage]
+			protected PgsEmtpyStat(
+				Option<PgsPunctuator> semicolon, int __filler) 
+				: base(0)
+			{
+				this.Semicolon = semicolon;
+			}
+
+			/// <summary> Initializes a new <see cref="PgsEmtpyStat"/> instance. </summary>
+			[ExcludeFromCodeCoverage]
+			protected PgsEmtpyStat(
+				ref LocationInfo locationInfo,
+				Option<PgsPunctuator> semicolon
+				) : base(ref locationInfo, false)
+			{
+				this.Semicolon = semicolon;
+			}
+
+			/// <summary> Initializes a new erroneous <see cref="PgsEmtpyStat"/> instance. </summary>
+			[ExcludeFromCodeCoverage]
+			protected PgsEmtpyStat(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError) { }
+
+			/// <summary> Initializes a new erroneous <see cref="PgsEmtpyStat"/> instance. </summary>
+			[ExcludeFromCodeCoverage]
+			protected internal PgsEmtpyStat(Sequence<PlainAtom> text) : base(text) { }
+
+			/// <summary> Initializes a new erroneous <see cref="PgsEmtpyStat"/> instance. </summary>
+			[ExcludeFromCodeCoverage]
+			protected internal PgsEmtpyStat(ref LocationInfo locationInfo) : base(ref locationInfo, true) { }
+
+			/// <summary> Initializes a new <see cref="PgsEmtpyStat"/> instance. </summary>
+			[ExcludeFromCodeCoverage]
+			internal PgsEmtpyStat(Option<PgsPunctuator> semicolon)
+				: this(MemberValidation() ? semicolon : default, 0)
+			{
+			}
+
+			/// <summary> Initializes a new <see cref="PgsEmtpyStat"/> instance at a given location. </summary>
+			[ExcludeFromCodeCoverage]
+			internal PgsEmtpyStat(Option<PgsPunctuator> semicolon, ref LocationInfo locationInfo)
+				: this(ref locationInfo, MemberValidation() ? semicolon : default)
+			{
+			}
+
+			#region Plain instance constructor
+			/// <summary> Initializes a new <see cref="PgsEmtpyStat"/> instance. </summary>
+			[ExcludeFromCodeCoverage]
+			protected PgsEmtpyStat(PlainAtom node)
+				: base(node)
+			{
+			}
+			#endregion
+		
+		#endregion
+
+		#region Members and child nodes
+		/// <summary>
+		/// Gets the AST type id of this node.
+		/// </summary>
+		[ExcludeFromCodeCoverage]
+		protected override int AstType => PgsConstants.EmtpyStat;
+
+		
+		/// <summary>
+		/// Returns the child at position <paramref name="index"/>.
+		/// If this node is an error node, the child at this position may be null.
+		/// </summary>
+		/// <param name="index"> the child's position index </param>
+		/// <returns> the result </returns>
+		[ExcludeFromCodeCoverage]
+		protected override int GetSlot(int index, ref Slot slot)
+		{
+			if (index == 0)
+			{
+				// Slot 0 is the semicolon. An empty Option still fills the slot.
+				return Semicolon.Fill(ref slot);
+			}
+			
+			// Any index other than 0 is out of range, because SlotCount is 1.
+			throw new System.ArgumentException("Index out of bounds");
+		}
+
+		/// <summary>
+		/// Returns the current number of children length.
+		/// If this node is an error node, the some children may be null.
+		/// </summary>
+		[ExcludeFromCodeCoverage]
+		protected override int SlotCount => 1;
+		#endregion
+
+		#region Factories
+			/// <summary>
+			/// Built lazily without locking. A race may create two factories, but they carry no
+			/// state, so either one works.
+			/// </summary>
+			private static NodeFactory factory = null;
+			/// <summary>
+			/// Returns the factory for this node.
+			/// </summary>
+			[ExcludeFromCodeCoverage]
+			public static Factory<PgsEmtpyStat, Builder> Factory => factory ?? (factory = new NodeFactory());
+
+			#region Factory implementation
+			[ExcludeFromCodeCoverage]
+			private class NodeFactory : Factory<PgsEmtpyStat, Builder>
+			{
+				protected override PgsEmtpyStat CreateErrorNode(ref LocationInfo location) { return new PgsEmtpyStat(ref location); }
+				protected override PgsEmtpyStat CreateErrorNode(Sequence<PlainAtom> text) { return new PgsEmtpyStat(text); }
+				public override Builder CreateBuilder(PgsEmtpyStat node) { return new Builder(node); }
+			}
+			#endregion
+		#endregion
+
+		#region Copy and Replace
+			#region Copy with regeneration
+			
+				/// <summary>
+				/// Returns a copy of this node with the specified overrides.
+				/// </summary>
+				/// <param name="semicolon">If non-null, an override for field "Semicolon".</param>
+				/// <param name="trackerTokenSource"> A tracker for old nodes to new nodes. </param>
+				/// <returns> The resulting new <see cref="PgsEmtpyStat"/>. </returns>
+				[ExcludeFromCodeCoverage]
+				public PgsEmtpyStat Copy(
+					bool? semicolon = null,
+					ICopyTrackerTokenSource trackerTokenSource = null)
+				{
+					// A null argument keeps the current semicolon. True forces a new semicolon
+					// token. False removes it.
+					var __res = PgsEmit.Instance.CreateEmtpyStat((semicolon != null ? (semicolon.Value ? (PgsPunctuator)Punctuator.Semicolon : Option.Empty) : Semicolon));
+					base.TrackCopy(__res, trackerTokenSource);
+					return __res;
+				}
+			#endregion
+			#region Replace
+			[ExcludeFromCodeCoverage]
+			protected override Compound Replace(ReplacerContext ctx)
+			{
+				// Rebuilds the node with the replaced semicolon, so substitutions reach the
+				// optional child.
+				return PgsEmit.Instance.CreateEmtpyStat(
+					ctx.Apply(this.Semicolon));
+			}
+			#endregion
+		#endregion
+
+		#region Serialization
+		/// <summary>
+		/// Manages serialization and deserialization of <see cref="PgsEmtpyStat"/>.
+		/// </summary>
+		[ExcludeFromCodeCoverage]
+		[Export(typeof(ISerializerDelegate))]
+		internal class Serializer : CompoundSerializer<PgsEmtpyStat>
+		{
+			public override long Key => uniqueKey;
+			protected override void WriteChildren(PgsEmtpyStat node, SerializerContext ctx)
+			{
+					// Writes only the semicolon option. CreateObject must read it back in the same
+					// order.
+					node.Semicolon.Serialize(ctx);
+			}
+			
+			protected override PgsEmtpyStat CreateObject(SerializerContext ctx)
+			{
+				// Uses the constructor with the filler parameter, which passes 0 to the base
+				// constructor.
+				return new PgsEmtpyStat(Option<PgsPunctuator>.Read(ctx), 0);
+			}
+		}
+		#endregion
+
+		#region Builder class
+		/// <summary> A builder for <see cref="PgsEmtpyStat"/> nodes. </summary>
+		[ExcludeFromCodeCoverage]
+		public class Builder : CompoundBuilder<PgsEmtpyStat>
+		{
+			#region Initialized constructors
+				/// <summary> Initializes a new <see cref="Builder"/> instance. </summary>
+				/// <param name="origin"> The node to copy. </param>
+				public Builder(PgsEmtpyStat origin = null) : base(origin)
+				{
+					// The builder keeps only whether a semicolon is present. The semicolon token
+					// itself is not copied into it.
+					if (origin != null)
+					{
+						if (origin.Semicolon.HasValue)
+							semicolon = origin.Semicolon.HasValue;
+						
+					}
+				}
+			#endregion
+			#region Generic constructors
+			#endregion
+
+			#region Type and kind
+			/// <summary> Gets the type id (node id without kind). </summary>
+			public override int TypeId => PgsConstants.EmtpyStat;
+			#endregion
+
+			#region Members definition
+			private System.Nullable<bool> semicolon;
+			/// <summary> Gets or sets the value of member Semicolon. </summary>
+			public System.Nullable<bool> Semicolon
+			{
+				get => semicolon;
+				// Every assignment marks the builder as modified, even when the value does not
+				// change.
+				set { semicolon = value; SetModified(); }
+			}
+			#endregion
+
+			#region Build overrides
+			/// <summary> Constructs a new <see cref="PgsEmtpyStat"/> instance from this builder. </summary>
+			/// <returns> A new node. </returns>
+			protected override PgsEmtpyStat BuildImpl()
+			{
+				// Check if we should just replace members
+				if (this.Origin != null)
+					return Origin.Copy(semicolon, this.CopyTrackerToken);
+
+
+				// A missing mandatory member shows up as an ArgumentNullException. It is rethrown
+				// as a missing-member error for this builder.
+				try { return PgsEmit.Instance.EmtpyStat(Semicolon, this.Comments); }
+				catch (ArgumentNullException argNull) { 
+					throw this.GetMissingMemberException(argNull); 
+				}
+			}
+			#endregion
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,10 @@
+// Added: the first commit uses this interface (in its node classes, the parser and callers) but does
+// not hold it; written from its callers.
+using Miberia.AnsiSql.AST;
+
+namespace Miberia.Transact.Sql.Ast;
+
+/// <summary>The column specification of CONTAINS/FREETEXT (a column, a column list, *, PROPERTY(...)).</summary>
+public interface ITSqlContainsColumnSpec : ISqlCompound
+{
+}

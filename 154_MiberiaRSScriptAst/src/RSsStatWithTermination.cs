@@ -1,0 +1,223 @@
+// Added: RSsStatWithTermination of the Redshift script AST is used by the first commit (154's RSsEmit, 145's RSsParser,
+// 204 RSToSnow) but not held by it; written from those callers on the pattern of its twin in the PostgreSQL
+// script AST (048, itself written on the pattern of 174's Ansi script AST and the generated twins of
+// 103_MiberiaCalScriptAst and 176_MiberiaHvScriptAst).
+using System;
+using System.Diagnostics.CodeAnalysis;
+using SnowFlake.Common.Script.Ast;
+using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
+
+namespace Miberia.RS.Script.Ast;
+
+/// <summary>
+/// A statement plus an optional semicolon; HasTerminationToken is true only when Semicolon holds a
+/// value.
+/// </summary>
+public class RSsStatWithTermination : RSsStat, IScriptStatWithTermination, IScriptLineageRelation, IRSsScriptTopLevelStatement {
+  public readonly IScriptTopLevelElement Stat;
+  public readonly Option<RSsPunctuator> Semicolon;
+  public const string NodeName = "StatWithTermination";
+
+  static NodeFactory? factory;
+  /// <summary>
+  /// Serializer key for this node type; it must stay distinct from every other registered
+  /// serializer's key or stored trees will not read back.
+  /// </summary>
+  const long uniqueKey = 639276917637388129;
+
+  public RelationKind RelationKind => RelationKind.SqlStatement;
+
+  public IScriptTopLevelElement GetStat() => Stat;
+
+  public bool HasTerminationToken() => Semicolon.HasValue;
+
+  #region Constructors
+  /// <summary>
+  /// Public-facing path: validates before delegating, so a null stat throws ArgumentNullException
+  /// naming Stat instead of producing a node with a null child.
+  /// </summary>
+  [ExcludeFromCodeCoverage]
+  internal RSsStatWithTermination(IScriptTopLevelElement stat, Option<RSsPunctuator> semicolon) : this(MemberValidation(stat) ? stat : null!, semicolon, 0) {
+  }
+
+  [ExcludeFromCodeCoverage]
+  static bool MemberValidation(IScriptTopLevelElement stat) {
+    string? missing = stat is null ? nameof(Stat) : null;
+    if (missing != null)
+      throw new ArgumentNullException(missing, "RSsStatWithTermination must not contain null members.");
+    return true;
+  }
+
+  /// <summary>
+  /// Skips validation; the serializer uses it because stored nodes were validated when first built.
+  /// </summary>
+  [ExcludeFromCodeCoverage]
+  protected RSsStatWithTermination(IScriptTopLevelElement stat, Option<RSsPunctuator> semicolon, int __filler) : base(0) {
+    Stat = stat;
+    Semicolon = semicolon;
+  }
+
+  [ExcludeFromCodeCoverage]
+  internal RSsStatWithTermination(IScriptTopLevelElement stat, Option<RSsPunctuator> semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(stat) ? stat : null!, semicolon) {
+  }
+
+  [ExcludeFromCodeCoverage]
+  protected RSsStatWithTermination(ref LocationInfo locationInfo, IScriptTopLevelElement stat, Option<RSsPunctuator> semicolon) : base(ref locationInfo, false) {
+    Stat = stat;
+    Semicolon = semicolon;
+  }
+
+  /// <summary>
+  /// Error and text-only constructors leave Stat null and Semicolon empty, so code reading them
+  /// must check for an error node first.
+  /// </summary>
+  [ExcludeFromCodeCoverage]
+  protected RSsStatWithTermination(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError) {
+    Stat = null!;
+  }
+
+  [ExcludeFromCodeCoverage]
+  protected internal RSsStatWithTermination(Sequence<PlainAtom> text) : base(text) {
+    Stat = null!;
+  }
+
+  [ExcludeFromCodeCoverage]
+  protected internal RSsStatWithTermination(ref LocationInfo locationInfo) : base(ref locationInfo, true) {
+    Stat = null!;
+  }
+
+  [ExcludeFromCodeCoverage]
+  protected RSsStatWithTermination(PlainAtom node) : base(node) {
+    Stat = null!;
+  }
+  #endregion
+
+  #region Overrides
+  [ExcludeFromCodeCoverage]
+  protected override int AstType => RSsConstants.StatWithTermination;
+
+  /// <summary>
+  /// Slot 0 is the statement and slot 1 the semicolon; this order must match SlotCount and the
+  /// serializer's write order.
+  /// </summary>
+  [ExcludeFromCodeCoverage]
+  protected override int GetSlot(int index, ref Slot slot) {
+    if (index == 0)
+      return slot.Fill((ICompound)Stat);
+    if (index == 1)
+      return Semicolon.Fill(ref slot);
+    throw new ArgumentException("Index out of bounds");
+  }
+
+  [ExcludeFromCodeCoverage]
+  protected override int SlotCount => 2;
+  #endregion
+
+  #region Factory, Copy and Replace
+  [ExcludeFromCodeCoverage]
+  public static Factory<RSsStatWithTermination, Builder> Factory => factory ??= new NodeFactory();
+
+  [ExcludeFromCodeCoverage]
+  public RSsStatWithTermination Copy(IScriptTopLevelElement? stat = null, bool? semicolon = null, ICopyTrackerTokenSource? trackerTokenSource = null) {
+    RSsStatWithTermination copy = RSsEmit.Instance.CreateStatWithTermination(stat ?? Stat,
+      semicolon.HasValue ? semicolon.Value ? (Option<RSsPunctuator>)(RSsPunctuator)Punctuator.Semicolon : Option.Empty : Semicolon);
+    TrackCopy(copy, trackerTokenSource);
+    return copy;
+  }
+
+  [ExcludeFromCodeCoverage]
+  protected override Compound Replace(ReplacerContext ctx) =>
+    RSsEmit.Instance.CreateStatWithTermination(ctx.Apply<IScriptTopLevelElement>(Stat), ctx.Apply<RSsPunctuator>(Semicolon));
+
+  [ExcludeFromCodeCoverage]
+  class NodeFactory : Factory<RSsStatWithTermination, Builder> {
+    protected override RSsStatWithTermination CreateErrorNode(ref LocationInfo location) => new RSsStatWithTermination(ref location);
+    protected override RSsStatWithTermination CreateErrorNode(Sequence<PlainAtom> text) => new RSsStatWithTermination(text);
+    public override Builder CreateBuilder(RSsStatWithTermination node) => new Builder(node);
+  }
+  #endregion
+
+  #region Nested type: Serializer
+  [ExcludeFromCodeCoverage]
+  [Export(typeof(ISerializerDelegate))]
+  internal class Serializer : CompoundSerializer<RSsStatWithTermination> {
+    public override long Key => uniqueKey;
+
+    /// <summary>
+    /// Write order (statement, then semicolon) must match the read order in CreateObject.
+    /// </summary>
+    protected override void WriteChildren(RSsStatWithTermination node, SerializerContext ctx) {
+      ctx.Write<IScriptTopLevelElement>(node.Stat);
+      node.Semicolon.Serialize(ctx);
+    }
+
+    protected override RSsStatWithTermination CreateObject(SerializerContext ctx) =>
+      new RSsStatWithTermination((IScriptTopLevelElement)ctx.Read(), Option<RSsPunctuator>.Read(ctx), 0);
+  }
+  #endregion
+
+  #region Nested type: Builder
+  [ExcludeFromCodeCoverage]
+  public class Builder : CompoundBuilder<RSsStatWithTermination> {
+    Member<IScriptTopLevelElement> stat;
+    /// <summary>
+    /// Three states: null keeps the origin's token on Copy, true adds one, false drops it.
+    /// </summary>
+    bool? semicolon;
+
+    public Builder(RSsStatWithTermination? origin = null) : base(origin) {
+      if (origin is not null) {
+        stat.Value = origin.Stat;
+        // Only records true; an origin without a semicolon leaves the field null, which Copy
+        // treats as keep-as-is.
+        if (origin.Semicolon.HasValue)
+          semicolon = true;
+      }
+    }
+
+    public override int TypeId => RSsConstants.StatWithTermination;
+
+    public IScriptTopLevelElement Stat {
+      get => stat.Value;
+      // Null is rejected here so a missing statement is caught at assignment, not at build time.
+      set => stat.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Stat value can't be null."), this);
+    }
+
+    public TBuilder GetStatBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
+      where TNode : class, IScriptTopLevelElement
+      where TBuilder : BaseBuilder, IAstBuilder<TNode> =>
+      ((IBaseBuilder)this).GetBuilder<IScriptTopLevelElement, TNode, TBuilder>(factory, ref stat);
+
+    public void SetStatBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : class, IScriptTopLevelElement =>
+      stat.SetBuilder((IAstBuilder<IScriptTopLevelElement>)builder, this);
+
+    public MemberProxy<IScriptTopLevelElement> GetStatSlot() =>
+      CreateMemberProxy<Builder, IScriptTopLevelElement>(this, static builder => ref builder.stat);
+
+    public bool? Semicolon {
+      get => semicolon;
+      set {
+        semicolon = value;
+        SetModified();
+      }
+    }
+
+    /// <summary>
+    /// With an origin, builds through Copy so the copy is tracked; otherwise builds fresh and turns
+    /// a null-member failure into the builder's missing-member error.
+    /// </summary>
+    protected override RSsStatWithTermination BuildImpl() {
+      if (Origin is not null)
+        return Origin.Copy(stat.GetValue(), semicolon, CopyTrackerToken);
+      try {
+        return RSsEmit.Instance.StatWithTermination(stat.GetValue(), semicolon, Comments);
+      } catch (ArgumentNullException ex) {
+        throw GetMissingMemberException(ex);
+      }
+    }
+  }
+  #endregion
+}
